@@ -1,0 +1,17 @@
+using System;
+
+internal abstract class ActionSourceBase<Ta> : IEventRegistrant, IEventHandler<Ta>, IEventHandler2
+{
+    Action<Ta> callback;
+
+    public void SetCallback(Action<Ta> value)
+    {
+        callback = value;
+    }
+
+    protected void InvokeCallback(Ta result)
+    {
+        // Throws if no callback has been set.
+        callback(result);
+    }
+}

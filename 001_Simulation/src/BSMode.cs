@@ -1,0 +1,6 @@
+public enum BSMode
+{
+	ShowBattleStats,
+	HideBattleStats,
+	undefined
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Holds the selected cube category, starting at Chassis.
+/// </summary>
+internal sealed class CategorySelection
+{
+    public CubeCategory cubeCategory = CubeCategory.Chassis;
+}

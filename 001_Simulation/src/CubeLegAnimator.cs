@@ -1,0 +1,206 @@
+using System.Collections.Generic;
+
+using Simulation;
+
+using UnityEngine;
+
+/// <summary>
+/// Walks a robot's legs in two alternating step groups, with step timing derived from leg speed and
+/// stride.
+/// </summary>
+internal sealed class CubeLegAnimator
+{
+	CubeLegAudio _legAudio;
+
+	float _stepTimer;
+
+	int _activeStepGroup;
+
+	float _maxStepInterval = 0.4f;
+
+	float _stepInterval = 0.4f;
+
+	List<CubeLeg> _legs = new List<CubeLeg>();
+
+	public CubeLegAnimator(GameObject robot)
+	{
+		_legAudio = new CubeLegAudio(robot);
+	}
+
+	public void AddLeg(CubeLeg leg)
+	{
+		_legs.Add(leg);
+	}
+
+	public void RemoveLeg(CubeLeg leg)
+	{
+		_legs.Remove(leg);
+	}
+
+	public void UpdateLegs(float dt)
+	{
+		UpdateStepTimer(dt);
+		for (int i = 0; i < _legs.Count; i++) {
+			CubeLeg leg = _legs[i];
+			if (leg.T == null) {
+				// A destroyed leg transform ends the whole pass, including the audio update.
+				return;
+			}
+			UpdateLeg(leg, dt);
+		}
+		_legAudio.UpdateLegs(_legs);
+	}
+
+	void UpdateStepTimer(float dt)
+	{
+		UpdateStepInterval();
+		_stepTimer += dt;
+		if (_stepTimer >= _stepInterval) {
+			_stepTimer = 0f;
+			// The active group switches between 0 and 1. Legs already in a step keep their
+			// permission until the step ends.
+			if (++_activeStepGroup > 1) {
+				_activeStepGroup = 0;
+			}
+			for (int i = 0; i < _legs.Count; i++) {
+				CubeLeg leg = _legs[i];
+				if (leg.legGraphics.stepGroup == _activeStepGroup) {
+					leg.legGraphics.canStep = true;
+				}
+				else if (!leg.legGraphics.isStepping) {
+					leg.legGraphics.canStep = false;
+				}
+			}
+		}
+	}
+
+	void UpdateStepInterval()
+	{
+		float maxSpeed = 0f;
+		float minStride = float.MaxValue;
+		for (int i = 0; i < _legs.Count; i++) {
+			CubeLeg leg = _legs[i];
+			maxSpeed = Mathf.Max(maxSpeed, Mathf.Max(leg.legData.legSpeed, leg.movement.GetSpeed()));
+			minStride = Mathf.Min(minStride, leg.validLegRadius * 2f);
+		}
+		// Example: stride 1 at speed 5 gives 0.2 s, capped at 0.4 s. With no legs or zero speed
+		// the division gives infinity or NaN, and Min then returns 0.4.
+		_stepInterval = Mathf.Min(minStride / maxSpeed, _maxStepInterval);
+	}
+
+	void UpdateLeg(CubeLeg leg, float dt)
+	{
+		UpdateVisibility(leg);
+		TryStartStep(leg);
+		UpdateStep(leg, dt);
+		UpdateRetraction(leg, dt);
+	}
+
+	void UpdateVisibility(CubeLeg leg)
+	{
+		if (leg.wasHidden != leg.isHidden) {
+			leg.wasHidden = leg.isHidden;
+			leg.ik.enabled = !leg.isHidden;
+		}
+	}
+
+	void TryStartStep(CubeLeg leg)
+	{
+		if (leg.isHidden || !leg.legGraphics.canStep || leg.legGraphics.isRetracted) {
+			return;
+		}
+		if (NeedsStep(leg)) {
+			StartStep(leg);
+		}
+		else if (NeedsAdjustment(leg)) {
+			leg.legGraphics.isSmallStep = true;
+			StartStep(leg);
+		}
+	}
+
+	bool NeedsStep(CubeLeg leg)
+	{
+		float sqrDistance = (leg.legData.targetFootPosition - leg.footPosition).sqrMagnitude;
+		// Compares squared distances: 0.01 is a full step beyond 0.1 units, and 0.0025 is a small
+		// adjustment beyond 0.05 units.
+		return sqrDistance > 0.010000001f;
+	}
+
+	bool NeedsAdjustment(CubeLeg leg)
+	{
+		float sqrDistance = (leg.legData.targetFootPosition - leg.exactFootPosition).sqrMagnitude;
+		return sqrDistance > 0.0025000002f;
+	}
+
+	void StartStep(CubeLeg leg)
+	{
+		if (!leg.legGraphics.isStepping) {
+			// Gives the step the time left in the current interval, but never less than the fast
+			// step time.
+			leg.legGraphics.stepDuration = Mathf.Max(_stepInterval - _stepTimer, leg.animationTimeFastStep);
+			leg.legGraphics.stepTime = 0f;
+			// The start point is kept in the robot's local space, so it moves along with the body
+			// during the step.
+			Vector3 startOffset = Quaternion.Inverse(leg.T.rotation) * (leg.footPosition - leg.position);
+			leg.legGraphics.startOffset = startOffset;
+			if (!leg.legGraphics.isSmallStep) {
+				_legAudio.OnLegAttached(leg);
+			}
+		}
+		leg.legGraphics.targetPosition = leg.legData.targetFootPosition;
+		leg.legGraphics.isStepping = true;
+	}
+
+	void UpdateStep(CubeLeg leg, float dt)
+	{
+		if (!leg.legGraphics.isStepping) {
+			return;
+		}
+		leg.legGraphics.stepTime += dt;
+		if (leg.legGraphics.stepTime < leg.legGraphics.stepDuration) {
+			float progress = leg.footMovementCurve.Evaluate(leg.legGraphics.GetStepProgress());
+			Vector3 start = leg.T.rotation * leg.legGraphics.startOffset + leg.position;
+			Vector3 travel = (leg.legGraphics.targetPosition - start) * progress;
+			Vector3 lift = Vector3.zero;
+			if (!leg.legGraphics.isSmallStep) {
+				lift = leg.up * leg.animationHeight * leg.footHeightCurve.Evaluate(progress);
+			}
+			leg.footPosition = start + travel + lift;
+		}
+		else {
+			if (leg.legData.IsGrounded() && !leg.legGraphics.isSmallStep) {
+				_legAudio.OnLegDetached(leg);
+			}
+			leg.footPosition = leg.legGraphics.targetPosition;
+			leg.legGraphics.canStep = false;
+			leg.legGraphics.isStepping = false;
+			leg.legGraphics.isSmallStep = false;
+		}
+	}
+
+	void UpdateRetraction(CubeLeg leg, float dt)
+	{
+		// A leg that loses the ground is drawn up towards the retracted position; a step already
+		// under way is sent there instead.
+		if (!leg.isHidden && !leg.legData.IsGrounded()) {
+			if (!leg.legGraphics.isRetracted) {
+				leg.legGraphics.stepTime = 0f;
+				leg.legGraphics.stepDuration = leg.animationTimeSlowStep;
+				Vector3 startOffset = Quaternion.Inverse(leg.T.rotation) * (leg.footPosition - leg.position);
+				leg.legGraphics.startOffset = startOffset;
+				leg.legGraphics.targetPosition = leg.retractedPosition;
+				leg.legGraphics.isStepping = true;
+				leg.legGraphics.isRetracted = true;
+			}
+			else if (leg.legGraphics.isStepping) {
+				leg.legGraphics.targetPosition = leg.retractedPosition;
+			}
+			else {
+				leg.footPosition = leg.retractedPosition;
+			}
+		}
+		else {
+			leg.legGraphics.isRetracted = false;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+internal sealed class DefaultInjectable : PlayerLevelAnalytics
+{
+	public override void OnDependenciesInjected()
+	{
+		base.OnDependenciesInjected();
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Holds whether driving is enabled. It defaults to true.
+/// </summary>
+class DriveOptions
+{
+	public bool IsEnabled = true;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+sealed class FlagListener : MenuStateManager
+{
+	/// <summary>
+	/// Accepts flag changes and ignores them.
+	/// </summary>
+	public void OnFlagChanged(bool value)
+	{
+	}
+}

@@ -1,0 +1,36 @@
+using System;
+using SocialServiceLayer.Photon;
+
+internal sealed class FriendRemovedEventHandler : EventHandlerBase<NamedItems>, IEventHandler<NamedItems>, IEventHandler2, FriendBlockedEvent
+{
+    public FriendRemovedEventHandler() : base()
+    {
+    }
+
+    public override SocialEventCode GetEventCode() { return SocialEventCode.FriendRemoved; }
+
+    /// <summary>
+    /// Drops the named friend from the shared list, then sends out the name together with the
+    /// remaining friends.
+    /// </summary>
+    protected override void ProcessResponse(ExitGames.Client.Photon.EventData eventData)
+    {
+        PayloadEnvelope removed;
+        NamedItems items;
+        string friendName = (string)eventData.Parameters[(byte)1];
+        // Friends are matched by exact display text; only the first match is removed.
+        removed = ChatSessionState.Friends.Find(friend => { return friend.GetText() == friendName; });
+        if(removed != null)
+        {
+            ChatSessionState.Friends.Remove(removed);
+        }
+        // Listeners are still notified when no friend matched, so they receive an unchanged list.
+        items = new NamedItems(friendName, ChatSessionState.Friends.AsReadOnly());
+        Dispatch(items);
+    }
+
+    internal void AddFriendRemovedListener(Action<NamedItems> listener)
+    {
+        AddListener(listener);
+    }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Service request that answers with InventoryData when it completes.
+/// </summary>
+internal interface IRoomRequest : Svelto.ServiceLayer.IAnswerOnComplete<InventoryData>, Svelto.ServiceLayer.IServiceRequest
+{
+	/// <summary>
+	/// Starts the request.
+	/// </summary>
+	void Execute();
+}

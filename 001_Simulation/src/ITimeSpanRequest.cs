@@ -1,0 +1,17 @@
+/// <summary>
+/// Service request that answers with a TimeSpan when it completes.
+/// </summary>
+internal interface ITimeSpanRequest : Svelto.ServiceLayer.IAnswerOnComplete<System.TimeSpan>, Svelto.ServiceLayer.IServiceRequest
+{
+	/// <summary>
+	/// Starts the request.
+	/// </summary>
+	void Execute();
+}
+/// <summary>
+/// Sets a single flag.
+/// </summary>
+internal interface IBoolSetter
+{
+	void SetFlag(bool value);
+}

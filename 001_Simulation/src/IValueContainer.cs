@@ -1,0 +1,7 @@
+/// <summary>
+/// Hands out an IReleasableValue through GetBay.
+/// </summary>
+internal interface IValueContainer
+{
+    IReleasableValue GetBay();
+}

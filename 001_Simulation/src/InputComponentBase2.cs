@@ -1,0 +1,7 @@
+/// <summary>
+/// Input component whose input is switched on or off by a boolean.
+/// </summary>
+internal interface InputComponentBase2 : IInputComponent, Svelto.ES.Legacy.IComponent
+{
+    void SetInputEnabled(bool p0);
+}

@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+internal sealed class ItemListHolder
+{
+    public List<DamageCalculator> Items;
+}

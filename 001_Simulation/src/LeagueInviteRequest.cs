@@ -1,0 +1,60 @@
+using ExitGames.Client.Photon;
+using Svelto.ServiceLayer;
+using System.Collections.Generic;
+
+/// <summary>
+/// Sends a party invite and returns a copy of the shared party with the invitee added.
+/// </summary>
+internal sealed class LeagueInviteRequest : CancelableServiceRequest<Party>, IAnswerOnComplete<Party>, IServiceRequest<SettingEntry>, cbh, IServiceRequest
+{
+    private SettingEntry entry;
+
+    public LeagueInviteRequest() : base(ResourceStrings.Lookup(-700098106), ResourceStrings.Lookup(-700166574), 0)
+    {
+    }
+
+    protected override byte GetOperationCode()
+    {
+        return 10;
+    }
+
+    public void Inject(SettingEntry dependency)
+    {
+        entry = dependency;
+    }
+
+    public IServiceRequest SetAnswer(IServiceAnswer<Party> answer)
+    {
+        hxk = answer;
+        return this;
+    }
+
+    protected override OperationRequest __n97cc50928739acae38d0dc32()
+    {
+        OperationRequest request = new OperationRequest();
+        request.OperationCode = GetOperationCode();
+        request.Parameters = new Dictionary<byte, object>();
+        request.Parameters[(byte) 1] = entry.oxc;
+        request.Parameters[(byte) 14] = entry.description;
+        request.Parameters[(byte) 15] = entry.isDefault;
+        return request;
+    }
+
+    protected override Party ParseResponse(OperationResponse response)
+    {
+        // Parameter 16 carries the party id and parameter 1 the invitee.
+        string partyId = (string) response.Parameters[(byte) 16];
+        string invitee = (string) response.Parameters[(byte) 1];
+        // The shared party is created only once, with the inviter marked ready; later invites add
+        // to it.
+        if (ChatSessionState.acny == null || !ChatSessionState.acny.IsInitialized())
+        {
+            ChatSessionState.acny = new Party(partyId, entry.key, entry.description);
+            ChatSessionState.acny.AddMember(new QueueSlot(entry.key, QueueSlot.QueueStatus.Ready));
+        }
+
+        ChatSessionState.acny.AddMember(new QueueSlot(invitee, QueueSlot.QueueStatus.Invited));
+        // A clone is returned so callers cannot change the shared state.
+        return (Party) ChatSessionState.acny.Clone();
+    }
+}

@@ -1,0 +1,69 @@
+/*
+ * Sorts each lobby player into the own-team or enemy-team list and colours the entry with the
+ * present colour when the injected registry contains the player's ID, or the absent colour
+ * otherwise. The local player keeps the raw name, while team mates and enemies get the name passed
+ * through the profanity filter. The premium summary panel is always hidden here.
+ */
+using Svelto.IoC;
+using UnityEngine;
+
+public sealed class LobbyPlayerListViewSimulation : LobbyPlayerListView
+{
+	[Inject]
+	internal NameIdRegistry playerNamesContainer
+	{
+		private get;
+		set;
+	}
+
+	internal override void AddPlayer(AssetHandle setting, int playerIndex, int totalPlayers)
+	{
+		var playerID = setting.GetPlayerId();
+		// The local player is tested first, so that entry gets the me colours even though it also
+		// counts as being on the own team.
+		bool flag = IsMe(playerID);
+		bool flag2 = IsMyTeam(setting.team);
+		string text = this.profanityFilter.FilterMessageWithEmoji(setting.name);
+		if (flag)
+		{
+			this.myTeam.AddPlayer(setting, setting.name, playerIndex, totalPlayers);
+			if (this.playerNamesContainer.ContainsName(playerID))
+			{
+				this.myTeam.SetPlayerColour(playerID, this.mePresentColour, setting.GetPlayerConfig(), flag);
+			}
+			else
+			{
+				this.myTeam.SetPlayerColour(playerID, this.meAbsentColour, setting.GetPlayerConfig(), flag);
+			}
+		}
+		else if (flag2)
+		{
+			this.myTeam.AddPlayer(setting, text, playerIndex, totalPlayers);
+			if (this.playerNamesContainer.ContainsName(playerID))
+			{
+				this.myTeam.SetPlayerColour(playerID, this.teamPresentColour, setting.GetPlayerConfig(), flag);
+			}
+			else
+			{
+				this.myTeam.SetPlayerColour(playerID, this.teamAbsentColour, setting.GetPlayerConfig(), flag);
+			}
+		}
+		else
+		{
+			this.enemyTeam.AddPlayer(setting, text, playerIndex, totalPlayers);
+			if (this.playerNamesContainer.ContainsName(playerID))
+			{
+				this.enemyTeam.SetPlayerColour(playerID, this.enemyPresentColour, setting.GetPlayerConfig(), flag);
+			}
+			else
+			{
+				this.enemyTeam.SetPlayerColour(playerID, this.enemyAbsentColour, setting.GetPlayerConfig(), flag);
+			}
+		}
+	}
+
+	protected override void UpdatePremiumSummaryPanel(bool isPremiumMode)
+	{
+		this.premiumSummaryPanel.SetActive(false);
+	}
+}

@@ -1,0 +1,8 @@
+/*
+ * Empty Unity component that declares no fields or methods.
+ */
+using UnityEngine;
+
+public sealed class LocallyControlTeleportAway : MonoBehaviour
+{
+}

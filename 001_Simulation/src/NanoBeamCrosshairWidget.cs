@@ -1,0 +1,27 @@
+using UnityEngine;
+
+internal sealed class NanoBeamCrosshairWidget : CrosshairController
+{
+    private GameObject rangeIndicator;
+    private bool isFlagged;
+
+    internal NanoBeamCrosshairWidget(CrosshairWidget widget, CrosshairController2 controller, float value) : base(widget.NanoBeamCrosshair.Default, widget.NanoBeamCrosshair.Damage, widget.NanoBeamCrosshair.ShieldHit, widget.NanoBeamCrosshair.NoFire, null, controller, widget, value)
+    {
+        this.rangeIndicator = widget.NanoBeamCrosshair.RangeIndicator;
+    }
+
+    internal override void __n621b916a211d0a6fce4fbfed()
+    {
+        base.__n621b916a211d0a6fce4fbfed();
+        this.updateRangeIndicator();
+    }
+
+    private void updateRangeIndicator()
+    {
+        if (this.registry.IsFlagged() != this.isFlagged)
+        {
+            this.isFlagged = this.registry.IsFlagged();
+            this.rangeIndicator.SetActive(this.isFlagged);
+        }
+    }
+}

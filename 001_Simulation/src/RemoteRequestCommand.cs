@@ -1,0 +1,24 @@
+using System;
+
+/// <summary>
+/// Request command that first opens a connection through ConnectionService and then hands the
+/// dispatcher, or any error, to the base handler.
+/// </summary>
+abstract class RemoteRequestCommand : OperationHandler<ResponseData>
+{
+	public RemoteRequestCommand(string name, string data, int code) : base(name, data, code)
+	{
+	}
+	protected override byte GetFailureCode()
+	{
+		return 0;
+	}
+	public override void Execute()
+	{
+		ConnectionService.GetInstance().Connect(new Action<RequestDispatcher>(this.hxn), new Action<Exception>(this.hxo));
+	}
+	protected void StopFetch()
+	{
+		ConnectionService.GetInstance().Disconnect();
+	}
+}

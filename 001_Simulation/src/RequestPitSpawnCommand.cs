@@ -1,0 +1,41 @@
+using Svelto.Command;
+using Svelto.IoC;
+
+internal sealed class RequestPitSpawnCommand : ICommand
+{
+    private NetworkSender _networkDispatcher;
+    private CommandFactory2 _entityFactory;
+
+    [Inject]
+    public NetworkSender NetworkDispatcher
+    {
+        private get
+        {
+            return this._networkDispatcher;
+        }
+        set
+        {
+            this._networkDispatcher = value;
+        }
+    }
+
+    [Inject]
+    public CommandFactory2 EntityFactory
+    {
+        private get
+        {
+            return this._entityFactory;
+        }
+        set
+        {
+            this._entityFactory = value;
+        }
+    }
+
+    public void Execute()
+    {
+        string pitEntryPointTag = ServiceLocator.adeg().adee();
+        StringPayload payload = new StringPayload(pitEntryPointTag);
+        this.NetworkDispatcher.__n1b9261364aa6ed20fd89d6e6(NetworkEvents.NetworkEvent.RequestPitSpawnPoint, payload);
+    }
+}

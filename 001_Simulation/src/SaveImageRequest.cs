@@ -1,0 +1,32 @@
+using System.IO;
+using Svelto.ServiceLayer;
+using UnityEngine;
+
+/// <summary>
+/// Stores a received image in the in-memory cache and writes it as a PNG under the base storage
+/// path.
+/// </summary>
+internal sealed class SaveImageRequest : IServiceRequest<ImageSaveData>, IDataRequest, IServiceRequest
+{
+    public void Inject(ImageSaveData answer)
+    {
+        imageData = answer;
+    }
+
+    public void Execute()
+    {
+        // The directory must exist before WriteAllBytes, which does not create folders.
+        if (!Directory.Exists(StoragePaths.GetBasePath()))
+        {
+            Directory.CreateDirectory(StoragePaths.GetBasePath());
+        }
+
+        // Dictionary Add throws on a duplicate key, so saving the same key twice fails before the
+        // file is written.
+        FileCache.adxf.Add(imageData.adwk, imageData.adwj);
+        var path = StoragePaths.GetFilePath(ResourceStrings.Lookup(-700098133) + imageData.adwk);
+        File.WriteAllBytes(path, imageData.adwj.EncodeToPNG());
+    }
+
+    private ImageSaveData imageData;
+}

@@ -1,0 +1,46 @@
+using System;
+using Svelto.Command;
+using Svelto.DataStructures;
+using Svelto.ServiceLayer;
+using Svelto.Tasks;
+using UnityEngine;
+
+/// <summary>
+/// Applies any active bonus to the heal amount, then reports it to analytics.
+/// </summary>
+sealed class ScoreSubmitCommand : IInjectableCommand<object>, IInjectableCommand
+{
+	HealCubesEventArgs healEvent;
+
+	[Svelto.IoC.Inject]
+	internal BonusModifierService TimeService { private get; set;}
+	[Svelto.IoC.Inject]
+	internal LocalServiceFactory ScoreService { private get; set;}
+
+	public ICommand Inject(object data)
+	{
+		healEvent = data as HealCubesEventArgs;
+		return this;
+	}
+
+	public void Execute()
+	{
+		uint score = healEvent.GetAmount();
+		if(TimeService.IsBonusActive())
+		{
+			// A bonus percent of 25 gives multiplier 1.25, so 40 becomes 50.
+			float multiplier = 1f + TimeService.GetBonusPercent() * 0.01f;
+			score = (uint)Mathf.Round((float)score * multiplier);
+		}
+		AnalyticsTracker.TrackLevelReached(score);
+		ILevelDataRequest serviceRequest = ((IServiceRequestFactory)ScoreService).Create<ILevelDataRequest>();
+		serviceRequest.SetAnswer(new ServiceAnswer<ReadOnlyDictionary<string, AssetHandle>>(levels =>
+		{
+			// The key is upper-cased before the lookup, and a missing key throws inside the
+			// callback.
+			uint value = levels[ServiceLocator.Instance().GetCurrentKey().ToUpper()].value;
+			AnalyticsTracker.TrackSettingChange(score, value, TimeService.IsBonusActive());
+        }));
+		serviceRequest.Execute();
+	}
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Builds the lobby screen from a single prefab.
+/// </summary>
+internal sealed class ScreenBuildCommand : LobbyScreenController
+{
+    public override void BuildScreen()
+    {
+        GameObjectFactory.Build(ResourceStrings.Lookup(-700158461));
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public sealed class SetFogFromSceneFog : MonoBehaviour
+{
+    void Start()
+    {
+    }
+}

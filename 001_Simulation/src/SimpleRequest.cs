@@ -1,0 +1,34 @@
+/*
+ * Sends a parameterless server operation and ignores the reply's content, only calling StopFetch
+ * when the response arrives. The answer given through SetAnswer is kept in the inherited field.
+ */
+using ExitGames.Client.Photon;
+using Svelto.ServiceLayer;
+
+internal sealed class SimpleRequest : RemoteRequestCommand, IAnswerOnComplete
+{
+  public SimpleRequest() : base(ResourceStrings.Lookup(-700098106), ResourceStrings.Lookup(-700156930), 0)
+  {
+  }
+
+  protected override byte GetOperationCode() => 12;
+
+  public IServiceRequest SetAnswer(IServiceAnswer answer)
+  {
+    _answer = answer;
+    return this;
+  }
+
+  protected override void HandleResponse(OperationResponse operationResponse)
+  {
+    StopFetch();
+  }
+
+  protected override OperationRequest GetRequest()
+  {
+    return new OperationRequest
+    {
+      OperationCode = GetOperationCode()
+    };
+  }
+}

@@ -1,0 +1,12 @@
+/*
+ * Unity node holder typed to LaserProjectileTrailNode, with no members of its own.
+ */
+using Svelto.ES;
+using UnityEngine;
+
+namespace Simulation
+{
+	public sealed class LaserProjectileTrailNodeHolder : UnityNodeHolder<LaserProjectileTrailNode>
+	{
+	}
+}

@@ -1,0 +1,10 @@
+/*
+ * Laser shooting node; it declares nothing beyond WeaponShootingNode.
+ */
+namespace Simulation
+{
+	public sealed class LaserWeaponShootingNode : WeaponShootingNode
+	{
+		
+	}
+}

@@ -1,0 +1,76 @@
+/*
+ * Fills the pre-match player list. Each player goes to my team or the enemy team and is coloured
+ * by whether NameIdRegistry holds their network ID. The local player's name is shown as given,
+ * while other names pass through the profanity filter first. Colours come from six inherited
+ * fields, covering me, team and enemy, each in a present and an absent form.
+ */
+using UnityEngine;
+
+namespace Simulation
+{
+	public sealed class LobbyPlayerListViewSimulationPit : LobbyPlayerListView
+	{
+		private NameIdRegistry _playerNamesContainer;
+
+		[Svelto.IoC.Inject]
+		internal NameIdRegistry playerNamesContainer
+		{
+			private get => _playerNamesContainer; set => _playerNamesContainer = value;
+		}
+
+		internal override void AddPlayer(AssetHandle mrs, int entityId, int position)
+		{
+			bool isMe     = IsMe(mrs.GetNetworkId());
+			bool isMyTeam = IsMyTeam(mrs.teamId);
+
+			string filteredName = profanityFilter.FilterString(mrs.playerName);
+
+			if(isMe)
+			{
+				myTeam.AddPlayer(mrs, mrs.playerName, entityId, position);
+
+				// Presence means the registry holds a name for this network ID; the same test
+				// picks the colour in every branch.
+				if(playerNamesContainer.ContainsName(mrs.GetNetworkId()))
+				{
+					myTeam.SetPlayerColour(mrs.GetNetworkId(), mePresentColour, mrs.GetPremiumRewardEnumArray(), isMe);
+				}
+				else
+				{
+					myTeam.SetPlayerColour(mrs.GetNetworkId(), meAbsentColour, mrs.GetPremiumRewardEnumArray(), isMe);
+				}
+			}
+			else if(isMyTeam == true)
+			{
+				myTeam.AddPlayer(mrs, filteredName, entityId, position);
+
+				if(playerNamesContainer.ContainsName(mrs.GetNetworkId()))
+				{
+					myTeam.SetPlayerColour(mrs.GetNetworkId(), teamPresentColour, mrs.GetPremiumRewardEnumArray(), isMe);
+				}
+				else
+				{
+					myTeam.SetPlayerColour(mrs.GetNetworkId(), teamAbsentColour, mrs.GetPremiumRewardEnumArray(), isMe);
+				}
+			}
+			else
+			{
+				enemyTeam.AddPlayer(mrs, filteredName, entityId, position);
+
+				if(playerNamesContainer.ContainsName(mrs.GetNetworkId()))
+				{
+					enemyTeam.SetPlayerColour(mrs.GetNetworkId(), enemyPresentColour, mrs.GetPremiumRewardEnumArray(), isMe);
+				}
+				else
+				{
+					enemyTeam.SetPlayerColour(mrs.GetNetworkId(), enemyAbsentColour, mrs.GetPremiumRewardEnumArray(), isMe);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Left empty, so this view never updates the premium summary panel.
+		/// </summary>
+		protected override void UpdatePremiumSummaryPanel(bool haveBonus) {}
+	}
+}

@@ -1,0 +1,9 @@
+using Svelto.ES;
+
+namespace Simulation
+{
+	/// <summary>
+	/// Registers NanoWeaponShootingNode for its GameObject.
+	/// </summary>
+	public sealed class NanoWeaponShootingNodeHolder : UnityNodeHolder<NanoWeaponShootingNode> { }
+}

@@ -1,0 +1,20 @@
+/*
+ * IProvider creates an object for a requested Type and reports its contract and a single flag.
+ * IInternalContainer registers a provider under a Type.
+ */
+using System;
+
+namespace Svelto.IoC
+{
+    public interface IProvider
+    {
+        object Create(Type request);
+        Type contract { get; }
+        bool single { get; }
+    }
+
+    public interface IInternalContainer
+    {
+        void Register<T, K>(Type name, K provider) where K : IProvider<T>;
+    }
+}

@@ -1,0 +1,11 @@
+/*
+ * Defines a task that can be paused and resumed.
+ */
+namespace Svelto.Tasks
+{
+    public interface IPausableTask
+    {
+        void Pause();
+        void Resume();
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Which field a text search looks in: all fields, player or name.
+/// </summary>
+public enum TextSearchField
+{
+	ALL,
+	PLAYER,
+	NAME
+}

@@ -1,0 +1,3 @@
+sealed class WeaponSubCategoryObservable : Svelto.Observer.Observable<WeaponSubCategory>
+{
+}

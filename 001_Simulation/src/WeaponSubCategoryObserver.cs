@@ -1,0 +1,6 @@
+using Svelto.Observer;
+
+internal sealed class WeaponSubCategoryObserver : IntraNamespacesObserver<WeaponSubCategory>
+{
+    public WeaponSubCategoryObserver(WeaponSubCategoryObservable2 observable) : base(observable) { }
+}

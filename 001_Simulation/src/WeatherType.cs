@@ -1,0 +1,8 @@
+/// <summary>
+/// Weather options none or snow, with none as the zero default.
+/// </summary>
+public enum WeatherType
+{
+	none,
+	snow
+}

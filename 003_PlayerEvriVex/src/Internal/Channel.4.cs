@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+
+namespace PlayerEvriVex.Internal {
+
+	public abstract partial class Channel {
+
+		public partial class ListRoomsInput : ProtocolBuffer {
+			private object _CachedSizeId;
+			private int _CachedSize;
+			private string _RoomType;
+			private List<DatabaseObject> _SearchCriteria;
+			/// <summary>
+			/// ResultLimit and ResultOffset are plain ints, and 0 is their default value.
+			/// </summary>
+			private int _ResultLimit;
+			private int _ResultOffset;
+			private bool _OnlyDevRooms;
+
+			public string RoomType {
+				get { return _RoomType; }
+				set { _RoomType = value; }
+			}
+
+			public List<DatabaseObject> SearchCriteria {
+				get { return _SearchCriteria; }
+				set { _SearchCriteria = value; }
+			}
+
+			public int ResultLimit {
+				get { return _ResultLimit; }
+				set { _ResultLimit = value; }
+			}
+
+			public int ResultOffset {
+				get { return _ResultOffset; }
+				set { _ResultOffset = value; }
+			}
+		}
+
+	}
+
+}

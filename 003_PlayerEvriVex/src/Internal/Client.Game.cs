@@ -1,0 +1,887 @@
+namespace PlayerEvriVex.Internal
+{
+	public abstract partial class identifier114
+	{
+		public partial class identifier776 : identifier1044
+		{
+			/// <summary>
+			/// Reads fields until the reader reports no more headers. Field 1 and field 2 must
+			/// arrive as length-delimited strings, and any other wire type on those numbers throws.
+			/// Unknown field numbers are skipped, so newer server fields are tolerated.
+			/// </summary>
+			public void Deserialize(identifier1068 reader)
+			{
+				int fieldNumber;
+				identifier1048 tag;
+				while(reader.ReadHeader(out fieldNumber, out tag))
+				{
+					int field=fieldNumber;
+					switch(field)
+					{
+						case 1:
+							if(tag==identifier1048.LengthDelimited)identifier777=reader.ReadString();
+							else throw new identifier1063.identifier1064(1,"ClusterAccessKey");
+							break;
+						case 2:
+							if(tag==identifier1048.LengthDelimited)identifier778=reader.ReadString();
+							else throw new identifier1063.identifier1064(2,"Username");
+							break;
+						default:
+							reader.Skip(fieldNumber,tag);
+							break;
+					}
+				}
+			}
+			/// <summary>
+			/// The size is cached per sizeCacheId. Passing the same id again returns the old value
+			/// even if a field changed since. A caller that mutates the message must pass a fresh
+			/// id.
+			/// </summary>
+			public int CalculateSize(object sizeCacheId)
+			{
+				if(cachedSizeId==sizeCacheId)return cachedSize;
+				int size=0;
+				// A null string adds nothing and is left off the wire. An empty string still costs
+				// a tag plus a zero length.
+				if(identifier777!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetStringSize(identifier777);
+				if(identifier778!=null)size+=identifier1069.GetTagSize(2)+identifier1069.GetStringSize(identifier778);
+				this.cachedSizeId=sizeCacheId;
+				this.cachedSize=size;
+				return size;
+			}
+		}
+		/// <summary>
+		/// Caller for method 524. It sends Username and Password and hands the reply to Convert.
+		/// Each instance allows only one async call, because inUse is set and never cleared. A
+		/// second CallAsync on the same instance throws, even after the first call completes.
+		/// </summary>
+		public abstract class identifier779<T>
+		{
+			public identifier114 Channel;
+			bool inUse;
+			Callback<T> onSuccess;
+			public string Username;
+			public string Password;
+			public abstract T Convert(identifier776 output);
+			/// <summary>
+			/// Call is blocking. The Unity channel in Client.Js.cs throws on this path, so only
+			/// CallAsync works there.
+			/// </summary>
+			public T Call()
+			{
+				return Convert(Channel.Call<identifier773,identifier776,PlayerIOError>(524,new identifier773{identifier774=Username,identifier775=Password}));
+			}
+			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
+			{
+				if(!inUse)
+				{
+					inUse=true;
+					this.onSuccess=onSuccess;
+					Channel.Call<identifier773,identifier776,PlayerIOError>(524,new identifier773{identifier774=Username,identifier775=Password},success,onError);
+				}
+				else throw new System.Exception("Caller already in use");
+			}
+			/// <summary>
+			/// Runs on the channel's success path. Convert runs before onSuccess, so an exception
+			/// in Convert means onSuccess is never invoked.
+			/// </summary>
+			void success(identifier776 output)
+			{
+				T returnValue=Convert(output);
+				if(onSuccess!=null)onSuccess.Invoke(returnValue);
+			}
+		}
+		/// <summary>
+		/// Request body with no fields. Serialize writes nothing and CalculateSize is always 0.
+		/// Deserialize still consumes and skips any fields the peer sends.
+		/// </summary>
+		public class identifier780 : identifier1044
+		{
+			private object cachedSizeId;
+			private int cachedSize;
+			public void Serialize(identifier1070 writer, object sizeCacheId)
+			{
+			}
+			public void Deserialize(identifier1068 reader)
+			{
+				int fieldNumber;
+				identifier1048 tag;
+				while(reader.ReadHeader(out fieldNumber, out tag))
+				{
+					reader.Skip(fieldNumber, tag);
+				}
+			}
+			public int CalculateSize(object sizeCacheId)
+			{
+				if(cachedSizeId == sizeCacheId)return cachedSize;
+				int size=0;
+				
+				
+				this.cachedSizeId = sizeCacheId;
+				this.cachedSize=size;
+				return size;
+			}
+		}
+		public class identifier781 : identifier1044
+		{
+			private object cachedSizeId;
+			private int cachedSize;
+			private string message;
+			public string identifier782
+			{
+				get
+				{
+					return message;
+				}
+				set
+				{
+					message=value;
+				}
+			}
+			public void Serialize(identifier1070 writer, object sizeCacheId)
+			{
+				if(identifier782!=null)
+				{
+					writer.WriteTag(1, identifier1048.LengthDelimited);
+					writer.WriteString(identifier782);
+				}
+			}
+			public void Deserialize(identifier1068 reader)
+			{
+				int fieldNumber;
+				identifier1048 tag;
+				while(reader.ReadHeader(out fieldNumber, out tag))
+				{
+					int field=fieldNumber;
+					switch(field)
+					{
+						case 1:
+							if(tag==identifier1048.LengthDelimited)identifier782=reader.ReadString();
+							else throw new identifier1063.identifier1064(1,"Message");
+							break;
+						default:
+							reader.Skip(fieldNumber,tag);
+							break;
+					}
+				}
+			}
+			public int CalculateSize(object sizeCacheId)
+			{
+				if(cachedSizeId==sizeCacheId)return cachedSize;
+				int size=0;
+				if(identifier782!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetStringSize(identifier782);
+				this.cachedSizeId=sizeCacheId;
+				this.cachedSize=size;
+				return size;
+			}
+		}
+		/// <summary>
+		/// Caller for method 533 with an empty request. The reply carries a single message string.
+		/// It follows the same one-shot rule as the other callers: a second CallAsync on one
+		/// instance throws.
+		/// </summary>
+		public abstract class identifier783<T>
+		{
+			public identifier114 Channel;
+			bool inUse;
+			Callback<T> onSuccess;
+			public abstract T Convert(identifier781 output);
+			public T Call()
+			{
+				return Convert(Channel.Call<identifier780,identifier781,PlayerIOError>(533,new identifier780()));
+			}
+			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
+			{
+				if(!inUse)
+				{
+					inUse=true;
+					this.onSuccess=onSuccess;
+					Channel.Call<identifier780,identifier781,PlayerIOError>(533,new identifier780(),success,onError);
+				}
+				else throw new System.Exception("Caller already in use");
+			}
+			void success(identifier781 output)
+			{
+				T returnValue=Convert(output);
+				if(onSuccess!=null)onSuccess.Invoke(returnValue);
+			}
+		}
+		public class identifier784 : identifier1044
+		{
+			private object cachedSizeId;
+			private int cachedSize;
+			private string machineId;
+			public string identifier785
+			{
+				get
+				{
+					return machineId;
+				}
+				set
+				{
+					machineId=value;
+				}
+			}
+			public void Serialize(identifier1070 writer, object sizeCacheId)
+			{
+				if(identifier785!=null)
+				{
+					writer.WriteTag(1, identifier1048.LengthDelimited);
+					writer.WriteString(identifier785);
+				}
+			}
+			public void Deserialize(identifier1068 reader)
+			{
+				int fieldNumber;
+				identifier1048 tag;
+				while(reader.ReadHeader(out fieldNumber, out tag))
+				{
+					int field=fieldNumber;
+					switch(field)
+					{
+						case 1:
+							if(tag==identifier1048.LengthDelimited)identifier785=reader.ReadString();
+							else throw new identifier1063.identifier1064(1,"MachineId");
+							break;
+						default:
+							reader.Skip(fieldNumber,tag);
+							break;
+					}
+				}
+			}
+			public int CalculateSize(object sizeCacheId)
+			{
+				if(cachedSizeId==sizeCacheId)return cachedSize;
+				int size=0;
+				if(identifier785!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetStringSize(identifier785);
+				this.cachedSizeId=sizeCacheId;
+				this.cachedSize=size;
+				return size;
+			}
+		}
+		/// <summary>
+		/// Repeated int field 1 is written unpacked, with one tag per element. Three ports produce
+		/// three tag+varint pairs.
+		/// </summary>
+		public class identifier786 : identifier1044
+		{
+			private object cachedSizeId;
+			private int cachedSize;
+			private System.Collections.Generic.List<int> listenPorts;
+			public System.Collections.Generic.List<int> identifier787
+			{
+				get
+				{
+					return listenPorts;
+				}
+				set
+				{
+					listenPorts=value;
+				}
+			}
+			public void Serialize(identifier1070 writer, object sizeCacheId)
+			{
+				// A null list and an empty list both serialize to nothing. After a round trip they
+				// come back as null, not as an empty list.
+				if(identifier787!=null&&identifier787.Count>0)
+				{
+					foreach(int element in identifier787)
+					{
+						writer.WriteTag(1, identifier1048.Varint);
+						writer.WriteInt32(element);
+					}
+				}
+			}
+			public void Deserialize(identifier1068 reader)
+			{
+				int fieldNumber;
+				identifier1048 tag;
+				while(reader.ReadHeader(out fieldNumber, out tag))
+				{
+					int field=fieldNumber;
+					switch(field)
+					{
+						case 1:
+							if(tag==identifier1048.Varint)
+							{
+								// The list is created lazily on the first element, so a reply with
+								// no ports leaves this property null.
+								if(identifier787==null)identifier787=new System.Collections.Generic.List<int>();
+								// Duplicate ports are kept in arrival order. Nothing deduplicates
+								// them.
+								identifier787.Add(reader.ReadInt32());
+							}
+							else throw new identifier1063.identifier1064(1,"ListenPorts");
+							break;
+						default:
+							reader.Skip(fieldNumber,tag);
+							break;
+					}
+				}
+			}
+			public int CalculateSize(object sizeCacheId)
+			{
+				if(cachedSizeId==sizeCacheId)return cachedSize;
+				int size=0;
+				if(identifier787!=null&&identifier787.Count>0)
+				{
+					foreach(int val in identifier787)
+						size+=identifier1069.GetTagSize(1)+identifier1069.GetInt32Size(val);
+				}
+				this.cachedSizeId=sizeCacheId;
+				this.cachedSize=size;
+				return size;
+			}
+		}
+		/// <summary>
+		/// Caller for method 540. It sends MachineId and receives the listen-port list. The port
+		/// list may be null when the reply has no entries.
+		/// </summary>
+		public abstract class identifier788<T>
+		{
+			public identifier114 Channel;
+			bool inUse;
+			Callback<T> onSuccess;
+			public string MachineId;
+			public abstract T Convert(identifier786 output);
+			public T Call()
+			{
+				return Convert(Channel.Call<identifier784,identifier786,PlayerIOError>(540,new identifier784{identifier785=MachineId}));
+			}
+			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
+			{
+				if(!inUse)
+				{
+					inUse=true;
+					this.onSuccess=onSuccess;
+					Channel.Call<identifier784,identifier786,PlayerIOError>(540,new identifier784{identifier785=MachineId},success,onError);
+				}
+				else throw new System.Exception("Caller already in use");
+			}
+			void success(identifier786 output)
+			{
+				T returnValue=Convert(output);
+				if(onSuccess!=null)onSuccess.Invoke(returnValue);
+			}
+		}
+		public class identifier789 : identifier1044
+		{
+			private object cachedSizeId;
+			private int cachedSize;
+			public void Serialize(identifier1070 writer, object sizeCacheId)
+			{
+			}
+			public void Deserialize(identifier1068 reader)
+			{
+				int fieldNumber;
+				identifier1048 tag;
+				while(reader.ReadHeader(out fieldNumber, out tag))
+				{
+					reader.Skip(fieldNumber, tag);
+				}
+			}
+			public int CalculateSize(object sizeCacheId)
+			{
+				if(cachedSizeId == sizeCacheId)return cachedSize;
+				int size=0;
+				
+				
+				this.cachedSizeId = sizeCacheId;
+				this.cachedSize=size;
+				return size;
+			}
+		}
+		/// <summary>
+		/// Reply for method 601: one profile in field 1, repeated profiles in field 2 and repeated
+		/// blocked strings in field 3.
+		/// </summary>
+		public class identifier790 : identifier1044
+		{
+			private object cachedSizeId;
+			private int cachedSize;
+			private identifier794 myProfile;
+			public identifier794 identifier791
+			{
+				get
+				{
+					return myProfile;
+				}
+				set
+				{
+					myProfile=value;
+				}
+			}
+			private System.Collections.Generic.List<identifier794> friends;
+			public System.Collections.Generic.List<identifier794> identifier792
+			{
+				get
+				{
+					return friends;
+				}
+				set
+				{
+					friends=value;
+				}
+			}
+			private System.Collections.Generic.List<string> blocked;
+			public System.Collections.Generic.List<string> identifier793
+			{
+				get
+				{
+					return blocked;
+				}
+				set
+				{
+					blocked=value;
+				}
+			}
+			public void Serialize(identifier1070 writer, object sizeCacheId)
+			{
+				if(identifier791!=null)
+				{
+					writer.WriteTag(1, identifier1048.LengthDelimited);
+					// Nested messages get the same sizeCacheId as the parent. This lets the writer
+					// reuse the child sizes computed by CalculateSize in the same pass.
+					writer.WriteMessage(identifier791,sizeCacheId);
+				}
+				if(identifier792!=null&&identifier792.Count>0)
+				{
+					foreach(identifier794 element in identifier792)
+					{
+						// Null entries in the lists are silently dropped. Serialize and
+						// CalculateSize both skip them, so the length stays consistent with the
+						// bytes written.
+						if(element!=null)
+						{
+							writer.WriteTag(2, identifier1048.LengthDelimited);
+							writer.WriteMessage(element,sizeCacheId);
+						}
+					}
+				}
+				if(identifier793!=null&&identifier793.Count>0)
+				{
+					foreach(string element in identifier793)
+					{
+						if(element!=null)
+						{
+							writer.WriteTag(3, identifier1048.LengthDelimited);
+							writer.WriteString(element);
+						}
+					}
+				}
+			}
+			public void Deserialize(identifier1068 reader)
+			{
+				int fieldNumber;
+				identifier1048 tag;
+				while(reader.ReadHeader(out fieldNumber, out tag))
+				{
+					int field=fieldNumber;
+					switch(field)
+					{
+						case 1:
+							// If field 1 appears more than once, the last occurrence replaces the
+							// earlier one rather than merging with it.
+							if(tag==identifier1048.LengthDelimited)identifier791=(identifier794)reader.ReadMessage(new identifier794());
+							else throw new identifier1063.identifier1064(1,"MyProfile");
+							break;
+						case 2:
+							if(tag==identifier1048.LengthDelimited)
+							{
+								if(identifier792==null)identifier792=new System.Collections.Generic.List<identifier794>();
+								identifier792.Add((identifier794)reader.ReadMessage(new identifier794()));
+							}
+							else throw new identifier1063.identifier1064(2,"Friends");
+							break;
+						case 3:
+							if(tag==identifier1048.LengthDelimited)
+							{
+								if(identifier793==null)identifier793=new System.Collections.Generic.List<string>();
+								identifier793.Add(reader.ReadString());
+							}
+							else throw new identifier1063.identifier1064(3,"Blocked");
+							break;
+						default:
+							reader.Skip(fieldNumber,tag);
+							break;
+					}
+				}
+			}
+			public int CalculateSize(object sizeCacheId)
+			{
+				if(cachedSizeId==sizeCacheId)return cachedSize;
+				int size=0;
+				// Child sizes are computed with the same cache id, which fills each child's cache
+				// for the later Serialize call.
+				if(identifier791!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetMessageSize(identifier791,sizeCacheId);
+				if(identifier792!=null&&identifier792.Count>0)
+				{
+					foreach(identifier794 element in identifier792)
+					{
+						if(element!=null)size+=identifier1069.GetTagSize(2)+identifier1069.GetMessageSize(element,sizeCacheId);
+					}
+				}
+				if(identifier793!=null&&identifier793.Count>0)
+				{
+					foreach(string element in identifier793)
+					{
+						if(element!=null)size+=identifier1069.GetTagSize(3)+identifier1069.GetStringSize(element);
+					}
+				}
+				this.cachedSizeId=sizeCacheId;
+				this.cachedSize=size;
+				return size;
+			}
+		}
+		/// <summary>
+		/// Profile message with five optional fields. Strings are sent only when non-null.
+		/// </summary>
+		public class identifier794 : identifier1044
+		{
+			private object cachedSizeId;
+			private int cachedSize;
+			private string userId;
+			public string identifier795
+			{
+				get
+				{
+					return userId;
+				}
+				set
+				{
+					userId=value;
+				}
+			}
+			private string displayName;
+			public string identifier796
+			{
+				get
+				{
+					return displayName;
+				}
+				set
+				{
+					displayName=value;
+				}
+			}
+			private string avatarUrl;
+			public string identifier797
+			{
+				get
+				{
+					return avatarUrl;
+				}
+				set
+				{
+					avatarUrl=value;
+				}
+			}
+			private long lastOnline;
+			public long identifier798
+			{
+				get
+				{
+					return lastOnline;
+				}
+				set
+				{
+					lastOnline=value;
+				}
+			}
+			private string countryCode;
+			public string identifier799
+			{
+				get
+				{
+					return countryCode;
+				}
+				set
+				{
+					countryCode=value;
+				}
+			}
+			public void Serialize(identifier1070 writer, object sizeCacheId)
+			{
+				if(identifier795!=null)
+				{
+					writer.WriteTag(1, identifier1048.LengthDelimited);
+					writer.WriteString(identifier795);
+				}
+				if(identifier796!=null)
+				{
+					writer.WriteTag(2, identifier1048.LengthDelimited);
+					writer.WriteString(identifier796);
+				}
+				if(identifier797!=null)
+				{
+					writer.WriteTag(3, identifier1048.LengthDelimited);
+					writer.WriteString(identifier797);
+				}
+				// A lastOnline of 0 is treated as absent and not sent. A received value of 0 and a
+				// missing field therefore read back the same.
+				if(identifier798!=0)
+				{
+					writer.WriteTag(4, identifier1048.Varint);
+					// Written as a plain varint with no zigzag encoding. Negative values take the
+					// full 10-byte varint length.
+					writer.WriteInt64(identifier798);
+				}
+				if(identifier799!=null)
+				{
+					writer.WriteTag(5, identifier1048.LengthDelimited);
+					writer.WriteString(identifier799);
+				}
+			}
+			public void Deserialize(identifier1068 reader)
+			{
+				int fieldNumber;
+				identifier1048 tag;
+				while(reader.ReadHeader(out fieldNumber, out tag))
+				{
+					int field=fieldNumber;
+					switch(field)
+					{
+						case 1:
+							if(tag==identifier1048.LengthDelimited)identifier795=reader.ReadString();
+							else throw new identifier1063.identifier1064(1,"UserId");
+							break;
+						case 2:
+							if(tag==identifier1048.LengthDelimited)identifier796=reader.ReadString();
+							else throw new identifier1063.identifier1064(2,"DisplayName");
+							break;
+						case 3:
+							if(tag==identifier1048.LengthDelimited)identifier797=reader.ReadString();
+							else throw new identifier1063.identifier1064(3,"AvatarUrl");
+							break;
+						case 4:
+							if(tag==identifier1048.Varint)identifier798=reader.ReadInt64();
+							else throw new identifier1063.identifier1064(4,"LastOnline");
+							break;
+						case 5:
+							if(tag==identifier1048.LengthDelimited)identifier799=reader.ReadString();
+							else throw new identifier1063.identifier1064(5,"CountryCode");
+							break;
+						default:
+							reader.Skip(fieldNumber,tag);
+							break;
+					}
+				}
+			}
+			public int CalculateSize(object sizeCacheId)
+			{
+				if(cachedSizeId==sizeCacheId)return cachedSize;
+				int size=0;
+				if(identifier795!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetStringSize(identifier795);
+				if(identifier796!=null)size+=identifier1069.GetTagSize(2)+identifier1069.GetStringSize(identifier796);
+				if(identifier797!=null)size+=identifier1069.GetTagSize(3)+identifier1069.GetStringSize(identifier797);
+				if(identifier798!=0)size+=identifier1069.GetTagSize(4)+identifier1069.GetInt64Size(identifier798);
+				if(identifier799!=null)size+=identifier1069.GetTagSize(5)+identifier1069.GetStringSize(identifier799);
+				this.cachedSizeId=sizeCacheId;
+				this.cachedSize=size;
+				return size;
+			}
+		}
+		/// <summary>
+		/// Caller for method 601 with an empty request. It returns the profile, friends and blocked
+		/// lists. It follows the same one-shot CallAsync rule as the other callers.
+		/// </summary>
+		public abstract class identifier800<T>
+		{
+			public identifier114 Channel;
+			bool inUse;
+			Callback<T> onSuccess;
+			public abstract T Convert(identifier790 output);
+			public T Call()
+			{
+				return Convert(Channel.Call<identifier789,identifier790,PlayerIOError>(601,new identifier789()));
+			}
+			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
+			{
+				if(!inUse)
+				{
+					inUse=true;
+					this.onSuccess=onSuccess;
+					Channel.Call<identifier789,identifier790,PlayerIOError>(601,new identifier789(),success,onError);
+				}
+				else throw new System.Exception("Caller already in use");
+			}
+			void success(identifier790 output)
+			{
+				T returnValue=Convert(output);
+				if(onSuccess!=null)onSuccess.Invoke(returnValue);
+			}
+		}
+		public class identifier801 : identifier1044
+		{
+			private object cachedSizeId;
+			private int cachedSize;
+			private System.Collections.Generic.List<string> userIds;
+			public System.Collections.Generic.List<string> identifier802
+			{
+				get
+				{
+					return userIds;
+				}
+				set
+				{
+					userIds=value;
+				}
+			}
+			public void Serialize(identifier1070 writer, object sizeCacheId)
+			{
+				// Null ids are skipped. An empty or null list sends an empty body, which the Unity
+				// channel pads to a single byte.
+				if(identifier802!=null&&identifier802.Count>0)
+				{
+					foreach(string element in identifier802)
+					{
+						if(element!=null)
+						{
+							writer.WriteTag(1, identifier1048.LengthDelimited);
+							writer.WriteString(element);
+						}
+					}
+				}
+			}
+			public void Deserialize(identifier1068 reader)
+			{
+				int fieldNumber;
+				identifier1048 tag;
+				while(reader.ReadHeader(out fieldNumber, out tag))
+				{
+					int field=fieldNumber;
+					switch(field)
+					{
+						case 1:
+							if(tag==identifier1048.LengthDelimited)
+							{
+								if(identifier802==null)identifier802=new System.Collections.Generic.List<string>();
+								identifier802.Add(reader.ReadString());
+							}
+							else throw new identifier1063.identifier1064(1,"UserIds");
+							break;
+						default:
+							reader.Skip(fieldNumber,tag);
+							break;
+					}
+				}
+			}
+			public int CalculateSize(object sizeCacheId)
+			{
+				if(cachedSizeId==sizeCacheId)return cachedSize;
+				int size=0;
+				if(identifier802!=null&&identifier802.Count>0)
+				{
+					foreach(string element in identifier802)
+					{
+						if(element!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetStringSize(element);
+					}
+				}
+				this.cachedSizeId=sizeCacheId;
+				this.cachedSize=size;
+				return size;
+			}
+		}
+		public class identifier803 : identifier1044
+		{
+			private object cachedSizeId;
+			private int cachedSize;
+			private System.Collections.Generic.List<identifier794> profiles;
+			public System.Collections.Generic.List<identifier794> identifier804
+			{
+				get
+				{
+					return profiles;
+				}
+				set
+				{
+					profiles=value;
+				}
+			}
+			public void Serialize(identifier1070 writer, object sizeCacheId)
+			{
+				if(identifier804!=null&&identifier804.Count>0)
+				{
+					foreach(identifier794 element in identifier804)
+					{
+						if(element!=null)
+						{
+							writer.WriteTag(1, identifier1048.LengthDelimited);
+							writer.WriteMessage(element,sizeCacheId);
+						}
+					}
+				}
+			}
+			public void Deserialize(identifier1068 reader)
+			{
+				int fieldNumber;
+				identifier1048 tag;
+				while(reader.ReadHeader(out fieldNumber, out tag))
+				{
+					int field=fieldNumber;
+					switch(field)
+					{
+						case 1:
+							if(tag==identifier1048.LengthDelimited)
+							{
+								if(identifier804==null)identifier804=new System.Collections.Generic.List<identifier794>();
+								identifier804.Add((identifier794)reader.ReadMessage(new identifier794()));
+							}
+							else throw new identifier1063.identifier1064(1,"Profiles");
+							break;
+						default:
+							reader.Skip(fieldNumber,tag);
+							break;
+					}
+				}
+			}
+			public int CalculateSize(object sizeCacheId)
+			{
+				if(cachedSizeId==sizeCacheId)return cachedSize;
+				int size=0;
+				if(identifier804!=null&&identifier804.Count>0)
+				{
+					foreach(identifier794 element in identifier804)
+					{
+						if(element!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetMessageSize(element,sizeCacheId);
+					}
+				}
+				this.cachedSizeId=sizeCacheId;
+				this.cachedSize=size;
+				return size;
+			}
+		}
+		/// <summary>
+		/// Caller for method 604. UserIds is passed by reference into the request, so changing the
+		/// list before sending changes what gets sent. Profiles come back in server order, and the
+		/// profile list may be null.
+		/// </summary>
+		public abstract class identifier805<T>
+		{
+			public identifier114 Channel;
+			bool inUse;
+			Callback<T> onSuccess;
+			public System.Collections.Generic.List<string> UserIds;
+			public abstract T Convert(identifier803 output);
+			public T Call()
+			{
+				return Convert(Channel.Call<identifier801,identifier803,PlayerIOError>(604,new identifier801{identifier802=UserIds}));
+			}
+			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
+			{
+				if(!inUse)
+				{
+					inUse=true;
+					this.onSuccess=onSuccess;
+					Channel.Call<identifier801,identifier803,PlayerIOError>(604,new identifier801{identifier802=UserIds},success,onError);
+				}
+				else throw new System.Exception("Caller already in use");
+			}
+			void success(identifier803 output)
+			{
+				T returnValue=Convert(output);
+				if(onSuccess!=null)onSuccess.Invoke(returnValue);
+			}
+		}
+	}
+}

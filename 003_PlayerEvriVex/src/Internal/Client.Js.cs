@@ -1,0 +1,115 @@
+using System.Collections;
+using System.IO;
+using System.Collections.Generic;
+using UnityEngine;
+using PlayerEvriVex;
+
+namespace PlayerEvriVex.Internal
+{
+
+ 	public abstract partial class identifier114
+	{
+		/// <summary>
+		/// Unity channel. Each request is a coroutine queued onto identifier49. The player token
+		/// travels in the headers dictionary and is refreshed from every response header that
+		/// carries one.
+		/// </summary>
+		public class identifier806 : identifier114
+		{
+			private Dictionary<string,string> headers=new Dictionary<string,string>();
+			public identifier806(string endpointUrl)
+			{
+				this.identifier116=endpointUrl;
+				headers["host"]="api.playerio.com";
+			}
+			public override string identifier115
+			{
+				get
+				{
+					// This throws KeyNotFoundException until a token has been set or received,
+					// because the constructor adds only the host header.
+					return headers["playertoken"];
+				}
+				set
+				{
+					headers["playertoken"]=value;
+				}
+			}
+			WWW getRequest<A>(int method,identifier1044 args)
+			{
+				try
+				{
+					byte[] bytes=identifier1071.Serialize(args);
+					// An empty body is replaced by one zero byte. This likely forces WWW to issue
+					// a POST instead of a GET; an empty array would not.
+					return new WWW(identifier116+"/"+method,bytes.Length>0?bytes:new byte[1],headers);
+				}
+				catch(System.Exception e)
+				{
+					Debug.LogError(e.ToString());
+					// The exception is logged and rethrown, so it propagates out of the coroutine
+					// before any request is made.
+					throw;
+				}
+			}
+			public override O Call<A,O,E>(int method,A args)
+			{
+				throw new PlayerIOError(ErrorCode.GeneralError,"Synchronous calls are not support with Unity3D, because they would stall the entire unity runtime");
+			}
+			public override void Call<A,O,E>(int method,A args,Callback<O> success,Callback<E> error)
+			{
+				identifier49.Enqueue(call<A,O,E>(method,args,success,error));
+			}
+			/// <summary>
+			/// Failures are reported through the error callback. If no error callback is given,
+			/// they are only logged. An exception thrown inside success or error is caught and
+			/// logged here, not rethrown.
+			/// </summary>
+			IEnumerator call<A,O,E>(int method,A args,Callback<O> success,Callback<E> error)where O:identifier1044,new()where A:identifier1044,new()where E:System.Exception
+			{
+				WWW www=getRequest<A>(method,args);
+				yield return www;
+				try
+				{
+					if(www.error==null)
+					{
+						using(MemoryStream responseStream=new MemoryStream(www.bytes))
+						{
+							if(readHeader(responseStream))
+							{
+								if(success!=null)success(identifier1071.Deserialize<O>(responseStream));
+							}
+							else if(error!=null)error(identifier114.GetError<E>(responseStream));
+						}	
+					}
+					else if(error!=null)error(new PlayerIOError(ErrorCode.NetworkIssue,www.error)as E);
+					else Debug.LogError(new PlayerIOError(ErrorCode.GeneralError,www.error));
+				}
+				catch(System.Exception e)
+				{
+					Debug.LogError(e.ToString());
+				}
+			}
+			/// <summary>
+			/// Response layout: a byte of 1 means a token follows as a 16-bit big-endian length
+			/// plus UTF-8 bytes. For example 0x00 0x05 means five bytes. Then a status byte of 1
+			/// means success. A stream that ends early reads -1, which counts as false.
+			/// </summary>
+			bool readHeader(Stream responseStream)
+			{
+				bool playerTokenExists=responseStream.ReadByte()==1;
+				if(playerTokenExists)
+				{
+					ushort length=(ushort)(responseStream.ReadByte()<<8|responseStream.ReadByte());
+					byte[] buffer=new byte[length];
+					// A single Read may return fewer bytes than requested. The return value is not
+					// checked, so a short read leaves trailing zero bytes in the token.
+					responseStream.Read(buffer, 0, buffer.Length);
+					identifier115=System.Text.Encoding.UTF8.GetString(buffer, 0, buffer.Length);
+				}
+				
+				return responseStream.ReadByte()==1;
+			}
+		}
+  }
+}

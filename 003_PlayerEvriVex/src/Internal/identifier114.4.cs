@@ -1,0 +1,1411 @@
+using System;
+using System.Collections.Generic;
+using System.IO.Compression;
+using System.Net.Sockets;
+using System.Text;
+using PlayerEvriVex.Internal;
+using UnityEngine;
+
+namespace PlayerEvriVex.Internal {
+public abstract partial class identifier114 {
+    public partial class identifier405 : identifier1044 {
+        
+        /// <summary>
+        /// This response carries no fields, so nothing is written and the encoded body is empty.
+        /// </summary>
+        public void Serialize(identifier1070 writer, object sizeCacheId) {
+        }
+        
+        /// <summary>
+        /// Every incoming field is skipped, so a reply that carries fields still decodes without
+        /// error and those values are dropped.
+        /// </summary>
+        public void Deserialize(identifier1068 reader) {
+            int fieldNumber;
+            identifier1048 wireType;
+            while ((reader.ReadHeader(out fieldNumber, out wireType) == true)) {
+                reader.Skip(fieldNumber, wireType);
+            }
+        }
+        
+        /// <summary>
+        /// The size is always 0, but it is still cached against the token so it behaves like the
+        /// other messages.
+        /// </summary>
+        public int CalculateSize(object sizeCacheId) {
+            // The cache is keyed on the reference identity of sizeCacheId. One token is shared
+            // across a whole encoding pass, so each nested message is sized once. A new token must
+            // be used after any field changes, or a stale size is returned.
+            if ((this.cachedSizeId == sizeCacheId)) {
+                return this.cachedSize;
+            }
+            int size = 0;
+            this.cachedSizeId = sizeCacheId;
+            this.cachedSize = size;
+            return size;
+        }
+    }
+
+    /// <summary>
+    /// Sends the partner identifier as request 203. The reply has no content, so success only
+    /// signals completion.
+    /// </summary>
+    public class identifier406 {
+        public identifier114 Channel;
+        private bool inUse;
+        private Callback onSuccess;
+        public string PartnerId;
+        
+        /// <summary>
+        /// Blocks until the channel returns. Errors come back as PlayerIOError through the
+        /// channel's own error path, not through a callback.
+        /// </summary>
+        public void Call() {
+            // PartnerId is read when the call is made. A null value leaves field 1 out of the
+            // request entirely.
+            this.Channel.Call<identifier114.identifier403, identifier114.identifier405, PlayerIOError>(203, new identifier114.identifier403 {
+                        identifier404 = this.PartnerId});
+        }
+        
+        /// <summary>
+        /// An instance accepts one asynchronous call. inUse is set here and is not cleared anywhere
+        /// in this class, so a second CallAsync on the same instance throws, even after the first
+        /// call has finished.
+        /// </summary>
+        public void CallAsync(Callback onSuccess, Callback<PlayerIOError> onError) {
+            if ((this.inUse == false)) {
+                this.inUse = true;
+                // The callback is stored before the request goes out, because success may run as
+                // soon as the channel answers.
+                this.onSuccess = onSuccess;
+                this.Channel.Call<identifier114.identifier403, identifier114.identifier405, PlayerIOError>(203, new identifier114.identifier403 {
+                            identifier404 = this.PartnerId}, new Callback<identifier114.identifier405>(this.success), onError);
+                return;
+            }
+            throw new System.Exception("Caller already in use");
+        }
+        
+        /// <summary>
+        /// A null onSuccess is allowed. The reply is still consumed and nothing is reported.
+        /// </summary>
+        private void success(identifier114.identifier405 output) {
+            if ((this.onSuccess != null)) {
+                this.onSuccess();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Request for request 213. It carries only an optional version string as field 1.
+    /// </summary>
+    public class identifier407 : identifier1044 {
+        private object cachedSizeId;
+        private int cachedSize;
+        private System.String lastVersion;
+        
+        public System.String identifier408 {
+            get {
+                return this.lastVersion;
+            }
+            set {
+                this.lastVersion = value;
+            }
+        }
+        
+        /// <summary>
+        /// The field is written only when it is non-null. A null value and an absent field look the
+        /// same on the wire, but an empty string is still sent.
+        /// </summary>
+        public void Serialize(identifier1070 writer, object sizeCacheId) {
+            if ((this.identifier408 != null)) {
+                // Serialize and CalculateSize must test the same conditions in the same order.
+                // Otherwise the length prefix written for an enclosing message will not match the
+                // bytes that follow.
+                writer.WriteTag(1, identifier1048.LengthDelimited);
+                writer.WriteString(this.identifier408);
+            }
+        }
+        
+        /// <summary>
+        /// Deserialize assigns into the existing instance and never clears it first. Reading into a
+        /// reused object keeps any fields the new data does not contain.
+        /// </summary>
+        public void Deserialize(identifier1068 reader) {
+            int fieldNumber;
+            identifier1048 wireType;
+            while ((reader.ReadHeader(out fieldNumber, out wireType) == true)) {
+                int num;
+                num = fieldNumber;
+                if ((num == 1)) {
+                    // A known field number with the wrong wire type is treated as corrupt input
+                    // and throws with the field number and name. Unknown field numbers are skipped
+                    // instead.
+                    if ((wireType == identifier1048.LengthDelimited)) {
+                        this.identifier408 = reader.ReadString();
+                    }
+                    else {
+                        throw new identifier1063.identifier1064(1, "LastVersion");
+                    }
+                }
+                else {
+                    reader.Skip(fieldNumber, wireType);
+                }
+            }
+        }
+        
+        /// <summary>
+        /// If tags and lengths each fit in one byte, a three-byte string in field 1 adds 1 + 1 + 3
+        /// = 5 bytes.
+        /// </summary>
+        public int CalculateSize(object sizeCacheId) {
+            if ((this.cachedSizeId == sizeCacheId)) {
+                return this.cachedSize;
+            }
+            int size = 0;
+            if ((this.identifier408 != null)) {
+                size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(this.identifier408)));
+            }
+            this.cachedSizeId = sizeCacheId;
+            this.cachedSize = size;
+            return size;
+        }
+    }
+
+    /// <summary>
+    /// Reply to request 213. Field 1 is a version string and field 2 repeats once per endpoint
+    /// entry.
+    /// </summary>
+    public class identifier409 : identifier1044 {
+        private object cachedSizeId;
+        private int cachedSize;
+        private System.String version;
+        private System.Collections.Generic.List<identifier114.identifier412> endpoints;
+        
+        public System.String identifier410 {
+            get {
+                return this.version;
+            }
+            set {
+                this.version = value;
+            }
+        }
+        
+        public System.Collections.Generic.List<identifier114.identifier412> identifier411 {
+            get {
+                return this.endpoints;
+            }
+            set {
+                this.endpoints = value;
+            }
+        }
+        
+        public void Serialize(identifier1070 writer, object sizeCacheId) {
+            if ((this.identifier410 != null)) {
+                writer.WriteTag(1, identifier1048.LengthDelimited);
+                writer.WriteString(this.identifier410);
+            }
+            // A null list and an empty list both produce no bytes. After decoding, that property
+            // is therefore null, not an empty list.
+            if (((this.identifier411 != null) 
+                        && (0 < this.identifier411.Count))) {
+                System.Collections.Generic.List<identifier114.identifier412> list;
+                list = this.identifier411;
+                int listSize;
+                listSize = list.Count;
+                int i;
+                i = 0;
+                while ((i < listSize)) {
+                    identifier114.identifier412 elem;
+                    elem = list[i];
+                    // Null elements are skipped here and in CalculateSize alike. They never reach
+                    // the wire, so a decoded list can be shorter than the list that was sent, and
+                    // later indices shift.
+                    if ((elem != null)) {
+                        writer.WriteTag(2, identifier1048.LengthDelimited);
+                        // Each element is written as its own tagged, length-delimited record, not
+                        // as one packed block. The reader therefore appends one element per
+                        // occurrence of tag 2.
+                        writer.WriteMessage(elem, sizeCacheId);
+                    }
+                    i = (i + 1);
+                }
+            }
+        }
+        
+        /// <summary>
+        /// A string field seen more than once keeps the last value read.
+        /// </summary>
+        public void Deserialize(identifier1068 reader) {
+            int fieldNumber;
+            identifier1048 wireType;
+            while ((reader.ReadHeader(out fieldNumber, out wireType) == true)) {
+                int num;
+                num = fieldNumber;
+                if ((num == 1)) {
+                    if ((wireType == identifier1048.LengthDelimited)) {
+                        this.identifier410 = reader.ReadString();
+                    }
+                    else {
+                        throw new identifier1063.identifier1064(1, "Version");
+                    }
+                }
+                else {
+                    if ((num == 2)) {
+                        if ((wireType == identifier1048.LengthDelimited)) {
+                            // The list is created only when the first element arrives. A reply
+                            // with no endpoints leaves this property null.
+                            if ((this.identifier411 == null)) {
+                                this.identifier411 = new System.Collections.Generic.List<identifier114.identifier412>();
+                            }
+                            // Occurrences are appended in wire order, so element order matches the
+                            // order the sender wrote them.
+                            this.identifier411.Add(reader.ReadMessage<identifier114.identifier412>(new identifier114.identifier412()));
+                        }
+                        else {
+                            throw new identifier1063.identifier1064(2, "Endpoints");
+                        }
+                    }
+                    else {
+                        reader.Skip(fieldNumber, wireType);
+                    }
+                }
+            }
+        }
+        
+        /// <summary>
+        /// The element sizes use the same token as this message, so each element's cached size is
+        /// reused when Serialize writes its length prefix.
+        /// </summary>
+        public int CalculateSize(object sizeCacheId) {
+            if ((this.cachedSizeId == sizeCacheId)) {
+                return this.cachedSize;
+            }
+            int size;
+            size = 0;
+            if ((this.identifier410 != null)) {
+                size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(this.identifier410)));
+            }
+            if (((this.identifier411 != null) 
+                        && (0 < this.identifier411.Count))) {
+                System.Collections.Generic.List<identifier114.identifier412> list;
+                list = this.identifier411;
+                int listSize;
+                listSize = list.Count;
+                int i;
+                i = 0;
+                while ((i < listSize)) {
+                    identifier114.identifier412 elem;
+                    elem = list[i];
+                    if ((elem != null)) {
+                        size = (size + (identifier1069.GetTagSize(2) + identifier1069.GetMessageSize(elem, sizeCacheId)));
+                    }
+                    i = (i + 1);
+                }
+            }
+            this.cachedSizeId = sizeCacheId;
+            this.cachedSize = size;
+            return size;
+        }
+    }
+
+    /// <summary>
+    /// One endpoint entry with two strings, a repeated configuration list and a flag. It is used in
+    /// the 213 reply, the 216 request and the 216 reply.
+    /// </summary>
+    public class identifier412 : identifier1044 {
+        private object cachedSizeId;
+        private int cachedSize;
+        private System.String type;
+        private System.String identifier;
+        private System.Collections.Generic.List<identifier114.identifier126> configuration;
+        private bool enabled;
+        
+        public System.String identifier413 {
+            get {
+                return this.type;
+            }
+            set {
+                this.type = value;
+            }
+        }
+        
+        public System.String identifier414 {
+            get {
+                return this.identifier;
+            }
+            set {
+                this.identifier = value;
+            }
+        }
+        
+        public System.Collections.Generic.List<identifier114.identifier126> identifier415 {
+            get {
+                return this.configuration;
+            }
+            set {
+                this.configuration = value;
+            }
+        }
+        
+        public bool identifier416 {
+            get {
+                return this.enabled;
+            }
+            set {
+                this.enabled = value;
+            }
+        }
+        
+        /// <summary>
+        /// Fields are written in ascending field-number order. The reader accepts them in any
+        /// order.
+        /// </summary>
+        public void Serialize(identifier1070 writer, object sizeCacheId) {
+            if ((this.identifier413 != null)) {
+                writer.WriteTag(1, identifier1048.LengthDelimited);
+                writer.WriteString(this.identifier413);
+            }
+            if ((this.identifier414 != null)) {
+                writer.WriteTag(2, identifier1048.LengthDelimited);
+                writer.WriteString(this.identifier414);
+            }
+            if (((this.identifier415 != null) 
+                        && (0 < this.identifier415.Count))) {
+                System.Collections.Generic.List<identifier114.identifier126> list;
+                list = this.identifier415;
+                int listSize;
+                listSize = list.Count;
+                int i;
+                i = 0;
+                while ((i < listSize)) {
+                    identifier114.identifier126 elem;
+                    elem = list[i];
+                    if ((elem != null)) {
+                        writer.WriteTag(3, identifier1048.LengthDelimited);
+                        writer.WriteMessage(elem, sizeCacheId);
+                    }
+                    i = (i + 1);
+                }
+            }
+            // The flag is written only when true. false is the default on both sides, so leaving
+            // it out decodes to false.
+            if ((this.identifier416 == true)) {
+                writer.WriteTag(4, identifier1048.Varint);
+                // For field 4 as a varint, the tag normally fits in one byte and a bool in one
+                // more, so a true flag adds 2 bytes.
+                writer.WriteBool(this.identifier416);
+            }
+        }
+        
+        /// <summary>
+        /// enabled is assigned only when field 4 is present. On a reused instance, an earlier true
+        /// survives a message that leaves the field out.
+        /// </summary>
+        public void Deserialize(identifier1068 reader) {
+            int fieldNumber;
+            identifier1048 wireType;
+            while ((reader.ReadHeader(out fieldNumber, out wireType) == true)) {
+                int num;
+                num = fieldNumber;
+                if ((num == 1)) {
+                    if ((wireType == identifier1048.LengthDelimited)) {
+                        this.identifier413 = reader.ReadString();
+                    }
+                    else {
+                        throw new identifier1063.identifier1064(1, "Type");
+                    }
+                }
+                else {
+                    if ((num == 2)) {
+                        if ((wireType == identifier1048.LengthDelimited)) {
+                            this.identifier414 = reader.ReadString();
+                        }
+                        else {
+                            throw new identifier1063.identifier1064(2, "Identifier");
+                        }
+                    }
+                    else {
+                        // Configuration entries repeat under tag 3, one length-delimited record
+                        // each, and are appended in arrival order.
+                        if ((num == 3)) {
+                            if ((wireType == identifier1048.LengthDelimited)) {
+                                if ((this.identifier415 == null)) {
+                                    this.identifier415 = new System.Collections.Generic.List<identifier114.identifier126>();
+                                }
+                                this.identifier415.Add(reader.ReadMessage<identifier114.identifier126>(new identifier114.identifier126()));
+                            }
+                            else {
+                                throw new identifier1063.identifier1064(3, "Configuration");
+                            }
+                        }
+                        else {
+                            if ((num == 4)) {
+                                if ((wireType == identifier1048.Varint)) {
+                                    this.identifier416 = reader.ReadBool();
+                                }
+                                else {
+                                    throw new identifier1063.identifier1064(4, "Enabled");
+                                }
+                            }
+                            else {
+                                reader.Skip(fieldNumber, wireType);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+        
+        /// <summary>
+        /// The checks mirror Serialize step for step, including skipping null configuration entries
+        /// and counting the flag only when it is true.
+        /// </summary>
+        public int CalculateSize(object sizeCacheId) {
+            if ((this.cachedSizeId == sizeCacheId)) {
+                return this.cachedSize;
+            }
+            int size;
+            size = 0;
+            if ((this.identifier413 != null)) {
+                size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(this.identifier413)));
+            }
+            if ((this.identifier414 != null)) {
+                size = (size + (identifier1069.GetTagSize(2) + identifier1069.GetStringSize(this.identifier414)));
+            }
+            if (((this.identifier415 != null) 
+                        && (0 < this.identifier415.Count))) {
+                System.Collections.Generic.List<identifier114.identifier126> list;
+                list = this.identifier415;
+                int listSize;
+                listSize = list.Count;
+                int i;
+                i = 0;
+                while ((i < listSize)) {
+                    identifier114.identifier126 elem;
+                    elem = list[i];
+                    if ((elem != null)) {
+                        size = (size + (identifier1069.GetTagSize(3) + identifier1069.GetMessageSize(elem, sizeCacheId)));
+                    }
+                    i = (i + 1);
+                }
+            }
+            // A false flag contributes 0 bytes, matching the fact that Serialize writes nothing
+            // for it.
+            if ((this.identifier416 == true)) {
+                size = (size + (identifier1069.GetTagSize(4) + identifier1069.GetBoolSize(this.identifier416)));
+            }
+            this.cachedSizeId = sizeCacheId;
+            this.cachedSize = size;
+            return size;
+        }
+    }
+
+    /// <summary>
+    /// Base for callers of request 213. A subclass supplies Convert to turn the raw reply into T.
+    /// </summary>
+    public abstract class identifier417<T> {
+        public identifier114 Channel;
+        private bool inUse;
+        private Callback<T> onSuccess;
+        public string LastVersion;
+        
+        /// <summary>
+        /// Convert runs on the reply in both the blocking and the asynchronous path. Any exception
+        /// it throws reaches the caller or escapes the success handler.
+        /// </summary>
+        public abstract T Convert(identifier114.identifier409 output);
+        
+        /// <summary>
+        /// The request is built from LastVersion when Call runs. A null version sends an empty
+        /// request body.
+        /// </summary>
+        public T Call() {
+            return this.Convert(this.Channel.Call<identifier114.identifier407, identifier114.identifier409, PlayerIOError>(213, new identifier114.identifier407 {
+                            identifier408 = this.LastVersion}));
+        }
+        
+        /// <summary>
+        /// This follows the same single-use rule as the other callers. The flag is never reset
+        /// here, so reuse throws.
+        /// </summary>
+        public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
+            if ((this.inUse == false)) {
+                this.inUse = true;
+                this.onSuccess = onSuccess;
+                this.Channel.Call<identifier114.identifier407, identifier114.identifier409, PlayerIOError>(213, new identifier114.identifier407 {
+                            identifier408 = this.LastVersion}, new Callback<identifier114.identifier409>(this.success), onError);
+                return;
+            }
+            throw new System.Exception("Caller already in use");
+        }
+        
+        /// <summary>
+        /// Convert runs before the null check on onSuccess, so it executes even when no callback
+        /// was given.
+        /// </summary>
+        private void success(identifier114.identifier409 output) {
+            T convertedOutput;
+            convertedOutput = this.Convert(output);
+            if ((this.onSuccess != null)) {
+                this.onSuccess(convertedOutput);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Request for request 216. It has an optional version string and a repeated list of endpoint
+    /// entries.
+    /// </summary>
+    public class identifier418 : identifier1044 {
+        private object cachedSizeId;
+        private int cachedSize;
+        private System.String lastVersion;
+        private System.Collections.Generic.List<identifier114.identifier412> endpoints;
+        
+        public System.String identifier419 {
+            get {
+                return this.lastVersion;
+            }
+            set {
+                this.lastVersion = value;
+            }
+        }
+        
+        public System.Collections.Generic.List<identifier114.identifier412> identifier420 {
+            get {
+                return this.endpoints;
+            }
+            set {
+                this.endpoints = value;
+            }
+        }
+        
+        public void Serialize(identifier1070 writer, object sizeCacheId) {
+            if ((this.identifier419 != null)) {
+                writer.WriteTag(1, identifier1048.LengthDelimited);
+                writer.WriteString(this.identifier419);
+            }
+            // Null entries in the caller's list are dropped silently. Empty or null lists send
+            // nothing for field 2.
+            if (((this.identifier420 != null) 
+                        && (0 < this.identifier420.Count))) {
+                System.Collections.Generic.List<identifier114.identifier412> list;
+                list = this.identifier420;
+                int listSize;
+                listSize = list.Count;
+                int i;
+                i = 0;
+                while ((i < listSize)) {
+                    identifier114.identifier412 elem;
+                    elem = list[i];
+                    if ((elem != null)) {
+                        writer.WriteTag(2, identifier1048.LengthDelimited);
+                        writer.WriteMessage(elem, sizeCacheId);
+                    }
+                    i = (i + 1);
+                }
+            }
+        }
+        
+        /// <summary>
+        /// As with the other messages, repeated entries append to whatever list is already present.
+        /// </summary>
+        public void Deserialize(identifier1068 reader) {
+            int fieldNumber;
+            identifier1048 wireType;
+            while ((reader.ReadHeader(out fieldNumber, out wireType) == true)) {
+                int num;
+                num = fieldNumber;
+                if ((num == 1)) {
+                    if ((wireType == identifier1048.LengthDelimited)) {
+                        this.identifier419 = reader.ReadString();
+                    }
+                    else {
+                        throw new identifier1063.identifier1064(1, "LastVersion");
+                    }
+                }
+                else {
+                    if ((num == 2)) {
+                        if ((wireType == identifier1048.LengthDelimited)) {
+                            if ((this.identifier420 == null)) {
+                                this.identifier420 = new System.Collections.Generic.List<identifier114.identifier412>();
+                            }
+                            this.identifier420.Add(reader.ReadMessage<identifier114.identifier412>(new identifier114.identifier412()));
+                        }
+                        else {
+                            throw new identifier1063.identifier1064(2, "Endpoints");
+                        }
+                    }
+                    else {
+                        reader.Skip(fieldNumber, wireType);
+                    }
+                }
+            }
+        }
+        
+        /// <summary>
+        /// The size of each entry comes from the entry's own cache under the same token, so
+        /// changing an entry after sizing needs a fresh token.
+        /// </summary>
+        public int CalculateSize(object sizeCacheId) {
+            if ((this.cachedSizeId == sizeCacheId)) {
+                return this.cachedSize;
+            }
+            int size;
+            size = 0;
+            if ((this.identifier419 != null)) {
+                size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(this.identifier419)));
+            }
+            if (((this.identifier420 != null) 
+                        && (0 < this.identifier420.Count))) {
+                System.Collections.Generic.List<identifier114.identifier412> list;
+                list = this.identifier420;
+                int listSize;
+                listSize = list.Count;
+                int i;
+                i = 0;
+                while ((i < listSize)) {
+                    identifier114.identifier412 elem;
+                    elem = list[i];
+                    if ((elem != null)) {
+                        size = (size + (identifier1069.GetTagSize(2) + identifier1069.GetMessageSize(elem, sizeCacheId)));
+                    }
+                    i = (i + 1);
+                }
+            }
+            this.cachedSizeId = sizeCacheId;
+            this.cachedSize = size;
+            return size;
+        }
+    }
+
+    /// <summary>
+    /// Reply to request 216. It has the same layout and field numbers as the 213 reply, but it is a
+    /// separate type.
+    /// </summary>
+    public class identifier421 : identifier1044 {
+        private object cachedSizeId;
+        private int cachedSize;
+        private System.String version;
+        private System.Collections.Generic.List<identifier114.identifier412> endpoints;
+        
+        public System.String identifier422 {
+            get {
+                return this.version;
+            }
+            set {
+                this.version = value;
+            }
+        }
+        
+        public System.Collections.Generic.List<identifier114.identifier412> identifier423 {
+            get {
+                return this.endpoints;
+            }
+            set {
+                this.endpoints = value;
+            }
+        }
+        
+        public void Serialize(identifier1070 writer, object sizeCacheId) {
+            if ((this.identifier422 != null)) {
+                writer.WriteTag(1, identifier1048.LengthDelimited);
+                writer.WriteString(this.identifier422);
+            }
+            // Element handling matches the other endpoint lists: tag 2 per entry, nulls skipped,
+            // nothing written for an empty list.
+            if (((this.identifier423 != null) 
+                        && (0 < this.identifier423.Count))) {
+                System.Collections.Generic.List<identifier114.identifier412> list;
+                list = this.identifier423;
+                int listSize;
+                listSize = list.Count;
+                int i;
+                i = 0;
+                while ((i < listSize)) {
+                    identifier114.identifier412 elem;
+                    elem = list[i];
+                    if ((elem != null)) {
+                        writer.WriteTag(2, identifier1048.LengthDelimited);
+                        writer.WriteMessage(elem, sizeCacheId);
+                    }
+                    i = (i + 1);
+                }
+            }
+        }
+        
+        /// <summary>
+        /// Unknown fields are skipped, so extra fields added by the sender do not break decoding.
+        /// </summary>
+        public void Deserialize(identifier1068 reader) {
+            int fieldNumber;
+            identifier1048 wireType;
+            while ((reader.ReadHeader(out fieldNumber, out wireType) == true)) {
+                int num;
+                num = fieldNumber;
+                if ((num == 1)) {
+                    if ((wireType == identifier1048.LengthDelimited)) {
+                        this.identifier422 = reader.ReadString();
+                    }
+                    else {
+                        throw new identifier1063.identifier1064(1, "Version");
+                    }
+                }
+                else {
+                    if ((num == 2)) {
+                        if ((wireType == identifier1048.LengthDelimited)) {
+                            if ((this.identifier423 == null)) {
+                                this.identifier423 = new System.Collections.Generic.List<identifier114.identifier412>();
+                            }
+                            this.identifier423.Add(reader.ReadMessage<identifier114.identifier412>(new identifier114.identifier412()));
+                        }
+                        else {
+                            throw new identifier1063.identifier1064(2, "Endpoints");
+                        }
+                    }
+                    else {
+                        reader.Skip(fieldNumber, wireType);
+                    }
+                }
+            }
+        }
+        
+        public int CalculateSize(object sizeCacheId) {
+            if ((this.cachedSizeId == sizeCacheId)) {
+                return this.cachedSize;
+            }
+            int size;
+            size = 0;
+            if ((this.identifier422 != null)) {
+                size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(this.identifier422)));
+            }
+            if (((this.identifier423 != null) 
+                        && (0 < this.identifier423.Count))) {
+                System.Collections.Generic.List<identifier114.identifier412> list;
+                list = this.identifier423;
+                int listSize;
+                listSize = list.Count;
+                int i;
+                i = 0;
+                while ((i < listSize)) {
+                    identifier114.identifier412 elem;
+                    elem = list[i];
+                    if ((elem != null)) {
+                        size = (size + (identifier1069.GetTagSize(2) + identifier1069.GetMessageSize(elem, sizeCacheId)));
+                    }
+                    i = (i + 1);
+                }
+            }
+            this.cachedSizeId = sizeCacheId;
+            this.cachedSize = size;
+            return size;
+        }
+    }
+
+    /// <summary>
+    /// Base for callers of request 216, pairing the 216 request with its reply. A subclass supplies
+    /// Convert.
+    /// </summary>
+    public abstract class identifier424<T> {
+        public identifier114 Channel;
+        private bool inUse;
+        private Callback<T> onSuccess;
+        public string LastVersion;
+        /// <summary>
+        /// This list is assigned into the request by reference, not copied. Its contents are read
+        /// only when the request is encoded.
+        /// </summary>
+        public System.Collections.Generic.List<identifier114.identifier412> Endpoints;
+        
+        public abstract T Convert(identifier114.identifier421 output);
+        
+        /// <summary>
+        /// LastVersion and Endpoints are both read at call time. Set them before calling.
+        /// </summary>
+        public T Call() {
+            return this.Convert(this.Channel.Call<identifier114.identifier418, identifier114.identifier421, PlayerIOError>(216, new identifier114.identifier418 {
+                            identifier419 = this.LastVersion, 
+                            identifier420 = this.Endpoints}));
+        }
+        
+        /// <summary>
+        /// One asynchronous call per instance. A second call throws because inUse stays set.
+        /// </summary>
+        public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
+            if ((this.inUse == false)) {
+                this.inUse = true;
+                this.onSuccess = onSuccess;
+                this.Channel.Call<identifier114.identifier418, identifier114.identifier421, PlayerIOError>(216, new identifier114.identifier418 {
+                            identifier419 = this.LastVersion, 
+                            identifier420 = this.Endpoints}, new Callback<identifier114.identifier421>(this.success), onError);
+                return;
+            }
+            throw new System.Exception("Caller already in use");
+        }
+        
+        /// <summary>
+        /// Convert runs first, then the optional callback receives its result.
+        /// </summary>
+        private void success(identifier114.identifier421 output) {
+            T convertedOutput;
+            convertedOutput = this.Convert(output);
+            if ((this.onSuccess != null)) {
+                this.onSuccess(convertedOutput);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Request for request 219. It carries only a repeated list of notifications under tag 1.
+    /// </summary>
+    public class identifier425 : identifier1044 {
+        private object cachedSizeId;
+        private int cachedSize;
+        private System.Collections.Generic.List<identifier114.identifier427> notifications;
+        
+        public System.Collections.Generic.List<identifier114.identifier427> identifier426 {
+            get {
+                return this.notifications;
+            }
+            set {
+                this.notifications = value;
+            }
+        }
+        
+        /// <summary>
+        /// An empty or null list encodes to zero bytes, and the request is still sent.
+        /// </summary>
+        public void Serialize(identifier1070 writer, object sizeCacheId) {
+            if (((this.identifier426 != null) 
+                        && (0 < this.identifier426.Count))) {
+                System.Collections.Generic.List<identifier114.identifier427> list;
+                list = this.identifier426;
+                int listSize;
+                listSize = list.Count;
+                int i;
+                i = 0;
+                while ((i < listSize)) {
+                    identifier114.identifier427 elem;
+                    elem = list[i];
+                    // Null notifications are skipped, so the number sent can be lower than Count.
+                    if ((elem != null)) {
+                        writer.WriteTag(1, identifier1048.LengthDelimited);
+                        writer.WriteMessage(elem, sizeCacheId);
+                    }
+                    i = (i + 1);
+                }
+            }
+        }
+        
+        /// <summary>
+        /// Each tag-1 record adds one notification, in arrival order.
+        /// </summary>
+        public void Deserialize(identifier1068 reader) {
+            int fieldNumber;
+            identifier1048 wireType;
+            while ((reader.ReadHeader(out fieldNumber, out wireType) == true)) {
+                int num;
+                num = fieldNumber;
+                if ((num == 1)) {
+                    if ((wireType == identifier1048.LengthDelimited)) {
+                        if ((this.identifier426 == null)) {
+                            this.identifier426 = new System.Collections.Generic.List<identifier114.identifier427>();
+                        }
+                        this.identifier426.Add(reader.ReadMessage<identifier114.identifier427>(new identifier114.identifier427()));
+                    }
+                    else {
+                        throw new identifier1063.identifier1064(1, "Notifications");
+                    }
+                }
+                else {
+                    reader.Skip(fieldNumber, wireType);
+                }
+            }
+        }
+        
+        public int CalculateSize(object sizeCacheId) {
+            if ((this.cachedSizeId == sizeCacheId)) {
+                return this.cachedSize;
+            }
+            int size;
+            size = 0;
+            if (((this.identifier426 != null) 
+                        && (0 < this.identifier426.Count))) {
+                System.Collections.Generic.List<identifier114.identifier427> list;
+                list = this.identifier426;
+                int listSize;
+                listSize = list.Count;
+                int i;
+                i = 0;
+                while ((i < listSize)) {
+                    identifier114.identifier427 elem;
+                    elem = list[i];
+                    if ((elem != null)) {
+                        size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetMessageSize(elem, sizeCacheId)));
+                    }
+                    i = (i + 1);
+                }
+            }
+            this.cachedSizeId = sizeCacheId;
+            this.cachedSize = size;
+            return size;
+        }
+    }
+
+    /// <summary>
+    /// One notification with two strings and two repeated data lists. Fields 3 and 4 hold different
+    /// element types and are kept as separate lists.
+    /// </summary>
+    public class identifier427 : identifier1044 {
+        private object cachedSizeId;
+        private int cachedSize;
+        private System.String recipient;
+        private System.String endpointType;
+        private System.Collections.Generic.List<identifier114.identifier126> oldKeyValueData;
+        private System.Collections.Generic.List<identifier114.identifier243> data;
+        
+        public System.String identifier428 {
+            get {
+                return this.recipient;
+            }
+            set {
+                this.recipient = value;
+            }
+        }
+        
+        public System.String identifier429 {
+            get {
+                return this.endpointType;
+            }
+            set {
+                this.endpointType = value;
+            }
+        }
+        
+        public System.Collections.Generic.List<identifier114.identifier126> identifier430 {
+            get {
+                return this.oldKeyValueData;
+            }
+            set {
+                this.oldKeyValueData = value;
+            }
+        }
+        
+        public System.Collections.Generic.List<identifier114.identifier243> identifier431 {
+            get {
+                return this.data;
+            }
+            set {
+                this.data = value;
+            }
+        }
+        
+        /// <summary>
+        /// Strings are sent only when non-null. An empty string is still sent.
+        /// </summary>
+        public void Serialize(identifier1070 writer, object sizeCacheId) {
+            if ((this.identifier428 != null)) {
+                writer.WriteTag(1, identifier1048.LengthDelimited);
+                writer.WriteString(this.identifier428);
+            }
+            if ((this.identifier429 != null)) {
+                writer.WriteTag(2, identifier1048.LengthDelimited);
+                writer.WriteString(this.identifier429);
+            }
+            // Field 3 and field 4 are encoded separately. Filling one does not affect the other,
+            // and either may be absent.
+            if (((this.identifier430 != null) 
+                        && (0 < this.identifier430.Count))) {
+                System.Collections.Generic.List<identifier114.identifier126> list;
+                list = this.identifier430;
+                int listSize;
+                listSize = list.Count;
+                int i;
+                i = 0;
+                while ((i < listSize)) {
+                    identifier114.identifier126 elem;
+                    elem = list[i];
+                    if ((elem != null)) {
+                        writer.WriteTag(3, identifier1048.LengthDelimited);
+                        writer.WriteMessage(elem, sizeCacheId);
+                    }
+                    i = (i + 1);
+                }
+            }
+            if (((this.identifier431 != null) 
+                        && (0 < this.identifier431.Count))) {
+                System.Collections.Generic.List<identifier114.identifier243> list;
+                list = this.identifier431;
+                int listSize;
+                listSize = list.Count;
+                int i;
+                i = 0;
+                while ((i < listSize)) {
+                    identifier114.identifier243 elem;
+                    elem = list[i];
+                    if ((elem != null)) {
+                        writer.WriteTag(4, identifier1048.LengthDelimited);
+                        writer.WriteMessage(elem, sizeCacheId);
+                    }
+                    i = (i + 1);
+                }
+            }
+        }
+        
+        /// <summary>
+        /// Each field number maps to exactly one wire type. A mismatch throws instead of being
+        /// skipped.
+        /// </summary>
+        public void Deserialize(identifier1068 reader) {
+            int fieldNumber;
+            identifier1048 wireType;
+            while ((reader.ReadHeader(out fieldNumber, out wireType) == true)) {
+                int num;
+                num = fieldNumber;
+                if ((num == 1)) {
+                    if ((wireType == identifier1048.LengthDelimited)) {
+                        this.identifier428 = reader.ReadString();
+                    }
+                    else {
+                        throw new identifier1063.identifier1064(1, "Recipient");
+                    }
+                }
+                else {
+                    if ((num == 2)) {
+                        if ((wireType == identifier1048.LengthDelimited)) {
+                            this.identifier429 = reader.ReadString();
+                        }
+                        else {
+                            throw new identifier1063.identifier1064(2, "EndpointType");
+                        }
+                    }
+                    else {
+                        // Both repeated fields create their lists lazily, so a message without
+                        // them decodes with both properties null.
+                        if ((num == 3)) {
+                            if ((wireType == identifier1048.LengthDelimited)) {
+                                if ((this.identifier430 == null)) {
+                                    this.identifier430 = new System.Collections.Generic.List<identifier114.identifier126>();
+                                }
+                                this.identifier430.Add(reader.ReadMessage<identifier114.identifier126>(new identifier114.identifier126()));
+                            }
+                            else {
+                                throw new identifier1063.identifier1064(3, "OldKeyValueData");
+                            }
+                        }
+                        else {
+                            if ((num == 4)) {
+                                if ((wireType == identifier1048.LengthDelimited)) {
+                                    if ((this.identifier431 == null)) {
+                                        this.identifier431 = new System.Collections.Generic.List<identifier114.identifier243>();
+                                    }
+                                    this.identifier431.Add(reader.ReadMessage<identifier114.identifier243>(new identifier114.identifier243()));
+                                }
+                                else {
+                                    throw new identifier1063.identifier1064(4, "Data");
+                                }
+                            }
+                            else {
+                                reader.Skip(fieldNumber, wireType);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+        
+        /// <summary>
+        /// Both repeated lists are summed with the same null-skipping rule that Serialize uses. If
+        /// the two diverge, the outer length prefix is wrong.
+        /// </summary>
+        public int CalculateSize(object sizeCacheId) {
+            if ((this.cachedSizeId == sizeCacheId)) {
+                return this.cachedSize;
+            }
+            int size;
+            size = 0;
+            if ((this.identifier428 != null)) {
+                size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(this.identifier428)));
+            }
+            if ((this.identifier429 != null)) {
+                size = (size + (identifier1069.GetTagSize(2) + identifier1069.GetStringSize(this.identifier429)));
+            }
+            if (((this.identifier430 != null) 
+                        && (0 < this.identifier430.Count))) {
+                System.Collections.Generic.List<identifier114.identifier126> list;
+                list = this.identifier430;
+                int listSize;
+                listSize = list.Count;
+                int i;
+                i = 0;
+                while ((i < listSize)) {
+                    identifier114.identifier126 elem;
+                    elem = list[i];
+                    if ((elem != null)) {
+                        size = (size + (identifier1069.GetTagSize(3) + identifier1069.GetMessageSize(elem, sizeCacheId)));
+                    }
+                    i = (i + 1);
+                }
+            }
+            if (((this.identifier431 != null) 
+                        && (0 < this.identifier431.Count))) {
+                System.Collections.Generic.List<identifier114.identifier243> list;
+                list = this.identifier431;
+                int listSize;
+                listSize = list.Count;
+                int i;
+                i = 0;
+                while ((i < listSize)) {
+                    identifier114.identifier243 elem;
+                    elem = list[i];
+                    if ((elem != null)) {
+                        size = (size + (identifier1069.GetTagSize(4) + identifier1069.GetMessageSize(elem, sizeCacheId)));
+                    }
+                    i = (i + 1);
+                }
+            }
+            this.cachedSizeId = sizeCacheId;
+            this.cachedSize = size;
+            return size;
+        }
+    }
+
+    /// <summary>
+    /// Reply to request 219. It has no fields, so it serves only as a completion signal.
+    /// </summary>
+    public class identifier432 : identifier1044 {
+        private object cachedSizeId;
+        private int cachedSize;
+        
+        public void Serialize(identifier1070 writer, object sizeCacheId) {
+        }
+        
+        /// <summary>
+        /// Any fields the sender includes are skipped without error.
+        /// </summary>
+        public void Deserialize(identifier1068 reader) {
+            int fieldNumber;
+            identifier1048 wireType;
+            while ((reader.ReadHeader(out fieldNumber, out wireType) == true)) {
+                reader.Skip(fieldNumber, wireType);
+            }
+        }
+        
+        /// <summary>
+        /// Always 0, cached against the token like the other messages.
+        /// </summary>
+        public int CalculateSize(object sizeCacheId) {
+            if ((this.cachedSizeId == sizeCacheId)) {
+                return this.cachedSize;
+            }
+            int size = 0;
+            this.cachedSizeId = sizeCacheId;
+            this.cachedSize = size;
+            return size;
+        }
+    }
+
+    /// <summary>
+    /// Sends request 219 with the notifications list. There is no result value, so success takes no
+    /// argument.
+    /// </summary>
+    public class identifier433 {
+        public identifier114 Channel;
+        private bool inUse;
+        private Callback onSuccess;
+        /// <summary>
+        /// The list is passed into the request by reference. Changes made before encoding are sent.
+        /// </summary>
+        public System.Collections.Generic.List<identifier114.identifier427> Notifications;
+        
+        public void Call() {
+            this.Channel.Call<identifier114.identifier425, identifier114.identifier432, PlayerIOError>(219, new identifier114.identifier425 {
+                        identifier426 = this.Notifications});
+        }
+        
+        /// <summary>
+        /// This follows the same single-use rule as the other callers and throws on a second
+        /// asynchronous call.
+        /// </summary>
+        public void CallAsync(Callback onSuccess, Callback<PlayerIOError> onError) {
+            if ((this.inUse == false)) {
+                this.inUse = true;
+                this.onSuccess = onSuccess;
+                this.Channel.Call<identifier114.identifier425, identifier114.identifier432, PlayerIOError>(219, new identifier114.identifier425 {
+                            identifier426 = this.Notifications}, new Callback<identifier114.identifier432>(this.success), onError);
+                return;
+            }
+            throw new System.Exception("Caller already in use");
+        }
+        
+        /// <summary>
+        /// A null callback is allowed, and the reply is then ignored.
+        /// </summary>
+        private void success(identifier114.identifier432 output) {
+            if ((this.onSuccess != null)) {
+                this.onSuccess();
+            }
+        }
+    }
+
+    /// <summary>
+    /// A message with an optional version string, a repeated list of entries of another type under
+    /// tag 2, and a flag under tag 3.
+    /// </summary>
+    public class identifier434 : identifier1044 {
+        private object cachedSizeId;
+        private int cachedSize;
+        private System.String lastVersion;
+        private System.Collections.Generic.List<identifier114.identifier438> endpoints;
+        private bool enabled;
+        
+        public System.String identifier435 {
+            get {
+                return this.lastVersion;
+            }
+            set {
+                this.lastVersion = value;
+            }
+        }
+        
+        public System.Collections.Generic.List<identifier114.identifier438> identifier436 {
+            get {
+                return this.endpoints;
+            }
+            set {
+                this.endpoints = value;
+            }
+        }
+        
+        public bool identifier437 {
+            get {
+                return this.enabled;
+            }
+            set {
+                this.enabled = value;
+            }
+        }
+        
+        /// <summary>
+        /// Fields are written in number order. The flag is written only when true.
+        /// </summary>
+        public void Serialize(identifier1070 writer, object sizeCacheId) {
+            if ((this.identifier435 != null)) {
+                writer.WriteTag(1, identifier1048.LengthDelimited);
+                writer.WriteString(this.identifier435);
+            }
+            if (((this.identifier436 != null) 
+                        && (0 < this.identifier436.Count))) {
+                System.Collections.Generic.List<identifier114.identifier438> list;
+                list = this.identifier436;
+                int listSize;
+                listSize = list.Count;
+                int i;
+                i = 0;
+                while ((i < listSize)) {
+                    identifier114.identifier438 elem;
+                    elem = list[i];
+                    if ((elem != null)) {
+                        writer.WriteTag(2, identifier1048.LengthDelimited);
+                        writer.WriteMessage(elem, sizeCacheId);
+                    }
+                    i = (i + 1);
+                }
+            }
+            // false is the default and is not sent. A receiver that does not see tag 3 keeps its
+            // default of false.
+            if ((this.identifier437 == true)) {
+                writer.WriteTag(3, identifier1048.Varint);
+                writer.WriteBool(this.identifier437);
+            }
+        }
+        
+        /// <summary>
+        /// Wire types are checked per field as in the other messages. The flag must arrive as a
+        /// varint or decoding throws.
+        /// </summary>
+        public void Deserialize(identifier1068 reader) {
+            int fieldNumber;
+            identifier1048 wireType;
+            while ((reader.ReadHeader(out fieldNumber, out wireType) == true)) {
+                int num;
+                num = fieldNumber;
+                if ((num == 1)) {
+                    if ((wireType == identifier1048.LengthDelimited)) {
+                        this.identifier435 = reader.ReadString();
+                    }
+                    else {
+                        throw new identifier1063.identifier1064(1, "LastVersion");
+                    }
+                }
+                else {
+                    if ((num == 2)) {
+                        if ((wireType == identifier1048.LengthDelimited)) {
+                            if ((this.identifier436 == null)) {
+                                this.identifier436 = new System.Collections.Generic.List<identifier114.identifier438>();
+                            }
+                            this.identifier436.Add(reader.ReadMessage<identifier114.identifier438>(new identifier114.identifier438()));
+                        }
+                        else {
+                            throw new identifier1063.identifier1064(2, "Endpoints");
+                        }
+                    }
+                    else {
+                        // Reading a false value from the wire is still accepted and assigned, even
+                        // though this class never writes false.
+                        if ((num == 3)) {
+                            if ((wireType == identifier1048.Varint)) {
+                                this.identifier437 = reader.ReadBool();
+                            }
+                            else {
+                                throw new identifier1063.identifier1064(3, "Enabled");
+                            }
+                        }
+                        else {
+                            reader.Skip(fieldNumber, wireType);
+                        }
+                    }
+                }
+            }
+        }
+        
+        /// <summary>
+        /// A true flag adds the tag size plus the bool size. The checks mirror Serialize so the
+        /// length prefix matches.
+        /// </summary>
+        public int CalculateSize(object sizeCacheId) {
+            if ((this.cachedSizeId == sizeCacheId)) {
+                return this.cachedSize;
+            }
+            int size;
+            size = 0;
+            if ((this.identifier435 != null)) {
+                size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(this.identifier435)));
+            }
+            if (((this.identifier436 != null) 
+                        && (0 < this.identifier436.Count))) {
+                System.Collections.Generic.List<identifier114.identifier438> list;
+                list = this.identifier436;
+                int listSize;
+                listSize = list.Count;
+                int i;
+                i = 0;
+                while ((i < listSize)) {
+                    identifier114.identifier438 elem;
+                    elem = list[i];
+                    if ((elem != null)) {
+                        size = (size + (identifier1069.GetTagSize(2) + identifier1069.GetMessageSize(elem, sizeCacheId)));
+                    }
+                    i = (i + 1);
+                }
+            }
+            if ((this.identifier437 == true)) {
+                size = (size + (identifier1069.GetTagSize(3) + identifier1069.GetBoolSize(this.identifier437)));
+            }
+            this.cachedSizeId = sizeCacheId;
+            this.cachedSize = size;
+            return size;
+        }
+    }
+}
+}

@@ -1,0 +1,1506 @@
+using System;
+using System.Collections.Generic;
+
+namespace PlayerEvriVex.Internal
+{
+    public abstract partial class identifier114
+    {
+        public partial class identifier540 : identifier1044
+        {
+            /// <summary>
+            /// Writes only field 1; CalculateSize must have been run with the same sizeCacheId
+            /// first if WriteMessage relies on the cached nested sizes.
+            /// </summary>
+            public void Serialize(identifier1070 writer, object sizeCacheId)
+            {
+                // Each event is written as its own field-1 entry rather than as one packed block,
+                // so the count on the wire equals the number of non-null elements.
+                if (identifier541 != null && identifier541.Count > 0)
+                {
+                    foreach (identifier542 element in identifier541)
+                    {
+                        // Null entries are skipped here and in CalculateSize alike, so the two
+                        // stay in agreement; a list of only nulls writes an empty message.
+                        if (element != null)
+                        {
+                            writer.WriteTag(1, identifier1048.LengthDelimited);
+                            writer.WriteMessage((identifier1044)element, sizeCacheId);
+                        }
+                    }
+                }
+            }
+
+            /// <summary>
+            /// Repeated field 1 entries append in wire order; the list is created lazily, so a
+            /// message with no events leaves it null rather than empty.
+            /// </summary>
+            public void Deserialize(identifier1068 reader)
+            {
+                int fieldNumber;
+                identifier1048 wire;
+
+                while (reader.ReadHeader(out fieldNumber, out wire))
+                {
+                    switch (fieldNumber)
+                    {
+                        case 1:
+                            if (wire == identifier1048.LengthDelimited)
+                            {
+                                if (identifier541 == null)
+                                {
+                                    identifier541 = new List<identifier542>();
+                                }
+
+                                identifier541.Add(reader.ReadMessage<identifier542>(new identifier542()));
+                            }
+                            else
+                            {
+                                // A field 1 with any other wire type is treated as malformed input
+                                // and aborts the whole read, instead of being skipped like an
+                                // unknown field.
+                                throw new identifier1063.identifier1064(fieldNumber, "Events");
+                            }
+                        
+                            break;
+                        // Unknown field numbers are skipped so that messages carrying newer fields
+                        // still parse.
+                        default:
+                            reader.Skip(fieldNumber, wire);
+                            break;
+                    }
+                }
+            }
+
+            /// <summary>
+            /// The size is memoised per sizeCacheId by reference equality; a caller passing the
+            /// same id after changing a field gets the old size, so a new id is needed for each
+            /// serialization pass.
+            /// </summary>
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int size = 0;
+                if (identifier541 != null && identifier541.Count > 0)
+                {
+                    foreach (identifier542 element in identifier541)
+                    {
+                        if (element != null)
+                        {
+                            // Nested message size includes the element's own cached size under the
+                            // same id, which is why that id is passed down.
+                            size += identifier1069.GetTagSize(1) + identifier1069.GetMessageSize((identifier1044)element, sizeCacheId);
+                        }
+                    }
+                }
+
+                // The cache is filled only after the full sum, so an exception while summing
+                // leaves the previous cached value in place.
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+
+        /// <summary>
+        /// One event entry: field 1 is the event type string, field 2 the integer value; both are
+        /// optional on the wire.
+        /// </summary>
+        public class identifier542 : identifier1044
+        {
+            private object cachedSizeId;
+            private int cachedSize;
+            private string eventType;
+            private int eventValue;
+
+            public string identifier543
+            {
+                get { return eventType; }
+                set { eventType = value; }
+            }
+
+            public int identifier544
+            {
+                get { return eventValue; }
+                set { eventValue = value; }
+            }
+
+            public void Serialize(identifier1070 writer, object sizeCacheId)
+            {
+                // A null type writes nothing, while an empty string is still written as field 1
+                // with zero length.
+                if (identifier543 != null)
+                {
+                    writer.WriteTag(1, identifier1048.LengthDelimited);
+                    writer.WriteString(identifier543);
+                }
+
+                // A value of 0 is never written, so a reader cannot tell 0 from an absent field;
+                // both deserialize as 0.
+                if (identifier544 != 0)
+                {
+                    writer.WriteTag(2, identifier1048.Varint);
+                    writer.WriteInt32(identifier544);
+                }
+            }
+
+            public void Deserialize(identifier1068 reader)
+            {
+                int fieldNumber;
+                identifier1048 wire;
+
+                while (reader.ReadHeader(out fieldNumber, out wire))
+                {
+                    switch (fieldNumber)
+                    {
+                        case 1:
+                            if (wire == identifier1048.LengthDelimited)
+                            {
+                                identifier543 = reader.ReadString();
+                            }
+                            else
+                            {
+                                throw new identifier1063.identifier1064(fieldNumber, "EventType");
+                            }
+                        
+                            break;
+                        case 2:
+                            if (wire == identifier1048.Varint)
+                            {
+                                identifier544 = reader.ReadInt32();
+                            }
+                            else
+                            {
+                                throw new identifier1063.identifier1064(fieldNumber, "Value");
+                            }
+                        
+                            break;
+                        default:
+                            reader.Skip(fieldNumber, wire);
+                            break;
+                    }
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int size = 0;
+                if (identifier543 != null)
+                {
+                    size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier543);
+                }
+
+                if (identifier544 != 0)
+                {
+                    size += identifier1069.GetTagSize(2) + identifier1069.GetInt32Size(identifier544);
+                }
+
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+
+        /// <summary>
+        /// Empty reply message: serializes to nothing and skips every field it reads.
+        /// </summary>
+        public class identifier545 : identifier1044
+        {
+            private object cachedSizeId;
+            private int cachedSize;
+
+            public void Serialize(identifier1070 writer, object sizeCacheId)
+            {
+            }
+
+            public void Deserialize(identifier1068 reader)
+            {
+                int fieldNumber;
+                identifier1048 wire;
+
+                while (reader.ReadHeader(out fieldNumber, out wire))
+                {
+                    reader.Skip(fieldNumber, wire);
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                // An empty message always has size 0; the cache is kept only to match the other
+                // messages' shape.
+                int size = 0;
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+
+        /// <summary>
+        /// Caller for service method 311, which sends the Events list and expects an empty reply.
+        /// </summary>
+        public class identifier546
+        {
+            public identifier114 Channel;
+            private bool inUse;
+            private Callback onSuccess;
+            public List<identifier542> Events;
+
+            /// <summary>
+            /// The synchronous call discards the empty reply and does not touch inUse, so it can be
+            /// repeated on the same instance.
+            /// </summary>
+            public void Call()
+            {
+                Channel.Call<identifier540, identifier545, PlayerIOError>(311, new identifier540
+                {
+                    identifier541 = Events
+                });
+            }
+
+            /// <summary>
+            /// An instance may start only one asynchronous call in its lifetime: inUse is set and
+            /// never cleared, so a second CallAsync throws even after the first completes.
+            /// </summary>
+            public void CallAsync(Callback onSuccess, Callback<PlayerIOError> onError)
+            {
+                if (!inUse)
+                {
+                    inUse = true;
+                    this.onSuccess = onSuccess;
+                    // The Events list is passed by reference into the request, so changing it
+                    // before the message is serialized changes what is sent.
+                    Channel.Call<identifier540, identifier545, PlayerIOError>(311, new identifier540
+                    {
+                        identifier541 = Events
+                    }, success, onError);
+                }
+                else
+                {
+                    throw new Exception("Caller already in use");
+                }
+            }
+
+            /// <summary>
+            /// The reply carries no data; success only forwards to the stored callback, which may
+            /// be null.
+            /// </summary>
+            private void success(identifier545 output)
+            {
+                if (onSuccess != null)
+                {
+                    onSuccess();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Request with a currency string in field 1 and an integer amount in field 2; an amount of
+        /// 0 is not written and reads back as 0.
+        /// </summary>
+        public class identifier547 : identifier1044
+        {
+            private object cachedSizeId;
+            private int cachedSize;
+            private string currency;
+            private int amount;
+
+            public string identifier548
+            {
+                get { return currency; }
+                set { currency = value; }
+            }
+
+            public int identifier549
+            {
+                get { return amount; }
+                set { amount = value; }
+            }
+
+            public void Serialize(identifier1070 writer, object sizeCacheId)
+            {
+                if (identifier548 != null)
+                {
+                    writer.WriteTag(1, identifier1048.LengthDelimited);
+                    writer.WriteString(identifier548);
+                }
+
+                if (identifier549 != 0)
+                {
+                    writer.WriteTag(2, identifier1048.Varint);
+                    writer.WriteInt32(identifier549);
+                }
+            }
+
+            public void Deserialize(identifier1068 reader)
+            {
+                int fieldNumber;
+                identifier1048 wire;
+
+                while (reader.ReadHeader(out fieldNumber, out wire))
+                {
+                    switch (fieldNumber)
+                    {
+                        case 1:
+                            if (wire == identifier1048.LengthDelimited)
+                            {
+                                identifier548 = reader.ReadString();
+                            }
+                            else
+                            {
+                                throw new identifier1063.identifier1064(fieldNumber, "Currency");
+                            }
+                        
+                            break;
+                        case 2:
+                            if (wire == identifier1048.Varint)
+                            {
+                                identifier549 = reader.ReadInt32();
+                            }
+                            else
+                            {
+                                throw new identifier1063.identifier1064(fieldNumber, "Amount");
+                            }
+                        
+                            break;
+                        default:
+                            reader.Skip(fieldNumber, wire);
+                            break;
+                    }
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int size = 0;
+                if (identifier548 != null)
+                {
+                    size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier548);
+                }
+
+                if (identifier549 != 0)
+                {
+                    size += identifier1069.GetTagSize(2) + identifier1069.GetInt32Size(identifier549);
+                }
+
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+
+        public class identifier550 : identifier1044
+        {
+            private object cachedSizeId;
+            private int cachedSize;
+
+            public void Serialize(identifier1070 writer, object sizeCacheId)
+            {
+            }
+
+            public void Deserialize(identifier1068 reader)
+            {
+                int fieldNumber;
+                identifier1048 wire;
+
+                while (reader.ReadHeader(out fieldNumber, out wire))
+                {
+                    reader.Skip(fieldNumber, wire);
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int size = 0;
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+
+        /// <summary>
+        /// Caller for service method 314, sending Currency and Amount; the same one-shot rule for
+        /// CallAsync applies as for the other callers.
+        /// </summary>
+        public class identifier551
+        {
+            public identifier114 Channel;
+            private bool inUse;
+            private Callback onSuccess;
+            public string Currency;
+            public int Amount;
+
+            public void Call()
+            {
+                // Currency and Amount are read at call time, so setting them after Call has
+                // started has no effect on that request.
+                Channel.Call<identifier547, identifier550, PlayerIOError>(314, new identifier547
+                {
+                    identifier548 = Currency,
+                    identifier549 = Amount
+                });
+            }
+
+            public void CallAsync(Callback onSuccess, Callback<PlayerIOError> onError)
+            {
+                if (!inUse)
+                {
+                    inUse = true;
+                    this.onSuccess = onSuccess;
+                    Channel.Call<identifier547, identifier550, PlayerIOError>(314, new identifier547
+                    {
+                        identifier548 = Currency,
+                        identifier549 = Amount
+                    }, success, onError);
+                }
+                else
+                {
+                    throw new Exception("Caller already in use");
+                }
+            }
+
+            private void success(identifier550 output)
+            {
+                if (onSuccess != null)
+                {
+                    onSuccess();
+                }
+            }
+        }
+
+        public class identifier552 : identifier1044
+        {
+            private object cachedSizeId;
+            private int cachedSize;
+
+            public void Serialize(identifier1070 writer, object sizeCacheId)
+            {
+            }
+
+            public void Deserialize(identifier1068 reader)
+            {
+                int fieldNumber;
+                identifier1048 wire;
+
+                while (reader.ReadHeader(out fieldNumber, out wire))
+                {
+                    reader.Skip(fieldNumber, wire);
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int size = 0;
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+
+        public class identifier553 : identifier1044
+        {
+            private object cachedSizeId;
+            private int cachedSize;
+
+            public void Serialize(identifier1070 writer, object sizeCacheId)
+            {
+            }
+
+            public void Deserialize(identifier1068 reader)
+            {
+                int fieldNumber;
+                identifier1048 wire;
+
+                while (reader.ReadHeader(out fieldNumber, out wire))
+                {
+                    reader.Skip(fieldNumber, wire);
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int size = 0;
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+
+        /// <summary>
+        /// Caller for service method 317 with empty request and reply; only success or failure is
+        /// reported.
+        /// </summary>
+        public class identifier554
+        {
+            public identifier114 Channel;
+            private bool inUse;
+            private Callback onSuccess;
+
+            public void Call()
+            {
+                Channel.Call<identifier552, identifier553, PlayerIOError>(317, new identifier552
+                {
+                });
+            }
+
+            public void CallAsync(Callback onSuccess, Callback<PlayerIOError> onError)
+            {
+                if (!inUse)
+                {
+                    inUse = true;
+                    this.onSuccess = onSuccess;
+                    Channel.Call<identifier552, identifier553, PlayerIOError>(317, new identifier552
+                    {
+                    }, success, onError);
+                }
+                else
+                {
+                    throw new Exception("Caller already in use");
+                }
+            }
+
+            private void success(identifier553 output)
+            {
+                if (onSuccess != null)
+                {
+                    onSuccess();
+                }
+            }
+        }
+
+        public class identifier555 : identifier1044
+        {
+            private object cachedSizeId;
+            private int cachedSize;
+
+            public void Serialize(identifier1070 writer, object sizeCacheId)
+            {
+            }
+
+            public void Deserialize(identifier1068 reader)
+            {
+                int fieldNumber;
+                identifier1048 wire;
+
+                while (reader.ReadHeader(out fieldNumber, out wire))
+                {
+                    reader.Skip(fieldNumber, wire);
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int size = 0;
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+
+        public class identifier556 : identifier1044
+        {
+            private object cachedSizeId;
+            private int cachedSize;
+
+            public void Serialize(identifier1070 writer, object sizeCacheId)
+            {
+            }
+
+            public void Deserialize(identifier1068 reader)
+            {
+                int fieldNumber;
+                identifier1048 wire;
+
+                while (reader.ReadHeader(out fieldNumber, out wire))
+                {
+                    reader.Skip(fieldNumber, wire);
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int size = 0;
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+
+        /// <summary>
+        /// Caller for service method 320 with empty request and reply, built the same way as the
+        /// caller for 317.
+        /// </summary>
+        public class identifier557
+        {
+            public identifier114 Channel;
+            private bool inUse;
+            private Callback onSuccess;
+
+            public void Call()
+            {
+                Channel.Call<identifier555, identifier556, PlayerIOError>(320, new identifier555
+                {
+                });
+            }
+
+            public void CallAsync(Callback onSuccess, Callback<PlayerIOError> onError)
+            {
+                if (!inUse)
+                {
+                    inUse = true;
+                    this.onSuccess = onSuccess;
+                    Channel.Call<identifier555, identifier556, PlayerIOError>(320, new identifier555
+                    {
+                    }, success, onError);
+                }
+                else
+                {
+                    throw new Exception("Caller already in use");
+                }
+            }
+
+            private void success(identifier556 output)
+            {
+                if (onSuccess != null)
+                {
+                    onSuccess();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Request listing user ids as repeated field 1 strings; null ids are left out, and an
+        /// empty or null list sends an empty message.
+        /// </summary>
+        public class identifier558 : identifier1044
+        {
+            private object cachedSizeId;
+            private int cachedSize;
+            private List<string> userIds;
+
+            public List<string> identifier559
+            {
+                get { return userIds; }
+                set { userIds = value; }
+            }
+
+            public void Serialize(identifier1070 writer, object sizeCacheId)
+            {
+                if (identifier559 != null && identifier559.Count > 0)
+                {
+                    foreach (string element in identifier559)
+                    {
+                        if (element != null)
+                        {
+                            writer.WriteTag(1, identifier1048.LengthDelimited);
+                            writer.WriteString(element);
+                        }
+                    }
+                }
+            }
+
+            public void Deserialize(identifier1068 reader)
+            {
+                int fieldNumber;
+                identifier1048 wire;
+
+                while (reader.ReadHeader(out fieldNumber, out wire))
+                {
+                    switch (fieldNumber)
+                    {
+                        case 1:
+                            if (wire == identifier1048.LengthDelimited)
+                            {
+                                if (identifier559 == null)
+                                {
+                                    identifier559 = new List<string>();
+                                }
+
+                                // Each field 1 entry adds one id, so duplicate ids on the wire
+                                // give duplicate list entries.
+                                identifier559.Add(reader.ReadString());
+                            }
+                            else
+                            {
+                                throw new identifier1063.identifier1064(fieldNumber, "UserIds");
+                            }
+                        
+                            break;
+                        default:
+                            reader.Skip(fieldNumber, wire);
+                            break;
+                    }
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int size = 0;
+                if (identifier559 != null && identifier559.Count > 0)
+                {
+                    foreach (string element in identifier559)
+                    {
+                        if (element != null)
+                        {
+                            size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(element);
+                        }
+                    }
+                }
+
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+
+        /// <summary>
+        /// Reply holding a repeated list of score entries in field 1, in the order the server wrote
+        /// them.
+        /// </summary>
+        public class identifier560 : identifier1044
+        {
+            private object cachedSizeId;
+            private int cachedSize;
+            private List<identifier562> oneScores;
+
+            public List<identifier562> identifier561
+            {
+                get { return oneScores; }
+                set { oneScores = value; }
+            }
+
+            public void Serialize(identifier1070 writer, object sizeCacheId)
+            {
+                if (identifier561 != null && identifier561.Count > 0)
+                {
+                    foreach (identifier562 element in identifier561)
+                    {
+                        if (element != null)
+                        {
+                            writer.WriteTag(1, identifier1048.LengthDelimited);
+                            writer.WriteMessage((identifier1044)element, sizeCacheId);
+                        }
+                    }
+                }
+            }
+
+            public void Deserialize(identifier1068 reader)
+            {
+                int fieldNumber;
+                identifier1048 wire;
+
+                while (reader.ReadHeader(out fieldNumber, out wire))
+                {
+                    switch (fieldNumber)
+                    {
+                        case 1:
+                            if (wire == identifier1048.LengthDelimited)
+                            {
+                                if (identifier561 == null)
+                                {
+                                    identifier561 = new List<identifier562>();
+                                }
+
+                                identifier561.Add(reader.ReadMessage<identifier562>(new identifier562()));
+                            }
+                            else
+                            {
+                                throw new identifier1063.identifier1064(fieldNumber, "OneScores");
+                            }
+                        
+                            break;
+                        default:
+                            reader.Skip(fieldNumber, wire);
+                            break;
+                    }
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int size = 0;
+                if (identifier561 != null && identifier561.Count > 0)
+                {
+                    foreach (identifier562 element in identifier561)
+                    {
+                        if (element != null)
+                        {
+                            size += identifier1069.GetTagSize(1) + identifier1069.GetMessageSize((identifier1044)element, sizeCacheId);
+                        }
+                    }
+                }
+
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+
+        /// <summary>
+        /// Score entry: user id (1, string), score (2, varint), percentile (3, 32-bit float) and
+        /// top rank (4, varint). Any zero numeric value is omitted when written.
+        /// </summary>
+        public class identifier562 : identifier1044
+        {
+            private object cachedSizeId;
+            private int cachedSize;
+            private string userId;
+            private int score;
+            private float percentile;
+            private int topRank;
+
+            public string identifier563
+            {
+                get { return userId; }
+                set { userId = value; }
+            }
+
+            public int identifier564
+            {
+                get { return score; }
+                set { score = value; }
+            }
+
+            public float identifier565
+            {
+                get { return percentile; }
+                set { percentile = value; }
+            }
+
+            public int identifier566
+            {
+                get { return topRank; }
+                set { topRank = value; }
+            }
+
+            public void Serialize(identifier1070 writer, object sizeCacheId)
+            {
+                if (identifier563 != null)
+                {
+                    writer.WriteTag(1, identifier1048.LengthDelimited);
+                    writer.WriteString(identifier563);
+                }
+
+                if (identifier564 != 0)
+                {
+                    writer.WriteTag(2, identifier1048.Varint);
+                    writer.WriteInt32(identifier564);
+                }
+
+                // The float is compared with 0 exactly; negative zero also equals 0F and is not
+                // written, while NaN is written.
+                if (identifier565 != 0F)
+                {
+                    // Fixed32 always takes 4 bytes after the tag, so a written percentile adds 5
+                    // bytes in all for field 3.
+                    writer.WriteTag(3, identifier1048.Fixed32);
+                    writer.WriteFloat(identifier565);
+                }
+
+                if (identifier566 != 0)
+                {
+                    writer.WriteTag(4, identifier1048.Varint);
+                    writer.WriteInt32(identifier566);
+                }
+            }
+
+            public void Deserialize(identifier1068 reader)
+            {
+                int fieldNumber;
+                identifier1048 wire;
+
+                while (reader.ReadHeader(out fieldNumber, out wire))
+                {
+                    switch (fieldNumber)
+                    {
+                        case 1:
+                            if (wire == identifier1048.LengthDelimited)
+                            {
+                                identifier563 = reader.ReadString();
+                            }
+                            else
+                            {
+                                throw new identifier1063.identifier1064(fieldNumber, "UserId");
+                            }
+                        
+                            break;
+                        case 2:
+                            if (wire == identifier1048.Varint)
+                            {
+                                identifier564 = reader.ReadInt32();
+                            }
+                            else
+                            {
+                                throw new identifier1063.identifier1064(fieldNumber, "Score");
+                            }
+                        
+                            break;
+                        case 3:
+                            // Percentile must arrive as Fixed32; a varint-encoded percentile fails
+                            // the read rather than being converted.
+                            if (wire == identifier1048.Fixed32)
+                            {
+                                identifier565 = reader.ReadFloat();
+                            }
+                            else
+                            {
+                                throw new identifier1063.identifier1064(fieldNumber, "Percentile");
+                            }
+                        
+                            break;
+                        case 4:
+                            if (wire == identifier1048.Varint)
+                            {
+                                identifier566 = reader.ReadInt32();
+                            }
+                            else
+                            {
+                                throw new identifier1063.identifier1064(fieldNumber, "TopRank");
+                            }
+                        
+                            break;
+                        default:
+                            reader.Skip(fieldNumber, wire);
+                            break;
+                    }
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int size = 0;
+                if (identifier563 != null)
+                {
+                    size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier563);
+                }
+
+                if (identifier564 != 0)
+                {
+                    size += identifier1069.GetTagSize(2) + identifier1069.GetInt32Size(identifier564);
+                }
+
+                if (identifier565 != 0F)
+                {
+                    size += identifier1069.GetTagSize(3) + identifier1069.GetFloatSize(identifier565);
+                }
+
+                if (identifier566 != 0)
+                {
+                    size += identifier1069.GetTagSize(4) + identifier1069.GetInt32Size(identifier566);
+                }
+
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+
+        /// <summary>
+        /// Caller for service method 351 that loads score entries for UserIds; subclasses decide
+        /// through Convert what the reply becomes.
+        /// </summary>
+        public abstract class identifier567<T>
+        {
+            public identifier114 Channel;
+            private bool inUse;
+            private Callback<T> onSuccess;
+            public List<string> UserIds;
+
+            public abstract T Convert(identifier560 output);
+
+            /// <summary>
+            /// Convert runs on the caller's thread with the raw reply; its exceptions reach the
+            /// caller of Call.
+            /// </summary>
+            public T Call()
+            {
+                return Convert(Channel.Call<identifier558, identifier560, PlayerIOError>(351, new identifier558
+                {
+                    identifier559 = UserIds
+                }));
+            }
+
+            public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
+            {
+                if (!inUse)
+                {
+                    inUse = true;
+                    this.onSuccess = onSuccess;
+                    Channel.Call<identifier558, identifier560, PlayerIOError>(351, new identifier558
+                    {
+                        identifier559 = UserIds
+                    }, success, onError);
+                }
+                else
+                {
+                    throw new Exception("Caller already in use");
+                }
+            }
+
+            /// <summary>
+            /// Convert runs before the callback is checked, so it runs even when no success
+            /// callback was given.
+            /// </summary>
+            private void success(identifier560 output)
+            {
+                T converted = Convert(output);
+                if (onSuccess != null)
+                {
+                    onSuccess(converted);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Request with a single score in field 1; a score of 0 is not written, so the server sees
+        /// it as absent.
+        /// </summary>
+        public class identifier568 : identifier1044
+        {
+            private object cachedSizeId;
+            private int cachedSize;
+            private int score;
+
+            public int identifier569
+            {
+                get { return score; }
+                set { score = value; }
+            }
+
+            public void Serialize(identifier1070 writer, object sizeCacheId)
+            {
+                if (identifier569 != 0)
+                {
+                    writer.WriteTag(1, identifier1048.Varint);
+                    writer.WriteInt32(identifier569);
+                }
+            }
+
+            public void Deserialize(identifier1068 reader)
+            {
+                int fieldNumber;
+                identifier1048 wire;
+
+                while (reader.ReadHeader(out fieldNumber, out wire))
+                {
+                    switch (fieldNumber)
+                    {
+                        case 1:
+                            if (wire == identifier1048.Varint)
+                            {
+                                identifier569 = reader.ReadInt32();
+                            }
+                            else
+                            {
+                                throw new identifier1063.identifier1064(fieldNumber, "Score");
+                            }
+                        
+                            break;
+                        default:
+                            reader.Skip(fieldNumber, wire);
+                            break;
+                    }
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int size = 0;
+                if (identifier569 != 0)
+                {
+                    size += identifier1069.GetTagSize(1) + identifier1069.GetInt32Size(identifier569);
+                }
+
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+
+        /// <summary>
+        /// Reply holding one score entry in field 1; it stays null if the server sends none.
+        /// </summary>
+        public class identifier570 : identifier1044
+        {
+            private object cachedSizeId;
+            private int cachedSize;
+            private identifier562 oneScore;
+
+            public identifier562 identifier571
+            {
+                get { return oneScore; }
+                set { oneScore = value; }
+            }
+
+            public void Serialize(identifier1070 writer, object sizeCacheId)
+            {
+                if (identifier571 != null)
+                {
+                    writer.WriteTag(1, identifier1048.LengthDelimited);
+                    writer.WriteMessage(identifier571, sizeCacheId);
+                }
+            }
+
+            public void Deserialize(identifier1068 reader)
+            {
+                int fieldNumber;
+                identifier1048 wire;
+
+                while (reader.ReadHeader(out fieldNumber, out wire))
+                {
+                    switch (fieldNumber)
+                    {
+                        case 1:
+                            if (wire == identifier1048.LengthDelimited)
+                            {
+                                // If field 1 appears more than once, the last entry replaces
+                                // earlier ones instead of merging with them.
+                                identifier571 = reader.ReadMessage<identifier562>(new identifier562
+                                {
+                                });
+                            }
+                            else
+                            {
+                                throw new identifier1063.identifier1064(fieldNumber, "OneScore");
+                            }
+                        
+                            break;
+                        default:
+                            reader.Skip(fieldNumber, wire);
+                            break;
+                    }
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int size = 0;
+                if (identifier571 != null)
+                {
+                    size += identifier1069.GetTagSize(1) + identifier1069.GetMessageSize(identifier571, sizeCacheId);
+                }
+
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+
+        /// <summary>
+        /// Caller for service method 354 that sends Score and converts the single returned entry
+        /// through Convert.
+        /// </summary>
+        public abstract class identifier572<T>
+        {
+            public identifier114 Channel;
+            private bool inUse;
+            private Callback<T> onSuccess;
+            public int Score;
+
+            public abstract T Convert(identifier570 output);
+
+            public T Call()
+            {
+                return Convert(Channel.Call<identifier568, identifier570, PlayerIOError>(354, new identifier568
+                {
+                    identifier569 = Score
+                }));
+            }
+
+            public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
+            {
+                if (!inUse)
+                {
+                    inUse = true;
+                    this.onSuccess = onSuccess;
+                    Channel.Call<identifier568, identifier570, PlayerIOError>(354, new identifier568
+                    {
+                        identifier569 = Score
+                    }, success, onError);
+                }
+                else
+                {
+                    throw new Exception("Caller already in use");
+                }
+            }
+
+            private void success(identifier570 output)
+            {
+                T converted = Convert(output);
+                if (onSuccess != null)
+                {
+                    onSuccess(converted);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Request with a single score in field 1, shaped like the request for method 354 but sent
+        /// to method 357.
+        /// </summary>
+        public class identifier573 : identifier1044
+        {
+            private object cachedSizeId;
+            private int cachedSize;
+            private int score;
+
+            public int identifier574
+            {
+                get { return score; }
+                set { score = value; }
+            }
+
+            public void Serialize(identifier1070 writer, object sizeCacheId)
+            {
+                if (identifier574 != 0)
+                {
+                    writer.WriteTag(1, identifier1048.Varint);
+                    writer.WriteInt32(identifier574);
+                }
+            }
+
+            public void Deserialize(identifier1068 reader)
+            {
+                int fieldNumber;
+                identifier1048 wire;
+
+                while (reader.ReadHeader(out fieldNumber, out wire))
+                {
+                    switch (fieldNumber)
+                    {
+                        case 1:
+                            if (wire == identifier1048.Varint)
+                            {
+                                identifier574 = reader.ReadInt32();
+                            }
+                            else
+                            {
+                                throw new identifier1063.identifier1064(fieldNumber, "Score");
+                            }
+                        
+                            break;
+                        default:
+                            reader.Skip(fieldNumber, wire);
+                            break;
+                    }
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int size = 0;
+                if (identifier574 != 0)
+                {
+                    size += identifier1069.GetTagSize(1) + identifier1069.GetInt32Size(identifier574);
+                }
+
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+
+        /// <summary>
+        /// Reply for method 357 with one score entry in field 1; a repeated field 1 keeps only the
+        /// last entry.
+        /// </summary>
+        public class identifier575 : identifier1044
+        {
+            private object cachedSizeId;
+            private int cachedSize;
+            private identifier562 oneScore;
+
+            public identifier562 identifier576
+            {
+                get { return oneScore; }
+                set { oneScore = value; }
+            }
+
+            public void Serialize(identifier1070 writer, object sizeCacheId)
+            {
+                if (identifier576 != null)
+                {
+                    writer.WriteTag(1, identifier1048.LengthDelimited);
+                    writer.WriteMessage(identifier576, sizeCacheId);
+                }
+            }
+
+            public void Deserialize(identifier1068 reader)
+            {
+                int fieldNumber;
+                identifier1048 wire;
+
+                while (reader.ReadHeader(out fieldNumber, out wire))
+                {
+                    switch (fieldNumber)
+                    {
+                        case 1:
+                            if (wire == identifier1048.LengthDelimited)
+                            {
+                                identifier576 = reader.ReadMessage<identifier562>(new identifier562
+                                {
+                                });
+                            }
+                            else
+                            {
+                                throw new identifier1063.identifier1064(fieldNumber, "OneScore");
+                            }
+                        
+                            break;
+                        default:
+                            reader.Skip(fieldNumber, wire);
+                            break;
+                    }
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int size = 0;
+                if (identifier576 != null)
+                {
+                    size += identifier1069.GetTagSize(1) + identifier1069.GetMessageSize(identifier576, sizeCacheId);
+                }
+
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+
+        /// <summary>
+        /// Caller for service method 357; one-shot CallAsync and Convert before the callback, as in
+        /// the other score callers.
+        /// </summary>
+        public abstract class identifier577<T>
+        {
+            public identifier114 Channel;
+            private bool inUse;
+            private Callback<T> onSuccess;
+            public int Score;
+
+            public abstract T Convert(identifier575 output);
+
+            public T Call()
+            {
+                return Convert(Channel.Call<identifier573, identifier575, PlayerIOError>(357, new identifier573
+                {
+                    identifier574 = Score
+                }));
+            }
+
+            public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
+            {
+                if (!inUse)
+                {
+                    inUse = true;
+                    this.onSuccess = onSuccess;
+                    Channel.Call<identifier573, identifier575, PlayerIOError>(357, new identifier573
+                    {
+                        identifier574 = Score
+                    }, success, onError);
+                }
+                else
+                {
+                    throw new Exception("Caller already in use");
+                }
+            }
+
+            private void success(identifier575 output)
+            {
+                T converted = Convert(output);
+                if (onSuccess != null)
+                {
+                    onSuccess(converted);
+                }
+            }
+        }
+
+        public partial class identifier578 : identifier1044
+        {
+            private object cachedSizeId;
+            private int cachedSize;
+
+            public void Serialize(identifier1070 writer, object sizeCacheId)
+            {
+            }
+        }
+    }
+}

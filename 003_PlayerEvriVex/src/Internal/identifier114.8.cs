@@ -1,0 +1,1318 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+namespace PlayerEvriVex.Internal
+{
+	public abstract partial class identifier114
+	{
+		public partial class identifier674 : identifier1044
+		{
+			/// <summary>
+			/// Reads fields in whatever order they arrive until the reader runs out of headers. A
+			/// repeated scalar field overwrites the earlier value, unknown field numbers are
+			/// skipped so newer senders stay readable, and a known number with the wrong wire type
+			/// throws, naming the field.
+			/// </summary>
+			public void Deserialize(identifier1068 reader)
+			{
+				int fieldNumber;
+				identifier1048 wireType;
+				while (reader.ReadHeader(out fieldNumber, out wireType))
+				{
+					switch (fieldNumber)
+					{
+						case 1:
+						{
+							if (wireType == identifier1048.LengthDelimited)
+							{
+								identifier675 = reader.ReadString();
+								break;
+							}
+
+							throw new identifier1063.identifier1064(1, "Token");
+						}
+						case 2:
+						{
+							if (wireType == identifier1048.LengthDelimited)
+							{
+								identifier676 = reader.ReadString();
+								break;
+							}
+
+							throw new identifier1063.identifier1064(2, "UserId");
+						}
+						case 3:
+						{
+							if (wireType == identifier1048.Varint)
+							{
+								identifier677 = reader.ReadBool();
+								break;
+							}
+
+							throw new identifier1063.identifier1064(3, "ShowBranding");
+						}
+						case 4:
+						{
+							if (wireType == identifier1048.LengthDelimited)
+							{
+								identifier678 = reader.ReadString();
+								break;
+							}
+
+							throw new identifier1063.identifier1064(4, "GameFSRedirectMap");
+						}
+						case 5:
+						{
+							if (wireType == identifier1048.LengthDelimited)
+							{
+								identifier679 = reader.ReadString();
+								break;
+							}
+
+							throw new identifier1063.identifier1064(5, "PartnerId");
+						}
+						case 6:
+						{
+							if (wireType == identifier1048.LengthDelimited)
+							{
+								identifier680 = reader.ReadMessage<identifier114.identifier136>(new identifier114.identifier136());
+								break;
+							}
+
+							throw new identifier1063.identifier1064(6, "PlayerInsightState");
+						}
+						default:
+						{
+							reader.Skip(fieldNumber, wireType);
+							break;
+						}
+					}
+				}
+			}
+
+			/// <summary>
+			/// The result is cached per pass, keyed by the reference identity of sizeCacheId, so a
+			/// caller must pass a fresh object whenever any field may have changed, or the old size
+			/// comes back. Every condition below must match the one that writes the same field, or
+			/// the length prefixes written around this message will disagree with the bytes that
+			/// follow.
+			/// </summary>
+			public int CalculateSize(object sizeCacheId)
+			{
+				if (cachedSizeId == sizeCacheId)
+				{
+					return cachedSize;
+				}
+
+				int size = 0;
+				if ((null != identifier675))
+				{
+					size += (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier675));
+				}
+
+				if ((null != identifier676))
+				{
+					size += (identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier676));
+				}
+
+				// A false bool costs nothing on the wire, because the reader leaves the default of
+				// false in place when the field is absent.
+				if (identifier677)
+				{
+					size += (identifier1069.GetTagSize(3) + identifier1069.GetBoolSize(identifier677));
+				}
+
+				if ((null != identifier678))
+				{
+					size += (identifier1069.GetTagSize(4) + identifier1069.GetStringSize(identifier678));
+				}
+
+				if ((null != identifier679))
+				{
+					size += (identifier1069.GetTagSize(5) + identifier1069.GetStringSize(identifier679));
+				}
+
+				if (null != identifier680)
+				{
+					// The same sizeCacheId goes down to the nested message so that its own cache
+					// belongs to the same pass.
+					size += (identifier1069.GetTagSize(6) + identifier1069.GetMessageSize(identifier680, sizeCacheId));
+				}
+
+				cachedSizeId = sizeCacheId;
+				cachedSize = size;
+				return size;
+			}
+		}
+
+		/// <summary>
+		/// Typed wrapper around remote method 421. A subclass supplies Convert, which turns the raw
+		/// reply into the caller's type.
+		/// </summary>
+		public abstract class identifier681<T>
+		{
+			public identifier114 Channel = null;
+			private bool inUse = false;
+			private Callback<T> onSuccess = null;
+			public string GameId;
+			public string SteamAppId;
+			public string SteamSessionTicket;
+			public List<string> PlayerInsightSegments;
+			public string ClientAPI;
+			public Dictionary<string, string> ClientInfo;
+
+			public abstract T Convert(identifier114.identifier674 output);
+
+			/// <summary>
+			/// Blocking form. The request is built fresh from the public fields at call time, so
+			/// changing them afterwards has no effect on a request already sent.
+			/// </summary>
+			public T Call()
+			{
+				return Convert(Channel.Call<identifier114.identifier667, identifier114.identifier674, PlayerIOError>(421,
+					new identifier114.identifier667()
+					{
+						identifier668 = GameId,
+						identifier669 = SteamAppId,
+						identifier670 = SteamSessionTicket,
+						identifier671 = PlayerInsightSegments,
+						identifier672 = ClientAPI,
+						identifier673 = identifier29.Convert(ClientInfo),
+					}));
+			}
+
+			/// <summary>
+			/// Each instance accepts one asynchronous call, because inUse is set here and nothing
+			/// in this class clears it. A second call throws before any request is sent.
+			/// </summary>
+			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
+			{
+				if (!inUse)
+				{
+					inUse = true;
+					this.onSuccess = onSuccess;
+					Channel.Call<identifier114.identifier667, identifier114.identifier674, PlayerIOError>(421,
+						new identifier114.identifier667()
+						{
+							identifier668 = GameId,
+							identifier669 = SteamAppId,
+							identifier670 = SteamSessionTicket,
+							identifier671 = PlayerInsightSegments,
+							identifier672 = ClientAPI,
+							identifier673 = identifier29.Convert(ClientInfo),
+						}, success, onError);
+				}
+				else
+				{
+					throw new System.Exception("Caller already in use");
+				}
+			}
+
+			/// <summary>
+			/// Convert runs before onSuccess is checked, so a reply is always converted even when
+			/// no success callback was given.
+			/// </summary>
+			void success(identifier114.identifier674 output)
+			{
+				T value = Convert(output);
+				if (null != onSuccess)
+				{
+					onSuccess(value);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Request with no fields. It writes zero bytes and skips whatever fields it is sent.
+		/// </summary>
+		public class identifier682 : identifier1044
+		{
+			private object cachedSizeId;
+			private int cachedSize;
+
+			public void Serialize(identifier1070 writer, object sizeCacheId)
+			{
+			}
+
+			public void Deserialize(identifier1068 reader)
+			{
+				int fieldNumber;
+				identifier1048 wireType;
+				while (reader.ReadHeader(out fieldNumber, out wireType))
+				{
+					reader.Skip(fieldNumber, wireType);
+				}
+			}
+
+			public int CalculateSize(object sizeCacheId)
+			{
+				if (cachedSizeId == sizeCacheId)
+				{
+					return cachedSize;
+				}
+
+				int size = 0;
+				cachedSizeId = sizeCacheId;
+				cachedSize = size;
+				return size;
+			}
+		}
+
+		/// <summary>
+		/// Reply to method 424. Both fields are optional, and a null field is left out of the
+		/// output entirely rather than written as empty.
+		/// </summary>
+		public class identifier683 : identifier1044
+		{
+			private object cachedSizeId;
+			private int cachedSize;
+
+			private byte[] publicKey = null;
+			public byte[] identifier684
+			{
+				get
+				{
+					return publicKey;
+				}
+				set
+				{
+					publicKey = value;
+				}
+			}
+
+			private string nonce = null;
+			public string identifier685
+			{
+				get
+				{
+					return nonce;
+				}
+				set
+				{
+					nonce = value;
+				}
+			}
+
+			public void Serialize(identifier1070 writer, object sizeCacheId)
+			{
+				// A zero-length array is not null, so it is still written as a tag followed by a
+				// zero length. The reader then gets an empty array back, not null.
+				if ((null != identifier684))
+				{
+					writer.WriteTag(1, identifier1048.LengthDelimited);
+					writer.WriteBytes(identifier684);
+				}
+
+				if ((null != identifier685))
+				{
+					writer.WriteTag(2, identifier1048.LengthDelimited);
+					writer.WriteString(identifier685);
+				}
+			}
+
+			public void Deserialize(identifier1068 reader)
+			{
+				int fieldNumber;
+				identifier1048 wireType;
+				while (reader.ReadHeader(out fieldNumber, out wireType))
+				{
+					switch (fieldNumber)
+					{
+						case 1:
+						{
+							if (wireType == identifier1048.LengthDelimited)
+							{
+								identifier684 = reader.ReadBytes();
+								break;
+							}
+
+							throw new identifier1063.identifier1064(1, "PublicKey");
+						}
+						case 2:
+						{
+							if (wireType == identifier1048.LengthDelimited)
+							{
+								identifier685 = reader.ReadString();
+								break;
+							}
+
+							throw new identifier1063.identifier1064(2, "Nonce");
+						}
+						default:
+						{
+							reader.Skip(fieldNumber, wireType);
+							break;
+						}
+					}
+				}
+			}
+
+			public int CalculateSize(object sizeCacheId)
+			{
+				if (cachedSizeId == sizeCacheId)
+				{
+					return cachedSize;
+				}
+
+				int size = 0;
+				if ((null != identifier684))
+				{
+					size += (identifier1069.GetTagSize(1) + identifier1069.GetBytesSize(identifier684));
+				}
+
+				if ((null != identifier685))
+				{
+					size += (identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier685));
+				}
+
+				cachedSizeId = sizeCacheId;
+				cachedSize = size;
+				return size;
+			}
+		}
+
+		/// <summary>
+		/// Same pattern as the method 421 wrapper, but for method 424, which takes an empty
+		/// request.
+		/// </summary>
+		public abstract class identifier686<T>
+		{
+			public identifier114 Channel = null;
+			private bool inUse = false;
+			private Callback<T> onSuccess = null;
+
+			public abstract T Convert(identifier114.identifier683 output);
+
+			public T Call()
+			{
+				return Convert(Channel.Call<identifier114.identifier682, identifier114.identifier683, PlayerIOError>(424,
+					new identifier114.identifier682()));
+			}
+
+			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
+			{
+				if (!inUse)
+				{
+					inUse = true;
+					this.onSuccess = onSuccess;
+					Channel.Call<identifier114.identifier682, identifier114.identifier683, PlayerIOError>(424,
+						new identifier114.identifier682()
+						{
+						}, success, onError);
+				}
+				else
+				{
+					throw new System.Exception("Caller already in use");
+				}
+			}
+
+			void success(identifier114.identifier683 output)
+			{
+				T value = Convert(output);
+				if (null != onSuccess)
+				{
+					onSuccess(value);
+				}
+			}
+		}
+
+		public class identifier687 : identifier1044
+		{
+			private object cachedSizeId;
+			private int cachedSize;
+
+			private string clusterAccessKey = null;
+			public string identifier688
+			{
+				get
+				{
+					return clusterAccessKey;
+				}
+				set
+				{
+					clusterAccessKey = value;
+				}
+			}
+
+			private bool isDevelopmentServer = false;
+			public bool identifier689
+			{
+				get
+				{
+					return isDevelopmentServer;
+				}
+				set
+				{
+					isDevelopmentServer = value;
+				}
+			}
+
+			private List<int> ports = null;
+			public List<int> identifier690
+			{
+				get
+				{
+					return ports;
+				}
+				set
+				{
+					ports = value;
+				}
+			}
+
+			private string machineName = null;
+			public string identifier691
+			{
+				get
+				{
+					return machineName;
+				}
+				set
+				{
+					machineName = value;
+				}
+			}
+
+			private string version = null;
+			public string identifier692
+			{
+				get
+				{
+					return version;
+				}
+				set
+				{
+					version = value;
+				}
+			}
+
+			private string machineId = null;
+			public string identifier693
+			{
+				get
+				{
+					return machineId;
+				}
+				set
+				{
+					machineId = value;
+				}
+			}
+
+			private string os = null;
+			public string identifier694
+			{
+				get
+				{
+					return os;
+				}
+				set
+				{
+					os = value;
+				}
+			}
+
+			private string cpu = null;
+			public string identifier695
+			{
+				get
+				{
+					return cpu;
+				}
+				set
+				{
+					cpu = value;
+				}
+			}
+
+			private uint cpuCores = 0;
+			public uint identifier696
+			{
+				get
+				{
+					return cpuCores;
+				}
+				set
+				{
+					cpuCores = value;
+				}
+			}
+
+			private uint cpuLogicalCores = 0;
+			public uint identifier697
+			{
+				get
+				{
+					return cpuLogicalCores;
+				}
+				set
+				{
+					cpuLogicalCores = value;
+				}
+			}
+
+			private uint cpuAddressWidth = 0;
+			public uint identifier698
+			{
+				get
+				{
+					return cpuAddressWidth;
+				}
+				set
+				{
+					cpuAddressWidth = value;
+				}
+			}
+
+			private uint cpuMaxClockSpeed = 0;
+			public uint identifier699
+			{
+				get
+				{
+					return cpuMaxClockSpeed;
+				}
+				set
+				{
+					cpuMaxClockSpeed = value;
+				}
+			}
+
+			private uint ramMegabytes = 0;
+			public uint identifier700
+			{
+				get
+				{
+					return ramMegabytes;
+				}
+				set
+				{
+					ramMegabytes = value;
+				}
+			}
+
+			private uint ramSpeed = 0;
+			public uint identifier701
+			{
+				get
+				{
+					return ramSpeed;
+				}
+				set
+				{
+					ramSpeed = value;
+				}
+			}
+
+			/// <summary>
+			/// Scalars equal to their defaults (false, 0) and null references are left out. The
+			/// reader's field defaults are the same, so a round trip keeps the values, although it
+			/// cannot tell "unset" from "zero".
+			/// </summary>
+			public void Serialize(identifier1070 writer, object sizeCacheId)
+			{
+				if ((null != identifier688))
+				{
+					writer.WriteTag(1, identifier1048.LengthDelimited);
+					writer.WriteString(identifier688);
+				}
+
+				if (identifier689)
+				{
+					writer.WriteTag(2, identifier1048.Varint);
+					writer.WriteBool(identifier689);
+				}
+
+				// Ports are written unpacked, one tag per element. A null list and an empty list
+				// both produce no bytes, and both come back as null after decoding.
+				if ((null != identifier690) && identifier690.Count > 0)
+				{
+					foreach (int item in identifier690)
+					{
+						writer.WriteTag(3, identifier1048.Varint);
+						writer.WriteInt32(item);
+					}
+				}
+
+				if ((null != identifier691))
+				{
+					writer.WriteTag(4, identifier1048.LengthDelimited);
+					writer.WriteString(identifier691);
+				}
+
+				if ((null != identifier692))
+				{
+					writer.WriteTag(5, identifier1048.LengthDelimited);
+					writer.WriteString(identifier692);
+				}
+
+				if ((null != identifier693))
+				{
+					// Field numbers jump from 5 to 10. The numbers are part of the wire contract
+					// with the server and must not be renumbered to close the gap.
+					writer.WriteTag(10, identifier1048.LengthDelimited);
+					writer.WriteString(identifier693);
+				}
+
+				if ((null != identifier694))
+				{
+					writer.WriteTag(11, identifier1048.LengthDelimited);
+					writer.WriteString(identifier694);
+				}
+
+				if ((null != identifier695))
+				{
+					writer.WriteTag(12, identifier1048.LengthDelimited);
+					writer.WriteString(identifier695);
+				}
+
+				if (0u != identifier696)
+				{
+					writer.WriteTag(13, identifier1048.Varint);
+					writer.WriteUInt32(identifier696);
+				}
+
+				if (0u != identifier697)
+				{
+					writer.WriteTag(14, identifier1048.Varint);
+					writer.WriteUInt32(identifier697);
+				}
+
+				if (0u != identifier698)
+				{
+					writer.WriteTag(15, identifier1048.Varint);
+					writer.WriteUInt32(identifier698);
+				}
+
+				// From field 16 on, the tag needs two bytes instead of one. The tag is (16 << 3) |
+				// 0 = 128, which no longer fits in seven bits. Fields 1 to 15 need only one byte.
+				if (0u != identifier699)
+				{
+					writer.WriteTag(16, identifier1048.Varint);
+					writer.WriteUInt32(identifier699);
+				}
+
+				if (0u != identifier700)
+				{
+					writer.WriteTag(17, identifier1048.Varint);
+					writer.WriteUInt32(identifier700);
+				}
+
+				if (0u != identifier701)
+				{
+					writer.WriteTag(18, identifier1048.Varint);
+					writer.WriteUInt32(identifier701);
+				}
+			}
+
+			public void Deserialize(identifier1068 reader)
+			{
+				int fieldNumber;
+				identifier1048 wireType;
+				while (reader.ReadHeader(out fieldNumber, out wireType))
+				{
+					switch (fieldNumber)
+					{
+						case 1:
+						{
+							if (wireType == identifier1048.LengthDelimited)
+							{
+								identifier688 = reader.ReadString();
+								break;
+							}
+
+							throw new identifier1063.identifier1064(1, "ClusterAccessKey");
+						}
+						case 2:
+						{
+							if (wireType == identifier1048.Varint)
+							{
+								identifier689 = reader.ReadBool();
+								break;
+							}
+
+							throw new identifier1063.identifier1064(2, "IsDevelopmentServer");
+						}
+						// Each occurrence of field 3 adds one port, so the list is created on the
+						// first one and a repeated field builds up instead of replacing.
+						case 3:
+						{
+							if (wireType == identifier1048.Varint)
+							{
+								if (null == identifier690)
+								{
+									identifier690 = new List<int>();
+								}
+
+								identifier690.Add(reader.ReadInt32());
+							break;
+							}
+
+							throw new identifier1063.identifier1064(3, "Ports");
+						}
+						case 4:
+						{
+							if (wireType == identifier1048.LengthDelimited)
+							{
+								identifier691 = reader.ReadString();
+								break;
+							}
+
+							throw new identifier1063.identifier1064(4, "MachineName");
+						}
+						case 5:
+						{
+							if (wireType == identifier1048.LengthDelimited)
+							{
+								identifier692 = reader.ReadString();
+								break;
+							}
+
+							throw new identifier1063.identifier1064(5, "Version");
+						}
+						case 10:
+						{
+							if (wireType == identifier1048.LengthDelimited)
+							{
+								identifier693 = reader.ReadString();
+								break;
+							}
+
+							throw new identifier1063.identifier1064(10, "MachineId");
+						}
+						case 11:
+						{
+							if (wireType == identifier1048.LengthDelimited)
+							{
+								identifier694 = reader.ReadString();
+								break;
+							}
+
+							throw new identifier1063.identifier1064(11, "os");
+						}
+						case 12:
+						{
+							if (wireType == identifier1048.LengthDelimited)
+							{
+								identifier695 = reader.ReadString();
+								break;
+							}
+
+							throw new identifier1063.identifier1064(12, "cpu");
+						}
+						case 13:
+						{
+							if (wireType == identifier1048.Varint)
+							{
+								identifier696 = reader.ReadUInt32();
+								break;
+							}
+
+							throw new identifier1063.identifier1064(13, "cpuCores");
+						}
+						case 14:
+						{
+							if (wireType == identifier1048.Varint)
+							{
+								identifier697 = reader.ReadUInt32();
+								break;
+							}
+
+							throw new identifier1063.identifier1064(14, "cpuLogicalCores");
+						}
+						case 15:
+						{
+							if (wireType == identifier1048.Varint)
+							{
+								identifier698 = reader.ReadUInt32();
+								break;
+							}
+
+							throw new identifier1063.identifier1064(15, "cpuAddressWidth");
+						}
+						case 16:
+						{
+							if (wireType == identifier1048.Varint)
+							{
+								identifier699 = reader.ReadUInt32();
+								break;
+							}
+
+							throw new identifier1063.identifier1064(16, "cpuMaxClockSpeed");
+						}
+						case 17:
+						{
+							if (wireType == identifier1048.Varint)
+							{
+								identifier700 = reader.ReadUInt32();
+								break;
+							}
+
+							throw new identifier1063.identifier1064(17, "ramMegabytes");
+						}
+						case 18:
+						{
+							if (wireType == identifier1048.Varint)
+							{
+								identifier701 = reader.ReadUInt32();
+								break;
+							}
+
+							throw new identifier1063.identifier1064(18, "ramSpeed");
+						}
+						default:
+						{
+							reader.Skip(fieldNumber, wireType);
+							break;
+						}
+					}
+				}
+			}
+
+			/// <summary>
+			/// The conditions must match Serialize line for line, including the per-element tag on
+			/// ports. For example, ports [80, 443] add 1 + 1 for 80 and 1 + 2 for 443, which is 5
+			/// bytes.
+			/// </summary>
+			public int CalculateSize(object sizeCacheId)
+			{
+				if (cachedSizeId == sizeCacheId)
+				{
+					return cachedSize;
+				}
+
+				int size = 0;
+				if ((null != identifier688))
+				{
+					size += (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier688));
+				}
+
+				if (identifier689)
+				{
+					size += (identifier1069.GetTagSize(2) + identifier1069.GetBoolSize(identifier689));
+				}
+
+				if ((null != identifier690) && identifier690.Count > 0)
+				{
+					foreach (var element in identifier690)
+					{
+						size += (identifier1069.GetTagSize(3) + identifier1069.GetInt32Size(element));
+					}
+				}
+
+				if ((null != identifier691))
+				{
+					size += (identifier1069.GetTagSize(4) + identifier1069.GetStringSize(identifier691));
+				}
+
+				if ((null != identifier692))
+				{
+					size += (identifier1069.GetTagSize(5) + identifier1069.GetStringSize(identifier692));
+				}
+
+				if ((null != identifier693))
+				{
+					size += (identifier1069.GetTagSize(10) + identifier1069.GetStringSize(identifier693));
+				}
+
+				if ((null != identifier694))
+				{
+					size += (identifier1069.GetTagSize(11) + identifier1069.GetStringSize(identifier694));
+				}
+
+				if ((null != identifier695))
+				{
+					size += (identifier1069.GetTagSize(12) + identifier1069.GetStringSize(identifier695));
+				}
+
+				if (0u != identifier696)
+				{
+					size += (identifier1069.GetTagSize(13) + identifier1069.GetUInt32Size(identifier696));
+				}
+
+				if (0u != identifier697)
+				{
+					size += (identifier1069.GetTagSize(14) + identifier1069.GetUInt32Size(identifier697));
+				}
+
+				if (0u != identifier698)
+				{
+					size += (identifier1069.GetTagSize(15) + identifier1069.GetUInt32Size(identifier698));
+				}
+
+				if (0u != identifier699)
+				{
+					size += (identifier1069.GetTagSize(16) + identifier1069.GetUInt32Size(identifier699));
+				}
+
+				if (0u != identifier700)
+				{
+					size += (identifier1069.GetTagSize(17) + identifier1069.GetUInt32Size(identifier700));
+				}
+
+				if (0u != identifier701)
+				{
+					size += (identifier1069.GetTagSize(18) + identifier1069.GetUInt32Size(identifier701));
+				}
+
+				cachedSizeId = sizeCacheId;
+				cachedSize = size;
+				return size;
+			}
+		}
+
+		public partial class identifier702 : identifier1044
+		{
+			private object cachedSizeId;
+			private int cachedSize;
+
+			private string field1 = null;
+			public string identifier703
+			{
+				get
+				{
+					return field1;
+				}
+				set
+				{
+					field1 = value;
+				}
+			}
+
+			private string field2 = null;
+			public string identifier704
+			{
+				get
+				{
+					return field2;
+				}
+				set
+				{
+					field2 = value;
+				}
+			}
+
+			private uint field3 = 0;
+			public uint identifier705
+			{
+				get
+				{
+					return field3;
+				}
+				set
+				{
+					field3 = value;
+				}
+			}
+
+			private uint field4 = 0;
+			public uint identifier706
+			{
+				get
+				{
+					return field4;
+				}
+				set
+				{
+					field4 = value;
+				}
+			}
+
+			private uint field5 = 0;
+			public uint identifier707
+			{
+				get
+				{
+					return field5;
+				}
+				set
+				{
+					field5 = value;
+				}
+			}
+
+			private bool field6 = false;
+			public bool identifier708
+			{
+				get
+				{
+					return field6;
+				}
+				set
+				{
+					field6 = value;
+				}
+			}
+
+			private byte[] field7 = null;
+			public byte[] identifier709
+			{
+				get
+				{
+					return field7;
+				}
+				set
+				{
+					field7 = value;
+				}
+			}
+
+			private List<identifier186> field8 = null;
+			public List<identifier186> identifier710
+			{
+				get
+				{
+					return field8;
+				}
+				set
+				{
+					field8 = value;
+				}
+			}
+
+			private string field9 = null;
+			public string identifier711
+			{
+				get
+				{
+					return field9;
+				}
+				set
+				{
+					field9 = value;
+				}
+			}
+
+			private string field10 = null;
+			public string identifier712
+			{
+				get
+				{
+					return field10;
+				}
+				set
+				{
+					field10 = value;
+				}
+			}
+
+			private string field11 = null;
+			public string identifier713
+			{
+				get
+				{
+					return field11;
+				}
+				set
+				{
+					field11 = value;
+				}
+			}
+
+			private string field12 = null;
+			public string identifier714
+			{
+				get
+				{
+					return field12;
+				}
+				set
+				{
+					field12 = value;
+				}
+			}
+
+			private List<string> field13 = null;
+			public List<string> identifier715
+			{
+				get
+				{
+					return field13;
+				}
+				set
+				{
+					field13 = value;
+				}
+			}
+
+			private uint field14 = 0;
+			public uint identifier716
+			{
+				get
+				{
+					return field14;
+				}
+				set
+				{
+					field14 = value;
+				}
+			}
+
+			private string field15 = null;
+			public string identifier717
+			{
+				get
+				{
+					return field15;
+				}
+				set
+				{
+					field15 = value;
+				}
+			}
+
+			private string field16 = null;
+			public string identifier718
+			{
+				get
+				{
+					return field16;
+				}
+				set
+				{
+					field16 = value;
+				}
+			}
+
+			private string field17 = null;
+			public string identifier719
+			{
+				get
+				{
+					return field17;
+				}
+				set
+				{
+					field17 = value;
+				}
+			}
+
+			/// <summary>
+			/// Same omission rules as the other messages: null references, false and zero are not
+			/// written.
+			/// </summary>
+			public void Serialize(identifier1070 writer, object sizeCacheId)
+			{
+				if ((null != identifier703))
+				{
+					writer.WriteTag(1, identifier1048.LengthDelimited);
+					writer.WriteString(identifier703);
+				}
+
+				if ((null != identifier704))
+				{
+					writer.WriteTag(2, identifier1048.LengthDelimited);
+					writer.WriteString(identifier704);
+				}
+
+				if (0u != identifier705)
+				{
+					writer.WriteTag(3, identifier1048.Varint);
+					writer.WriteUInt32(identifier705);
+				}
+
+				if (0u != identifier706)
+				{
+					writer.WriteTag(4, identifier1048.Varint);
+					writer.WriteUInt32(identifier706);
+				}
+
+				if (0u != identifier707)
+				{
+					writer.WriteTag(5, identifier1048.Varint);
+					writer.WriteUInt32(identifier707);
+				}
+
+				if (identifier708)
+				{
+					writer.WriteTag(6, identifier1048.Varint);
+					writer.WriteBool(identifier708);
+				}
+
+				if ((null != identifier709))
+				{
+					writer.WriteTag(7, identifier1048.LengthDelimited);
+					writer.WriteBytes(identifier709);
+				}
+
+				// Null entries in the list are skipped, not written as empty messages, so the
+				// decoded list can be shorter than this one. The shared sizeCacheId lets each
+				// element reuse the size computed for it in the same pass.
+				if ((null != identifier710) && identifier710.Count > 0)
+				{
+					foreach (var element in identifier710)
+					{
+						if (null != element)
+						{
+							writer.WriteTag(8, identifier1048.LengthDelimited);
+							writer.WriteMessage(element, sizeCacheId);
+						}
+					}
+				}
+
+				if ((null != identifier711))
+				{
+					writer.WriteTag(9, identifier1048.LengthDelimited);
+					writer.WriteString(identifier711);
+				}
+
+				if ((null != identifier712))
+				{
+					writer.WriteTag(10, identifier1048.LengthDelimited);
+					writer.WriteString(identifier712);
+				}
+
+				if ((null != identifier713))
+				{
+					writer.WriteTag(11, identifier1048.LengthDelimited);
+					writer.WriteString(identifier713);
+				}
+
+				if ((null != identifier714))
+				{
+					writer.WriteTag(12, identifier1048.LengthDelimited);
+					writer.WriteString(identifier714);
+				}
+
+				// Each string entry gets its own tag 13, and null entries are dropped in the same
+				// way as for field 8.
+				if ((null != identifier715) && identifier715.Count > 0)
+				{
+					foreach (var element in identifier715)
+					{
+						if (null != element)
+						{
+							writer.WriteTag(13, identifier1048.LengthDelimited);
+							writer.WriteString(element);
+						}
+					}
+				}
+
+				if (0u != identifier716)
+				{
+					writer.WriteTag(14, identifier1048.Varint);
+					writer.WriteUInt32(identifier716);
+				}
+
+				if ((null != identifier717))
+				{
+					writer.WriteTag(15, identifier1048.LengthDelimited);
+					writer.WriteString(identifier717);
+				}
+
+				if ((null != identifier718))
+				{
+					writer.WriteTag(16, identifier1048.LengthDelimited);
+					writer.WriteString(identifier718);
+				}
+
+				if ((null != identifier719))
+				{
+					writer.WriteTag(17, identifier1048.LengthDelimited);
+					writer.WriteString(identifier719);
+				}
+			}
+		}
+	}
+}
+#pragma warning restore 1591, 1573, 0612

@@ -1,0 +1,403 @@
+namespace PlayerEvriVex.Internal
+{
+	public abstract partial class identifier114
+	{
+		public identifier421 NotificationsRegisterEndpoints(string lastVersion, System.Collections.Generic.List<identifier412> endpoints)
+		{
+			// The blocking form returns the whole response object, so callers see every field the
+			// server sends back for this call.
+			var res = Call<identifier418, identifier421, PlayerIOError>(216, new identifier418 { identifier419 = lastVersion, identifier420 = endpoints });
+			return res;
+		}
+		public void NotificationsRegisterEndpoints(string lastVersion, System.Collections.Generic.List<identifier412> endpoints, Callback<identifier421> onSuccess, Callback<PlayerIOError> onError)
+		{
+			// A null onSuccess becomes a null callback, so the response is dropped while onError
+			// is still passed through. onSuccess.Invoke binds the delegate given at this moment,
+			// so later changes to the caller's variable have no effect.
+			Call<identifier418, identifier421, PlayerIOError>(216, new identifier418 { identifier419 = lastVersion, identifier420 = endpoints }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier421>)null, onError);
+		}
+		/// <summary>
+		/// This call's response is never given to the caller; only the fact that the call returned
+		/// is used.
+		/// </summary>
+		public void NotificationsSend(System.Collections.Generic.List<identifier427> notifications)
+		{
+			// The response type is still named here because Call needs it to read the reply, even
+			// though nothing reads the result.
+			Call<identifier425, identifier432, PlayerIOError>(219, new identifier425 { identifier426 = notifications });
+		}
+		public void NotificationsSend(System.Collections.Generic.List<identifier427> notifications, Callback onSuccess, Callback<PlayerIOError> onError)
+		{
+			// The reply is wrapped in a lambda that ignores it, so the no-argument Callback fires
+			// once per successful reply. When onSuccess is null no wrapper is made and nothing
+			// runs on success.
+			Call<identifier425, identifier432, PlayerIOError>(219, new identifier425 { identifier426 = notifications }, onSuccess != null ? (Callback<identifier432>)(result => onSuccess()) : null, onError);
+		}
+		/// <summary>
+		/// The enabled flag is sent with the whole endpoint list, so every endpoint in one request
+		/// gets the same state. Make separate calls to give endpoints different states.
+		/// </summary>
+		public identifier441 NotificationsToggleEndpoints(string lastVersion, System.Collections.Generic.List<identifier438> endpoints, bool enabled)
+		{
+			var res = Call<identifier434, identifier441, PlayerIOError>(222, new identifier434 { identifier435 = lastVersion, identifier436 = endpoints, identifier437 = enabled });
+			return res;
+		}
+		public void NotificationsToggleEndpoints(string lastVersion, System.Collections.Generic.List<identifier438> endpoints, bool enabled, Callback<identifier441> onSuccess, Callback<PlayerIOError> onError)
+		{
+			// This keeps the same null-callback rule as the blocking twin: a null onSuccess sends
+			// no success handler, and errors still reach onError.
+			Call<identifier434, identifier441, PlayerIOError>(222, new identifier434 { identifier435 = lastVersion, identifier436 = endpoints, identifier437 = enabled }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier441>)null, onError);
+		}
+		/// <summary>
+		/// The delete call takes the same endpoint element type as the toggle call, so a list built
+		/// for one can be passed to the other.
+		/// </summary>
+		public identifier448 NotificationsDeleteEndpoints(string lastVersion, System.Collections.Generic.List<identifier438> endpoints)
+		{
+			var res = Call<identifier445, identifier448, PlayerIOError>(225, new identifier445 { identifier446 = lastVersion, identifier447 = endpoints });
+			return res;
+		}
+		public void NotificationsDeleteEndpoints(string lastVersion, System.Collections.Generic.List<identifier438> endpoints, Callback<identifier448> onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier445, identifier448, PlayerIOError>(225, new identifier445 { identifier446 = lastVersion, identifier447 = endpoints }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier448>)null, onError);
+		}
+		public void GameRequestsSend(string requestType, System.Collections.Generic.Dictionary<string, string> requestData, System.Collections.Generic.List<string> requestRecipients)
+		{
+			// requestData goes through identifier29.Convert before sending, as do the other
+			// dictionaries in this file. Keep that step when adding dictionary parameters, because
+			// the request field is not typed as the dictionary.
+			Call<identifier452, identifier456, PlayerIOError>(241, new identifier452 { identifier453 = requestType, identifier454 = identifier29.Convert(requestData), identifier455 = requestRecipients });
+		}
+		public void GameRequestsSend(string requestType, System.Collections.Generic.Dictionary<string, string> requestData, System.Collections.Generic.List<string> requestRecipients, Callback onSuccess, Callback<PlayerIOError> onError)
+		{
+			// The wrapper discards the reply, the same as the blocking overload that returns void.
+			Call<identifier452, identifier456, PlayerIOError>(241, new identifier452 { identifier453 = requestType, identifier454 = identifier29.Convert(requestData), identifier455 = requestRecipients }, onSuccess != null ? (Callback<identifier456>)(result => onSuccess()) : null, onError);
+		}
+		public identifier460 GameRequestsRefresh(System.Collections.Generic.List<string> playCodes)
+		{
+			var res = Call<identifier458, identifier460, PlayerIOError>(244, new identifier458 { identifier459 = playCodes });
+			return res;
+		}
+		public void GameRequestsRefresh(System.Collections.Generic.List<string> playCodes, Callback<identifier460> onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier458, identifier460, PlayerIOError>(244, new identifier458 { identifier459 = playCodes }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier460>)null, onError);
+		}
+		public identifier473 GameRequestsDelete(System.Collections.Generic.List<string> requestIds)
+		{
+			var res = Call<identifier471, identifier473, PlayerIOError>(247, new identifier471 { identifier472 = requestIds });
+			return res;
+		}
+		public void GameRequestsDelete(System.Collections.Generic.List<string> requestIds, Callback<identifier473> onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier471, identifier473, PlayerIOError>(247, new identifier471 { identifier472 = requestIds }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier473>)null, onError);
+		}
+		public identifier479 AchievementsRefresh(string lastVersion)
+		{
+			var res = Call<identifier477, identifier479, PlayerIOError>(271, new identifier477 { identifier478 = lastVersion });
+			return res;
+		}
+		public void AchievementsRefresh(string lastVersion, Callback<identifier479> onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier477, identifier479, PlayerIOError>(271, new identifier477 { identifier478 = lastVersion }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier479>)null, onError);
+		}
+		/// <summary>
+		/// Only one field of the response is returned, so callers get the list and never the
+		/// response object around it.
+		/// </summary>
+		public System.Collections.Generic.List<identifier495> AchievementsLoad(System.Collections.Generic.List<string> userIds)
+		{
+			var res = Call<identifier491, identifier493, PlayerIOError>(274, new identifier491 { identifier492 = userIds });
+			return res.identifier494;
+		}
+		public void AchievementsLoad(System.Collections.Generic.List<string> userIds, Callback<System.Collections.Generic.List<identifier495>> onSuccess, Callback<PlayerIOError> onError)
+		{
+			// The success lambda reads the same field as the blocking form. If the response shape
+			// changes, update both forms so they keep returning the same data.
+			Call<identifier491, identifier493, PlayerIOError>(274, new identifier491 { identifier492 = userIds }, onSuccess != null ? (Callback<identifier493>)(result => onSuccess(result.identifier494)) : null, onError);
+		}
+		/// <summary>
+		/// Set, Add, Max and Complete each use their own method number and request type. They
+		/// differ only in what the server does with the value, and the client sends it unchanged.
+		/// For example, progress 5 is sent as 5 by Set and Max, and progressDelta 5 is sent as 5 by
+		/// Add.
+		/// </summary>
+		public identifier502 AchievementsProgressSet(string achievementId, int progress)
+		{
+			var res = Call<identifier499, identifier502, PlayerIOError>(277, new identifier499 { identifier500 = achievementId, identifier501 = progress });
+			return res;
+		}
+		public void AchievementsProgressSet(string achievementId, int progress, Callback<identifier502> onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier499, identifier502, PlayerIOError>(277, new identifier499 { identifier500 = achievementId, identifier501 = progress }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier502>)null, onError);
+		}
+		public identifier509 AchievementsProgressAdd(string achievementId, int progressDelta)
+		{
+			var res = Call<identifier506, identifier509, PlayerIOError>(280, new identifier506 { identifier507 = achievementId, identifier508 = progressDelta });
+			return res;
+		}
+		public void AchievementsProgressAdd(string achievementId, int progressDelta, Callback<identifier509> onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier506, identifier509, PlayerIOError>(280, new identifier506 { identifier507 = achievementId, identifier508 = progressDelta }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier509>)null, onError);
+		}
+		public identifier516 AchievementsProgressMax(string achievementId, int progress)
+		{
+			var res = Call<identifier513, identifier516, PlayerIOError>(283, new identifier513 { identifier514 = achievementId, identifier515 = progress });
+			return res;
+		}
+		public void AchievementsProgressMax(string achievementId, int progress, Callback<identifier516> onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier513, identifier516, PlayerIOError>(283, new identifier513 { identifier514 = achievementId, identifier515 = progress }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier516>)null, onError);
+		}
+		public identifier522 AchievementsProgressComplete(string achievementId)
+		{
+			var res = Call<identifier520, identifier522, PlayerIOError>(286, new identifier520 { identifier521 = achievementId });
+			return res;
+		}
+		public void AchievementsProgressComplete(string achievementId, Callback<identifier522> onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier520, identifier522, PlayerIOError>(286, new identifier520 { identifier521 = achievementId }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier522>)null, onError);
+		}
+		/// <summary>
+		/// The request has no fields, yet an instance is still created because Call needs a request
+		/// object to send.
+		/// </summary>
+		public identifier136 PlayerInsightRefresh()
+		{
+			var res = Call<identifier526, identifier527, PlayerIOError>(301, new identifier526());
+			return res.identifier528;
+		}
+		public void PlayerInsightRefresh(Callback<identifier136> onSuccess, Callback<PlayerIOError> onError)
+		{
+			// The callback form unwraps the same field as the blocking form, so both give the
+			// caller an identifier136.
+			Call<identifier526, identifier527, PlayerIOError>(301, new identifier526(), onSuccess != null ? (Callback<identifier527>)(result => onSuccess(result.identifier528)) : null, onError);
+		}
+		/// <summary>
+		/// The segments are sent as given, so an empty or null list is passed to the server without
+		/// any check here.
+		/// </summary>
+		public identifier136 PlayerInsightSetSegments(System.Collections.Generic.List<string> segments)
+		{
+			var res = Call<identifier530, identifier532, PlayerIOError>(304, new identifier530 { identifier531 = segments });
+			return res.identifier533;
+		}
+		public void PlayerInsightSetSegments(System.Collections.Generic.List<string> segments, Callback<identifier136> onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier530, identifier532, PlayerIOError>(304, new identifier530 { identifier531 = segments }, onSuccess != null ? (Callback<identifier532>)(result => onSuccess(result.identifier533)) : null, onError);
+		}
+		public void PlayerInsightTrackInvitedBy(string invitingUserId, string invitationChannel)
+		{
+			Call<identifier535, identifier538, PlayerIOError>(307, new identifier535 { identifier536 = invitingUserId, identifier537 = invitationChannel });
+		}
+		public void PlayerInsightTrackInvitedBy(string invitingUserId, string invitationChannel, Callback onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier535, identifier538, PlayerIOError>(307, new identifier535 { identifier536 = invitingUserId, identifier537 = invitationChannel }, onSuccess != null ? (Callback<identifier538>)(result => onSuccess()) : null, onError);
+		}
+		public void PlayerInsightTrackEvents(System.Collections.Generic.List<identifier542> events)
+		{
+			Call<identifier540, identifier545, PlayerIOError>(311, new identifier540 { identifier541 = events });
+		}
+		public void PlayerInsightTrackEvents(System.Collections.Generic.List<identifier542> events, Callback onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier540, identifier545, PlayerIOError>(311, new identifier540 { identifier541 = events }, onSuccess != null ? (Callback<identifier545>)(result => onSuccess()) : null, onError);
+		}
+		/// <summary>
+		/// The amount is an int and is sent as given. The client does not check the currency or the
+		/// sign of the amount.
+		/// </summary>
+		public void PlayerInsightTrackExternalPayment(string currency, int amount)
+		{
+			Call<identifier547, identifier550, PlayerIOError>(314, new identifier547 { identifier548 = currency, identifier549 = amount });
+		}
+		public void PlayerInsightTrackExternalPayment(string currency, int amount, Callback onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier547, identifier550, PlayerIOError>(314, new identifier547 { identifier548 = currency, identifier549 = amount }, onSuccess != null ? (Callback<identifier550>)(result => onSuccess()) : null, onError);
+		}
+		/// <summary>
+		/// The empty initializer sends a request with no fields. The call still needs its own
+		/// request and response types so that Call can frame it.
+		/// </summary>
+		public void PlayerInsightSessionKeepAlive()
+		{
+			Call<identifier552, identifier553, PlayerIOError>(317, new identifier552
+			{
+			});
+		}
+		public void PlayerInsightSessionKeepAlive(Callback onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier552, identifier553, PlayerIOError>(317, new identifier552
+			{
+			}, onSuccess != null ? (Callback<identifier553>)(result => onSuccess()) : null, onError);
+		}
+		/// <summary>
+		/// Stop is sent like keep-alive, with an empty request and an ignored reply. The only
+		/// difference is the method number.
+		/// </summary>
+		public void PlayerInsightSessionStop()
+		{
+			Call<identifier555, identifier556, PlayerIOError>(320, new identifier555
+			{
+			});
+		}
+		public void PlayerInsightSessionStop(Callback onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier555, identifier556, PlayerIOError>(320, new identifier555
+			{
+			}, onSuccess != null ? (Callback<identifier556>)(result => onSuccess()) : null, onError);
+		}
+		/// <summary>
+		/// One score record is returned for each entry the server sends back in this field.
+		/// </summary>
+		public System.Collections.Generic.List<identifier562> OneScoreLoad(System.Collections.Generic.List<string> userIds)
+		{
+			var res = Call<identifier558, identifier560, PlayerIOError>(351, new identifier558 { identifier559 = userIds });
+			return res.identifier561;
+		}
+		public void OneScoreLoad(System.Collections.Generic.List<string> userIds, Callback<System.Collections.Generic.List<identifier562>> onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier558, identifier560, PlayerIOError>(351, new identifier558 { identifier559 = userIds }, onSuccess != null ? (Callback<identifier560>)(result => onSuccess(result.identifier561)) : null, onError);
+		}
+		/// <summary>
+		/// Set, Add and Refresh all return the same record type. That lets a caller handle every
+		/// score update with one code path.
+		/// </summary>
+		public identifier562 OneScoreSet(int score)
+		{
+			var res = Call<identifier568, identifier570, PlayerIOError>(354, new identifier568 { identifier569 = score });
+			return res.identifier571;
+		}
+		public void OneScoreSet(int score, Callback<identifier562> onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier568, identifier570, PlayerIOError>(354, new identifier568 { identifier569 = score }, onSuccess != null ? (Callback<identifier570>)(result => onSuccess(result.identifier571)) : null, onError);
+		}
+		/// <summary>
+		/// The score is sent as a plain int delta. This code does no overflow or range check before
+		/// sending it.
+		/// </summary>
+		public identifier562 OneScoreAdd(int score)
+		{
+			var res = Call<identifier573, identifier575, PlayerIOError>(357, new identifier573 { identifier574 = score });
+			return res.identifier576;
+		}
+		public void OneScoreAdd(int score, Callback<identifier562> onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier573, identifier575, PlayerIOError>(357, new identifier573 { identifier574 = score }, onSuccess != null ? (Callback<identifier575>)(result => onSuccess(result.identifier576)) : null, onError);
+		}
+		/// <summary>
+		/// Refresh sends no input and only reads back the caller's current record.
+		/// </summary>
+		public identifier562 OneScoreRefresh()
+		{
+			var res = Call<identifier578, identifier579, PlayerIOError>(360, new identifier578 { });
+			return res.identifier580;
+		}
+		public void OneScoreRefresh(Callback<identifier562> onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier578, identifier579, PlayerIOError>(360, new identifier578 { }, onSuccess != null ? (Callback<identifier579>)(result => onSuccess(result.identifier580)) : null, onError);
+		}
+		/// <summary>
+		/// Login overloads pass clientInfo through identifier29.Convert, and pass
+		/// playerInsightSegments as the raw list.
+		/// </summary>
+		public identifier589 SimpleConnect(string gameId, string usernameOrEmail, string password, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
+		{
+			var res = Call<identifier582, identifier589, PlayerIOError>(400, new identifier582 { identifier583 = gameId, identifier584 = usernameOrEmail, identifier585 = password, identifier586 = playerInsightSegments, identifier587 = clientAPI, identifier588 = identifier29.Convert(clientInfo) });
+			return res;
+		}
+		public void SimpleConnect(string gameId, string usernameOrEmail, string password, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<identifier589> onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier582, identifier589, PlayerIOError>(400, new identifier582 { identifier583 = gameId, identifier584 = usernameOrEmail, identifier585 = password, identifier586 = playerInsightSegments, identifier587 = clientAPI, identifier588 = identifier29.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier589>)null, onError);
+		}
+		/// <summary>
+		/// Registration is the only call here whose error type is PlayerIORegistrationError. Its
+		/// onError must take that type, and Call is built with it so the error is read in that
+		/// form.
+		/// </summary>
+		public identifier609 SimpleRegister(string gameId, string username, string password, string email, string captchaKey, string captchaValue, System.Collections.Generic.Dictionary<string, string> extraData, string partnerId, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
+		{
+			// The captcha key and value go in the same request as the account details. A captcha
+			// from SimpleGetCaptcha must be fetched before this call, because this call gets no
+			// captcha of its own.
+			var res = Call<identifier597, identifier609, PlayerIORegistrationError>(403, new identifier597 { identifier598 = gameId, identifier599 = username, identifier600 = password, identifier601 = email, identifier602 = captchaKey, identifier603 = captchaValue, identifier604 = identifier29.Convert(extraData), identifier605 = partnerId, identifier606 = playerInsightSegments, identifier607 = clientAPI, identifier608 = identifier29.Convert(clientInfo) });
+			return res;
+		}
+		public void SimpleRegister(string gameId, string username, string password, string email, string captchaKey, string captchaValue, System.Collections.Generic.Dictionary<string, string> extraData, string partnerId, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<identifier609> onSuccess, Callback<PlayerIORegistrationError> onError)
+		{
+			Call<identifier597, identifier609, PlayerIORegistrationError>(403, new identifier597 { identifier598 = gameId, identifier599 = username, identifier600 = password, identifier601 = email, identifier602 = captchaKey, identifier603 = captchaValue, identifier604 = identifier29.Convert(extraData), identifier605 = partnerId, identifier606 = playerInsightSegments, identifier607 = clientAPI, identifier608 = identifier29.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier609>)null, onError);
+		}
+		/// <summary>
+		/// Both recovery overloads ignore the reply, so success says only that the request was
+		/// accepted.
+		/// </summary>
+		public void SimpleRecoverPassword(string gameId, string usernameOrEmail)
+		{
+			Call<identifier624, identifier627, PlayerIOError>(406, new identifier624 { identifier625 = gameId, identifier626 = usernameOrEmail });
+		}
+		public void SimpleRecoverPassword(string gameId, string usernameOrEmail, Callback onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier624, identifier627, PlayerIOError>(406, new identifier624 { identifier625 = gameId, identifier626 = usernameOrEmail }, onSuccess != null ? (Callback<identifier627>)(result => onSuccess()) : null, onError);
+		}
+		/// <summary>
+		/// Third-party logins keep one layout: game id, then provider credentials, then segments,
+		/// clientAPI and the converted clientInfo. Keep that order when adding a provider.
+		/// </summary>
+		public identifier636 KongregateConnect(string gameId, string userId, string gameAuthToken, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
+		{
+			var res = Call<identifier629, identifier636, PlayerIOError>(412, new identifier629 { identifier630 = gameId, identifier631 = userId, identifier632 = gameAuthToken, identifier633 = playerInsightSegments, identifier634 = clientAPI, identifier635 = identifier29.Convert(clientInfo) });
+			return res;
+		}
+		public void KongregateConnect(string gameId, string userId, string gameAuthToken, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<identifier636> onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier629, identifier636, PlayerIOError>(412, new identifier629 { identifier630 = gameId, identifier631 = userId, identifier632 = gameAuthToken, identifier633 = playerInsightSegments, identifier634 = clientAPI, identifier635 = identifier29.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier636>)null, onError);
+		}
+		/// <summary>
+		/// Width and height are sent as given, with no range check on the client.
+		/// </summary>
+		public identifier647 SimpleGetCaptcha(string gameId, int width, int height)
+		{
+			var res = Call<identifier643, identifier647, PlayerIOError>(415, new identifier643 { identifier644 = gameId, identifier645 = width, identifier646 = height });
+			return res;
+		}
+		public void SimpleGetCaptcha(string gameId, int width, int height, Callback<identifier647> onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier643, identifier647, PlayerIOError>(415, new identifier643 { identifier644 = gameId, identifier645 = width, identifier646 = height }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier647>)null, onError);
+		}
+		/// <summary>
+		/// The partnerId argument appears only here and in SimpleRegister, and is sent as given.
+		/// </summary>
+		public identifier658 FacebookOAuthConnect(string gameId, string accessToken, string partnerId, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
+		{
+			var res = Call<identifier651, identifier658, PlayerIOError>(418, new identifier651 { identifier652 = gameId, identifier653 = accessToken, identifier654 = partnerId, identifier655 = playerInsightSegments, identifier656 = clientAPI, identifier657 = identifier29.Convert(clientInfo) });
+			return res;
+		}
+		public void FacebookOAuthConnect(string gameId, string accessToken, string partnerId, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<identifier658> onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier651, identifier658, PlayerIOError>(418, new identifier651 { identifier652 = gameId, identifier653 = accessToken, identifier654 = partnerId, identifier655 = playerInsightSegments, identifier656 = clientAPI, identifier657 = identifier29.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier658>)null, onError);
+		}
+		/// <summary>
+		/// The Steam app id and session ticket are both strings and are passed through unchanged.
+		/// </summary>
+		public identifier674 SteamConnect(string gameId, string steamAppId, string steamSessionTicket, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
+		{
+			var res = Call<identifier667, identifier674, PlayerIOError>(421, new identifier667 { identifier668 = gameId, identifier669 = steamAppId, identifier670 = steamSessionTicket, identifier671 = playerInsightSegments, identifier672 = clientAPI, identifier673 = identifier29.Convert(clientInfo) });
+			return res;
+		}
+		public void SteamConnect(string gameId, string steamAppId, string steamSessionTicket, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<identifier674> onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier667, identifier674, PlayerIOError>(421, new identifier667 { identifier668 = gameId, identifier669 = steamAppId, identifier670 = steamSessionTicket, identifier671 = playerInsightSegments, identifier672 = clientAPI, identifier673 = identifier29.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier674>)null, onError);
+		}
+		/// <summary>
+		/// The request has no fields, so the reply depends only on state the server holds for this
+		/// connection.
+		/// </summary>
+		public identifier683 SimpleUserGetSecureLoginInfo()
+		{
+			var res = Call<identifier682, identifier683, PlayerIOError>(424, new identifier682 { });
+			return res;
+		}
+		public void SimpleUserGetSecureLoginInfo(Callback<identifier683> onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<identifier682, identifier683, PlayerIOError>(424, new identifier682 { }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier683>)null, onError);
+		}
+	}
+}

@@ -1,0 +1,721 @@
+namespace PlayerEvriVex.Internal {
+    public abstract partial class identifier114 {
+        public partial class identifier139 : identifier1044 {
+            public void Deserialize(identifier1068 reader) {
+                int fieldNumber;
+                identifier1048 descriptor;
+
+                // This loop runs until the reader has no more headers. Fields may arrive in any
+                // order, and a scalar field seen twice keeps the last value read.
+                while (reader.ReadHeader(out fieldNumber, out descriptor)) {
+                    switch (fieldNumber) {
+                        case 1:
+                            if (descriptor == identifier1048.Varint) {
+                                identifier140 = reader.ReadInt32();
+                            } else {
+                                // A known field number with the wrong wire type is treated as a
+                                // malformed message and aborts the whole read. Nothing after this
+                                // point is read.
+                                throw new identifier1063.identifier1064(1, "ErrorCode");
+                            }
+                            break;
+                        case 2:
+                            if (descriptor == identifier1048.LengthDelimited) {
+                                identifier141 = reader.ReadString();
+                            } else {
+                                throw new identifier1063.identifier1064(2, "Message");
+                            }
+                            break;
+                        default:
+                            // Unknown field numbers are skipped rather than rejected, so a peer
+                            // can add fields without breaking this reader.
+                            reader.Skip(fieldNumber, descriptor);
+                            break;
+                    }
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId) {
+                // The cache is keyed on the identity of the sizeCacheId object, not on its
+                // contents. A caller that reuses one id across two passes gets the first pass's
+                // size back, even if fields have changed since. Pass a fresh object for each
+                // serialization pass.
+                if (cachedSizeId == sizeCacheId) return cachedSize;
+
+                var size = 0;
+
+                // Zero is the default and is not written. On the receiving side, an absent code
+                // and a code of 0 read back the same. An int32 varint takes 1 to 5 bytes when
+                // non-negative, and 10 bytes when negative. For example, code 300 costs 1 tag byte
+                // plus 2 value bytes, 3 in all.
+                if (identifier140 != 0) {
+                    size += identifier1069.GetTagSize(1) + identifier1069.GetInt32Size(identifier140);
+                }
+
+                // An empty string is still written, as a tag plus a zero length, which is 2 bytes.
+                // Only null is omitted. For example, "abc" costs 1 tag, 1 length and 3 bytes, 5 in
+                // all.
+                if (identifier141 != null) {
+                    size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier141);
+                }
+
+                // The cache is filled only after the full sum is computed, so an exception above
+                // leaves the previous id and size in place.
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+        /// <summary>
+        /// This is a reusable caller for request 10. It copies its public fields into a request
+        /// message on every call. Subclasses decide how the reply message becomes T.
+        /// </summary>
+        public abstract class identifier142<T> {
+            public identifier114 Channel;
+            bool inUse;
+            Callback<T> onSuccess;
+
+            public string GameId;
+            public string ConnectionId;
+            public string UserId;
+            public string Auth;
+            public string PartnerId;
+            public System.Collections.Generic.List<string> PlayerInsightSegments;
+            public string ClientAPI;
+            public System.Collections.Generic.Dictionary<string, string> ClientInfo;
+
+            public abstract T Convert(         identifier129 output);
+            /// <summary>
+            /// This is the blocking form. The request is built from the field values at the moment
+            /// of the call, and errors come from Channel.Call rather than from this class.
+            /// </summary>
+            public T Call() {
+// ClientInfo goes through identifier29.Convert because the wire form is a list of identifier126
+// messages rather than a dictionary. PlayerInsightSegments is passed by reference.
+return Convert(Channel.     Call    <          identifier117, identifier129, PlayerIOError >(10,
+new identifier117 {
+identifier118 = GameId,                 identifier119 = ConnectionId,                 identifier120 = UserId,                 identifier121 = Auth,                 identifier122 = PartnerId,                 identifier123 = PlayerInsightSegments,                 identifier124 = ClientAPI,                 identifier125 = identifier29.Convert(ClientInfo) })); }
+           public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
+// The flag is set here and never cleared anywhere in this class. So each instance accepts exactly
+// one asynchronous call, and any later CallAsync throws, even after the first call has completed.
+if (!inUse) {
+// The success callback is stored before the request is sent, so that success can find it whenever
+// the reply arrives.
+inUse = true;                                          this.onSuccess = onSuccess;
+                                         // onError goes straight to the channel, so errors are not
+                                         // routed through Convert. Only replies that succeed are
+                                         // converted.
+                                         Channel.         Call                <identifier117, identifier129, PlayerIOError>(10, new         identifier117                {                         identifier118 = GameId,                 identifier119 = ConnectionId,                 identifier120 = UserId,                 identifier121 = Auth,                 identifier122 = PartnerId,                 identifier123 = PlayerInsightSegments,                 identifier124 = ClientAPI,                 identifier125 = identifier29.Convert(ClientInfo) }, success, onError);
+}
+else { throw new System.Exception("Caller already in use"); }
+}
+void success(identifier129 output) {
+// Convert runs even when no success callback was given. Any exception it throws surfaces on the
+// thread that delivers the reply.
+T converted = Convert(output);
+if (onSuccess != null) onSuccess(converted);
+}
+}
+
+/// <summary>
+/// This is the request message for call 13. Field numbers 1 to 7 are the wire contract, and
+/// renumbering any of them breaks compatibility with the other end.
+/// </summary>
+public class     identifier143 : identifier1044 {
+            private object cachedSizeId;
+            private int cachedSize;
+private string  gameId     ;
+public string identifier144 { get { return         gameId     ; }                   set { this.               gameId     = value; } }
+
+private string  connectionId     ;
+public string identifier145 { get { return         connectionId     ; }                   set { this.               connectionId     = value; } }
+
+private System.Collections.Generic.List<                   identifier126  >               authenticationArguments     ;
+public System.Collections.Generic.List<                   identifier126  > identifier146 { get { return         authenticationArguments     ; }                   set { this.               authenticationArguments     = value; } }
+
+private System.Collections.Generic.List<string>               playerInsightSegments     ;
+public System.Collections.Generic.List<string> identifier147 { get { return         playerInsightSegments     ; }                   set { this.               playerInsightSegments     = value; } }
+
+private string  clientAPI     ;
+public string identifier148 { get { return         clientAPI     ; }                   set { this.               clientAPI     = value; } }
+
+private System.Collections.Generic.List<                   identifier126  >               clientInfo     ;
+public System.Collections.Generic.List<                   identifier126  > identifier149 { get { return         clientInfo     ; }                   set { this.               clientInfo     = value; } }
+
+private System.Collections.Generic.List<string>               playCodes     ;
+public System.Collections.Generic.List<string> identifier150 { get { return         playCodes     ; }                   set { this.               playCodes     = value; } }
+
+            /// <summary>
+            /// Fields are written in ascending field number order. Nested messages reuse
+            /// sizeCacheId, so their lengths come from the cache that CalculateSize filled for the
+            /// same id.
+            /// </summary>
+            public void Serialize(identifier1070 writer, object sizeCacheId) {
+                         if (identifier144 != null) {
+                    writer.WriteTag(1, identifier1048.LengthDelimited); writer.WriteString(identifier144);
+                }
+            
+                         if (identifier145 != null) {
+                    writer.WriteTag(2, identifier1048.LengthDelimited); writer.WriteString(identifier145);
+                }
+            
+                 // A null list and an empty list both write nothing, so a receiver gets null back,
+                 // not an empty list.
+                 if (        identifier146 != null &&         identifier146.Count > 0) {
+                    // Null entries are dropped silently. A list of three with one null arrives as
+                    // two items.
+                    foreach (var val in         identifier146) {                         if (val != null) {                      writer.WriteTag(3, identifier1048.LengthDelimited);
+                        writer.WriteMessage(val, sizeCacheId);                   } } }
+                 if (        identifier147 != null &&         identifier147.Count > 0) {
+                    // Each string in a repeated string field is written as its own tag and value.
+                    // A list of n strings costs n tags.
+                    foreach (var val in         identifier147) {                         if (val != null) {     writer.WriteTag(4, identifier1048.LengthDelimited); writer.WriteString(val);
+                     } } }
+                         if (identifier148 != null) {
+                    writer.WriteTag(5, identifier1048.LengthDelimited); writer.WriteString(identifier148);
+                }
+            
+                 if (        identifier149 != null &&         identifier149.Count > 0) {
+                    foreach (var val in         identifier149) {                         if (val != null) {                      writer.WriteTag(6, identifier1048.LengthDelimited);
+                        writer.WriteMessage(val, sizeCacheId);                   } } }
+                 if (        identifier150 != null &&         identifier150.Count > 0) {
+                    foreach (var val in         identifier150) {                         if (val != null) {     writer.WriteTag(7, identifier1048.LengthDelimited); writer.WriteString(val);
+                     } } }
+}
+/// <summary>
+/// Repeated fields append to any list that is already present. Deserializing into an instance that
+/// already holds data therefore adds to it instead of replacing it.
+/// </summary>
+public void Deserialize(identifier1068 reader) {
+                int fieldNumber;
+                identifier1048 descriptor;
+
+                while (reader.ReadHeader(out fieldNumber, out descriptor)) {
+                    switch (fieldNumber) {
+                        case 1:
+                            if (descriptor == identifier1048.LengthDelimited) {
+                                identifier144 = reader.ReadString();
+                            } else {
+                                throw new identifier1063.identifier1064(1, "GameId");
+                            }
+                            break;
+                        case 2:
+                            if (descriptor == identifier1048.LengthDelimited) {
+                                identifier145 = reader.ReadString();
+                            } else {
+                                throw new identifier1063.identifier1064(2, "ConnectionId");
+                            }
+                            break;
+                        case 3:
+                            if (descriptor == identifier1048.LengthDelimited) {
+                                // The list is created lazily, so it stays null when the field
+                                // never appears. Readers must check for null as well as for empty.
+                                if (        identifier146 == null) { identifier146 = new System.Collections.Generic.List<                   identifier126 >(); }
+                                identifier146.Add(              reader.ReadMessage<                 identifier126 >(              new                 identifier126 ()));                            } else {
+                                throw new identifier1063.identifier1064(3, "AuthenticationArguments");
+                            }
+                            break;
+                        case 4:
+                            if (descriptor == identifier1048.LengthDelimited) {
+                                if (        identifier147 == null) { identifier147 = new System.Collections.Generic.List<string>(); }
+                                identifier147.Add(              reader.ReadString());                            } else {
+                                throw new identifier1063.identifier1064(4, "PlayerInsightSegments");
+                            }
+                            break;
+                        case 5:
+                            if (descriptor == identifier1048.LengthDelimited) {
+                                identifier148 = reader.ReadString();
+                            } else {
+                                throw new identifier1063.identifier1064(5, "ClientAPI");
+                            }
+                            break;
+                        case 6:
+                            if (descriptor == identifier1048.LengthDelimited) {
+                                if (        identifier149 == null) { identifier149 = new System.Collections.Generic.List<                   identifier126 >(); }
+                                identifier149.Add(              reader.ReadMessage<                 identifier126 >(              new                 identifier126 ()));                            } else {
+                                throw new identifier1063.identifier1064(6, "ClientInfo");
+                            }
+                            break;
+                        case 7:
+                            if (descriptor == identifier1048.LengthDelimited) {
+                                if (        identifier150 == null) { identifier150 = new System.Collections.Generic.List<string>(); }
+                                identifier150.Add(              reader.ReadString());                            } else {
+                                throw new identifier1063.identifier1064(7, "PlayCodes");
+                            }
+                            break;
+                        default:
+                            reader.Skip(fieldNumber, descriptor);
+                            break;
+                    }
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId) {
+                // Same identity-keyed cache as the other messages. Nested argument messages get
+                // the same id, so a whole request tree is sized once per pass and then reused by
+                // Serialize.
+                if (cachedSizeId == sizeCacheId) return cachedSize;
+
+                var size = 0;
+
+                // Each term must match the condition in Serialize exactly. If a field is written
+                // but not counted, or counted but not written, the length prefix of any enclosing
+                // message is wrong.
+                if (identifier144 != null) { size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier144); }
+
+                if (identifier145 != null) { size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier145); }
+
+                if (identifier146 != null && identifier146.Count > 0) {
+                    foreach (var val in identifier146) {
+                        if (val != null) {
+                            // The nested size comes from the same cache id, so each argument is
+                            // sized once per pass. The term includes its own length prefix as the
+                            // wire format requires.
+                            size += identifier1069.GetTagSize(3) + identifier1069.GetMessageSize(val, sizeCacheId);
+                        }
+                    }
+                }
+                if (identifier147 != null && identifier147.Count > 0) {
+                    foreach (var val in identifier147) {
+                        if (val != null) { size += identifier1069.GetTagSize(4) + identifier1069.GetStringSize(val); }
+                    }
+                }
+                if (identifier148 != null) { size += identifier1069.GetTagSize(5) + identifier1069.GetStringSize(identifier148); }
+
+                if (identifier149 != null && identifier149.Count > 0) {
+                    foreach (var val in identifier149) {
+                        if (val != null) {
+                            size += identifier1069.GetTagSize(6) + identifier1069.GetMessageSize(val, sizeCacheId);
+                        }
+                    }
+                }
+                if (identifier150 != null && identifier150.Count > 0) {
+                    foreach (var val in identifier150) {
+                        if (val != null) { size += identifier1069.GetTagSize(7) + identifier1069.GetStringSize(val); }
+                    }
+                }
+
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+        /// <summary>
+        /// This is the caller for request 13. It follows the same pattern as the request-10 caller,
+        /// including single use for asynchronous calls.
+        /// </summary>
+        public abstract class identifier169<T> {
+            public identifier114 Channel;
+            bool inUse;
+            Callback<T> onSuccess;
+
+            public string GameId;
+            public string ConnectionId;
+            /// <summary>
+            /// Both dictionaries are turned into lists of identifier126 on every call. A null
+            /// dictionary is handed to identifier29.Convert unchanged.
+            /// </summary>
+            public System.Collections.Generic.Dictionary<string, string> AuthenticationArguments;
+            public System.Collections.Generic.List<string> PlayerInsightSegments;
+            public string ClientAPI;
+            public System.Collections.Generic.Dictionary<string, string> ClientInfo;
+            public System.Collections.Generic.List<string> PlayCodes;
+
+            public abstract T Convert(identifier151 output);
+            /// <summary>
+            /// The reply type here is identifier151, and subclasses turn it into T.
+            /// </summary>
+            public T Call() {
+return Convert(Channel.     Call    <          identifier143, identifier151, PlayerIOError >(13,
+new identifier143 {
+identifier144     = GameId,                 identifier145     = ConnectionId,                 identifier146     = identifier29.Convert(AuthenticationArguments),                 identifier147     = PlayerInsightSegments,                 identifier148     = ClientAPI,                 identifier149     = identifier29.Convert(ClientInfo),                 identifier150     = PlayCodes })); }
+           public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
+// inUse is never reset, so a second CallAsync on the same instance throws, whatever happened to
+// the first one.
+if (!inUse) {
+inUse = true;                                          this.onSuccess = onSuccess;
+                                         // PlayCodes and PlayerInsightSegments are placed in the
+                                         // request by reference. Changing those lists before the
+                                         // send completes can change what is sent.
+                                         Channel.         Call                <identifier143, identifier151, PlayerIOError>(13, new         identifier143                {                         identifier144     = GameId,                 identifier145     = ConnectionId,                 identifier146     = identifier29.Convert(AuthenticationArguments),                 identifier147     = PlayerInsightSegments,                 identifier148     = ClientAPI,                 identifier149     = identifier29.Convert(ClientInfo),                 identifier150     = PlayCodes }, success, onError);
+}
+else { throw new System.Exception("Caller already in use"); }
+}
+/// <summary>
+/// Only successful replies come through here, and the reply is converted before the stored callback
+/// is called.
+/// </summary>
+void success(identifier151 output) {
+T converted = Convert(output);
+if (onSuccess != null) onSuccess(converted);
+}
+}
+
+                 /// <summary>
+                 /// This is the reply message for request 13, with fields 1 to 13. Booleans and the
+                 /// enum follow the rule that defaults are omitted: false and 0 are never written
+                 /// and read back the same as absent.
+                 /// </summary>
+                 public class     identifier151 : identifier1044 {
+            private object cachedSizeId;
+            private int cachedSize;
+private string  token     ;
+public string identifier152 { get { return         token     ; }                   set { this.               token     = value; } }
+
+private string  userId     ;
+public string identifier153 { get { return         userId     ; }                   set { this.               userId     = value; } }
+
+private bool  showBranding     ;
+public bool identifier154 { get { return         showBranding     ; }                   set { this.               showBranding     = value; } }
+
+private string  gameFSRedirectMap     ;
+public string identifier155 { get { return         gameFSRedirectMap     ; }                   set { this.               gameFSRedirectMap     = value; } }
+
+private identifier136  playerInsightState     ;
+public identifier136  identifier156 { get { return         playerInsightState     ; }                   set { this.               playerInsightState     = value; } }
+
+private System.Collections.Generic.List<                   identifier165  >               startDialogs     ;
+public System.Collections.Generic.List<                   identifier165  > identifier157 { get { return         startDialogs     ; }                   set { this.               startDialogs     = value; } }
+
+private bool  isSocialNetworkUser     ;
+public bool identifier158 { get { return         isSocialNetworkUser     ; }                   set { this.               isSocialNetworkUser     = value; } }
+
+private System.Collections.Generic.List<string>               newPlayCodes     ;
+public System.Collections.Generic.List<string> identifier159 { get { return         newPlayCodes     ; }                   set { this.               newPlayCodes     = value; } }
+
+private string  notificationClickPayload     ;
+public string identifier160 { get { return         notificationClickPayload     ; }                   set { this.               notificationClickPayload     = value; } }
+
+private bool  isInstalledByYahoo     ;
+public bool identifier161 { get { return         isInstalledByYahoo     ; }                   set { this.               isInstalledByYahoo     = value; } }
+
+private System.Collections.Generic.List<string>               deprecated1     ;
+public System.Collections.Generic.List<string> identifier162 { get { return         deprecated1     ; }                   set { this.               deprecated1     = value; } }
+
+private identifier168  apiSecurity     ;
+public identifier168  identifier163 { get { return         apiSecurity     ; }                   set { this.               apiSecurity     = value; } }
+
+private System.Collections.Generic.List<string>               apiServerHosts     ;
+public System.Collections.Generic.List<string> identifier164 { get { return         apiServerHosts     ; }                   set { this.               apiServerHosts     = value; } }
+
+            public void Serialize(identifier1070 writer, object sizeCacheId) {
+                         if (identifier152 != null) {
+                    writer.WriteTag(1, identifier1048.LengthDelimited); writer.WriteString(identifier152);
+                }
+            
+                         if (identifier153 != null) {
+                    writer.WriteTag(2, identifier1048.LengthDelimited); writer.WriteString(identifier153);
+                }
+            
+                 // A false value is not written. Only true costs 2 bytes, 1 for the tag and 1 for
+                 // the value.
+                 if (        identifier154 != false) {
+                    writer.WriteTag(3, identifier1048.Varint); writer.WriteBool(identifier154);
+                }
+            
+                         if (identifier155 != null) {
+                    writer.WriteTag(4, identifier1048.LengthDelimited); writer.WriteString(identifier155);
+                }
+            
+                         if (        identifier156 != null) {
+                    // The nested message goes with the same cache id. A null instance is omitted,
+                    // and the reader then leaves the property null.
+                    writer.WriteTag(5, identifier1048.LengthDelimited); writer.WriteMessage(        identifier156, sizeCacheId);
+                }
+            
+                 if (        identifier157 != null &&         identifier157.Count > 0) {
+                    foreach (var val in         identifier157) {                         if (val != null) {                      writer.WriteTag(6, identifier1048.LengthDelimited);
+                        writer.WriteMessage(val, sizeCacheId);                   } } }
+                 if (        identifier158 != false) {
+                    writer.WriteTag(7, identifier1048.Varint); writer.WriteBool(identifier158);
+                }
+            
+                 if (        identifier159 != null &&         identifier159.Count > 0) {
+                    foreach (var val in         identifier159) {                         if (val != null) {     writer.WriteTag(8, identifier1048.LengthDelimited); writer.WriteString(val);
+                     } } }
+                         if (identifier160 != null) {
+                    writer.WriteTag(9, identifier1048.LengthDelimited); writer.WriteString(identifier160);
+                }
+            
+                 if (        identifier161 != false) {
+                    writer.WriteTag(10, identifier1048.Varint); writer.WriteBool(identifier161);
+                }
+            
+                 if (        identifier162 != null &&         identifier162.Count > 0) {
+                    foreach (var val in         identifier162) {                         if (val != null) {     writer.WriteTag(11, identifier1048.LengthDelimited); writer.WriteString(val);
+                     } } }
+                 // The enum is written as its int value. A value of 0 is omitted, so whatever 0
+                 // means is the default after a round trip.
+                 if (        identifier163 != 0) {
+                    writer.WriteTag(12, identifier1048.Varint); writer.WriteInt32((int)identifier163);
+                }
+            
+                 if (        identifier164 != null &&         identifier164.Count > 0) {
+                    foreach (var val in         identifier164) {                         if (val != null) {     writer.WriteTag(13, identifier1048.LengthDelimited); writer.WriteString(val);
+                     } } }
+}
+public void Deserialize(identifier1068 reader) {
+                int fieldNumber;
+                identifier1048 descriptor;
+
+                while (reader.ReadHeader(out fieldNumber, out descriptor)) {
+                    switch (fieldNumber) {
+                        case 1:
+                            if (descriptor == identifier1048.LengthDelimited) {
+                                identifier152 = reader.ReadString();
+                            } else {
+                                throw new identifier1063.identifier1064(1, "Token");
+                            }
+                            break;
+                        case 2:
+                            if (descriptor == identifier1048.LengthDelimited) {
+                                identifier153 = reader.ReadString();
+                            } else {
+                                throw new identifier1063.identifier1064(2, "UserId");
+                            }
+                            break;
+                        case 3:
+                            if (descriptor == identifier1048.Varint) {
+                                identifier154 = reader.ReadBool();
+                            } else {
+                                throw new identifier1063.identifier1064(3, "ShowBranding");
+                            }
+                            break;
+                        case 4:
+                            if (descriptor == identifier1048.LengthDelimited) {
+                                identifier155 = reader.ReadString();
+                            } else {
+                                throw new identifier1063.identifier1064(4, "GameFSRedirectMap");
+                            }
+                            break;
+                        case 5:
+                            if (descriptor == identifier1048.LengthDelimited) {
+                                // Each occurrence replaces the previous nested instance rather
+                                // than merging into it, because every read starts from a new
+                                // identifier136.
+                                identifier156 = reader.ReadMessage<                 identifier136 >(              new                 identifier136 ());                            } else {
+                                throw new identifier1063.identifier1064(5, "PlayerInsightState");
+                            }
+                            break;
+                        case 6:
+                            if (descriptor == identifier1048.LengthDelimited) {
+                                if (        identifier157 == null) { identifier157 = new System.Collections.Generic.List<                   identifier165 >(); }
+                                // Each occurrence of field 6 is one complete nested message,
+                                // appended in the order received.
+                                identifier157.Add(              reader.ReadMessage<                 identifier165 >(              new                 identifier165 ()));                            } else {
+                                throw new identifier1063.identifier1064(6, "StartDialogs");
+                            }
+                            break;
+                        case 7:
+                            if (descriptor == identifier1048.Varint) {
+                                identifier158 = reader.ReadBool();
+                            } else {
+                                throw new identifier1063.identifier1064(7, "IsSocialNetworkUser");
+                            }
+                            break;
+                        case 8:
+                            if (descriptor == identifier1048.LengthDelimited) {
+                                if (        identifier159 == null) { identifier159 = new System.Collections.Generic.List<string>(); }
+                                identifier159.Add(              reader.ReadString());                            } else {
+                                throw new identifier1063.identifier1064(8, "NewPlayCodes");
+                            }
+                            break;
+                        case 9:
+                            if (descriptor == identifier1048.LengthDelimited) {
+                                identifier160 = reader.ReadString();
+                            } else {
+                                throw new identifier1063.identifier1064(9, "NotificationClickPayload");
+                            }
+                            break;
+                        case 10:
+                            if (descriptor == identifier1048.Varint) {
+                                identifier161 = reader.ReadBool();
+                            } else {
+                                throw new identifier1063.identifier1064(10, "IsInstalledByYahoo");
+                            }
+                            break;
+                        case 11:
+                            if (descriptor == identifier1048.LengthDelimited) {
+                                if (        identifier162 == null) { identifier162 = new System.Collections.Generic.List<string>(); }
+                                identifier162.Add(              reader.ReadString());                            } else {
+                                throw new identifier1063.identifier1064(11, "Deprecated1");
+                            }
+                            break;
+                        case 12:
+                            if (descriptor == identifier1048.Varint) {
+                                // The int is cast to the enum without a range check. Values this
+                                // build does not know are kept as raw numbers instead of failing.
+                                identifier163 = (identifier168)reader.ReadInt32();
+                            } else {
+                                throw new identifier1063.identifier1064(12, "ApiSecurity");
+                            }
+                            break;
+                        case 13:
+                            if (descriptor == identifier1048.LengthDelimited) {
+                                if (        identifier164 == null) { identifier164 = new System.Collections.Generic.List<string>(); }
+                                identifier164.Add(              reader.ReadString());                            } else {
+                                throw new identifier1063.identifier1064(13, "ApiServerHosts");
+                            }
+                            break;
+                        default:
+                            reader.Skip(fieldNumber, descriptor);
+                            break;
+                    }
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId) {
+                // A cache hit returns the old total without looking at any field. Setting a
+                // property after sizing with the same id makes the length prefix disagree with the
+                // bytes Serialize writes.
+                if (cachedSizeId == sizeCacheId) return cachedSize;
+
+                var size = 0;
+
+                if (identifier152 != null) { size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier152); }
+
+                if (identifier153 != null) { size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier153); }
+
+                // The bool size applies only when the value is true, matching the false check in
+                // Serialize.
+                if (identifier154 != false) { size += identifier1069.GetTagSize(3) + identifier1069.GetBoolSize(identifier154); }
+
+                if (identifier155 != null) { size += identifier1069.GetTagSize(4) + identifier1069.GetStringSize(identifier155); }
+
+                if (identifier156 != null) { size += identifier1069.GetTagSize(5) + identifier1069.GetMessageSize(identifier156, sizeCacheId); }
+
+                if (identifier157 != null && identifier157.Count > 0) {
+                    foreach (var val in identifier157) {
+                        if (val != null) {
+                            size += identifier1069.GetTagSize(6) + identifier1069.GetMessageSize(val, sizeCacheId);
+                        }
+                    }
+                }
+                if (identifier158 != false) { size += identifier1069.GetTagSize(7) + identifier1069.GetBoolSize(identifier158); }
+
+                if (identifier159 != null && identifier159.Count > 0) {
+                    foreach (var val in identifier159) {
+                        if (val != null) { size += identifier1069.GetTagSize(8) + identifier1069.GetStringSize(val); }
+                    }
+                }
+                if (identifier160 != null) { size += identifier1069.GetTagSize(9) + identifier1069.GetStringSize(identifier160); }
+
+                if (identifier161 != false) { size += identifier1069.GetTagSize(10) + identifier1069.GetBoolSize(identifier161); }
+
+                if (identifier162 != null && identifier162.Count > 0) {
+                    foreach (var val in identifier162) {
+                        if (val != null) { size += identifier1069.GetTagSize(11) + identifier1069.GetStringSize(val); }
+                    }
+                }
+                // The cast must match the one in Serialize, so that size and bytes agree for
+                // negative enum values, which take 10 bytes.
+                if (identifier163 != 0) { size += identifier1069.GetTagSize(12) + identifier1069.GetInt32Size((int)identifier163); }
+
+                if (identifier164 != null && identifier164.Count > 0) {
+                    foreach (var val in identifier164) {
+                        if (val != null) { size += identifier1069.GetTagSize(13) + identifier1069.GetStringSize(val); }
+                    }
+                }
+
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+
+                 /// <summary>
+                 /// This nested message pairs a name with a list of argument messages. It is used
+                 /// for the repeated field 6 of the reply.
+                 /// </summary>
+                 public class     identifier165 : identifier1044 {
+            private object cachedSizeId;
+            private int cachedSize;
+private string  name     ;
+public string identifier166 { get { return         name     ; }                   set { this.               name     = value; } }
+
+private System.Collections.Generic.List<                   identifier126  >               arguments     ;
+public System.Collections.Generic.List<                   identifier126  > identifier167 { get { return         arguments     ; }                   set { this.               arguments     = value; } }
+
+            public void Serialize(identifier1070 writer, object sizeCacheId) {
+                         if (identifier166 != null) {
+                    writer.WriteTag(1, identifier1048.LengthDelimited); writer.WriteString(identifier166);
+                }
+            
+                 // Empty and null argument lists both vanish on the wire. Null entries are
+                 // skipped, the same way as in the other repeated fields.
+                 if (        identifier167 != null &&         identifier167.Count > 0) {
+                    foreach (var val in         identifier167) {                         if (val != null) {                      writer.WriteTag(2, identifier1048.LengthDelimited);
+                        writer.WriteMessage(val, sizeCacheId);                   } } }
+}
+public void Deserialize(identifier1068 reader) {
+                int fieldNumber;
+                identifier1048 descriptor;
+
+                while (reader.ReadHeader(out fieldNumber, out descriptor)) {
+                    switch (fieldNumber) {
+                        case 1:
+                            if (descriptor == identifier1048.LengthDelimited) {
+                                identifier166 = reader.ReadString();
+                            } else {
+                                throw new identifier1063.identifier1064(1, "Name");
+                            }
+                            break;
+                        case 2:
+                            if (descriptor == identifier1048.LengthDelimited) {
+                                // The list stays null until the first argument arrives. A message
+                                // with a name and no arguments reads back with a null list.
+                                if (        identifier167 == null) { identifier167 = new System.Collections.Generic.List<                   identifier126 >(); }
+                                identifier167.Add(              reader.ReadMessage<                 identifier126 >(              new                 identifier126 ()));                            } else {
+                                throw new identifier1063.identifier1064(2, "Arguments");
+                            }
+                            break;
+                        default:
+                            reader.Skip(fieldNumber, descriptor);
+                            break;
+                    }
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId) {
+                // Same identity-keyed cache as the enclosing messages. The parent passes its own
+                // id, so one pass sizes the whole tree.
+                if (cachedSizeId == sizeCacheId) return cachedSize;
+
+                var size = 0;
+
+                if (identifier166 != null) { size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier166); }
+
+                if (identifier167 != null && identifier167.Count > 0) {
+                    foreach (var val in identifier167) {
+                        if (val != null) {
+                            size += identifier1069.GetTagSize(2) + identifier1069.GetMessageSize(val, sizeCacheId);
+                        }
+                    }
+                }
+
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+
+        public partial class identifier170 : identifier1044 {
+            /// <summary>
+            /// This has the same cache pair as the other messages. Sizing and writing for this type
+            /// must use it the same way.
+            /// </summary>
+            private object cachedSizeId;
+            private int cachedSize;
+private string  fa     ;
+private string  fb     ;
+private bool  fc     ;
+private System.Collections.Generic.List<                   identifier126  >               fd     ;
+private bool  fe     ;
+public string identifier171 { get { return         fa     ; }                   set { this.               fa     = value; } }
+
+public string identifier172 { get { return         fb     ; }                   set { this.               fb     = value; } }
+
+public bool identifier173 { get { return         fc     ; }                   set { this.               fc     = value; } }
+        }
+    }
+}
