@@ -1,0 +1,12 @@
+// Stand-in for the Photon .NET client: an operation a peer sends to the server.
+using System.Collections.Generic;
+
+namespace ExitGames.Client.Photon
+{
+    public class OperationRequest
+    {
+        public byte OperationCode;
+
+        public Dictionary<byte, object> Parameters;
+    }
+}
