@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine: BitStream, the legacy networking's serialization stream (passed through only).
+namespace UnityEngine
+{
+    public sealed class BitStream
+    {
+        public bool isReading { get { return false; } }
+        public bool isWriting { get { return true; } }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine: ContactPoint.
+namespace UnityEngine
+{
+    public struct ContactPoint
+    {
+        public Vector3 point { get; internal set; }
+        public Vector3 normal { get; internal set; }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine: LensFlare, draws nothing.
+namespace UnityEngine
+{
+    public sealed class LensFlare : Behaviour
+    {
+        public float brightness { get; set; } = 1f;
+        public Color color { get; set; } = Color.white;
+    }
+}

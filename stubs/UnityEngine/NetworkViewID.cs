@@ -1,0 +1,7 @@
+// Stand-in for the Unity engine: NetworkViewID.
+namespace UnityEngine
+{
+    public struct NetworkViewID
+    {
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine: Projector, projects nothing.
+namespace UnityEngine
+{
+    public sealed class Projector : Behaviour
+    {
+        public int ignoreLayers { get; set; }
+        public Material material { get; set; }
+    }
+}
