@@ -21,6 +21,7 @@ namespace UnityEngine
         public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) m_Pixels[y * width + x] = color; }
         public Color GetPixel(int x, int y) { return m_Pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
         public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
+        public Color[] GetPixels(int miplevel) { return GetPixels(); }
         public void SetPixels(Color[] colors) { if (colors.Length == m_Pixels.Length) m_Pixels = (Color[])colors.Clone(); }
 
         public void SetPixels32(Color32[] colors)
