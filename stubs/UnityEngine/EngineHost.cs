@@ -131,6 +131,7 @@ namespace UnityEngine
                 Coroutine.Resume(Coroutine.Phase.Fixed);
             }
             CallStarts();
+            WWW.WaitPending();
             SendAll(MonoBehaviour.Update);
             Coroutine.Resume(Coroutine.Phase.Update);
             SendAll(MonoBehaviour.LateUpdate);

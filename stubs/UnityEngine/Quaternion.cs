@@ -190,7 +190,7 @@ namespace UnityEngine
         {
             angle %= 360f;
             if (angle < 0f) angle += 360f;
-            return angle >= 360f ? 0f : angle;
+            return angle >= 360f ? 0f : angle + 0f;
         }
 
         public override bool Equals(object other) { return other is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w); }

@@ -12,6 +12,7 @@ namespace UnityEngine
     public class WWW : IDisposable
     {
         static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        static readonly List<Task> s_Pending = new List<Task>();
 
         readonly Task m_Task;
         byte[] m_Bytes = new byte[0];
@@ -31,6 +32,20 @@ namespace UnityEngine
                     if (!request.Headers.TryAddWithoutValidation(header.Key, header.Value) && request.Content != null)
                         request.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
             m_Task = Send(request);
+            lock (s_Pending) s_Pending.Add(m_Task);
+        }
+
+        // the frame waits (in real time, up to the client's timeout) for the requests under way, so that
+        // on the deterministic clock a request is answered by the next frame, however long the server takes
+        internal static void WaitPending()
+        {
+            Task[] pending;
+            lock (s_Pending)
+            {
+                pending = s_Pending.ToArray();
+                s_Pending.Clear();
+            }
+            if (pending.Length > 0) Task.WaitAll(pending, s_Client.Timeout + TimeSpan.FromSeconds(1));
         }
 
         internal static Uri ServerUri(string url)
