@@ -17,19 +17,19 @@ internal sealed class ConnectionStatusListener : IConnectionStatusHandlerClient
 	public void OnConnectionFailed(string reason)
 	{
 		Utility.Console.Log(ResourceStrings.Lookup(-700066458) + reason + ResourceStrings.Lookup(-700094770) + MachineRegistry.DefaultName + ResourceStrings.Lookup(-700094770) + MachineRegistry.InvalidId);
-		_dispatcher.__nacde373f1cc5ca362d8f7b00<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnFailedToConnectToServer, new object[] { reason });
+		_dispatcher.Dispatch<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnFailedToConnectToServer, new object[] { reason });
 	}
 
 	public void OnConnectionLost()
 	{
 		Utility.Console.Log(ResourceStrings.Lookup(-700066122) + MachineRegistry.DefaultName + ResourceStrings.Lookup(-700094770) + MachineRegistry.InvalidId);
-		_dispatcher.__nacde373f1cc5ca362d8f7b00<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnConnectionLost);
+		_dispatcher.Dispatch<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnConnectionLost);
 	}
 
 	public void OnDisconnected()
 	{
 		Utility.Console.Log(ResourceStrings.Lookup(-700066157) + MachineRegistry.DefaultName + ResourceStrings.Lookup(-700094770) + MachineRegistry.InvalidId);
-		_dispatcher.__nacde373f1cc5ca362d8f7b00<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnDisconnectedFromServer);
+		_dispatcher.Dispatch<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnDisconnectedFromServer);
 	}
 
 	private ICommandDispatcher _dispatcher;

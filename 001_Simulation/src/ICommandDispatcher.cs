@@ -12,5 +12,5 @@ internal interface ICommandDispatcher
 	/// <summary>
 	/// This overload passes extra arguments as an object array, which boxes any value types.
 	/// </summary>
-	void Dispatch<T>(T data, object[] args);
+	void Dispatch<T>(T data, params object[] args);
 }

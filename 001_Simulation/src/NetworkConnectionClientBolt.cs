@@ -33,8 +33,8 @@ public sealed class NetworkConnectionClientBolt : GlobalEventListener, INetworkC
 		_hostIp = ip;
 		_hostPort = port;
 
-	    _eventDispatcher.SendEvent<NetworkEvent>( NetworkEvent.OnConnectingToServer );
-	    _eventDispatcher.SendEvent<NetworkEvent>( NetworkEvent.OnConnectingToRoom );
+	    _eventDispatcher.Dispatch<NetworkEvent>( NetworkEvent.OnConnectingToServer );
+	    _eventDispatcher.Dispatch<NetworkEvent>( NetworkEvent.OnConnectingToRoom );
 
 		Utility.Console.Log("Connecting to " + ip + ":" + port);
 
@@ -48,9 +48,9 @@ public sealed class NetworkConnectionClientBolt : GlobalEventListener, INetworkC
 			return;
 		}
 
-        _eventDispatcher.SendEvent<NetworkEvent>( NetworkEvent.OnDisconnectingFromRoom );
-        _eventDispatcher.SendEvent<NetworkEvent>( NetworkEvent.OnDisconnectedFromRoom );
-        _eventDispatcher.SendEvent<NetworkEvent>( NetworkEvent.OnDisconnectingFromServer );
+        _eventDispatcher.Dispatch<NetworkEvent>( NetworkEvent.OnDisconnectingFromRoom );
+        _eventDispatcher.Dispatch<NetworkEvent>( NetworkEvent.OnDisconnectedFromRoom );
+        _eventDispatcher.Dispatch<NetworkEvent>( NetworkEvent.OnDisconnectingFromServer );
 
 		Utility.Console.Log("Disconnecting from server.");
 

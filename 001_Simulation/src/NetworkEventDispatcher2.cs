@@ -60,11 +60,11 @@ internal sealed class NetworkEventDispatcher2 : NetworkSender
                 // throws.
                 var response = Activator.CreateInstance(_networkTypes[incomingEvent], parameters) as BinaryPayload2;
                 response.Value = Serializer.GetId<T>(eventCode);
-                _dispatcher.ReceiveMessage<NetworkEvents.NetworkEvent>(incomingEvent, response);
+                _dispatcher.Dispatch<NetworkEvents.NetworkEvent>(incomingEvent, response);
             }
             else
             {
-                _dispatcher.ReceiveMessage<NetworkEvents.NetworkEvent>(incomingEvent);
+                _dispatcher.Dispatch<NetworkEvents.NetworkEvent>(incomingEvent);
             }
         }
     }

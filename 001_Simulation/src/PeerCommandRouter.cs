@@ -129,7 +129,7 @@ internal sealed class PeerCommandRouter
 		}
 
 		System.Type notificationType = t;
-		this.registry.__nacde373f1cc5ca362d8f7b00<System.Type>(notificationType, args);
+		this.registry.Dispatch<System.Type>(notificationType, args);
 	}
 
 	private CommandRegistry registry;

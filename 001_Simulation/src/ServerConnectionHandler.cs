@@ -18,25 +18,25 @@ internal sealed class ServerConnectionHandler : IConnectionStatusHandlerServer, 
         BoltLauncher.StartServer(port);
         // OnServerStarted is dispatched straight after StartServer is called, without waiting for
         // any confirmation that the server is up.
-        _commandDispatcher.NetworkDispatcher<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnServerStarted);
+        _commandDispatcher.Dispatch<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnServerStarted);
     }
 
     public void StopServer()
     {
         Utility.Console.Log("StopServer");
         BoltLauncher.Shutdown();
-        _commandDispatcher.NetworkDispatcher<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnServerStopped);
+        _commandDispatcher.Dispatch<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnServerStopped);
     }
 
     public void OnPlayerConnected(int connectionId)
     {
-        _commandDispatcher.NetworkDispatcher<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnPlayerConnectedToServer);
+        _commandDispatcher.Dispatch<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnPlayerConnectedToServer);
         // The connection id is sent both as the target and as the payload.
         _networkEventDispatcher.IssueCommand(NetworkEvents.NetworkEvent.OnConnectedToRoom, connectionId, new ValueSerializer(connectionId));
     }
 
     public void OnPlayerDisconnected(int connectionId)
     {
-        _commandDispatcher.NetworkDispatcher<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnPlayerDisconnectedFromServer, new IndexEventArgs(connectionId));
+        _commandDispatcher.Dispatch<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnPlayerDisconnectedFromServer, new IndexEventArgs(connectionId));
     }
 }

@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace Mothership
 {
-    public class BundleAwardDialog : MonoBehaviour, IDependenciesInjectedListener
+    public class BundleAwardDialog : MonoBehaviour, IDependencyAware
     {
         public UIButton Submit;
         public UILabel Bundles;

@@ -14,7 +14,7 @@ using UnityEngine;
 
 namespace Mothership
 {
-    sealed internal class CubeLayoutAdjuster : MonoBehaviour, IDependenciesInjectedListener, IWaitForFrameworkDestruction
+    sealed internal class CubeLayoutAdjuster : MonoBehaviour, IDependencyAware, IWaitForFrameworkDestruction
     {
         /// <summary>
         /// True from the moment a slot operation starts until a slot is selected; while it is set,
@@ -43,7 +43,7 @@ namespace Mothership
         [Inject]
         public IWorldGrid machineMap { private get; set; }
 
-        void IDependenciesInjectedListener.OnDependenciesInjected()
+        void IDependencyAware.OnDependenciesInjected()
         {
             garage.AddSlotOperationStartingListener(new Action(OnStartBuildingRobot));
             garage.AddSlotSelectedListener(new Action<uint>(OnFinishedBuildingRobot));

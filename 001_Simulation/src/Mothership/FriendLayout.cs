@@ -15,7 +15,7 @@ using UnityEngine;
 namespace Mothership
 {
 	public sealed class FriendLayout : MonoBehaviour, 
-		IDependenciesInjectedListener, 
+		IDependencyAware, 
 		IChainListener
 	{
 		#region insepctor fields
@@ -44,9 +44,9 @@ namespace Mothership
 
 		#endregion
 
-		#region IDependenciesInjectedListener
+		#region IDependencyAware
 
-		void IDependenciesInjectedListener.OnDependenciesInjected()
+		void IDependencyAware.OnDependenciesInjected()
 		{
 			// Lets the manager call back into this view; OnDestroy detaches it again.
 			friendManager.AttachView(this);

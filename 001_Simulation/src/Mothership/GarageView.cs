@@ -14,7 +14,7 @@ using UnityEngine;
 
 namespace Mothership
 {
-  public sealed class GarageView : MonoBehaviour, IDependenciesInjectedListener, Svelto.SignalChain.IChainListener
+  public sealed class GarageView : MonoBehaviour, IDependencyAware, Svelto.SignalChain.IChainListener
   {
     [Svelto.IoC.Inject] internal GarageController garage { private get; set; }
     [Svelto.IoC.Inject] internal ISelectionSource robotTierData { private get; set; }
@@ -99,7 +99,7 @@ namespace Mothership
     /// </summary>
     private float _maxRegularRanking = 300000.0f;
 
-    void IDependenciesInjectedListener.OnDependenciesInjected()
+    void IDependencyAware.OnDependenciesInjected()
     {
       garage.SetGarageView(this);
 

@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace Mothership
 {
-    public sealed class HUDRobotRankingUpdater : MonoBehaviour, IDependenciesInjectedListener
+    public sealed class HUDRobotRankingUpdater : MonoBehaviour, IDependencyAware
     {
         public GameObject robotRankingBar;
         public UILabel robotRankingValueLabel;
@@ -18,7 +18,7 @@ namespace Mothership
 
         private int _maxRankingBarWidth;
 
-        void IDependenciesInjectedListener.OnDependenciesInjected()
+        void IDependencyAware.OnDependenciesInjected()
         {
             robotRankingPresenter.RegisterRobotRankingUpdater(this);
         }

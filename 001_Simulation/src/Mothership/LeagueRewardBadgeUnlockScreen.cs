@@ -10,7 +10,7 @@ namespace Mothership
     /// Badge unlock popup. Registers itself with the badge awards controller once injection
     /// completes, then shows one badge panel at a time with an open/close animation and sounds.
     /// </summary>
-    public class LeagueRewardBadgeUnlockScreen : MonoBehaviour, IDependenciesInjectedListener
+    public class LeagueRewardBadgeUnlockScreen : MonoBehaviour, IDependencyAware
     {
         [Inject]
         internal ILeagueBadgeAwardsController leagueBadgeAwardsController { private get; set; }
@@ -21,7 +21,7 @@ namespace Mothership
         private bool _isActive;
         private Animation _animation;
 
-        void IDependenciesInjectedListener.OnDependenciesInjected()
+        void IDependencyAware.OnDependenciesInjected()
         {
             this.leagueBadgeAwardsController.SetBadgeScreen(this);
         }

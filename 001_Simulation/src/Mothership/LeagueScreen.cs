@@ -7,7 +7,7 @@ namespace Mothership
     /// League summary screen. It toggles child objects for the current league, the star count and a
     /// warning shown when the player has not played.
     /// </summary>
-    public sealed class LeagueScreen : MonoBehaviour, IDependenciesInjectedListener
+    public sealed class LeagueScreen : MonoBehaviour, IDependencyAware
     {
         [Inject]
         internal ILeagueScreenController leagueScreenController { private get; set; }
@@ -19,7 +19,7 @@ namespace Mothership
         public GameObject[] stars;
         public GameObject[] leagues;
 
-        void IDependenciesInjectedListener.OnDependenciesInjected()
+        void IDependencyAware.OnDependenciesInjected()
         {
             this.leagueScreenController.SetLeagueScreen(this);
             // The screen starts hidden as soon as it has registered with its controller.

@@ -14,7 +14,7 @@ namespace Mothership
     /// into account the player's own premium multiplier, premium-teammate bonuses and double-reward
     /// matches.
     /// </summary>
-    public sealed class LevelRewardsPitWidget : MonoBehaviour, IDependenciesInjectedListener, IRewardsWidget
+    public sealed class LevelRewardsPitWidget : MonoBehaviour, IDependencyAware, IRewardsWidget
     {
         [Inject]
         internal IRewardController rewardController { private get; set; }
@@ -117,7 +117,7 @@ namespace Mothership
         /// Requests the league parameters and the tier rating data up front. SetValues indexes into
         /// both, so it relies on these having arrived.
         /// </summary>
-        void IDependenciesInjectedListener.OnDependenciesInjected()
+        void IDependencyAware.OnDependenciesInjected()
         {
             this.rewardController.RewardsWidget = this;
             ServiceAnswer<uint[]> answer = new ServiceAnswer<uint[]>(delegate (uint[] result) {

@@ -14,7 +14,7 @@ using UnityEngine;
 
 namespace Mothership
 {
-    public sealed partial class TechTreeLayout : MonoBehaviour, IDependenciesInjectedListener, IHandleMouseWheel, IInputComponent, Svelto.ES.Legacy.IComponent, Svelto.SignalChain.IChainListener
+    public sealed partial class TechTreeLayout : MonoBehaviour, IDependencyAware, IHandleMouseWheel, IInputComponent, Svelto.ES.Legacy.IComponent, Svelto.SignalChain.IChainListener
     {
         /// <summary>
         /// Longest stretch, in seconds, the build coroutine runs before yielding to the next frame.
@@ -119,7 +119,7 @@ namespace Mothership
         /// and so the build, runs only after the tree data, the unlocked items and the first level
         /// event have all completed.
         /// </summary>
-        void IDependenciesInjectedListener.OnDependenciesInjected()
+        void IDependencyAware.OnDependenciesInjected()
         {
             playerLevel.OnPlayerLevelChangedAfterLoading(HandleOnPlayerLevelUpdated);
             playerLevel.OnPlayerLevelChanged(HandleOnPlayerLevelUpdated);

@@ -14,7 +14,7 @@ namespace Mothership
 	using UnityEngine;
 
 
-	public class TutorialVideoView:MonoBehaviour,IDependenciesInjectedListener,IChainListener
+	public class TutorialVideoView:MonoBehaviour,IDependencyAware,IChainListener
 	{
 		public MovieTexture tutorialMovieOne;
 		public AudioClip tutorialMovieOneAudio;
@@ -26,9 +26,9 @@ namespace Mothership
 		public UISprite progressBar;
 		TutorialScreenPresenter m_TutorialPresenter;
 
-		#region IDependenciesInjectedListener implementation
+		#region IDependencyAware implementation
 
-		void IDependenciesInjectedListener.OnDependenciesInjected ()
+		void IDependencyAware.OnDependenciesInjected ()
 		{
 			tutorialPresenter.SetView (this);
 			// The bar's width at injection time is what the presenter receives as the video

@@ -16,11 +16,11 @@ namespace Mothership
 
     #region
 
-    public sealed class WeaponsUsedTracker : IDependenciesInjectedListener
+    public sealed class WeaponsUsedTracker : IDependencyAware
     {
-        #region IDependenciesInjectedListener methods
+        #region IDependencyAware methods
 
-        void IDependenciesInjectedListener.OnDependenciesInjected()
+        void IDependencyAware.OnDependenciesInjected()
         {
             WorldSwitchDispatcher.OnWorldIsSwitching.Add(HandleOnWorldIsSwitching());
         }

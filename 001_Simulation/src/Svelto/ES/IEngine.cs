@@ -7,6 +7,10 @@ using System;
 
 namespace Svelto.ES
 {
+    public interface IEngine
+    {
+    }
+
     public interface IEnginesRoot
     {
         void AddEngine(IEngine engine);

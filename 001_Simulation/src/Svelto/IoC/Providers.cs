@@ -13,6 +13,10 @@ namespace Svelto.IoC
         bool single { get; }
     }
 
+    public interface IProvider<T> : IProvider
+    {
+    }
+
     public interface IInternalContainer
     {
         void Register<T, K>(Type name, K provider) where K : IProvider<T>;

@@ -4,6 +4,10 @@
  */
 namespace Svelto.Ticker
 {
+    public interface ITickableBase
+    {
+    }
+
     public interface IPhysicallyTickable : ITickableBase
     {
         void PhysicsTick(float deltaSec);
