@@ -1,11 +1,10 @@
 /*
- * A command that takes one untyped argument before it executes; Inject returns the command so
- * Execute can follow.
+ * The untyped name of a command that takes one argument before it executes: the same as
+ * IInjectableCommand<object>.
  */
 namespace Svelto.Command.Dispatcher
 {
-    public interface IInjectableCommand : ICommand
+    public interface IInjectableCommand : IInjectableCommand<object>
     {
-        ICommand Inject(object parameter);
     }
 }
