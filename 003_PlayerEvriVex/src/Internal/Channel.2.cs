@@ -1,8 +1,15 @@
 using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal {
+	using ProtocolBuffer = identifier1044;
+	using ProtocolBufferWriter = identifier1070;
+	using ProtocolBufferReader = identifier1068;
+	using WireType = identifier1048;
+	using ProtocolBufferException = identifier1063;
+	using DatabaseObject = identifier114.identifier126;
+	using Converter = identifier29;
 
-	public abstract partial class Channel {
+	public abstract partial class identifier114 {
 
 		public class JoinRoomInput : ProtocolBuffer {
 			private object _CachedSizeId;
@@ -286,8 +293,8 @@ namespace PlayerEvriVex.Internal {
 		/// This wraps remote call 24 and has the same single-use async rule as CreateRoom: after
 		/// one CallAsync, every later CallAsync throws.
 		/// </summary>
-		public abstract class JoinRoom<T> {
-			public Channel Channel;
+		public abstract class JoinRoomCall<T> {
+			public identifier114 Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public string RoomId;

@@ -1,8 +1,15 @@
 using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal {
+	using ProtocolBuffer = identifier1044;
+	using ProtocolBufferWriter = identifier1070;
+	using ProtocolBufferReader = identifier1068;
+	using WireType = identifier1048;
+	using ProtocolBufferException = identifier1063;
+	using DatabaseObject = identifier114.identifier126;
+	using Converter = identifier29;
 
-	public abstract partial class Channel {
+	public abstract partial class identifier114 {
 
 		/// <summary>
 		/// This is the input for call 27, which creates and joins in one request. It carries both
@@ -303,7 +310,7 @@ namespace PlayerEvriVex.Internal {
 		/// to them between calls are picked up.
 		/// </summary>
 		public abstract class CreateJoin<T> {
-			public Channel Channel;
+			public identifier114 Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public string RoomId;

@@ -1,12 +1,13 @@
 using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal {
+	using DatabaseObject = identifier114.identifier126;
 
-	public abstract partial class Channel {
+	public abstract partial class identifier114 {
 
-		public partial class ListRoomsInput : ProtocolBuffer {
-			private object _CachedSizeId;
-			private int _CachedSize;
+		public partial class identifier202 {
+			private object cachedSizeId;
+			private int cachedSize;
 			private string _RoomType;
 			private List<DatabaseObject> _SearchCriteria;
 			/// <summary>
@@ -14,24 +15,24 @@ namespace PlayerEvriVex.Internal {
 			/// </summary>
 			private int _ResultLimit;
 			private int _ResultOffset;
-			private bool _OnlyDevRooms;
+			private bool ga;
 
-			public string RoomType {
+			public string identifier203 {
 				get { return _RoomType; }
 				set { _RoomType = value; }
 			}
 
-			public List<DatabaseObject> SearchCriteria {
+			public List<DatabaseObject> identifier204 {
 				get { return _SearchCriteria; }
 				set { _SearchCriteria = value; }
 			}
 
-			public int ResultLimit {
+			public int identifier205 {
 				get { return _ResultLimit; }
 				set { _ResultLimit = value; }
 			}
 
-			public int ResultOffset {
+			public int identifier206 {
 				get { return _ResultOffset; }
 				set { _ResultOffset = value; }
 			}

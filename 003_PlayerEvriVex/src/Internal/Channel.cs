@@ -1,10 +1,17 @@
 using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal {
+	using ProtocolBuffer = identifier1044;
+	using ProtocolBufferWriter = identifier1070;
+	using ProtocolBufferReader = identifier1068;
+	using WireType = identifier1048;
+	using ProtocolBufferException = identifier1063;
+	using DatabaseObject = identifier114.identifier126;
+	using Converter = identifier29;
 
-	public abstract partial class Channel {
+	public abstract partial class identifier114 {
 
-		public partial class CreateRoomInput : ProtocolBuffer {
+		public partial class CreateRoomInput {
 			public List<DatabaseObject> RoomData {
 				get { return fd; }
 				set { fd = value; }
@@ -194,8 +201,8 @@ namespace PlayerEvriVex.Internal {
 		/// This wraps remote call 21. One instance can make any number of synchronous Call()s, but
 		/// only one CallAsync in its lifetime.
 		/// </summary>
-		public abstract class CreateRoom<T> {
-			public Channel Channel;
+		public abstract class CreateRoomCall<T> {
+			public identifier114 Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public string RoomId;

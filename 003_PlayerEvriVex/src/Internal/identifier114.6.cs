@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using PlayerEvriVex.Internal;
-using identifier28=identifier166;
-using identifier29=identifier180;
 
 namespace PlayerEvriVex.Internal
 {
@@ -1016,67 +1014,67 @@ namespace PlayerEvriVex.Internal
             private string _ClientAPI;
             private System.Collections.Generic.List<identifier126> _ClientInfo;
 
-            public string GameId
+            public string identifier598
             {
                 get { return _GameId; }
                 set { _GameId = value; }
             }
 
-            public string Username
+            public string identifier599
             {
                 get { return _Username; }
                 set { _Username = value; }
             }
 
-            public string Password
+            public string identifier600
             {
                 get { return _Password; }
                 set { _Password = value; }
             }
 
-            public string Email
+            public string identifier601
             {
                 get { return _Email; }
                 set { _Email = value; }
             }
 
-            public string CaptchaKey
+            public string identifier602
             {
                 get { return _CaptchaKey; }
                 set { _CaptchaKey = value; }
             }
 
-            public string CaptchaValue
+            public string identifier603
             {
                 get { return _CaptchaValue; }
                 set { _CaptchaValue = value; }
             }
 
-            public System.Collections.Generic.List<identifier126> ExtraData
+            public System.Collections.Generic.List<identifier126> identifier604
             {
                 get { return _ExtraData; }
                 set { _ExtraData = value; }
             }
 
-            public string PartnerId
+            public string identifier605
             {
                 get { return _PartnerId; }
                 set { _PartnerId = value; }
             }
 
-            public System.Collections.Generic.List<string> PlayerInsightSegments
+            public System.Collections.Generic.List<string> identifier606
             {
                 get { return _PlayerInsightSegments; }
                 set { _PlayerInsightSegments = value; }
             }
 
-            public string ClientAPI
+            public string identifier607
             {
                 get { return _ClientAPI; }
                 set { _ClientAPI = value; }
             }
 
-            public System.Collections.Generic.List<identifier126> ClientInfo
+            public System.Collections.Generic.List<identifier126> identifier608
             {
                 get { return _ClientInfo; }
                 set { _ClientInfo = value; }
@@ -1096,37 +1094,37 @@ namespace PlayerEvriVex.Internal
             private string _PartnerId;
             private identifier136 _PlayerInsightState;
 
-            public string Token
+            public string identifier610
             {
                 get { return _Token; }
                 set { _Token = value; }
             }
 
-            public string UserId
+            public string identifier611
             {
                 get { return _UserId; }
                 set { _UserId = value; }
             }
 
-            public bool ShowBranding
+            public bool identifier612
             {
                 get { return _ShowBranding; }
                 set { _ShowBranding = value; }
             }
 
-            public string GameFSRedirectMap
+            public string identifier613
             {
                 get { return _GameFSRedirectMap; }
                 set { _GameFSRedirectMap = value; }
             }
 
-            public string PartnerId
+            public string identifier614
             {
                 get { return _PartnerId; }
                 set { _PartnerId = value; }
             }
 
-            public identifier136 PlayerInsightState
+            public identifier136 identifier615
             {
                 get { return _PlayerInsightState; }
                 set { _PlayerInsightState = value; }

@@ -23,7 +23,8 @@ namespace PlayerEvriVex.Internal {
 			ByteArray,
 			DateTime,
 			Array,
-			Obj
+			Obj,
+			Null
 		}
 
 		public enum identifier291 {

@@ -301,12 +301,12 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public identifier589 SimpleConnect(string gameId, string usernameOrEmail, string password, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
 		{
-			var res = Call<identifier582, identifier589, PlayerIOError>(400, new identifier582 { identifier583 = gameId, identifier584 = usernameOrEmail, identifier585 = password, identifier586 = playerInsightSegments, identifier587 = clientAPI, identifier588 = identifier29.Convert(clientInfo) });
+			var res = Call<identifier582, identifier589, PlayerIOError>(400, new identifier582 { GameId = gameId, UsernameOrEmail = usernameOrEmail, Password = password, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier29.Convert(clientInfo) });
 			return res;
 		}
 		public void SimpleConnect(string gameId, string usernameOrEmail, string password, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<identifier589> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier582, identifier589, PlayerIOError>(400, new identifier582 { identifier583 = gameId, identifier584 = usernameOrEmail, identifier585 = password, identifier586 = playerInsightSegments, identifier587 = clientAPI, identifier588 = identifier29.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier589>)null, onError);
+			Call<identifier582, identifier589, PlayerIOError>(400, new identifier582 { GameId = gameId, UsernameOrEmail = usernameOrEmail, Password = password, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier29.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier589>)null, onError);
 		}
 		/// <summary>
 		/// Registration is the only call here whose error type is PlayerIORegistrationError. Its

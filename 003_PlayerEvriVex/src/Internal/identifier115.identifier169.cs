@@ -868,15 +868,15 @@ onSuccess(convertedOutput);
 public partial class identifier271 : identifier1044 {
 private object cachedSizeId;
 private int cachedSize;
-private System.Collections.Generic.List<identifier114.identifier273> objects;
-public System.Collections.Generic.List<identifier114.identifier273> identifier272 { get {
+private System.Collections.Generic.List<identifier114.identifier264> objects;
+public System.Collections.Generic.List<identifier114.identifier264> identifier272 { get {
 return objects;
 } set {
 objects = value;
 }}
 public void Serialize(identifier1070 writer, object sizeCacheId) {
 if (identifier272 != null && identifier272.Count > 0) {
-foreach (identifier114.identifier273 item in identifier272) {
+foreach (identifier114.identifier264 item in identifier272) {
 if (item != null) {
 writer.WriteTag(1, identifier1048.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);

@@ -699,7 +699,7 @@ public void Deserialize(identifier1068 reader) {
             }
         }
 
-        public partial class identifier170 : identifier1044 {
+        public partial class CreateRoomInput : identifier1044 {
             /// <summary>
             /// This has the same cache pair as the other messages. Sizing and writing for this type
             /// must use it the same way.
@@ -711,11 +711,11 @@ private string  fb     ;
 private bool  fc     ;
 private System.Collections.Generic.List<                   identifier126  >               fd     ;
 private bool  fe     ;
-public string identifier171 { get { return         fa     ; }                   set { this.               fa     = value; } }
+public string RoomId { get { return         fa     ; }                   set { this.               fa     = value; } }
 
-public string identifier172 { get { return         fb     ; }                   set { this.               fb     = value; } }
+public string RoomType { get { return         fb     ; }                   set { this.               fb     = value; } }
 
-public bool identifier173 { get { return         fc     ; }                   set { this.               fc     = value; } }
+public bool Visible { get { return         fc     ; }                   set { this.               fc     = value; } }
         }
     }
 }

@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+
+namespace PlayerEvriVex.Internal
+{
+	/// <summary>
+	/// The channel's transport members: each remote method is called by its number with a request message and
+	/// answered with a response message or an error. A transport subclass (identifier806) carries the calls.
+	/// </summary>
+	public abstract partial class identifier114
+	{
+		/// <summary>
+		/// The endpoint URL the method numbers are appended to.
+		/// </summary>
+		protected string identifier116;
+
+		/// <summary>
+		/// The player token, sent with every call once known.
+		/// </summary>
+		public abstract string identifier115 { get; set; }
+
+		public abstract O Call<A, O, E>(int method, A args) where A : identifier1044, new() where O : identifier1044, new() where E : Exception;
+
+		public abstract void Call<A, O, E>(int method, A args, Callback<O> success, Callback<E> error) where A : identifier1044, new() where O : identifier1044, new() where E : Exception;
+
+		/// <summary>
+		/// Reads the error body of a failed call as the error type E.
+		/// </summary>
+		public static E GetError<E>(Stream errorStream) where E : Exception
+		{
+			if (typeof(E) == typeof(PlayerIOError))
+			{
+				identifier139 data = identifier1071.Deserialize<identifier139>(errorStream);
+				return new PlayerIOError((ErrorCode)data.identifier140, data.identifier141) as E;
+			}
+			if (typeof(E) == typeof(PlayerIORegistrationError))
+			{
+				identifier616 data = identifier1071.Deserialize<identifier616>(errorStream);
+				return new PlayerIORegistrationError((ErrorCode)data.identifier617, data.identifier618, data.identifier619, data.identifier620, data.identifier621, data.identifier622) as E;
+			}
+			return new Exception("Unexpected error type: " + typeof(E)) as E;
+		}
+	}
+}
