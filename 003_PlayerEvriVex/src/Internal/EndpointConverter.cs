@@ -1,0 +1,13 @@
+namespace PlayerEvriVex.Internal
+{
+	/// <summary>
+	/// Turns a room endpoint of a join reply into the public ServerEndpoint.
+	/// </summary>
+	internal static class EndpointConverter
+	{
+		public static ServerEndpoint Convert(identifier114.RoomEndpoint endpoint)
+		{
+			return new ServerEndpoint(endpoint.Address, endpoint.Port);
+		}
+	}
+}
