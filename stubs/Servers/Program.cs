@@ -4,5 +4,7 @@ public static class Program
 {
     public static void Main(string[] args)
     {
+        PlayerEvriVexServer.Start();
+        System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
     }
 }
