@@ -29,7 +29,7 @@ internal sealed class AuthenticationRequest : DialogRequestBase, IServiceRequest
         return this;
     }
 
-    protected override OperationRequest ToOperationRequest() {
+    protected override OperationRequest BuildOperationRequest() {
         var operationRequest = new OperationRequest();
         operationRequest.OperationCode = GetOperationCode();
         // Parameter keys 8 and 2 are the byte codes the server reads for username and password.

@@ -16,11 +16,11 @@ internal sealed class AuthenticationRequest2 : ServiceRequestBase2<StatusResult>
 
     public Svelto.ServiceLayer.IServiceRequest SetAnswer(Svelto.ServiceLayer.IServiceAnswer<StatusResult> answer)
     {
-        hxk = answer;
+        serviceAnswer = answer;
         return this;
     }
 
-    protected override OperationRequest __n97cc50928739acae38d0dc32()
+    protected override OperationRequest BuildOperationRequest()
     {
         // Sends no parameters; the operation code alone identifies the request.
         return new OperationRequest

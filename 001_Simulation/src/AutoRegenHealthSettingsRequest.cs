@@ -11,7 +11,7 @@ internal sealed class AutoRegenHealthSettingsRequest : ServiceRequestBase2<AutoR
         //If the value was already retrieved, return that
         if (CachedGameData.autoRegenSettings != null)
         {
-            IServiceAnswer<AutoRegenHealthSettingsData> serviceAnswer = hxk as IServiceAnswer<AutoRegenHealthSettingsData>;
+            IServiceAnswer<AutoRegenHealthSettingsData> serviceAnswer = this.serviceAnswer as IServiceAnswer<AutoRegenHealthSettingsData>;
             if (serviceAnswer != null && serviceAnswer.succeed != null)
                 serviceAnswer.succeed(CachedGameData.autoRegenSettings);
         }
@@ -23,7 +23,7 @@ internal sealed class AutoRegenHealthSettingsRequest : ServiceRequestBase2<AutoR
 
     IServiceRequest IAnswerOnComplete<AutoRegenHealthSettingsData>.SetAnswer(IServiceAnswer<AutoRegenHealthSettingsData> answer)
     {
-        hxk = answer;
+        serviceAnswer = answer;
         return this;
     }
 
@@ -32,7 +32,7 @@ internal sealed class AutoRegenHealthSettingsRequest : ServiceRequestBase2<AutoR
         return 35;
     }
 
-    protected override OperationRequest __n97cc50928739acae38d0dc32()
+    protected override OperationRequest BuildOperationRequest()
     {
         return new OperationRequest { Parameters = new Dictionary<byte, object>(), OperationCode = GetOperationCode() };
     }

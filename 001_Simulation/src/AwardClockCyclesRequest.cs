@@ -33,7 +33,7 @@ internal sealed class AwardClockCyclesRequest : DialogRequestBase, IServiceReque
     _message = message;
   }
 
-  protected override OperationRequest CreateOperationRequest()
+  protected override OperationRequest BuildOperationRequest()
   {
     OperationRequest request = new OperationRequest()
     {

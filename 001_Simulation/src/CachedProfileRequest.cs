@@ -15,7 +15,7 @@ internal sealed class CachedProfileRequest : CancelableServiceRequest<Party>, IS
   {
   }
 
-  protected override byte OperationCode()
+  protected override byte GetOperationCode()
   {
     return 14;
   }
@@ -27,7 +27,7 @@ internal sealed class CachedProfileRequest : CancelableServiceRequest<Party>, IS
 
   public IServiceRequest SetAnswer(IServiceAnswer<Party> a)
   {
-    this.ServiceAnswer = a;
+    this.serviceAnswer = a;
     return this;
   }
 
@@ -48,6 +48,6 @@ internal sealed class CachedProfileRequest : CancelableServiceRequest<Party>, IS
 
   protected override OperationRequest BuildOperationRequest()
   {
-    return new OperationRequest() { OperationCode = this.OperationCode(), Parameters = new System.Collections.Generic.Dictionary<byte, object>() { { (byte) 1, (object) this.memberId } } };
+    return new OperationRequest() { OperationCode = this.GetOperationCode(), Parameters = new System.Collections.Generic.Dictionary<byte, object>() { { (byte) 1, (object) this.memberId } } };
   }
 }

@@ -17,11 +17,11 @@ internal abstract class CancelableServiceRequest<T> : PhotonServiceRequest<Level
     protected override byte GetChannelId() { return 0; }
 
     /// <summary>
-    /// Each execution first goes through the shared network session and continues in OnConnected or
-    /// OnConnectionFailed.
+    /// Each execution first goes through the shared network session and continues in SendRequest or
+    /// OnOperationError.
     /// </summary>
     public override void Execute()
     {
-        NetworkSession.GetInstance().Connect(new Action<RequestDispatcher>(OnConnected), new Action<Exception>(OnConnectionFailed));
+        NetworkSession.GetInstance().Connect(new Action<RequestDispatcher>(SendRequest), new Action<Exception>(OnOperationError));
     }
 }

@@ -482,7 +482,7 @@ internal sealed class RemovePlayerRequest : CancelableServiceRequest<System.Coll
 
     public Svelto.ServiceLayer.IServiceRequest SetAnswer(Svelto.ServiceLayer.IServiceAnswer<System.Collections.Generic.IList<PayloadEnvelope>> answer)
     {
-        this.answer = answer;
+        this.serviceAnswer = answer;
         return this;
     }
 

@@ -28,24 +28,24 @@ internal sealed class ConnectionService : ConnectionBase
     /// </summary>
     public void Disconnect()
     {
-        hwe.Disconnect();
+        client.Disconnect();
     }
 
     public void Connect(System.Action<RequestDispatcher> onConnected, System.Action<System.Exception> onError)
     {
-        if (hwe == null)
-            hwe = new GameServerConnection(byd.adeg().adee());
+        if (client == null)
+            client = new GameServerConnection(ServiceLocator.adeg().adee());
 
-        hwe.advc(onConnected, onError);
+        client.advc(onConnected, onError);
     }
 
     public ConnectionProxy GetConnection()
     {
-        if (hwe == null)
-            hwe = new GameServerConnection(byd.adeg().adee());
+        if (client == null)
+            client = new GameServerConnection(ServiceLocator.adeg().adee());
 
-        // Gives null if hwe was set elsewhere to a type other than GameServerConnection.
-        return hwe as GameServerConnection;
+        // Gives null if client was set elsewhere to a type other than GameServerConnection.
+        return client as GameServerConnection;
     }
 
 }

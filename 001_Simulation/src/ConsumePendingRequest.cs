@@ -10,9 +10,9 @@ internal sealed class ConsumePendingRequest : CancelableServiceRequest<IList<Pay
 	{
 	}
 
-	protected override byte OperationCode
+	protected override byte GetOperationCode()
 	{
-		get { return 2; }
+		return 2;
 	}
 
 	public void Inject(string envelopeText)
@@ -26,10 +26,10 @@ internal sealed class ConsumePendingRequest : CancelableServiceRequest<IList<Pay
 		return this;
 	}
 
-	protected override OperationRequest CreateOperationRequest()
+	protected override OperationRequest BuildOperationRequest()
 	{
 		OperationRequest request = new OperationRequest();
-		request.OperationCode = OperationCode;
+		request.OperationCode = GetOperationCode();
 		Dictionary<byte, object> parameters = new Dictionary<byte, object>();
 		parameters[1] = _envelopeText;
 		request.Parameters = parameters;

@@ -27,11 +27,11 @@ internal sealed class CounterRequest :
 
     public IServiceRequest SetAnswer(IServiceAnswer<IntBox> value)
     {
-        hxk = value;
+        serviceAnswer = value;
         return this;
     }
 
-    protected override OperationRequest CreateRequest()
+    protected override OperationRequest BuildOperationRequest()
     {
         return new OperationRequest
         {

@@ -38,7 +38,7 @@ sealed class CreateRoomRequest : ServiceRequestBase, IServiceRequest<SlotUpdate>
 
 	public IServiceRequest SetAnswer(IServiceAnswer serviceAnswer)
 	{
-		answer = serviceAnswer;
+		this.serviceAnswer = serviceAnswer;
 
 		return this;
 	}

@@ -25,7 +25,7 @@ internal sealed class CubeDataRequest : ServerRequest, IAnswerOnComplete<Diction
 
   public IServiceRequest SetAnswer(IServiceAnswer<Dictionary<CubeTypeID, WeaponStats>> answer)
   {
-    _answer = answer;
+    serviceAnswer = answer;
     return this;
   }
 
@@ -37,7 +37,7 @@ internal sealed class CubeDataRequest : ServerRequest, IAnswerOnComplete<Diction
 
   protected override byte GetOperationCode() => 2;
 
-  protected override OperationRequest GetRequest()
+  protected override OperationRequest BuildOperationRequest()
   {
     return new OperationRequest
     {
@@ -50,7 +50,7 @@ internal sealed class CubeDataRequest : ServerRequest, IAnswerOnComplete<Diction
   {
     if(CachedGameData.cubeStats != null)
     {
-      var answer = _answer as IServiceAnswer<Dictionary<CubeTypeID, WeaponStats>>;
+      var answer = serviceAnswer as IServiceAnswer<Dictionary<CubeTypeID, WeaponStats>>;
 
       isDone = true;
       progress = 1f;
@@ -73,7 +73,7 @@ internal sealed class CubeDataRequest : ServerRequest, IAnswerOnComplete<Diction
 
   protected override void HandleResponse(OperationResponse operationResponse)
   {
-    var answer = _answer as IServiceAnswer<Dictionary<CubeTypeID, WeaponStats>>;
+    var answer = serviceAnswer as IServiceAnswer<Dictionary<CubeTypeID, WeaponStats>>;
 
     CachedGameData.cubeStats = CubeStatsFactory.ConvertStatsTable((Dictionary<string, Hashtable>)operationResponse.Parameters[1]);
 

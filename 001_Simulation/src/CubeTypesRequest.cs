@@ -53,7 +53,7 @@ internal sealed class CubeTypesRequest : ServerRequest, IAnswerOnComplete<Dictio
 
 	public IServiceRequest SetAnswer(IServiceAnswer<Dictionary<CubeTypeID, CubeInfo>> answer)
 	{
-		this.answer = answer;
+		this.serviceAnswer = answer;
 		return this;
 	}
 
@@ -62,7 +62,7 @@ internal sealed class CubeTypesRequest : ServerRequest, IAnswerOnComplete<Dictio
 		return 0;
 	}
 
-	protected override OperationRequest GetOperationRequest()
+	protected override OperationRequest BuildOperationRequest()
 	{
 		return new OperationRequest
 		{
@@ -75,7 +75,7 @@ internal sealed class CubeTypesRequest : ServerRequest, IAnswerOnComplete<Dictio
 	{
 		if (CachedGameData.cubeInfos != null)
 		{
-			IServiceAnswer<Dictionary<CubeTypeID, CubeInfo>> serviceAnswer = this.answer as IServiceAnswer<Dictionary<CubeTypeID, CubeInfo>>;
+			IServiceAnswer<Dictionary<CubeTypeID, CubeInfo>> serviceAnswer = this.serviceAnswer as IServiceAnswer<Dictionary<CubeTypeID, CubeInfo>>;
 			if (serviceAnswer != null && serviceAnswer.succeed != null)
 			{
 				// Callers get a copy, so mutating it cannot corrupt the cache.
@@ -102,7 +102,7 @@ internal sealed class CubeTypesRequest : ServerRequest, IAnswerOnComplete<Dictio
 
 	protected override void HandleResponse(OperationResponse response)
 	{
-		IServiceAnswer<Dictionary<CubeTypeID, CubeInfo>> serviceAnswer = this.answer as IServiceAnswer<Dictionary<CubeTypeID, CubeInfo>>;
+		IServiceAnswer<Dictionary<CubeTypeID, CubeInfo>> serviceAnswer = this.serviceAnswer as IServiceAnswer<Dictionary<CubeTypeID, CubeInfo>>;
 		Dictionary<CubeTypeID, CubeInfo> lastResponse = new Dictionary<CubeTypeID, CubeInfo>();
 		// Tracks the grid positions taken across this one reply, to detect two cubes placed in the
 		// same slot.

@@ -13,17 +13,17 @@ abstract class DialogRequestBase : OperationHandler<ChatError>
         AlertController.SetAlternativeBehaviourAsCancel(new Action(() => { }), StringTableBase<StringTable>.Instance.GetString("ERROR_CONNECTION_REQUIRED"));
     }
 
-    protected override byte GetPriority()
+    protected override byte GetChannelId()
     {
         return 0;
     }
 
     /// <summary>
     /// The request is sent only once a session is available; session failures go to
-    /// OnIoServiceException.
+    /// OnOperationError.
     /// </summary>
     public override void Execute()
     {
-        SessionManager.GetInstance().RequestSession(new Action<RequestDispatcher>(MakeIoReq), new Action<Exception>(OnIoServiceException));
+        SessionManager.GetInstance().RequestSession(new Action<RequestDispatcher>(SendRequest), new Action<Exception>(OnOperationError));
     }
 }

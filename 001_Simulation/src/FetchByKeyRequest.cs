@@ -21,7 +21,7 @@ internal sealed class FetchByKeyRequest : CancelableServiceRequest<Party>, IServ
 
     public IServiceRequest SetAnswer(IServiceAnswer<Party> answer)
     {
-        hxk = answer;
+        serviceAnswer = answer;
         return this;
     }
 
@@ -33,7 +33,7 @@ internal sealed class FetchByKeyRequest : CancelableServiceRequest<Party>, IServ
         return (Party)ChatSessionState.acny.Clone();
     }
 
-    protected override OperationRequest __n97cc50928739acae38d0dc32()
+    protected override OperationRequest BuildOperationRequest()
     {
         var request = new OperationRequest();
         request.OperationCode = GetOperationCode();

@@ -19,7 +19,7 @@ internal sealed class FetchProfileRequest : CancelableServiceRequest<Dictionary<
 
     public IServiceRequest SetAnswer(IServiceAnswer<Dictionary<string, object>> answer)
     {
-        this.answer = answer;
+        this.serviceAnswer = answer;
         return this;
     }
 
@@ -29,7 +29,7 @@ internal sealed class FetchProfileRequest : CancelableServiceRequest<Dictionary<
         // server round trip.
         if (ChatSessionState.cachedProfile != null)
         {
-            (answer as IServiceAnswer<Dictionary<string, object>>).succeed(ChatSessionState.cachedProfile);
+            (serviceAnswer as IServiceAnswer<Dictionary<string, object>>).succeed(ChatSessionState.cachedProfile);
         }
         else
         {

@@ -24,13 +24,13 @@ internal sealed class FloatSettingRequest : ServerRequest, IAnswerOnComplete<Shi
     public float progress { get { return currentProgress; } }
     private void SetProgress(float value) { currentProgress = value; }
     
-    public IServiceRequest SetAnswer(IServiceAnswer<ShieldData> answer) { hxk = answer; return this; }
+    public IServiceRequest SetAnswer(IServiceAnswer<ShieldData> answer) { serviceAnswer = answer; return this; }
     public IAbstractTask OnComplete(Action <bool> proc) { onComplete += proc; return this; }
 
     public FloatSettingRequest() : base(ResourceStrings.Lookup(-700098106), ResourceStrings.Lookup(-700086260), 3) { }
 
     [SpecialName] protected override byte GetOperationCode() { return 5; }
-    protected override OperationRequest __n97cc50928739acae38d0dc32() 
+    protected override OperationRequest BuildOperationRequest() 
     { return new OperationRequest() { Parameters = new Dictionary<byte, object>(), OperationCode = GetOperationCode() }; }
 
     public override void Execute()
@@ -39,7 +39,7 @@ internal sealed class FloatSettingRequest : ServerRequest, IAnswerOnComplete<Shi
         // exists is a server request made.
         if (CachedGameData.selectedValue != null)
         {
-            var hAnswer = hxk as IServiceAnswer<ShieldData>;
+            var hAnswer = serviceAnswer as IServiceAnswer<ShieldData>;
             var answer = new ShieldData()
             {
                 shieldValue = CachedGameData.selectedValue.Value
@@ -51,7 +51,7 @@ internal sealed class FloatSettingRequest : ServerRequest, IAnswerOnComplete<Shi
         }
         else if (CachedGameData.propertyTables != null && CachedGameData.propertyTables.ContainsKey(ResourceStrings.Lookup(-700086172)))
         {
-            var hAnswer = hxk as IServiceAnswer<ShieldData>;
+            var hAnswer = serviceAnswer as IServiceAnswer<ShieldData>;
             var answer = new ShieldData()
             {
                 shieldValue = (float)Convert.ToDouble(CachedGameData.propertyTables[ResourceStrings.Lookup(-700086172)][ResourceStrings.Lookup(-700086185)])
@@ -76,7 +76,7 @@ internal sealed class FloatSettingRequest : ServerRequest, IAnswerOnComplete<Shi
 
     protected override void HandleResponse(OperationResponse response)
     {
-        IServiceAnswer<ShieldData> hAnswer = hxk as IServiceAnswer<ShieldData>;
+        IServiceAnswer<ShieldData> hAnswer = serviceAnswer as IServiceAnswer<ShieldData>;
 
         ShieldData answer = ParseAnswer((Dictionary<string, Hashtable>)response.Parameters[1]);
         SetIsDone(true);

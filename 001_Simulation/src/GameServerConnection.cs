@@ -10,72 +10,72 @@ internal sealed class GameServerConnection : ConnectionProxy
 	{
 	}
 
-	protected override string AppId
+	protected override string GetEndpoint()
 	{
-		get { return ResourceStrings.Lookup(-700100138); }
+		return ResourceStrings.Lookup(-700100138);
 	}
 
-	protected override string GameVersion
+	protected override string GetLobbyEndpoint()
 	{
-		get { return ResourceStrings.Lookup(-700157591); }
+		return ResourceStrings.Lookup(-700157591);
 	}
 
-	protected override string ServerAddress
+	protected override string GetAuthEndpoint()
 	{
-		get { return ResourceStrings.Lookup(-700157623); }
+		return ResourceStrings.Lookup(-700157623);
 	}
 
-	protected override string ChatAddress
+	protected override string GetGameId()
 	{
-		get { return ResourceStrings.Lookup(-700097661); }
+		return ResourceStrings.Lookup(-700097661);
 	}
 
-	protected override int MaxRetries
+	protected override int GetRequestQueueLimit()
 	{
-		get { return 50; }
+		return 50;
 	}
 
-	protected override int MaxRoomsPerPage
+	protected override int GetSendQueueLimit()
 	{
-		get { return 200; }
+		return 200;
 	}
 
 	/// <summary>
 	/// Timeouts and intervals are in milliseconds: 30 s timeout, 10 s connect, 500 ms ping.
 	/// </summary>
-	protected override int TimeoutMs
+	protected override int GetConnectTimeoutMs()
 	{
-		get { return 30000; }
+		return 30000;
 	}
 
-	protected override int MaxPlayers
+	protected override int GetReceiveQueueLimit()
 	{
-		get { return 200; }
+		return 200;
 	}
 
-	protected override int SerializationVersion
+	protected override int ConnectionDisconnectReason()
 	{
-		get { return 1; }
+		return 1;
 	}
 
-	protected override int PingIntervalMs
+	protected override int GetInitialRetryCount()
 	{
-		get { return 500; }
+		return 500;
 	}
 
-	protected override byte DefaultRegion
+	protected override byte GetChannelCount()
 	{
-		get { return 0; }
+		return 0;
 	}
 
-	protected override byte ChannelCount
+	protected override byte GetPriorityLevel()
 	{
-		get { return 50; }
+		return 50;
 	}
 
-	protected override int ConnectTimeoutMs
+	protected override int GetTimeoutMs()
 	{
-		get { return 10000; }
+		return 10000;
 	}
 
 	public override void OnOperationResponse(OperationResponse response)
@@ -88,7 +88,7 @@ internal sealed class GameServerConnection : ConnectionProxy
 		base.OnOperationResponse(response);
 	}
 
-	protected override void JoinOrCreateRoom()
+	protected override void HandleReady()
 	{
 		Utility.Console.Log(ResourceStrings.Lookup(-700157381));
 		RoomOptions options = new RoomOptions();

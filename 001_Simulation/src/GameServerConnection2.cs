@@ -85,7 +85,7 @@ internal sealed class GameServerConnection2 : ConnectionProxy
 	/// The payload type must be registered with Photon under code 0 before connecting, so that
 	/// messages of that type can be serialized. That is why tryConnect comes last.
 	/// </summary>
-	protected override void RegisterSerializers()
+	protected override void HandleReady()
 	{
 		Utility.Console.Log(ResourceStrings.Lookup(-700168003));
 		PhotonPeer.RegisterType(typeof(PayloadEnvelope), 0, new SerializeMethod(PayloadEnvelope.Serialize), new DeserializeMethod(PayloadEnvelope.Deserialize));

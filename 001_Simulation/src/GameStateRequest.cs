@@ -14,7 +14,7 @@ internal sealed class GameStateRequest : ServiceRequestBase2<RangeRecord>, IAnsw
 		return 58;
 	}
 
-	protected override OperationRequest BuildOpRequest()
+	protected override OperationRequest BuildOperationRequest()
 	{
 		return new OperationRequest
 		{
@@ -34,7 +34,7 @@ internal sealed class GameStateRequest : ServiceRequestBase2<RangeRecord>, IAnsw
 
 	public IServiceRequest SetAnswer(IServiceAnswer<RangeRecord> serviceAnswer)
 	{
-		answer = serviceAnswer;
+		this.serviceAnswer = serviceAnswer;
 		return this;
 	}
 }

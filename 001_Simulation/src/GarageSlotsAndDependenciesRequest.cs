@@ -80,7 +80,7 @@ class GarageSlotsAndDependenciesRequest : ServiceRequestBase2<GarageSlotSet>, IA
 	/// <summary>
 	/// The request carries no parameters; only the operation code is sent.
 	/// </summary>
-	protected override OperationRequest CreateOperationRequest()
+	protected override OperationRequest BuildOperationRequest()
 	{
 		return new OperationRequest
 		{

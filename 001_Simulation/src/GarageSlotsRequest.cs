@@ -22,11 +22,11 @@ internal sealed class GarageSlotsRequest : ServiceRequestBase2<GarageSlotSnapsho
 
     public Svelto.ServiceLayer.IServiceRequest SetAnswer(Svelto.ServiceLayer.IServiceAnswer<GarageSlotSnapshot> answer)
     {
-        hxk = answer;
+        serviceAnswer = answer;
         return this;
     }
 
-    protected override ExitGames.Client.Photon.OperationRequest __n97cc50928739acae38d0dc32()
+    protected override ExitGames.Client.Photon.OperationRequest BuildOperationRequest()
     {
         ExitGames.Client.Photon.OperationRequest operationRequest = new ExitGames.Client.Photon.OperationRequest();
         operationRequest.Parameters = new System.Collections.Generic.Dictionary<byte, object>();
@@ -54,7 +54,7 @@ internal sealed class GarageSlotsRequest : ServiceRequestBase2<GarageSlotSnapsho
         }
         else
         {
-            AnswerFromCache(hxk as Svelto.ServiceLayer.IServiceAnswer<GarageSlotSnapshot>);
+            AnswerFromCache(serviceAnswer as Svelto.ServiceLayer.IServiceAnswer<GarageSlotSnapshot>);
 
             // Completion fires even if the answer is null, so waiting tasks always finish.
             MarkComplete();

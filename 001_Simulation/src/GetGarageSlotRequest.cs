@@ -11,7 +11,7 @@ sealed class GetGarageSlotRequest : ServiceRequestBase2<GameConstant>, IAnswerOn
 
     public IServiceRequest SetAnswer(IServiceAnswer<GameConstant> answer)
     {
-        _answer = answer;
+        serviceAnswer = answer;
         return this;
     }
 
@@ -23,7 +23,7 @@ sealed class GetGarageSlotRequest : ServiceRequestBase2<GameConstant>, IAnswerOn
         return 38;
     }
 
-    protected override ExitGames.Client.Photon.OperationRequest GetRequestParams()
+    protected override ExitGames.Client.Photon.OperationRequest BuildOperationRequest()
     {
         return new ExitGames.Client.Photon.OperationRequest
         {

@@ -21,7 +21,7 @@ class GetInventoryRequest : ServerRequest, IAnswerOnComplete<Dictionary<uint, Ve
 
 	public IServiceRequest SetAnswer(IServiceAnswer<Dictionary<uint, VersionedName2>> answer)
 	{
-		hxk = answer;
+		serviceAnswer = answer;
 		return this;
 	}
 
@@ -36,7 +36,7 @@ class GetInventoryRequest : ServerRequest, IAnswerOnComplete<Dictionary<uint, Ve
 		return 6;
 	}
 
-	override protected ExitGames.Client.Photon.OperationRequest __n97cc50928739acae38d0dc32()
+	override protected ExitGames.Client.Photon.OperationRequest BuildOperationRequest()
 	{
 		return new ExitGames.Client.Photon.OperationRequest{
 			Parameters = new Dictionary<byte, object>(),
@@ -50,7 +50,7 @@ class GetInventoryRequest : ServerRequest, IAnswerOnComplete<Dictionary<uint, Ve
 		// sent.
 		if (CachedGameData.itemsById != null)
 		{
-			IServiceAnswer<Dictionary<uint, VersionedName2>> answer = hxk as IServiceAnswer<Dictionary<uint, VersionedName2>>;
+			IServiceAnswer<Dictionary<uint, VersionedName2>> answer = serviceAnswer as IServiceAnswer<Dictionary<uint, VersionedName2>>;
 			isDone = true;
 			progress = 1f;
 			if (answer != null && answer.succeed != null)
@@ -77,7 +77,7 @@ class GetInventoryRequest : ServerRequest, IAnswerOnComplete<Dictionary<uint, Ve
 
 	override protected void HandleResponse(ExitGames.Client.Photon.OperationResponse response)
 	{
-		IServiceAnswer<Dictionary<uint, VersionedName2>> answer = hxk as IServiceAnswer<Dictionary<uint, VersionedName2>>;
+		IServiceAnswer<Dictionary<uint, VersionedName2>> answer = serviceAnswer as IServiceAnswer<Dictionary<uint, VersionedName2>>;
 		// Parameter 1 holds robots keyed by hex id strings, for example "1A" becomes 26.
 		Dictionary<string, ExitGames.Client.Photon.Hashtable> responseTable = (Dictionary<string, ExitGames.Client.Photon.Hashtable>)response.Parameters[1];
 

@@ -56,7 +56,7 @@ class GetStrikeFollowingDataRequest : ServiceRequestBase, IServiceRequest<Status
         return this;
     }
 
-    protected override OperationRequest CreateOperationRequest()
+    protected override OperationRequest BuildOperationRequest()
     {
         OperationRequest operationRequest = new OperationRequest();
         operationRequest.OperationCode = GetOperationCode();
@@ -77,7 +77,7 @@ class GetStrikeFollowingDataRequest : ServiceRequestBase, IServiceRequest<Status
         return operationRequest;
     }
 
-    protected override void ParseResponse(OperationResponse operationResponse)
+    protected override void HandleResponse(OperationResponse operationResponse)
     {
         // Callbacks fire only after the local values are stored, so handlers see the updated data.
         CalculateNewLocalStrikeFollowingValues();

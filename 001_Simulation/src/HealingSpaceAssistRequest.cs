@@ -23,7 +23,7 @@ class HealingSpaceAssistRequest : ServiceRequestBase2<RobotStatusAnswer>, IAnswe
         return this;
     }
 
-    protected override OperationRequest CreateOperationRequest()
+    protected override OperationRequest BuildOperationRequest()
     {
         return new OperationRequest
         {

@@ -25,11 +25,11 @@ internal sealed class LeagueInviteRequest : CancelableServiceRequest<Party>, IAn
 
     public IServiceRequest SetAnswer(IServiceAnswer<Party> answer)
     {
-        hxk = answer;
+        serviceAnswer = answer;
         return this;
     }
 
-    protected override OperationRequest __n97cc50928739acae38d0dc32()
+    protected override OperationRequest BuildOperationRequest()
     {
         OperationRequest request = new OperationRequest();
         request.OperationCode = GetOperationCode();

@@ -50,14 +50,14 @@ internal sealed class LeagueStateRequest : ServerRequest, IAnswerOnComplete<Audi
     return this;
   }
 
-  protected override byte OperationCode()
+  protected override byte GetOperationCode()
   {
     return 56;
   }
 
   public IServiceRequest SetAnswer(IServiceAnswer<AudioBufferData> a)
   {
-    this.ServiceAnswer = a;
+    this.serviceAnswer = a;
     return this;
   }
 
@@ -67,7 +67,7 @@ internal sealed class LeagueStateRequest : ServerRequest, IAnswerOnComplete<Audi
     // set the answer before calling Execute.
     if (CachedGameData.mapData != null)
     {
-      IServiceAnswer<AudioBufferData> answer = this.ServiceAnswer as IServiceAnswer<AudioBufferData>;
+      IServiceAnswer<AudioBufferData> answer = this.serviceAnswer as IServiceAnswer<AudioBufferData>;
       if (answer != null && answer.succeed != null)
         answer.succeed(this.CreateCopy());
       this.Complete();
@@ -78,7 +78,7 @@ internal sealed class LeagueStateRequest : ServerRequest, IAnswerOnComplete<Audi
 
   protected override OperationRequest BuildOperationRequest()
   {
-    return new OperationRequest() { Parameters = new System.Collections.Generic.Dictionary<byte, object>(), OperationCode = this.OperationCode() };
+    return new OperationRequest() { Parameters = new System.Collections.Generic.Dictionary<byte, object>(), OperationCode = this.GetOperationCode() };
   }
 
   protected override void HandleResponse(OperationResponse a)
@@ -102,7 +102,7 @@ internal sealed class LeagueStateRequest : ServerRequest, IAnswerOnComplete<Audi
     // is already filled before it fires.
     this.onCompleted = () =>
     {
-      IServiceAnswer<AudioBufferData> answer = this.ServiceAnswer as IServiceAnswer<AudioBufferData>;
+      IServiceAnswer<AudioBufferData> answer = this.serviceAnswer as IServiceAnswer<AudioBufferData>;
       if (answer != null && answer.succeed != null)
         answer.succeed(this.CreateCopy());
     };

@@ -37,7 +37,7 @@ internal sealed class LevelUpRequest2 : ServerRequest, IAnswerOnComplete<List<Le
 
 	public IServiceRequest SetAnswer(IServiceAnswer<List<LevelUpData>> answer)
 	{
-		hxk = answer;
+		serviceAnswer = answer;
 		return this;
 	}
 
@@ -47,17 +47,14 @@ internal sealed class LevelUpRequest2 : ServerRequest, IAnswerOnComplete<List<Le
 		return this;
 	}
 
-	protected override byte GetOperationCode
+	protected override byte GetOperationCode()
 	{
-		get
-		{
-			return 3;
-		}
+		return 3;
 	}
 
-	protected override OperationRequest __n97cc50928739acae38d0dc32()
+	protected override OperationRequest BuildOperationRequest()
 	{
-		return new OperationRequest { Parameters = new Dictionary<byte, object>(), OperationCode = GetOperationCode };
+		return new OperationRequest { Parameters = new Dictionary<byte, object>(), OperationCode = GetOperationCode() };
 	}
 
 	public override void Execute()
@@ -65,7 +62,7 @@ internal sealed class LevelUpRequest2 : ServerRequest, IAnswerOnComplete<List<Le
 		// On a cache hit the answer and the completion handlers run synchronously, inside Execute.
 		if (CachedGameData.levelUps != null)
 		{
-			var answerWithResponse = hxk as IServiceAnswer<List<LevelUpData>>;
+			var answerWithResponse = serviceAnswer as IServiceAnswer<List<LevelUpData>>;
 
 			done = true;
 			progressValue = 1.0f;
@@ -93,7 +90,7 @@ internal sealed class LevelUpRequest2 : ServerRequest, IAnswerOnComplete<List<Le
 
 	protected override void HandleResponse(OperationResponse response)
 	{
-		var answerWithResponse = hxk as IServiceAnswer<List<LevelUpData>>;
+		var answerWithResponse = serviceAnswer as IServiceAnswer<List<LevelUpData>>;
 
 		var levelUpDataResponse = new List<LevelUpData>();
 		var levelUpDataParams = (Dictionary<string, Hashtable>)response.Parameters[(byte)1];

@@ -14,7 +14,7 @@ internal sealed class MachineColorRequest : ServiceRequestBase, IServiceRequest<
 
 	public IServiceRequest SetAnswer(IServiceAnswer answer)
 	{
-		base.hxk = answer;
+		base.serviceAnswer = answer;
 		return this;
 	}
 
@@ -57,7 +57,7 @@ internal sealed class MachineColorRequest : ServiceRequestBase, IServiceRequest<
 		return 32;
 	}
 
-	protected override OperationRequest __n97cc50928739acae38d0dc32()
+	protected override OperationRequest BuildOperationRequest()
 	{
 		OperationRequest operationRequest = new OperationRequest();
 		operationRequest.OperationCode = GetOperationCode();
@@ -74,7 +74,7 @@ internal sealed class MachineColorRequest : ServiceRequestBase, IServiceRequest<
 	/// The local cache is updated only here, on the server's response, so the garage keeps the old
 	/// colours until then.
 	/// </summary>
-	protected override void HandleOperationResponse(OperationResponse response)
+	protected override void HandleResponse(OperationResponse response)
 	{
 		CachedGameData.garageSlots[garageSlot].colorMap = colorMap;
 

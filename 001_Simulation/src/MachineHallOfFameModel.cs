@@ -666,11 +666,11 @@ internal sealed class FetchIdMapRequest : ServiceRequestBase2<Dictionary<uint, u
 
 	public IServiceRequest SetAnswer(IServiceAnswer<Dictionary<uint, uint>> answer)
 	{
-		hxk = answer;
+		serviceAnswer = answer;
 		return this;
 	}
 
-	protected override OperationRequest __n97cc50928739acae38d0dc32()
+	protected override OperationRequest BuildOperationRequest()
 	{
 		return new OperationRequest
 		{
@@ -709,7 +709,7 @@ internal sealed class FetchFlagsRequest : ServiceRequestBase2<CallerRoles>, IAns
 
 	public IServiceRequest SetAnswer(IServiceAnswer<CallerRoles> answer)
 	{
-		hxk = answer;
+		serviceAnswer = answer;
 		return this;
 	}
 
@@ -726,7 +726,7 @@ internal sealed class FetchFlagsRequest : ServiceRequestBase2<CallerRoles>, IAns
 	{
 		if (CachedGameData.lastState.HasValue)
 		{
-			IServiceAnswer<CallerRoles> serviceAnswer = hxk as IServiceAnswer<CallerRoles>;
+			IServiceAnswer<CallerRoles> serviceAnswer = this.serviceAnswer as IServiceAnswer<CallerRoles>;
 			if (serviceAnswer != null && serviceAnswer.succeed != null)
 			{
 				serviceAnswer.succeed(CachedGameData.lastState.Value);
@@ -738,7 +738,7 @@ internal sealed class FetchFlagsRequest : ServiceRequestBase2<CallerRoles>, IAns
 		}
 	}
 
-	protected override OperationRequest __n97cc50928739acae38d0dc32()
+	protected override OperationRequest BuildOperationRequest()
 	{
 		return new OperationRequest
 		{
@@ -844,20 +844,20 @@ internal sealed class SessionManager : ConnectionBase
 
 	public void RequestSession(Action<RequestDispatcher> onSuccess, Action<Exception> onError)
 	{
-		if (hwe == null)
+		if (client == null)
 		{
-			hwe = new ChatClient(ServiceLocator.adeg().adee());
+			client = new ChatClient(ServiceLocator.adeg().adee());
 		}
-		hwe.advc(onSuccess, onError);
+		client.advc(onSuccess, onError);
 	}
 
 	public ChatClient GetSession()
 	{
-		if (hwe == null)
+		if (client == null)
 		{
-			hwe = new ChatClient(ServiceLocator.adeg().adee());
+			client = new ChatClient(ServiceLocator.adeg().adee());
 		}
-		return hwe as ChatClient;
+		return client as ChatClient;
 	}
 
 	/// <summary>
@@ -866,19 +866,19 @@ internal sealed class SessionManager : ConnectionBase
 	/// </summary>
 	public void GetSessionWhenReady(Action<ChatClient> callback)
 	{
-		if (hwe == null)
+		if (client == null)
 		{
-			hwe = new ChatClient(ServiceLocator.adeg().adee());
+			client = new ChatClient(ServiceLocator.adeg().adee());
 		}
-		if (hwe.aduz())
+		if (client.aduz())
 		{
-			callback(hwe as ChatClient);
+			callback(client as ChatClient);
 		}
 		else
 		{
-			hwe.advk(delegate
+			client.advk(delegate
 			{
-				callback(hwe as ChatClient);
+				callback(client as ChatClient);
 			});
 		}
 	}

@@ -351,67 +351,67 @@ internal sealed class ChatClient : ConnectionProxy, IServiceClient
         }, onError, false, 0);
     }
 
-    protected override int SendQueueLimit()
+    protected override int GetSendQueueLimit()
     {
         return 200;
     }
 
-    protected override string ServerHost()
+    protected override string GetLobbyEndpoint()
     {
         return ResourceStrings.Lookup(-700097646);
     }
 
-    protected override string AppId()
+    protected override string GetGameId()
     {
         return ResourceStrings.Lookup(-700097661);
     }
 
-    protected override int __ndadcca549075c957e835a36c()
+    protected override int ConnectionDisconnectReason()
     {
         return 2;
     }
 
-    protected override byte DefaultChannel()
+    protected override byte GetChannelCount()
     {
         return 0;
     }
 
-    protected override int ConnectTimeoutMs()
+    protected override int GetTimeoutMs()
     {
         return 10000;
     }
 
-    protected override byte MaxHistoryCount()
+    protected override byte GetPriorityLevel()
     {
         return 50;
     }
 
-    protected override int SendBufferSize()
+    protected override int GetReceiveQueueLimit()
     {
         return 200;
     }
 
-    protected override int KeepAliveMs()
+    protected override int GetConnectTimeoutMs()
     {
         return 30000;
     }
 
-    protected override int RetryDelayMs()
+    protected override int GetInitialRetryCount()
     {
         return 2000;
     }
 
-    protected override string ClientVersion()
+    protected override string GetAuthEndpoint()
     {
         return ResourceStrings.Lookup(-700097656);
     }
 
-    protected override string ChatRegion()
+    protected override string GetEndpoint()
     {
         return ResourceStrings.Lookup(-700097568);
     }
 
-    protected override int HistoryLimit()
+    protected override int GetRequestQueueLimit()
     {
         return 100;
     }
@@ -419,7 +419,7 @@ internal sealed class ChatClient : ConnectionProxy, IServiceClient
     protected override void HandleReady()
     {
         Utility.Console.Log(ResourceStrings.Lookup(-700097573));
-        advp();
+        tryConnect();
     }
 
     private void DispatchChannelMessage(string servername, string nickname, string message, int type, bool gift, bool hideStatus, bool showReporting, ChatChannelKind chatColorType, int statusFlags, bool isGmMessage, bool opsituser)

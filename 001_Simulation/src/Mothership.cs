@@ -54,7 +54,7 @@ internal sealed class FetchShipStatsRequest : ServerRequest, IAnswerOnComplete<S
 
     public IServiceRequest SetAnswer(IServiceAnswer<StatsSnapshot> information)
     {
-        _answer = information;
+        serviceAnswer = information;
         return this;
     }
 
@@ -67,7 +67,7 @@ internal sealed class FetchShipStatsRequest : ServerRequest, IAnswerOnComplete<S
     {
         if (CachedGameData.overclockerLevels != null)
         {
-            var answer = _answer as IServiceAnswer<StatsSnapshot>;
+            var answer = serviceAnswer as IServiceAnswer<StatsSnapshot>;
             if (answer != null && answer.succeed != null)
                 answer.succeed(new StatsSnapshot(CachedGameData.gameConfig));
             _DoSucceed();
@@ -76,7 +76,7 @@ internal sealed class FetchShipStatsRequest : ServerRequest, IAnswerOnComplete<S
         base.Execute();
     }
 
-    protected override OperationRequest _createOperationRequest()
+    protected override OperationRequest BuildOperationRequest()
     {
         var _operationRequest = new OperationRequest()
         {
@@ -129,7 +129,7 @@ internal sealed class FetchShipStatsRequest : ServerRequest, IAnswerOnComplete<S
 
     void _DoSuceedWithDelegate()
     {
-        var answer = _answer as IServiceAnswer<StatsSnapshot>;
+        var answer = serviceAnswer as IServiceAnswer<StatsSnapshot>;
         if (answer != null && answer.succeed != null)
             answer.succeed(new StatsSnapshot(CachedGameData.gameConfig));
     }

@@ -19,19 +19,19 @@ internal sealed class NoParamsRequest : ServiceRequestBase, IPhotonOperation3, I
 
     public IServiceRequest SetAnswer(IServiceAnswer answer)
     {
-        this.answer = answer;
+        this.serviceAnswer = answer;
 
         return this;
     }
 
-    protected override OperationRequest OP_REQUEST()
+    protected override OperationRequest BuildOperationRequest()
     {
         // A non-null but empty Parameters dictionary is supplied, so the request carries no
         // payload fields.
         return new OperationRequest() {Parameters = new Dictionary<byte, object>() , OperationCode = GetOperationCode()};
     }
 
-    protected override void OnResponse(OperationResponse opResponse)
+    protected override void HandleResponse(OperationResponse opResponse)
     {
         Utility.Console.Log(ResourceStrings.Lookup(-700080749));
     }

@@ -28,11 +28,11 @@ using Utility;
         {
             AlertController.reasonID = ConnectionReasonCode.STR_REASON_CODE_DATA_CORRUPTED;
             AlertController.SetAlternativeBehaviourAsQuit(UnityEngine.Application.Quit, "EXCEPT CAUGHT__executeErrorResponse()");
-            __n1b625d49b611e041b8fb4697(exception);
+            OnOperationError(exception);
             return;
         }
         // Success is only signalled when HandleResponse completed without throwing.
-        IServiceAnswer serviceAnswer = hxk as IServiceAnswer;
+        IServiceAnswer serviceAnswer = this.serviceAnswer as IServiceAnswer;
         if (serviceAnswer != null && serviceAnswer.succeed != null)
         {
             serviceAnswer.succeed();

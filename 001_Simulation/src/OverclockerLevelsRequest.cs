@@ -34,7 +34,7 @@ internal sealed class OverclockerLevelsRequest : ServerRequest, IAnswerOnComplet
         return this;
     }
 
-    protected override ExitGames.Client.Photon.OperationRequest CreateOperationRequest()
+    protected override ExitGames.Client.Photon.OperationRequest BuildOperationRequest()
     {
         return new ExitGames.Client.Photon.OperationRequest
         {

@@ -61,7 +61,7 @@ using Svelto.Tasks;
 
         public IServiceRequest SetAnswer(IServiceAnswer<PayloadHolder> value)
         {
-            hxk = value;
+            serviceAnswer = value;
             return this;
         }
 
@@ -70,7 +70,7 @@ using Svelto.Tasks;
             return 52;
         }
 
-        protected override OperationRequest __n97cc50928739acae38d0dc32()
+        protected override OperationRequest BuildOperationRequest()
         {
             var d = new OperationRequest();
             d.Parameters = new Dictionary<byte, object>();

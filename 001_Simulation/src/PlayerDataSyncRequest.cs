@@ -23,7 +23,7 @@ sealed class PlayerDataSyncRequest : ServiceActionBase, IServiceRequest<Dictiona
 
 	public IServiceRequest SetAnswer(IServiceAnswer serviceAnswer)
 	{
-		answer = serviceAnswer;
+		this.serviceAnswer = serviceAnswer;
 
 		return this;
 	}

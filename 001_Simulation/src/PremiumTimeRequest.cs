@@ -15,23 +15,23 @@ internal sealed class PremiumTimeRequest : ServiceRequestBase2<TimedSequence>, I
     {
     }
 
-    protected override byte OperationCode()
+    protected override byte GetOperationCode()
     {
         return 0x41;
     }
 
     public IServiceRequest SetAnswer(IServiceAnswer<TimedSequence> answer)
     {
-        this.hxk = answer;
+        this.serviceAnswer = answer;
         return this;
     }
 
-    protected override OperationRequest __n97cc50928739acae38d0dc32()
+    protected override OperationRequest BuildOperationRequest()
     {
         return new OperationRequest
         {
             Parameters = new Dictionary<byte, object> { { 76, this.playerGroup } },
-            OperationCode = this.OperationCode()
+            OperationCode = this.GetOperationCode()
         };
     }
 

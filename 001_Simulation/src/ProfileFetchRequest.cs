@@ -12,7 +12,7 @@ sealed class ProfileFetchRequest : ServerRequest, IAnswerOnComplete<FloatValue>,
 {
     new const Byte CODE = 34;
 
-    protected override Byte RequestCode()
+    protected override Byte GetOperationCode()
     {
         return CODE;
     }
@@ -35,7 +35,7 @@ sealed class ProfileFetchRequest : ServerRequest, IAnswerOnComplete<FloatValue>,
 
     public IServiceRequest SetAnswer(IServiceAnswer<FloatValue> answer)
     {
-        this._answerV0 = answer;
+        this.serviceAnswer = answer;
         return this;
     }
 
@@ -46,7 +46,7 @@ sealed class ProfileFetchRequest : ServerRequest, IAnswerOnComplete<FloatValue>,
             base.Execute();
         else
         {
-            var answer = _answerV0 as IServiceAnswer<FloatValue>;
+            var answer = serviceAnswer as IServiceAnswer<FloatValue>;
             if (answer != null)
                 if (answer.succeed != null)
                     answer.succeed(new FloatValue(CachedGameData.eventData));
@@ -55,11 +55,11 @@ sealed class ProfileFetchRequest : ServerRequest, IAnswerOnComplete<FloatValue>,
         }
     }
 
-    protected override OperationRequest CreateOperation()
+    protected override OperationRequest BuildOperationRequest()
     {
         OperationRequest request          = new OperationRequest();
         request.Parameters                = new System.Collections.Generic.Dictionary<Byte, Object>();
-        request.OperationCode             = this.RequestCode();
+        request.OperationCode             = this.GetOperationCode();
 
         return request;
     }
@@ -74,7 +74,7 @@ sealed class ProfileFetchRequest : ServerRequest, IAnswerOnComplete<FloatValue>,
 
         CachedGameData.eventData = new FloatValue(value);
 
-        var answer = _answerV0 as IServiceAnswer<FloatValue>;
+        var answer = serviceAnswer as IServiceAnswer<FloatValue>;
         // Success is posted through onCompleted rather than called here, so the answer arrives
         // after this handler returns.
         onCompleted = delegate

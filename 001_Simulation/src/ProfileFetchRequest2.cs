@@ -36,11 +36,11 @@ internal sealed class ProfileFetchRequest2 : ServiceRequestBase2<MatchResult>, I
 
 	public IServiceRequest SetAnswer(IServiceAnswer<MatchResult> serviceAnswer)
 	{
-		answer = serviceAnswer;
+		this.serviceAnswer = serviceAnswer;
 		return this;
 	}
 
-	protected override OperationRequest BuildOpRequest()
+	protected override OperationRequest BuildOperationRequest()
 	{
 		return new OperationRequest
 		{

@@ -37,7 +37,7 @@ internal sealed class ProfileRequest : CancelableServiceRequest<Party>, IAnswerO
         return (Party)ChatSessionState.CurrentParty.Clone();
     }
 
-    protected override OperationRequest BuildRequest()
+    protected override OperationRequest BuildOperationRequest()
     {
         return new OperationRequest { OperationCode = GetOperationCode() };
     }

@@ -63,7 +63,7 @@ sealed class ProfileSyncRequest : ServiceRequestBase2<TimeWindow>, IAnswerOnComp
         currentProgress = value;
     }
 
-    protected override OperationRequest CreateRequest()
+    protected override OperationRequest BuildOperationRequest()
     {
         OperationRequest request = new OperationRequest()
         {
@@ -106,7 +106,7 @@ sealed class ProfileSyncRequest : ServiceRequestBase2<TimeWindow>, IAnswerOnComp
         return parser;
     }
 
-    public override void OnRequestFailed(System.Exception ex)
+    public override void OnOperationError(System.Exception ex)
     {
         SetDone(true);
         SetProgress(1.0f);
@@ -116,6 +116,6 @@ sealed class ProfileSyncRequest : ServiceRequestBase2<TimeWindow>, IAnswerOnComp
         if (onComplete != null)
             onComplete(true);
 
-        base.OnRequestFailed(ex);
+        base.OnOperationError(ex);
     }
 }

@@ -31,7 +31,7 @@ internal sealed class ProfileUpdateRequest : RemoteRequestCommand, IServiceReque
         this.isVisible = taggedText.isVisible;
     }
 
-    protected override OperationRequest BuildOpRequest()
+    protected override OperationRequest BuildOperationRequest()
     {
         OperationRequest request = new OperationRequest();
         request.OperationCode = GetOperationCode();
@@ -45,7 +45,7 @@ internal sealed class ProfileUpdateRequest : RemoteRequestCommand, IServiceReque
 
     public IServiceRequest SetAnswer(IServiceAnswer serviceAnswer)
     {
-        answer = serviceAnswer;
+        this.serviceAnswer = serviceAnswer;
         return this;
     }
 }

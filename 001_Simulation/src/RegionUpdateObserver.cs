@@ -175,7 +175,7 @@ internal sealed class FetchPlayerStatsRequest : ServerRequest, IPhotonRequest3, 
 
 	public IServiceRequest SetAnswer(IServiceAnswer<ItemCounts> answer)
 	{
-		hxk = answer;
+		serviceAnswer = answer;
 		return this;
 	}
 
@@ -190,7 +190,7 @@ internal sealed class FetchPlayerStatsRequest : ServerRequest, IPhotonRequest3, 
 		return 5;
 	}
 
-	protected override OperationRequest __n97cc50928739acae38d0dc32()
+	protected override OperationRequest BuildOperationRequest()
 	{
 		return new OperationRequest
 		{
@@ -211,7 +211,7 @@ internal sealed class FetchPlayerStatsRequest : ServerRequest, IPhotonRequest3, 
 		// the request done and call the callbacks without any network call.
 		if (CachedGameData.profileData.levelMin.HasValue)
 		{
-			IServiceAnswer<ItemCounts> serviceAnswer = hxk as IServiceAnswer<ItemCounts>;
+			IServiceAnswer<ItemCounts> serviceAnswer = this.serviceAnswer as IServiceAnswer<ItemCounts>;
 			ItemCounts itemCounts = new ItemCounts();
 			itemCounts.first = CachedGameData.profileData.levelMin.Value;
 			itemCounts.second = CachedGameData.profileData.levelMax.Value;
@@ -229,7 +229,7 @@ internal sealed class FetchPlayerStatsRequest : ServerRequest, IPhotonRequest3, 
 		}
 		else if (CachedGameData.propertyTables != null && CachedGameData.propertyTables.ContainsKey(ResourceStrings.Lookup(-700086024)))
 		{
-			IServiceAnswer<ItemCounts> serviceAnswer = hxk as IServiceAnswer<ItemCounts>;
+			IServiceAnswer<ItemCounts> serviceAnswer = this.serviceAnswer as IServiceAnswer<ItemCounts>;
 			ItemCounts itemCounts = new ItemCounts();
 			itemCounts.first = Convert.ToInt32(CachedGameData.propertyTables[ResourceStrings.Lookup(-700086024)][ResourceStrings.Lookup(-700086060)]);
 			itemCounts.second = Convert.ToInt32(CachedGameData.propertyTables[ResourceStrings.Lookup(-700086024)][ResourceStrings.Lookup(-700086055)]);
@@ -266,7 +266,7 @@ internal sealed class FetchPlayerStatsRequest : ServerRequest, IPhotonRequest3, 
 
 	protected override void HandleResponse(OperationResponse operationResponse)
 	{
-		IServiceAnswer<ItemCounts> serviceAnswer = hxk as IServiceAnswer<ItemCounts>;
+		IServiceAnswer<ItemCounts> serviceAnswer = this.serviceAnswer as IServiceAnswer<ItemCounts>;
 		// Parameter key 1 holds the stat tables. A missing key or a different type throws.
 		ItemCounts itemCounts = MapParametersToStats((Dictionary<string, Hashtable>)operationResponse.Parameters[1]);
 		isDone = true;

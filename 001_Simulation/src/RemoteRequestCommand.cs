@@ -9,13 +9,13 @@ abstract class RemoteRequestCommand : OperationHandler<ResponseData>
 	public RemoteRequestCommand(string name, string data, int code) : base(name, data, code)
 	{
 	}
-	protected override byte GetFailureCode()
+	protected override byte GetChannelId()
 	{
 		return 0;
 	}
 	public override void Execute()
 	{
-		ConnectionService.GetInstance().Connect(new Action<RequestDispatcher>(this.hxn), new Action<Exception>(this.hxo));
+		ConnectionService.GetInstance().Connect(new Action<RequestDispatcher>(this.SendRequest), new Action<Exception>(this.OnOperationError));
 	}
 	protected void StopFetch()
 	{

@@ -32,17 +32,17 @@ internal sealed class ResultListRequest : ServerRequest, IAnswerOnComplete<Packe
 		return this;
 	}
 
-	protected override byte OperationCode
+	protected override byte GetOperationCode()
 	{
-		get { return 7; }
+		return 7;
 	}
 
-	protected override OperationRequest BuildRequest()
+	protected override OperationRequest BuildOperationRequest()
 	{
 		return new OperationRequest
 		{
 			Parameters = new Dictionary<byte, object>(),
-			OperationCode = this.OperationCode
+			OperationCode = this.GetOperationCode()
 		};
 	}
 

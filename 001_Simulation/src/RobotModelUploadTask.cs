@@ -7,7 +7,7 @@ internal sealed class RobotModelUploadTask : ServiceRequestBase2<IdTimestamp>, S
 {
     public Svelto.ServiceLayer.IServiceRequest SetAnswer(Svelto.ServiceLayer.IServiceAnswer<IdTimestamp> answer)
     {
-        hxk = new Svelto.ServiceLayer.ServiceAnswer<IdTimestamp>(answer.succeed, delegate (Svelto.ServiceLayer.ServiceBehaviour behaviour)
+        serviceAnswer = new Svelto.ServiceLayer.ServiceAnswer<IdTimestamp>(answer.succeed, delegate (Svelto.ServiceLayer.ServiceBehaviour behaviour)
         {
             onComplete(true);
             SetIsDone(true);
@@ -47,7 +47,7 @@ internal sealed class RobotModelUploadTask : ServiceRequestBase2<IdTimestamp>, S
         return 41;
     }
 
-    protected override OperationRequest __n97cc50928739acae38d0dc32()
+    protected override OperationRequest BuildOperationRequest()
     {
         slotIndex = (int)CachedGameData.itemIds[0];
         string text = CachedGameData.garageSlots[(uint)slotIndex].uniqueId.ToString();

@@ -12,7 +12,7 @@ internal sealed class RoomInfoRequest : CancelableServiceRequest<ChannelInfo>, I
     {
     }
 
-    protected override byte OperationCode()
+    protected override byte GetOperationCode()
     {
         return 11;
     }
@@ -24,7 +24,7 @@ internal sealed class RoomInfoRequest : CancelableServiceRequest<ChannelInfo>, I
 
     public IServiceRequest SetAnswer(IServiceAnswer<ChannelInfo> answer)
     {
-        this.hxk = answer;
+        this.serviceAnswer = answer;
         return this;
     }
 
@@ -49,11 +49,11 @@ internal sealed class RoomInfoRequest : CancelableServiceRequest<ChannelInfo>, I
         return new ChannelInfo((Party)ChatSessionState.acny.Clone(), ChatSessionState.acnz.ToArray());
     }
 
-    protected override ExitGames.Client.Photon.OperationRequest __n97cc50928739acae38d0dc32()
+    protected override ExitGames.Client.Photon.OperationRequest BuildOperationRequest()
     {
         return new ExitGames.Client.Photon.OperationRequest
         {
-            OperationCode = this.OperationCode(),
+            OperationCode = this.GetOperationCode(),
             Parameters = new Dictionary<byte, object>
             {
                 {

@@ -24,7 +24,7 @@ internal sealed class RoomJoinRequest : CancelableServiceRequest<IList<PayloadEn
         return this;
     }
 
-    protected override OperationRequest BuildRequest()
+    protected override OperationRequest BuildOperationRequest()
     {
         OperationRequest request = new OperationRequest();
 

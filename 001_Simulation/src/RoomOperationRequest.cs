@@ -18,11 +18,11 @@ sealed class RoomOperationRequest : ServiceActionBase, IRoomOperationRequest, IA
 
     public IServiceRequest SetAnswer(IServiceAnswer answer)
     {
-        _answer = answer;
+        serviceAnswer = answer;
         return this;
     }
 
-    protected override OperationRequest BuildRequest()
+    protected override OperationRequest BuildOperationRequest()
     {
         return new OperationRequest { OperationCode = GetOperationCode() };
     }

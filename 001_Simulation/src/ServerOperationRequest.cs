@@ -17,28 +17,28 @@ internal sealed class ServerOperationRequest : RemoteRequestCommand, IRequestMar
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    protected override bool __n1afe662feb23991545951f22()
+    protected override bool RequiresAck()
     {
         return true;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    protected override byte __ne60393fdc3d2fa9a8f7255f0()
+    protected override byte GetOperationCode()
     {
         return 10;
     }
 
     public IServiceRequest SetAnswer(IServiceAnswer answer)
     {
-        hxk = answer;
+        serviceAnswer = answer;
         return this;
     }
 
     /// <summary>
     /// Sends an empty parameter set. Only the operation code identifies the call.
     /// </summary>
-    protected override ExitGames.Client.Photon.OperationRequest __n97cc50928739acae38d0dc32()
+    protected override ExitGames.Client.Photon.OperationRequest BuildOperationRequest()
     {
-        return new ExitGames.Client.Photon.OperationRequest { OperationCode = __ne60393fdc3d2fa9a8f7255f0() };
+        return new ExitGames.Client.Photon.OperationRequest { OperationCode = GetOperationCode() };
     }
 }

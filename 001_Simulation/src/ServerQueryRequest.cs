@@ -14,24 +14,24 @@ internal sealed class ServerQueryRequest : ServiceRequestBase, ServiceRequestKey
 	{
 	}
 
-	protected override byte ProvideOperationCode()
+	protected override byte GetOperationCode()
 	{
 		return (byte)(30);
 	}
 
 	public IServiceRequest SetAnswer(IServiceAnswer answer)
 	{
-		hxk = answer;
+		serviceAnswer = answer;
 		return (IServiceRequest)(this);
 	}
 
-	protected override OperationRequest __n97cc50928739acae38d0dc32()
+	protected override OperationRequest BuildOperationRequest()
 	{
 		Dictionary<byte, object> parameters = new Dictionary<byte, object>();
 		return (OperationRequest)(new OperationRequest
 		{
 			Parameters = parameters,
-			OperationCode = (byte)ProvideOperationCode()
+			OperationCode = (byte)GetOperationCode()
 		});
 	}
 }

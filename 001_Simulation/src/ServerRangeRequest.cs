@@ -11,7 +11,7 @@ sealed class ServerRangeRequest : ServiceRequestBase2<uint[]>, IAnswerOnComplete
 {
     new const Byte CODE = 66;
 
-    protected override Byte RequestCode()
+    protected override Byte GetOperationCode()
     {
         return CODE;
     }
@@ -37,7 +37,7 @@ sealed class ServerRangeRequest : ServiceRequestBase2<uint[]>, IAnswerOnComplete
 
     public IServiceRequest SetAnswer(IServiceAnswer<uint[]> answer)
     {
-        this._answerV0 = answer;
+        this.serviceAnswer = answer;
         return this;
     }
 
@@ -53,11 +53,11 @@ sealed class ServerRangeRequest : ServiceRequestBase2<uint[]>, IAnswerOnComplete
             Complete();
     }
 
-    protected override OperationRequest CreateOperation()
+    protected override OperationRequest BuildOperationRequest()
     {
         OperationRequest request = new OperationRequest();
         request.Parameters = new System.Collections.Generic.Dictionary<Byte, Object>();
-        request.OperationCode = this.RequestCode();
+        request.OperationCode = this.GetOperationCode();
         return request;
     }
 
@@ -82,11 +82,11 @@ sealed class ServerRangeRequest : ServiceRequestBase2<uint[]>, IAnswerOnComplete
         return response;
     }
 
-    public override void HandleException(Exception exception)
+    public override void OnOperationError(Exception exception)
     {
         // Listeners are told it is done even on failure, and they always receive true.
         Complete();
-        base.HandleException(exception);
+        base.OnOperationError(exception);
     }
 
     void Complete()

@@ -9,15 +9,15 @@ internal abstract class ServerRequest : OperationHandler<ResponseData>
 	{
 	}
 
-	protected override byte OperationCode
+	protected override byte GetOperationCode()
 	{
-		get { return 0; }
+		return 0;
 	}
 
 	public override void Execute()
 	{
-		// Fetches the profile first, then sends the request; failures go to HandleFailure.
-		ProfileServiceSingleton.Instance().RequestProfile(new Action<RequestDispatcher>(SendRequest), new Action<Exception>(HandleFailure));
+		// Fetches the profile first, then sends the request; failures go to OnOperationError.
+		ProfileServiceSingleton.Instance().RequestProfile(new Action<RequestDispatcher>(SendRequest), new Action<Exception>(OnOperationError));
 	}
 
 	protected override void OnOperationResponse(OperationResponse response)

@@ -11,22 +11,22 @@ internal sealed class ServerTimeRequest : ServiceRequestBase2<string>, IAnswerOn
 	{
 	}
 
-	protected override byte OperationCode()
+	protected override byte GetOperationCode()
 	{
 		return 63;
 	}
 
 	public IServiceRequest SetAnswer(IServiceAnswer<string> answer)
 	{
-		this.mAnswer = answer;
+		this.serviceAnswer = answer;
 		return this;
 	}
 
-	protected override OperationRequest CreateRequest()
+	protected override OperationRequest BuildOperationRequest()
 	{
 		return new OperationRequest
 		{
-			OperationCode = this.OperationCode(),
+			OperationCode = this.GetOperationCode(),
 			Parameters = new Dictionary<byte, object>()
 		};
 	}

@@ -7,13 +7,13 @@ internal abstract class ServiceActionBase : OperationHandler<LevelsAnswerType>
         AlertController.SetAlternativeBehaviourAsCancel(new Action(() => { }), ResourceStrings.Lookup(-700097707));
     }
 
-    protected override byte GetPriority()
+    protected override byte GetChannelId()
     {
         return 0;
     }
 
     public override void Execute()
     {
-        NetworkSession.GetInstance().Connect(new Action<RequestDispatcher>(this.hxn), new Action<Exception>(this.hxo));
+        NetworkSession.GetInstance().Connect(new Action<RequestDispatcher>(this.SendRequest), new Action<Exception>(this.OnOperationError));
     }
 }

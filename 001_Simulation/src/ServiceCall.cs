@@ -16,7 +16,7 @@ internal abstract class ServiceCall<T> : ServiceRequestBase<T>
 
     public override void Execute()
     {
-        ConnectionService.GetInstance().Connect(hxn, hxo);
+        ConnectionService.GetInstance().Connect(SendRequest, OnOperationError);
     }
 
     /// <summary>

@@ -28,7 +28,7 @@ internal sealed class SessionOperationRequest : DialogRequestBase, IServiceReque
     /// Key 8 carries the name and key 17 the state. The receiving side reads these keys, so they
     /// cannot be renumbered on one side alone.
     /// </summary>
-    protected override OperationRequest __n97cc50928739acae38d0dc32()
+    protected override OperationRequest BuildOperationRequest()
     {
         return new OperationRequest
         {

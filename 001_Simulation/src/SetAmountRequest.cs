@@ -16,7 +16,7 @@ internal sealed class SetAmountRequest : RemoteRequestCommand, IServiceRequest<f
 
     }
 
-    protected override bool RequiresEncryption()
+    protected override bool RequiresAck()
     {
         return true;
     }
@@ -42,7 +42,7 @@ internal sealed class SetAmountRequest : RemoteRequestCommand, IServiceRequest<f
         return this;
     }
 
-    protected override OperationRequest OP_REQUEST()
+    protected override OperationRequest BuildOperationRequest()
     {
         return new OperationRequest()
         {

@@ -15,7 +15,7 @@ internal sealed class SimpleRequest : RemoteRequestCommand, IAnswerOnComplete
 
   public IServiceRequest SetAnswer(IServiceAnswer answer)
   {
-    _answer = answer;
+    serviceAnswer = answer;
     return this;
   }
 
@@ -24,7 +24,7 @@ internal sealed class SimpleRequest : RemoteRequestCommand, IAnswerOnComplete
     StopFetch();
   }
 
-  protected override OperationRequest GetRequest()
+  protected override OperationRequest BuildOperationRequest()
   {
     return new OperationRequest
     {

@@ -30,14 +30,14 @@ internal sealed class StringParameterRequest : DialogRequestBase, IServiceReques
     /// </summary>
     public IServiceRequest SetAnswer(IServiceAnswer answer)
     {
-        hxk = answer;
+        serviceAnswer = answer;
 		return this;
     }
     
     /// <summary>
     /// Builds a new Photon request on every call, with the op code and a single parameter.
     /// </summary>
-    protected override OperationRequest __n97cc50928739acae38d0dc32()
+    protected override OperationRequest BuildOperationRequest()
     {
         var request = new OperationRequest();
 

@@ -18,7 +18,7 @@ sealed class StringParameterRequest2 : ServiceActionBase, IServiceRequest<string
 
     public IServiceRequest SetAnswer(IServiceAnswer answer)
     {
-        _answer = answer;
+        serviceAnswer = answer;
 
         return this;
     }

@@ -21,12 +21,12 @@ sealed class SyncColorMapRequest : ServiceRequestBase, IAnswerOnComplete<Resourc
         return this;
     }
 
-    protected override byte OperationCode
+    protected override byte GetOperationCode()
     {
-        get { return 36; }
+        return 36;
     }
 
-    protected override void OnResponse(OperationResponse response)
+    protected override void HandleResponse(OperationResponse response)
     {
         var answer = serviceAnswer as IServiceAnswer<ResourceDictionaryHolder>;
         // Parameter 39 holds colour maps keyed by robot key; the request sends names under
@@ -50,7 +50,7 @@ sealed class SyncColorMapRequest : ServiceRequestBase, IAnswerOnComplete<Resourc
         answer.succeed(result);
     }
 
-    protected override OperationRequest CreateOperationRequest()
+    protected override OperationRequest BuildOperationRequest()
     {
         var request = new OperationRequest();
         request.OperationCode = OperationCode;

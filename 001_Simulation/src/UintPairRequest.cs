@@ -15,17 +15,17 @@ internal sealed class UintPairRequest : ServerRequest, IAnswerOnComplete<uint[]>
 	{
 	}
 
-	protected override byte OperationCode
+	protected override byte GetOperationCode()
 	{
-		get { return 57; }
+		return 57;
 	}
 
-	protected override OperationRequest BuildRequest()
+	protected override OperationRequest BuildOperationRequest()
 	{
 		return new OperationRequest
 		{
 			Parameters = new Dictionary<byte, object>(),
-			OperationCode = this.OperationCode
+			OperationCode = this.GetOperationCode()
 		};
 	}
 

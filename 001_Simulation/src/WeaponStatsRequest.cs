@@ -65,27 +65,27 @@ internal sealed class WeaponStatsRequest : ServerRequest, IAnswerOnComplete<Dict
 	}
 
 	/// <summary>
-	/// The answer is kept in the inherited field hxk; Execute later reads it back and casts it to
+	/// The answer is kept in the inherited field serviceAnswer; Execute later reads it back and casts it to
 	/// the typed answer.
 	/// </summary>
 	public IServiceRequest SetAnswer(IServiceAnswer<Dictionary<WeaponSubCategory, WeaponStatsData>> answer)
 	{
-		hxk = answer;
+		serviceAnswer = answer;
 		return (IServiceRequest)(this);
 	}
 
-	protected override byte ProvideOperationCode()
+	protected override byte GetOperationCode()
 	{
 		return (byte)(47);
 	}
 
-	protected override OperationRequest __n97cc50928739acae38d0dc32()
+	protected override OperationRequest BuildOperationRequest()
 	{
 		Dictionary<byte, object> parameters = new Dictionary<byte, object>();
 		return (OperationRequest)(new OperationRequest
 		{
 			Parameters = (Dictionary<byte, object>)parameters,
-			OperationCode = (byte)ProvideOperationCode()
+			OperationCode = (byte)GetOperationCode()
 		});
 	}
 
@@ -101,7 +101,7 @@ internal sealed class WeaponStatsRequest : ServerRequest, IAnswerOnComplete<Dict
 		{
 			// The as cast gives null if the stored answer has another type. With no answer or no
 			// succeed callback, the cached data is not delivered, but the task still completes.
-			IServiceAnswer<Dictionary<WeaponSubCategory, WeaponStatsData>> answer = hxk as IServiceAnswer<Dictionary<WeaponSubCategory, WeaponStatsData>>;
+			IServiceAnswer<Dictionary<WeaponSubCategory, WeaponStatsData>> answer = serviceAnswer as IServiceAnswer<Dictionary<WeaponSubCategory, WeaponStatsData>>;
 			if (answer != null && answer.succeed != null)
 				answer.succeed((Dictionary<WeaponSubCategory, WeaponStatsData>)(CachedGameData.weaponStats));
 			// On the cache path the task finishes before Execute returns, so callbacks added after

@@ -56,12 +56,12 @@ internal abstract class PhotonServiceRequest<TData, TResult> : ServiceRequestBas
         }
         catch (global::System.Exception ex)
         {
-            DispatchServiceAnswerFault(ex);
+            OnOperationError(ex);
             return;
         }
         // If the answer is not typed for TResult, or has no success handler, the parsed result is
         // dropped silently.
-        global::Svelto.ServiceLayer.IServiceAnswer<TResult> serviceAnswer = ServiceAnswer as global::Svelto.ServiceLayer.IServiceAnswer<TResult>;
+        global::Svelto.ServiceLayer.IServiceAnswer<TResult> serviceAnswer = this.serviceAnswer as global::Svelto.ServiceLayer.IServiceAnswer<TResult>;
         if (serviceAnswer != null && serviceAnswer.succeed != null)
         {
             serviceAnswer.succeed.Invoke(result);
