@@ -81,7 +81,7 @@ sealed class FetchCubeListRequest : MessageServiceRequest, GetGarageSlotsRequest
     /// Reads a count, then seven values per entry in this exact order. The reads must match the
     /// server's layout or every later field shifts.
     /// </summary>
-    protected override void OnIoMessage(Message message)
+    protected override void ProcessResponse(Message message)
     {
         uint i = 0;
         var fameModelList = new List<DamageCalculator>();

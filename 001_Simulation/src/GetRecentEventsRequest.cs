@@ -47,7 +47,7 @@ sealed class GetRecentEventsRequest : MessageServiceRequest, IAnswerOnComplete<H
     /// Reply layout: a record count, then a name and a tick count for each record, read in that
     /// order.
     /// </summary>
-    protected override void ProcessMessage(PlayerEvriVex.Message message)
+    protected override void ProcessResponse(PlayerEvriVex.Message message)
     {
         uint index = 0;
 

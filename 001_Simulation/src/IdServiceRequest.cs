@@ -34,7 +34,7 @@ internal sealed class IdServiceRequest: MessageServiceRequest, IServiceMarker, S
         return m;
     }
 
-    protected override void deserializeRequestParameters(Message message)
+    protected override void ProcessResponse(Message message)
     {
         // Success only forwards to succeed, and does nothing if no answer was set or it is not an
         // IServiceAnswer.

@@ -18,7 +18,7 @@ sealed class PlayerIOMessageRequest : MessageServiceRequest, IServiceRequest<str
 		return message;
 	}
 
-	protected override void HandleMessage(PlayerEvriVex.Message message)
+	protected override void ProcessResponse(PlayerEvriVex.Message message)
 	{
 		// The reply is parsed only when the success callback runs: a bool at index 0 and a message
 		// string at index 1.

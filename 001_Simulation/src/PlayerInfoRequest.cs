@@ -30,7 +30,7 @@ internal sealed class PlayerInfoRequest : MessageServiceRequest, IServiceRequest
 	}
 
 	// Token: 0x060112D6 RID: 70358 RVA: 0x005413F0 File Offset: 0x0053F7F0
-	protected override void OnResponse(Message msg)
+	protected override void ProcessResponse(Message msg)
 	{
 		// Reply layout: float at index 0, string at index 1.
 		float arg = msg.GetFloat(0u);

@@ -567,7 +567,7 @@ internal sealed class ItemListRequest : MessageServiceRequest, Svelto.ServiceLay
     /// Wire layout is a count, then four fields per item: float, uint, string, uint. The total is 1
     /// + 4*count values, so 3 items occupy indices 0 to 12.
     /// </summary>
-    protected override void __n0b1b25ca3090aa04eacaf903(PlayerEvriVex.Message message)
+    protected override void ProcessResponse(PlayerEvriVex.Message message)
     {
         uint index = 0u;
         int count = message.GetInt(index++);

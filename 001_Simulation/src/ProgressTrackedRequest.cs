@@ -82,7 +82,7 @@ internal sealed class ProgressTrackedRequest : MessageServiceRequest, Svelto.Ser
     /// Reading the reply only stores the success action. Done, progress and callbacks fire when the
     /// base class runs it.
     /// </summary>
-    protected override void __n0b1b25ca3090aa04eacaf903(Message message)
+    protected override void ProcessResponse(Message message)
     {
         var succeeded = message.GetBoolean(0);
         successAction = () =>

@@ -28,7 +28,7 @@ internal sealed class QualityLevelsRequest : MessageServiceRequest, Svelto.Servi
     /// Parses the reply immediately but defers delivery to successAction, so the answer is only
     /// invoked when the base class runs that action.
     /// </summary>
-    protected override void __n0b1b25ca3090aa04eacaf903(Message message)
+    protected override void ProcessResponse(Message message)
     {
         awp result = ParseQualityLevels(message);
         successAction = delegate

@@ -89,7 +89,7 @@ internal sealed class ReadyRequest : MessageServiceRequest, Svelto.ServiceLayer.
     /// before the success action is set. Completion is deferred into successAction instead of
     /// firing on receipt.
     /// </summary>
-    protected override void ConfigMessageCallback(Message message)
+    protected override void ProcessResponse(Message message)
     {
         CounterSet answer = new CounterSet();
         uint index = 0;

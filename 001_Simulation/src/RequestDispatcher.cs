@@ -50,7 +50,7 @@ internal sealed class RequestDispatcher
         this.Disconnected = null;
         foreach (PendingOperation item in this.directCallDictionary.Values)
         {
-            item.__n1b625d49b611e041b8fb4697(new Exception(ResourceStrings.Lookup(-700077092)));
+            item.OnOperationError(new Exception(ResourceStrings.Lookup(-700077092)));
         }
         this.directCallDictionary.Clear();
     }
@@ -58,14 +58,14 @@ internal sealed class RequestDispatcher
     public void Send(PendingOperation operation, bool sendReliable, byte channelId)
     {
         string key = Guid.NewGuid().ToString();
-        OperationRequest request = operation.__n1ae544a9ddf9b2cd71ac9c56();
+        OperationRequest request = operation.CreateOperationRequest();
         // Parameter 0 carries the correlation key. HandleResponse reads the same slot, so both
         // sides must keep using it.
         request.Parameters.Add((byte)0, key);
         // The operation is registered before sending, so a reply that arrives very fast still
         // finds its entry.
         this.AddDirectOperationCall(key, operation);
-        this.connection.advj(request, new Action<Exception>(operation.__n1b625d49b611e041b8fb4697), sendReliable, channelId);
+        this.connection.advj(request, new Action<Exception>(operation.OnOperationError), sendReliable, channelId);
     }
 
     public void HandleResponse(OperationResponse operationResponse)
@@ -75,7 +75,7 @@ internal sealed class RequestDispatcher
         string str = (string) operationResponse.Parameters[0];
         if (this.directCallDictionary.ContainsKey(str))
         {
-            this.directCallDictionary[str].__n9bfbecd254c9c924f5a883f7(operationResponse);
+            this.directCallDictionary[str].OnOperationResponse(operationResponse);
         }
         this.RemoveDirectCall(str);
     }

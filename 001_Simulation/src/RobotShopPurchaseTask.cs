@@ -76,7 +76,7 @@ internal sealed class RobotShopPurchaseTask : global::MessageServiceRequest, Sve
 		return message;
     }
 
-    protected override void ParseMessage( global::PlayerEvriVex.Message message )
+    protected override void ProcessResponse( global::PlayerEvriVex.Message message )
     {
         uint num = 0U;
 		PurchaseResponse response = new PurchaseResponse();

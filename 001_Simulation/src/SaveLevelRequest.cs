@@ -32,7 +32,7 @@ internal sealed class SaveLevelRequest : MessageServiceRequest, IAnswerOnComplet
         return message;
     }
 
-    protected override void UnpackMessage(PlayerEvriVex.Message message)
+    protected override void ProcessResponse(PlayerEvriVex.Message message)
     {
         uint leafIndex = 0;
         // The result is read here, but the answer is delivered later through successAction.

@@ -52,7 +52,7 @@ sealed class SaveSettingsRequest : MessageServiceRequest, IAnswerOnComplete<bool
         return message;
     }
 
-    protected override void ProcessMessage(PlayerEvriVex.Message message)
+    protected override void ProcessResponse(PlayerEvriVex.Message message)
     {
         uint index = 0;
         // Only the first boolean of the reply is read.

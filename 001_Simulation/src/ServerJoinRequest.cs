@@ -42,7 +42,7 @@ internal sealed class ServerJoinRequest : MessageServiceRequest, IAnswerOnComple
     #endregion
 
     #region Value Handlers
-    protected override void HandleHelperMessage(PlayerEvriVex.Message message)
+    protected override void ProcessResponse(PlayerEvriVex.Message message)
     {
         uint index = 0;
         // A failed join is only logged; the task still completes and reports true.

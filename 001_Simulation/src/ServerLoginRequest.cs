@@ -25,7 +25,7 @@ internal sealed class ServerLoginRequest : MessageServiceRequest, IAnswerOnCompl
             answer.succeed(_claimed);
     }
 
-    protected override void HandleServerMessage(PlayerEvriVex.Message msg)
+    protected override void ProcessResponse(PlayerEvriVex.Message msg)
     {
         // The reply's first value is read before the callback is built, so the callback always
         // sees the value from this message.

@@ -36,7 +36,7 @@ internal sealed class SessionInfoRequest : MessageServiceRequest, IServiceAnswer
         return Message.Create(ResourceStrings.Lookup(-700081449));
     }
 
-    protected override void UnpackMessage(Message message)
+    protected override void ProcessResponse(Message message)
     {
         // Fields are read in order: major, minor, patch.
         uint index = 0;

@@ -67,7 +67,7 @@ internal sealed class SettingsSyncRequest : MessageServiceRequest, IAnswerOnComp
 		return message;
 	}
 
-	protected override void OnPlayerIoMessageReceived(Message message)
+	protected override void ProcessResponse(Message message)
 	{
 		uint num = 0u;
 		bool b = message.GetBoolean(num++);

@@ -21,7 +21,7 @@ internal sealed class StatusRequest : MessageServiceRequest, IAnswerOnComplete<b
 	/// The result is not delivered here. It is wrapped in successAction, which the base class runs
 	/// later.
 	/// </summary>
-	protected override void Response(Message message)
+	protected override void ProcessResponse(Message message)
 	{
 		bool data = message.GetBoolean(0u);
 		this.successAction = new System.Action(() =>

@@ -96,7 +96,7 @@ internal sealed class UintListServiceRequest : MessageServiceRequest, IAnswerOnC
     /// <summary>
     /// Layout of the reply: the count is at index 0, followed by count uints from index 1.
     /// </summary>
-    protected override void HandleMessage(PlayerEvriVex.Message message)
+    protected override void ProcessResponse(PlayerEvriVex.Message message)
     {
         int count = message.GetInt(0u);
         uint offset = 1u;

@@ -29,7 +29,7 @@ internal sealed class UintRequest : MessageServiceRequest, IServiceRequest<uint>
         return message;
     }
 
-    protected override void __n0b1b25ca3090aa04eacaf903(Message response)
+    protected override void ProcessResponse(Message response)
     {
         uint thisMap = response.GetUInt(0u);
         this.successAction = delegate()

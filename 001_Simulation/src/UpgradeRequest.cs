@@ -40,7 +40,7 @@ internal sealed class UpgradeRequest : MessageServiceRequest, IUpgradeMarker, IA
         return message;
     }
 
-    protected override void __n0b1b25ca3090aa04eacaf903(Message message)
+    protected override void ProcessResponse(Message message)
     {
         // Any reply counts as success, and the reply message is never read.
         successAction = delegate ()

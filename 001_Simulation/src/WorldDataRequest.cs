@@ -86,7 +86,7 @@ internal sealed class WorldDataRequest : MessageServiceRequest, IAnswerOnComplet
 		return result;
 	}
 
-	protected override void Response(Message message)
+	protected override void ProcessResponse(Message message)
 	{
 		EntryCollection result = new EntryCollection();
 		uint startIndex = 0u;

@@ -1059,7 +1059,7 @@ internal sealed class GetPlayerStatsRequest2 : MessageServiceRequest, IAnswerOnC
 		return result;
 	}
 
-	protected override void __n0b1b25ca3090aa04eacaf903(PlayerEvriVex.Message message)
+	protected override void ProcessResponse(PlayerEvriVex.Message message)
 	{
 		uint index = 0u;
 		CounterSet response = new CounterSet();
