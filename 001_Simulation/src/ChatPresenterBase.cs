@@ -808,7 +808,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
         ConsoleCommandRegistry.SplitCommandLine(commandLine, out target, out text);
         // Whispering yourself shows an error and still returns true, so the command counts as
         // handled.
-        if (target.ToLower() == ServiceLocator.adeg().adee().ToLower())
+        if (target.ToLower() == ServiceLocator.GetInstance().GetUserName().ToLower())
         {
             nlm(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700098076)));
             return true;

@@ -495,7 +495,7 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
 
     private static string GetLocalUserName()
     {
-        return FriendsManager.StripUserPrefix(ServiceLocator.Instance().GetUserName());
+        return FriendsManager.StripUserPrefix(ServiceLocator.GetInstance().GetUserName());
     }
 
     private static bool IsLocalUser(string userName)

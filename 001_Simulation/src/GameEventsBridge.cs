@@ -295,7 +295,7 @@ internal sealed partial class GameEventsBridge : Svelto.Context.IWaitForFramewor
         OWGameEvents.OwGameEventsDllWrapper.owgame_events_begin_info_transaction(eventsHandle);
         // The player name is the only value written immediately rather than waiting for a request
         // answer.
-        SetInfoKey(ResourceStrings.Lookup(-700066274), ResourceStrings.Lookup(-700089500), ServiceLocator.GetInstance().GetPlayerName());
+        SetInfoKey(ResourceStrings.Lookup(-700066274), ResourceStrings.Lookup(-700089500), ServiceLocator.GetInstance().GetUserName());
         OWGameEvents.OwGameEventsDllWrapper.owgame_events_commit_info_transaction(eventsHandle);
     }
     private void OnNameChanged(string name) {

@@ -131,7 +131,7 @@ internal sealed class GarageThumbnailController : IDependencyAware, IWaitForFram
     {
         int num = 0;
         HashAlgorithm sha = new SHA1CryptoServiceProvider();
-        string uniqueIdentifier = ServiceLocator.adeg().adee();
+        string uniqueIdentifier = ServiceLocator.GetInstance().GetUserName();
         byte[] bytes = Encoding.UTF8.GetBytes(uniqueIdentifier);
         byte[] array = sha.ComputeHash(bytes);
         // Uses a shared static builder, so this method must not run on two threads at once.

@@ -307,7 +307,7 @@ public sealed class LevelRewardsWidget : MonoBehaviour, IDependencyAware, IResul
 	{
 		try
 		{
-			string data = ServiceLocator.GetInstance().GetPlayerName();
+			string data = ServiceLocator.GetInstance().GetUserName();
 			bool flag = premiumPlayerNames.Contains(data);
 			float num = 1f;
 			// A premium bonus of 25 gives 1.25; it is applied as the divisor only when the local

@@ -9,9 +9,9 @@ public static class LoggerUtilities
 {
 	public static void LogErrorRemotely(string message, string stackTrace, Dictionary<string, string> data)
 	{
-		if (ServiceLocator.Instance().CurrentConnection() != null)
+		if (ServiceLocator.GetInstance().CurrentConnection() != null)
 		{
-			data["PlayerIOUserId"] = ServiceLocator.Instance().CurrentConnection().ConnectUserId;
+			data["PlayerIOUserId"] = ServiceLocator.GetInstance().CurrentConnection().ConnectUserId;
 		}
 		else
 		{

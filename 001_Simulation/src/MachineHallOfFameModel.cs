@@ -846,7 +846,7 @@ internal sealed class SessionManager : ConnectionBase
 	{
 		if (hwe == null)
 		{
-			hwe = new ChatClient(ServiceLocator.adeg().adee());
+			hwe = new ChatClient(ServiceLocator.GetInstance().GetUserName());
 		}
 		hwe.advc(onSuccess, onError);
 	}
@@ -855,7 +855,7 @@ internal sealed class SessionManager : ConnectionBase
 	{
 		if (hwe == null)
 		{
-			hwe = new ChatClient(ServiceLocator.adeg().adee());
+			hwe = new ChatClient(ServiceLocator.GetInstance().GetUserName());
 		}
 		return hwe as ChatClient;
 	}
@@ -868,7 +868,7 @@ internal sealed class SessionManager : ConnectionBase
 	{
 		if (hwe == null)
 		{
-			hwe = new ChatClient(ServiceLocator.adeg().adee());
+			hwe = new ChatClient(ServiceLocator.GetInstance().GetUserName());
 		}
 		if (hwe.aduz())
 		{

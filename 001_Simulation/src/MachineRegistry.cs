@@ -69,7 +69,7 @@ internal sealed class MachineRegistry
 
     public static int GetCurrentMachineId()
     {
-        string characterName = ServiceLocator.adeg().adee();
+        string characterName = ServiceLocator.GetInstance().GetUserName();
 
         // Any failure, such as an unknown name, gives 0 here, while GetIdByName gives -1 for the
         // same case.
@@ -145,7 +145,7 @@ internal sealed class MachineRegistry
 
     public static uint GetCurrentOrder()
     {
-        string characterName = ServiceLocator.adeg().adee();
+        string characterName = ServiceLocator.GetInstance().GetUserName();
         try
         {
             return machinesByName[characterName.ToUpper()].piu;
@@ -155,7 +155,7 @@ internal sealed class MachineRegistry
 
     public static int GetCurrentLevel()
     {
-        string characterName = ServiceLocator.adeg().adee();
+        string characterName = ServiceLocator.GetInstance().GetUserName();
         try
         {
             return machinesByName[characterName.ToUpper()].pix;
@@ -181,7 +181,7 @@ internal sealed class MachineRegistry
     {
         try
         {
-            string characterName = ServiceLocator.adeg().adee();
+            string characterName = ServiceLocator.GetInstance().GetUserName();
 
             return machinesByName[characterName.ToUpper()].pjc;
         }

@@ -184,7 +184,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 		// returned again on every call without being cached.
 		if (PlatoonController.cachedLocalUserName == null)
 		{
-			string name = ServiceLocator.adeg().adee();
+			string name = ServiceLocator.GetInstance().GetUserName();
 			string prefix = ResourceStrings.Lookup(-700061297);
 			if (name.StartsWith(prefix))
 			{

@@ -53,7 +53,7 @@ internal partial class PlayerLevelAnalytics : IDependencyAware
         // Keys set between begin and commit are sent as one transaction; a SetInfoKey outside this
         // pair would not be grouped with the others.
         OWGameEvents.OwGameEventsDllWrapper.owgame_events_begin_info_transaction(Channel.GetNativeHandle());
-        SetInfoKey(AnalyticsKeys.wdz, AnalyticsKeys.wea, ServiceLocator.adeg().adee());
+        SetInfoKey(AnalyticsKeys.wdz, AnalyticsKeys.wea, ServiceLocator.GetInstance().GetUserName());
         SetInfoKey(AnalyticsKeys.wer, AnalyticsKeys.wes, gameMode.ToString());
         SetInfoKey(AnalyticsKeys.wer, AnalyticsKeys.wet, Application.loadedLevelName);
         OWGameEvents.OwGameEventsDllWrapper.owgame_events_commit_info_transaction(Channel.GetNativeHandle());

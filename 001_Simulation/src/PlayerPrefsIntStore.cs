@@ -26,7 +26,7 @@ internal sealed class PlayerPrefsIntStore
 
     string GetKey()
     {
-        var character = ServiceLocator.adeg().adee();
+        var character = ServiceLocator.GetInstance().GetUserName();
         return ResourceStrings.Lookup(-700120269) + character;
     }
 

@@ -35,7 +35,7 @@ sealed class ProfileServiceSingleton : ConnectionBase
         {
             // The client is created on first use with the user name at that moment; later changes
             // to the user name don't affect it.
-            this.client = new ProfileClient(ServiceLocator.Instance().GetUserName());
+            this.client = new ProfileClient(ServiceLocator.GetInstance().GetUserName());
         }
         this.client.FetchProfile(onSuccess, onError);
     }
@@ -44,7 +44,7 @@ sealed class ProfileServiceSingleton : ConnectionBase
     {
         if (this.client == null)
         {
-            this.client = new ProfileClient(ServiceLocator.Instance().GetUserName());
+            this.client = new ProfileClient(ServiceLocator.GetInstance().GetUserName());
         }
         return this.client as ProfileClient;
     }

@@ -206,7 +206,7 @@ internal sealed class RemoteSettings
 		}
 		if (flag)
 		{
-			ServiceLocator.adeg().aden(delegate(Client client)
+			ServiceLocator.GetInstance().RequestClient(delegate(Client client)
 			{
                 StatusRecord record = new StatusRecord();
                 record.title = version;

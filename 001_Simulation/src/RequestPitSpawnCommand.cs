@@ -34,7 +34,7 @@ internal sealed class RequestPitSpawnCommand : ICommand
 
     public void Execute()
     {
-        string pitEntryPointTag = ServiceLocator.adeg().adee();
+        string pitEntryPointTag = ServiceLocator.GetInstance().GetUserName();
         StringPayload payload = new StringPayload(pitEntryPointTag);
         this.NetworkDispatcher.__n1b9261364aa6ed20fd89d6e6(NetworkEvents.NetworkEvent.RequestPitSpawnPoint, payload);
     }

@@ -14,7 +14,8 @@ public static class RoboAuthService
 	static RoboAuthService()
 	{
 		RsaCSP = new RSACryptoServiceProvider();
-		RsaCSP.FromXmlString("<RSAKeyValue><Modulus>pEiLwjNJrU0DzfQ+TCGcmM0yeJkp2bgPnuWib51gZ1qRBQszdr+lO4Q7n51P/oenE3oFnN6O2lOS0nairD7kbBSFXnVn6QcvDpO+QtrdOrb8VEfJ4R9n8jGF+52gN5jwjI6RBE0sgfrh/wtLqXbA7QFyp9WpcJ7G1fpDFnRZGpc=</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>");
+		// The auth server's public key: the stand-in's (stubs/Servers/Auth holds its private half).
+		RsaCSP.FromXmlString("<RSAKeyValue><Modulus>6ydSlW6c+4aGeyO9n8Esrpm0i2yQKUY70IXh8GdZ0BQIbE/Z+2gcIJna0sEbemux8eFQXrVoGkiQLjy1S10017S68VKu0lXAgzio4T05jFv6FV6Sh/ExM85srxi3WlnjK06acDgl1wSVqdlz4khks0YZRjvX7iR3gOmIIqOQHYc=</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>");
 	}
 
 	private static string GetSteamTicket()

@@ -38,7 +38,7 @@ sealed class ScoreSubmitCommand : IInjectableCommand<object>, IInjectableCommand
 		{
 			// The key is upper-cased before the lookup, and a missing key throws inside the
 			// callback.
-			uint value = levels[ServiceLocator.Instance().GetCurrentKey().ToUpper()].value;
+			uint value = levels[ServiceLocator.GetInstance().GetCurrentKey().ToUpper()].value;
 			AnalyticsTracker.TrackSettingChange(score, value, TimeService.IsBonusActive());
         }));
 		serviceRequest.Execute();

@@ -169,7 +169,7 @@ internal sealed class ServerRequestService
 
         internal void Request(GarageSlotSnapshot snapshot)
         {
-            owner.RequestCompressedRobot(snapshot, ServiceLocator.adeg().adee(), slot, onComplete, onError);
+            owner.RequestCompressedRobot(snapshot, ServiceLocator.GetInstance().GetUserName(), slot, onComplete, onError);
         }
     }
 
@@ -181,7 +181,7 @@ internal sealed class ServerRequestService
 
         internal void RequestWithSlot(GarageSlotSnapshot snapshot)
         {
-            owner.RequestCompressedRobot(snapshot, ServiceLocator.adeg().adee(), slot, onComplete, owner.OnRequestFailed);
+            owner.RequestCompressedRobot(snapshot, ServiceLocator.GetInstance().GetUserName(), slot, onComplete, owner.OnRequestFailed);
         }
     }
 

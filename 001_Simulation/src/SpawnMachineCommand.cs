@@ -260,7 +260,7 @@ internal sealed class SpawnMachineCommand : IInjectableCommand<object>, IInjecta
         Utility.Console.Log("JoinDropshipCommand.Execute");
         int slotIndex = this.packet.slotIndex;
         this.MachineIdProvider.SetPlayerId(slotIndex);
-        string macId = ServiceLocator.adeg().adee();
+        string macId = ServiceLocator.GetInstance().GetUserName();
         MachineViewContext machineStats = this.MachineSpawner.acua(macId);
         MachineViewContext machineStats2 = this.MachineSpawner.acub(macId);
         int num = MachineRegistry.GetCurrentMachineId();
@@ -331,7 +331,7 @@ internal sealed class SpawnMachineCommand : IInjectableCommand<object>, IInjecta
     {
         this.SetSpawnPose(machine.moduleList[0].coh, machine.machineInfo);
         this.VisibilityController.ApplyTeamColors(false, machine.machineObject);
-        PlayerInfo message = new PlayerInfo(ctId, ServiceLocator.adeg().adee(), ctRef, true, machine, false);
+        PlayerInfo message = new PlayerInfo(ctId, ServiceLocator.GetInstance().GetUserName(), ctRef, true, machine, false);
         this.EventDispatcher.abzn(message);
         this.OnAssemblyCompleted(ctId, machine);
     }

@@ -36,7 +36,7 @@ sealed class SpawnMachineCommand3 : IInjectableCommand<object>, Svelto.Command.D
     void SpawnMachine()
     {
         MachineSpawner.BeginSwitchOut();
-        string playerName = ServiceLocator.GetInstance().GetPlayerName();
+        string playerName = ServiceLocator.GetInstance().GetUserName();
         MachineViewContext machineView = MachineDataProvider.GetMachineView(playerName);
         // The beam packet carries the spawn stage, position and rotation plus the centre of mass
         // of the first module's rigid body.

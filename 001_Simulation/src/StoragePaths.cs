@@ -25,7 +25,7 @@ internal static class StoragePaths
         int i;
         System.Text.StringBuilder builder;
         System.Security.Cryptography.HashAlgorithm sha = new System.Security.Cryptography.SHA1CryptoServiceProvider();
-        string source = ServiceLocator.adeg().adee();
+        string source = ServiceLocator.GetInstance().GetUserName();
         byte[] bytes = System.Text.Encoding.UTF8.GetBytes(source);
         byte[] hash = sha.ComputeHash(bytes);
         builder = new System.Text.StringBuilder();

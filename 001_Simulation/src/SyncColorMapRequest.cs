@@ -61,7 +61,7 @@ sealed class SyncColorMapRequest : ServiceRequestBase, IAnswerOnComplete<Resourc
         if (CachedGameData.garageSlots[CachedGameData.itemIds[0]].colorMap != null)
         {
             // When a local colour map is already cached, the player is left out of the request.
-            robotNames.Remove(ServiceLocator.GetInstance().GetPlayerName());
+            robotNames.Remove(ServiceLocator.GetInstance().GetUserName());
         }
 
         var parameters = new Dictionary<byte, object>();
@@ -80,6 +80,6 @@ sealed class SyncColorMapRequest : ServiceRequestBase, IAnswerOnComplete<Resourc
         }
         // The local robot is looked up by the upper-cased player name, so RobotMap keys must be
         // upper case.
-        _localRobot = robotMap.Robots[ServiceLocator.GetInstance().GetPlayerName().ToUpper()];
+        _localRobot = robotMap.Robots[ServiceLocator.GetInstance().GetUserName().ToUpper()];
     }
 }

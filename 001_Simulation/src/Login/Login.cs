@@ -547,7 +547,7 @@ namespace Login
         (build, testInfo) => { // Success
           _loginFunnel.LastBuildChecked();
           Console.Log("New Story Check.");
-          AbTestingTestInfo.AssignAbTest(testInfo);
+          BuildInfo.AssignAbTest(testInfo);
           OnClientVersionVerified(build);
         });
     }
