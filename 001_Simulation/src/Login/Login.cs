@@ -70,6 +70,9 @@ namespace Login
       _loginFunnel = new LoginFunnel();
       _loginFunnel.GameStarted();
 
+      // The anti-cheat client that the log-in waits for runs on an object of its own.
+      new GameObject(typeof(EasyAntiCheatClient).Name).AddComponent<EasyAntiCheatClient>();
+
       Application.targetFrameRate = 60;
 
       ValidateScreenResolution();

@@ -147,7 +147,6 @@ XXcGWA43yFolEyS3gyUCQHFXYAl9KavAppSAkwfiGx9PU2MDaxLyooUWb/s39FGa
                 { FlagsKey, account.Flags },
                 { AuthTokenKey, account.AuthToken },
                 { GameLoginKey, new Dictionary<string, object> { { GameUserKey, account.Name }, { GamePasswordKey, account.GameAuth } } },
-                { "alreadyExists", account.SteamId != null },
             });
         }
 
