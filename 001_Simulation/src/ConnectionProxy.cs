@@ -162,7 +162,7 @@ internal abstract class ConnectionProxy : IPhotonPeerListener
 
     protected string GetRoomNamePrefix()
     {
-        return ServiceLocator.Instance().GetUserName();
+        return ServiceLocator.GetInstance().GetUserName();
     }
 
     public virtual void OnOperationResponse(OperationResponse response)

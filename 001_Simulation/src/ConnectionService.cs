@@ -34,7 +34,7 @@ internal sealed class ConnectionService : ConnectionBase
     public void Connect(System.Action<RequestDispatcher> onConnected, System.Action<System.Exception> onError)
     {
         if (client == null)
-            client = new GameServerConnection(ServiceLocator.adeg().adee());
+            client = new GameServerConnection(ServiceLocator.GetInstance().GetUserName());
 
         client.advc(onConnected, onError);
     }
@@ -42,7 +42,7 @@ internal sealed class ConnectionService : ConnectionBase
     public ConnectionProxy GetConnection()
     {
         if (client == null)
-            client = new GameServerConnection(ServiceLocator.adeg().adee());
+            client = new GameServerConnection(ServiceLocator.GetInstance().GetUserName());
 
         // Gives null if client was set elsewhere to a type other than GameServerConnection.
         return client as GameServerConnection;

@@ -29,7 +29,7 @@ internal sealed class NetworkSession : ConnectionBase
     {
         if (client == null)
         {
-            client = new GameServerConnection2(ServiceLocator.adeg().adee());
+            client = new GameServerConnection2(ServiceLocator.GetInstance().GetUserName());
         }
         return client;
     }

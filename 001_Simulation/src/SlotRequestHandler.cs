@@ -17,11 +17,11 @@ internal sealed class SlotRequestHandler : ServiceRequestBase2<ConfigFlags>, Sve
 
     public Svelto.ServiceLayer.IServiceRequest SetAnswer(Svelto.ServiceLayer.IServiceAnswer<ConfigFlags> answer)
     {
-        hxk = answer;
+        serviceAnswer = answer;
         return this;
     }
 
-    protected override OperationRequest __n97cc50928739acae38d0dc32()
+    protected override OperationRequest BuildOperationRequest()
     {
         return new OperationRequest
         {
