@@ -846,7 +846,7 @@ internal sealed class SessionManager : ConnectionBase
 	{
 		if (client == null)
 		{
-			client = new ChatClient(ServiceLocator.adeg().adee());
+			client = new ChatClient(ServiceLocator.GetInstance().GetUserName());
 		}
 		client.advc(onSuccess, onError);
 	}
@@ -855,7 +855,7 @@ internal sealed class SessionManager : ConnectionBase
 	{
 		if (client == null)
 		{
-			client = new ChatClient(ServiceLocator.adeg().adee());
+			client = new ChatClient(ServiceLocator.GetInstance().GetUserName());
 		}
 		return client as ChatClient;
 	}
@@ -868,7 +868,7 @@ internal sealed class SessionManager : ConnectionBase
 	{
 		if (client == null)
 		{
-			client = new ChatClient(ServiceLocator.adeg().adee());
+			client = new ChatClient(ServiceLocator.GetInstance().GetUserName());
 		}
 		if (client.aduz())
 		{
