@@ -330,7 +330,7 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
     public void RetryRegistration()
     {
         Flow.aagf(LobbyFlow.bre.RegistrationRequestSent);
-        Console.Log("Beginning server connection process for " + StatusSource.zbd());
+        Console.Log("Beginning server connection process for " + StatusSource.GetGameMode());
         deregistrationRequested = false;
         if (IsRegisteringOrRegistered())
         {
@@ -814,7 +814,7 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
             Message messageToSend;
             Console.Log("Requesting to queue for a game");
             messageToSend = Message.Create("QueueForGame", new object[0]);
-            messageToSend.Add((uint)StatusSource.zbd());
+            messageToSend.Add((uint)StatusSource.GetGameMode());
             RequestParty(delegate (Party party)
             {
                 if (party.IsInitialized())

@@ -98,7 +98,7 @@ internal sealed class GuiScreenManager
         foreach (IGuiScreen current in newScreens)
         {
             // Screen ids must be unique; a duplicate makes Dictionary.Add throw.
-            this.screens.Add(current.__n9926ce6e8bbafab3598442c0(), current);
+            this.screens.Add(current.GetScreenType(), current);
         }
     }
 
@@ -122,7 +122,7 @@ internal sealed class GuiScreenManager
     {
         // BuildMode requests are ignored while build mode is disabled, and every request is
         // ignored while input is locked.
-        if (screen == GuiScreens.BuildMode && !this.TopBarController.ggi.BuildModeEnabled())
+        if (screen == GuiScreens.BuildMode && !this.TopBarController.gameSettings.BuildModeEnabled())
         {
             return;
         }
@@ -175,7 +175,7 @@ internal sealed class GuiScreenManager
 
     public void HandleShortCut(GuiScreens screen)
     {
-        if (screen == GuiScreens.BuildMode && !this.TopBarController.ggi.BuildModeEnabled())
+        if (screen == GuiScreens.BuildMode && !this.TopBarController.gameSettings.BuildModeEnabled())
         {
             return;
         }
@@ -417,7 +417,7 @@ internal sealed class GuiScreenManager
             this.currentScreen = this.defaultScreen;
             if (this.TopBarController != null)
             {
-                this.TopBarController.ggr(this.screens[screen].GetTopBarStyle());
+                this.TopBarController.SetTopBarStyle(this.screens[screen].GetTopBarStyle());
             }
             this.SetShortCutMode(this.screens[screen].GetShortCutMode());
             this.CursorService.SetBlurEnabled(this.screens[screen].IsBackgroundEnabled());
@@ -464,7 +464,7 @@ internal sealed class GuiScreenManager
             }
             else
             {
-                this.TopBarController.ggr(TopBarStyle.OffScreen);
+                this.TopBarController.SetTopBarStyle(TopBarStyle.OffScreen);
             }
         }
         else

@@ -152,7 +152,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 
 		if (this.GameModeService != null)
 		{
-			this.GameModeService.zbb(this.OnGameModeChanged);
+			this.GameModeService.RemoveGameModeChangedListener(this.OnGameModeChanged);
 		}
 
 		// Unsubscribes the same handler added at initialization so the destroyed controller is no
@@ -168,7 +168,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 		this.friendsFacade = this.PlatoonContextFactory.Create();
 		this.friendsFacade.__n9b1da58ce2e86de3d9b6d258(this.RequestPlatoon);
 		this.RegisterSocialListeners();
-		this.GameModeService.zba(this.OnGameModeChanged);
+		this.GameModeService.AddGameModeChangedListener(this.OnGameModeChanged);
 		this.RequestFreshPlatoon();
 		this.SocialEvents.RegistrationChanged += this.OnRegistrationChanged;
 	}
@@ -541,7 +541,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 		// changes.
 		if (platoon.IsInitialized() && platoon.GetTitle() == PlatoonController.GetLocalUserName())
 		{
-			RoomManager.Instance().CreateRoom(this.UserDataService, this.GameModeService.zbd(), this.OnRoomCreated);
+			RoomManager.Instance().CreateRoom(this.UserDataService, this.GameModeService.GetGameMode(), this.OnRoomCreated);
 		}
 	}
 
@@ -599,7 +599,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 					return;
 				}
 			}
-			RoomManager.Instance().CreateRoom(this.owner.UserDataService, this.owner.GameModeService.zbd(), new Action<string>(this.SendInviteToUser));
+			RoomManager.Instance().CreateRoom(this.owner.UserDataService, this.owner.GameModeService.GetGameMode(), new Action<string>(this.SendInviteToUser));
 		}
 
 		internal void SendInviteToUser(string roomId)

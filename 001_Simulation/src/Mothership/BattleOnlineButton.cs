@@ -34,7 +34,7 @@ namespace Mothership
             {
                 // The mode is set before the countdown screen toggles, so that screen can read
                 // which battle to start.
-                desiredGameMode.Set(GameModeType.Normal);
+                desiredGameMode.SelectGameMode(GameModeType.Normal);
                 guiInputController.SetScreenState(GuiScreens.BattleCountdown, GuiInputType.Toggle);
             }
         }

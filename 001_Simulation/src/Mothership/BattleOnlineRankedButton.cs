@@ -39,7 +39,7 @@ namespace Mothership
         {
             if (rankedBattleAvailability.GetAvailabilityState() == GameModeAvailabilityState.Enabled)
             {
-                desiredGameMode.Set(GameModeType.Ranked);
+                desiredGameMode.SelectGameMode(GameModeType.Ranked);
                 guiInputController.SetScreenState(GuiScreens.BattleCountdown, GuiInputType.Toggle);
             }
         }

@@ -37,7 +37,7 @@ namespace Mothership
             // mode.
             if (classicModeAvailability.GetAvailability() == GameModeAvailabilityState.Enabled)
             {
-                desiredGameMode.Set(GameModeType.ClassicMode);
+                desiredGameMode.SelectGameMode(GameModeType.ClassicMode);
                 guiInputController.SetScreenState(GuiScreens.BattleCountdown, GuiInputType.Toggle);
             }
         }

@@ -17,7 +17,7 @@ namespace Mothership
 
         private void OnClick()
         {
-            desiredGameMode.SetDesiredGameMode(GameModeType.TestMode);
+            desiredGameMode.SelectGameMode(GameModeType.TestMode);
             guiInputController.SetScreenState(GuiScreens.TestMode, GuiInputType.Toggle);
         }
     }
