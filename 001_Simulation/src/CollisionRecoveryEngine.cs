@@ -108,7 +108,7 @@ internal sealed class CollisionRecoveryEngine : IDependencyAware, IPhysicallyTic
             {
                 // When a ship collides, this call is made with false on that ship before returning
                 // true.
-                this.ObjectFreezer.qke(victimShip, false);
+                this.ObjectFreezer.SetVisible(victimShip, false);
                 return true;
             }
         }

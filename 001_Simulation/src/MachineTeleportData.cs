@@ -14,6 +14,6 @@ public sealed class MachineTeleportData : MonoBehaviour
 
 	private void Start()
 	{
-		machineTelport.explosionPrefab = ExplosionPrefab;
+		machineTelport.deadCubeProtonumPrefab = ExplosionPrefab;
 	}
 }

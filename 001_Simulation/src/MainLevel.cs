@@ -336,7 +336,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
         container.BindSelf<CallbackList>();
         container.BindSelf<RobotStateBuilder>();
         container.BindSelf<PaletteSelectionController>();
-        container.BindSelf<ColourPaletteData>();
+        container.BindSelf<ColorPaletteData>();
         container.BindSelf<EditingToolState>();
         container.BindSelf<CubeGunPresenter>();
         container.BindSelf<IUndoHistory>();

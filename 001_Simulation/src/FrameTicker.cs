@@ -1,0 +1,100 @@
+using System;
+
+/// <summary>
+/// The robot shop's event bus: a robot picked for the showroom, the shop shown and hidden, a load
+/// cancelled, and the shop's items changed or removed. Each Notify/raise call tells the listeners
+/// of its event.
+/// </summary>
+internal sealed class FrameTicker
+{
+    /// <summary>Adds a listener for the robot picked for the showroom.</summary>
+    public void acpa(Action<ColorPaletteBundle> listener)
+    {
+        _robotSelected += listener;
+    }
+
+    /// <summary>Removes a showroom robot listener.</summary>
+    public void acpb(Action<ColorPaletteBundle> listener)
+    {
+        _robotSelected -= listener;
+    }
+
+    /// <summary>Adds a listener for the shop being shown.</summary>
+    public void acpi(Action listener)
+    {
+        _shopShown += listener;
+    }
+
+    /// <summary>Removes a shop-shown listener.</summary>
+    public void acpj(Action listener)
+    {
+        _shopShown -= listener;
+    }
+
+    /// <summary>Adds a listener for a cancelled load.</summary>
+    public void acpk(Action listener)
+    {
+        _loadCancelled += listener;
+    }
+
+    /// <summary>The shop was shown.</summary>
+    public void acpr()
+    {
+        _shopShown();
+    }
+
+    /// <summary>The shop was hidden: the items shown in it are dropped.</summary>
+    public void acps()
+    {
+        _itemModification();
+    }
+
+    /// <summary>A load was cancelled.</summary>
+    public void acpv()
+    {
+        _loadCancelled();
+    }
+
+    public void OnSuccessfulRobotModification(Action listener)
+    {
+        _successfulModification += listener;
+    }
+
+    public void OnItemModification(Action listener)
+    {
+        _itemModification += listener;
+    }
+
+    public void OnPreviewRefreshRequested(Action listener)
+    {
+        _previewRefreshRequested += listener;
+    }
+
+    public void OnPreviewRobotAttached(Action<RobotCostInfo> listener)
+    {
+        _previewRobotAttached += listener;
+    }
+
+    public void NotifyItemModificationCompleted()
+    {
+        _successfulModification();
+    }
+
+    public void NotifyPreviewRobotAttached(byte[] robotData, byte[] colourData, string robotName, bool isPremium, uint shopItemId)
+    {
+        _robotSelected(new ColorPaletteBundle(robotData, colourData, robotName, isPremium, shopItemId));
+    }
+
+    public void RobotShopItemRemoved()
+    {
+        _previewRefreshRequested();
+    }
+
+    Action<ColorPaletteBundle> _robotSelected = delegate { };
+    Action _shopShown = delegate { };
+    Action _loadCancelled = delegate { };
+    Action _successfulModification = delegate { };
+    Action _itemModification = delegate { };
+    Action _previewRefreshRequested = delegate { };
+    Action<RobotCostInfo> _previewRobotAttached = delegate { };
+}
