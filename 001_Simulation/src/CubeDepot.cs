@@ -10,7 +10,7 @@ public sealed class CubeDepot : MonoBehaviour {
 	private bool _isActive;
 
 	[Svelto.IoC.Inject]
-	internal CubeDepotDisplay cubeDepotDisplay { private get; set; }
+	internal InventoryScreen cubeDepotDisplay { private get; set; }
 	[Svelto.IoC.Inject]
 	internal ICubeDepotData cubeDepot { private get; set; }
 	[Svelto.IoC.Inject]
@@ -19,7 +19,7 @@ public sealed class CubeDepot : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		cubeDepotDisplay.std = this; //assign the depot to the display
+		cubeDepotDisplay.cubeDepot = this; //assign the depot to the display
 
 		// IsActive stays false until Show is called.
 		Hide();

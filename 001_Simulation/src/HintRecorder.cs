@@ -505,7 +505,7 @@ internal sealed class HintRecorder : BaseCubeComponent, InputComponentBase, IDep
     [Svelto.IoC.Inject]
     public BuildModeScreen2 CubeSelector { private get; set; }
     [Svelto.IoC.Inject]
-    public CubeDepotDisplay Depot { private get; set; }
+    public InventoryScreen Depot { private get; set; }
     [Svelto.IoC.Inject]
     public TechTreeScreen TechTree { private get; set; }
     [Svelto.IoC.Inject]

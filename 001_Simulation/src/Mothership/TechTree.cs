@@ -13,7 +13,7 @@ namespace Mothership
     {
         private bool _isActive;
         private bool _refresh;
-        private TechTreeDisplay _techTreeDisplay;
+        private TechTreeScreen _techTreeDisplay;
 
         private void Start()
         {
@@ -22,7 +22,7 @@ namespace Mothership
         }
 
         [Inject]
-        internal TechTreeDisplay techTreeDisplay
+        internal TechTreeScreen techTreeDisplay
         {
             private get
             {

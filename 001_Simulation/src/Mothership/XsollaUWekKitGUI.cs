@@ -43,7 +43,7 @@ namespace Mothership
         public IWallet wallet { protected get; set; }
 
         [Inject]
-        public GalaxyCashDisplay galaxyCashDisplay { get; set; }
+        public CreditsScreen galaxyCashDisplay { get; set; }
 
         [Inject]
         public GuiScreenManager guiInputController { get; set; }
