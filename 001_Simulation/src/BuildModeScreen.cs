@@ -11,7 +11,7 @@ internal sealed class BuildModeScreen : IGuiScreen, IComponent
     [Svelto.IoC.Inject] internal MothershipToggle ScreenController { private get { return mothershipToggle; } set { mothershipToggle = value; } }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public GuiScreens __n9926ce6e8bbafab3598442c0()
+    public GuiScreens GetScreenType()
     {
         return GuiScreens.BuildMode;
     }

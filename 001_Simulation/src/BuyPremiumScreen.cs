@@ -30,7 +30,7 @@ internal sealed class BuyPremiumScreen : IGuiScreen, Svelto.ES.Legacy.IComponent
 		this.onShown = (Action)Delegate.Remove(this.onShown, action);
 	}
 	[SpecialName]
-	public GuiScreens __n9926ce6e8bbafab3598442c0()
+	public GuiScreens GetScreenType()
 	{
 		return GuiScreens.BuyPremium;
 	}

@@ -11,15 +11,15 @@ internal sealed class ChatScreen : IGuiScreen, IComponent
     private HUDChatWidget hudChatWidget;
     public ScreenResult GetNavigationConfig()
     {
-        // When chat is disabled, CONTINUE leaves navigation unchanged; otherwise the panel is
-        // shown and selected and the screen reports MODIFY.
+        // When chat is disabled, NotShown leaves navigation unchanged; otherwise the panel is
+        // shown and selected and the screen reports OpenScreen.
         if (hudChatWidget.IsChatEnabled())
         {
             hudChatWidget.SetUIPanelActive(true);
             hudChatWidget.SetSelected(true);
-            return ScreenResult.MODIFY;
+            return ScreenResult.OpenScreen;
         }
-        return ScreenResult.CONTINUE;
+        return ScreenResult.NotShown;
     }
     public bool Hide()
     {

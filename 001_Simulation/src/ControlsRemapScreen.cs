@@ -39,7 +39,7 @@ internal sealed class ControlsRemapScreen : IGuiScreen, IWaitForFrameworkInitial
 		this.mInputMapper.LoadDefaults();
 	}
 
-	public GuiScreens GetGuiScreen()
+	public GuiScreens GetScreenType()
 	{
 		return GuiScreens.ControlsScreen;
 	}
@@ -87,7 +87,7 @@ internal sealed class ControlsRemapScreen : IGuiScreen, IWaitForFrameworkInitial
 		// removal matches.
 		PlayerInput.GetInstance().AddControllerConnectedListener(new Action(this.OnControlsChange));
 		PlayerInput.GetInstance().AddControllerDisconnectedListener(new Action(this.OnControllerDisconnected));
-		return ScreenResult.Play;
+		return ScreenResult.OpenScreen;
 	}
 
 	// Token: 0x06011402 RID: 70658 RVA: 0x005476A4 File Offset: 0x00545AA4

@@ -22,7 +22,7 @@ internal sealed class EnterCodeScreenController : IGuiScreen, Svelto.ES.Legacy.I
         this.onShow -= handler;
     }
 
-    public GuiScreens __n9926ce6e8bbafab3598442c0()
+    public GuiScreens GetScreenType()
     {
         return GuiScreens.EnterCodeScreen;
     }

@@ -284,10 +284,10 @@ sealed class GarageController : IWaitForFrameworkInitialization, IWaitForFramewo
          UpdateCurrentSlotData();
          _onGarageSelected(GetLastShownSlot());
          AnalyticsTracker.TrackShareOpen();
-         return ScreenResult.Ok;
+         return ScreenResult.OpenScreen;
       }
 
-      return ScreenResult.Error;
+      return ScreenResult.NotShown;
    }
 
    /// <summary>

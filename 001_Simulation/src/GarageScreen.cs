@@ -65,7 +65,7 @@ internal sealed class GarageScreen : IGuiScreen, IComponent
 		}
 	}
 
-	public GuiScreens GetGuiScreenType()
+	public GuiScreens GetScreenType()
 	{
 		return (GuiScreens)(GuiScreens.Garage);
 	}

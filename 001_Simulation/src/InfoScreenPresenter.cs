@@ -27,9 +27,9 @@ internal sealed class InfoScreenPresenter : IGuiScreen, IComponent
 		if (this.errorData != null)
 		{
 			this.infoDialog.Open(this.errorData);
-			return ScreenResult.Success;
+			return ScreenResult.OpenScreen;
 		}
-		return ScreenResult.InvalidState;
+		return ScreenResult.NotShown;
 	}
 
 	public bool Hide()

@@ -13,7 +13,7 @@ internal sealed class LeagueBadgeRewardController : IGuiScreen, IWaitForFramewor
 
     #region IGuiScreen Impl
 
-    public GuiScreens GetGuiScreenId()
+    public GuiScreens GetScreenType()
     {
         return GuiScreens.LeagueBadgeRewardsScreen;
     }

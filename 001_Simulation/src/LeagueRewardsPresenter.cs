@@ -89,7 +89,7 @@ internal sealed class LeagueRewardsPresenter : IGuiScreen, IWaitForFrameworkDest
     }
   }
 
-  public GuiScreens GetScreenName()
+  public GuiScreens GetScreenType()
   {
     return GuiScreens.LeagueRewardsScreen;
   }
@@ -158,7 +158,7 @@ internal sealed class LeagueRewardsPresenter : IGuiScreen, IWaitForFrameworkDest
     this.BuildSteps();
     this.screen.HideEverything();
     this.StartSteps();
-    return ScreenResult.None;
+    return ScreenResult.OpenScreen;
   }
 
   public bool Hide()

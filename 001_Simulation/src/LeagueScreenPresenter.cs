@@ -148,7 +148,7 @@ internal sealed class LeagueScreenPresenter : IGuiScreen, IWaitForFrameworkIniti
 	public ScreenResult GetNavigationConfig()
 	{
 		this.leagueScreen.Show();
-		return ScreenResult.Success;
+		return ScreenResult.OpenScreen;
 	}
 
 	public bool Hide()

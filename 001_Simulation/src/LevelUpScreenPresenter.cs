@@ -130,7 +130,7 @@ internal sealed class LevelUpScreenPresenter : IDependencyAware, IGuiScreen, IWa
         {
             _widget.ShowCPUOnlyUnlockedScreen(_cpuGain, _levelUpData.End, StartCpuTicking);
         }
-        return ScreenResult.None;
+        return ScreenResult.OpenScreen;
     }
 
     public bool Hide()

@@ -46,7 +46,7 @@ internal sealed class MothershipToggle : vs
 			MothershipState.SetPreviewing(false);
 		}
 		active = true;
-		return ScreenResult.None;
+		return ScreenResult.OpenScreen;
 	}
 
 	/// <summary>

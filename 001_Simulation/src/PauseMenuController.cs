@@ -100,11 +100,11 @@ internal sealed class PauseMenuController: IGuiScreen, IPauseMenuController, ICo
 				_logoutCallback();
 			}
 
-			return ScreenResult.Ok;
+			return ScreenResult.OpenScreen;
 		}
 		else
 		{
-			return ScreenResult.Cancel;
+			return ScreenResult.NotShown;
 		}
 	}
 

@@ -91,7 +91,7 @@ internal sealed class PauseMenuController2 : IGuiScreen, IPauseMenuController, I
 		// set.
 		this.shownCallbacks();
 		this.MenuState.In_Pause_Menu(true);
-		return ScreenResult.None;
+		return ScreenResult.OpenScreen;
 	}
 
 	public bool Hide()

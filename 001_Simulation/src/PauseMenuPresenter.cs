@@ -53,7 +53,7 @@ internal sealed class PauseMenuPresenter : IGuiScreen, IPauseMenuController, Sve
         widget = a;
     }
 
-    public global::GuiScreens __n9926ce6e8bbafab3598442c0()
+    public global::GuiScreens GetScreenType()
     {
         return global::GuiScreens.PauseMenu;
     }
@@ -92,9 +92,9 @@ internal sealed class PauseMenuPresenter : IGuiScreen, IPauseMenuController, Sve
         {
             widget.Show(PauseMenuWidgetSimulation.MenuType.PitMode);
             closeListeners();
-            return ScreenResult.Deny;
+            return ScreenResult.OpenScreen;
         }
-        return ScreenResult.Ignore;
+        return ScreenResult.NotShown;
     }
 
     public bool Hide()

@@ -84,7 +84,7 @@ internal sealed class RobotShopScreen : IGuiScreen, IComponent
 	public ScreenResult GetNavigationConfig()
 	{
 		ScreenResult result = this.presenter.GetNavigationConfig();
-		if (result == ScreenResult.Shown)
+		if (result == ScreenResult.OpenScreen)
 		{
 			// Listeners run only when the presenter reports the screen was actually shown.
 			this.onShown();

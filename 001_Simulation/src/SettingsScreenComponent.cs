@@ -27,7 +27,7 @@ internal sealed class SettingsScreenComponent : IGuiScreen, Svelto.ES.Legacy.ICo
 		this.settingsChanged -= a;
 	}
 	[System.Runtime.CompilerServices.SpecialName]
-	public GuiScreens __n9926ce6e8bbafab3598442c0()
+	public GuiScreens GetScreenType()
 	{
 		return GuiScreens.SettingsScreen;
 	}

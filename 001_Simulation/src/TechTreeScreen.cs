@@ -63,7 +63,7 @@ internal sealed class TechTreeScreen : IGuiScreen, IComponent
 		// Safe to call without listeners because onShown starts as an empty delegate; removing
 		// that initial handler would make this throw.
 		this.onShown();
-		return ScreenResult.Shown;
+		return ScreenResult.OpenScreen;
 	}
 
 	public bool Hide()

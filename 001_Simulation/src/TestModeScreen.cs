@@ -70,7 +70,7 @@ internal sealed class TestModeScreen : IGuiScreen, IComponent
 	{
 		if (TutorialAccess.CanProceed()) {
 			HandleDevModeLogin();
-			return ScreenResult.Shown;
+			return ScreenResult.OpenScreen;
 		}
 		return ScreenResult.NotShown;
 	}

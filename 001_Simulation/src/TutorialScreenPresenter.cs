@@ -141,7 +141,7 @@ internal sealed class TutorialScreenPresenter : IDependencyAware, IGuiScreen, Sv
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public GuiScreens __n9926ce6e8bbafab3598442c0()
+    public GuiScreens GetScreenType()
     {
         return GuiScreens.TutorialScreen;
     }

@@ -42,7 +42,7 @@ internal sealed class WeaponReorderScreen : IGuiScreen, IComponent, ITickable
     {
         RefreshSlots();
         reorderView.Show();
-        return ScreenResult.None;
+        return ScreenResult.OpenScreen;
     }
 
     bool IGuiScreen.Hide()
@@ -69,7 +69,7 @@ internal sealed class WeaponReorderScreen : IGuiScreen, IComponent, ITickable
     [Inject]
     internal WeaponOrderController OrderProvider { private get; set; }
 
-    public GuiScreens __n9926ce6e8bbafab3598442c0() { return GuiScreens.ManageLoadoutScreen; }
+    public GuiScreens GetScreenType() { return GuiScreens.ManageLoadoutScreen; }
     public TopBarStyle GetTopBarStyle() { return TopBarStyle.OffScreen; }
     public ShortCutMode GetShortCutMode() { return ShortCutMode.OnlyEsc; }
     public bool IsBackgroundEnabled() { return true; }
