@@ -20,7 +20,7 @@ internal sealed class CubeFactory : CubeFactoryBase, ICubeFactory
         }
     }
 
-    protected override bool __n584beff1845e424b46306e87()
+    protected override bool UseEditorCube()
     {
         return false;
     }

@@ -293,7 +293,7 @@ internal sealed class MachineGrid : IWorldGrid {
         }
     }
 
-    public HashSet<Cube> GetMarkedCubes() {
+    public HashSet<Cube> GetPendingEntities() {
         return markedCubes;
     }
 
@@ -301,7 +301,7 @@ internal sealed class MachineGrid : IWorldGrid {
         markedCubes.Add(cube);
     }
 
-    public void UnmarkDirty(Cube cube) {
+    public void RemoveCube(Cube cube) {
         markedCubes.Remove(cube);
     }
 
@@ -416,7 +416,7 @@ internal sealed class MachineGrid : IWorldGrid {
     /// Coroutine: works on a copy of the cells so edits made between yields cannot break the
     /// enumeration, and yields after every 30 cells to spread the cost across frames.
     /// </summary>
-    public IEnumerator CalculateBounds(System.Action<Bounds> onComplete) {
+    public IEnumerator ComputeBounds(System.Action<Bounds> onComplete) {
         bool hasBounds = false;
         Bounds bounds = default(Bounds);
         int batchCount = 0;

@@ -312,6 +312,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
         container.BindSelf<BuildAudioController>();
         container.BindSelf<ChatCommandHandler>();
         container.BindSelf<MirrorModeInput>();
+        container.BindSelf<PlacementService>();
         container.BindSelf<RaycastResultStore>();
         container.BindSelf<OptInSettingsEngine>();
         container.BindSelf<GameModeProvider>();
@@ -443,6 +444,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
         enginesRoot.AddComponent(container.Build<EditingToolState>());
         enginesRoot.AddComponent(container.Build<RobotShopCommunityPresenter>());
         enginesRoot.AddComponent(container.Build<EditingInputHandler>());
+        enginesRoot.AddComponent(container.Build<PlacementService>());
 
         // Must run after the engines root and ticker are set up, since the controllers may rely on
         // them.

@@ -21,7 +21,7 @@ internal sealed class MouseInputPlugin : IInputPlugin, Svelto.ES.Legacy.ICompone
 	{
 		// A component can implement both listener types and then gets both events.
 		if (component as MouseInputListener != null) {
-			 MouseEvent += (component as MouseInputListener).HandleMouse;
+			 MouseEvent += (component as MouseInputListener).HandleMouseInput;
 		}
 
 		if (component as IHandleMouseWheel != null) {
@@ -35,7 +35,7 @@ internal sealed class MouseInputPlugin : IInputPlugin, Svelto.ES.Legacy.ICompone
 	public void UnregisterComponent (IInputComponent component)
 	{
 		if (component as MouseInputListener != null) {
-			MouseEvent -= (component as MouseInputListener).HandleMouse;
+			MouseEvent -= (component as MouseInputListener).HandleMouseInput;
 		}
 
 		if (component as IHandleMouseWheel != null) {
