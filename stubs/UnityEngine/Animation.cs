@@ -12,7 +12,6 @@ namespace UnityEngine
         readonly Dictionary<AnimationState, float> m_StartedAt = new Dictionary<AnimationState, float>();
 
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
 
         public AnimationState this[string name]

@@ -11,6 +11,5 @@ namespace UnityEngine
 
         public int fullPathHash { get; private set; }
         public float length { get; private set; }
-        public float normalizedTime { get { return 0f; } }
     }
 }

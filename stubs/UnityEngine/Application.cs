@@ -13,13 +13,10 @@ namespace UnityEngine
 
         public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
         public static bool isWebPlayer { get { return false; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
         public static string absoluteURL { get { return string.Empty; } }
         public static string unityVersion { get { return "5.2.3f1"; } }
         public static string dataPath { get { return EngineHost.DataDir; } }
         public static string persistentDataPath { get { return EngineHost.DataDir; } }
-        public static string temporaryCachePath { get { return EngineHost.DataDir; } }
         public static string loadedLevelName { get { return EngineHost.CurrentScene ?? string.Empty; } }
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }

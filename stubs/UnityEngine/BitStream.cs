@@ -3,7 +3,5 @@ namespace UnityEngine
 {
     public sealed class BitStream
     {
-        public bool isReading { get { return false; } }
-        public bool isWriting { get { return true; } }
     }
 }

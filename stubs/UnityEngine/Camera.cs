@@ -42,13 +42,10 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public float depth { get; set; }
         public bool hdr { get; set; }
-        public int cullingMask { get; set; } = -1;
         public float[] layerCullDistances { get; set; } = new float[32];
         public bool layerCullSpherical { get; set; }
         public DepthTextureMode depthTextureMode { get; set; }
         public RenderingPath renderingPath { get; set; }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
         public float aspect { get { return m_Aspect > 0f ? m_Aspect : (float)Screen.width / Mathf.Max(1, Screen.height); } set { m_Aspect = value; } }
 
         // half the view's size at distance 1 (perspective) or its half-size (orthographic)
@@ -65,12 +62,6 @@ namespace UnityEngine
             return new Vector3(local.x / half.x * 0.5f + 0.5f, local.y / half.y * 0.5f + 0.5f, local.z);
         }
 
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Vector3 v = WorldToViewportPoint(position);
-            return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
-        }
-
         public Vector3 ViewportToWorldPoint(Vector3 position)
         {
             Vector2 half = HalfView(position.z);
@@ -79,7 +70,6 @@ namespace UnityEngine
         }
 
         public Vector3 ScreenToViewportPoint(Vector3 position) { return new Vector3(position.x / Screen.width, position.y / Screen.height, position.z); }
-        public Vector3 ViewportToScreenPoint(Vector3 position) { return new Vector3(position.x * Screen.width, position.y * Screen.height, position.z); }
         public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
 
         public Ray ViewportPointToRay(Vector3 position)

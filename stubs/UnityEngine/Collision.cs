@@ -5,8 +5,5 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-        public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 }

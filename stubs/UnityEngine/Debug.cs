@@ -6,17 +6,13 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
 
         public static void Log(object message) { Application.Write(LogType.Log, message); }
         public static void Log(object message, Object context) { Application.Write(LogType.Log, message); }
-        public static void LogFormat(string format, params object[] args) { Application.Write(LogType.Log, string.Format(format, args)); }
         public static void LogWarning(object message) { Application.Write(LogType.Warning, message); }
         public static void LogWarning(object message, Object context) { Application.Write(LogType.Warning, message); }
-        public static void LogWarningFormat(string format, params object[] args) { Application.Write(LogType.Warning, string.Format(format, args)); }
         public static void LogError(object message) { Application.Write(LogType.Error, message); }
         public static void LogError(object message, Object context) { Application.Write(LogType.Error, message); }
-        public static void LogErrorFormat(string format, params object[] args) { Application.Write(LogType.Error, string.Format(format, args)); }
         public static void LogException(Exception exception) { Application.WriteException(exception); }
         public static void LogException(Exception exception, Object context) { Application.WriteException(exception); }
 
@@ -30,6 +26,5 @@ namespace UnityEngine
         public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void Break() { }
     }
 }

@@ -5,6 +5,5 @@ namespace UnityEngine
     {
         public static Event current { get; internal set; }
         public bool isKey { get; set; }
-        public KeyCode keyCode { get; set; }
     }
 }

@@ -5,14 +5,11 @@ namespace UnityEngine
     {
         Vector3[] m_Positions = new Vector3[0];
 
-        public int positionCount { get { return m_Positions.Length; } }
         public Color startColor { get; private set; } = Color.white;
         public Color endColor { get; private set; } = Color.white;
 
         public void SetVertexCount(int count) { System.Array.Resize(ref m_Positions, System.Math.Max(0, count)); }
         public void SetPosition(int index, Vector3 position) { if (index >= 0 && index < m_Positions.Length) m_Positions[index] = position; }
-        public Vector3 GetPosition(int index) { return m_Positions[index]; }
         public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
-        public void SetWidth(float start, float end) { }
     }
 }

@@ -20,9 +20,8 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public Vector2 mainTextureScale { get { return Get("_MainTex_ST_scale", Vector2.one); } set { SetTextureScale("_MainTex", value); } }
+        public Vector2 mainTextureScale { get { return Get("_MainTex_ST_scale", new Vector2(1f, 1f)); } set { SetTextureScale("_MainTex", value); } }
         public Vector2 mainTextureOffset { get { return Get("_MainTex_ST_offset", Vector2.zero); } set { SetTextureOffset("_MainTex", value); } }
-        public int renderQueue { get; set; } = -1;
 
         T Get<T>(string key, T defaultValue)
         {
@@ -34,11 +33,9 @@ namespace UnityEngine
         public bool HasProperty(string propertyName) { return true; }
         public void SetFloat(string propertyName, float value) { m_Values[propertyName] = value; }
         public float GetFloat(string propertyName) { return Get(propertyName, 0f); }
-        public void SetInt(string propertyName, int value) { m_Values[propertyName] = (float)value; }
         public void SetColor(string propertyName, Color color) { m_Values[propertyName] = color; }
         public Color GetColor(string propertyName) { return Get(propertyName, Color.white); }
         public void SetVector(string propertyName, Vector4 vector) { m_Values[propertyName] = vector; }
-        public Vector4 GetVector(string propertyName) { return Get(propertyName, Vector4.zero); }
         public void SetTexture(string propertyName, Texture texture) { m_Values[propertyName] = texture; }
         public Texture GetTexture(string propertyName) { return Get<Texture>(propertyName, null); }
         public void SetTextureScale(string propertyName, Vector2 scale) { m_Values[propertyName + "_ST_scale"] = scale; }

@@ -61,13 +61,6 @@ namespace UnityEngine
 
         public void SetTRS(Vector3 pos, Quaternion q, Vector3 s) { this = TRS(pos, q, s); }
 
-        public Vector3 MultiplyPoint(Vector3 v)
-        {
-            Vector3 r = MultiplyPoint3x4(v);
-            float w = m30 * v.x + m31 * v.y + m32 * v.z + m33;
-            return w == 0f || w == 1f ? r : r / w;
-        }
-
         public Vector3 MultiplyPoint3x4(Vector3 v)
         {
             return new Vector3(

@@ -58,7 +58,5 @@ namespace UnityEngine
             m_SubMeshes.Add(new int[0]);
         }
 
-        public void RecalculateBounds() { }
-        public void RecalculateNormals() { }
     }
 }

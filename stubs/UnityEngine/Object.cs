@@ -126,18 +126,5 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> found = new List<T>();
-            foreach (GameObject go in GameObject.s_All)
-            {
-                if (!go.activeInHierarchy) continue;
-                if (go is T g) found.Add(g);
-                foreach (Component c in go.m_Components)
-                    if (c is T t && (!(c is Behaviour b) || b.enabled)) found.Add(t);
-            }
-            return found.ToArray();
-        }
     }
 }

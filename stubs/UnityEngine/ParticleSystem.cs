@@ -16,28 +16,23 @@ namespace UnityEngine
         }
 
         public bool isPlaying { get; private set; }
-        public bool isStopped { get { return !isPlaying; } }
         public bool loop { get; set; } = true;
         public Color startColor { get; set; } = Color.white;
         public float startSize { get; set; } = 1f;
         public float startRotation { get; set; }
         public float startLifetime { get; set; } = 5f;
-        public float startSpeed { get; set; } = 5f;
-        public float duration { get; set; } = 5f;
         public int particleCount { get { return m_Particles.Length; } }
 
         public void Play() { Play(true); }
         public void Play(bool withChildren) { SetPlaying(true, withChildren); }
         public void Stop() { Stop(true); }
         public void Stop(bool withChildren) { SetPlaying(false, withChildren); }
-        public void Pause() { isPlaying = false; }
         public void Clear() { Clear(true); }
         public void Clear(bool withChildren) { m_Particles = new Particle[0]; }
         public bool IsAlive() { return IsAlive(true); }
         public bool IsAlive(bool withChildren) { return isPlaying || m_Particles.Length > 0; }
         public void Simulate(float t, bool withChildren, bool restart) { }
         public void Emit(int count) { }
-        public int GetParticles(Particle[] particles) { int n = System.Math.Min(particles.Length, m_Particles.Length); System.Array.Copy(m_Particles, particles, n); return n; }
 
         public void SetParticles(Particle[] particles, int size)
         {

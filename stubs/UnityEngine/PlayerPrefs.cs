@@ -90,6 +90,5 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
         public static bool HasKey(string key) { lock (Values) return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { lock (Values) Values.Remove(key); }
-        public static void DeleteAll() { lock (Values) Values.Clear(); }
     }
 }

@@ -4,6 +4,5 @@ namespace UnityEngine
     public sealed class Projector : Behaviour
     {
         public int ignoreLayers { get; set; }
-        public Material material { get; set; }
     }
 }

@@ -47,6 +47,5 @@ namespace UnityEngine
             return blank;
         }
 
-        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { m_IsDone = true }; }
     }
 }

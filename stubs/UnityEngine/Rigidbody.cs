@@ -15,7 +15,6 @@ namespace UnityEngine
         public float maxAngularVelocity { get; set; } = 7f;
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
-        public bool detectCollisions { get; set; } = true;
         public Vector3 centerOfMass { get; set; }
         public Vector3 inertiaTensor { get; set; } = Vector3.one;
         public Quaternion inertiaTensorRotation { get; set; } = Quaternion.identity;
@@ -53,12 +52,8 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
         public void AddForce(Vector3 force, ForceMode mode) { m_DeltaVelocity += Linear(force, mode); }
-        public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
-        public void AddRelativeForce(Vector3 force) { AddForce(rotation * force, ForceMode.Force); }
-        public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(rotation * force, mode); }
         public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
         public void AddTorque(Vector3 torque, ForceMode mode) { m_DeltaAngularVelocity += Angular(torque, mode); }
-        public void AddRelativeTorque(Vector3 torque) { AddTorque(rotation * torque, ForceMode.Force); }
         public void AddRelativeTorque(Vector3 torque, ForceMode mode) { AddTorque(rotation * torque, mode); }
         public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForceAtPosition(force, position, ForceMode.Force); }
 

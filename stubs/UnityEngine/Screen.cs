@@ -10,7 +10,7 @@ namespace UnityEngine
         public static int height { get { return s_Height; } }
         public static float dpi { get { return 96f; } }
         public static bool fullScreen { get; set; }
-        public static Resolution currentResolution { get { return new Resolution { width = s_Width, height = s_Height, refreshRate = 60 }; } }
+        public static Resolution currentResolution { get { return new Resolution { width = s_Width, height = s_Height }; } }
         public static Resolution[] resolutions { get { return new[] { currentResolution }; } }
 
         public static void SetResolution(int width, int height, bool fullscreen)

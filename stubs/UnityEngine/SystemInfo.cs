@@ -15,6 +15,5 @@ namespace UnityEngine
         public static string graphicsDeviceName { get { return "Null Device"; } }
         public static string graphicsDeviceType { get { return "Null"; } }
         public static int graphicsDeviceID { get { return 0; } }
-        public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
     }
 }

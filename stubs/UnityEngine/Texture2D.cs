@@ -19,7 +19,6 @@ namespace UnityEngine
         public TextureFormat format { get; private set; }
 
         public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) m_Pixels[y * width + x] = color; }
-        public Color GetPixel(int x, int y) { return m_Pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
         public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
         public Color[] GetPixels(int miplevel) { return GetPixels(); }
         public void SetPixels(Color[] colors) { if (colors.Length == m_Pixels.Length) m_Pixels = (Color[])colors.Clone(); }
@@ -28,13 +27,6 @@ namespace UnityEngine
         {
             if (colors.Length != m_Pixels.Length) return;
             for (int i = 0; i < colors.Length; i++) m_Pixels[i] = colors[i];
-        }
-
-        public Color32[] GetPixels32()
-        {
-            Color32[] result = new Color32[m_Pixels.Length];
-            for (int i = 0; i < result.Length; i++) result[i] = m_Pixels[i];
-            return result;
         }
 
         public void Apply() { }

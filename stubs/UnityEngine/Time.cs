@@ -10,12 +10,9 @@ namespace UnityEngine
 
         public static float time { get { return s_Time; } }
         public static float deltaTime { get; internal set; } = 0.02f;
-        public static float unscaledDeltaTime { get { return deltaTime; } }
         public static float fixedDeltaTime { get { return s_FixedDeltaTime; } set { if (value > 0f) s_FixedDeltaTime = value; } }
         public static float realtimeSinceStartup { get { return s_Time; } }
-        public static float unscaledTime { get { return s_Time; } }
         public static float timeSinceLevelLoad { get { return s_Time - s_LevelLoadTime; } }
         public static int frameCount { get { return s_FrameCount; } }
-        public static float timeScale { get; set; } = 1f;
     }
 }
