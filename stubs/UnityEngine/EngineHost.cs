@@ -54,6 +54,7 @@ namespace UnityEngine
             HasQuit = false;
             DataDir = MakeDataDir(Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N")));
             PlayerPrefs.Reload();
+            Resources.Clear();
             Random.InitState(0);
         }
 
@@ -66,14 +67,18 @@ namespace UnityEngine
             return op;
         }
 
-        // destroys the objects not kept across loads, makes a placeholder scene object and adds the
-        // component that the scene table names as the scene's start
+        // destroys the objects not kept across loads, makes the blank scene (a placeholder scene object
+        // and, as in a new scene, a main camera) and adds the component that the scene table names as
+        // the scene's start
         public static void LoadScene(string name)
         {
             foreach (GameObject go in GameObject.s_All.ToArray())
                 if (Object.IsAlive(go) && ReferenceEquals(go.transform.parent, null) && !go.m_DontDestroyOnLoad) go.DestroyNow();
             CurrentScene = name;
             Time.s_LevelLoadTime = Time.s_Time;
+            GameObject camera = GameObject.CreatePlaceholder("Main Camera", false, 0);
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
             GameObject root = GameObject.CreatePlaceholder(name, false, 0);
             string typeName;
             Type start = SceneTable.TryGetValue(name, out typeName) ? FindType(typeName) : null;

@@ -26,6 +26,8 @@ namespace UnityEngine
             return found;
         }
 
+        internal static void Clear() { s_Loaded.Clear(); }
+
         static Object LoadNew(string path, Type type)
         {
             string name = path.Substring(path.LastIndexOf('/') + 1);

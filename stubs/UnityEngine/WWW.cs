@@ -26,11 +26,18 @@ namespace UnityEngine
         {
             this.url = url;
             HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, ServerUri(url));
-            if (postData != null) request.Content = new ByteArrayContent(postData);
+            if (postData != null)
+            {
+                request.Content = new ByteArrayContent(postData);
+                request.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
+            }
             if (headers != null)
                 foreach (KeyValuePair<string, string> header in headers)
                     if (!request.Headers.TryAddWithoutValidation(header.Key, header.Value) && request.Content != null)
+                    {
+                        request.Content.Headers.Remove(header.Key);
                         request.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
+                    }
             m_Task = Send(request);
             lock (s_Pending) s_Pending.Add(m_Task);
         }
