@@ -1,0 +1,82 @@
+// Stand-in for the NGUI widget library: what its event system does when the player acts on a
+// widget, for the host and the tests to call. Click, Select, Hover and Press send the message the
+// library sends (OnClick, OnSelect, OnHover, OnPress) to every script on the object, which is how
+// buttons, toggles, event listeners and the game's own OnClick handlers hear of it; Type and
+// Submit work an input field as typing and pressing Enter do.
+using System;
+using System.Reflection;
+using UnityEngine;
+
+public static class UIStandIn
+{
+    public static void Click(GameObject go)
+    {
+        Send(go, "OnClick", null);
+    }
+
+    public static void Select(GameObject go)
+    {
+        UICamera.selectedObject = go;
+    }
+
+    public static void Hover(GameObject go, bool isOver)
+    {
+        Send(go, "OnHover", isOver);
+    }
+
+    public static void Press(GameObject go, bool isPressed)
+    {
+        Send(go, "OnPress", isPressed);
+    }
+
+    /// <summary>
+    /// Selects the input and types the text into it, character by character through its
+    /// validator.
+    /// </summary>
+    public static void Type(UIInput input, string text)
+    {
+        Select(input.gameObject);
+        input.Insert(text);
+    }
+
+    public static void Submit(UIInput input)
+    {
+        input.Submit();
+    }
+
+    /// <summary>
+    /// Calls the named message on every script of an active object: the most derived method
+    /// with that name that takes the argument (or nothing, when the argument is null).
+    /// </summary>
+    public static void Send(GameObject go, string message, object arg)
+    {
+        if (go == null || !go.activeInHierarchy)
+        {
+            return;
+        }
+        foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
+        {
+            if (script == null)
+            {
+                continue;
+            }
+            System.Type[] signature = arg == null ? System.Type.EmptyTypes : new System.Type[] { arg.GetType() };
+            for (System.Type type = script.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+            {
+                MethodInfo method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, signature, null);
+                if (method != null)
+                {
+                    try
+                    {
+                        method.Invoke(script, arg == null ? null : new object[] { arg });
+                    }
+                    catch (TargetInvocationException e)
+                    {
+                        Debug.LogException(e.InnerException ?? e);
+                    }
+                    break;
+                }
+            }
+        }
+    }
+}
