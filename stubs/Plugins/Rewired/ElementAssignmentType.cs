@@ -1,0 +1,12 @@
+// Stand-in for the Rewired input system: the kind of element an assignment binds.
+namespace Rewired
+{
+    public enum ElementAssignmentType
+    {
+        KeyboardButton,
+        MouseButton,
+        MouseAxis,
+        JoystickButton,
+        JoystickAxis
+    }
+}
