@@ -36,6 +36,14 @@ namespace Holoville.HOTween
             return _duration;
         }
 
+        /// <summary>
+        /// Adds a wait at the end.
+        /// </summary>
+        public void AppendInterval(float duration)
+        {
+            _duration += duration;
+        }
+
         internal override void Goto(float time)
         {
             if (time <= 0f)

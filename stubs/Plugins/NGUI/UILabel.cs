@@ -10,6 +10,11 @@ public class UILabel : UIWidget
 
     public int fontSize = 16;
 
+    /// <summary>
+    /// The colour of the text's shadow or outline.
+    /// </summary>
+    public Color effectColor = Color.black;
+
     public string text
     {
         get { return mText; }

@@ -37,6 +37,34 @@ public class UIWidget : UIRect
         set { mHeight = Mathf.Max(2, value); }
     }
 
+    /// <summary>
+    /// Whether the widget shows, as last worked out from its alpha and its panel.
+    /// </summary>
+    public bool isVisible { get; private set; } = true;
+
+    /// <summary>
+    /// Records whether the widget shows; true when that changed.
+    /// </summary>
+    public bool UpdateVisibility(bool visibleByAlpha, bool visibleByPanel)
+    {
+        bool visible = visibleByAlpha && visibleByPanel;
+        if (isVisible == visible)
+        {
+            return false;
+        }
+        isVisible = visible;
+        return true;
+    }
+
+    /// <summary>
+    /// Puts the widget on whole pixels.
+    /// </summary>
+    public virtual void MakePixelPerfect()
+    {
+        Vector3 position = transform.localPosition;
+        transform.localPosition = new Vector3(Mathf.Round(position.x), Mathf.Round(position.y), Mathf.Round(position.z));
+    }
+
     public void SetDimensions(int w, int h)
     {
         width = w;
