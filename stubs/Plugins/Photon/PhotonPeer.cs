@@ -47,7 +47,8 @@ namespace ExitGames.Client.Photon
 
         /// <summary>
         /// Starts connecting; false while a connection is up or under way. The outcome arrives as
-        /// StatusCode.Connect or StatusCode.ExceptionOnConnect through Service().
+        /// StatusCode.Connect, or ExceptionOnConnect / TimeoutDisconnect then Disconnect, through
+        /// Service().
         /// </summary>
         public virtual bool Connect(string serverAddress, string applicationName)
         {
@@ -176,12 +177,12 @@ namespace ExitGames.Client.Photon
                 _state = PeerStateValue.Connected;
                 Enqueue(StatusCode.Connect);
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 client.Close();
                 if (_client == client)
                 {
-                    Lost(StatusCode.ExceptionOnConnect);
+                    Lost(e is TimeoutException ? StatusCode.TimeoutDisconnect : StatusCode.ExceptionOnConnect);
                 }
                 return;
             }

@@ -7,6 +7,7 @@ namespace ExitGames.Client.Photon
         Disconnect = 1025,
         Exception = 1026,
         ExceptionOnConnect = 1023,
+        TimeoutDisconnect = 1040,
         DisconnectByServer = 2041
     }
 }
