@@ -93,12 +93,12 @@ namespace UnityEngine
             object wait = m_Wait;
             if (wait is WaitForFixedUpdate) return phase == Phase.Fixed;
             if (wait is WaitForEndOfFrame) return phase == Phase.EndOfFrame;
-            if (phase != Phase.Update) return false;
+            if (phase != Phase.Update || Time.frameCount <= m_YieldFrame) return false;
             if (wait is WaitForSeconds) return Time.time >= m_ResumeAt;
             if (wait is Coroutine other) return other.m_Done;
             if (wait is WWW www) return www.isDone;
             if (wait is AsyncOperation op) return op.isDone;
-            return Time.frameCount > m_YieldFrame;
+            return true;
         }
 
         // resumes the coroutines whose wait is over at this point of the frame
