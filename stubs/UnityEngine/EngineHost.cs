@@ -55,6 +55,7 @@ namespace UnityEngine
             DataDir = MakeDataDir(Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N")));
             PlayerPrefs.Reload();
             Resources.Clear();
+            PhysicsContacts.Clear();
             Random.InitState(0);
         }
 

@@ -35,6 +35,33 @@ namespace UnityEngine
 
         internal bool HasMessage(int message) { return MessagesOf(GetType())[message] != null; }
 
+        static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> s_Named = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
+
+        // a message that may take one argument (OnTriggerEnter(Collider), OnCollisionEnter(Collision)...)
+        internal MethodInfo FindMessage(string name)
+        {
+            KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(GetType(), name);
+            lock (s_Named)
+            {
+                MethodInfo found;
+                if (s_Named.TryGetValue(key, out found)) return found;
+                for (Type t = GetType(); t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
+                    foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (m.Name == name && m.GetParameters().Length <= 1) { found = m; break; }
+                s_Named[key] = found;
+                return found;
+            }
+        }
+
+        internal void SendWithArgument(string name, object argument)
+        {
+            MethodInfo m = FindMessage(name);
+            if (m == null) return;
+            try { m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { argument }); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e, this); }
+            catch (Exception e) { Debug.LogException(e, this); }
+        }
+
         // calls one message; an exception is logged and the engine goes on
         internal void Send(int message)
         {

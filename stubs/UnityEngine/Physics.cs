@@ -97,7 +97,7 @@ namespace UnityEngine
         public static bool CheckSphere(Vector3 position, float radius) { return CheckSphere(position, radius, DefaultRaycastLayers); }
         public static bool CheckSphere(Vector3 position, float radius, int layerMask) { return OverlapSphere(position, radius, layerMask).Length > 0; }
 
-        // one fixed step of the rigidbodies
+        // one fixed step of the rigidbodies, then their contacts
         internal static void Simulate(float dt)
         {
             foreach (GameObject go in GameObject.s_All.ToArray())
@@ -106,6 +106,7 @@ namespace UnityEngine
                 foreach (Component c in go.m_Components.ToArray())
                     if (c is Rigidbody body && Object.IsAlive(body)) body.Step(dt);
             }
+            PhysicsContacts.Step();
         }
     }
 }
