@@ -62,6 +62,7 @@ namespace UnityEngine
         {
             if (s_Mouse[button] == down) return;
             s_Mouse[button] = down;
+            SetKey(KeyCode.Mouse0 + button, down);
             if (down) s_MouseDown[button] = true;
             else s_MouseUp[button] = true;
         }
