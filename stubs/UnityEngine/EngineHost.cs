@@ -185,7 +185,7 @@ namespace UnityEngine
         }
 
         public static void SetKey(KeyCode key, bool down) { Input.SetKey(key, down); }
-        public static void SetMouseButton(int button, bool down) { Input.SetMouseButton(button, down); }
+        public static void SetMouseButton(int button, bool down) { Input.SetKey(KeyCode.Mouse0 + button, down); }
         public static void SetMousePosition(Vector3 position) { Input.s_MousePosition = position; }
         public static void SetAxis(string axisName, float value) { Input.s_Axes[axisName] = value; }
         public static void SetScreenSize(int width, int height) { Screen.SetResolution(width, height, false); }
