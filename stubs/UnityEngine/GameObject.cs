@@ -297,26 +297,52 @@ namespace UnityEngine
             return copy;
         }
 
+        // what Instantiate copies: the serialized fields (and the stand-ins' auto-property values), with
+        // serializable data copied deep and references into the copied hierarchy pointed at the copies
         static void CopySerializedFields(Component from, Component to, Dictionary<Object, Object> map)
         {
             for (Type t = from.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    bool serialized = (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), true);
-                    if (!serialized || f.IsInitOnly || f.IsLiteral) continue;
-                    object value = f.GetValue(from);
-                    if (value is Object o && map.TryGetValue(o, out Object mapped)) value = mapped;
-                    else if (value is Array array && typeof(Object).IsAssignableFrom(array.GetType().GetElementType()))
-                    {
-                        Array copy = (Array)array.Clone();
-                        for (int i = 0; i < copy.Length; i++)
-                            if (copy.GetValue(i) is Object e && map.TryGetValue(e, out Object me)) copy.SetValue(me, i);
-                        value = copy;
-                    }
-                    f.SetValue(to, value);
+                    bool serialized = (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), true) || f.Name.EndsWith(">k__BackingField");
+                    if (!serialized || f.IsInitOnly || f.IsLiteral || !Copyable(f.FieldType)) continue;
+                    f.SetValue(to, CopyValue(f.GetValue(from), map, 0));
                 }
             }
+        }
+
+        static bool Copyable(Type t)
+        {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t.IsValueType || typeof(Object).IsAssignableFrom(t)) return true;
+            if (t.IsArray) return Copyable(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Copyable(t.GetGenericArguments()[0]);
+            return t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t);
+        }
+
+        static object CopyValue(object value, Dictionary<Object, Object> map, int depth)
+        {
+            if (value == null || value is string || value.GetType().IsPrimitive || value.GetType().IsEnum || depth > 7) return value;
+            if (value is Object o) return map.TryGetValue(o, out Object mapped) ? mapped : o;
+            if (value is Array array)
+            {
+                Array copy = (Array)array.Clone();
+                if (!array.GetType().GetElementType().IsPrimitive)
+                    for (int i = 0; i < copy.Length; i++) copy.SetValue(CopyValue(array.GetValue(i), map, depth + 1), i);
+                return copy;
+            }
+            if (value is System.Collections.IList list && value.GetType().IsGenericType)
+            {
+                System.Collections.IList copy = (System.Collections.IList)Activator.CreateInstance(value.GetType());
+                foreach (object item in list) copy.Add(CopyValue(item, map, depth + 1));
+                return copy;
+            }
+            if (value.GetType().IsValueType) return value;
+            object clone = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(value.GetType());
+            for (Type t = value.GetType(); t != null && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsNotSerialized && !f.IsInitOnly && Copyable(f.FieldType)) f.SetValue(clone, CopyValue(f.GetValue(value), map, depth + 1));
+            return clone;
         }
     }
 }
