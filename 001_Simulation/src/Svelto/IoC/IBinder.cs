@@ -6,7 +6,7 @@ namespace Svelto.IoC
 {
     public interface IBinder<TContractor>
     {
-        void AsSingle<TImplementation>() where TImplementation : class, TContractor, new();
+        void AsSingle<TImplementation>() where TImplementation : class, TContractor;
         void AsSingle<TImplementation>(TImplementation instance) where TImplementation : class, TContractor;
     }
 }

@@ -7,7 +7,7 @@ namespace Svelto.IoC
     public interface IContainer
     {
         IBinder<TContractor> Bind<TContractor>();
-        void BindSelf<TContractor>() where TContractor : class, new();
+        void BindSelf<TContractor>() where TContractor : class;
         TContractor Build<TContractor>();
         TContractor Inject<TContractor>(TContractor instance);
     }

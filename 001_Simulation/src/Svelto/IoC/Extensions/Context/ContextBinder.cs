@@ -11,7 +11,7 @@ namespace Svelto.IoC.Extensions.Context
             _container = container;
         }
 
-        public void AsSingle<TImplementation>() where TImplementation : class, TContractor, new()
+        public void AsSingle<TImplementation>() where TImplementation : class, TContractor
         {
             _container.BindSingle(typeof(TContractor), typeof(TImplementation));
         }

@@ -28,7 +28,7 @@ namespace Svelto.IoC.Extensions.Context
             return new ContextBinder<TContractor>(this);
         }
 
-        public void BindSelf<TContractor>() where TContractor : class, new()
+        public void BindSelf<TContractor>() where TContractor : class
         {
             Bind<TContractor>().AsSingle<TContractor>();
         }
@@ -108,7 +108,7 @@ namespace Svelto.IoC.Extensions.Context
 
             if (_singles.TryGetValue(implementation, out instance) == false)
             {
-                instance = Activator.CreateInstance(implementation);
+                instance = Activator.CreateInstance(implementation, true);
                 // Stored before injection, so objects that need each other get the same instance.
                 _singles[implementation] = instance;
 
