@@ -8,7 +8,7 @@ using UnityEngine;
 /// <summary>
 /// Applies any active bonus to the heal amount, then reports it to analytics.
 /// </summary>
-sealed class ScoreSubmitCommand : IInjectableCommand<object>, IInjectableCommand
+sealed class ScoreSubmitCommand : IInjectableCommand<object>, Svelto.Command.Dispatcher.IInjectableCommand
 {
 	HealCubesEventArgs healEvent;
 

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 
 namespace Svelto.DataStructures
 {
-    public class FasterList<T> : IEnumerable<T>
+    public class FasterList<T> : IList<T>
     {
         const int MIN_SIZE = 4;
 
@@ -99,10 +99,16 @@ namespace Svelto.DataStructures
         {
             int index = IndexOf(item);
             if (index < 0) return false;
+            RemoveAt(index);
+            return true;
+        }
+
+        public void RemoveAt(int index)
+        {
+            if ((uint)index >= (uint)_count) throw new ArgumentOutOfRangeException("index");
             _count--;
             Array.Copy(_buffer, index + 1, _buffer, index, _count - index);
             _buffer[_count] = default(T);
-            return true;
         }
 
         public bool UnorderredRemove(T item)
@@ -126,6 +132,13 @@ namespace Svelto.DataStructures
             Array.Clear(_buffer, 0, _count);
             _count = 0;
         }
+
+        public void CopyTo(T[] array, int arrayIndex)
+        {
+            Array.Copy(_buffer, 0, array, arrayIndex, _count);
+        }
+
+        bool ICollection<T>.IsReadOnly { get { return false; } }
 
         public T[] ToArray()
         {
