@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using PlayerEvriVex;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.PlayerEvriVex
+{
+    /// <summary>
+    /// The back-end client library (003) against its stand-in server: connect, rooms, room messages, errors.
+    /// </summary>
+    public class PlayerEvriVexTests
+    {
+        public PlayerEvriVexTests()
+        {
+            PlayerEvriVexServer.Start();
+            EngineHost.Reset();
+        }
+
+        static T Wait<T>(Func<T> result) where T : class
+        {
+            Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(1); return result() != null; }, 10000), "no answer in time");
+            return result();
+        }
+
+        static Client Connect(string user, string password)
+        {
+            Client client = null;
+            PlayerIOError error = null;
+            PlayerIO.QuickConnect.SimpleConnect("game", user, password, null, c => client = c, e => error = e);
+            Wait(() => (object)client ?? error);
+            Assert.Null(error);
+            return client;
+        }
+
+        static Connection CreateAndJoin(Client client, string roomType)
+        {
+            string roomId = null;
+            client.Multiplayer.CreateRoom(null, roomType, true, new Dictionary<string, string> { { "mode", "2" } }, id => roomId = id, e => Assert.Fail(e.Message));
+            Wait(() => roomId);
+            RoomInfo[] rooms = null;
+            client.Multiplayer.ListRooms(roomType, null, 0, 0, r => rooms = r, e => Assert.Fail(e.Message));
+            RoomInfo room = Assert.Single(Wait(() => rooms));
+            Assert.Equal(roomId, room.Id);
+            Assert.Equal("2", room.RoomData["mode"]);
+            Connection connection = null;
+            client.Multiplayer.JoinRoom(room.Id, new Dictionary<string, string> { { "eacToken", "x" } }, c => connection = c, e => Assert.Fail(e.Message));
+            return Wait(() => connection);
+        }
+
+        [Fact]
+        public void ConnectHandsBackTheUser()
+        {
+            Client client = Connect("connect-user-" + Guid.NewGuid().ToString("N"), "secret");
+            Assert.StartsWith("connect-user-", client.ConnectUserId);
+        }
+
+        [Fact]
+        public void AWrongPasswordReachesTheCallerAsPlayerIOError()
+        {
+            string user = "password-user-" + Guid.NewGuid().ToString("N");
+            Connect(user, "right");
+            PlayerIOError error = null;
+            PlayerIO.QuickConnect.SimpleConnect("game", user, "wrong", null, c => Assert.Fail("connected with a wrong password"), e => error = e);
+            Assert.Contains("Wrong password", Wait(() => error).Message);
+        }
+
+        [Fact]
+        public void ListAndJoinARoom()
+        {
+            Client client = Connect("room-user-" + Guid.NewGuid().ToString("N"), "pw");
+            Connection connection = CreateAndJoin(client, "lobby-" + Guid.NewGuid().ToString("N"));
+            Assert.True(connection.Connected);
+        }
+
+        [Fact]
+        public void JoiningAnUnknownRoomFails()
+        {
+            Client client = Connect("unknown-room-user-" + Guid.NewGuid().ToString("N"), "pw");
+            PlayerIOError error = null;
+            client.Multiplayer.JoinRoom("no-such-room", null, c => Assert.Fail("joined"), e => error = e);
+            Assert.Contains("Unknown room", Wait(() => error).Message);
+        }
+
+        [Fact]
+        public void AMessageEachWay()
+        {
+            Client client = Connect("message-user-" + Guid.NewGuid().ToString("N"), "pw");
+            Connection connection = CreateAndJoin(client, "matchmaking-" + Guid.NewGuid().ToString("N"));
+            List<Message> received = new List<Message>();
+            connection.AddOnMessage((sender, message) => received.Add(message));
+            connection.Send("QueueForGame", 7u);
+            Wait(() => received.Find(m => m.Type == "GameModes"));
+            Message queuing = received.Find(m => m.Type == "Queuing");
+            Assert.Equal(1, queuing.GetInt(0));
+            Message join = received.Find(m => m.Type == "GameModes");
+            Assert.Equal(client.ConnectUserId, join.GetString(9));
+            Assert.Equal(7u, join.GetUInt(5));
+        }
+
+        [Fact]
+        public void DisconnectReachesTheHandler()
+        {
+            Client client = Connect("disconnect-user-" + Guid.NewGuid().ToString("N"), "pw");
+            Connection connection = CreateAndJoin(client, "lobby-" + Guid.NewGuid().ToString("N"));
+            string reason = null;
+            connection.AddOnDisconnect((sender, message) => reason = message);
+            connection.Disconnect();
+            Wait(() => reason);
+            Assert.False(connection.Connected);
+        }
+    }
+}
