@@ -12,7 +12,7 @@ namespace PlayerEvriVex {
 	public class DatabaseObject : IEnumerable<KeyValuePair<string,object>>
 	{
 		#region Fields
-		internal Internal.identifier918<string> Core;
+		internal Internal.IDatabaseObject<string> Core;
 		protected BigDB owner = null;
 		private readonly bool createIfMissingSave;
 		/// <summary>
@@ -119,7 +119,7 @@ namespace PlayerEvriVex {
 		/// Only this constructor sets owner, so only objects built through it can be saved. Table,
 		/// Key and Version come from the caller as given.
 		/// </summary>
-		protected DatabaseObject(BigDB owner, string table, string key, string version, Internal.identifier918<string> core, bool createIfMissingSave) {
+		protected DatabaseObject(BigDB owner, string table, string key, string version, Internal.IDatabaseObject<string> core, bool createIfMissingSave) {
 			this.owner = owner;
 			this.Table = table;
 			this.Key = key;
@@ -139,46 +139,46 @@ namespace PlayerEvriVex {
 		#endregion
 
 		#region Base Implementation forwards
-		public int Count { get { return ((ICollection<KeyValuePair<string, Internal.identifier922>>)Core.identifier919).Count; } }
+		public int Count { get { return ((ICollection<KeyValuePair<string, Internal.DbValue>>)Core.Values).Count; } }
 		/// <summary>
 		/// The indexer is read-only and, like GetValue, returns null for a missing path instead of
 		/// throwing.
 		/// </summary>
 		public object this[string propertyExpression] { get { return GetValue(propertyExpression); } }
-		public ICollection<string> Properties { get { return Core.identifier919.Keys; } }
+		public ICollection<string> Properties { get { return Core.Values.Keys; } }
 
 		public IEnumerator<KeyValuePair<string,object>> GetEnumerator() {
 			// Each value is converted with GetAsObject as it is reached; only top-level names are
 			// visited, and nested properties are not flattened.
-			foreach (var kv in (IEnumerable<KeyValuePair<string, Internal.identifier922>>)Core.identifier919) yield return new KeyValuePair<string, object>(kv.Key,kv.Value.GetAsObject());
+			foreach (var kv in (IEnumerable<KeyValuePair<string, Internal.DbValue>>)Core.Values) yield return new KeyValuePair<string, object>(kv.Key,kv.Value.GetAsObject());
 		}
 		/// <summary>
 		/// The non-generic enumerator yields the raw internal pairs, not the converted object
 		/// values the generic enumerator gives, so the same object enumerates differently depending
 		/// on which interface is used.
 		/// </summary>
-		System.Collections.IEnumerator IEnumerable.GetEnumerator() { return ((IEnumerable<KeyValuePair<string, Internal.identifier922>>)Core.identifier919).GetEnumerator(); }
+		System.Collections.IEnumerator IEnumerable.GetEnumerator() { return ((IEnumerable<KeyValuePair<string, Internal.DbValue>>)Core.Values).GetEnumerator(); }
 
 		public void Clear() {
 			// The key names are copied into an array first, because calling Remove while
 			// enumerating the live Keys collection would modify it mid-enumeration.
-			var array = new string[Core.identifier919.Keys.Count];
-			Core.identifier919.Keys.CopyTo(array, 0);
+			var array = new string[Core.Values.Keys.Count];
+			Core.Values.Keys.CopyTo(array, 0);
 			// Each key goes through Remove, the same path a caller would use, rather than clearing
 			// the store directly.
 			Array.ForEach(array,k => Remove(k));
 		}
 		public DatabaseObject Remove(string propertyExpression) {
-			Core.PerformDeepAction(propertyExpression,Internal.identifier968.Remove,null);
+			Core.PerformDeepAction(propertyExpression,Internal.DeepActionType.Remove,null);
 			return this;
 		}
 		public bool Contains(string propertyExpression) {
 			// Counts a property as present only if a lookup of the path returns something
 			// non-null.
-			return Core.PerformDeepAction(propertyExpression,Internal.identifier968.Get,null)!=null;
+			return Core.PerformDeepAction(propertyExpression,Internal.DeepActionType.Get,null)!=null;
 		}
 		public bool TryGetValue(string propertyExpression, out object value) {
-			var property = Core.PerformDeepAction(propertyExpression,Internal.identifier968.Get,null);
+			var property = Core.PerformDeepAction(propertyExpression,Internal.DeepActionType.Get,null);
 			if (property != null) {
 				value = property.GetAsObject();
 				return true;
@@ -292,49 +292,49 @@ namespace PlayerEvriVex {
 			// Each Set overload wraps the value in its own typed holder, so the C# overload chosen
 			// at compile time fixes the stored type. For example, Set("a", 5) stores an int and
 			// Set("a", 5L) stores a long.
-			Core.DeepSet(propertyExpression,new Internal.identifier922.identifier926(value));
+			Core.DeepSet(propertyExpression,new Internal.DbValue.DbString(value));
 			return this;
 		}
 		public DatabaseObject Set(string propertyExpression, int value) {
-			Core.DeepSet(propertyExpression,new Internal.identifier922.identifier927(value));
+			Core.DeepSet(propertyExpression,new Internal.DbValue.DbInt(value));
 			return this;
 		}
 		public DatabaseObject Set(string propertyExpression, uint value) {
-			Core.DeepSet(propertyExpression,new Internal.identifier922.identifier928(value));
+			Core.DeepSet(propertyExpression,new Internal.DbValue.DbUInt(value));
 			return this;
 		}
 		public DatabaseObject Set(string propertyExpression, long value) {
-			Core.DeepSet(propertyExpression,new Internal.identifier922.identifier929(value));
+			Core.DeepSet(propertyExpression,new Internal.DbValue.DbLong(value));
 			return this;
 		}
 		public DatabaseObject Set(string propertyExpression, bool value) {
-			Core.DeepSet(propertyExpression,new Internal.identifier922.identifier930(value));
+			Core.DeepSet(propertyExpression,new Internal.DbValue.DbBool(value));
 			return this;
 		}
 		public DatabaseObject Set(string propertyExpression, float value) {
-			Core.DeepSet(propertyExpression,new Internal.identifier922.identifier931(value));
+			Core.DeepSet(propertyExpression,new Internal.DbValue.DbFloat(value));
 			return this;
 		}
 		public DatabaseObject Set(string propertyExpression, double value) {
-			Core.DeepSet(propertyExpression,new Internal.identifier922.identifier932(value));
+			Core.DeepSet(propertyExpression,new Internal.DbValue.DbDouble(value));
 			return this;
 		}
 		public DatabaseObject Set(string propertyExpression, byte[] value) {
-			Core.DeepSet(propertyExpression,new Internal.identifier922.identifier934(value));
+			Core.DeepSet(propertyExpression,new Internal.DbValue.DbByteArray(value));
 			return this;
 		}
 		public DatabaseObject Set(string propertyExpression, DateTime value) {
-			Core.DeepSet(propertyExpression,new Internal.identifier922.identifier933(value));
+			Core.DeepSet(propertyExpression,new Internal.DbValue.DbDateTime(value));
 			return this;
 		}
 		public DatabaseObject Set(string propertyExpression, DatabaseObject value) {
 			// A nested object or array is stored through a holder rather than converted to plain
 			// values here.
-			Core.DeepSet(propertyExpression,new Internal.identifier922.identifier935(value));
+			Core.DeepSet(propertyExpression,new Internal.DbValue.DbObject(value));
 			return this;
 		}
 		public DatabaseObject Set(string propertyExpression, DatabaseArray value) {
-			Core.DeepSet(propertyExpression,new Internal.identifier922.identifier936(value));
+			Core.DeepSet(propertyExpression,new Internal.DbValue.DbArray(value));
 			return this;
 		}
 		#endregion
@@ -348,13 +348,13 @@ namespace PlayerEvriVex.Internal {
 		/// The property list is used twice: once to build the core, then again as the core's
 		/// ServerState, so the loaded state is recorded against the same list.
 		/// </summary>
-		public identifier916(PlayerEvriVex.BigDB owner, string table, string key, string version, List<identifier114.identifier243> properties, bool createIfMissingSave) : base(owner, table, key, version, new identifier920(properties), createIfMissingSave) {
-			identifier918<string>.GetCore(this).ServerState = properties;
+		public identifier916(PlayerEvriVex.BigDB owner, string table, string key, string version, List<identifier114.identifier243> properties, bool createIfMissingSave) : base(owner, table, key, version, new DatabaseObjectCore(properties), createIfMissingSave) {
+			IDatabaseObject<string>.GetCore(this).ServerState = properties;
 		}
 		/// <summary>
 		/// Wraps an existing core with no owner, table or key, so the result can be read and
 		/// changed but Save always throws.
 		/// </summary>
-		public identifier916(Internal.identifier918<string> core) : base(null,null,null,null,core,false) {}
+		public identifier916(Internal.IDatabaseObject<string> core) : base(null,null,null,null,core,false) {}
 	}
 }

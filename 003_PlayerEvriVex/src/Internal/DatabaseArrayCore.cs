@@ -10,8 +10,8 @@ namespace PlayerEvriVex.Internal
     /// </summary>
     class DatabaseArrayCore : IDatabaseObject<int>
     {
-        List<Channel.DatabaseArrayProperty> properties;
-        public DatabaseArrayCore(List<Channel.DatabaseArrayProperty> properties)
+        List<identifier114.identifier259> properties;
+        public DatabaseArrayCore(List<identifier114.identifier259> properties)
         {
 			// Starts out attached, so it cannot be placed under another parent.
 			InObjectGraph = true;
@@ -22,9 +22,9 @@ namespace PlayerEvriVex.Internal
         {
             if (properties != null)
             {
-                foreach (Channel.DatabaseArrayProperty p in properties)
+                foreach (identifier114.identifier259 p in properties)
                 {
-                    dict[p.Index] = new DbValueBackedByDbValue(p.Value);
+                    dict[p.identifier260] = new DbValueBackedByDbValue(p.identifier261);
                 }
             }
         }

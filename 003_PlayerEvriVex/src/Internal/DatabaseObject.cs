@@ -400,8 +400,8 @@ namespace PlayerEvriVex.Internal
     /// </summary>
     class DatabaseObjectCore : IDatabaseObject<string>
     {
-        List<Channel.DatabaseObjectProperty> properties;
-        public DatabaseObjectCore(List<Channel.DatabaseObjectProperty> properties)
+        List<identifier114.identifier243> properties;
+        public DatabaseObjectCore(List<identifier114.identifier243> properties)
         {
 			// Starts out attached, so it cannot be placed under another parent.
 			InObjectGraph = true;
@@ -412,11 +412,11 @@ namespace PlayerEvriVex.Internal
         {
             if (properties != null)
             {
-                foreach (Channel.DatabaseObjectProperty p in properties)
+                foreach (identifier114.identifier243 p in properties)
                 {
                     // A property with a null key gets a unique placeholder name, so it is not lost
                     // and does not overwrite other entries.
-                    dict[p.Key == null ? "property_key_not_found_" + Guid.NewGuid().ToString() : p.Key] = new DbValueBackedByDbValue(p.Value);
+                    dict[p.identifier244 == null ? "property_key_not_found_" + Guid.NewGuid().ToString() : p.identifier244] = new DbValueBackedByDbValue(p.identifier245);
                 }
             }
         }

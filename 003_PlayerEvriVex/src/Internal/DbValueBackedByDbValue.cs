@@ -8,7 +8,7 @@ namespace PlayerEvriVex.Internal
     /// </summary>
     class DbValueBackedByDbValue : DbValue
     {
-        Channel.ValueObject value;
+        identifier114.identifier246 value;
         /// <summary>
         /// The byte array is copied once, on first read, and the same copy is returned after that.
         /// Changing the returned array does not affect the channel value.
@@ -17,7 +17,7 @@ namespace PlayerEvriVex.Internal
         DatabaseObject obj;
         DatabaseArray array;
 
-        public DbValueBackedByDbValue(Channel.ValueObject value)
+        public DbValueBackedByDbValue(identifier114.identifier246 value)
         {
             this.value = value;
         }
@@ -26,43 +26,43 @@ namespace PlayerEvriVex.Internal
         {
             get
             {
-                switch (value.ValueType)
+                switch (value.identifier247)
                 {
-					case Channel.ValueType.String:
+					case identifier114.identifier269.String:
                         return DbValueType.String;
-					case Channel.ValueType.Int:
+					case identifier114.identifier269.Int:
                         return DbValueType.Int;
-					case Channel.ValueType.UInt:
+					case identifier114.identifier269.UInt:
                         return DbValueType.UInt;
-					case Channel.ValueType.Long:
+					case identifier114.identifier269.Long:
                         return DbValueType.Long;
-					case Channel.ValueType.Bool:
+					case identifier114.identifier269.Bool:
                         return DbValueType.Bool;
-					case Channel.ValueType.Float:
+					case identifier114.identifier269.Float:
                         return DbValueType.Float;
-					case Channel.ValueType.Double:
+					case identifier114.identifier269.Double:
                         return DbValueType.Double;
-					case Channel.ValueType.ByteArray:
+					case identifier114.identifier269.ByteArray:
                         return DbValueType.ByteArray;
-					case Channel.ValueType.DateTime:
+					case identifier114.identifier269.DateTime:
                         return DbValueType.DateTime;
-					case Channel.ValueType.Obj:
+					case identifier114.identifier269.Obj:
                         return DbValueType.Obj;
-					case Channel.ValueType.Array:
+					case identifier114.identifier269.Array:
                         return DbValueType.Array;
                     default:
                         // Channel types with no match here make Type throw, so GetAsObject and
                         // ToString fail for them.
-                        throw new Exception("Unexpected PlayerIOChannel.ValueType:" + value.ValueType);
+                        throw new Exception("Unexpected PlayerIOidentifier114.identifier269:" + value.identifier247);
                 }
             }
         }
 
         public override string GetString()
         {
-			if (value.ValueType == Channel.ValueType.String)
+			if (value.identifier247 == identifier114.identifier269.String)
             {
-                return value.StringValue;
+                return value.identifier248;
             }
             else
             {
@@ -72,9 +72,9 @@ namespace PlayerEvriVex.Internal
 
         public override int GetInt()
         {
-			if (value.ValueType == Channel.ValueType.Int)
+			if (value.identifier247 == identifier114.identifier269.Int)
             {
-                return value.IntValue;
+                return value.identifier249;
             }
             else
             {
@@ -84,9 +84,9 @@ namespace PlayerEvriVex.Internal
 
         public override uint GetUInt()
         {
-			if (value.ValueType == Channel.ValueType.UInt)
+			if (value.identifier247 == identifier114.identifier269.UInt)
             {
-                return value.UintValue;
+                return value.identifier250;
             }
             else
             {
@@ -96,9 +96,9 @@ namespace PlayerEvriVex.Internal
 
         public override long GetLong()
         {
-			if (value.ValueType == Channel.ValueType.Long)
+			if (value.identifier247 == identifier114.identifier269.Long)
             {
-                return value.LongValue;
+                return value.identifier251;
             }
             else
             {
@@ -108,9 +108,9 @@ namespace PlayerEvriVex.Internal
 
         public override bool GetBool()
         {
-			if (value.ValueType == Channel.ValueType.Bool)
+			if (value.identifier247 == identifier114.identifier269.Bool)
             {
-                return value.BoolValue;
+                return value.identifier252;
             }
             else
             {
@@ -120,9 +120,9 @@ namespace PlayerEvriVex.Internal
 
         public override float GetFloat()
         {
-			if (value.ValueType == Channel.ValueType.Float)
+			if (value.identifier247 == identifier114.identifier269.Float)
             {
-                return value.FloatValue;
+                return value.identifier253;
             }
             else
             {
@@ -132,9 +132,9 @@ namespace PlayerEvriVex.Internal
 
         public override double GetDouble()
         {
-			if (value.ValueType == Channel.ValueType.Double)
+			if (value.identifier247 == identifier114.identifier269.Double)
             {
-                return value.DoubleValue;
+                return value.identifier254;
             }
             else
             {
@@ -144,11 +144,11 @@ namespace PlayerEvriVex.Internal
 
         public override byte[] GetBytes()
         {
-			if (value.ValueType == Channel.ValueType.ByteArray)
+			if (value.identifier247 == identifier114.identifier269.ByteArray)
             {
                 if (clone == null)
                 {
-					byte[] tmp = value.ByteArrayValue;
+					byte[] tmp = value.identifier255;
 					clone = new byte[tmp.Length];
 					Array.Copy(tmp, clone, tmp.Length);
                 }
@@ -162,11 +162,11 @@ namespace PlayerEvriVex.Internal
 
         public override DateTime GetDateTime()
         {
-			if (value.ValueType == Channel.ValueType.DateTime)
+			if (value.identifier247 == identifier114.identifier269.DateTime)
             {
 				// The channel stores dates as milliseconds since 1970-01-01. For example, 86400000
 				// becomes 1970-01-02.
-				return (new DateTime(1970,1,1)).AddMilliseconds(value.DateTimeValue);
+				return (new DateTime(1970,1,1)).AddMilliseconds(value.identifier256);
             }
             else
             {
@@ -176,11 +176,11 @@ namespace PlayerEvriVex.Internal
 
         public override DatabaseObject GetObject()
         {
-			if (value.ValueType == Channel.ValueType.Obj)
+			if (value.identifier247 == identifier114.identifier269.Obj)
 			{
 				// Wrapped once and cached, so repeated reads return the same object and changes
 				// made to it are kept.
-				return obj ?? (obj = new CoreBackedDatabaseObject(new DatabaseObjectCore(value.ObjectValue)));
+				return obj ?? (obj = new identifier916(new DatabaseObjectCore(value.identifier258)));
 			}
 			else
 			{
@@ -190,11 +190,11 @@ namespace PlayerEvriVex.Internal
 
         public override DatabaseArray GetArray()
         {
-			if (value.ValueType == Channel.ValueType.Array)
+			if (value.identifier247 == identifier114.identifier269.Array)
 			{
 				// Wrapped once and cached, so repeated reads return the same array and changes
 				// made to it are kept.
-				return array ?? (array = new CoreBackedDatabaseArray(new DatabaseArrayCore(value.ArrayValue)));
+				return array ?? (array = new identifier917(new DatabaseArrayCore(value.identifier257)));
 			}
 			else
 			{
