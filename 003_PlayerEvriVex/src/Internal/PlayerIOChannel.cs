@@ -3,7 +3,17 @@ using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal
 {
-	public abstract partial class PlayerIOChannel
+	using IMessage = identifier1044;
+	using MessageWriter = identifier1070;
+	using MessageReader = identifier1068;
+	using WireTypes = identifier1048;
+	using CodedOutputStream = identifier1069;
+	using MessageErrors = identifier1063;
+	using DatabaseObject = identifier114.identifier264;
+	using ObjectProperty = identifier114.identifier243;
+	using ValueObject = identifier114.identifier246;
+	using LockType = identifier114.identifier291;
+	public abstract partial class identifier114
 	{
 		public partial class LoadObjectsRequest : IMessage
 		{
@@ -198,7 +208,7 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public abstract class LoadObjects<T>
 		{
-			public PlayerIOChannel Channel;
+			public identifier114 Channel;
 			
 			/// <summary>
 			/// inUse is set once and never cleared, even after success or error, so each instance
@@ -509,7 +519,7 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public abstract class UpdateObjects<T>
 		{
-			public PlayerIOChannel Channel;
+			public identifier114 Channel;
 			
 			private bool inUse = false;
 			private Callback<T> onSuccess;
@@ -661,7 +671,7 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public class TruncateData
 		{
-			public PlayerIOChannel Channel;
+			public identifier114 Channel;
 			
 			private bool inUse = false;
 			private Callback onSuccess;
@@ -866,7 +876,7 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public abstract class GetIndexRange<T>
 		{
-			public PlayerIOChannel Channel;
+			public identifier114 Channel;
 			
 			private bool inUse = false;
 			private Callback<T> onSuccess;

@@ -93,5 +93,17 @@ namespace PlayerEvriVex.Internal {
                 return size;
             }
         }
+        /// <summary>
+        /// Fields and writing half of the request of call 85 (LoadObjects), whose reading half is in PlayerIOChannel.cs.
+        /// </summary>
+        public partial class LoadObjectsRequest {
+            private object cachedSizeId;
+            private int cachedSize;
+            public System.Collections.Generic.List<DatabaseObjectId> ObjectIds { get; set; }
+
+            public void Serialize(identifier1070 writer, object sizeCacheId) {
+                if (ObjectIds != null) foreach (var item in ObjectIds) if (item != null) { writer.WriteTag(1, identifier1048.LengthDelimited); writer.WriteMessage(item, sizeCacheId); }
+            }
+        }
     }
 }
