@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace PlayerEvriVex.Internal {
 	internal class BigDB : PlayerEvriVex.BigDB {
 		#region Private Members
-		Connection connection;
+		identifier114 connection;
         /// <summary>
         /// Pending save steps in request order. Access is guarded by locking this list itself.
         /// </summary>
@@ -13,7 +13,7 @@ namespace PlayerEvriVex.Internal {
 		#endregion
 
 		#region Constructor
-		public BigDB(Connection channel) {
+		public BigDB(identifier114 channel) {
 			this.connection = channel;
 		}
 		#endregion
@@ -30,25 +30,25 @@ namespace PlayerEvriVex.Internal {
 				Owner = this,
 				Table = table,
 				Properties = mprops,
-				Objects = new List<Connection.NewObject>(1) {
-					new Connection.NewObject {
-						table = table,
-						key = key,
-						properties = mprops
+				Objects = new List<identifier114.identifier239>(1) {
+					new identifier114.identifier239 {
+						identifier240 = table,
+						identifier241 = key,
+						identifier242 = mprops
 					}
 				}
 			};
 		}
 
-		public class CreateObjectMessage : Connection.CreateObjectsRequest<DatabaseObject> {
+		public class CreateObjectMessage : identifier114.identifier270<DatabaseObject> {
 			public PlayerEvriVex.BigDB Owner;
 			public string Table;
-			public List<Connection.ObjectProperty> Properties;
+			public List<identifier114.identifier243> Properties;
 
-			public override DatabaseObject Convert(Connection.CreateObjectsOutput output) {
+			public override DatabaseObject Convert(identifier114.identifier262 output) {
 				// The new object takes the properties that were sent as its known server state, so
 				// its first save sends only later changes.
-				return new BigDatabaseObject(Owner, Table, output.objects[0].key, output.objects[0].version, Properties, false);
+				return new identifier916(Owner, Table, output.identifier263[0].identifier265, output.identifier263[0].identifier266, Properties, false);
 			}
 		}
 		#endregion
@@ -61,12 +61,12 @@ namespace PlayerEvriVex.Internal {
 			}.CallAsync(successCallback, errorCallback);
 		}
 
-		public class LoadMyPlayerObjectMessage : Connection.LoadMyPlayerObjectRequest<DatabaseObject> {
+		public class LoadMyPlayerObjectMessage : identifier114.identifier324<DatabaseObject> {
 			public PlayerEvriVex.BigDB Owner;
 
-			public override DatabaseObject Convert(Connection.LoadMyPlayerObjectOutput output) {
+			public override DatabaseObject Convert(identifier114.identifier322 output) {
 				// The player object is always read from the PlayerObjects table.
-				return new BigDatabaseObject(Owner, "PlayerObjects", output.playerObject.key, output.playerObject.version, output.playerObject.properties, true);
+				return new identifier916(Owner, "PlayerObjects", output.identifier323.identifier265, output.identifier323.identifier266, output.identifier323.identifier267, true);
 			}
 		}
 		#endregion
@@ -85,7 +85,7 @@ namespace PlayerEvriVex.Internal {
 			new LoadKeysMessage(this, table, keys).CallAsync(successCallback, errorCallback);
 		}
 
-		public class LoadKeysMessage : Connection.LoadObjectsRequest<DatabaseObject[]> {
+		public class LoadKeysMessage : identifier114.LoadObjects<DatabaseObject[]> {
 			public PlayerEvriVex.BigDB Owner;
 			public string Table;
 			public string[] Keys;
@@ -102,7 +102,7 @@ namespace PlayerEvriVex.Internal {
 				Owner = owner;
 				Table = table;
 				Keys = keys;
-				ObjectIds = new List<Connection.ObjectId>(1){ new Connection.ObjectId { table = table, keys = new List<string>(keys) }};
+				ObjectIds = new List<identifier114.DatabaseObjectId>(1){ new identifier114.DatabaseObjectId { Table = table, Keys = new List<string>(keys) }};
 			}
 			
 			/// <summary>
@@ -110,12 +110,12 @@ namespace PlayerEvriVex.Internal {
 			/// object yields null at its position, and a duplicate key yields a separate object for
 			/// each occurrence.
 			/// </summary>
-			public override DatabaseObject[] Convert(Connection.LoadObjectsOutput output) {
+			public override DatabaseObject[] Convert(identifier114.LoadObjectsResponse output) {
 				var result = new DatabaseObject[Keys.Length];
 				for (int i = 0; i != Keys.Length; ++i) {
 					var key = Keys[i];
-                    var dbo = output.objects == null ? null : output.objects.Find(o => o.key == key);
-                    result[i] = dbo != null ? new BigDatabaseObject(Owner, Table, dbo.key, dbo.version, dbo.properties, false) : null;
+                    var dbo = output.Objects == null ? null : output.Objects.Find(o => o.identifier265 == key);
+                    result[i] = dbo != null ? new identifier916(Owner, Table, dbo.identifier265, dbo.identifier266, dbo.identifier267, false) : null;
 				}
 				return result;
 			}
@@ -141,20 +141,20 @@ namespace PlayerEvriVex.Internal {
 				Channel = connection,
 				LoadExisting = true,
 				Table = table,
-				Objects = CollectionUtil.ConvertAll(keys, k => new Connection.NewObject { key = k, table = table })
+				Objects = CollectionUtil.ConvertAll(keys, k => new identifier114.identifier239 { identifier241 = k, identifier240 = table })
 			};
 		}
 
-		private class LoadKeysOrCreateMessage : Connection.CreateObjectsRequest<DatabaseObject[]> {
+		private class LoadKeysOrCreateMessage : identifier114.identifier270<DatabaseObject[]> {
 			public PlayerEvriVex.BigDB Owner;
 			public string Table;
 
-			public override DatabaseObject[] Convert(Connection.CreateObjectsOutput output) {
+			public override DatabaseObject[] Convert(identifier114.identifier262 output) {
 				// A missing object list from the server becomes an empty array, not null.
-				if (output.objects == null) {
+				if (output.identifier263 == null) {
 					return new DatabaseObject[0];
 				}
-				return CollectionUtil.ConvertToArray(output.objects, o => new BigDatabaseObject(Owner, Table, o.key, o.version, o.properties, false));
+				return CollectionUtil.ConvertToArray(output.identifier263, o => new identifier916(Owner, Table, o.identifier265, o.identifier266, o.identifier267, false));
 			}
 		}
 		#endregion
@@ -171,16 +171,16 @@ namespace PlayerEvriVex.Internal {
 			}.CallAsync(successCallback, errorCallback);
 		}
 
-		public class LoadSingleMessage : Connection.LoadMatchingObjectsRequest<DatabaseObject> {
+		public class LoadSingleMessage : identifier114.GetIndexRange<DatabaseObject> {
 			public PlayerEvriVex.BigDB Owner;
 
-			public override DatabaseObject Convert(Connection.LoadMatchingObjectsOutput output) {
+			public override DatabaseObject Convert(identifier114.GetIndexRangeOutput output) {
                 // No match gives null; otherwise only the first object is used, matching the limit
                 // of one.
-                if (output.objects == null) {
+                if (output.Objects == null) {
 					return null;
 				} else {
-                    return new BigDatabaseObject(Owner, Table, output.objects[0].key, output.objects[0].version, output.objects[0].properties, false);
+                    return new identifier916(Owner, Table, output.Objects[0].identifier265, output.Objects[0].identifier266, output.Objects[0].identifier267, false);
 				}
 			}
 		}
@@ -199,11 +199,11 @@ namespace PlayerEvriVex.Internal {
 			}.CallAsync(successCallback, errorCallback);
 		}
 
-		public class LoadRangeMessage : Connection.LoadIndexRangeRequest<DatabaseObject[]>{
+		public class LoadRangeMessage : identifier114.identifier313<DatabaseObject[]>{
 			public PlayerEvriVex.BigDB Owner;
 
-			public override DatabaseObject[] Convert(Connection.LoadIndexRangeOutput output) {
-				return CollectionUtil.ConvertToArray(output.objects, o => new BigDatabaseObject(Owner, Table, o.key, o.version, o.properties, false));
+			public override DatabaseObject[] Convert(identifier114.identifier311 output) {
+				return CollectionUtil.ConvertToArray(output.identifier312, o => new identifier916(Owner, Table, o.identifier265, o.identifier266, o.identifier267, false));
 			}
 		}
 		#endregion
@@ -222,7 +222,7 @@ namespace PlayerEvriVex.Internal {
 			var step = new SaveObjectsStep {
 				Owner = this,
 				Objects = new List<DatabaseObject>(objects.Length),
-				TargetState = new List<Connection.ObjectChanges>(objects.Length),
+				TargetState = new List<identifier114.Changeset>(objects.Length),
 				FullOverwrite = fullOverwrite,
 				UseOptimisticLocks = useOptimisticLocks,
 				CreateIfMissing = createIfMissing,
@@ -238,12 +238,12 @@ namespace PlayerEvriVex.Internal {
 				}
 
 				step.Objects.Add(obj);
-				step.TargetState.Add(new Connection.ObjectChanges {
-					table = obj.Table,
-					key = obj.Key,
-					version = useOptimisticLocks ? getVersion(obj) : null,
-					overwrite = fullOverwrite,
-					properties = getAllProperties(obj)
+				step.TargetState.Add(new identifier114.Changeset {
+					Table = obj.Table,
+					Key = obj.Key,
+					OnlyIfVersion = useOptimisticLocks ? getVersion(obj) : null,
+					FullOverwrite = fullOverwrite,
+					Changes = getAllProperties(obj)
 				});
 			}
 
@@ -338,7 +338,7 @@ namespace PlayerEvriVex.Internal {
 		class SaveObjectsStep {
 			public BigDB Owner;
                         public List<DatabaseObject> Objects;
-                        public List<Connection.ObjectChanges> TargetState;
+                        public List<identifier114.Changeset> TargetState;
 			public bool FullOverwrite;
 			public bool UseOptimisticLocks;
 			public bool CreateIfMissing;
@@ -392,22 +392,22 @@ namespace PlayerEvriVex.Internal {
 			/// changes and no overwrite is left out of the request.
 			/// </summary>
 			public void Execute() {
-				var changesToSave = new List<Connection.ObjectChanges>();
+				var changesToSave = new List<identifier114.Changeset>();
 				var hasChanged = new bool[TargetState.Count];
 				for (int i = 0; i != TargetState.Count; ++i) {
 					object oldState = getCore(Objects[i]).ServerState;
-					var changes = (oldState is List<Connection.ObjectProperty>) && !TargetState[i].overwrite ?
-						BigDB.getChanges((List<Connection.ObjectProperty>)oldState, TargetState[i].properties)
-						: TargetState[i].properties;
+					var changes = (oldState is List<identifier114.identifier243>) && !TargetState[i].FullOverwrite ?
+						BigDB.getChanges((List<identifier114.identifier243>)oldState, TargetState[i].Changes)
+						: TargetState[i].Changes;
 					// An overwrite is sent even with zero properties, since it must still clear
 					// the stored object.
-					if (changes.Count > 0 || TargetState[i].overwrite) {
-						changesToSave.Add(new Connection.ObjectChanges {
-							properties = changes,
-							overwrite = TargetState[i].overwrite,
-							key = TargetState[i].key,
-							version = TargetState[i].version,
-							table = TargetState[i].table
+					if (changes.Count > 0 || TargetState[i].FullOverwrite) {
+						changesToSave.Add(new identifier114.Changeset {
+							Changes = changes,
+							FullOverwrite = TargetState[i].FullOverwrite,
+							Key = TargetState[i].Key,
+							OnlyIfVersion = TargetState[i].OnlyIfVersion,
+							Table = TargetState[i].Table
 						});
 						hasChanged[i] = true;
 					}
@@ -417,7 +417,7 @@ namespace PlayerEvriVex.Internal {
 					// newVersions is indexed only over the objects actually sent, so the separate
 					// index counter skips unchanged objects. With three objects where only the
 					// first and third changed, they get newVersions[0] and newVersions[1].
-					Owner.connection.SaveObjectChanges(Connection.LockType.LockAll, changesToSave, CreateIfMissing, newVersions => {
+					Owner.connection.SaveObjectChanges(identifier114.identifier291.LockAll, changesToSave, CreateIfMissing, newVersions => {
 						int index = 0;
 						for (int i = 0; i != Objects.Count; ++i) {
 							if (hasChanged[i]) {
@@ -425,7 +425,7 @@ namespace PlayerEvriVex.Internal {
 								BigDB.setVersion(obj, newVersions[index++]);
 								// The server state becomes the full target, not the diff, so the
 								// next save diffs against what the server now holds.
-								getCore(obj).ServerState = TargetState[i].properties;
+								getCore(obj).ServerState = TargetState[i].Changes;
 							}
 						}
 						Done(null);
@@ -433,7 +433,7 @@ namespace PlayerEvriVex.Internal {
 				} else {
 					// With nothing to send, Done still runs on a worker thread so callbacks are
 					// never invoked on the caller's thread before saveChanges returns.
-					ThreadPoolHelper.QueueUserWorkItem(_ => Done(null), null);
+					PlayerIOThreadPool.QueueUserWorkItem(_ => Done(null), null);
 				}
 			}
 		}
@@ -441,16 +441,16 @@ namespace PlayerEvriVex.Internal {
 
 		#region DeleteKeys
 		public override void DeleteKeys(string table, string[] keys, Callback successCallback, Callback<PlayerIOError> errorCallback) {
-			new Connection.DeleteObjectsRequest { 
+			new identifier114.TruncateData { 
 				Channel = connection,
-				ObjectIds = new List<Connection.ObjectId>(1){ new Connection.ObjectId { table = table, keys = new List<string>(keys) }}
+				ObjectIds = new List<identifier114.DatabaseObjectId>(1){ new identifier114.DatabaseObjectId { Table = table, Keys = new List<string>(keys) }}
 			}.CallAsync(successCallback, errorCallback);
 		}
 		#endregion
 
 		#region DeleteRange
 		public override void DeleteRange(string table, string index, object[] indexPath, object start, object stop, Callback successCallback, Callback<PlayerIOError> errorCallback) {
-			new Connection.DeleteIndexRangeRequest {
+			new identifier114.identifier320 {
 				Channel = connection, Table = table, Index = index,
 				StartIndexValue = makeRange(indexPath, start),
 				StopIndexValue = makeRange(indexPath, stop)
@@ -464,7 +464,7 @@ namespace PlayerEvriVex.Internal {
 		/// 5} and tail 7 it gives {"a", 5, 7}; a null tail gives just the path, which leaves that
 		/// end of the range open at the last level.
 		/// </summary>
-		private List<Connection.ValueObject> makeRange(object[] indexPath, object tail) {
+		private List<identifier114.identifier246> makeRange(object[] indexPath, object tail) {
             var values = new object[(indexPath == null ? 0 : indexPath.Length) + (tail == null ? 0 : 1)];
             if (indexPath != null) {
                 Array.Copy(indexPath, values, indexPath.Length);
@@ -479,97 +479,97 @@ namespace PlayerEvriVex.Internal {
 		/// Only the listed CLR types are accepted; a null value throws on GetType, and any other
 		/// type throws a PlayerIOError.
 		/// </summary>
-		private List<Connection.ValueObject> convertIndexValue(params object[] values) {
+		private List<identifier114.identifier246> convertIndexValue(params object[] values) {
 			return CollectionUtil.ConvertAll(values, value => {
 				Type t = value.GetType();
-				if (t == typeof(string)) return new Connection.ValueObject { type = Connection.ValueType.String, strValue = (string)value };
-				else if (t == typeof(int)) return new Connection.ValueObject { type = Connection.ValueType.Int, intValue = (int)value };
-				else if (t == typeof(uint)) return new Connection.ValueObject { type = Connection.ValueType.UInt, uintValue = (uint)value };
-				else if (t == typeof(long)) return new Connection.ValueObject { type = Connection.ValueType.Long, longValue = (long)value };
-				else if (t == typeof(float)) return new Connection.ValueObject { type = Connection.ValueType.Float, floatValue = (float)value };
-				else if (t == typeof(bool)) return new Connection.ValueObject { type = Connection.ValueType.Bool, boolValue = (bool)value };
-				else if (t == typeof(double)) return new Connection.ValueObject { type = Connection.ValueType.Double, doubleValue = (double)value };
-				else if (t == typeof(DateTime)) return new Connection.ValueObject { type = Connection.ValueType.DateTime, dateValue = (long)((DateTime)value - new DateTime(1970, 1, 1)).TotalMilliseconds };
+				if (t == typeof(string)) return new identifier114.identifier246 { identifier247 = identifier114.identifier269.String, identifier248 = (string)value };
+				else if (t == typeof(int)) return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Int, identifier249 = (int)value };
+				else if (t == typeof(uint)) return new identifier114.identifier246 { identifier247 = identifier114.identifier269.UInt, identifier250 = (uint)value };
+				else if (t == typeof(long)) return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Long, identifier251 = (long)value };
+				else if (t == typeof(float)) return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Float, identifier253 = (float)value };
+				else if (t == typeof(bool)) return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Bool, identifier252 = (bool)value };
+				else if (t == typeof(double)) return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Double, identifier254 = (double)value };
+				else if (t == typeof(DateTime)) return new identifier114.identifier246 { identifier247 = identifier114.identifier269.DateTime, identifier256 = (long)((DateTime)value - new DateTime(1970, 1, 1)).TotalMilliseconds };
 				else throw new PlayerIOError(ErrorCode.InternalError, "You cannot use the type " + t.Name + " in an index value");
 			});
 		}
 
 		private static string getVersion(DatabaseObject obj) {
-			return BigDatabaseObject<string>.GetVersion(obj);
+			return IDatabaseObject<string>.GetVersion(obj);
 		}
 
 		private static void setVersion(DatabaseObject obj, string newVersion) {
-			BigDatabaseObject<string>.SetVersion(obj, newVersion);
+			IDatabaseObject<string>.SetVersion(obj, newVersion);
 		}
 
-		private static BigDatabaseObject<string> getCore(DatabaseObject obj) {
-			return BigDatabaseObject<string>.GetCore(obj);
+		private static IDatabaseObject<string> getCore(DatabaseObject obj) {
+			return IDatabaseObject<string>.GetCore(obj);
 		}
 
-		private static BigDatabaseObject<int> getCore(DatabaseArray arr) {
-			return BigDatabaseObject<int>.GetCore(arr);
+		private static IDatabaseObject<int> getCore(DatabaseArray arr) {
+			return IDatabaseObject<int>.GetCore(arr);
 		}
 
-		internal static List<Connection.ObjectProperty> GetProperties(BuyItemInfo item) { return getAllProperties(BigDatabaseObject<string>.GetCore(item)); }
+		internal static List<identifier114.identifier243> GetProperties(BuyItemInfo item) { return getAllProperties(IDatabaseObject<string>.GetCore(item)); }
 
 		/// <summary>
 		/// Computes the property-level diff from current to target. New or retyped properties are
 		/// sent whole, nested objects and arrays are diffed recursively, equal scalars are omitted,
 		/// and properties missing from target are sent with a null value to mark them for removal.
 		/// </summary>
-		private static List<Connection.ObjectProperty> getChanges(List<Connection.ObjectProperty> current, List<Connection.ObjectProperty> target) {
-			var changesPublic = new List<Connection.ObjectProperty>();
+		private static List<identifier114.identifier243> getChanges(List<identifier114.identifier243> current, List<identifier114.identifier243> target) {
+			var changesPublic = new List<identifier114.identifier243>();
 			foreach (var prop in target) {
-				Connection.ValueObject curProp = null;
+				identifier114.identifier246 curProp = null;
 				if (current != null) {
 					foreach (var cur2 in current) {
-                        if (cur2.key == prop.key) {
-							curProp = cur2.value;
+                        if (cur2.identifier244 == prop.identifier244) {
+							curProp = cur2.identifier245;
 							break;
 						}
 					}
 				}
 				// A type change sends the whole new value rather than a nested diff, since the old
 				// contents cannot be patched into a different type.
-				if (curProp == null || curProp.type != prop.value.type) {
+				if (curProp == null || curProp.identifier247 != prop.identifier245.identifier247) {
 					changesPublic.Add(prop);
 					continue;
 				}
 
-				switch (prop.value.type) {
-					case Connection.ValueType.Obj: {
+				switch (prop.identifier245.identifier247) {
+					case identifier114.identifier269.Obj: {
 						// The checks on curProp here always pass, since the null and type mismatch
 						// cases already continued above.
-						var innerChanges = curProp != null && curProp.type == Connection.ValueType.Obj ? getChanges(curProp.properties, prop.value.properties) : prop.value.properties;
-						changesPublic.Add(new Connection.ObjectProperty {
-							key = prop.key,
-							value = new Connection.ValueObject {
-								type = Connection.ValueType.Obj,
-								properties = innerChanges
+						var innerChanges = curProp != null && curProp.identifier247 == identifier114.identifier269.Obj ? getChanges(curProp.identifier258, prop.identifier245.identifier258) : prop.identifier245.identifier258;
+						changesPublic.Add(new identifier114.identifier243 {
+							identifier244 = prop.identifier244,
+							identifier245 = new identifier114.identifier246 {
+								identifier247 = identifier114.identifier269.Obj,
+								identifier258 = innerChanges
 							}
 						});
 						break;
 					}
-					case Connection.ValueType.Array: {
-						var innerChanges = curProp != null && curProp.type == Connection.ValueType.Array ? getChanges(curProp.values, prop.value.values) : prop.value.values;
-						changesPublic.Add(new Connection.ObjectProperty {
-							key = prop.key,
-							value = new Connection.ValueObject {
-								type = Connection.ValueType.Array,
-								values = innerChanges
+					case identifier114.identifier269.Array: {
+						var innerChanges = curProp != null && curProp.identifier247 == identifier114.identifier269.Array ? getChanges(curProp.identifier257, prop.identifier245.identifier257) : prop.identifier245.identifier257;
+						changesPublic.Add(new identifier114.identifier243 {
+							identifier244 = prop.identifier244,
+							identifier245 = new identifier114.identifier246 {
+								identifier247 = identifier114.identifier269.Array,
+								identifier257 = innerChanges
 							}
 						});
 						break;
 					}
-					case Connection.ValueType.String: if (curProp.strValue != prop.value.strValue) { changesPublic.Add(prop); } break;
-					case Connection.ValueType.Int: if (curProp.intValue != prop.value.intValue) { changesPublic.Add(prop); } break;
-					case Connection.ValueType.UInt: if (curProp.uintValue != prop.value.uintValue) { changesPublic.Add(prop); } break;
-					case Connection.ValueType.Long: if (curProp.longValue != prop.value.longValue) { changesPublic.Add(prop); } break;
-					case Connection.ValueType.Bool: if (curProp.boolValue != prop.value.boolValue) { changesPublic.Add(prop); } break;
-					case Connection.ValueType.Float: if (curProp.floatValue != prop.value.floatValue) { changesPublic.Add(prop); } break;
-					case Connection.ValueType.Double: if (curProp.doubleValue != prop.value.doubleValue) { changesPublic.Add(prop); } break;
-					case Connection.ValueType.ByteArray: if (!equal(curProp.bytesValue, prop.value.bytesValue)) { changesPublic.Add(prop); } break;
-					case Connection.ValueType.DateTime: if (curProp.dateValue != prop.value.dateValue) { changesPublic.Add(prop); } break;
+					case identifier114.identifier269.String: if (curProp.identifier248 != prop.identifier245.identifier248) { changesPublic.Add(prop); } break;
+					case identifier114.identifier269.Int: if (curProp.identifier249 != prop.identifier245.identifier249) { changesPublic.Add(prop); } break;
+					case identifier114.identifier269.UInt: if (curProp.identifier250 != prop.identifier245.identifier250) { changesPublic.Add(prop); } break;
+					case identifier114.identifier269.Long: if (curProp.identifier251 != prop.identifier245.identifier251) { changesPublic.Add(prop); } break;
+					case identifier114.identifier269.Bool: if (curProp.identifier252 != prop.identifier245.identifier252) { changesPublic.Add(prop); } break;
+					case identifier114.identifier269.Float: if (curProp.identifier253 != prop.identifier245.identifier253) { changesPublic.Add(prop); } break;
+					case identifier114.identifier269.Double: if (curProp.identifier254 != prop.identifier245.identifier254) { changesPublic.Add(prop); } break;
+					case identifier114.identifier269.ByteArray: if (!equal(curProp.identifier255, prop.identifier245.identifier255)) { changesPublic.Add(prop); } break;
+					case identifier114.identifier269.DateTime: if (curProp.identifier256 != prop.identifier245.identifier256) { changesPublic.Add(prop); } break;
 				}
 			}
 
@@ -577,13 +577,13 @@ namespace PlayerEvriVex.Internal {
 				foreach (var prop in current) {
 					bool found = false;
 					foreach (var setprop in target) {
-						if (setprop.key == prop.key) {
+						if (setprop.identifier244 == prop.identifier244) {
 							found = true;
 							break;
 						}
 					}
 					if (!found) {
-						changesPublic.Add(new Connection.ObjectProperty { key = prop.key, value = null });
+						changesPublic.Add(new identifier114.identifier243 { identifier244 = prop.identifier244, identifier245 = null });
 					}
 				}
 			}
@@ -594,55 +594,55 @@ namespace PlayerEvriVex.Internal {
 		/// <summary>
 		/// The same diff as for object properties, keyed by array index instead of name.
 		/// </summary>
-		private static List<Connection.ArrayProperty> getChanges(List<Connection.ArrayProperty> current, List<Connection.ArrayProperty> target) {
-			var changesPublic = new List<Connection.ArrayProperty>();
+		private static List<identifier114.identifier259> getChanges(List<identifier114.identifier259> current, List<identifier114.identifier259> target) {
+			var changesPublic = new List<identifier114.identifier259>();
 			foreach (var prop in target) {
-				Connection.ValueObject curProp = null;
+				identifier114.identifier246 curProp = null;
 				if (current != null) {
 					foreach (var cur2 in current) {
-						if (cur2.index == prop.index) {
-							curProp = cur2.value;
+						if (cur2.identifier260 == prop.identifier260) {
+							curProp = cur2.identifier261;
 							break;
 						}
 					}
 				}
-                if (curProp == null || curProp.type != prop.value.type) {
+                if (curProp == null || curProp.identifier247 != prop.identifier261.identifier247) {
 					changesPublic.Add(prop);
 					continue;
 				}
 
-				switch (prop.value.type) {
-					case Connection.ValueType.Obj: {
-						var innerChanges = curProp != null && curProp.type == Connection.ValueType.Obj ? getChanges(curProp.properties, prop.value.properties) : prop.value.properties;
-						changesPublic.Add(new Connection.ArrayProperty {
-							index = prop.index,
-							value = new Connection.ValueObject {
-								type = Connection.ValueType.Obj,
-								properties = innerChanges
+				switch (prop.identifier261.identifier247) {
+					case identifier114.identifier269.Obj: {
+						var innerChanges = curProp != null && curProp.identifier247 == identifier114.identifier269.Obj ? getChanges(curProp.identifier258, prop.identifier261.identifier258) : prop.identifier261.identifier258;
+						changesPublic.Add(new identifier114.identifier259 {
+							identifier260 = prop.identifier260,
+							identifier261 = new identifier114.identifier246 {
+								identifier247 = identifier114.identifier269.Obj,
+								identifier258 = innerChanges
 							}
 						});
 						break;
 					}
-					case Connection.ValueType.Array: {
-						var innerChanges = curProp != null && curProp.type == Connection.ValueType.Array ? getChanges(curProp.values, prop.value.values) : prop.value.values;
-						changesPublic.Add(new Connection.ArrayProperty {
-							index = prop.index,
-							value = new Connection.ValueObject {
-								type = Connection.ValueType.Array,
-								values = innerChanges
+					case identifier114.identifier269.Array: {
+						var innerChanges = curProp != null && curProp.identifier247 == identifier114.identifier269.Array ? getChanges(curProp.identifier257, prop.identifier261.identifier257) : prop.identifier261.identifier257;
+						changesPublic.Add(new identifier114.identifier259 {
+							identifier260 = prop.identifier260,
+							identifier261 = new identifier114.identifier246 {
+								identifier247 = identifier114.identifier269.Array,
+								identifier257 = innerChanges
 							}
 						});
 						break;
 					}
-                    case Connection.ValueType.String: if (curProp.strValue != prop.value.strValue) { changesPublic.Add(prop); } break;
-                    case Connection.ValueType.Int: if (curProp.intValue != prop.value.intValue) { changesPublic.Add(prop); } break;
-                    case Connection.ValueType.UInt: if (curProp.uintValue != prop.value.uintValue) { changesPublic.Add(prop); } break;
-                    case Connection.ValueType.Long: if (curProp.longValue != prop.value.longValue) { changesPublic.Add(prop); } break;
-                    case Connection.ValueType.Bool: if (curProp.boolValue != prop.value.boolValue) { changesPublic.Add(prop); } break;
-                    case Connection.ValueType.Float: if (curProp.floatValue != prop.value.floatValue) { changesPublic.Add(prop); } break;
-                    case Connection.ValueType.Double: if (curProp.doubleValue != prop.value.doubleValue) { changesPublic.Add(prop); } break;
-                    case Connection.ValueType.ByteArray: if (!equal(curProp.bytesValue, prop.value.bytesValue)) { changesPublic.Add(prop); } break;
-					case Connection.ValueType.DateTime: if (curProp.dateValue != prop.value.dateValue) { changesPublic.Add(prop); } break;
+                    case identifier114.identifier269.String: if (curProp.identifier248 != prop.identifier261.identifier248) { changesPublic.Add(prop); } break;
+                    case identifier114.identifier269.Int: if (curProp.identifier249 != prop.identifier261.identifier249) { changesPublic.Add(prop); } break;
+                    case identifier114.identifier269.UInt: if (curProp.identifier250 != prop.identifier261.identifier250) { changesPublic.Add(prop); } break;
+                    case identifier114.identifier269.Long: if (curProp.identifier251 != prop.identifier261.identifier251) { changesPublic.Add(prop); } break;
+                    case identifier114.identifier269.Bool: if (curProp.identifier252 != prop.identifier261.identifier252) { changesPublic.Add(prop); } break;
+                    case identifier114.identifier269.Float: if (curProp.identifier253 != prop.identifier261.identifier253) { changesPublic.Add(prop); } break;
+                    case identifier114.identifier269.Double: if (curProp.identifier254 != prop.identifier261.identifier254) { changesPublic.Add(prop); } break;
+                    case identifier114.identifier269.ByteArray: if (!equal(curProp.identifier255, prop.identifier261.identifier255)) { changesPublic.Add(prop); } break;
+					case identifier114.identifier269.DateTime: if (curProp.identifier256 != prop.identifier261.identifier256) { changesPublic.Add(prop); } break;
 				}
 			}
 
@@ -650,13 +650,13 @@ namespace PlayerEvriVex.Internal {
 				foreach (var prop in current) {
 					bool found = false;
 					foreach (var setprop in target) {
-						if (setprop.index == prop.index) {
+						if (setprop.identifier260 == prop.identifier260) {
 							found = true;
 							break;
 						}
 					}
 					if (!found) {
-						changesPublic.Add(new Connection.ArrayProperty { index = prop.index, value = null });
+						changesPublic.Add(new identifier114.identifier259 { identifier260 = prop.identifier260, identifier261 = null });
 					}
 				}
 			}
@@ -677,39 +677,39 @@ namespace PlayerEvriVex.Internal {
 			}
 		}
         
-        private static List<Connection.ObjectProperty> getAllProperties(DatabaseObject obj) {
-            return getAllProperties(BigDatabaseObject<string>.GetCore(obj));
+        private static List<identifier114.identifier243> getAllProperties(DatabaseObject obj) {
+            return getAllProperties(IDatabaseObject<string>.GetCore(obj));
         }
 
 		/// <summary>
 		/// Snapshots the object's whole current property tree into wire form. This snapshot is both
 		/// what gets sent on overwrite and what becomes the server state after a save.
 		/// </summary>
-		private static List<Connection.ObjectProperty> getAllProperties(BigDatabaseObject<string> core) {
-			var list = new List<Connection.ObjectProperty>();
+		private static List<identifier114.identifier243> getAllProperties(IDatabaseObject<string> core) {
+			var list = new List<identifier114.identifier243>();
 
-			foreach (var pair in core.Properties) {
-				switch (pair.Value.ValueType) {
+			foreach (var pair in core.Values) {
+				switch (pair.Value.Type) {
 					case DbValueType.Obj:
-                        list.Add(new Connection.ObjectProperty {
-                            key = pair.Key,
-							value = new Connection.ValueObject {
-								type = Connection.ValueType.Obj,
-								properties = getAllProperties(getCore(pair.Value.GetObject()))
+                        list.Add(new identifier114.identifier243 {
+                            identifier244 = pair.Key,
+							identifier245 = new identifier114.identifier246 {
+								identifier247 = identifier114.identifier269.Obj,
+								identifier258 = getAllProperties(getCore(pair.Value.GetObject()))
 							}
 						});
 						break;
 					case DbValueType.Array:
-                        list.Add(new Connection.ObjectProperty {
-							key = pair.Key,
-							value = new Connection.ValueObject{
-								type = Connection.ValueType.Array,
-								values = getAllProperties(getCore(pair.Value.GetArray()))
+                        list.Add(new identifier114.identifier243 {
+							identifier244 = pair.Key,
+							identifier245 = new identifier114.identifier246{
+								identifier247 = identifier114.identifier269.Array,
+								identifier257 = getAllProperties(getCore(pair.Value.GetArray()))
 							}
 						});
 						break;
 					default:
-                        list.Add(new Connection.ObjectProperty { key = pair.Key, value = getValue(pair.Value) });
+                        list.Add(new identifier114.identifier243 { identifier244 = pair.Key, identifier245 = getValue(pair.Value) });
 						break;
 				}
 			}
@@ -717,31 +717,31 @@ namespace PlayerEvriVex.Internal {
 			return list;
 		}
 
-		private static List<Connection.ArrayProperty> getAllProperties(BigDatabaseObject<int> core) {
-			var list = new List<Connection.ArrayProperty>();
+		private static List<identifier114.identifier259> getAllProperties(IDatabaseObject<int> core) {
+			var list = new List<identifier114.identifier259>();
 
-			foreach (var pair in core.Properties) {
-				switch (pair.Value.ValueType) {
+			foreach (var pair in core.Values) {
+				switch (pair.Value.Type) {
 					case DbValueType.Obj:
-						list.Add(new Connection.ArrayProperty {
-							index = pair.Key,
-							value = new Connection.ValueObject {
-								type = Connection.ValueType.Obj,
-								properties = getAllProperties(getCore(pair.Value.GetObject()))
+						list.Add(new identifier114.identifier259 {
+							identifier260 = pair.Key,
+							identifier261 = new identifier114.identifier246 {
+								identifier247 = identifier114.identifier269.Obj,
+								identifier258 = getAllProperties(getCore(pair.Value.GetObject()))
 							}
 						});
 						break;
 					case DbValueType.Array:
-						list.Add(new Connection.ArrayProperty {
-							index = pair.Key,
-							value = new Connection.ValueObject {
-								type = Connection.ValueType.Array,
-								values = getAllProperties(getCore(pair.Value.GetArray()))
+						list.Add(new identifier114.identifier259 {
+							identifier260 = pair.Key,
+							identifier261 = new identifier114.identifier246 {
+								identifier247 = identifier114.identifier269.Array,
+								identifier257 = getAllProperties(getCore(pair.Value.GetArray()))
 							}
 						});
 						break;
 					default:
-						list.Add(new Connection.ArrayProperty { index = pair.Key, value = getValue(pair.Value) });
+						list.Add(new identifier114.identifier259 { identifier260 = pair.Key, identifier261 = getValue(pair.Value) });
 						break;
 				}
 			}
@@ -749,42 +749,42 @@ namespace PlayerEvriVex.Internal {
 			return list;
 		}
 
-        private static Connection.ValueObject getValue(DbValue value) {
-			switch (value.ValueType) {
-				case DbValueType.String: return new Connection.ValueObject { type = Connection.ValueType.String, strValue = value.GetString() };
-				case DbValueType.Int: return new Connection.ValueObject { type = Connection.ValueType.Int, intValue = value.GetInt() };
-				case DbValueType.UInt: return new Connection.ValueObject { type = Connection.ValueType.UInt, uintValue = value.GetUInt() };
-				case DbValueType.Long: return new Connection.ValueObject { type = Connection.ValueType.Long, longValue = value.GetLong() };
-				case DbValueType.Bool: return new Connection.ValueObject { type = Connection.ValueType.Bool, boolValue = value.GetBool() };
-				case DbValueType.Float: return new Connection.ValueObject { type = Connection.ValueType.Float, floatValue = value.GetFloat() };
-				case DbValueType.Double: return new Connection.ValueObject { type = Connection.ValueType.Double, doubleValue = value.GetDouble() };
+        private static identifier114.identifier246 getValue(DbValue value) {
+			switch (value.Type) {
+				case DbValueType.String: return new identifier114.identifier246 { identifier247 = identifier114.identifier269.String, identifier248 = value.GetString() };
+				case DbValueType.Int: return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Int, identifier249 = value.GetInt() };
+				case DbValueType.UInt: return new identifier114.identifier246 { identifier247 = identifier114.identifier269.UInt, identifier250 = value.GetUInt() };
+				case DbValueType.Long: return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Long, identifier251 = value.GetLong() };
+				case DbValueType.Bool: return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Bool, identifier252 = value.GetBool() };
+				case DbValueType.Float: return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Float, identifier253 = value.GetFloat() };
+				case DbValueType.Double: return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Double, identifier254 = value.GetDouble() };
 				case DbValueType.ByteArray: 
 					// Copy the array as we don't hand over our internal one to external code
 					var bytes = value.GetBytes(); // Copy the array as we don't hand over our internal one to external code
 					var byteArray = new byte[bytes.Length];
 					Array.Copy(bytes, byteArray, bytes.Length);
-                    return new Connection.ValueObject { type = Connection.ValueType.ByteArray, bytesValue = byteArray };
+                    return new identifier114.identifier246 { identifier247 = identifier114.identifier269.ByteArray, identifier255 = byteArray };
                 // Uses the same millisecond encoding as index values, so stored dates and index
                 // lookups compare alike.
-                case DbValueType.DateTime: return new Connection.ValueObject { type = Connection.ValueType.DateTime, dateValue = (long)(value.GetDateTime() - new DateTime(1970, 1, 1)).TotalMilliseconds };
+                case DbValueType.DateTime: return new identifier114.identifier246 { identifier247 = identifier114.identifier269.DateTime, identifier256 = (long)(value.GetDateTime() - new DateTime(1970, 1, 1)).TotalMilliseconds };
 				case DbValueType.Obj: 
 					// This branch expands nested values in full, without the separate Obj and
 					// Array handling that getAllProperties does.
-					var oProps = getCore(value.GetObject()).Properties;
-					var oList = new List<Connection.ObjectProperty>(oProps.Count);
+					var oProps = getCore(value.GetObject()).Values;
+					var oList = new List<identifier114.identifier243>(oProps.Count);
 					foreach (var pair in oProps) {
-						oList.Add(new Connection.ObjectProperty { key = pair.Key, value = getValue(pair.Value) });
+						oList.Add(new identifier114.identifier243 { identifier244 = pair.Key, identifier245 = getValue(pair.Value) });
 					}
-                    return new Connection.ValueObject { type = Connection.ValueType.Obj, properties = oList };
+                    return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Obj, identifier258 = oList };
 				case DbValueType.Array:
-					var aProps = getCore(value.GetArray()).Properties;
-					var aList = new List<Connection.ArrayProperty>(aProps.Count);
+					var aProps = getCore(value.GetArray()).Values;
+					var aList = new List<identifier114.identifier259>(aProps.Count);
 					foreach (var pair in aProps) {
-                        aList.Add(new Connection.ArrayProperty { index = pair.Key, value = getValue(pair.Value) });
+                        aList.Add(new identifier114.identifier259 { identifier260 = pair.Key, identifier261 = getValue(pair.Value) });
 					}
-                    return new Connection.ValueObject { type = Connection.ValueType.Array, values = aList };
+                    return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Array, identifier257 = aList };
 				default:
-					throw new Exception("Unexpected DbValueType:" + value.ValueType);
+					throw new Exception("Unexpected DbValueType:" + value.Type);
 			}
 		}
 		#endregion

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace PlayerEvriVex.Internal
 {
 	/// <summary>
-	/// The room and error-log calls in the form the Multiplayer and ErrorLog implementations call them: each
-	/// builds the request of its method number from the arguments and unwraps the reply.
+	/// The room, error-log and save calls in the form the Multiplayer, ErrorLog and BigDB implementations call
+	/// them: each builds the request of its method number from the arguments and unwraps the reply.
 	/// </summary>
 	public abstract partial class identifier114
 	{
@@ -42,6 +42,10 @@ namespace PlayerEvriVex.Internal
 		public void WriteError(string source, string error, string details, string stacktrace, Dictionary<string, string> extraData, Callback onSuccess, Callback<PlayerIOError> onError)
 		{
 			Call<identifier222, identifier228, PlayerIOError>(50, new identifier222 { identifier223 = source, identifier224 = error, identifier225 = details, identifier226 = stacktrace, identifier227 = identifier29.Convert(extraData) }, onSuccess == null ? (Callback<identifier228>)null : output => onSuccess(), onError);
+		}
+		public void SaveObjectChanges(identifier291 lockType, List<Changeset> changesets, bool createIfMissing, Callback<List<string>> onSuccess, Callback<PlayerIOError> onError)
+		{
+			Call<UpdateObjectsRequest, UpdateObjectsOutput, PlayerIOError>(88, new UpdateObjectsRequest { LockType = lockType, Changesets = changesets, CreateIfMissing = createIfMissing }, onSuccess == null ? (Callback<UpdateObjectsOutput>)null : output => onSuccess(output.Versions), onError);
 		}
 	}
 }
