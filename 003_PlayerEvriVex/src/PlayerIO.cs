@@ -12,6 +12,11 @@ namespace PlayerEvriVex
 	{
 		static readonly QuickConnect quickConnect = new QuickConnect();
 
+		/// <summary>
+		/// Runs JavaScript in the page that hosts a web player (the dialogs need it there).
+		/// </summary>
+		public static Action<string> JavaScriptEvaluator;
+
 		public static QuickConnect QuickConnect
 		{
 			get { return quickConnect; }

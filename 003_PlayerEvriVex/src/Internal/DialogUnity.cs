@@ -32,7 +32,7 @@ namespace PlayerEvriVex.Internal {
 					break;
 				case RuntimePlatform.Android:
 				case RuntimePlatform.IPhonePlayer:
-					DialogUnityMobile.Show(dialog, options, apiToken, callback);
+					WebDialog.Show(dialog, options, apiToken, callback);
 					break;
 				default:
 					throw new PlayerIOError(ErrorCode.GeneralError, "Can't show dialog '" + dialog + "', the dialog system is not available on " + Application.platform.ToString() + ".");

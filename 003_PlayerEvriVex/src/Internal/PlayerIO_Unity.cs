@@ -51,7 +51,7 @@ namespace PlayerEvriVex.Internal
 	class WebDialog {
 		readonly int margin, barHeight;
 		readonly __PlayerIO_DialogBox_Animations animations;
-		readonly WebView webview;
+		readonly UWebView webview;
 
 		static WebDialog currentDialog = null;
 		/// <summary>
@@ -76,10 +76,10 @@ namespace PlayerEvriVex.Internal
 			margin = (int)(5 * dpiRatio);
 			barHeight = (int)(1 * dpiRatio);
 			var dialogWidth = Screen.width - margin*2;
-			webview = WebView.Create(PlayerIO_Webview_Connection.Get().gameObject);
+			webview = UWebView.Create(__PlayerIO_UnityInterop.Get().gameObject);
 			var url = "https://gamedialogs.example/dialog/"+dialog;
 			var arguments = new Dictionary<string,string> {
-				{ "communicationMethod", webview.CallbackType },
+				{ "communicationMethod", webview.ImplementationType },
 				{ "communicationChannel", Guid.NewGuid().ToString().Replace("-", "") },
 				{ "apiToken", apiToken },
 				{ "host", ("unity."+Application.platform.ToString()).ToLower() },
@@ -87,7 +87,7 @@ namespace PlayerEvriVex.Internal
 				{ "width", (Screen.width - margin*2).ToString() },
 				{ "height", (Screen.height - margin*2 - barHeight*2).ToString() },
 				{ "dpi", ((int)Screen.dpi).ToString() },
-				{ "arguments", PlayerEvriVex.JSHelper.EncodeStringDictionary(options) },
+				{ "arguments", PlayerEvriVex.Internal.EncodingUnity.EncodeStringDictionary(options) },
 				{ "supports", "playerio.extension.supports" },
 				{ "ncache", DateTime.UtcNow.Ticks.ToString() }
 			};
@@ -99,16 +99,16 @@ namespace PlayerEvriVex.Internal
 				first = false;
 			}
 			var go = new GameObject("Dialog-"+Guid.NewGuid().ToString().Replace("-", ""));
-			go.transform.parent = PlayerIO_Webview_Connection.Get().transform;
+			go.transform.parent = __PlayerIO_UnityInterop.Get().transform;
 			animations = go.AddComponent<__PlayerIO_DialogBox_Animations>();
 			__PlayerIO_DialogBox_Animations.BarHeight = barHeight;
 			__PlayerIO_DialogBox_Animations.Margin = margin;
 			animations.WebView = webview;
-			webview.Callback = delegate(WebView.JSCallbackType type, string arguments2) {
+			webview.Callback = delegate(UWebView.Type type, string arguments2) {
 				switch(type) {
-				case WebView.JSCallbackType.MessageFromPage: {
-						var inner = PlayerEvriVex.JSHelper.DecodeStringDictionary(arguments2);
-						var parameters = PlayerEvriVex.JSHelper.DecodeStringDictionary(inner["arguments"]);
+				case UWebView.Type.MessageFromPage: {
+						var inner = PlayerEvriVex.Internal.EncodingUnity.DecodeStringDictionary(arguments2);
+						var parameters = PlayerEvriVex.Internal.EncodingUnity.DecodeStringDictionary(inner["arguments"]);
 						switch(inner["type"]) {
 						case "loading":
 							// While the page reports loading, the panel draws the loading
@@ -188,7 +188,7 @@ public class __PlayerIO_DialogBox_Animations : MonoBehaviour {
 	}
 	Texture2D topBar, bottomBar, content;
 	Rect lastDraw;
-	internal WebView WebView;
+	internal PlayerEvriVex.Internal.UWebView WebView;
 	internal bool WebViewLoaded = false;
 
 	/// <summary>
