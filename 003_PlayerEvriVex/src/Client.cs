@@ -7,17 +7,17 @@ namespace PlayerEvriVex
 	/// </summary>
 	public class Client
 	{
-		readonly identifier114 channel;
-
 		public string ConnectUserId { get; private set; }
 
 		public Multiplayer Multiplayer { get; private set; }
 
+		public BigDB BigDB { get; private set; }
+
 		internal Client(identifier114 channel, string connectUserId)
 		{
-			this.channel = channel;
 			ConnectUserId = connectUserId;
 			Multiplayer = new ServerMultiplayer(channel);
+			BigDB = new Internal.BigDB(channel);
 		}
 	}
 }

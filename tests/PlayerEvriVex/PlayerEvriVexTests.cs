@@ -110,5 +110,51 @@ namespace Tests.PlayerEvriVex
             Wait(() => reason);
             Assert.False(connection.Connected);
         }
+        static DatabaseObject Load(Client client, string table, string key)
+        {
+            DatabaseObject loaded = null;
+            bool done = false;
+            client.BigDB.Load(table, key, o => { loaded = o; done = true; }, e => Assert.Fail(e.Message));
+            Wait(() => done ? "done" : null);
+            return loaded;
+        }
+
+        [Fact]
+        public void ADatabaseObjectIsLoaded()
+        {
+            Client client = Connect("db-user-" + Guid.NewGuid().ToString("N"), "pw");
+            DatabaseObject created = null;
+            DatabaseObject properties = new DatabaseObject();
+            properties.Set("level", 5);
+            properties.Set("name", "robot");
+            client.BigDB.CreateObject("Stats", client.ConnectUserId, properties, o => created = o, e => Assert.Fail(e.Message));
+            Wait(() => created);
+            DatabaseObject loaded = Load(client, "Stats", client.ConnectUserId);
+            Assert.Equal(5, loaded.GetInt("level", 0));
+            Assert.Equal("robot", loaded.GetString("name"));
+            Assert.Null(Load(client, "Stats", "nobody"));
+        }
+
+        [Fact]
+        public void SavedChangesAreLoadedBack()
+        {
+            Client client = Connect("db-save-user-" + Guid.NewGuid().ToString("N"), "pw");
+            DatabaseObject created = null;
+            DatabaseObject properties = new DatabaseObject();
+            properties.Set("level", 5);
+            properties.Set("garage.slot", 2);
+            client.BigDB.CreateObject("Stats", client.ConnectUserId, properties, o => created = o, e => Assert.Fail(e.Message));
+            Wait(() => created);
+            created.Set("level", 6);
+            created.Set("garage.colour", "red");
+            created.Remove("garage.slot");
+            bool saved = false;
+            created.Save(() => saved = true, e => Assert.Fail(e.Message));
+            Wait(() => saved ? "saved" : null);
+            DatabaseObject loaded = Load(client, "Stats", client.ConnectUserId);
+            Assert.Equal(6, loaded.GetInt("level", 0));
+            Assert.Equal("red", loaded.GetString("garage.colour"));
+            Assert.False(loaded.Contains("garage.slot"));
+        }
     }
 }

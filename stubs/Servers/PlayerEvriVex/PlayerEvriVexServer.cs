@@ -1,6 +1,6 @@
 // Stand-in back-end of 003_PlayerEvriVex: its API on the shared HTTP listener (POST /api/<method id>, protobuf
 // bodies; the reply starts with the player token header and a status byte) and its room server. It keeps in
-// memory the users, sessions, rooms and error reports it is sent.
+// memory the users, sessions, rooms, database objects and error reports it is sent.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -69,11 +69,20 @@ public static class PlayerEvriVexServer
                     case 27: output = CreateJoinRoom(args, Session(userId)); break;
                     case 30: output = ListRooms(args, Session(userId)); break;
                     case 50: output = WriteError(args); break;
+                    case 82: Session(userId); output = BigDBStore.CreateObjects(args); break;
+                    case 85: Session(userId); output = BigDBStore.LoadObjects(args); break;
+                    case 88: Session(userId); output = BigDBStore.SaveObjectChanges(args); break;
+                    case 91: Session(userId); output = BigDBStore.DeleteObjects(args); break;
+                    case 103: output = BigDBStore.LoadMyPlayerObject(Session(userId)); break;
                     default: throw new ApiError("The back-end has no method " + method);
                 }
             }
         }
         catch (ApiError e)
+        {
+            error = e.Message;
+        }
+        catch (BigDBStore.DatabaseError e)
         {
             error = e.Message;
         }

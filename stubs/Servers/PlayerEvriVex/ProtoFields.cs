@@ -78,6 +78,11 @@ public class ProtoFields
         return value != null && (ulong)value != 0;
     }
 
+    public byte[] Bytes(int number)
+    {
+        return (byte[])Last(number);
+    }
+
     public List<string> Strings(int number)
     {
         return All(number).ConvertAll(v => Encoding.UTF8.GetString((byte[])v));
