@@ -3,6 +3,11 @@
 // "Queuing" (players queued for the mode, players a match needs), then "MatchFound" and the join reply
 // "GameModes" that sends the player to the battle server (STANDIN_BOLT_PORT); "DequeueForAllGames" takes the
 // player out of every queue and is answered with "DeregistrationCompleted".
+// Requests of the game's service layer are answered with a message of the same type. Redeeming a promotion code
+// ("RequestParts" for codes the client checks offline, "-700082021" for the others) hands out the code's amount
+// and currency once per user; codes come from the setting STANDIN_PROMO_CODES ("CODE=amount:currency,...").
+// A robot shop purchase ("-700082914": robot id, transaction type, build) is recorded for the buyer and answered
+// with the transaction type and the time the next purchase is allowed.
 using System;
 using System.Collections.Generic;
 
@@ -10,6 +15,21 @@ public static class Lobby
 {
     const int PlayersPerMatch = 1;
     static readonly Dictionary<uint, List<RoomPlayer>> queues = new Dictionary<uint, List<RoomPlayer>>();
+    static readonly HashSet<string> redeemed = new HashSet<string>();
+    static readonly Dictionary<string, List<long>> purchases = new Dictionary<string, List<long>>();
+
+    static Dictionary<string, KeyValuePair<float, string>> ReadPromoCodes()
+    {
+        Dictionary<string, KeyValuePair<float, string>> codes = new Dictionary<string, KeyValuePair<float, string>>(StringComparer.OrdinalIgnoreCase);
+        string setting = Environment.GetEnvironmentVariable("STANDIN_PROMO_CODES") ?? "";
+        foreach (string entry in setting.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+        {
+            string[] codeAndGrant = entry.Split('=');
+            string[] grant = codeAndGrant[1].Split(':');
+            codes[codeAndGrant[0].Trim()] = new KeyValuePair<float, string>(float.Parse(grant[0], System.Globalization.CultureInfo.InvariantCulture), grant.Length > 1 ? grant[1] : "");
+        }
+        return codes;
+    }
 
     public static void Handle(RoomPlayer player, RoomMessage message)
     {
@@ -17,6 +37,9 @@ public static class Lobby
         {
             case "QueueForGame": QueueForGame(player, message.GetUInt(0)); break;
             case "DequeueForAllGames": Dequeue(player); player.Send("DeregistrationCompleted"); break;
+            case "RequestParts": RedeemOffline(player, message); break;
+            case "-700082021": RedeemOnline(player, message); break;
+            case "-700082914": Purchase(player, message); break;
             default: Console.WriteLine("Lobby: no answer to " + message.Type); break;
         }
     }
@@ -57,5 +80,45 @@ public static class Lobby
             member.Send("MatchFound", match.Count, PlayersPerMatch, (int)gameMode);
             member.Send("GameModes", sessionKey, HttpServer.Host, battlePort, 0, false, gameMode, 0u, new byte[0], new byte[0], member.UserId, 0);
         }
+    }
+
+    /// <summary>
+    /// Takes the code for the user: its amount and currency, or null when the code is unknown or already used.
+    /// </summary>
+    static string Redeem(RoomPlayer player, string code, out KeyValuePair<float, string> grant)
+    {
+        lock (redeemed)
+        {
+            if (!ReadPromoCodes().TryGetValue(code ?? "", out grant)) return "Unknown code";
+            if (!redeemed.Add(player.UserId + "\n" + code.ToUpperInvariant())) return "The code was already redeemed";
+            return null;
+        }
+    }
+
+    static void RedeemOffline(RoomPlayer player, RoomMessage message)
+    {
+        KeyValuePair<float, string> grant;
+        if (Redeem(player, message.GetString(0), out grant) == null) player.Send(message.Type, grant.Key, grant.Value);
+        else player.Send(message.Type, 0f, "");
+    }
+
+    static void RedeemOnline(RoomPlayer player, RoomMessage message)
+    {
+        KeyValuePair<float, string> grant;
+        string refusal = Redeem(player, message.GetString(0), out grant);
+        player.Send(message.Type, refusal == null, refusal ?? grant.Value);
+    }
+
+    static void Purchase(RoomPlayer player, RoomMessage message)
+    {
+        long robotId = (long)message.Values[0];
+        int transactionType = message.GetInt(1);
+        lock (purchases)
+        {
+            List<long> bought;
+            if (!purchases.TryGetValue(player.UserId, out bought)) purchases[player.UserId] = bought = new List<long>();
+            bought.Add(robotId);
+        }
+        player.Send(message.Type, transactionType, DateTime.UtcNow.Ticks);
     }
 }
