@@ -128,7 +128,7 @@ internal sealed partial class CubeLoader : IDependencyAware, IWaitForFrameworkIn
 
         // Cubes are only collected here and removed in a second pass, so the cube list is not
         // changed while it is being indexed.
-        for (int i = machine.GetCubes().GetCount() - 1; i >= 0; i--)
+        for (int i = machine.GetCubes().GetCubeCount() - 1; i >= 0; i--)
         {
             OrientationCodec cubeData = machine.GetCubes()[i];
             cubeID = cubeData.SessionId;

@@ -743,7 +743,7 @@ sealed class GarageController : IWaitForFrameworkInitialization, IWaitForFramewo
                                                                // give an entry of 3.
                                                                GarageSlotDependency dependency = _garageDependencies[(int)snapshot.SlotId];
                                                                dependency.sunkCubes = new Dictionary<uint, uint>();
-                                                               foreach (OrientationCodec cube in snapshot.RobotData.GetCubeData().GetCubes())
+                                                               foreach (OrientationCodec cube in snapshot.RobotData.GetCubes().GetCubes())
                                                                {
                                                                   uint cubeTypeId = cube.SessionId;
                                                                   if (!dependency.sunkCubes.ContainsKey(cubeTypeId))

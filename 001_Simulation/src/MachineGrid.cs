@@ -142,7 +142,7 @@ internal sealed class MachineGrid : IWorldGrid {
 
     private void RemoveCell(Byte3 cell) {
         uint key = Byte3.GridKey(cell.x, cell.y, cell.z);
-        // Throws KeyNotFoundException if the cell is empty; ClearCell is the checked variant.
+        // Throws KeyNotFoundException if the cell is empty; UnloadChunk is the checked variant.
         PlacementInfo placement = cells[key];
         // Listeners hear only about active cells, matching onCellAdded, which is raised from
         // AttachToChunk.
@@ -153,7 +153,7 @@ internal sealed class MachineGrid : IWorldGrid {
         RemovePlacement(placement);
     }
 
-    public void ClearCell(Byte3 cell) {
+    public void UnloadChunk(Byte3 cell) {
         uint key = cell.GridKey();
         if (cells.ContainsKey(key)) {
             PlacementInfo placement = cells[key];
@@ -293,7 +293,7 @@ internal sealed class MachineGrid : IWorldGrid {
         }
     }
 
-    public HashSet<Cube> GetMarkedCubes() {
+    public HashSet<Cube> GetPendingEntities() {
         return markedCubes;
     }
 
@@ -301,7 +301,7 @@ internal sealed class MachineGrid : IWorldGrid {
         markedCubes.Add(cube);
     }
 
-    public void UnmarkDirty(Cube cube) {
+    public void RemoveCube(Cube cube) {
         markedCubes.Remove(cube);
     }
 
@@ -359,7 +359,7 @@ internal sealed class MachineGrid : IWorldGrid {
                 codec.Position = current.GetPosition();
                 codec.Kind = (byte)OrientationCodec.FindOrientationIndex(target.transform.rotation);
                 codec.Subkind = cube.epo;
-                machineModel.agau().aebf(codec);
+                machineModel.GetCubes().AddCube(codec);
             }
         }
 
@@ -416,7 +416,7 @@ internal sealed class MachineGrid : IWorldGrid {
     /// Coroutine: works on a copy of the cells so edits made between yields cannot break the
     /// enumeration, and yields after every 30 cells to spread the cost across frames.
     /// </summary>
-    public IEnumerator CalculateBounds(System.Action<Bounds> onComplete) {
+    public IEnumerator ComputeBounds(System.Action<Bounds> onComplete) {
         bool hasBounds = false;
         Bounds bounds = default(Bounds);
         int batchCount = 0;
@@ -480,7 +480,7 @@ internal sealed class MachineGrid : IWorldGrid {
     public UnityEngine.Vector3 GetWorldPosition(MachineModel model) {
         Byte3 min = new Byte3(255, 255, 255);
         Byte3 max = new Byte3(0, 0, 0);
-        foreach (OrientationCodec current in model.agau().aebd()) {
+        foreach (OrientationCodec current in model.GetCubes().GetCubes()) {
             if (current.Position.x < min.x) {
                 min.x = current.Position.x;
             }

@@ -116,7 +116,7 @@ internal sealed class PlayerMachineSpawner : IDependencyAware, IWaitForFramework
     context.modelSource = new MachineGrid();
     context.pendingEvents = new FasterList<Cube>();
     MachineWeaponSet weaponSet = machineBuilder.BuildMachine(
-      context.machineModel.GetBuildData(),
+      context.machineModel.GetCubes(),
       context.modelSource,
       context.machineInfo,
       context.pendingEvents,

@@ -51,7 +51,7 @@ internal sealed class RobotModelUploadTask : ServiceRequestBase2<IdTimestamp>, S
     {
         slotIndex = (int)CachedGameData.itemIds[0];
         string text = CachedGameData.garageSlots[(uint)slotIndex].uniqueId.ToString();
-        byte[] compresesdRobotData = saveArgs.vju.GetCompresesdRobotData();
+        byte[] compresesdRobotData = saveArgs.vju.GetCompressedRobotData();
         byte[] compressedRobotColorData = saveArgs.vju.GetCompressedRobotColorData();
         int[] item = saveArgs.vjv.Serialise();
 

@@ -29,7 +29,7 @@ sealed class RobotRatingCalculator
     {
         double rating = 0d;
 
-        foreach (OrientationCodec cell in model.GetCubeMap().GetCells())
+        foreach (OrientationCodec cell in model.GetCubes().GetCubes())
         {
             uint cubeId = cell.SessionId;
             CubeTypeData cubeTypeData = CubeCatalog.CubeTypeDataOf((CubeTypeID)cubeId);

@@ -275,7 +275,7 @@ internal sealed class SpawnMachineCommand : IInjectableCommand<object>, IInjecta
         // Records the primary child id as the player's stored id. DamageHandler uses this same
         // lookup when a player is removed.
         this.SlotRegistry.SetStored(TargetType.Player, slotIndex, num2);
-        int num3 = machineStats.machineModel.agau().aebc();
+        int num3 = machineStats.machineModel.GetCubes().GetCubeCount();
         AnalyticsTracker.TrackChoiceResult(num3, WorldSwitcher.IsPendingSwitch());
         AnalyticsTracker.TrackOptInChoice(WorldSwitcher.IsPendingSwitch());
         this.PlaceMachine(slotIndex, num, machineStats);

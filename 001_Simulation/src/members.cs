@@ -128,7 +128,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         // Player machines use the shared injected grid. Drones, bases and towers each get a fresh
         // MachineGrid instead.
         context.modelSource = PrefabPool;
-        weapons = builder.BuildMachine(context.machineModel.agau(), PrefabPool, context.machineInfo, context.pendingEvents, TargetType.Player);
+        weapons = builder.BuildMachine(context.machineModel.GetCubes(), PrefabPool, context.machineInfo, context.pendingEvents, TargetType.Player);
         int cubeCount = context.pendingEvents.Count;
         context.transforms = new FasterList<Transform>(cubeCount);
         FasterList<RobotShopEntryBinding> batched = new FasterList<RobotShopEntryBinding>(cubeCount);
@@ -158,7 +158,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         MachineBuilder builder = new MachineBuilder(CubeFactory, CubeCatalog, MaterialProvider, _cubePrefabs, MachineConfig);
         context.modelSource = new MachineGrid();
         context.pendingEvents = new FasterList<Cube>();
-        weapons = builder.BuildMachine(context.machineModel.agau(), context.modelSource, context.machineInfo, context.pendingEvents, TargetType.Player);
+        weapons = builder.BuildMachine(context.machineModel.GetCubes(), context.modelSource, context.machineInfo, context.pendingEvents, TargetType.Player);
         int cubeCount = context.pendingEvents.Count;
         context.transforms = new FasterList<Transform>(cubeCount);
         FasterList<RobotShopEntryBinding> batched = new FasterList<RobotShopEntryBinding>(cubeCount);
@@ -183,7 +183,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         MachineBuilder builder = new MachineBuilder(CubeFactory, CubeCatalog, MaterialProvider, _cubePrefabs, MachineConfig);
         context.modelSource = new MachineGrid();
         context.pendingEvents = new FasterList<Cube>();
-        weapons = builder.BuildMachine(context.machineModel.agau(), context.modelSource, context.machineInfo, context.pendingEvents, TargetType.TeamBase);
+        weapons = builder.BuildMachine(context.machineModel.GetCubes(), context.modelSource, context.machineInfo, context.pendingEvents, TargetType.TeamBase);
         int cubeCount = context.pendingEvents.Count;
         context.transforms = new FasterList<Transform>(cubeCount);
         FasterList<RobotShopEntryBinding> batched = new FasterList<RobotShopEntryBinding>(cubeCount);
@@ -207,7 +207,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         MachineBuilder builder = new MachineBuilder(CubeFactory, CubeCatalog, MaterialProvider, _cubePrefabs, MachineConfig);
         context.modelSource = new MachineGrid();
         context.pendingEvents = new FasterList<Cube>();
-        weapons = builder.BuildMachine(context.machineModel.agau(), context.modelSource, context.machineInfo, context.pendingEvents, TargetType.FusionTower);
+        weapons = builder.BuildMachine(context.machineModel.GetCubes(), context.modelSource, context.machineInfo, context.pendingEvents, TargetType.FusionTower);
         int cubeCount = context.pendingEvents.Count;
         context.transforms = new FasterList<Transform>(cubeCount);
         FasterList<RobotShopEntryBinding> batched = new FasterList<RobotShopEntryBinding>(cubeCount);

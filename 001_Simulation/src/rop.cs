@@ -331,7 +331,7 @@ internal sealed class RobotUploadPresenter : IDependencyAware
 				uint hardCost = 0u;
 				bool usesPremiumColor = false;
 				MachineModel machineModel = this.MachineModelProvider.GetMachineModel();
-				foreach (OrientationCodec current in machineModel.agau().aebd())
+				foreach (OrientationCodec current in machineModel.GetCubes().GetCubes())
 				{
 					PaletteColor paletteColor = this.m_colorPalette[current.Subkind];
 					usesPremiumColor |= paletteColor.isPremium;
