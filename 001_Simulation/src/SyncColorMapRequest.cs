@@ -21,12 +21,12 @@ sealed class SyncColorMapRequest : ServiceRequestBase, IAnswerOnComplete<Resourc
         return this;
     }
 
-    protected override byte OperationCode
+    protected override byte GetOperationCode()
     {
-        get { return 36; }
+        return 36;
     }
 
-    protected override void OnResponse(OperationResponse response)
+    protected override void HandleResponse(OperationResponse response)
     {
         var answer = serviceAnswer as IServiceAnswer<ResourceDictionaryHolder>;
         // Parameter 39 holds colour maps keyed by robot key; the request sends names under
@@ -50,7 +50,7 @@ sealed class SyncColorMapRequest : ServiceRequestBase, IAnswerOnComplete<Resourc
         answer.succeed(result);
     }
 
-    protected override OperationRequest CreateOperationRequest()
+    protected override OperationRequest BuildOperationRequest()
     {
         var request = new OperationRequest();
         request.OperationCode = OperationCode;
@@ -61,7 +61,7 @@ sealed class SyncColorMapRequest : ServiceRequestBase, IAnswerOnComplete<Resourc
         if (CachedGameData.garageSlots[CachedGameData.itemIds[0]].colorMap != null)
         {
             // When a local colour map is already cached, the player is left out of the request.
-            robotNames.Remove(ServiceLocator.GetInstance().GetPlayerName());
+            robotNames.Remove(ServiceLocator.GetInstance().GetUserName());
         }
 
         var parameters = new Dictionary<byte, object>();
@@ -80,6 +80,6 @@ sealed class SyncColorMapRequest : ServiceRequestBase, IAnswerOnComplete<Resourc
         }
         // The local robot is looked up by the upper-cased player name, so RobotMap keys must be
         // upper case.
-        _localRobot = robotMap.Robots[ServiceLocator.GetInstance().GetPlayerName().ToUpper()];
+        _localRobot = robotMap.Robots[ServiceLocator.GetInstance().GetUserName().ToUpper()];
     }
 }
