@@ -75,7 +75,7 @@ internal sealed class BonusCubeTicker : global::IDependencyAware, Svelto.Ticker.
 		        this.cubeCounts.Add( id, map );
 		    }
 
-		    uint iD = cubeComponent.GetCubeInfo().cubeType.ID;
+		    uint iD = cubeComponent.GetPersistentCubeData().cubeType.ID;
 		    if (!map.ContainsKey( iD ))
 		    {
 		        map.Add( iD, 0 );
@@ -83,7 +83,7 @@ internal sealed class BonusCubeTicker : global::IDependencyAware, Svelto.Ticker.
 
 		    // Counts cannot realistically overflow here, since they are cleared on every flush.
 		    map[iD] = map[iD] + 1u;
-		    uint num2 = CubeTypeService.GetCubeBonus( cubeComponent.GetCubeInfo().cubeType );
+		    uint num2 = CubeTypeService.GetCubeBonus( cubeComponent.GetPersistentCubeData().cubeType );
 		    num += num2;
 		    this.pending = true;
 		}

@@ -23,7 +23,7 @@ internal sealed class BuildingNode
 	public void SetElement(Cube cube)
 	{
 		_cube = cube;
-		_connectionPoints = _cube.GetDefinition().connectionPoints;
+		_connectionPoints = _cube.GetPersistentCubeData().connectionPoints;
 	}
 
 	public BuildingNode GetParent()

@@ -138,7 +138,7 @@ internal sealed partial class CargoWeightTracker : ICubeStatsTracker, IWaitForFr
 
 	void AddCubeStats(Cube weaponCube)
 	{
-		CubeTypeID cubeType = weaponCube.epu().cubeType;
+		CubeTypeID cubeType = weaponCube.GetPersistentCubeData().cubeType;
 		float powerDraw = WeightTable.acli(cubeType);
 		uint powerCellCount = WeightTable.aclj(cubeType);
 		totalWeight += powerDraw;
@@ -150,7 +150,7 @@ internal sealed partial class CargoWeightTracker : ICubeStatsTracker, IWaitForFr
 
 	void OnCubeRemoved(Cube weaponCube)
 	{
-		CubeTypeID cubeType = weaponCube.epu().cubeType;
+		CubeTypeID cubeType = weaponCube.GetPersistentCubeData().cubeType;
 		float powerDraw = WeightTable.acli(cubeType);
 		uint powerCellCount = WeightTable.aclj(cubeType);
 		totalWeight -= powerDraw;

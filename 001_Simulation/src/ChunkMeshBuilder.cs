@@ -197,7 +197,7 @@ internal sealed class ChunkMeshBuilder
                     var face = (int)BoundsCalculator.GetCubeFace(direction);
 
                     var neighbourCube = neighbour.GetElement();
-                    if (CubeFaceExtensions.IsOccludedAlongDirection(neighbourCube.GetPersistentData(),
+                    if (CubeFaceExtensions.IsOccludedAlongDirection(neighbourCube.GetPersistentCubeData(),
                             OrientationCodec.GetOrientation(neighbourCube.rotationIndex),
                             ((Int3)cube.gridPosition - (Int3)neighbourCube.gridPosition).ToVector3()))
                     {

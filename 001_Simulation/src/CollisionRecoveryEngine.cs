@@ -169,7 +169,7 @@ internal sealed class CollisionRecoveryEngine : IDependencyAware, IPhysicallyTic
 				HashSet<Cube> dirtyEntities = this.ObjectRegistry.GetDirtyEntities();
 				foreach (Cube cube in dirtyEntities)
 				{
-					GameObject constructGameObject = ObjectRegistry.GetChunkObject(cube.epd);
+					GameObject constructGameObject = ObjectRegistry.GetChunkObject(cube.gridPosition);
 					if (constructGameObject == this._currentCheckPlayer)
 					{
 						this.CubeRemover.__nffea06e2833b0573afdd222b(cube);

@@ -16,7 +16,7 @@ internal sealed class CubeBoundsCache
 
 	public GridBounds GetCubeBounds(Cube cube)
 	{
-		CubeTypeID cubeType = cube.GetCubeInfo().cubeType;
+		CubeTypeID cubeType = cube.GetPersistentCubeData().cubeType;
 		if (!_boundsByType.ContainsKey(cubeType))
 		{
 			CacheCubeBounds(cubeType, cube);

@@ -135,7 +135,7 @@ sealed class CubeCullingController : IDependencyAware
     {
       Cube currentCube = queue.Dequeue();
 
-      CubeTypeID cubeTypeID = currentCube.GetCubeInfo().cubeType;
+      CubeTypeID cubeTypeID = currentCube.GetPersistentCubeData().cubeType;
 
       uint cubeClockCycleCost = CostTable.GetClockCyclesCost(cubeTypeID);
 
@@ -167,7 +167,7 @@ sealed class CubeCullingController : IDependencyAware
     // again.
     foreach (Cube cube in cubesToCheck)
     {
-      GameObject tempGameObject = CubeViews.GetChunkObject(cube.GridPosition);
+      GameObject tempGameObject = CubeViews.GetChunkObject(cube.gridPosition);
 
       if (tempGameObject != null)
       {
@@ -196,7 +196,7 @@ sealed class CubeCullingController : IDependencyAware
     // Cubes whose chunk object is gone are skipped but still cleared from the set.
     foreach (Cube cube in purgedCubes)
     {
-      GameObject tempGameObject = CubeViews.GetChunkObject(cube.GridPosition);
+      GameObject tempGameObject = CubeViews.GetChunkObject(cube.gridPosition);
       if (tempGameObject != null)
       {
         Visibility.SetVisible(tempGameObject, true);

@@ -386,7 +386,7 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
     {
         for (int index = 0; index < destroyedCubes.Count; index++)
         {
-            var block = registry.GetChunkData(destroyedCubes[index].localPosition);
+            var block = registry.GetChunkData(destroyedCubes[index].gridPosition);
             block.GetOwner().health = 0;
             block.GetOwner().lastHeatupTime = 0f;
             // The grid holds its own entry per position, so the cube is fetched by localPosition
@@ -535,7 +535,7 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
 
         Transform effectTransform = effect.transform;
 
-        effectTransform.position = VoxelMath.GetWorldPosition(weaponOwnerLoadout.transform, cube.localPosition, targetType);
+        effectTransform.position = VoxelMath.GetWorldPosition(weaponOwnerLoadout.transform, cube.gridPosition, targetType);
 
         foreach (Transform child in effectTransform)
         {
@@ -560,7 +560,7 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
         debris.SetActive(true);
 
         Transform debrisTransform = debris.transform;
-        debrisTransform.position = targetTransform.position + targetTransform.rotation * VoxelMath.ToWorldPosition(cube.localPosition, targetType);
+        debrisTransform.position = targetTransform.position + targetTransform.rotation * VoxelMath.ToWorldPosition(cube.gridPosition, targetType);
     }
 
     void spawnSingleProtonumParticle(Cube cube, Rigidbody weaponOwnerLoadout, TargetType targetType, int myTeam, int otherTeam)
@@ -571,7 +571,7 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
         effect.SetActive(true);
 
         Transform effectTransform = effect.transform;
-        effectTransform.position = VoxelMath.GetWorldPosition(targetTransform, cube.localPosition, targetType);
+        effectTransform.position = VoxelMath.GetWorldPosition(targetTransform, cube.gridPosition, targetType);
 
         ParticleSystem particles = effect.GetComponent<ParticleSystem>(); 
         particles.Play();

@@ -29,7 +29,7 @@ internal sealed partial class CubeLoader
             {
                 BuildingNode node = new BuildingNode();
                 Cube cube = new Cube(node, cubeTypeData.cubeData, cubeData.Position, cubeData.Kind);
-                cube.epo = cubeData.Subkind;
+                cube.PaletteIndex = cubeData.Subkind;
                 node.SetElement(cube);
 
                 GameObject cubeObject = CubeFactory.BuildCube(cubeType, VoxelMath.ToWorldPosition(cubeData.Position, TargetType.Player),

@@ -144,7 +144,7 @@ internal sealed class CubePlacementController : ICubeWorldInteractions
         Byte3 location = new Byte3((byte)cell.x, (byte)cell.y, (byte)cell.z);
         BuildingNode node = new BuildingNode();
         cube = new Cube(node, CubeCatalog.CubeTypeDataOf(cubeType).cubeData, location, OrientationCodec.FindOrientationIndex(rotation));
-        cube.epo = paletteIndex;
+        cube.PaletteIndex = paletteIndex;
         node.SetElement(cube);
 
         GameObject cubeObject = CubeFactory.BuildCube(cubeType, VoxelMath.ToWorldPosition(location, TargetType.Player), rotation, TargetType.Player);
@@ -155,8 +155,8 @@ internal sealed class CubePlacementController : ICubeWorldInteractions
 
     void Destroy(Cube cube)
     {
-        GameObject cubeObject = Grid.GetChunkObject(cube.GridLocation);
-        Grid.AttachToChunk(cube.GridLocation, null, null);
+        GameObject cubeObject = Grid.GetChunkObject(cube.gridPosition);
+        Grid.AttachToChunk(cube.gridPosition, null, null);
         Grid.RemoveCube(cube);
         if (cubeObject != null)
             UnityEngine.Object.Destroy(cubeObject);

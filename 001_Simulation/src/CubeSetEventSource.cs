@@ -583,7 +583,7 @@ internal sealed class CubeSetEventSource : IDependencyAware
                 Cube owner = placement.GetOwner();
                 // The neighbour must have a matching point facing the opposite way, or the two
                 // cubes count as not joined.
-                if (CubeFaceExtensions.HasConnectionPoint(owner.GetPersistentData(), OrientationCodec.GetOrientation(owner.rotationIndex), -direction, localPoint, out neighbourPoint))
+                if (CubeFaceExtensions.HasConnectionPoint(owner.GetPersistentCubeData(), OrientationCodec.GetOrientation(owner.rotationIndex), -direction, localPoint, out neighbourPoint))
                 {
                     return owner;
                 }
@@ -608,7 +608,7 @@ internal sealed class CubeSetEventSource : IDependencyAware
         {
             if (cubes.Add(cube))
             {
-                weight += _weightProvider.GetCubeWeight((CubeTypeID)cube.GetPersistentData().cubeType.ID);
+                weight += _weightProvider.GetCubeWeight((CubeTypeID)cube.GetPersistentCubeData().cubeType.ID);
             }
         }
 
@@ -616,7 +616,7 @@ internal sealed class CubeSetEventSource : IDependencyAware
         {
             if (cubes.Remove(cube))
             {
-                weight -= _weightProvider.GetCubeWeight((CubeTypeID)cube.GetPersistentData().cubeType.ID);
+                weight -= _weightProvider.GetCubeWeight((CubeTypeID)cube.GetPersistentCubeData().cubeType.ID);
             }
         }
 

@@ -53,11 +53,11 @@ internal sealed class CubeVisibilityService : IDependencyAware
         for (int i = 0; i < cubes.Count; i++)
         {
             Cube cube = cubes[i];
-            GameObject target = Grid.GetChunkObject(cube.GridLocation);
+            GameObject target = Grid.GetChunkObject(cube.gridPosition);
             if (target == null)
                 continue;
 
-            Color colour = _palette[cube.epo].diffuse;
+            Color colour = _palette[cube.PaletteIndex].diffuse;
             Renderer[] renderers = target.GetComponentsInChildren<Renderer>(true);
             for (int j = 0; j < renderers.Length; j++)
                 renderers[j].material.color = colour;

@@ -50,7 +50,7 @@ sealed class CubeWeightReporter : IDependencyAware, Svelto.Context.IWaitForFrame
         for (int i = 0; i < cubes.Count; i++)
         {
             Cube cube = cubes[i];
-            total += CubeWeights.GetWeight(cube.GetInfo().cubeType);
+            total += CubeWeights.GetWeight(cube.GetPersistentCubeData().cubeType);
         }
 
         // Rounded up, so a total weight of 2.1 is reported as 3. The cast to int in the caller

@@ -38,9 +38,9 @@ public sealed class DebugTestConnectionPoints : MonoBehaviour
 
             var machine = machineMap.GetChunkData(coord);
 
-            var rot = OrientationCodec.GetOrientation(machine.GetOwner().orientationIndex);
+            var rot = OrientationCodec.GetOrientation(machine.GetOwner().rotationIndex);
 
-            var connections = machine.GetOwner().GetBuildingNode().GetChildren();
+            var connections = machine.GetOwner().GetNode().GetChildren();
 
             for (int i = 0; i < connections.Count; i++)
             {
@@ -55,7 +55,7 @@ public sealed class DebugTestConnectionPoints : MonoBehaviour
                 Debug.DrawLine(start, endPt, Color.magenta, 0f, false);
             }
 
-            var connectionPointses = machine.GetOwner().GetBuildingNode().GetConnectionList();
+            var connectionPointses = machine.GetOwner().GetNode().GetConnectionList();
 
             for (int i = 0; i < connectionPointses.Count; i++)
             {

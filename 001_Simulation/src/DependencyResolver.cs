@@ -84,7 +84,7 @@ internal sealed class DependencyResolver
                     // the same cube twice.
                     floodNodes[i].isSelected = true;
 
-                    totalCost += this.cubeCatalog.aclj(cube.epu().cubeType);
+                    totalCost += this.cubeCatalog.aclj(cube.GetPersistentCubeData().cubeType);
 
                     // Locks only guard the current flood, so they are cleared before the next
                     // group starts.
@@ -147,7 +147,7 @@ internal sealed class DependencyResolver
     public Svelto.DataStructures.FasterList<Cube> Resolve(Cube cube, Svelto.DataStructures.FasterList<uint> removedCubesData)
     {
         removedCubes.Clear();
-        var node = cube.epw();
+        var node = cube.GetNode();
         node.isSelected = true;
         ResolveChildren(node, removedCubesData);
         return removedCubes;
@@ -194,7 +194,7 @@ internal sealed class DependencyResolver
                     cube.epk = false;
                     removedCubes.Add(cube);
                     floodNodes[i].isSelected = true;
-                    totalCost += this.cubeCatalog.aclj(cube.epu().cubeType);
+                    totalCost += this.cubeCatalog.aclj(cube.GetPersistentCubeData().cubeType);
                 }
 
                 floodNodes[i].isLocked = false;
@@ -340,7 +340,7 @@ internal sealed class DependencyResolver
         resolvedNodes.Clear();
         for (int i = toRemove.Count - 1; i >= 0; i--)
         {
-            var node = toRemove[i].epw();
+            var node = toRemove[i].GetNode();
 
             // A node with no parent means the removal touched an exit node, which switches Resolve
             // to flooding.

@@ -24,7 +24,7 @@ internal sealed class HealCubesBonusTracker : IDependencyAware, ITickable
                 _bonusCubesDictionaryPerEnemyPlayer.Add(enemyBotMachineId, hitsOnBotsDictionary);
             }
 
-            var cubeTypeId = cube.GetCubeInfo().cubeType.ID;
+            var cubeTypeId = cube.GetPersistentCubeData().cubeType.ID;
 
             if (!hitsOnBotsDictionary.ContainsKey(cubeTypeId))
             {

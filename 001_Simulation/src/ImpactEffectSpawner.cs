@@ -114,7 +114,7 @@ internal sealed class ImpactEffectSpawner : IDependencyAware, Svelto.Context.IWa
             GameObject spark = EffectPool.Use(_sparkPrefab.name, () => { return EffectPool.AddRecycleOnDisableForParticles(_sparkPrefab, true, true); });
             spark.SetActive(true);
 
-            Vector3 position = VoxelMath.GetWorldPosition(body.transform, cubes[i].epd, targetType);
+            Vector3 position = VoxelMath.GetWorldPosition(body.transform, cubes[i].gridPosition, targetType);
             spark.transform.position = position;
 
             // Turning the spark to face the camera keeps the effect visible from the viewer's
@@ -132,7 +132,7 @@ internal sealed class ImpactEffectSpawner : IDependencyAware, Svelto.Context.IWa
     private void PlaySoundAt(int index, Cube cube, string sound, TargetType targetType)
     {
         Rigidbody body = Bodies.Get(targetType, index);
-        Vector3 position = VoxelMath.GetWorldPosition(body.transform, cube.epd, targetType);
+        Vector3 position = VoxelMath.GetWorldPosition(body.transform, cube.gridPosition, targetType);
 
         // Objects are drawn from the pool by key 1, the same key preallocated in
         // OnDependenciesInjected.

@@ -87,7 +87,7 @@ internal sealed class InertiaAligner
 
 	private Vector3 CalculateWheelMassPosition(Cube cube)
 	{
-		return VoxelMath.ToWorldPosition(cube.epd, TargetType.Player) + VoxelMath.ToWorldScale(OrientationCodec.GetOrientation(cube.eph) * cube.epf, TargetType.Player);
+		return VoxelMath.ToWorldPosition(cube.gridPosition, TargetType.Player) + VoxelMath.ToWorldScale(OrientationCodec.GetOrientation(cube.rotationIndex) * cube.epf, TargetType.Player);
 	}
 
 	/// <summary>

@@ -47,7 +47,7 @@ internal sealed partial class LeagueBadgeTracker : IWaitForFrameworkInitializati
 
 	private void OnCubeAdded(Cube cube)
 	{
-		if (cube.GetPersistentData().isALeagueBadge)
+		if (cube.GetPersistentCubeData().isALeagueBadge)
 		{
 			this.badgeCount += 1u;
 		}
@@ -55,7 +55,7 @@ internal sealed partial class LeagueBadgeTracker : IWaitForFrameworkInitializati
 
 	private void OnCubeRemoved(Byte3 location, PlacementInfo placement)
 	{
-		if (placement.GetOwner().GetPersistentData().isALeagueBadge)
+		if (placement.GetOwner().GetPersistentCubeData().isALeagueBadge)
 		{
 			this.badgeCount -= 1u;
 		}

@@ -440,7 +440,7 @@ internal sealed class LockOnEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>, IDe
     private UnityEngine.Vector3 GetLockedCubeWorldPosition() {
         // The cube's grid offset is rotated by the body and added to its position, so the point
         // follows the moving target.
-        UnityEngine.Vector3 position = targetRigidbody.position + targetRigidbody.rotation * VoxelMath.ToWorldPosition(lockedCube.gridLocation, TargetType.Player);
+        UnityEngine.Vector3 position = targetRigidbody.position + targetRigidbody.rotation * VoxelMath.ToWorldPosition(lockedCube.gridPosition, TargetType.Player);
         return position;
     }
     private struct ConeCandidate {

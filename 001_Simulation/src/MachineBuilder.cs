@@ -41,14 +41,14 @@ internal sealed class MachineBuilder
 		foreach (KeyValuePair<int, Cube> keyValuePair in this.cubeDictionary)
 		{
 			Cube cube = keyValuePair.Value;
-			PlacementInfo placement = worldGrid.GetChunkData(cube.GridLocation);
+			PlacementInfo placement = worldGrid.GetChunkData(cube.gridPosition);
 			if (!cube.isConnected)
 			{
-				if (!cube.GetPersistentData().isGoReused)
+				if (!cube.GetPersistentCubeData().isGoReused)
 				{
 					UnityEngine.Object.DestroyImmediate(placement.GetTarget());
 				}
-				worldGrid.AttachToChunk(cube.GridLocation, null, null);
+				worldGrid.AttachToChunk(cube.gridPosition, null, null);
 				worldGrid.RemoveCube(cube);
 			}
 			else
@@ -97,10 +97,10 @@ internal sealed class MachineBuilder
 				Cube cube = new Cube(node, this.mCubeCatalog.CubeTypeDataOf((CubeTypeID)iD).cubeData, blueprintCube.Position, (int)blueprintCube.Kind);
 				cube.baseValue = this.cubeCatalogData.GetCubeValue((CubeTypeID)iD);
 				cube.currentValue = this.cubeCatalogData.GetCubeValue((CubeTypeID)iD);
-				cube.subkind = blueprintCube.Subkind;
+				cube.PaletteIndex = blueprintCube.Subkind;
 				node.SetElement(cube);
 				node.isSelected = blueprintCube.IsActive;
-				int hashCode = cube.GridLocation.GetHashCode();
+				int hashCode = cube.gridPosition.GetHashCode();
 				this.cubeDictionary.Add(hashCode, cube);
 				List<ConnectionPoint> connectionPoints = node.GetConnectionList();
 				for (int j = 0; j < connectionPoints.Count; j++)
@@ -156,13 +156,13 @@ internal sealed class MachineBuilder
 				}
 				cube.SetCubeInstance(visualGameObject.GetComponent<CubeInstance>());
 				this.Setup(cube, visualGameObject, pivotType);
-				if (!isGoReused && cube.GetPersistentData().category != CubeCategory.Chassis)
+				if (!isGoReused && cube.GetPersistentCubeData().category != CubeCategory.Chassis)
 				{
 					this.AddWeaponMonoBehaviour(visualGameObject, cube);
 				}
 				worldGrid.AttachToChunk(blueprintCube.Position, cube, visualGameObject);
 				worldGrid.MarkDirty(cube);
-				float sqrMagnitude = (cube.GridLocation.ToVector3() - this.gridBoundsCenter).sqrMagnitude;
+				float sqrMagnitude = (cube.gridPosition.ToVector3() - this.gridBoundsCenter).sqrMagnitude;
 				if (sqrMagnitude < num)
 				{
 					this.rootCube = cube;
@@ -174,7 +174,7 @@ internal sealed class MachineBuilder
 
 	private void AddWeaponMonoBehaviour(GameObject go, Cube cube)
 	{
-		PersistentCubeData cubeData = cube.GetPersistentData();
+		PersistentCubeData cubeData = cube.GetPersistentCubeData();
 		WeaponSubCategory weaponSubCategory = cubeData.weaponSubCategory;
 		if (weaponSubCategory.weaponCategory != WeaponCategory.None)
 		{
@@ -195,11 +195,11 @@ internal sealed class MachineBuilder
 	{
 		Collider[] componentsInChildren = cubeObject.GetComponentsInChildren<Collider>(true);
 		component.colliderInfos = new ModelBoundsInfo[componentsInChildren.Length];
-		bool isGoReused = component.GetPersistentData().isGoReused;
+		bool isGoReused = component.GetPersistentCubeData().isGoReused;
 		if (isGoReused)
 		{
-			cubeObject.transform.position = VoxelMath.ToWorldPosition(component.GridLocation, pivotType);
-			cubeObject.transform.localRotation = OrientationCodec.GetOrientation(component.eulerRotation);
+			cubeObject.transform.position = VoxelMath.ToWorldPosition(component.gridPosition, pivotType);
+			cubeObject.transform.localRotation = OrientationCodec.GetOrientation(component.rotationIndex);
 		}
 		Vector3 b = Vector3.zero;
 		for (int i = 0; i < componentsInChildren.Length; i++)
@@ -250,7 +250,7 @@ internal sealed class MachineBuilder
 	private void AddComponent(Cube cube, GameObject go)
 	{
 		CubeGridLocation cubeGridLocation = go.AddComponent<CubeGridLocation>();
-		cubeGridLocation.gridLocation = cube.GridLocation;
+		cubeGridLocation.gridLocation = cube.gridPosition;
 	}
 
 	private MachineWeaponSet BuildModuleGraph(IWorldGrid worldGrid, FasterList<Cube> connectedCubes)
@@ -260,9 +260,9 @@ internal sealed class MachineBuilder
 		this.mapSearchQueue.Clear();
 		MachineWeaponSet machineLayout = new MachineWeaponSet();
 		int num = 0;
-		int key = this.rootCube.GridLocation.GetHashCode();
+		int key = this.rootCube.gridPosition.GetHashCode();
 		this.rootCube.isConnected = true;
-		this.rootCube.health = (this.rootCube.maxHealth = this.cubeCatalogData.GetHealth((CubeTypeID)this.rootCube.GetPersistentData().cubeType.ID));
+		this.rootCube.health = (this.rootCube.maxHealth = this.cubeCatalogData.GetHealth((CubeTypeID)this.rootCube.GetPersistentCubeData().cubeType.ID));
 		machineLayout.rootNode = this.GetNode(key);
 		this.mapCubes.Add(key, machineLayout.rootNode);
 		this.mapSearchQueue.Enqueue(machineLayout.rootNode);
@@ -274,7 +274,7 @@ internal sealed class MachineBuilder
 			{
 				RemoteLogger.LogErrorWithDefaults(ResourceStrings.Lookup(-700159086), string.Empty, string.Empty, null);
 			}
-			int hashCode = node.GetElement().GridLocation.GetHashCode();
+			int hashCode = node.GetElement().gridPosition.GetHashCode();
 			List<ConnectionPoint> connectionPoints = node.GetConnectionList();
 			for (int i = 0; i < connectionPoints.Count; i++)
 			{
@@ -338,7 +338,7 @@ internal sealed class MachineBuilder
 					for (int k = min.z; k <= max.z; k++)
 					{
 						Byte3 location = new Byte3((byte)i, (byte)j, (byte)k);
-						if (worldGrid.HasChunk(new Int3(i, j, k)) && location != placement.GetOwner().GridLocation)
+						if (worldGrid.HasChunk(new Int3(i, j, k)) && location != placement.GetOwner().gridPosition)
 						{
 							PlacementInfo existing = worldGrid.GetChunkData(location);
 							if (existing == null)
@@ -362,14 +362,14 @@ internal sealed class MachineBuilder
 	{
 		blueprintCube = null;
 		Cube cube = node.GetElement();
-		if (cube.HasConnection(Quaternion.identity, point.direction, point.offset))
+		if (cube.HasConnectionPoint(Quaternion.identity, point.direction, point.offset))
 		{
 			OrientationCodec found;
-			Quaternion q = OrientationCodec.GetOrientation(cube.eulerRotation);
+			Quaternion q = OrientationCodec.GetOrientation(cube.rotationIndex);
 			Vector3 vector = point.direction;
 			Vector3 p = q * vector;
 			Vector3 p2 = q * point.offset;
-			Vector3 vector3 = cube.GridLocation.ToVector3() + p + p2;
+			Vector3 vector3 = cube.gridPosition.ToVector3() + p + p2;
 			Byte3 key = new Byte3(vector3);
 			if (this.occupiedPositions.TryGetValue(key, out found))
 			{

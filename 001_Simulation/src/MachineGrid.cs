@@ -97,17 +97,17 @@ internal sealed class MachineGrid : IWorldGrid {
     /// </summary>
     private PlacementInfo CreatePlacement(ref Byte3 cell, Cube cube, GameObject target) {
         PlacementInfo placement = new PlacementInfo(target, cube, cell, true);
-        List<ConnectionPoint> points = cube.epw().vtg();
+        List<ConnectionPoint> points = cube.GetNode().GetConnectionList();
         for (int i = 0; i < points.Count; i++) {
             ConnectionPoint point = points[i];
             // Points with near-zero offset sit on the cube's own cell and are left to the active
             // placement, so no inactive entry overwrites it.
             if (point.offset.sqrMagnitude > 0.1f) {
-                Byte3 connected = cell + new Byte3(OrientationCodec.GetOrientation(cube.eph) * point.offset);
+                Byte3 connected = cell + new Byte3(OrientationCodec.GetOrientation(cube.rotationIndex) * point.offset);
                 // The inactive entry keeps the original cell as its position, so lookups on a
                 // connected cell resolve to the cube's own cell.
                 StoreCell(connected, new PlacementInfo(target, cube, cell, false));
-                placement.GetOwner().epg.Add(connected);
+                placement.GetOwner().occupiedPositions.Add(connected);
             }
         }
 
@@ -163,9 +163,9 @@ internal sealed class MachineGrid : IWorldGrid {
 
     private void RemovePlacement(PlacementInfo placement) {
         placedCubes.Remove(placement.GetOwner());
-        for (int i = 0; i < placement.GetOwner().epg.Count; i++) {
+        for (int i = 0; i < placement.GetOwner().occupiedPositions.Count; i++) {
             PlacementInfo linked;
-            uint key = placement.GetOwner().epg[i].GridKey();
+            uint key = placement.GetOwner().occupiedPositions[i].GridKey();
             // Only linked cells whose entry has no active target are dropped, so a connected cell
             // now held by another cube's active placement stays.
             if (cells.TryGetValue(key, out linked) && !linked.HasActiveTarget()) {
@@ -173,9 +173,9 @@ internal sealed class MachineGrid : IWorldGrid {
             }
         }
 
-        placement.GetOwner().epg.Clear();
+        placement.GetOwner().occupiedPositions.Clear();
         // Removes the cube's own cell last, after its connection cells are gone.
-        cells.Remove(placement.GetOwner().epd.GridKey());
+        cells.Remove(placement.GetOwner().gridPosition.GridKey());
     }
 
     public PlacementInfo GetChunkData(Byte3 cell) {
@@ -355,10 +355,10 @@ internal sealed class MachineGrid : IWorldGrid {
                 Cube cube = current.GetOwner();
                 GameObject target = current.GetTarget();
                 OrientationCodec codec = new OrientationCodec();
-                codec.SessionId = (uint)cube.epu().cubeType;
+                codec.SessionId = (uint)cube.GetPersistentCubeData().cubeType;
                 codec.Position = current.GetPosition();
                 codec.Kind = (byte)OrientationCodec.FindOrientationIndex(target.transform.rotation);
-                codec.Subkind = cube.epo;
+                codec.Subkind = cube.PaletteIndex;
                 machineModel.GetCubes().AddCube(codec);
             }
         }

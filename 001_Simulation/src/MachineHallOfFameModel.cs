@@ -411,7 +411,7 @@ internal sealed class NodeShiftController : IDependencyAware
 		List<Cube> list = new List<Cube>();
 		foreach (Cube item in nodes)
 		{
-			Int3 n = (Int3)item.epd + offset;
+			Int3 n = (Int3)item.gridPosition + offset;
 			if (!Walkability.HasChunk(n))
 			{
 				list.Add(item);
@@ -450,8 +450,8 @@ internal sealed class NodeShiftController : IDependencyAware
 		for (i = 0; i < nodesToMove.Count; i++)
 		{
 			Cube node = nodesToMove[i];
-			GameObject gameObject = Walkability.GetChunkObject(node.epd);
-			Walkability.__n2f5e292ca44c0ebea86e3ca0(node.epd);
+			GameObject gameObject = Walkability.GetChunkObject(node.gridPosition);
+			Walkability.__n2f5e292ca44c0ebea86e3ca0(node.gridPosition);
 			movedObjects.Add(gameObject);
 		}
 		// The grid offset is converted to world units once, and every moved object is translated
@@ -463,9 +463,9 @@ internal sealed class NodeShiftController : IDependencyAware
 			GameObject gameObject2 = movedObjects[i];
 			// The cube's grid position and its GameObject's world position are both advanced here,
 			// so the grid and the scene stay in step.
-			node2.epd = node2.epd + offset;
+			node2.gridPosition = node2.gridPosition + offset;
 			gameObject2.transform.position += origin;
-			Walkability.ReplaceOnChunk(node2.epd, node2, gameObject2);
+			Walkability.ReplaceOnChunk(node2.gridPosition, node2, gameObject2);
 		}
 		// Listeners are told of the shift only after every node has been re-placed.
 		onNodesShifted(offset);
@@ -483,7 +483,7 @@ internal sealed class NodeShiftController : IDependencyAware
 		}
 		foreach (Cube item in nodes)
 		{
-			Int3 position = (Int3)item.epd;
+			Int3 position = (Int3)item.gridPosition;
 			Int3 p = position + offset;
 			if (!Walkability.HasChunk(p))
 			{

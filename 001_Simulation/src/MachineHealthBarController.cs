@@ -114,9 +114,9 @@ internal sealed class MachineHealthBarController : IDependencyAware, Svelto.Cont
 		{
 			Cube cube = cubes[i];
 			// Batchable cubes are skipped, since they have no separate chunk object to recolour.
-			if (!cube.epu().isBatchable)
+			if (!cube.GetPersistentCubeData().isBatchable)
 			{
-				UnityEngine.GameObject cubeObject = grid.GetChunkObject(cube.epd);
+				UnityEngine.GameObject cubeObject = grid.GetChunkObject(cube.gridPosition);
 				// Health is a fraction of current over max, for example 30 over 100 gives 0.3.
 				float health = (float)cube.eou / (float)cube.eov;
 				if (health < 1f)

@@ -49,7 +49,7 @@ public class MachinePartDarkener : MonoBehaviour
 	{
 		_fadeColorDuration = fadeColorDuration;
 		// Clamped so even an undamaged part starts at most 0.8 and still visibly brightens.
-		_healthPercent = Math.Min((float)dataSource.chp / (float)dataSource.hpMax, 0.8f);
+		_healthPercent = Math.Min((float)dataSource.health / (float)dataSource.maxHealth, 0.8f);
 		_rootTransforms = new List<Transform>();
 		Renderer[] componentsInChildren = GetComponentsInChildren<Renderer>();
 		foreach (Renderer renderer in componentsInChildren)
@@ -86,7 +86,7 @@ public class MachinePartDarkener : MonoBehaviour
 	{
 		_fadeColorDuration = fadeColorDuration;
 		_cube = dataSource;
-		_initialHealth = _cube.chp;
+		_initialHealth = _cube.health;
 		_batcher = batchMachinePartRenderer;
 		_isChassis = true;
 		_task = TaskRunner.Instance.AllocateNewTask().SetEnumeratorProvider(UpdateRepairAnimationChassis);
@@ -115,7 +115,7 @@ public class MachinePartDarkener : MonoBehaviour
 		if (_isChassis)
 		{
 			// Chassis damage sets chp to hpMax, the same as a repair.
-			_cube.chp = _cube.hpMax;
+			_cube.health = _cube.maxHealth;
 			_batcher.QueuePaletteUpdate(_cube);
 			return;
 		}
@@ -129,7 +129,7 @@ public class MachinePartDarkener : MonoBehaviour
 	{
 		if (_isChassis)
 		{
-			_cube.chp = _cube.hpMax;
+			_cube.health = _cube.maxHealth;
 			_batcher.QueuePaletteUpdate(_cube);
 		}
 		else
@@ -166,11 +166,11 @@ public class MachinePartDarkener : MonoBehaviour
 				break;
 			}
 			// chp rises linearly from the recorded start health to hpMax over the fade duration.
-			_cube.chp = (int)Mathf.Lerp(_initialHealth, _cube.hpMax, _timeAlive / _fadeColorDuration);
+			_cube.health = (int)Mathf.Lerp(_initialHealth, _cube.maxHealth, _timeAlive / _fadeColorDuration);
 			_batcher.QueuePaletteUpdate(_cube);
 			yield return null;
 		}
-		_cube.chp = _cube.hpMax;
+		_cube.health = _cube.maxHealth;
 		_batcher.QueuePaletteUpdate(_cube);
 		UnityEngine.Object.Destroy(this);
 	}

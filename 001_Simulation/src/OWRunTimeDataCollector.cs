@@ -173,7 +173,7 @@ public class OWRunTimeDataCollector : IDependencyAware, IWaitForFrameworkDestruc
         uint repairCost = 0;
         for (int i = 0; i < cubes.Count; ++i)
         {
-            repairCost += CubeValues.GetCostForCubeType(cubes[i].GetCubeData().cubeType);
+            repairCost += CubeValues.GetCostForCubeType(cubes[i].GetPersistentCubeData().cubeType);
         }
 
         // The near-death mark is cleared only when health climbs above the threshold, so a later
@@ -429,7 +429,7 @@ public class OWRunTimeDataCollector : IDependencyAware, IWaitForFrameworkDestruc
         {
             // Cube costs are whole numbers, but they are summed into a float so they can share a
             // table layout with the health-based totals.
-            _cpuDamageDataDictionary[attId][playerId] += CubeValues.GetCostForCubeType(bolt.GetCubeData().cubeType);
+            _cpuDamageDataDictionary[attId][playerId] += CubeValues.GetCostForCubeType(bolt.GetPersistentCubeData().cubeType);
         }
     }
 
@@ -454,7 +454,7 @@ public class OWRunTimeDataCollector : IDependencyAware, IWaitForFrameworkDestruc
 
             foreach (var bolt in bolts)
             {
-                _cpuDamageDataDictionary[attId][defId] += CubeValues.GetCostForCubeType(bolt.GetCubeData().cubeType);
+                _cpuDamageDataDictionary[attId][defId] += CubeValues.GetCostForCubeType(bolt.GetPersistentCubeData().cubeType);
             }
         }
     }

@@ -135,12 +135,12 @@ internal sealed class PaintFillController
         currentFront.Clear();
         // The previous colour is saved in epp/epq before it is overwritten so undo can restore it.
         startCube.epp = startCube.epn;
-        startCube.epq = startCube.epo;
+        startCube.epq = startCube.PaletteIndex;
         startCube.epn = color;
-        startCube.epo = colorIndex;
+        startCube.PaletteIndex = colorIndex;
         currentFront.Add(startCube);
         ColorApplier.qkg(currentFront);
-        startCube.epw().vsk = true;
+        startCube.GetNode().vsk = true;
         visited.Add(startCube);
         // The whole fill takes about 1.5 s, e.g. 10 steps gives one step every 0.15 s.
         stepInterval = 1.5f / (float)steps;
@@ -180,7 +180,7 @@ internal sealed class PaintFillController
         {
             for (int cellIndex = 0; cellIndex < this.history[index].Count; cellIndex++)
             {
-                this.history[index][cellIndex].epo = this.history[index][cellIndex].epq;
+                this.history[index][cellIndex].PaletteIndex = this.history[index][cellIndex].epq;
                 this.history[index][cellIndex].epn = this.history[index][cellIndex].epp;
             }
             this.ColorApplier.qkg(this.history[index]);
@@ -190,7 +190,7 @@ internal sealed class PaintFillController
         HashSet<Cube>.Enumerator enumerator = this.visited.GetEnumerator();
         while (enumerator.MoveNext())
         {
-            enumerator.Current.epw().vsk = false;
+            enumerator.Current.GetNode().vsk = false;
         }
         this.history.Clear();
         this.progressView.ClearProgressBar();
@@ -213,7 +213,7 @@ internal sealed class PaintFillController
             HashSet<Cube>.Enumerator enumerator = this.visited.GetEnumerator();
             while (enumerator.MoveNext())
             {
-                enumerator.Current.epw().vsk = false;
+                enumerator.Current.GetNode().vsk = false;
             }
             this.visited.Clear();
             this.currentFront.Clear();
@@ -230,13 +230,13 @@ internal sealed class PaintFillController
         this.nextFront.Clear();
         for (int i = 0; i < front.Count; i++)
         {
-            this.CollectNeighbours(front[i].epd, this.nextFront);
+            this.CollectNeighbours(front[i].gridPosition, this.nextFront);
         }
         this.RecolorNextFront();
         this.ColorApplier.qkg(this.recoloredBatch);
         for (int j = 0; j < this.nextFront.Count; j++)
         {
-            this.nextFront[j].epw().vsk = true;
+            this.nextFront[j].GetNode().vsk = true;
             this.visited.Add(this.nextFront[j]);
         }
         // A copy is returned because nextFront is reused on the next expansion.
@@ -250,14 +250,14 @@ internal sealed class PaintFillController
         {
             // Only cubes whose colour actually changes are sent to the applier, but every cube
             // gets its colour saved and overwritten.
-            if (this.nextFront[i].epo != this.fillColorIndex)
+            if (this.nextFront[i].PaletteIndex != this.fillColorIndex)
             {
                 this.recoloredBatch.Add(this.nextFront[i]);
             }
             this.nextFront[i].epp = this.nextFront[i].epn;
-            this.nextFront[i].epq = this.nextFront[i].epo;
+            this.nextFront[i].epq = this.nextFront[i].PaletteIndex;
             this.nextFront[i].epn = this.fillColor;
-            this.nextFront[i].epo = this.fillColorIndex;
+            this.nextFront[i].PaletteIndex = this.fillColorIndex;
         }
     }
 
@@ -273,12 +273,12 @@ internal sealed class PaintFillController
             while (enumerator.MoveNext())
             {
                 Cube current = enumerator.Current;
-                current.epw().vsk = true;
+                current.GetNode().vsk = true;
                 this.remainingBatch.Add(current);
                 current.epp = current.epn;
-                current.epq = current.epo;
+                current.epq = current.PaletteIndex;
                 current.epn = this.fillColor;
-                current.epo = this.fillColorIndex;
+                current.PaletteIndex = this.fillColorIndex;
             }
             this.ColorApplier.qkg(this.remainingBatch);
             this.visited.UnionWith(this.targetCubes);
@@ -294,7 +294,7 @@ internal sealed class PaintFillController
             PlacementInfo placement = this.CellGrid.GetChunkData(neighbourPosition);
             // The marker flag prevents revisiting, and the Contains check removes duplicates
             // reached from two front cubes in the same layer.
-            if (placement != null && !result.Contains(placement.GetOwner()) && !placement.GetOwner().epw().vsk)
+            if (placement != null && !result.Contains(placement.GetOwner()) && !placement.GetOwner().GetNode().vsk)
             {
                 result.Add(placement.GetOwner());
             }
@@ -310,18 +310,18 @@ internal sealed class PaintFillController
         this.nextFront.Clear();
         this.currentFront.Clear();
         this.currentFront.Add(startCube);
-        startCube.epw().vsk = true;
+        startCube.GetNode().vsk = true;
         this.visited.Add(startCube);
         int steps = 1;
         while (this.visited.Count < this.targetCubes.Count)
         {
             for (int i = 0; i < this.currentFront.Count; i++)
             {
-                this.CollectNeighbours(this.currentFront[i].epd, this.nextFront);
+                this.CollectNeighbours(this.currentFront[i].gridPosition, this.nextFront);
             }
             for (int j = 0; j < this.nextFront.Count; j++)
             {
-                this.nextFront[j].epw().vsk = true;
+                this.nextFront[j].GetNode().vsk = true;
                 this.visited.Add(this.nextFront[j]);
             }
             this.currentFront.Clear();
@@ -337,7 +337,7 @@ internal sealed class PaintFillController
         HashSet<Cube>.Enumerator enumerator = this.visited.GetEnumerator();
         while (enumerator.MoveNext())
         {
-            enumerator.Current.epw().vsk = false;
+            enumerator.Current.GetNode().vsk = false;
         }
         this.visited.Clear();
         this.currentFront.Clear();

@@ -86,7 +86,7 @@ internal sealed class PlacementService : MouseInputListener, IInputComponent, IC
             return;
         }
 
-        Byte3 location = target.GridLocation;
+        Byte3 location = target.gridPosition;
         Int3 face = new Int3(Mathf.RoundToInt(hit.normal.x), Mathf.RoundToInt(hit.normal.y), Mathf.RoundToInt(hit.normal.z));
         Vector3 rotation = OrientationCodec.GetOrientation(CubeHolder.currentRotation).eulerAngles;
 
@@ -96,12 +96,12 @@ internal sealed class PlacementService : MouseInputListener, IInputComponent, IC
 
     void Remove(Cube target)
     {
-        Byte3 location = target.GridLocation;
+        Byte3 location = target.gridPosition;
         if (!CubeWorld.CanRemoveCube(new Int3(location.x, location.y, location.z), LockState))
             return;
 
         CubeWorld.RemoveCube(target);
-        Inventory.AddCubes(target.GetPersistentData().cubeType, 1);
+        Inventory.AddCubes(target.GetPersistentCubeData().cubeType, 1);
     }
 
     Action<CubeTypeID> _onPlaceAttemptFailed = delegate { };

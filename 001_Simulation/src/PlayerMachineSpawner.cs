@@ -131,9 +131,9 @@ internal sealed class PlayerMachineSpawner : IDependencyAware, IWaitForFramework
     // Batchable cubes are merged into one mesh later; the others keep their own renderers.
     foreach (Cube cube in context.pendingEvents)
     {
-      GameObject cubeObject = context.modelSource.GetChunkObject(cube.GridPosition);
+      GameObject cubeObject = context.modelSource.GetChunkObject(cube.gridPosition);
       Transform cubeTransform = cubeObject.transform;
-      if (cube.GetCubeInfo().isBatchable)
+      if (cube.GetPersistentCubeData().isBatchable)
       {
         batchedCubes.Add(new RobotShopEntryBinding(cubeTransform, cube));
       }
@@ -249,7 +249,7 @@ internal sealed class PlayerMachineSpawner : IDependencyAware, IWaitForFramework
 
   void ApplyCubeColor(GameObject cubeObject, Cube cube)
   {
-    if (cube.GetCubeInfo().isBatchable)
+    if (cube.GetPersistentCubeData().isBatchable)
     {
       // Batchable cubes store a colour for the merged mesh; the others get a component that
       // updates their colour.

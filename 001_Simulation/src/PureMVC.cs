@@ -105,7 +105,7 @@ internal static class PhysicsGroupUtility
     private static bool IsReused(Cube cube)
     {
         bool reused = true;
-        return cube.GetInfo().isGoReused == reused;
+        return cube.GetPersistentCubeData().isGoReused == reused;
     }
 }
 

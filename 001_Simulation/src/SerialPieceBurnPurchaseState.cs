@@ -279,9 +279,9 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
         PlacementInfo machinePartComponent = Grid.GetChunkData(byte3);
         Cube gfMachinePart = machinePartComponent.GetOwner();
         MachinePartDarkener darkener = machinePartComponent.GetTarget().AddComponent<MachinePartDarkener>();
-        gfMachinePart.integrity = (int) current.Value;
+        gfMachinePart.health = (int) current.Value;
         FasterList<Cube> machinedPartsToUpdateForGearBox = new FasterList<Cube>();
-        if (!gfMachinePart.GetTargetedComponentType().isBatchable)
+        if (!gfMachinePart.GetPersistentCubeData().isBatchable)
         {
           darkener.Initialize(_repairDelayMin, gfMachinePart);
         }
@@ -295,7 +295,7 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
         SerialPieceBurnPurchaseState.MachinePartIntegrityData healthData = new SerialPieceBurnPurchaseState.MachinePartIntegrityData();
         // MaxIntegrityDiff is the health this part gives back when it repairs, e.g. max 100 and
         // stored 40 gives 60.
-        healthData.MaxIntegrityDiff = gfMachinePart.maximumIntegrity - (int) current.Value;
+        healthData.MaxIntegrityDiff = gfMachinePart.maxHealth - (int) current.Value;
         healthData.Piece = darkener;
         _machinePartIntegrityDatasList.AddLast(healthData);
         healthData.LinkedListNode = _machinePartIntegrityDatasList.Last;
@@ -331,13 +331,13 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
       while (enumerator.MoveNext())
       {
         Cube current = enumerator.Current;
-        uint key = Byte3.GridKey(current.LocalPosition.x, current.LocalPosition.y, current.LocalPosition.z);
-        uint num3 = (uint) current.maximumIntegrity;
+        uint key = Byte3.GridKey(current.gridPosition.x, current.gridPosition.y, current.gridPosition.z);
+        uint num3 = (uint) current.maxHealth;
         uint num4;
         if (serialIntegrityModifiers.TryGetValue(key, out num4))
           num3 = num4;
         num1 += (int) num3;
-        num2 += current.maximumIntegrity;
+        num2 += current.maxHealth;
       }
     }
     GetMothershipHealthBarView().InitializeValues(num1, num2);

@@ -82,13 +82,13 @@ sealed class ShieldTargetRegistry : IDependencyAware, Svelto.Context.IWaitForFra
     /// </summary>
     public bool AdvanceCharge(int targetId, Cube cube, int healthToHeal)
     {
-        if (cube.CubeCurrentHealth == 0)
+        if (cube.health == 0)
         {
             cube.reviveProgress += healthToHeal;
-            if (cube.reviveProgress >= cube.CubeHealth)
+            if (cube.reviveProgress >= cube.maxHealth)
             {
-                cube.lastHealAmount = cube.CubeHealth;
-                cube.CubeCurrentHealth = cube.CubeHealth;
+                cube.lastHealAmount = cube.maxHealth;
+                cube.health = cube.maxHealth;
                 cube.reviveProgress = 0;
                 return true;
             }
@@ -98,8 +98,8 @@ sealed class ShieldTargetRegistry : IDependencyAware, Svelto.Context.IWaitForFra
 
         // Capped to the missing health. For example, health 80 of 100 healed by 50 gives
         // lastHealAmount 20.
-        cube.lastHealAmount = Mathf.Min(healthToHeal, cube.CubeHealth - cube.CubeCurrentHealth);
-        cube.CubeCurrentHealth += cube.lastHealAmount;
+        cube.lastHealAmount = Mathf.Min(healthToHeal, cube.maxHealth - cube.health);
+        cube.health += cube.lastHealAmount;
         cube.reviveProgress = 0;
         return cube.lastHealAmount > 0;
     }
@@ -123,7 +123,7 @@ sealed class ShieldTargetRegistry : IDependencyAware, Svelto.Context.IWaitForFra
     /// </summary>
     void GetTilesToHeal(Cube selectedTile, TargetType targetType, int playerId, int healingAmount, bool populateList, ref int healingApplied, ref Dictionary<Cube, int> tilesToHeal)
     {
-        if (selectedTile.CubeCurrentHealth != selectedTile.CubeHealth)
+        if (selectedTile.health != selectedTile.maxHealth)
         {
             addHealableTile(selectedTile, healingAmount, ref healingApplied, ref tilesToHeal);
         }
@@ -136,7 +136,7 @@ sealed class ShieldTargetRegistry : IDependencyAware, Svelto.Context.IWaitForFra
             {
                 Cube tile = connections[i].GetElement();
                 // Cubes whose pending healing already fills them are skipped.
-                if (tile.CubeCurrentHealth != tile.CubeHealth && tile.CubeCurrentHealth + tile.tilePendingHealing < tile.CubeHealth)
+                if (tile.health != tile.maxHealth && tile.health + tile.tilePendingHealing < tile.maxHealth)
                 {
                     addHealableTile(tile, healingAmount, ref healingApplied, ref tilesToHeal);
                 }
@@ -156,10 +156,10 @@ sealed class ShieldTargetRegistry : IDependencyAware, Svelto.Context.IWaitForFra
                 {
                     Cube tile = enumerator.Current;
                     // Cubes already queued up to full health in this pass are skipped.
-                    if (tilesToHeal.ContainsKey(tile) && tilesToHeal[tile] + tile.CubeCurrentHealth == tile.CubeHealth)
+                    if (tilesToHeal.ContainsKey(tile) && tilesToHeal[tile] + tile.health == tile.maxHealth)
                         continue;
 
-                    if ((tile.CubeCurrentHealth + tile.tilePendingHealing) >= tile.CubeHealth)
+                    if ((tile.health + tile.tilePendingHealing) >= tile.maxHealth)
                         continue;
                     else
                     {
@@ -186,7 +186,7 @@ sealed class ShieldTargetRegistry : IDependencyAware, Svelto.Context.IWaitForFra
                 {
                     var tile = enumerator.Current;
 
-                    if (tilesToHeal.ContainsKey(tile) && tilesToHeal[tile] + tile.CubeCurrentHealth == tile.CubeHealth)
+                    if (tilesToHeal.ContainsKey(tile) && tilesToHeal[tile] + tile.health == tile.maxHealth)
                         continue;
 
                     //if healing is still remaining
@@ -229,10 +229,10 @@ sealed class ShieldTargetRegistry : IDependencyAware, Svelto.Context.IWaitForFra
     {
         int oldCurrentHealth;
 
-        if (tileToHeal.CubeCurrentHealth == 0)
+        if (tileToHeal.health == 0)
             oldCurrentHealth = tileToHeal.reviveProgress;
         else
-            oldCurrentHealth = tileToHeal.CubeCurrentHealth;
+            oldCurrentHealth = tileToHeal.health;
 
         int alreadyQueued;
         if (tilesToHeal.ContainsKey(tileToHeal))
@@ -242,7 +242,7 @@ sealed class ShieldTargetRegistry : IDependencyAware, Svelto.Context.IWaitForFra
 
         // Missing health subtracts healing already queued here and pending elsewhere, and is
         // floored at 0.
-        int missingHealth = tileToHeal.CubeHealth - alreadyQueued - tileToHeal.tilePendingHealing - oldCurrentHealth;
+        int missingHealth = tileToHeal.maxHealth - alreadyQueued - tileToHeal.tilePendingHealing - oldCurrentHealth;
         if (missingHealth < 0)
             missingHealth = 0;
 
@@ -252,10 +252,10 @@ sealed class ShieldTargetRegistry : IDependencyAware, Svelto.Context.IWaitForFra
         // Health applied is the remaining budget scaled by healRate. The budget charge is the
         // health applied divided by healRate, rounded up. For example, budget 100, healRate 0.5
         // and missing 30 gives 30 applied and 60 charged.
-        int toBeHealthApplied = Mathf.Min(missingHealth, Mathf.FloorToInt((healingAmount - healingApplied) * tileToHeal.GetScriptableSettings().healRate));
-        if (tileToHeal.GetScriptableSettings().healRate > 0)
+        int toBeHealthApplied = Mathf.Min(missingHealth, Mathf.FloorToInt((healingAmount - healingApplied) * tileToHeal.GetPersistentCubeData().healRate));
+        if (tileToHeal.GetPersistentCubeData().healRate > 0)
         {
-            toBeCappedHealth = Mathf.CeilToInt(toBeCappedHealth / tileToHeal.GetScriptableSettings().healRate);
+            toBeCappedHealth = Mathf.CeilToInt(toBeCappedHealth / tileToHeal.GetPersistentCubeData().healRate);
         }
 
         // The budget is charged only when some health is actually queued.
@@ -317,7 +317,7 @@ sealed class ShieldTargetRegistry : IDependencyAware, Svelto.Context.IWaitForFra
         {
             var unhealedTile = unhealedTiles[i];
 
-            if (unhealedTile.CubeCurrentHealth == unhealedTile.CubeHealth)
+            if (unhealedTile.health == unhealedTile.maxHealth)
             {
                 healableTiles.Remove(unhealedTile);
             }

@@ -56,7 +56,7 @@ internal sealed class ShipModuleBuilder : IDependencyAware, Svelto.Context.IWait
         // Walks the pending cubes in reverse order; the list itself is not changed here.
         for (index = context.pendingEvents.Count - 1; index >= 0; index--) {
             cube = context.pendingEvents[index];
-            category = cube.GetCubeData().weaponCategory;
+            category = cube.GetPersistentCubeData().weaponCategory;
             if (category != WeaponCategory.None) {
                 moduleTransform = context.modelSource.GetCubeAt(cube.gridPosition).transform;
                 // Cloak, shield and teleport modules only take an owner id; all other weapon
@@ -79,13 +79,13 @@ internal sealed class ShipModuleBuilder : IDependencyAware, Svelto.Context.IWait
                 // The entity is built even when no weapon or module component was found on the
                 // object.
                 EnginesRoot.BuildEntity(moduleTransform.gameObject.GetInstanceID(), moduleTransform.gameObject);
-            } else if (!cube.GetCubeData().isBatchable) {
+            } else if (!cube.GetPersistentCubeData().isBatchable) {
                 powerTransform = context.modelSource.GetCubeAt(cube.gridPosition).transform;
                 powerModule = powerTransform.GetComponent<Simulation.PowerModuleEntity>();
                 if (powerModule != null) {
                     powerModule.SetOwner(ownerId);
                     // The cube type ID is stored as the cube hash code.
-                    powerModule.SetCubeHashCode(cube.GetCubeData().cubeType.ID);
+                    powerModule.SetCubeHashCode(cube.GetPersistentCubeData().cubeType.ID);
                 }
                 EnginesRoot.BuildEntity(powerTransform.gameObject.GetInstanceID(), powerTransform.gameObject);
             }

@@ -439,13 +439,13 @@ internal sealed class CubeMeshBatcher : IDependencyAware, IWaitForFrameworkDestr
 			try {
 				if (!current.GetPersistentCubeData().isBatchable)
 					continue;
-				GameObject gameObject = grid.GetChunkObject(current.gridLocation);
+				GameObject gameObject = grid.GetChunkObject(current.gridPosition);
 				gameObject.GetComponent<CubeColorUpdater>().Reset();
 				listToBeUpdated.Add(new RobotShopEntryBinding(gameObject.transform, current));
 			}
 			catch (Exception ex) {
-				Utility.Console.Log("ID: " + current.gridLocation + " Chunk Mesh Failed: " + ex.Message);
-				RemoteLogger.LogErrorWithDefaults("GENERICErrorBuild", current.gridLocation + " Chunk Mesh Failed: " + ex.Message, null, null);
+				Utility.Console.Log("ID: " + current.gridPosition + " Chunk Mesh Failed: " + ex.Message);
+				RemoteLogger.LogErrorWithDefaults("GENERICErrorBuild", current.gridPosition + " Chunk Mesh Failed: " + ex.Message, null, null);
 			}
 		}
 	}

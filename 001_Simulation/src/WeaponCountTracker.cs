@@ -88,7 +88,7 @@ internal sealed class WeaponCountTracker : IWaitForFrameworkInitialization
 		var cubeEnumerator = weaponCubes.GetEnumerator();
 		while (cubeEnumerator.MoveNext())
 		{
-			WeaponCategory weaponCategory = cubeEnumerator.Current.epu().weaponCategory;
+			WeaponCategory weaponCategory = cubeEnumerator.Current.GetPersistentCubeData().weaponCategory;
 			if (!result.Contains(weaponCategory))
 			{
 				result.Add(weaponCategory);
@@ -127,9 +127,9 @@ internal sealed class WeaponCountTracker : IWaitForFrameworkInitialization
 	{
 		// Only Hardware and Special cubes can be weapons. Others are ignored before the
 		// subcategory lookup.
-		if (weaponCube.epu().category == CubeCategory.Hardware || weaponCube.epu().category == CubeCategory.Special)
+		if (weaponCube.GetPersistentCubeData().category == CubeCategory.Hardware || weaponCube.GetPersistentCubeData().category == CubeCategory.Special)
 		{
-			CubeTypeID cubeType = weaponCube.epu().cubeType;
+			CubeTypeID cubeType = weaponCube.GetPersistentCubeData().cubeType;
 			WeaponSubCategory weaponSubCategory = cubeSubCategories[cubeType];
 			if (!weaponSubCategory.IsNotAWeapon())
 			{
@@ -142,9 +142,9 @@ internal sealed class WeaponCountTracker : IWaitForFrameworkInitialization
 
 	void OnCubeRemoved(Byte3 cubeCoord, PlacementInfo cube)
 	{
-		if (cube.GetOwner().epu().category == CubeCategory.Hardware || cube.GetOwner().epu().category == CubeCategory.Special)
+		if (cube.GetOwner().GetPersistentCubeData().category == CubeCategory.Hardware || cube.GetOwner().GetPersistentCubeData().category == CubeCategory.Special)
 		{
-			CubeTypeID cubeType = cube.GetOwner().epu().cubeType;
+			CubeTypeID cubeType = cube.GetOwner().GetPersistentCubeData().cubeType;
 			WeaponSubCategory weaponSubCategory = cubeSubCategories[cubeType];
 			if (!weaponSubCategory.IsNotAWeapon())
 			{

@@ -267,7 +267,7 @@ internal sealed class TreeBatchBuilder
                 ChunkInfo chunk;
                 chunk          = new ChunkInfo();
                 chunk.Level    = remaining;
-                chunk.Position = lastNode.GetElement().Position;
+                chunk.gridPosition = lastNode.GetElement().gridPosition;
                 chunk.Id       = id;
                 batches.Add(chunk);
             }

@@ -398,9 +398,9 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         for (int i = cubes.Count - 1; i >= 0; i--)
         {
             Cube cube = cubes[i];
-            GameObject cubeObject = grid.GetChunkObject(cube.epd);
+            GameObject cubeObject = grid.GetChunkObject(cube.gridPosition);
             Transform cubeTransform = cubeObject.transform;
-            if (cube.epu().isBatchable)
+            if (cube.GetPersistentCubeData().isBatchable)
             {
                 batched.Add(new RobotShopEntryBinding(cubeTransform, cube));
             }
@@ -426,14 +426,14 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
     /// </summary>
     private void ApplyCubeColor(GameObject cubeObject, Cube cube, TargetType targetType)
     {
-        if (cube.epu().isBatchable)
+        if (cube.GetPersistentCubeData().isBatchable)
         {
-            cube.epj = (Color)_palette[cube.epo].diffuse;
+            cube.epj = (Color)_palette[cube.PaletteIndex].diffuse;
         }
         else if (targetType == TargetType.Player)
         {
             MachinePartColorUpdater colorUpdater = cubeObject.AddComponent<MachinePartColorUpdater>();
-            colorUpdater.Initialize(_palette[cube.epo]);
+            colorUpdater.Initialize(_palette[cube.PaletteIndex]);
         }
     }
 
