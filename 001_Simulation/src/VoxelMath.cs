@@ -9,30 +9,30 @@ internal static class VoxelMath
     {
         // Bounds are shrunk by 90% of the offset on every side so faces that just touch a
         // neighbouring cell do not count it.
-        float inset = GameSettings.pvl[type].pvn * 0.9f;
+        float inset = GameSettings.gridScales[type].cellOffset * 0.9f;
         min = ToGridCell(bounds.min + Vector3.one * inset, type);
         max = ToGridCell(bounds.max - Vector3.one * inset, type);
     }
 
     public static Int3 ToGridCell(Vector3 position, TargetType type)
     {
-        Vector3 scaled = position * GameSettings.pvl[type].pvo;
+        Vector3 scaled = position * GameSettings.gridScales[type].cellsPerUnit;
         // Flooring sends negatives down, so -0.5 maps to cell -1, not 0.
         return new Int3(Mathf.FloorToInt(scaled.x), Mathf.FloorToInt(scaled.y), Mathf.FloorToInt(scaled.z));
     }
 
     public static Vector3 ToWorldPosition(Byte3 cell, TargetType type)
     {
-        float cellSize = GameSettings.pvl[type].pvm;
-        float offset = GameSettings.pvl[type].pvn;
+        float cellSize = GameSettings.gridScales[type].cellSize;
+        float offset = GameSettings.gridScales[type].cellOffset;
         // Example: with cell size 0.2 and offset 0.1, cell (2,0,0) becomes (0.5,0.1,0.1).
         return new Vector3(cell.x * cellSize + offset, cell.y * cellSize + offset, cell.z * cellSize + offset);
     }
 
     public static Vector3 ToWorldPosition(Int3 cell, TargetType type)
     {
-        float cellSize = GameSettings.pvl[type].pvm;
-        float offset = GameSettings.pvl[type].pvn;
+        float cellSize = GameSettings.gridScales[type].cellSize;
+        float offset = GameSettings.gridScales[type].cellOffset;
         return new Vector3(cell.x * cellSize + offset, cell.y * cellSize + offset, cell.z * cellSize + offset);
     }
 
@@ -47,34 +47,34 @@ internal static class VoxelMath
 
     public static float ToWorldScale(float value, TargetType type)
     {
-        return value * GameSettings.pvl[type].pvm;
+        return value * GameSettings.gridScales[type].cellSize;
     }
 
     public static Vector3 ToGridScale(Vector3 value, TargetType type)
     {
-        return value * GameSettings.pvl[type].pvo;
+        return value * GameSettings.gridScales[type].cellsPerUnit;
     }
 
     public static float ToGridScale(float value, TargetType type)
     {
-        return value * GameSettings.pvl[type].pvo;
+        return value * GameSettings.gridScales[type].cellsPerUnit;
     }
 
     public static Vector3 ToWorldScale(Int3 cell, TargetType type)
     {
-        float cellSize = GameSettings.pvl[type].pvm;
+        float cellSize = GameSettings.gridScales[type].cellSize;
         return new Vector3(cell.x * cellSize, cell.y * cellSize, cell.z * cellSize);
     }
 
     public static Vector3 ToWorldScale(Byte3 cell, TargetType type)
     {
-        float cellSize = GameSettings.pvl[type].pvm;
+        float cellSize = GameSettings.gridScales[type].cellSize;
         return new Vector3(cell.x * cellSize, cell.y * cellSize, cell.z * cellSize);
     }
 
     public static Vector3 ToWorldScale(Vector3 value, TargetType type)
     {
-        return value * GameSettings.pvl[type].pvm;
+        return value * GameSettings.gridScales[type].cellSize;
     }
 
     public static Vector3 GetWorldPosition(Byte3 cell, Rigidbody body, TargetType type)

@@ -1,0 +1,6 @@
+/*
+ * A namespace that files import but take no type from.
+ */
+namespace Entities
+{
+}
