@@ -8,7 +8,7 @@ using Svelto.Tasks;
 /// Returns per-cube balances, served from the cache when cubeStats is set and otherwise fetched
 /// from the server.
 /// </summary>
-internal sealed class BalanceRequest : ServerRequest, IAnswerOnComplete<BalanceSnapshot>, ITask
+internal sealed class BalanceRequest : ServerRequest, IAnswerOnComplete<BalanceSnapshot>, BalanceItemCatalog, ITask
 {
     private event Action<bool> _onComplete;
     private bool _isDone;

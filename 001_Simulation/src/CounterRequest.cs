@@ -7,7 +7,7 @@ using Svelto.ServiceLayer;
 internal sealed class CounterRequest :
     ServiceRequestBase2<IntBox>,
     IAnswerOnComplete<IntBox>,
-    IPhotonRequest,
+    DeathInfoRequest,
     IServiceRequest
 {
     public CounterRequest()

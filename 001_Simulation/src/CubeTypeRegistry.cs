@@ -16,7 +16,7 @@ internal sealed class CubeTypeRegistry : ICubeTypeCatalog
 
 	public IServiceRequest GetRequest()
 	{
-		var rq = RequestFactory.Create<CubeCatalogRequest>().SetAnswer(new ServiceAnswer<Dictionary<CubeTypeID, CubeInfo>>(CubeCataloguesReceived, CubeCatalogueRequestFailed));
+		var rq = RequestFactory.Create<ICubeTypesRequest>().SetAnswer(new ServiceAnswer<Dictionary<CubeTypeID, CubeInfo>>(CubeCataloguesReceived, CubeCatalogueRequestFailed));
 		return rq;
 	}
 

@@ -6,7 +6,7 @@ using Svelto.ServiceLayer;
 /// The profile is cached in a static field after the first reply, and later requests answer from
 /// that cache without going to the server.
 /// </summary>
-internal sealed class FetchProfileRequest : CancelableServiceRequest<Dictionary<string, object>>, IAnswerOnComplete<Dictionary<string, object>>
+internal sealed class FetchProfileRequest : CancelableServiceRequest<Dictionary<string, object>>, IAnswerOnComplete<Dictionary<string, object>>, ILoadOptInSettingsRequest
 {
     public FetchProfileRequest() : base(ResourceStrings.Lookup(-700098106), ResourceStrings.Lookup(-700166485), 0)
     {

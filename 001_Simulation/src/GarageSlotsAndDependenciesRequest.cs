@@ -10,7 +10,7 @@ using Svelto.Tasks;
 /// Requests every garage slot with its dependency data and rebuilds CachedGameData.garageSlots from
 /// the reply.
 /// </summary>
-class GarageSlotsAndDependenciesRequest : ServiceRequestBase2<GarageSlotSet>, IAnswerOnComplete<GarageSlotSet>, IGarageSlotsAndDependenciesRequest
+class GarageSlotsAndDependenciesRequest : ServiceRequestBase2<GarageSlotSet>, IAnswerOnComplete<GarageSlotSet>, GarageGetRequest
 {
 
 	public GarageSlotsAndDependenciesRequest() : 

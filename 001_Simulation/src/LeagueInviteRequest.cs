@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Sends a party invite and returns a copy of the shared party with the invitee added.
 /// </summary>
-internal sealed class LeagueInviteRequest : CancelableServiceRequest<Party>, IAnswerOnComplete<Party>, IServiceRequest<SettingEntry>, cbh, IServiceRequest
+internal sealed class LeagueInviteRequest : CancelableServiceRequest<Party>, IAnswerOnComplete<Party>, IServiceRequest<SettingEntry>, ILeagueInviteRequest, IServiceRequest
 {
     private SettingEntry entry;
 

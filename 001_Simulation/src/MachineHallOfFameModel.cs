@@ -652,7 +652,7 @@ internal sealed class IdTimestamp
 		this.timestamp = timestamp;
 	}
 }
-internal sealed class FetchIdMapRequest : ServiceRequestBase2<Dictionary<uint, uint>>, gk, IAnswerOnComplete<Dictionary<uint, uint>>, IServiceRequest
+internal sealed class FetchIdMapRequest : ServiceRequestBase2<Dictionary<uint, uint>>, GetCooldownsRequest, IAnswerOnComplete<Dictionary<uint, uint>>, IServiceRequest
 {
 	public FetchIdMapRequest()
 		: base("BackOffice", "GetHallOfFameNotification", 3)

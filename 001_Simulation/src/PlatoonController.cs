@@ -266,7 +266,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 
 	public void ClearInvites()
 	{
-		this.RequestFactory.Create<amo>().SetAnswer(new Svelto.ServiceLayer.ServiceAnswer(this.OnInvitesCleared, this.OnRequestFailed)).Execute();
+		this.RequestFactory.Create<IRoomOperationRequest>().SetAnswer(new Svelto.ServiceLayer.ServiceAnswer(this.OnInvitesCleared, this.OnRequestFailed)).Execute();
 	}
 
 	public void RefreshInvites(string roomId)
@@ -282,7 +282,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 
 	public void FetchPlatoon()
 	{
-		this.RequestFactory.Create<ang>().SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<Party>(this.OnPlatoonFetched, this.OnRequestFailed)).Execute();
+		this.RequestFactory.Create<IProfileRequest>().SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<Party>(this.OnPlatoonFetched, this.OnRequestFailed)).Execute();
 	}
 
 	public void QueryMemberNames(Action<string[]> onNames)
@@ -329,7 +329,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 		// the invite names.
 		this.SyncRoom(roomId);
 		SettingEntry entry = new SettingEntry(PlatoonController.GetLocalUserName(), username, roomId, this.SquadSettings.rxh());
-		this.RequestFactory.Create<cbh, SettingEntry>(entry).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<Party>(this.OnInviteSent, delegate(Svelto.ServiceLayer.ServiceBehaviour behaviour)
+		this.RequestFactory.Create<ILeagueInviteRequest, SettingEntry>(entry).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<Party>(this.OnInviteSent, delegate(Svelto.ServiceLayer.ServiceBehaviour behaviour)
 		{
 			this.waitingForInviteResponse = false;
 			this.OnRequestFailed(behaviour);
@@ -651,7 +651,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 					status = QueueSlot.QueueStatus.NotQueued;
 				}
 				OfferEntry entry = new OfferEntry(userName, status);
-				this.owner.RequestFactory.Create<byx, OfferEntry>(entry).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<Party>(new Action<Party>(this.owner.OnQueueStatusChanged), new Action<Svelto.ServiceLayer.ServiceBehaviour>(this.owner.OnRequestFailed))).Execute();
+				this.owner.RequestFactory.Create<IOfferRequest, OfferEntry>(entry).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<Party>(new Action<Party>(this.owner.OnQueueStatusChanged), new Action<Svelto.ServiceLayer.ServiceBehaviour>(this.owner.OnRequestFailed))).Execute();
 			}
 		}
 	}
@@ -683,7 +683,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 			{
 				throw new Exception(ResourceStrings.Lookup(-700071384));
 			}
-			this.owner.RequestFactory.Create<bgk, string>(this.username).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<Party>(delegate(Party updated)
+			this.owner.RequestFactory.Create<ICachedProfileRequest, string>(this.username).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<Party>(delegate(Party updated)
 			{
 				this.owner.UpdatePlatoon(updated);
 			}, this.owner.OnRequestFailed)).Execute();

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Svelto.ServiceLayer;
 
-sealed class PlayerDataSyncRequest : ServiceActionBase, IServiceRequest<Dictionary<string, object>>, ISyncPlayerDataRequest
+sealed class PlayerDataSyncRequest : ServiceActionBase, IServiceRequest<Dictionary<string, object>>, ISaveOptInSettingsRequest
 {
 	Dictionary<string, object> parameters;
 	/// <summary>

@@ -5,7 +5,7 @@ using Svelto.ServiceLayer;
 /// Requests party info; the response body is ignored and the result comes from the cached party
 /// state.
 /// </summary>
-internal sealed class ProfileRequest : CancelableServiceRequest<Party>, IAnswerOnComplete<Party>, IPhotonRequest, IServiceRequest
+internal sealed class ProfileRequest : CancelableServiceRequest<Party>, IAnswerOnComplete<Party>, IProfileRequest, IServiceRequest
 {
     private string _partyId;
 

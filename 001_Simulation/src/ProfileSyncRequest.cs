@@ -8,7 +8,7 @@ using ExitGames.Client.Photon;
 /// <summary>
 /// Asks the server for a timed event window and reports it as a TimeWindow.
 /// </summary>
-sealed class ProfileSyncRequest : ServiceRequestBase2<TimeWindow>, IAnswerOnComplete<TimeWindow>, IProfileSyncRequest, IServiceRequest, IAbstractTask, ITask
+sealed class ProfileSyncRequest : ServiceRequestBase2<TimeWindow>, IAnswerOnComplete<TimeWindow>, ILoadLevelUpRequest, IServiceRequest, IAbstractTask, ITask
 {
     Action<bool> onComplete;
 

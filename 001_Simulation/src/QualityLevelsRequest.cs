@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Utility;
 using PlayerEvriVex;
 
-internal sealed class QualityLevelsRequest : MessageServiceRequest, Svelto.ServiceLayer.IAnswerOnComplete<awp>, ISessionRequest, Svelto.ServiceLayer.IServiceRequest
+internal sealed class QualityLevelsRequest : MessageServiceRequest, Svelto.ServiceLayer.IAnswerOnComplete<QualityLevelResponse>, ISessionRequest, Svelto.ServiceLayer.IServiceRequest
 {
 	/// <summary>
 	/// Service name and key for the message service, used as given.
@@ -11,7 +11,7 @@ internal sealed class QualityLevelsRequest : MessageServiceRequest, Svelto.Servi
     {
     }
 
-    public Svelto.ServiceLayer.IServiceRequest SetAnswer(Svelto.ServiceLayer.IServiceAnswer<awp> answer)
+    public Svelto.ServiceLayer.IServiceRequest SetAnswer(Svelto.ServiceLayer.IServiceAnswer<QualityLevelResponse> answer)
     {
         // Despite its name, this field holds the single answer object; success is reported through
         // its succeed callback.
@@ -30,10 +30,10 @@ internal sealed class QualityLevelsRequest : MessageServiceRequest, Svelto.Servi
     /// </summary>
     protected override void ProcessResponse(Message message)
     {
-        awp result = ParseQualityLevels(message);
+        QualityLevelResponse result = ParseQualityLevels(message);
         successAction = delegate
         {
-            Svelto.ServiceLayer.IServiceAnswer<awp> answer = failureAnswer as Svelto.ServiceLayer.IServiceAnswer<awp>;
+            Svelto.ServiceLayer.IServiceAnswer<QualityLevelResponse> answer = failureAnswer as Svelto.ServiceLayer.IServiceAnswer<QualityLevelResponse>;
             if (answer != null && answer.succeed != null)
             {
                 answer.succeed(result);
@@ -41,7 +41,7 @@ internal sealed class QualityLevelsRequest : MessageServiceRequest, Svelto.Servi
         };
     }
 	
-	private awp ParseQualityLevels(Message message)
+	private QualityLevelResponse ParseQualityLevels(Message message)
     {
         List<AutoQualityChooser.QualityLevelData> list = new List<AutoQualityChooser.QualityLevelData>();
 		List<AutoQualityChooser.QualityLevelData> list2 = new List<AutoQualityChooser.QualityLevelData>();
@@ -71,7 +71,7 @@ internal sealed class QualityLevelsRequest : MessageServiceRequest, Svelto.Servi
             }
         }
 		
-		awp result = new awp();
+		QualityLevelResponse result = new QualityLevelResponse();
 		result.tiu = list;
 		result.tiv = list2;
 		

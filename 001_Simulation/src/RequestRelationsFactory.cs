@@ -5,16 +5,16 @@ internal class RequestRelationsFactory : ServiceRequestFactory
 {
     public RequestRelationsFactory()
     {
-        this.AddRelation<CubeCatalogRequest, CubeTypesRequest>();
+        this.AddRelation<ICubeTypesRequest, CubeTypesRequest>();
         this.AddRelation<es, CubeDataRequest>();
         this.AddRelation<LevelUpRequest, LevelUpRequest2>();
-        this.AddRelation<arz, BalanceRequest>();
+        this.AddRelation<BalanceItemCatalog, BalanceRequest>();
         this.AddRelation<IPhotonRequest3, FetchPlayerStatsRequest>();
         this.AddRelation<IPhotonRequest2, FloatSettingRequest>();
         this.AddRelation<IInventoryAnswer, GetInventoryRequest>();
         this.AddRelation<IRequestTask, ResultListRequest>();
         this.AddRelation<ITimeSpanRequest, cbs>();
-        this.AddRelation<gk, FetchIdMapRequest>();
+        this.AddRelation<GetCooldownsRequest, FetchIdMapRequest>();
         this.AddRelation<axx, tw>();
         this.AddRelation<ColorPaletteRequest2, ColorPaletteRequest>();
         this.AddRelation<CompressRobotRequest, bbw, AssetVersion>();
@@ -23,8 +23,9 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<IAutoRegenHealthRequest, AutoRegenHealthSettingsRequest>();
         this.AddRelation<IOperationRequest2, SyncColorMapRequest, RobotMap>();
         this.AddRelation<df, bmq>();
-        this.AddRelation<iq, cd, IdHolder>();
+        this.AddRelation<GarageSelectRequest, cd, IdHolder>();
         this.AddRelation<IPhotonOperation2, GarageSlotsRequest, GarageSlotRequestData>();
+        this.AddRelation<GarageGetRequest, GarageSlotsAndDependenciesRequest>();
         this.AddRelation<SellRobotRequest, bfh, uint>();
         this.AddRelation<SaveRobotRequest, RobotModelUploadTask, SaveRobotArgs>();
         this.AddRelation<ud, vy>();
@@ -61,7 +62,7 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<ShopThumbnailLoadRequest, byb, string>();
         this.AddRelation<GarageThumbnailRequest, awr, ThumbnailDescriptor>();
         this.AddRelation<IDataRequest, SaveImageRequest, ImageSaveData>();
-        this.AddRelation<ash, ServerRangeRequest, bool>();
+        this.AddRelation<IProgressObservable, ServerRangeRequest, bool>();
         this.AddRelation<HintFlagsLoadRequest, ReadSaveFileRequest>();
         this.AddRelation<HintFlagsRequest, SaveFileRequest, byte[]>();
         this.AddRelation<PlayerLevelRequest, GetUintArrayRequest>();
@@ -73,7 +74,7 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<aad, qi>();
         this.AddRelation<att, cm>();
         this.AddRelation<bwq, buu>();
-        this.AddRelation<bnu, GetGarageSlotRequest>();
+        this.AddRelation<IGetGarageSlotRequest, GetGarageSlotRequest>();
         this.AddRelation<IRequestTag, PhotonStringArrayRequest, string>();
         this.AddRelation<IUpgradeMarker, UpgradeRequest, OptionsData>();
         this.AddRelation<IServiceMarker, IdServiceRequest>();
@@ -82,28 +83,28 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<bsw, cq>();
         this.AddRelation<IServiceRequestMarker2, PremiumTimeRequest, int>();
         this.AddRelation<IOperationSource, LeaderboardFetchTask>();
-        this.AddRelation<IIdentityRequest, vz, StatusRecord>();
+        this.AddRelation<IIdentityRequest, GetStrikeFollowingDataRequest, StatusRecord>();
         this.AddRelation<kz, caw>();
         this.AddRelation<IRequestTask2, ProfileFetchRequest2>();
         this.AddRelation<IRequestMarker2, UintRequest, uint>();
         this.AddRelation<RedeemCodeRequest, PlayerInfoRequest, string>();
         this.AddRelation<PurchaseRequest, PlayerIOMessageRequest, string>();
         this.AddRelation<zu, aws>();
-        this.AddRelation<aic, OverclockerLevelsRequest>();
+        this.AddRelation<IOverclockerLevelsRequest, OverclockerLevelsRequest>();
         this.AddRelation<bpl, FetchShipStatsRequest>();
         this.AddRelation<IRobotDragRequest, FindRobotDragDataRequest>();
         this.AddRelation<GetPlayerNameRequest, GameStartRequest>();
         this.AddRelation<cdo, bxg>();
-        this.AddRelation<aeo, LeagueStateRequest>();
+        this.AddRelation<ILeagueStateRequest, LeagueStateRequest>();
         this.AddRelation<CubeSummaryRequest, ServerTimeRequest>();
-        this.AddRelation<IStatusRequest, wa>();
+        this.AddRelation<IStatusRequest, HealingSpaceAssistRequest>();
         this.AddRelation<CubeDataRequest2, ServerStringRequest>();
         this.AddRelation<IServiceAnswerable, SessionInfoRequest>();
-        this.AddRelation<blt, ProfileSyncRequest>();
+        this.AddRelation<ILoadLevelUpRequest, ProfileSyncRequest>();
         this.AddRelation<GetLeagueParametersRequest, UintPairRequest>();
         this.AddRelation<IPhotonRequest, GameStateRequest>();
         this.AddRelation<LeagueRewardsRequest, bms>();
         this.AddRelation<RewardDataRequest, az>();
-        this.AddRelation<auu, CounterRequest>();
+        this.AddRelation<DeathInfoRequest, CounterRequest>();
     }
 }

@@ -92,7 +92,7 @@ internal sealed class AppServiceRequestFactory : ServiceRequestFactory, RequestF
         AddRelation<IOfferRequest, OfferRequest, OfferEntry>();
         AddRelation<IRequestMarker3, FriendListRequest>();
         AddRelation<IRoomOperationRequest, RoomOperationRequest>();
-        AddRelation<IFetchProfileRequest, FetchProfileRequest>();
-        AddRelation<IPlayerDataSyncRequest, PlayerDataSyncRequest, Dictionary<string, object>>();
+        AddRelation<ILoadOptInSettingsRequest, FetchProfileRequest>();
+        AddRelation<ISaveOptInSettingsRequest, PlayerDataSyncRequest, Dictionary<string, object>>();
     }
 }

@@ -7,6 +7,6 @@ internal sealed class ServiceRelationFactory : ServiceRequestFactory, IRelationF
 		base.AddRelation<IRequestMarker, ServerOperationRequest>();
 		base.AddRelation<IServiceRequestMarker, ProfileUpdateRequest, TaggedText>();
 		base.AddRelation<ISimpleRequest, SimpleRequest>();
-		base.AddRelation<IFloatRequest, FloatRequest, float>();
+		base.AddRelation<IAmountRequest, SetAmountRequest, float>();
 	}
 }

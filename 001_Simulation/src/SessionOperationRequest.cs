@@ -7,7 +7,7 @@ using Utility;
 /// Sends operation code 9 with the session name and client state. Inject must run before the
 /// request is built, or both parameters go out as their defaults.
 /// </summary>
-internal sealed class SessionOperationRequest : DialogRequestBase, IServiceRequest<NamedKind>, ahs, IServiceRequest
+internal sealed class SessionOperationRequest : DialogRequestBase, IServiceRequest<NamedKind>, ISessionOperationRequest, IServiceRequest
 {
     public SessionOperationRequest() : base(ResourceStrings.Lookup(-700098106), ResourceStrings.Lookup(-700099432), 0)
     {

@@ -5,7 +5,7 @@
 using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 
-internal sealed class SimpleRequest : RemoteRequestCommand, IAnswerOnComplete
+internal sealed class SimpleRequest : RemoteRequestCommand, ISimpleRequest, IAnswerOnComplete
 {
   public SimpleRequest() : base(ResourceStrings.Lookup(-700098106), ResourceStrings.Lookup(-700156930), 0)
   {

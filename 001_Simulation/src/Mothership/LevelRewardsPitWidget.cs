@@ -125,7 +125,7 @@ namespace Mothership
                 // robot.
                 this._robotTierRequired = result[1];
             }, new Action<ServiceBehaviour>(this.OnGetLeagueParametersFailed));
-            IServiceRequest request = this.serviceFactory.Create<LeagueParametersRequest>().SetAnswer(answer);
+            IServiceRequest request = this.serviceFactory.Create<GetLeagueParametersRequest>().SetAnswer(answer);
             request.Execute();
             this.tierData.RegisterOnTierDataLoaded(new Action<List<float>, List<uint>, List<string>>(this.OnTierDataLoaded));
         }

@@ -1,0 +1,6 @@
+/// <summary>
+/// Service request that takes string and answers with MessageOptions.
+/// </summary>
+internal interface FriendAddRequest : Svelto.ServiceLayer.IServiceRequest<string>, Svelto.ServiceLayer.IAnswerOnComplete<MessageOptions>, Svelto.ServiceLayer.IServiceRequest
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Service request that answers with ItemListHolder.
+/// </summary>
+internal interface GetGarageSlotsRequest : Svelto.ServiceLayer.IAnswerOnComplete<ItemListHolder>, Svelto.ServiceLayer.IServiceRequest
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Service request that takes uint and answers with bool.
+/// </summary>
+internal interface HideFeaturedRequest : Svelto.ServiceLayer.IServiceRequest<uint>, Svelto.ServiceLayer.IAnswerOnComplete<bool>, Svelto.ServiceLayer.IServiceRequest
+{
+}

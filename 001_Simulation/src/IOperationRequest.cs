@@ -1,0 +1,6 @@
+/// <summary>
+/// Service request that takes string and answers when it is done.
+/// </summary>
+internal interface IOperationRequest : Svelto.ServiceLayer.IServiceRequest<string>, Svelto.ServiceLayer.IAnswerOnComplete, Svelto.ServiceLayer.IServiceRequest
+{
+}

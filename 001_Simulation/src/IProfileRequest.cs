@@ -1,0 +1,6 @@
+/// <summary>
+/// Service request that answers with Party.
+/// </summary>
+internal interface IProfileRequest : Svelto.ServiceLayer.IAnswerOnComplete<Party>, Svelto.ServiceLayer.IServiceRequest
+{
+}

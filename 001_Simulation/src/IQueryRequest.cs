@@ -1,0 +1,6 @@
+/// <summary>
+/// Service request.
+/// </summary>
+internal interface IQueryRequest : Svelto.ServiceLayer.IServiceRequest
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Service request that takes string and answers with Party.
+/// </summary>
+internal interface IStringRequest : Svelto.ServiceLayer.IServiceRequest<string>, Svelto.ServiceLayer.IAnswerOnComplete<Party>, Svelto.ServiceLayer.IServiceRequest
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Service request.
+/// </summary>
+internal interface aad : Svelto.ServiceLayer.IServiceRequest
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Service request.
+/// </summary>
+internal interface att : Svelto.ServiceLayer.IServiceRequest
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Service request.
+/// </summary>
+internal interface bcb : Svelto.ServiceLayer.IServiceRequest
+{
+}

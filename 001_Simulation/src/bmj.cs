@@ -1,0 +1,6 @@
+/// <summary>
+/// Service request.
+/// </summary>
+internal interface bmj : Svelto.ServiceLayer.IServiceRequest
+{
+}

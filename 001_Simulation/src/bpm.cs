@@ -1,0 +1,6 @@
+/// <summary>
+/// Service request.
+/// </summary>
+internal interface bpm : Svelto.ServiceLayer.IServiceRequest
+{
+}

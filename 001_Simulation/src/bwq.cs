@@ -1,0 +1,6 @@
+/// <summary>
+/// Service request.
+/// </summary>
+internal interface bwq : Svelto.ServiceLayer.IServiceRequest
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Service request.
+/// </summary>
+internal interface cdo : Svelto.ServiceLayer.IServiceRequest
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Service request.
+/// </summary>
+internal interface df : Svelto.ServiceLayer.IServiceRequest
+{
+}

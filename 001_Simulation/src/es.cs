@@ -1,0 +1,6 @@
+/// <summary>
+/// Service request that answers with Dictionary&lt;CubeTypeID, WeaponStats&gt;.
+/// </summary>
+internal interface es : Svelto.ServiceLayer.IAnswerOnComplete<System.Collections.Generic.Dictionary<CubeTypeID, WeaponStats>>, Svelto.ServiceLayer.IServiceRequest
+{
+}

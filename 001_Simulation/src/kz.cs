@@ -1,0 +1,6 @@
+/// <summary>
+/// Service request.
+/// </summary>
+internal interface kz : Svelto.ServiceLayer.IServiceRequest
+{
+}

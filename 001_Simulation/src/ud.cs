@@ -1,0 +1,6 @@
+/// <summary>
+/// Service request.
+/// </summary>
+internal interface ud : Svelto.ServiceLayer.IServiceRequest
+{
+}
