@@ -210,8 +210,7 @@ internal abstract class ConnectionProxy : IPhotonPeerListener
             SendOperation(AuthenticateOperationCode, UserIdParameter, userName);
         }
         else if (statusCode == StatusCode.Disconnect || statusCode == StatusCode.Exception
-                 || statusCode == StatusCode.ExceptionOnConnect || statusCode == StatusCode.TimeoutDisconnect
-                 || statusCode == StatusCode.DisconnectByServer)
+                 || statusCode == StatusCode.ExceptionOnConnect || statusCode == StatusCode.DisconnectByServer)
         {
             ConnectionLost(new Exception(statusCode.ToString()));
         }
