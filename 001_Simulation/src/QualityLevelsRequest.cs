@@ -60,7 +60,7 @@ internal sealed class QualityLevelsRequest : MessageServiceRequest, Svelto.Servi
             {
                 qualityLevelData.levelMults[GetMultiplierKey(i)] = message.GetFloat(num++);
             }
-            // Levels with a negative number go to the second list (tiv); zero and above go to tiu.
+            // Levels with a negative number go to the second list (HighBenchmarkValue); zero and above go to LowBenchmarkValue.
             if (qualityLevelData.level >= 0)
             {
                 list.Add(qualityLevelData);
@@ -72,8 +72,8 @@ internal sealed class QualityLevelsRequest : MessageServiceRequest, Svelto.Servi
         }
 		
 		QualityLevelResponse result = new QualityLevelResponse();
-		result.tiu = list;
-		result.tiv = list2;
+		result.LowBenchmarkValue = list;
+		result.HighBenchmarkValue = list2;
 		
 		return result;
     }
