@@ -7,7 +7,7 @@ using Svelto.Tasks;
 
 /// <summary>
 /// One Photon connection to a game service for the player of the given name. Callers ask for it
-/// with advc and get the request dispatcher once the connection is ready: connected, authenticated
+/// with FetchProfile and get the request dispatcher once the connection is ready: connected, authenticated
 /// with the name and, where the service is a room (OpJoinOrCreateRoom), in the room. HandleReady
 /// starts the connecting. The peer is serviced every frame, so responses and events arrive on the
 /// main thread.
@@ -57,7 +57,7 @@ internal abstract class ConnectionProxy : IPhotonPeerListener
         return ready;
     }
 
-    public void advc(Action<RequestDispatcher> onConnected, Action<Exception> onError)
+    public void FetchProfile(Action<RequestDispatcher> onConnected, Action<Exception> onError)
     {
         if (ready)
         {

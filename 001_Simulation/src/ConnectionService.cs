@@ -36,7 +36,7 @@ internal sealed class ConnectionService : ConnectionBase
         if (client == null)
             client = new GameServerConnection(ServiceLocator.GetInstance().GetUserName());
 
-        client.advc(onConnected, onError);
+        client.FetchProfile(onConnected, onError);
     }
 
     public ConnectionProxy GetConnection()

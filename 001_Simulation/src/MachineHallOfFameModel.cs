@@ -848,7 +848,7 @@ internal sealed class SessionManager : ConnectionBase
 		{
 			client = new ChatClient(ServiceLocator.GetInstance().GetUserName());
 		}
-		client.advc(onSuccess, onError);
+		client.FetchProfile(onSuccess, onError);
 	}
 
 	public ChatClient GetSession()

@@ -36,11 +36,11 @@ internal abstract class MessageServiceRequest : IServiceRequest
 
     public virtual void Execute()
     {
-        ServiceLocator.adeg().adeo(delegate(GameConnection connection)
+        ServiceLocator.GetInstance().adeo(delegate(GameConnection connection)
         {
             Message request = BuildRequest();
             answered = false;
-            connection.acmv(new string[] { request.Type }, OnReply);
+            connection.acmv(new string[] { request.Type }, new MessageReceivedEventHandler(OnReply));
             connection.acmw(request, OnError);
         }, delegate(Exception exception, bool flag)
         {

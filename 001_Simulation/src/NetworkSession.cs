@@ -22,7 +22,7 @@ internal sealed class NetworkSession : ConnectionBase
 
     public void Connect(Action<RequestDispatcher> onConnected, Action<Exception> onError)
     {
-        GetConnection().advc(onConnected, onError);
+        GetConnection().FetchProfile(onConnected, onError);
     }
 
     public ConnectionProxy GetConnection()

@@ -1,4 +1,3 @@
-using System;
 using ExitGames.Client.Photon;
 
 /// <summary>
@@ -8,11 +7,6 @@ internal sealed class ProfileClient : ConnectionProxy
 {
     public ProfileClient(string userName) : base(userName, ConnectionProtocol.Tcp)
     {
-    }
-
-    public void FetchProfile(Action<RequestDispatcher> onSuccess, Action<Exception> onError)
-    {
-        advc(onSuccess, onError);
     }
 
     protected override string GetEndpoint()

@@ -1,0 +1,69 @@
+// Stand-in for the game's Photon chat service: channels and their members, channel messages
+// pushed to every member (event 1), private messages pushed to the receiver (event 2). Operations:
+// 1 join a channel (1 type, 3 or 4 name), 2 say in a channel (1 type, 3 channel, 2 text), 3 tell a
+// player (8 receiver, 2 text), 5 leave (3 channel), 7 sanction notice; others answer empty.
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+
+public static class ChatService
+{
+    const short NotOnline = 4;
+    const short DoesNotExist = 5;
+    const int MothershipChannel = 0;
+
+    public static OperationResponse Handle(GameSession session, OperationRequest request)
+    {
+        Dictionary<byte, object> p = request.Parameters;
+        GameServicesState state = GameServicesServer.State;
+        switch (request.OperationCode)
+        {
+            case 1:
+                state.Join(ChannelName(p), session);
+                return GameServicesServer.Answer();
+            case 2:
+            {
+                string channel = ChannelName(p);
+                List<GameSession> members = state.Members(channel);
+                if (!members.Contains(session)) return GameServicesServer.Error(DoesNotExist, channel);
+                int channelType = p.ContainsKey(1) ? System.Convert.ToInt32(p[1]) : MothershipChannel;
+                EventData message = new EventData
+                {
+                    Code = 1,
+                    Parameters = new Dictionary<byte, object>
+                    {
+                        { 5, session.UserName }, { 2, p[2] }, { 7, 0 }, { 20, 0 }, { 21, 0 }, { 6, false },
+                        { 15, false }, { 16, false }, { 1, channelType }, { 14, false }, { 19, false }, { 3, channel }
+                    }
+                };
+                foreach (GameSession member in members) member.Send(message);
+                return GameServicesServer.Answer();
+            }
+            case 3:
+            {
+                string receiver = (string)p[8];
+                List<GameSession> receivers = state.SessionsOf(receiver, session.Service);
+                if (receivers.Count == 0) return GameServicesServer.Error(NotOnline, receiver);
+                EventData message = new EventData
+                {
+                    Code = 2,
+                    Parameters = new Dictionary<byte, object> { { 5, session.UserName }, { 2, p[2] }, { 7, 0 }, { 6, false } }
+                };
+                foreach (GameSession member in receivers) member.Send(message);
+                return GameServicesServer.Answer();
+            }
+            case 5:
+                return state.Leave(ChannelName(p), session) ? GameServicesServer.Answer() : GameServicesServer.Error(DoesNotExist, ChannelName(p));
+            default:
+                return GameServicesServer.Answer();
+        }
+    }
+
+    /// <summary>
+    /// A channel is named by parameter 3; the mothership channel (type 0) by its type alone.
+    /// </summary>
+    static string ChannelName(Dictionary<byte, object> p)
+    {
+        if (p.ContainsKey(3)) return (string)p[3];
+        return "type:" + (p.ContainsKey(1) ? System.Convert.ToInt32(p[1]) : MothershipChannel);
+    }
+}

@@ -1,0 +1,119 @@
+// Stand-in for the game's Photon services: what the services keep in memory. Accounts by player
+// name (made the first time a name signs in), the peers signed in, the catalog and configuration
+// tables the web services hand out (by operation code, as the game reads them: item id to its
+// properties), chat channels and their members, platoons.
+using System;
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+
+public sealed class GameServicesState
+{
+    readonly Dictionary<string, PlayerAccount> accounts = new Dictionary<string, PlayerAccount>(StringComparer.OrdinalIgnoreCase);
+    readonly List<GameSession> sessions = new List<GameSession>();
+    readonly Dictionary<byte, Dictionary<string, Hashtable>> tables = new Dictionary<byte, Dictionary<string, Hashtable>>();
+    readonly Dictionary<string, List<GameSession>> channels = new Dictionary<string, List<GameSession>>();
+
+    /// <summary>
+    /// The colour palette as the game reads it: a count, then the colours (none).
+    /// </summary>
+    public byte[] ColorPalette = BitConverter.GetBytes(0);
+
+    public uint MaxUploadBlocks;
+
+    public uint MaxUploadCubes;
+
+    public GameServicesState()
+    {
+        // The premium packs the loading reads: six of them, each with its order, version and name.
+        Dictionary<string, Hashtable> packs = Table(67);
+        for (int i = 0; i < 6; i++)
+        {
+            packs[i.ToString()] = new Hashtable { { "-700162675", i }, { "-700162576", 1 }, { "-700162591", "pack" + i } };
+        }
+    }
+
+    public bool Maintenance
+    {
+        get { return Environment.GetEnvironmentVariable("STANDIN_MAINTENANCE") == "1"; }
+    }
+
+    public PlayerAccount AccountOf(string userName)
+    {
+        lock (accounts)
+        {
+            PlayerAccount account;
+            if (!accounts.TryGetValue(userName, out account))
+            {
+                accounts[userName] = account = new PlayerAccount(userName);
+            }
+            return account;
+        }
+    }
+
+    /// <summary>
+    /// The table handed out by a web-services operation; empty until something is put in it.
+    /// </summary>
+    public Dictionary<string, Hashtable> Table(byte operationCode)
+    {
+        lock (tables)
+        {
+            Dictionary<string, Hashtable> table;
+            if (!tables.TryGetValue(operationCode, out table))
+            {
+                tables[operationCode] = table = new Dictionary<string, Hashtable>();
+            }
+            return table;
+        }
+    }
+
+    public void SignIn(GameSession session)
+    {
+        AccountOf(session.UserName);
+        lock (sessions) sessions.Add(session);
+    }
+
+    public void SignOut(GameSession session)
+    {
+        lock (sessions) sessions.Remove(session);
+        lock (channels)
+        {
+            foreach (List<GameSession> members in channels.Values) members.Remove(session);
+        }
+    }
+
+    /// <summary>
+    /// The signed-in peers of a player on one service.
+    /// </summary>
+    public List<GameSession> SessionsOf(string userName, string service)
+    {
+        lock (sessions) return sessions.FindAll(s => s.Service == service && string.Equals(s.UserName, userName, StringComparison.OrdinalIgnoreCase));
+    }
+
+    public void Join(string channel, GameSession session)
+    {
+        lock (channels)
+        {
+            List<GameSession> members;
+            if (!channels.TryGetValue(channel, out members)) channels[channel] = members = new List<GameSession>();
+            if (!members.Contains(session)) members.Add(session);
+        }
+    }
+
+    public bool Leave(string channel, GameSession session)
+    {
+        lock (channels)
+        {
+            List<GameSession> members;
+            return channels.TryGetValue(channel, out members) && members.Remove(session);
+        }
+    }
+
+    public List<GameSession> Members(string channel)
+    {
+        lock (channels)
+        {
+            List<GameSession> members;
+            return channels.TryGetValue(channel, out members) ? new List<GameSession>(members) : new List<GameSession>();
+        }
+    }
+}

@@ -1,0 +1,36 @@
+// Stand-in for the game's Photon services: one player's kept data. A new account starts with one
+// empty garage slot, selected, and nothing else.
+using System.Collections.Generic;
+
+public sealed class PlayerAccount
+{
+    public readonly string Name;
+    public readonly SortedDictionary<int, GarageSlot> Slots = new SortedDictionary<int, GarageSlot>();
+    public readonly Dictionary<string, object> Settings = new Dictionary<string, object>();
+    public readonly List<string> Friends = new List<string>();
+    public readonly List<string> FriendInvites = new List<string>();
+    public readonly List<string> PlatoonInvites = new List<string>();
+    public int SelectedSlot;
+    public int GarageVersion;
+    public byte[] AntiCheatData;
+    public string Platoon;
+
+    public PlayerAccount(string name)
+    {
+        Name = name;
+        AddSlot();
+    }
+
+    public GarageSlot AddSlot()
+    {
+        lock (Slots)
+        {
+            int id = 0;
+            while (Slots.ContainsKey(id)) id++;
+            GarageSlot slot = new GarageSlot(id);
+            Slots[id] = slot;
+            GarageVersion++;
+            return slot;
+        }
+    }
+}

@@ -1,0 +1,101 @@
+// Stand-in for the game's Photon web services: the answers to the web-services operations, by
+// operation code, in the shape the game's request classes read back. Account operations (anti-cheat
+// data, garage slots and robots, settings) answer from the signed-in player's account; the catalog
+// and configuration operations hand out the state's table for the operation under parameter 1.
+using System;
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+
+public static class WebServices
+{
+    public static OperationResponse Handle(GameSession session, OperationRequest request)
+    {
+        PlayerAccount account = session.Account;
+        Dictionary<byte, object> p = request.Parameters;
+        GameServicesState state = GameServicesServer.State;
+        switch (request.OperationCode)
+        {
+            case 20:
+                return GameServicesServer.Answer(20, state.Maintenance, 19, string.Empty);
+            case 30:
+                return GameServicesServer.Answer();
+            case 31:
+                return GameServicesServer.Answer(34, state.ColorPalette);
+            case 34:
+                return GameServicesServer.Answer(36, state.Table(34));
+            case 37:
+                account.AntiCheatData = (byte[])p[64];
+                return GameServicesServer.Answer();
+            case 38:
+            {
+                GarageSlot slot = account.AddSlot();
+                return GameServicesServer.Answer(45, slot.Id, 42, slot.Name, 40, string.Empty, 41, string.Empty);
+            }
+            case 39:
+                lock (account.Slots)
+                {
+                    if (!account.Slots.Remove(Convert.ToInt32(p[45]))) return GameServicesServer.Error(9, "no such slot");
+                    account.GarageVersion++;
+                }
+                return GameServicesServer.Answer();
+            case 40:
+                return GarageSlots(account);
+            case 41:
+            {
+                GarageSlot slot = SlotOf(account, p[45]);
+                if (slot == null) return GameServicesServer.Error(9, "no such slot");
+                slot.RobotData = (byte[])p[46];
+                slot.ColorData = (byte[])p[33];
+                slot.ThumbnailVersion++;
+                return GameServicesServer.Answer(47, slot.ThumbnailVersion);
+            }
+            case 43:
+            {
+                GarageSlot slot = SlotOf(account, p[45]);
+                if (slot == null) return GameServicesServer.Error(9, "no such slot");
+                return GameServicesServer.Answer(45, slot.Id, 56, slot.MovementCategories, 49, slot.RobotData, 50, slot.Tier, 51, slot.Cubes, 52, slot.WeaponOrder);
+            }
+            case 44:
+                if (SlotOf(account, p[45]) == null) return GameServicesServer.Error(9, "no such slot");
+                account.SelectedSlot = Convert.ToInt32(p[45]);
+                return GameServicesServer.Answer(45, account.SelectedSlot);
+            case 46:
+            {
+                GarageSlot slot = SlotOf(account, p[45]);
+                if (slot == null) return GameServicesServer.Error(9, "no such slot");
+                slot.Name = (string)p[42];
+                return GameServicesServer.Answer();
+            }
+            case 66:
+                return GameServicesServer.Answer(74, state.MaxUploadBlocks, 75, state.MaxUploadCubes);
+            default:
+                return GameServicesServer.Answer(1, state.Table(request.OperationCode));
+        }
+    }
+
+    static GarageSlot SlotOf(PlayerAccount account, object id)
+    {
+        GarageSlot slot;
+        lock (account.Slots) return account.Slots.TryGetValue(Convert.ToInt32(id), out slot) ? slot : null;
+    }
+
+    static OperationResponse GarageSlots(PlayerAccount account)
+    {
+        Dictionary<int, Hashtable> slots = new Dictionary<int, Hashtable>();
+        lock (account.Slots)
+        {
+            foreach (GarageSlot slot in account.Slots.Values)
+            {
+                slots[slot.Id] = new Hashtable
+                {
+                    { "Name", slot.Name }, { "RobotTier", slot.Tier }, { "NumberCubes", slot.Cubes },
+                    { "CanBeRewarded", false }, { "CrfId", 0 }, { "BlueprintIsBlueprintRated", false },
+                    { "SunkCubes", new Dictionary<string, int>() }, { "MovementCategories", slot.MovementCategories },
+                    { "UniqueSlotIdHigh", 0L }, { "UniqueSlotIdLow", (long)slot.Id },
+                    { "ThumbNailSchemaVersion", slot.ThumbnailVersion }, { "RobotRanking", 0f }
+                };
+            }
+        }
+        return GameServicesServer.Answer(43, account.GarageVersion, 44, slots);
+    }
+}
