@@ -106,12 +106,12 @@ internal abstract class ConnectionProxy : IPhotonPeerListener
         onFailedListeners -= callback;
     }
 
-    public void adve(NetworkEventHandler handler)
+    public void adve(IListenerFactory handler)
     {
         eventHandlers.Add(handler);
     }
 
-    public void advg(NetworkEventHandler handler)
+    public void advg(IListenerFactory handler)
     {
         eventHandlers.Remove(handler);
     }
@@ -300,7 +300,7 @@ internal abstract class ConnectionProxy : IPhotonPeerListener
     readonly string userName;
     readonly ConnectionProtocol protocol;
     readonly List<KeyValuePair<Action<RequestDispatcher>, Action<Exception>>> pendingConnects = new List<KeyValuePair<Action<RequestDispatcher>, Action<Exception>>>();
-    readonly List<NetworkEventHandler> eventHandlers = new List<NetworkEventHandler>();
+    readonly List<IListenerFactory> eventHandlers = new List<IListenerFactory>();
     PhotonPeer peer;
     RequestDispatcher dispatcher;
     bool ready;

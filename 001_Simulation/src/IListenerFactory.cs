@@ -9,4 +9,9 @@ internal interface IListenerFactory : FriendEventRegistry
 	/// </summary>
 	TListener CreateListener<TListener>(System.Action callback) where TListener : IVoidListener;
 	TListener CreateListener<TListener, TData1, TData2>(System.Action<TData1, TData2> callback) where TListener : DualDataListener<TData1, TData2>;
+
+	/// <summary>
+	/// Hands an event the connection received to the listeners of its code.
+	/// </summary>
+	void DispatchEvent(ExitGames.Client.Photon.EventData eventData);
 }

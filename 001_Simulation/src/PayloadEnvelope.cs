@@ -35,6 +35,20 @@ sealed class PayloadEnvelope
         return envelope;
     }
 
+    /// <summary>
+    /// Writes the layout Deserialize reads.
+    /// </summary>
+    public static byte[] Serialize(object customObject)
+    {
+        PayloadEnvelope envelope = (PayloadEnvelope)customObject;
+        byte[] textBytes = Encoding.UTF8.GetBytes(envelope.text);
+        byte[] data = new byte[textBytes.Length + 2];
+        data[0] = (byte)envelope.sender;
+        data[1] = Convert.ToByte(envelope.active);
+        Array.Copy(textBytes, 0, data, 2, textBytes.Length);
+        return data;
+    }
+
     public string GetText()
     {
         return text;

@@ -15,6 +15,16 @@ internal class ResponseData : Svelto.ServiceLayer.ServiceBehaviour
 
     public ResponseData(string service, string method, string argument, int option) : base(service, method, argument, option) { }
 
+    public ConnectionReasonCode reasonID;
+
+    /// <summary>
+    /// The alternative button quits: it runs the given action.
+    /// </summary>
+    public void SetAlternativeBehaviourAsQuit(System.Action quit, string text)
+    {
+        SetAlternativeBehaviourAsCancel(quit, text);
+    }
+
     public short GetLevel()
     {
         return level;

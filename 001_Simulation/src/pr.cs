@@ -4,18 +4,18 @@ using Svelto.ServiceLayer;
 
 /// <summary>
 /// Root of the Photon operation requests. The three constructor arguments build the failure
-/// behaviour (a T) that the failed callback receives: its level is the return code of an error
-/// response, its exception the one that stopped the request.
+/// behaviour (a T, AlertController) that the failed callback receives: its level is the return
+/// code of an error response, its exception the one that stopped the request.
 /// </summary>
 internal abstract class pr<T> : PendingOperation, IServiceRequest where T : ResponseData
 {
     protected IServiceFailedAnswer serviceAnswer;
 
-    protected T failureBehaviour;
+    protected T AlertController;
 
     protected pr(string name, string key, int code)
     {
-        failureBehaviour = (T)Activator.CreateInstance(typeof(T), name, key, code);
+        AlertController = (T)Activator.CreateInstance(typeof(T), name, key, code);
     }
 
     public abstract void Execute();
@@ -51,7 +51,7 @@ internal abstract class pr<T> : PendingOperation, IServiceRequest where T : Resp
     {
         if (response.ReturnCode != 0)
         {
-            failureBehaviour.SetLevel(response.ReturnCode);
+            AlertController.SetLevel(response.ReturnCode);
             Fail();
             return;
         }
@@ -60,7 +60,7 @@ internal abstract class pr<T> : PendingOperation, IServiceRequest where T : Resp
 
     public virtual void OnOperationError(Exception exception)
     {
-        failureBehaviour.exceptionThrown = exception;
+        AlertController.exceptionThrown = exception;
         Fail();
     }
 
@@ -68,7 +68,7 @@ internal abstract class pr<T> : PendingOperation, IServiceRequest where T : Resp
     {
         if (serviceAnswer != null && serviceAnswer.failed != null)
         {
-            serviceAnswer.failed(failureBehaviour);
+            serviceAnswer.failed(AlertController);
         }
     }
 

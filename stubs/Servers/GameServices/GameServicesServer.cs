@@ -68,7 +68,9 @@ public static class GameServicesServer
             session = new GameSession(stream, applicationName);
             while (true)
             {
-                OperationRequest request = PhotonFraming.Read(stream) as OperationRequest;
+                object frame = PhotonFraming.Read(stream);
+                if (frame == null) break;
+                OperationRequest request = frame as OperationRequest;
                 if (request == null) continue;
                 if (request.Parameters == null) request.Parameters = new Dictionary<byte, object>();
                 OperationResponse response;
