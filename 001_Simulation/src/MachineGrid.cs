@@ -142,7 +142,7 @@ internal sealed class MachineGrid : IWorldGrid {
 
     private void RemoveCell(Byte3 cell) {
         uint key = Byte3.GridKey(cell.x, cell.y, cell.z);
-        // Throws KeyNotFoundException if the cell is empty; ClearCell is the checked variant.
+        // Throws KeyNotFoundException if the cell is empty; UnloadChunk is the checked variant.
         PlacementInfo placement = cells[key];
         // Listeners hear only about active cells, matching onCellAdded, which is raised from
         // AttachToChunk.
@@ -153,7 +153,7 @@ internal sealed class MachineGrid : IWorldGrid {
         RemovePlacement(placement);
     }
 
-    public void ClearCell(Byte3 cell) {
+    public void UnloadChunk(Byte3 cell) {
         uint key = cell.GridKey();
         if (cells.ContainsKey(key)) {
             PlacementInfo placement = cells[key];
@@ -359,7 +359,7 @@ internal sealed class MachineGrid : IWorldGrid {
                 codec.Position = current.GetPosition();
                 codec.Kind = (byte)OrientationCodec.FindOrientationIndex(target.transform.rotation);
                 codec.Subkind = cube.epo;
-                machineModel.agau().aebf(codec);
+                machineModel.GetCubes().AddCube(codec);
             }
         }
 
@@ -480,7 +480,7 @@ internal sealed class MachineGrid : IWorldGrid {
     public UnityEngine.Vector3 GetWorldPosition(MachineModel model) {
         Byte3 min = new Byte3(255, 255, 255);
         Byte3 max = new Byte3(0, 0, 0);
-        foreach (OrientationCodec current in model.agau().aebd()) {
+        foreach (OrientationCodec current in model.GetCubes().GetCubes()) {
             if (current.Position.x < min.x) {
                 min.x = current.Position.x;
             }
