@@ -210,13 +210,13 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
     // callback reads them.
     OnSerialBurn();
     GarageController.AddSavedListener(new Action(OnGridInitialized));
-    NetworkEntitiesModificationComponent.Register(new Action(OnNetworkEntitiesModified));
+    NetworkEntitiesModificationComponent.AddListener(new Action(OnNetworkEntitiesModified));
   }
 
   void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
   {
     GarageController.RemoveSavedListener(new Action(OnGridInitialized));
-    NetworkEntitiesModificationComponent.Unregister(new Action(OnNetworkEntitiesModified));
+    NetworkEntitiesModificationComponent.RemoveListener(new Action(OnNetworkEntitiesModified));
     WorldSwitcher.beforeSwitchCallback -= new Action(OnDestructiblesChanged);
   }
 
@@ -371,7 +371,7 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
   /// </summary>
   private void OnNetworkEntitiesModified()
   {
-    NetworkEntitiesModificationComponent.Unregister(new Action(OnNetworkEntitiesModified));
+    NetworkEntitiesModificationComponent.RemoveListener(new Action(OnNetworkEntitiesModified));
     if (_machinePartIntegrityDatasList.Count <= 0)
       return;
     StartPurchaseItemEffect();

@@ -98,7 +98,7 @@ internal sealed class TutorialScreenPresenter : IDependencyAware, IGuiScreen, Sv
             }
         });
         // OnMessageReceived unsubscribes itself, so the screen reacts to only one message.
-        Messenger.doj(new Action(OnMessageReceived));
+        Messenger.AddListener(new Action(OnMessageReceived));
     }
 
     [Inject]
@@ -310,7 +310,7 @@ internal sealed class TutorialScreenPresenter : IDependencyAware, IGuiScreen, Sv
 
     private void OnMessageReceived()
     {
-        Messenger.dok(new Action(OnMessageReceived));
+        Messenger.RemoveListener(new Action(OnMessageReceived));
         if (showOnNextMessage)
         {
             ScreenManager.SetScreenState(GuiScreens.TutorialScreen, GuiInputType.Show);

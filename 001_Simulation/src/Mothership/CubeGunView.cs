@@ -13,7 +13,7 @@ namespace Mothership
         internal CubeGunPresenter cubeGunPresenter { private get; set; }
 
         [Inject]
-        internal CubeSelection selectedCube { private get; set; }
+        internal CubeSelectionModel selectedCube { private get; set; }
 
         public UILabel cubeCountLabel;
 
