@@ -2,9 +2,15 @@ using System;
 using System.Collections.Generic;
 using PlayerEvriVex.Internal;
 namespace PlayerEvriVex.Internal {
-	public abstract partial class Connection {
+	using Serializable = identifier1044;
+	using Writer = identifier1070;
+	using Reader = identifier1068;
+	using Wire = identifier1048;
+	using SizeCalculator = identifier1069;
+	using ProtocolException = identifier1063;
+	public abstract partial class identifier114 {
 		public abstract class CheckForUpdateBase<T> {
-			public Connection Channel;
+			public identifier114 Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public string LastVersion;
@@ -270,7 +276,7 @@ namespace PlayerEvriVex.Internal {
 			}
 		}
 		public abstract class GetRequestsBase<T> {
-			public Connection Channel;
+			public identifier114 Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public string LastVersion;
@@ -477,7 +483,7 @@ namespace PlayerEvriVex.Internal {
 		/// completion.
 		/// </summary>
 		public class NotifyCaller {
-			public Connection Channel;
+			public identifier114 Channel;
 			private bool inUse;
 			private Callback onSuccess;
 			public string RequestType;
