@@ -7,6 +7,11 @@ internal interface IListRequest : Svelto.ServiceLayer.IAnswerOnComplete<System.C
 	/// Starts the request.
 	/// </summary>
 	void Execute();
+
+	/// <summary>
+	/// Drops the cached list, so the next run asks the server again.
+	/// </summary>
+	void ClearCache();
 }
 /// <summary>
 /// Untyped value holder. Check IsReady before GetValue, and call Release when finished.
