@@ -2,7 +2,8 @@
  * Holds the one back-end client of the session. BasicConnect signs in with the game credentials
  * that the auth service handed out, SimpleConnect with the name and password the player typed.
  * Either way the connected client is kept, and later callers get it through RequestClient or read
- * the signed-in user from it.
+ * the signed-in user from it. adeo hands out the player's game-services room connection, joining
+ * the room on first use; callers that ask while it is being joined wait for the same join.
  */
 using System;
 using System.Collections.Generic;
@@ -18,6 +19,10 @@ internal sealed class ServiceLocator
 	static ServiceLocator _instance;
 
 	Client _client;
+
+	GameConnection _gameConnection;
+
+	List<KeyValuePair<Action<GameConnection>, Action<Exception, bool>>> _waitingForGameConnection;
 
 	string _userName = string.Empty;
 
@@ -75,6 +80,56 @@ internal sealed class ServiceLocator
 		{
 			onError(new PlayerIOError(ErrorCode.GeneralError, "Not connected"));
 		}
+	}
+
+	public void adeo(Action<GameConnection> onConnection, Action<Exception, bool> onError)
+	{
+		if (_gameConnection != null)
+		{
+			onConnection(_gameConnection);
+			return;
+		}
+		if (_client == null)
+		{
+			onError(new PlayerIOError(ErrorCode.GeneralError, "Not connected"), false);
+			return;
+		}
+		bool joining = _waitingForGameConnection != null;
+		if (!joining)
+		{
+			_waitingForGameConnection = new List<KeyValuePair<Action<GameConnection>, Action<Exception, bool>>>();
+		}
+		_waitingForGameConnection.Add(new KeyValuePair<Action<GameConnection>, Action<Exception, bool>>(onConnection, onError));
+		if (joining)
+		{
+			return;
+		}
+		Client client = _client;
+		client.Multiplayer.CreateJoinRoom(client.ConnectUserId, ResourceStrings.Lookup(-700116297), false, null, null, delegate (Connection connection)
+		{
+			_gameConnection = new GameConnection(connection, client);
+			connection.AddOnDisconnect(delegate (object sender, string reason)
+			{
+				_gameConnection = null;
+			});
+			foreach (KeyValuePair<Action<GameConnection>, Action<Exception, bool>> waiting in TakeWaiting())
+			{
+				waiting.Key(_gameConnection);
+			}
+		}, delegate (PlayerIOError error)
+		{
+			foreach (KeyValuePair<Action<GameConnection>, Action<Exception, bool>> waiting in TakeWaiting())
+			{
+				waiting.Value(error, true);
+			}
+		});
+	}
+
+	List<KeyValuePair<Action<GameConnection>, Action<Exception, bool>>> TakeWaiting()
+	{
+		List<KeyValuePair<Action<GameConnection>, Action<Exception, bool>>> waiting = _waitingForGameConnection;
+		_waitingForGameConnection = null;
+		return waiting;
 	}
 
 	public Client CurrentConnection()

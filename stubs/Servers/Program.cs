@@ -5,6 +5,7 @@ public static class Program
     public static void Main(string[] args)
     {
         PlayerEvriVexServer.Start();
+        AuthServer.Start();
         System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
     }
 }
