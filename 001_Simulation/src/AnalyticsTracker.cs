@@ -25,12 +25,12 @@ internal static class AnalyticsTracker
 
 	public static void TrackCustomEvent(string authProviderName, string errLogMsg)
 	{
-		AchievementTracker.achj(authProviderName, errLogMsg);
+		AchievementTracker.SetBuild(authProviderName, errLogMsg);
 	}
 
 	public static void TrackSessionStart()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096406));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096406));
 	}
 
 	/// <summary>
@@ -39,10 +39,10 @@ internal static class AnalyticsTracker
 	/// </summary>
 	public static void TrackFirstSessionOnce()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096448), ResourceStrings.Lookup(-700096080), ResourceStrings.Lookup(-700096092));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096448), ResourceStrings.Lookup(-700096080), ResourceStrings.Lookup(-700096092));
 		if (analyticsEnabled && PlayerPrefs.GetInt(ResourceStrings.Lookup(-700096107), 0) != 1)
 		{
-			AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700096003));
+			AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700096003));
 			// Save right away so the flag survives a crash before the next automatic save.
 			PlayerPrefs.SetInt(ResourceStrings.Lookup(-700096107), 1);
 			PlayerPrefs.Save();
@@ -51,18 +51,18 @@ internal static class AnalyticsTracker
 
 	public static void TrackScreenView()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096448), ResourceStrings.Lookup(-700096023), ResourceStrings.Lookup(-700096092));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096448), ResourceStrings.Lookup(-700096023), ResourceStrings.Lookup(-700096092));
 	}
 
 	public static void TrackScreenName(string authProviderName)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096448), ResourceStrings.Lookup(-700096080), authProviderName);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096448), ResourceStrings.Lookup(-700096080), authProviderName);
 	}
 
 	public static void TrackScreenVisit(string loginSource)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096448), ResourceStrings.Lookup(-700096023), loginSource);
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700096036));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096448), ResourceStrings.Lookup(-700096023), loginSource);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700096036));
 	}
 
 	/// <summary>
@@ -73,15 +73,15 @@ internal static class AnalyticsTracker
 		if (Time.time - lastSyncTime > 60f)
 		{
 			lastSyncTime = Time.time;
-			AchievementTracker.achm(ResourceStrings.Lookup(-700096205));
-			AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700096224));
+			AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096205));
+			AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700096224));
 		}
 	}
 
 	public static void TrackGameStart()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096227));
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700096245));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096227));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700096245));
 	}
 
 	/// <summary>
@@ -92,79 +92,79 @@ internal static class AnalyticsTracker
 		if (Time.time - lastHeartbeatTime > 60f)
 		{
 			lastHeartbeatTime = Time.time;
-			AchievementTracker.achm(ResourceStrings.Lookup(-700096155));
-			AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700096176));
+			AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096155));
+			AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700096176));
 		}
 	}
 
 	public static void TrackMenuSelection(string roomName)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096181), roomName);
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700095813));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096181), roomName);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700095813));
 	}
 	
 	public static void TrackBuildStart()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700095856));
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700095862));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700095856));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700095862));
 	}
 
 	public static void TrackBuildFinish()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700095776));
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700095804));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700095776));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700095804));
 	}
 
 	public static void TrackMatchStart()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700095962));
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700095980));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700095962));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700095980));
 	}
 
 	public static void TrackMatchEnd()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700095986));
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700095899));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700095986));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700095899));
 	}
 
 	public static void TrackPause()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700095932));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700095932));
 	}
 
 	public static void TrackResume()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700095560));
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700095593));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700095560));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700095593));
 	}
 
 	public static void TrackQuit()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700095602));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700095602));
 	}
 
 	public static void TrackRetry()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700095495));
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700095524));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700095495));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700095524));
 	}
 
 	public static void TrackLevelReached(uint matchId)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700095681), ResourceStrings.Lookup(-700095702), (int)matchId);
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700095725));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700095681), ResourceStrings.Lookup(-700095702), (int)matchId);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700095725));
 	}
 
 	public static void TrackScoreGain(uint matchId)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700095729), (int)matchId);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700095729), (int)matchId);
 	}
 
 	public static void TrackCoinsSpent(int playerId)
 	{
-		AchievementTracker.acho(playerId);
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700095642));
-		AchievementTracker.achm(ResourceStrings.Lookup(-700095660), playerId.ToString(ResourceStrings.Lookup(-700095674)));
+		AchievementTracker.TrackLevel(playerId);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700095642));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700095660), playerId.ToString(ResourceStrings.Lookup(-700095674)));
 	}
 
 	/// <summary>
@@ -173,7 +173,7 @@ internal static class AnalyticsTracker
 	public static void TrackRatio(int playerId, int playerScore)
 	{
 		string msg = string.Empty + playerId.ToString() + ResourceStrings.Lookup(-700095665) + playerScore.ToString();
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089161), msg);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089161), msg);
 	}
 
 	/// <summary>
@@ -182,8 +182,8 @@ internal static class AnalyticsTracker
 	/// </summary>
 	public static void TrackPercentSplit(string playerName, int playerId, int winPercent)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089183), ResourceStrings.Lookup(-700089186) + playerId, winPercent);
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089211), ResourceStrings.Lookup(-700089186) + playerId, 100 - winPercent);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089183), ResourceStrings.Lookup(-700089186) + playerId, winPercent);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089211), ResourceStrings.Lookup(-700089186) + playerId, 100 - winPercent);
 	}
 
 	/// <summary>
@@ -201,13 +201,13 @@ internal static class AnalyticsTracker
 			num = 10;
 			maxValue = 0;
 		}
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089102) + xpLevel, ResourceStrings.Lookup(-700089107) + minValue.ToString(ResourceStrings.Lookup(-700089136)), currentValue);
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089102) + xpLevel, ResourceStrings.Lookup(-700089107) + num.ToString(ResourceStrings.Lookup(-700089136)), maxValue);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089102) + xpLevel, ResourceStrings.Lookup(-700089107) + minValue.ToString(ResourceStrings.Lookup(-700089136)), currentValue);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089102) + xpLevel, ResourceStrings.Lookup(-700089107) + num.ToString(ResourceStrings.Lookup(-700089136)), maxValue);
 	}
 
 	public static void TrackUpgradeTier(int xpLevel, int newpLevel)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089127) + xpLevel, ResourceStrings.Lookup(-700089107) + newpLevel.ToString(ResourceStrings.Lookup(-700089136)));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089127) + xpLevel, ResourceStrings.Lookup(-700089107) + newpLevel.ToString(ResourceStrings.Lookup(-700089136)));
 	}
 
 	/// <summary>
@@ -216,7 +216,7 @@ internal static class AnalyticsTracker
 	public static void TrackProgressPercent(int killReason, float historyRatio)
 	{
 		int historyValue = Mathf.RoundToInt(historyRatio * 100f);
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089288), ResourceStrings.Lookup(-700089316) + killReason.ToString(ResourceStrings.Lookup(-700089136)), historyValue);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089288), ResourceStrings.Lookup(-700089316) + killReason.ToString(ResourceStrings.Lookup(-700089136)), historyValue);
 	}
 
     /// <summary>
@@ -227,14 +227,14 @@ internal static class AnalyticsTracker
 	{
 		for (uint i = firstMatchId; i < secondMatchId; i++)
 		{
-			AchievementTracker.achm(ResourceStrings.Lookup(-700089344), i.ToString(ResourceStrings.Lookup(-700095674)));
+			AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089344), i.ToString(ResourceStrings.Lookup(-700095674)));
 		}
 	}
 
 	public static void TrackTutorialComplete()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089221));
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700089260));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089221));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700089260));
 	}
 	
 	/// <summary>
@@ -244,7 +244,7 @@ internal static class AnalyticsTracker
 	{
 		for (uint i = firstMatchId; i < secondMatchId; i++)
 		{
-			AchievementTracker.achm(ResourceStrings.Lookup(-700089267), i.ToString(ResourceStrings.Lookup(-700095674)));
+			AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089267), i.ToString(ResourceStrings.Lookup(-700095674)));
 		}
 	}
 
@@ -263,7 +263,7 @@ internal static class AnalyticsTracker
 		{
 			isReadyName = ResourceStrings.Lookup(-700088919);
 		}
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088936), ResourceStrings.Lookup(-700088947), isReadyName, playerId.ToString(), (int)i);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088936), ResourceStrings.Lookup(-700088947), isReadyName, playerId.ToString(), (int)i);
 	}
 
 	public static void TrackSettingToggle(uint i, uint playerId, bool isResyncReceiving)
@@ -277,7 +277,7 @@ internal static class AnalyticsTracker
 		{
 			isReadyName = ResourceStrings.Lookup(-700088919);
 		}
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088936), ResourceStrings.Lookup(-700088834), isReadyName, playerId.ToString(), (int)i);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088936), ResourceStrings.Lookup(-700088834), isReadyName, playerId.ToString(), (int)i);
 	}
 
 	public static void TrackSettingSwitch(uint i, uint playerId, bool isResyncSent)
@@ -291,39 +291,39 @@ internal static class AnalyticsTracker
 		{
 			isReadyName = ResourceStrings.Lookup(-700088919);
 		}
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088936), ResourceStrings.Lookup(-700088849), isReadyName, playerId.ToString(), (int)i);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088936), ResourceStrings.Lookup(-700088849), isReadyName, playerId.ToString(), (int)i);
 	}
 
 	public static void TrackNamedCount(string playerName, uint playerId)
 	{
 		// Always sends a count of 1 per call.
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088875), playerId.ToString(), playerName, 1);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088875), playerId.ToString(), playerName, 1);
 	}
 
 	public static void TrackLevelStart(uint money)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088886), (int)money);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088886), (int)money);
 	}
 
 	public static void TrackLevelEnd(uint money)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089030), (int)money);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089030), (int)money);
 	}
 
 	public static void TrackLevelFail(uint earnedMoney)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089043), (int)earnedMoney);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089043), (int)earnedMoney);
 	}
 
 	public static void TrackChoiceResult(int newValue, bool isStandalone)
 	{
 		if (isStandalone)
 		{
-			AchievementTracker.achm(ResourceStrings.Lookup(-700089059), ResourceStrings.Lookup(-700088969), newValue);
+			AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089059), ResourceStrings.Lookup(-700088969), newValue);
 		}
 		else
 		{
-			AchievementTracker.achm(ResourceStrings.Lookup(-700089059), ResourceStrings.Lookup(-700088987), newValue);
+			AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089059), ResourceStrings.Lookup(-700088987), newValue);
 		}
 	}
 
@@ -331,11 +331,11 @@ internal static class AnalyticsTracker
 	{
 		if (isFractalProgressionMode)
 		{
-			AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700089008));
+			AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700089008));
 		}
 		else
 		{
-			AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700089014));
+			AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700089014));
 		}
 	}
 
@@ -344,26 +344,26 @@ internal static class AnalyticsTracker
 	/// </summary>
 	public static void TrackLinkOpen(string oldMatchmakingAttributes, string newMatchmakingAttributes)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088667), oldMatchmakingAttributes);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088667), oldMatchmakingAttributes);
 		if (!string.IsNullOrEmpty(newMatchmakingAttributes))
 		{
-			AchievementTracker.achm(ResourceStrings.Lookup(-700088687), newMatchmakingAttributes);
+			AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088687), newMatchmakingAttributes);
 		}
 	}
 
 	public static void TrackLinkShare(string maxLengthBonusDistribution, string totalRepaired)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088691), maxLengthBonusDistribution);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088691), maxLengthBonusDistribution);
 		if (!string.IsNullOrEmpty(totalRepaired))
 		{
-			AchievementTracker.achm(ResourceStrings.Lookup(-700088605), totalRepaired);
+			AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088605), totalRepaired);
 		}
 	}
 
 	public static void TrackShareOpen()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088615));
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700088780));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088615));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700088780));
 	}
 	
 	/// <summary>
@@ -371,19 +371,19 @@ internal static class AnalyticsTracker
 	/// </summary>
 	public static void TrackCounterIncrement(uint currectOutpostTournamentId)
 	{
-		AchievementTracker.achs(ResourceStrings.Lookup(-700088785), 1u);
-		AchievementTracker.acht(ResourceStrings.Lookup(-700088785), currectOutpostTournamentId);
+		AchievementTracker.TrackResourceGain(ResourceStrings.Lookup(-700088785), 1u);
+		AchievementTracker.TrackPurchase(ResourceStrings.Lookup(-700088785), currectOutpostTournamentId);
 	}
 
 	public static void TrackCounterSet(uint currentOutpostTournamentId, uint lastProcessedOutpostTournamentId)
 	{
-		AchievementTracker.achs(ResourceStrings.Lookup(-700088804), lastProcessedOutpostTournamentId);
-		AchievementTracker.acht(ResourceStrings.Lookup(-700088804), currentOutpostTournamentId);
+		AchievementTracker.TrackResourceGain(ResourceStrings.Lookup(-700088804), lastProcessedOutpostTournamentId);
+		AchievementTracker.TrackPurchase(ResourceStrings.Lookup(-700088804), currentOutpostTournamentId);
 	}
 
 	public static void TrackCount(int interval)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088831), interval);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088831), interval);
 	}
 
 	/// <summary>
@@ -411,32 +411,32 @@ internal static class AnalyticsTracker
 		// The event name depends on whether a world switch is pending while no world is active.
 		if (WorldSwitcher.IsPendingSwitch() && !WorldSwitcher.IsWorldActive)
 		{
-			AchievementTracker.achm(ResourceStrings.Lookup(-700088736), ResourceStrings.Lookup(-700088746), deathReason, deathRange);
+			AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088736), ResourceStrings.Lookup(-700088746), deathReason, deathRange);
 		}
 		else
 		{
-			AchievementTracker.achm(ResourceStrings.Lookup(-700088736), ResourceStrings.Lookup(-700088737), deathReason, deathRange);
+			AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088736), ResourceStrings.Lookup(-700088737), deathReason, deathRange);
 		}
 	}
 
 	public static void TrackStoreOpen()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088764), ResourceStrings.Lookup(-700088759), ResourceStrings.Lookup(-700088388));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088764), ResourceStrings.Lookup(-700088759), ResourceStrings.Lookup(-700088388));
 	}
 
 	public static void TrackStoreClose()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088764), ResourceStrings.Lookup(-700088759), ResourceStrings.Lookup(-700088403));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088764), ResourceStrings.Lookup(-700088759), ResourceStrings.Lookup(-700088403));
 	}
 
 	public static void TrackStoreItemView()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088764), ResourceStrings.Lookup(-700088424), ResourceStrings.Lookup(-700088433));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088764), ResourceStrings.Lookup(-700088424), ResourceStrings.Lookup(-700088433));
 	}
 
 	public static void TrackStoreItemBuy()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088764), ResourceStrings.Lookup(-700088424), ResourceStrings.Lookup(-700088325));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088764), ResourceStrings.Lookup(-700088424), ResourceStrings.Lookup(-700088325));
 	}
 
 	/// <summary>
@@ -444,62 +444,62 @@ internal static class AnalyticsTracker
 	/// </summary>
 	public static void TrackSlotUpdate(uint team, uint killCount)
 	{
-		AchievementTracker.achs(ResourceStrings.Lookup(-700088340) + team.ToString(), 1u);
-		AchievementTracker.acht(ResourceStrings.Lookup(-700088340) + team.ToString(), killCount);
+		AchievementTracker.TrackResourceGain(ResourceStrings.Lookup(-700088340) + team.ToString(), 1u);
+		AchievementTracker.TrackPurchase(ResourceStrings.Lookup(-700088340) + team.ToString(), killCount);
 		TrackSlotRefresh();
 	}
 
 	public static void TrackSlotRefresh()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088358));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088358));
 	}
 
 	public static void TrackTagCount(string callerUnityOrigin, uint cbId)
 	{
-		AchievementTracker.achp(callerUnityOrigin, cbId, ResourceStrings.Lookup(-700095702));
+		AchievementTracker.TrackItemSpend(callerUnityOrigin, cbId, ResourceStrings.Lookup(-700095702));
 	}
 
 	public static void TrackTagRange(string callerUnityOrigin, uint cbId, uint infoId)
 	{
-		AchievementTracker.achp(callerUnityOrigin, cbId, ResourceStrings.Lookup(-700088522));
-		AchievementTracker.achs(callerUnityOrigin, cbId);
-		AchievementTracker.acht(callerUnityOrigin, infoId);
+		AchievementTracker.TrackItemSpend(callerUnityOrigin, cbId, ResourceStrings.Lookup(-700088522));
+		AchievementTracker.TrackResourceGain(callerUnityOrigin, cbId);
+		AchievementTracker.TrackPurchase(callerUnityOrigin, infoId);
 	}
 
 	public static void TrackTagIncrement(string callerUnityOrigin, uint infoId)
 	{
-		AchievementTracker.achs(ResourceStrings.Lookup(-700088513) + callerUnityOrigin, 1u);
-		AchievementTracker.acht(ResourceStrings.Lookup(-700088513) + callerUnityOrigin, infoId);
+		AchievementTracker.TrackResourceGain(ResourceStrings.Lookup(-700088513) + callerUnityOrigin, 1u);
+		AchievementTracker.TrackPurchase(ResourceStrings.Lookup(-700088513) + callerUnityOrigin, infoId);
 	}
 
 	public static void TrackNamedInt(string unityDebugStr, int intValue)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088532), unityDebugStr, intValue);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088532), unityDebugStr, intValue);
 	}
 
 	public static void TrackNamedString(string unityDebugStr, string strValue)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088547), unityDebugStr, strValue);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088547), unityDebugStr, strValue);
 	}
 
 	public static void TrackReset()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088568));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088568));
 	}
 
 	public static void TrackIntValue(int buildMapRotationCount)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088476), buildMapRotationCount);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088476), buildMapRotationCount);
 	}
 
 	public static void TrackBoolFlag(bool isMatchmakerNotSpawnedForLocalPlayer)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088486), isMatchmakerNotSpawnedForLocalPlayer ? 1 : 0);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088486), isMatchmakerNotSpawnedForLocalPlayer ? 1 : 0);
 	}
 
 	public static void TrackStage(int interval)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700090189), interval);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700090189), interval);
 	}
 
 	public static void TrackNoOp()
@@ -508,22 +508,22 @@ internal static class AnalyticsTracker
 
 	public static void TrackPairEvent(string playerName, string playerGuid)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700090207), playerName, playerGuid);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700090207), playerName, playerGuid);
 	}
 
 	public static void TrackIdLabel(uint playerIndex, string playerName)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700090213), playerIndex.ToString(ResourceStrings.Lookup(-700095674)), playerName);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700090213), playerIndex.ToString(ResourceStrings.Lookup(-700095674)), playerName);
 	}
 
 	public static void TrackIdEvent(uint playerId)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700090130), playerId.ToString(ResourceStrings.Lookup(-700095674)));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700090130), playerId.ToString(ResourceStrings.Lookup(-700095674)));
 	}
 
 	public static void TrackIdCount(uint playerId)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700090174), playerId.ToString(ResourceStrings.Lookup(-700095674)));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700090174), playerId.ToString(ResourceStrings.Lookup(-700095674)));
 	}
 
 	/// <summary>
@@ -532,7 +532,7 @@ internal static class AnalyticsTracker
 	public static void TrackSpendStep(string playerName, int dealtDamage)
 	{
 		lastDealtDamage = dealtDamage;
-		AchievementTracker.achm(ResourceStrings.Lookup(-700090336), playerName, dealtDamage);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700090336), playerName, dealtDamage);
 		TrackKeyedValue(ResourceStrings.Lookup(-700090364), playerName, dealtDamage);
 	}
 
@@ -541,23 +541,23 @@ internal static class AnalyticsTracker
 		// Max(…, 1) keeps the divisor at least 1 before any TrackSpendStep call or after a zero
 		// value. Both operands are ints.
 		var ratio = dealtDamage / Mathf.Max(lastDealtDamage, 1);
-		AchievementTracker.achq(barName + ResourceStrings.Lookup(-700090359) + playerId.ToString(ResourceStrings.Lookup(-700095674)), playerName, dealtDamage);
-		AchievementTracker.achr(barName + ResourceStrings.Lookup(-700090359) + playerId.ToString(ResourceStrings.Lookup(-700095674)), playerName, ratio);
+		AchievementTracker.TrackProgressStart(barName + ResourceStrings.Lookup(-700090359) + playerId.ToString(ResourceStrings.Lookup(-700095674)), playerName, dealtDamage);
+		AchievementTracker.TrackProgressEnd(barName + ResourceStrings.Lookup(-700090359) + playerId.ToString(ResourceStrings.Lookup(-700095674)), playerName, ratio);
 	}
 
 	public static void TrackKeyedValue(string barName, string name, int value)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700090255), barName, name, value);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700090255), barName, name, value);
 	}
 
 	public static void TrackKeyedCount(string entName, int spawn)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700090263), entName, spawn);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700090263), entName, spawn);
 	}
 
 	public static void TrackKeyedTotal(string entName, int despawn)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700090292), entName, despawn);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700090292), entName, despawn);
 	}
 
 	/// <summary>
@@ -574,37 +574,37 @@ internal static class AnalyticsTracker
 			minutesAfterDeath++;
 		}
 		string deathRange = (minutesToDeath * 100f).ToString() + ResourceStrings.Lookup(-700088710) + (minutesAfterDeath * 100f).ToString();
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089937), deathRange);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089937), deathRange);
 	}
 
 	public static void TrackKeyedEvent(string entName, int removalPos)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089978), entName, removalPos);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089978), entName, removalPos);
 	}
 
 	public static void TrackKeyedTick(string errorMsg, int checksum)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089874), errorMsg, checksum);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089874), errorMsg, checksum);
 	}
 
 	public static void TrackKeyedLevel(string entName, int size)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700090063), entName, size);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700090063), entName, size);
 	}
 
 	public static void TrackLabel(string eventName)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700090112), eventName);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700090112), eventName);
 	}
 
 	public static void TrackPlainEvent()
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700090005));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700090005));
 	}
 
 	public static void TrackKeyedProgress(string cubeName, int aimingVersion)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700090044), cubeName, aimingVersion);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700090044), cubeName, aimingVersion);
 	}
 
 	public static void TrackWeaponToggle(uint teamId, uint currentState, bool isActive)
@@ -618,8 +618,8 @@ internal static class AnalyticsTracker
 		{
 			isActiveName = ResourceStrings.Lookup(-700088919);
 		}
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089681), ResourceStrings.Lookup(-700089704), isActiveName, currentState.ToString(), (int)teamId);
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700089719));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089681), ResourceStrings.Lookup(-700089704), isActiveName, currentState.ToString(), (int)teamId);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700089719));
 	}
 
 	public static void TrackWeaponSwitch(uint teamId, uint currentState, bool isActive)
@@ -633,8 +633,8 @@ internal static class AnalyticsTracker
 		{
 			isActiveName = ResourceStrings.Lookup(-700088919);
 		}
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089681), ResourceStrings.Lookup(-700089631), isActiveName, currentState.ToString(), (int)teamId);
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700089719));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089681), ResourceStrings.Lookup(-700089631), isActiveName, currentState.ToString(), (int)teamId);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700089719));
 	}
 
 	public static void TrackWeaponChange(uint teamId, uint currentState, bool isActive)
@@ -648,8 +648,8 @@ internal static class AnalyticsTracker
 		{
 			isActiveName = ResourceStrings.Lookup(-700088919);
 		}
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089681), ResourceStrings.Lookup(-700088849), isActiveName, currentState.ToString(), (int)teamId);
-		AchievementTracker.achm(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700089719));
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089681), ResourceStrings.Lookup(-700088849), isActiveName, currentState.ToString(), (int)teamId);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700096118), ResourceStrings.Lookup(-700089719));
 	}
 
 	public static void TrackWeaponUpdate(uint teamId, uint currentState, bool isActive)
@@ -663,7 +663,7 @@ internal static class AnalyticsTracker
 		{
 			isActiveName = ResourceStrings.Lookup(-700088919);
 		}
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088936), ResourceStrings.Lookup(-700089644), isActiveName, currentState.ToString(), (int)teamId);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088936), ResourceStrings.Lookup(-700089644), isActiveName, currentState.ToString(), (int)teamId);
 	}
 
 	public static void TrackWeaponReport(uint teamId, uint currentState, bool isActive)
@@ -677,7 +677,7 @@ internal static class AnalyticsTracker
 		{
 			isActiveName = ResourceStrings.Lookup(-700088919);
 		}
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088936), ResourceStrings.Lookup(-700089631), isActiveName, currentState.ToString(), (int)teamId);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088936), ResourceStrings.Lookup(-700089631), isActiveName, currentState.ToString(), (int)teamId);
 	}
 
 	public static void TrackWeaponStatus(uint teamId, uint currentState, bool isActive)
@@ -691,32 +691,32 @@ internal static class AnalyticsTracker
 		{
 			isActiveName = ResourceStrings.Lookup(-700088919);
 		}
-		AchievementTracker.achm(ResourceStrings.Lookup(-700088936), ResourceStrings.Lookup(-700088424), isActiveName, currentState.ToString(), (int)teamId);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700088936), ResourceStrings.Lookup(-700088424), isActiveName, currentState.ToString(), (int)teamId);
 	}
 
 	public static void TrackWeaponCount(uint matchId, uint playerId)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089658), ResourceStrings.Lookup(-700089653), playerId.ToString(), (int)matchId);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089658), ResourceStrings.Lookup(-700089653), playerId.ToString(), (int)matchId);
 	}
 
 	public static void TrackWeaponId(uint newMatchStatus)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089796), (int)newMatchStatus);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089796), (int)newMatchStatus);
 	}
 
 	public static void TrackWeaponLevel(uint localPlayerIndex)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089815), ResourceStrings.Lookup(-700089850), (int)localPlayerIndex);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089815), ResourceStrings.Lookup(-700089850), (int)localPlayerIndex);
 	}
 
 	public static void TrackWeaponTier(int seconds)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089740), seconds);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089740), seconds);
 	}
 
 	public static void TrackWeaponSlot(int seconds)
 	{
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089749), seconds);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089749), seconds);
 	}
 
 	/// <summary>
@@ -732,6 +732,6 @@ internal static class AnalyticsTracker
 			highValue++;
 		}
 		string paybackRange = lowValue.ToString() + ResourceStrings.Lookup(-700088710) + highValue.ToString();
-		AchievementTracker.achm(ResourceStrings.Lookup(-700089780), paybackReason, paybackRange);
+		AchievementTracker.TrackEvent(ResourceStrings.Lookup(-700089780), paybackReason, paybackRange);
 	}
 }

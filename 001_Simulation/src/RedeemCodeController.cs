@@ -91,11 +91,11 @@ internal sealed class RedeemCodeController
         // calls.
         if (tabAmount > 0f)
         {
-            AchievementTracker.achu(tabCurrency, tabAmount);
+            AchievementTracker.TrackRealPurchase(tabCurrency, tabAmount);
         }
         else
         {
-            AchievementTracker.achv(tabCurrency);
+            AchievementTracker.TrackCustomDesign(tabCurrency);
         }
         this.DataUpdateProcess(onSuccess);
     }
