@@ -1,0 +1,100 @@
+using System;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Login
+{
+    /// <summary>
+    /// The log-in scene from the program's start, on the stand-in servers: the start, a log-in that reaches the
+    /// garage scene, a wrong password refused with the error dialog.
+    /// </summary>
+    public class LoginTests
+    {
+        static readonly string GarageScene = ResourceStrings.Lookup(-700061715);
+
+        public LoginTests()
+        {
+            PlayerEvriVexServer.Start();
+            AuthServer.Start();
+            EngineHost.Reset();
+            EngineHost.SceneTable["Login"] = "Login.Login";
+            EngineHost.SceneTable[GarageScene] = "EditorContext";
+        }
+
+        static bool RunUntil(Func<bool> condition)
+        {
+            return EngineHost.RunUntil(() => { Thread.Sleep(1); return condition(); }, 20000);
+        }
+
+        /// <summary>
+        /// Loads the log-in scene and runs it until the configuration is in and the log-in panel is up.
+        /// </summary>
+        static global::Login.Login Start()
+        {
+            EngineHost.LoadScene("Login");
+            global::Login.Login login = UnityEngine.Object.FindObjectOfType<global::Login.Login>();
+            Assert.True(RunUntil(() => !login.loadingScreen.gameObject.activeSelf), "the start never finished");
+            return login;
+        }
+
+        static void ClickLogIn(global::Login.Login login, string name, string password)
+        {
+            login.username.value = name;
+            login.password.value = password;
+            login.OnClickLoginButton();
+        }
+
+        static string[] Errors()
+        {
+            lock (EngineHost.Log)
+            {
+                return EngineHost.Log.FindAll(l => l.StartsWith("Error:") || l.StartsWith("Exception:")).ToArray();
+            }
+        }
+
+        [Fact]
+        public void TheLogInSceneStartsWithoutErrors()
+        {
+            global::Login.Login login = Start();
+            EngineHost.RunFrames(10);
+
+            Assert.Empty(Errors());
+            Assert.StartsWith("Version: ", login.version.text);
+            Assert.False(login.errorDialog.isOpen);
+        }
+
+        [Fact]
+        public void ALogInReachesTheGarageScene()
+        {
+            global::Login.Login login = Start();
+            ClickLogIn(login, "pilot-" + Guid.NewGuid().ToString("N"), "secret");
+
+            global::Login.EmailCaptureDialog emailDialog = login.EmailCapture.CaptureEmailDialog;
+            Assert.True(RunUntil(() => EngineHost.CurrentScene == GarageScene || emailDialog.gameObject.activeSelf || login.errorDialog.isOpen));
+            Assert.False(login.errorDialog.isOpen, string.Join("\n", Errors()));
+            if (EngineHost.CurrentScene != GarageScene)
+            {
+                emailDialog.OnLaterClicked();
+            }
+
+            Assert.True(RunUntil(() => EngineHost.CurrentScene == GarageScene), string.Join("\n", Errors()));
+        }
+
+        [Fact]
+        public void AWrongPasswordIsRefusedWithTheErrorDialog()
+        {
+            global::Login.Login login = Start();
+            string name = "pilot-" + Guid.NewGuid().ToString("N");
+            bool known = false;
+            RoboAuthService.Authenticate(name, "right", _ => known = true, () => { }, e => Assert.Fail(e.Message));
+            Assert.True(RunUntil(() => known));
+
+            ClickLogIn(login, name, "wrong");
+
+            Assert.True(RunUntil(() => login.errorDialog.isOpen));
+            Assert.Equal("Failed to Authenticate player", login.errorDialog.bodyText.text);
+            Assert.Equal("Login", EngineHost.CurrentScene);
+        }
+    }
+}
