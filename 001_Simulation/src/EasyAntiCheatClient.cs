@@ -76,7 +76,7 @@ public class EasyAntiCheatClient : UnityEngine.MonoBehaviour
             return;
         }
 
-        TaskRunner.Instance.Run(EasyAntiCheatClient.WaitForEACLogin(onReady, onFailure), true);
+        Svelto.Tasks.TaskRunner.Instance.Run(EasyAntiCheatClient.WaitForEACLogin(onReady, onFailure), true);
         return;
     }
 

@@ -1,5 +1,6 @@
 using RoboCraft.MiniJSON;
 using Steamworks;
+using Svelto.Tasks;
 using System;
 using System.Collections;
 using System.Collections.Generic;

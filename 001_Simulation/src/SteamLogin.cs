@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Svelto.Tasks;
 using UnityEngine;
 
 #endregion

@@ -242,17 +242,14 @@ XXcGWA43yFolEyS3gyUCQHFXYAl9KavAppSAkwfiGx9PU2MDaxLyooUWb/s39FGa
     }
 
     /// <summary>
-    /// The Steam stand-in's ticket is the hex of the Steam ID's text.
+    /// The Steam stand-in's ticket starts with the user's Steam ID, 8 bytes little-endian.
     /// </summary>
     static string SteamIdOfTicket(string ticket)
     {
-        if (string.IsNullOrEmpty(ticket) || ticket.Length % 2 != 0)
-        {
-            return null;
-        }
         try
         {
-            return Encoding.ASCII.GetString(Convert.FromHexString(ticket));
+            byte[] bytes = Convert.FromHexString(ticket ?? string.Empty);
+            return bytes.Length < 8 ? null : BitConverter.ToUInt64(bytes, 0).ToString();
         }
         catch (FormatException)
         {
