@@ -2,7 +2,8 @@ using ExitGames.Client.Photon;
 
 /// <summary>
 /// Fetches the game client settings (operation 34): the flags that tell the error popups what to
-/// show and whether analytics is on. Keys 1 to 8 carry the flags in ConfigFlags' field order.
+/// show and whether analytics is on. Keys 1 to 8 carry the flags in ConfigFlags' field order; a
+/// key the server leaves out keeps its flag off.
 /// </summary>
 internal sealed class SlotRequestHandler : ServiceRequestBase2<ConfigFlags>, Svelto.ServiceLayer.IAnswerOnComplete<ConfigFlags>, SlotRequest, Svelto.ServiceLayer.IServiceRequest
 {
@@ -33,14 +34,26 @@ internal sealed class SlotRequestHandler : ServiceRequestBase2<ConfigFlags>, Sve
     protected override ConfigFlags ParseResponse(OperationResponse response)
     {
         ConfigFlags flags = new ConfigFlags();
-        flags.IsEnabled = (bool)response.Parameters[1];
-        flags.IsVisible = (bool)response.Parameters[2];
-        flags.IsLocked = (bool)response.Parameters[3];
-        flags.IsActive = (bool)response.Parameters[4];
-        flags.IsReady = (bool)response.Parameters[5];
-        flags.Label = (string)response.Parameters[6];
-        flags.Description = (string)response.Parameters[7];
-        flags.IsHidden = (bool)response.Parameters[8];
+        flags.IsEnabled = Flag(response, 1);
+        flags.IsVisible = Flag(response, 2);
+        flags.IsLocked = Flag(response, 3);
+        flags.IsActive = Flag(response, 4);
+        flags.IsReady = Flag(response, 5);
+        flags.Label = Text(response, 6);
+        flags.Description = Text(response, 7);
+        flags.IsHidden = Flag(response, 8);
         return flags;
+    }
+
+    static bool Flag(OperationResponse response, byte key)
+    {
+        object value;
+        return response.Parameters.TryGetValue(key, out value) && (bool)value;
+    }
+
+    static string Text(OperationResponse response, byte key)
+    {
+        object value;
+        return response.Parameters.TryGetValue(key, out value) ? (string)value : null;
     }
 }
