@@ -107,9 +107,9 @@ sealed class BuildModeScreen2 : IGuiScreen, IComponent
             {
                 GuiNavigator.SetScreenState(GuiScreens.BuildMode, GuiInputType.Show);
                 // Leaving any editing tool selected is avoided when entering build mode.
-                if (ModeStateProperty.GetCurrentTool() != EditingToolState.EditingTool.None)
+                if (ModeStateProperty.GetCurrentTool() != EditingToolState.EditingTool.CubeManipulator)
                 {
-                    ModeStateProperty.SwitchTool(EditingToolState.EditingTool.None);
+                    ModeStateProperty.SwitchTool(EditingToolState.EditingTool.CubeManipulator);
                 }
             }
             else
@@ -125,9 +125,9 @@ sealed class BuildModeScreen2 : IGuiScreen, IComponent
         {
             case ButtonType.Confirm:
                 GuiNavigator.SetScreenState(GuiScreens.BuildMode, GuiInputType.Show);
-                if (ModeStateProperty.GetCurrentTool() != EditingToolState.EditingTool.None)
+                if (ModeStateProperty.GetCurrentTool() != EditingToolState.EditingTool.CubeManipulator)
                 {
-                    ModeStateProperty.SwitchTool(EditingToolState.EditingTool.None);
+                    ModeStateProperty.SwitchTool(EditingToolState.EditingTool.CubeManipulator);
                 }
                 break;
 

@@ -45,7 +45,7 @@ sealed class CubeGunPresenter : IDependencyAware, IWaitForFrameworkDestruction
     /// </summary>
     void OnToolChanged(EditingToolState.EditingTool currentTool)
     {
-        if (currentTool == EditingToolState.EditingTool.None)
+        if (currentTool == EditingToolState.EditingTool.CubeManipulator)
         {
             SetViewCubeNumber(CubeHolder.selectedCubeID);
         }

@@ -180,9 +180,9 @@ internal sealed class GuiScreenManager
             return;
         }
 
-        // Esc while the BuildChain tool is active toggles the paint colour selector instead of
+        // Esc while the paint tool is active toggles the paint colour selector instead of
         // clearing the screens.
-        if (screen == GuiScreens.None && this.ModeService.GetCurrentTool() == EditingToolState.EditingTool.BuildChain)
+        if (screen == GuiScreens.None && this.ModeService.GetCurrentTool() == EditingToolState.EditingTool.PaintApplicator)
         {
             screen = GuiScreens.PaintColorSelector;
         }

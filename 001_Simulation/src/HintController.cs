@@ -152,8 +152,8 @@ internal sealed class HintController : IDependencyAware, ITickable, ITickableBas
                     }
                 }
             }
-            // None can only activate a hint; it never completes or pauses one.
-            if (hintType != HintType.None)
+            // Always can only activate a hint; it never completes or pauses one.
+            if (hintType != HintType.Always)
             {
                 if (this.hints[index].IsActive)
                 {
@@ -231,7 +231,7 @@ internal sealed class HintController : IDependencyAware, ITickable, ITickableBas
                     {
                         return false;
                     }
-                    if (this.hints[i].PauseAfterEvent != HintType.None)
+                    if (this.hints[i].PauseAfterEvent != HintType.Always)
                     {
                         if (this.hints[i].DisplayAfterEvent == hintType)
                         {

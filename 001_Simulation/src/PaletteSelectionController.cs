@@ -109,7 +109,7 @@ sealed class PaletteSelectionController : BaseCubeComponent, IDependencyAware, I
     {
         // Scrolling only cycles colours with the Paint tool selected, the display cube enabled and
         // no fill running; zero input is ignored.
-        if(ModeState.GetCurrentTool() == EditingToolState.EditingTool.Paint
+        if(ModeState.GetCurrentTool() == EditingToolState.EditingTool.PaintApplicator
            && paintDisplayCubeInput.isActiveAndEnabled
            && !InputBlocker.IsBusy()
            && input[EditingInputAxis.ROTATE_CUBE] != 0)

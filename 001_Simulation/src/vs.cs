@@ -1,0 +1,11 @@
+/// <summary>
+/// A part of the garage that is switched on and off with the screen showing it.
+/// </summary>
+internal interface vs
+{
+    bool IsActive();
+
+    ScreenResult Activate();
+
+    bool Deactivate();
+}
