@@ -380,7 +380,7 @@ internal sealed class CubeCartInventory : IDependencyAware
 		Wallet.SetBalance(newBalance);
 		foreach (KeyValuePair<uint, uint> entry in updatedCounts)
 		{
-			CubeStorage.__n6781b16fd0341de6e86ee1cf((CubeTypeID)entry.Key, entry.Value);
+			CubeStorage.SetCubes((CubeTypeID)entry.Key, entry.Value);
 			TrackPurchase(entry.Key);
 		}
 
@@ -553,7 +553,7 @@ internal sealed class CubeCartInventory : IDependencyAware
 			reserved = sellItems[cubeType].low;
 		}
 
-		return (long)CubeStorage.__n52e6f372abcd70a26a55ddd7(cubeType) >= count + (long)reserved;
+		return (long)CubeStorage.GetCount(cubeType) >= count + (long)reserved;
 	}
 
 	public bool IsInCart(CubeTypeID cubeType)

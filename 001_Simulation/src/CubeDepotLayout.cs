@@ -223,9 +223,9 @@ public sealed partial class CubeDepotLayout : MonoBehaviour, IWaitForFrameworkDe
 
             // Shows 0 when the inventory has no entry for this cube.
             uint numberOwns = 0;
-            if (cubeInventory.Contains(cubeType))
+            if (cubeInventory.HasCube(cubeType))
             {
-                numberOwns = cubeInventory.GetQuantity(cubeType);
+                numberOwns = cubeInventory.GetCount(cubeType);
             }
             depotCube.numberOwnesLabel.text = numberOwns.ToString();
 
@@ -257,7 +257,7 @@ public sealed partial class CubeDepotLayout : MonoBehaviour, IWaitForFrameworkDe
                 }
 
                 // An unowned, non-cosmetic cube cannot be sold and is flagged as new.
-                if (!cubeInventory.Contains(cubeType) && cubeCatalog.CubeTypeDataOf(cubeType).cubeData.category != CubeCategory.Cosmetic)
+                if (!cubeInventory.HasCube(cubeType) && cubeCatalog.CubeTypeDataOf(cubeType).cubeData.category != CubeCategory.Cosmetic)
                 {
                     depotCube.sellButton.SetActive(false);
                     depotCube.newCubeSpriteGobj.SetActive(true);

@@ -24,10 +24,10 @@ sealed class CubeGunPresenter : IDependencyAware, IWaitForFrameworkDestruction
     /// </summary>
     public void OnDependenciesInjected()
     {
-        CubeInventory.OnInitialized(() => _frameworkInitialized = true);
+        CubeInventory.AddChangedListener(() => _frameworkInitialized = true);
 
         CubeHolder.OnCubeSelectedChanged += OnCubeSelectionChanged;
-        CubeInventory.RegisterOnSingleCubeStateChanged(OnSingleCubeStateChanged);
+        CubeInventory.AddCountChangedListener(OnSingleCubeStateChanged);
         PhaseSignal.AddToolChangedListener(OnToolChanged);
     }
 
@@ -37,7 +37,7 @@ sealed class CubeGunPresenter : IDependencyAware, IWaitForFrameworkDestruction
     public void OnFrameworkDestroyed()
     {
         CubeHolder.OnCubeSelectedChanged -= OnCubeSelectionChanged;
-        CubeInventory.UnregisterOnSingleCubeStateChanged(OnSingleCubeStateChanged);
+        CubeInventory.RemoveCountChangedListener(OnSingleCubeStateChanged);
     }
 
     /// <summary>
@@ -79,7 +79,7 @@ sealed class CubeGunPresenter : IDependencyAware, IWaitForFrameworkDestruction
     {
         if (_frameworkInitialized && _shouldUpdateView)
         {
-            uint cubeCount = CubeInventory.GetCubeData(newSelectionID);
+            uint cubeCount = CubeInventory.GetCount(newSelectionID);
             gunView.SetNumCubesLeft(cubeCount);
         }
     }

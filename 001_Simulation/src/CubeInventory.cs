@@ -28,11 +28,13 @@ internal interface CubeInventory
 
     void SetCubes(global::CubeTypeID p0, uint p1);
 
-    void ResetCubes(global::CubeTypeID p0);
+    void ResetCubes();
 
-    void Refresh();
+    void Refresh(global::System.Action p0);
 
     bool HasCube(global::CubeTypeID p0);
+
+    uint GetDeficit(global::CubeTypeID p0);
 
     void RemoveChangedListener(global::System.Action p0);
 }

@@ -133,7 +133,7 @@ internal sealed partial class CubeLoader : IDependencyAware, IWaitForFrameworkIn
             OrientationCodec cubeData = machine.GetCubes()[i];
             cubeID = cubeData.SessionId;
 
-            uint cubeCount = CubeTypeLookup.AmountOfCubesUsed((CubeTypeID) cubeID);
+            uint cubeCount = CubeTypeLookup.GetDeficit((CubeTypeID) cubeID);
 
             // Types with a used count of zero are never marked, whatever number of them the
             // machine holds.
@@ -158,7 +158,7 @@ internal sealed partial class CubeLoader : IDependencyAware, IWaitForFrameworkIn
             
             machine.GetCubes().RemoveCube(cubeData);
             // Each removed cube is added back to the inventory counter.
-            CubeTypeLookup.AddToCounter((CubeTypeID) cubeData.SessionId);
+            CubeTypeLookup.RemoveCubes((CubeTypeID) cubeData.SessionId, 1);
         }
 
         if (cubesToRemove.Count > 0)

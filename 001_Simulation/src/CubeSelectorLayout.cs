@@ -177,7 +177,7 @@ public sealed partial class CubeSelectorLayout : MonoBehaviour, IChainListener
             uint numberOfOwns = 0;
             if (this.cubeInventory.HasCube(type))
             {
-                numberOfOwns = this.cubeInventory.GetNumberOfCubes((CubeTypeID)type);
+                numberOfOwns = this.cubeInventory.GetCount((CubeTypeID)type);
             }
             
             button.numberOwnesLabel.text = numberOfOwns.ToString();

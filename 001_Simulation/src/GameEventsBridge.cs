@@ -27,7 +27,7 @@ internal sealed partial class GameEventsBridge : Svelto.Context.IWaitForFramewor
         PlayerProgress.AddProgressListener(new System.Action<float, uint>(OnProgressChanged));
         Wallet.AddWalletChangedListener(new System.Action<uint, uint>(OnWalletChanged));
         ModuleEvents.AddCubeListener(new System.Action<uint>(RequestGarageSlot));
-        CubeStateService.AddCubeCountListener(new System.Action<CubeTypeID, uint>(OnCubeCountChanged));
+        CubeStateService.AddCountChangedListener(new System.Action<CubeTypeID, uint>(OnCubeCountChanged));
         UiEvents.AddOpeningListener(new System.Action(OnGarageOpening));
         UiEvents.AddNameChangedListener(new System.Action<string>(OnNameChanged));
         UiEvents.AddSlotsRefreshingListener(new System.Action(OnSlotsRefreshing));
@@ -47,7 +47,7 @@ internal sealed partial class GameEventsBridge : Svelto.Context.IWaitForFramewor
         PlayerProgress.RemoveProgressListener(new System.Action<float, uint>(OnProgressChanged));
         Wallet.RemoveWalletChangedListener(new System.Action<uint, uint>(OnWalletChanged));
         ModuleEvents.RemoveCubeListener(new System.Action<uint>(RequestGarageSlot));
-        CubeStateService.RemoveCubeCountListener(new System.Action<CubeTypeID, uint>(OnCubeCountChanged));
+        CubeStateService.RemoveCountChangedListener(new System.Action<CubeTypeID, uint>(OnCubeCountChanged));
         UiEvents.RemoveOpeningListener(new System.Action(OnGarageOpening));
         UiEvents.RemoveNameChangedListener(new System.Action<string>(OnNameChanged));
         UiEvents.RemoveSlotsRefreshingListener(new System.Action(OnSlotsRefreshing));
@@ -383,7 +383,7 @@ internal sealed partial class GameEventsBridge : Svelto.Context.IWaitForFramewor
             // Cubes that are missing from the name map or not owned are skipped, so they get no
             // count value.
             if (cubeNamesById.ContainsKey(cubeType.ID) && CubeStateService.HasCube(cubeType)) {
-                SetInfoKey(ResourceStrings.Lookup(-700076253), cubeNamesById[cubeType.ID], CubeStateService.GetCubeCount(cubeType).ToString());
+                SetInfoKey(ResourceStrings.Lookup(-700076253), cubeNamesById[cubeType.ID], CubeStateService.GetCount(cubeType).ToString());
             }
         }
         OWGameEvents.OwGameEventsDllWrapper.owgame_events_commit_info_transaction(eventsHandle);

@@ -88,7 +88,7 @@ sealed class GarageController : IWaitForFrameworkInitialization, IWaitForFramewo
       // Event registrations
       SlotEventBus.AddSelectionListener(TierSelectedHandler);
       RankingSource.AddProgressListener(RobotRankChangedHandler);
-      CubeStore.AddReadyListener(CubeStoreReadyHandler);
+      CubeStore.AddChangedListener(CubeStoreReadyHandler);
       RobotCatalog.AddRobotSavedListener(RobotSavedHandler);
       GuiService.AddBlockedListener(ScreenBlockedHandler);
    }
@@ -446,7 +446,7 @@ sealed class GarageController : IWaitForFrameworkInitialization, IWaitForFramewo
    public void RebuildSlots()
    {
       _onWillPopulateAll();
-      CubeStore.ResetInventory();
+      CubeStore.ResetCubes();
       foreach (KeyValuePair<int, GarageSlotDependency> garageDependency in _garageDependencies)
       {
          RefreshSlotCubes(garageDependency.Value);
@@ -459,7 +459,7 @@ sealed class GarageController : IWaitForFrameworkInitialization, IWaitForFramewo
       foreach (KeyValuePair<uint, uint> pair in dependency.sunkCubes)
       {
          // Cube types that are unknown or not tracked by the store are skipped.
-         if (CubeTypeLookup.IsValidCubeType((CubeTypeID)pair.Key) && CubeStore.IsTracked((CubeTypeID)pair.Key))
+         if (CubeTypeLookup.IsValidCubeType((CubeTypeID)pair.Key) && CubeStore.HasCube((CubeTypeID)pair.Key))
          {
             CubeStore.AddCubes((CubeTypeID)pair.Key, pair.Value);
          }

@@ -275,7 +275,7 @@ internal sealed class HintController : IDependencyAware, ITickable, ITickableBas
             return;
         }
         this.hintWidget.ShowHint(this.hints[this.currentHintIndex]);
-        this.hintRecorder.zwt(this.currentHintIndex);
+        this.hintRecorder.OnSelfShown(this.currentHintIndex);
         // The next hint waits for the interval plus the time this hint stays on screen.
         this.timeUntilNextHint = this.displayInterval + this.hintWidget.HintDuration;
         this.hints[this.currentHintIndex].TimeLastDisplayed = Time.time;

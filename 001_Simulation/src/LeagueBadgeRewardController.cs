@@ -114,7 +114,7 @@ internal sealed class LeagueBadgeRewardController : IGuiScreen, IWaitForFramewor
         if (_unlockData.Visible)
             _unlockedItemsData.Refresh(() =>
             {
-                _unlockedItemsDataHandler.__n899dc30e7842752468c971c1(OnModelsRebuilt);
+                _unlockedItemsDataHandler.Refresh(OnModelsRebuilt);
             });
         else
             isReady = true;

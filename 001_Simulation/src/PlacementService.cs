@@ -91,7 +91,7 @@ internal sealed class PlacementService : MouseInputListener, IInputComponent, IC
         Vector3 rotation = OrientationCodec.GetOrientation(CubeHolder.currentRotation).eulerAngles;
 
         if (CubeWorld.PlaceCube(new Int3(location.x, location.y, location.z), face, rotation, cubeType, CubeHolder.currentPaletteId, LockState) != null)
-            Inventory.RemoveCubes(cubeType, 1);
+            Inventory.AddCubes(cubeType, 1);
     }
 
     void Remove(Cube target)
@@ -101,7 +101,7 @@ internal sealed class PlacementService : MouseInputListener, IInputComponent, IC
             return;
 
         CubeWorld.RemoveCube(target);
-        Inventory.AddCubes(target.GetPersistentData().cubeType, 1);
+        Inventory.RemoveCubes(target.GetPersistentData().cubeType, 1);
     }
 
     Action<CubeTypeID> _onPlaceAttemptFailed = delegate { };

@@ -129,7 +129,7 @@ internal sealed class RedeemCodeController
         this.ScreenBlocker.rxi(true);
         this.UnlockedItems.Refresh(delegate
         {
-            this.StoreRefresher.__n899dc30e7842752468c971c1(delegate
+            this.StoreRefresher.Refresh(delegate
             {
                 this.GarageState.LoadGarageData();
                 this.GarageState.RunWhenReady(delegate

@@ -13,7 +13,7 @@ sealed class RobotShopPurchaseHandler : IDependencyAware
         {
             // The shop reload waits for the unlocked-items refresh, and the garage routine waits
             // for the reload.
-            UnlockedItems.Refresh(() => ItemsShopController.Reload(OnItemsReloaded));
+            UnlockedItems.Refresh(() => ItemsShopController.Refresh(OnItemsReloaded));
             Wallet.RefreshBalance();
             StoreNavigator.RefreshBonuses(true);
 

@@ -126,7 +126,7 @@ internal sealed class ServerRequestService
         context.owner = this;
         // Building happens inside the callback that StoreContext.StoreData registers, not directly
         // here.
-        MainThreadDispatcher.__n11b3848dd9744afd33a8ad76(context.StoreData);
+        MainThreadDispatcher.AddChangedListener(context.StoreData);
     }
 
     private void OnRequestFailed(ServiceBehaviour behaviour)

@@ -19,7 +19,7 @@ public sealed class SetCurrentCubeTypeCommand : MonoBehaviour
     {
         if (selectedCube != null)
         {
-            if (inventory.GetCubeAmount(cube) > 0)
+            if (inventory.GetCount(cube) > 0)
             {
                 selectedCube.selectedCubeID = cube;
                 AnalyticsTracker.TrackBuildFinish();

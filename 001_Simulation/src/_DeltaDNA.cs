@@ -50,7 +50,7 @@ internal sealed class CubeTypeCounter : CubeInventory, IWaitForFrameworkInitiali
         _onCooldownChanged -= listener;
     }
 
-    public void WhenReady(Action func)
+    public void AddChangedListener(Action func)
     {
         // _cooldowns stays null until the first fetch succeeds. Callers that register before then
         // are queued instead of run.
@@ -64,7 +64,7 @@ internal sealed class CubeTypeCounter : CubeInventory, IWaitForFrameworkInitiali
         }
     }
 
-    public void LoadCounts(Action callback = null)
+    public void Refresh(Action callback = null)
     {
         var request = ServiceRequestFactory.Create<GetCooldownsRequest>().
                                    SetAnswer(new ServiceAnswer<Dictionary<uint, uint>>(val => OnGetCooldownsSuccess(callback, val),
@@ -72,9 +72,9 @@ internal sealed class CubeTypeCounter : CubeInventory, IWaitForFrameworkInitiali
         request.Execute();
     }
 
-    public uint GetAvailable(CubeTypeID cubeType)
+    public uint GetCount(CubeTypeID cubeType)
     {
-        if (!HasCount(cubeType)) return 0;
+        if (!HasCube(cubeType)) return 0;
         var current = _cooldowns[cubeType.ID];
         var claimed = _initialAmounts[cubeType.ID];
 
@@ -93,27 +93,29 @@ internal sealed class CubeTypeCounter : CubeInventory, IWaitForFrameworkInitiali
 
     public uint GetDeficit(CubeTypeID cubeType)
     {
-        if (!HasCount(cubeType)) return 0;
+        if (!HasCube(cubeType)) return 0;
         var current = _cooldowns[cubeType.ID];
         var claimed = _initialAmounts[cubeType.ID];
 
-        // Reports how many claimed parts exceed the owned count. It is zero whenever GetAvailable
+        // Reports how many claimed parts exceed the owned count. It is zero whenever GetCount
         // is positive.
         return current < claimed ? claimed - current : 0;
     }
 
-    public uint GetClaimed(CubeTypeID cubeType)
+    public uint GetReserved(CubeTypeID cubeType)
     {
-        return HasCount(cubeType) ? _initialAmounts[cubeType.ID] : 0;
+        return HasCube(cubeType) ? _initialAmounts[cubeType.ID] : 0;
     }
 
-    public void AddClaimed(CubeTypeID cubeType, uint uses) { Increment(cubeType, (int) uses); }
+    public void AddCubes(CubeTypeID cubeType, uint uses) { Increment(cubeType, (int) uses); }
 
-    public void ClaimOne(CubeTypeID cubeType) { AddClaimed(cubeType, 1); }
+    public void RemoveCubes(CubeTypeID cubeType, uint uses) { Increment(cubeType, -(int) uses); }
+
+    public void ClaimOne(CubeTypeID cubeType) { AddCubes(cubeType, 1); }
 
     public void ReleaseOne(CubeTypeID cubeType) { Increment(cubeType, -1); }
 
-    public void ResetClaimed()
+    public void ResetCubes()
     {
         // The keys are copied first because assigning through the indexer while enumerating Keys
         // would invalidate the enumerator.
@@ -139,10 +141,10 @@ internal sealed class CubeTypeCounter : CubeInventory, IWaitForFrameworkInitiali
         }
 
         // The listener receives the available amount after the change, not the total count.
-        _onCooldownChanged(cubeType, GetAvailable(((CubeTypeID) cubeType.ID)));
+        _onCooldownChanged(cubeType, GetCount(((CubeTypeID) cubeType.ID)));
     }
 
-    public void SetCount(CubeTypeID cubeType, uint totalUses)
+    public void SetCubes(CubeTypeID cubeType, uint totalUses)
     {
         _cooldowns[cubeType.ID] = totalUses;
         if (!_initialAmounts.ContainsKey(cubeType.ID))
@@ -150,14 +152,20 @@ internal sealed class CubeTypeCounter : CubeInventory, IWaitForFrameworkInitiali
             _initialAmounts[cubeType.ID] = 0;
         }
 
-        _onCooldownChanged(cubeType, GetAvailable(((CubeTypeID) cubeType.ID)));
+        _onCooldownChanged(cubeType, GetCount(((CubeTypeID) cubeType.ID)));
     }
 
-    public bool HasCount(CubeTypeID cubeType) { return _cooldowns.ContainsKey(cubeType.ID); }
+    public bool HasCube(CubeTypeID cubeType) { return _cooldowns.ContainsKey(cubeType.ID); }
+
+    public uint GetCapacity(CubeTypeID cubeType) { return HasCube(cubeType) ? _cooldowns[cubeType.ID] : 0; }
+
+    public void ClearCubes(CubeTypeID cubeType) { SetCubes(cubeType, 0); }
+
+    public void RemoveChangedListener(Action func) { _onCooldownsFetched -= func; }
 
     private void Increment(CubeTypeID cubeType, int increment)
     {
-        // Throws KeyNotFoundException if the type was never added through AddCount, SetCount or a
+        // Throws KeyNotFoundException if the type was never added through AddCount, SetCubes or a
         // fetch, since only those create the claimed entry.
         var current = (int) _initialAmounts[cubeType.ID];
 
@@ -166,7 +174,7 @@ internal sealed class CubeTypeCounter : CubeInventory, IWaitForFrameworkInitiali
         // Clamp with max equal to current only raises negatives to 0, so releasing below zero
         // stays at 0 rather than wrapping when cast to uint.
         _initialAmounts[cubeType.ID] = (uint) Mathf.Clamp(current, 0, current);
-        _onCooldownChanged(cubeType, GetAvailable((CubeTypeID) cubeType.ID));
+        _onCooldownChanged(cubeType, GetCount((CubeTypeID) cubeType.ID));
     }
 
     static void OnFetchCooldownsFailure(ServiceBehaviour failure)
@@ -181,7 +189,7 @@ internal sealed class CubeTypeCounter : CubeInventory, IWaitForFrameworkInitiali
         if (responseCallback != null)
             responseCallback();
 
-        // Queued WhenReady callbacks run once and are then dropped, so a later reload does not
+        // Queued AddChangedListener callbacks run once and are then dropped, so a later reload does not
         // call them again.
         _onCooldownsFetched();
         _onCooldownsFetched = delegate {};
@@ -212,7 +220,7 @@ internal sealed class CubeTypeCounter : CubeInventory, IWaitForFrameworkInitiali
                                 {
                                     // The first fetch seeds the claimed amounts with the same
                                     // values as the counts, so available starts at 0 for every
-                                    // type until ResetClaimed or a release lowers them.
+                                    // type until ResetCubes or a release lowers them.
                                     // OnGetCooldownsSuccess then keeps these entries because the
                                     // keys already exist.
                                     _initialAmounts = new Dictionary<uint, uint>(response);
