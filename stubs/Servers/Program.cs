@@ -6,6 +6,7 @@ public static class Program
     {
         PlayerEvriVexServer.Start();
         GameServicesServer.Start();
+        AuthServer.Start();
         System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
     }
 }
