@@ -19,7 +19,7 @@ internal sealed partial class CubeLoader
         SetReady(true);
         ShowLoadingScreen();
 
-        for (int i = 0; i < cubes.GetCount(); i++)
+        for (int i = 0; i < cubes.GetCubeCount(); i++)
         {
             OrientationCodec cubeData = cubes[i];
             CubeTypeID cubeType = (CubeTypeID)cubeData.SessionId;

@@ -112,7 +112,7 @@ internal sealed class CubePlacementController : ICubeWorldInteractions
         ClearCubes();
 
         var cubes = _machineModel.GetCubes();
-        for (int i = 0; i < cubes.GetCount(); i++)
+        for (int i = 0; i < cubes.GetCubeCount(); i++)
         {
             OrientationCodec cubeData = cubes[i];
             Cube cube;

@@ -184,17 +184,17 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
         container.Bind<IPauseMenuController>().AsSingle<PauseMenuMothershipController>();
         container.Bind<ModuleBase>().AsSingle<ListenerFactory>();
         container.Bind<RequestFactory>().AsSingle<AppServiceRequestFactory>();
-        container.Bind<FriendsFactory>().AsSingle<FriendsServiceFactory>();
+        container.Bind<FriendsFactory>().AsSingle<GameViewFactory>();
         container.Bind<IHandlerProvider>().AsSingle<MessageHandlerFactory>();
         container.Bind<IHandlerFactory>().AsSingle<HandlerFactory>();
         container.Bind<LocalServiceFactory>().AsSingle<ServiceRequestRegistry>();
         container.Bind<ContextFactory>().AsSingle<AtaRequestFactoryProvider>();
         container.Bind<ServiceRequestProvider>().AsSingle<RequestRelations>();
         container.Bind<AtaDependencyContainer>().AsSingle<AtaContainer>();
-        container.Bind<ServiceRelationSource>().AsSingle<ServiceRelationFactory>();
-        container.Bind<RequestFactoryProxy>().AsSingle<RequestFactoryTarget>();
+        container.Bind<IRelationFactory>().AsSingle<ServiceRelationFactory>();
+        container.Bind<RequestFactoryProxy>().AsSingle<ServerRequestFactory>();
         container.Bind<NotificationSourceFactory>().AsSingle<NotificationSource>();
-        container.Bind<ContextRegistrationSource>().AsSingle<ContextRegistrations>();
+        container.Bind<ContextInterface>().AsSingle<ContextRegistrations>();
         container.Bind<ControllerBase>().AsSingle<RobotShopController>();
         container.Bind<ChatPresenterBase>().AsSingle<ServerSelector>();
 

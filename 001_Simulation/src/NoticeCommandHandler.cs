@@ -40,7 +40,7 @@ internal sealed class NoticeCommandHandler : IDependencyAware, IWaitForFramework
     {
         if (_subscription != null)
         {
-            _subscription.ResetChannel();
+            _subscription.UnbindAll();
             _subscription = null;
         }
     }

@@ -49,7 +49,7 @@ internal sealed class Wallet : IWallet
 
     public void RefreshBalance(Action onRefreshed)
     {
-        ash request = RequestFactory.Create<ash, bool>(true);
+        IProgressObservable request = RequestFactory.Create<IProgressObservable, bool>(true);
         request.SetAnswer(new ServiceAnswer<uint[]>(delegate(uint[] amounts)
         {
             SetBalance(new Balance(amounts[0], amounts[1]));

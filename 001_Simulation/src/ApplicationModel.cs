@@ -1,0 +1,77 @@
+using System;
+
+/// <summary>
+/// The chat's three friend slots: which friend each private chat tab holds. Asking for a friend's
+/// chat takes the first free slot, or answers why it cannot.
+/// </summary>
+internal sealed class ApplicationModel
+{
+    internal enum ClientState
+    {
+        Ok,
+        AlreadyExists,
+        TooMany,
+        TheyTooMany
+    }
+
+    public void RequestFriendList(string friendName, Action<ClientState> onAnswer)
+    {
+        if (cvn(friendName) >= 0)
+        {
+            onAnswer(ClientState.AlreadyExists);
+            return;
+        }
+
+        int slot = Array.IndexOf(_friends, null);
+        if (slot < 0)
+        {
+            onAnswer(ClientState.TooMany);
+            return;
+        }
+
+        _friends[slot] = friendName;
+        onAnswer(ClientState.Ok);
+    }
+
+    public void RemoveFriendList(string friendName)
+    {
+        int slot = cvn(friendName);
+        if (slot >= 0)
+            _friends[slot] = null;
+    }
+
+    public string GetName(int slot)
+    {
+        return _friends[slot] ?? string.Empty;
+    }
+
+    /// <summary>Which slots hold a friend.</summary>
+    public bool[] cvh()
+    {
+        bool[] used = new bool[FriendSlots];
+        for (int i = 0; i < FriendSlots; i++)
+            used[i] = _friends[i] != null;
+        return used;
+    }
+
+    /// <summary>The slot of the friend's chat, or -1.</summary>
+    public int cvn(string friendName)
+    {
+        return Array.IndexOf(_friends, friendName);
+    }
+
+    /// <summary>The chat channel id of the slot: its friend's name.</summary>
+    public string cvl(int slot)
+    {
+        return _friends[slot];
+    }
+
+    /// <summary>Whether the slot holds a friend.</summary>
+    public bool cvm(int slot)
+    {
+        return _friends[slot] != null;
+    }
+
+    const int FriendSlots = 3;
+    readonly string[] _friends = new string[FriendSlots];
+}

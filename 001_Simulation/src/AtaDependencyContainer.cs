@@ -1,0 +1,6 @@
+/// <summary>
+/// The handler factory of the web services' events.
+/// </summary>
+internal interface AtaDependencyContainer : IHandlerFactory2
+{
+}

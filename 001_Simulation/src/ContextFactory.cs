@@ -1,0 +1,6 @@
+/// <summary>
+/// Makes the web services' event registry.
+/// </summary>
+internal interface ContextFactory : IFactory<DialogueContext>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The web services' event registry the error dialogues listen through.
+/// </summary>
+internal interface DialogueContext : IListenerFactory
+{
+}

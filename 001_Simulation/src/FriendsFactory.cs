@@ -1,0 +1,6 @@
+/// <summary>
+/// Makes the social service's event registry.
+/// </summary>
+internal interface FriendsFactory : IFactory<FriendsFacade>
+{
+}
