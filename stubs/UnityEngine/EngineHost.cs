@@ -29,7 +29,8 @@ namespace UnityEngine
             return path;
         }
 
-        // fresh state for a test: no objects, clock at zero, input cleared, a fresh data folder
+        // fresh state for a test: no objects, clock at zero, input cleared, screen and gravity as at start,
+        // a fresh data folder
         public static void Reset()
         {
             foreach (GameObject go in GameObject.s_All.ToArray())
@@ -48,6 +49,8 @@ namespace UnityEngine
             Time.s_LevelLoadTime = 0f;
             Time.s_FrameCount = 0;
             Input.Clear();
+            Screen.SetResolution(1280, 720, false);
+            Physics.gravity = new Vector3(0f, -9.81f, 0f);
             lock (Log) Log.Clear();
             CurrentScene = null;
             QuitRequested = false;

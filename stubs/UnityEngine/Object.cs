@@ -122,7 +122,7 @@ namespace UnityEngine
                 if (!go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) return go;
                 foreach (Component c in go.m_Components)
-                    if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) return c;
+                    if (type.IsInstanceOfType(c) && Object.IsAlive(c)) return c;
             }
             return null;
         }

@@ -9,15 +9,12 @@ namespace UnityEngine
         public static int width { get { return s_Width; } }
         public static int height { get { return s_Height; } }
         public static float dpi { get { return 96f; } }
-        public static bool fullScreen { get; set; }
-        public static Resolution currentResolution { get { return new Resolution { width = s_Width, height = s_Height }; } }
-        public static Resolution[] resolutions { get { return new[] { currentResolution }; } }
+        public static Resolution[] resolutions { get { return new[] { new Resolution { width = s_Width, height = s_Height } }; } }
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             s_Width = width;
             s_Height = height;
-            fullScreen = fullscreen;
         }
     }
 }
