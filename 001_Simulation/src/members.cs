@@ -128,7 +128,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         // Player machines use the shared injected grid. Drones, bases and towers each get a fresh
         // MachineGrid instead.
         context.modelSource = PrefabPool;
-        weapons = builder.BuildMachine(context.machineModel.agau(), PrefabPool, context.machineInfo, context.pendingEvents, TargetType.Player);
+        weapons = builder.BuildMachine(context.machineModel.GetCubes(), PrefabPool, context.machineInfo, context.pendingEvents, TargetType.Player);
         int cubeCount = context.pendingEvents.Count;
         context.transforms = new FasterList<Transform>(cubeCount);
         FasterList<RobotShopEntryBinding> batched = new FasterList<RobotShopEntryBinding>(cubeCount);
@@ -158,7 +158,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         MachineBuilder builder = new MachineBuilder(CubeFactory, CubeCatalog, MaterialProvider, _cubePrefabs, MachineConfig);
         context.modelSource = new MachineGrid();
         context.pendingEvents = new FasterList<Cube>();
-        weapons = builder.BuildMachine(context.machineModel.agau(), context.modelSource, context.machineInfo, context.pendingEvents, TargetType.Player);
+        weapons = builder.BuildMachine(context.machineModel.GetCubes(), context.modelSource, context.machineInfo, context.pendingEvents, TargetType.Player);
         int cubeCount = context.pendingEvents.Count;
         context.transforms = new FasterList<Transform>(cubeCount);
         FasterList<RobotShopEntryBinding> batched = new FasterList<RobotShopEntryBinding>(cubeCount);
@@ -183,7 +183,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         MachineBuilder builder = new MachineBuilder(CubeFactory, CubeCatalog, MaterialProvider, _cubePrefabs, MachineConfig);
         context.modelSource = new MachineGrid();
         context.pendingEvents = new FasterList<Cube>();
-        weapons = builder.BuildMachine(context.machineModel.agau(), context.modelSource, context.machineInfo, context.pendingEvents, TargetType.TeamBase);
+        weapons = builder.BuildMachine(context.machineModel.GetCubes(), context.modelSource, context.machineInfo, context.pendingEvents, TargetType.TeamBase);
         int cubeCount = context.pendingEvents.Count;
         context.transforms = new FasterList<Transform>(cubeCount);
         FasterList<RobotShopEntryBinding> batched = new FasterList<RobotShopEntryBinding>(cubeCount);
@@ -207,7 +207,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         MachineBuilder builder = new MachineBuilder(CubeFactory, CubeCatalog, MaterialProvider, _cubePrefabs, MachineConfig);
         context.modelSource = new MachineGrid();
         context.pendingEvents = new FasterList<Cube>();
-        weapons = builder.BuildMachine(context.machineModel.agau(), context.modelSource, context.machineInfo, context.pendingEvents, TargetType.FusionTower);
+        weapons = builder.BuildMachine(context.machineModel.GetCubes(), context.modelSource, context.machineInfo, context.pendingEvents, TargetType.FusionTower);
         int cubeCount = context.pendingEvents.Count;
         context.transforms = new FasterList<Transform>(cubeCount);
         FasterList<RobotShopEntryBinding> batched = new FasterList<RobotShopEntryBinding>(cubeCount);
@@ -398,9 +398,9 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         for (int i = cubes.Count - 1; i >= 0; i--)
         {
             Cube cube = cubes[i];
-            GameObject cubeObject = grid.GetChunkObject(cube.epd);
+            GameObject cubeObject = grid.GetChunkObject(cube.gridPosition);
             Transform cubeTransform = cubeObject.transform;
-            if (cube.epu().isBatchable)
+            if (cube.GetPersistentCubeData().isBatchable)
             {
                 batched.Add(new RobotShopEntryBinding(cubeTransform, cube));
             }
@@ -426,14 +426,14 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
     /// </summary>
     private void ApplyCubeColor(GameObject cubeObject, Cube cube, TargetType targetType)
     {
-        if (cube.epu().isBatchable)
+        if (cube.GetPersistentCubeData().isBatchable)
         {
-            cube.epj = (Color)_palette[cube.epo].diffuse;
+            cube.epj = (Color)_palette[cube.PaletteIndex].diffuse;
         }
         else if (targetType == TargetType.Player)
         {
             MachinePartColorUpdater colorUpdater = cubeObject.AddComponent<MachinePartColorUpdater>();
-            colorUpdater.Initialize(_palette[cube.epo]);
+            colorUpdater.Initialize(_palette[cube.PaletteIndex]);
         }
     }
 
