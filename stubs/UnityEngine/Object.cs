@@ -14,7 +14,7 @@ namespace UnityEngine
         string m_Name = string.Empty;
         internal bool m_Destroyed;
 
-        public Object() { m_InstanceID = --s_NextInstanceID; }
+        public Object() { m_InstanceID = System.Threading.Interlocked.Decrement(ref s_NextInstanceID); }
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
 
@@ -108,7 +108,7 @@ namespace UnityEngine
         internal virtual Object CloneAsset()
         {
             Object copy = (Object)MemberwiseClone();
-            copy.m_InstanceID = --s_NextInstanceID;
+            copy.m_InstanceID = System.Threading.Interlocked.Decrement(ref s_NextInstanceID);
             copy.name = name + "(Clone)";
             return copy;
         }
