@@ -86,22 +86,22 @@ internal sealed class PlacementService : MouseInputListener, IInputComponent, IC
             return;
         }
 
-        Byte3 location = target.GridLocation;
+        Byte3 location = target.gridPosition;
         Int3 face = new Int3(Mathf.RoundToInt(hit.normal.x), Mathf.RoundToInt(hit.normal.y), Mathf.RoundToInt(hit.normal.z));
         Vector3 rotation = OrientationCodec.GetOrientation(CubeHolder.currentRotation).eulerAngles;
 
         if (CubeWorld.PlaceCube(new Int3(location.x, location.y, location.z), face, rotation, cubeType, CubeHolder.currentPaletteId, LockState) != null)
-            Inventory.RemoveCubes(cubeType, 1);
+            Inventory.AddCubes(cubeType, 1);
     }
 
     void Remove(Cube target)
     {
-        Byte3 location = target.GridLocation;
+        Byte3 location = target.gridPosition;
         if (!CubeWorld.CanRemoveCube(new Int3(location.x, location.y, location.z), LockState))
             return;
 
         CubeWorld.RemoveCube(target);
-        Inventory.AddCubes(target.GetPersistentData().cubeType, 1);
+        Inventory.RemoveCubes(target.GetPersistentCubeData().cubeType, 1);
     }
 
     Action<CubeTypeID> _onPlaceAttemptFailed = delegate { };

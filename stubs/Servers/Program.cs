@@ -5,6 +5,8 @@ public static class Program
     public static void Main(string[] args)
     {
         PlayerEvriVexServer.Start();
+        GameServicesServer.Start();
+        AuthServer.Start();
         System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
     }
 }

@@ -54,6 +54,8 @@ namespace UnityEngine
             HasQuit = false;
             DataDir = MakeDataDir(Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N")));
             PlayerPrefs.Reload();
+            Resources.Clear();
+            PhysicsContacts.Clear();
             Random.InitState(0);
         }
 
@@ -66,14 +68,18 @@ namespace UnityEngine
             return op;
         }
 
-        // destroys the objects not kept across loads, makes a placeholder scene object and adds the
-        // component that the scene table names as the scene's start
+        // destroys the objects not kept across loads, makes the blank scene (a placeholder scene object
+        // and, as in a new scene, a main camera) and adds the component that the scene table names as
+        // the scene's start
         public static void LoadScene(string name)
         {
             foreach (GameObject go in GameObject.s_All.ToArray())
                 if (Object.IsAlive(go) && ReferenceEquals(go.transform.parent, null) && !go.m_DontDestroyOnLoad) go.DestroyNow();
             CurrentScene = name;
             Time.s_LevelLoadTime = Time.s_Time;
+            GameObject camera = GameObject.CreatePlaceholder("Main Camera", false, 0);
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
             GameObject root = GameObject.CreatePlaceholder(name, false, 0);
             string typeName;
             Type start = SceneTable.TryGetValue(name, out typeName) ? FindType(typeName) : null;
@@ -179,7 +185,7 @@ namespace UnityEngine
         }
 
         public static void SetKey(KeyCode key, bool down) { Input.SetKey(key, down); }
-        public static void SetMouseButton(int button, bool down) { Input.SetMouseButton(button, down); }
+        public static void SetMouseButton(int button, bool down) { Input.SetKey(KeyCode.Mouse0 + button, down); }
         public static void SetMousePosition(Vector3 position) { Input.s_MousePosition = position; }
         public static void SetAxis(string axisName, float value) { Input.s_Axes[axisName] = value; }
         public static void SetScreenSize(int width, int height) { Screen.SetResolution(width, height, false); }
