@@ -3,12 +3,18 @@ using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal
 {
-	public abstract partial class ApiChannel
+	using IMessage = identifier1044;
+	using CodedOutputStream = identifier1070;
+	using CodedInputStream = identifier1068;
+	using WireType = identifier1048;
+	using WireSize = identifier1069;
+	using MessageErrors = identifier1063;
+	public abstract partial class identifier114
 	{
 		/// <summary> Gets an url based on a present playcode</summary>
 		public abstract class GetUrlCall<T>
 		{
-			public ApiChannel Channel;
+			public identifier114 Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 
@@ -306,7 +312,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary> Get the current player's progress for the requested achievements</summary>
 		public abstract class GetAchievementProgressCall<T>
 		{
-			public ApiChannel Channel;
+			public identifier114 Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 
@@ -822,7 +828,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary> Get the game's achievements passing a special parameter to only get achievements newer than that</summary>
 		public abstract class GetAchievementsCall<T>
 		{
-			public ApiChannel Channel;
+			public identifier114 Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 
@@ -1185,7 +1191,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary> Get the achievements of a list of users</summary>
 		public abstract class GetUsersAchievementsCall<T>
 		{
-			public ApiChannel Channel;
+			public identifier114 Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 

@@ -4,7 +4,13 @@ using PlayerEvriVex;
 
 namespace PlayerEvriVex.Internal
 {
-    public abstract partial class Channel {
+	using IMessage = identifier1044;
+	using WriteBuffer = identifier1070;
+	using ReadBuffer = identifier1068;
+	using WireType = identifier1048;
+	using WireSize = identifier1069;
+	using InvalidProtocolBufferException = identifier1063;
+    public abstract partial class identifier114 {
 		public partial class GetClusterInfoMessage : IMessage {
 			/// <summary>
 			/// Reads fields until the buffer runs out. Fields may arrive in any order, and a field
@@ -269,7 +275,7 @@ namespace PlayerEvriVex.Internal
 		/// the same list reference.
 		/// </summary>
 		public abstract class GetClusterInfoHandler<T> {
-			public Channel Channel;
+			public identifier114 Channel;
 			private bool _using;
 			private Callback<T> onSuccess;
 

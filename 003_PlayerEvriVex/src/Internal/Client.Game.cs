@@ -69,7 +69,7 @@ namespace PlayerEvriVex.Internal
 			/// </summary>
 			public T Call()
 			{
-				return Convert(Channel.Call<identifier773,identifier776,PlayerIOError>(524,new identifier773{identifier774=Username,identifier775=Password}));
+				return Convert(Channel.Call<LoginArgs,identifier776,PlayerIOError>(524,new LoginArgs{Username=Username,Password=Password}));
 			}
 			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
 			{
@@ -77,7 +77,7 @@ namespace PlayerEvriVex.Internal
 				{
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<identifier773,identifier776,PlayerIOError>(524,new identifier773{identifier774=Username,identifier775=Password},success,onError);
+					Channel.Call<LoginArgs,identifier776,PlayerIOError>(524,new LoginArgs{Username=Username,Password=Password},success,onError);
 				}
 				else throw new System.Exception("Caller already in use");
 			}

@@ -1,9 +1,15 @@
 namespace PlayerEvriVex.Internal
 {
+	using IMessage = identifier1044;
+	using MessageWriter = identifier1070;
+	using MessageReader = identifier1068;
+	using WireType = identifier1048;
+	using SizeCalculator = identifier1069;
+	using MessageSerializer = identifier1063;
     using System;
     using System.Collections.Generic;
 
-    public abstract partial class PlayerIOChannel
+    public abstract partial class identifier114
     {
         public partial class RunningRoom : IMessage
         {
@@ -390,7 +396,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public abstract class RegisterServer<T>
         {
-            public PlayerIOChannel Channel;
+            public identifier114 Channel;
             private bool inUse;
             private Callback<T> onSuccess;
             public String ServerId;
@@ -682,7 +688,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public abstract class GetHosts<T>
         {
-            public PlayerIOChannel Channel;
+            public identifier114 Channel;
             private bool inUse;
             private Callback<T> onSuccess;
             public String ClusterAccessKey;

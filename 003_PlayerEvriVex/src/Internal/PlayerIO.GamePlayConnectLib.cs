@@ -5,7 +5,13 @@ using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal
 {
-	public abstract partial class gamePlayConnectLib
+	using IMessage = identifier1044;
+	using ProtocolWriter = identifier1070;
+	using ProtocolReader = identifier1068;
+	using WireType = identifier1048;
+	using ProtocolBuffer = identifier1069;
+	using ProtocolBufferException = identifier1063;
+	public abstract partial class identifier114
 	{
 		/// <summary>
 		/// One vault entry on the wire: field 1 is the key string, and field 2 repeats once per
@@ -168,7 +174,7 @@ namespace PlayerEvriVex.Internal
 		public abstract class VaultAddContentsCaller<T> {
 			private bool inUse;
 			
-			public gamePlayConnectLib Channel;
+			public identifier114 Channel;
 			private Callback<T> onSuccess;
 			
 			public List<VaultAddContent> Items;
@@ -332,7 +338,7 @@ namespace PlayerEvriVex.Internal
 		public abstract class VaultGetContentsCaller<T> {
 			private bool inUse;
 			
-			public gamePlayConnectLib Channel;
+			public identifier114 Channel;
 			private Callback<T> onSuccess;
 			
 			public List<VaultAddContent> Items;
@@ -548,7 +554,7 @@ namespace PlayerEvriVex.Internal
 		public abstract class VaultArgumentsCaller<T> {
 			private bool inUse;
 			
-			public gamePlayConnectLib Channel;
+			public identifier114 Channel;
 			private Callback<T> onSuccess;
 			
 			public string Provider;
@@ -763,7 +769,7 @@ namespace PlayerEvriVex.Internal
 		public abstract class VaultPurchaseResultCaller<T> {
 			private bool inUse;
 			
-			public gamePlayConnectLib Channel;
+			public identifier114 Channel;
 			private Callback<T> onSuccess;
 			
 			public string Provider;
@@ -914,7 +920,7 @@ namespace PlayerEvriVex.Internal
 		public class VaultIncreaseCaller {
 			private bool inUse;
 			
-			public gamePlayConnectLib Channel;
+			public identifier114 Channel;
 			private Callback onSuccess;
 			
 			public string Key;

@@ -4,7 +4,13 @@ using System.Linq;
 using PlayerEvriVex.Internal;
 
 namespace PlayerEvriVex.Internal {
-	public abstract partial class PlayerIOChannel {
+	using IMessage = identifier1044;
+	using CodedOutputStream = identifier1070;
+	using ProtocolBuffer = identifier1068;
+	using WireType = identifier1048;
+	using Serializer = identifier1069;
+	using InvalidProtocolBufferException = identifier1063;
+	public abstract partial class identifier114 {
 		public partial class AwardProgressionOutput : IMessage {
 			public int CalculateSize(object sizeCacheId) {
 				// This is a reference comparison. Passing a new object forces a fresh calculation,
@@ -25,7 +31,7 @@ namespace PlayerEvriVex.Internal {
 		/// class only carries the achievement id and target progress and dispatches the request.
 		/// </summary>
 		public abstract class AwardProgressionProtoCaller<T> {
-			public PlayerIOChannel Channel;
+			public identifier114 Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public string AchievementId;
@@ -204,7 +210,7 @@ namespace PlayerEvriVex.Internal {
 			}
 		}
 		public abstract class ProgressAchievementProtoCaller<T> {
-			public PlayerIOChannel Channel;
+			public identifier114 Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public string AchievementId;
@@ -353,7 +359,7 @@ namespace PlayerEvriVex.Internal {
 			}
 		}
 		public abstract class SetProgressionProtoCaller<T> {
-			public PlayerIOChannel Channel;
+			public identifier114 Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public string AchievementId;
@@ -483,7 +489,7 @@ namespace PlayerEvriVex.Internal {
 			}
 		}
 		public abstract class StartAchievementProtoCaller<T> {
-			public PlayerIOChannel Channel;
+			public identifier114 Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public string AchievementId;
@@ -580,7 +586,7 @@ namespace PlayerEvriVex.Internal {
 			}
 		}
 		public abstract class GetAchievementsProtoCaller<T> {
-			public PlayerIOChannel Channel;
+			public identifier114 Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public abstract T Convert(GetAchievementsOutput output);
@@ -708,7 +714,7 @@ namespace PlayerEvriVex.Internal {
 			}
 		}
 		public abstract class GetStateForSegmentsProtoCaller<T> {
-			public PlayerIOChannel Channel;
+			public identifier114 Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public List<string> Segments;
@@ -822,7 +828,7 @@ namespace PlayerEvriVex.Internal {
 		/// only through the callback.
 		/// </summary>
 		public class TrackEnteredForSegmentsProtoCaller {
-			public PlayerIOChannel Channel;
+			public identifier114 Channel;
 			private bool inUse;
 			/// <summary>
 			/// Here the callback takes no argument, because there is no converted result to pass

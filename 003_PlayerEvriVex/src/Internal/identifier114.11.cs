@@ -105,5 +105,20 @@ namespace PlayerEvriVex.Internal {
                 if (ObjectIds != null) foreach (var item in ObjectIds) if (item != null) { writer.WriteTag(1, identifier1048.LengthDelimited); writer.WriteMessage(item, sizeCacheId); }
             }
         }
+        /// <summary>
+        /// Fields and writing half of the reply of call 524 (ClusterAccessKey = 1, Username = 2), whose reading half is in
+        /// Client.Game.cs.
+        /// </summary>
+        public partial class identifier776 {
+            private object cachedSizeId;
+            private int cachedSize;
+            public string identifier777 { get; set; }
+            public string identifier778 { get; set; }
+
+            public void Serialize(identifier1070 writer, object sizeCacheId) {
+                if (identifier777 != null) { writer.WriteTag(1, identifier1048.LengthDelimited); writer.WriteString(identifier777); }
+                if (identifier778 != null) { writer.WriteTag(2, identifier1048.LengthDelimited); writer.WriteString(identifier778); }
+            }
+        }
     }
 }
