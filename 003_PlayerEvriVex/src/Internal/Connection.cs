@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using PlayerEvriVex.Internal;
 namespace PlayerEvriVex.Internal {
+	using Value = identifier114.identifier126;
+	using ServerEndpoint = identifier114.Endpoint;
 	using Serializable = identifier1044;
 	using Writer = identifier1070;
 	using Reader = identifier1068;

@@ -7,7 +7,7 @@ namespace PlayerEvriVex.Internal
 	/// </summary>
 	public static class identifier29
 	{
-		public static List<identifier114.identifier126> Convert(Dictionary<string, string> dictionary)
+		public static List<identifier114.identifier126> Convert(this Dictionary<string, string> dictionary)
 		{
 			if (dictionary == null) return null;
 			List<identifier114.identifier126> pairs = new List<identifier114.identifier126>();
