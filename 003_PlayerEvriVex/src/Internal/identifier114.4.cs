@@ -1256,7 +1256,7 @@ public abstract partial class identifier114 {
         private object cachedSizeId;
         private int cachedSize;
         private System.String lastVersion;
-        private System.Collections.Generic.List<identifier114.identifier438> endpoints;
+        private System.Collections.Generic.List<identifier114.Endpoint> endpoints;
         private bool enabled;
         
         public System.String identifier435 {
@@ -1268,7 +1268,7 @@ public abstract partial class identifier114 {
             }
         }
         
-        public System.Collections.Generic.List<identifier114.identifier438> identifier436 {
+        public System.Collections.Generic.List<identifier114.Endpoint> identifier436 {
             get {
                 return this.endpoints;
             }
@@ -1296,14 +1296,14 @@ public abstract partial class identifier114 {
             }
             if (((this.identifier436 != null) 
                         && (0 < this.identifier436.Count))) {
-                System.Collections.Generic.List<identifier114.identifier438> list;
+                System.Collections.Generic.List<identifier114.Endpoint> list;
                 list = this.identifier436;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    identifier114.identifier438 elem;
+                    identifier114.Endpoint elem;
                     elem = list[i];
                     if ((elem != null)) {
                         writer.WriteTag(2, identifier1048.LengthDelimited);
@@ -1342,9 +1342,9 @@ public abstract partial class identifier114 {
                     if ((num == 2)) {
                         if ((wireType == identifier1048.LengthDelimited)) {
                             if ((this.identifier436 == null)) {
-                                this.identifier436 = new System.Collections.Generic.List<identifier114.identifier438>();
+                                this.identifier436 = new System.Collections.Generic.List<identifier114.Endpoint>();
                             }
-                            this.identifier436.Add(reader.ReadMessage<identifier114.identifier438>(new identifier114.identifier438()));
+                            this.identifier436.Add(reader.ReadMessage<identifier114.Endpoint>(new identifier114.Endpoint()));
                         }
                         else {
                             throw new identifier1063.identifier1064(2, "Endpoints");
@@ -1384,14 +1384,14 @@ public abstract partial class identifier114 {
             }
             if (((this.identifier436 != null) 
                         && (0 < this.identifier436.Count))) {
-                System.Collections.Generic.List<identifier114.identifier438> list;
+                System.Collections.Generic.List<identifier114.Endpoint> list;
                 list = this.identifier436;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    identifier114.identifier438 elem;
+                    identifier114.Endpoint elem;
                     elem = list[i];
                     if ((elem != null)) {
                         size = (size + (identifier1069.GetTagSize(2) + identifier1069.GetMessageSize(elem, sizeCacheId)));
