@@ -1,5 +1,7 @@
 using System.IO;
 
+using PlayerIO.Protobuf;
+
 namespace PlayerEvriVex.Internal
 {
 	/// <summary>
@@ -7,20 +9,20 @@ namespace PlayerEvriVex.Internal
 	/// </summary>
 	public static class identifier1071
 	{
-		public static byte[] Serialize(identifier1044 message)
+		public static byte[] Serialize(IMessage message)
 		{
 			using (MemoryStream stream = new MemoryStream())
 			{
 				message.CalculateSize(stream);
-				message.Serialize(new identifier1070(stream), stream);
+				message.Serialize(new IOutputStream(stream), stream);
 				return stream.ToArray();
 			}
 		}
 
-		public static T Deserialize<T>(Stream stream) where T : identifier1044, new()
+		public static T Deserialize<T>(Stream stream) where T : IMessage, new()
 		{
 			T message = new T();
-			message.Deserialize(new identifier1068(stream));
+			message.Deserialize(new IInputStream(stream));
 			return message;
 		}
 	}

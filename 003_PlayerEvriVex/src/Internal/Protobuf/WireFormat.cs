@@ -1,11 +1,22 @@
-namespace PlayerEvriVex.Internal
+namespace PlayerIO.Protobuf
 {
 	/// <summary>
-	/// Encoded sizes of protobuf fields: varints take 7 bits a byte, negative int32 is sign-extended to 10 bytes,
+	/// The protobuf wire types, and the encoded sizes of fields: varints take 7 bits a byte, negative int32 is sign-extended to 10 bytes,
 	/// floats are 4 bytes and doubles 8, strings and messages carry a varint length.
 	/// </summary>
-	public class identifier1069
+	public class WireFormat
 	{
+		/// <summary>
+		/// Protobuf wire types.
+		/// </summary>
+		public enum WireType
+		{
+			Varint = 0,
+			Fixed64 = 1,
+			LengthDelimited = 2,
+			Fixed32 = 5
+		}
+
 		public static int GetTagSize(int fieldNumber)
 		{
 			return GetVarintSize((ulong)(uint)(fieldNumber << 3));
@@ -63,7 +74,7 @@ namespace PlayerEvriVex.Internal
 			return GetVarintSize((ulong)value.Length) + value.Length;
 		}
 
-		public static int GetMessageSize(identifier1044 message, object sizeCacheId)
+		public static int GetMessageSize(IMessage message, object sizeCacheId)
 		{
 			int length = message.CalculateSize(sizeCacheId);
 			return GetVarintSize((ulong)length) + length;

@@ -1,12 +1,12 @@
-namespace PlayerEvriVex.Internal
+namespace PlayerIO.Protobuf
 {
 	/// <summary>
 	/// A protobuf message of the channel: writes itself, reads itself and caches its size per pass.
 	/// </summary>
-	public interface identifier1044
+	public interface IMessage
 	{
-		void Serialize(identifier1070 writer, object sizeCacheId);
-		void Deserialize(identifier1068 reader);
+		void Serialize(IOutputStream writer, object sizeCacheId);
+		void Deserialize(IInputStream reader);
 		int CalculateSize(object sizeCacheId);
 	}
 }
