@@ -5,7 +5,7 @@ namespace PlayerEvriVex.Internal {
 	using ProtocolBufferWriter = identifier1070;
 	using ProtocolBufferReader = identifier1068;
 	using WireType = identifier1048;
-	using ProtocolBufferException = global::PlayerIO.Protobuf;
+	using ProtocolBufferException = identifier1063;
 	using DatabaseObject = identifier114.identifier126;
 	using Converter = identifier29;
 

@@ -1,10 +1,9 @@
 namespace PlayerEvriVex.Internal
 {
-	using KeyValuePairConverter = identifier29;
-	public abstract partial class identifier114
+	public abstract partial class PlayerIOConnection
 	{
         
-        public partial class identifier643 : global::PlayerIO.Protobuf.IMessage
+        public partial class GetCaptchaImageRequest : global::PlayerIO.Protobuf.IMessage
         {
             public void Deserialize(global::PlayerIO.Protobuf.IInputStream reader)
             {
@@ -22,7 +21,7 @@ namespace PlayerEvriVex.Internal
 
                             if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited)
                             {
-                                identifier644 = reader.ReadString();
+                                GameId = reader.ReadString();
                             }
                             else
                             {
@@ -39,7 +38,7 @@ namespace PlayerEvriVex.Internal
 
                             if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.Varint)
                             {
-                                identifier645 = reader.ReadInt32();
+                                Width = reader.ReadInt32();
                             }
                             else
                             {
@@ -53,7 +52,7 @@ namespace PlayerEvriVex.Internal
 
                             if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.Varint)
                             {
-                                identifier646 = reader.ReadInt32();
+                                Height = reader.ReadInt32();
                             }
                             else
                             {
@@ -83,25 +82,25 @@ namespace PlayerEvriVex.Internal
                 }
 
                 int size = 0;
-                if (identifier644 != null)
+                if (GameId != null)
                 {
                     // The tag for field numbers 1 to 15 is 1 byte. A string adds a varint length
                     // before its UTF-8 bytes, so a GameId of "abc" costs 1 + 1 + 3 = 5 bytes.
-                    size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(1) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(identifier644);
+                    size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(1) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(GameId);
                 }
 
                 // Zero is the default and is not sent. In standard protobuf encoding a width of
                 // 300 costs a 1-byte tag plus a 2-byte varint, so 3 bytes. A negative value takes
                 // a 10-byte varint.
-                if (identifier645 != 0)
+                if (Width != 0)
                 {
-                    size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(2) + global::PlayerIO.Protobuf.WireFormat.GetInt32Size(identifier645);
+                    size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(2) + global::PlayerIO.Protobuf.WireFormat.GetInt32Size(Width);
                 }
 
 
-                if (identifier646 != 0)
+                if (Height != 0)
                 {
-                    size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(3) + global::PlayerIO.Protobuf.WireFormat.GetInt32Size(identifier646);
+                    size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(3) + global::PlayerIO.Protobuf.WireFormat.GetInt32Size(Height);
                 }
 
                 // cache calculated size
@@ -229,7 +228,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public abstract class API_GetCaptchaImage<t_GetCaptchaImageResult>
         {
-            public identifier114 Channel;
+            public PlayerIOConnection Channel;
 
             private bool inUse = false;
             private Callback<t_GetCaptchaImageResult> onSuccess = null;
@@ -246,12 +245,12 @@ namespace PlayerEvriVex.Internal
             {
                 // 415 is the request number the channel uses to route this call. The request and
                 // result types given here must match what that number expects.
-                return Convert(Channel.Call<identifier643, GetCaptchaImageResult, PlayerIOError>(415, new identifier643()
+                return Convert(Channel.Call<GetCaptchaImageRequest, GetCaptchaImageResult, PlayerIOError>(415, new GetCaptchaImageRequest()
                 {
 
-                    identifier644 = GameId,
-                    identifier645 = Width,
-                    identifier646 = Height
+                    GameId = GameId,
+                    Width = Width,
+                    Height = Height
 
                 }));
             }
@@ -267,12 +266,12 @@ namespace PlayerEvriVex.Internal
                     // the private success method rather than the caller's delegate.
                     this.onSuccess = onSuccess;
 
-                    Channel.Call<identifier643, GetCaptchaImageResult, PlayerIOError>(415, new identifier643()
+                    Channel.Call<GetCaptchaImageRequest, GetCaptchaImageResult, PlayerIOError>(415, new GetCaptchaImageRequest()
                     {
 
-                        identifier644 = GameId,
-                        identifier645 = Width,
-                        identifier646 = Height
+                        GameId = GameId,
+                        Width = Width,
+                        Height = Height
 
                     }, success, onError);
                 }
@@ -312,8 +311,8 @@ namespace PlayerEvriVex.Internal
             private string _ClientAPI;
 			public string ClientAPI { get { return _ClientAPI; } set { _ClientAPI = value; } }
 
-            private System.Collections.Generic.List<identifier126> _ClientInfo;
-            public System.Collections.Generic.List<identifier126> ClientInfo { get { return _ClientInfo; } set { _ClientInfo = value; } }
+            private System.Collections.Generic.List<PlayerIOConnection.KeyValuePair> _ClientInfo;
+            public System.Collections.Generic.List<PlayerIOConnection.KeyValuePair> ClientInfo { get { return _ClientInfo; } set { _ClientInfo = value; } }
 		
 			
 
@@ -353,7 +352,7 @@ namespace PlayerEvriVex.Internal
                     writer.WriteString(_ClientAPI);
                 }
                 if (_ClientInfo != null && _ClientInfo.Count > 0) {
-                    foreach (identifier126 element in _ClientInfo) {
+                    foreach (PlayerIOConnection.KeyValuePair element in _ClientInfo) {
                         if (element != null) {
                             writer.WriteTag(6, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
                             // The same sizeCacheId is passed down so that the length prefix
@@ -422,11 +421,11 @@ namespace PlayerEvriVex.Internal
                                 if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited)
                                 {
                                     if (_ClientInfo == null)
-                                        _ClientInfo = new System.Collections.Generic.List<identifier126>();
+                                        _ClientInfo = new System.Collections.Generic.List<PlayerIOConnection.KeyValuePair>();
                                     // A new KeyValuePair is made for each entry so that the
                                     // entries never share state. Repeated field 6 adds one list
                                     // item for each occurrence on the wire.
-                                    _ClientInfo.Add(reader.ReadMessage(new identifier126()));
+                                    _ClientInfo.Add(reader.ReadMessage(new KeyValuePair()));
                                 }
                                 else
                                 {
@@ -467,7 +466,7 @@ namespace PlayerEvriVex.Internal
 					size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(5) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(_ClientAPI);
 				}
 				if (_ClientInfo != null && _ClientInfo.Count > 0) {
-					foreach (identifier126 element in _ClientInfo) {
+					foreach (PlayerIOConnection.KeyValuePair element in _ClientInfo) {
 						if (element != null)
 							size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(6) + global::PlayerIO.Protobuf.WireFormat.GetMessageSize(element, sizeCacheId);
 					}
@@ -508,8 +507,8 @@ namespace PlayerEvriVex.Internal
             private string _PartnerId;
             public string PartnerId { get { return _PartnerId; } set { _PartnerId = value; } }
 
-            private identifier136 _PlayerInsightState;
-            public identifier136 PlayerInsightState { get { return _PlayerInsightState; } set { _PlayerInsightState = value; } }
+            private PlayerIOConnection.PlayerInsightState _PlayerInsightState;
+            public PlayerIOConnection.PlayerInsightState PlayerInsightState { get { return _PlayerInsightState; } set { _PlayerInsightState = value; } }
 		
             /// <summary>Serializes the message and writes it to the given serialization context.</summary>
 			public void Serialize(global::PlayerIO.Protobuf.IOutputStream writer, object sizeCacheId) {
@@ -607,7 +606,7 @@ namespace PlayerEvriVex.Internal
                             if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited) {
                                 // The nested state is read into a new instance, replacing any
                                 // earlier value. If field 7 appears twice, the last one wins.
-                                _PlayerInsightState = reader.ReadMessage(new identifier136());
+                                _PlayerInsightState = reader.ReadMessage(new PlayerIOConnection.PlayerInsightState());
                             } else {
                                 throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(7, "PlayerInsightState");
                             }
@@ -666,7 +665,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public abstract class API_RandomAccessToken<t_RandomAccessTokenResult>
 		{
-			public identifier114 Channel;
+			public PlayerIOConnection Channel;
 			
 			private bool inUse = false;
 			private Callback<t_RandomAccessTokenResult> onSuccess = null;
@@ -747,8 +746,8 @@ namespace PlayerEvriVex.Internal
             private string _ClientAPI;
 			public string ClientAPI { get { return _ClientAPI; } set { _ClientAPI = value; } }
 
-            private System.Collections.Generic.List<identifier126> _ClientInfo;
-            public System.Collections.Generic.List<identifier126> ClientInfo { get { return _ClientInfo; } set { _ClientInfo = value; } }
+            private System.Collections.Generic.List<PlayerIOConnection.KeyValuePair> _ClientInfo;
+            public System.Collections.Generic.List<PlayerIOConnection.KeyValuePair> ClientInfo { get { return _ClientInfo; } set { _ClientInfo = value; } }
 		
 			
 
@@ -788,7 +787,7 @@ namespace PlayerEvriVex.Internal
                 // sizeCacheId so its length prefix matches its body.
                 if (_ClientInfo != null && _ClientInfo.Count > 0)
                 {
-                    foreach (identifier126 element in _ClientInfo)                
+                    foreach (PlayerIOConnection.KeyValuePair element in _ClientInfo)                
                     {
                         if (element != null)
                         {
@@ -853,8 +852,8 @@ namespace PlayerEvriVex.Internal
                                 if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited)
                                 {
                                     if (_ClientInfo == null)
-                                        _ClientInfo = new System.Collections.Generic.List<identifier126>();
-                                    _ClientInfo.Add(reader.ReadMessage(new identifier126()));
+                                        _ClientInfo = new System.Collections.Generic.List<PlayerIOConnection.KeyValuePair>();
+                                    _ClientInfo.Add(reader.ReadMessage(new KeyValuePair()));
                                 }
                                 else
                                 {
@@ -899,7 +898,7 @@ namespace PlayerEvriVex.Internal
 					size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(5) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(_ClientAPI);
 				}
 				if (_ClientInfo != null && _ClientInfo.Count > 0) {
-					foreach (identifier126 element in _ClientInfo) {
+					foreach (PlayerIOConnection.KeyValuePair element in _ClientInfo) {
 						if (element != null)
 							size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(6) + global::PlayerIO.Protobuf.WireFormat.GetMessageSize(element, sizeCacheId);
 					}
@@ -913,28 +912,28 @@ namespace PlayerEvriVex.Internal
 			}
 		}
 
-		public partial class identifier674 : global::PlayerIO.Protobuf.IMessage
+		public partial class ExchangeSteamSessionTicketResult : global::PlayerIO.Protobuf.IMessage
         {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
 
 			private string _Token;
-			public string identifier675 { get { return _Token; } set { _Token = value; } }
+			public string Token { get { return _Token; } set { _Token = value; } }
 
             private string _UserId;
-            public string identifier676 { get { return _UserId; } set { _UserId = value; } }
+            public string UserId { get { return _UserId; } set { _UserId = value; } }
 
             private bool _ShowBranding;
-            public bool identifier677 { get { return _ShowBranding; } set { _ShowBranding = value; } }
+            public bool ShowBranding { get { return _ShowBranding; } set { _ShowBranding = value; } }
 
             private string _GameFSRedirectMap;
-            public string identifier678 { get { return _GameFSRedirectMap; } set { _GameFSRedirectMap = value; } }
+            public string GameFSRedirectMap { get { return _GameFSRedirectMap; } set { _GameFSRedirectMap = value; } }
 
             private string _PartnerId;
-            public string identifier679 { get { return _PartnerId; } set { _PartnerId = value; } }
+            public string PartnerId { get { return _PartnerId; } set { _PartnerId = value; } }
 
-            private identifier136 _PlayerInsightState;
-			public identifier136 identifier680 { get { return _PlayerInsightState; } set { _PlayerInsightState = value; } }
+            private PlayerIOConnection.PlayerInsightState _PlayerInsightState;
+			public PlayerIOConnection.PlayerInsightState PlayerInsightState { get { return _PlayerInsightState; } set { _PlayerInsightState = value; } }
 		
 			
 

@@ -10,6 +10,19 @@ namespace PlayerEvriVex.Internal {
         }
 
         /// <summary>
+        /// Fields of the reply of call 421 (SteamConnect).
+        /// </summary>
+        public partial class identifier674 {
+            private object cachedSizeId;
+            private int cachedSize;
+            public string identifier675 { get; set; }
+            public string identifier676 { get; set; }
+            public bool identifier677 { get; set; }
+            public string identifier678 { get; set; }
+            public string identifier679 { get; set; }
+            public identifier136 identifier680 { get; set; }
+        }
+        /// <summary>
         /// Reading and sizing half of the message whose fields and writing half are in identifier115.identifier169.cs.
         /// </summary>
         public partial class identifier271 {
@@ -41,6 +54,45 @@ namespace PlayerEvriVex.Internal {
             }
         }
 
+        /// <summary>
+        /// Reading and sizing half of the message whose fields and writing half are in identifier114.7.cs.
+        /// </summary>
+        public partial class identifier643 {
+            public void Deserialize(identifier1068 reader) {
+                int fieldNumber;
+                identifier1048 descriptor;
+                while (reader.ReadHeader(out fieldNumber, out descriptor)) {
+                    switch (fieldNumber) {
+                        case 1:
+                            if (descriptor == identifier1048.LengthDelimited) identifier644 = reader.ReadString();
+                            else throw new identifier1063.identifier1064(1, "Field1");
+                            break;
+                        case 2:
+                            if (descriptor == identifier1048.Varint) identifier645 = reader.ReadInt32();
+                            else throw new identifier1063.identifier1064(2, "Field2");
+                            break;
+                        case 3:
+                            if (descriptor == identifier1048.Varint) identifier646 = reader.ReadInt32();
+                            else throw new identifier1063.identifier1064(3, "Field3");
+                            break;
+                        default:
+                            reader.Skip(fieldNumber, descriptor);
+                            break;
+                    }
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId) {
+                if (cachedSizeId == sizeCacheId) return cachedSize;
+                var size = 0;
+                if (identifier644 != null) size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier644);
+                if (identifier645 != 0) size += identifier1069.GetTagSize(2) + identifier1069.GetInt32Size(identifier645);
+                if (identifier646 != 0) size += identifier1069.GetTagSize(3) + identifier1069.GetInt32Size(identifier646);
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
         /// <summary>
         /// Fields and writing half of the request of call 85 (LoadObjects), whose reading half is in PlayerIOChannel.cs.
         /// </summary>

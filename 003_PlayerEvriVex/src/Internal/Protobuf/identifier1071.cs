@@ -1,7 +1,5 @@
 using System.IO;
 
-using PlayerIO.Protobuf;
-
 namespace PlayerEvriVex.Internal
 {
 	/// <summary>
@@ -9,20 +7,20 @@ namespace PlayerEvriVex.Internal
 	/// </summary>
 	public static class identifier1071
 	{
-		public static byte[] Serialize(IMessage message)
+		public static byte[] Serialize(identifier1044 message)
 		{
 			using (MemoryStream stream = new MemoryStream())
 			{
 				message.CalculateSize(stream);
-				message.Serialize(new IOutputStream(stream), stream);
+				message.Serialize(new identifier1070(stream), stream);
 				return stream.ToArray();
 			}
 		}
 
-		public static T Deserialize<T>(Stream stream) where T : IMessage, new()
+		public static T Deserialize<T>(Stream stream) where T : identifier1044, new()
 		{
 			T message = new T();
-			message.Deserialize(new IInputStream(stream));
+			message.Deserialize(new identifier1068(stream));
 			return message;
 		}
 	}

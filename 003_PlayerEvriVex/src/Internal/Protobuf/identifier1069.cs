@@ -1,22 +1,11 @@
-namespace PlayerIO.Protobuf
+namespace PlayerEvriVex.Internal
 {
 	/// <summary>
-	/// The protobuf wire types, and the encoded sizes of fields: varints take 7 bits a byte, negative int32 is sign-extended to 10 bytes,
+	/// Encoded sizes of protobuf fields: varints take 7 bits a byte, negative int32 is sign-extended to 10 bytes,
 	/// floats are 4 bytes and doubles 8, strings and messages carry a varint length.
 	/// </summary>
-	public class WireFormat
+	public class identifier1069
 	{
-		/// <summary>
-		/// Protobuf wire types.
-		/// </summary>
-		public enum WireType
-		{
-			Varint = 0,
-			Fixed64 = 1,
-			LengthDelimited = 2,
-			Fixed32 = 5
-		}
-
 		public static int GetTagSize(int fieldNumber)
 		{
 			return GetVarintSize((ulong)(uint)(fieldNumber << 3));
@@ -74,7 +63,7 @@ namespace PlayerIO.Protobuf
 			return GetVarintSize((ulong)value.Length) + value.Length;
 		}
 
-		public static int GetMessageSize(IMessage message, object sizeCacheId)
+		public static int GetMessageSize(identifier1044 message, object sizeCacheId)
 		{
 			int length = message.CalculateSize(sizeCacheId);
 			return GetVarintSize((ulong)length) + length;

@@ -1,16 +1,16 @@
 using System.IO;
 
-namespace PlayerIO.Protobuf
+namespace PlayerEvriVex.Internal
 {
 	/// <summary>
 	/// Protobuf reader over a stream. A nested message is read within a limit set from its length prefix.
 	/// </summary>
-	public class IInputStream
+	public class identifier1068
 	{
 		readonly Stream stream;
 		long limit = long.MaxValue;
 
-		public IInputStream(Stream stream)
+		public identifier1068(Stream stream)
 		{
 			this.stream = stream;
 		}
@@ -18,16 +18,16 @@ namespace PlayerIO.Protobuf
 		/// <summary>
 		/// Reads the next field's number and wire type; false at the end of the stream or of the current message.
 		/// </summary>
-		public bool ReadHeader(out int fieldNumber, out WireFormat.WireType wireType)
+		public bool ReadHeader(out int fieldNumber, out identifier1048 wireType)
 		{
 			fieldNumber = 0;
-			wireType = WireFormat.WireType.Varint;
+			wireType = identifier1048.Varint;
 			if (stream.Position >= limit) return false;
 			int first = stream.ReadByte();
 			if (first < 0) return false;
 			ulong tag = first < 0x80 ? (ulong)first : ReadVarintRest((ulong)first);
 			fieldNumber = (int)(tag >> 3);
-			wireType = (WireFormat.WireType)(int)(tag & 7);
+			wireType = (identifier1048)(int)(tag & 7);
 			return true;
 		}
 
@@ -43,7 +43,7 @@ namespace PlayerIO.Protobuf
 			ulong b = first;
 			while ((b & 0x80) != 0)
 			{
-				if (shift > 63) throw new InvalidProtocolBufferException("Malformed varint");
+				if (shift > 63) throw new identifier1063.identifier1064("Malformed varint");
 				b = (ulong)ReadByte();
 				result |= (b & 0x7F) << shift;
 				shift += 7;
@@ -54,7 +54,7 @@ namespace PlayerIO.Protobuf
 		int ReadByte()
 		{
 			int b = stream.ReadByte();
-			if (b < 0) throw new InvalidProtocolBufferException("Unexpected end of message");
+			if (b < 0) throw new identifier1063.identifier1064("Unexpected end of message");
 			return b;
 		}
 
@@ -65,7 +65,7 @@ namespace PlayerIO.Protobuf
 			while (read < count)
 			{
 				int n = stream.Read(buffer, read, count - read);
-				if (n <= 0) throw new InvalidProtocolBufferException("Unexpected end of message");
+				if (n <= 0) throw new identifier1063.identifier1064("Unexpected end of message");
 				read += n;
 			}
 			return buffer;
@@ -118,7 +118,7 @@ namespace PlayerIO.Protobuf
 			return System.Text.Encoding.UTF8.GetString(ReadBytes());
 		}
 
-		public T ReadMessage<T>(T message) where T : IMessage
+		public T ReadMessage<T>(T message) where T : identifier1044
 		{
 			long length = (long)ReadVarint();
 			long outer = limit;
@@ -132,15 +132,15 @@ namespace PlayerIO.Protobuf
 		/// <summary>
 		/// Skips a field of an unknown number.
 		/// </summary>
-		public void Skip(int fieldNumber, WireFormat.WireType wireType)
+		public void Skip(int fieldNumber, identifier1048 wireType)
 		{
 			switch (wireType)
 			{
-				case WireFormat.WireType.Varint: ReadVarint(); break;
-				case WireFormat.WireType.Fixed64: ReadRaw(8); break;
-				case WireFormat.WireType.LengthDelimited: ReadRaw((int)ReadVarint()); break;
-				case WireFormat.WireType.Fixed32: ReadRaw(4); break;
-				default: throw new InvalidProtocolBufferException(fieldNumber, "wire type " + (int)wireType);
+				case identifier1048.Varint: ReadVarint(); break;
+				case identifier1048.Fixed64: ReadRaw(8); break;
+				case identifier1048.LengthDelimited: ReadRaw((int)ReadVarint()); break;
+				case identifier1048.Fixed32: ReadRaw(4); break;
+				default: throw new identifier1063.identifier1064(fieldNumber, "wire type " + (int)wireType);
 			}
 		}
 	}

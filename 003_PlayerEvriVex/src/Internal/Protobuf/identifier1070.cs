@@ -1,20 +1,20 @@
 using System.IO;
 
-namespace PlayerIO.Protobuf
+namespace PlayerEvriVex.Internal
 {
 	/// <summary>
 	/// Protobuf writer over a stream. It derives from the size helper, so its pieces may ask it for sizes too.
 	/// </summary>
-	public class IOutputStream : WireFormat
+	public class identifier1070 : identifier1069
 	{
 		readonly Stream stream;
 
-		public IOutputStream(Stream stream)
+		public identifier1070(Stream stream)
 		{
 			this.stream = stream;
 		}
 
-		public void WriteTag(int fieldNumber, WireType wireType)
+		public void WriteTag(int fieldNumber, identifier1048 wireType)
 		{
 			WriteVarint((ulong)(uint)(fieldNumber << 3 | (int)wireType));
 		}
@@ -76,7 +76,7 @@ namespace PlayerIO.Protobuf
 			stream.Write(value, 0, value.Length);
 		}
 
-		public void WriteMessage(IMessage message, object sizeCacheId)
+		public void WriteMessage(identifier1044 message, object sizeCacheId)
 		{
 			WriteVarint((ulong)message.CalculateSize(sizeCacheId));
 			message.Serialize(this, sizeCacheId);

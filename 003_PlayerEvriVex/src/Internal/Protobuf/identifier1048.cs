@@ -1,0 +1,13 @@
+namespace PlayerEvriVex.Internal
+{
+	/// <summary>
+	/// Protobuf wire types.
+	/// </summary>
+	public enum identifier1048
+	{
+		Varint = 0,
+		Fixed64 = 1,
+		LengthDelimited = 2,
+		Fixed32 = 5
+	}
+}
