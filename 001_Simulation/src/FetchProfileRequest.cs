@@ -6,7 +6,7 @@ using Svelto.ServiceLayer;
 /// The profile is cached in a static field after the first reply, and later requests answer from
 /// that cache without going to the server.
 /// </summary>
-internal sealed class FetchProfileRequest : CancelableServiceRequest<Dictionary<string, object>>, IAnswerOnComplete<Dictionary<string, object>>
+internal sealed class FetchProfileRequest : CancelableServiceRequest<Dictionary<string, object>>, IAnswerOnComplete<Dictionary<string, object>>, ILoadOptInSettingsRequest
 {
     public FetchProfileRequest() : base(ResourceStrings.Lookup(-700098106), ResourceStrings.Lookup(-700166485), 0)
     {
@@ -19,7 +19,7 @@ internal sealed class FetchProfileRequest : CancelableServiceRequest<Dictionary<
 
     public IServiceRequest SetAnswer(IServiceAnswer<Dictionary<string, object>> answer)
     {
-        this.answer = answer;
+        this.serviceAnswer = answer;
         return this;
     }
 
@@ -29,7 +29,7 @@ internal sealed class FetchProfileRequest : CancelableServiceRequest<Dictionary<
         // server round trip.
         if (ChatSessionState.cachedProfile != null)
         {
-            (answer as IServiceAnswer<Dictionary<string, object>>).succeed(ChatSessionState.cachedProfile);
+            (serviceAnswer as IServiceAnswer<Dictionary<string, object>>).succeed(ChatSessionState.cachedProfile);
         }
         else
         {

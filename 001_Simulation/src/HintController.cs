@@ -152,8 +152,8 @@ internal sealed class HintController : IDependencyAware, ITickable, ITickableBas
                     }
                 }
             }
-            // None can only activate a hint; it never completes or pauses one.
-            if (hintType != HintType.None)
+            // Always can only activate a hint; it never completes or pauses one.
+            if (hintType != HintType.Always)
             {
                 if (this.hints[index].IsActive)
                 {
@@ -231,7 +231,7 @@ internal sealed class HintController : IDependencyAware, ITickable, ITickableBas
                     {
                         return false;
                     }
-                    if (this.hints[i].PauseAfterEvent != HintType.None)
+                    if (this.hints[i].PauseAfterEvent != HintType.Always)
                     {
                         if (this.hints[i].DisplayAfterEvent == hintType)
                         {
@@ -275,7 +275,7 @@ internal sealed class HintController : IDependencyAware, ITickable, ITickableBas
             return;
         }
         this.hintWidget.ShowHint(this.hints[this.currentHintIndex]);
-        this.hintRecorder.zwt(this.currentHintIndex);
+        this.hintRecorder.OnSelfShown(this.currentHintIndex);
         // The next hint waits for the interval plus the time this hint stays on screen.
         this.timeUntilNextHint = this.displayInterval + this.hintWidget.HintDuration;
         this.hints[this.currentHintIndex].TimeLastDisplayed = Time.time;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Sends a party invite and returns a copy of the shared party with the invitee added.
 /// </summary>
-internal sealed class LeagueInviteRequest : CancelableServiceRequest<Party>, IAnswerOnComplete<Party>, IServiceRequest<SettingEntry>, cbh, IServiceRequest
+internal sealed class LeagueInviteRequest : CancelableServiceRequest<Party>, IAnswerOnComplete<Party>, IServiceRequest<SettingEntry>, ILeagueInviteRequest, IServiceRequest
 {
     private SettingEntry entry;
 
@@ -25,11 +25,11 @@ internal sealed class LeagueInviteRequest : CancelableServiceRequest<Party>, IAn
 
     public IServiceRequest SetAnswer(IServiceAnswer<Party> answer)
     {
-        hxk = answer;
+        serviceAnswer = answer;
         return this;
     }
 
-    protected override OperationRequest __n97cc50928739acae38d0dc32()
+    protected override OperationRequest BuildOperationRequest()
     {
         OperationRequest request = new OperationRequest();
         request.OperationCode = GetOperationCode();

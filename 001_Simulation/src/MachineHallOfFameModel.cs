@@ -411,7 +411,7 @@ internal sealed class NodeShiftController : IDependencyAware
 		List<Cube> list = new List<Cube>();
 		foreach (Cube item in nodes)
 		{
-			Int3 n = (Int3)item.epd + offset;
+			Int3 n = (Int3)item.gridPosition + offset;
 			if (!Walkability.HasChunk(n))
 			{
 				list.Add(item);
@@ -450,8 +450,8 @@ internal sealed class NodeShiftController : IDependencyAware
 		for (i = 0; i < nodesToMove.Count; i++)
 		{
 			Cube node = nodesToMove[i];
-			GameObject gameObject = Walkability.GetChunkObject(node.epd);
-			Walkability.__n2f5e292ca44c0ebea86e3ca0(node.epd);
+			GameObject gameObject = Walkability.GetChunkObject(node.gridPosition);
+			Walkability.__n2f5e292ca44c0ebea86e3ca0(node.gridPosition);
 			movedObjects.Add(gameObject);
 		}
 		// The grid offset is converted to world units once, and every moved object is translated
@@ -463,9 +463,9 @@ internal sealed class NodeShiftController : IDependencyAware
 			GameObject gameObject2 = movedObjects[i];
 			// The cube's grid position and its GameObject's world position are both advanced here,
 			// so the grid and the scene stay in step.
-			node2.epd = node2.epd + offset;
+			node2.gridPosition = node2.gridPosition + offset;
 			gameObject2.transform.position += origin;
-			Walkability.ReplaceOnChunk(node2.epd, node2, gameObject2);
+			Walkability.ReplaceOnChunk(node2.gridPosition, node2, gameObject2);
 		}
 		// Listeners are told of the shift only after every node has been re-placed.
 		onNodesShifted(offset);
@@ -483,7 +483,7 @@ internal sealed class NodeShiftController : IDependencyAware
 		}
 		foreach (Cube item in nodes)
 		{
-			Int3 position = (Int3)item.epd;
+			Int3 position = (Int3)item.gridPosition;
 			Int3 p = position + offset;
 			if (!Walkability.HasChunk(p))
 			{
@@ -652,7 +652,7 @@ internal sealed class IdTimestamp
 		this.timestamp = timestamp;
 	}
 }
-internal sealed class FetchIdMapRequest : ServiceRequestBase2<Dictionary<uint, uint>>, gk, IAnswerOnComplete<Dictionary<uint, uint>>, IServiceRequest
+internal sealed class FetchIdMapRequest : ServiceRequestBase2<Dictionary<uint, uint>>, GetCooldownsRequest, IAnswerOnComplete<Dictionary<uint, uint>>, IServiceRequest
 {
 	public FetchIdMapRequest()
 		: base("BackOffice", "GetHallOfFameNotification", 3)
@@ -666,11 +666,11 @@ internal sealed class FetchIdMapRequest : ServiceRequestBase2<Dictionary<uint, u
 
 	public IServiceRequest SetAnswer(IServiceAnswer<Dictionary<uint, uint>> answer)
 	{
-		hxk = answer;
+		serviceAnswer = answer;
 		return this;
 	}
 
-	protected override OperationRequest __n97cc50928739acae38d0dc32()
+	protected override OperationRequest BuildOperationRequest()
 	{
 		return new OperationRequest
 		{
@@ -709,7 +709,7 @@ internal sealed class FetchFlagsRequest : ServiceRequestBase2<CallerRoles>, IAns
 
 	public IServiceRequest SetAnswer(IServiceAnswer<CallerRoles> answer)
 	{
-		hxk = answer;
+		serviceAnswer = answer;
 		return this;
 	}
 
@@ -726,7 +726,7 @@ internal sealed class FetchFlagsRequest : ServiceRequestBase2<CallerRoles>, IAns
 	{
 		if (CachedGameData.lastState.HasValue)
 		{
-			IServiceAnswer<CallerRoles> serviceAnswer = hxk as IServiceAnswer<CallerRoles>;
+			IServiceAnswer<CallerRoles> serviceAnswer = this.serviceAnswer as IServiceAnswer<CallerRoles>;
 			if (serviceAnswer != null && serviceAnswer.succeed != null)
 			{
 				serviceAnswer.succeed(CachedGameData.lastState.Value);
@@ -738,7 +738,7 @@ internal sealed class FetchFlagsRequest : ServiceRequestBase2<CallerRoles>, IAns
 		}
 	}
 
-	protected override OperationRequest __n97cc50928739acae38d0dc32()
+	protected override OperationRequest BuildOperationRequest()
 	{
 		return new OperationRequest
 		{
@@ -844,20 +844,20 @@ internal sealed class SessionManager : ConnectionBase
 
 	public void RequestSession(Action<RequestDispatcher> onSuccess, Action<Exception> onError)
 	{
-		if (hwe == null)
+		if (client == null)
 		{
-			hwe = new ChatClient(ServiceLocator.adeg().adee());
+			client = new ChatClient(ServiceLocator.GetInstance().GetUserName());
 		}
-		hwe.advc(onSuccess, onError);
+		client.FetchProfile(onSuccess, onError);
 	}
 
 	public ChatClient GetSession()
 	{
-		if (hwe == null)
+		if (client == null)
 		{
-			hwe = new ChatClient(ServiceLocator.adeg().adee());
+			client = new ChatClient(ServiceLocator.GetInstance().GetUserName());
 		}
-		return hwe as ChatClient;
+		return client as ChatClient;
 	}
 
 	/// <summary>
@@ -866,19 +866,19 @@ internal sealed class SessionManager : ConnectionBase
 	/// </summary>
 	public void GetSessionWhenReady(Action<ChatClient> callback)
 	{
-		if (hwe == null)
+		if (client == null)
 		{
-			hwe = new ChatClient(ServiceLocator.adeg().adee());
+			client = new ChatClient(ServiceLocator.GetInstance().GetUserName());
 		}
-		if (hwe.aduz())
+		if (client.aduz())
 		{
-			callback(hwe as ChatClient);
+			callback(client as ChatClient);
 		}
 		else
 		{
-			hwe.advk(delegate
+			client.advk(delegate
 			{
-				callback(hwe as ChatClient);
+				callback(client as ChatClient);
 			});
 		}
 	}

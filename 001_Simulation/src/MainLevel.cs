@@ -184,17 +184,17 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
         container.Bind<IPauseMenuController>().AsSingle<PauseMenuMothershipController>();
         container.Bind<ModuleBase>().AsSingle<ListenerFactory>();
         container.Bind<RequestFactory>().AsSingle<AppServiceRequestFactory>();
-        container.Bind<FriendsFactory>().AsSingle<FriendsServiceFactory>();
+        container.Bind<FriendsFactory>().AsSingle<GameViewFactory>();
         container.Bind<IHandlerProvider>().AsSingle<MessageHandlerFactory>();
         container.Bind<IHandlerFactory>().AsSingle<HandlerFactory>();
         container.Bind<LocalServiceFactory>().AsSingle<ServiceRequestRegistry>();
         container.Bind<ContextFactory>().AsSingle<AtaRequestFactoryProvider>();
         container.Bind<ServiceRequestProvider>().AsSingle<RequestRelations>();
         container.Bind<AtaDependencyContainer>().AsSingle<AtaContainer>();
-        container.Bind<ServiceRelationSource>().AsSingle<ServiceRelationFactory>();
-        container.Bind<RequestFactoryProxy>().AsSingle<RequestFactoryTarget>();
+        container.Bind<IRelationFactory>().AsSingle<ServiceRelationFactory>();
+        container.Bind<RequestFactoryProxy>().AsSingle<ServerRequestFactory>();
         container.Bind<NotificationSourceFactory>().AsSingle<NotificationSource>();
-        container.Bind<ContextRegistrationSource>().AsSingle<ContextRegistrations>();
+        container.Bind<ContextInterface>().AsSingle<ContextRegistrations>();
         container.Bind<ControllerBase>().AsSingle<RobotShopController>();
         container.Bind<ChatPresenterBase>().AsSingle<ServerSelector>();
 
@@ -312,6 +312,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
         container.BindSelf<BuildAudioController>();
         container.BindSelf<ChatCommandHandler>();
         container.BindSelf<MirrorModeInput>();
+        container.BindSelf<PlacementService>();
         container.BindSelf<RaycastResultStore>();
         container.BindSelf<OptInSettingsEngine>();
         container.BindSelf<GameModeProvider>();
@@ -336,7 +337,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
         container.BindSelf<CallbackList>();
         container.BindSelf<RobotStateBuilder>();
         container.BindSelf<PaletteSelectionController>();
-        container.BindSelf<ColourPaletteData>();
+        container.BindSelf<ColorPaletteData>();
         container.BindSelf<EditingToolState>();
         container.BindSelf<CubeGunPresenter>();
         container.BindSelf<IUndoHistory>();
@@ -443,6 +444,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
         enginesRoot.AddComponent(container.Build<EditingToolState>());
         enginesRoot.AddComponent(container.Build<RobotShopCommunityPresenter>());
         enginesRoot.AddComponent(container.Build<EditingInputHandler>());
+        enginesRoot.AddComponent(container.Build<PlacementService>());
 
         // Must run after the engines root and ticker are set up, since the controllers may rely on
         // them.

@@ -152,7 +152,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 
 		if (this.GameModeService != null)
 		{
-			this.GameModeService.zbb(this.OnGameModeChanged);
+			this.GameModeService.RemoveGameModeChangedListener(this.OnGameModeChanged);
 		}
 
 		// Unsubscribes the same handler added at initialization so the destroyed controller is no
@@ -168,7 +168,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 		this.friendsFacade = this.PlatoonContextFactory.Create();
 		this.friendsFacade.__n9b1da58ce2e86de3d9b6d258(this.RequestPlatoon);
 		this.RegisterSocialListeners();
-		this.GameModeService.zba(this.OnGameModeChanged);
+		this.GameModeService.AddGameModeChangedListener(this.OnGameModeChanged);
 		this.RequestFreshPlatoon();
 		this.SocialEvents.RegistrationChanged += this.OnRegistrationChanged;
 	}
@@ -184,7 +184,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 		// returned again on every call without being cached.
 		if (PlatoonController.cachedLocalUserName == null)
 		{
-			string name = ServiceLocator.adeg().adee();
+			string name = ServiceLocator.GetInstance().GetUserName();
 			string prefix = ResourceStrings.Lookup(-700061297);
 			if (name.StartsWith(prefix))
 			{
@@ -266,7 +266,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 
 	public void ClearInvites()
 	{
-		this.RequestFactory.Create<amo>().SetAnswer(new Svelto.ServiceLayer.ServiceAnswer(this.OnInvitesCleared, this.OnRequestFailed)).Execute();
+		this.RequestFactory.Create<IRoomOperationRequest>().SetAnswer(new Svelto.ServiceLayer.ServiceAnswer(this.OnInvitesCleared, this.OnRequestFailed)).Execute();
 	}
 
 	public void RefreshInvites(string roomId)
@@ -282,7 +282,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 
 	public void FetchPlatoon()
 	{
-		this.RequestFactory.Create<ang>().SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<Party>(this.OnPlatoonFetched, this.OnRequestFailed)).Execute();
+		this.RequestFactory.Create<IProfileRequest>().SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<Party>(this.OnPlatoonFetched, this.OnRequestFailed)).Execute();
 	}
 
 	public void QueryMemberNames(Action<string[]> onNames)
@@ -329,7 +329,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 		// the invite names.
 		this.SyncRoom(roomId);
 		SettingEntry entry = new SettingEntry(PlatoonController.GetLocalUserName(), username, roomId, this.SquadSettings.rxh());
-		this.RequestFactory.Create<cbh, SettingEntry>(entry).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<Party>(this.OnInviteSent, delegate(Svelto.ServiceLayer.ServiceBehaviour behaviour)
+		this.RequestFactory.Create<ILeagueInviteRequest, SettingEntry>(entry).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<Party>(this.OnInviteSent, delegate(Svelto.ServiceLayer.ServiceBehaviour behaviour)
 		{
 			this.waitingForInviteResponse = false;
 			this.OnRequestFailed(behaviour);
@@ -541,7 +541,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 		// changes.
 		if (platoon.IsInitialized() && platoon.GetTitle() == PlatoonController.GetLocalUserName())
 		{
-			RoomManager.Instance().CreateRoom(this.UserDataService, this.GameModeService.zbd(), this.OnRoomCreated);
+			RoomManager.Instance().CreateRoom(this.UserDataService, this.GameModeService.GetGameMode(), this.OnRoomCreated);
 		}
 	}
 
@@ -599,7 +599,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 					return;
 				}
 			}
-			RoomManager.Instance().CreateRoom(this.owner.UserDataService, this.owner.GameModeService.zbd(), new Action<string>(this.SendInviteToUser));
+			RoomManager.Instance().CreateRoom(this.owner.UserDataService, this.owner.GameModeService.GetGameMode(), new Action<string>(this.SendInviteToUser));
 		}
 
 		internal void SendInviteToUser(string roomId)
@@ -651,7 +651,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 					status = QueueSlot.QueueStatus.NotQueued;
 				}
 				OfferEntry entry = new OfferEntry(userName, status);
-				this.owner.RequestFactory.Create<byx, OfferEntry>(entry).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<Party>(new Action<Party>(this.owner.OnQueueStatusChanged), new Action<Svelto.ServiceLayer.ServiceBehaviour>(this.owner.OnRequestFailed))).Execute();
+				this.owner.RequestFactory.Create<IOfferRequest, OfferEntry>(entry).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<Party>(new Action<Party>(this.owner.OnQueueStatusChanged), new Action<Svelto.ServiceLayer.ServiceBehaviour>(this.owner.OnRequestFailed))).Execute();
 			}
 		}
 	}
@@ -683,7 +683,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 			{
 				throw new Exception(ResourceStrings.Lookup(-700071384));
 			}
-			this.owner.RequestFactory.Create<bgk, string>(this.username).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<Party>(delegate(Party updated)
+			this.owner.RequestFactory.Create<ICachedProfileRequest, string>(this.username).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<Party>(delegate(Party updated)
 			{
 				this.owner.UpdatePlatoon(updated);
 			}, this.owner.OnRequestFailed)).Execute();

@@ -8,7 +8,7 @@ using ExitGames.Client.Photon;
 /// <summary>
 /// Asks the server for a timed event window and reports it as a TimeWindow.
 /// </summary>
-sealed class ProfileSyncRequest : ServiceRequestBase2<TimeWindow>, IAnswerOnComplete<TimeWindow>, IProfileSyncRequest, IServiceRequest, IAbstractTask, ITask
+sealed class ProfileSyncRequest : ServiceRequestBase2<TimeWindow>, IAnswerOnComplete<TimeWindow>, ILoadLevelUpRequest, IServiceRequest, IAbstractTask, ITask
 {
     Action<bool> onComplete;
 
@@ -63,7 +63,7 @@ sealed class ProfileSyncRequest : ServiceRequestBase2<TimeWindow>, IAnswerOnComp
         currentProgress = value;
     }
 
-    protected override OperationRequest CreateRequest()
+    protected override OperationRequest BuildOperationRequest()
     {
         OperationRequest request = new OperationRequest()
         {
@@ -106,7 +106,7 @@ sealed class ProfileSyncRequest : ServiceRequestBase2<TimeWindow>, IAnswerOnComp
         return parser;
     }
 
-    public override void OnRequestFailed(System.Exception ex)
+    public override void OnOperationError(System.Exception ex)
     {
         SetDone(true);
         SetProgress(1.0f);
@@ -116,6 +116,6 @@ sealed class ProfileSyncRequest : ServiceRequestBase2<TimeWindow>, IAnswerOnComp
         if (onComplete != null)
             onComplete(true);
 
-        base.OnRequestFailed(ex);
+        base.OnOperationError(ex);
     }
 }

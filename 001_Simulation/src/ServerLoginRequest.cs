@@ -4,7 +4,7 @@ using Svelto.ServiceLayer;
 /// Sends "claim_player_reward" and reports the first boolean of the reply through the answer given
 /// to SetAnswer.
 /// </summary>
-internal sealed class ServerLoginRequest : MessageServiceRequest, IAnswerOnComplete<bool>
+internal sealed class ServerLoginRequest : MessageServiceRequest, IAnswerOnComplete<bool>, uc
 {
     bool _claimed;
 
@@ -25,7 +25,7 @@ internal sealed class ServerLoginRequest : MessageServiceRequest, IAnswerOnCompl
             answer.succeed(_claimed);
     }
 
-    protected override void HandleServerMessage(PlayerEvriVex.Message msg)
+    protected override void ProcessResponse(PlayerEvriVex.Message msg)
     {
         // The reply's first value is read before the callback is built, so the callback always
         // sees the value from this message.

@@ -126,7 +126,7 @@ internal sealed class ServerRequestService
         context.owner = this;
         // Building happens inside the callback that StoreContext.StoreData registers, not directly
         // here.
-        MainThreadDispatcher.__n11b3848dd9744afd33a8ad76(context.StoreData);
+        MainThreadDispatcher.AddChangedListener(context.StoreData);
     }
 
     private void OnRequestFailed(ServiceBehaviour behaviour)
@@ -169,7 +169,7 @@ internal sealed class ServerRequestService
 
         internal void Request(GarageSlotSnapshot snapshot)
         {
-            owner.RequestCompressedRobot(snapshot, ServiceLocator.adeg().adee(), slot, onComplete, onError);
+            owner.RequestCompressedRobot(snapshot, ServiceLocator.GetInstance().GetUserName(), slot, onComplete, onError);
         }
     }
 
@@ -181,7 +181,7 @@ internal sealed class ServerRequestService
 
         internal void RequestWithSlot(GarageSlotSnapshot snapshot)
         {
-            owner.RequestCompressedRobot(snapshot, ServiceLocator.adeg().adee(), slot, onComplete, owner.OnRequestFailed);
+            owner.RequestCompressedRobot(snapshot, ServiceLocator.GetInstance().GetUserName(), slot, onComplete, owner.OnRequestFailed);
         }
     }
 

@@ -7,7 +7,7 @@ using Utility;
 /// Sends operation code 9 with the session name and client state. Inject must run before the
 /// request is built, or both parameters go out as their defaults.
 /// </summary>
-internal sealed class SessionOperationRequest : DialogRequestBase, IServiceRequest<NamedKind>, ahs, IServiceRequest
+internal sealed class SessionOperationRequest : DialogRequestBase, IServiceRequest<NamedKind>, ISessionOperationRequest, IServiceRequest
 {
     public SessionOperationRequest() : base(ResourceStrings.Lookup(-700098106), ResourceStrings.Lookup(-700099432), 0)
     {
@@ -28,7 +28,7 @@ internal sealed class SessionOperationRequest : DialogRequestBase, IServiceReque
     /// Key 8 carries the name and key 17 the state. The receiving side reads these keys, so they
     /// cannot be renumbered on one side alone.
     /// </summary>
-    protected override OperationRequest __n97cc50928739acae38d0dc32()
+    protected override OperationRequest BuildOperationRequest()
     {
         return new OperationRequest
         {

@@ -5,7 +5,7 @@
 using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 
-internal sealed class SimpleRequest : RemoteRequestCommand, IAnswerOnComplete
+internal sealed class SimpleRequest : RemoteRequestCommand, ISimpleRequest, IAnswerOnComplete
 {
   public SimpleRequest() : base(ResourceStrings.Lookup(-700098106), ResourceStrings.Lookup(-700156930), 0)
   {
@@ -15,7 +15,7 @@ internal sealed class SimpleRequest : RemoteRequestCommand, IAnswerOnComplete
 
   public IServiceRequest SetAnswer(IServiceAnswer answer)
   {
-    _answer = answer;
+    serviceAnswer = answer;
     return this;
   }
 
@@ -24,7 +24,7 @@ internal sealed class SimpleRequest : RemoteRequestCommand, IAnswerOnComplete
     StopFetch();
   }
 
-  protected override OperationRequest GetRequest()
+  protected override OperationRequest BuildOperationRequest()
   {
     return new OperationRequest
     {

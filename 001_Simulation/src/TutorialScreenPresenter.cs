@@ -98,7 +98,7 @@ internal sealed class TutorialScreenPresenter : IDependencyAware, IGuiScreen, Sv
             }
         });
         // OnMessageReceived unsubscribes itself, so the screen reacts to only one message.
-        Messenger.doj(new Action(OnMessageReceived));
+        Messenger.AddListener(new Action(OnMessageReceived));
     }
 
     [Inject]
@@ -141,7 +141,7 @@ internal sealed class TutorialScreenPresenter : IDependencyAware, IGuiScreen, Sv
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public GuiScreens __n9926ce6e8bbafab3598442c0()
+    public GuiScreens GetScreenType()
     {
         return GuiScreens.TutorialScreen;
     }
@@ -310,7 +310,7 @@ internal sealed class TutorialScreenPresenter : IDependencyAware, IGuiScreen, Sv
 
     private void OnMessageReceived()
     {
-        Messenger.dok(new Action(OnMessageReceived));
+        Messenger.RemoveListener(new Action(OnMessageReceived));
         if (showOnNextMessage)
         {
             ScreenManager.SetScreenState(GuiScreens.TutorialScreen, GuiInputType.Show);

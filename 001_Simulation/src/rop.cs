@@ -331,7 +331,7 @@ internal sealed class RobotUploadPresenter : IDependencyAware
 				uint hardCost = 0u;
 				bool usesPremiumColor = false;
 				MachineModel machineModel = this.MachineModelProvider.GetMachineModel();
-				foreach (OrientationCodec current in machineModel.agau().aebd())
+				foreach (OrientationCodec current in machineModel.GetCubes().GetCubes())
 				{
 					PaletteColor paletteColor = this.m_colorPalette[current.Subkind];
 					usesPremiumColor |= paletteColor.isPremium;
@@ -1059,7 +1059,7 @@ internal sealed class GetPlayerStatsRequest2 : MessageServiceRequest, IAnswerOnC
 		return result;
 	}
 
-	protected override void __n0b1b25ca3090aa04eacaf903(PlayerEvriVex.Message message)
+	protected override void ProcessResponse(PlayerEvriVex.Message message)
 	{
 		uint index = 0u;
 		CounterSet response = new CounterSet();

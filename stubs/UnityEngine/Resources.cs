@@ -26,6 +26,8 @@ namespace UnityEngine
             return found;
         }
 
+        internal static void Clear() { s_Loaded.Clear(); }
+
         static Object LoadNew(string path, Type type)
         {
             string name = path.Substring(path.LastIndexOf('/') + 1);
@@ -47,6 +49,5 @@ namespace UnityEngine
             return blank;
         }
 
-        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { m_IsDone = true }; }
     }
 }

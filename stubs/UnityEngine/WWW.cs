@@ -12,6 +12,7 @@ namespace UnityEngine
     public class WWW : IDisposable
     {
         static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        static readonly List<Task> s_Pending = new List<Task>();
 
         readonly Task m_Task;
         byte[] m_Bytes = new byte[0];
@@ -25,12 +26,33 @@ namespace UnityEngine
         {
             this.url = url;
             HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, ServerUri(url));
-            if (postData != null) request.Content = new ByteArrayContent(postData);
+            if (postData != null)
+            {
+                request.Content = new ByteArrayContent(postData);
+                request.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
+            }
             if (headers != null)
                 foreach (KeyValuePair<string, string> header in headers)
                     if (!request.Headers.TryAddWithoutValidation(header.Key, header.Value) && request.Content != null)
+                    {
+                        request.Content.Headers.Remove(header.Key);
                         request.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
+                    }
             m_Task = Send(request);
+            lock (s_Pending) s_Pending.Add(m_Task);
+        }
+
+        // the frame waits (in real time, up to the client's timeout) for the requests under way, so that
+        // on the deterministic clock a request is answered by the next frame, however long the server takes
+        internal static void WaitPending()
+        {
+            Task[] pending;
+            lock (s_Pending)
+            {
+                pending = s_Pending.ToArray();
+                s_Pending.Clear();
+            }
+            if (pending.Length > 0) Task.WaitAll(pending, s_Client.Timeout + TimeSpan.FromSeconds(1));
         }
 
         internal static Uri ServerUri(string url)
@@ -70,14 +92,12 @@ namespace UnityEngine
         public string url { get; private set; }
         public bool isDone { get { return m_Task.IsCompleted; } }
         public float progress { get { return isDone ? 1f : 0f; } }
-        public float uploadProgress { get { return isDone ? 1f : 0f; } }
         public string error { get { return isDone ? m_Error : null; } }
         public byte[] bytes { get { return isDone ? m_Bytes : new byte[0]; } }
         public string text { get { return isDone ? System.Text.Encoding.UTF8.GetString(m_Bytes) : string.Empty; } }
         public Dictionary<string, string> responseHeaders { get { return isDone ? m_Headers : new Dictionary<string, string>(); } }
 
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? string.Empty).Replace("%20", "+"); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString((s ?? string.Empty).Replace("+", " ")); }
 
         public void Dispose() { }
     }
