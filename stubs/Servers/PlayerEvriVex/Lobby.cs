@@ -7,7 +7,8 @@
 // ("RequestParts" for codes the client checks offline, "-700082021" for the others) hands out the code's amount
 // and currency once per user; codes come from the setting STANDIN_PROMO_CODES ("CODE=amount:currency,...").
 // A robot shop purchase ("-700082914": robot id, transaction type, build) is recorded for the buyer and answered
-// with the transaction type and the time the next purchase is allowed.
+// with the transaction type and the time the next purchase is allowed. "getAutoQualityProfiles" is answered with
+// the quality profiles the server holds (a count, then each level's number and multipliers): it holds none.
 using System;
 using System.Collections.Generic;
 
@@ -40,6 +41,7 @@ public static class Lobby
             case "RequestParts": RedeemOffline(player, message); break;
             case "-700082021": RedeemOnline(player, message); break;
             case "-700082914": Purchase(player, message); break;
+            case "getAutoQualityProfiles": player.Send(message.Type, 0); break;
             default: Console.WriteLine("Lobby: no answer to " + message.Type); break;
         }
     }
