@@ -11,8 +11,8 @@ namespace PlayerEvriVex
 	/// A connection to a room on a room server, over TCP. Each frame is a 4-byte big-endian length followed by
 	/// one Message. The first frame sent is the join request ("join": join key, then the join data as key and
 	/// value pairs); the server answers "playerio.joinresult" (true, or false with an error code and text).
-	/// Messages, disconnects and the join outcome are handed to the QueueRunner, so handlers run on the
-	/// thread that runs its queue.
+	/// Received messages and the disconnect are handed to the QueueRunner, so handlers run on the thread that
+	/// runs its queue; the join outcome goes to the callbacks from the connection's own thread.
 	/// </summary>
 	public class Connection
 	{
