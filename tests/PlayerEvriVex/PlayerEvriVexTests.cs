@@ -57,6 +57,19 @@ namespace Tests.PlayerEvriVex
         }
 
         [Fact]
+        public void AuthenticateHandsBackTheUser()
+        {
+            string user = "auth-user-" + Guid.NewGuid().ToString("N");
+            Client client = null;
+            PlayerIOError error = null;
+            Dictionary<string, string> arguments = new Dictionary<string, string> { { "userId", user }, { "auth", "secret" } };
+            PlayerIO.Authenticate("game", "public", arguments, null, c => client = c, e => error = e);
+            Wait(() => (object)client ?? error);
+            Assert.Null(error);
+            Assert.Equal(user, client.ConnectUserId);
+        }
+
+        [Fact]
         public void AWrongPasswordReachesTheCallerAsPlayerIOError()
         {
             string user = "password-user-" + Guid.NewGuid().ToString("N");
