@@ -9,6 +9,7 @@
 // A robot shop purchase ("-700082914": robot id, transaction type, build) is recorded for the buyer and answered
 // with the transaction type and the time the next purchase is allowed. "getAutoQualityProfiles" is answered with
 // the quality profiles the server holds (a count, then each level's number and multipliers): it holds none.
+// "claim_player_reward" is answered true the first time a user claims the player reward, false after that.
 using System;
 using System.Collections.Generic;
 
@@ -17,6 +18,7 @@ public static class Lobby
     const int PlayersPerMatch = 1;
     static readonly Dictionary<uint, List<RoomPlayer>> queues = new Dictionary<uint, List<RoomPlayer>>();
     static readonly HashSet<string> redeemed = new HashSet<string>();
+    static readonly HashSet<string> rewardsClaimed = new HashSet<string>();
     static readonly Dictionary<string, List<long>> purchases = new Dictionary<string, List<long>>();
 
     static Dictionary<string, KeyValuePair<float, string>> ReadPromoCodes()
@@ -42,6 +44,7 @@ public static class Lobby
             case "-700082021": RedeemOnline(player, message); break;
             case "-700082914": Purchase(player, message); break;
             case "getAutoQualityProfiles": player.Send(message.Type, 0); break;
+            case "claim_player_reward": lock (rewardsClaimed) player.Send(message.Type, rewardsClaimed.Add(player.UserId)); break;
             default: Console.WriteLine("Lobby: no answer to " + message.Type); break;
         }
     }
