@@ -7,7 +7,9 @@
 // ("RequestParts" for codes the client checks offline, "-700082021" for the others) hands out the code's amount
 // and currency once per user; codes come from the setting STANDIN_PROMO_CODES ("CODE=amount:currency,...").
 // A robot shop purchase ("-700082914": robot id, transaction type, build) is recorded for the buyer and answered
-// with the transaction type and the time the next purchase is allowed.
+// with the transaction type and the time the next purchase is allowed. "getAutoQualityProfiles" is answered with
+// the quality profiles the server holds (a count, then each level's number and multipliers): it holds none.
+// "claim_player_reward" is answered true the first time a user claims the player reward, false after that.
 using System;
 using System.Collections.Generic;
 
@@ -16,6 +18,7 @@ public static class Lobby
     const int PlayersPerMatch = 1;
     static readonly Dictionary<uint, List<RoomPlayer>> queues = new Dictionary<uint, List<RoomPlayer>>();
     static readonly HashSet<string> redeemed = new HashSet<string>();
+    static readonly HashSet<string> rewardsClaimed = new HashSet<string>();
     static readonly Dictionary<string, List<long>> purchases = new Dictionary<string, List<long>>();
 
     static Dictionary<string, KeyValuePair<float, string>> ReadPromoCodes()
@@ -40,6 +43,8 @@ public static class Lobby
             case "RequestParts": RedeemOffline(player, message); break;
             case "-700082021": RedeemOnline(player, message); break;
             case "-700082914": Purchase(player, message); break;
+            case "getAutoQualityProfiles": player.Send(message.Type, 0); break;
+            case "claim_player_reward": lock (rewardsClaimed) player.Send(message.Type, rewardsClaimed.Add(player.UserId)); break;
             default: Console.WriteLine("Lobby: no answer to " + message.Type); break;
         }
     }
