@@ -187,7 +187,7 @@ internal sealed class CloakEngine : INodeEngine<INode>, IWaitForFrameworkInitial
         if (node is ModuleNode2)
         {
             ModuleNode2 moduleNode = (ModuleNode2)node;
-            IModuleController module = moduleNode.ymt;
+            IModuleController module = moduleNode.moduleController;
             // Only cloak-type modules are tracked, and the index passed to OnModuleActivated
             // addresses this list, so its order matters.
             if (module.__n2fa94abbc7a5b5660f9e5204() == ModuleType.CloakModule)
@@ -206,7 +206,7 @@ internal sealed class CloakEngine : INodeEngine<INode>, IWaitForFrameworkInitial
         if (node is ModuleNode2)
         {
             ModuleNode2 moduleNode = (ModuleNode2)node;
-            IModuleController module = moduleNode.ymt;
+            IModuleController module = moduleNode.moduleController;
             if (module.__n2fa94abbc7a5b5660f9e5204() == ModuleType.CloakModule)
             {
                 cloakModules.Remove(module);

@@ -438,7 +438,7 @@ internal sealed class WeaponFiringEngine : INodeEngine<INode>, IEngine, INodeEng
 		}
 		else if (node is ModuleNode2)
 		{
-			IModuleController moduleTypeComponent = ((ModuleNode2)node).ymt;
+			IModuleController moduleTypeComponent = ((ModuleNode2)node).moduleController;
 			if (TeamLookup.IsPlayer(TargetType.Player, moduleTypeComponent.GetLevel()))
 			{
 				moduleTypeComponent.AddModuleListener(ModuleSelectedEventHandler);
@@ -471,7 +471,7 @@ internal sealed class WeaponFiringEngine : INodeEngine<INode>, IEngine, INodeEng
 		}
 		else if (node is ModuleNode2)
 		{
-			IModuleController moduleTypeComponent = ((ModuleNode2)node).ymt;
+			IModuleController moduleTypeComponent = ((ModuleNode2)node).moduleController;
 			if (TeamLookup.IsPlayer(TargetType.Player, moduleTypeComponent.GetLevel()))
 			{
 				moduleTypeComponent.RemoveModuleListener(ModuleSelectedEventHandler);

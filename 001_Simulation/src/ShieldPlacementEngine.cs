@@ -75,12 +75,12 @@ internal sealed class ShieldPlacementEngine : INodeEngine<INode>, IWaitForFramew
 		if (node is ModuleNode2)
 		{
 			ModuleNode2 moduleNode = node as ModuleNode2;
-			IModuleController moduleController = moduleNode.ymt;
+			IModuleController moduleController = moduleNode.moduleController;
 
 
 			if (this.PlayerData.IsPlayer(TargetType.Player, moduleController.GetLevel()))
 			{
-				ITransformProvider shieldEntity = moduleNode.ymu;
+				ITransformProvider shieldEntity = moduleNode.shieldEntity;
 
 				// Only modules whose kind reads 0 are tracked. Remove applies the same test, which
 				// keeps the two lists in step.
@@ -100,7 +100,7 @@ internal sealed class ShieldPlacementEngine : INodeEngine<INode>, IWaitForFramew
 		{
 			if (node is ModuleNode)
 			{
-				IPlayerProfile playerProfile = (node as ModuleNode).wdw;
+				IPlayerProfile playerProfile = (node as ModuleNode).playerProfile;
 
 				playerProfile.AddPositionListener(new Action<int, int, int>(this._onShieldActivationsChanged));
 			}
@@ -111,8 +111,8 @@ internal sealed class ShieldPlacementEngine : INodeEngine<INode>, IWaitForFramew
 		if (node is ModuleNode2)
 		{
 			ModuleNode2 moduleNode = node as ModuleNode2;
-			IModuleController moduleController = moduleNode.ymt;
-			ITransformProvider shieldEntity = moduleNode.ymu;
+			IModuleController moduleController = moduleNode.moduleController;
+			ITransformProvider shieldEntity = moduleNode.shieldEntity;
 
 			if ((int)moduleController.__n2fa94abbc7a5b5660f9e5204() == 0)
 			{
@@ -125,7 +125,7 @@ internal sealed class ShieldPlacementEngine : INodeEngine<INode>, IWaitForFramew
 		{
 			if (node is ModuleNode)
 			{
-				IPlayerProfile playerProfile = (node as ModuleNode).wdw;
+				IPlayerProfile playerProfile = (node as ModuleNode).playerProfile;
 
 				playerProfile.__n187a2ca3753d803ac8bbce42(new Action<int, int, int>(this._onShieldActivationsChanged));
 			}

@@ -223,7 +223,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
         if (node is ModuleNode2)
         {
             var moduleNode = node as ModuleNode2;
-            var weapon = moduleNode.ymt;
+            var weapon = moduleNode.moduleController;
 
             // Here GetLevel() is used as the owning player id.
             if (TargetSelector.IsPlayer(TargetType.Player, weapon.GetLevel()))
@@ -276,7 +276,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
         if (node is ModuleNode2)
         {
             ModuleNode2 moduleNode = node as ModuleNode2;
-            var weapon = moduleNode.ymt;
+            var weapon = moduleNode.moduleController;
 
             // Only the local list and listener are cleaned up. Entries in teleportEffects and
             // otherModules stay.

@@ -12,5 +12,7 @@ namespace Simulation
 		Vector3 autoAimPoint { get; set; }
 		bool changingAimQuickly { get; }
 		float sqrRotationVelocity { get; }
+		bool largeAimOffset { get; }
+		Vector3 direction { get; }
 	}
 }

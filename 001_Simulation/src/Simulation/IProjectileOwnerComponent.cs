@@ -1,7 +1,8 @@
 namespace Simulation
 {
 	/// <summary>
-	/// Who fired a projectile: player, machine, team, and whether an AI or an enemy of the local player.
+	/// Who fired a projectile: player, machine, team, whether an AI, an enemy or the local player, and
+	/// whether its hits are reported.
 	/// </summary>
 	public interface IProjectileOwnerComponent
 	{
@@ -10,5 +11,7 @@ namespace Simulation
 		int ownerTeam { get; set; }
 		bool isAi { get; set; }
 		bool isEnemy { get; set; }
+		bool ownedByMe { get; set; }
+		bool reportDamage { get; set; }
 	}
 }
