@@ -634,7 +634,7 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
 
             // damageData is a shared instance filled on each call; the command receives it
             // straight away.
-            damageData.Set(projectilePosition, hitPosition, localHitPosition, forward, shooterMachineId, subCat, hits, MachineRegistry.GetElapsedSeconds());
+            damageData.Fill(projectilePosition, hitPosition, localHitPosition, forward, shooterMachineId, subCat, hits, MachineRegistry.GetElapsedSeconds());
             DispatchDamage(targetType, damageData);
         }
     }

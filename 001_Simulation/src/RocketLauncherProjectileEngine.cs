@@ -601,7 +601,7 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 		Rigidbody machineRigidbody = this.RigidbodyLookup.Get(targetType, chunk.Id);
 		Vector3 b = VoxelMath.GetWorldPosition(chunk.Position, machineRigidbody, targetType);
 		Vector3 vector = hitPoint - b;
-		this.damageData.fxr(origin, hitPoint, vector, hitNormal, node.projectileOwnerComponent.machineId, node.weaponSubcategory.weaponSubCategory, targets, MachineRegistry.GetElapsedSeconds());
+		this.damageData.Fill(origin, hitPoint, vector, hitNormal, node.projectileOwnerComponent.machineId, node.weaponSubcategory.weaponSubCategory, targets, MachineRegistry.GetElapsedSeconds());
 		this.ExecuteDamageCommand(targetType, this.damageData);
 	}
 

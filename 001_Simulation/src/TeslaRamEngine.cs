@@ -228,7 +228,7 @@ sealed class TeslaRamEngine : INodeEngine<INode>, IDependencyAware, IWaitForFram
 
         if (damageInfos.Count > 0)
         {
-            _individualProjectileDamages.Reset(
+            _individualProjectileDamages.Fill(
                 posComp.position,
                 hitPositionInScene,
                 Vector3.zero, Vector3.zero,
