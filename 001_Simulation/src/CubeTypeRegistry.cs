@@ -85,19 +85,19 @@ internal sealed class CubeTypeRegistry : ICubeTypeCatalog
 		List<CubeTypeID> unusableCubes = new List<CubeTypeID>();
 		foreach (var cubeType in _catalog.Values)
 		{
-			cubeTypeData = CubeCatalog.CubeTypeDataOf(cubeType.cubeTypeID);
+			cubeTypeData = CubeCatalog.CubeTypeDataOf(cubeType.ID);
 			if (cubeTypeData != null)
 			{
 				if (cubeTypeData.active == false)
 				{
-					unusableCubes.Add(cubeType.cubeTypeID);
+					unusableCubes.Add(cubeType.ID);
 				}
 			}
 			else
 			{
-				if (NameCatalog.Contains(cubeType.cubeTypeID.ID) == false)
+				if (NameCatalog.Contains(cubeType.ID.ID) == false)
 				{
-					unusableCubes.Add(cubeType.cubeTypeID);
+					unusableCubes.Add(cubeType.ID);
 				}
 			}
 		}

@@ -343,21 +343,21 @@ internal sealed class LevelUpScreenPresenter : IDependencyAware, IGuiScreen, IWa
             for (int i = 0; i < cubeInfos.Count; i++)
             {
                 CubeInfo info = cubeInfos[i];
-                if (info.unlockLevel == _levelUpData.Start)
+                if (info.playerLevel == _levelUpData.Start)
                 {
                     PageEntry page;
-                    if (CubeCatalog.IsCubeValid(info.cubeTypeId))
+                    if (CubeCatalog.IsCubeValid(info.ID))
                     {
-                        CubeTypeData typeData = CubeCatalog.CubeTypeDataOf(info.cubeTypeId);
+                        CubeTypeData typeData = CubeCatalog.CubeTypeDataOf(info.ID);
                         page.spriteName = typeData.spriteName;
                         page.title = StringTableBase<StringTable>.Instance.GetString(typeData.nameStrKey);
                         _pages.Add(page);
                     }
-                    else if (UnlockedItemsProvider.Contains(info.cubeTypeId.ID))
+                    else if (UnlockedItemsProvider.Contains(info.ID.ID))
                     {
                         string name;
                         string spriteName;
-                        UnlockedItemsProvider.GetNames(info.cubeTypeId.ID, out name, out spriteName);
+                        UnlockedItemsProvider.GetNames(info.ID.ID, out name, out spriteName);
                         page.spriteName = spriteName;
                         page.title = name;
                         _pages.Add(page);

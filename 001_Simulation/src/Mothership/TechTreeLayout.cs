@@ -429,7 +429,7 @@ namespace Mothership
                 // hexes only if they fall inside the other nodes' bounds.
                 if (_node.isDeadHex) continue;
 
-                Int3 hexPos = _node.hexPos;
+                Int3 hexPos = _node.Location2d;
 
                 if (hexPos.x < leftBound)
                 {
@@ -471,7 +471,7 @@ namespace Mothership
                     if (_nodesByPosition.TryGetValue(new Int3(x, y, 0), out _currentNode))
                     {
                         // update adjacent cells list in node
-                        FasterList<Int3> adjCells = GetAdjacentCells(_currentNode.hexPos);
+                        FasterList<Int3> adjCells = GetAdjacentCells(_currentNode.Location2d);
                         FasterListEnumerator<Int3> enm = adjCells.GetEnumerator();
                         while (enm.MoveNext())
                         {
@@ -486,7 +486,7 @@ namespace Mothership
                         //update elements initial state
                         UpdateHexState(_currentNode, hexElement);
 
-                        _layout.Add(_currentNode.hexPos, hexElement);
+                        _layout.Add(_currentNode.Location2d, hexElement);
                     }
                     else if (x != 0 || y != 0)
                     {
@@ -610,8 +610,8 @@ namespace Mothership
         {
             // Matches the origin's six neighbours; the origin is an even column, so its side
             // neighbours are (±1, 0) and (±1, 1).
-            return (node.hexPos.x == 0 && Mathf.Abs(node.hexPos.y) == 1) ||
-                   (Mathf.Abs(node.hexPos.x) == 1 && (node.hexPos.y == 0 || node.hexPos.y == 1));
+            return (node.Location2d.x == 0 && Mathf.Abs(node.Location2d.y) == 1) ||
+                   (Mathf.Abs(node.Location2d.x) == 1 && (node.Location2d.y == 0 || node.Location2d.y == 1));
         }
 
         /// <summary>
@@ -622,7 +622,7 @@ namespace Mothership
         {
             foreach (CubeInfo adjNode in node.adjacents)
             {
-                CubeTypeID cubeType = adjNode.aType;
+                CubeTypeID cubeType = adjNode.ID;
                 if (cubeCatalog.IsCubeValid(cubeType) && unlockedItemsData.IsCubeUnlocked(cubeType))
                 {
                     return true;
@@ -678,16 +678,16 @@ namespace Mothership
         /// </summary>
         GameObject CreateHexElement(CubeInfo node)
         {
-            if (cubeCatalog.IsCubeValid(node.aType))
+            if (cubeCatalog.IsCubeValid(node.ID))
             {
-                CubeTypeData cubeTypeData = cubeCatalog.CubeTypeDataOf(node.aType);
+                CubeTypeData cubeTypeData = cubeCatalog.CubeTypeDataOf(node.ID);
                 return CreateCubeHexElement(node, cubeTypeData.nameStrKey, cubeTypeData.spriteName);
             }
-            else if (specialItems.Contains(node.aType.ID))
+            else if (specialItems.Contains(node.ID.ID))
             {
                 string specialItemNameKey;
                 string specialItemResKey;
-                specialItems.GetNames(node.aType.ID, out specialItemNameKey, out specialItemResKey);
+                specialItems.GetNames(node.ID.ID, out specialItemNameKey, out specialItemResKey);
                 return CreateCubeHexElement(node, specialItemNameKey, specialItemResKey);
             }
 
@@ -701,7 +701,7 @@ namespace Mothership
             cubeEl.name = cubeNameStrKey;
             cubeEl.SetActive(true);
 
-            PlaceHexOnGrid(node.hexPos, cubeEl);
+            PlaceHexOnGrid(node.Location2d, cubeEl);
 
             // Copies the node's type, name, sprite, level label, tier name (looked up from its
             // tech-point value) and required player level onto the button. Without a button
@@ -709,7 +709,7 @@ namespace Mothership
             TechTreeCubeButton tt = cubeEl.GetComponent<TechTreeCubeButton>();
             if (tt != null)
             {
-                tt.type = node.aType;
+                tt.type = node.ID;
                 tt.cubeNameStrKey = cubeNameStrKey;
                 tt.cubeSpriteName = cubeSpriteName;
                 tt.buttonLabelText = node.level.ToString();
