@@ -655,7 +655,7 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
         var ray = new ShotRaycaster.RayData();
         ray.origin = start;
         ray.direction = direction;
-        ray.length = length;
+        ray.distance = length;
         return ray;
     }
 

@@ -227,7 +227,7 @@ sealed class ProjectileHitEngine : INodeEngine<INode>, IDependencyAware, ITickab
 		{
 			origin = currentPos,
 			direction = direction,
-			length = dist,
+			distance = dist,
 		};
 	}
 	

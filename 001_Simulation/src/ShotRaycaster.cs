@@ -127,7 +127,7 @@ internal static class ShotRaycaster
         bool environmentRaycastHit;
         RaycastHit hit;
 
-        testFireRaycastHit = Physics.Raycast(machineSpaceRay.origin, machineSpaceRay.normal, out hit, machineSpaceRay.maximumDistance, activeTargetMask | 1 << PhysicsLayers.LAYER_FUSION_SHIELD);
+        testFireRaycastHit = Physics.Raycast(machineSpaceRay.origin, machineSpaceRay.direction, out hit, machineSpaceRay.distance, activeTargetMask | 1 << PhysicsLayers.LAYER_FUSION_SHIELD);
         environmentRaycastHit = false;
 
         if (checkShields)
@@ -339,7 +339,7 @@ internal static class ShotRaycaster
     public struct RayData
     {
         public Vector3 origin;
-        public Vector3 normal;
-        public float maximumDistance;
+        public Vector3 direction;
+        public float distance;
     }
 }

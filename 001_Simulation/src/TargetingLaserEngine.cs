@@ -239,9 +239,9 @@ using UnityEngine;
             var railWeapon = weapon.muzzleComponent.muzzleFlashLocations[weapon.muzzleComponent.activeMuzzleFlash];
 
             projectileDestination = railWeapon.position;
-            rayData.abag = projectileDestination;
-            rayData.abah = railWeapon.forward;
-            rayData.abai = weapon.projectileRangeStats.maxRange;
+            rayData.origin = projectileDestination;
+            rayData.direction = railWeapon.forward;
+            rayData.distance = weapon.projectileRangeStats.maxRange;
 
             var shotContext = new ShotRaycaster.ShotContext();
             shotContext.abaj = Registry;
