@@ -122,7 +122,7 @@ internal sealed class BaseBonusTracker : IDependencyAware, ITickable
             uint type = cube.GetReference().cubeType.ID;
 
             // The cost is added per cube, so three cubes of one type count their cost three times.
-            received += CubeCostTable.GetCubeCost(cube.GetReference().cubeType);
+            received += CubeCostTable.GetCostForCubeType(cube.GetReference().cubeType);
 
             Dictionary<uint, uint> types = null;
 

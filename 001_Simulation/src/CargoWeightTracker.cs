@@ -126,7 +126,7 @@ internal sealed partial class CargoWeightTracker : ICubeStatsTracker, IWaitForFr
 	{
 		float powerDraw = WeightTable.acli(cubeTypeID);
 		newPowerDraw = (float)totalWeight + powerDraw;
-		uint powerCellCount = WeightTable.aclj(cubeTypeID);
+		uint powerCellCount = WeightTable.GetCostForCubeType(cubeTypeID);
 		newPowerCellCount = totalCellCount + powerCellCount;
 	}
 
@@ -140,7 +140,7 @@ internal sealed partial class CargoWeightTracker : ICubeStatsTracker, IWaitForFr
 	{
 		CubeTypeID cubeType = weaponCube.GetPersistentCubeData().cubeType;
 		float powerDraw = WeightTable.acli(cubeType);
-		uint powerCellCount = WeightTable.aclj(cubeType);
+		uint powerCellCount = WeightTable.GetCostForCubeType(cubeType);
 		totalWeight += powerDraw;
 		// Rounds to 2 decimals after every add and remove so float error does not pile up over
 		// many edits.
@@ -152,7 +152,7 @@ internal sealed partial class CargoWeightTracker : ICubeStatsTracker, IWaitForFr
 	{
 		CubeTypeID cubeType = weaponCube.GetPersistentCubeData().cubeType;
 		float powerDraw = WeightTable.acli(cubeType);
-		uint powerCellCount = WeightTable.aclj(cubeType);
+		uint powerCellCount = WeightTable.GetCostForCubeType(cubeType);
 		totalWeight -= powerDraw;
 		totalWeight = Math.Round(totalWeight, 2);
 		totalCellCount -= powerCellCount;

@@ -148,7 +148,7 @@ internal sealed class CubeCountTracker : IDependencyAware, IWaitForFrameworkDest
 		uint total = 0u;
 		for (int i = 0; i < cubes.Count; i++)
 		{
-			total += CubeTypeCounter.aclj(cubes[i].GetPersistentCubeData().cubeType);
+			total += CubeTypeCounter.GetCostForCubeType(cubes[i].GetPersistentCubeData().cubeType);
 		}
 		_cubeCounts[playerId] = total;
 		_initialCubeCounts[playerId] = total;
@@ -172,7 +172,7 @@ internal sealed class CubeCountTracker : IDependencyAware, IWaitForFrameworkDest
 		uint added = 0u;
 		for (int i = 0; i < cubes.Count; i++)
 		{
-			added += CubeTypeCounter.aclj(cubes[i].GetPersistentCubeData().cubeType);
+			added += CubeTypeCounter.GetCostForCubeType(cubes[i].GetPersistentCubeData().cubeType);
 		}
 		_cubeCounts[playerId] += added;
 	}
@@ -188,7 +188,7 @@ internal sealed class CubeCountTracker : IDependencyAware, IWaitForFrameworkDest
 		uint removed = 0u;
 		for (int i = 0; i < cubes.Count; i++)
 		{
-			removed += CubeTypeCounter.aclj(cubes[i].GetPersistentCubeData().cubeType);
+			removed += CubeTypeCounter.GetCostForCubeType(cubes[i].GetPersistentCubeData().cubeType);
 		}
 		_cubeCounts[playerId] -= removed;
 	}

@@ -84,7 +84,7 @@ internal sealed class DependencyResolver
                     // the same cube twice.
                     floodNodes[i].isSelected = true;
 
-                    totalCost += this.cubeCatalog.aclj(cube.GetPersistentCubeData().cubeType);
+                    totalCost += this.cubeCatalog.GetCostForCubeType(cube.GetPersistentCubeData().cubeType);
 
                     // Locks only guard the current flood, so they are cleared before the next
                     // group starts.
@@ -194,7 +194,7 @@ internal sealed class DependencyResolver
                     cube.epk = false;
                     removedCubes.Add(cube);
                     floodNodes[i].isSelected = true;
-                    totalCost += this.cubeCatalog.aclj(cube.GetPersistentCubeData().cubeType);
+                    totalCost += this.cubeCatalog.GetCostForCubeType(cube.GetPersistentCubeData().cubeType);
                 }
 
                 floodNodes[i].isLocked = false;

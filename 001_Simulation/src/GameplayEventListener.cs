@@ -311,7 +311,7 @@ internal class GameplayEventListener : IDependencyAware, IWaitForFrameworkDestru
             // The reward is the cost of the first cube times the count, so every cube is priced as
             // the first one's type. For example, 5 cubes at cost 20 give 100. An empty list throws
             // at cubes[0].
-            uint num = CubeCostCalculator.aclj(cubes[0].GetPersistentCubeData().cubeType) * (uint)cubes.Count;
+            uint num = CubeCostCalculator.GetCostForCubeType(cubes[0].GetPersistentCubeData().cubeType) * (uint)cubes.Count;
             awardCommand.SetParameters(attacker, victim, num, CellKind.CubesFusionTowerProtoniumDestroy);
             awardCommand.Execute();
 
@@ -328,7 +328,7 @@ internal class GameplayEventListener : IDependencyAware, IWaitForFrameworkDestru
     {
         if (TargetFilter.IsPlayer(TargetType.Player, attacker))
         {
-            uint num = CubeCostCalculator.aclj(cubes[0].GetPersistentCubeData().cubeType) * (uint)cubes.Count;
+            uint num = CubeCostCalculator.GetCostForCubeType(cubes[0].GetPersistentCubeData().cubeType) * (uint)cubes.Count;
             // Team-base destruction reuses the fusion-tower CellKind; only the network event below
             // differs.
             awardCommand.SetParameters(attacker, victim, num, CellKind.CubesFusionTowerProtoniumDestroy);
@@ -384,7 +384,7 @@ internal class GameplayEventListener : IDependencyAware, IWaitForFrameworkDestru
             uint num = 0u;
             for (int i = 0; i < cubes.Count; i++)
             {
-                num += CubeCostCalculator.aclj(cubes[i].GetPersistentCubeData().cubeType);
+                num += CubeCostCalculator.GetCostForCubeType(cubes[i].GetPersistentCubeData().cubeType);
             }
             Assignments.RecordHeal(collector, cubes);
 

@@ -5,7 +5,7 @@ using System.IO;
 /// cube its type id, grid cell and orientation index) and the colour data (cube count, then the
 /// palette index of each cube in the same order).
 /// </summary>
-internal sealed class MachineModel
+public sealed class MachineModel
 {
     private readonly CubeCollection _cubes = new CubeCollection();
 
@@ -48,7 +48,7 @@ internal sealed class MachineModel
         }
     }
 
-    public CubeCollection GetCubes()
+    internal CubeCollection GetCubes()
     {
         return _cubes;
     }

@@ -58,7 +58,7 @@ internal sealed class PlayerLevelProgress : IUintEventSource, Svelto.Context.IWa
 				CubeTypeID cubeType = placement.GetOwner().Serialize().cubeType;
 				// Unsigned total. A removal whose value exceeds the current total wraps around
 				// rather than going negative.
-				this.__TotalCPUganePartsEquippt += this.CubeValueCalculator.GetItemValue(cubeType);
+				this.__TotalCPUganePartsEquippt += this.CubeValueCalculator.GetCostForCubeType(cubeType);
 				this.__NotifyRealCPUChanged(this.__TotalCPUganePartsEquippt);
 			}
 		});
@@ -154,7 +154,7 @@ internal sealed class PlayerLevelProgress : IUintEventSource, Svelto.Context.IWa
 		if (placement != null)
 		{
 			CubeTypeID cubeType = placement.GetOwner().Serialize().cubeType;
-			this.__TotalCPUganePartsEquippt -= this.__IsPartEquiptService.GetItemValue(cubeType);
+			this.__TotalCPUganePartsEquippt -= this.__IsPartEquiptService.GetCostForCubeType(cubeType);
 			this.__NotifyRealCPUChanged(this.__TotalCPUganePartsEquippt);
 		}
 	}

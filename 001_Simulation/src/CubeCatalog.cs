@@ -1,0 +1,32 @@
+/// <summary>
+/// Per cube type figures from the server's cube stats: the CPU a cube costs, its value, its health,
+/// and whether the type is a module. A type missing from the stats is not a valid cube type, and
+/// asking for its figures throws.
+/// </summary>
+internal sealed class CubeCatalog
+{
+    public bool IsValidCubeType(CubeTypeID cubeType)
+    {
+        return CachedGameData.cubeStats != null && CachedGameData.cubeStats.ContainsKey(cubeType);
+    }
+
+    public uint GetCostForCubeType(CubeTypeID cubeType)
+    {
+        return CachedGameData.cubeStats[cubeType].GetCost();
+    }
+
+    public uint GetCubeValue(CubeTypeID cubeType)
+    {
+        return CachedGameData.cubeStats[cubeType].GetValue();
+    }
+
+    public int GetHealth(CubeTypeID cubeType)
+    {
+        return (int)CachedGameData.cubeStats[cubeType].GetDurability();
+    }
+
+    public bool IsModule(CubeTypeID cubeType)
+    {
+        return CachedGameData.cubeStats[cubeType].GetSubCategory().IsModule();
+    }
+}
