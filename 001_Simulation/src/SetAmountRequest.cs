@@ -37,7 +37,7 @@ internal sealed class SetAmountRequest : RemoteRequestCommand, IServiceRequest<f
 
     public IServiceRequest SetAnswer(IServiceAnswer answer)
     {
-        this.answer = answer;
+        this.serviceAnswer = answer;
 
         return this;
     }
