@@ -97,17 +97,17 @@ internal sealed class MachineGrid : IWorldGrid {
     /// </summary>
     private PlacementInfo CreatePlacement(ref Byte3 cell, Cube cube, GameObject target) {
         PlacementInfo placement = new PlacementInfo(target, cube, cell, true);
-        List<ConnectionPoint> points = cube.epw().vtg();
+        List<ConnectionPoint> points = cube.GetNode().GetConnectionList();
         for (int i = 0; i < points.Count; i++) {
             ConnectionPoint point = points[i];
             // Points with near-zero offset sit on the cube's own cell and are left to the active
             // placement, so no inactive entry overwrites it.
             if (point.offset.sqrMagnitude > 0.1f) {
-                Byte3 connected = cell + new Byte3(OrientationCodec.GetOrientation(cube.eph) * point.offset);
+                Byte3 connected = cell + new Byte3(OrientationCodec.GetOrientation(cube.rotationIndex) * point.offset);
                 // The inactive entry keeps the original cell as its position, so lookups on a
                 // connected cell resolve to the cube's own cell.
                 StoreCell(connected, new PlacementInfo(target, cube, cell, false));
-                placement.GetOwner().epg.Add(connected);
+                placement.GetOwner().occupiedPositions.Add(connected);
             }
         }
 
@@ -142,7 +142,7 @@ internal sealed class MachineGrid : IWorldGrid {
 
     private void RemoveCell(Byte3 cell) {
         uint key = Byte3.GridKey(cell.x, cell.y, cell.z);
-        // Throws KeyNotFoundException if the cell is empty; ClearCell is the checked variant.
+        // Throws KeyNotFoundException if the cell is empty; UnloadChunk is the checked variant.
         PlacementInfo placement = cells[key];
         // Listeners hear only about active cells, matching onCellAdded, which is raised from
         // AttachToChunk.
@@ -153,7 +153,7 @@ internal sealed class MachineGrid : IWorldGrid {
         RemovePlacement(placement);
     }
 
-    public void ClearCell(Byte3 cell) {
+    public void UnloadChunk(Byte3 cell) {
         uint key = cell.GridKey();
         if (cells.ContainsKey(key)) {
             PlacementInfo placement = cells[key];
@@ -163,9 +163,9 @@ internal sealed class MachineGrid : IWorldGrid {
 
     private void RemovePlacement(PlacementInfo placement) {
         placedCubes.Remove(placement.GetOwner());
-        for (int i = 0; i < placement.GetOwner().epg.Count; i++) {
+        for (int i = 0; i < placement.GetOwner().occupiedPositions.Count; i++) {
             PlacementInfo linked;
-            uint key = placement.GetOwner().epg[i].GridKey();
+            uint key = placement.GetOwner().occupiedPositions[i].GridKey();
             // Only linked cells whose entry has no active target are dropped, so a connected cell
             // now held by another cube's active placement stays.
             if (cells.TryGetValue(key, out linked) && !linked.HasActiveTarget()) {
@@ -173,9 +173,9 @@ internal sealed class MachineGrid : IWorldGrid {
             }
         }
 
-        placement.GetOwner().epg.Clear();
+        placement.GetOwner().occupiedPositions.Clear();
         // Removes the cube's own cell last, after its connection cells are gone.
-        cells.Remove(placement.GetOwner().epd.GridKey());
+        cells.Remove(placement.GetOwner().gridPosition.GridKey());
     }
 
     public PlacementInfo GetChunkData(Byte3 cell) {
@@ -279,7 +279,7 @@ internal sealed class MachineGrid : IWorldGrid {
     }
 
     public Int3 RaycastToCube(RaycastHit hit, int direction) {
-        Vector3 point = hit.point + hit.normal * (direction * GameSettings.pvl[TargetType.Player].pvn);
+        Vector3 point = hit.point + hit.normal * (direction * GameSettings.gridScales[TargetType.Player].cellOffset);
         Int3 cell = VoxelMath.ToGridCell(point, TargetType.Player);
         return cell;
     }
@@ -333,7 +333,7 @@ internal sealed class MachineGrid : IWorldGrid {
     private void CollectConnected(Byte3 cell, ref List<GameObject> found, bool option) {
         int face = 0;
         while (face < CubeFaceExtensions2.GetSix()) {
-            Byte3 neighbour = cell + BoundsCalculator.rye((CubeFace)face);
+            Byte3 neighbour = cell + (Byte3)BoundsCalculator.FaceToDirection((CubeFace)face);
             GameObject target = GetChunkObject(neighbour);
             if (target != null && !found.Contains(target)) {
                 found.Add(target);
@@ -355,11 +355,11 @@ internal sealed class MachineGrid : IWorldGrid {
                 Cube cube = current.GetOwner();
                 GameObject target = current.GetTarget();
                 OrientationCodec codec = new OrientationCodec();
-                codec.SessionId = (uint)cube.epu().cubeType;
+                codec.SessionId = (uint)cube.GetPersistentCubeData().cubeType;
                 codec.Position = current.GetPosition();
                 codec.Kind = (byte)OrientationCodec.FindOrientationIndex(target.transform.rotation);
-                codec.Subkind = cube.epo;
-                machineModel.agau().aebf(codec);
+                codec.Subkind = cube.PaletteIndex;
+                machineModel.GetCubes().AddCube(codec);
             }
         }
 
@@ -480,7 +480,7 @@ internal sealed class MachineGrid : IWorldGrid {
     public UnityEngine.Vector3 GetWorldPosition(MachineModel model) {
         Byte3 min = new Byte3(255, 255, 255);
         Byte3 max = new Byte3(0, 0, 0);
-        foreach (OrientationCodec current in model.agau().aebd()) {
+        foreach (OrientationCodec current in model.GetCubes().GetCubes()) {
             if (current.Position.x < min.x) {
                 min.x = current.Position.x;
             }

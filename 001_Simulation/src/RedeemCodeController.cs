@@ -91,11 +91,11 @@ internal sealed class RedeemCodeController
         // calls.
         if (tabAmount > 0f)
         {
-            AchievementTracker.achu(tabCurrency, tabAmount);
+            AchievementTracker.TrackRealPurchase(tabCurrency, tabAmount);
         }
         else
         {
-            AchievementTracker.achv(tabCurrency);
+            AchievementTracker.TrackCustomDesign(tabCurrency);
         }
         this.DataUpdateProcess(onSuccess);
     }
@@ -129,7 +129,7 @@ internal sealed class RedeemCodeController
         this.ScreenBlocker.rxi(true);
         this.UnlockedItems.Refresh(delegate
         {
-            this.StoreRefresher.__n899dc30e7842752468c971c1(delegate
+            this.StoreRefresher.Refresh(delegate
             {
                 this.GarageState.LoadGarageData();
                 this.GarageState.RunWhenReady(delegate
