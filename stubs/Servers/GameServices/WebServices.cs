@@ -8,6 +8,8 @@ using ExitGames.Client.Photon;
 
 public static class WebServices
 {
+    const short EACValidationFailed = 12;
+
     public static OperationResponse Handle(GameSession session, OperationRequest request)
     {
         PlayerAccount account = session.Account;
@@ -24,8 +26,12 @@ public static class WebServices
             case 34:
                 return GameServicesServer.Answer(36, state.Table(34));
             case 37:
-                account.AntiCheatData = (byte[])p[64];
+            {
+                byte[] antiCheatData = (byte[])p[64];
+                if (antiCheatData == null || antiCheatData.Length == 0) return GameServicesServer.Error(EACValidationFailed, "no anti-cheat data");
+                account.AntiCheatData = antiCheatData;
                 return GameServicesServer.Answer();
+            }
             case 38:
             {
                 GarageSlot slot = account.AddSlot();

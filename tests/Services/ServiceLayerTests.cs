@@ -1,0 +1,81 @@
+using System;
+using System.Threading;
+using Svelto.ServiceLayer;
+using UnityEngine;
+using Xunit;
+
+// The service layer (jobs 1-2 and every job that loads or saves through the game's services): a
+// request made by its factory goes over its service's connection to the game-services stand-in and
+// its answer comes back to the caller, on the main thread, through the engine's frames.
+namespace Tests.Services
+{
+public class ServiceLayerTests
+{
+    public ServiceLayerTests()
+    {
+        GameServicesServer.Start();
+    }
+
+    static void RunUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 1000 && !done(); i++)
+        {
+            EngineHost.RunFrames(1);
+            Thread.Sleep(5);
+        }
+        Assert.True(done(), "no answer from the game services");
+    }
+
+    [Fact]
+    public void WebServicesRequestFromTheFactoryIsAnswered()
+    {
+        bool succeeded = false;
+        ServiceBehaviour failure = null;
+        new RelationRequestFactory().Create<ServiceRequestKey>()
+            .SetAnswer(new ServiceAnswer(() => succeeded = true, behaviour => failure = behaviour)).Execute();
+
+        RunUntil(() => succeeded || failure != null);
+        Assert.True(succeeded);
+    }
+
+    [Fact]
+    public void ErrorCodeOfTheAnswerReachesTheFailureAnswer()
+    {
+        SaveDataServiceRequest request = new SaveDataServiceRequest();
+        request.Inject(new byte[0]);
+        bool succeeded = false;
+        ServiceBehaviour failure = null;
+        request.SetAnswer(new ServiceAnswer(() => succeeded = true, behaviour => failure = behaviour)).Execute();
+
+        RunUntil(() => succeeded || failure != null);
+        Assert.False(succeeded);
+        Assert.Equal((short)global::Services.Web.Photon.WebServicesErrorCode.EACValidationFailed, ((ResponseData)failure).GetLevel());
+    }
+
+    [Fact]
+    public void SinglePlayerRequestGoesThroughTheGameRoom()
+    {
+        bool succeeded = false;
+        ServiceBehaviour failure = null;
+        IServiceRequest request = new ServiceRelationFactory().Create<IAmountRequest, float>(1f)
+            .SetAnswer(new ServiceAnswer(() => succeeded = true, behaviour => failure = behaviour));
+        request.Execute();
+
+        RunUntil(() => succeeded || failure != null);
+        Assert.True(succeeded);
+    }
+
+    [Fact]
+    public void SocialRequestIsAnsweredOverTheSocialConnection()
+    {
+        StringParameterRequest2 request = new StringParameterRequest2();
+        request.Inject("friend");
+        bool succeeded = false;
+        ServiceBehaviour failure = null;
+        request.SetAnswer(new ServiceAnswer(() => succeeded = true, behaviour => failure = behaviour)).Execute();
+
+        RunUntil(() => succeeded || failure != null);
+        Assert.True(succeeded);
+    }
+}
+}
