@@ -1,6 +1,7 @@
 /// <summary>
 /// Service request that answers with ShieldData.
 /// </summary>
-internal interface IPhotonRequest2 : Svelto.ServiceLayer.IAnswerOnComplete<ShieldData>, Svelto.ServiceLayer.IServiceRequest
+internal interface IPhotonRequest2 : Svelto.ServiceLayer.IAnswerOnComplete<ShieldData>, Svelto.ServiceLayer.IServiceRequest, Svelto.Tasks.ITask
 {
+    void Execute();
 }

@@ -30,7 +30,7 @@ internal sealed class OverclockerLevelsRequest : ServerRequest, IAnswerOnComplet
 
     public IServiceRequest SetAnswer(IServiceAnswer<Dictionary<uint, OverclockerLevelData>> answer)
     {
-        m_Answer = answer;
+        serviceAnswer = answer;
         return this;
     }
 
@@ -53,9 +53,9 @@ internal sealed class OverclockerLevelsRequest : ServerRequest, IAnswerOnComplet
         {
             // The answer is optional; a missing answer or a null succeed callback only skips
             // delivery, and completion still happens.
-            if(m_Answer as IServiceAnswer<Dictionary<uint, OverclockerLevelData>> != null && (m_Answer as IServiceAnswer<Dictionary<uint, OverclockerLevelData>>).succeed != null)
+            if(serviceAnswer as IServiceAnswer<Dictionary<uint, OverclockerLevelData>> != null && (serviceAnswer as IServiceAnswer<Dictionary<uint, OverclockerLevelData>>).succeed != null)
             {
-                (m_Answer as IServiceAnswer<Dictionary<uint, OverclockerLevelData>>).succeed(cloned());
+                (serviceAnswer as IServiceAnswer<Dictionary<uint, OverclockerLevelData>>).succeed(cloned());
             }
 
             complete();
@@ -150,9 +150,9 @@ internal sealed class OverclockerLevelsRequest : ServerRequest, IAnswerOnComplet
 
     private void fire()
     {
-        if(m_Answer as IServiceAnswer<Dictionary<uint, OverclockerLevelData>> != null && (m_Answer as IServiceAnswer<Dictionary<uint, OverclockerLevelData>>).succeed != null)
+        if(serviceAnswer as IServiceAnswer<Dictionary<uint, OverclockerLevelData>> != null && (serviceAnswer as IServiceAnswer<Dictionary<uint, OverclockerLevelData>>).succeed != null)
         {
-            (m_Answer as IServiceAnswer<Dictionary<uint, OverclockerLevelData>>).succeed(cloned());
+            (serviceAnswer as IServiceAnswer<Dictionary<uint, OverclockerLevelData>>).succeed(cloned());
         }
     }
 }

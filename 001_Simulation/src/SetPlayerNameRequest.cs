@@ -25,7 +25,7 @@ sealed class SetPlayerNameRequest : ServiceRequestBase2<string>, IServiceRequest
 
 	public IServiceRequest SetAnswer(IServiceAnswer<string> serviceAnswer)
 	{
-		answer = serviceAnswer;
+		this.serviceAnswer = serviceAnswer;
 
 		return this;
 	}
