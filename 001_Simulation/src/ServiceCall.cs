@@ -2,7 +2,7 @@
 /// Base for calls that act through ConnectionService instead of sending an operation; the operation
 /// code is always 0.
 /// </summary>
-internal abstract class ServiceCall<T> : ServiceRequestBase<T>
+internal abstract class ServiceCall<T> : ServiceRequestBase<T> where T : ResponseData
 {
     public ServiceCall(string name, string errorText, int retryCount)
         : base(name, errorText, retryCount)

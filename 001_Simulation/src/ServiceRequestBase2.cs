@@ -11,6 +11,13 @@ internal abstract class ServiceRequestBase2<T> : ServiceRequestBase
     {
     }
 
+    /// <summary>
+    /// A request that names no error text of its own fails under the common error title.
+    /// </summary>
+    public ServiceRequestBase2() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
+    {
+    }
+
     protected abstract T ParseResponse(OperationResponse response);
 
     protected override void HandleResponse(OperationResponse response)

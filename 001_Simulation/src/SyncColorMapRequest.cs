@@ -53,7 +53,7 @@ sealed class SyncColorMapRequest : ServiceRequestBase, IAnswerOnComplete<Resourc
     protected override OperationRequest BuildOperationRequest()
     {
         var request = new OperationRequest();
-        request.OperationCode = OperationCode;
+        request.OperationCode = GetOperationCode();
 
         // Copies the names so removing the player does not change _robotNames, which later
         // requests reuse.
