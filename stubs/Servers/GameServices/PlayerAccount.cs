@@ -12,6 +12,7 @@ public sealed class PlayerAccount
     public readonly List<string> PlatoonInvites = new List<string>();
     public int SelectedSlot;
     public int GarageVersion;
+    public double PremiumSecondsLeft;
     public byte[] AntiCheatData;
     public string Platoon;
 

@@ -17,6 +17,8 @@ public static class WebServices
         GameServicesState state = GameServicesServer.State;
         switch (request.OperationCode)
         {
+            case 15:
+                return GameServicesServer.Answer(1, account.PremiumSecondsLeft);
             case 20:
                 return GameServicesServer.Answer(20, state.Maintenance, 19, string.Empty);
             case 30:
