@@ -9,11 +9,26 @@ using Xunit;
 // its answer comes back to the caller, on the main thread, through the engine's frames.
 namespace Tests.Services
 {
-public class ServiceLayerTests
+public class ServiceLayerTests : IDisposable
 {
     public ServiceLayerTests()
     {
         GameServicesServer.Start();
+    }
+
+    // The connections are the game's singletons: each test leaves them disconnected, as a later
+    // test that resets the engine would stop their servicing.
+    public void Dispose()
+    {
+        ConnectionProxy[] connections =
+        {
+            ProfileServiceSingleton.Instance().GetClient(), ConnectionService.GetInstance().GetConnection(), NetworkSession.GetInstance().GetConnection()
+        };
+        foreach (ConnectionProxy connection in connections)
+        {
+            connection.Disconnect();
+        }
+        RunUntil(() => Array.TrueForAll(connections, c => !c.adug));
     }
 
     static void RunUntil(Func<bool> done)
