@@ -5,8 +5,8 @@ public static class Program
     public static void Main(string[] args)
     {
         PlayerEvriVexServer.Start();
-        GameServicesServer.Start();
         AuthServer.Start();
+        GameServicesServer.Start();
         System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
     }
 }
