@@ -5,6 +5,7 @@ using Svelto.Context;
 using Svelto.Factories;
 using Svelto.IoC;
 using Svelto.ServiceLayer;
+using Svelto.Tasks;
 using UnityEngine;
 
 internal sealed partial class CubeLoader : IDependencyAware, IWaitForFrameworkInitialization

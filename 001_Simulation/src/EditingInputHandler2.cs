@@ -46,7 +46,7 @@ internal sealed class EditingInputHandler2 : BaseCubeComponent, IDependencyAware
 	{
 		if (disallowMovement == true)
 		{
-			Int3 moveDir = new Int3(newInputData[EditingInputAxis.NUDGE_ROBOT_X], newInputData[EditingInputAxis.NUDGE_ROBOT_Y], newInputData[EditingInputAxis.NUDGE_ROBOT_Z]);
+			Int3 moveDir = new Int3((int)newInputData[EditingInputAxis.NUDGE_ROBOT_X], (int)newInputData[EditingInputAxis.NUDGE_ROBOT_Y], (int)newInputData[EditingInputAxis.NUDGE_ROBOT_Z]);
 
 			// A zero vector means no nudge, so no sound plays and nothing moves.
 			if (moveDir != Int3.zero)

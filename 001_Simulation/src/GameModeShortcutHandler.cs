@@ -2,7 +2,7 @@
 /// Maps shortcut keys to game mode picks or screen toggles. Each one acts only on the planet entry
 /// dialogue.
 /// </summary>
-sealed class GameModeShortcutHandler : INormalShortcutInput, IRankedShortcutInput, IPracticeShortcutInput, IClassicShortcutInput, IPitShortcutInput, IInputResetter, IInputComponent, Svelto.ES.Legacy.IComponent
+sealed class GameModeShortcutHandler : IActionInput, IFirstOptionInput, ISecondOptionInput, IThirdOptionInput, IFourthOptionInput, IInputResetter, IInputComponent, Svelto.ES.Legacy.IComponent
 {
     readonly GuiScreenManager _guiScreenManager;
     readonly RankingAvailabilityGate _rankedGate;
@@ -26,7 +26,7 @@ sealed class GameModeShortcutHandler : INormalShortcutInput, IRankedShortcutInpu
         _gameModeProvider = gameModeProvider;
     }
 
-    void IRankedShortcutInput.OnRankedShortcut()
+    void IFirstOptionInput.OnFirstOption()
     {
         // Ranked availability comes from its own gate, through GetAvailabilityState rather than
         // GetAvailability.
@@ -39,7 +39,7 @@ sealed class GameModeShortcutHandler : INormalShortcutInput, IRankedShortcutInpu
         }
     }
 
-    public void OnNormalShortcut()
+    public void OnAction()
     {
         if (IsOnPlanetDialogue() && _normalGate.GetAvailability() == GameModeAvailabilityState.Enabled)
         {
@@ -62,7 +62,7 @@ sealed class GameModeShortcutHandler : INormalShortcutInput, IRankedShortcutInpu
         }
     }
 
-    public void OnPracticeShortcut()
+    public void OnSecondOption()
     {
         // Practice has no availability check; it only opens its own screen and picks no mode.
         if (IsOnPlanetDialogue())
@@ -71,7 +71,7 @@ sealed class GameModeShortcutHandler : INormalShortcutInput, IRankedShortcutInpu
         }
     }
 
-    public void OnClassicShortcut()
+    public void OnThirdOption()
     {
         if (IsOnPlanetDialogue() && _classicAvailability.GetAvailability() == GameModeAvailabilityState.Enabled)
         {
@@ -80,7 +80,7 @@ sealed class GameModeShortcutHandler : INormalShortcutInput, IRankedShortcutInpu
         }
     }
 
-    public void OnPitShortcut()
+    public void OnFourthOption()
     {
         if (IsOnPlanetDialogue() && _pitAvailability.GetAvailability() == GameModeAvailabilityState.Enabled)
         {

@@ -333,7 +333,7 @@ internal sealed class MachineGrid : IWorldGrid {
     private void CollectConnected(Byte3 cell, ref List<GameObject> found, bool option) {
         int face = 0;
         while (face < CubeFaceExtensions2.GetSix()) {
-            Byte3 neighbour = cell + BoundsCalculator.rye((CubeFace)face);
+            Byte3 neighbour = cell + (Byte3)BoundsCalculator.FaceToDirection((CubeFace)face);
             GameObject target = GetChunkObject(neighbour);
             if (target != null && !found.Contains(target)) {
                 found.Add(target);

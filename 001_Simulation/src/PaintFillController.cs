@@ -290,7 +290,7 @@ internal sealed class PaintFillController
     {
         for (int i = 0; i < CubeFaceExtensions2.GetSix(); i++)
         {
-            Byte3 neighbourPosition = position + BoundsCalculator.rye((CubeFace)i);
+            Byte3 neighbourPosition = position + (Byte3)BoundsCalculator.FaceToDirection((CubeFace)i);
             PlacementInfo placement = this.CellGrid.GetChunkData(neighbourPosition);
             // The marker flag prevents revisiting, and the Contains check removes duplicates
             // reached from two front cubes in the same layer.

@@ -1,0 +1,7 @@
+/// <summary>
+/// Input component told when the fourth option button is pressed.
+/// </summary>
+internal interface IFourthOptionInput : IInputComponent, Svelto.ES.Legacy.IComponent
+{
+    void OnFourthOption();
+}
