@@ -17,6 +17,7 @@ namespace Tests.Login
         {
             PlayerEvriVexServer.Start();
             AuthServer.Start();
+            GameServicesServer.Start();
             EngineHost.Reset();
             EngineHost.SceneTable["Login"] = "Login.Login";
             EngineHost.SceneTable[GarageScene] = "EditorContext";
