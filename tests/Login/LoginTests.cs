@@ -69,9 +69,10 @@ namespace Tests.Login
         public void ALogInReachesTheGarageScene()
         {
             global::Login.Login login = Start();
+            global::Login.EmailCaptureDialog emailDialog = login.EmailCapture.CaptureEmailDialog;
+            emailDialog.gameObject.SetActive(false);
             ClickLogIn(login, "pilot-" + Guid.NewGuid().ToString("N"), "secret");
 
-            global::Login.EmailCaptureDialog emailDialog = login.EmailCapture.CaptureEmailDialog;
             Assert.True(RunUntil(() => EngineHost.CurrentScene == GarageScene || emailDialog.gameObject.activeSelf || login.errorDialog.isOpen));
             Assert.False(login.errorDialog.isOpen, string.Join("\n", Errors()));
             if (EngineHost.CurrentScene != GarageScene)
