@@ -226,7 +226,7 @@ abstract class GameStatusReporter : IWaitForFrameworkDestruction
 
     string GetLocalPlayerId()
     {
-        return ServiceLocator.GetInstance().GetLocalPlayerId();
+        return ServiceLocator.GetInstance().GetUserName();
     }
 
     protected enum GameScreen

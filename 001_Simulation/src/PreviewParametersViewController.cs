@@ -338,7 +338,7 @@ internal sealed class RobotShopCommunityPresenter : BaseCubeComponent, IDependen
 	{
 		item.Submission.Init(m_iconDatas);
 		// Check to see if this item was created by the current player
-		item.IsOwnedByViewer = item.Submission.OwnerName.Equals(ServiceLocator.Instance.PlayerName);
+		item.IsOwnedByViewer = item.Submission.OwnerName.Equals(ServiceLocator.GetInstance().GetUserName());
 		// A submission counts as an underdog when its level is at or below the viewer's current
 		// level.
 		item.IsPremiumUnderdog = item.Submission.SubmissionLevel <= m_playerLevel;

@@ -83,7 +83,7 @@ internal sealed class CubeTypeCounter : CubeInventory, IWaitForFrameworkInitiali
         if (current < claimed)
         {
             string errString = String.Format(ResourceStrings.Lookup(-700110643),
-                                             ServiceLocator.GetInstance().GetUserId(), cubeType.ID.ToString(ResourceStrings.Lookup(-700110815)));
+                                             ServiceLocator.GetInstance().GetUserName(), cubeType.ID.ToString(ResourceStrings.Lookup(-700110815)));
             RemoteLogger.LogErrorWithDefaults(ResourceStrings.Lookup(-700110807), errString, null, null);
             return 0u;
         }

@@ -181,7 +181,7 @@ namespace Mothership
             bool flag;
             try
             {
-                string myPlayerId = ServiceLocator.GetInstance().GetMyPlayerId();
+                string myPlayerId = ServiceLocator.GetInstance().GetUserName();
                 flag = rewardReceivedPremiumPlayers.Contains(myPlayerId);
                 float divisor = 1f;
                 // The premium multiplier is given as a percentage, so 50 becomes 1.5.

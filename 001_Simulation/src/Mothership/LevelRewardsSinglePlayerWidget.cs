@@ -109,7 +109,7 @@ namespace Mothership
         {
             try
             {
-                string myPlayerId = ServiceLocator.GetInstance().GetMyPlayerId();
+                string myPlayerId = ServiceLocator.GetInstance().GetUserName();
                 bool flag = rewardReceivedPremiumPlayers.Contains(myPlayerId);
                 float divisor = 1f;
                 // The premium percentage becomes a multiplier, for example 50 becomes 1.5.
