@@ -48,7 +48,7 @@ internal sealed class CameraOrbitController : IDependencyAware, IWaitForFramewor
 	{
 		GuiModel.AddCloseListener(HandleOnScreenChanged);
 		BoundsProvider.AddPositionListener(PinOnTartgetBounds);
-		ViewportEventSource.AddBoundsListener(PinOnTartgetBounds);
+		ViewportEventSource.AddPlacementListener(PinOnTartgetBounds);
 		PlayerEventSource.AddSlotChangedListener(HandleOnLockChanged);
 	}
 	
@@ -56,7 +56,7 @@ internal sealed class CameraOrbitController : IDependencyAware, IWaitForFramewor
 	{
 		GuiModel.RemoveCloseListener(HandleOnScreenChanged);
 		BoundsProvider.RemovePositionListener(PinOnTartgetBounds);
-		ViewportEventSource.RemoveBoundsListener(PinOnTartgetBounds);
+		ViewportEventSource.RemovePlacementListener(PinOnTartgetBounds);
 		PlayerEventSource.RemoveSlotChangedListener(HandleOnLockChanged);
 	}
 	

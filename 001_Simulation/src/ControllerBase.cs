@@ -2,27 +2,27 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Carries the same members as IMothershipView (readiness, ScreenResult state, docking and the prop
-/// activator) and adds Activate, Deactivate, and the adding and removing of listeners that take two
+/// The robot shop as the garage sees it: whether it is transitioning, showing and hiding it, its
+/// main view, its active state and prop activator, camera control, and listeners that take two
 /// Vector3 values.
 /// </summary>
 internal interface ControllerBase
 {
-    global::System.Boolean IsReady();
+    global::System.Boolean IsTransitioning();
 
-    ScreenResult GetMothershipState();
+    ScreenResult ShowScreen();
 
-    global::System.Boolean IsDocked();
+    global::System.Boolean IsMainViewActive();
 
-    void SetDocked(bool p0);
+    void SetRoboshopActive(bool p0);
 
     void SetPropActivator(global::Mothership.MothershipPropActivator p0);
 
-    void Activate();
+    void EnableCameraControl();
 
-    void Deactivate();
+    global::System.Boolean HideScreen();
 
-    void AddPositionListener(global::System.Action<UnityEngine.Vector3, UnityEngine.Vector3> p0);
+    void AddPlacementListener(global::System.Action<UnityEngine.Vector3, UnityEngine.Vector3> p0);
 
-    void RemovePositionListener(global::System.Action<UnityEngine.Vector3, UnityEngine.Vector3> p0);
+    void RemovePlacementListener(global::System.Action<UnityEngine.Vector3, UnityEngine.Vector3> p0);
 }

@@ -310,7 +310,7 @@ sealed class GarageController : IWaitForFrameworkInitialization, IWaitForFramewo
 
          SetGarageActive(false);
 
-         if (slotChanged && !TutorialState.IsRunning())
+         if (slotChanged && !TutorialState.IsTransitioning())
          {
             _onGarageSelected(GetLastShownSlot());
             ProgressService.ClearCubes();

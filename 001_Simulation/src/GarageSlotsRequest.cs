@@ -73,13 +73,13 @@ internal sealed class GarageSlotsRequest : ServiceRequestBase2<GarageSlotSnapsho
     GarageSlotSnapshot BuildSnapshot()
     {
         GarageSlotSnapshot snapshot = new GarageSlotSnapshot();
-        snapshot.coa = _slotId;
+        snapshot.SlotId = _slotId;
         // The model is copied, so callers editing the snapshot do not change the cache.
-        snapshot.cob = new MachineModel(CachedGameData.garageSlots[_slotId].machineModel);
-        snapshot.coc = CachedGameData.garageSlots[_slotId].robotTier;
-        snapshot.cod = CachedGameData.garageSlots[_slotId].cubesNumber;
-        snapshot.cog = CachedGameData.garageSlots[_slotId].weaponOrder;
-        snapshot.coe = CachedGameData.garageSlots[_slotId].movementCategories;
+        snapshot.RobotData = new MachineModel(CachedGameData.garageSlots[_slotId].machineModel);
+        snapshot.robotTier = CachedGameData.garageSlots[_slotId].robotTier;
+        snapshot.cubesNumber = CachedGameData.garageSlots[_slotId].cubesNumber;
+        snapshot.weaponOrder = CachedGameData.garageSlots[_slotId].weaponOrder;
+        snapshot.movementCategories = CachedGameData.garageSlots[_slotId].movementCategories;
         return snapshot;
     }
 

@@ -78,12 +78,12 @@ internal sealed class RobotShopScreen : IGuiScreen, IComponent
 
 	public void EnableBackground(bool enable)
 	{
-		this.presenter.EnableBackground(enable);
+		this.presenter.SetRoboshopActive(enable);
 	}
 
 	public ScreenResult GetNavigationConfig()
 	{
-		ScreenResult result = this.presenter.GetNavigationConfig();
+		ScreenResult result = this.presenter.ShowScreen();
 		if (result == ScreenResult.OpenScreen)
 		{
 			// Listeners run only when the presenter reports the screen was actually shown.
@@ -94,13 +94,13 @@ internal sealed class RobotShopScreen : IGuiScreen, IComponent
 
 	public bool Hide()
 	{
-		return this.presenter.Hide();
+		return this.presenter.HideScreen();
 	}
 
 	public bool IsActive()
 	{
 		// Inactive while no presenter has been injected.
-		return this.presenter != null && this.presenter.IsActive();
+		return this.presenter != null && this.presenter.IsMainViewActive();
 	}
 
 	private static void DoNothing()

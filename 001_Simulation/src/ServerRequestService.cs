@@ -149,9 +149,9 @@ internal sealed class ServerRequestService
         {
             try
             {
-                owner.PlayerData.SetMachineModel(data.cob);
+                owner.PlayerData.SetMachineModel(data.RobotData);
                 owner.PlayerData.ClearCubes();
-                owner.AssetStorage.StartLoadingMachine(data.cob, onComplete, slotId);
+                owner.AssetStorage.StartLoadingMachine(data.RobotData, onComplete, slotId);
             }
             catch (Exception exception)
             {
@@ -198,7 +198,7 @@ internal sealed class ServerRequestService
         /// </summary>
         internal void OnTextureDownloaded(byte[] colorData)
         {
-            data.cob.SetColorData(colorData);
+            data.RobotData.SetColorData(colorData);
             owner.BuildMachine(data, onComplete, slotId);
         }
 
