@@ -6,10 +6,10 @@ internal interface IBlockFlags
 	bool IsSolid();
 	bool IsVisible();
 	bool IsDamaged();
-	bool IsLocked();
+	bool IsCursorLocked();
 	bool IsPowered();
 	bool IsOccupied();
-	Int3 GetGridPosition();
+	Int3 GetCellPosition();
 	bool IsBlocked();
 	void SetSolid(bool solid);
 	bool IsHighlighted();
