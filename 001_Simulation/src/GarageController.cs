@@ -651,7 +651,7 @@ sealed class GarageController : IWaitForFrameworkInitialization, IWaitForFramewo
       RunWhenReady(() =>
                       {
                          PopOpenRequest();
-                         new GarageGateway(GetGarageView(), IocContainer);
+                         new GaragePurchaseHandler(GetGarageView(), IocContainer);
                          _slotEditPresenter = new GarageSlotEditPresenter(GetGarageView(), IocContainer);
                          RefreshSlotsView();
                       });

@@ -35,8 +35,8 @@ sealed class PaletteSelectionController : BaseCubeComponent, IDependencyAware, I
 
     public void OnDependenciesInjected()
     {
-        Ticker.AddPremiumStartedListener(OnSessionStartedHandler);
-        Ticker.AddPremiumEndedListener(OnSessionEndedHandler);
+        Ticker.RegisterOnPremiumMembershipStart(OnSessionStartedHandler);
+        Ticker.RegisterOnPremiumMembershipTimesup(OnSessionEndedHandler);
         CubeHolder.OnPaletteIdChanged += OnPaletteIdChangedHandler;
 
         // The palette is requested here so the answer can arrive before OnFrameworkInitialized
@@ -58,7 +58,7 @@ sealed class PaletteSelectionController : BaseCubeComponent, IDependencyAware, I
         // Every start resets the selection to slot 0, so a previous palette id is not carried
         // over.
         CubeHolder.currentPaletteId = 0;
-        CubeHolder.currentColor = (Color)_palette[0];
+        CubeHolder.currentColor = _palette[0];
 
         if(paintToolView != null)
         {
@@ -67,7 +67,7 @@ sealed class PaletteSelectionController : BaseCubeComponent, IDependencyAware, I
 
             // Reapplies the colour after listeners ran, since OnPaletteIdChanged handlers may have
             // changed currentPaletteId.
-            CubeHolder.currentColor = (Color)_palette[CubeHolder.currentPaletteId];
+            CubeHolder.currentColor = _palette[CubeHolder.currentPaletteId];
             paintToolView.SetCurrentColor(CubeHolder.currentPaletteId);
         }
     }
@@ -90,7 +90,7 @@ sealed class PaletteSelectionController : BaseCubeComponent, IDependencyAware, I
     /// </summary>
     void OnPaletteIdChangedHandler(byte paletteId)
     {
-        CubeHolder.currentColor = (Color)_palette[paletteId];
+        CubeHolder.currentColor = _palette[paletteId];
         paintToolView.SetCurrentColor(paletteId);
         OnPaletteIdChanged((int)paletteId);
     }
@@ -188,7 +188,7 @@ sealed class PaletteSelectionController : BaseCubeComponent, IDependencyAware, I
         OnPaletteIdChanged((int)paletteID);
 
         CubeHolder.currentPaletteId = paletteID;
-        CubeHolder.currentColor = (Color)_palette[CubeHolder.currentPaletteId];
+        CubeHolder.currentColor = _palette[CubeHolder.currentPaletteId];
         paintToolView.SetCurrentColor(paletteID);
         EventManager.Instance.PostEvent(AudioFabricEvent.Name(AudioFabricGameEvents.Color_Select));
     }
@@ -217,8 +217,8 @@ sealed class PaletteSelectionController : BaseCubeComponent, IDependencyAware, I
 
     public void UnsubscribeEvents()
     {
-        Ticker.RemovePremiumStartedListener(OnSessionStartedHandler);
-        Ticker.RemovePremiumEndedListener(OnSessionEndedHandler);
+        Ticker.UnRegisterOnPremiumMembershipStart(OnSessionStartedHandler);
+        Ticker.UnRegisterOnPremiumMembershipTimesup(OnSessionEndedHandler);
         CubeHolder.OnPaletteIdChanged -= OnPaletteIdChangedHandler;
     }
 
