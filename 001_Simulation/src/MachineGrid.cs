@@ -279,7 +279,7 @@ internal sealed class MachineGrid : IWorldGrid {
     }
 
     public Int3 RaycastToCube(RaycastHit hit, int direction) {
-        Vector3 point = hit.point + hit.normal * (direction * GameSettings.pvl[TargetType.Player].pvn);
+        Vector3 point = hit.point + hit.normal * (direction * GameSettings.gridScales[TargetType.Player].cellOffset);
         Int3 cell = VoxelMath.ToGridCell(point, TargetType.Player);
         return cell;
     }
