@@ -6,6 +6,7 @@ public static class Program
     {
         PlayerEvriVexServer.Start();
         AuthServer.Start();
+        GameServicesServer.Start();
         System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
     }
 }
