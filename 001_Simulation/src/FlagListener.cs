@@ -5,7 +5,7 @@ sealed class FlagListener : MenuStateManager
 	/// <summary>
 	/// Accepts flag changes and ignores them.
 	/// </summary>
-	public void OnFlagChanged(bool value)
+	public void SetActive(bool value)
 	{
 	}
 }

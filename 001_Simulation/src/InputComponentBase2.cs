@@ -3,5 +3,5 @@
 /// </summary>
 internal interface InputComponentBase2 : IInputComponent, Svelto.ES.Legacy.IComponent
 {
-    void SetInputEnabled(bool p0);
+    void OnToggle(bool p0);
 }

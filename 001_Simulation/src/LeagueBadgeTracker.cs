@@ -53,6 +53,17 @@ internal sealed partial class LeagueBadgeTracker : IWaitForFrameworkInitializati
 		}
 	}
 
+	/// <summary>
+	/// Counts the badges among the cubes already in the grid.
+	/// </summary>
+	private void CountExistingBadges()
+	{
+		foreach (Cube cube in this.CubeSet.GetDirtyEntities())
+		{
+			this.OnCubeAdded(cube);
+		}
+	}
+
 	private void OnCubeRemoved(Byte3 location, PlacementInfo placement)
 	{
 		if (placement.GetOwner().GetPersistentCubeData().isALeagueBadge)

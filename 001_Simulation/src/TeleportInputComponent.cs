@@ -13,7 +13,7 @@ internal sealed class TeleportInputComponent : InputComponentBase2, IInputCompon
 		this.cooldownController = cooldownController;
 	}
 
-	public void OnTeleportStateChanged(bool started)
+	public void OnToggle(bool started)
 	{
 		if (started)
 		{

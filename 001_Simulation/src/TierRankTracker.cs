@@ -57,7 +57,7 @@ internal sealed class TierRankTracker : IDependencyAware, ISelectionSource
     return this.level;
   }
 
-  public bool HasLoaded()
+  public bool HasSelection()
   {
     return this.level != uint.MaxValue;
   }

@@ -249,7 +249,7 @@ internal sealed class WeaponReorderScreen : IGuiScreen, IComponent, ITickable
     {
         // Toggles the screen on the shortcut, but only in the default build mode while shortcuts
         // are active.
-        if (PlayerInput.GetInstance().GetButtonDown(ResourceStrings.Lookup(-700114198)) && ScreenNavigator.IsBuildModeDefault() && ScreenNavigator.GetShortCutMode() != GuiScreens.None)
+        if (PlayerInput.GetInstance().GetButtonDown(ResourceStrings.Lookup(-700114198)) && ScreenNavigator.IsBuildModeDefault() && ScreenNavigator.GetShortCutMode() != ShortCutMode.NoKeyboardInputAllowed)
             ScreenNavigator.SetScreenState(GuiScreens.ManageLoadoutScreen, GuiInputType.Toggle);
     }
 }

@@ -1,4 +1,5 @@
 using Svelto.ES.Legacy;
+using Svelto.Tasks;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
