@@ -32,7 +32,7 @@ internal sealed class CharacterInputPlugin : IInputPlugin, IComponent
             {
                 this.activeBindings = this.lockedBindings;
             }
-            else if (this.mapMode != MMode.Always && this.battleStatsMode != BSMode.AlwaysShow)
+            else if (this.mapMode != MMode.ShowMap && this.battleStatsMode != BSMode.ShowBattleStats)
             {
                 this.activeBindings = new Dictionary<string, int>();
             }
@@ -146,7 +146,7 @@ internal sealed class CharacterInputPlugin : IInputPlugin, IComponent
     private void OnMapModeSwitch(MMode mode)
     {
         this.mapMode = mode;
-        if (mode == MMode.Always)
+        if (mode == MMode.ShowMap)
         {
             this.activeBindings = this.mapBindings;
         }
@@ -159,7 +159,7 @@ internal sealed class CharacterInputPlugin : IInputPlugin, IComponent
     private void OnBattleStatsModeSwitch(BSMode mode)
     {
         this.battleStatsMode = mode;
-        if (mode == BSMode.AlwaysShow)
+        if (mode == BSMode.ShowBattleStats)
         {
             this.activeBindings = this.battleStatsBindings;
         }
@@ -183,7 +183,7 @@ internal sealed class CharacterInputPlugin : IInputPlugin, IComponent
         {
             this.activeBindings = this.lockedBindings;
         }
-        else if (this.mapMode != MMode.Always && this.battleStatsMode != BSMode.AlwaysShow)
+        else if (this.mapMode != MMode.ShowMap && this.battleStatsMode != BSMode.ShowBattleStats)
         {
             this.activeBindings = new Dictionary<string, int>();
         }
