@@ -5,13 +5,8 @@ public static class Program
     public static void Main(string[] args)
     {
         PlayerEvriVexServer.Start();
-<<<<<<< HEAD
         GameServicesServer.Start();
         AuthServer.Start();
-=======
-        AuthServer.Start();
-        GameServicesServer.Start();
->>>>>>> login
         System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
     }
 }
