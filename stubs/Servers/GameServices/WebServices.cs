@@ -8,6 +8,8 @@ using ExitGames.Client.Photon;
 
 public static class WebServices
 {
+    const short EACValidationFailed = 12;
+
     public static OperationResponse Handle(GameSession session, OperationRequest request)
     {
         PlayerAccount account = session.Account;
@@ -15,6 +17,8 @@ public static class WebServices
         GameServicesState state = GameServicesServer.State;
         switch (request.OperationCode)
         {
+            case 15:
+                return GameServicesServer.Answer(1, account.PremiumSecondsLeft);
             case 20:
                 return GameServicesServer.Answer(20, state.Maintenance, 19, string.Empty);
             case 30:
@@ -24,8 +28,12 @@ public static class WebServices
             case 34:
                 return GameServicesServer.Answer(36, state.Table(34));
             case 37:
-                account.AntiCheatData = (byte[])p[64];
+            {
+                byte[] antiCheatData = (byte[])p[64];
+                if (antiCheatData == null || antiCheatData.Length == 0) return GameServicesServer.Error(EACValidationFailed, "no anti-cheat data");
+                account.AntiCheatData = antiCheatData;
                 return GameServicesServer.Answer();
+            }
             case 38:
             {
                 GarageSlot slot = account.AddSlot();
