@@ -634,7 +634,7 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
 
             // damageData is a shared instance filled on each call; the command receives it
             // straight away.
-            damageData.Set(projectilePosition, hitPosition, localHitPosition, forward, shooterMachineId, subCat, hits, MachineRegistry.GetElapsedSeconds());
+            damageData.Fill(projectilePosition, hitPosition, localHitPosition, forward, shooterMachineId, subCat, hits, MachineRegistry.GetElapsedSeconds());
             DispatchDamage(targetType, damageData);
         }
     }
@@ -655,7 +655,7 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
         var ray = new ShotRaycaster.RayData();
         ray.origin = start;
         ray.direction = direction;
-        ray.length = length;
+        ray.distance = length;
         return ray;
     }
 

@@ -126,7 +126,7 @@ internal sealed partial class CargoWeightTracker : ICubeStatsTracker, IWaitForFr
 	{
 		float powerDraw = WeightTable.acli(cubeTypeID);
 		newPowerDraw = (float)totalWeight + powerDraw;
-		uint powerCellCount = WeightTable.aclj(cubeTypeID);
+		uint powerCellCount = WeightTable.GetCostForCubeType(cubeTypeID);
 		newPowerCellCount = totalCellCount + powerCellCount;
 	}
 
@@ -138,9 +138,9 @@ internal sealed partial class CargoWeightTracker : ICubeStatsTracker, IWaitForFr
 
 	void AddCubeStats(Cube weaponCube)
 	{
-		CubeTypeID cubeType = weaponCube.epu().cubeType;
+		CubeTypeID cubeType = weaponCube.GetPersistentCubeData().cubeType;
 		float powerDraw = WeightTable.acli(cubeType);
-		uint powerCellCount = WeightTable.aclj(cubeType);
+		uint powerCellCount = WeightTable.GetCostForCubeType(cubeType);
 		totalWeight += powerDraw;
 		// Rounds to 2 decimals after every add and remove so float error does not pile up over
 		// many edits.
@@ -150,9 +150,9 @@ internal sealed partial class CargoWeightTracker : ICubeStatsTracker, IWaitForFr
 
 	void OnCubeRemoved(Cube weaponCube)
 	{
-		CubeTypeID cubeType = weaponCube.epu().cubeType;
+		CubeTypeID cubeType = weaponCube.GetPersistentCubeData().cubeType;
 		float powerDraw = WeightTable.acli(cubeType);
-		uint powerCellCount = WeightTable.aclj(cubeType);
+		uint powerCellCount = WeightTable.GetCostForCubeType(cubeType);
 		totalWeight -= powerDraw;
 		totalWeight = Math.Round(totalWeight, 2);
 		totalCellCount -= powerCellCount;

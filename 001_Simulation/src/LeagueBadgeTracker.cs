@@ -47,15 +47,26 @@ internal sealed partial class LeagueBadgeTracker : IWaitForFrameworkInitializati
 
 	private void OnCubeAdded(Cube cube)
 	{
-		if (cube.GetPersistentData().isALeagueBadge)
+		if (cube.GetPersistentCubeData().isALeagueBadge)
 		{
 			this.badgeCount += 1u;
 		}
 	}
 
+	/// <summary>
+	/// Counts the badges among the cubes already in the grid.
+	/// </summary>
+	private void CountExistingBadges()
+	{
+		foreach (Cube cube in this.CubeSet.GetDirtyEntities())
+		{
+			this.OnCubeAdded(cube);
+		}
+	}
+
 	private void OnCubeRemoved(Byte3 location, PlacementInfo placement)
 	{
-		if (placement.GetOwner().GetPersistentData().isALeagueBadge)
+		if (placement.GetOwner().GetPersistentCubeData().isALeagueBadge)
 		{
 			this.badgeCount -= 1u;
 		}

@@ -125,7 +125,7 @@ namespace Mothership
                 // robot.
                 this._robotTierRequired = result[1];
             }, new Action<ServiceBehaviour>(this.OnGetLeagueParametersFailed));
-            IServiceRequest request = this.serviceFactory.Create<LeagueParametersRequest>().SetAnswer(answer);
+            IServiceRequest request = this.serviceFactory.Create<GetLeagueParametersRequest>().SetAnswer(answer);
             request.Execute();
             this.tierData.RegisterOnTierDataLoaded(new Action<List<float>, List<uint>, List<string>>(this.OnTierDataLoaded));
         }
@@ -181,7 +181,7 @@ namespace Mothership
             bool flag;
             try
             {
-                string myPlayerId = ServiceLocator.GetInstance().GetMyPlayerId();
+                string myPlayerId = ServiceLocator.GetInstance().GetUserName();
                 flag = rewardReceivedPremiumPlayers.Contains(myPlayerId);
                 float divisor = 1f;
                 // The premium multiplier is given as a percentage, so 50 becomes 1.5.
