@@ -507,7 +507,7 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
         Cube hitCube = BoundsCalculator.GetCube(hitResult.cubeHit.gridLocation, grid);
         // A cube with a shield value above zero counts as a shield hit, which picks the effect
         // used below.
-        bool hitShield = hitCube.shieldValue > 0;
+        bool hitShield = hitCube.shields > 0;
 
         List<ChunkInfo> hits = GetHitResult(hitCube, hitResult, grid, body, node.projectileDamageStats);
         SendProjectileDamagePerHit(hits, hitResult.hitPoint, targetType, node.transformComponent.T.position, hitResult.normal, node.projectileOwnerComponent.machineId, node.weaponSubcategory.weaponSubCategory);

@@ -119,10 +119,10 @@ internal sealed class BaseBonusTracker : IDependencyAware, ITickable
         {
             Cube cube = cubes[i];
 
-            uint type = cube.GetReference().cubeType.ID;
+            uint type = cube.GetPersistentCubeData().cubeType.ID;
 
             // The cost is added per cube, so three cubes of one type count their cost three times.
-            received += CubeCostTable.GetCostForCubeType(cube.GetReference().cubeType);
+            received += CubeCostTable.GetCostForCubeType(cube.GetPersistentCubeData().cubeType);
 
             Dictionary<uint, uint> types = null;
 

@@ -120,7 +120,7 @@ internal sealed class ChunkMeshBuilder
                 Rotation = cubeInsideInCubeInstanceRotation,
                 Scale = cubeInsideInCubeInstanceScale,
                 Filters = filters.ToArray(),
-                ColorIndex = cube.paletteColor
+                ColorIndex = cube.PaletteIndex
             });
         }
     }
@@ -136,7 +136,7 @@ internal sealed class ChunkMeshBuilder
             // Health is the current/total ratio; any damaged block is capped at 0.8 so even slight
             // damage is visibly darker than a full-health block. Example: 95/100 gives 0.95,
             // stored as 0.8, alpha 204. Zero totalHealth yields NaN or infinity here.
-            var health = (float)cube.currentHealth / cube.totalHealth;
+            var health = (float)cube.health / cube.maxHealth;
             if (health != 1f)
                 health = Mathf.Min(health, 0.8f);
 

@@ -10,6 +10,16 @@ internal sealed class Cube
     public Byte3 gridPosition;
     public int rotationIndex;
     public byte PaletteIndex;
+    public PaletteColor paletteColor;
+    /// <summary>
+    /// The colour before the last paint, kept so the paint can be undone.
+    /// </summary>
+    public byte previousPaletteIndex;
+    public PaletteColor previousPaletteColor;
+    /// <summary>
+    /// The diffuse colour of the cube's palette entry, for cubes drawn in a batched mesh.
+    /// </summary>
+    public Color Color;
     /// <summary>
     /// Cells other than gridPosition that the cube's connection points reach, filled by the grid
     /// that places it.
@@ -18,6 +28,7 @@ internal sealed class Cube
     public bool isConnected;
     public int health;
     public int maxHealth;
+    public int shields;
     public int reviveProgress;
     public int lastHealAmount;
     public int tilePendingHealing;

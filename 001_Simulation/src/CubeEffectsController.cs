@@ -448,7 +448,7 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
                 // and cubes from bases and towers.
                 if (targetType != TargetType.TeamBase && 
                     targetType != TargetType.FusionTower && 
-                    cube.GetBlockData().category != CubeCategory.Chassis)
+                    cube.GetPersistentCubeData().category != CubeCategory.Chassis)
                 {
                     spawnMaterialParticle(cube, weaponOwnerLoadout, targetType);
                     continue;
@@ -545,7 +545,7 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
                 // The child scale grows in proportion to the number of cubes the effect stands
                 // for.
                 child.localScale = Vector3.one * (getMaxScaleValueForCubeChunks(chunkSize) * MAX_BLOCK_SCALE);
-                particles.GetComponent<Renderer>().material.SetColor("_TintColor", cube.blockColor);
+                particles.GetComponent<Renderer>().material.SetColor("_TintColor", cube.Color);
                 // Emits one particle for each cube in the chunk.
                 particles.Emit(chunkSize);
             }

@@ -95,10 +95,10 @@ sealed class CubeGroupSelector : IDependencyAware
                 while (enumerator.MoveNext())
                 {
                     Cube cube = enumerator.Current;
-                    if (cube.CubeState().isSelected == false)
+                    if (cube.GetNode().isSelected == false)
                     {
                         selectedCubes.Add(cube);
-                        cube.CubeState().isSelected = true;
+                        cube.GetNode().isSelected = true;
                     }
                 }
             }
@@ -116,11 +116,11 @@ sealed class CubeGroupSelector : IDependencyAware
                 else
                 {
                     for (uint j = position; j < end; j++)
-                        previousTilemap[(int)j].CubeState().isSelected = false;
+                        previousTilemap[(int)j].GetNode().isSelected = false;
 
                     // The walk starts at the winner's first cube, the entry at its start index.
                     if (destroyedCubesContainPrimaryCore == false)
-                        ExpandChecker(previousTilemap[(int)groupRanges[i]].CubeState());
+                        ExpandChecker(previousTilemap[(int)groupRanges[i]].GetNode());
                 }
             }
 
@@ -136,10 +136,10 @@ sealed class CubeGroupSelector : IDependencyAware
     void SubtractScraps(ref uint tilemapScraps, Svelto.DataStructures.FasterList<Cube> originalCubes, Svelto.DataStructures.FasterList<Cube> currentCubes)
     {
         for (int i = 0; i < originalCubes.Count; i++)
-            tilemapScraps -= CubeCatalog.CubeScrapCost(originalCubes[i].EntityView().cubeType);
+            tilemapScraps -= CubeCatalog.CubeScrapCost(originalCubes[i].GetPersistentCubeData().cubeType);
 
         for (int i = 0; i < currentCubes.Count; i++)
-            tilemapScraps -= CubeCatalog.CubeScrapCost(currentCubes[i].EntityView().cubeType);
+            tilemapScraps -= CubeCatalog.CubeScrapCost(currentCubes[i].GetPersistentCubeData().cubeType);
     }
 
     /// <summary>
@@ -195,7 +195,7 @@ sealed class CubeGroupSelector : IDependencyAware
 
         foreach (Cube cube in primaryCubes)
         {
-            scraps += CubeCatalog.CubeScrapCost(cube.EntityView().cubeType);
+            scraps += CubeCatalog.CubeScrapCost(cube.GetPersistentCubeData().cubeType);
         }
 
         return scraps;

@@ -46,7 +46,7 @@ public sealed class DebugTestConnectionPoints : MonoBehaviour
             {
                 var connection = connections[i];
 
-                var endPt = VoxelMath.ToWorldScale(connection.GetElement().localCoordinate, TargetType.Player);
+                var endPt = VoxelMath.ToWorldScale(connection.GetElement().gridPosition, TargetType.Player);
 
                 // Shifts the end by half a cell on each axis, in world scale, so the line aims at
                 // the cell's middle.

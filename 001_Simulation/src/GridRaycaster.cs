@@ -322,8 +322,8 @@ internal sealed class GridRaycaster
 	/// </summary>
 	private static void AddCube(Cube ublock, int rayShots, ref int count, ref Dictionary<Cube, int> list)
 	{
-		var countChange = Mathf.Min(ublock.eou, rayShots - count);
+		var countChange = Mathf.Min(ublock.health, rayShots - count);
 		count += countChange;
-		list.Add(ublock, ublock.eou - countChange);
+		list.Add(ublock, ublock.health - countChange);
 	}
 }

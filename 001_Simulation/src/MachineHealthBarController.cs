@@ -118,7 +118,7 @@ internal sealed class MachineHealthBarController : IDependencyAware, Svelto.Cont
 			{
 				UnityEngine.GameObject cubeObject = grid.GetChunkObject(cube.gridPosition);
 				// Health is a fraction of current over max, for example 30 over 100 gives 0.3.
-				float health = (float)cube.eou / (float)cube.eov;
+				float health = (float)cube.health / (float)cube.maxHealth;
 				if (health < 1f)
 				{
 					// Any damaged cube shows at most 0.8, so even 99 over 100 looks visibly

@@ -133,10 +133,11 @@ internal sealed class PaintFillController
         // the marker flags when it finishes.
         int steps = CountSteps(startCube);
         currentFront.Clear();
-        // The previous colour is saved in epp/epq before it is overwritten so undo can restore it.
-        startCube.epp = startCube.epn;
-        startCube.epq = startCube.PaletteIndex;
-        startCube.epn = color;
+        // The previous colour is saved in previousPaletteColor/previousPaletteIndex before it is
+        // overwritten so undo can restore it.
+        startCube.previousPaletteColor = startCube.paletteColor;
+        startCube.previousPaletteIndex = startCube.PaletteIndex;
+        startCube.paletteColor = color;
         startCube.PaletteIndex = colorIndex;
         currentFront.Add(startCube);
         ColorApplier.qkg(currentFront);
@@ -180,8 +181,8 @@ internal sealed class PaintFillController
         {
             for (int cellIndex = 0; cellIndex < this.history[index].Count; cellIndex++)
             {
-                this.history[index][cellIndex].PaletteIndex = this.history[index][cellIndex].epq;
-                this.history[index][cellIndex].epn = this.history[index][cellIndex].epp;
+                this.history[index][cellIndex].PaletteIndex = this.history[index][cellIndex].previousPaletteIndex;
+                this.history[index][cellIndex].paletteColor = this.history[index][cellIndex].previousPaletteColor;
             }
             this.ColorApplier.qkg(this.history[index]);
             this.progressView.StepBackward();
@@ -254,9 +255,9 @@ internal sealed class PaintFillController
             {
                 this.recoloredBatch.Add(this.nextFront[i]);
             }
-            this.nextFront[i].epp = this.nextFront[i].epn;
-            this.nextFront[i].epq = this.nextFront[i].PaletteIndex;
-            this.nextFront[i].epn = this.fillColor;
+            this.nextFront[i].previousPaletteColor = this.nextFront[i].paletteColor;
+            this.nextFront[i].previousPaletteIndex = this.nextFront[i].PaletteIndex;
+            this.nextFront[i].paletteColor = this.fillColor;
             this.nextFront[i].PaletteIndex = this.fillColorIndex;
         }
     }
@@ -275,9 +276,9 @@ internal sealed class PaintFillController
                 Cube current = enumerator.Current;
                 current.GetNode().vsk = true;
                 this.remainingBatch.Add(current);
-                current.epp = current.epn;
-                current.epq = current.PaletteIndex;
-                current.epn = this.fillColor;
+                current.previousPaletteColor = current.paletteColor;
+                current.previousPaletteIndex = current.PaletteIndex;
+                current.paletteColor = this.fillColor;
                 current.PaletteIndex = this.fillColorIndex;
             }
             this.ColorApplier.qkg(this.remainingBatch);

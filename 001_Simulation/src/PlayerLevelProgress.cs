@@ -55,7 +55,7 @@ internal sealed class PlayerLevelProgress : IUintEventSource, Svelto.Context.IWa
 		{
 			if (placement != null)
 			{
-				CubeTypeID cubeType = placement.GetOwner().Serialize().cubeType;
+				CubeTypeID cubeType = placement.GetOwner().GetPersistentCubeData().cubeType;
 				// Unsigned total. A removal whose value exceeds the current total wraps around
 				// rather than going negative.
 				this.__TotalCPUganePartsEquippt += this.CubeValueCalculator.GetCostForCubeType(cubeType);
@@ -153,7 +153,7 @@ internal sealed class PlayerLevelProgress : IUintEventSource, Svelto.Context.IWa
 	{
 		if (placement != null)
 		{
-			CubeTypeID cubeType = placement.GetOwner().Serialize().cubeType;
+			CubeTypeID cubeType = placement.GetOwner().GetPersistentCubeData().cubeType;
 			this.__TotalCPUganePartsEquippt -= this.__IsPartEquiptService.GetCostForCubeType(cubeType);
 			this.__NotifyRealCPUChanged(this.__TotalCPUganePartsEquippt);
 		}

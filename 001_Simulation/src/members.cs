@@ -428,7 +428,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
     {
         if (cube.GetPersistentCubeData().isBatchable)
         {
-            cube.epj = (Color)_palette[cube.PaletteIndex].diffuse;
+            cube.Color = (Color)_palette[cube.PaletteIndex].diffuse;
         }
         else if (targetType == TargetType.Player)
         {
