@@ -7,7 +7,7 @@ using Svelto.Tasks;
 
 /// <summary>
 /// One Photon connection to a game service for the player of the given name. Callers ask for it
-/// with advc and get the request dispatcher once the connection is ready: connected, authenticated
+/// with FetchProfile and get the request dispatcher once the connection is ready: connected, authenticated
 /// with the name and, where the service is a room (OpJoinOrCreateRoom), in the room. HandleReady
 /// starts the connecting. The peer is serviced every frame, so responses and events arrive on the
 /// main thread.
@@ -57,7 +57,7 @@ internal abstract class ConnectionProxy : IPhotonPeerListener
         return ready;
     }
 
-    public void advc(Action<RequestDispatcher> onConnected, Action<Exception> onError)
+    public void FetchProfile(Action<RequestDispatcher> onConnected, Action<Exception> onError)
     {
         if (ready)
         {
@@ -106,12 +106,12 @@ internal abstract class ConnectionProxy : IPhotonPeerListener
         onFailedListeners -= callback;
     }
 
-    public void adve(NetworkEventHandler handler)
+    public void adve(IListenerFactory handler)
     {
         eventHandlers.Add(handler);
     }
 
-    public void advg(NetworkEventHandler handler)
+    public void advg(IListenerFactory handler)
     {
         eventHandlers.Remove(handler);
     }
@@ -210,8 +210,7 @@ internal abstract class ConnectionProxy : IPhotonPeerListener
             SendOperation(AuthenticateOperationCode, UserIdParameter, userName);
         }
         else if (statusCode == StatusCode.Disconnect || statusCode == StatusCode.Exception
-                 || statusCode == StatusCode.ExceptionOnConnect || statusCode == StatusCode.TimeoutDisconnect
-                 || statusCode == StatusCode.DisconnectByServer)
+                 || statusCode == StatusCode.ExceptionOnConnect || statusCode == StatusCode.DisconnectByServer)
         {
             ConnectionLost(new Exception(statusCode.ToString()));
         }
@@ -301,7 +300,7 @@ internal abstract class ConnectionProxy : IPhotonPeerListener
     readonly string userName;
     readonly ConnectionProtocol protocol;
     readonly List<KeyValuePair<Action<RequestDispatcher>, Action<Exception>>> pendingConnects = new List<KeyValuePair<Action<RequestDispatcher>, Action<Exception>>>();
-    readonly List<NetworkEventHandler> eventHandlers = new List<NetworkEventHandler>();
+    readonly List<IListenerFactory> eventHandlers = new List<IListenerFactory>();
     PhotonPeer peer;
     RequestDispatcher dispatcher;
     bool ready;
