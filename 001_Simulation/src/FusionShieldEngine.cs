@@ -98,7 +98,7 @@ sealed partial class FusionShieldEngine : IDependencyAware, IEngine, ITickable, 
     void FusionShieldTierDataLoaded(List<uint> tierData)
     {
         this.tierData = tierData;
-        var command = ServiceRequestFactory.Create<FusionShieldTierDataRequestCommand>();
+        var command = ServiceRequestFactory.Create<ICachedDataRequest>();
         command.SetAnswer(new ServiceAnswer<ReadOnlyDictionary<string, AssetHandle>>(UpdateFusionShieldData));
         command.Execute();
     }

@@ -33,7 +33,7 @@ sealed class ScoreSubmitCommand : IInjectableCommand<object>, Svelto.Command.Dis
 			score = (uint)Mathf.Round((float)score * multiplier);
 		}
 		AnalyticsTracker.TrackLevelReached(score);
-		ILevelDataRequest serviceRequest = ((IServiceRequestFactory)ScoreService).Create<ILevelDataRequest>();
+		ICachedDataRequest serviceRequest = ((IServiceRequestFactory)ScoreService).Create<ICachedDataRequest>();
 		serviceRequest.SetAnswer(new ServiceAnswer<ReadOnlyDictionary<string, AssetHandle>>(levels =>
 		{
 			// The key is upper-cased before the lookup, and a missing key throws inside the
