@@ -24,7 +24,7 @@ internal abstract class ListenerFactoryBase : IHandlerFactory2
     public TListenerInterface CreateHandler<TListenerInterface, TCallBackArg>(Action<TCallBackArg> a) where TListenerInterface : IEventHandler<TCallBackArg>
     {
         var listenerInterface = (TListenerInterface)Activator.CreateInstance(GetMapping<TListenerInterface>());
-        listenerInterface.AddCompletedListener(a);
+        listenerInterface.SetCompletionHandler(a);
 
         return listenerInterface;
     }
