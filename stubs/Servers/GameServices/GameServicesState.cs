@@ -24,6 +24,12 @@ public sealed class GameServicesState
 
     public GameServicesState()
     {
+        // The configuration entries the loading reads by name: the player stats and shield setting
+        // (operation 5), the cube count threshold (34) and the overclocker stats (54), all zero.
+        Table(5)["-700086024"] = new Hashtable();
+        Table(5)["-700086172"] = new Hashtable();
+        Table(34)["-700084344"] = new Hashtable();
+        Table(54)["-700169970"] = new Hashtable();
         // The premium packs the loading reads: six of them, each with its order, version and name.
         Dictionary<string, Hashtable> packs = Table(67);
         for (int i = 0; i < 6; i++)
