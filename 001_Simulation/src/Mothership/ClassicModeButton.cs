@@ -18,7 +18,7 @@ namespace Mothership
         [Inject] internal GameModeAvailability classicModeAvailability { private get; set; }
         public GameObject lockGameObject;
         public UILabel lockInfoLabel;
-        public string robotRankTooLowKey = StringDecoder.Lookup(-700069813);
+        public string robotRankTooLowKey = ResourceStrings.Lookup(-700069813);
 
         public void SetButtonState(GameModeAvailabilityState state)
         {

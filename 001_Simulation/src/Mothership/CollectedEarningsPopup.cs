@@ -18,10 +18,10 @@ namespace Mothership
         {
             // All four values use the same looked-up format string, so counts and totals render
             // alike.
-            gcBuyCountLabel.text = gcBuys.ToString(StringDecoder.Lookup(-700113730));
-            gcEarningsLabel.text = totalGcEarnings.ToString(StringDecoder.Lookup(-700113730));
-            rpBuyCountLabel.text = rpBuys.ToString(StringDecoder.Lookup(-700113730));
-            rpEarningsLabel.text = totalRpEarnings.ToString(StringDecoder.Lookup(-700113730));
+            gcBuyCountLabel.text = gcBuys.ToString(ResourceStrings.Lookup(-700113730));
+            gcEarningsLabel.text = totalGcEarnings.ToString(ResourceStrings.Lookup(-700113730));
+            rpBuyCountLabel.text = rpBuys.ToString(ResourceStrings.Lookup(-700113730));
+            rpEarningsLabel.text = totalRpEarnings.ToString(ResourceStrings.Lookup(-700113730));
             gameObject.SetActive(true);
         }
 

@@ -69,7 +69,7 @@ namespace Mothership
             {
                 // Each part is formatted and joined with strings looked up from StringDecoder;
                 // nothing is written when the current state has no countdown label.
-                _currentState.premiumCountdown.text = hours.ToString(StringDecoder.Lookup(-700065689)) + StringDecoder.Lookup(-700090359) + minuteClock.ToString(StringDecoder.Lookup(-700065689)) + StringDecoder.Lookup(-700090359) + secondClock.ToString(StringDecoder.Lookup(-700065689));
+                _currentState.premiumCountdown.text = hours.ToString(ResourceStrings.Lookup(-700065689)) + ResourceStrings.Lookup(-700090359) + minuteClock.ToString(ResourceStrings.Lookup(-700065689)) + ResourceStrings.Lookup(-700090359) + secondClock.ToString(ResourceStrings.Lookup(-700065689));
             }
         }
 
