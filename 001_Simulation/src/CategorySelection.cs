@@ -3,5 +3,5 @@
 /// </summary>
 internal sealed class CategorySelection
 {
-    public CubeCategory cubeCategory = CubeCategory.Chassis;
+    public CubeCategory category = CubeCategory.Chassis;
 }

@@ -67,7 +67,7 @@ namespace Mothership
             int secondClock = seconds - minutes * 60;
             if (_currentState != null && _currentState.premiumCountdown != null)
             {
-                // Each part is formatted and joined with strings looked up from StringDecoder;
+                // Each part is formatted and joined with strings looked up from ResourceStrings;
                 // nothing is written when the current state has no countdown label.
                 _currentState.premiumCountdown.text = hours.ToString(ResourceStrings.Lookup(-700065689)) + ResourceStrings.Lookup(-700090359) + minuteClock.ToString(ResourceStrings.Lookup(-700065689)) + ResourceStrings.Lookup(-700090359) + secondClock.ToString(ResourceStrings.Lookup(-700065689));
             }
