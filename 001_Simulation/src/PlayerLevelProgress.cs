@@ -55,10 +55,10 @@ internal sealed class PlayerLevelProgress : IUintEventSource, Svelto.Context.IWa
 		{
 			if (placement != null)
 			{
-				CubeTypeID cubeType = placement.GetOwner().Serialize().cubeType;
+				CubeTypeID cubeType = placement.GetOwner().GetPersistentCubeData().cubeType;
 				// Unsigned total. A removal whose value exceeds the current total wraps around
 				// rather than going negative.
-				this.__TotalCPUganePartsEquippt += this.CubeValueCalculator.GetItemValue(cubeType);
+				this.__TotalCPUganePartsEquippt += this.CubeValueCalculator.GetCostForCubeType(cubeType);
 				this.__NotifyRealCPUChanged(this.__TotalCPUganePartsEquippt);
 			}
 		});
@@ -153,8 +153,8 @@ internal sealed class PlayerLevelProgress : IUintEventSource, Svelto.Context.IWa
 	{
 		if (placement != null)
 		{
-			CubeTypeID cubeType = placement.GetOwner().Serialize().cubeType;
-			this.__TotalCPUganePartsEquippt -= this.__IsPartEquiptService.GetItemValue(cubeType);
+			CubeTypeID cubeType = placement.GetOwner().GetPersistentCubeData().cubeType;
+			this.__TotalCPUganePartsEquippt -= this.__IsPartEquiptService.GetCostForCubeType(cubeType);
 			this.__NotifyRealCPUChanged(this.__TotalCPUganePartsEquippt);
 		}
 	}
