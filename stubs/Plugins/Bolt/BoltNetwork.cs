@@ -82,7 +82,12 @@ public static class BoltNetwork
     {
         if (_running)
         {
-            return;
+            if (_poll != null)
+            {
+                return;
+            }
+            // the engine was reset under a running Bolt: end that run first
+            Shutdown();
         }
         _running = true;
         _isServer = serverPort >= 0;
@@ -114,7 +119,10 @@ public static class BoltNetwork
         List<Action> done = new List<Action>();
         foreach (GlobalEventListener listener in Listeners())
         {
-            listener.BoltShutdownBegin(delegate (Action callback) { done.Add(callback); });
+            if (listener != null)
+            {
+                listener.BoltShutdownBegin(delegate (Action callback) { done.Add(callback); });
+            }
         }
         _running = false;
         if (_listener != null)

@@ -1,7 +1,6 @@
 // Stand-in for the GameAnalytics Unity SDK: the queue of events waiting to be submitted. The
 // stand-in submits nothing; the queue holds what was recorded.
 using System.Collections.Generic;
-using System.Diagnostics;
 
 public static class GA_Submit
 {
@@ -21,15 +20,13 @@ public static class GA_Submit
         public float AddTime;
     }
 
-    private static readonly Stopwatch _clock = Stopwatch.StartNew();
-
     public static readonly List<Item> Queue = new List<Item>();
 
     internal static void Add(CategoryType type, Dictionary<string, object> parameters)
     {
         lock (Queue)
         {
-            Queue.Add(new Item { Type = type, Parameters = parameters, AddTime = (float)_clock.Elapsed.TotalSeconds });
+            Queue.Add(new Item { Type = type, Parameters = parameters, AddTime = UnityEngine.Time.time });
         }
     }
 }
