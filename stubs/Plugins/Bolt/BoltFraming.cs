@@ -1,13 +1,14 @@
 // Stand-in for Bolt: the wire format shared by the Bolt stand-in and the stand-in battle server
 // (stubs/Servers references this project and uses this class on its side of the socket).
 //
-// A frame is a 4-byte little-endian body length, then the body: one kind byte and its content.
+// A frame is a 4-byte little-endian body length, then the body (as PhotonFraming's frames): one
+// kind byte and its content.
 //   handshake: the endpoint text the game connected to (the first frame a client sends)
 //   stream:    channel name, data length and data
 // Strings are a 4-byte length and UTF-8 bytes. Closing the socket is the disconnect.
-using System;
 using System.IO;
 using System.Text;
+using ExitGames.Client.Photon;
 
 namespace Bolt
 {
@@ -22,7 +23,7 @@ namespace Bolt
             BinaryWriter w = new BinaryWriter(body);
             w.Write(KindHandshake);
             WriteBytes(w, Encoding.UTF8.GetBytes(endpoint));
-            Send(stream, body);
+            PhotonFraming.Send(stream, body);
         }
 
         /// <summary>
@@ -31,7 +32,7 @@ namespace Bolt
         public static bool ReadHandshake(Stream stream, out string endpoint)
         {
             endpoint = null;
-            BinaryReader r = ReadFrame(stream);
+            BinaryReader r = PhotonFraming.ReadFrame(stream);
             if (r == null)
             {
                 return false;
@@ -51,7 +52,7 @@ namespace Bolt
             w.Write(KindStream);
             WriteBytes(w, Encoding.UTF8.GetBytes(channel));
             WriteBytes(w, data);
-            Send(stream, body);
+            PhotonFraming.Send(stream, body);
         }
 
         /// <summary>
@@ -61,7 +62,7 @@ namespace Bolt
         {
             channel = null;
             data = null;
-            BinaryReader r = ReadFrame(stream);
+            BinaryReader r = PhotonFraming.ReadFrame(stream);
             if (r == null)
             {
                 return false;
@@ -85,49 +86,6 @@ namespace Bolt
         private static byte[] ReadBytes(BinaryReader r)
         {
             return r.ReadBytes(r.ReadInt32());
-        }
-
-        private static void Send(Stream stream, MemoryStream body)
-        {
-            byte[] frame = new byte[4 + body.Length];
-            int length = (int)body.Length;
-            frame[0] = (byte)length;
-            frame[1] = (byte)(length >> 8);
-            frame[2] = (byte)(length >> 16);
-            frame[3] = (byte)(length >> 24);
-            Array.Copy(body.GetBuffer(), 0, frame, 4, length);
-            stream.Write(frame, 0, frame.Length);
-            stream.Flush();
-        }
-
-        private static BinaryReader ReadFrame(Stream stream)
-        {
-            byte[] header = new byte[4];
-            if (!ReadFully(stream, header))
-            {
-                return null;
-            }
-            byte[] body = new byte[header[0] | (header[1] << 8) | (header[2] << 16) | (header[3] << 24)];
-            if (!ReadFully(stream, body))
-            {
-                return null;
-            }
-            return new BinaryReader(new MemoryStream(body));
-        }
-
-        private static bool ReadFully(Stream stream, byte[] buffer)
-        {
-            int read = 0;
-            while (read < buffer.Length)
-            {
-                int n = stream.Read(buffer, read, buffer.Length - read);
-                if (n <= 0)
-                {
-                    return false;
-                }
-                read += n;
-            }
-            return true;
         }
     }
 }

@@ -163,7 +163,8 @@ namespace ExitGames.Client.Photon
             return body;
         }
 
-        private static void Send(Stream stream, MemoryStream body)
+        // also the frames of BoltFraming
+        internal static void Send(Stream stream, MemoryStream body)
         {
             byte[] frame = new byte[4 + body.Length];
             BitConverter.TryWriteBytes(new Span<byte>(frame, 0, 4), (int)body.Length);
@@ -176,7 +177,7 @@ namespace ExitGames.Client.Photon
             stream.Flush();
         }
 
-        private static BinaryReader ReadFrame(Stream stream)
+        internal static BinaryReader ReadFrame(Stream stream)
         {
             byte[] header = new byte[4];
             if (!ReadFully(stream, header))
