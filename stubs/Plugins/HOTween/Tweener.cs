@@ -1,6 +1,7 @@
 // Stand-in for HOTween: a tween of some properties (or fields) of one object, by name, from the
 // values they have when it starts to the given ones. It handles float, int, Vector2, Vector3 and
-// Color values; a tween of a destroyed engine object stops.
+// Color values; a name the target lacks is skipped with a warning; a tween of a destroyed engine
+// object stops.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -17,6 +18,8 @@ namespace Holoville.HOTween
         private readonly EaseType _ease;
 
         private readonly List<KeyValuePair<string, object>> _properties;
+
+        private MemberInfo[] _members;
 
         private object[] _startValues;
 
@@ -44,38 +47,53 @@ namespace Holoville.HOTween
             }
             if (_startValues == null)
             {
+                _members = new MemberInfo[_properties.Count];
                 _startValues = new object[_properties.Count];
                 for (int i = 0; i < _properties.Count; i++)
                 {
-                    _startValues[i] = Get(_properties[i].Key);
+                    _members[i] = Member(_properties[i].Key);
+                    if (_members[i] == null)
+                    {
+                        Debug.LogWarning("HOTween: " + _target.GetType().Name + " has no property " + _properties[i].Key + "; it is not tweened");
+                        continue;
+                    }
+                    _startValues[i] = Get(_members[i]);
                 }
             }
             float t = HOTween.Ease(_ease, _duration > 0f ? Mathf.Clamp01(time / _duration) : 1f);
             for (int i = 0; i < _properties.Count; i++)
             {
-                Set(_properties[i].Key, Lerp(_startValues[i], _properties[i].Value, t));
+                if (_members[i] != null)
+                {
+                    Set(_members[i], Lerp(_startValues[i], _properties[i].Value, t));
+                }
             }
         }
 
-        private object Get(string name)
+        // The named public property or field of the target; null when it has none.
+        private MemberInfo Member(string name)
         {
-            PropertyInfo property = _target.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public);
-            if (property != null)
-            {
-                return property.GetValue(_target, null);
-            }
-            return _target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public).GetValue(_target);
+            MemberInfo property = _target.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public);
+            return property ?? _target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public);
         }
 
-        private void Set(string name, object value)
+        private object Get(MemberInfo member)
         {
-            PropertyInfo property = _target.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public);
+            PropertyInfo property = member as PropertyInfo;
+            return property != null ? property.GetValue(_target, null) : ((FieldInfo)member).GetValue(_target);
+        }
+
+        private void Set(MemberInfo member, object value)
+        {
+            PropertyInfo property = member as PropertyInfo;
             if (property != null)
             {
                 property.SetValue(_target, value, null);
-                return;
             }
-            _target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public).SetValue(_target, value);
+            else
+            {
+                ((FieldInfo)member).SetValue(_target, value);
+            }
         }
 
         private static object Lerp(object from, object to, float t)
