@@ -7,6 +7,7 @@ public abstract class UIRect : MonoBehaviour
     /// <summary>
     /// Where a side sits: a fraction (relative) of the target's side plus pixels (absolute).
     /// </summary>
+    [System.Serializable]
     public class AnchorPoint
     {
         public float relative;
