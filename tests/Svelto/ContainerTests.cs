@@ -103,7 +103,7 @@ namespace Tests.Svelto
             Assert.Equal(0, ticks[ticks.Count - 1]);
         }
 
-        sealed class Hierarchy : IUnityContextHierarchyChangedListener
+        internal sealed class Hierarchy : IUnityContextHierarchyChangedListener
         {
             public void OnMonobehaviourAdded(MonoBehaviour obj) { }
             public void OnMonobehaviourRemoved(MonoBehaviour obj) { }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Svelto.Context;
+using Svelto.Factories;
 using Svelto.IoC.Extensions.Context;
 using Svelto.Tasks;
 using UnityEngine;
@@ -10,7 +12,8 @@ namespace Tests.Svelto
 {
     /// <summary>
     /// The task runner on the engine's frames, through game tasks: a world switch waits for the
-    /// tasks registered on it, and a game routine runs each frame until it is stopped.
+    /// tasks registered on it before it loads the level, and a game routine runs each frame until
+    /// it is stopped.
     /// </summary>
     public class TaskRunnerTests
     {
@@ -20,25 +23,28 @@ namespace Tests.Svelto
         }
 
         [Fact]
-        public void AWorldSwitchRunsItsRegisteredTasksBeforeGoingOn()
+        public void AWorldSwitchRunsTheTasksRegisteredOnItBeforeTheLevelLoads()
         {
-            var switching = new Switching();
             var sender = new Sender();
             var container = new ContextContainer(new ContainerTests.Notifier());
-            container.Bind<IDispatchWorldSwitching>().AsSingle<IDispatchWorldSwitching>(switching);
+            container.Bind<IGameObjectFactory>().AsSingle<IGameObjectFactory>(new GameObjectFactory(new ContainerTests.Hierarchy()));
             container.Bind<NetworkSender>().AsSingle<NetworkSender>(sender);
+            container.BindSelf<DriveOptions>();
+            container.Bind<IDispatchWorldSwitching>().AsSingle<WorldSwitcher>();
+            container.BindSelf<WorldSwitcher>();
             var order = new List<string>();
-            sender.sent += e => order.Add(e.ToString());
-            switching.OnWorldIsSwitching.onComplete += () => order.Add("switch tasks done");
+            var switcher = container.Build<WorldSwitcher>();
+            sender.sent += e => order.Add(e + " in " + EngineHost.CurrentScene);
+            switcher.OnWorldIsSwitching.onComplete += () => order.Add("switch tasks done");
 
             // The listener adds its unregister task to the world switch once injected.
             container.Inject(new WorldSwitchListener());
-            Assert.Empty(order);
-
-            TaskRunner.Instance.Run(Switch(switching, order), false);
+            switcher.StartSwitch(true);
             EngineHost.RunFrames(3);
+            order.Add("now in " + EngineHost.CurrentScene);
 
-            Assert.Equal(new[] { "ClientUnregistered", "switch tasks done", "level loads" }, order);
+            string garage = ResourceStrings.Lookup(-700061715);
+            Assert.Equal(new[] { "ClientUnregistered in ", "switch tasks done", "now in " + garage }, order);
         }
 
         [Fact]
@@ -61,20 +67,6 @@ namespace Tests.Svelto
 
             timer.StartCountdown(50);
             Assert.InRange(ticks[count], 49, 50);
-        }
-
-        static IEnumerator Switch(IDispatchWorldSwitching switching, List<string> order)
-        {
-            yield return new WaitForSeconds(0.05f);
-            yield return switching.OnWorldIsSwitching;
-            order.Add("level loads");
-        }
-
-        sealed class Switching : IDispatchWorldSwitching
-        {
-            readonly ParallelTaskCollection _tasks = new ParallelTaskCollection();
-            public event Action<bool> OnWorldJustSwitched { add { } remove { } }
-            public ParallelTaskCollection OnWorldIsSwitching { get { return _tasks; } }
         }
 
         sealed class Sender : NetworkSender

@@ -40,12 +40,14 @@ namespace Svelto.Tasks
 
                 object yielded = top.Current;
 
-                if (yielded is IEnumerator)
+                // An iterator method's enumerable is also an enumerator that only runs once
+                // GetEnumerator has been asked, so enumerables are tested first.
+                if (yielded is IEnumerable && yielded is string == false)
+                    _stack.Push((yielded as IEnumerable).GetEnumerator());
+                else if (yielded is IEnumerator)
                     _stack.Push(yielded as IEnumerator);
                 else if (yielded is ITask)
                     _stack.Push(new AsyncTask(yielded as ITask));
-                else if (yielded is IEnumerable && yielded is string == false)
-                    _stack.Push((yielded as IEnumerable).GetEnumerator());
                 else
                 {
                     _current = yielded;
