@@ -51,9 +51,9 @@ internal sealed class RobotModelUploadTask : ServiceRequestBase2<IdTimestamp>, S
     {
         slotIndex = (int)CachedGameData.itemIds[0];
         string text = CachedGameData.garageSlots[(uint)slotIndex].uniqueId.ToString();
-        byte[] compresesdRobotData = saveArgs.vju.GetCompressedRobotData();
-        byte[] compressedRobotColorData = saveArgs.vju.GetCompressedRobotColorData();
-        int[] item = saveArgs.vjv.Serialise();
+        byte[] compresesdRobotData = saveArgs.Machine.GetCompressedRobotData();
+        byte[] compressedRobotColorData = saveArgs.Machine.GetCompressedRobotColorData();
+        int[] item = saveArgs.Order.Serialise();
 
         var operationRequest = new OperationRequest
         {
@@ -72,7 +72,7 @@ internal sealed class RobotModelUploadTask : ServiceRequestBase2<IdTimestamp>, S
 
     protected override IdTimestamp ParseResponse(OperationResponse response)
     {
-        CachedGameData.garageSlots[(uint)slotIndex].machineModel = new MachineModel(saveArgs.vju);
+        CachedGameData.garageSlots[(uint)slotIndex].machineModel = new MachineModel(saveArgs.Machine);
         int item = Convert.ToInt32(response.Parameters[(byte)47]);
         onComplete(true);
         SetIsDone(true);
