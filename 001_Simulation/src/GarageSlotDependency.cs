@@ -6,7 +6,7 @@ using Svelto.DataStructures;
 /// cubes it holds by type, its movement kinds, whether it can be rewarded or rated, its community
 /// shop id, its unique id and thumbnail version, and its ranking.
 /// </summary>
-internal sealed class GarageSlotDependency
+public sealed class GarageSlotDependency
 {
     public GarageSlotDependency(uint garageSlot)
     {
