@@ -7,6 +7,7 @@ using Mothership.Garage.Thumbnail;
 using Svelto.Context;
 using Svelto.IoC;
 using Svelto.ServiceLayer;
+using Svelto.Tasks;
 
 /// <summary>
 /// Renders, caches and uploads garage thumbnails when a slot changes, and fetches stored thumbnails
