@@ -570,7 +570,7 @@ internal sealed class LoadSlotStatesRequest : IAnswerOnComplete<uint>, IServiceR
 	/// </summary>
 	public void Execute()
 	{
-		if (FileCache.adxg.Count == 0)
+		if (FileCache.uniqueSlotIdentifiersAndRevisionsInformations.Count == 0)
 		{
 			string text = StoragePaths.GetLocationLabel();
 			if (File.Exists(text))
@@ -588,7 +588,7 @@ internal sealed class LoadSlotStatesRequest : IAnswerOnComplete<uint>, IServiceR
 						uint value;
 						if (uint.TryParse(array2[1], out value))
 						{
-							FileCache.adxg[key] = value;
+							FileCache.uniqueSlotIdentifiersAndRevisionsInformations[key] = value;
 						}
 					}
 				}
@@ -604,7 +604,7 @@ internal sealed class LoadSlotStatesRequest : IAnswerOnComplete<uint>, IServiceR
 		if (_answerOnCompleteListner != null && _answerOnCompleteListner.succeed != null)
 		{
 			uint value2;
-			if (FileCache.adxg.TryGetValue(_requestInput.vhl, out value2))
+			if (FileCache.uniqueSlotIdentifiersAndRevisionsInformations.TryGetValue(_requestInput.vhl, out value2))
 			{
 				_answerOnCompleteListner.succeed(value2);
 			}
