@@ -10,7 +10,7 @@ internal sealed class HitDispatcher
     private RigidbodyRegistry _bodyLookup;
     private CubePrefabProvider _aimService;
     private TargetHierarchyMap _targetRegistry;
-    private jo _hitEventBus;
+    private AudioLocator _hitEventBus;
     public HitDispatcher ()
     {
     }
@@ -87,7 +87,7 @@ internal sealed class HitDispatcher
         }
     }
     [Svelto.IoC.Inject]
-    internal jo HitEventBus
+    internal AudioLocator HitEventBus
     {
         private get
         {

@@ -1,0 +1,3 @@
+sealed class WeaponSubCategoryObservable2 : Svelto.Observer.Observable<WeaponSubCategory>
+{
+}
