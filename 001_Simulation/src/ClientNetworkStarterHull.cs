@@ -13,20 +13,20 @@ using SocialServiceLayer.Photon;
 #region No Parameter Events
 internal sealed class PhotonCloneEventHandler : EventHandlerBase<Party>, IEventHandler<Party>, IEventHandler2, IEventReceiver2
 {
-    public override SocialEventCode EventCode()
+    public override SocialEventCode GetEventCode()
     {
         return SocialEventCode.PlatoonLeaderChanged;
     }
 
-    protected override void HandleEvent(EventData eventData)
+    protected override void HandleSocialEvent(EventData eventData)
     {
         // This is the name of the new platoon leader.
         string leader = (string)eventData.Parameters[17];
 
         // The title is set before cloning, so the queued object already carries the new leader.
-        ChatSessionState.currentParty.SetTitle(leader);
+        ChatSessionState.CurrentParty.SetTitle(leader);
 
-        Enqueue((Party)ChatSessionState.currentParty.Clone());
+        Dispatch((Party)ChatSessionState.CurrentParty.Clone());
     }
 
     internal void SubscribeClone(Action<Party> callback)
@@ -37,12 +37,12 @@ internal sealed class PhotonCloneEventHandler : EventHandlerBase<Party>, IEventH
 
 internal sealed class PhotonInviteEventHandler : BinaryEventBase<string, string[]>, DualDataListener<string, string[]>, IInviteEvents, IEventHandler2
 {
-    public override SocialEventCode EventCode()
+    public override SocialEventCode GetEventCode()
     {
         return SocialEventCode.PlatoonInviteReceived;
     }
 
-    protected override void HandleEvent(EventData eventData)
+    protected override void HandleSocialEvent(EventData eventData)
     {
         string sender = (string)eventData.Parameters[17];
 

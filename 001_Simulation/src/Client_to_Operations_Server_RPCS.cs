@@ -500,10 +500,10 @@ internal sealed class RemovePlayerRequest : CancelableServiceRequest<System.Coll
     {
         // The local chat list is updated only after the server answers, and the first entry whose
         // text matches is removed, so duplicate texts lose one entry per request.
-        PayloadEnvelope payload = ChatSessionState.Payloads.Find(new System.Predicate<PayloadEnvelope>(MatchesText));
+        PayloadEnvelope payload = ChatSessionState.FriendsList.Find(new System.Predicate<PayloadEnvelope>(MatchesText));
         if (payload != null)
         {
-            ChatSessionState.Payloads.Remove(payload);
+            ChatSessionState.FriendsList.Remove(payload);
         }
 
         else
@@ -512,7 +512,7 @@ internal sealed class RemovePlayerRequest : CancelableServiceRequest<System.Coll
         }
 
         // Callers get a read-only view of the shared list, which still reflects later removals.
-        return ChatSessionState.Payloads.AsReadOnly();
+        return ChatSessionState.FriendsList.AsReadOnly();
     }
 
     private bool MatchesText(PayloadEnvelope payload)

@@ -38,11 +38,11 @@ internal sealed class ConsumePendingRequest : CancelableServiceRequest<IList<Pay
 
 	protected override IList<PayloadEnvelope> ParseResponse(OperationResponse response)
 	{
-		PayloadEnvelope envelope = ChatSessionState.PendingEnvelopes.Find(pending => pending.GetText() == _envelopeText);
+		PayloadEnvelope envelope = ChatSessionState.FriendsList.Find(pending => pending.GetText() == _envelopeText);
 		if (envelope != null)
 		{
-			ChatSessionState.PendingEnvelopes.Remove(envelope);
+			ChatSessionState.FriendsList.Remove(envelope);
 		}
-		return ChatSessionState.PendingEnvelopes.AsReadOnly();
+		return ChatSessionState.FriendsList.AsReadOnly();
 	}
 }

@@ -29,8 +29,8 @@ internal sealed class FetchByKeyRequest : CancelableServiceRequest<Party>, IServ
     {
         // The response body goes unused; the key is written into the shared state and a clone is
         // returned so later changes do not reach the caller.
-        ChatSessionState.acny.SetCode(key);
-        return (Party)ChatSessionState.acny.Clone();
+        ChatSessionState.CurrentParty.SetCode(key);
+        return (Party)ChatSessionState.CurrentParty.Clone();
     }
 
     protected override OperationRequest BuildOperationRequest()

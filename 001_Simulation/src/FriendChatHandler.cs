@@ -2,7 +2,7 @@ using SocialServiceLayer;
 /// <summary>
 /// Passes the text of an incoming start-friend-chat event on to the registered callback.
 /// </summary>
-internal sealed class FriendChatHandler : EventHandlerBase<string>
+internal sealed class FriendChatHandler : EventHandlerBase<string>, adg
 {
 
     public FriendChatHandler()
@@ -13,7 +13,7 @@ internal sealed class FriendChatHandler : EventHandlerBase<string>
 
     internal void SetChatCallback(System.Action<string> callback)
     {
-        qmr(callback);
+        AddListener(callback);
     }
 
     public override SocialServiceLayer.Photon.SocialEventCode GetEventCode()
@@ -21,10 +21,10 @@ internal sealed class FriendChatHandler : EventHandlerBase<string>
         return SocialServiceLayer.Photon.SocialEventCode.StartFriendChat;
     }
 
-    protected override void __n0b1b25ca3090aa04eacaf903(ExitGames.Client.Photon.EventData eventData)
+    protected override void HandleSocialEvent(ExitGames.Client.Photon.EventData eventData)
     {
         // The chat text is read from parameter key 1 and must be a string, or the cast throws.
         string text = (string)((System.Collections.Generic.Dictionary<byte, object>)eventData.Parameters)[1];
-        qms(text);
+        Dispatch(text);
     }
 }

@@ -8,28 +8,28 @@ internal sealed class FriendInviteCancelledHandler : EventHandlerBase<NamedItems
 	{
 	}
 
-	public override SocialEventCode EventCode()
+	public override SocialEventCode GetEventCode()
 	{
 		return SocialEventCode.FriendInviteCancelled;
 	}
 
-	protected override void OnEventReceived(EventData eventData)
+	protected override void HandleSocialEvent(EventData eventData)
 	{
 		// Parameter 1 holds the friend id as a string.
 		string friendId = (string)eventData.Parameters[1];
 		// Only the first pending invite whose text equals the id is removed.
-		PayloadEnvelope invite = ChatSessionState.PendingInvites.Find((PayloadEnvelope p) => p.GetText() == friendId);
+		PayloadEnvelope invite = ChatSessionState.FriendsList.Find((PayloadEnvelope p) => p.GetText() == friendId);
 		if (invite != null)
 		{
-			ChatSessionState.PendingInvites.Remove(invite);
+			ChatSessionState.FriendsList.Remove(invite);
 		}
 		// Listeners get a read-only view of the remaining pending invites.
-		NamedItems items = new NamedItems(friendId, ChatSessionState.PendingInvites.AsReadOnly());
-		this.Broadcast(items);
+		NamedItems items = new NamedItems(friendId, ChatSessionState.FriendsList.AsReadOnly());
+		this.Dispatch(items);
 	}
 
 	internal void AddListener(Action<NamedItems> listener)
 	{
-		this.RegisterListener(listener);
+		base.AddListener(listener);
 	}
 }

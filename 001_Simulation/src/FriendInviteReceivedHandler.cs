@@ -13,7 +13,7 @@ sealed class FriendInviteReceivedHandler : EventHandlerBase<NamedItems>, IEventH
         // Parameter 1 carries the inviter's name; a missing key throws KeyNotFoundException.
         string friendName = (string)eventData.Parameters[(byte)1];
 
-        List<PayloadEnvelope> outgoingInvites = ChatSessionState.PendingInvites;
+        List<PayloadEnvelope> outgoingInvites = ChatSessionState.FriendsList;
 
         // Names are matched exactly, so a repeat invite updates the existing entry instead of
         // adding a duplicate.
@@ -34,7 +34,7 @@ sealed class FriendInviteReceivedHandler : EventHandlerBase<NamedItems>, IEventH
         // show through.
         NamedItems messageEvent = new NamedItems(friendName, outgoingInvites.AsReadOnly());
 
-        onMessageEventDispatch(messageEvent);
+        Dispatch(messageEvent);
     }
 
     internal void Listen(System.Action<NamedItems> onMessageEvent)

@@ -34,7 +34,7 @@ internal sealed class LeagueInviteRequest : CancelableServiceRequest<Party>, IAn
         OperationRequest request = new OperationRequest();
         request.OperationCode = GetOperationCode();
         request.Parameters = new Dictionary<byte, object>();
-        request.Parameters[(byte) 1] = entry.oxc;
+        request.Parameters[(byte) 1] = entry.label;
         request.Parameters[(byte) 14] = entry.description;
         request.Parameters[(byte) 15] = entry.isDefault;
         return request;
@@ -47,14 +47,14 @@ internal sealed class LeagueInviteRequest : CancelableServiceRequest<Party>, IAn
         string invitee = (string) response.Parameters[(byte) 1];
         // The shared party is created only once, with the inviter marked ready; later invites add
         // to it.
-        if (ChatSessionState.acny == null || !ChatSessionState.acny.IsInitialized())
+        if (ChatSessionState.CurrentParty == null || !ChatSessionState.CurrentParty.IsInitialized())
         {
-            ChatSessionState.acny = new Party(partyId, entry.key, entry.description);
-            ChatSessionState.acny.AddMember(new QueueSlot(entry.key, QueueSlot.QueueStatus.Ready));
+            ChatSessionState.CurrentParty = new Party(partyId, entry.key, entry.description);
+            ChatSessionState.CurrentParty.AddMember(new QueueSlot(entry.key, QueueSlot.QueueStatus.Ready));
         }
 
-        ChatSessionState.acny.AddMember(new QueueSlot(invitee, QueueSlot.QueueStatus.Invited));
+        ChatSessionState.CurrentParty.AddMember(new QueueSlot(invitee, QueueSlot.QueueStatus.Invited));
         // A clone is returned so callers cannot change the shared state.
-        return (Party) ChatSessionState.acny.Clone();
+        return (Party) ChatSessionState.CurrentParty.Clone();
     }
 }

@@ -18,16 +18,16 @@ internal sealed class ListenerFactory : ModuleBase, IHandlerFactory2
         RegisterListener<FriendsUpdatedEvent, FriendInviteReceivedHandler>();
         RegisterListener<FriendBlockedEvent, FriendRemovedEventHandler>();
         RegisterListener<FriendsRefreshedEvent, apb>();
-        RegisterListener<FriendAddedEvent, atx>();
-        RegisterListener<ccm, bwv>();
+        RegisterListener<FriendAddedEvent, PersonalInvitationDeclinedService>();
+        RegisterListener<IEventReceiver2, PhotonCloneEventHandler>();
         RegisterListener<IEventSubscriber, PlatoonDisbandedHandler>();
         RegisterListener<IEventMarker, PlatoonIdealLobbyChangedHandler>();
         RegisterListener<ISocialEventHandler, PlatoonInviteCancelledHandler>();
         RegisterListener<aoe, bvp>();
-        RegisterListener<bcp, PlatoonInviteHandler>();
-        RegisterListener<ib, PlatoonMemberLeftHandler>();
-        RegisterListener<bjs, PlatoonMemberStatusHandler>();
-        RegisterListener<rw, bvv>();
+        RegisterListener<ISocialHandler, PlatoonInviteHandler>();
+        RegisterListener<IPhotonEventHandler, PlatoonMemberLeftHandler>();
+        RegisterListener<ISocialEventListener, PlatoonMemberStatusHandler>();
+        RegisterListener<IInviteEvents, PhotonInviteEventHandler>();
     }
 
     public ListenerInterface CreateHandler<ListenerInterface, CallBackArg1, CallbackArg2>(Action<CallBackArg1, CallbackArg2> action) where ListenerInterface : DualDataListener<CallBackArg1, CallbackArg2>
@@ -42,7 +42,7 @@ internal sealed class ListenerFactory : ModuleBase, IHandlerFactory2
     public ListenerInterface CreateHandler<ListenerInterface, CallBackArg>(Action<CallBackArg> action) where ListenerInterface : IEventHandler<CallBackArg>
     {
         ListenerInterface listener = (ListenerInterface) System.Activator.CreateInstance(GetListenerType<ListenerInterface>());
-        listener.__n38e16b77d61b3b1f5f47b938(action);
+        listener.SetCompletionHandler(action);
         return listener;
     }
 

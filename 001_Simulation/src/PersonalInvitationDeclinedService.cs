@@ -14,18 +14,18 @@ internal sealed class PersonalInvitationDeclinedService : EventHandlerBase<Named
   /// Parameter 1 holds the name; any matching friend entry is removed before listeners receive the
   /// updated list.
   /// </summary>
-  protected override void OnChatRPCEventDispatch(EventData a)
+  protected override void HandleSocialEvent(EventData a)
   {
     string who = (string) ((Dictionary<byte, object>) a.Parameters)[(byte) 1];
     PayloadEnvelope listItem = ChatSessionState.FriendsList.Find((Predicate<PayloadEnvelope>) (item => item.GetText() == who));
     if (listItem != null)
       ChatSessionState.FriendsList.Remove(listItem);
     NamedItems notificationEvent = new NamedItems(who, ChatSessionState.FriendsList.AsReadOnly());
-    QueueMessageNotification(notificationEvent);
+    Dispatch(notificationEvent);
   }
 
   internal void RegisterOnPersonalInvitationDeclined(Action<NamedItems> a)
   {
-    onPersonalInvitationDeclinedReceived(a);
+    AddListener(a);
   }
 }

@@ -392,20 +392,20 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 
 	private void RegisterSocialListeners()
 	{
-		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<rw, string, string[]>(this.OnPlatoonIdNotification);
-		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<ccm, Party>(this.OnPlatoonChangedNotification);
+		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<IInviteEvents, string, string[]>(this.OnPlatoonIdNotification);
+		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<IEventReceiver2, Party>(this.OnPlatoonChangedNotification);
 		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<IEventSubscriber, Party>(this.OnSubscriberNotification);
 		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<IEventMarker, Party>(this.ApplyPlatoonWithRoom);
 		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<aoe, Party>(delegate(Party platoon)
 		{
 			this.platoonLayout.UpdatePlatoon(PlatoonController.GetLocalUserName(), platoon);
 		});
-		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<bcp, Party>(this.OnMemberNotification);
-		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<ib, Party>(delegate(Party platoon)
+		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<ISocialHandler, Party>(this.OnMemberNotification);
+		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<IPhotonEventHandler, Party>(delegate(Party platoon)
 		{
 			this.UpdatePlatoon(platoon);
 		});
-		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<bjs, Party>(this.OnPlatoonStateNotification);
+		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<ISocialEventListener, Party>(this.OnPlatoonStateNotification);
 		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<ISocialEventHandler, string, string[]>(delegate(string platoonId, string[] invites)
 		{
 			if (this.inviteListeners != null)

@@ -12,22 +12,22 @@ internal sealed class PlatoonDisbandedHandler : EventHandlerBase<Party>, IEventH
         return SocialEventCode.PlatoonDisbanded;
     }
 
-    protected override void __n0b1b25ca3090aa04eacaf903(EventData e)
+    protected override void HandleSocialEvent(EventData e)
     {
         // Parameter 16 is the disbanded platoon's name.
         var platoonName = (string)e.Parameters[16];
 
         // Ignores disbands of other platoons or when no party state is initialised.
-        if (ChatSessionState.acny.IsInitialized() && ChatSessionState.acny.GetId() == platoonName)
+        if (ChatSessionState.CurrentParty.IsInitialized() && ChatSessionState.CurrentParty.GetId() == platoonName)
         {
-            ChatSessionState.acny = new Party();
+            ChatSessionState.CurrentParty = new Party();
             // Observers receive a clone, so they cannot mutate the shared state.
-            qms((Party)ChatSessionState.acny.Clone());
+            Dispatch((Party)ChatSessionState.CurrentParty.Clone());
         }
     }
 
     internal void Subscribe(Action<Party> customObserver)
     {
-        qmr(customObserver);
+        AddListener(customObserver);
     }
 }

@@ -17,21 +17,21 @@ internal sealed class PlatoonIdealLobbyChangedHandler : EventHandlerBase<Party>,
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override SocialEventCode __n4b4e8bb4e328e97bdbae5537()
+    public override SocialEventCode GetEventCode()
     {
         return SocialEventCode.PlatoonIdealLobbyChanged;
     }
 
-    protected override void __n0b1b25ca3090aa04eacaf903(EventData eventData)
+    protected override void HandleSocialEvent(EventData eventData)
     {
         // Parameter 14 must be a string, or the cast throws.
         string code = (string)eventData.Parameters[14];
-        ChatSessionState.acny.SetCode(code);
-        qms((Party)ChatSessionState.acny.Clone());
+        ChatSessionState.CurrentParty.SetCode(code);
+        Dispatch((Party)ChatSessionState.CurrentParty.Clone());
     }
 
     internal void AddHandler(Action<Party> handler)
     {
-        qmr(handler);
+        AddListener(handler);
     }
 }

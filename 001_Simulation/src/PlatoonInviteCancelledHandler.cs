@@ -10,18 +10,18 @@ internal sealed class PlatoonInviteCancelledHandler : BinaryEventBase<string, st
         return SocialServiceLayer.Photon.SocialEventCode.PlatoonInviteCancelled;
     }
 
-    protected override void __n0b1b25ca3090aa04eacaf903(ExitGames.Client.Photon.EventData eventData)
+    protected override void HandleSocialEvent(ExitGames.Client.Photon.EventData eventData)
     {
         string text = (string)eventData.Parameters[UserParameterKey];
         // Removes the cancelled user from the pending invite set, if that set exists, and passes
         // along the remaining names; with no set, null is passed instead.
-        if (ChatSessionState.acnz != null)
+        if (ChatSessionState.pendingInvites != null)
         {
-            if (ChatSessionState.acnz.Contains(text))
+            if (ChatSessionState.pendingInvites.Contains(text))
             {
-                ChatSessionState.acnz.Remove(text);
+                ChatSessionState.pendingInvites.Remove(text);
             }
-            this.Dispatch(text, ChatSessionState.acnz.ToArray());
+            this.Dispatch(text, ChatSessionState.pendingInvites.ToArray());
         }
         else
         {

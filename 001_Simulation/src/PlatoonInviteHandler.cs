@@ -16,7 +16,7 @@ internal sealed class PlatoonInviteHandler : EventHandlerBase<Party>, IEventHand
 		return SocialEventCode.PlatoonMemberAdded;
 	}
 
-	protected override void Response(EventData eventData)
+	protected override void HandleSocialEvent(EventData eventData)
 	{
 		// Parameter 1 of the event carries the invited user's name.
 		string userName = (string)eventData.Parameters[1];
@@ -27,6 +27,6 @@ internal sealed class PlatoonInviteHandler : EventHandlerBase<Party>, IEventHand
 
 	internal void SubscribeToInvites(Action<Party> listener)
 	{
-		base.Subscribe(listener);
+		base.AddListener(listener);
 	}
 }

@@ -7,17 +7,17 @@ using System;
 /// </summary>
 internal sealed class PlatoonMemberLeftHandler : EventHandlerBase<Party>, IEventHandler<Party>, IPhotonEventHandler, IEventHandler2
 {
-    public override SocialEventCode EventCode()
+    public override SocialEventCode GetEventCode()
     {
         return SocialEventCode.PlatoonMemberLeft;
     }
 
-    protected override void HandleEvent(EventData eventData)
+    protected override void HandleSocialEvent(EventData eventData)
     {
         // Parameter 1 holds the leaving player's id.
         string playerId = (string)eventData.Parameters[1];
         ChatSessionState.CurrentParty.RemoveMember(playerId);
-        NotifyListeners((Party)ChatSessionState.CurrentParty.Clone());
+        Dispatch((Party)ChatSessionState.CurrentParty.Clone());
     }
 
     internal void AddPartyListener(Action<Party> listener)

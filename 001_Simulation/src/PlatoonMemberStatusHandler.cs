@@ -4,15 +4,12 @@ using SocialServiceLayer.Photon;
 
 internal sealed class PlatoonMemberStatusHandler : EventHandlerBase<Party>, IEventHandler<Party>, IEventHandler2, ISocialEventListener
 {
-	public override SocialEventCode EventCode
+	public override SocialEventCode GetEventCode()
 	{
-		get
-		{
-			return SocialEventCode.PlatoonMemberStatusChanged;
-		}
+		return SocialEventCode.PlatoonMemberStatusChanged;
 	}
 
-	protected override void HandleEvent(EventData eventData)
+	protected override void HandleSocialEvent(EventData eventData)
 	{
 		// Parameter 1 holds the member name and parameter 3 holds the status as an int. A missing
 		// key or a wrong type throws.
@@ -29,6 +26,6 @@ internal sealed class PlatoonMemberStatusHandler : EventHandlerBase<Party>, IEve
 
 	internal void SubscribeStatus(Action<Party> listener)
 	{
-		this.Subscribe(listener);
+		this.AddListener(listener);
 	}
 }

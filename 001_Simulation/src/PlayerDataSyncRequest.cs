@@ -34,11 +34,11 @@ sealed class PlayerDataSyncRequest : ServiceActionBase, IServiceRequest<Dictiona
 	/// </summary>
 	public override void Execute()
 	{
-		if(ChatSessionState.sessionParameters == null)
+		if(ChatSessionState.cachedProfile == null)
 		{
-			ChatSessionState.sessionParameters = new Dictionary<string, object>();
+			ChatSessionState.cachedProfile = new Dictionary<string, object>();
 		}
-		ChatSessionState.sessionParameters = parameters;
+		ChatSessionState.cachedProfile = parameters;
 
 		base.Execute();
 	}

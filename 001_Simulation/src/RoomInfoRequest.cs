@@ -35,18 +35,18 @@ internal sealed class RoomInfoRequest : CancelableServiceRequest<ChannelInfo>, I
         string[] array = (string[])response.Parameters[7];
         QueueSlot.QueueStatus[] array2 = (QueueSlot.QueueStatus[])response.Parameters[18];
         string members = (string)response.Parameters[14];
-        ChatSessionState.acny = new Party(ids, name, members);
+        ChatSessionState.CurrentParty = new Party(ids, name, members);
         // array2 must be at least as long as array, or the loop throws IndexOutOfRangeException.
         for (int i = 0; i < array.Length; i++)
         {
-            ChatSessionState.acny.AddMember(new QueueSlot(array[i], array2[i]));
+            ChatSessionState.CurrentParty.AddMember(new QueueSlot(array[i], array2[i]));
         }
         // The channel's own name is removed from the shared list before it is returned as an
         // array.
-        ChatSessionState.acnz.Remove(name);
+        ChatSessionState.pendingInvites.Remove(name);
         // A clone is returned so that later rebuilds of the shared party do not change what
         // callers hold.
-        return new ChannelInfo((Party)ChatSessionState.acny.Clone(), ChatSessionState.acnz.ToArray());
+        return new ChannelInfo((Party)ChatSessionState.CurrentParty.Clone(), ChatSessionState.pendingInvites.ToArray());
     }
 
     protected override ExitGames.Client.Photon.OperationRequest BuildOperationRequest()

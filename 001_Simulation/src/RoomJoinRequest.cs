@@ -20,7 +20,7 @@ internal sealed class RoomJoinRequest : CancelableServiceRequest<IList<PayloadEn
 
     public IServiceRequest SetAnswer(IServiceAnswer<IList<PayloadEnvelope>> answer)
     {
-        onCompleteServerResponseAnswer = answer;
+        serviceAnswer = answer;
         return this;
     }
 
@@ -45,14 +45,14 @@ internal sealed class RoomJoinRequest : CancelableServiceRequest<IList<PayloadEn
 
         // Only the first group whose text equals the requested name is updated; if none matches,
         // the list is returned unchanged.
-        PayloadEnvelope group = ChatSessionState.GroupsList.Find(g => g.GetText() == _groupName);
+        PayloadEnvelope group = ChatSessionState.FriendsList.Find(g => g.GetText() == _groupName);
         if (group != null)
         {
             group.SetActive(result);
             group.SetSender(FriendInviteStatus.Accepted);
         }
 
-        return ChatSessionState.GroupsList.AsReadOnly();
+        return ChatSessionState.FriendsList.AsReadOnly();
     }
 
     string _groupName;

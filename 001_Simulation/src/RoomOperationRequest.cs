@@ -30,7 +30,7 @@ sealed class RoomOperationRequest : ServiceActionBase, IRoomOperationRequest, IA
     protected override void HandleResponse(OperationResponse response)
     {
         // The chat session is cleared before the base class handles the response.
-        ChatSessionState.currentSession = null;
+        ChatSessionState.pendingInvites = null;
         base.HandleResponse(response);
     }
 }

@@ -11,6 +11,8 @@ internal abstract class SocialEventHandlerBase : IEventRegistrant, IEventHandler
 
   public abstract SocialEventCode GetEventCode ();
 
+  protected abstract void HandleSocialEvent (EventData eventData);
+
   public object GetEventCodeObject ()
   {
     return this.GetEventCode();
@@ -35,9 +37,9 @@ internal abstract class SocialEventHandlerBase : IEventRegistrant, IEventHandler
     this.onCompleted();
   }
 
-  public void HandleEvent (object eventObject)
+  public override void HandleEvent (object eventObject)
   {
     // Anything that is not EventData reaches the handler as null.
-    this.__n0b1b25ca3090aa04eacaf903(eventObject as EventData);
+    this.HandleSocialEvent(eventObject as EventData);
   }
 }

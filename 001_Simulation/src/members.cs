@@ -624,18 +624,18 @@ internal abstract class NetworkEventHandler : FriendEventRegistry, IListenerFact
     protected void AddHandler(IEventRegistrant handler)
     {
         // The code is cast to a byte, so values above 255 wrap and share a slot with a lower code.
-        int code = (byte)handler.__nb1eb6409198193d235eb15a8();
+        int code = (byte)handler.GetByteCode();
         if (!_eventHandlers.ContainsKey(code))
         {
-            _eventHandlers.Add(code, new Action<EventData>(handler.veh));
+            _eventHandlers.Add(code, new Action<EventData>(handler.HandleEvent));
             return;
         }
-        _eventHandlers[code] += new Action<EventData>(handler.veh);
+        _eventHandlers[code] += new Action<EventData>(handler.HandleEvent);
     }
 
     private void RemoveHandler(IEventRegistrant handler)
     {
-        int code = (byte)handler.__nb1eb6409198193d235eb15a8();
+        int code = (byte)handler.GetByteCode();
         if (_eventHandlers.ContainsKey(code))
         {
             // When this is the last delegate for the code, the entry is removed entirely rather
@@ -643,7 +643,7 @@ internal abstract class NetworkEventHandler : FriendEventRegistry, IListenerFact
             // drops that code's whole entry if it holds a single delegate.
             if (_eventHandlers[code].GetInvocationList().Length > 1)
             {
-                _eventHandlers[code] -= new Action<EventData>(handler.veh);
+                _eventHandlers[code] -= new Action<EventData>(handler.HandleEvent);
             }
             else
             {

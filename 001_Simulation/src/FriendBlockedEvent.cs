@@ -1,0 +1,6 @@
+/// <summary>
+/// Handler of a friend removing the player: that friend and the friend list.
+/// </summary>
+internal interface FriendBlockedEvent : IEventHandler<NamedItems>, IEventHandler2
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Handler of the friend list sent anew by the server.
+/// </summary>
+internal interface FriendsRefreshedEvent : IEventHandler<System.Collections.Generic.IList<PayloadEnvelope>>, IEventHandler2
+{
+}

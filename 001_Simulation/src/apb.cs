@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using SocialServiceLayer.Photon;
+
+/// <summary>
+/// The server sent the friend list anew (parameter 5): it replaces the session's list and
+/// listeners get it.
+/// </summary>
+internal sealed class apb : EventHandlerBase<IList<PayloadEnvelope>>, FriendsRefreshedEvent
+{
+    public override SocialEventCode GetEventCode()
+    {
+        return SocialEventCode.FriendListRefreshed;
+    }
+
+    protected override void HandleSocialEvent(EventData eventData)
+    {
+        ChatSessionState.FriendsList = new List<PayloadEnvelope>((PayloadEnvelope[])eventData.Parameters[5]);
+        Dispatch(ChatSessionState.FriendsList.AsReadOnly());
+    }
+}
