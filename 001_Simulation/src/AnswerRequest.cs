@@ -17,6 +17,14 @@ internal sealed class AnswerRequest : CancelableServiceRequest<Party>, IAnswerRe
         return 18;
     }
 
+    /// <summary>
+    /// Drops the platoon kept from before, so only the server's answer is seen.
+    /// </summary>
+    public void Initialize()
+    {
+        ChatSessionState.CurrentParty = new Party();
+    }
+
     public IServiceRequest SetAnswer(IServiceAnswer<Party> answer)
     {
         serviceAnswer = answer;

@@ -3,13 +3,13 @@
 /// </summary>
 internal sealed class ChannelInfo
 {
-    public readonly Party party;
+    public readonly Party wcf;
 
-    public readonly string[] pendingInvites;
+    public readonly string[] wcg;
 
     public ChannelInfo(Party party, string[] pendingInvites)
     {
-        this.party = party;
-        this.pendingInvites = pendingInvites;
+        wcf = party;
+        wcg = pendingInvites;
     }
 }

@@ -91,7 +91,7 @@ internal sealed class ChatCommandHandler : IDependencyAware
 
         // Compares names ignoring case against the local player's name, so a player cannot add
         // themselves.
-        if (playerNameToPromote.ToLower() == byd.adeg().adee().ToLower())
+        if (playerNameToPromote.ToLower() == ServiceLocator.GetInstance().GetUserName().ToLower())
         {
             CommandRegistry.Echo(ResourceStrings.Lookup(-700113602));
             return true;
@@ -112,7 +112,7 @@ internal sealed class ChatCommandHandler : IDependencyAware
                             // The cast gives null for errors that are not ChatError, and the next
                             // line then throws.
                             var errorBehaviour = error as ChatError;
-                            if (errorBehaviour.ekd() == ChatReasonCode.STR_CHAT_REASON_USER_DOES_NOT_EXIST)
+                            if (errorBehaviour.GetReasonCode() == ChatReasonCode.STR_CHAT_REASON_USER_DOES_NOT_EXIST)
                             {
                                 ChatLog.nlm(ResourceStrings.Lookup(-700113583));
                             }

@@ -30,16 +30,18 @@ abstract class ChatEventBase : IEventRegistrant, IEventHandler2, IVoidListener
         _messageReceived();
     }
 
-    public void HandlePhotonEvent(object obj)
+    public override void HandleEvent(object obj)
     {
         Execute(obj as EventData);
     }
 
-    public override int GetEventCode()
+    public override int GetByteCode()
     {
         // The chat event code is narrowed to a byte, as Photon event codes are.
         return (byte) GetChatChatEventCode();
     }
 
     public abstract ChatServiceLayer.Photon.ChatEventCode GetChatChatEventCode();
+
+    protected abstract void Execute(EventData eventData);
 }

@@ -126,7 +126,11 @@ internal sealed partial class ConsoleCommandRegistry
             Release,
             Dev,
             DevAwbw,
-            Hidden
+            Hidden,
+            Everyone = Hidden,
+            Moderator = DevAwbw,
+            Admin = Dev,
+            kkk = Release
         }
 
         readonly CommandPermission _permission;

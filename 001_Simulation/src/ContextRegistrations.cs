@@ -7,7 +7,7 @@ internal sealed class ContextRegistrations : ListenerFactoryBase, IHandlerFactor
 	public ContextRegistrations()
 	{
 		RegisterRelation<ServiceMapping, FriendChatStartedListener>();
-		RegisterRelation<ViewMapping, FriendChatResponseHandler>();
+		RegisterRelation<IChatEventListener, FriendChatResponseHandler>();
 		RegisterRelation<NotificationEvent, SanctionEventHandler>();
 		RegisterRelation<IMessageHandler2, FriendLeftChatHandler>();
 	}

@@ -5,10 +5,10 @@
 internal sealed class FriendChatResponseHandler : DualArgDispatcher<string, ApplicationModel.ClientState>, DualDataListener<string, ApplicationModel.ClientState>, IEventHandler2, IChatEventListener {
     public FriendChatResponseHandler() {
     }
-    public override ChatServiceLayer.Photon.ChatEventCode GetEventCode() {
+    public override ChatServiceLayer.Photon.ChatEventCode GetChatChatEventCode() {
         return ChatServiceLayer.Photon.ChatEventCode.FriendChatResponse;
     }
-    protected override void ProcessResponse(ExitGames.Client.Photon.EventData eventData) {
+    protected override void Execute(ExitGames.Client.Photon.EventData eventData) {
         // Parameter key 5 holds the friend name and key 17 holds the state as a boxed int. A
         // missing key or a different boxed type throws here.
         string friendName = (string)eventData.Parameters[5];

@@ -6,20 +6,20 @@ internal sealed class FriendLeftChatHandler : ChatEventHandlerBase<string>, IEve
     private const byte UserParameterKey = 5;
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override ChatServiceLayer.Photon.ChatEventCode __nb207d6ecfce604554eeec20e()
+    public override ChatServiceLayer.Photon.ChatEventCode GetChatChatEventCode()
     {
         return ChatServiceLayer.Photon.ChatEventCode.FriendLeftChat;
     }
 
-    protected override void __n0b1b25ca3090aa04eacaf903(ExitGames.Client.Photon.EventData eventData)
+    protected override void Execute(ExitGames.Client.Photon.EventData eventData)
     {
         // The cast throws if parameter 5 is missing from the event or is not a string.
         string user = (string)eventData.Parameters[UserParameterKey];
-        this.ist(user);
+        this.Dispatch(user);
     }
 
     internal void SetCallback(System.Action<string> callback)
     {
-        this.iss(callback);
+        this.AddListener(callback);
     }
 }

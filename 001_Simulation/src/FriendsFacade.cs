@@ -3,4 +3,10 @@
 /// </summary>
 internal interface FriendsFacade : IListenerFactory
 {
+    bool IsConnected();
+
+    /// <summary>
+    /// The handler runs each time the social connection is ready again.
+    /// </summary>
+    void SetReconnectHandler(System.Action handler);
 }

@@ -282,7 +282,7 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
         }), new Action<Svelto.ServiceLayer.ServiceBehaviour>(OnGetFriendsFailed)));
         // The cache is cleared so this request fetches from the server instead of returning an
         // earlier answer. The facade's reconnect handler also calls this method.
-        request.ClearCache();
+        request.Initialize();
         request.Execute();
     }
 
@@ -297,22 +297,22 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
     /// </summary>
     private void RegisterListeners()
     {
-        ((FriendEventRegistry)this.friendsFacade).RegisterListener<FriendsUpdatedEvent, NamedItems>(new System.Action<NamedItems>(this.HandleFriendsUpdated));
-        ((FriendEventRegistry)this.friendsFacade).RegisterListener<FriendAddedEvent, NamedItems>(new System.Action<NamedItems>(delegate(NamedItems data)
+        ((FriendEventRegistry)this.friendsFacade).Bind<FriendsUpdatedEvent, NamedItems>(new System.Action<NamedItems>(this.HandleFriendsUpdated));
+        ((FriendEventRegistry)this.friendsFacade).Bind<FriendAddedEvent, NamedItems>(new System.Action<NamedItems>(delegate(NamedItems data)
         {
             this.OnFriendAdded(data.Name, data.Items);
         }));
-        ((FriendEventRegistry)this.friendsFacade).RegisterListener<FriendBlockedEvent, NamedItems>(new System.Action<NamedItems>(delegate(NamedItems data)
+        ((FriendEventRegistry)this.friendsFacade).Bind<FriendBlockedEvent, NamedItems>(new System.Action<NamedItems>(delegate(NamedItems data)
         {
             this.ApplyFriendRemoval(data.Name, data.Items);
         }));
-        ((FriendEventRegistry)this.friendsFacade).RegisterListener<FriendUnfriendedEvent, NamedItems>(new System.Action<NamedItems>(this.HandleFriendUnfriended));
-        ((FriendEventRegistry)this.friendsFacade).RegisterListener<FriendInviteEvent, NamedItems>(new System.Action<NamedItems>(delegate(NamedItems data)
+        ((FriendEventRegistry)this.friendsFacade).Bind<FriendUnfriendedEvent, NamedItems>(new System.Action<NamedItems>(this.HandleFriendUnfriended));
+        ((FriendEventRegistry)this.friendsFacade).Bind<FriendInviteEvent, NamedItems>(new System.Action<NamedItems>(delegate(NamedItems data)
         {
             this.OnFriendInvited(data.Name, data.Items);
         }));
-        ((FriendEventRegistry)this.friendsFacade).RegisterListener<FriendsRefreshedEvent, System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>(this.OnFriendsRefreshed));
-        ((FriendEventRegistry)this.friendsFacade).RegisterListener<FriendsListChangedEvent, System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>(this.OnFriendsListChanged));
+        ((FriendEventRegistry)this.friendsFacade).Bind<FriendsRefreshedEvent, System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>(this.OnFriendsRefreshed));
+        ((FriendEventRegistry)this.friendsFacade).Bind<FriendsListChangedEvent, System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>(this.OnFriendsListChanged));
     }
 
     private void OnFriendRequestSent(System.Collections.Generic.IList<PayloadEnvelope> list)
@@ -400,7 +400,7 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
     {
         // This assumes the failure is a LevelsAnswerType; any other type makes the cast null and
         // GetReason throws.
-        SocialReason reason = (behaviour as LevelsAnswerType).GetReason();
+        SocialReason reason = (behaviour as LevelsAnswerType).GetTypedValue();
         if (reason == SocialReason.STR_SOCIAL_REASON_UNEXPECTED_ERROR)
         {
             // Only unexpected errors are logged remotely; known reasons are just shown to the
@@ -413,7 +413,7 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
 
     private void OnFriendActionFailed(Svelto.ServiceLayer.ServiceBehaviour behaviour)
     {
-        SocialReason reason = ((behaviour as LevelsAnswerType)).GetReason();
+        SocialReason reason = ((behaviour as LevelsAnswerType)).GetTypedValue();
 
         if (reason == SocialReason.STR_SOCIAL_REASON_UNEXPECTED_ERROR)
         {
@@ -600,7 +600,7 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
         }
         if (this.friendsFacade != null)
         {
-            this.friendsFacade.Destroy();
+            this.friendsFacade.UnbindAll();
             this.friendsFacade = null;
         }
     }

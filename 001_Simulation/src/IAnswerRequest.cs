@@ -7,4 +7,6 @@ internal interface IAnswerRequest : Svelto.ServiceLayer.IAnswerOnComplete<Party>
 	/// Starts the request. The result arrives through the completion answer.
 	/// </summary>
 	void Execute();
+
+	void Initialize();
 }

@@ -3,8 +3,8 @@ using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 
 /// <summary>
-/// Fetches the player's friends and invites (social operation 4) and keeps them as the session's
-/// friend list.
+/// Fetches the player's friends and invites (social operation 4, each entry under 5 in the friend
+/// entry's own encoding) and keeps them as the session's friend list.
 /// </summary>
 internal sealed class ItemListFetchRequest : CancelableServiceRequest<IList<PayloadEnvelope>>, GetFriendsRequest
 {
@@ -38,7 +38,11 @@ internal sealed class ItemListFetchRequest : CancelableServiceRequest<IList<Payl
 
     protected override IList<PayloadEnvelope> ParseResponse(OperationResponse response)
     {
-        ChatSessionState.FriendsList = new List<PayloadEnvelope>((PayloadEnvelope[])response.Parameters[5]);
+        ChatSessionState.FriendsList = new List<PayloadEnvelope>();
+        foreach (byte[] entry in (byte[][])response.Parameters[5])
+        {
+            ChatSessionState.FriendsList.Add((PayloadEnvelope)PayloadEnvelope.Deserialize(entry));
+        }
         return ChatSessionState.FriendsList.AsReadOnly();
     }
 }

@@ -18,4 +18,9 @@ internal sealed class LobbyScreenBridge : NetworkEventHandler, FriendEventRegist
 	{
 		return this.IsConnected();
 	}
+
+	public void SetReconnectHandler(Action handler)
+	{
+		this.connection.aduv(handler);
+	}
 }

@@ -100,6 +100,14 @@ internal sealed class ChatClient : ConnectionProxy, IServiceClient
         }
     }
 
+    /// <summary>
+    /// Starts connecting if the client is not yet; a failure to connect goes to onError.
+    /// </summary>
+    public void Connect(Action<Exception> onError)
+    {
+        FetchProfile(delegate (RequestDispatcher dispatcher) { }, onError);
+    }
+
     public void RemoveFriend(string name)
     {
         Utility.Console.Log(ResourceStrings.Lookup(-700097871) + name);
@@ -115,7 +123,7 @@ internal sealed class ChatClient : ConnectionProxy, IServiceClient
         return aduz();
     }
 
-    public bool IsSignedIn()
+    public bool IsLoggedIn()
     {
         return adug;
     }
@@ -488,22 +496,22 @@ internal sealed class ChatClient : ConnectionProxy, IServiceClient
         }
     }
 
-    internal void AddReadyCallback(Action callback)
+    public void AddConnectListener(Action callback)
     {
         aduv(callback);
     }
 
-    internal void RemoveReadyCallback(Action callback)
+    public void RemoveConnectListener(Action callback)
     {
         aduw(callback);
     }
 
-    internal void AddFailedCallback(Action callback)
+    public void AddDisconnectListener(Action callback)
     {
         adux(callback);
     }
 
-    internal void RemoveFailedCallback(Action callback)
+    public void RemoveDisconnectListener(Action callback)
     {
         aduy(callback);
     }

@@ -33,7 +33,7 @@ internal sealed class NoticeCommandHandler : IDependencyAware, IWaitForFramework
         ConsoleCommands.RegisterCommand(ResourceStrings.Lookup(-700094727), ConsoleCommandRegistry.RegisteredCommand.CommandPermission.Moderator, ResourceStrings.Lookup(-700094740), OnNoteCommand);
 
         _subscription = NotificationSourceFactory.Create();
-        ((FriendEventRegistry)_subscription).Subscribe<NotificationEvent, StampedMessage>(OnNoticeReceived);
+        ((FriendEventRegistry)_subscription).Bind<NotificationEvent, StampedMessage>(OnNoticeReceived);
     }
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()

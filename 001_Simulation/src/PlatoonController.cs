@@ -146,7 +146,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 		// IsContextReady report false afterwards.
 		if (this.friendsFacade != null)
 		{
-			this.friendsFacade.__n674f8383b29f459725724324();
+			this.friendsFacade.UnbindAll();
 			this.friendsFacade = null;
 		}
 
@@ -166,7 +166,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 		// request runs only after listeners are in place, so no notification arriving in between
 		// is missed.
 		this.friendsFacade = this.PlatoonContextFactory.Create();
-		this.friendsFacade.__n9b1da58ce2e86de3d9b6d258(this.RequestPlatoon);
+		this.friendsFacade.SetReconnectHandler(this.RequestPlatoon);
 		this.RegisterSocialListeners();
 		this.GameModeService.AddGameModeChangedListener(this.OnGameModeChanged);
 		this.RequestFreshPlatoon();
@@ -175,7 +175,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 
 	public bool IsContextReady()
 	{
-		return this.friendsFacade != null && this.friendsFacade.__n340bcf04b35c059b8e057d3b();
+		return this.friendsFacade != null && this.friendsFacade.IsConnected();
 	}
 
 	public static string GetLocalUserName()
@@ -295,7 +295,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 		IRequestMarker3 request = this.RequestFactory.Create<IRequestMarker3>();
 		// This call is made on the request before it executes, as in RequestFreshPlatoon;
 		// QueryMemberNames skips it.
-		request.__nf713ffaba3f2bd81fe46dc3f();
+		request.Initialize();
 		request.SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<string[]>(onNames, this.OnRequestFailed)).Execute();
 	}
 
@@ -342,7 +342,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 	private void RequestFreshPlatoon()
 	{
 		IAnswerRequest request = this.RequestFactory.Create<IAnswerRequest>();
-		request.__nf713ffaba3f2bd81fe46dc3f();
+		request.Initialize();
 		request.SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<Party>(this.OnPlatoonRequested, this.OnRequestFailed)).Execute();
 	}
 
@@ -392,21 +392,21 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 
 	private void RegisterSocialListeners()
 	{
-		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<IInviteEvents, string, string[]>(this.OnPlatoonIdNotification);
-		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<IEventReceiver2, Party>(this.OnPlatoonChangedNotification);
-		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<IEventSubscriber, Party>(this.OnSubscriberNotification);
-		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<IEventMarker, Party>(this.ApplyPlatoonWithRoom);
-		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<aoe, Party>(delegate(Party platoon)
+		this.friendsFacade.CreateListener<IInviteEvents, string, string[]>(this.OnPlatoonIdNotification);
+		this.friendsFacade.Bind<IEventReceiver2, Party>(this.OnPlatoonChangedNotification);
+		this.friendsFacade.Bind<IEventSubscriber, Party>(this.OnSubscriberNotification);
+		this.friendsFacade.Bind<IEventMarker, Party>(this.ApplyPlatoonWithRoom);
+		this.friendsFacade.Bind<aoe, Party>(delegate(Party platoon)
 		{
 			this.platoonLayout.UpdatePlatoon(PlatoonController.GetLocalUserName(), platoon);
 		});
-		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<ISocialHandler, Party>(this.OnMemberNotification);
-		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<IPhotonEventHandler, Party>(delegate(Party platoon)
+		this.friendsFacade.Bind<ISocialHandler, Party>(this.OnMemberNotification);
+		this.friendsFacade.Bind<IPhotonEventHandler, Party>(delegate(Party platoon)
 		{
 			this.UpdatePlatoon(platoon);
 		});
-		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<ISocialEventListener, Party>(this.OnPlatoonStateNotification);
-		this.friendsFacade.__n22d2198f1c2cf18855dedc1e<ISocialEventHandler, string, string[]>(delegate(string platoonId, string[] invites)
+		this.friendsFacade.Bind<ISocialEventListener, Party>(this.OnPlatoonStateNotification);
+		this.friendsFacade.CreateListener<ISocialEventHandler, string, string[]>(delegate(string platoonId, string[] invites)
 		{
 			if (this.inviteListeners != null)
 			{
@@ -470,7 +470,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 	/// </summary>
 	private void OnRequestFailed(Svelto.ServiceLayer.ServiceBehaviour behaviour)
 	{
-		SocialReason reason = (behaviour as LevelsAnswerType).qkt();
+		SocialReason reason = (behaviour as LevelsAnswerType).GetTypedValue();
 		if (reason == SocialReason.STR_SOCIAL_REASON_UNEXPECTED_ERROR)
 		{
 			behaviour.SetAlternativeBehaviourAsCancel(delegate()
@@ -644,11 +644,11 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 				QueueSlot.QueueStatus status;
 				if (this.isEnabled)
 				{
-					status = QueueSlot.QueueStatus.Queued;
+					status = QueueSlot.QueueStatus.InQueue;
 				}
 				else
 				{
-					status = QueueSlot.QueueStatus.NotQueued;
+					status = QueueSlot.QueueStatus.Ready;
 				}
 				OfferEntry entry = new OfferEntry(userName, status);
 				this.owner.RequestFactory.Create<IOfferRequest, OfferEntry>(entry).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<Party>(new Action<Party>(this.owner.OnQueueStatusChanged), new Action<Svelto.ServiceLayer.ServiceBehaviour>(this.owner.OnRequestFailed))).Execute();

@@ -11,11 +11,11 @@ class SanctionEventHandler : ChatEventHandlerBase<StampedMessage>, IEventHandler
 	public SanctionEventHandler()
 	{
 	}
-	public override ChatEventCode GetEventCode()
+	public override ChatEventCode GetChatChatEventCode()
 	{
 		return ChatEventCode.Sanction;
 	}
-	protected override void HandleEvent(EventData eventData)
+	protected override void Execute(EventData eventData)
 	{
 		// Parameter 2 holds the text, 10 the message kind and 9 the timestamp. A missing key
 		// throws, and so does a wrong type.
@@ -25,10 +25,10 @@ class SanctionEventHandler : ChatEventHandlerBase<StampedMessage>, IEventHandler
 		// locale.
 		DateTimeOffset dateTimeOffset = DateTimeOffset.Parse((string)eventData.Parameters[9], CultureInfo.InvariantCulture);
 		StampedMessage message = new StampedMessage(messageKind, text, dateTimeOffset);
-		ist(message);
+		Dispatch(message);
 	}
 	internal void SubscribeToSanctions(Action<StampedMessage> handler)
 	{
-		iss(handler);
+		AddListener(handler);
 	}
 }

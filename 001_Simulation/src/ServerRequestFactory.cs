@@ -14,8 +14,8 @@ internal sealed class ServerRequestFactory : ServiceRequestFactory, RequestFacto
     AddRelation<NoticeServiceRequest, NoticeRequest, ClientInfo>();
     AddRelation<IPhotonOperation, AwardClockCyclesRequest, StampedMessage>();
     AddRelation<CubeListRequest, LoadCubeListRequest>();
-    AddRelation<FriendAddRequest, AddFriendRequest, string>();
-    AddRelation<FriendRemoveRequest, RemoveFriendRequest, string>();
+    AddRelation<FriendAddRequest, ChatFriendAddRequest, string>();
+    AddRelation<FriendRemoveRequest, ChatFriendRemoveRequest, string>();
     AddRelation<IQueryRequest, QueryRequest>();
     AddRelation<IRequest, NoParameterRequest>();
   }

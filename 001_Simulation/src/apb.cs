@@ -15,7 +15,11 @@ internal sealed class apb : EventHandlerBase<IList<PayloadEnvelope>>, FriendsRef
 
     protected override void HandleSocialEvent(EventData eventData)
     {
-        ChatSessionState.FriendsList = new List<PayloadEnvelope>((PayloadEnvelope[])eventData.Parameters[5]);
+        ChatSessionState.FriendsList = new List<PayloadEnvelope>();
+        foreach (byte[] entry in (byte[][])eventData.Parameters[5])
+        {
+            ChatSessionState.FriendsList.Add((PayloadEnvelope)PayloadEnvelope.Deserialize(entry));
+        }
         Dispatch(ChatSessionState.FriendsList.AsReadOnly());
     }
 }

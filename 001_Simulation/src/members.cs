@@ -549,21 +549,21 @@ internal abstract class NetworkEventHandler : FriendEventRegistry, IListenerFact
         return connection.aduz();
     }
 
-    public TListener __n22d2198f1c2cf18855dedc1e<TListener>(Action callback) where TListener : IVoidListener
+    public TListener CreateListener<TListener>(Action callback) where TListener : IVoidListener
     {
         TListener listener = handlerFactory.CreateHandler<TListener>(callback);
         AddHandler(listener as IEventRegistrant);
         return listener;
     }
 
-    public TListener __n22d2198f1c2cf18855dedc1e<TListener, TData>(Action<TData> callback) where TListener : IEventHandler<TData>
+    public TListener Bind<TListener, TData>(Action<TData> callback) where TListener : IEventHandler<TData>
     {
         TListener listener = handlerFactory.CreateHandler<TListener, TData>(callback);
         AddHandler(listener as IEventRegistrant);
         return listener;
     }
 
-    public TListener __n22d2198f1c2cf18855dedc1e<TListener, TData1, TData2>(Action<TData1, TData2> callback) where TListener : DualDataListener<TData1, TData2>
+    public TListener CreateListener<TListener, TData1, TData2>(Action<TData1, TData2> callback) where TListener : DualDataListener<TData1, TData2>
     {
         TListener listener = handlerFactory.CreateHandler<TListener, TData1, TData2>(callback);
         AddHandler(listener as IEventRegistrant);
@@ -574,13 +574,13 @@ internal abstract class NetworkEventHandler : FriendEventRegistry, IListenerFact
     /// Clears all event handlers and detaches from the connection. Update listeners stay
     /// registered.
     /// </summary>
-    public void UnregisterAll()
+    public void UnbindAll()
     {
         _eventHandlers.Clear();
         connection.advg(this);
     }
 
-    public void UnregisterHandler(IEventHandler2 handler)
+    public void Unbind(IEventHandler2 handler)
     {
         RemoveHandler(handler as IEventRegistrant);
     }

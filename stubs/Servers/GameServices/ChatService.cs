@@ -1,7 +1,10 @@
 // Stand-in for the game's Photon chat service: channels and their members, channel messages
 // pushed to every member (event 1), private messages pushed to the receiver (event 2). Operations:
 // 1 join a channel (1 type, 3 or 4 name), 2 say in a channel (1 type, 3 channel, 2 text), 3 tell a
-// player (8 receiver, 2 text), 5 leave (3 channel), 7 sanction notice; others answer empty.
+// player (8 receiver, 2 text), 5 leave (3 channel), 7 put a sanction or note on a player (8 the
+// player, 10 its kind, 2 its text; pushed to the player as event 3 with its date under 9), 10 the
+// player's chat list, 11 and 12 add a player to it and take one off (8; answered with 17 whether
+// it was done, 2 the name and 18 the list); others answer empty.
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
 
@@ -53,6 +56,38 @@ public static class ChatService
             }
             case 5:
                 return state.Leave(ChannelName(p), session) ? GameServicesServer.Answer() : GameServicesServer.Error(DoesNotExist, ChannelName(p));
+            case 7:
+            {
+                string receiver = (string)p[8];
+                if (!state.HasAccount(receiver)) return GameServicesServer.Error(DoesNotExist, receiver);
+                EventData sanction = new EventData
+                {
+                    Code = 3,
+                    Parameters = new Dictionary<byte, object>
+                    {
+                        { 2, p.ContainsKey(2) ? p[2] : string.Empty }, { 10, System.Convert.ToInt32(p[10]) },
+                        { 9, System.DateTimeOffset.UtcNow.ToString("o", System.Globalization.CultureInfo.InvariantCulture) }
+                    }
+                };
+                foreach (GameSession member in state.SessionsOf(receiver, session.Service)) member.Send(sanction);
+                return GameServicesServer.Answer();
+            }
+            case 10:
+                lock (session.Account.ChatList) return GameServicesServer.Answer(18, session.Account.ChatList.ToArray());
+            case 11:
+            case 12:
+            {
+                string name = (string)p[8];
+                if (!state.HasAccount(name)) return GameServicesServer.Error(DoesNotExist, name);
+                List<string> list = session.Account.ChatList;
+                lock (list)
+                {
+                    bool done = request.OperationCode == 11 ? !list.Contains(name) : list.Contains(name);
+                    if (done && request.OperationCode == 11) list.Add(name);
+                    if (done && request.OperationCode == 12) list.Remove(name);
+                    return GameServicesServer.Answer(17, done, 2, name, 18, list.ToArray());
+                }
+            }
             default:
                 return GameServicesServer.Answer();
         }

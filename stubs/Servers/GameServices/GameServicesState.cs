@@ -13,6 +13,8 @@ public sealed class GameServicesState
     readonly Dictionary<byte, Dictionary<string, Hashtable>> tables = new Dictionary<byte, Dictionary<string, Hashtable>>();
     readonly Dictionary<string, List<GameSession>> channels = new Dictionary<string, List<GameSession>>();
 
+    public readonly Dictionary<string, Platoon> Platoons = new Dictionary<string, Platoon>();
+
     /// <summary>
     /// The colour palette as the game reads it: a count, then the colours (none).
     /// </summary>
@@ -41,6 +43,14 @@ public sealed class GameServicesState
     public bool Maintenance
     {
         get { return Environment.GetEnvironmentVariable("STANDIN_MAINTENANCE") == "1"; }
+    }
+
+    /// <summary>
+    /// Whether a player of that name has signed in at some time.
+    /// </summary>
+    public bool HasAccount(string userName)
+    {
+        lock (accounts) return accounts.ContainsKey(userName);
     }
 
     public PlayerAccount AccountOf(string userName)

@@ -1,5 +1,5 @@
 // Stand-in for the game's Photon services: one player's kept data. A new account starts with one
-// empty garage slot, selected, and nothing else.
+// empty garage slot, selected, and nothing else; its roles are none until set.
 using System.Collections.Generic;
 
 public sealed class PlayerAccount
@@ -9,12 +9,17 @@ public sealed class PlayerAccount
     public readonly Dictionary<string, object> Settings = new Dictionary<string, object>();
     public readonly List<string> Friends = new List<string>();
     public readonly List<string> FriendInvites = new List<string>();
+    public readonly List<string> SentFriendInvites = new List<string>();
+    public readonly List<string> ChatList = new List<string>();
     public readonly List<string> PlatoonInvites = new List<string>();
     public int SelectedSlot;
     public int GarageVersion;
     public double PremiumSecondsLeft;
     public byte[] AntiCheatData;
     public string Platoon;
+    public bool IsAdmin;
+    public bool IsUser;
+    public bool IsModerator;
 
     public PlayerAccount(string name)
     {

@@ -2,6 +2,7 @@
 // operation code, in the shape the game's request classes read back. Account operations (anti-cheat
 // data, garage slots and robots, settings) answer from the signed-in player's account; the catalog
 // and configuration operations hand out the state's table for the operation under parameter 1.
+// Operation 14 answers the player's roles (10 admin, 11 user, 12 moderator) as the account holds them.
 using System;
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
@@ -17,6 +18,8 @@ public static class WebServices
         GameServicesState state = GameServicesServer.State;
         switch (request.OperationCode)
         {
+            case 14:
+                return GameServicesServer.Answer(10, account.IsAdmin, 11, account.IsUser, 12, account.IsModerator);
             case 15:
                 return GameServicesServer.Answer(1, account.PremiumSecondsLeft);
             case 20:
