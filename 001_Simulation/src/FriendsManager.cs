@@ -62,11 +62,11 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
                     // actual status.
                     if (friend.GetSender() == FriendInviteStatus.Accepted)
                     {
-                        reason = SocialReason.STR_SOCIAL_REASON_ALREADY_FRIENDS;
+                        reason = SocialReason.STR_SOCIAL_REASON_USER_ALREADY_FRIENDS;
                     }
                     else
                     {
-                        reason = SocialReason.STR_SOCIAL_REASON_INVITE_PENDING;
+                        reason = SocialReason.STR_SOCIAL_REASON_INVITE_ALREADY_SENT;
                     }
                     this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(((Enum)reason).ToString()), false);
                 }

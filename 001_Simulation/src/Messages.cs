@@ -459,7 +459,7 @@ internal sealed class ChatClient : ConnectionProxy, IServiceClient
 
     private void HandleJoinResult(ChatServiceLayer.ChatReturnCode code, Action onSuccess, Action<ChatReasonCode> onReasonFailure)
     {
-        if (code != ChatServiceLayer.ChatReturnCode.Success)
+        if (code != ChatServiceLayer.ChatReturnCode.None)
         {
             // Any non-success return code is cast straight to ChatReasonCode, which assumes the
             // two enums share values.
