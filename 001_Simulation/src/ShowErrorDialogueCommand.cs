@@ -55,11 +55,11 @@ sealed class ShowErrorDialogueCommand : IInjectableCommand<object>
         CameraService.Resume();
         
         // Header and body strings are looked up as the kind name followed by a postfix key.
-        Utility.Console.Log("Generic Error Dialogue Draw: " + StringTableBase<StringTable>.Instance.GetString(_genericErrorCommandData.Kind.ToString() + LookupKeys.STEELOKBUTTONHEADERPOSTFIX));
+        Utility.Console.Log("Generic Error Dialogue Draw: " + StringTableBase<StringTable>.Instance.GetString(_genericErrorCommandData.Kind.ToString() + LookupKeys.Key1));
         _genericErrorData.header = StringTableBase<StringTable>.Instance
-            .GetString(_genericErrorCommandData.Kind.ToString() + LookupKeys.STEELOKBUTTONHEADERPOSTFIX);
+            .GetString(_genericErrorCommandData.Kind.ToString() + LookupKeys.Key1);
         _genericErrorData.body = StringTableBase<StringTable>.Instance
-            .GetString(_genericErrorCommandData.Kind.ToString() + LookupKeys.STEELOKBUTTONMAINPOSTFIX);
+            .GetString(_genericErrorCommandData.Kind.ToString() + LookupKeys.Key2);
 
         GenericErrorDialogue genericErrorDialgoueReference = _gameObjectFactory.Build("GenericErrorDialogue")
             .GetComponent<GenericErrorDialogue>();

@@ -6,6 +6,18 @@ using System.Collections.Generic;
 /// </summary>
 public class StringTableBase<T> : IStringTable where T : StringTableBase<T>, new()
 {
+    // Keys, and parts that callers join into keys, named as the table knows them.
+    public const string STEELOKBUTTON = "STEELOKBUTTON";
+    public const string REGION_MENUS = "REGION_MENUS";
+    public const string WINDOW_INTRO_NONPURCHASE = "WINDOW_INTRO_NONPURCHASE";
+    public const string WINDOW_PANEL_ERROR_CHECKOUT = "WINDOW_PANEL_ERROR_CHECKOUT";
+    public const string ELEMENT_MESSAGE = "ELEMENT_MESSAGE";
+    public const string ELEMENT_SUB_HEADING = "ELEMENT_SUB_HEADING";
+    public const string ELEMENT_OK = "ELEMENT_OK";
+    public const string SettingsMasterTitle = "SettingsMasterTitle";
+    public const string SecondsLeft = "SecondsLeft";
+    public const string SettingsUIResetConfirmation = "SettingsUIResetConfirmation";
+
     private static T _instance;
 
     private readonly Dictionary<string, string> _languages = new Dictionary<string, string>();
