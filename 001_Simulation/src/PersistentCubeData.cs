@@ -37,6 +37,7 @@ public sealed class PersistentCubeData
     public float robotRating;
     public float healRate;
     public string descriptionStrKey;
+    public bool localiseSprite;
     public Dictionary<string, object> displayStats;
     public Faces selectableFaces = new Faces();
     public Faces occludingFaces = new Faces();
