@@ -36,7 +36,7 @@ using Svelto.DataStructures;
         {
         }
 
-        public override byte[] __nfddad3ad20b1492fab1bb289()
+        public override byte[] Serialize()
         {
             using (var ms = new System.IO.MemoryStream())
             {

@@ -25,7 +25,7 @@ internal sealed class DictionaryMessage : BinaryPayload2
 	/// Writes header, body, property count, then each key and value; Deserialize reads in exactly
 	/// this order.
 	/// </summary>
-	public override byte[] __nfddad3ad20b1492fab1bb289()
+	public override byte[] Serialize()
 	{
 		using (MemoryStream stream = new MemoryStream())
 		{

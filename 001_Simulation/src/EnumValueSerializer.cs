@@ -15,7 +15,7 @@ internal sealed class EnumValueSerializer : BinaryPayload2
         this.Kind = kind;
     }
 
-    public override byte[] __nfddad3ad20b1492fab1bb289()
+    public override byte[] Serialize()
     {
         using (MemoryStream memoryStream = new MemoryStream())
         {

@@ -20,7 +20,7 @@ internal sealed class FloatMessage : BinaryPayload2
         this.Value2 = value;
     }
 
-    public override byte[] __nfddad3ad20b1492fab1bb289()
+    public override byte[] Serialize()
     {
         System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
         using (System.IO.BinaryWriter binaryWriter = new System.IO.BinaryWriter(memoryStream))

@@ -549,7 +549,7 @@ internal sealed class MachineStateData : BinaryPayload2
 	/// stage, 13 bytes in all. Velocity and angularVelocity are never written, so a round trip
 	/// always yields zero for both.
 	/// </summary>
-	public override byte[] __nfddad3ad20b1492fab1bb289()
+	public override byte[] Serialize()
 	{
 		using (MemoryStream memoryStream = new MemoryStream())
 		{

@@ -25,7 +25,7 @@ internal sealed class NestedMapSerializer : BinaryPayload2
         this.dictionary = value;
     }
 
-    public override byte[] __nfddad3ad20b1492fab1bb289()
+    public override byte[] Serialize()
     {
         MemoryStream output = new MemoryStream();
         try

@@ -25,7 +25,7 @@ internal sealed class SingleValueMessage : BinaryPayload2
 		_value = value;
 	}
 
-	public override byte[] __nfddad3ad20b1492fab1bb289()
+	public override byte[] Serialize()
 	{
 		using (var m = new MemoryStream())
 		{

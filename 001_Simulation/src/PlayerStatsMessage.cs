@@ -69,7 +69,7 @@ class PlayerStatsMessage : BinaryPayload2
 		_shield = value;
 	}
 
-	public override byte[] __nfddad3ad20b1492fab1bb289()
+	public override byte[] Serialize()
 	{
 		using (MemoryStream memoryStream = new MemoryStream())
 		{

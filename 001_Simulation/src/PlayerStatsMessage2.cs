@@ -69,7 +69,7 @@ internal sealed class PlayerStatsMessage2 : BinaryPayload2
         this.SetKind(value);
     }
 
-    public override byte[] __nfddad3ad20b1492fab1bb289()
+    public override byte[] Serialize()
     {
         System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
         using (System.IO.BinaryWriter binaryWriter = new System.IO.BinaryWriter(memoryStream))

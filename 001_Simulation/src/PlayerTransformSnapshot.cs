@@ -24,7 +24,7 @@ internal sealed class PlayerTransformSnapshot : BinaryPayload2
         this.color = newColor;
     }
 
-    public override byte[] __nfddad3ad20b1492fab1bb289()
+    public override byte[] Serialize()
     {
         using (MemoryStream output = new MemoryStream())
         {

@@ -30,7 +30,7 @@ internal sealed class PositionPacket : BinaryPayload2
     /// target. Group and level are truncated by the casts; 300 becomes 44, for example. The target
     /// is written once per entry.
     /// </summary>
-    public override byte[] __nfddad3ad20b1492fab1bb289()
+    public override byte[] Serialize()
     {
         byte[] result;
         using (MemoryStream memoryStream = new MemoryStream())

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 internal sealed class ProjectileSnapshot : BinaryPayload2
 {
-	public override byte[] __nfddad3ad20b1492fab1bb289()
+	public override byte[] Serialize()
 	{
 		byte[] result;
 		using (MemoryStream memoryStream = new MemoryStream())

@@ -70,7 +70,7 @@ internal sealed class FireShotMessage : BinaryPayload2
 		TargetKind = targetKind;
 	}
 
-	public sealed override byte[] __nfddad3ad20b1492fab1bb289()
+	public sealed override byte[] Serialize()
 	{
 		using (var m = new MemoryStream())
 		{

@@ -43,7 +43,7 @@ internal sealed class TransformSnapshot : BinaryPayload2
   /// <summary>
   /// Writes position, then velocity, then rotation xyz, then stage and level.
   /// </summary>
-  public override byte[] __nfddad3ad20b1492fab1bb289 ()
+  public override byte[] Serialize ()
   {
     MemoryStream memoryStream = new MemoryStream();
     byte[] result;

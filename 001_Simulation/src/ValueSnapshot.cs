@@ -16,7 +16,7 @@ internal sealed class ValueSnapshot : BinaryPayload2
     {
     }
 
-    public override byte[] __nfddad3ad20b1492fab1bb289()
+    public override byte[] Serialize()
     {
         byte[] result;
         using (MemoryStream memoryStream = new MemoryStream())

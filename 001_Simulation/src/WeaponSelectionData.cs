@@ -17,7 +17,7 @@ internal sealed class WeaponSelectionData : BinaryPayload2
         subCategory = weaponSubCategory;
     }
 
-    public override byte[] __nfddad3ad20b1492fab1bb289()
+    public override byte[] Serialize()
     {
         byte[] bytes;
         using (MemoryStream memoryStream = new MemoryStream())

@@ -20,7 +20,7 @@ internal sealed class WeightedIndexData : BinaryPayload2
     {
     }
 
-    public override byte[] __nfddad3ad20b1492fab1bb289()
+    public override byte[] Serialize()
     {
         using (MemoryStream ms = new MemoryStream())
         {

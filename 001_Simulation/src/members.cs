@@ -775,7 +775,7 @@ internal sealed class StringPayload : BinaryPayload2
     /// The format is an Int32 character count followed by ASCII bytes. Non-ASCII characters are
     /// written as '?', one byte each, so the count matches the byte count. A null text throws.
     /// </summary>
-    public override byte[] __nfddad3ad20b1492fab1bb289()
+    public override byte[] Serialize()
     {
         using (MemoryStream stream = new MemoryStream())
         {

@@ -114,7 +114,7 @@ internal sealed class CommandInput : BinaryPayload2
     /// for any count, id or stat above 255. Example: one group with two shots gives 1 + 1 + 1 + 2 ×
     /// (1 + 4) = 13 bytes when each value takes the four bytes Deserialize reads.
     /// </summary>
-    public override byte[] __nfddad3ad20b1492fab1bb289()
+    public override byte[] Serialize()
     {
         byte[] result;
         using (MemoryStream ms = new MemoryStream())

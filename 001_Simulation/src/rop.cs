@@ -1131,7 +1131,7 @@ internal sealed class PlayerBuffsPayload : BinaryPayload2
 		this.m_sequence = sequence;
 	}
 
-	public override byte[] __nfddad3ad20b1492fab1bb289()
+	public override byte[] Serialize()
 	{
 		byte[] array;
 		using (MemoryStream memoryStream = new MemoryStream())
