@@ -33,7 +33,7 @@ internal static class CachedGameData
     public static ColorPaletteData colorPalette;
     public static RequestOptions audioData;
     public static SemanticVersion skinData;
-    public static CallerRoles lastState;
+    public static CallerRoles? lastState;
     public static StatsSnapshot gameConfig;
     public static uint? lastSlotId;
     public static uint? lastRewardId;

@@ -4,20 +4,6 @@ using UnityEngine;
 using System;
 using Svelto.ServiceLayer;
 
-internal sealed class VersionedName2
-{
-    public string Name;
-    public string Checksum;
-    public uint Version;
-
-    public VersionedName2(string _name, string _checksum, uint _version)
-    {
-        Name = _name;
-        Checksum = _checksum;
-        Version = _version;
-    }
-}
-
 /// <summary>
 /// Answers a request with a copy of ServiceCache.CachedBytes, so the receiver cannot change the
 /// cache through it.

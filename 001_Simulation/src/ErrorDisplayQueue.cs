@@ -67,9 +67,9 @@ internal sealed class ErrorDisplayQueue : IDependencyAware
     {
         this.isLoading = false;
         this.pendingErrors = new List<SaveRecord>();
-        for (int i = history.djy.Count - 1; i >= 0; i--)
+        for (int i = history.records.Count - 1; i >= 0; i--)
         {
-            this.pendingErrors.Add(history.djy[i]);
+            this.pendingErrors.Add(history.records[i]);
         }
     }
 

@@ -67,7 +67,7 @@ class GarageSlotsAndDependenciesRequest : ServiceRequestBase2<GarageSlotSet>, IA
 
 	public IServiceRequest SetAnswer(IServiceAnswer<GarageSlotSet> serviceResponse)
 	{
-		_serviceAnswer = serviceResponse;
+		serviceAnswer = serviceResponse;
 
 		return this;
 	}

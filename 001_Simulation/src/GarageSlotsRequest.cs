@@ -39,7 +39,7 @@ internal sealed class GarageSlotsRequest : ServiceRequestBase2<GarageSlotSnapsho
 
     public void Inject(GarageSlotRequestData data)
     {
-        _slotId = data.adyv;
+        _slotId = data.Timestamp;
     }
 
     /// <summary>

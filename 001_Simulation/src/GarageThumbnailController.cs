@@ -95,11 +95,11 @@ internal sealed class GarageThumbnailController : IDependencyAware, IWaitForFram
         string text = ComputeThumbnailKey(slotIdentifier.ToString());
         ImageSaveData imageSaveData = new ImageSaveData
         {
-            adwl = ThumbnailType.Garage,
-            adwk = text,
-            adwj = rawTexture
+            thumbnailType = ThumbnailType.Garage,
+            key = text,
+            texture = rawTexture
         };
-        this._onTextureCreated(slotIdentifier, imageSaveData.adwj);
+        this._onTextureCreated(slotIdentifier, imageSaveData.texture);
         IDataRequest thumbnailUploader = this.ServiceRequests.Create<IDataRequest, ImageSaveData>(imageSaveData);
         thumbnailUploader.Execute();
         SlotEntry arg = new SlotEntry();

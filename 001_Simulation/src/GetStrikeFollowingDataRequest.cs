@@ -51,7 +51,7 @@ class GetStrikeFollowingDataRequest : ServiceRequestBase, IServiceRequest<Status
 
     public IServiceRequest SetAnswer(IServiceAnswer serviceResponse)
     {
-        _serviceAnswer = serviceResponse;
+        serviceAnswer = serviceResponse;
 
         return this;
     }
@@ -90,9 +90,9 @@ class GetStrikeFollowingDataRequest : ServiceRequestBase, IServiceRequest<Status
         if (CachedGameData.audioData == null)
             throw new Exception("RemotePlayerIndexCheckHelpers.RemotePlayerIndexCheck is null");
 		
-        CachedGameData.audioData.PreviousStrikeFollowStreak = _statusRecord.title;
-        CachedGameData.audioData.PreviousStrikeFollowMatchId = _statusRecord.isEnabled;
-        CachedGameData.audioData.PreviousStrikeFollowKillCount = _statusRecord.isHidden;
+        CachedGameData.audioData.name = _statusRecord.title;
+        CachedGameData.audioData.isEnabled = _statusRecord.isEnabled;
+        CachedGameData.audioData.isVisible = _statusRecord.isHidden;
     }
 
     void TriggerCallbacks()

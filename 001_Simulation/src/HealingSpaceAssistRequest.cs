@@ -18,7 +18,7 @@ class HealingSpaceAssistRequest : ServiceRequestBase2<RobotStatusAnswer>, IAnswe
 
     public IServiceRequest SetAnswer(IServiceAnswer<RobotStatusAnswer> serviceResponse)
     {
-        _serviceAnswer = serviceResponse;
+        serviceAnswer = serviceResponse;
 
         return this;
     }

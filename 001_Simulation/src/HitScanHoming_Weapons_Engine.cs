@@ -262,22 +262,6 @@ internal sealed class BattleEventCollector : OWRunTimeDataCollector
         }
     }
 }
-internal sealed class PayloadHolder
-{
-    private string[] _values;
-    public PayloadHolder (string[] values)
-    {
-        SetValues(values);
-    }
-    public string[] GetValues ()
-    {
-        return _values;
-    }
-    private void SetValues (string[] values)
-    {
-        _values = values;
-    }
-}
 /// <summary>
 /// Fires laser shots for registered laser weapon nodes and plays recoil, camera shake, muzzle flash
 /// and sound for each one.
@@ -341,32 +325,5 @@ internal sealed class LaserShotEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>, 
                 _weaponFiredObservable.Dispatch(ref fireCost);
             }
         }
-    }
-}
-internal sealed class RangeRecord
-{
-    private uint _start;
-    private uint _end;
-    private bool _isActive;
-    public RangeRecord ()
-    {
-    }
-    public RangeRecord (uint start, uint end, bool isActive)
-    {
-        _start = start;
-        _end = end;
-        _isActive = isActive;
-    }
-    public uint Start ()
-    {
-        return _start;
-    }
-    public uint End ()
-    {
-        return _end;
-    }
-    public bool IsActive ()
-    {
-        return _isActive;
     }
 }

@@ -7,4 +7,9 @@ internal interface IRoomRequest : Svelto.ServiceLayer.IAnswerOnComplete<Inventor
 	/// Starts the request.
 	/// </summary>
 	void Execute();
+
+	/// <summary>
+	/// Drops the answer kept from the last ping, so the next Execute asks the server again.
+	/// </summary>
+	void ClearCache();
 }

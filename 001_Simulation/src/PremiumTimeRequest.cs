@@ -54,16 +54,16 @@ internal sealed class PremiumTimeRequest : ServiceRequestBase2<TimedSequence>, I
         uint penaltySpan = System.Convert.ToUInt32(penaltyProperties[ResourceStrings.Lookup(-700082120)]);
         TimeSpan penaltyForLoad = new TimeSpan(days, hours, minutes, seconds);
         CachedGameData.idList[1] = penaltySpan;
-        CachedGameData.profileData.noo = penaltyForLoad;
+        CachedGameData.profileData.timeout = penaltyForLoad;
         // The UTC receipt time is recorded only when time remains. Otherwise MinValue marks it as
         // unset, so later countdowns can subtract elapsed time.
         if (penaltyForLoad.TotalSeconds > 0.0)
         {
-            CachedGameData.profileData.nop = DateTime.UtcNow;
+            CachedGameData.profileData.lastUpdate = DateTime.UtcNow;
         }
         else
         {
-            CachedGameData.profileData.nop = DateTime.MinValue;
+            CachedGameData.profileData.lastUpdate = DateTime.MinValue;
         }
         return new TimedSequence(penaltyForLoad, penaltySpan);
     }

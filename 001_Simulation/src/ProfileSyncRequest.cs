@@ -90,13 +90,13 @@ sealed class ProfileSyncRequest : ServiceRequestBase2<TimeWindow>, IAnswerOnComp
 
         // Key 80 holds the active flag; keys 81 to 83 are read only when it is set and stay
         // default otherwise.
-        parser.IsActive = Convert.ToBoolean(response.Parameters[(byte)80]);
+        parser.IsValid = Convert.ToBoolean(response.Parameters[(byte)80]);
 
-        if (parser.IsActive == true)
+        if (parser.IsValid == true)
         {
             parser.Start = Convert.ToUInt32(response.Parameters[(byte)81]);
             parser.End = Convert.ToUInt32(response.Parameters[(byte)82]);
-            parser.ServerTime = Convert.ToUInt32(response.Parameters[(byte)83]);
+            parser.Duration = Convert.ToUInt32(response.Parameters[(byte)83]);
         }
 
         // Listeners are told true before the parsed value is returned.

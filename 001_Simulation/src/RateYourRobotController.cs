@@ -42,9 +42,9 @@ internal sealed class RateYourRobotController
     private void OnRatingConfirmed(uint rating, uint reaction)
     {
         LoginData ratingData = new LoginData();
-        ratingData.adxz = GarageData.GetCurrentSlot();
-        ratingData.adya = rating;
-        ratingData.adyb = reaction;
+        ratingData.userId = GarageData.GetCurrentSlot();
+        ratingData.name = rating;
+        ratingData.clientVersion = reaction;
 
         LoadingPresenter.NotifyLoading();
 

@@ -105,13 +105,13 @@ internal sealed class RedeemCodeController
         this._submissionInProgress = false;
         // A failed purchase answer still counts as a handled reply. It shows the server's message
         // and calls onHandlerError, not onSuccess.
-        if (result.zha())
+        if (result.GetSuccess())
         {
             this.DataUpdateProcess(onSuccess);
         }
         else
         {
-            ErrorWindow.ShowErrorWindow(new GenericErrorData(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700074403)), result.zhc(), StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700095459)), null), null, false);
+            ErrorWindow.ShowErrorWindow(new GenericErrorData(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700074403)), result.GetMessage(), StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700095459)), null), null, false);
             if (onHandlerError != null)
             {
                 onHandlerError();

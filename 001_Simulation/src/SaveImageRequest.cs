@@ -23,9 +23,9 @@ internal sealed class SaveImageRequest : IServiceRequest<ImageSaveData>, IDataRe
 
         // Dictionary Add throws on a duplicate key, so saving the same key twice fails before the
         // file is written.
-        FileCache.adxf.Add(imageData.adwk, imageData.adwj);
-        var path = StoragePaths.GetFilePath(ResourceStrings.Lookup(-700098133) + imageData.adwk);
-        File.WriteAllBytes(path, imageData.adwj.EncodeToPNG());
+        FileCache.savedImages.Add(imageData.key, imageData.texture);
+        var path = StoragePaths.GetFilePath(ResourceStrings.Lookup(-700098133) + imageData.key);
+        File.WriteAllBytes(path, imageData.texture.EncodeToPNG());
     }
 
     private ImageSaveData imageData;

@@ -5,7 +5,7 @@ using Svelto.Tasks;
 /// Sends the ship-state counters to the server and completes with true once the reply has been
 /// handled.
 /// </summary>
-internal sealed class ServerJoinRequest : MessageServiceRequest, IAnswerOnComplete<bool>, IServiceRequest<FrameCounters>, PlacementSlot
+internal sealed class ServerJoinRequest : MessageServiceRequest, IAnswerOnComplete<bool>, IServiceRequest<FrameCounters>, PlacementSlot, Svelto.Tasks.IAbstractTask
 {
     public ServerJoinRequest() : base(ResourceStrings.Lookup(-700098106), ResourceStrings.Lookup(-700082582))
     {

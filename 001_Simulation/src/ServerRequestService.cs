@@ -83,7 +83,7 @@ internal sealed class ServerRequestService
         context.onComplete = onComplete;
         context.onError = onError;
         context.owner = this;
-        IServiceRequest request = ServiceRequestFactory.Create<IGarageSlotRequest>()
+        IServiceRequest request = ServiceRequestFactory.Create<GarageSlotGet>()
             .SetAnswer(new ServiceAnswer<GarageSlotSnapshot>(context.Request, context.onError));
         request.Execute();
     }

@@ -34,9 +34,9 @@ internal sealed class UpgradeRequest : MessageServiceRequest, IUpgradeMarker, IA
     protected override Message BuildRequest()
     {
         Message message = Message.Create(ResourceStrings.Lookup(-700082840));
-        message.Add(options.acof);
-        message.Add(options.acog);
-        message.Add(options.acoh);
+        message.Add(options.wasUpdated);
+        message.Add(options.successfully);
+        message.Add(options.isLocal);
         return message;
     }
 

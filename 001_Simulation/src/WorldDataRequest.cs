@@ -69,20 +69,20 @@ internal sealed class WorldDataRequest : MessageServiceRequest, IAnswerOnComplet
 	protected override Message BuildRequest()
 	{
 		Message result = Message.Create(ResourceStrings.Lookup(-700081645));
-		result.Add(this.requestData.GetParameter1());
-		result.Add(this.requestData.GetParameter2());
-		result.Add(this.requestData.GetParameter4());
-		result.Add(this.requestData.GetParameter5());
-		result.Add((int)this.requestData.GetParameter6());
-		result.Add(this.requestData.GetParameter7());
-		result.Add(this.requestData.GetParameter8());
-		result.Add(this.requestData.GetParameter9());
-		result.Add((int)this.requestData.GetParameter10());
-		result.Add((int)this.requestData.GetParameter11());
-		result.Add(this.requestData.GetParameter12());
-		result.Add(this.requestData.GetParameter13());
-		result.Add(this.requestData.GetParameter14());
-		result.Add(this.requestData.GetParameter3());
+		result.Add(this.requestData.pageNumber);
+		result.Add(this.requestData.pageSize);
+		result.Add(this.requestData.filterByTypeIndex);
+		result.Add(this.requestData.filterByWeaponIndex);
+		result.Add((int)this.requestData.sortBy);
+		result.Add(this.requestData.filterByRatingIndex);
+		result.Add(this.requestData.filterByTierIndex);
+		result.Add(this.requestData.includeUnavailable);
+		result.Add((int)this.requestData.searchField);
+		result.Add((int)this.requestData.searchMode);
+		result.Add(this.requestData.onlyFavourites);
+		result.Add(this.requestData.includeOwned);
+		result.Add(this.requestData.onlyCompatible);
+		result.Add(this.requestData.filterText);
 		return result;
 	}
 
@@ -96,7 +96,7 @@ internal sealed class WorldDataRequest : MessageServiceRequest, IAnswerOnComplet
 		int int2 = message.GetInt(startIndex++);
 		for (int i = 0; i < int2; i++)
 		{
-			ItemRecord2 record = MessageReader.ReadItemRecord(message, ref startIndex);
+			ItemRecord2 record = new ItemRecord2(message, ref startIndex);
 			RobotCostInfo item = new RobotCostInfo(record);
 			list.Add(item);
 		}

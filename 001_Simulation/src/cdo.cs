@@ -1,6 +1,6 @@
 /// <summary>
-/// Service request.
+/// Service request that answers with the fusion towers' data.
 /// </summary>
-internal interface cdo : Svelto.ServiceLayer.IServiceRequest
+internal interface cdo : Svelto.ServiceLayer.IAnswerOnComplete<FusionTowersData>, Svelto.ServiceLayer.IServiceRequest
 {
 }

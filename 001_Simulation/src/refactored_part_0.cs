@@ -573,18 +573,3 @@ internal sealed class ValueStack<T0> : System.Collections.Generic.IEnumerable<T0
         return new ValueStack<T0>.LifoStackEnumerator(this);
     }
 }
-
-internal sealed class SaveRobotArgs
-{
-    public MachineModel Machine;
-
-    public WeaponOrder Order;
-
-    public SaveRobotArgs(MachineModel a, WeaponOrder b)
-    {
-        // Stores a MachineModel built from a rather than a itself; Order keeps the given
-        // reference.
-        Machine = new MachineModel(a);
-        Order = b;
-    }
-}
