@@ -1,7 +1,7 @@
 /*
  * Unity view of the error dialogue: its labels, its two buttons and the holder that shows or hides
  * the graphics. Opening, closing and the button layout are left to GenericErrorDialogueController,
- * built when the view wakes.
+ * built when the dialogue first opens.
  */
 using UnityEngine;
 
@@ -26,18 +26,20 @@ public sealed class GenericErrorDialogue : MonoBehaviour
         }
     }
 
-    void Awake()
-    {
-        _controller = new GenericErrorDialogueController(this);
-    }
-
     public void Open(GenericErrorData errorData)
     {
+        if (_controller == null)
+        {
+            _controller = new GenericErrorDialogueController(this);
+        }
         _controller.Open(errorData);
     }
 
     public void Close()
     {
-        _controller.Close();
+        if (_controller != null)
+        {
+            _controller.Close();
+        }
     }
 }

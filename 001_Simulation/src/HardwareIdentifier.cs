@@ -1,9 +1,7 @@
 /*
- * Reports a step of the start-up funnel together with the machine it runs on, so that each step can
- * be counted once per device. The keys name the steps in the order the log-in and the garage reach
- * them.
+ * Reports a step of the start-up funnel as an analytics event. The keys name the steps in the order
+ * the log-in and the garage reach them.
  */
-using UnityEngine;
 
 internal sealed class HardwareIdentifier
 {
@@ -23,7 +21,6 @@ internal sealed class HardwareIdentifier
 
     public void ReportIdentity(string step)
     {
-        AnalyticsTracker.TrackCustomEvent(step, string.Format("{0}/{1}/{2}", SystemInfo.processorType,
-            SystemInfo.graphicsDeviceName, SystemInfo.systemMemorySize));
+        AchievementTracker.TrackEvent(step);
     }
 }

@@ -34,7 +34,7 @@ namespace Tests.Login
         static global::Login.Login Start()
         {
             EngineHost.LoadScene("Login");
-            global::Login.Login login = UnityEngine.Object.FindObjectOfType<global::Login.Login>();
+            global::Login.Login login = GameObject.Find("Login").GetComponent<global::Login.Login>();
             Assert.True(RunUntil(() => !login.loadingScreen.gameObject.activeSelf), "the start never finished");
             return login;
         }
