@@ -98,5 +98,21 @@ namespace Tests.Login
             Assert.Equal("Failed to Authenticate player", login.errorDialog.bodyText.text);
             Assert.Equal("Login", EngineHost.CurrentScene);
         }
+
+        [Fact]
+        public void MaintenanceStopsTheStartWithTheErrorDialog()
+        {
+            Environment.SetEnvironmentVariable("STANDIN_MAINTENANCE", "1");
+            try
+            {
+                global::Login.Login login = Start();
+
+                Assert.True(RunUntil(() => login.errorDialog.isOpen));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("STANDIN_MAINTENANCE", null);
+            }
+        }
     }
 }
