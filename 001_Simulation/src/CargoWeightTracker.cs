@@ -39,7 +39,7 @@ internal sealed partial class CargoWeightTracker : ICubeStatsTracker, IWaitForFr
 	void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
         CubeEvents.RemoveEntityAddedListener(OnCubeAdded);
-        CubeEvents.__n193bd28ddfe98f5c32fda9d5(OnCubeRemoved);
+        CubeEvents.RemoveEntityRemovedListener(OnCubeRemoved);
         TickEvents.RemoveCubeListener(OnCubesLoaded);
 	}
 

@@ -172,7 +172,7 @@ internal sealed class CollisionRecoveryEngine : IDependencyAware, IPhysicallyTic
 					GameObject constructGameObject = ObjectRegistry.GetChunkObject(cube.gridPosition);
 					if (constructGameObject == this._currentCheckPlayer)
 					{
-						this.CubeRemover.__nffea06e2833b0573afdd222b(cube);
+						this.CubeRemover.RemoveCube(cube);
 						// Removes at most one cube per check.
 						break;
 					}

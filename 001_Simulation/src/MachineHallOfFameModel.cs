@@ -8,6 +8,7 @@ using Svelto.ServiceLayer;
 using Svelto.Ticker;
 using System;
 using System.Collections;
+using Svelto.Tasks;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
@@ -423,7 +424,7 @@ internal sealed class NodeShiftController : IDependencyAware
 		}
 		foreach (Cube removed in list)
 		{
-			NodeRemover.__nffea06e2833b0573afdd222b(removed);
+			NodeRemover.RemoveCube(removed);
 		}
 		ShiftNodes(offset);
 	}
@@ -434,7 +435,7 @@ internal sealed class NodeShiftController : IDependencyAware
 	/// </summary>
 	public void ReplaceNodes(HashSet<Cube> nodes, Int3 offset)
 	{
-		nodesToMove = new FasterList<Cube>(nodes);
+		nodesToMove = new FasterList<Cube>(new List<Cube>(nodes).ToArray());
 		ShiftNodes(offset);
 	}
 
@@ -451,7 +452,7 @@ internal sealed class NodeShiftController : IDependencyAware
 		{
 			Cube node = nodesToMove[i];
 			GameObject gameObject = Walkability.GetChunkObject(node.gridPosition);
-			Walkability.__n2f5e292ca44c0ebea86e3ca0(node.gridPosition);
+			Walkability.UnloadChunk(node.gridPosition);
 			movedObjects.Add(gameObject);
 		}
 		// The grid offset is converted to world units once, and every moved object is translated
@@ -463,7 +464,7 @@ internal sealed class NodeShiftController : IDependencyAware
 			GameObject gameObject2 = movedObjects[i];
 			// The cube's grid position and its GameObject's world position are both advanced here,
 			// so the grid and the scene stay in step.
-			node2.gridPosition = node2.gridPosition + offset;
+			node2.gridPosition = node2.gridPosition + (Byte3)offset;
 			gameObject2.transform.position += origin;
 			Walkability.ReplaceOnChunk(node2.gridPosition, node2, gameObject2);
 		}

@@ -1,4 +1,3 @@
-using ac;
 using DG.Tweening;
 using Mothership;
 using Svelto.Command;
