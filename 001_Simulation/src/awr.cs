@@ -26,14 +26,14 @@ internal sealed class awr : IAnswerOnComplete<Texture2D>, IServiceRequest<Thumbn
     public void Execute()
     {
         Texture2D texture;
-        if (!FileCache.savedImages.TryGetValue(_descriptor.Path, out texture))
+        if (!FileCache.workshopIconsCache.TryGetValue(_descriptor.Path, out texture))
         {
             string path = StoragePaths.GetFilePath(ResourceStrings.Lookup(-700098133) + _descriptor.Path);
             if (File.Exists(path))
             {
                 texture = new Texture2D(2, 2);
                 texture.LoadImage(File.ReadAllBytes(path));
-                FileCache.savedImages[_descriptor.Path] = texture;
+                FileCache.workshopIconsCache.Add(_descriptor.Path, texture);
             }
         }
         if (texture != null)
