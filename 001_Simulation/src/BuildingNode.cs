@@ -6,6 +6,10 @@ internal sealed class BuildingNode
 	public bool isSelected;
 	public bool isLocked;
 	public bool isVisible;
+	/// <summary>
+	/// Marks the node as already reached by the paint fill under way.
+	/// </summary>
+	public bool vsk;
 
 	public BuildingNode()
 	{

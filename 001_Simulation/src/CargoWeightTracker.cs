@@ -113,7 +113,7 @@ internal sealed partial class CargoWeightTracker : ICubeStatsTracker, IWaitForFr
 		onStatsChanged = (Action<float, uint>)Delegate.Remove(onStatsChanged, onChange);
 	}
 
-	public float GetTotalWeight()
+	public float GetProgress()
 	{
 		return (float)totalWeight;
 	}
