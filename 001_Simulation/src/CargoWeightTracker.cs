@@ -168,6 +168,23 @@ internal sealed partial class CargoWeightTracker : ICubeStatsTracker, IWaitForFr
 		TickEvents.RemoveCubeListener(OnCubesLoaded);
 	}
 
+    /// <summary>
+    /// Counts the totals again from the cubes in the grid and tells the listeners.
+    /// </summary>
+    public void Reset()
+    {
+        totalWeight = 0;
+        totalCellCount = 0;
+        foreach (Cube cube in Grid.GetDirtyEntities())
+        {
+            AddCubeStats(cube);
+        }
+        onStatsChanged((float)totalWeight, totalCellCount);
+    }
+
+    [Inject]
+    internal IWorldGrid Grid { private get; set; }
+
     private static void NoOp(float weight, uint cellCount)
     {
     }
