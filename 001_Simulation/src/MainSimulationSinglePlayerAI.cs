@@ -102,7 +102,7 @@ public sealed class MainSimulationSinglePlayerAI : MainSimulation
     /// </summary>
     public override void SetUpEntitySystemForContextLegacy()
     {
-        _gameManager.AddGameControllers(new IGuiScreen[1]
+        _guiScreenManager.RegisterScreens(new IGuiScreen[1]
         {
             container.Build<IPauseMenuController>() as IGuiScreen
         });
