@@ -17,6 +17,6 @@ internal sealed class ActivateReadyEffectCommand : IInjectableCommand<object>
 
 	void ICommand.Execute()
 	{
-		EventDispatcher.DispatchNetworkEvent(NetworkEvents.NetworkEvent.ActivateReadyEffect, parameters.SlotIndex, parameters);
+		EventDispatcher.SendEventToPlayer(NetworkEvents.NetworkEvent.ActivateReadyEffect, parameters.SlotIndex, parameters);
 	}
 }

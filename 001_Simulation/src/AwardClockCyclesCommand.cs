@@ -28,7 +28,7 @@ internal sealed class AwardClockCyclesCommand : IInjectableCommand<object>
       AwardCalculator.GetAwardedClockCycles(levelData.GetLevel()) + levelData.GetScale()
     );
 
-    NetworkEvents.DispatchEvent(global::NetworkEvents.NetworkEvent.AwardedClockCyclesConfirmed,
+    NetworkEvents.SendEventToPlayer(global::NetworkEvents.NetworkEvent.AwardedClockCyclesConfirmed,
         levelData.GetLevel(),
         data);
   }

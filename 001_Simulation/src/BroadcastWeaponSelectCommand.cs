@@ -34,6 +34,6 @@ internal sealed class BroadcastWeaponSelectCommand : IInjectableCommand<object>,
 
   public void Execute ()
   {
-    this.NetworkSender.__n7f74d978d09bbeb212ec0f20(NetworkEvents.NetworkEvent.BroadcastWeaponSelect, this.weaponSelection.Value, this.weaponSelection);
+    this.NetworkSender.RelayEventToPlayer(NetworkEvents.NetworkEvent.BroadcastWeaponSelect, this.weaponSelection.Value, this.weaponSelection);
   }
 }

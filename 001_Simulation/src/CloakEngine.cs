@@ -260,7 +260,7 @@ internal sealed class CloakEngine : INodeEngine<INode>, IWaitForFrameworkInitial
 
     IEnumerator ApplyInvisibility()
     {
-        NetworkEventBus.__n1b9261364aa6ed20fd89d6e6(NetworkEvents.NetworkEvent.BroadcastInvisible, new CommandData(PlayerIdentity.GetPlayerId(), 5f));
+        NetworkEventBus.SendEvent(NetworkEvents.NetworkEvent.BroadcastInvisible, new CommandData(PlayerIdentity.GetPlayerId(), 5f));
         isInvisible = true;
         int targetId = TargetIdMapper.GetStored(TargetType.Player, PlayerIdentity.GetPlayerId());
         CloakVisuals.BeginFadeOut(cloakStats.toInvisibleDuration, targetId, ConfigureCloakMaterial);
@@ -283,7 +283,7 @@ internal sealed class CloakEngine : INodeEngine<INode>, IWaitForFrameworkInitial
 
     void BecomeVisible()
     {
-        NetworkEventBus.__n1b9261364aa6ed20fd89d6e6(NetworkEvents.NetworkEvent.BroadcastVisible, new CommandData(PlayerIdentity.GetPlayerId(), 5f));
+        NetworkEventBus.SendEvent(NetworkEvents.NetworkEvent.BroadcastVisible, new CommandData(PlayerIdentity.GetPlayerId(), 5f));
         isInvisible = false;
         int targetId = TargetIdMapper.GetStored(TargetType.Player, PlayerIdentity.GetPlayerId());
         CloakVisuals.BeginFadeIn(cloakStats.toVisibleDuration, targetId);

@@ -34,7 +34,7 @@ internal sealed class DestroyCubeCommand : global::Svelto.Command.IInjectableCom
     {
         if (NetworkState.IsOpen())
 		{
-		    EventDispatcher.DispatchEvent( NetworkEvents.NetworkEvent.DestroyCube, this.damageData );
+		    EventDispatcher.SendEvent( NetworkEvents.NetworkEvent.DestroyCube, this.damageData );
 		}
     }
 }

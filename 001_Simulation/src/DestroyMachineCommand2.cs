@@ -34,6 +34,6 @@ internal sealed class DestroyMachineCommand2 : Svelto.Command.ICommand {
         BinaryPayload2 eventData = new BinaryPayload2();
         // The payload carries only the player id.
         eventData.Value = GameState.GetPlayerId();
-        Dispatcher.__n1b9261364aa6ed20fd89d6e6(NetworkEvents.NetworkEvent.MachineDestroyed, eventData);
+        Dispatcher.SendEvent(NetworkEvents.NetworkEvent.MachineDestroyed, eventData);
     }
 }

@@ -17,7 +17,7 @@ internal sealed class FireMissCommand : IInjectableCommand<FireShotMessage>
 
     public void Execute()
     {
-        EventDispatcher.__n1b9261364aa6ed20fd89d6e6(NetworkEvents.NetworkEvent.FireMiss, fireShot);
+        EventDispatcher.SendEvent(NetworkEvents.NetworkEvent.FireMiss, fireShot);
     } // Method
 
     private FireShotMessage fireShot;

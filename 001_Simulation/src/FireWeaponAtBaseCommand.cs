@@ -42,6 +42,6 @@ internal sealed class FireWeaponAtBaseCommand : IInjectableCommand<object>, Svel
     public void Execute()
     {
         this.TargetingService.ScheduleEffect(this.damageData, TargetType.TeamBase);
-        this.NetworkDispatcher.__n1b9261364aa6ed20fd89d6e6(NetworkEvents.NetworkEvent.FireWeaponAtBase, this.damageData);
+        this.NetworkDispatcher.SendEvent(NetworkEvents.NetworkEvent.FireWeaponAtBase, this.damageData);
     }
 }

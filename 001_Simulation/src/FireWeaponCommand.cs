@@ -23,6 +23,6 @@ sealed class FireWeaponCommand : IInjectableCommand<object>
     public void Execute()
     {
         Targeting.ScheduleEffect(_damageData, TargetType.Player);
-        EventBus.Send(NetworkEvents.NetworkEvent.FireWeaponAtPlayer, _damageData);
+        EventBus.SendEvent(NetworkEvents.NetworkEvent.FireWeaponAtPlayer, _damageData);
     }
 }

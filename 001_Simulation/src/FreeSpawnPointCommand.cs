@@ -31,7 +31,7 @@ class FreeSpawnPointCommand : IInjectableCommand<object>
 
 	protected virtual void RaiseFreeSpawnPoint(int characterId, MachineStateData machineState)
 	{
-		EventDispatcher.Dispatch(NetworkEvents.NetworkEvent.FreeSpawnPoint, characterId, machineState);
+		EventDispatcher.SendEventToPlayer(NetworkEvents.NetworkEvent.FreeSpawnPoint, characterId, machineState);
 	}
 
 	private void FreeSpawnPoint()

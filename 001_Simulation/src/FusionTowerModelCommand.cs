@@ -8,6 +8,6 @@ internal sealed class FusionTowerModelCommand : ICommand
 
     public void Execute()
     {
-        EventDispatcher.__n1b9261364aa6ed20fd89d6e6(NetworkEvents.NetworkEvent.RequestFusionTowerModel, new BinaryPayload2());
+        EventDispatcher.SendEvent(NetworkEvents.NetworkEvent.RequestFusionTowerModel, new BinaryPayload2());
     }
 }

@@ -320,7 +320,7 @@ internal class GameplayEventListener : IDependencyAware, IWaitForFrameworkDestru
             statsMessage.UpdateIdentifier(cubes.Count);
             statsMessage.UpdateKind(victim);
             statsMessage.UpdateTicks(cubes[0].GetPersistentCubeData().cubeType.ID);
-            NetworkSender.__n1b9261364aa6ed20fd89d6e6(NetworkEvents.NetworkEvent.AwardFusionTowerProtoniumDestroyedRequest, statsMessage);
+            NetworkSender.SendEvent(NetworkEvents.NetworkEvent.AwardFusionTowerProtoniumDestroyedRequest, statsMessage);
         }
     }
 
@@ -337,7 +337,7 @@ internal class GameplayEventListener : IDependencyAware, IWaitForFrameworkDestru
             statsMessage.UpdateIdentifier(cubes.Count);
             statsMessage.UpdateKind(victim);
             statsMessage.UpdateTicks(cubes[0].GetPersistentCubeData().cubeType.ID);
-            NetworkSender.__n1b9261364aa6ed20fd89d6e6(NetworkEvents.NetworkEvent.AwardTeamBaseProtoniumDestroyedRequest, statsMessage);
+            NetworkSender.SendEvent(NetworkEvents.NetworkEvent.AwardTeamBaseProtoniumDestroyedRequest, statsMessage);
         }
     }
 

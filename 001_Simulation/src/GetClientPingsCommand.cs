@@ -16,7 +16,7 @@ internal sealed class GetClientPingsCommand : IInjectableCommand<object>, Svelto
 
 	public void Execute()
 	{
-		this.NetworkService.Dispatch(NetworkEvents.NetworkEvent.GetClientPings, this.pingArgs.ClientId, this.pingArgs);
+		this.NetworkService.SendEventToPlayer(NetworkEvents.NetworkEvent.GetClientPings, this.pingArgs.ClientId, this.pingArgs);
 	}
 
 	private ClientPingEventArgs pingArgs;

@@ -74,7 +74,7 @@ internal sealed class HealCubesBonusTracker : IDependencyAware, ITickable
     {
         if (_bonusCubesDictionaryPerEnemyPlayer.Count > 0)
         {
-            Network.SendMessage(NetworkEvents.NetworkEvent.HealCubesBonusRequest, new NestedMapSerializer(_bonusCubesDictionaryPerEnemyPlayer));
+            Network.SendEvent(NetworkEvents.NetworkEvent.HealCubesBonusRequest, new NestedMapSerializer(_bonusCubesDictionaryPerEnemyPlayer));
             // Cleared right after sending so the same heals are never reported twice.
             _bonusCubesDictionaryPerEnemyPlayer.Clear();
         }

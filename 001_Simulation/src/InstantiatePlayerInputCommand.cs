@@ -14,7 +14,7 @@ class InstantiatePlayerInputCommand : ICommand
     /// </summary>
     public void Execute()
     {      
-        InputFactory.SendPlayerEvent(NetworkEvents.NetworkEvent.InstantiatePlayerInput, new BinaryPayload2());
+        InputFactory.SendEvent(NetworkEvents.NetworkEvent.InstantiatePlayerInput, new BinaryPayload2());
         PlayerPool.Pause();
     }
 }

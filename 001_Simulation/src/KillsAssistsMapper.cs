@@ -65,7 +65,7 @@ sealed class KillsAssistsMapper : IDependencyAware, IWaitForFrameworkDestruction
 				killsAssistMapping[damagerUniqueId].bonusGranted = true;
 				var cellEntry = new CellEntry(damagerUniqueId, entityDatabase.GetPlayerId(), 1u, CellKind.HealingAssist);
 				commandFactory.Build<AwardClockCyclesCommand2>().Inject(ref cellEntry).Execute();
-				networkEventSender.SendNetworkEventWithInstigator(NetworkEvents.NetworkEvent.HeallingAssistBonusRequest, new ByteValueMessage(damagerUniqueId));
+				networkEventSender.SendEvent(NetworkEvents.NetworkEvent.HeallingAssistBonusRequest, new ByteValueMessage(damagerUniqueId));
 			}
 		}
 	}

@@ -14,6 +14,6 @@ internal sealed class LockOnNotificationCommand : IInjectableCommand<object>
 
     public void Execute()
     {
-        Dispatcher.__n1b9261364aa6ed20fd89d6e6(NetworkEvents.NetworkEvent.LockOnNotification, notification);
+        Dispatcher.SendEvent(NetworkEvents.NetworkEvent.LockOnNotification, notification);
     }
 }

@@ -306,7 +306,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, IWaitForFramewo
                 if (_IsReadyForActivation(currentModuleType, currentComponent, timeSinceActivation))
                 {
                     currentComponent.SetPowered(true);
-                    NetworkEventSender.BroadcastEvent(NetworkEvents.NetworkEvent.BroadcastActivateReadyEffect, _moduleNetParam.Configure(true, PlayerInfo.GetPlayerId(), moduleIndex, currentModuleType));
+                    NetworkEventSender.SendEvent(NetworkEvents.NetworkEvent.BroadcastActivateReadyEffect, _moduleNetParam.Configure(true, PlayerInfo.GetPlayerId(), moduleIndex, currentModuleType));
                     cachedModules[currentModuleType].Add(currentComponent);
                 }
             }
@@ -365,7 +365,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, IWaitForFramewo
                         // The module's position in the local list doubles as the index remote
                         // clients use to look it up in SetModuleEnabled.
                         int moduleIndex = moduleTypeCoordinatesDictionary[activatedModuleType].IndexOf(module);
-                        NetworkEventSender.BroadcastEvent(NetworkEvents.NetworkEvent.BroadcastActivateReadyEffect, _moduleNetParam.Configure(false, PlayerInfo.GetPlayerId(), moduleIndex, activatedModuleType));
+                        NetworkEventSender.SendEvent(NetworkEvents.NetworkEvent.BroadcastActivateReadyEffect, _moduleNetParam.Configure(false, PlayerInfo.GetPlayerId(), moduleIndex, activatedModuleType));
                     }
                     module.SetLevel(moduleTypeCoordinatesDictionary[activatedModuleType].IndexOf(module));
                     if (isToggleable)

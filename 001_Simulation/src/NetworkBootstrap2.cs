@@ -66,31 +66,31 @@ sealed class NetworkBootstrap2 : INetworkInitialisation
     /// </summary>
     void SetupSendNetworkChain(NetworkSender sender)
     {
-        _receiveDispatcher.RegisterDispatcher<BinaryPayload2>(NetworkEvents.NetworkEvent.MachineDestroyed,
+        _receiveDispatcher.RegisterCommand<BinaryPayload2>(NetworkEvents.NetworkEvent.MachineDestroyed,
                                                               _commandFactory.Build<MachineDestroyedCommand>());
-        _receiveDispatcher.RegisterDispatcher<BinaryPayload2>(NetworkEvents.NetworkEvent.RequestRespawnPoint,
+        _receiveDispatcher.RegisterCommand<BinaryPayload2>(NetworkEvents.NetworkEvent.RequestRespawnPoint,
                                                               _commandFactory.Build<ForwardingCommand>());
-        sender.RegisterDispatcher<MachineStateData>(NetworkEvents.NetworkEvent.FreeRespawnPoint,
+        sender.RegisterCommand<MachineStateData>(NetworkEvents.NetworkEvent.FreeRespawnPoint,
                                                     _commandFactory.Build<RespawnPointReleaser>());
-        sender.RegisterDispatcher<ValueSerializer>(NetworkEvents.NetworkEvent.OnConnectedToRoom,
+        sender.RegisterCommand<ValueSerializer>(NetworkEvents.NetworkEvent.OnConnectedToRoom,
                                                    _commandFactory.Build<RequestSpawnPointCommand>());
-        sender.RegisterDispatcher<MachineStateData>(NetworkEvents.NetworkEvent.FreeSpawnPoint,
+        sender.RegisterCommand<MachineStateData>(NetworkEvents.NetworkEvent.FreeSpawnPoint,
                 _commandFactory.Build<SpawnMachineCommand3>().SetEventDispatcher(_commandDispatcher));
-        _receiveDispatcher.RegisterDispatcher<StringPayload>(NetworkEvents.NetworkEvent.RequestSpawnPoint,
+        _receiveDispatcher.RegisterCommand<StringPayload>(NetworkEvents.NetworkEvent.RequestSpawnPoint,
                                                              _commandFactory.Build<FreeSpawnPointCommand>());
-        _receiveDispatcher.RegisterDispatcher<DamageData>(NetworkEvents.NetworkEvent.FireWeaponAtPlayer,
+        _receiveDispatcher.RegisterCommand<DamageData>(NetworkEvents.NetworkEvent.FireWeaponAtPlayer,
                                                           _commandFactory.Build<DestroyCubeCommand>());
-        _sendDispatcher.RegisterDispatcher<DamageData>(NetworkEvents.NetworkEvent.DestroyCube,
+        _sendDispatcher.RegisterCommand<DamageData>(NetworkEvents.NetworkEvent.DestroyCube,
                                                        _commandFactory.Build<PlayerCommandHandler>());
-        _sendDispatcher.RegisterDispatcher<ClockCyclesAwardPayload>(
+        _sendDispatcher.RegisterCommand<ClockCyclesAwardPayload>(
             NetworkEvents.NetworkEvent.AwardedClockCyclesConfirmed, _commandFactory.Build<SellRobotCommand>());
-        _receiveDispatcher.RegisterDispatcher<LevelData>(
+        _receiveDispatcher.RegisterCommand<LevelData>(
             NetworkEvents.NetworkEvent.AwardClockCyclesRequest, _commandFactory.Build<AwardClockCyclesCommand>());
-        _receiveDispatcher.RegisterDispatcher<SmallIntPayload>(
+        _receiveDispatcher.RegisterCommand<SmallIntPayload>(
             NetworkEvents.NetworkEvent.RequestFirstRadarDetection, _commandFactory.Build<RadarDetectionCommand>());
-        _receiveDispatcher.RegisterDispatcher<SmallIntPayload>(NetworkEvents.NetworkEvent.RequestFirstSpotting,
+        _receiveDispatcher.RegisterCommand<SmallIntPayload>(NetworkEvents.NetworkEvent.RequestFirstSpotting,
                                                                _commandFactory.Build<SpawnUnitCommand>());
-        _receiveDispatcher.RegisterDispatcher<PositionPacket>(NetworkEvents.NetworkEvent.HealSelf,
+        _receiveDispatcher.RegisterCommand<PositionPacket>(NetworkEvents.NetworkEvent.HealSelf,
                                                               _commandFactory.Build<MoveItemCommand>());
     }
 

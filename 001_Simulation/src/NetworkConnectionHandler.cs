@@ -21,7 +21,7 @@ internal sealed class NetworkConnectionHandler : IConnectionStatusHandlerClient,
         NotifyServerConnected();
         // A payload sized 255 is attached to the room-connected event.
         ValueSerializer payload = new ValueSerializer(255);
-        eventDispatcher.DispatchEvent(NetworkEvents.NetworkEvent.OnConnectedToRoom, 255, payload);
+        eventDispatcher.SendEventToPlayer(NetworkEvents.NetworkEvent.OnConnectedToRoom, 255, payload);
     }
 
     /// <summary>

@@ -20,12 +20,12 @@ sealed class NetworkEventDispatcher4 : NetworkSender
     [Inject] public NetworkEventDispatcher3 EventSender { private get; set; }
     [Inject] public ObjectIdRegistry Serializer { private get; set; }
 
-    public void AddObserver(NetworkEvents.NetworkEvent someEvent, ICommand command)
+    public void RegisterCommand(NetworkEvents.NetworkEvent someEvent, ICommand command)
     {
         _registry.DispatchWithHandler<NetworkEvents.NetworkEvent>(someEvent, command);
     }
 
-    public void AddObserver<T>(NetworkEvents.NetworkEvent someEvent, ICommand command) where T : BinaryPayload2
+    public void RegisterCommand<T>(NetworkEvents.NetworkEvent someEvent, ICommand command) where T : BinaryPayload2
     {
         _registry.DispatchWithHandler<NetworkEvents.NetworkEvent>(someEvent, command);
 
@@ -39,10 +39,10 @@ sealed class NetworkEventDispatcher4 : NetworkSender
     public void SendEvent(NetworkEvents.NetworkEvent someEvent, BinaryPayload2 data)
     {
         byte[] bytes = data.Serialize();
-        EventSender.Dispatch<int>(someEvent, 0, bytes);
+        EventSender.SendData<int>(someEvent, 0, bytes);
     }
 
-    public void Dispatch<T>(NetworkEvents.NetworkEvent someEvent, T sender, byte[] data)
+    public void SendData<T>(NetworkEvents.NetworkEvent someEvent, T sender, byte[] data)
     {
         // The sender is turned into an id, and the payload carries it as its Value.
         int senderId = Serializer.GetId<T>(sender);
@@ -69,6 +69,6 @@ sealed class NetworkEventDispatcher4 : NetworkSender
     {
         // String messages are Base64 and are decoded to bytes before the normal dispatch.
         byte[] data = Convert.FromBase64String(message);
-        Dispatch<T>(someEvent, sender, data);
+        SendData<T>(someEvent, sender, data);
     }
 }

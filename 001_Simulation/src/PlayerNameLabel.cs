@@ -298,7 +298,7 @@ internal sealed class CharacterInputSender : InputComponentBase, IInputComponent
             // Raw axis values are sent, not their signs, so the server gets the analogue magnitude
             // even though only a sign change triggers a send.
             FriendSaveData inputData = new FriendSaveData(this.PlayerContext.GetPlayerId(), new ShipConfigValues(horizontal, vertical, primaryButton, secondaryButton, lightState), new ToggleState(this.forcesPending));
-            this.EventSender.__n1b9261364aa6ed20fd89d6e6(NetworkEvents.NetworkEvent.OnPlayerInputChanged, inputData);
+            this.EventSender.SendEvent(NetworkEvents.NetworkEvent.OnPlayerInputChanged, inputData);
             // The last-sent state is updated only when a message actually goes out, so later calls
             // compare against what the server last received, not against the previous frame.
             this.lastPrimaryButton = primaryButton;

@@ -218,7 +218,7 @@ internal sealed class ProtoniumCoreEngine : IWaitForFrameworkDestruction, IWaitF
 		if (time > _nextShieldEventTime)
 		{
 			_nextShieldEventTime = time + 1f;
-			NetworkEventSender.__n1b9261364aa6ed20fd89d6e6(NetworkEvents.NetworkEvent.EnterShieldWithCore, new BinaryPayload2());
+			NetworkEventSender.SendEvent(NetworkEvents.NetworkEvent.EnterShieldWithCore, new BinaryPayload2());
 		}
 	}
 }

@@ -175,12 +175,12 @@ internal sealed class RadarSpottingTracker : IDependencyAware, IWaitForFramework
     private void SendFirstSpotting(int id)
     {
         SmallIntPayload inParams = new SmallIntPayload(id);
-        EventBus.SendEventToServer(NetworkEvents.NetworkEvent.RequestFirstSpotting, inParams);
+        EventBus.SendEvent(NetworkEvents.NetworkEvent.RequestFirstSpotting, inParams);
     }
 
     private void SendFirstRadarDetection(int id)
     {
         SmallIntPayload inParams = new SmallIntPayload(id);
-        EventBus.SendEventToServer(NetworkEvents.NetworkEvent.RequestFirstRadarDetection, inParams);
+        EventBus.SendEvent(NetworkEvents.NetworkEvent.RequestFirstRadarDetection, inParams);
     }
 }

@@ -36,6 +36,6 @@ internal sealed class RequestPitSpawnCommand : ICommand
     {
         string pitEntryPointTag = ServiceLocator.GetInstance().GetUserName();
         StringPayload payload = new StringPayload(pitEntryPointTag);
-        this.NetworkDispatcher.__n1b9261364aa6ed20fd89d6e6(NetworkEvents.NetworkEvent.RequestPitSpawnPoint, payload);
+        this.NetworkDispatcher.SendEvent(NetworkEvents.NetworkEvent.RequestPitSpawnPoint, payload);
     }
 }

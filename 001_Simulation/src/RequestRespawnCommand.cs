@@ -10,6 +10,6 @@ sealed class RequestRespawnCommand : ICommand
     public void Execute()
     {
         // Asks the server for a respawn point. The payload is empty.
-        NetworkDispatcher.Send(NetworkEvents.NetworkEvent.RequestRespawnPoint, new BinaryPayload2());
+        NetworkDispatcher.SendEvent(NetworkEvents.NetworkEvent.RequestRespawnPoint, new BinaryPayload2());
     }
 }

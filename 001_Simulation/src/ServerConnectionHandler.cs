@@ -32,7 +32,7 @@ internal sealed class ServerConnectionHandler : IConnectionStatusHandlerServer, 
     {
         _commandDispatcher.Dispatch<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnPlayerConnectedToServer);
         // The connection id is sent both as the target and as the payload.
-        _networkEventDispatcher.IssueCommand(NetworkEvents.NetworkEvent.OnConnectedToRoom, connectionId, new ValueSerializer(connectionId));
+        _networkEventDispatcher.SendEventToPlayer(NetworkEvents.NetworkEvent.OnConnectedToRoom, connectionId, new ValueSerializer(connectionId));
     }
 
     public void OnPlayerDisconnected(int connectionId)

@@ -185,7 +185,7 @@ internal sealed class ShieldPlacementEngine : INodeEngine<INode>, IWaitForFramew
 			}
 			shieldEntity.gameObject.SetActive(true);
 			this.shieldsSpawned = this.shieldsSpawned.Set(shieldEntity.transform.position, shieldProfile.GetPosition(), shieldEntity.transform.rotation, this.PlayerData.GetPlayerId(), this._shieldCounter);
-			this.Dispatcher.__n1b9261364aa6ed20fd89d6e6(NetworkEvents.NetworkEvent.ShieldSpawned, this.shieldsSpawned);
+			this.Dispatcher.SendEvent(NetworkEvents.NetworkEvent.ShieldSpawned, this.shieldsSpawned);
 			// The counter goes up only after the spawn event is sent, so each shield of this
 			// player is tagged with a distinct sequence number.
 			this._shieldCounter++;

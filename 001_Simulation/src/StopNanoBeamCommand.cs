@@ -19,6 +19,6 @@ class StopNanoBeamCommand : IInjectableCommand<object>
 
     public void Execute()
     {
-        Dispatcher.RpcToServer(NetworkEvents.NetworkEvent.StopNanoBeam, _message);
+        Dispatcher.SendEvent(NetworkEvents.NetworkEvent.StopNanoBeam, _message);
     }
 }

@@ -19,7 +19,7 @@ internal sealed class SurrenderCommand : IInjectableCommand<int>
     public void Execute()
     {
         ValueSnapshot snapshot = new ValueSnapshot(requestValue, MachineRegistry.GetElapsedSeconds());
-        EventDispatcher.__n1b9261364aa6ed20fd89d6e6(NetworkEvents.NetworkEvent.SurrenderRequest, snapshot);
+        EventDispatcher.SendEvent(NetworkEvents.NetworkEvent.SurrenderRequest, snapshot);
         SurrenderService.RequestFinish();
     }
 

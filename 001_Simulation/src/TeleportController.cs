@@ -397,7 +397,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
     private void SendTeleportEffect(Boolean param, int playerId, Int32 timerId)
     {
         teleportMessage.SetState(param, playerId, timerId);
-        NetworkSender.__n1b9261364aa6ed20fd89d6e6(NetworkEvents.NetworkEvent.BroadcastActivateTeleportEffect, teleportMessage);
+        NetworkSender.SendEvent(NetworkEvents.NetworkEvent.BroadcastActivateTeleportEffect, teleportMessage);
     }
 
     private IEnumerator Teleport(Int32 playerId, Camera camera, Rigidbody body, MachineViewContext moduleView, Int32 machineId)

@@ -523,7 +523,7 @@ internal sealed class AwardClockCyclesCommand2 : IInjectableCommandWithStruct<Ce
 			// One request object is reused for every execution, so each send overwrites the
 			// previous contents.
 			this.m_requestData.Configure(this.m_teamId, clockCycles, this.m_cubeCategory);
-			this.EventDispatcher.__n1b9261364aa6ed20fd89d6e6(NetworkEvents.NetworkEvent.AwardClockCyclesRequest, this.m_requestData);
+			this.EventDispatcher.SendEvent(NetworkEvents.NetworkEvent.AwardClockCyclesRequest, this.m_requestData);
 		}
 	}
 
