@@ -255,7 +255,7 @@ public abstract class MainSimulation : ICompositionRoot, IUnityContextHierarchyC
         container.Bind<ITeleportCooldownController>().AsSingle<TeleportCooldownController>();
         container.Bind<IMachineTeleportAudio>().AsSingle<MachineTeleportAudioFabric>();
 
-        container.Bind<MenuStateManager>().AsSingle<DefaultMenuStateManager>();
+        container.Bind<MenuStateManager>().AsSingle<FlagListener>();
 
         container.Bind<ITotalRPEarned>().AsSingle<RpEarnedTracker>();
 
@@ -263,10 +263,10 @@ public abstract class MainSimulation : ICompositionRoot, IUnityContextHierarchyC
         container.Bind<LocalServiceFactory>().AsSingle<ServiceRequestRegistry>();
         container.Bind<ModuleBase>().AsSingle<ListenerFactory>();
         container.Bind<RequestFactory>().AsSingle<AppServiceRequestFactory>();
-        container.Bind<FriendsFactory>().AsSingle<DefaultFriendsFactory>();
-        container.Bind<RequestFactoryProxy>().AsSingle<DefaultRequestFactoryProxy>();
-        container.Bind<NotificationSourceFactory>().AsSingle<DefaultNotificationSourceFactory>();
-        container.Bind<IContextRegistrations>().AsSingle<ContextRegistrations>();
+        container.Bind<FriendsFactory>().AsSingle<GameViewFactory>();
+        container.Bind<RequestFactoryProxy>().AsSingle<ServerRequestFactory>();
+        container.Bind<NotificationSourceFactory>().AsSingle<NotificationSource>();
+        container.Bind<ContextInterface>().AsSingle<ContextRegistrations>();
         container.Bind<IGroupSettingsStore>().AsSingle<AudioVolumeController>();
         container.Bind<IMapModeSource>().AsSingle<MapModeComponent>();
         container.Bind<IWeaponStats>().AsSingle<TimerStorage>();
@@ -415,7 +415,7 @@ public abstract class MainSimulation : ICompositionRoot, IUnityContextHierarchyC
         container.BindSelf<BoosterStatsProvider>();
         container.Bind<ContextFactory>().AsSingle<AtaRequestFactoryProvider>();
         container.Bind<ServiceRequestProvider>().AsSingle<RequestRelations>();
-        container.Bind<AtaDependencyContainer>().AsSingle<DefaultAtaDependencyContainer>();
+        container.Bind<AtaDependencyContainer>().AsSingle<AtaContainer>();
 
         // These three instances are kept in fields because SetupEntitySystem passes them straight
         // to engine constructors. The engines and everything injected from the container must

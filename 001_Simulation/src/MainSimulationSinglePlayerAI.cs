@@ -78,7 +78,7 @@ public sealed class MainSimulationSinglePlayerAI : MainSimulation
     {
 	    container.Bind<NetworkSender>().AsSingle<NetworkEventDispatcher4>();
 	    container.Bind<NetworkEventDispatcher3>().AsSingle<NetworkSessionImpl>();
-	    container.Bind<SpawningPointProvider>().AsSingle<ConnectionPoolImpl>();
+	    container.Bind<SpawningPointProvider>().AsSingle<SpawnPointAllocator>();
 	    container.Bind<IServerTimeClient>().AsSingle<UnityServerTime>();
 	}
 
