@@ -64,7 +64,7 @@ public sealed class MainSimulationSinglePlayerAI : MainSimulation
         container.BindSelf<PingBroadcaster>();
         container.BindSelf<GameObjectNotifier>();
         container.Bind<WalletProvider>().AsSingle<ProviderFactory>();
-        container.Bind<ServerClock>().AsSingle<ServiceRelationFactory>();
+        container.Bind<IRelationFactory>().AsSingle<ServiceRelationFactory>();
         container.Bind<MainMenuController>().AsSingle<MainMenuView>();        
         container.Bind<ChatPresenterBase>().AsSingle<SessionStateHandler>();
 

@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using Simulation;
+using Svelto.ES;
+using Svelto.Ticker;
+
+/// <summary>
+/// Each tick copies every machine's fire buttons from its control (player input or AI) onto its
+/// input component, and tells the weapons when the fire button goes down (the machine's fire-pressed
+/// dispatcher and the shared fire-pressed observable) and when the zoom button changes.
+/// </summary>
+internal sealed class MachineInputEngine : INodeEngine<INode>, ITickable
+{
+    readonly FirePressedObservable _firePressedObservable;
+    readonly Dictionary<int, MachineInputNode> _nodes = new Dictionary<int, MachineInputNode>();
+
+    public MachineInputEngine(FirePressedObservable firePressedObservable)
+    {
+        _firePressedObservable = firePressedObservable;
+    }
+
+    public Type[] AcceptedNodes() { return new Type[] { typeof(MachineInputNode) }; }
+
+    public void Add(INode node)
+    {
+        MachineInputNode inputNode = node as MachineInputNode;
+        if (inputNode != null) _nodes[inputNode.ID] = inputNode;
+    }
+
+    public void Remove(INode node)
+    {
+        MachineInputNode inputNode = node as MachineInputNode;
+        if (inputNode != null) _nodes.Remove(inputNode.ID);
+    }
+
+    public void Tick(float deltaSec)
+    {
+        foreach (MachineInputNode node in _nodes.Values)
+        {
+            IMachineInputComponent input = node.machineInput;
+            IMachineControl control = input.machineInput;
+            if (control == null) continue;
+
+            int machineId = node.machineOwner.machineId;
+            bool wasFiring = input.fire1 > 0f;
+            bool wasZooming = input.fire2 > 0f;
+            input.fire1 = control.fire1;
+            input.fire2 = control.fire2;
+
+            if (!wasFiring && input.fire1 > 0f)
+            {
+                input.firePressed.Dispatch(ref machineId);
+                _firePressedObservable.Dispatch(ref machineId);
+            }
+            if (wasZooming != input.fire2 > 0f)
+            {
+                input.zoomPressed.Dispatch(ref machineId);
+            }
+        }
+    }
+}
