@@ -1,0 +1,6 @@
+/// <summary>
+/// Bound once per battle by the battle root (MainSimulation); no battle code reads a member of it.
+/// </summary>
+internal sealed class SimulationEntityRegistry
+{
+}
