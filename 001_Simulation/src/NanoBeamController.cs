@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Combat.Component.Combat.Rendering;
 using Simulation;
 using Svelto.Context;
 using Svelto.DataStructures;

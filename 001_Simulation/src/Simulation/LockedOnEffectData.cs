@@ -2,7 +2,6 @@
  * Holds the arrow prefab and warning limit set in the scene, and on Start passes both to the
  * injected presenter, which needs this Setup before use.
  */
-using Logic;
 using Svelto.DataStructures;
 using Svelto.Ticker;
 using UnityEngine;

@@ -6,7 +6,6 @@
  * Setup must run after injection and before the first call.
  */
 using System.Collections.Generic;
-using Logic;
 using Svelto.DataStructures;
 using Svelto.Ticker;
 using UnityEngine;

@@ -1,7 +1,6 @@
 /*
  * Empty MonoBehaviour, declaring no fields or methods of its own.
  */
-using Logic;
 using UnityEngine;
 
 namespace Simulation

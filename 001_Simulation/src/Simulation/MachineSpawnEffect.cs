@@ -4,7 +4,6 @@
  * Configure supplies the effect prefab and the audio event name and must run before the first
  * spawn event. Listeners attach on injection and detach on framework destruction.
  */
-using Logic;
 using Svelto.Context;
 using Svelto.DataStructures;
 using Svelto.IoC;

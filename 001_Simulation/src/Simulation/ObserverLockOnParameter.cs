@@ -2,7 +2,6 @@
  * Declares an observable and observer pair that carry LockOnData, a value record of which shooter
  * locked onto which player and machine, and whether the lock holds.
  */
-using Logic;
 using Svelto.Observer;
 
 namespace Simulation

@@ -9,7 +9,6 @@
  */
 using System;
 using System.Collections;
-using Bacon;
 using Fabric;
 using Svelto.Context;
 using Svelto.ES;
