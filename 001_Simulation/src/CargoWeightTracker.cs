@@ -39,7 +39,7 @@ internal sealed partial class CargoWeightTracker : ICubeStatsTracker, IWaitForFr
 	void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
         CubeEvents.RemoveEntityAddedListener(OnCubeAdded);
-        CubeEvents.__n193bd28ddfe98f5c32fda9d5(OnCubeRemoved);
+        CubeEvents.RemoveEntityRemovedListener(OnCubeRemoved);
         TickEvents.RemoveCubeListener(OnCubesLoaded);
 	}
 
@@ -113,7 +113,7 @@ internal sealed partial class CargoWeightTracker : ICubeStatsTracker, IWaitForFr
 		onStatsChanged = (Action<float, uint>)Delegate.Remove(onStatsChanged, onChange);
 	}
 
-	public float GetTotalWeight()
+	public float GetProgress()
 	{
 		return (float)totalWeight;
 	}
@@ -167,6 +167,23 @@ internal sealed partial class CargoWeightTracker : ICubeStatsTracker, IWaitForFr
 		Reset();
 		TickEvents.RemoveCubeListener(OnCubesLoaded);
 	}
+
+    /// <summary>
+    /// Counts the totals again from the cubes in the grid and tells the listeners.
+    /// </summary>
+    public void Reset()
+    {
+        totalWeight = 0;
+        totalCellCount = 0;
+        foreach (Cube cube in Grid.GetDirtyEntities())
+        {
+            AddCubeStats(cube);
+        }
+        onStatsChanged((float)totalWeight, totalCellCount);
+    }
+
+    [Inject]
+    internal IWorldGrid Grid { private get; set; }
 
     private static void NoOp(float weight, uint cellCount)
     {

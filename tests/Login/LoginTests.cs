@@ -34,7 +34,7 @@ namespace Tests.Login
         static global::Login.Login Start()
         {
             EngineHost.LoadScene("Login");
-            global::Login.Login login = UnityEngine.Object.FindObjectOfType<global::Login.Login>();
+            global::Login.Login login = GameObject.Find("Login").GetComponent<global::Login.Login>();
             Assert.True(RunUntil(() => !login.loadingScreen.gameObject.activeSelf), "the start never finished");
             return login;
         }
@@ -97,6 +97,22 @@ namespace Tests.Login
             Assert.True(RunUntil(() => login.errorDialog.isOpen));
             Assert.Equal("Failed to Authenticate player", login.errorDialog.bodyText.text);
             Assert.Equal("Login", EngineHost.CurrentScene);
+        }
+
+        [Fact]
+        public void MaintenanceStopsTheStartWithTheErrorDialog()
+        {
+            Environment.SetEnvironmentVariable("STANDIN_MAINTENANCE", "1");
+            try
+            {
+                global::Login.Login login = Start();
+
+                Assert.True(RunUntil(() => login.errorDialog.isOpen));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("STANDIN_MAINTENANCE", null);
+            }
         }
     }
 }
