@@ -20,8 +20,8 @@ internal sealed class AuthenticationRequest : DialogRequestBase, IServiceRequest
     }
 
     public void Inject(AuthCredentials credentials) {
-        _username = credentials.Username;
-        _password = credentials.Password;
+        _username = credentials.Name;
+        _password = credentials.Value;
     }
 
     public IServiceRequest SetAnswer(IServiceAnswer answer) {

@@ -47,8 +47,8 @@ internal sealed class ChatMessageSender
 		context.owner = this;
 		RequestFactoryProxy factory = RequestFactory;
 		AuthCredentials credentials = new AuthCredentials();
-		credentials.fnl = context.message.Label();
-		credentials.fnm = context.message.acid();
+		credentials.Name = context.message.Label();
+		credentials.Value = context.message.acid();
 		IInjectable request = ((IServiceRequestFactory)factory).Create<IInjectable, AuthCredentials>(credentials);
 		// The message is shown in the chat window only once the server confirms the send.
 		request.SetAnswer(new ServiceAnswer(new Action(context.OnSent), new Action<ServiceBehaviour>(context.OnFailed))).Execute();
@@ -56,7 +56,7 @@ internal sealed class ChatMessageSender
 
 	private void ShowChatError(ChatError error)
 	{
-		string text = StringTableBase<StringTable>.Instance.GetString(Enum.GetName(typeof(ChatReasonCode), error.ekd()));
+		string text = StringTableBase<StringTable>.Instance.GetString(Enum.GetName(typeof(ChatReasonCode), error.GetReasonCode()));
 		ChatWindow.nlm(text);
 	}
 

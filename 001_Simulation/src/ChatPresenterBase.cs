@@ -618,7 +618,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
 
     internal bool HasPendingLoad()
     {
-        return serviceClient != null && serviceClient.__n9d52df25284d6bcca81236e4();
+        return serviceClient != null && serviceClient.IsLoggedIn();
     }
 
     internal void SetChatActive(bool active)
@@ -727,7 +727,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
     /// </summary>
     private void OnConnected()
     {
-        serviceClient.__n5a6ab59cfa0135d944ddde95(OnChatDisconnected);
+        serviceClient.AddConnectListener(OnChatDisconnected);
         SetLoaded(true);
         OnReady();
         if (pendingActions != null)
