@@ -2,9 +2,11 @@
 // pushed to every member (event 1), private messages pushed to the receiver (event 2). Operations:
 // 1 join a channel (1 type, 3 or 4 name), 2 say in a channel (1 type, 3 channel, 2 text), 3 tell a
 // player (8 receiver, 2 text), 5 leave (3 channel), 7 put a sanction or note on a player (8 the
-// player, 10 its kind, 2 its text; pushed to the player as event 3 with its date under 9), 10 the
-// player's chat list, 11 and 12 add a player to it and take one off (8; answered with 17 whether
-// it was done, 2 the name and 18 the list); others answer empty.
+// player, 10 its kind, 2 its text; pushed to the player as event 3 with its date under 9), 8 start
+// a chat with a friend and 9 answer one (8 the friend, 17 the answer; pushed to the friend as
+// events 4 and 5 with the player under 5), 10 the player's chat list, 11 and 12 add a player to
+// it and take one off (8; answered with 17 whether it was done, 2 the name and 18 the list);
+// others answer empty.
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
 
@@ -70,6 +72,17 @@ public static class ChatService
                     }
                 };
                 foreach (GameSession member in state.SessionsOf(receiver, session.Service)) member.Send(sanction);
+                return GameServicesServer.Answer();
+            }
+            case 8:
+            case 9:
+            {
+                string receiver = (string)p[8];
+                List<GameSession> receivers = state.SessionsOf(receiver, session.Service);
+                if (receivers.Count == 0) return GameServicesServer.Error(NotOnline, receiver);
+                EventData friendChat = new EventData { Code = (byte)(request.OperationCode == 8 ? 4 : 5), Parameters = new Dictionary<byte, object> { { 5, session.UserName } } };
+                if (request.OperationCode == 9) friendChat.Parameters[17] = System.Convert.ToInt32(p[17]);
+                foreach (GameSession member in receivers) member.Send(friendChat);
                 return GameServicesServer.Answer();
             }
             case 10:

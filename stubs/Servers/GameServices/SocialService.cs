@@ -1,9 +1,10 @@
 // Stand-in for the game's Photon social service: friends (0 invite, 1 accept, 2 decline, 3 remove,
 // 4 list, 5 cancel; parameter 1 the other player), platoons (10 invite, 11 accept, 12 decline,
 // 13 leave, 14 kick, 16 lobby, 17 member status, 18 the platoon, 19 invites, 20 decline all; a
-// platoon is named under 17) and the player's settings (24 get, 25 set under parameter 30). Each
-// change is pushed as a social event to the other players it touches: friend events carry the
-// player under 1, platoon events the member under 1, the platoon under 16 or 17.
+// platoon is named under 17), the player's settings (24 get, 25 set under parameter 30) and a
+// friend chat started (30). Each change is pushed as a social event to the other players it
+// touches: friend events carry the player under 1, platoon events the member under 1, the platoon
+// under 16 or 17.
 using System.Collections.Generic;
 using System.Text;
 using ExitGames.Client.Photon;
@@ -140,6 +141,9 @@ public static class SocialService
                         Platoon platoon;
                         if (state.Platoons.TryGetValue(id, out platoon) && me.Platoon != id) RemoveMember(session, platoon, me.Name);
                     }
+                    return GameServicesServer.Answer();
+                case 30:
+                    Push(session, other.Name, 30, 1, me.Name);
                     return GameServicesServer.Answer();
                 case 24:
                     return GameServicesServer.Answer(30, new Dictionary<string, object>(me.Settings));
