@@ -54,8 +54,8 @@ internal sealed class ChatCommandHandler : IDependencyAware
     {       
         // Commands are registered only after injection, since CommandRegistry is injected and null
         // before then.
-        CommandRegistry.RegisterCommand(ResourceStrings.Lookup(-700113526), ConsoleCommandRegistry.RegisteredCommand.CommandPermission.kkk, ResourceStrings.Lookup(-700113410), OnPromoteCommand);
-        CommandRegistry.RegisterCommand(ResourceStrings.Lookup(-700113450), ConsoleCommandRegistry.RegisteredCommand.CommandPermission.kkk, ResourceStrings.Lookup(-700113448), OnDemoteCommand);
+        CommandRegistry.RegisterCommand(ResourceStrings.Lookup(-700113526), ConsoleCommandRegistry.RegisteredCommand.CommandPermission.Release, ResourceStrings.Lookup(-700113410), OnPromoteCommand);
+        CommandRegistry.RegisterCommand(ResourceStrings.Lookup(-700113450), ConsoleCommandRegistry.RegisteredCommand.CommandPermission.Release, ResourceStrings.Lookup(-700113448), OnDemoteCommand);
 
         ServiceContext.Create<CubeListRequest>()
                 .SetAnswer(new ServiceAnswer<IList<string>>(

@@ -129,8 +129,7 @@ internal sealed partial class ConsoleCommandRegistry
             Hidden,
             Everyone = Hidden,
             Moderator = DevAwbw,
-            Admin = Dev,
-            kkk = Release
+            Admin = Dev
         }
 
         readonly CommandPermission _permission;
