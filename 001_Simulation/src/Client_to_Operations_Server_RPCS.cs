@@ -1222,7 +1222,7 @@ internal sealed class TargetSelector
     {
         if (grid != null)
         {
-            Cube cube = grid.GetChunkData(chunk.Position).GetCube();
+            Cube cube = grid.GetChunkData(chunk.Position).GetOwner();
             if (ResultFilter.AdvanceCharge(chunk.Id, cube, chunk.Level))
             {
                 // A cube whose pending damage has reached its max health counts as destroyed;

@@ -146,7 +146,7 @@ internal sealed class PlayerMachineSpawner : IDependencyAware, IWaitForFramework
       ApplyCubeColor(cubeObject, cube);
     }
 
-    Vector3[] bounds = BoundsCalculator.CalculateBounds(context.transforms);
+    Vector3[] bounds = BoundsCalculator.GetBounds(context.transforms);
 
     Vector3 spawnPosition = spawnNode.position;
     CharacterView view = MachineFactory.CreateMachine(

@@ -53,7 +53,7 @@ public sealed class WeaponSubCategoryUtility : IDependencyAware
 			var cubeTypeData = CubeCatalog.CubeTypeDataOf(cubeTypeID.ID);
 			
 			WeaponCategory category = cubeTypeData.cubeData.weaponCategory;
-            WeaponSize weaponSize = cubeTypeData.cubeData.weaponSize;
+            WeaponSize weaponSize = cubeTypeData.cubeData.weaponSubCategory.weaponSize;
 
 			if (category != WeaponCategory.NotAWeapon)
 			{

@@ -211,7 +211,7 @@ namespace Mothership
 				{
 					// adjacents only ever holds non-dead nodes, and the build puts each of them
 					// into _layout under its position.
-					UpdateHexState(adjElement, _layout[adjElement.hexPos]);
+					UpdateHexState(adjElement, _layout[adjElement.Location2d]);
 				}
             }
         }
