@@ -8,6 +8,7 @@ using Svelto.ServiceLayer;
 using Svelto.Ticker;
 using System;
 using System.Collections;
+using Svelto.Tasks;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
@@ -423,7 +424,7 @@ internal sealed class NodeShiftController : IDependencyAware
 		}
 		foreach (Cube removed in list)
 		{
-			NodeRemover.__nffea06e2833b0573afdd222b(removed);
+			NodeRemover.RemoveCube(removed);
 		}
 		ShiftNodes(offset);
 	}
@@ -434,7 +435,7 @@ internal sealed class NodeShiftController : IDependencyAware
 	/// </summary>
 	public void ReplaceNodes(HashSet<Cube> nodes, Int3 offset)
 	{
-		nodesToMove = new FasterList<Cube>(nodes);
+		nodesToMove = new FasterList<Cube>(new List<Cube>(nodes).ToArray());
 		ShiftNodes(offset);
 	}
 
@@ -451,7 +452,7 @@ internal sealed class NodeShiftController : IDependencyAware
 		{
 			Cube node = nodesToMove[i];
 			GameObject gameObject = Walkability.GetChunkObject(node.gridPosition);
-			Walkability.__n2f5e292ca44c0ebea86e3ca0(node.gridPosition);
+			Walkability.UnloadChunk(node.gridPosition);
 			movedObjects.Add(gameObject);
 		}
 		// The grid offset is converted to world units once, and every moved object is translated
@@ -463,7 +464,7 @@ internal sealed class NodeShiftController : IDependencyAware
 			GameObject gameObject2 = movedObjects[i];
 			// The cube's grid position and its GameObject's world position are both advanced here,
 			// so the grid and the scene stay in step.
-			node2.gridPosition = node2.gridPosition + offset;
+			node2.gridPosition = node2.gridPosition + (Byte3)offset;
 			gameObject2.transform.position += origin;
 			Walkability.ReplaceOnChunk(node2.gridPosition, node2, gameObject2);
 		}
@@ -638,123 +639,6 @@ internal sealed class StringEventListener : ActionSourceBase<string>, IEventHand
 	{
 		string value = string.Empty;
 		InvokeCallback(value);
-	}
-}
-internal sealed class IdTimestamp
-{
-	public int id;
-
-	public uint timestamp;
-
-	public IdTimestamp(int id, uint timestamp)
-	{
-		this.id = id;
-		this.timestamp = timestamp;
-	}
-}
-internal sealed class FetchIdMapRequest : ServiceRequestBase2<Dictionary<uint, uint>>, GetCooldownsRequest, IAnswerOnComplete<Dictionary<uint, uint>>, IServiceRequest
-{
-	public FetchIdMapRequest()
-		: base("BackOffice", "GetHallOfFameNotification", 3)
-	{
-	}
-
-	protected override byte GetOperationCode()
-	{
-		return 16;
-	}
-
-	public IServiceRequest SetAnswer(IServiceAnswer<Dictionary<uint, uint>> answer)
-	{
-		serviceAnswer = answer;
-		return this;
-	}
-
-	protected override OperationRequest BuildOperationRequest()
-	{
-		return new OperationRequest
-		{
-			Parameters = new Dictionary<byte, object>(),
-			OperationCode = GetOperationCode()
-		};
-	}
-
-	protected override Dictionary<uint, uint> ParseResponse(OperationResponse response)
-	{
-		Dictionary<uint, uint> dictionary = new Dictionary<uint, uint>();
-		// The server sends signed ints, which are cast to uint. Negative values wrap, so -1
-		// becomes 4294967295.
-		Dictionary<int, int> dictionary2 = (Dictionary<int, int>)response.Parameters[(byte)16];
-		foreach (KeyValuePair<int, int> current in dictionary2)
-		{
-			dictionary.Add((uint)current.Key, (uint)current.Value);
-		}
-		// A copy is cached, so callers who change the returned map also change the cached one,
-		// while the local dictionary is left alone.
-		CachedGameData.idMap = new Dictionary<uint, uint>(dictionary);
-		return CachedGameData.idMap;
-	}
-}
-internal sealed class FetchFlagsRequest : ServiceRequestBase2<CallerRoles>, IAnswerOnComplete<CallerRoles>, ConsoleCommandRequest, IServiceRequest
-{
-	public FetchFlagsRequest()
-		: base("BackOffice", "AntiCheatStates", 3)
-	{
-	}
-
-	protected override byte GetOperationCode()
-	{
-		return 14;
-	}
-
-	public IServiceRequest SetAnswer(IServiceAnswer<CallerRoles> answer)
-	{
-		serviceAnswer = answer;
-		return this;
-	}
-
-	public void ClearCachedValue()
-	{
-		CachedGameData.cubeStats = null;
-	}
-
-	/// <summary>
-	/// Once flags have been fetched, later executions answer from the cache and make no server
-	/// round trip. ClearCachedValue does not reset lastState, so the cache lasts for the session.
-	/// </summary>
-	public override void Execute()
-	{
-		if (CachedGameData.lastState.HasValue)
-		{
-			IServiceAnswer<CallerRoles> serviceAnswer = this.serviceAnswer as IServiceAnswer<CallerRoles>;
-			if (serviceAnswer != null && serviceAnswer.succeed != null)
-			{
-				serviceAnswer.succeed(CachedGameData.lastState.Value);
-			}
-		}
-		else
-		{
-			base.Execute();
-		}
-	}
-
-	protected override OperationRequest BuildOperationRequest()
-	{
-		return new OperationRequest
-		{
-			Parameters = new Dictionary<byte, object>(),
-			OperationCode = GetOperationCode()
-		};
-	}
-
-	protected override CallerRoles ParseResponse(OperationResponse response)
-	{
-		bool firstFlag = (bool)response.Parameters[(byte)10];
-		bool secondFlag = (bool)response.Parameters[(byte)11];
-		bool thirdFlag = (bool)response.Parameters[(byte)12];
-		// The cache is stored before returning, so a later Execute takes the cached branch.
-		CachedGameData.lastState = new CallerRoles(firstFlag, secondFlag, thirdFlag);
-		return CachedGameData.lastState.Value;
 	}
 }
 internal sealed class ForwardingCommand : ICommand

@@ -523,7 +523,7 @@ internal sealed class AwardClockCyclesCommand2 : IInjectableCommandWithStruct<Ce
 			// One request object is reused for every execution, so each send overwrites the
 			// previous contents.
 			this.m_requestData.Configure(this.m_teamId, clockCycles, this.m_cubeCategory);
-			this.EventDispatcher.__n1b9261364aa6ed20fd89d6e6(NetworkEvents.NetworkEvent.AwardClockCyclesRequest, this.m_requestData);
+			this.EventDispatcher.SendEvent(NetworkEvents.NetworkEvent.AwardClockCyclesRequest, this.m_requestData);
 		}
 	}
 
@@ -1002,94 +1002,6 @@ internal sealed class TowerUnderAttackAudio : IWaitForFrameworkDestruction, IWai
 	void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
 		this.FrameworkEvents.UnsubscribeFusionTowerAddedPlain(new Action<int, int, FasterList<Cube>>(this.OnTowerCubesChanged));
-	}
-}
-
-internal sealed class GetPlayerStatsRequest2 : MessageServiceRequest, IAnswerOnComplete<CounterSet>, CollectEarningsRequest, IServiceRequest, IAbstractTask, ITask
-{
-
-	private bool m_isDone;
-
-	private float m_progress;
-
-	private event Action<bool> m_onComplete;
-
-	public bool isDone
-	{
-		get
-		{
-			return this.m_isDone;
-		}
-	}
-
-	private void SetIsDone(bool done)
-	{
-		this.m_isDone = done;
-	}
-
-	public float progress
-	{
-		get
-		{
-			return this.m_progress;
-		}
-	}
-
-	private void SetProgress(float value)
-	{
-		this.m_progress = value;
-	}
-
-	public IAbstractTask OnComplete(Action<bool> action)
-	{
-		this.m_onComplete += action;
-		return this;
-	}
-
-	public IServiceRequest SetAnswer(IServiceAnswer<CounterSet> answer)
-	{
-		// The answer is kept in this field, and the success action reads it back from here.
-		this.failureAnswer = answer;
-		return this;
-	}
-
-	protected override PlayerEvriVex.Message BuildRequest()
-	{
-		PlayerEvriVex.Message result = PlayerEvriVex.Message.Create("KingOfTheHillScoreQ", new object[0]);
-		return result;
-	}
-
-	protected override void ProcessResponse(PlayerEvriVex.Message message)
-	{
-		uint index = 0u;
-		CounterSet response = new CounterSet();
-		// The four counters are read in a fixed order, starting at index 0 of the message.
-		response.Primary = message.GetUInt(index++);
-		response.Secondary = message.GetUInt(index++);
-		response.Tertiary = message.GetUInt(index++);
-		response.Quaternary = message.GetUInt(index++);
-		// The answer is stored as an action for later, so completion is marked and listeners are
-		// called only when the base class runs it.
-		this.successAction = delegate
-		{
-			IServiceAnswer<CounterSet> serviceAnswer = this.failureAnswer as IServiceAnswer<CounterSet>;
-			this.SetIsDone(true);
-			this.SetProgress(1f);
-			bool hasSucceed = serviceAnswer != null && serviceAnswer.succeed != null;
-			if (hasSucceed)
-			{
-				serviceAnswer.succeed(response);
-			}
-			bool hasListeners = this.m_onComplete != null;
-			if (hasListeners)
-			{
-				this.m_onComplete(true);
-			}
-		};
-	}
-
-	public GetPlayerStatsRequest2() : base("FIXED", "KingOfTheHillScoreQ")
-	{
 	}
 }
 
