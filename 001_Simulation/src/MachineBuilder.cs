@@ -77,7 +77,7 @@ internal sealed class MachineBuilder
 			ModelBoundsInfo[] colliderInfos2 = this.cubeDictionary[num3].colliderInfos;
 			this.graphBuilder.AddEdge(num2, colliderInfos1, num3, colliderInfos2);
 		}
-		machineLayout.sortedModules = this.graphBuilder.Build();
+		machineLayout.graphRoot = this.graphBuilder.Build();
 	}
 
 	private void CreateCubesFromBlueprint(CubeCollection blueprint)
@@ -303,7 +303,7 @@ internal sealed class MachineBuilder
 						}
 						node2.GetElement().health = num;
 						node2.GetElement().maxHealth = num;
-						MachineWeaponSet.Connect(node, node2, connectionPoint);
+						MachineWeaponSet.LinkNodes(node, node2, connectionPoint);
 						this.results.Add((ulong)hashCode | (ulong)hashCode2 << 32);
 					}
 				}

@@ -150,7 +150,7 @@ internal sealed class MachineBootstrap : IWaitForFrameworkInitialization
 		MachineRegistry.SpawnTeamBaseMachine(ref context, Vector3.zero, Quaternion.identity, out weaponSet);
 		// The first module's object is taken as the machine's root.
 		context.machineObject = context.moduleList[0].coi;
-		context.graphRoot = weaponSet.hyz;
+		context.graphRoot = weaponSet.graphRoot;
 		context.machineObject.name = "HallOfFameInit_" + index.ToString();
 	}
 }

@@ -159,7 +159,7 @@ internal sealed class PlayerMachineSpawner : IDependencyAware, IWaitForFramework
       MonoFactory,
       context.modelSource,
       TargetType.Player);
-    weaponSet.graphRoot.Configure(PhysicsLayers.LocalColliders, 4f, view.body.transform);
+    weaponSet.graphRoot.BuildColliders(PhysicsLayers.LocalColliders, 4f, view.body.transform);
     view.body.gameObject.AddComponent<AIWeaponRaycast>();
 
     context.moduleList = new List<CharacterView>();

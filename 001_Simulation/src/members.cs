@@ -138,7 +138,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         view = CreateMachineView(context, context.transforms, context.pendingEvents, position, rotation, context.modelSource, true, TargetType.Player);
         // The 1.5 here is smaller than the 4 used for the other machine kinds. The layer passed
         // matches the collider layer set in SetPlayerLayers.
-        weapons.hyz.vwx(PhysicsLayers.zxh, 1.5f, view.coh.transform);
+        weapons.graphRoot.BuildColliders(PhysicsLayers.zxh, 1.5f, view.coh.transform);
         GameObject root = view.coh.gameObject;
         CreateMachinePivots(root.transform, context.machineInfo);
         // Physics is turned on for the root Rigidbody only once the simulation is stopped, either
@@ -166,7 +166,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         CollectCubes(context, batched, TargetType.Player);
         SetDroneLayers(context.transforms);
         view = CreateMachineView(context, context.transforms, context.pendingEvents, position, rotation, context.modelSource, false, TargetType.Player);
-        weapons.hyz.vwx(PhysicsLayers.zxj, 4f, view.coh.transform);
+        weapons.graphRoot.BuildColliders(PhysicsLayers.zxj, 4f, view.coh.transform);
         GameObject root = view.coh.gameObject;
         CreateMachinePivots(root.transform, context.machineInfo);
         InitialiseRemoteComponents(view.coh);
@@ -193,7 +193,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         context.moduleList = new List<CharacterView>();
         CharacterView view = CreateMachineView(context, context.transforms, context.pendingEvents, position, rotation, context.modelSource, false, TargetType.TeamBase);
         context.moduleList.Add(view);
-        weapons.hyz.vwx(PhysicsLayers.zxy, 4f, view.coh.transform);
+        weapons.graphRoot.BuildColliders(PhysicsLayers.zxy, 4f, view.coh.transform);
         ChunkMeshBuilder.BuildChunkObject(_palette, view.coh.transform, batched, TargetType.TeamBase);
         ReparentLayerObjects(view.coi);
     }
@@ -217,7 +217,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         // Towers are built at the world origin with no rotation, whatever the context holds.
         view = CreateMachineView(context, context.transforms, context.pendingEvents, Vector3.zero, Quaternion.identity, context.modelSource, false, TargetType.FusionTower);
         context.moduleList.Add(view);
-        weapons.hyz.vwx(PhysicsLayers.zya, 4f, view.coh.transform);
+        weapons.graphRoot.BuildColliders(PhysicsLayers.zya, 4f, view.coh.transform);
         ChunkMeshBuilder.BuildChunkObject(_palette, view.coh.transform, batched, TargetType.FusionTower);
         ReparentLayerObjects(view.coi);
     }
