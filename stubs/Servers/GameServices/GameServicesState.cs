@@ -21,6 +21,16 @@ public sealed class GameServicesState
     public uint MaxUploadBlocks;
 
     public uint MaxUploadCubes;
+    /// <summary>
+    /// How many garage slots a player may have (setting STANDIN_GARAGE_SLOT_LIMIT, 10 when unset);
+    /// adding a slot beyond it is refused.
+    /// </summary>
+    public uint GarageSlotLimit = uint.Parse(Environment.GetEnvironmentVariable("STANDIN_GARAGE_SLOT_LIMIT") ?? "10");
+    /// <summary>
+    /// The minutes of a match between which the fusion towers' bonus grows.
+    /// </summary>
+    public float FusionBonusFromMinute;
+    public float FusionBonusToMinute;
 
     public GameServicesState()
     {

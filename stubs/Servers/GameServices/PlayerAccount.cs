@@ -15,6 +15,19 @@ public sealed class PlayerAccount
     public double PremiumSecondsLeft;
     public byte[] AntiCheatData;
     public string Platoon;
+    public readonly Dictionary<string, string> ChatValues = new Dictionary<string, string>();
+    public string ChatName = string.Empty;
+    public bool ChatEnabled = true;
+    public bool ChatHidden;
+    public int LeagueBefore;
+    public int League;
+    public int LeagueExperience;
+    public int LeagueScore;
+    public bool SeasonActive;
+    public bool LeagueRewardsPending;
+    public double LeagueRatio;
+    public int AwardedBadge = -1;
+    public bool BadgeSeen = true;
 
     public PlayerAccount(string name)
     {

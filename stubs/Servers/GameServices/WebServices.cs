@@ -19,12 +19,32 @@ public static class WebServices
         {
             case 15:
                 return GameServicesServer.Answer(1, account.PremiumSecondsLeft);
+            case 18:
+                return GameServicesServer.Answer(1, new Dictionary<string, string>(account.ChatValues), 2, account.ChatName, 7, account.ChatEnabled, 18, account.ChatHidden);
+            case 19:
+                account.ChatName = (string)p[2];
+                account.ChatEnabled = Convert.ToBoolean(p[7]);
+                account.ChatHidden = Convert.ToBoolean(p[18]);
+                return GameServicesServer.Answer();
             case 20:
                 return GameServicesServer.Answer(20, state.Maintenance, 19, string.Empty);
             case 30:
                 return GameServicesServer.Answer();
             case 31:
                 return GameServicesServer.Answer(34, state.ColorPalette);
+            case 32:
+            {
+                GarageSlot slot = SlotOf(account, p[31]);
+                if (slot == null) return GameServicesServer.Error(9, "no such slot");
+                slot.ColorData = (byte[])p[33];
+                return GameServicesServer.Answer();
+            }
+            case 33:
+            {
+                GarageSlot slot = SlotOf(state.AccountOf((string)p[38]), p[31]);
+                if (slot == null) return GameServicesServer.Error(9, "no such slot");
+                return GameServicesServer.Answer(33, slot.ColorData);
+            }
             case 34:
                 return GameServicesServer.Answer(36, state.Table(34));
             case 37:
@@ -36,6 +56,10 @@ public static class WebServices
             }
             case 38:
             {
+                lock (account.Slots)
+                {
+                    if (account.Slots.Count >= state.GarageSlotLimit) return GameServicesServer.Error(9, "garage slot limit reached");
+                }
                 GarageSlot slot = account.AddSlot();
                 return GameServicesServer.Answer(45, slot.Id, 42, slot.Name, 40, string.Empty, 41, string.Empty);
             }
@@ -57,9 +81,10 @@ public static class WebServices
                 slot.ThumbnailVersion++;
                 return GameServicesServer.Answer(47, slot.ThumbnailVersion);
             }
+            case 42:
             case 43:
             {
-                GarageSlot slot = SlotOf(account, p[45]);
+                GarageSlot slot = SlotOf(account, request.OperationCode == 42 ? account.SelectedSlot : p[45]);
                 if (slot == null) return GameServicesServer.Error(9, "no such slot");
                 return GameServicesServer.Answer(45, slot.Id, 56, slot.MovementCategories, 49, slot.RobotData, 50, slot.Tier, 51, slot.Cubes, 52, slot.WeaponOrder);
             }
@@ -73,6 +98,20 @@ public static class WebServices
                 if (slot == null) return GameServicesServer.Error(9, "no such slot");
                 slot.Name = (string)p[42];
                 return GameServicesServer.Answer();
+            }
+            case 55:
+                return GameServicesServer.Answer(1, state.Table(55), 2, state.FusionBonusFromMinute, 3, state.FusionBonusToMinute);
+            case 59:
+                return GameServicesServer.Answer(1, account.LeagueBefore, 2, account.LeagueExperience, 3, account.League, 4, account.LeagueScore,
+                    5, account.SeasonActive, 6, account.LeagueRewardsPending, 7, account.LeagueRatio);
+            case 60:
+                return GameServicesServer.Answer(1, (int)state.GarageSlotLimit);
+            case 61:
+            {
+                // The badge awarded last is told once: seeing it marks it seen.
+                bool shown = !account.BadgeSeen;
+                account.BadgeSeen = true;
+                return GameServicesServer.Answer(1, account.AwardedBadge >= 0, 2, account.AwardedBadge, 3, shown);
             }
             case 66:
                 return GameServicesServer.Answer(74, state.MaxUploadBlocks, 75, state.MaxUploadCubes);

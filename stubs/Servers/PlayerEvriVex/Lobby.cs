@@ -10,6 +10,13 @@
 // with the transaction type and the time the next purchase is allowed. "getAutoQualityProfiles" is answered with
 // the quality profiles the server holds (a count, then each level's number and multipliers): it holds none.
 // "claim_player_reward" is answered true the first time a user claims the player reward, false after that.
+// The owned-robots list ("-700082708") is answered with the ids of the robots the user bought (a count, then the
+// ids). Featuring a robot ("SetFeaturedRequest": robot id) records it and answers true. The quick-match player
+// conditions ("PingRelationSource": a count, then id and count pairs) are kept for the user and answered true.
+// Keeping the client's state ("IUploadCurrentStateRequest") is answered true and counted for the user. The rank
+// model ("GetAgencyRankRequest") is answered with the user's rank points (a count, then the values); the serial
+// pieces burnt ("ReadSerialBurnAnswerRequest") with the user's burnt pieces (a count, then id and count pairs),
+// and the repair price ("ReadRepairingPriceAnswerRequest") with an empty answer.
 using System;
 using System.Collections.Generic;
 
@@ -20,6 +27,11 @@ public static class Lobby
     static readonly HashSet<string> redeemed = new HashSet<string>();
     static readonly HashSet<string> rewardsClaimed = new HashSet<string>();
     static readonly Dictionary<string, List<long>> purchases = new Dictionary<string, List<long>>();
+    static readonly Dictionary<string, List<uint>> featured = new Dictionary<string, List<uint>>();
+    static readonly Dictionary<string, Dictionary<uint, uint>> playerConditions = new Dictionary<string, Dictionary<uint, uint>>();
+    static readonly Dictionary<string, int> statesKept = new Dictionary<string, int>();
+    static readonly Dictionary<string, uint> rankPoints = new Dictionary<string, uint>();
+    static readonly Dictionary<string, Dictionary<uint, uint>> burntPieces = new Dictionary<string, Dictionary<uint, uint>>();
 
     static Dictionary<string, KeyValuePair<float, string>> ReadPromoCodes()
     {
@@ -45,6 +57,13 @@ public static class Lobby
             case "-700082914": Purchase(player, message); break;
             case "getAutoQualityProfiles": player.Send(message.Type, 0); break;
             case "claim_player_reward": lock (rewardsClaimed) player.Send(message.Type, rewardsClaimed.Add(player.UserId)); break;
+            case "-700082708": OwnedRobots(player, message); break;
+            case "SetFeaturedRequest": Feature(player, message); break;
+            case "PingRelationSource": KeepConditions(player, message); break;
+            case "IUploadCurrentStateRequest": lock (statesKept) { statesKept.TryGetValue(player.UserId, out int kept); statesKept[player.UserId] = kept + 1; } player.Send(message.Type, true); break;
+            case "GetAgencyRankRequest": lock (rankPoints) { rankPoints.TryGetValue(player.UserId, out uint points); player.Send(message.Type, 1, points); } break;
+            case "ReadSerialBurnAnswerRequest": BurntPieces(player, message); break;
+            case "ReadRepairingPriceAnswerRequest": player.Send(message.Type); break;
             default: Console.WriteLine("Lobby: no answer to " + message.Type); break;
         }
     }
@@ -125,5 +144,52 @@ public static class Lobby
             bought.Add(robotId);
         }
         player.Send(message.Type, transactionType, DateTime.UtcNow.Ticks);
+    }
+
+    static void OwnedRobots(RoomPlayer player, RoomMessage message)
+    {
+        List<object> answer = new List<object>();
+        lock (purchases)
+        {
+            List<long> bought;
+            if (purchases.TryGetValue(player.UserId, out bought)) foreach (long robotId in bought) answer.Add((uint)robotId);
+        }
+        answer.Insert(0, answer.Count);
+        player.Send(message.Type, answer.ToArray());
+    }
+
+    static void Feature(RoomPlayer player, RoomMessage message)
+    {
+        lock (featured)
+        {
+            List<uint> robots;
+            if (!featured.TryGetValue(player.UserId, out robots)) featured[player.UserId] = robots = new List<uint>();
+            robots.Add(message.GetUInt(0));
+        }
+        player.Send(message.Type, true);
+    }
+
+    static void KeepConditions(RoomPlayer player, RoomMessage message)
+    {
+        Dictionary<uint, uint> conditions = new Dictionary<uint, uint>();
+        int count = message.GetInt(0);
+        for (int i = 0; i < count; i++) conditions[message.GetUInt(1 + 2 * i)] = message.GetUInt(2 + 2 * i);
+        lock (playerConditions) playerConditions[player.UserId] = conditions;
+        player.Send(message.Type, true);
+    }
+
+    static void BurntPieces(RoomPlayer player, RoomMessage message)
+    {
+        List<object> answer = new List<object>();
+        lock (burntPieces)
+        {
+            Dictionary<uint, uint> pieces;
+            if (burntPieces.TryGetValue(player.UserId, out pieces))
+            {
+                foreach (KeyValuePair<uint, uint> piece in pieces) { answer.Add(piece.Key); answer.Add(piece.Value); }
+            }
+        }
+        answer.Insert(0, answer.Count / 2);
+        player.Send(message.Type, answer.ToArray());
     }
 }
