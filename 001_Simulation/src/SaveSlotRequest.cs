@@ -39,7 +39,11 @@ internal sealed class SaveSlotRequest : IAnswerOnComplete<uint>, IServiceRequest
             lines.Add(revision.Key + ":" + revision.Value);
         }
         string path = StoragePaths.GetLocationLabel();
-        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        string folder = Path.GetDirectoryName(path);
+        if (folder.Length > 0)
+        {
+            Directory.CreateDirectory(folder);
+        }
         File.WriteAllLines(path, lines.ToArray());
 
         if (_answer != null && _answer.succeed != null)
