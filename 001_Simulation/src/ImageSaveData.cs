@@ -2,13 +2,11 @@ using Mothership.Garage.Thumbnail;
 using UnityEngine;
 
 /// <summary>
-/// A thumbnail to keep on disk: its key, its texture and the kind of thumbnail it is.
+/// A thumbnail to keep: its key, its picture and its kind.
 /// </summary>
 internal sealed class ImageSaveData
 {
     public string key;
-
     public Texture2D texture;
-
     public ThumbnailType thumbnailType;
 }

@@ -21,9 +21,9 @@ internal sealed class SaveImageRequest : IServiceRequest<ImageSaveData>, IDataRe
             Directory.CreateDirectory(StoragePaths.GetBasePath());
         }
 
-        // Dictionary Add throws on a duplicate key, so saving the same key twice fails before the
+        // The cache's Add throws on a duplicate key, so saving the same key twice fails before the
         // file is written.
-        FileCache.savedImages.Add(imageData.key, imageData.texture);
+        FileCache.workshopIconsCache.Add(imageData.key, imageData.texture);
         var path = StoragePaths.GetFilePath(ResourceStrings.Lookup(-700098133) + imageData.key);
         File.WriteAllBytes(path, imageData.texture.EncodeToPNG());
     }
