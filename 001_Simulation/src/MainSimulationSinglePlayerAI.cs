@@ -64,7 +64,7 @@ public sealed class MainSimulationSinglePlayerAI : MainSimulation
         container.BindSelf<PingBroadcaster>();
         container.BindSelf<GameObjectNotifier>();
         container.Bind<WalletProvider>().AsSingle<ProviderFactory>();
-        container.Bind<ServerClock>().AsSingle<ServiceRelationFactory>();
+        container.Bind<IRelationFactory>().AsSingle<ServiceRelationFactory>();
         container.Bind<MainMenuController>().AsSingle<MainMenuView>();        
         container.Bind<ChatPresenterBase>().AsSingle<SessionStateHandler>();
 
@@ -78,7 +78,7 @@ public sealed class MainSimulationSinglePlayerAI : MainSimulation
     {
 	    container.Bind<NetworkSender>().AsSingle<NetworkEventDispatcher4>();
 	    container.Bind<NetworkEventDispatcher3>().AsSingle<NetworkSessionImpl>();
-	    container.Bind<SpawningPointProvider>().AsSingle<ConnectionPoolImpl>();
+	    container.Bind<SpawningPointProvider>().AsSingle<SpawnPointAllocator>();
 	    container.Bind<IServerTimeClient>().AsSingle<UnityServerTime>();
 	}
 
@@ -102,7 +102,7 @@ public sealed class MainSimulationSinglePlayerAI : MainSimulation
     /// </summary>
     public override void SetUpEntitySystemForContextLegacy()
     {
-        _gameManager.AddGameControllers(new IGuiScreen[1]
+        _guiScreenManager.RegisterScreens(new IGuiScreen[1]
         {
             container.Build<IPauseMenuController>() as IGuiScreen
         });
