@@ -1,17 +1,19 @@
 /// <summary>
-/// A garage slot's new thumbnail for the server: the slot's unique id (roomMode), the robot's
-/// cube count (isPrivate) and the garage slot the server returned for it (playerCount).
+/// What a garage thumbnail upload sends after the slot index is known: the slot, its cube count
+/// and the index the server handed back.
 /// </summary>
 internal sealed class SlotUpdate
 {
-    public SlotUpdate(UniqueSlotIdentifier slotId, uint cubes, uint garageSlot)
+    public SlotUpdate(UniqueSlotIdentifier slot, uint cubes, uint index)
     {
-        roomMode = slotId;
+        roomMode = slot;
         isPrivate = cubes;
-        playerCount = garageSlot;
+        playerCount = index;
     }
 
     public UniqueSlotIdentifier roomMode;
+
     public uint isPrivate;
+
     public uint playerCount;
 }
