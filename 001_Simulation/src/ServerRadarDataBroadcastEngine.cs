@@ -103,7 +103,6 @@ internal sealed class PingIndicatorEngine : IDependencyAware, IEngine, ITickable
         set { _targetRegistry = value; }
     }
 
-
     void IDependencyAware.OnDependenciesInjected()
     {
         pingBroadcaster.AddPingListener(delegate(GameObject outGameObject, Simulation.PingType pingType, int ownerID)
@@ -189,7 +188,6 @@ internal sealed class PingIndicatorEngine : IDependencyAware, IEngine, ITickable
                 Vector3 screenPosYZ        = Vector3.right * 0 + Vector3.up * screenPos.y + Vector3.forward * screenPos.z; //yz position only
                 Vector3 screenPosXY        = new Vector3(screenPos.x, screenPos.y, 0);
 
-            
                 float vFOVRads     = camera.fieldOfView * Mathf.Deg2Rad; //the 3d camera or vertical field of view
                 // The horizontal FOV comes from the vertical FOV and the aspect ratio. Example:
                 // 60° vertical at 16:9 gives 2·atan(tan 30°·1.778) ≈ 91.5°.
