@@ -190,7 +190,7 @@ internal sealed class CloakEngine : INodeEngine<INode>, IWaitForFrameworkInitial
             IModuleController module = moduleNode.moduleController;
             // Only cloak-type modules are tracked, and the index passed to OnModuleActivated
             // addresses this list, so its order matters.
-            if (module.__n2fa94abbc7a5b5660f9e5204() == ModuleType.CloakModule)
+            if (module.GetModuleType() == ModuleType.CloakModule)
             {
                 cloakModules.Add(module);
                 module.AddModuleLevelListener(OnModuleActivated);
@@ -207,7 +207,7 @@ internal sealed class CloakEngine : INodeEngine<INode>, IWaitForFrameworkInitial
         {
             ModuleNode2 moduleNode = (ModuleNode2)node;
             IModuleController module = moduleNode.moduleController;
-            if (module.__n2fa94abbc7a5b5660f9e5204() == ModuleType.CloakModule)
+            if (module.GetModuleType() == ModuleType.CloakModule)
             {
                 cloakModules.Remove(module);
                 module.RemoveModuleLevelListener(OnModuleActivated);

@@ -443,7 +443,7 @@ internal sealed class WeaponFiringEngine : INodeEngine<INode>, IEngine, INodeEng
 			{
 				moduleTypeComponent.AddModuleListener(ModuleSelectedEventHandler);
 				moduleTypeComponent.AddModuleChangedListener(ModuleDeselectEventHanlder);
-				ModuleType moduleType = moduleTypeComponent.__n2fa94abbc7a5b5660f9e5204();
+				ModuleType moduleType = moduleTypeComponent.GetModuleType();
 				// The counter starts at 0 the first time a module type is seen, then counts
 				// registered modules of that type.
 				if (!_selectedModulesCount.ContainsKey(moduleType))
@@ -476,7 +476,7 @@ internal sealed class WeaponFiringEngine : INodeEngine<INode>, IEngine, INodeEng
 			{
 				moduleTypeComponent.RemoveModuleListener(ModuleSelectedEventHandler);
 				moduleTypeComponent.RemoveModuleChangedListener(ModuleDeselectEventHanlder);
-				ModuleType moduleType = moduleTypeComponent.__n2fa94abbc7a5b5660f9e5204();
+				ModuleType moduleType = moduleTypeComponent.GetModuleType();
 				Dictionary<ModuleType, int> selectedModulesCount;
 				(selectedModulesCount = _selectedModulesCount)[moduleType] = selectedModulesCount[moduleType] - 1;
 			}

@@ -84,7 +84,7 @@ internal sealed class ShieldPlacementEngine : INodeEngine<INode>, IWaitForFramew
 
 				// Only modules whose kind reads 0 are tracked. Remove applies the same test, which
 				// keeps the two lists in step.
-				if ((int)moduleController.__n2fa94abbc7a5b5660f9e5204() == 0)
+				if ((int)moduleController.GetModuleType() == 0)
 				{
 					// The list position becomes the index passed to _onModuleActivated and
 					// _onShieldActivationsChanged. Removing an earlier entry shifts the later
@@ -114,7 +114,7 @@ internal sealed class ShieldPlacementEngine : INodeEngine<INode>, IWaitForFramew
 			IModuleController moduleController = moduleNode.moduleController;
 			ITransformProvider shieldEntity = moduleNode.shieldEntity;
 
-			if ((int)moduleController.__n2fa94abbc7a5b5660f9e5204() == 0)
+			if ((int)moduleController.GetModuleType() == 0)
 			{
 				this._shieldComponents.Remove(moduleController);
 				this._shieldEntities.Remove(shieldEntity);

@@ -228,7 +228,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
             // Here GetLevel() is used as the owning player id.
             if (TargetSelector.IsPlayer(TargetType.Player, weapon.GetLevel()))
             {
-                if (weapon.__n2fa94abbc7a5b5660f9e5204() == ModuleType.TeleportModule)
+                if (weapon.GetModuleType() == ModuleType.TeleportModule)
                 {
                     var clientTimeID = PlayerEntities.GetStored(TargetType.Player, weapon.GetLevel());
                     ownModules.Add(weapon);
@@ -239,7 +239,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
                     teleportEffects.Add(clientTimeID, teleportEffect);
                 }
             }
-            else if (weapon.__n2fa94abbc7a5b5660f9e5204() == ModuleType.TeleportModule)
+            else if (weapon.GetModuleType() == ModuleType.TeleportModule)
             {
                 var playerID = weapon.GetLevel();
                 var clientTimeID = PlayerEntities.GetStored(TargetType.Player, playerID);
@@ -280,7 +280,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
 
             // Only the local list and listener are cleaned up. Entries in teleportEffects and
             // otherModules stay.
-            if (weapon.__n2fa94abbc7a5b5660f9e5204() == ModuleType.TeleportModule)
+            if (weapon.GetModuleType() == ModuleType.TeleportModule)
             {
                 ownModules.Remove(weapon);
                 weapon.RemoveModuleLevelListener(OnModeChanged);
