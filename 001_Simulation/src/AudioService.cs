@@ -19,6 +19,7 @@ internal sealed class AudioService
     public void AddWeaponSelectedListener(Action<int, WeaponSubCategory> listener) { onWeaponSelected += listener; }
     public void RemoveWeaponSelectedListener(Action<int, WeaponSubCategory> listener) { onWeaponSelected -= listener; }
     public void Add(Action<int, WeaponSubCategory> listener) { onWeaponSelected += listener; }
+    public void Remove(Action<int, WeaponSubCategory> listener) { onWeaponSelected -= listener; }
     public void AddWeaponSwitchListener(Action<int, WeaponSubCategory> listener) { onWeaponSelected += listener; }
     public void RemoveWeaponSwitchListener(Action<int, WeaponSubCategory> listener) { onWeaponSelected -= listener; }
     public void AddSubCategoryListener(Action<int, WeaponSubCategory> listener) { onWeaponSelected += listener; }

@@ -41,7 +41,7 @@ internal sealed class MachineDestructionHandler : IDependencyAware, IWaitForFram
             GameObject machineObject = MachineViewProvider.GetMachineObject(TargetType.Player, storedId);
             // Components are unassigned before the GameObject is destroyed, which Unity defers
             // until the end of the frame.
-            MachineComponentProvider.GetAssignedComponent(TargetType.Player, storedId).Unassign();
+            MachineComponentProvider.GetAssignedComponent(TargetType.Player, storedId).ReleaseColliders();
             UnityEngine.Object.Destroy(machineObject);
         }
     }

@@ -54,7 +54,7 @@ internal sealed class NetworkEventDispatcher : NetworkSender
 	/// <summary>
 	/// Events that were never registered through either RegisterCommand overload are dropped here.
 	/// </summary>
-	public void ReceiveEvent<T>(NetworkEvent networkEvent, T sender, byte[] data)
+	public void SendData<T>(NetworkEvent networkEvent, T sender, byte[] data)
 	{
 		if (_eventTypes.ContainsKey(networkEvent))
 		{
@@ -80,6 +80,6 @@ internal sealed class NetworkEventDispatcher : NetworkSender
 	{
 		// String data must be Base64; otherwise FromBase64String throws a FormatException.
 		byte[] bytes = Convert.FromBase64String(data);
-		ReceiveEvent<T>(networkEvent, sender, bytes);
+		SendData<T>(networkEvent, sender, bytes);
 	}
 }

@@ -23,13 +23,13 @@ internal sealed class NetworkEventDispatcher2 : NetworkSender
         _eventRouter.networkEventManager = this;
     }
 
-    public void RegisterNetworkEvent(NetworkEvents.NetworkEvent networkEvent, ICommand command)
+    public void RegisterCommand(NetworkEvents.NetworkEvent networkEvent, ICommand command)
     {
         _dispatcher.DispatchWithHandler<NetworkEvents.NetworkEvent>(networkEvent, command);
     }
     
     //Register message handlers with their expected response parameters
-    public void RegisterNetworkEvent<T>(NetworkEvents.NetworkEvent networkEvent, ICommand command) where T: BinaryPayload2
+    public void RegisterCommand<T>(NetworkEvents.NetworkEvent networkEvent, ICommand command) where T: BinaryPayload2
     {
         _dispatcher.DispatchWithHandler<NetworkEvents.NetworkEvent>(networkEvent, command);
         // Registering again replaces the payload type for that event.
@@ -49,7 +49,7 @@ internal sealed class NetworkEventDispatcher2 : NetworkSender
         _eventRouter.SendRemoteEvent(eventType, dataToSend);
     }
 
-    public void ReceiveEvent<T>(NetworkEvents.NetworkEvent incomingEvent, T eventCode, byte[] parameters)
+    public void SendData<T>(NetworkEvents.NetworkEvent incomingEvent, T eventCode, byte[] parameters)
     {
         // Events with no registered payload type are dropped without dispatch.
         if (_networkTypes.ContainsKey(incomingEvent))

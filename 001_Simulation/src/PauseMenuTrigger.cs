@@ -12,7 +12,7 @@ internal sealed class PauseMenuTrigger : ITickable, ITickableBase
 	{
 		// The button is ignored while the current screen allows no shortcuts. When shortcuts are
 		// allowed, the button opens the pause menu.
-		if (this._guiFlowManager.GetShortCutMode() != ShortCutMode.None && PlayerInput.GetInstance().GetButtonDown(ResourceStrings.Lookup(-700111107)))
+		if (this._guiFlowManager.GetShortCutMode() != ShortCutMode.NoKeyboardInputAllowed && PlayerInput.GetInstance().GetButtonDown(ResourceStrings.Lookup(-700111107)))
 		{
 			this._guiFlowManager.HandleShortCut(GuiScreens.PauseMenu);
 		}
