@@ -40,7 +40,7 @@ public sealed class MainSimulationSinglePlayerAI : MainSimulation
     {
         container.BindSelf<WorldSwitchGate>();
         container.BindSelf<MachineSpawnService>();
-        container.Bind<IPauseMenuController>().AsSingle<PauseMenuSimulationController>();
+        container.Bind<IPauseMenuController>().AsSingle<PauseMenuController2>();
         container.Bind<IBoolEventSource>().AsSingle<TimedEventNotifier>();
         container.Bind<IPlayerBuffs>().AsSingle<StartupLogger>();
         container.Bind<IServiceRequestFactory>().AsSingle<PingRelationsInstaller>();
