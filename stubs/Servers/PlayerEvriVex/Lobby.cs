@@ -16,7 +16,9 @@
 // Keeping the client's state ("IUploadCurrentStateRequest") is answered true and counted for the user. The rank
 // model ("GetAgencyRankRequest") is answered with the user's rank points (a count, then the values); the serial
 // pieces burnt ("ReadSerialBurnAnswerRequest") with the user's burnt pieces (a count, then id and count pairs),
-// and the repair price ("ReadRepairingPriceAnswerRequest") with an empty answer.
+// and the repair price ("ReadRepairingPriceAnswerRequest") with an empty answer. The player level data
+// ("-700081327") is answered with the user's experience; the recent save records ("-700081914") with the records
+// kept for the user (a count, then each name and time in ticks).
 using System;
 using System.Collections.Generic;
 
@@ -32,6 +34,8 @@ public static class Lobby
     static readonly Dictionary<string, int> statesKept = new Dictionary<string, int>();
     static readonly Dictionary<string, uint> rankPoints = new Dictionary<string, uint>();
     static readonly Dictionary<string, Dictionary<uint, uint>> burntPieces = new Dictionary<string, Dictionary<uint, uint>>();
+    static readonly Dictionary<string, uint> experience = new Dictionary<string, uint>();
+    static readonly Dictionary<string, List<KeyValuePair<string, long>>> saveRecords = new Dictionary<string, List<KeyValuePair<string, long>>>();
 
     static Dictionary<string, KeyValuePair<float, string>> ReadPromoCodes()
     {
@@ -64,6 +68,8 @@ public static class Lobby
             case "GetAgencyRankRequest": lock (rankPoints) { rankPoints.TryGetValue(player.UserId, out uint points); player.Send(message.Type, 1, points); } break;
             case "ReadSerialBurnAnswerRequest": BurntPieces(player, message); break;
             case "ReadRepairingPriceAnswerRequest": player.Send(message.Type); break;
+            case "-700081327": lock (experience) { experience.TryGetValue(player.UserId, out uint points); player.Send(message.Type, points); } break;
+            case "-700081914": SaveRecords(player, message); break;
             default: Console.WriteLine("Lobby: no answer to " + message.Type); break;
         }
     }
@@ -187,6 +193,21 @@ public static class Lobby
             if (burntPieces.TryGetValue(player.UserId, out pieces))
             {
                 foreach (KeyValuePair<uint, uint> piece in pieces) { answer.Add(piece.Key); answer.Add(piece.Value); }
+            }
+        }
+        answer.Insert(0, answer.Count / 2);
+        player.Send(message.Type, answer.ToArray());
+    }
+
+    static void SaveRecords(RoomPlayer player, RoomMessage message)
+    {
+        List<object> answer = new List<object>();
+        lock (saveRecords)
+        {
+            List<KeyValuePair<string, long>> records;
+            if (saveRecords.TryGetValue(player.UserId, out records))
+            {
+                foreach (KeyValuePair<string, long> record in records) { answer.Add(record.Key); answer.Add(record.Value); }
             }
         }
         answer.Insert(0, answer.Count / 2);
