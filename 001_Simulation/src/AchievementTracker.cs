@@ -1,4 +1,3 @@
-<<<<<<< HEAD
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,8 +11,6 @@ using Svelto.IoC;
 using Svelto.Ticker;
 using UnityEngine;
 
-=======
->>>>>>> login
 /// <summary>
 /// Forwards design, business and error events to GameAnalytics. Every tracking call is dropped
 /// until SetBuild has run, because SetBuild calls SetUserId, which sets _initialized.
