@@ -150,7 +150,7 @@ internal sealed class MachineBootstrap : IWaitForFrameworkInitialization
 		MachineRegistry.SpawnTeamBaseMachine(ref context, Vector3.zero, Quaternion.identity, out weaponSet);
 		// The first module's object is taken as the machine's root.
 		context.machineObject = context.moduleList[0].coi;
-		context.graphRoot = weaponSet.hyz;
+		context.graphRoot = weaponSet.graphRoot;
 		context.machineObject.name = "HallOfFameInit_" + index.ToString();
 	}
 }
@@ -639,123 +639,6 @@ internal sealed class StringEventListener : ActionSourceBase<string>, IEventHand
 	{
 		string value = string.Empty;
 		InvokeCallback(value);
-	}
-}
-internal sealed class IdTimestamp
-{
-	public int id;
-
-	public uint timestamp;
-
-	public IdTimestamp(int id, uint timestamp)
-	{
-		this.id = id;
-		this.timestamp = timestamp;
-	}
-}
-internal sealed class FetchIdMapRequest : ServiceRequestBase2<Dictionary<uint, uint>>, GetCooldownsRequest, IAnswerOnComplete<Dictionary<uint, uint>>, IServiceRequest
-{
-	public FetchIdMapRequest()
-		: base("BackOffice", "GetHallOfFameNotification", 3)
-	{
-	}
-
-	protected override byte GetOperationCode()
-	{
-		return 16;
-	}
-
-	public IServiceRequest SetAnswer(IServiceAnswer<Dictionary<uint, uint>> answer)
-	{
-		serviceAnswer = answer;
-		return this;
-	}
-
-	protected override OperationRequest BuildOperationRequest()
-	{
-		return new OperationRequest
-		{
-			Parameters = new Dictionary<byte, object>(),
-			OperationCode = GetOperationCode()
-		};
-	}
-
-	protected override Dictionary<uint, uint> ParseResponse(OperationResponse response)
-	{
-		Dictionary<uint, uint> dictionary = new Dictionary<uint, uint>();
-		// The server sends signed ints, which are cast to uint. Negative values wrap, so -1
-		// becomes 4294967295.
-		Dictionary<int, int> dictionary2 = (Dictionary<int, int>)response.Parameters[(byte)16];
-		foreach (KeyValuePair<int, int> current in dictionary2)
-		{
-			dictionary.Add((uint)current.Key, (uint)current.Value);
-		}
-		// A copy is cached, so callers who change the returned map also change the cached one,
-		// while the local dictionary is left alone.
-		CachedGameData.idMap = new Dictionary<uint, uint>(dictionary);
-		return CachedGameData.idMap;
-	}
-}
-internal sealed class FetchFlagsRequest : ServiceRequestBase2<CallerRoles>, IAnswerOnComplete<CallerRoles>, ConsoleCommandRequest, IServiceRequest
-{
-	public FetchFlagsRequest()
-		: base("BackOffice", "AntiCheatStates", 3)
-	{
-	}
-
-	protected override byte GetOperationCode()
-	{
-		return 14;
-	}
-
-	public IServiceRequest SetAnswer(IServiceAnswer<CallerRoles> answer)
-	{
-		serviceAnswer = answer;
-		return this;
-	}
-
-	public void ClearCachedValue()
-	{
-		CachedGameData.cubeStats = null;
-	}
-
-	/// <summary>
-	/// Once flags have been fetched, later executions answer from the cache and make no server
-	/// round trip. ClearCachedValue does not reset lastState, so the cache lasts for the session.
-	/// </summary>
-	public override void Execute()
-	{
-		if (CachedGameData.lastState.HasValue)
-		{
-			IServiceAnswer<CallerRoles> serviceAnswer = this.serviceAnswer as IServiceAnswer<CallerRoles>;
-			if (serviceAnswer != null && serviceAnswer.succeed != null)
-			{
-				serviceAnswer.succeed(CachedGameData.lastState.Value);
-			}
-		}
-		else
-		{
-			base.Execute();
-		}
-	}
-
-	protected override OperationRequest BuildOperationRequest()
-	{
-		return new OperationRequest
-		{
-			Parameters = new Dictionary<byte, object>(),
-			OperationCode = GetOperationCode()
-		};
-	}
-
-	protected override CallerRoles ParseResponse(OperationResponse response)
-	{
-		bool firstFlag = (bool)response.Parameters[(byte)10];
-		bool secondFlag = (bool)response.Parameters[(byte)11];
-		bool thirdFlag = (bool)response.Parameters[(byte)12];
-		// The cache is stored before returning, so a later Execute takes the cached branch.
-		CachedGameData.lastState = new CallerRoles(firstFlag, secondFlag, thirdFlag);
-		return CachedGameData.lastState.Value;
 	}
 }
 internal sealed class ForwardingCommand : ICommand

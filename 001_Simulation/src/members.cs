@@ -138,7 +138,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         view = CreateMachineView(context, context.transforms, context.pendingEvents, position, rotation, context.modelSource, true, TargetType.Player);
         // The 1.5 here is smaller than the 4 used for the other machine kinds. The layer passed
         // matches the collider layer set in SetPlayerLayers.
-        weapons.hyz.vwx(PhysicsLayers.zxh, 1.5f, view.coh.transform);
+        weapons.graphRoot.BuildColliders(PhysicsLayers.zxh, 1.5f, view.coh.transform);
         GameObject root = view.coh.gameObject;
         CreateMachinePivots(root.transform, context.machineInfo);
         // Physics is turned on for the root Rigidbody only once the simulation is stopped, either
@@ -166,7 +166,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         CollectCubes(context, batched, TargetType.Player);
         SetDroneLayers(context.transforms);
         view = CreateMachineView(context, context.transforms, context.pendingEvents, position, rotation, context.modelSource, false, TargetType.Player);
-        weapons.hyz.vwx(PhysicsLayers.zxj, 4f, view.coh.transform);
+        weapons.graphRoot.BuildColliders(PhysicsLayers.zxj, 4f, view.coh.transform);
         GameObject root = view.coh.gameObject;
         CreateMachinePivots(root.transform, context.machineInfo);
         InitialiseRemoteComponents(view.coh);
@@ -193,7 +193,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         context.moduleList = new List<CharacterView>();
         CharacterView view = CreateMachineView(context, context.transforms, context.pendingEvents, position, rotation, context.modelSource, false, TargetType.TeamBase);
         context.moduleList.Add(view);
-        weapons.hyz.vwx(PhysicsLayers.zxy, 4f, view.coh.transform);
+        weapons.graphRoot.BuildColliders(PhysicsLayers.zxy, 4f, view.coh.transform);
         ChunkMeshBuilder.BuildChunkObject(_palette, view.coh.transform, batched, TargetType.TeamBase);
         ReparentLayerObjects(view.coi);
     }
@@ -217,7 +217,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         // Towers are built at the world origin with no rotation, whatever the context holds.
         view = CreateMachineView(context, context.transforms, context.pendingEvents, Vector3.zero, Quaternion.identity, context.modelSource, false, TargetType.FusionTower);
         context.moduleList.Add(view);
-        weapons.hyz.vwx(PhysicsLayers.zya, 4f, view.coh.transform);
+        weapons.graphRoot.BuildColliders(PhysicsLayers.zya, 4f, view.coh.transform);
         ChunkMeshBuilder.BuildChunkObject(_palette, view.coh.transform, batched, TargetType.FusionTower);
         ReparentLayerObjects(view.coi);
     }
@@ -624,18 +624,18 @@ internal abstract class NetworkEventHandler : FriendEventRegistry, IListenerFact
     protected void AddHandler(IEventRegistrant handler)
     {
         // The code is cast to a byte, so values above 255 wrap and share a slot with a lower code.
-        int code = (byte)handler.__nb1eb6409198193d235eb15a8();
+        int code = (byte)handler.GetByteCode();
         if (!_eventHandlers.ContainsKey(code))
         {
-            _eventHandlers.Add(code, new Action<EventData>(handler.veh));
+            _eventHandlers.Add(code, new Action<EventData>(handler.HandleEvent));
             return;
         }
-        _eventHandlers[code] += new Action<EventData>(handler.veh);
+        _eventHandlers[code] += new Action<EventData>(handler.HandleEvent);
     }
 
     private void RemoveHandler(IEventRegistrant handler)
     {
-        int code = (byte)handler.__nb1eb6409198193d235eb15a8();
+        int code = (byte)handler.GetByteCode();
         if (_eventHandlers.ContainsKey(code))
         {
             // When this is the last delegate for the code, the entry is removed entirely rather
@@ -643,7 +643,7 @@ internal abstract class NetworkEventHandler : FriendEventRegistry, IListenerFact
             // drops that code's whole entry if it holds a single delegate.
             if (_eventHandlers[code].GetInvocationList().Length > 1)
             {
-                _eventHandlers[code] -= new Action<EventData>(handler.veh);
+                _eventHandlers[code] -= new Action<EventData>(handler.HandleEvent);
             }
             else
             {
