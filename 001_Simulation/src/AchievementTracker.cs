@@ -1,3 +1,16 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Text;
+using Svelto.Command;
+using Svelto.Context;
+using Svelto.ES.Legacy;
+using Svelto.Factories;
+using Svelto.IoC;
+using Svelto.Ticker;
+using UnityEngine;
+
 /// <summary>
 /// Forwards design, business and error events to GameAnalytics. Every tracking call is dropped
 /// until SetBuild has run, because SetBuild calls SetUserId, which sets _initialized.
