@@ -83,7 +83,7 @@ internal sealed class QualityLevelsRequest : MessageServiceRequest, Svelto.Servi
         switch (index)
         {
             case 0:
-                return "peanotahSelpiBasnradNerakaharnook";
+                return "Android";
 
             case 1:
                 return "peanotahSelpiCesnradNerakaharnook";
@@ -96,7 +96,7 @@ internal sealed class QualityLevelsRequest : MessageServiceRequest, Svelto.Servi
 
             // Indexes beyond 3 reuse the index-0 key, so extra multipliers overwrite that entry.
             default:
-                return "peanotahSelpiBasnradNerakaharnook";
+                return "Android";
         }
     }
 }
