@@ -114,7 +114,7 @@ public static class WebServices
                 return GameServicesServer.Answer(1, account.AwardedBadge >= 0, 2, account.AwardedBadge, 3, shown);
             }
             case 66:
-                return GameServicesServer.Answer(74, state.MaxUploadBlocks, 75, state.MaxUploadCubes);
+                return GameServicesServer.Answer(74, (int)state.MaxUploadBlocks, 75, (int)state.MaxUploadCubes);
             default:
                 return GameServicesServer.Answer(1, state.Table(request.OperationCode));
         }

@@ -11,7 +11,7 @@
 // the quality profiles the server holds (a count, then each level's number and multipliers): it holds none.
 // "claim_player_reward" is answered true the first time a user claims the player reward, false after that.
 // The owned-robots list ("-700082708") is answered with the ids of the robots the user bought (a count, then the
-// ids). Featuring a robot ("SetFeaturedRequest": robot id) records it and answers true. The quick-match player
+// ids). The robot shop's messages go to RobotShop. The quick-match player
 // conditions ("PingRelationSource": a count, then id and count pairs) are kept for the user and answered true.
 // Keeping the client's state ("IUploadCurrentStateRequest") is answered true and counted for the user. The rank
 // model ("GetAgencyRankRequest") is answered with the user's rank points (a count, then the values); the serial
@@ -29,7 +29,6 @@ public static class Lobby
     static readonly HashSet<string> redeemed = new HashSet<string>();
     static readonly HashSet<string> rewardsClaimed = new HashSet<string>();
     static readonly Dictionary<string, List<long>> purchases = new Dictionary<string, List<long>>();
-    static readonly Dictionary<string, List<uint>> featured = new Dictionary<string, List<uint>>();
     static readonly Dictionary<string, Dictionary<uint, uint>> playerConditions = new Dictionary<string, Dictionary<uint, uint>>();
     static readonly Dictionary<string, int> statesKept = new Dictionary<string, int>();
     static readonly Dictionary<string, uint> rankPoints = new Dictionary<string, uint>();
@@ -62,7 +61,12 @@ public static class Lobby
             case "getAutoQualityProfiles": player.Send(message.Type, 0); break;
             case "claim_player_reward": lock (rewardsClaimed) player.Send(message.Type, rewardsClaimed.Add(player.UserId)); break;
             case "-700082708": OwnedRobots(player, message); break;
-            case "SetFeaturedRequest": Feature(player, message); break;
+            case "GetHighDefImagesAsMarketPlacePicture": RobotShop.Upload(player, message); break;
+            case "-700081645": lock (purchases) { List<long> bought; purchases.TryGetValue(player.UserId, out bought); RobotShop.Search(player, message, bought ?? new List<long>()); } break;
+            case "-700081557": RobotShop.RobotData(player, message); break;
+            case "SetFeaturedRequest": RobotShop.SetFeatured(player, message, true); break;
+            case "-700081505": RobotShop.SetHidden(player, message, true); break;
+            case "-700082533": RobotShop.SetHidden(player, message, false); break;
             case "PingRelationSource": KeepConditions(player, message); break;
             case "IUploadCurrentStateRequest": lock (statesKept) { statesKept.TryGetValue(player.UserId, out int kept); statesKept[player.UserId] = kept + 1; } player.Send(message.Type, true); break;
             case "GetAgencyRankRequest": lock (rankPoints) { rankPoints.TryGetValue(player.UserId, out uint points); player.Send(message.Type, 1, points); } break;
@@ -149,6 +153,7 @@ public static class Lobby
             if (!purchases.TryGetValue(player.UserId, out bought)) purchases[player.UserId] = bought = new List<long>();
             bought.Add(robotId);
         }
+        RobotShop.Sold(robotId);
         player.Send(message.Type, transactionType, DateTime.UtcNow.Ticks);
     }
 
@@ -162,17 +167,6 @@ public static class Lobby
         }
         answer.Insert(0, answer.Count);
         player.Send(message.Type, answer.ToArray());
-    }
-
-    static void Feature(RoomPlayer player, RoomMessage message)
-    {
-        lock (featured)
-        {
-            List<uint> robots;
-            if (!featured.TryGetValue(player.UserId, out robots)) featured[player.UserId] = robots = new List<uint>();
-            robots.Add(message.GetUInt(0));
-        }
-        player.Send(message.Type, true);
     }
 
     static void KeepConditions(RoomPlayer player, RoomMessage message)
