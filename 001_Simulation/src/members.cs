@@ -138,7 +138,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         view = CreateMachineView(context, context.transforms, context.pendingEvents, position, rotation, context.modelSource, true, TargetType.Player);
         // The 1.5 here is smaller than the 4 used for the other machine kinds. The layer passed
         // matches the collider layer set in SetPlayerLayers.
-        weapons.hyz.vwx(PhysicsLayers.zxh, 1.5f, view.coh.transform);
+        weapons.graphRoot.BuildColliders(PhysicsLayers.zxh, 1.5f, view.coh.transform);
         GameObject root = view.coh.gameObject;
         CreateMachinePivots(root.transform, context.machineInfo);
         // Physics is turned on for the root Rigidbody only once the simulation is stopped, either
@@ -166,7 +166,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         CollectCubes(context, batched, TargetType.Player);
         SetDroneLayers(context.transforms);
         view = CreateMachineView(context, context.transforms, context.pendingEvents, position, rotation, context.modelSource, false, TargetType.Player);
-        weapons.hyz.vwx(PhysicsLayers.zxj, 4f, view.coh.transform);
+        weapons.graphRoot.BuildColliders(PhysicsLayers.zxj, 4f, view.coh.transform);
         GameObject root = view.coh.gameObject;
         CreateMachinePivots(root.transform, context.machineInfo);
         InitialiseRemoteComponents(view.coh);
@@ -193,7 +193,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         context.moduleList = new List<CharacterView>();
         CharacterView view = CreateMachineView(context, context.transforms, context.pendingEvents, position, rotation, context.modelSource, false, TargetType.TeamBase);
         context.moduleList.Add(view);
-        weapons.hyz.vwx(PhysicsLayers.zxy, 4f, view.coh.transform);
+        weapons.graphRoot.BuildColliders(PhysicsLayers.zxy, 4f, view.coh.transform);
         ChunkMeshBuilder.BuildChunkObject(_palette, view.coh.transform, batched, TargetType.TeamBase);
         ReparentLayerObjects(view.coi);
     }
@@ -217,7 +217,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         // Towers are built at the world origin with no rotation, whatever the context holds.
         view = CreateMachineView(context, context.transforms, context.pendingEvents, Vector3.zero, Quaternion.identity, context.modelSource, false, TargetType.FusionTower);
         context.moduleList.Add(view);
-        weapons.hyz.vwx(PhysicsLayers.zya, 4f, view.coh.transform);
+        weapons.graphRoot.BuildColliders(PhysicsLayers.zya, 4f, view.coh.transform);
         ChunkMeshBuilder.BuildChunkObject(_palette, view.coh.transform, batched, TargetType.FusionTower);
         ReparentLayerObjects(view.coi);
     }
@@ -493,164 +493,6 @@ internal sealed class LookupKeys2
     public static string Key4 = ResourceStrings.Lookup(-700056081);
     public static string Key5 = ResourceStrings.Lookup(-700056103);
     public static string Key6 = ResourceStrings.Lookup(-700056270);
-}
-
-/// <summary>
-/// Routes incoming events by code to the handlers registered for it. Several handlers for the same
-/// code are combined into one multicast delegate.
-/// </summary>
-internal abstract class NetworkEventHandler : FriendEventRegistry, IListenerFactory
-{
-    protected ConnectionProxy connection;
-    protected IHandlerFactory2 handlerFactory;
-    private Action _onUpdate;
-    private Action _onLateUpdate;
-    private Dictionary<int, Action<EventData>> _eventHandlers = new Dictionary<int, Action<EventData>>();
-
-    public NetworkEventHandler(IHandlerFactory2 factory, ConnectionProxy proxy)
-    {
-        handlerFactory = factory;
-        connection = proxy;
-        // The handler registers itself with the proxy when it is constructed. UnregisterAll is the
-        // matching detach call.
-        proxy.adve(this);
-    }
-
-    /// <summary>
-    /// Synchronized locks on this instance, so these adds and removes are serialised against each
-    /// other.
-    /// </summary>
-    [MethodImpl(MethodImplOptions.Synchronized)]
-    public void AddUpdateListener(Action listener)
-    {
-        _onUpdate += listener;
-    }
-
-    [MethodImpl(MethodImplOptions.Synchronized)]
-    public void RemoveUpdateListener(Action listener)
-    {
-        _onUpdate -= listener;
-    }
-
-    [MethodImpl(MethodImplOptions.Synchronized)]
-    public void AddLateUpdateListener(Action listener)
-    {
-        _onLateUpdate += listener;
-    }
-
-    [MethodImpl(MethodImplOptions.Synchronized)]
-    public void RemoveLateUpdateListener(Action listener)
-    {
-        _onLateUpdate -= listener;
-    }
-
-    public bool IsConnected()
-    {
-        return connection.aduz();
-    }
-
-    public TListener __n22d2198f1c2cf18855dedc1e<TListener>(Action callback) where TListener : IVoidListener
-    {
-        TListener listener = handlerFactory.CreateHandler<TListener>(callback);
-        AddHandler(listener as IEventRegistrant);
-        return listener;
-    }
-
-    public TListener __n22d2198f1c2cf18855dedc1e<TListener, TData>(Action<TData> callback) where TListener : IEventHandler<TData>
-    {
-        TListener listener = handlerFactory.CreateHandler<TListener, TData>(callback);
-        AddHandler(listener as IEventRegistrant);
-        return listener;
-    }
-
-    public TListener __n22d2198f1c2cf18855dedc1e<TListener, TData1, TData2>(Action<TData1, TData2> callback) where TListener : DualDataListener<TData1, TData2>
-    {
-        TListener listener = handlerFactory.CreateHandler<TListener, TData1, TData2>(callback);
-        AddHandler(listener as IEventRegistrant);
-        return listener;
-    }
-
-    /// <summary>
-    /// Clears all event handlers and detaches from the connection. Update listeners stay
-    /// registered.
-    /// </summary>
-    public void UnregisterAll()
-    {
-        _eventHandlers.Clear();
-        connection.advg(this);
-    }
-
-    public void UnregisterHandler(IEventHandler2 handler)
-    {
-        RemoveHandler(handler as IEventRegistrant);
-    }
-
-    /// <summary>
-    /// Codes with no registered handler are ignored.
-    /// </summary>
-    public void DispatchEvent(EventData eventData)
-    {
-        if (_eventHandlers.ContainsKey(eventData.Code))
-        {
-            _eventHandlers[eventData.Code](eventData);
-        }
-    }
-
-    public void InvokeUpdate()
-    {
-        if (_onUpdate != null)
-        {
-            _onUpdate();
-        }
-    }
-
-    public void InvokeLateUpdate()
-    {
-        if (_onLateUpdate != null)
-        {
-            _onLateUpdate();
-        }
-    }
-
-    /// <summary>
-    /// Same as AddUpdateListener but without taking the instance lock. It should only be called
-    /// from the thread that adds the other listeners.
-    /// </summary>
-    public void AddUpdateListenerUnsynced(Action listener)
-    {
-        _onUpdate += listener;
-    }
-
-    protected void AddHandler(IEventRegistrant handler)
-    {
-        // The code is cast to a byte, so values above 255 wrap and share a slot with a lower code.
-        int code = (byte)handler.GetByteCode();
-        if (!_eventHandlers.ContainsKey(code))
-        {
-            _eventHandlers.Add(code, new Action<EventData>(handler.HandleEvent));
-            return;
-        }
-        _eventHandlers[code] += new Action<EventData>(handler.HandleEvent);
-    }
-
-    private void RemoveHandler(IEventRegistrant handler)
-    {
-        int code = (byte)handler.GetByteCode();
-        if (_eventHandlers.ContainsKey(code))
-        {
-            // When this is the last delegate for the code, the entry is removed entirely rather
-            // than leaving an empty delegate behind. Removing a handler that was never added still
-            // drops that code's whole entry if it holds a single delegate.
-            if (_eventHandlers[code].GetInvocationList().Length > 1)
-            {
-                _eventHandlers[code] -= new Action<EventData>(handler.HandleEvent);
-            }
-            else
-            {
-                _eventHandlers.Remove(code);
-            }
-        }
-    }
 }
 
 /// <summary>
