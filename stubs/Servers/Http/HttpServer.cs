@@ -181,7 +181,7 @@ public static class HttpServer
     static void Write(Stream stream, HttpResponse response)
     {
         StringBuilder head = new StringBuilder();
-        head.Append("HTTP/1.1 ").Append(response.Status).Append(' ').Append(response.Status < 400 ? "OK" : "Error").Append("\r\n");
+        head.Append("HTTP/1.1 ").Append(response.Status).Append(' ').Append(((System.Net.HttpStatusCode)response.Status).ToString()).Append("\r\n");
         head.Append("Content-Type: ").Append(response.ContentType).Append("\r\n");
         head.Append("Content-Length: ").Append(response.Body.Length).Append("\r\n");
         foreach (KeyValuePair<string, string> header in response.Headers) head.Append(header.Key).Append(": ").Append(header.Value).Append("\r\n");
