@@ -5,6 +5,17 @@ namespace UnityEngine
     {
         public static bool visible { get; set; } = true;
         public static CursorLockMode lockState { get; set; }
-        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
+
+        // what the last SetCursor set (there is no screen to draw it on)
+        public static Texture2D texture { get; private set; }
+        public static Vector2 hotspot { get; private set; }
+        public static CursorMode mode { get; private set; }
+
+        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode)
+        {
+            Cursor.texture = texture;
+            Cursor.hotspot = hotspot;
+            mode = cursorMode;
+        }
     }
 }

@@ -64,6 +64,55 @@ namespace UnityEngine
             return png.ToArray();
         }
 
+        // reads a PNG of 8-bit RGB or RGBA (what EncodeToPNG writes); false and no change for anything else
+        public bool LoadImage(byte[] data)
+        {
+            if (data == null || data.Length < 33 || data[0] != 137 || data[1] != 80) return false;
+            int w = 0, h = 0, channels = 0;
+            MemoryStream packed = new MemoryStream();
+            for (int at = 8; at + 8 <= data.Length;)
+            {
+                int length = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(at));
+                string type = Encoding.ASCII.GetString(data, at + 4, 4);
+                if (type == "IHDR")
+                {
+                    w = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(at + 8));
+                    h = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(at + 12));
+                    if (data[at + 16] != 8 || data[at + 20] != 0) return false;
+                    channels = data[at + 17] == 6 ? 4 : data[at + 17] == 2 ? 3 : 0;
+                }
+                else if (type == "IDAT") packed.Write(data, at + 8, length);
+                at += 12 + length;
+            }
+            if (channels == 0 || w <= 0 || h <= 0) return false;
+            MemoryStream raw = new MemoryStream();
+            packed.Position = 0;
+            using (ZLibStream z = new ZLibStream(packed, CompressionMode.Decompress)) z.CopyTo(raw);
+            byte[] bytes = raw.ToArray();
+            int stride = w * channels;
+            if (bytes.Length < h * (stride + 1)) return false;
+            byte[] prior = new byte[stride], row = new byte[stride];
+            Color[] pixels = new Color[w * h];
+            for (int y = 0; y < h; y++)
+            {
+                int filter = bytes[y * (stride + 1)];
+                for (int i = 0; i < stride; i++)
+                {
+                    int a = i >= channels ? row[i - channels] : 0, b = prior[i], c = i >= channels ? prior[i - channels] : 0;
+                    int p = a + b - c, pa = Math.Abs(p - a), pb = Math.Abs(p - b), pc = Math.Abs(p - c);
+                    int predict = filter == 1 ? a : filter == 2 ? b : filter == 3 ? (a + b) / 2 : filter == 4 ? (pa <= pb && pa <= pc ? a : pb <= pc ? b : c) : 0;
+                    row[i] = (byte)(bytes[y * (stride + 1) + 1 + i] + predict);
+                }
+                for (int x = 0; x < w; x++)
+                    pixels[(h - 1 - y) * w + x] = new Color32(row[x * channels], row[x * channels + 1], row[x * channels + 2], channels == 4 ? row[x * channels + 3] : (byte)255);
+                byte[] swap = prior; prior = row; row = swap;
+            }
+            base.width = w;
+            base.height = h;
+            m_Pixels = pixels;
+            return true;
+        }
+
         static void WriteChunk(Stream png, string type, byte[] data)
         {
             byte[] head = new byte[8];
