@@ -35,7 +35,7 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<uc, ServerLoginRequest>();
         this.AddRelation<ExposureRequest, ConfirmRequest, float>();
         this.AddRelation<SlotUpdateRequest, CreateRoomRequest, SlotUpdate>();
-        this.AddRelation<IRoomRequest, cai>();
+        this.AddRelation<IRoomRequest, RoomRequest>();
         this.AddRelation<WeaponStatsRequest2, WeaponStatsRequest>();
         this.AddRelation<GetBoosterStatsDataRequest, btz>();
         this.AddRelation<ConsoleCommandRequest, FetchFlagsRequest>();

@@ -6,11 +6,11 @@ using Svelto.ServiceLayer;
 /// 0 and the frames since the client's last ping at index 1; the answer is kept for the session,
 /// and a later request answers from it until ClearCache drops it.
 /// </summary>
-internal sealed class cai : MessageServiceRequest, IAnswerOnComplete<InventoryData>, IRoomRequest, IServiceRequest
+internal sealed class RoomRequest : MessageServiceRequest, IAnswerOnComplete<InventoryData>, IRoomRequest, IServiceRequest
 {
     static InventoryData _lastAnswer;
 
-    public cai() : base(ResourceStrings.Lookup(-700098106), string.Empty)
+    public RoomRequest() : base(ResourceStrings.Lookup(-700098106), string.Empty)
     {
     }
 
