@@ -8,7 +8,7 @@ using Svelto.Tasks;
 /// Answers from the in-memory string cache without a server round trip, completing synchronously
 /// inside Execute.
 /// </summary>
-internal sealed class DictionaryAnswerTask : IAnswerOnComplete<Dictionary<string, string>>, GameGuidRequest, IAbstractTask
+internal sealed class DictionaryAnswerTask : IAnswerOnComplete<Dictionary<string, string>>, GameGuidRequest, ITask
 {
     IServiceAnswer<Dictionary<string, string>> answer;
     Action<bool> onComplete;

@@ -1,6 +1,6 @@
 /// <summary>
 /// Service request that answers with Dictionary&lt;string, string&gt;.
 /// </summary>
-internal interface GameGuidRequest : Svelto.ServiceLayer.IAnswerOnComplete<System.Collections.Generic.Dictionary<string, string>>, Svelto.ServiceLayer.IServiceRequest
+internal interface GameGuidRequest : Svelto.ServiceLayer.IAnswerOnComplete<System.Collections.Generic.Dictionary<string, string>>, Svelto.ServiceLayer.IServiceRequest, Svelto.Tasks.ITask
 {
 }

@@ -1,3 +1,4 @@
+using Svelto.Tasks;
 using Svelto.Command;
 using Svelto.IoC;
 using Svelto.ServiceLayer;
