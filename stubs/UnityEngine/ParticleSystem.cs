@@ -17,6 +17,7 @@ namespace UnityEngine
 
         public bool isPlaying { get; private set; }
         public bool loop { get; set; } = true;
+        public bool enableEmission { get; set; } = true;
         public Color startColor { get; set; } = Color.white;
         public float startSize { get; set; } = 1f;
         public float startRotation { get; set; }

@@ -64,6 +64,66 @@ namespace UnityEngine
             return png.ToArray();
         }
 
+        // reads a PNG (8-bit grey, grey-alpha, RGB or RGBA, not interlaced) into the texture, which takes
+        // its size; other data leaves the texture as it is and answers false
+        public bool LoadImage(byte[] data)
+        {
+            if (data == null || data.Length < 8 || BinaryPrimitives.ReadUInt64BigEndian(data) != 0x89504E470D0A1A0AUL) return false;
+            int w = 0, h = 0, channels = 0;
+            MemoryStream packed = new MemoryStream();
+            for (int i = 8; i + 8 <= data.Length;)
+            {
+                int length = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(i));
+                string type = Encoding.ASCII.GetString(data, i + 4, 4);
+                if (length < 0 || i + 12 + length > data.Length) return false;
+                if (type == "IHDR")
+                {
+                    w = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(i + 8));
+                    h = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(i + 12));
+                    int colourType = data[i + 17];
+                    channels = colourType == 0 ? 1 : colourType == 2 ? 3 : colourType == 4 ? 2 : colourType == 6 ? 4 : 0;
+                    if (data[i + 16] != 8 || data[i + 20] != 0 || channels == 0) return false;
+                }
+                else if (type == "IDAT") packed.Write(data, i + 8, length);
+                i += 12 + length;
+            }
+            if (w <= 0 || h <= 0) return false;
+            int stride = w * channels;
+            byte[] raw = new byte[h * (stride + 1)];
+            packed.Position = 0;
+            using (ZLibStream z = new ZLibStream(packed, CompressionMode.Decompress))
+            {
+                int read = 0, n;
+                while (read < raw.Length && (n = z.Read(raw, read, raw.Length - read)) > 0) read += n;
+                if (read < raw.Length) return false;
+            }
+            byte[] previous = new byte[stride], line = new byte[stride];
+            Color[] pixels = new Color[w * h];
+            for (int row = 0; row < h; row++)
+            {
+                int filter = raw[row * (stride + 1)];
+                for (int x = 0; x < stride; x++)
+                {
+                    int a = x >= channels ? line[x - channels] : 0, b = previous[x], c = x >= channels ? previous[x - channels] : 0;
+                    int p = a + b - c, pa = Math.Abs(p - a), pb = Math.Abs(p - b), pc = Math.Abs(p - c);
+                    int predictor = filter == 1 ? a : filter == 2 ? b : filter == 3 ? (a + b) / 2 : filter == 4 ? (pa <= pb && pa <= pc ? a : pb <= pc ? b : c) : 0;
+                    line[x] = (byte)(raw[row * (stride + 1) + 1 + x] + predictor);
+                }
+                for (int x = 0; x < w; x++)
+                {
+                    int o = x * channels;
+                    byte r = line[o], g = channels >= 3 ? line[o + 1] : r, bl = channels >= 3 ? line[o + 2] : r;
+                    byte al = channels == 4 ? line[o + 3] : channels == 2 ? line[o + 1] : (byte)255;
+                    pixels[(h - 1 - row) * w + x] = new Color32(r, g, bl, al);
+                }
+                byte[] swap = previous; previous = line; line = swap;
+            }
+            base.width = w;
+            base.height = h;
+            m_Pixels = pixels;
+            return true;
+        }
+
         static void WriteChunk(Stream png, string type, byte[] data)
         {
             byte[] head = new byte[8];
