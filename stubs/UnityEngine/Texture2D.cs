@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Texture2D, keeps its pixels and encodes them as PNG.
+// Stand-in for the Unity engine: Texture2D, keeps its pixels and reads and writes them as PNG.
 using System;
 using System.Buffers.Binary;
 using System.IO;
