@@ -56,7 +56,7 @@ sealed class ArrayValue : TypedValueBase
 				SetArray(((ArrayValue)other).GetArray());
 				break;
 			case ValueKind.Object:
-				SetArray((Array)((ObjectHandle)other).GetObject());
+				SetArray((Array)((ObjectHandle)other).GetValue());
 				break;
 			default:
 				throw new ArgumentOutOfRangeException();

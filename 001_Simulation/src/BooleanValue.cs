@@ -71,7 +71,7 @@ internal sealed class BooleanValue : TypedValueBase
 
             case ValueKind.BoolItem:
                 {
-                    this.SetValue(System.Convert.ToBoolean(((BoolItem)(object)msg).zlu()));
+                    this.SetValue(System.Convert.ToBoolean(((BoolItem)(object)msg).GetValue()));
                     break;
                 }
 
@@ -85,7 +85,7 @@ internal sealed class BooleanValue : TypedValueBase
                 {
                     // A double converts to true for any nonzero value, so 0.5 gives true and only
                     // 0.0 gives false.
-                    this.SetValue(System.Convert.ToBoolean(((DoubleItem)(object)msg).dmz()));
+                    this.SetValue(System.Convert.ToBoolean(((DoubleItem)(object)msg).GetValue()));
                     break;
                 }
 
@@ -97,7 +97,7 @@ internal sealed class BooleanValue : TypedValueBase
 
             case ValueKind.IntPtr:
                 {
-                    this.SetValue(System.Convert.ToBoolean((object)((IntPtrValue)(object)msg).abxy()));
+                    this.SetValue(System.Convert.ToBoolean((object)((IntPtrValue)(object)msg).GetValue()));
                     break;
                 }
 
@@ -109,7 +109,7 @@ internal sealed class BooleanValue : TypedValueBase
 
             case ValueKind.ObjectHandle:
                 {
-                    this.SetValue(System.Convert.ToBoolean(((ObjectHandle)(object)msg).zbp()));
+                    this.SetValue(System.Convert.ToBoolean(((ObjectHandle)(object)msg).GetValue()));
                     break;
                 }
 

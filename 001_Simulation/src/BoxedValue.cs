@@ -89,7 +89,7 @@ internal sealed class BoxedValue : TypedValueBase
     case ValueKind.Class:
       // A Class descriptor is read through ObjectHandle, so it must hold a reference type, and
       // SetValue13 then throws.
-      this.SetValue13(((ObjectHandle)other).zbp());
+      this.SetValue13(((ObjectHandle)other).GetValue());
       break;
     default:
       this.SetValue13(other.GetValue15());

@@ -38,8 +38,8 @@ sealed class LegState : DataSourceBase
 		_isActive = isActive;
 	}
 
-	public override ComponentKind CreateDataSource
+	public override ComponentKind CreateDataSource()
 	{
-		get { return ComponentKind.Leg; }
+		return ComponentKind.Leg;
 	}
 }

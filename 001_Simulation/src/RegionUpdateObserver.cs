@@ -360,25 +360,3 @@ internal sealed class WeaponFiringEngine : INodeEngine<INode>, IEngine, INodeEng
 			}
 		}
 	}
-}
-
-/// <summary>
-/// Reading or writing the value always throws InvalidOperationException.
-/// </summary>
-internal abstract class UnsupportedDispatchBase : TypedValueBase
-{
-	public override object GetValue15()
-	{
-		throw new InvalidOperationException();
-	}
-
-	public override void SetValue14(object value)
-	{
-		throw new InvalidOperationException();
-	}
-
-	public override bool __n9fbce3c8dbb98f5a7522a910()
-	{
-		return true;
-	}
-}

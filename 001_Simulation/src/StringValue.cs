@@ -49,7 +49,7 @@ internal sealed class StringValue : TypedValueBase
 			SetValue(((StringValue)other).GetValue());
 			break;
 		case ValueKind.Object:
-			SetValue((string)((ObjectHandle)other).GetObject());
+			SetValue((string)((ObjectHandle)other).GetValue());
 			break;
 		default:
 			throw new ArgumentOutOfRangeException();

@@ -3,7 +3,7 @@ using System;
 internal abstract class TypedValueNode : UnsupportedDispatchBase
 {
     public abstract object GetValue16();
-    public abstract void __nae6a74727c25971bada0b11c(object value);
+    public abstract void SetValue16(object value);
     public abstract bool IsEquivalentTo(TypedValueNode other);
 
     public Type GetValueType2()

@@ -45,7 +45,7 @@ namespace Simulation.Pit
             // Only the local player's zoom state hides the cached renderers and sets the local
             // effect's trailRend time to -1. Any other state turns the renderers back on and sets
             // the time to 1.
-            if (playerState == PlayerState.LOCAL)
+            if (playerState == PlayerState.Zoomed)
             {
                 for (int i = 0; i < leaderTrailRenderers.Count; i++)
                 {

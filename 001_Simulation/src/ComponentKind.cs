@@ -1,0 +1,10 @@
+/// <summary>
+/// Kind of data a DataSourceBase creates.
+/// </summary>
+internal enum ComponentKind
+{
+    None,
+    Leg,
+    SlotLayout,
+    LeaguePlayAreaMenu
+}
