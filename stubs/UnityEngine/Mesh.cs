@@ -35,6 +35,8 @@ namespace UnityEngine
             m_SubMeshes[submesh] = (int[])triangles.Clone();
         }
 
+        public void SetTriangles(List<int> triangles, int submesh) { SetTriangles(triangles.ToArray(), submesh); }
+
         public Bounds bounds
         {
             get
