@@ -194,7 +194,7 @@ internal sealed class ChunkMeshBuilder
                     var orientation = OrientationCodec.GetOrientation(cube.rotationIndex);
                     var connectionPoint = node.GetConnectionPoint(neighbour);
                     var direction = orientation * connectionPoint.direction;
-                    var face = (int)BoundsCalculator.GetCubeFace(direction);
+                    var face = (int)BoundsCalculator.DirectionToFaceOrOther(direction);
 
                     var neighbourCube = neighbour.GetElement();
                     if (CubeFaceExtensions.IsOccludedAlongDirection(neighbourCube.GetPersistentCubeData(),
