@@ -10,13 +10,22 @@ using Xunit;
 // error.
 namespace Tests.Services
 {
-public class LoadingTests
+public class LoadingTests : IDisposable
 {
     public LoadingTests()
     {
         GameServicesServer.Start();
         PlayerEvriVexServer.Start();
         EngineHost.Reset();
+    }
+
+    // The web-services connection is the game's singleton: it is left disconnected, as a later test that
+    // resets the engine would stop its servicing.
+    public void Dispose()
+    {
+        ConnectionProxy connection = ProfileServiceSingleton.Instance().GetClient();
+        connection.Disconnect();
+        EngineHost.RunUntil(() => { Thread.Sleep(1); return !connection.adug; }, 1000);
     }
 
     [Fact]
