@@ -17,11 +17,11 @@ namespace UnityEngine
 
         public bool isPlaying { get; private set; }
         public bool loop { get; set; } = true;
+        public bool enableEmission { get; set; } = true;
         public Color startColor { get; set; } = Color.white;
         public float startSize { get; set; } = 1f;
         public float startRotation { get; set; }
         public float startLifetime { get; set; } = 5f;
-        public bool enableEmission { get; set; } = true;
         public int particleCount { get { return m_Particles.Length; } }
 
         public void Play() { Play(true); }
