@@ -4,17 +4,17 @@
 /// </summary>
 internal struct BeamState
 {
-    public bool IsVisible;
+    public bool startBeam;
 
-    public bool IsLocked;
+    public bool stopBeam;
 
-    public bool IsAlive;
+    public bool hitEnvironment;
 
-    public bool IsReady;
+    public bool hitEnemy;
 
-    public bool IsHostile;
+    public bool hitSelf;
 
-    public bool IsAllied;
+    public bool hitAlly;
 
-    public TargetType TargetKind;
+    public TargetType targetType;
 }

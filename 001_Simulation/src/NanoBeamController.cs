@@ -234,7 +234,7 @@ sealed class NanoBeamController : INodeEngine<INode>, IDependencyAware, IWaitFor
         // When nothing is hit, hit.hitPoint is the default zero vector, so the length falls back
         // to the distance to the aim point.
         var distance = Vector3.Distance(hit.hitPoint, rayParams.origin);
-        if (!fireRequest.hit)
+        if (!fireRequest.hitEnvironment)
         {
             distance = Vector3.Distance(rayParams.origin, node.raycastComponent.weaponRaycast.aimPoint);
         }
@@ -244,7 +244,7 @@ sealed class NanoBeamController : INodeEngine<INode>, IDependencyAware, IWaitFor
 
         // A slot is only looked up for machine-cube hits on another machine; self hits leave slot
         // null.
-        if (fireRequest.hitBorder && !fireRequest.hitSelf)
+        if (fireRequest.hitEnemy && !fireRequest.hitSelf)
         {
             suspension = TargetResolver.GetView(hit.targetType, hit.hitTargetMachineId);
             slot = BoundsCalculator.GetSlot(hit.slotColliderInfo.hitColliderIndex, suspension);
@@ -280,9 +280,9 @@ sealed class NanoBeamController : INodeEngine<INode>, IDependencyAware, IWaitFor
     {
         // The flags are reset on every call because the same BeamState value is passed in from
         // each draw.
-        fireRequest.hit = false;
+        fireRequest.hitEnvironment = false;
         fireRequest.hitAlly = false;
-        fireRequest.hitBorder = false;
+        fireRequest.hitEnemy = false;
         fireRequest.targetType = TargetType.Environment;
 
         ShotRaycaster.ShotContext args = new ShotRaycaster.ShotContext();
@@ -300,11 +300,11 @@ sealed class NanoBeamController : INodeEngine<INode>, IDependencyAware, IWaitFor
 
         if (hitSomething)
         {
-            fireRequest.hit = true;
+            fireRequest.hitEnvironment = true;
             fireRequest.targetType = hit.targetType;
             if (hit.targetType == TargetType.MachineCube)
             {
-                fireRequest.hitBorder = true;
+                fireRequest.hitEnemy = true;
                 fireRequest.hitSelf = hit.hitSelf;
 
                 if (hit.hitAlly)
