@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using Svelto.Tasks;
 
 public class CubeDestructionController : MonoBehaviour
 {

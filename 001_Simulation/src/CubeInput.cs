@@ -7,6 +7,7 @@
 using UnityEngine;
 using System.Collections;
 using EasyAntiCheat.Client;
+using Svelto.Tasks;
 
 public sealed class CubeInput : MonoBehaviour
 {

@@ -3,6 +3,7 @@ using UnityEngine;
 using Svelto.Command;
 using Svelto.Factories;
 using Svelto.IoC;
+using Svelto.Tasks;
 
 /// <summary>
 /// Marks the battle as lost, hands control away from the player, then plays the results animation

@@ -126,7 +126,7 @@ internal sealed class MachineBuilder3
 	{
 		// All components go on the rigidbody's object; the root object is only passed to the
 		// machine-created listeners.
-		Rigidbody rb = machine.coh;
+		Rigidbody rb = machine.rigidBody;
 		GameObject machineObject = rb.gameObject;
 		GameObject rootObject = GameObjectUtils.GetRootObject(machineObject.transform);
 

@@ -20,7 +20,7 @@ internal static class MachineFactory
 
 	private static void AddAudioComponents(IMonoBehaviourFactory factory, CharacterView machine, ref MachineViewContext context)
 	{
-		GameObject gameobject = ((Component)(machine.coh)).gameObject;
+		GameObject gameobject = ((Component)(machine.rigidBody)).gameObject;
 		// Each component is created through the factory's Build call, whose delegate calls
 		// AddComponent; all three land on the same game object.
 		factory.Build<MachineMotorAudio>( delegate

@@ -149,7 +149,7 @@ internal sealed class MachineBootstrap : IWaitForFrameworkInitialization
 		MachineWeaponSet weaponSet;
 		MachineRegistry.SpawnTeamBaseMachine(ref context, Vector3.zero, Quaternion.identity, out weaponSet);
 		// The first module's object is taken as the machine's root.
-		context.machineObject = context.moduleList[0].coi;
+		context.machineObject = context.moduleList[0].machineRoot;
 		context.graphRoot = weaponSet.graphRoot;
 		context.machineObject.name = "HallOfFameInit_" + index.ToString();
 	}

@@ -159,30 +159,30 @@ internal sealed class PlayerMachineSpawner : IDependencyAware, IWaitForFramework
       MonoFactory,
       context.modelSource,
       TargetType.Player);
-    weaponSet.graphRoot.BuildColliders(PhysicsLayers.LocalColliders, 4f, view.body.transform);
-    view.body.gameObject.AddComponent<AIWeaponRaycast>();
+    weaponSet.graphRoot.BuildColliders(PhysicsLayers.LocalColliders, 4f, view.rigidBody.transform);
+    view.rigidBody.gameObject.AddComponent<AIWeaponRaycast>();
 
     context.moduleList = new List<CharacterView>();
     context.moduleList.Add(view);
     context.graphRoot = weaponSet.graphRoot;
-    context.machineObject = view.root;
+    context.machineObject = view.machineRoot;
     // Turning the object off and on again restarts its components after the view has been set up.
     context.machineObject.SetActive(false);
     context.machineObject.SetActive(true);
 
-    GameObject batchedObject = ChunkMeshBuilder.BuildChunkObject(_colorPaletteData, view.body.transform, batchedCubes, TargetType.Player);
+    GameObject batchedObject = ChunkMeshBuilder.BuildChunkObject(_colorPaletteData, view.rigidBody.transform, batchedCubes, TargetType.Player);
     context.renderers.AddRange(batchedObject.GetComponentsInChildren<Renderer>(true));
 
     // Starts at the maximum so the first body height is always taken as the lowest point.
     float lowestPoint = float.MaxValue;
     Simulation.AutomaticButtonAssignment buttonAssignment = new Simulation.AutomaticButtonAssignment();
     buttonAssignment.PopulateCubeControls(context.transforms);
-    if (view.body.position.y < lowestPoint)
+    if (view.rigidBody.position.y < lowestPoint)
     {
-      lowestPoint = view.body.position.y;
+      lowestPoint = view.rigidBody.position.y;
     }
-    view.body.gameObject.name = machineName;
-    view.body.gameObject.AddComponent<LocallyControlTeleportAway>();
+    view.rigidBody.gameObject.name = machineName;
+    view.rigidBody.gameObject.AddComponent<LocallyControlTeleportAway>();
     // Raises the spawn point so the lowest bound clears the ground by two voxels in world scale,
     // and never lowers it.
     spawnPosition.y += Mathf.Max(lowestPoint - bounds[0].y + VoxelMath.ToWorldScale(2f, TargetType.Player), 0f);
@@ -191,7 +191,7 @@ internal sealed class PlayerMachineSpawner : IDependencyAware, IWaitForFramework
     if (context.pendingEvents.Count > 0)
     {
       Simulation.SinglePlayer.AIMind mind = MachineSpawner.CreateAIMind(
-        view.body.gameObject,
+        view.rigidBody.gameObject,
         context.transforms,
         movementSettings,
         float.MaxValue,
@@ -201,27 +201,27 @@ internal sealed class PlayerMachineSpawner : IDependencyAware, IWaitForFramework
       mind.aiIndex = aiIndex;
 
       WheelDriveController wheelDrive = new WheelDriveController();
-      wheelDrive.Initialize(view.body, mind.moveMachine.GetControl(), Ticker);
+      wheelDrive.Initialize(view.rigidBody, mind.moveMachine.GetControl(), Ticker);
 
       RemoteComponentBinder componentBinder = new RemoteComponentBinder();
-      componentBinder.Bind(view.body, Ticker);
+      componentBinder.Bind(view.rigidBody, Ticker);
 
       MoveTracker moveTracker = new MoveTracker();
-      moveTracker.Initialize(view.body, mind.moveMachine.GetControl(), Ticker);
+      moveTracker.Initialize(view.rigidBody, mind.moveMachine.GetControl(), Ticker);
 
       BladeManager bladeManager = new BladeManager();
-      bladeManager.Initialize(view.body.gameObject, Ticker);
+      bladeManager.Initialize(view.rigidBody.gameObject, Ticker);
     }
 
-    GameObject machineRoot = view.body.gameObject;
+    GameObject machineRoot = view.rigidBody.gameObject;
     CreateCenterTransforms(machineRoot.transform, context.machineInfo);
 
     // Faces the machine toward the next path node; the spawn node must have one.
     Quaternion spawnRotation = Quaternion.LookRotation(spawnNode.NextNode.position - spawnNode.position);
-    view.root.transform.position = spawnPosition;
-    view.root.transform.rotation = spawnRotation;
+    view.machineRoot.transform.position = spawnPosition;
+    view.machineRoot.transform.rotation = spawnRotation;
 
-    AttachService.Attach(view.body, context.modelSource, true);
+    AttachService.Attach(view.rigidBody, context.modelSource, true);
     Utility.Console.Log(ResourceStrings.Lookup(-700155114) + aiIndex);
 
     SpawnMachineCommand2 spawnCommand = ViewBuilder.Build<SpawnMachineCommand2>().Inject(aiIndex, 1, machineName, context);

@@ -31,13 +31,13 @@ internal static class PhysicsGroupUtility
         UnityEngine.Transform bodyTransform = bodyObject.transform;
         bodyTransform.parent = parent;
         CharacterView view = new CharacterView(transforms, bodyObject.transform.parent.gameObject);
-        view.body = bodyObject.AddComponent<UnityEngine.Rigidbody>();
-        view.body.useGravity = true;
+        view.rigidBody = bodyObject.AddComponent<UnityEngine.Rigidbody>();
+        view.rigidBody.useGravity = true;
         // The body starts kinematic, so gravity has no effect until something makes it
         // non-kinematic.
-        view.body.isKinematic = true;
+        view.rigidBody.isKinematic = true;
         bodyObject.AddComponent<InactiveTerrainDetector>();
-        SetupBody(view.body, cubes, grid);
+        SetupBody(view.rigidBody, cubes, grid);
         return view;
     }
 

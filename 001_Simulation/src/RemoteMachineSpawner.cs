@@ -100,7 +100,7 @@ internal class RemoteMachineSpawner
 		machine.machineObject.SetActive(true);
 		// The rigidbody's centre of mass is read here, after SetActive, and the spawn pose is
 		// adjusted in place through ref.
-		CalculateMachineSpawnTransform(machine.machineInfo, machine.moduleList[0].coh, ref spawnPosition, ref spawnRotation);
+		CalculateMachineSpawnTransform(machine.machineInfo, machine.moduleList[0].rigidBody, ref spawnPosition, ref spawnRotation);
 		ActivationController.ApplyTeamColors(!flag, machine.machineObject);
 		MachineSetSpawnPosition(playerID, machine, spawnPosition, spawnRotation);
 		PlayerInfo playerInfo = new PlayerInfo(playerID, name, ownerID, flag, machine, false);
@@ -150,8 +150,8 @@ internal class RemoteMachineSpawner
 
 	private void MachineSetSpawnPosition(int playerID, MachineViewContext machine, Vector3 spawnPosition, Quaternion spawnRotation)
 	{
-		machine.moduleList[0].coh.position = spawnPosition;
-		machine.moduleList[0].coh.rotation = spawnRotation;
+		machine.moduleList[0].rigidBody.position = spawnPosition;
+		machine.moduleList[0].rigidBody.rotation = spawnRotation;
 		RegisterMachineTicker(playerID, machine);
 	}
 
@@ -166,7 +166,7 @@ internal class RemoteMachineSpawner
 	/// </summary>
 	private void RemoveWheels(int playerID, MachineViewContext machine)
 	{
-		CubeWheel[] wheels = machine.moduleList[0].coh.GetComponentsInChildren<CubeWheel>();
+		CubeWheel[] wheels = machine.moduleList[0].rigidBody.GetComponentsInChildren<CubeWheel>();
 		foreach (CubeWheel wheel in wheels)
 		{
 			UnityEngine.Object.Destroy(wheel);
@@ -177,7 +177,7 @@ internal class RemoteMachineSpawner
 	{
 		foreach (CharacterView item in machineViews)
 		{
-			item.coh.gameObject.AddComponent<EnablePhysicsOnCollision>();
+			item.rigidBody.gameObject.AddComponent<EnablePhysicsOnCollision>();
 		}
 	}
 
@@ -190,7 +190,7 @@ internal class RemoteMachineSpawner
 		List<MachineInputWrapperRemoteClient> list = new List<MachineInputWrapperRemoteClient>();
 		foreach (CharacterView machineView in machineViews)
 		{
-			MachineInputWrapperRemoteClient machineInputWrapperRemoteClient = MonoBehaviourFactory.Build(() => machineView.coh.gameObject.AddComponent<MachineInputWrapperRemoteClient>());
+			MachineInputWrapperRemoteClient machineInputWrapperRemoteClient = MonoBehaviourFactory.Build(() => machineView.rigidBody.gameObject.AddComponent<MachineInputWrapperRemoteClient>());
 			list.Add(machineInputWrapperRemoteClient);
 			RemoteInputRouter.iwg(playerId, machineInputWrapperRemoteClient);
 		}
@@ -200,7 +200,7 @@ internal class RemoteMachineSpawner
 	protected void RegisterMachineTicker(int playerID, MachineViewContext machine)
 	{
 		PhysicsAdapter.Enqueue(playerID, machine.activeIndex, machine.moduleList);
-		RemoteMachineTicker remoteMachineTicker = machine.moduleList[0].coh.gameObject.AddComponent<RemoteMachineTicker>();
+		RemoteMachineTicker remoteMachineTicker = machine.moduleList[0].rigidBody.gameObject.AddComponent<RemoteMachineTicker>();
 		IMachineUpdater updater = new MachineInterpolator(playerID, PhysicsAdapter.GetChannelQueue(machine.activeIndex), machine.moduleList, machine.weaponRaycast, ServerTime, InputProvider, machine.pendingEvents);
 		remoteMachineTicker.updater = updater;
 		TickerRegistry.SetUpdater(playerID, updater);
@@ -235,7 +235,7 @@ internal class RemoteMachineSpawner
 		PlayerService.Register(TargetType.Player, playerId, entityId);
 		ComponentAssigner.aebk(TargetType.Player, entityId, machine.graphRoot);
 		EntityIdRecorder.acom(TargetType.Player, entityId, machineGameObject);
-		CollisionSetter.Register(TargetType.Player, entityId, machine.moduleList[0].coh);
+		CollisionSetter.Register(TargetType.Player, entityId, machine.moduleList[0].rigidBody);
 		MachineIdProvider.RegisterView(TargetType.Player, entityId, machine.modelSource);
 		WeaponRaycasts.RegisterWeaponRaycast(entityId, machine.weaponRaycast);
 		// The entity is built last, after every registry already holds this id.

@@ -10,6 +10,7 @@ using Svelto.Command;
 using Svelto.Factories;
 using Svelto.IoC;
 using UnityEngine;
+using Svelto.Tasks;
 
 internal sealed class GameWonHandler : ICommand
 {

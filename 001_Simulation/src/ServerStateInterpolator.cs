@@ -98,21 +98,21 @@ internal sealed class ServerStateInterpolator : IMachineUpdater
         {
             // The index counts only characters that have a body, so the snapshot slot order must
             // match that filtered order.
-            if (character.coh != null)
+            if (character.rigidBody != null)
             {
                 UnityEngine.Vector3 position = InterpolatePosition(index, currentTime);
                 UnityEngine.Quaternion rotation = InterpolateRotation(index, currentTime);
                 // Non-kinematic bodies move through the physics API; kinematic ones have their
                 // pose set directly.
-                if (!character.coh.isKinematic)
+                if (!character.rigidBody.isKinematic)
                 {
-                    character.coh.MovePosition(position);
-                    character.coh.MoveRotation(rotation);
+                    character.rigidBody.MovePosition(position);
+                    character.rigidBody.MoveRotation(rotation);
                 }
                 else
                 {
-                    character.coh.position = position;
-                    character.coh.rotation = rotation;
+                    character.rigidBody.position = position;
+                    character.rigidBody.rotation = rotation;
                 }
 
                 index++;

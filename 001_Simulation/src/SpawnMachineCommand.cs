@@ -270,7 +270,7 @@ internal sealed class SpawnMachineCommand : IInjectableCommand<object>, IInjecta
         // inactive objects by default.
         machineStats.machineObject.SetActive(true);
         int num2 = TargetHierarchyMap.GetLeftChild(slotIndex);
-        GameObject gameObject = machineStats.moduleList[0].coh.gameObject;
+        GameObject gameObject = machineStats.moduleList[0].rigidBody.gameObject;
         this.RegisterMachine(slotIndex, num2, machineStats, gameObject);
         // Records the primary child id as the player's stored id. DamageHandler uses this same
         // lookup when a player is removed.
@@ -284,7 +284,7 @@ internal sealed class SpawnMachineCommand : IInjectableCommand<object>, IInjecta
         if (machineStats2 != null)
         {
             num2 = TargetHierarchyMap.GetRightChild(slotIndex);
-            GameObject gameObject2 = machineStats2.moduleList[0].coh.gameObject;
+            GameObject gameObject2 = machineStats2.moduleList[0].rigidBody.gameObject;
             this.RegisterMachine(slotIndex, num2, machineStats2, gameObject2);
             machineStats2.machineObject.SetActive(true);
             // Both placements pass the machine id num, not the child id.
@@ -319,7 +319,7 @@ internal sealed class SpawnMachineCommand : IInjectableCommand<object>, IInjecta
         this.ModuleRegistry.aebk(TargetType.Player, ctRef, machineStats.graphRoot);
         this.TransformRegistry.acom(TargetType.Player, ctRef, machineObject);
         this.MachineStatsRegistry.RegisterView(TargetType.Player, ctRef, machineStats.modelSource);
-        this.WeaponSlotRegistry.Register(TargetType.Player, ctRef, machineStats.moduleList[0].coh);
+        this.WeaponSlotRegistry.Register(TargetType.Player, ctRef, machineStats.moduleList[0].rigidBody);
         WeaponRaycast componentInChildren = machineEquipmentPart.GetComponentInChildren<WeaponRaycast>();
         this.WeaponRaycasts.RegisterWeaponRaycast(ctRef, componentInChildren);
         machineObject.AddComponent<Simulation.MachineInputMonoBehaviour>();
@@ -329,7 +329,7 @@ internal sealed class SpawnMachineCommand : IInjectableCommand<object>, IInjecta
 
     private void PlaceMachine(int ctId, int ctRef, MachineViewContext machine)
     {
-        this.SetSpawnPose(machine.moduleList[0].coh, machine.machineInfo);
+        this.SetSpawnPose(machine.moduleList[0].rigidBody, machine.machineInfo);
         this.VisibilityController.ApplyTeamColors(false, machine.machineObject);
         PlayerInfo message = new PlayerInfo(ctId, ServiceLocator.GetInstance().GetUserName(), ctRef, true, machine, false);
         this.EventDispatcher.abzn(message);

@@ -138,8 +138,8 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         view = CreateMachineView(context, context.transforms, context.pendingEvents, position, rotation, context.modelSource, true, TargetType.Player);
         // The 1.5 here is smaller than the 4 used for the other machine kinds. The layer passed
         // matches the collider layer set in SetPlayerLayers.
-        weapons.graphRoot.BuildColliders(PhysicsLayers.zxh, 1.5f, view.coh.transform);
-        GameObject root = view.coh.gameObject;
+        weapons.graphRoot.BuildColliders(PhysicsLayers.zxh, 1.5f, view.rigidBody.transform);
+        GameObject root = view.rigidBody.gameObject;
         CreateMachinePivots(root.transform, context.machineInfo);
         // Physics is turned on for the root Rigidbody only once the simulation is stopped, either
         // now or from the StopAction callback.
@@ -166,10 +166,10 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         CollectCubes(context, batched, TargetType.Player);
         SetDroneLayers(context.transforms);
         view = CreateMachineView(context, context.transforms, context.pendingEvents, position, rotation, context.modelSource, false, TargetType.Player);
-        weapons.graphRoot.BuildColliders(PhysicsLayers.zxj, 4f, view.coh.transform);
-        GameObject root = view.coh.gameObject;
+        weapons.graphRoot.BuildColliders(PhysicsLayers.zxj, 4f, view.rigidBody.transform);
+        GameObject root = view.rigidBody.gameObject;
         CreateMachinePivots(root.transform, context.machineInfo);
-        InitialiseRemoteComponents(view.coh);
+        InitialiseRemoteComponents(view.rigidBody);
         GameObject chunk = ChunkMeshBuilder.BuildChunkObject(_palette, root.transform, batched, TargetType.Player);
         context.renderers.AddRange(chunk.GetComponentsInChildren<Renderer>(true));
     }
@@ -193,9 +193,9 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         context.moduleList = new List<CharacterView>();
         CharacterView view = CreateMachineView(context, context.transforms, context.pendingEvents, position, rotation, context.modelSource, false, TargetType.TeamBase);
         context.moduleList.Add(view);
-        weapons.graphRoot.BuildColliders(PhysicsLayers.zxy, 4f, view.coh.transform);
-        ChunkMeshBuilder.BuildChunkObject(_palette, view.coh.transform, batched, TargetType.TeamBase);
-        ReparentLayerObjects(view.coi);
+        weapons.graphRoot.BuildColliders(PhysicsLayers.zxy, 4f, view.rigidBody.transform);
+        ChunkMeshBuilder.BuildChunkObject(_palette, view.rigidBody.transform, batched, TargetType.TeamBase);
+        ReparentLayerObjects(view.machineRoot);
     }
 
     /// <summary>
@@ -217,9 +217,9 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         // Towers are built at the world origin with no rotation, whatever the context holds.
         view = CreateMachineView(context, context.transforms, context.pendingEvents, Vector3.zero, Quaternion.identity, context.modelSource, false, TargetType.FusionTower);
         context.moduleList.Add(view);
-        weapons.graphRoot.BuildColliders(PhysicsLayers.zya, 4f, view.coh.transform);
-        ChunkMeshBuilder.BuildChunkObject(_palette, view.coh.transform, batched, TargetType.FusionTower);
-        ReparentLayerObjects(view.coi);
+        weapons.graphRoot.BuildColliders(PhysicsLayers.zya, 4f, view.rigidBody.transform);
+        ChunkMeshBuilder.BuildChunkObject(_palette, view.rigidBody.transform, batched, TargetType.FusionTower);
+        ReparentLayerObjects(view.machineRoot);
     }
 
     /// <summary>
@@ -457,7 +457,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         groundedCenter.y = groundedCenter.y - context.machineInfo.MachineSize.y * 0.5f;
         Vector3 offset = position - groundedCenter;
         CharacterView view = MachineFactory.CreateMachine(context, transforms, cubes, offset, position, rotation, MonoBehaviourFactory, grid, targetType);
-        CubeLoader.vea(view.coh, grid, isPlayerMachine);
+        CubeLoader.vea(view.rigidBody, grid, isPlayerMachine);
         return view;
     }
 
