@@ -127,7 +127,7 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
     void UpdatePosition(AeroflakProjectileNode node, ref ShotRaycaster.ShotContext projectileAdd)
     {
 
-        var transform = node.transformComponent.T;
+        var transform = node.transformComponent.Transform;
         var gameObject = transform.gameObject;
 
         // Inactive (pooled) projectiles are skipped, so their time keeps running but they are
@@ -480,11 +480,11 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
             // If no chunk was hit, a miss is reported on the environment.
             if (hits.Count > 0)
             {
-                SendProjectileDamagePerHit(hits, hitPosition, targetType, node.transformComponent.T.position, node.transformComponent.T.forward, node.projectileOwnerComponent.machineId, node.weaponSubcategory.weaponSubCategory);
+                SendProjectileDamagePerHit(hits, hitPosition, targetType, node.transformComponent.Transform.position, node.transformComponent.Transform.forward, node.projectileOwnerComponent.machineId, node.weaponSubcategory.weaponSubCategory);
             }
             else
             {
-                PerformHitNotification(hitPosition, node.transformComponent.T.forward, true, hitSelf, TargetType.Environment, node);
+                PerformHitNotification(hitPosition, node.transformComponent.Transform.forward, true, hitSelf, TargetType.Environment, node);
             }
 
             bool isPlayer = FactionRelations.IsPlayer(targetType, hitPlayerId);
@@ -510,7 +510,7 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
         bool hitShield = hitCube.shields > 0;
 
         List<ChunkInfo> hits = GetHitResult(hitCube, hitResult, grid, body, node.projectileDamageStats);
-        SendProjectileDamagePerHit(hits, hitResult.hitPoint, targetType, node.transformComponent.T.position, hitResult.normal, node.projectileOwnerComponent.machineId, node.weaponSubcategory.weaponSubCategory);
+        SendProjectileDamagePerHit(hits, hitResult.hitPoint, targetType, node.transformComponent.Transform.position, hitResult.normal, node.projectileOwnerComponent.machineId, node.weaponSubcategory.weaponSubCategory);
 
         bool isPlayer = FactionRelations.IsPlayer(targetType, hitPlayerId);
         bool isOwnerPlayer = FactionRelations.IsPlayer(targetType, node.projectileOwnerComponent.ownerId);
@@ -666,7 +666,7 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
             for (int i = 0; i < activeProjectiles.Count; i++)
             {
                 AeroflakProjectileNode node = nodeDictionary[activeProjectiles[i]];
-                node.transformComponent.T.gameObject.SetActive(false);
+                node.transformComponent.Transform.gameObject.SetActive(false);
             }
         }
 

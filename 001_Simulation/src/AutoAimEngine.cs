@@ -211,7 +211,7 @@ sealed class AutoAimEngine : INodeEngine<INode>, IDependencyAware, IWaitForFrame
                         {
                             // Direction from the local machine's centre of mass to this weapon's
                             // transform, used as the alignment reference.
-                            Vector3 toKiller = (node.transformComponent.T.position - killerPosition).normalized;
+                            Vector3 toKiller = (node.transformComponent.Transform.position - killerPosition).normalized;
                             target.Normalize();
 
                             dotRelVal = Vector3.Dot(target, toKiller);

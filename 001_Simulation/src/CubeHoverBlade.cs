@@ -173,7 +173,7 @@ public sealed class CubeHoverBlade : MonoBehaviour, IFunctionalsToggle, ILevelUp
         {
             // OnEnable runs before Start, so on the first enable the manager may not be set yet
             // and the half-height from Awake is kept.
-            _desiredHoverHeight = manager.vgg(this);
+            _desiredHoverHeight = manager.GetHoverHeight(this);
         }
         _justRespawned = true;
     }
@@ -188,7 +188,7 @@ public sealed class CubeHoverBlade : MonoBehaviour, IFunctionalsToggle, ILevelUp
 
         if (manager != null)
         {
-            manager.vgd(_COMOffset);
+            manager.ReportCOMOffset(_COMOffset);
         }
     }
 
@@ -250,7 +250,7 @@ public sealed class CubeHoverBlade : MonoBehaviour, IFunctionalsToggle, ILevelUp
     {
         if (manager != null)
         {
-            return manager.vgb();
+            return manager.GetLowestCOMOffset();
         }
 
         return DEFAULT_LOWEST_COM;

@@ -1,4 +1,4 @@
 internal sealed class LevelUpRequestFallback : AltitudeTicker
 {
-	protected override int GetTickInterval { get { return 10; } }
+	protected override int GetTickInterval() { return 10; }
 }

@@ -150,7 +150,7 @@ internal sealed class MachineBuilder3
 		moveTracker.Initialize(rb, machineWrapper, Ticker);
 
 		BladeManager bladeManager = ComponentLocator.giu(typeof(BladeManager)) as BladeManager;
-		bladeManager.vgc(machineObject, Ticker);
+		bladeManager.Initialize(machineObject, Ticker);
 
 		AntiGravCubeManager antiGravCubeManager = ComponentLocator.giu(typeof(AntiGravCubeManager)) as AntiGravCubeManager;
 		antiGravCubeManager.InitialiseMachineAntiGravCubes(machineObject, Ticker);

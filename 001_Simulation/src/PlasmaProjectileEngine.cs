@@ -87,7 +87,7 @@ sealed class PlasmaProjectileEngine : INodeEngine<INode>, IDependencyAware, ITic
             // Dictionary.Add throws if the same node ID is added twice.
             _plasmaProjectilesLookUp.Add(plasmaNode.ID, plasmaNode);
 
-            plasmaNode.transformComponent.T.gameObject.SetActive(false);
+            plasmaNode.transformComponent.Transform.gameObject.SetActive(false);
             
             Simulation.IProjectileOwnerComponent projectileReference = plasmaNode.projectileOwnerComponent;
 
@@ -119,7 +119,7 @@ sealed class PlasmaProjectileEngine : INodeEngine<INode>, IDependencyAware, ITic
     void tickImplementation(Simulation.PlasmaProjectileNode node, ref ShotRaycaster.ShotContext worldReference)
     {
         Simulation.IProjectileMovementStatsComponent projectileStats = node.projectileMovementStats;
-        Transform             projectileTransform      = node.transformComponent.T;
+        Transform             projectileTransform      = node.transformComponent.Transform;
 
         if(projectileTransform.gameObject.activeInHierarchy == true)
         {  
@@ -657,7 +657,7 @@ sealed class PlasmaProjectileEngine : INodeEngine<INode>, IDependencyAware, ITic
             {
                 Simulation.PlasmaProjectileNode projectile = _plasmaProjectilesLookUp[_projectilesIdsToDeactivate[i]];
 
-                projectile.transformComponent.T.gameObject.SetActive(false);
+                projectile.transformComponent.Transform.gameObject.SetActive(false);
             }
         }
 

@@ -190,7 +190,7 @@ sealed class PlasmaWeaponEffectsEngine : INodeEngine<INode>, IWaitForFrameworkDe
         // it is first created on use.
         switch (WorldSwitcher.GetGameMode())
         {
-            case GameModeType.Standard:
+            case GameModeType.Normal:
             case GameModeType.Ranked:
                 _protoniumPrefab = isEnemy == true ? node.impactProtonium.prefab_E : node.impactProtonium.prefab;
                 Pool.Preallocate(_protoniumPrefab.name, 1, _createProtoniumEffect);

@@ -201,13 +201,13 @@ internal sealed class PlayerMachineSpawner : IDependencyAware, IWaitForFramework
       mind.aiIndex = aiIndex;
 
       WheelDriveController wheelDrive = new WheelDriveController();
-      wheelDrive.Initialize(view.rigidBody, mind.moveMachine.GetControl(), Ticker);
+      wheelDrive.Initialize(view.rigidBody, mind.moveMachine.GetAIInput(), Ticker);
 
       RemoteComponentBinder componentBinder = new RemoteComponentBinder();
       componentBinder.Bind(view.rigidBody, Ticker);
 
       MoveTracker moveTracker = new MoveTracker();
-      moveTracker.Initialize(view.rigidBody, mind.moveMachine.GetControl(), Ticker);
+      moveTracker.Initialize(view.rigidBody, mind.moveMachine.GetAIInput(), Ticker);
 
       BladeManager bladeManager = new BladeManager();
       bladeManager.Initialize(view.rigidBody.gameObject, Ticker);

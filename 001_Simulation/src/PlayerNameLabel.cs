@@ -375,7 +375,7 @@ internal sealed class LaserTrailEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>,
 
     private void DisableProjectile(Simulation.LaserProjectileTrailNode node)
     {
-        Transform transform = node.transformComponent.T;
+        Transform transform = node.transformComponent.Transform;
         transform.gameObject.SetActive(false);
     }
 

@@ -66,7 +66,7 @@ sealed class ProjectileEngine : INodeEngine<INode>, IDependencyAware, IEngine, I
 
     void MovingProjectile(ProjectileNode projectileItem)
     {
-        var transform = projectileItem.transformComponent.T;
+        var transform = projectileItem.transformComponent.Transform;
         var movementStats = projectileItem.projectileMovementStats;
         var timeComponent = projectileItem.projectileTimeComponent;
         var rangeComponent = projectileItem.projectileRangeComponent;
@@ -150,9 +150,9 @@ sealed class ProjectileEngine : INodeEngine<INode>, IDependencyAware, IEngine, I
 
                 if (itemNode is NanoProjectileNode)
                 {
-                    if (itemNode.transformComponent.T.gameObject.activeInHierarchy)
+                    if (itemNode.transformComponent.Transform.gameObject.activeInHierarchy)
                     {
-                        itemNode.transformComponent.T.gameObject.SetActive(false);
+                        itemNode.transformComponent.Transform.gameObject.SetActive(false);
                     }
                 }
                 else

@@ -25,7 +25,7 @@ sealed class ProjectileHitEngine : INodeEngine<INode>, IDependencyAware, ITickab
 
 			// Projectiles that are inactive or already disabled by an earlier hit are skipped, so
 			// each registers at most one impact.
-			if (node.transformComponent.T.gameObject.activeInHierarchy && node.projectileAliveComponent.active && !node.projectileStateComponent.disabled)
+			if (node.transformComponent.Transform.gameObject.activeInHierarchy && node.projectileAliveComponent.active && !node.projectileStateComponent.disabled)
 			{
 				Move(node);
 			}
@@ -184,7 +184,7 @@ sealed class ProjectileHitEngine : INodeEngine<INode>, IDependencyAware, ITickab
 			DispatchHit(node, results[0]);
 
 			// Snaps the projectile to the impact point and disables it so later ticks skip it.
-			node.transformComponent.T.position = results[0].hitPoint;
+			node.transformComponent.Transform.position = results[0].hitPoint;
 
 			node.projectileStateComponent.disabled = true;
 		}

@@ -23,7 +23,7 @@ internal sealed class RailProjectileTrailEngine : INodeEngine<INode>, IEngine, I
 			RailProjectileTrailNode railProjectileTrailNode = enumerator.Current.Value;
 			// Pooled projectiles stay registered while inactive, so inactive ones are skipped
 			// instead of removed.
-			if (railProjectileTrailNode == null || !railProjectileTrailNode.transformComponent.T.gameObject.activeInHierarchy)
+			if (railProjectileTrailNode == null || !railProjectileTrailNode.transformComponent.Transform.gameObject.activeInHierarchy)
 				continue;
 			// Scale and texture tiling both come from the same start-to-current distance, so the
 			// texture stays the same size as the trail lengthens.
@@ -66,7 +66,7 @@ internal sealed class RailProjectileTrailEngine : INodeEngine<INode>, IEngine, I
 	{
 		IRailProjectileTrailComponent trailEffects = node.trailEffects;
 		IProjectileMovementStatsComponent movementComponent = node.movementComponent;
-		Transform t = node.transformComponent.T;
+		Transform t = node.transformComponent.Transform;
 		Vector3 startPosition = movementComponent.startPosition;
 		Vector3 position = t.position;
 		float num = Vector3.Distance(startPosition, position);
@@ -100,7 +100,7 @@ internal sealed class RailProjectileTrailEngine : INodeEngine<INode>, IEngine, I
 	{
 		IRailProjectileTrailComponent trailEffects = node.trailEffects;
 		IProjectileMovementStatsComponent movementComponent = node.movementComponent;
-		Transform t = node.transformComponent.T;
+		Transform t = node.transformComponent.Transform;
 		Vector3 startPosition = movementComponent.startPosition;
 		Vector3 position = t.position;
 		float num = Vector3.Distance(startPosition, position);
@@ -116,7 +116,7 @@ internal sealed class RailProjectileTrailEngine : INodeEngine<INode>, IEngine, I
 		if (trailEffects.allowFadeSmoke && num > trailEffects.smokeFadeDelay) {
 			if (trailEffects.currentSmokeFadeAmount < 1f) {
 				IProjectileMovementStatsComponent movementComponent = node.movementComponent;
-				Transform t = node.transformComponent.T;
+				Transform t = node.transformComponent.Transform;
 				Vector3 startPosition = movementComponent.startPosition;
 				Vector3 position = t.position;
 				float num2 = Vector3.Distance(startPosition, position);
@@ -148,7 +148,7 @@ internal sealed class RailProjectileTrailEngine : INodeEngine<INode>, IEngine, I
 	{
 		// Returns every visual to its starting state so a pooled projectile can be fired again.
 		// Once inactive, it is skipped by Tick.
-		node.transformComponent.T.gameObject.SetActive(false);
+		node.transformComponent.Transform.gameObject.SetActive(false);
 		node.trailEffects.projectileMesh.SetActive(true);
 		node.trailEffects.projectileGlow.SetActive(true);
 		node.trailEffects.currentSmokeFadeAmount = 0f;

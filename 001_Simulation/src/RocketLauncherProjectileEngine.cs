@@ -264,7 +264,7 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 		// Seconds since launch; on the first tick this also covers the delay between firing and
 		// the first simulation step.
 		float num = Time.time - projectileTimeComponent.startTime;
-		Transform transform = node.transformComponent.T;
+		Transform transform = node.transformComponent.Transform;
 		if (projectileAliveComponent.justFired)
 		{
 			IProjectileOwnerComponent projectileOwnerComponent = node.projectileOwnerComponent;
@@ -381,7 +381,7 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 		this.hitResult.normal = -direction;
 		if (ShotRaycaster.abab(ref this.rayData, ref this.rayData, ref validationData, ref this.hitResult))
 		{
-			node.transformComponent.T.position = this.hitResult.hitPoint;
+			node.transformComponent.Transform.position = this.hitResult.hitPoint;
 			// Only the local player's or an AI's rockets apply explosion damage, so each hit is
 			// reported by a single client.
 			if (this.TeamRelation.IsPlayer(TargetType.Player, node.projectileOwnerComponent.ownerId) || node.projectileOwnerComponent.isAi)

@@ -251,7 +251,7 @@ internal sealed class TeslaRamEffectsEngine : INodeEngine<INode>, IWaitForFramew
 		activeEnvironmentEffects[hitInfo.senderId].transform.position = hitInfo.hitPos;
 		// Unity's parent setter keeps the world position set just above, and the effect then moves
 		// with the weapon.
-		activeEnvironmentEffects[hitInfo.senderId].transform.parent = teslaRamEffectsNode.transformComponent.T;
+		activeEnvironmentEffects[hitInfo.senderId].transform.parent = teslaRamEffectsNode.transformComponent.Transform;
 		PlayAudioAt(teslaRamEffectsNode.impactEnvironment.audioEvent, hitInfo.hitPos);
 	}
 

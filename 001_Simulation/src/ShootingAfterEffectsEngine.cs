@@ -119,14 +119,14 @@ internal sealed class ShootingAfterEffectsEngine : INodeEngine<INode>, IEngine, 
 
 	private void PlayFiringSound(ShootingAfterEffectsNode node)
 	{
-		Transform transform = node.transformComponent.T;
+		Transform transform = node.transformComponent.Transform;
 		string firingAudio = node.firingAudioComponent.firingAudio;
 		Fabric.EventManager.Instance.PostEvent(firingAudio, Fabric.EventAction.PlaySound, null, transform.gameObject);
 	}
 
 	private void PlayMuzzleFlash(ShootingAfterEffectsNode node)
 	{
-		Transform transform = node.transformComponent.T;
+		Transform transform = node.transformComponent.Transform;
 		IWeaponMuzzleFlash muzzleFlash = node.muzzleFlashComponent;
 		Transform verticalTransform = node.weaponRotationTransforms.verticalTransform;
 		// No flash is shown while the weapon is inactive or zoomed.

@@ -207,7 +207,7 @@ using UnityEngine;
             }
 
             Vector3 hitPoint, fireDirection, projectileDestination;
-            if (weapon.transformComponent.T != null && weapon.transformComponent.T.gameObject.activeInHierarchy &&
+            if (weapon.transformComponent.Transform != null && weapon.transformComponent.Transform.gameObject.activeInHierarchy &&
                 GetHitPointFromAimingWeapon(weapon, out hitPoint, out fireDirection, out projectileDestination))
             {
                 laserTransform.gameObject.SetActive(true);
@@ -222,7 +222,7 @@ using UnityEngine;
                 {
                     // Other players' sights face back toward the weapon, and their texture scrolls
                     // with the beam length.
-                    laserTransform.LookAt(weapon.transformComponent.T, bembotCamera.position - hitPoint);
+                    laserTransform.LookAt(weapon.transformComponent.Transform, bembotCamera.position - hitPoint);
                     UpdateLaserTexture(laserData.kbc, Vector3.Distance(hitPoint, projectileDestination));
                 }
             }

@@ -592,7 +592,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
             {
                 // Hovering machines are raised along the surface normal by the blade manager's
                 // offset so the blades do not start inside the surface.
-                destination = destination + surfaceNormal * bladeManager.vgg(null);
+                destination = destination + surfaceNormal * bladeManager.GetHoverHeight(null);
             }
 
             // This flag makes ClearChain and OnModeChanged treat the local machine as mid-teleport

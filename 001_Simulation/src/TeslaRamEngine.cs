@@ -174,7 +174,7 @@ sealed class TeslaRamEngine : INodeEngine<INode>, IDependencyAware, IWaitForFram
 
     private void OnTargetFound(TeslaRamNode node, ITeslaTargetComponent teslaTarget)
     {
-        Transform nodeTransform = node.transformComponent.T;
+        Transform nodeTransform = node.transformComponent.Transform;
         IWeaponOwnerComponent playerComp = node.weaponOwnerComponent;
         IWorldGrid team = TargetCatalogue.GetView(teslaTarget.targetType, teslaTarget.machineId);
         Rigidbody targetRigidbody = RigidbodyLookup.Get(teslaTarget.targetType, teslaTarget.machineId);
@@ -298,7 +298,7 @@ sealed class TeslaRamEngine : INodeEngine<INode>, IDependencyAware, IWaitForFram
         // weapon. They never become targets.
         if (targetType == TargetType.Environment)
         {
-            hitPosition = other.ClosestPointOnBounds(teslaRamNode.transformComponent.T.position);
+            hitPosition = other.ClosestPointOnBounds(teslaRamNode.transformComponent.Transform.position);
             OnEnvironmentHit(teslaRamNode.hitSomethingComponent, teslaRamNode.ID, hitPosition);
             return;
         }

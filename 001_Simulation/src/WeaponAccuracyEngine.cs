@@ -32,7 +32,7 @@ internal sealed class WeaponAccuracyEngine : INodeEngine<INode>, IDependencyAwar
 			WeaponAccuracyNode weaponAccuracyNode = this.activeNodes[i];
 			IWeaponAccuracyStatsComponent weaponAccuracyStats = weaponAccuracyNode.weaponAccuracyStats;
 			IWeaponAccuracyModifierComponent weaponAccuracyModifier = weaponAccuracyNode.weaponAccuracyModifier;
-			this.UpdateVelocity(weaponAccuracyNode.weaponMovement, weaponAccuracyNode.transformComponent.T);
+			this.UpdateVelocity(weaponAccuracyNode.weaponMovement, weaponAccuracyNode.transformComponent.Transform);
 			this.UpdateRepeatFire(weaponAccuracyStats, weaponAccuracyModifier, weaponAccuracyNode.shootingComponent);
 			this.UpdateMovement(weaponAccuracyStats, weaponAccuracyModifier, weaponAccuracyNode.weaponMovement.velocity, weaponAccuracyNode.aimingComponent.sqrRotationVelocity, weaponAccuracyNode.aimingComponent.changingAimQuickly);
 			// Total spread in degrees is base plus each modifier (0 to 1) times its maximum. For

@@ -20,7 +20,7 @@ internal sealed class WeaponAimReporter : IDependencyAware, ITickable, ITickable
 	{
 		// A world switch suppresses reporting until Pause is called.
 		WorldSwitching.OnWorldIsSwitching.Add(OnWorldSwitching());
-		RaycastSource.AddMachineReadyListener(view => _rigidbody = view.machineRigidbody);
+		RaycastSource.AddMachineReadyListener(view => _rigidbody = view.rigidBody);
 		RaycastSource.AddWeaponRaycastListener(weaponRaycast => _weaponRaycast = weaponRaycast);
 	}
 
