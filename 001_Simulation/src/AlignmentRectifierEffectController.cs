@@ -79,9 +79,9 @@ internal sealed class AlignmentRectifierEffectController : IDependencyAware, Sve
     private void OnPlayerRemoved (BaseEventArgs args)
     {
         // Only non-player entries were ever added, so the same filter decides what is removed.
-        if (!PlayerFilter.IsPlayer(TargetType.Player, args.acoa))
+        if (!PlayerFilter.IsPlayer(TargetType.Player, args.playerId))
         {
-            _effects.Remove(args.acoa);
+            _effects.Remove(args.playerId);
         }
     }
     public void ClearData (Simulation.AlignmentRectifierData data)

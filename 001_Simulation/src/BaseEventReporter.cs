@@ -39,9 +39,9 @@ internal sealed class BaseEventReporter : OWRunTimeDataCollector
     {
         // The half-health thresholds are reset from whatever health is reported here. Example:
         // 8000 gives a near-death threshold of 4000.
-        if (target.vgq == TargetType.TeamBase)
+        if (target.targetType == TargetType.TeamBase)
         {
-            if (PlayerRegistry.xte(target.vgq, target.vgn))
+            if (PlayerRegistry.xte(target.targetType, target.id))
             {
                 _myTeamBaseHealth = health;
                 _myBaseNearDeathThreshold = health / 2;

@@ -572,28 +572,28 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
         return ChannelList.Any(IsPlatoonChannel);
     }
 
-    internal qg GetChannelKind()
+    internal ChatRoomType GetChannelKind()
     {
         if (currentChannel != null)
         {
             switch (currentChannel.GetChannelType())
             {
                 case ChatChannelBase.ChatChannelType.Mothership:
-                    return qg.Global;
+                    return ChatRoomType.Global;
                 case ChatChannelBase.ChatChannelType.Simulation:
-                    return IsSimulationTeamed() ? qg.Team : qg.Battle;
+                    return IsSimulationTeamed() ? ChatRoomType.Team : ChatRoomType.Battle;
                 case ChatChannelBase.ChatChannelType.SinglePlayer:
-                    return qg.Battle;
+                    return ChatRoomType.Battle;
                 case ChatChannelBase.ChatChannelType.Platoon:
-                    return qg.Platoon;
+                    return ChatRoomType.Platoon;
                 case ChatChannelBase.ChatChannelType.Friend:
-                    return qg.Friend;
+                    return ChatRoomType.Friend;
                 default:
-                    return qg.Global;
+                    return ChatRoomType.Global;
             }
         }
 
-        return qg.Global;
+        return ChatRoomType.Global;
     }
 
     internal int GetChannelCount()

@@ -66,7 +66,7 @@ internal sealed class CubeCountTracker : IDependencyAware, IWaitForFrameworkDest
 		EventBus.abyt(new Action<PlayerInfo>(OnPlayerRegistered));
 		EventBus.abyv(new Action<BaseEventArgs>(delegate(BaseEventArgs args)
 		{
-			int playerId = args.acoa;
+			int playerId = args.playerId;
 			_cubeCounts.Remove(playerId);
 			_initialCubeCounts.Remove(playerId);
 		}));

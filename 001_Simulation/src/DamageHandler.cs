@@ -57,7 +57,7 @@ internal sealed class DamageHandler : IDependencyAware, IWaitForFrameworkDestruc
         {
             // Batches are keyed by the stored id from the lookup, so the player id is translated
             // before removal.
-            int num = this.DamageIdLookup.GetStored(TargetType.Player, args.acoa);
+            int num = this.DamageIdLookup.GetStored(TargetType.Player, args.playerId);
             dictionary.Remove(num);
         }
     }

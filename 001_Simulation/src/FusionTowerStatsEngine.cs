@@ -25,7 +25,7 @@ class FusionTowerStatsEngine : IDependencyAware, ITickable
         EventBus.AddKillListener((BaseEventArgs args) =>
         {
             // Kills are credited by the owner's group relative to the local player.
-            if (TargetStats.IsSameGroupAsPlayer(TargetType.Player, args.ownerID))
+            if (TargetStats.IsSameGroupAsPlayer(TargetType.Player, args.playerId))
             {
                 _friendlyKills++;
             }

@@ -80,7 +80,7 @@ internal sealed class LobbyPlayerListManager : IDependencyAware, IWaitForFramewo
     {
         for (int i = 0; i < playerViews.Count; i++)
         {
-            playerViews[i].PlayerLeft(data.acob, data.acoa);
+            playerViews[i].PlayerLeft(data.playerName, data.playerId);
         }
     }
 

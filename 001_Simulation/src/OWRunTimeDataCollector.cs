@@ -987,12 +987,12 @@ public class OWRunTimeDataCollector : IDependencyAware, IWaitForFrameworkDestruc
     /// </summary>
     void ResetDataOnDeath(BaseEventArgs args)
     {
-        _enemyPlayersAttackingBase.Remove(args.TargetId);
-        _healedAtTimeList.Remove(args.TargetId);
-        _playersNearEnemies.Remove(args.TargetId);
-        _attackingAttackedList.Remove(args.TargetId);
-        _playersNearDeath.Remove(args.TargetId);
-        _damageDataDictionary.Remove(args.TargetId);
+        _enemyPlayersAttackingBase.Remove(args.playerId);
+        _healedAtTimeList.Remove(args.playerId);
+        _playersNearEnemies.Remove(args.playerId);
+        _attackingAttackedList.Remove(args.playerId);
+        _playersNearDeath.Remove(args.playerId);
+        _damageDataDictionary.Remove(args.playerId);
     }
 
     /// <summary>

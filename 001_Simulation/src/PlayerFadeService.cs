@@ -48,7 +48,7 @@ internal sealed class PlayerFadeService : IDependencyAware, IWaitForFrameworkDes
     /// </summary>
     void OnTeamRemove(BaseEventArgs data)
     {
-        int key = EntityLookup.GetStored(TargetType.Player, data.Id);
+        int key = EntityLookup.GetStored(TargetType.Player, data.playerId);
         _materialsAndShader.Remove(key);
         _particleSystems.Remove(key);
         _trailRenderer.Remove(key);

@@ -950,7 +950,7 @@ internal sealed class ChatPresenter : Svelto.Context.IWaitForFrameworkDestructio
         }));
     }
 
-    internal qg GetCurrentChannel()
+    internal ChatRoomType GetCurrentChannel()
     {
         return this.ChatState.GetChannelKind();
     }

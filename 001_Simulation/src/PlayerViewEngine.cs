@@ -55,7 +55,7 @@ sealed class PlayerViewEngine : IDependencyAware, IWaitForFrameworkDestruction, 
     /// </summary>
     void OnPlayerRemoved(BaseEventArgs obj)
     {
-        int playerID = MachineIdLookup.GetStored(TargetType.Player, obj.machineId);
+        int playerID = MachineIdLookup.GetStored(TargetType.Player, obj.playerId);
 
         _enemiesLookUp.Remove(playerID);
     }

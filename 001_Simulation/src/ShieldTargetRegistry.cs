@@ -41,7 +41,7 @@ sealed class ShieldTargetRegistry : IDependencyAware, Svelto.Context.IWaitForFra
     {
         if (eventArgs.targetType == TargetType.FusionTower)
         {
-            AddFusionTowerToTracker(eventArgs.target.id);
+            AddFusionTowerToTracker(eventArgs.id);
         }
     }
 
