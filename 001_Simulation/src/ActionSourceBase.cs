@@ -4,7 +4,7 @@ internal abstract class ActionSourceBase<Ta> : IEventRegistrant, IEventHandler<T
 {
     Action<Ta> callback;
 
-    public void SetCallback(Action<Ta> value)
+    public void SetCompletionHandler(Action<Ta> value)
     {
         callback = value;
     }

@@ -10,7 +10,7 @@ internal sealed class HandlerFactory : IHandlerFactory
 	{
 		// Handlers are built through their parameterless constructor, then get the callback.
 		Handler handler = Activator.CreateInstance<Handler>();
-		handler.SetCallback(callback);
+		handler.SetCompletionHandler(callback);
 		return handler;
 	}
 }
