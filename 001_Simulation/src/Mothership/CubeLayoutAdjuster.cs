@@ -129,7 +129,7 @@ namespace Mothership
                 .SetAnswer(new ServiceAnswer<GarageSlotSnapshot>(
                     (loadedMachine) =>
                     {
-                        _machineOffset = machineMap.GetWorldPosition(loadedMachine.cubes);
+                        _machineOffset = machineMap.GetWorldPosition(loadedMachine.RobotData);
                         // Only x and z are scaled, so a world position of (10, 3, 5) gives an
                         // offset of (2, 3, 1).
                         _machineOffset.x = _machineOffset.x*0.2f;
@@ -147,7 +147,7 @@ namespace Mothership
                 .SetAnswer(new ServiceAnswer<GarageSlotSnapshot>(
                     (loadedMachine) =>
                     {
-                        _machineOffset = machineMap.GetWorldPosition(loadedMachine.cubes);
+                        _machineOffset = machineMap.GetWorldPosition(loadedMachine.RobotData);
                         _machineOffset.x = _machineOffset.x * 0.2f;
                         _machineOffset.z = _machineOffset.z * 0.2f;
                         // Applied inside the answer callback because the offset is only known once
