@@ -15,7 +15,7 @@ internal sealed class InstantiateCommand : RemoteMachineSpawner, IInjectableComm
 
     public void Execute()
     {
-        this.SpawnRemoteMachine(this.packet.slotIndex, this.packet.effectType, null, this.packet.position, this.packet.adte, this.packet.prefabName, this.packet.ownerId);
+        this.SpawnRemoteMachine(this.packet.slotIndex, this.packet.effectType, null, this.packet.position, this.packet.rotation, this.packet.prefabName, this.packet.ownerId);
     }
 
     private BeamSyncPacket packet;
