@@ -126,7 +126,10 @@ internal sealed partial class ConsoleCommandRegistry
             Release,
             Dev,
             DevAwbw,
-            Hidden
+            Hidden,
+            Everyone = Hidden,
+            Moderator = DevAwbw,
+            Admin = Dev
         }
 
         readonly CommandPermission _permission;

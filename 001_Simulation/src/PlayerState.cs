@@ -1,7 +1,7 @@
 /// <summary>
-/// Zoom state of the local player's weapon view.
+/// The local player's view state as the weapon zoom reports it to its listeners.
 /// </summary>
-internal enum PlayerState
+public enum PlayerState
 {
     Normal,
     Zoomed
