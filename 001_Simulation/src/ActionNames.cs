@@ -5,6 +5,7 @@
 internal static class ActionNames
 {
     public static readonly string[] inputActions = new string[]
+    {
         ResourceStrings.Lookup(-700097379),
         ResourceStrings.Lookup(-700097394),
         ResourceStrings.Lookup(-700097293),
@@ -53,14 +54,6 @@ internal static class ActionNames
         ResourceStrings.Lookup(-700118661),
         ResourceStrings.Lookup(-700114595),
         ResourceStrings.Lookup(-700114615),
-/// <summary>
-/// The input actions the remap screens list, in order: every action the game reads through
-/// PlayerInput.
-/// </summary>
-static class ActionNames
-    public static readonly string[] inputActions =
-        ResourceStrings.Lookup(-700088921),
-        ResourceStrings.Lookup(-700114198),
         ResourceStrings.Lookup(-700114266),
         ResourceStrings.Lookup(-700114283),
         ResourceStrings.Lookup(-700114289),
@@ -74,9 +67,5 @@ static class ActionNames
         ResourceStrings.Lookup(-700118394),
         ResourceStrings.Lookup(-700118281),
         ResourceStrings.Lookup(-700114198),
-        ResourceStrings.Lookup(-700114595),
-        ResourceStrings.Lookup(-700114615),
-        ResourceStrings.Lookup(-700118661),
-        ResourceStrings.Lookup(-700118695)
     };
 }
