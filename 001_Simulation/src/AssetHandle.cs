@@ -1,7 +1,13 @@
+using System.IO;
+using Svelto.DataStructures;
+
 /// <summary>
 /// One player's robot in a match, as the lobby hands it out: its key (the player's name, which the
-/// robot dictionaries upper-case) and the name shown for it. Only the members the service requests
-/// read are here; the constructors that fill a handle come with the classes that build one.
+/// robot dictionaries upper-case) and the name shown for it. The lobby's match message carries
+/// one handle per player as bytes, read in this order: key and display name (strings), robot id
+/// (int), order and team order (uint), level (int), robot data and encrypted robot data (an int
+/// length, -1 for none, then the bytes), the weapon order and the movement categories (an int
+/// count, then the ints). The resource is filled in later, by the handle's name.
 /// </summary>
 internal sealed class AssetHandle
 {
@@ -9,8 +15,64 @@ internal sealed class AssetHandle
 
     public string displayName;
 
+    public int piw;
+
+    public uint piu;
+
+    public uint piy;
+
+    public int pix;
+
+    public byte[] pjd;
+
+    public byte[] pjf;
+
+    public WeaponOrder pjc;
+
+    public FasterList<MovementCategory> piz;
+
+    public byte[] pje;
+
+    public AssetHandle(byte[] data)
+    {
+        using (BinaryReader reader = new BinaryReader(new MemoryStream(data)))
+        {
+            _key = reader.ReadString();
+            displayName = reader.ReadString();
+            piw = reader.ReadInt32();
+            piu = reader.ReadUInt32();
+            piy = reader.ReadUInt32();
+            pix = reader.ReadInt32();
+            pjd = ReadBytes(reader);
+            pjf = ReadBytes(reader);
+            pjc = new WeaponOrder(ReadInts(reader));
+            int[] categories = ReadInts(reader);
+            piz = new FasterList<MovementCategory>();
+            for (int i = 0; i < categories.Length; i++)
+            {
+                piz.Add((MovementCategory)categories[i]);
+            }
+        }
+    }
+
     public string GetKey()
     {
         return _key;
+    }
+
+    static byte[] ReadBytes(BinaryReader reader)
+    {
+        int length = reader.ReadInt32();
+        return length < 0 ? null : reader.ReadBytes(length);
+    }
+
+    static int[] ReadInts(BinaryReader reader)
+    {
+        int[] values = new int[reader.ReadInt32()];
+        for (int i = 0; i < values.Length; i++)
+        {
+            values[i] = reader.ReadInt32();
+        }
+        return values;
     }
 }

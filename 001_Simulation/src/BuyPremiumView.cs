@@ -39,10 +39,10 @@ public sealed class BuyPremiumView : MonoBehaviour, IDependencyAware, IChainList
 
     void IDependencyAware.OnDependenciesInjected()
     {
-        premiumMembership.view = this;
+        premiumMembership._buyPremiumView = this;
         premiumDisplay.View = this;
-        premiumMembership.GetReadyNotification(OnPremiumPlayerDataLoaded);
-        premiumMembership.GetReadyPackageListNotification(OnPremiumPackDataLoaded);
+        premiumMembership.RegisterOnPremiumMembershipStart(OnPremiumPlayerDataLoaded);
+        premiumMembership.RegisterOnIAPDefinitionsReceived(OnPremiumPackDataLoaded);
     }
 
     private void Awake()
@@ -84,11 +84,11 @@ public sealed class BuyPremiumView : MonoBehaviour, IDependencyAware, IChainList
 
     private void Update()
     {
-        if (premiumMembership.IsPremium())
+        if (premiumMembership.DidPurchaseFinish())
         {
             // While the player is premium, the live remaining time overwrites the labels every
             // frame.
-            TimeSpan timeSpan = premiumMembership.GetCurrentPremiumTime();
+            TimeSpan timeSpan = premiumMembership.GetTimeRemaining();
             int days = timeSpan.Days;
             int hours = timeSpan.Hours;
             int minutes = timeSpan.Minutes;
@@ -103,7 +103,7 @@ public sealed class BuyPremiumView : MonoBehaviour, IDependencyAware, IChainList
             plusDaysLabel.enabled = true;
             plusDaysLabelConst.enabled = true;
             // Shows the selected package's MinorVersion as "+N".
-            plusDaysLabel.text = "+" + premiumMembership.premiumPackages[currentBox].MinorVersion;
+            plusDaysLabel.text = "+" + premiumMembership._iapDefinitions[currentBox].MinorVersion;
         }
         else
         {
@@ -116,7 +116,7 @@ public sealed class BuyPremiumView : MonoBehaviour, IDependencyAware, IChainList
     {
         // Every message is ignored until SetupCheck passes, and anything that is not a ButtonType
         // is ignored too.
-        if (!premiumMembership.SetupCheck() || !(message is ButtonType))
+        if (!premiumMembership.DidPremiumAlreadyStart() || !(message is ButtonType))
         {
             return;
         }
@@ -128,12 +128,12 @@ public sealed class BuyPremiumView : MonoBehaviour, IDependencyAware, IChainList
                 if (currentBox >= 0)
                 {
                     // The selected checkbox index is passed as the package index.
-                    premiumMembership.Buy((uint)currentBox);
+                    premiumMembership.BuyFortyFiveDaysPremiumMembership((uint)currentBox);
                 }
                 break;
             }
             case ButtonType.Confirm:
-                premiumMembership.ConfirmPurchase();
+                premiumMembership.PurchaseThroughFortytiveDaysPremium();
                 CloseDialogs();
                 break;
             case ButtonType.Cancel:
@@ -164,8 +164,8 @@ public sealed class BuyPremiumView : MonoBehaviour, IDependencyAware, IChainList
 
     private void OnDestroy()
     {
-        premiumMembership.UnSubscribePremiumPlayerData(OnPremiumPlayerDataLoaded);
-        premiumMembership.UnSubscribePremiumPackageList(OnPremiumPackDataLoaded);
+        premiumMembership.UnRegisterOnPremiumMembershipStart(OnPremiumPlayerDataLoaded);
+        premiumMembership.UnRegisterOnIAPDefinitionsReceived(OnPremiumPackDataLoaded);
     }
 
     public void ShowConfirmationDialog(string name, uint price)

@@ -87,7 +87,7 @@ internal sealed class ErrorDialogueBootstrapper : IWaitForFrameworkDestruction, 
 	void IWaitForFrameworkInitialization.OnFrameworkInitialized()
 	{
 		userInterface = ContextFactory.Create();
-		((FriendEventRegistry)userInterface).BindAction<IInternetConnectionService, string>(DataIntegrityAnswer);
+		((FriendEventRegistry)userInterface).Bind<IInternetConnectionService, string>(DataIntegrityAnswer);
 		((IServiceRequestFactory)ServiceRequestProvider).Create<ErrorDialogueRequest>().SetAnswer(new ServiceAnswer<StatusResult>(OnStatusReceived, ErrorWindow.ShowStandardErrorWindow)).Execute();
 	}
 

@@ -615,7 +615,7 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
             MachineRegistry.Register(handle);
             // Handles are keyed by upper-cased name. Two assets whose names differ only in case
             // keep the later one in the dictionary but are both registered above.
-            assetHandles[handle.pjm().ToUpper()] = handle;
+            assetHandles[handle.GetKey().ToUpper()] = handle;
         }
         ResolveAssetResources(assetHandles, onLoaded, delegate
         {
@@ -641,7 +641,7 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
             while (enumerator.MoveNext())
             {
                 KeyValuePair<string, AssetHandle> current = enumerator.Current;
-                dictionary[current.Key].pje = holder.ResourcesByName[current.Value.pjm()];
+                dictionary[current.Key].pje = holder.ResourcesByName[current.Value.GetKey()];
             }
             action();
         }, onError));

@@ -7,6 +7,11 @@ internal interface ITimeSpanRequest : Svelto.ServiceLayer.IAnswerOnComplete<Syst
 	/// Starts the request.
 	/// </summary>
 	void Execute();
+
+	/// <summary>
+	/// Drops the request's answer and completion callbacks once it has answered.
+	/// </summary>
+	void ForcesDestroyOnComplete();
 }
 /// <summary>
 /// Sets a single flag.

@@ -24,7 +24,7 @@ internal sealed class MachineRegistry
         machines.Add(machine);
         // Names are upper-cased so lookups ignore case; a duplicate name throws, but only after
         // the list has already grown, which leaves the two collections out of step.
-        machinesByName.Add(machine.pjm().ToUpper(), machine);
+        machinesByName.Add(machine.GetKey().ToUpper(), machine);
     }
 
     public static void RegisterIfMissing(AssetHandle machine, string name)
@@ -106,7 +106,7 @@ internal sealed class MachineRegistry
     {
         try
         {
-            return machinesByName[characterName.ToUpper()].pir;
+            return machinesByName[characterName.ToUpper()].displayName;
         }
         catch { return string.Empty; }
     }

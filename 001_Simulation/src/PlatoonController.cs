@@ -203,7 +203,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 	private int GetMaxPlatoonSize()
 	{
 		int result;
-		if (this.SquadSettings.rxh())
+		if (this.SquadSettings.DidPurchaseFinish())
 		{
 			result = 4;
 		}
@@ -328,7 +328,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 		// Resets the social session first if the local client is in a different room from the one
 		// the invite names.
 		this.SyncRoom(roomId);
-		SettingEntry entry = new SettingEntry(PlatoonController.GetLocalUserName(), username, roomId, this.SquadSettings.rxh());
+		SettingEntry entry = new SettingEntry(PlatoonController.GetLocalUserName(), username, roomId, this.SquadSettings.DidPurchaseFinish());
 		this.RequestFactory.Create<ILeagueInviteRequest, SettingEntry>(entry).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<Party>(this.OnInviteSent, delegate(Svelto.ServiceLayer.ServiceBehaviour behaviour)
 		{
 			this.waitingForInviteResponse = false;

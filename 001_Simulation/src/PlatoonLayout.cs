@@ -7,10 +7,9 @@
  */
 using System.Collections;
 using System.Collections.Generic;
-using Relay;
+using Svelto.Tasks;
 using Svelto.IoC;
 using Svelto.SignalChain;
-using UnityCommon;
 using UnityEngine;
 
 public sealed partial class PlatoonLayout : MonoBehaviour, IDependencyAware, IChainListener

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using PlayerEvriVex;
 using Svelto.ServiceLayer;
+using Svelto.Tasks;
 
 internal sealed class RoomJoinService : ILobbyService
 {

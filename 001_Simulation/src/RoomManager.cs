@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using PlayerEvriVex;
+using Svelto.Tasks;
 using UnityEngine;
 
 /// <summary>

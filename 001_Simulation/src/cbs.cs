@@ -12,6 +12,8 @@ internal sealed class cbs : ServiceRequestBase2<TimeSpan>, IAnswerOnComplete<Tim
 {
     Action<bool> onComplete;
 
+    bool destroyOnComplete;
+
     public cbs() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
     {
     }
@@ -30,6 +32,21 @@ internal sealed class cbs : ServiceRequestBase2<TimeSpan>, IAnswerOnComplete<Tim
     {
         serviceAnswer = answer;
         return this;
+    }
+
+    public void ForcesDestroyOnComplete()
+    {
+        destroyOnComplete = true;
+    }
+
+    protected override void HandleResponse(OperationResponse response)
+    {
+        base.HandleResponse(response);
+        if (destroyOnComplete)
+        {
+            serviceAnswer = null;
+            onComplete = null;
+        }
     }
 
     protected override byte GetOperationCode()
