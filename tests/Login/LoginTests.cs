@@ -9,7 +9,7 @@ namespace Tests.Login
     /// The log-in scene from the program's start, on the stand-in servers: the start, a log-in that reaches the
     /// garage scene, a wrong password refused with the error dialog.
     /// </summary>
-    public class LoginTests
+    public class LoginTests : IDisposable
     {
         static readonly string GarageScene = ResourceStrings.Lookup(-700061715);
 
@@ -23,9 +23,14 @@ namespace Tests.Login
             EngineHost.SceneTable[GarageScene] = "EditorContext";
         }
 
+        public void Dispose()
+        {
+            GameConnections.CloseAll();
+        }
+
         static bool RunUntil(Func<bool> condition)
         {
-            return EngineHost.RunUntil(() => { Thread.Sleep(1); return condition(); }, 20000);
+            return Frames.RunUntil(() => condition(), 40);
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace Tests.PlayerEvriVex
 
         static T Wait<T>(Func<T> result) where T : class
         {
-            Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(1); return result() != null; }, 10000), "no answer in time");
+            Assert.True(Frames.RunUntil(() => result() != null, 20), "no answer in time");
             return result();
         }
 

@@ -19,13 +19,9 @@ public class LoadingTests : IDisposable
         EngineHost.Reset();
     }
 
-    // The web-services connection is the game's singleton: it is left disconnected, as a later test that
-    // resets the engine would stop its servicing.
     public void Dispose()
     {
-        ConnectionProxy connection = ProfileServiceSingleton.Instance().GetClient();
-        connection.Disconnect();
-        EngineHost.RunUntil(() => { Thread.Sleep(1); return !connection.adug; }, 1000);
+        GameConnections.CloseAll();
     }
 
     [Fact]
@@ -36,7 +32,7 @@ public class LoadingTests : IDisposable
         AchievementTracker.SetBuild("test", user);
         bool connected = false;
         ServiceLocator.GetInstance().BasicConnect(user, "secret", c => connected = true, e => Assert.Fail(e.Message));
-        Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(1); return connected; }, 10000), "not connected");
+        Assert.True(Frames.RunUntil(() => connected, 20), "not connected");
 
         List<string> errors = new List<string>();
         GenericLoadingScreen screen = new GameObject().AddComponent<GenericLoadingScreen>();
@@ -45,7 +41,7 @@ public class LoadingTests : IDisposable
         loading.onComplete += () => done = true;
         TaskRunner.Instance.Run(loading.GetEnumerator());
 
-        Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(1); return done || errors.Count > 0; }, 10000), "the loading did not finish");
+        Assert.True(Frames.RunUntil(() => done || errors.Count > 0, 20), "the loading did not finish");
         Assert.Empty(errors);
         Assert.True(done);
     }

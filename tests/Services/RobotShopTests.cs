@@ -18,7 +18,7 @@ public class RobotShopTests
 
     static void RunUntil(Func<bool> done)
     {
-        Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(1); return done(); }, 10000), "no answer from the lobby");
+        Assert.True(Frames.RunUntil(() => done(), 20), "no answer from the lobby");
     }
 
     [Fact]

@@ -16,29 +16,14 @@ public class ServiceLayerTests : IDisposable
         GameServicesServer.Start();
     }
 
-    // The connections are the game's singletons: each test leaves them disconnected, as a later
-    // test that resets the engine would stop their servicing.
     public void Dispose()
     {
-        ConnectionProxy[] connections =
-        {
-            ProfileServiceSingleton.Instance().GetClient(), ConnectionService.GetInstance().GetConnection(), NetworkSession.GetInstance().GetConnection()
-        };
-        foreach (ConnectionProxy connection in connections)
-        {
-            connection.Disconnect();
-        }
-        RunUntil(() => Array.TrueForAll(connections, c => !c.adug));
+        GameConnections.CloseAll();
     }
 
     static void RunUntil(Func<bool> done)
     {
-        for (int i = 0; i < 1000 && !done(); i++)
-        {
-            EngineHost.RunFrames(1);
-            Thread.Sleep(5);
-        }
-        Assert.True(done(), "no answer from the game services");
+        Assert.True(Frames.RunUntil(done, 10), "no answer from the game services");
     }
 
     [Fact]

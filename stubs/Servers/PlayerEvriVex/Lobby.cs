@@ -8,7 +8,8 @@
 // and currency once per user; codes come from the setting STANDIN_PROMO_CODES ("CODE=amount:currency,...").
 // A robot shop purchase ("-700082914": robot id, transaction type, build) is recorded for the buyer and answered
 // with the transaction type and the time the next purchase is allowed. "getAutoQualityProfiles" is answered with
-// the quality profiles the server holds (a count, then each level's number and multipliers): it holds none.
+// the quality profiles the server holds (a count, then each level's number and multipliers): one GPU-reference
+// multiplier a quality level 0-5, and one a penalty level -1 to -5.
 // "claim_player_reward" is answered true the first time a user claims the player reward, false after that.
 // The owned-robots list ("-700082708") is answered with the ids of the robots the user bought (a count, then the
 // ids). The robot shop's messages go to RobotShop. The quick-match player
@@ -25,6 +26,8 @@ using System.Collections.Generic;
 public static class Lobby
 {
     const int PlayersPerMatch = 1;
+    static readonly float[] qualityLevelMultipliers = { 5f, 30f, 80f, 130f, 200f, 320f };
+    static readonly float[] penaltyLevelMultipliers = { 2.5f, 1.2f, 0.6f, 0.3f, 0.1f };
     static readonly Dictionary<uint, List<RoomPlayer>> queues = new Dictionary<uint, List<RoomPlayer>>();
     static readonly HashSet<string> redeemed = new HashSet<string>();
     static readonly HashSet<string> rewardsClaimed = new HashSet<string>();
@@ -58,7 +61,7 @@ public static class Lobby
             case "RequestParts": RedeemOffline(player, message); break;
             case "-700082021": RedeemOnline(player, message); break;
             case "-700082914": Purchase(player, message); break;
-            case "getAutoQualityProfiles": player.Send(message.Type, 0); break;
+            case "getAutoQualityProfiles": QualityProfiles(player, message); break;
             case "claim_player_reward": lock (rewardsClaimed) player.Send(message.Type, rewardsClaimed.Add(player.UserId)); break;
             case "-700082708": OwnedRobots(player, message); break;
             case "GetHighDefImagesAsMarketPlacePicture": RobotShop.Upload(player, message); break;
@@ -206,5 +209,13 @@ public static class Lobby
         }
         answer.Insert(0, answer.Count / 2);
         player.Send(message.Type, answer.ToArray());
+    }
+
+    static void QualityProfiles(RoomPlayer player, RoomMessage message)
+    {
+        List<object> values = new List<object> { qualityLevelMultipliers.Length + penaltyLevelMultipliers.Length };
+        for (int level = 0; level < qualityLevelMultipliers.Length; level++) values.AddRange(new object[] { level, 1, qualityLevelMultipliers[level] });
+        for (int i = 0; i < penaltyLevelMultipliers.Length; i++) values.AddRange(new object[] { -1 - i, 1, penaltyLevelMultipliers[i] });
+        player.Send(message.Type, values.ToArray());
     }
 }
