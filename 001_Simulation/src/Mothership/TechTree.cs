@@ -49,7 +49,7 @@ namespace Mothership
                     _refresh = false;
                 }
             }
-            TechTreeTracker.TrackTutorialComplete();
+            AnalyticsTracker.TrackTutorialComplete();
         }
 
         public void Hide()
