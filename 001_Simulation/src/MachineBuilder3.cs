@@ -126,7 +126,7 @@ internal sealed class MachineBuilder3
 	{
 		// All components go on the rigidbody's object; the root object is only passed to the
 		// machine-created listeners.
-		Rigidbody rb = machine.coh;
+		Rigidbody rb = machine.rigidBody;
 		GameObject machineObject = rb.gameObject;
 		GameObject rootObject = GameObjectUtils.GetRootObject(machineObject.transform);
 
@@ -150,7 +150,7 @@ internal sealed class MachineBuilder3
 		moveTracker.Initialize(rb, machineWrapper, Ticker);
 
 		BladeManager bladeManager = ComponentLocator.giu(typeof(BladeManager)) as BladeManager;
-		bladeManager.vgc(machineObject, Ticker);
+		bladeManager.Initialize(machineObject, Ticker);
 
 		AntiGravCubeManager antiGravCubeManager = ComponentLocator.giu(typeof(AntiGravCubeManager)) as AntiGravCubeManager;
 		antiGravCubeManager.InitialiseMachineAntiGravCubes(machineObject, Ticker);

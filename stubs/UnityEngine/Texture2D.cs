@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Texture2D, keeps its pixels and encodes them as PNG.
+// Stand-in for the Unity engine: Texture2D, keeps its pixels and reads and writes them as PNG.
 using System;
 using System.Buffers.Binary;
 using System.IO;
@@ -64,48 +64,59 @@ namespace UnityEngine
             return png.ToArray();
         }
 
-        // reads a PNG of 8-bit RGB or RGBA (what EncodeToPNG writes); false and no change for anything else
+        // reads a PNG (8-bit grey, grey-alpha, RGB or RGBA, not interlaced) into the texture, which takes
+        // its size; other data leaves the texture as it is and answers false
         public bool LoadImage(byte[] data)
         {
-            if (data == null || data.Length < 33 || data[0] != 137 || data[1] != 80) return false;
+            if (data == null || data.Length < 8 || BinaryPrimitives.ReadUInt64BigEndian(data) != 0x89504E470D0A1A0AUL) return false;
             int w = 0, h = 0, channels = 0;
             MemoryStream packed = new MemoryStream();
-            for (int at = 8; at + 8 <= data.Length;)
+            for (int i = 8; i + 8 <= data.Length;)
             {
-                int length = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(at));
-                string type = Encoding.ASCII.GetString(data, at + 4, 4);
+                int length = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(i));
+                string type = Encoding.ASCII.GetString(data, i + 4, 4);
+                if (length < 0 || i + 12 + length > data.Length) return false;
                 if (type == "IHDR")
                 {
-                    w = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(at + 8));
-                    h = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(at + 12));
-                    if (data[at + 16] != 8 || data[at + 20] != 0) return false;
-                    channels = data[at + 17] == 6 ? 4 : data[at + 17] == 2 ? 3 : 0;
+                    w = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(i + 8));
+                    h = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(i + 12));
+                    int colourType = data[i + 17];
+                    channels = colourType == 0 ? 1 : colourType == 2 ? 3 : colourType == 4 ? 2 : colourType == 6 ? 4 : 0;
+                    if (data[i + 16] != 8 || data[i + 20] != 0 || channels == 0) return false;
                 }
-                else if (type == "IDAT") packed.Write(data, at + 8, length);
-                at += 12 + length;
+                else if (type == "IDAT") packed.Write(data, i + 8, length);
+                i += 12 + length;
             }
-            if (channels == 0 || w <= 0 || h <= 0) return false;
-            MemoryStream raw = new MemoryStream();
-            packed.Position = 0;
-            using (ZLibStream z = new ZLibStream(packed, CompressionMode.Decompress)) z.CopyTo(raw);
-            byte[] bytes = raw.ToArray();
+            if (w <= 0 || h <= 0) return false;
             int stride = w * channels;
-            if (bytes.Length < h * (stride + 1)) return false;
-            byte[] prior = new byte[stride], row = new byte[stride];
-            Color[] pixels = new Color[w * h];
-            for (int y = 0; y < h; y++)
+            byte[] raw = new byte[h * (stride + 1)];
+            packed.Position = 0;
+            using (ZLibStream z = new ZLibStream(packed, CompressionMode.Decompress))
             {
-                int filter = bytes[y * (stride + 1)];
-                for (int i = 0; i < stride; i++)
+                int read = 0, n;
+                while (read < raw.Length && (n = z.Read(raw, read, raw.Length - read)) > 0) read += n;
+                if (read < raw.Length) return false;
+            }
+            byte[] previous = new byte[stride], line = new byte[stride];
+            Color[] pixels = new Color[w * h];
+            for (int row = 0; row < h; row++)
+            {
+                int filter = raw[row * (stride + 1)];
+                for (int x = 0; x < stride; x++)
                 {
-                    int a = i >= channels ? row[i - channels] : 0, b = prior[i], c = i >= channels ? prior[i - channels] : 0;
+                    int a = x >= channels ? line[x - channels] : 0, b = previous[x], c = x >= channels ? previous[x - channels] : 0;
                     int p = a + b - c, pa = Math.Abs(p - a), pb = Math.Abs(p - b), pc = Math.Abs(p - c);
-                    int predict = filter == 1 ? a : filter == 2 ? b : filter == 3 ? (a + b) / 2 : filter == 4 ? (pa <= pb && pa <= pc ? a : pb <= pc ? b : c) : 0;
-                    row[i] = (byte)(bytes[y * (stride + 1) + 1 + i] + predict);
+                    int predictor = filter == 1 ? a : filter == 2 ? b : filter == 3 ? (a + b) / 2 : filter == 4 ? (pa <= pb && pa <= pc ? a : pb <= pc ? b : c) : 0;
+                    line[x] = (byte)(raw[row * (stride + 1) + 1 + x] + predictor);
                 }
                 for (int x = 0; x < w; x++)
-                    pixels[(h - 1 - y) * w + x] = new Color32(row[x * channels], row[x * channels + 1], row[x * channels + 2], channels == 4 ? row[x * channels + 3] : (byte)255);
-                byte[] swap = prior; prior = row; row = swap;
+                {
+                    int o = x * channels;
+                    byte r = line[o], g = channels >= 3 ? line[o + 1] : r, bl = channels >= 3 ? line[o + 2] : r;
+                    byte al = channels == 4 ? line[o + 3] : channels == 2 ? line[o + 1] : (byte)255;
+                    pixels[(h - 1 - row) * w + x] = new Color32(r, g, bl, al);
+                }
+                byte[] swap = previous; previous = line; line = swap;
             }
             base.width = w;
             base.height = h;
