@@ -22,7 +22,6 @@ namespace UnityEngine
         public float startSize { get; set; } = 1f;
         public float startRotation { get; set; }
         public float startLifetime { get; set; } = 5f;
-        public bool enableEmission { get; set; } = true;
         public int particleCount { get { return m_Particles.Length; } }
 
         public void Play() { Play(true); }
