@@ -144,7 +144,7 @@ internal sealed class CubeCountTracker : IDependencyAware, IWaitForFrameworkDest
 	private void OnPlayerRegistered(PlayerInfo player)
 	{
 		int playerId = player.playerId;
-		FasterList<Cube> cubes = player.profile.aaxp;
+		FasterList<Cube> cubes = player.profile.pendingEvents;
 		uint total = 0u;
 		for (int i = 0; i < cubes.Count; i++)
 		{
