@@ -106,7 +106,7 @@ internal class SaveRobotCommand : IInjectableCommand<MatchSetupData>, ICommand
 		{
 			// This reads garageSlot, which is set by OnYourGarageSlotGet; if the slot request
 			// failed, OnError ran instead and garageSlot may be unset here.
-			CompressRobotRequest compressRequest = RequestFactory.Create<CompressRobotRequest, AssetVersion>(new AssetVersion(ServiceLocator.GetInstance().GetUserName(), garageSlot.slotId));
+			CompressRobotRequest compressRequest = RequestFactory.Create<CompressRobotRequest, AssetVersion>(new AssetVersion(ServiceLocator.GetInstance().GetUserName(), garageSlot.SlotId));
 			compressRequest.SetAnswer(new ServiceAnswer<byte[]>(OnRobotCompressed, OnError));
 			compressRequest.Execute();
 		};

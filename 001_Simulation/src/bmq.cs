@@ -11,6 +11,12 @@ using Svelto.ServiceLayer;
 /// </summary>
 internal sealed class bmq : ServiceRequestBase2<GarageSlotSnapshot>, IAnswerOnComplete<GarageSlotSnapshot>, GarageSlotGet, IServiceRequest
 {
+    event Action<bool> onComplete;
+
+    public bool isDone { get; private set; }
+
+    public float progress { get; private set; }
+
     public bmq() : base(ResourceStrings.Lookup(-700098106), ResourceStrings.Lookup(-700085281), 3)
     {
     }
@@ -21,9 +27,29 @@ internal sealed class bmq : ServiceRequestBase2<GarageSlotSnapshot>, IAnswerOnCo
         return this;
     }
 
+    public Svelto.Tasks.IAbstractTask OnComplete(Action<bool> callback)
+    {
+        onComplete += callback;
+        return this;
+    }
+
     protected override byte GetOperationCode()
     {
         return 42;
+    }
+
+    /// <summary>
+    /// A task runner sees the request done once the answer has been handed on.
+    /// </summary>
+    protected override void HandleResponse(OperationResponse response)
+    {
+        base.HandleResponse(response);
+        isDone = true;
+        progress = 1f;
+        if (onComplete != null)
+        {
+            onComplete(true);
+        }
     }
 
     protected override OperationRequest BuildOperationRequest()
