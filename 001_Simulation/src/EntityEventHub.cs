@@ -174,7 +174,7 @@ internal sealed class EntityEventHub : IDependencyAware
 	{
 		EventDispatcherProperty.SubscribePlayerUnregistered(new Action<PlayerInfo>(player =>
 		{
-			_registeredRoots.Remove(player.profile.rootObject.transform);
+			_registeredRoots.Remove(player.profile.machineObject.transform);
 		}));
 		EventDispatcherProperty.SubscribePlayerRemoved(new Action<int, int>(OnPlayerRemoved));
 	}

@@ -226,7 +226,7 @@ sealed class NanoBeamController : INodeEngine<INode>, IDependencyAware, IWaitFor
         ShotRaycaster.RayData rayParams = new ShotRaycaster.RayData();
         rayParams.origin = node.muzzleFlashComponent.muzzleFlashLocations[0].position;
         rayParams.direction = node.weaponRotationTransformsComponent.verticalTransform.forward;
-        rayParams.range = node.projectileRangeComponent.maxRange;
+        rayParams.distance = node.projectileRangeComponent.maxRange;
 
         HitResult hit = new HitResult();
         DoNanoBeamRaycast(node.ownerComponent, ref rayParams, ref hit, ref fireRequest);
