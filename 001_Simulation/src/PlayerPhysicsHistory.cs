@@ -37,7 +37,7 @@ internal sealed class PlayerPhysicsHistory : PlayerHistoryFrame
 		this.Snapshots = new List<PlayerPhysicsHistory.BodySnapshot>(movers.Count);
 		for (int i = 0; i < movers.Count; i++)
 		{
-			this.Snapshots.Add(new PlayerPhysicsHistory.BodySnapshot(movers[i].mover));
+			this.Snapshots.Add(new PlayerPhysicsHistory.BodySnapshot(movers[i].rigidBody));
 		}
 		this.Owner = mln;
 	}
