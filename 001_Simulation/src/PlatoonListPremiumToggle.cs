@@ -48,7 +48,7 @@ public class PlatoonListPremiumToggle : MonoBehaviour, IDependencyAware
 
 	private void UpdateWidgets()
 	{
-		if (premiumMembership.IsPremium())
+		if (premiumMembership.DidPurchaseFinish())
 		{
 			widgetToTurnOff.enabled = false;
 			widgetToColourInPremium.color = premium;
