@@ -9,8 +9,8 @@ using Svelto.Tasks;
 /// One Photon connection to a game service for the player of the given name. Callers ask for it
 /// with FetchProfile and get the request dispatcher once the connection is ready: connected, authenticated
 /// with the name and, where the service is a room (OpJoinOrCreateRoom), in the room. HandleReady
-/// starts the connecting. The peer is serviced every frame, so responses and events arrive on the
-/// main thread.
+/// starts the connecting. The peer is serviced every frame, across scene loads, so responses and
+/// events arrive on the main thread.
 /// </summary>
 internal abstract class ConnectionProxy : IPhotonPeerListener
 {
@@ -148,7 +148,13 @@ internal abstract class ConnectionProxy : IPhotonPeerListener
         if (peer == null)
         {
             peer = new PhotonPeer(this, protocol);
-            TaskRunner.Instance.Run(ServicePeer(peer));
+        }
+        if (servicer == null)
+        {
+            UnityEngine.GameObject host = new UnityEngine.GameObject("PhotonPeerServicer");
+            UnityEngine.Object.DontDestroyOnLoad(host);
+            servicer = host.AddComponent<PeerServicer>();
+            servicer.connection = this;
         }
         peer.Connect(GetLobbyEndpoint(), GetEndpoint());
     }
@@ -283,14 +289,21 @@ internal abstract class ConnectionProxy : IPhotonPeerListener
         }
     }
 
-    IEnumerator ServicePeer(PhotonPeer servicedPeer)
+    // Services the connection's current peer every frame, on an object that outlives scene loads.
+    sealed class PeerServicer : UnityEngine.MonoBehaviour
     {
-        while (peer == servicedPeer)
+        public ConnectionProxy connection;
+
+        void Update()
         {
-            servicedPeer.Service();
-            yield return null;
+            if (connection.peer != null)
+            {
+                connection.peer.Service();
+            }
         }
     }
+
+    PeerServicer servicer;
 
     const byte AuthenticateOperationCode = 230;
     const byte JoinGameOperationCode = 226;
