@@ -99,7 +99,8 @@ namespace UnityEngine
             return c;
         }
 
-        // the null serialized reference fields of a component on a placeholder get blank placeholders
+        // the null serialized reference fields of a component on a placeholder get blank placeholders; a
+        // component that an object up the hierarchy already carries is referenced, as a scene would
         static void FillPlaceholderFields(Component c, int depth)
         {
             if (depth >= PlaceholderDepth) return;
@@ -116,7 +117,10 @@ namespace UnityEngine
                         continue;
                     }
                     if (!typeof(Object).IsAssignableFrom(ft) || Object.IsAlive(f.GetValue(c) as Object)) continue;
-                    Object blank = CreateBlank(ft, f.Name, c.gameObject, depth + 1);
+                    Component existing = null;
+                    for (Transform p = c.transform.parent; existing == null && p != null && typeof(Component).IsAssignableFrom(ft) && ft != typeof(Transform); p = p.parent)
+                        existing = p.gameObject.GetComponentNoBlank(ft);
+                    Object blank = existing ?? CreateBlank(ft, f.Name, c.gameObject, depth + 1);
                     if (blank != null) f.SetValue(c, blank);
                 }
             }
