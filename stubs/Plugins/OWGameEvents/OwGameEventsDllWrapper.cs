@@ -1,3 +1,4 @@
+// Stand-in for the native game-events (overlay telemetry) library: keeps what it is told, sends nothing.
 using System;
 using System.Collections.Generic;
 
