@@ -7,6 +7,7 @@
 using Mothership.Garage.Thumbnail;
 using Svelto.SignalChain;
 using Svelto.IoC;
+using Svelto.Tasks;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -221,7 +222,7 @@ namespace Mothership
 			infoDisplay.ShowError(new GenericErrorData(
 				StringTableBase<StringTable>.Instance.GetString("Social_OkError"),
 				displayText,
-				StringTableBase<StringTable>.Instance.GetString("Word_Close")));
+				StringTableBase<StringTable>.Instance.GetString("Word_Close"), null));
 		}
 		
 		internal void HideFriendPanel()
