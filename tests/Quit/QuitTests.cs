@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using Svelto.IoC.Extensions.Context;
+using Svelto.Ticker;
+using UnityEngine;
+using Xunit;
+using Notifier = Tests.Svelto.ContainerTests.Notifier;
+
+namespace Tests.Quit
+{
+    /// <summary>
+    /// Job 32, wired as the garage root wires it: the pause menu's confirmed quit ends the program through
+    /// the engine and runs the quit handlers; the idle ticker quits after a minute with no ids when the
+    /// flag file is there, and not while ids are registered.
+    /// </summary>
+    public class QuitTests : IDisposable
+    {
+        static readonly string FlagFile = ResourceStrings.Lookup(-700079785);
+
+        public QuitTests()
+        {
+            EngineHost.Reset();
+            QuitListener.finalQuit = false;
+        }
+
+        public void Dispose()
+        {
+            File.Delete(FlagFile);
+        }
+
+        [Fact]
+        public void ThePauseMenusConfirmedQuitEndsTheProgramAndRunsTheQuitHandlers()
+        {
+            var container = new ContextContainer(new Notifier());
+            container.Bind<IPauseMenuController>().AsSingle<PauseMenuMothershipController>();
+            container.BindSelf<QuitNotifier>();
+            bool handled = false;
+            container.Build<QuitNotifier>().SubscribeQuit(() => handled = true);
+            EngineHost.RunFrames(1);
+
+            ((PauseMenuMothershipController)container.Build<IPauseMenuController>()).Clicked(ButtonType.Confirm);
+            EngineHost.RunFrames(1);
+
+            Assert.True(EngineHost.HasQuit);
+            Assert.True(handled);
+        }
+
+        static AutoQuitTicker StartAutoQuit(KeyedRegistry registry)
+        {
+            var container = new ContextContainer(new Notifier());
+            container.Bind<KeyedRegistry>().AsSingle<KeyedRegistry>(registry);
+            container.BindSelf<AutoQuitTicker>();
+            var ticker = container.Build<AutoQuitTicker>();
+            new DefaultTicker().Add(ticker);
+            return ticker;
+        }
+
+        [Fact]
+        public void TheIdleTickerQuitsAfterAMinuteWhenTheFlagFileIsThere()
+        {
+            File.WriteAllText(FlagFile, string.Empty);
+            StartAutoQuit(new KeyedRegistry());
+
+            EngineHost.RunFrames((int)(59f / Time.deltaTime));
+            Assert.False(EngineHost.QuitRequested);
+
+            Assert.True(EngineHost.RunUntil(() => EngineHost.HasQuit, (int)(2f / Time.deltaTime)));
+        }
+
+        [Fact]
+        public void TheIdleTickerWaitsWhileIdsAreRegistered()
+        {
+            File.WriteAllText(FlagFile, string.Empty);
+            var registry = new KeyedRegistry();
+            registry.Add(7, "pilot");
+            StartAutoQuit(registry);
+
+            EngineHost.RunFrames((int)(90f / Time.deltaTime));
+            Assert.False(EngineHost.QuitRequested);
+
+            registry.Remove(7, "pilot");
+            Assert.True(EngineHost.RunUntil(() => EngineHost.HasQuit, (int)(61f / Time.deltaTime)));
+        }
+    }
+}
