@@ -291,6 +291,7 @@ public abstract class MainSimulation : ICompositionRoot, IUnityContextHierarchyC
         container.BindSelf<SimulationSettings>();
         container.BindSelf<MachineTeleporter>();
         container.BindSelf<BonusCubeTicker>();
+        container.BindSelf<AutoQuitTicker>();
         container.BindSelf<GridPersistence>();
         container.BindSelf<TimedEffectScheduler>();
         container.BindSelf<BonusModifierService>();
@@ -471,6 +472,7 @@ public abstract class MainSimulation : ICompositionRoot, IUnityContextHierarchyC
         _tickEngine.Add(container.Build<HintController>());
         _tickEngine.Add(container.Build<GameModeTracker>());
         _tickEngine.Add(container.Build<BonusCubeTicker>());
+        _tickEngine.Add(container.Build<AutoQuitTicker>());
         _tickEngine.Add(container.Build<BonusModifierService>());
         _tickEngine.Add(container.Build<ActiveCubeTracker>());
         _tickEngine.Add(container.Build<HeadLightEngine>());
