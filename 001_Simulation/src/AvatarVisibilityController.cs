@@ -11,7 +11,7 @@ class AvatarVisibilityController : IDependencyAware
 {
 	void IDependencyAware.OnDependenciesInjected()
 	{
-		AvatarEvents.vir(OnAvatarHidden);
+		AvatarEvents.AddPairListener(OnAvatarHidden);
 	}
 
 	[Inject]
