@@ -97,10 +97,17 @@ namespace Tests.Login
             steam.LoginWithSteam();
             Assert.True(RunUntil(() => Open(steam.DisplayNameDialog) || login.errorDialog.isOpen), Errors());
             Assert.False(login.errorDialog.isOpen, Errors());
+            string taken = "pilot-" + Guid.NewGuid().ToString("N");
+            bool known = false;
+            RoboAuthService.Authenticate(taken, "secret", _ => known = true, () => { }, e => Assert.Fail(e.Message));
+            Assert.True(RunUntil(() => known));
             string name = "steam-" + Guid.NewGuid().ToString("N");
-            steam.DisplayNameDialog.Input.value = name;
-            steam.CheckPlayerNameAvailablity();
-            Assert.True(RunUntil(() => steam.DisplayNameDialog.Message.text == StringTableBase<StringTable>.Instance.GetString("strNameAvailable")));
+            foreach ((string typed, string answer) in new[] { (taken, "strDisplayNameInUse"), (name, "strNameAvailable") })
+            {
+                steam.DisplayNameDialog.Input.value = typed;
+                steam.CheckPlayerNameAvailablity();
+                Assert.True(RunUntil(() => steam.DisplayNameDialog.Message.text == StringTableBase<StringTable>.Instance.GetString(answer)));
+            }
             UIStandIn.Click(steam.DisplayNameDialog.OkButton.gameObject);
             ReachGarage(login);
             GameConnections.CloseAll();
