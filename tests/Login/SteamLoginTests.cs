@@ -87,6 +87,20 @@ namespace Tests.Login
             Assert.True(RunUntil(() => EngineHost.CurrentScene == GarageScene), Errors());
         }
 
+        /// <summary>
+        /// Runs the log-in on to the garage scene, then starts the game again: the Steam log-in gets the account in.
+        /// </summary>
+        static void ReachGarageThenLogInWithSteam(global::Login.Login login, string name)
+        {
+            ReachGarage(login);
+            GameConnections.CloseAll();
+
+            login = Start();
+            login.SteamLogin.LoginWithSteam();
+            ReachGarage(login);
+            Assert.Equal(name, Authentication.User.Instance().Username);
+        }
+
         [Fact]
         public void ANewSteamUserRegistersThenLogsInWithSteam()
         {
@@ -109,13 +123,7 @@ namespace Tests.Login
                 Assert.True(RunUntil(() => steam.DisplayNameDialog.Message.text == StringTableBase<StringTable>.Instance.GetString(answer)));
             }
             UIStandIn.Click(steam.DisplayNameDialog.OkButton.gameObject);
-            ReachGarage(login);
-            GameConnections.CloseAll();
-
-            login = Start();
-            login.SteamLogin.LoginWithSteam();
-            ReachGarage(login);
-            Assert.Equal(name, Authentication.User.Instance().Username);
+            ReachGarageThenLogInWithSteam(login, name);
         }
 
         [Fact]
@@ -131,13 +139,7 @@ namespace Tests.Login
             SteamLogin steam = login.SteamLogin;
             Assert.True(RunUntil(() => Open(steam.PromptDialog) || login.errorDialog.isOpen), Errors());
             UIStandIn.Click(steam.PromptDialog.OkButton.gameObject);
-            ReachGarage(login);
-            GameConnections.CloseAll();
-
-            login = Start();
-            login.SteamLogin.LoginWithSteam();
-            ReachGarage(login);
-            Assert.Equal(name, Authentication.User.Instance().Username);
+            ReachGarageThenLogInWithSteam(login, name);
         }
     }
 }
