@@ -23,9 +23,13 @@ namespace Tests.Quit
             QuitListener.finalQuit = false;
         }
 
+        // The quit ended "the program": the next test starts a fresh one in this process.
         public void Dispose()
         {
             File.Delete(FlagFile);
+            EngineHost.Reset();
+            RunnerBehaviour.isQuitting = false;
+            QuitListener.finalQuit = false;
         }
 
         [Fact]
