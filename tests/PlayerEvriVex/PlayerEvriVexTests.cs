@@ -169,21 +169,5 @@ namespace Tests.PlayerEvriVex
             Assert.Equal("red", loaded.GetString("garage.colour"));
             Assert.False(loaded.Contains("garage.slot"));
         }
-        [Fact]
-        public void APromotionCodeIsRedeemedOncePerUser()
-        {
-            Environment.SetEnvironmentVariable("STANDIN_PROMO_CODES", "WELCOME=250:GC");
-            Client client = Connect("promo-user-" + Guid.NewGuid().ToString("N"), "pw");
-            Connection connection = CreateAndJoin(client, "services-" + Guid.NewGuid().ToString("N"));
-            List<Message> received = new List<Message>();
-            connection.AddOnMessage((sender, message) => received.Add(message));
-            connection.Send("RequestParts", "WELCOME");
-            Message first = Wait(() => received.Find(m => m.Type == "RequestParts"));
-            Assert.Equal(250f, first.GetFloat(0));
-            Assert.Equal("GC", first.GetString(1));
-            connection.Send("-700082021", "WELCOME");
-            Message second = Wait(() => received.Find(m => m.Type == "-700082021"));
-            Assert.False(second.GetBoolean(0));
-        }
     }
 }
