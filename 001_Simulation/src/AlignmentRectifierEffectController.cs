@@ -2,6 +2,7 @@
 /// Plays a timed particle effect around machines that are not player-controlled, one tracked effect
 /// per player ID.
 /// </summary>
+using Svelto.Tasks;
 internal sealed class AlignmentRectifierEffectController : IDependencyAware, Svelto.Context.IWaitForFrameworkDestruction
 {
     private Simulation.AlignmentRectifierData _data;

@@ -4,6 +4,7 @@ using Svelto.Context;
 using Svelto.Factories;
 using Svelto.IoC;
 using Svelto.SignalChain;
+using Svelto.Tasks;
 
 public sealed partial class CubeDepotLayout : MonoBehaviour, IWaitForFrameworkDestruction, IChainListener
 {

@@ -17,6 +17,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using Svelto.Tasks;
 
 public sealed partial class CubeSelectorLayout : MonoBehaviour, IChainListener
 {

@@ -4,6 +4,7 @@ using Svelto.Command;
 using Svelto.Factories;
 using Svelto.IoC;
 using UnityEngine;
+using Svelto.Tasks;
 
 /// <summary>
 /// Shows the authentication error dialog after first waiting on a network ping to the default

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Fabric;
 using Svelto.Context;
 using Svelto.IoC;
+using Svelto.Tasks;
 
 /// <summary>
 /// Plays audio cues for effects on own and enemy machines, and keeps a shared music loop going

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using PlayerEvriVex;
 using UnityEngine;
+using Svelto.Tasks;
 
 internal sealed class LoadingScreenHelper
 {

@@ -5,6 +5,7 @@ using Svelto.Context;
 using Svelto.Factories;
 using Svelto.IoC;
 using UnityEngine;
+using Svelto.Tasks;
 
 /// <summary>
 /// Runs the multiplayer loading screen. It waits for load, for init in ranked/default modes, and

@@ -6,6 +6,7 @@ using Svelto.Context;
 using Svelto.ES.Legacy;
 using Svelto.IoC;
 using UnityEngine;
+using Svelto.Tasks;
 
 internal sealed class PauseMenuController: IGuiScreen, IPauseMenuController, IComponent
 {

@@ -5,6 +5,7 @@ using Fabric;
 using Svelto.ES.Legacy;
 using Svelto.IoC;
 using UnityEngine;
+using Svelto.Tasks;
 
 internal sealed class PauseMenuController2 : IGuiScreen, IPauseMenuController, IComponent
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
+using Svelto.Tasks;
 
 /// <summary>
 /// Pause menu screen: restart, close, or teleport with a cooldown.

@@ -6,6 +6,7 @@ using Svelto.ES.Legacy;
 using Svelto.IoC;
 using Svelto.Ticker;
 using UnityEngine;
+using Svelto.Tasks;
 
 internal sealed class PhysicsEngine : IEngine, IPhysicallyTickable
 {

@@ -5,6 +5,7 @@ using Simulation;
 using Svelto.Command;
 using Svelto.Factories;
 using Svelto.IoC;
+using Svelto.Tasks;
 
 /// <summary>
 /// Shows the defeat screen for the pit mode, then opens the battle stats screen once the label

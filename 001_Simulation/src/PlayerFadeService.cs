@@ -6,6 +6,7 @@ using Svelto.DataStructures;
 using Svelto.IoC;
 using UnityEngine;
 using Xft;
+using Svelto.Tasks;
 
 internal sealed class PlayerFadeService : IDependencyAware, IWaitForFrameworkDestruction
 {

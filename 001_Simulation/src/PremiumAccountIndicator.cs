@@ -11,6 +11,7 @@ using System.Text;
 using Fabric;
 using Svelto.IoC;
 using UnityEngine;
+using Svelto.Tasks;
 
 /// <summary>
 /// A HUD indicator in the top right that lets the user know whether or not the account has PremiumMembership

@@ -8,6 +8,7 @@ using Svelto.DataStructures;
 using Svelto.IoC;
 using Svelto.ServiceLayer;
 using UnityEngine;
+using Svelto.Tasks;
 
 internal sealed partial class RobotShopController : ControllerBase, IDependencyAware, IWaitForFrameworkDestruction, IWaitForFrameworkInitialization
 {

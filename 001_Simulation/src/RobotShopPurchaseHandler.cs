@@ -1,5 +1,6 @@
 using System.Collections;
 using Svelto.IoC;
+using Svelto.Tasks;
 
 /// <summary>
 /// After any purchase it refreshes unlocked items, wallet and bonuses, then reloads the shop and

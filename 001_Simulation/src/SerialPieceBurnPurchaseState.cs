@@ -9,6 +9,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using Svelto.Tasks;
 
 /// <summary>
 /// Animates the repair of damaged parts after a purchase: parts with a stored integrity get a

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using Simulation;
 using UnityEngine;
+using Svelto.Tasks;
 
 internal sealed partial class SpectatorHintRotator : IDependencyAware
 {

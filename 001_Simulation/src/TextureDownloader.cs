@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using Svelto.Tasks;
 
 internal sealed partial class TextureDownloader
 {

@@ -6,6 +6,7 @@ using Svelto.Context;
 using UnityEngine;
 using Fabric;
 using Svelto.Factories;
+using Svelto.Tasks;
 
 /// <summary>
 /// Shows and hides a tooltip for a target after a delay and plays its sound.

@@ -10,6 +10,7 @@ using Svelto.ES.Legacy;
 using Svelto.IoC;
 using Svelto.ServiceLayer;
 using UnityEngine;
+using Svelto.Tasks;
 
 #region CubeTypeCounter
 /// <summary>
