@@ -444,9 +444,9 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
 
         hitChunks.Clear();
 
-        Dictionary<Cube, int> nodesHit = DamageCalculator.CalculateCubesHit(hitCube, projectileDamageStats.damage, projectileDamageStats, grid, body, targetType);
+        Dictionary<Cube, int> nodesHit = DamageCalculator.ApplyDamageToCubes(hitCube, projectileDamageStats.damage, projectileDamageStats, grid, body, targetType);
 
-        DamageCalculator.CollectChunkHits(raycastHit.hitTargetMachineId, nodesHit, ref hitChunks, targetType, grid);
+        DamageCalculator.FindParentSafeCubes(raycastHit.hitTargetMachineId, nodesHit, ref hitChunks, targetType, grid);
         return hitChunks;
     }
 
@@ -461,8 +461,8 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
             IWorldGrid grid = TargetLookup.GetView(targetType, target.targetId);
             Rigidbody body = RigidbodyLookup.Get(targetType, target.targetId);
 
-            Dictionary<Cube, int> nodesHit = DamageCalculator.CalculateCubesHit(target.candidateHit, projectileStats.damageProximityHit, damageStats, grid, body, targetType);
-            DamageCalculator.CollectChunkHits(target.targetId, nodesHit, ref hitChunks, targetType, grid);
+            Dictionary<Cube, int> nodesHit = DamageCalculator.ApplyDamageToCubes(target.candidateHit, projectileStats.damageProximityHit, damageStats, grid, body, targetType);
+            DamageCalculator.FindParentSafeCubes(target.targetId, nodesHit, ref hitChunks, targetType, grid);
         }
         return hitChunks;
     }

@@ -39,7 +39,7 @@ internal class LobbyScreenController : IDependencyAware, IAnimatedPanel, IWaitFo
 
 	void IDependencyAware.OnDependenciesInjected()
 	{
-		this.CallbackQueue.actm(new Action(this.OnLoaded));
+		this.CallbackQueue.AddListener(new Action(this.OnLoaded));
 		// Only ranked/default modes wait for the init signal. IsReady skips that check in other
 		// modes.
 		if (GameModeChecks.IsRankedOrDefault(WorldSwitcher.GetGameMode()))
@@ -63,7 +63,7 @@ internal class LobbyScreenController : IDependencyAware, IAnimatedPanel, IWaitFo
 		this.idleCallback = delegate()
 		{
 		};
-		this.CallbackQueue.actn(new Action(this.OnLoaded));
+		this.CallbackQueue.RemoveListener(new Action(this.OnLoaded));
 		this.DestroyLobbyRoot();
 	}
 

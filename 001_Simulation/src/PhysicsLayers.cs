@@ -34,6 +34,10 @@ internal sealed class PhysicsLayers
     public static int LayerIndex21 = LayerMask.NameToLayer(ResourceStrings.Lookup(-700119956));
     public static int LayerIndex22 = LayerMask.NameToLayer(ResourceStrings.Lookup(-700119984));
     /// <summary>
+    /// Colliders put aside for reuse; no mask holds this layer, so queries pass them by.
+    /// </summary>
+    public static int InactiveLayer = LayerMask.NameToLayer(nameof(InactiveLayer));
+    /// <summary>
     /// Static initializers run in text order, so every mask must stay below the indices it uses;
     /// placed above them, it would see 0 and set bit 0. Masks are computed once and won't follow
     /// later changes to the public indices. Example: indices 9 and 8 give 1 &lt;&lt; 9 | 1 &lt;&lt;

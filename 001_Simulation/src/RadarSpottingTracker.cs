@@ -106,7 +106,7 @@ internal sealed class RadarSpottingTracker : IDependencyAware, IWaitForFramework
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
     {
         RadarService.RemoveEnemyRemovedListener(OnEnemyRadarDetected);
-        SpottingService.Unsubscribe(OnEntitySpotted);
+        SpottingService.UnsubscribePlayerSpotted(OnEntitySpotted);
     }
 
     void IDependencyAware.OnDependenciesInjected()
@@ -116,7 +116,7 @@ internal sealed class RadarSpottingTracker : IDependencyAware, IWaitForFramework
         radarDetected = new HashSet<int>();
         spotted = new HashSet<int>();
         RadarService.AddEnemyRemovedListener(OnEnemyRadarDetected);
-        SpottingService.Subscribe(OnEntitySpotted);
+        SpottingService.SubscribePlayerSpotted(OnEntitySpotted);
     }
 
     public void OnEntityRemoved(int id)

@@ -90,7 +90,7 @@ internal class RemoteMachineSpawner
 	protected virtual void SpawnRemoteMachine(int playerID, int ownerID, Dictionary<uint, int> attachmentSlotMapping, Vector3 spawnPosition, Quaternion spawnRotation, string name, int level)
 	{
 		Utility.Console.Log("layout changed : PlayerId = " + playerID);
-		MachineViewContext machine = MachineViewProvider.acua(name);
+		MachineViewContext machine = MachineViewProvider.GetMachineView(name);
 		MachineViewContext defenderMachine = MachineViewProvider.acub(name);
 		PrepareMachine(playerID, machine);
 		RegisterMachineEntities(playerID, ownerID, machine, defenderMachine, name, level);

@@ -456,10 +456,10 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 				{
 					hitElectroplate = true;
 				}
-				Dictionary<Cube, int> dictionary = this.DamageCalculator.qia(target.damageSource, target.damage, projectileDamageStats, targetView, machineRigidbody, type);
+				Dictionary<Cube, int> dictionary = this.DamageCalculator.ApplyDamageToCubes(target.damageSource, target.damage, projectileDamageStats, targetView, machineRigidbody, type);
 				if (dictionary.Count > 0)
 				{
-					this.DamageCalculator.qid(target.machineId, dictionary, ref this.hitChunks, type, targetView);
+					this.DamageCalculator.FindParentSafeCubes(target.machineId, dictionary, ref this.hitChunks, type, targetView);
 				}
 			}
 			bool ownerIsPlayer = this.TeamRelation.IsPlayer(TargetType.Player, node.projectileOwnerComponent.ownerId);

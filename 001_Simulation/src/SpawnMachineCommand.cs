@@ -261,7 +261,7 @@ internal sealed class SpawnMachineCommand : IInjectableCommand<object>, IInjecta
         int slotIndex = this.packet.slotIndex;
         this.MachineIdProvider.SetPlayerId(slotIndex);
         string macId = ServiceLocator.GetInstance().GetUserName();
-        MachineViewContext machineStats = this.MachineSpawner.acua(macId);
+        MachineViewContext machineStats = this.MachineSpawner.GetMachineView(macId);
         MachineViewContext machineStats2 = this.MachineSpawner.acub(macId);
         int num = MachineRegistry.GetCurrentMachineId();
         // The player is registered before the machines, which are registered under the same slot.

@@ -201,7 +201,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
     {
         Int32 playerTimerId = PlayerEntities.GetStored(TargetType.Player, cl_tgid);
         Rigidbody rb = PlayerBodies.Get(TargetType.Player, playerTimerId);
-        MachineViewContext assets = ModuleViews.acua(playerTimerId);
+        MachineViewContext assets = ModuleViews.GetMachineView(playerTimerId);
 
         // Dictionary.Add throws if the same machine id arrives twice.
         machineRenderers.Add(playerTimerId, assets.renderers);
@@ -383,7 +383,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
         if (!isTeleporting)
         {
             var playerTimeID = PlayerEntities.GetStored(TargetType.Player, TargetSelector.GetPlayerId());
-            var moduleView = ModuleViews.acua(playerTimeID);
+            var moduleView = ModuleViews.GetMachineView(playerTimeID);
             var rigidbody = PlayerBodies.Get(TargetType.Player, playerTimeID);
 
             teleportTask.Start(Teleport(player_id, mainCamera, rigidbody, moduleView, playerTimeID), true);

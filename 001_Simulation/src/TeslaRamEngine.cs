@@ -218,13 +218,13 @@ sealed class TeslaRamEngine : INodeEngine<INode>, IDependencyAware, IWaitForFram
         var posComp = node.cubePositionComponent;
 
         Dictionary<Cube, int> damagedColliders = DamageCalculator
-            .AddIfNotInDictionaryAndConvert(damageList, damageStats.damage, damageStats, team, targetRigidbody,
+            .ApplyDamageToCubes(damageList, damageStats.damage, damageStats, team, targetRigidbody,
                 targetType);
 
         // Damage is sent only when at least one chunk was collected. The shared
         // _individualProjectileDamages instance is reset and reused for every shot.
         List<ChunkInfo> damageInfos = new List<ChunkInfo>();
-        DamageCalculator.CollectDamage(targetMachineId, damagedColliders, ref damageInfos, targetType, team);
+        DamageCalculator.FindParentSafeCubes(targetMachineId, damagedColliders, ref damageInfos, targetType, team);
 
         if (damageInfos.Count > 0)
         {
