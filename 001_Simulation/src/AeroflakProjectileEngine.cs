@@ -268,7 +268,7 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
             var missed = true;
             var isTeamMate = false;
 
-            if (TargetRules.IsDamageable(target))
+            if (TargetRules.IsMachine(target))
             {
                 Rigidbody body = RigidbodyLookup.Get(target, hitResult.hitTargetMachineId);
                 if (body != null)

@@ -32,7 +32,7 @@ public sealed class DebugTestConnectionPoints : MonoBehaviour
             TargetType layer = TargetType.Player;
 
             if (!WorldSwitcher.IsWorldActive)
-                layer = TargetRules.GetTargetTypeFromLayer(T.gameObject.layer);
+                layer = TargetRules.LayerToTargetType(T.gameObject.layer);
 
             Int3 coord = VoxelMath.ToGridCell(start, layer);
 

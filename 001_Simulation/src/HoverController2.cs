@@ -125,7 +125,7 @@ internal sealed class HoverController2
 			for (int i = 0; i < colliders.Length; i++)
 			{
 				Collider col = colliders[i];
-				if (col.gameObject.layer != PhysicsLayers.zxx)
+				if (col.gameObject.layer != PhysicsLayers.ExcludedColliders)
 				{
 					// A zero-size Bounds would still include the origin when encapsulated, so the
 					// first collider's bounds replace it instead.
@@ -232,7 +232,7 @@ internal sealed class HoverController2
 			{
 				// Uprighting starts once the sphere is clear of zyf, or after half the duration
 				// anyway.
-				if (!Physics.CheckSphere(centerOfMassWorld, buggySize, PhysicsLayers.zyf))
+				if (!Physics.CheckSphere(centerOfMassWorld, buggySize, PhysicsLayers.GroundMask))
 				{
 					uprightCorrectionStarted = true;
 					StartUprightCorrection(Vector3.up);

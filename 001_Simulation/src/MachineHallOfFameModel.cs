@@ -315,7 +315,7 @@ internal sealed class EffectPlacer
 		Transform[] componentsInChildren = root.GetComponentsInChildren<Transform>();
 		foreach (Transform transform in componentsInChildren)
 		{
-			if (transform.gameObject.layer == PhysicsLayers.zxi)
+			if (transform.gameObject.layer == PhysicsLayers.Cubes)
 			{
 				transform.gameObject.layer = PhysicsLayers.zxr;
 			}
@@ -677,12 +677,12 @@ internal sealed class CullDistanceOverride
 		// with the widened values.
 		if (!hasStoredDistances)
 		{
-			storedDistances[PhysicsLayers.zxi] = layerCullDistances[PhysicsLayers.zxi];
+			storedDistances[PhysicsLayers.Cubes] = layerCullDistances[PhysicsLayers.Cubes];
 			storedDistances[PhysicsLayers.zxk] = layerCullDistances[PhysicsLayers.zxk];
 			hasStoredDistances = true;
 		}
 		float farClipPlane = main.farClipPlane;
-		layerCullDistances[PhysicsLayers.zxi] = farClipPlane;
+		layerCullDistances[PhysicsLayers.Cubes] = farClipPlane;
 		layerCullDistances[PhysicsLayers.zxk] = farClipPlane;
 		// The property returns a copy of the array, so the edited array has to be assigned back
 		// for the change to take effect.
@@ -696,7 +696,7 @@ internal sealed class CullDistanceOverride
 		{
 			Camera main = Camera.main;
 			float[] layerCullDistances = main.layerCullDistances;
-			layerCullDistances[PhysicsLayers.zxi] = storedDistances[PhysicsLayers.zxi];
+			layerCullDistances[PhysicsLayers.Cubes] = storedDistances[PhysicsLayers.Cubes];
 			layerCullDistances[PhysicsLayers.zxk] = storedDistances[PhysicsLayers.zxk];
 			main.layerCullDistances = layerCullDistances;
 		}

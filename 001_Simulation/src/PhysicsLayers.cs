@@ -38,6 +38,47 @@ internal sealed class PhysicsLayers
     /// </summary>
     public static int InactiveLayer = LayerMask.NameToLayer(nameof(InactiveLayer));
     /// <summary>
+    /// Colliders that keep their own layer when a machine's colliders are moved to another.
+    /// </summary>
+    public static int ExcludedColliders = LayerMask.NameToLayer(nameof(ExcludedColliders));
+    /// <summary>
+    /// The layers below are the named ones above under the names their callers use. The cube
+    /// layers are the three of CubeBlockMask: cubes as built, the local machine's cubes and other
+    /// machines' cubes.
+    /// </summary>
+    public static int Cubes = LayerIndex8;
+    public static int CubeLayer = LayerIndex8;
+    public static int LocalCubes = LayerIndex11;
+    public static int zxg = LayerIndex22;
+    /// <summary>
+    /// Target colliders: the two machine layers of MovingMask (the local machine, other machines),
+    /// the selectable but unshootable layer of machines waiting for a world switch (in TurretMask,
+    /// not in ShotMask), and the team base and fusion tower layers that ShotMask adds.
+    /// </summary>
+    public static int LocalPlayerLayer = LayerIndex12;
+    public static int ActiveTargetLayer = LayerIndex12;
+    public static int LocalColliders = LayerIndex12;
+    public static int RemotePlayerLayer = LayerIndex14;
+    public static int TargetLayer = LayerIndex14;
+    public static int SwitchingPlayerLayer = LayerIndex15;
+    public static int PendingSwitchTargetLayer = LayerIndex15;
+    public static int ExcludedLockLayer = LayerIndex15;
+    public static int TeamBaseLayer = LayerIndex19;
+    public static int FusionTowerLayer = LayerIndex21;
+    /// <summary>
+    /// Stops projectiles and shots (ProjectileHitMask, ShotMask) but not machines.
+    /// </summary>
+    public static int LAYER_FUSION_SHIELD = LayerIndex2;
+    /// <summary>
+    /// Layers that no mask holds.
+    /// </summary>
+    public static int zxk = LayerIndex7;
+    public static int Gadgets = LayerIndex9;
+    public static int GO_PLAYERCOLLISION = LayerIndex10;
+    public static int zxm = LayerIndex13;
+    public static int ExcludedPingLayer = LayerIndex18;
+    public static int zxr = LayerIndex20;
+    /// <summary>
     /// Static initializers run in text order, so every mask must stay below the indices it uses;
     /// placed above them, it would see 0 and set bit 0. Masks are computed once and won't follow
     /// later changes to the public indices. Example: indices 9 and 8 give 1 &lt;&lt; 9 | 1 &lt;&lt;
@@ -72,4 +113,23 @@ internal sealed class PhysicsLayers
     public static int BuildPlacementMask = (1 << LayerIndex6 | 1 << LayerIndex5 | 1 << LayerIndex17 | 1 << LayerIndex3 | 1 << LayerIndex1 | 1 << LayerIndex16 | 1 << LayerIndex6 | 1 << LayerIndex19 | 1 << LayerIndex20 | 1 << LayerIndex21);
     public static int CameraBlockMask = (1 << LayerIndex6 | 1 << LayerIndex4 | 1 << LayerIndex3 | 1 << LayerIndex12 | 1 << LayerIndex14);
     public static int SelectionMask = (1 << LayerIndex14 | 1 << LayerIndex12 | 1 << LayerIndex15);
+    /// <summary>
+    /// The ground is the layer ZoneAndGroundMask adds to the zone layer.
+    /// </summary>
+    public static int GroundMask = (1 << LayerIndex4);
+    public static int zye = ZoneAndGroundMask;
+    public static int zyk = MovingMask;
+    public static int ObstacleMask = ZoneAndGroundMask;
+    public static int PingMask = (ZoneAndGroundMask | MovingMask);
+    public static int CAST_PLAYER_MASK = CharacterCollisionMask;
+    public static int LockOnMask = ShotMask;
+    public static int ShieldAndRigidbodyMask = ShotMask;
+    public static int LAYER_FILTER_DAMAGE = ShotMask;
+    public static int LAYER_FILTER_DAMAGE_PLAYER = MovingMask;
+    public static int LAYER_FILTER_DAMAGE_ENEMY = (1 << LayerIndex14);
+    public static int LAYER_FILTER_DAMAGE_OTHERS = (1 << LayerIndex14 | 1 << LayerIndex19 | 1 << LayerIndex21 | 1 << LayerIndex2);
+    public static int LAYER_FILTER_ENVIRONMENT = ZoneAndGroundMask;
+    public static int LAYER_FILTER_SHIELD = (1 << LayerIndex2);
+    public static int LAYER_FILTER_DAMAGE_PLAYERS_AND_ENVIRONMENT = (LAYER_FILTER_DAMAGE_PLAYER | LAYER_FILTER_ENVIRONMENT);
+    public static int LAYER_FILTER_DAMAGE_ENEMY_AND_ENVIRONMENT = (LAYER_FILTER_DAMAGE_ENEMY | LAYER_FILTER_ENVIRONMENT);
 }

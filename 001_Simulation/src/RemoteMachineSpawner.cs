@@ -135,7 +135,7 @@ internal class RemoteMachineSpawner
 		RaycastHit hitInfo;
 		// The ray is 16 units long. On a miss, the original position and rotation are kept
 		// unchanged.
-		bool flag = Physics.Raycast(vector2, Vector3.down, out hitInfo, 16f, PhysicsLayers.zyf);
+		bool flag = Physics.Raycast(vector2, Vector3.down, out hitInfo, 16f, PhysicsLayers.GroundMask);
 		if (flag)
 		{
 			Quaternion quaternion2 = Quaternion.FromToRotation(Vector3.up, hitInfo.normal);

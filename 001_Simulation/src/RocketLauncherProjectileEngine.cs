@@ -426,7 +426,7 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 		{
 			bool ownerIsPlayer = this.TeamRelation.IsPlayer(TargetType.Player, node.projectileOwnerComponent.ownerId);
 			bool flag = false;
-			if (TargetRules.fxn(hit.targetType))
+			if (TargetRules.IsMachine(hit.targetType))
 			{
 				int hitPlayerId = this.PlayerIdResolver.GetValue(hit.targetType, hit.hitTargetMachineId);
 				// An unrelated target type leaves the enemy flag false.

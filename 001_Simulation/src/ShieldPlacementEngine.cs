@@ -159,7 +159,7 @@ internal sealed class ShieldPlacementEngine : INodeEngine<INode>, IWaitForFramew
 			shieldProfile.SetCrouching(false);
 			shieldProfile.SetSprinting(false);
 			RaycastHit hit;
-			if (UnityEngine.Physics.Raycast(ray, out hit, this.weaponStatsData.moduleRange, PhysicsLayers.zyf))
+			if (UnityEngine.Physics.Raycast(ray, out hit, this.weaponStatsData.moduleRange, PhysicsLayers.GroundMask))
 			{
 				// The shield is pushed off the surface along the normal by half its energy plus
 				// its shield value. With energy 4 and shield 1, it sits 3 units out.

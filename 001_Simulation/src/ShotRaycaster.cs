@@ -140,7 +140,7 @@ internal static class ShotRaycaster
                 environmentRaycastHit = Physics.Raycast(hit.point, -machineSpaceRay.normal, out testHit, Vector3.Distance(machineSpaceRay.origin, hit.point), 1 << PhysicsLayers.LAYER_FUSION_SHIELD);
                 if (environmentRaycastHit)
                 {
-                    TargetType testType = TargetRules.GetTargetTypeFromLayer(testHit.collider.gameObject.layer);
+                    TargetType testType = TargetRules.LayerToTargetType(testHit.collider.gameObject.layer);
                     if (testType == TargetType.FusionShield)
                     {
                         hit = testHit;
@@ -162,7 +162,7 @@ internal static class ShotRaycaster
         if (testFireRaycastHit || environmentRaycastHit)
         {
             TargetType type;
-            type = TargetRules.GetTargetTypeFromLayer(hit.collider.gameObject.layer);
+            type = TargetRules.LayerToTargetType(hit.collider.gameObject.layer);
 
             if (checkShields && type == TargetType.FusionShield && hit.collider.tag != shotContext.enemyShieldTag && !shotContext.ignoreSelf)
             {
@@ -187,14 +187,14 @@ internal static class ShotRaycaster
                     testFireRaycastHit = Physics.Raycast(machineSpaceRay.origin, machineSpaceRay.normal, out hit, machineSpaceRay.maximumDistance, activeTargetMask);
                     if (testFireRaycastHit)
                     {
-                        type = TargetRules.GetTargetTypeFromLayer(hit.collider.gameObject.layer);
+                        type = TargetRules.LayerToTargetType(hit.collider.gameObject.layer);
                     }
                 }
             }
 
             if (testFireRaycastHit || environmentRaycastHit)
             {
-                if (TargetRules.IsHittable(type))
+                if (TargetRules.IsMachine(type))
                 {
                     GameObject hitGameObject = GameObjectUtils.GetRootObject(hit.transform);
                     int targetMachineId = shotContext.linking.GetTargetId(type, hitGameObject);

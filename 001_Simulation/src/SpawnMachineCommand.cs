@@ -355,7 +355,7 @@ internal sealed class SpawnMachineCommand : IInjectableCommand<object>, IInjecta
         float num2 = centerOfMass.y - num;
         centerOfMass.y -= 0.2f + num2;
         RaycastHit raycastHit;
-        bool flag = Physics.Raycast(vector2, Vector3.down, out raycastHit, 16f, PhysicsLayers.zyf);
+        bool flag = Physics.Raycast(vector2, Vector3.down, out raycastHit, 16f, PhysicsLayers.GroundMask);
         if (flag)
         {
             // The packet rotation is tilted to the ground normal and the target snaps to the hit

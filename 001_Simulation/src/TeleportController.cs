@@ -351,13 +351,13 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
 
             Transform rbTransform = rigidBody.transform;
             // Only the root and its direct children change layer. EndTeleport sets them back.
-            rbTransform.gameObject.layer = PhysicsLayers.zxx;
+            rbTransform.gameObject.layer = PhysicsLayers.ExcludedColliders;
 
             Int32 iChild;
 
             for (iChild = 0; iChild < rbTransform.childCount; iChild++)
             {
-                rbTransform.GetChild(iChild).gameObject.layer = PhysicsLayers.zxx;
+                rbTransform.GetChild(iChild).gameObject.layer = PhysicsLayers.ExcludedColliders;
             }
         }
         else
@@ -451,7 +451,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
             // surface.
             localCenterOfMass.y -= 0.2f + heightOffset;
 
-            hasGroundHit = Physics.Raycast(hoverPoint, Vector3.down, out groundHit, 16, PhysicsLayers.zyf);
+            hasGroundHit = Physics.Raycast(hoverPoint, Vector3.down, out groundHit, 16, PhysicsLayers.GroundMask);
 
             // A hit normal more than 90° from world up is an overhang or ceiling. A downward probe
             // from above it would find some other floor, so that result is discarded.
@@ -505,7 +505,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
 
             // The probe only reaches one radius down. A target in open air with no floor that
             // close is marked floatingTarget, which triggers the extra calls after arrival at 642.
-            if (Physics.Raycast(destination, Vector3.down, machineRadius, PhysicsLayers.zyf))
+            if (Physics.Raycast(destination, Vector3.down, machineRadius, PhysicsLayers.GroundMask))
             {
                 finalPosition = destination + Vector3.up * machineRadius * 2.5f;
                 groundBelowTarget = true;
@@ -601,12 +601,12 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
             Transform bodyTransform = body.transform;
             // The body and its direct children move to one layer while in transit. Only direct
             // children are changed, not deeper descendants.
-            bodyTransform.gameObject.layer = PhysicsLayers.zxx;
+            bodyTransform.gameObject.layer = PhysicsLayers.ExcludedColliders;
             Int32 childIndex;
 
             for (childIndex = 0; childIndex < bodyTransform.childCount; childIndex++)
             {
-                bodyTransform.GetChild(childIndex).gameObject.layer = PhysicsLayers.zxx;
+                bodyTransform.GetChild(childIndex).gameObject.layer = PhysicsLayers.ExcludedColliders;
             }
 
             direction = (destination - body.position).normalized;
@@ -753,7 +753,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
 
             for (childIndex = 0; childIndex < bodyTransform.childCount; childIndex++)
             {
-                bodyTransform.GetChild(childIndex).gameObject.layer = PhysicsLayers.zxh;
+                bodyTransform.GetChild(childIndex).gameObject.layer = PhysicsLayers.LocalPlayerLayer;
             }
 
             // The old momentum is kept only if nothing on those layers lies within 8 units along
@@ -869,14 +869,14 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
         {
             for (Int32 childIndex = 0; childIndex < bodyTransform.childCount; childIndex++)
             {
-                bodyTransform.GetChild(childIndex).gameObject.layer = PhysicsLayers.zxj;
+                bodyTransform.GetChild(childIndex).gameObject.layer = PhysicsLayers.RemotePlayerLayer;
             }
         }
         else
         {
             for (Int32 childIndex = 0; childIndex < bodyTransform.childCount; childIndex++)
             {
-                bodyTransform.GetChild(childIndex).gameObject.layer = PhysicsLayers.zxh;
+                bodyTransform.GetChild(childIndex).gameObject.layer = PhysicsLayers.LocalPlayerLayer;
             }
         }
     }

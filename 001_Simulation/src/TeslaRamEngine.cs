@@ -292,7 +292,7 @@ sealed class TeslaRamEngine : INodeEngine<INode>, IDependencyAware, IWaitForFram
 
     private void OnCollisionOrTriggerEnter(TeslaRamNode teslaRamNode, Collider other, Vector3 hitPosition)
     {
-        TargetType targetType = TargetRules.Layer2TargetType(other.gameObject.layer);
+        TargetType targetType = TargetRules.LayerToTargetType(other.gameObject.layer);
 
         // Environment hits only raise the effect, at the point on the collider bounds nearest the
         // weapon. They never become targets.
@@ -303,7 +303,7 @@ sealed class TeslaRamEngine : INodeEngine<INode>, IDependencyAware, IWaitForFram
             return;
         }
 
-        if (TargetRules.IsTargetValid(targetType) == false)
+        if (TargetRules.IsMachine(targetType) == false)
         {
             return;
         }
@@ -366,9 +366,9 @@ sealed class TeslaRamEngine : INodeEngine<INode>, IDependencyAware, IWaitForFram
     /// </summary>
     private void OnCollisionOrTriggerExit(TeslaRamNode teslaRamNode, Collider other)
     {
-        TargetType targetType = TargetRules.Layer2TargetType(other.gameObject.layer);
+        TargetType targetType = TargetRules.LayerToTargetType(other.gameObject.layer);
 
-        if (targetType != TargetType.Environment && TargetRules.IsTargetValid(targetType))
+        if (targetType != TargetType.Environment && TargetRules.IsMachine(targetType))
         {
             ITeslaTargetComponent targetComp = teslaRamNode.teslaTargetComponent;
 

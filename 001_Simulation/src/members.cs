@@ -138,7 +138,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         view = CreateMachineView(context, context.transforms, context.pendingEvents, position, rotation, context.modelSource, true, TargetType.Player);
         // The 1.5 here is smaller than the 4 used for the other machine kinds. The layer passed
         // matches the collider layer set in SetPlayerLayers.
-        weapons.graphRoot.BuildColliders(PhysicsLayers.zxh, 1.5f, view.rigidBody.transform);
+        weapons.graphRoot.BuildColliders(PhysicsLayers.LocalPlayerLayer, 1.5f, view.rigidBody.transform);
         GameObject root = view.rigidBody.gameObject;
         CreateMachinePivots(root.transform, context.machineInfo);
         // Physics is turned on for the root Rigidbody only once the simulation is stopped, either
@@ -166,7 +166,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         CollectCubes(context, batched, TargetType.Player);
         SetDroneLayers(context.transforms);
         view = CreateMachineView(context, context.transforms, context.pendingEvents, position, rotation, context.modelSource, false, TargetType.Player);
-        weapons.graphRoot.BuildColliders(PhysicsLayers.zxj, 4f, view.rigidBody.transform);
+        weapons.graphRoot.BuildColliders(PhysicsLayers.RemotePlayerLayer, 4f, view.rigidBody.transform);
         GameObject root = view.rigidBody.gameObject;
         CreateMachinePivots(root.transform, context.machineInfo);
         InitialiseRemoteComponents(view.rigidBody);
@@ -193,7 +193,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         context.moduleList = new List<CharacterView>();
         CharacterView view = CreateMachineView(context, context.transforms, context.pendingEvents, position, rotation, context.modelSource, false, TargetType.TeamBase);
         context.moduleList.Add(view);
-        weapons.graphRoot.BuildColliders(PhysicsLayers.zxy, 4f, view.rigidBody.transform);
+        weapons.graphRoot.BuildColliders(PhysicsLayers.TeamBaseLayer, 4f, view.rigidBody.transform);
         ChunkMeshBuilder.BuildChunkObject(_palette, view.rigidBody.transform, batched, TargetType.TeamBase);
         ReparentLayerObjects(view.machineRoot);
     }
@@ -217,7 +217,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         // Towers are built at the world origin with no rotation, whatever the context holds.
         view = CreateMachineView(context, context.transforms, context.pendingEvents, Vector3.zero, Quaternion.identity, context.modelSource, false, TargetType.FusionTower);
         context.moduleList.Add(view);
-        weapons.graphRoot.BuildColliders(PhysicsLayers.zya, 4f, view.rigidBody.transform);
+        weapons.graphRoot.BuildColliders(PhysicsLayers.FusionTowerLayer, 4f, view.rigidBody.transform);
         ChunkMeshBuilder.BuildChunkObject(_palette, view.rigidBody.transform, batched, TargetType.FusionTower);
         ReparentLayerObjects(view.machineRoot);
     }
@@ -233,16 +233,16 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
             Transform cubeTransform = transforms[i];
             foreach (Transform child in cubeTransform.GetComponentsInChildren<Transform>())
             {
-                if (child.gameObject.layer == PhysicsLayers.zxi)
+                if (child.gameObject.layer == PhysicsLayers.Cubes)
                 {
                     child.gameObject.layer = PhysicsLayers.zxg;
                 }
             }
             foreach (Collider collider in cubeTransform.GetComponentsInChildren<Collider>())
             {
-                if (collider.gameObject.layer != PhysicsLayers.zxx)
+                if (collider.gameObject.layer != PhysicsLayers.ExcludedColliders)
                 {
-                    collider.gameObject.layer = PhysicsLayers.zxh;
+                    collider.gameObject.layer = PhysicsLayers.LocalPlayerLayer;
                 }
             }
         }
@@ -308,9 +308,9 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         {
             foreach (Collider collider in cubeTransform.GetComponentsInChildren<Collider>())
             {
-                if (collider.gameObject.layer != PhysicsLayers.zxx)
+                if (collider.gameObject.layer != PhysicsLayers.ExcludedColliders)
                 {
-                    collider.gameObject.layer = PhysicsLayers.zxj;
+                    collider.gameObject.layer = PhysicsLayers.RemotePlayerLayer;
                 }
             }
         }
@@ -328,16 +328,16 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
             }
             foreach (Transform child in cubeTransform.GetComponentsInChildren<Transform>())
             {
-                if (child.gameObject.layer == PhysicsLayers.zxi)
+                if (child.gameObject.layer == PhysicsLayers.Cubes)
                 {
-                    child.gameObject.layer = PhysicsLayers.zxy;
+                    child.gameObject.layer = PhysicsLayers.TeamBaseLayer;
                 }
             }
             foreach (Collider collider in cubeTransform.GetComponentsInChildren<Collider>())
             {
-                if (collider.gameObject.layer != PhysicsLayers.zxx)
+                if (collider.gameObject.layer != PhysicsLayers.ExcludedColliders)
                 {
-                    collider.gameObject.layer = PhysicsLayers.zxy;
+                    collider.gameObject.layer = PhysicsLayers.TeamBaseLayer;
                 }
             }
         }
@@ -369,16 +369,16 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
             }
             foreach (Transform child in cubeTransform.GetComponentsInChildren<Transform>())
             {
-                if (child.gameObject.layer == PhysicsLayers.zxi)
+                if (child.gameObject.layer == PhysicsLayers.Cubes)
                 {
-                    child.gameObject.layer = PhysicsLayers.zya;
+                    child.gameObject.layer = PhysicsLayers.FusionTowerLayer;
                 }
             }
             foreach (Collider collider in cubeTransform.GetComponentsInChildren<Collider>())
             {
-                if (collider.gameObject.layer != PhysicsLayers.zxx)
+                if (collider.gameObject.layer != PhysicsLayers.ExcludedColliders)
                 {
-                    collider.gameObject.layer = PhysicsLayers.zya;
+                    collider.gameObject.layer = PhysicsLayers.FusionTowerLayer;
                 }
             }
         }
