@@ -389,10 +389,10 @@ internal sealed class HoverController : MachineDriver, ComponentBase, ILevelUpRe
 		Vector3 localPosition = rotor.T.localPosition;
 		// Velocity is the finite difference over dt; dt must be non-zero, and the first sample
 		// measures from the zero start position.
-		rotor.rotorData.localVelocity = (localPosition - rotor.rotorData.lastLocalPosition) / dt;
-		rotor.rotorData.lastLocalPosition = localPosition;
-		rotor.rotorData.worldVelocity = (position - rotor.rotorData.lastWorldPosition) / dt;
-		rotor.rotorData.lastWorldPosition = position;
+		rotor.rotorData.LocalVelocity = (localPosition - rotor.rotorData.LocalPosition) / dt;
+		rotor.rotorData.LocalPosition = localPosition;
+		rotor.rotorData.worldVelocity = (position - rotor.rotorData.WorldPosition) / dt;
+		rotor.rotorData.WorldPosition = position;
 	}
 
 	private void ApplyThrusterForces(float dt)

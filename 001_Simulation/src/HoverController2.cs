@@ -26,7 +26,7 @@ internal sealed class HoverController2
 	private bool previousUseGravity;
 	private int pendingSettles;
 	private float halfDuration;
-	private Simulation.AlignmentRectifierCollisionDetection collisionDetector;
+	private AlignmentRectifierCollisionDetection collisionDetector;
 	private Action<float> updateImpl;
 	private bool released = true;
 	private Action<float> onCollision = delegate { };
@@ -38,7 +38,7 @@ internal sealed class HoverController2
 		updateImpl = NoUpdate;
 		this.rigidbody = rb;
 		CalculateBuggySize();
-		collisionDetector = rigidbody.gameObject.AddComponent<Simulation.AlignmentRectifierCollisionDetection>();
+		collisionDetector = rigidbody.gameObject.AddComponent<AlignmentRectifierCollisionDetection>();
 	}
 
 	[MethodImpl(MethodImplOptions.Synchronized)]

@@ -25,7 +25,7 @@ internal abstract class LegControllerBase
     /// Layer mask passed to every Physics.Raycast in CastLegGround; a hit on any other layer is
     /// never seen.
     /// </summary>
-    protected int GroundLayers = bqi.zyf;
+    protected int GroundLayers = PhysicsLayers.zyf;
 
     private int targetId;
 
@@ -114,7 +114,7 @@ internal abstract class LegControllerBase
         {
             data = leg.legData;
             data.IsFlipped = true;
-            data.TargetPosition = VoxelMath.GetWorldPosition(this.resultHitBuffer[0].afsi.kjr, this.Body, TargetType.Player);
+            data.TargetPosition = VoxelMath.GetWorldPosition(this.resultHitBuffer[0].hitInfo.voxel, this.Body, TargetType.Player);
             // Only the hit height is kept; x and z stay at the leg, so the foot target is straight
             // below it.
             data.TargetPosition.Set(leg.position.x, data.TargetPosition.y, leg.position.z);
@@ -160,7 +160,7 @@ internal abstract class LegControllerBase
                     {
                         if (leg.isHidden)
                         {
-                            leg.legGraphics.tgk = hit.point;
+                            leg.legGraphics.LocalPosition = hit.point;
                         }
 
                         data.TargetPosition = hit.point;
@@ -189,7 +189,7 @@ internal abstract class LegControllerBase
             Vector3 rayDirection = leg.down;
             // Fraction of the movement reference speed in 0..1. Example: Drag 2 against a
             // reference of 4 gives 0.5.
-            float percentFromPosition = Mathf.Clamp01(data.Drag / leg.movement.med());
+            float percentFromPosition = Mathf.Clamp01(data.Drag / leg.movement.GetMaxLateralSpeed());
             if (!data.IsLocked)
             {
                 if (Mathf.Abs(data.Drag) > 0.1f)
@@ -383,7 +383,7 @@ internal abstract class LegControllerBase
 
         if (!data.GetHeld())
         {
-            leg.legGraphics.tgm = 0.0f;
+            leg.legGraphics.Magnitude = 0.0f;
             data.SetDirty(true);
         }
 
@@ -392,7 +392,7 @@ internal abstract class LegControllerBase
         // Fires only on the frame of landing (not yet held) while falling faster than 2 units/s.
         if (!data.GetHeld() && downwardVelocityDot < -2.0f)
         {
-            leg.legGraphics.tgf = true;
+            leg.legGraphics.Left = true;
         }
     }
 
@@ -407,7 +407,7 @@ internal abstract class LegControllerBase
 
         // && binds tighter than ||: the target moves if graphics flag b is set and c is not, or
         // else if the leg is not stalled.
-        if (leg.legGraphics.tgb && !leg.legGraphics.tgc || !this.LegStall(leg, hit.point, leg.validLegRadius * 0.5f, delta))
+        if (leg.legGraphics.Up && !leg.legGraphics.Back || !this.LegStall(leg, hit.point, leg.validLegRadius * 0.5f, delta))
         {
             data.TargetPosition = hit.point;
             if (data.IsLocked)

@@ -214,7 +214,7 @@ internal sealed class LegGaitController
             var leg = _legs[i];
             // Velocity is the largest Drag or step() over all legs, and the stride is the smallest
             // radius times percentage.
-            velocity = Mathf.Max(new[] { velocity, leg.legData.Drag, leg.movement.step() });
+            velocity = Mathf.Max(new[] { velocity, leg.legData.Drag, leg.movement.GetMaxLateralSpeed() });
             minimumAnimationSpeed = Mathf.Min(minimumAnimationSpeed, leg.validLegRadius * leg.percentageOfStrideLength);
         }
 

@@ -17,7 +17,7 @@ class MachineDriver : IPhysicallyTickable, ITickable
 	public bool MoveBackward;
 	protected List<CubeRotor> DownFacingRotors = new List<CubeRotor>();
 	protected List<CubeRotor> OtherRotors = new List<CubeRotor>();
-	ajz rotorForces;
+	CubeRotorAnimator rotorForces;
 	RotorAudioController rotorAudio;
 	protected Rigidbody VehicleBody;
 	private float inputIntensity;
@@ -25,7 +25,7 @@ class MachineDriver : IPhysicallyTickable, ITickable
 	public MachineDriver(GameObject machineObject)
 	{
 		VehicleBody = machineObject.GetComponentInChildren<Rigidbody>();
-		rotorForces = new ajz(this, VehicleBody);
+		rotorForces = new CubeRotorAnimator(this, VehicleBody);
 		rotorAudio = new RotorAudioController(VehicleBody);
 	}
 	public virtual void Tick(float deltaTime)
@@ -34,7 +34,7 @@ class MachineDriver : IPhysicallyTickable, ITickable
 		// from it in the same frame.
 		this.ReadMachineInput();
 		this.UpdateInputIntensity();
-		rotorForces.opg(inputIntensity);
+		rotorForces.SetTargetRate(inputIntensity);
 		rotorAudio.SetVolume(inputIntensity);
 		rotorAudio.SetMovingForward(this.MoveUp);
 		rotorAudio.SetMovingBackward(this.MoveDown);
@@ -46,11 +46,11 @@ class MachineDriver : IPhysicallyTickable, ITickable
 	}
 	public void RegisterRotor(CubeRotor rotor)
 	{
-		rotor.rotorData.xuk = false;
+		rotor.rotorData.Blocked = false;
 		// A rotor facing Down, or one whose face is still the default value, counts as
 		// down-facing.
-		rotor.rotorData.xul = (rotor.rotorData.xum == default(CubeFace) || rotor.rotorData.xum == CubeFace.Down);
-		if (rotor.rotorData.xul)
+		rotor.rotorData.Down = (rotor.rotorData.face == default(CubeFace) || rotor.rotorData.face == CubeFace.Down);
+		if (rotor.rotorData.Down)
 		{
 			DownFacingRotors.Add(rotor);
 		}
@@ -58,7 +58,7 @@ class MachineDriver : IPhysicallyTickable, ITickable
 		{
 			OtherRotors.Add(rotor);
 		}
-		rotorForces.oph(rotor);
+		rotorForces.AddRotor(rotor);
 		rotorAudio.AddRotor(rotor);
 		this.OnRotorsChanged();
 	}
@@ -66,7 +66,7 @@ class MachineDriver : IPhysicallyTickable, ITickable
 	{
 		DownFacingRotors.Remove(rotor);
 		OtherRotors.Remove(rotor);
-		rotorForces.opi(rotor);
+		rotorForces.RemoveRotor(rotor);
 		rotorAudio.RemoveRotor(rotor);
 		this.OnRotorsChanged();
 	}

@@ -227,7 +227,7 @@ sealed class MechLegController : LegControllerBase, ComponentBase, IComponent
 			for (int i = 0; i < Legs.Count; ++i)
 			{
 				CubeMechLeg otherLeg = Legs[i];
-				if (otherLeg.legGraphics.GetAnimationTime() > otherLeg.startOfDropTime && otherLeg.legGraphics.isDropping)
+				if (otherLeg.legGraphics.GetScaledValue() > otherLeg.startOfDropTime && otherLeg.legGraphics.Down)
 				{
 					float lateralSpeed = Vector3.Dot(legData.StartPosition, leg.right + leg.forward);
 					if (Mathf.Abs(lateralSpeed) > 0.1f)
@@ -733,7 +733,7 @@ sealed class MechLegController : LegControllerBase, ComponentBase, IComponent
 			CubeMechLeg leg = Legs[i];
 			var legData = leg.legData;
 			legData.IsRotating = true;
-			leg.legGraphics.forceAnimDrop = true;
+			leg.legGraphics.Stabilizing = true;
 		}
 	}
 

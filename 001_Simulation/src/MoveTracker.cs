@@ -680,7 +680,7 @@ sealed class MoveTracker : ComponentBase, IComponent, IPhysicallyTickable, ITick
 		Vector3 f = _rigidbody.transform.forward;
 		for (j = 0; j < _activeTracks.Count; j++)
 		{
-			_trackOffsets[j] = (float)System.Math.Round(Vector3.Dot(_activeTracks[j].T.position - cM, f), 1);
+			_trackOffsets[j] = (float)System.Math.Round(Vector3.Dot(_activeTracks[j].CachedTransform.position - cM, f), 1);
 			if (_trackOffsets[j] > maxTz)
 			{
 				maxTz = _trackOffsets[j];

@@ -35,6 +35,14 @@ internal sealed class RotorState
 
 	public float Scale = 1f;
 
+	public CubeFace face;
+
+	public Vector3 worldVelocity;
+
+	public bool directionalSpinEnabled;
+
+	public bool dirOfSpinCCW;
+
 	public RotorState()
 	{
 	}

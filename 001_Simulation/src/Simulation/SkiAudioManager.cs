@@ -100,7 +100,7 @@ namespace Simulation
 	    {
 	        for (int i = 0; i < skiArray.Length; i++)
 	        {
-	            if((skiArray[i].data as CubeSkiData).isGrounded)
+	            if(skiArray[i].data.isOnGround)
                     return true;
 	        }
 	        return false;
@@ -110,7 +110,7 @@ namespace Simulation
 	    {
 	        for (int i = 0; i < skiArray.Length; i++)
 	        {
-	            if((skiArray[i].data as CubeSkiData).isDragging())
+	            if(skiArray[i].data.isDragging())
                     return true;
 	        }
 	        return false;

@@ -31,14 +31,14 @@ namespace Simulation
 		    if (_rigidbody == null || !_rigidbody.gameObject.activeInHierarchy) return;
 
 
-            _remoteTrack.WhileTick();
+            _remoteTrack.Tick();
 		}
 
 		// Called every FixedUpdate, maintains proper physical/temporal integration
 		public void PhysicsTick(float deltaSec)
 		{
 		    if (_rigidbody == null || !_rigidbody.gameObject.activeInHierarchy) return;
-            _remoteTrack.WhilePhysicsTick();
+            _remoteTrack.PhysicsTick();
 		}
 	}
 }

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Simulation
+{
+    public sealed class CubeLeg : MonoBehaviour
+    {
+    }
+}

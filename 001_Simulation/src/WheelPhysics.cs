@@ -1,0 +1,94 @@
+/*
+ * The wheel forces of one machine. Each physics step, every grounded wheel collider of the
+ * machine pushes the body up by its suspension spring and damper, drives it along the wheel's
+ * heading by motor torque over radius, brakes against the rolling speed, and grips sideways by
+ * its sideways friction stiffness, all at the ground contact.
+ */
+using System.Collections.Generic;
+using Simulation;
+using UnityEngine;
+
+internal sealed class WheelPhysics
+{
+	Rigidbody _body;
+
+	List<WheelColliderData> _wheels = new List<WheelColliderData>();
+
+	public WheelPhysics(Rigidbody body)
+	{
+		_body = body;
+	}
+
+	/// <summary>
+	/// Adds the wheels; a wheel already held is not added twice.
+	/// </summary>
+	public void cli(WheelColliderData[] wheels)
+	{
+		for (int i = 0; i < wheels.Length; i++)
+		{
+			if (!_wheels.Contains(wheels[i]))
+			{
+				_wheels.Add(wheels[i]);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Removes the wheels and returns how many are left.
+	/// </summary>
+	public int clj(WheelColliderData[] wheels)
+	{
+		for (int i = 0; i < wheels.Length; i++)
+		{
+			_wheels.Remove(wheels[i]);
+		}
+		return _wheels.Count;
+	}
+
+	public void PhysicsTick(float deltaTime)
+	{
+		if (_body == null)
+		{
+			return;
+		}
+		for (int i = 0; i < _wheels.Count; i++)
+		{
+			WheelCollider wheel = _wheels[i].wheelCollider;
+			if (wheel != null && wheel.enabled && wheel.gameObject.activeInHierarchy)
+			{
+				ApplyWheelForces(wheel, deltaTime);
+			}
+		}
+	}
+
+	void ApplyWheelForces(WheelCollider wheel, float deltaTime)
+	{
+		WheelHit hit;
+		if (!wheel.GetGroundHit(out hit))
+		{
+			return;
+		}
+		Transform t = wheel.transform;
+		Vector3 origin = t.TransformPoint(wheel.center);
+		Vector3 up = t.up;
+		float compression = Mathf.Clamp(wheel.suspensionDistance + wheel.radius - Vector3.Distance(origin, hit.point), 0f, wheel.suspensionDistance);
+		Vector3 pointVelocity = _body.GetPointVelocity(hit.point);
+		JointSpring spring = wheel.suspensionSpring;
+		float suspension = Mathf.Max(0f, spring.spring * compression - spring.damper * Vector3.Dot(pointVelocity, up));
+		Vector3 force = up * suspension;
+
+		float load = Mathf.Max(suspension, _body.mass * Physics.gravity.magnitude / Mathf.Max(1, _wheels.Count));
+		float forwardSpeed = Vector3.Dot(pointVelocity, hit.forwardDir);
+		float drive = wheel.motorTorque / Mathf.Max(wheel.radius, 0.01f);
+		float brake = Mathf.Min(wheel.brakeTorque / Mathf.Max(wheel.radius, 0.01f), Mathf.Abs(forwardSpeed) * _body.mass / deltaTime / Mathf.Max(1, _wheels.Count));
+		float forwardGrip = load * wheel.forwardFriction.stiffness;
+		force += hit.forwardDir * Mathf.Clamp(drive - Mathf.Sign(forwardSpeed) * brake, -forwardGrip, forwardGrip);
+
+		float sideSpeed = Vector3.Dot(pointVelocity, hit.sidewaysDir);
+		float sideGrip = load * wheel.sidewaysFriction.stiffness;
+		float sideStop = sideSpeed * _body.mass / deltaTime / Mathf.Max(1, _wheels.Count);
+		force -= hit.sidewaysDir * Mathf.Clamp(sideStop, -sideGrip, sideGrip);
+
+		_body.AddForceAtPosition(force, hit.point);
+	}
+}
