@@ -15,13 +15,13 @@ internal sealed class CharacterInputHandler : InputComponentBase, IInputListener
 	/// Synchronized locks the instance so concurrent subscribe calls don't lose a handler.
 	/// </summary>
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void AddInputHandler(Action<InputCharacterData> handler)
+	public void AddCharacterListener(Action<InputCharacterData> handler)
 	{
 		_onCharacterInput += handler;
 	}
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void RemoveInputHandler(Action<InputCharacterData> handler)
+	public void RemoveCharacterListener(Action<InputCharacterData> handler)
 	{
 		_onCharacterInput -= handler;
 	}

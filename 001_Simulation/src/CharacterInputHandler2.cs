@@ -23,7 +23,7 @@ internal sealed class CharacterInputHandler2 : IEngine
     {
         if (component is IInputListener)
         {
-            (component as IInputListener).AddInputCallback(OnInput);
+            (component as IInputListener).AddCharacterListener(OnInput);
         }
     }
 
@@ -31,7 +31,7 @@ internal sealed class CharacterInputHandler2 : IEngine
     {
         if (component is IInputListener)
         {
-            (component as IInputListener).RemoveInputCallback(OnInput);
+            (component as IInputListener).RemoveCharacterListener(OnInput);
         }
     }
 

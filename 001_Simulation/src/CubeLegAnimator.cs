@@ -80,7 +80,7 @@ internal sealed class CubeLegAnimator
 		float minStride = float.MaxValue;
 		for (int i = 0; i < _legs.Count; i++) {
 			CubeLeg leg = _legs[i];
-			maxSpeed = Mathf.Max(maxSpeed, Mathf.Max(leg.legData.legSpeed, leg.movement.GetSpeed()));
+			maxSpeed = Mathf.Max(maxSpeed, Mathf.Max(leg.legData.speed, leg.movement.GetSpeed()));
 			minStride = Mathf.Min(minStride, leg.validLegRadius * 2f);
 		}
 		// Example: stride 1 at speed 5 gives 0.2 s, capped at 0.4 s. With no legs or zero speed
@@ -120,7 +120,7 @@ internal sealed class CubeLegAnimator
 
 	bool NeedsStep(CubeLeg leg)
 	{
-		float sqrDistance = (leg.legData.targetFootPosition - leg.footPosition).sqrMagnitude;
+		float sqrDistance = (leg.legData.targetPosition - leg.footPosition).sqrMagnitude;
 		// Compares squared distances: 0.01 is a full step beyond 0.1 units, and 0.0025 is a small
 		// adjustment beyond 0.05 units.
 		return sqrDistance > 0.010000001f;
@@ -128,7 +128,7 @@ internal sealed class CubeLegAnimator
 
 	bool NeedsAdjustment(CubeLeg leg)
 	{
-		float sqrDistance = (leg.legData.targetFootPosition - leg.exactFootPosition).sqrMagnitude;
+		float sqrDistance = (leg.legData.targetPosition - leg.exactFootPosition).sqrMagnitude;
 		return sqrDistance > 0.0025000002f;
 	}
 
@@ -147,7 +147,7 @@ internal sealed class CubeLegAnimator
 				_legAudio.OnLegAttached(leg);
 			}
 		}
-		leg.legGraphics.targetPosition = leg.legData.targetFootPosition;
+		leg.legGraphics.targetPosition = leg.legData.targetPosition;
 		leg.legGraphics.isStepping = true;
 	}
 
@@ -168,7 +168,7 @@ internal sealed class CubeLegAnimator
 			leg.footPosition = start + travel + lift;
 		}
 		else {
-			if (leg.legData.IsGrounded() && !leg.legGraphics.isSmallStep) {
+			if (leg.legData.IsHeld() && !leg.legGraphics.isSmallStep) {
 				_legAudio.OnLegDetached(leg);
 			}
 			leg.footPosition = leg.legGraphics.targetPosition;
@@ -182,7 +182,7 @@ internal sealed class CubeLegAnimator
 	{
 		// A leg that loses the ground is drawn up towards the retracted position; a step already
 		// under way is sent there instead.
-		if (!leg.isHidden && !leg.legData.IsGrounded()) {
+		if (!leg.isHidden && !leg.legData.IsHeld()) {
 			if (!leg.legGraphics.isRetracted) {
 				leg.legGraphics.stepTime = 0f;
 				leg.legGraphics.stepDuration = leg.animationTimeSlowStep;

@@ -18,6 +18,8 @@ internal sealed class FaceRotationTracker
 	public Vector3 offsetPosition = Vector3.zero;
 	public Vector3 originPosition = Vector3.zero;
 	public Vector3 targetPosition = Vector3.zero;
+	public Vector3 velocity = Vector3.zero;
+	public float speed;
 
 	public FaceRotationTracker(Transform transform, float holdDuration)
 	{

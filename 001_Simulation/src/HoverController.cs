@@ -385,8 +385,8 @@ internal sealed class HoverController : MachineDriver, ComponentBase, ILevelUpRe
 
 	private void UpdateRotorVelocity(float dt, CubeRotor rotor)
 	{
-		Vector3 position = rotor.T.position;
-		Vector3 localPosition = rotor.T.localPosition;
+		Vector3 position = rotor.CachedTransform.position;
+		Vector3 localPosition = rotor.CachedTransform.localPosition;
 		// Velocity is the finite difference over dt; dt must be non-zero, and the first sample
 		// measures from the zero start position.
 		rotor.rotorData.LocalVelocity = (localPosition - rotor.rotorData.LocalPosition) / dt;
@@ -402,7 +402,7 @@ internal sealed class HoverController : MachineDriver, ComponentBase, ILevelUpRe
 		for (int i = 0; i < OtherRotors.Count; i++)
 		{
 			CubeRotor rotor = OtherRotors[i];
-			Vector3 up = rotor.T.up;
+			Vector3 up = rotor.CachedTransform.up;
 			// Thrusters push along their up axis, and the facing sign flips when the opposite
 			// input is held.
 			bool hasInput = RotorFacingInput(rotor.rotorData.face, out rotorFacing);
@@ -413,7 +413,7 @@ internal sealed class HoverController : MachineDriver, ComponentBase, ILevelUpRe
 			}
 			if (hasInput || worksWithoutInput)
 			{
-				Vector3 position = rotor.T.position;
+				Vector3 position = rotor.CachedTransform.position;
 				// Thrust fades as the speed along the push direction nears the rotor's max
 				// velocity.
 				float speedFactor = CurveInterpolator.ComputeInterpolation(Mathf.Clamp(Vector3.Dot(velocity, up * rotorFacing), 0f, rotor.maxVelocity), rotor.maxVelocity, InterpollationCurve.SharpInverseSquare);
@@ -474,7 +474,7 @@ internal sealed class HoverController : MachineDriver, ComponentBase, ILevelUpRe
 		for (int i = 0; i < count; i++)
 		{
 			CubeRotor motor = DownFacingRotors[i];
-			Vector3 localPosition = motor.T.localPosition;
+			Vector3 localPosition = motor.CachedTransform.localPosition;
 			_ceilingHeightModifier += motor.ceilingHeightModifier;
 			_maxCarryingMass += motor.maxCarryingMass * motor.hoverDiminishingReturns.diminishingReturnsValue;
 			_heightMaxChangeSpeed += motor.heightMaxChangeSpeed;
@@ -555,7 +555,7 @@ internal sealed class HoverController : MachineDriver, ComponentBase, ILevelUpRe
 		for (int i = 0; i < count; i++)
 		{
 			CubeRotor motor = DownFacingRotors[i];
-			Vector3 localPosition = motor.T.localPosition;
+			Vector3 localPosition = motor.CachedTransform.localPosition;
 			Vector3 vector = localPosition - _centerOfMass;
 			vector.y = 0f;
 			_rotorDistanceSqScale += Mathf.Max(vector.sqrMagnitude, 1f);

@@ -341,11 +341,11 @@ internal sealed class LegBalanceController : LegFootPlacer, ComponentBase, IComp
     {
         if (moveInput.y < 0.0f)
         {
-            a.legData.scaleFactor = a.movement.vhx();
+            a.legData.scaleFactor = a.movement.GetIdealCrouchingHeight();
         }
         else
         {
-            a.legData.scaleFactor = a.movement.vhw();
+            a.legData.scaleFactor = a.movement.GetIdealHeight();
         }
     }
 
@@ -374,7 +374,7 @@ internal sealed class LegBalanceController : LegFootPlacer, ComponentBase, IComp
     private Vector3 MoveTowardsTarget(Simulation.CubeLeg a)
     {
         Vector3 force = Vector3.zero;
-        force = a.movement.via() * MoveTowardsTargetDirection(a);
+        force = a.movement.GetMaxUpwardsForce() * MoveTowardsTargetDirection(a);
 
         // The dot is remapped from [-1, 1] to [0, 1], so p is never below zero and the downward
         // reduction branch does not run.
@@ -399,7 +399,7 @@ internal sealed class LegBalanceController : LegFootPlacer, ComponentBase, IComp
         // example scale 2 and distance 2.5 gives 1 - 0.5 * 0.5 = 0.75; a zero scale factor divides
         // by zero.
         float num2 = 1.0f - ((1.0f / a.legData.scaleFactor) * Mathf.Clamp(Mathf.Abs(groundDistance - a.legData.scaleFactor), 0.0f, a.legData.scaleFactor));
-        float calculatedDownTargetForceMagnitude = Mathf.Clamp(a.movement.vig() * footToGroundMagnitude, -a.movement.vid(), a.movement.vid());
+        float calculatedDownTargetForceMagnitude = Mathf.Clamp(a.movement.GetUpwardsDampingForce() * footToGroundMagnitude, -a.movement.GetMaxDampingForce(), a.movement.GetMaxDampingForce());
         force = ((a.down * calculatedDownTargetForceMagnitude) * num2) * a.diminishingReturns.diminishingReturnsValue;
 
         Debug.DrawRay(a.forcePoint, (force * 0.001f), Color.red);
@@ -412,24 +412,24 @@ internal sealed class LegBalanceController : LegFootPlacer, ComponentBase, IComp
     /// </summary>
     private Vector3 MoveTowardsTargetDirection(Simulation.CubeLeg a)
     {
-        if (groundDistance < (a.legData.scaleFactor - a.movement.vhy()))
+        if (groundDistance < (a.legData.scaleFactor - a.movement.GetIdealHeightRange()))
         {
             return a.up;
         }
 
         if (groundDistance < a.legData.scaleFactor)
         {
-            return a.up * (a.legData.scaleFactor - groundDistance) / a.movement.vhy();
+            return a.up * (a.legData.scaleFactor - groundDistance) / a.movement.GetIdealHeightRange();
         }
 
-        if (groundDistance > (a.legData.scaleFactor + a.movement.vhy()))
+        if (groundDistance > (a.legData.scaleFactor + a.movement.GetIdealHeightRange()))
         {
             return a.down;
         }
 
         if (groundDistance > a.legData.scaleFactor)
         {
-            return a.down * (groundDistance - a.legData.scaleFactor) / a.movement.vhy();
+            return a.down * (groundDistance - a.legData.scaleFactor) / a.movement.GetIdealHeightRange();
         }
 
         return Vector3.zero;
@@ -440,41 +440,41 @@ internal sealed class LegBalanceController : LegFootPlacer, ComponentBase, IComp
         Vector3 force = Vector3.zero;
         if (direction.x > 0.1f)
         {
-            force += MoveTowardsGroundForMovementAlongAxis(a, a.right, a.movement.vib(), Mathf.Abs(direction.x));
+            force += MoveTowardsGroundForMovementAlongAxis(a, a.right, a.movement.GetMaxBobForce(), Mathf.Abs(direction.x));
         }
         else if (direction.x < -0.1f)
         {
-            force += MoveTowardsGroundForMovementAlongAxis(a, a.left, a.movement.vib(), Mathf.Abs(direction.x));
+            force += MoveTowardsGroundForMovementAlongAxis(a, a.left, a.movement.GetMaxBobForce(), Mathf.Abs(direction.x));
         }
         else if (direction.x < 0.1f && direction.x > -0.1f)
         {       
             if (a.legData.IsFrontOrBackFace())
             {
-                force += MoveTowardsGroundForMovementHoldPositionAlongAxis(a, a.left, a.movement.vih());
+                force += MoveTowardsGroundForMovementHoldPositionAlongAxis(a, a.left, a.movement.GetLateralDampForce());
             }
             else
             {
-                force += MoveTowardsGroundForMovementHoldPositionAlongAxis(a, a.left, a.movement.vih());
+                force += MoveTowardsGroundForMovementHoldPositionAlongAxis(a, a.left, a.movement.GetLateralDampForce());
             }
         }
 
         if (direction.z > 0.1f)
         {
-            force += MoveTowardsGroundForMovementAlongAxis(a, a.back, a.movement.vic(), Mathf.Abs(direction.z));
+            force += MoveTowardsGroundForMovementAlongAxis(a, a.back, a.movement.GetMaxLateralForce(), Mathf.Abs(direction.z));
         }
         else if (direction.z < -0.1f)
         {
-            force += MoveTowardsGroundForMovementAlongAxis(a, a.forward, a.movement.vic(), Mathf.Abs(direction.z));
+            force += MoveTowardsGroundForMovementAlongAxis(a, a.forward, a.movement.GetMaxLateralForce(), Mathf.Abs(direction.z));
         }
         else if (direction.z < 0.1f && direction.z > -0.1f)
         {
             if (a.legData.IsFrontOrBackFace())
             {
-                force += MoveTowardsGroundForMovementHoldPositionAlongAxis(a, a.forward, a.movement.vih());
+                force += MoveTowardsGroundForMovementHoldPositionAlongAxis(a, a.forward, a.movement.GetLateralDampForce());
             }
             else
             {
-                force += MoveTowardsGroundForMovementHoldPositionAlongAxis(a, a.forward, a.movement.vih());
+                force += MoveTowardsGroundForMovementHoldPositionAlongAxis(a, a.forward, a.movement.GetLateralDampForce());
             }
         }
 
@@ -486,7 +486,7 @@ internal sealed class LegBalanceController : LegFootPlacer, ComponentBase, IComp
         float p = Vector3.Dot(axisNormalized, a.legData.offsetPosition);
         // Force shrinks as the foot moves along the axis, clamped to [-1, 1]; an offset of twice
         // vij gives -1 and pushes back.
-        float p2 = Mathf.Clamp(1f - (p / a.movement.vij()), -1, 1);
+        float p2 = Mathf.Clamp(1f - (p / a.movement.GetMaxLateralSpeed()), -1, 1);
         float num = p2 * b * c;
         num *= a.diminishingReturns.diminishingReturnsValue;
         Vector3 force = axisNormalized * num;
@@ -497,7 +497,7 @@ internal sealed class LegBalanceController : LegFootPlacer, ComponentBase, IComp
     private Vector3 MoveTowardsGroundForMovementHoldPositionAlongAxis(Simulation.CubeLeg a, Vector3 axisNormalized, float b)
     {
         float p = Vector3.Dot(a.legData.offsetPosition, axisNormalized);
-        float num = Mathf.Clamp(b * p, -a.movement.vid(), a.movement.vid());
+        float num = Mathf.Clamp(b * p, -a.movement.GetMaxDampingForce(), a.movement.GetMaxDampingForce());
         num *= a.diminishingReturns.diminishingReturnsValue;
         Vector3 force = -axisNormalized * num;
         Debug.DrawRay(a.forcePoint, force * 0.001f, Color.red);
@@ -514,7 +514,7 @@ internal sealed class LegBalanceController : LegFootPlacer, ComponentBase, IComp
             float p2 = p / a.validLegRadius;
             float p3 = Vector3.Dot(a.forward, a.legData.targetPosition - a.position) - a.footOffsetToLegBase;
             float p4 = p3 / a.validLegRadius;
-            force = ((a.right * p2) + (a.forward * p4)) *  a.movement.vie() * a.diminishingReturns.diminishingReturnsValue;
+            force = ((a.right * p2) + (a.forward * p4)) *  a.movement.GetMaxStoppedForce() * a.diminishingReturns.diminishingReturnsValue;
             Debug.DrawRay(a.forcePoint, force * 0.001f, Color.grey);
         }
 
@@ -523,11 +523,11 @@ internal sealed class LegBalanceController : LegFootPlacer, ComponentBase, IComp
 
     private Vector3 AntiMovementNotNeeded(Simulation.CubeLeg a)
     {
-        float vij = a.movement.vij();
+        float vij = a.movement.GetMaxLateralSpeed();
         Vector3 force = Vector3.zero;
         if (a.legData.IsHeld() && a.legData.targetAngle > vij)
         {
-            float vik = a.movement.vik();
+            float vik = a.movement.GetMaxWorkingSpeed();
             float num = 1;
             if (vik > vij)
             {
@@ -535,7 +535,7 @@ internal sealed class LegBalanceController : LegFootPlacer, ComponentBase, IComp
                 // is applied at full strength.
                 num = Mathf.Clamp01((a.legData.targetAngle - vij) / (vik - vij));
             }
-            force = -(1 * a.legData.offsetPosition.normalized) * a.movement.vif() * num;
+            force = -(1 * a.legData.offsetPosition.normalized) * a.movement.GetMovingTooFastForce() * num;
             Debug.DrawRay(a.forcePoint, force * 0.001f, Color.red);
         }
 
@@ -547,7 +547,7 @@ internal sealed class LegBalanceController : LegFootPlacer, ComponentBase, IComp
         Vector3 force = Vector3.zero;
         if (!a.legData.isGrounded && !a.legGraphics.wdl)
         {
-            force = (((a.T.rotation * a.swaggerDirection.normalized) * a.movement.vii()) * a.diminishingReturns.diminishingReturnsValue);
+            force = (((a.T.rotation * a.swaggerDirection.normalized) * a.movement.GetSwaggerForce()) * a.diminishingReturns.diminishingReturnsValue);
             Debug.DrawRay(a.forcePoint, force * 0.001f, new Color(1f, 0.5f, 0f));
         }
 
@@ -578,7 +578,7 @@ internal sealed class LegBalanceController : LegFootPlacer, ComponentBase, IComp
                 float v = 0;
                 for (int i = 0; i < legs.Count; i++)
                 {
-                    v += legs[i].movement.vhz();
+                    v += legs[i].movement.GetJumpHeight();
                 }
                 v /= legs.Count;
 

@@ -21,7 +21,7 @@ abstract class LegFootPlacer
 	public virtual void AddLeg(CubeLeg cubeLeg)
 	{
 		// A re-added leg starts enabled even if it was disabled before removal.
-		cubeLeg.legData.isDisabled = false;
+		cubeLeg.legData.isAnimating = false;
 		legs.Add(cubeLeg);
 		legRegistry.AddLeg(cubeLeg);
 	}
@@ -40,9 +40,9 @@ abstract class LegFootPlacer
 	{
 		// Finite-difference velocity; timeMul must be non-zero. Example: a move of 0.5 over
 		// timeMul 0.25 gives speed 2.
-		cubeLeg.legData.velocity = (cubeLeg.position - cubeLeg.legData.lastPosition) / timeMul;
+		cubeLeg.legData.velocity = (cubeLeg.position - cubeLeg.legData.originPosition) / timeMul;
 		cubeLeg.legData.speed = cubeLeg.legData.velocity.magnitude;
-		cubeLeg.legData.lastPosition = cubeLeg.position;
+		cubeLeg.legData.originPosition = cubeLeg.position;
 
 		Debug.DrawRay(cubeLeg.forcePoint, cubeLeg.legData.velocity, Color.yellow);
 	}
@@ -64,7 +64,7 @@ abstract class LegFootPlacer
 
 			Vector3 rayDirection = cubeLeg.down;
 
-			if (!cubeLeg.legData.isStanding)
+			if (!cubeLeg.legData.isSnapped)
 			{
 				// A moving leg leans its probe along travel, so the foot lands ahead instead of
 				// under the leg.
@@ -73,7 +73,7 @@ abstract class LegFootPlacer
 
 			if (TryPlaceFoot(cubeLeg, origin, rayDirection, cubeLeg.maxLegLength, out hit, timeMul))
 			{
-				cubeLeg.legData.SetHasGround(true);
+				cubeLeg.legData.SetHeld(true);
 				groundDistance = Vector3.Distance(origin, hit.point);
 				return;
 			}
@@ -92,14 +92,14 @@ abstract class LegFootPlacer
 
 			if (TryPlaceFoot(cubeLeg, origin, rayDirection, cubeLeg.maxLegLength, out hit, timeMul))
 			{
-				cubeLeg.legData.SetHasGround(true);
+				cubeLeg.legData.SetHeld(true);
 				// Measured from the leg position, not the probe origin as in the first probe.
 				groundDistance = Vector3.Distance(cubeLeg.position, hit.point);
 				return;
 			}
 		}
 
-		cubeLeg.legData.SetHasGround(false);
+		cubeLeg.legData.SetHeld(false);
 		groundDistance = float.MaxValue;
 	}
 
@@ -117,9 +117,9 @@ abstract class LegFootPlacer
 				cubeLeg.legData.targetPosition =
 					hit.point + cubeLeg.legData.velocity * (timeMul);
 
-				if (cubeLeg.legData.isStanding)
+				if (cubeLeg.legData.isSnapped)
 				{
-					cubeLeg.legData.restPosition = cubeLeg.legData.targetPosition;
+					cubeLeg.legData.offsetPosition = cubeLeg.legData.targetPosition;
 				}
 			}
 			return true;
@@ -130,7 +130,7 @@ abstract class LegFootPlacer
 	bool IsWithinReach(CubeLeg cubeLeg, Vector3 point, float validLegRadius, float timeMul)
 	{
 		// Compares squared lengths, so no square root is needed.
-		return (cubeLeg.position + cubeLeg.forward * cubeLeg.footOffsetToLegBase + cubeLeg.down * cubeLeg.legData.restHeight
+		return (cubeLeg.position + cubeLeg.forward * cubeLeg.footOffsetToLegBase + cubeLeg.down * cubeLeg.legData.scaleFactor
 		        - cubeLeg.legData.targetPosition + cubeLeg.legData.velocity * timeMul).sqrMagnitude <=
 		       validLegRadius * validLegRadius;
 	}

@@ -176,7 +176,7 @@ internal sealed class MachineBuilder
 	{
 		PersistentCubeData cubeData = cube.GetPersistentCubeData();
 		WeaponSubCategory weaponSubCategory = cubeData.weaponSubCategory;
-		if (weaponSubCategory.weaponCategory != WeaponCategory.None)
+		if (weaponSubCategory.weaponCategory != WeaponCategory.NotAWeapon)
 		{
 			if (weaponSubCategory.IsModule())
 			{

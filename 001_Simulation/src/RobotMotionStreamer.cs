@@ -6,7 +6,7 @@ internal sealed class RobotMotionStreamer : WorldRegistry
     /// Sends nothing when there is no server connection, so packages produced before connecting are
     /// dropped.
     /// </summary>
-    void WorldRegistry.OnNewPackage(NetworkRigidbodyState streamContainer)
+    void WorldRegistry.Receive(NetworkRigidbodyState streamContainer)
     {
         if (BoltNetwork.server != null)
         {

@@ -151,12 +151,12 @@ internal sealed class ServerStateInterpolator : IMachineUpdater
         float progress = (time - previousTime) / (nextTime - previousTime);
         if (previous == null && next != null)
         {
-            return next.Snapshots[index].pok;
+            return next.Snapshots[index].Position;
         }
 
         if (previous != null && next == null)
         {
-            return previous.Snapshots[index].pok;
+            return previous.Snapshots[index].Position;
         }
 
         if (next == null && previous == null)
@@ -164,7 +164,7 @@ internal sealed class ServerStateInterpolator : IMachineUpdater
             return UnityEngine.Vector3.zero;
         }
 
-        return UnityEngine.Vector3.Lerp(previous.Snapshots[index].pok, next.Snapshots[index].pok, progress);
+        return UnityEngine.Vector3.Lerp(previous.Snapshots[index].Position, next.Snapshots[index].Position, progress);
     }
 
     private UnityEngine.Quaternion InterpolateRotation(int index, float time)
@@ -193,12 +193,12 @@ internal sealed class ServerStateInterpolator : IMachineUpdater
         float progress = (time - previousTime) / (nextTime - previousTime);
         if (previous == null && next != null)
         {
-            return next.Snapshots[index].pol;
+            return next.Snapshots[index].Rotation;
         }
 
         if (previous != null && next == null)
         {
-            return previous.Snapshots[index].pol;
+            return previous.Snapshots[index].Rotation;
         }
 
         if (next == null && previous == null)
@@ -206,7 +206,7 @@ internal sealed class ServerStateInterpolator : IMachineUpdater
             return UnityEngine.Quaternion.identity;
         }
 
-        return UnityEngine.Quaternion.Slerp(previous.Snapshots[index].pol, next.Snapshots[index].pol, progress);
+        return UnityEngine.Quaternion.Slerp(previous.Snapshots[index].Rotation, next.Snapshots[index].Rotation, progress);
     }
 
     private UnityEngine.Vector3 InterpolateTargetPoint(float time)
@@ -235,12 +235,12 @@ internal sealed class ServerStateInterpolator : IMachineUpdater
         float progress = (time - previousTime) / (nextTime - previousTime);
         if (previous == null && next != null)
         {
-            return next.Owner.yvi;
+            return next.Owner.position;
         }
 
         if (previous != null && next == null)
         {
-            return previous.Owner.yvi;
+            return previous.Owner.position;
         }
 
         if (next == null && previous == null)
@@ -248,7 +248,7 @@ internal sealed class ServerStateInterpolator : IMachineUpdater
             return UnityEngine.Vector3.zero;
         }
 
-        return UnityEngine.Vector3.Lerp(previous.Owner.yvi, next.Owner.yvi, progress);
+        return UnityEngine.Vector3.Lerp(previous.Owner.position, next.Owner.position, progress);
     }
 
     /// <summary>

@@ -57,7 +57,7 @@ internal sealed class ShipModuleBuilder : IDependencyAware, Svelto.Context.IWait
         for (index = context.pendingEvents.Count - 1; index >= 0; index--) {
             cube = context.pendingEvents[index];
             category = cube.GetPersistentCubeData().weaponCategory;
-            if (category != WeaponCategory.None) {
+            if (category != WeaponCategory.NotAWeapon) {
                 moduleTransform = context.modelSource.GetCubeAt(cube.gridPosition).transform;
                 // Cloak, shield and teleport modules only take an owner id; all other weapon
                 // categories also take the group, enemy and ready flags.

@@ -8,5 +8,6 @@ public enum TargetType
 	Environment,
 	TeamBase,
 	FusionShield,
-	FusionTower
+	FusionTower,
+	Preview
 }

@@ -55,8 +55,8 @@ internal sealed class TransformInterpolator : IMachineUpdater
                 {
                     if (!((global::UnityEngine.Object)character.rigidBody == (global::UnityEngine.Object)null))
                     {
-                        Vector3 position = Vector3.Lerp(firstState.Snapshots[index].position, secondState.Snapshots[index].position, elapsed / t);
-                        Quaternion rotation = Quaternion.Slerp(firstState.Snapshots[index].rotation, secondState.Snapshots[index].rotation, elapsed / t);
+                        Vector3 position = Vector3.Lerp(firstState.Snapshots[index].Position, secondState.Snapshots[index].Position, elapsed / t);
+                        Quaternion rotation = Quaternion.Slerp(firstState.Snapshots[index].Rotation, secondState.Snapshots[index].Rotation, elapsed / t);
                         character.rigidBody.MovePosition(position);
                         character.rigidBody.MoveRotation(rotation);
                         index++;
