@@ -123,7 +123,17 @@ namespace Simulation
 			legData = new CubeMoveState(T, holdDuration);
 			legGraphics = new RotorState();
 			movement = new MechLegTuning(this);
-			legEffects = new MechLegEffects(new Transform[] { jumpingEffect, landingEffect, walkingEffect, skiddingEffect });
+			Transform[] effects = new Transform[] { jumpingEffect, landingEffect, walkingEffect, skiddingEffect };
+			for (int i = 0; i < effects.Length; i++)
+			{
+				// An effect slot the prefab left empty gets a bare child, so placing it still works.
+				if (effects[i] == null)
+				{
+					effects[i] = new GameObject(((MechLegEffects.Effect)i).ToString()).transform;
+					effects[i].parent = T;
+				}
+			}
+			legEffects = new MechLegEffects(effects);
 			UpdateCachedValues();
 			footPosition = jumpingRetractedPosition;
 			hipDirection = forward;
