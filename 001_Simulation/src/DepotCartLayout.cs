@@ -147,7 +147,7 @@ public sealed partial class DepotCartLayout : MonoBehaviour, IDependencyAware, I
             {
                 if (depotCart.IsInSell(type))
                 {
-                    cubes = depotCart.GetSellEntry(type).cubes;
+                    cubes = depotCart.GetSellEntry(type).low;
                     costPerCube = depotCart.GetSellPrice(type);
                     widget.cubeTotal.color = widget.sellTextColor;
                     widget.currencyTotal.color = widget.sellTextColor;
@@ -159,13 +159,13 @@ public sealed partial class DepotCartLayout : MonoBehaviour, IDependencyAware, I
                 // hardCurrencyCubes), so one cube type can have a row for each currency.
                 if (currencyType == CurrencyType.SC)
                 {
-                    cubes = depotCart.GetCartEntry(type).cubes;
+                    cubes = depotCart.GetCartEntry(type).low;
                     costPerCube = cubeDepot.GetDepotData(type).softCurrency;
                     widget.currencyTotal.color = widget.scTextColor;
                 }
                 else if (currencyType == CurrencyType.HC)
                 {
-                    cubes = depotCart.GetCartEntry(type).hardCurrencyCubes;
+                    cubes = depotCart.GetCartEntry(type).high;
                     costPerCube = cubeDepot.GetDepotData(type).hardCurrency;
                     widget.currencyTotal.color = widget.hcTextColor;
                 }

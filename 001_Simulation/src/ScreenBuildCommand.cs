@@ -3,7 +3,7 @@
 /// </summary>
 internal sealed class ScreenBuildCommand : LobbyScreenController
 {
-    public override void BuildScreen()
+    public override void BuildLobbyObject()
     {
         GameObjectFactory.Build(ResourceStrings.Lookup(-700158461));
     }

@@ -247,7 +247,7 @@ class SellRobotPresenter : IDependencyAware, IWaitForFrameworkDestruction
 	#endregion
 }
 
-class SellRobotCommand : IInjectableCommand<object>, Dispatcher.IInjectableCommand, ICommand
+class SellRobotCommand : IInjectableCommand<object>, Svelto.Command.Dispatcher.IInjectableCommand, ICommand
 {
 	public SellRobotCommand()
 	{

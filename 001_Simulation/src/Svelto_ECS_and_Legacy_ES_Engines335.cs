@@ -121,7 +121,7 @@ internal sealed class WeaponOrderController : IDependencyAware, IWaitForFramewor
 		WeaponReorderEvents.AddButtonsListener(On35CubesSlotsReorder);
 		WeaponReorderEvents.AddSubCategoryListener(delegate (WeaponSubCategory weaponSubCategory) {
 			// Movement parts never take a weapon slot.
-			if (weaponSubCategory.weaponCategory != WeaponCategory.MOVEMENT) {
+			if (weaponSubCategory.weaponCategory != WeaponCategory.NotAWeapon) {
 				FrameworkEvents.SetWeaponCategory(weaponSubCategory);
 			}
 		});
@@ -161,7 +161,7 @@ internal sealed class WeaponOrderController : IDependencyAware, IWaitForFramewor
 	{
 		PersistentCubeData persistentCubeData = cube.GetPersistentCubeData();
 		WeaponSubCategory weaponSubCategory = persistentCubeData.weaponSubCategory;
-		if (weaponSubCategory.weaponCategory == WeaponCategory.MOVEMENT) {
+		if (weaponSubCategory.weaponCategory == WeaponCategory.NotAWeapon) {
 			return;
 		}
 		// The sub-category is shown on the reorder screen only the first time it appears. It is
@@ -175,7 +175,7 @@ internal sealed class WeaponOrderController : IDependencyAware, IWaitForFramewor
 	void OnCubeRemoved(Cube cube)
 	{
 		PersistentCubeData persistentCubeData = cube.GetPersistentCubeData();
-		if (persistentCubeData.weaponCategory == WeaponCategory.MOVEMENT) {
+		if (persistentCubeData.weaponCategory == WeaponCategory.NotAWeapon) {
 			return;
 		}
 		WeaponSubCategory weaponSubCategory2 = persistentCubeData.weaponSubCategory;
