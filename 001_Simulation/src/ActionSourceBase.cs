@@ -1,4 +1,5 @@
 using System;
+using ExitGames.Client.Photon;
 
 internal abstract class ActionSourceBase<Ta> : IEventRegistrant, IEventHandler<Ta>, IEventHandler2
 {
@@ -7,6 +8,20 @@ internal abstract class ActionSourceBase<Ta> : IEventRegistrant, IEventHandler<T
     public void SetCompletionHandler(Action<Ta> value)
     {
         callback = value;
+    }
+
+    public abstract int GetEventCode();
+
+    protected abstract void __n0b1b25ca3090aa04eacaf903(EventData eventData);
+
+    public override int GetByteCode()
+    {
+        return GetEventCode();
+    }
+
+    public override void HandleEvent(object eventObject)
+    {
+        __n0b1b25ca3090aa04eacaf903(eventObject as EventData);
     }
 
     protected void InvokeCallback(Ta result)

@@ -15,7 +15,7 @@ internal sealed class ApplyItemCommand: IInjectableCommand<int>
     public void Execute()
     {
         var p1 = PlayerInventory.GetStored(TargetType.Player, target);
-        WeaponStats.hro(p1);
+        WeaponStats.MarkRechargeReady(p1);
     }
     /// <summary>
     /// The target must be injected before Execute; otherwise it defaults to zero.

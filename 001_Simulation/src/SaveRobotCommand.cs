@@ -152,10 +152,10 @@ internal class SaveRobotCommand : IInjectableCommand<MatchSetupData>, ICommand
 		rank
 		);
 		
-		currentData.startData = garageSlot.slotData.GetCompresesdRobotData();
+		currentData.startData = garageSlot.RobotData.GetCompressedRobotData();
 		currentData.weaponboardData = compressedRobot;
 		currentData.bonusConfiguration = garageSlot.bonusConfiguration;
-		currentData.finalData =oppGarageSlot.slotData.GetCompresesdRobotData();
+		currentData.finalData =oppGarageSlot.RobotData.GetCompressedRobotData();
 
 		MachineRegistry.DefaultName = string.Empty;
 		MachineRegistry.Register(currentData);
