@@ -67,6 +67,21 @@ public class ButtonReassignData
         return controllerMap != null;
     }
 
+    /// <summary>
+    /// Drops the action's bindings from the stored map: all of them for a full binding, only those
+    /// on this entry's pole for a split one.
+    /// </summary>
+    public void RemoveElementMapsForAction()
+    {
+        foreach (ActionElementMap elementMap in controllerMap.GetElementMapsWithAction(actionId))
+        {
+            if (full || elementMap.axisContribution == pole)
+            {
+                controllerMap.DeleteElementMap(elementMap.id);
+            }
+        }
+    }
+
     public void ReplaceOrCreateElementMap(InputRemapPollerRewired remap)
     {
         // Uses the element the poller detected together with its held modifier keys.

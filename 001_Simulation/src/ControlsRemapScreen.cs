@@ -35,7 +35,7 @@ internal sealed class ControlsRemapScreen : IGuiScreen, IWaitForFrameworkInitial
 		// Mapper and service are created only after framework initialization; screen methods used
 		// earlier would see them null.
 		this.mInputMapper = new InputMapPersistence();
-		this.mInputRemapService = new InputMappingService();
+		this.mInputRemapService = new InputMappingProvider();
 		this.mInputMapper.LoadDefaults();
 	}
 
@@ -137,10 +137,10 @@ internal sealed class ControlsRemapScreen : IGuiScreen, IWaitForFrameworkInitial
 		// The maps are fetched again on every redraw, so indexes captured before a Bind refer to
 		// the old maps.
 		this.mButtonActionMaps = this.mInputRemapService.GetButtonActionsAsColated();
-		FasterList<string> gameKeyActions = this.mInputRemapService.GetGeneralKeys();
-		FasterList<string> gamePadKeyActions = this.mInputRemapService.GetGamePadKeys();
-		FasterList<string> forceGamePadKeyActions = this.mInputRemapService.GetForceGamePadKeys();
-		FasterList<string> axisKeyActions = this.mInputRemapService.GetAxisKeys();
+		FasterList<string> gameKeyActions = this.mInputRemapService.GetMouseButtonNames();
+		FasterList<string> gamePadKeyActions = this.mInputRemapService.GetJoystickButtonNames();
+		FasterList<string> forceGamePadKeyActions = this.mInputRemapService.GetJoystickAxisNames();
+		FasterList<string> axisKeyActions = this.mInputRemapService.GetMouseAxisNames();
 		this.Screen.Populate(this.mButtonActionMaps, gameKeyActions, forceGamePadKeyActions, gamePadKeyActions, axisKeyActions);
 	}
 
@@ -166,7 +166,7 @@ internal sealed class ControlsRemapScreen : IGuiScreen, IWaitForFrameworkInitial
 	{
 		// Existing element maps are dropped first so the action ends up with only the new key.
 		this.mButtonActionMaps[groupId].map[elementIdentifier].RemoveElementMapsForAction();
-		this.mButtonActionMaps[groupId].map[elementIdentifier].ReplaceOrCreateElementMap(key, InputMappingService.ConvertInputTypeToAxis(inputType));
+		this.mButtonActionMaps[groupId].map[elementIdentifier].ReplaceOrCreateElementMap(key, InputMappingProvider.ToControllerType(inputType));
 		this.Bind();
 	}
 
@@ -174,7 +174,7 @@ internal sealed class ControlsRemapScreen : IGuiScreen, IWaitForFrameworkInitial
 	public void BeginRebind(int collectedActionArrayRef, int elementIdentifier, InputAssignmentButton.InputType inputType)
 	{
 		// A new poller per rebind, limited to the axis kind of the pressed button.
-		this.mControlsPoller = new InputRemapPollerRewired(InputMappingService.ConvertInputTypeToAxis(inputType));
+		this.mControlsPoller = new InputRemapPollerRewired(InputMappingProvider.ToControllerType(inputType));
 		this.mRecordingActionRef = collectedActionArrayRef;
 		this.mRecordingActionElementIdentifier = elementIdentifier;
 		this.mShowingPressAnyKey = true;
@@ -237,7 +237,7 @@ internal sealed class ControlsRemapScreen : IGuiScreen, IWaitForFrameworkInitial
 
 	private IInputMapper mInputMapper;
 
-	private InputMappingService mInputRemapService;
+	private InputMappingProvider mInputRemapService;
 
 	// Token: 0x04010454 RID: 66644
 	private Action mRunWhenCatalogLoaded;

@@ -5,7 +5,7 @@ using Svelto.ES.Legacy;
 using Svelto.IoC;
 using Svelto.ServiceLayer;
 
-internal sealed class LeagueBadgeRewardController : IGuiScreen, IWaitForFrameworkDestruction, IWaitForFrameworkInitialization, IComponent
+internal sealed class LeagueBadgeRewardController : IGuiScreen, IWaitForFrameworkDestruction, IWaitForFrameworkInitialization, IComponent, ILeagueBadgeAwardsController
 {
     public LeagueRewardBadgeUnlockScreen badgeScreen;
 

@@ -5,7 +5,7 @@ using Svelto.ES.Legacy;
 using Svelto.IoC;
 using Svelto.ServiceLayer;
 
-internal sealed class LeagueScreenPresenter : IGuiScreen, IWaitForFrameworkInitialization, IComponent
+internal sealed class LeagueScreenPresenter : IGuiScreen, IWaitForFrameworkInitialization, IComponent, ILeagueScreenController
 {
 	[Inject]
 	public GuiScreenManager DialogService

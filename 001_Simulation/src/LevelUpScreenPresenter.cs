@@ -158,7 +158,7 @@ internal sealed class LevelUpScreenPresenter : IDependencyAware, IGuiScreen, IWa
 
     public void ShowLevelUp()
     {
-        if (_levelUpData.Active)
+        if (_levelUpData.IsValid)
         {
             _widget.SetLevelNumber(_levelUpData.Start);
             GuiInputService.SetScreenState(GuiScreens.LevelUpScreen, GuiInputType.Show);
@@ -334,7 +334,7 @@ internal sealed class LevelUpScreenPresenter : IDependencyAware, IGuiScreen, IWa
     private void OnLevelUpReceived(TimeWindow levelUpData)
     {
         _levelUpData = levelUpData;
-        if (_levelUpData.Active)
+        if (_levelUpData.IsValid)
         {
             List<CubeInfo> cubeInfos = LevelUpDataSource.GetAllCubeTypes();
             // The list is rebuilt from cube types whose unlock level equals the reached level; an
@@ -366,7 +366,7 @@ internal sealed class LevelUpScreenPresenter : IDependencyAware, IGuiScreen, IWa
             }
             // The popup counts as done only once the unlock call answers, and WaitForLevelUp waits
             // on exactly that.
-            LevelUpUnlockService.UnlockLevel(_levelUpData.Start, _levelUpData.Rewards, OnUnlockDone);
+            LevelUpUnlockService.UnlockLevel(_levelUpData.Start, _levelUpData.Duration, OnUnlockDone);
         }
         else
         {

@@ -27,7 +27,7 @@ internal sealed class LocalizedLabel : ChatMessage2
         StringBuilder builder = new StringBuilder();
         builder.Append(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700164096)));
         builder.Append(' ');
-        builder.Append(GetMessageText());
+        builder.Append(GetLabel());
         return builder.ToString();
     }
 }

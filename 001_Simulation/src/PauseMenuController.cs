@@ -58,7 +58,7 @@ internal sealed class PauseMenuController: IGuiScreen, IPauseMenuController, ICo
 		_pauseMenu = widget;
 	}
 
-	public GuiScreens ScreenType()
+	public GuiScreens GetScreenType()
 	{
 		return GuiScreens.PauseMenu;
 	}
@@ -182,7 +182,7 @@ internal sealed class PauseMenuController: IGuiScreen, IPauseMenuController, ICo
 	private void Button2Pressed()
 	{
 		EventManager.Instance.PostEvent(AudioFabricEvent.Name(AudioFabricGameEvents.UIButtonSelect));
-		SurrenderState.ReSpawned();
+		SurrenderState.__n4e17434dddc02ffc0893cba9();
 		CommandBuilder.Build<ConfirmCommand>().Inject(true).Execute();
 		_battleRoyaleContext.Dispatch();
 		ScreenController.SetScreenState(GuiScreens.None, GuiInputType.Toggle);

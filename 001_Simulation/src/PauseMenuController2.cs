@@ -55,7 +55,7 @@ internal sealed class PauseMenuController2 : IGuiScreen, IPauseMenuController, I
 		this.widget = menu;
 	}
 
-	public GuiScreens Screen()
+	public GuiScreens GetScreenType()
 	{
 		return GuiScreens.PauseMenu;
 	}
@@ -90,14 +90,14 @@ internal sealed class PauseMenuController2 : IGuiScreen, IPauseMenuController, I
 		// Listeners fire on every show, after the widget is shown and before the pause state is
 		// set.
 		this.shownCallbacks();
-		this.MenuState.In_Pause_Menu(true);
+		this.MenuState.SetActive(true);
 		return ScreenResult.OpenScreen;
 	}
 
 	public bool Hide()
 	{
 		this.widget.Hide();
-		this.MenuState.In_Pause_Menu(false);
+		this.MenuState.SetActive(false);
 		return true;
 	}
 

@@ -34,7 +34,7 @@ internal sealed class RateYourRobotController
             ThumbnailService.RequestGarageThumbnail(texturePath, delegate (Texture2D thumbnail)
             {
                 ratingPopup.ShowThumbnail(thumbnail);
-            }, Thumbnail.ThumbnailType.Garage);
+            }, Mothership.Garage.Thumbnail.ThumbnailType.Garage);
             ratingPopup.Show(GarageData.GetSlotName());
         }
     }

@@ -4,9 +4,13 @@ using Svelto.ES.Legacy;
 /// The level rewards screen: it shows and hides the rewards table and the bonus columns that
 /// register themselves here.
 /// </summary>
-internal sealed class RewardsController : IGuiScreen, IComponent
+internal sealed class RewardsController : IGuiScreen, IComponent, IRewardController
 {
     internal LevelRewardsWidget injectedLevelRewardsWidget;
+
+    public IResultPanel RewardsWidget { private get; set; }
+
+    public IResultPanel SinglePlayerWidget { private get; set; }
 
     public void RegisterView(HeroBonusesRewardsWidget view)
     {

@@ -36,7 +36,7 @@ sealed class RobotShopPurchaseHandler : IDependencyAware
     [Inject] internal RobotShopPurchasePresenter            PurchaseNotifier    { private get; set; }
     [Inject] internal Mothership.RobotShopLoadingPresenter  LoadingPresenter    { private get; set; }
     [Inject] internal GarageController                      LoadingScreen       { private get; set; }
-    [Inject] internal LevelUpScreen                         LoadingTracker      { private get; set; }
+    [Inject] internal LevelUpScreenPresenter                LoadingTracker      { private get; set; }
     [Inject] public   GuiScreenManager                      ShortCutRouter      { private get; set; }
 
     /// <summary>

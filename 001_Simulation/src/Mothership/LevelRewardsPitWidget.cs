@@ -14,7 +14,7 @@ namespace Mothership
     /// into account the player's own premium multiplier, premium-teammate bonuses and double-reward
     /// matches.
     /// </summary>
-    public sealed class LevelRewardsPitWidget : MonoBehaviour, IDependencyAware, IRewardsWidget
+    public sealed class LevelRewardsPitWidget : MonoBehaviour, IDependencyAware, IResultPanel
     {
         [Inject]
         internal IRewardController rewardController { private get; set; }

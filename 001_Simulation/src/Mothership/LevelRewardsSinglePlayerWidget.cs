@@ -11,7 +11,7 @@ namespace Mothership
     /// Single-player reward summary. It works like the multiplayer widget but has no teammate
     /// premium bonus, always shows victory and the ranked panel, and uses legacy Animation clips.
     /// </summary>
-    public sealed class LevelRewardsSinglePlayerWidget : MonoBehaviour, IDependencyAware, IRewardsWidget
+    public sealed class LevelRewardsSinglePlayerWidget : MonoBehaviour, IDependencyAware, IResultPanel
     {
         [Inject]
         internal IRewardController rewardController { private get; set; }

@@ -238,6 +238,14 @@ namespace Rewired
                 }
 
                 /// <summary>
+                /// Drops the player's maps, so only the bindings made from then on remain.
+                /// </summary>
+                public void ClearAllMaps(bool userAssignableOnly)
+                {
+                    all.Clear();
+                }
+
+                /// <summary>
                 /// Reads a map written by ControllerMap.ToXmlString, replacing the player's map of
                 /// the same controller, category and layout.
                 /// </summary>

@@ -137,6 +137,11 @@ namespace Rewired
                 return action;
             }
 
+            public IEnumerable<InputAction> ActionsInCategory(int categoryId)
+            {
+                return _actions.FindAll(delegate (InputAction a) { return a.categoryId == categoryId; });
+            }
+
             public InputAction GetAction(int actionId)
             {
                 return actionId >= 0 && actionId < _actions.Count ? _actions[actionId] : null;
