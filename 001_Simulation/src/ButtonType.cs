@@ -73,5 +73,6 @@ public enum ButtonType
 	DevOnlyCRFHideFeatured,
 	DevOnlyCRFRestoreFeatured,
 	WeaponReorderDeleteCancel,
-	WeaponReorderDeleteConfirm
+	WeaponReorderDeleteConfirm,
+	ConfirmClose
 }

@@ -33,7 +33,7 @@ public sealed class DisableOnGUIOpen : MonoBehaviour
             if (component is IHandleGUIDisabler)
             {
                 var disabler = component as IHandleGUIDisabler;
-                if (mode == Mode.Unlock)
+                if (mode == Mode.Lock)
                 {
                     disabler.OnGUIEnable();
                 }

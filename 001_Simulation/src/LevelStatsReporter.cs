@@ -131,7 +131,7 @@ internal sealed class LevelStatsReporter : IDependencyAware, IWaitForFrameworkDe
             if (global::WorldSwitcher.IsPendingSwitch())
             {
                 uint currentOrder = MachineRegistry.GetCurrentOrder();
-                FasterList<MovementCategory> categories = MachineRegistry.GetMovementCategories(ServiceLocator.GetInstance().GetCurrentMachineName());
+                FasterList<MovementCategory> categories = MachineRegistry.GetMovementCategories(ServiceLocator.GetInstance().GetUserName());
                 // One analytics event per movement category of the current machine, all tagged
                 // with the same order value.
                 for (int i = 0; i < categories.Count; i++)

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using System.Collections.Generic;
 
 /// <summary>
@@ -60,6 +61,15 @@ public class StringTableBase<T> : IStringTable where T : StringTableBase<T>, new
     public string GetReplaceString(string key, string token, string value)
     {
         return GetString(key).Replace(token, value);
+    }
+
+    /// <summary>
+    /// The text of key with each input action named in braces, such as {Fire}, replaced by the
+    /// label of the control bound to it.
+    /// </summary>
+    public string GetReplaceStringWithInputActionKeyMap(string key)
+    {
+        return Regex.Replace(GetString(key), @"\{(\w+)\}", match => PlayerInput.GetInstance().GetActionLabel(match.Groups[1].Value));
     }
 
     public void SetLanguage(string language)
