@@ -35,7 +35,7 @@ internal partial class PlayerLevelAnalytics : IDependencyAware
         Channel.RequestRoomList((Svelto.DataStructures.ReadOnlyDictionary<string, AssetHandle> assets) =>
         {
             loadedAssets = assets;
-            __nff25ba69a8f90875ba1f7c19();
+            SendPlayerInfo();
         });
     }
 

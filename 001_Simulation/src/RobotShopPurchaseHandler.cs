@@ -19,10 +19,10 @@ sealed class RobotShopPurchaseHandler : IDependencyAware
 
             // Analytics are recorded only for GC purchases, tagged by item id with the computed
             // price.
-            if (response.GetTransactionType() == Mothership.RobotShopTransactionType.GCPurchase)
+            if (response.GetTransactionResult() == Mothership.RobotShopTransactionType.GCPurchase)
             {
                 AnalyticsTracker.TrackTagIncrement(item.GetId().ToString(),
-                                                   item.GetGroup().CalculatePrice(item.GetTier(), item.GetScore(), item.GetDiscount()));
+                                                   item.GetGroup().ComputeScaledValue(item.GetTier(), item.GetScore(), item.GetDiscount()));
             }
         });
     }

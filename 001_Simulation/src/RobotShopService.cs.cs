@@ -84,7 +84,7 @@ internal sealed class RobotShopPurchasePresenter
 			case RobotShopTransactionType.RPPurchase:
 				// RP prices use slot and discount, while GC prices below use tier, score and
 				// discount.
-				var rpPrice = transactionData.GetGroup().aehs(transactionData.GetSlot(), transactionData.GetDiscount());
+				var rpPrice = transactionData.GetGroup().ComputeRangeDamage(transactionData.GetSlot(), transactionData.GetDiscount());
 				var hasMoreOrSameRP = rpPrice <= currentRP;
 				// An equal balance is enough to buy.
 				if (!hasMoreOrSameRP)
@@ -94,7 +94,7 @@ internal sealed class RobotShopPurchasePresenter
 				break;
 
 			case RobotShopTransactionType.GCPurchase:
-				var gcPrice = transactionData.GetGroup().aeht(transactionData.GetTier(), transactionData.GetScore(),
+				var gcPrice = transactionData.GetGroup().ComputeScaledValue(transactionData.GetTier(), transactionData.GetScore(),
 						transactionData.GetDiscount());
 				var hasMoreOrSameGC = gcPrice <= currentGC;
 				if (!hasMoreOrSameGC)
