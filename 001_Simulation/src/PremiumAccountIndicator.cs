@@ -89,7 +89,7 @@ public sealed class PremiumAccountIndicator : MonoBehaviour
         accountTime.text = "99 days";
 
         //start listening for account status changes
-        premiumMembership.SubscribeToChange(ForceUpdate);
+        premiumMembership.RegisterOnPremiumMembershipStart(ForceUpdate);
 
         //our timer
         TaskRunner.Instance.Run(UpdateTimer(), true);
@@ -101,7 +101,7 @@ public sealed class PremiumAccountIndicator : MonoBehaviour
     private void OnDestroy()
     {
         // Passes the same handler that Start subscribed.
-        premiumMembership.UnSubscribeFromChange(ForceUpdate);
+        premiumMembership.UnRegisterOnPremiumMembershipStart(ForceUpdate);
     }
 
     /// <summary>
@@ -137,7 +137,7 @@ public sealed class PremiumAccountIndicator : MonoBehaviour
     /// </summary>
     private void UpdateUI()
     {
-        if (premiumMembership.IsPremiumMember())
+        if (premiumMembership.DidPurchaseFinish())
         {
             //alter the colour for premium
             accountType.color = premmiumTitleColor;
@@ -145,7 +145,7 @@ public sealed class PremiumAccountIndicator : MonoBehaviour
 
             //Set up Premium Account
             accountType.text = StringTableBase<StringTable>.Instance.GetString("Premium");
-            var timeLeft =  premiumMembership.TimeLeft();
+            var timeLeft =  premiumMembership.GetTimeRemaining();
             // Empties the reused builder instead of allocating a new one on each refresh.
             _timeLeftSB.Length = 0;
             // Whole days are rounded up: 2.3 days left shows 3 Days, and exactly 1.0 day shows 1

@@ -126,7 +126,7 @@ internal sealed class RedeemCodeController
     private void DataUpdateProcess(Action onSuccess)
     {
         this.Wallet.RefreshBalance();
-        this.ScreenBlocker.rxi(true);
+        this.ScreenBlocker.TryForRemainingTimeAndStart(true);
         this.UnlockedItems.Refresh(delegate
         {
             this.StoreRefresher.Refresh(delegate

@@ -80,11 +80,11 @@ internal sealed partial class RobotShopController : ControllerBase, IDependencyA
 		ShopEventBus.acpa(new Action<ColorPaletteBundle>(OnRobotSelected));
 		ShopEventBus.acpi(new Action(OnShowShowroom));
 		ShopEventBus.acpk(new Action(OnShowShowroom));
-		GameLoopEvents.rwn(delegate(TimeSpan elapsed)
+		GameLoopEvents.RegisterOnPremiumMembershipStart(delegate(TimeSpan elapsed)
 		{
 			_roboshopFeatureActive = true;
 		});
-		GameLoopEvents.rwp(delegate
+		GameLoopEvents.RegisterOnPremiumMembershipTimesup(delegate
 		{
 			_roboshopFeatureActive = false;
 		});

@@ -15,7 +15,7 @@ sealed class RobotShopPurchaseHandler : IDependencyAware
             // for the reload.
             UnlockedItems.Refresh(() => ItemsShopController.Refresh(OnItemsReloaded));
             Wallet.RefreshBalance();
-            StoreNavigator.RefreshBonuses(true);
+            StoreNavigator.TryForRemainingTimeAndStart(true);
 
             // Analytics are recorded only for GC purchases, tagged by item id with the computed
             // price.
