@@ -7,7 +7,7 @@ using System;
 internal sealed class FirstVictoryBonusPresenter : IDependencyAware, Svelto.Context.IWaitForFrameworkDestruction
 {
 	[Svelto.IoC.Inject]
-	internal atp GameSession
+	internal TutorialScreenPresenter GameSession
 	{
 		private get
 		{
@@ -86,8 +86,8 @@ internal sealed class FirstVictoryBonusPresenter : IDependencyAware, Svelto.Cont
 	/// </summary>
 	void IDependencyAware.OnDependenciesInjected()
 	{
-		this.GameSession.rsm(this.HideView);
-		this.GameSession.rso(this.RefreshVisibility);
+		this.GameSession.AddShowListener(this.HideView);
+		this.GameSession.AddHideListener(this.RefreshVisibility);
 		this.ResourceEvents.AddOnConfirm(this.HideView);
 		this.ResourceEvents.AddOnNotRewardable(this.HideView);
 		this.ResourceEvents.AddOnRewardable(this.RefreshVisibility);
@@ -97,8 +97,8 @@ internal sealed class FirstVictoryBonusPresenter : IDependencyAware, Svelto.Cont
 
 	void Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
-		this.GameSession.rsn(this.HideView);
-		this.GameSession.rsp(this.RefreshVisibility);
+		this.GameSession.RemoveShowListener(this.HideView);
+		this.GameSession.RemoveHideListener(this.RefreshVisibility);
 		this.ResourceEvents.RemoveOnConfirm(this.HideView);
 		this.ResourceEvents.RemoveOnNotRewardable(this.HideView);
 		this.ResourceEvents.RemoveOnRewardable(this.RefreshVisibility);
@@ -132,7 +132,7 @@ internal sealed class FirstVictoryBonusPresenter : IDependencyAware, Svelto.Cont
 	{
 		// The panel needs all three: build mode as the current screen, the session check being
 		// false, and the build mode allowing a reward.
-		if (this.ScreenManager.GetCurrentScreen() == GuiScreens.BuildMode && !this.GameSession.rtg() && this.BuildModeService.GetCanBeRewarded())
+		if (this.ScreenManager.GetCurrentScreen() == GuiScreens.BuildMode && !this.GameSession.IsActive() && this.BuildModeService.GetCanBeRewarded())
 		{
 			this.view.Show();
 		}
@@ -149,7 +149,7 @@ internal sealed class FirstVictoryBonusPresenter : IDependencyAware, Svelto.Cont
 
 	private FirstVictoryBonusView view;
 
-	private atp gameSession;
+	private TutorialScreenPresenter gameSession;
 
 	private GuiScreenManager screenManager;
 

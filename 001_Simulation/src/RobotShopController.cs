@@ -319,7 +319,7 @@ internal sealed partial class RobotShopController : ControllerBase, IDependencyA
 
 	public void ApplyRobotCostLimit(RobotCostInfo costInfo)
 	{
-		costInfo.aeqd(Mathf.Min((float)costInfo.aepx().ikz(), _physicalPartCount));
+		costInfo.SetProgress(Mathf.Min((float)costInfo.GetItemData().GetPrice(), _physicalPartCount));
 	}
 
 	public bool IsMainViewActive()
@@ -367,7 +367,7 @@ internal sealed partial class RobotShopController : ControllerBase, IDependencyA
 		_propActivator.SetRobotName(bundle.GetPaletteName());
 		_propActivator.SwitchRobotShopProp();
 		_propActivator.ActivateRoboshop();
-		CameraPositioner.ykl(new Vector3(4f, 0f, 4f));
+		CameraPositioner.setTarget(new Vector3(4f, 0f, 4f));
 		if (_activeMachineHash != bundle.GetPaletteBytes())
 		{
 			ClearMachines();
