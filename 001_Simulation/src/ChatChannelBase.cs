@@ -32,9 +32,9 @@ internal abstract class ChatChannelBase : IMessageHandler
     /// </summary>
     public virtual void SendMessage(TaggedRequest a, Action b)
     {
-        chatService.JoinChatChannel(GetChannelType(), channelId, a.acid(), b, delegate (ChatReasonCode g)
+        chatService.JoinChatChannel(GetChannelType(), channelId, a.GetLabel(), b, delegate (ChatReasonCode g)
         {
-            presenter.nlm(StringTableBase<StringTable>.Instance.GetString(g.ToString()));
+            presenter.ShowMessage(StringTableBase<StringTable>.Instance.GetString(g.ToString()));
         }, new Action<Exception>(HandleSendError), a.isTagged);
     }
 
@@ -46,16 +46,16 @@ internal abstract class ChatChannelBase : IMessageHandler
             chatService.RequestChannelInfo(channelId, new Action<Exception>(HandleLoadError));
         }
         // The local room cache entry is removed even when there is no service.
-        ChatRoomCache.zdi(channelId);
+        ChatRoomCache.Remove(channelId);
     }
 
-    public void LeaveChannel()
+    public virtual void LeaveChannel()
     {
         if (chatService != null)
         {
             chatService.RemoveFriend(channelId);
         }
-        ChatRoomCache.zdi(channelId);
+        ChatRoomCache.Remove(channelId);
     }
 
     public List<ChatMessage2> GetMessages()
@@ -135,7 +135,7 @@ internal abstract class ChatChannelBase : IMessageHandler
 
     protected void HandleError(Exception a)
     {
-        presenter.nlm(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700096909)));
+        presenter.ShowMessage(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700096909)));
         Utility.Console.LogException(a);
         RemoteLogger.LogException(a);
     }
@@ -148,7 +148,7 @@ internal abstract class ChatChannelBase : IMessageHandler
 
     private void HandleSendError(Exception a)
     {
-        presenter.nlm(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700096938)));
+        presenter.ShowMessage(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700096938)));
         Utility.Console.LogException(a);
         RemoteLogger.LogException(a);
     }

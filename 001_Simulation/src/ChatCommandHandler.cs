@@ -114,7 +114,7 @@ internal sealed class ChatCommandHandler : IDependencyAware
                             var errorBehaviour = error as ChatError;
                             if (errorBehaviour.GetReasonCode() == ChatReasonCode.STR_CHAT_REASON_USER_DOES_NOT_EXIST)
                             {
-                                ChatLog.nlm(ResourceStrings.Lookup(-700113583));
+                                ChatLog.ShowMessage(ResourceStrings.Lookup(-700113583));
                             }
                             else
                             {
@@ -133,7 +133,7 @@ internal sealed class ChatCommandHandler : IDependencyAware
         if (options.IsEnabled)
         {
             userNames = options.Tags;
-            ChatLog.nlm(ResourceStrings.Lookup(-700113561));
+            ChatLog.ShowMessage(ResourceStrings.Lookup(-700113561));
         }
         else
         {
@@ -170,7 +170,7 @@ internal sealed class ChatCommandHandler : IDependencyAware
         if (options.IsEnabled)
         {
             userNames = options.Tags;
-            ChatLog.nlm(ResourceStrings.Lookup(-700113251));
+            ChatLog.ShowMessage(ResourceStrings.Lookup(-700113251));
         }
         else
         {

@@ -48,7 +48,7 @@ internal sealed class ChatMessageSender
 		RequestFactoryProxy factory = RequestFactory;
 		AuthCredentials credentials = new AuthCredentials();
 		credentials.Name = context.message.Label();
-		credentials.Value = context.message.acid();
+		credentials.Value = context.message.GetLabel();
 		IInjectable request = ((IServiceRequestFactory)factory).Create<IInjectable, AuthCredentials>(credentials);
 		// The message is shown in the chat window only once the server confirms the send.
 		request.SetAnswer(new ServiceAnswer(new Action(context.OnSent), new Action<ServiceBehaviour>(context.OnFailed))).Execute();
@@ -57,7 +57,7 @@ internal sealed class ChatMessageSender
 	private void ShowChatError(ChatError error)
 	{
 		string text = StringTableBase<StringTable>.Instance.GetString(Enum.GetName(typeof(ChatReasonCode), error.GetReasonCode()));
-		ChatWindow.nlm(text);
+		ChatWindow.ShowMessage(text);
 	}
 
 	private sealed class ChatSendContext

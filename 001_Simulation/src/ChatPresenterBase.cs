@@ -353,9 +353,9 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
         {
             // Censoring rewrites the message text in place, so later reads of it see the filtered
             // text.
-            if (message.__n721ffc0d8c27472c1c4ee519())
+            if (message.CanStart())
             {
-                message.acig(Notifications.Censor(message.acid()));
+                message.Rename(Notifications.Censor(message.GetLabel()));
             }
 
             ChatChannelBase channel = context as ChatChannelBase;
@@ -511,9 +511,9 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
             messages.RemoveAll(IsFromBlockedUser);
             foreach (ChatMessage2 message in messages)
             {
-                if (message.__n721ffc0d8c27472c1c4ee519())
+                if (message.CanStart())
                 {
-                    message.acig(Notifications.Censor(message.acid()));
+                    message.Rename(Notifications.Censor(message.GetLabel()));
                 }
             }
 
@@ -676,7 +676,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
     private void OnConnectionFailed()
     {
         pendingActions = null;
-        nlm(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700098173)));
+        ShowMessage(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700098173)));
         ChatView.SetToggles(HasPlatoonChannel(), FriendChannels.cvh());
     }
 
@@ -769,7 +769,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
 
             ChatChannelKind leagueKind = (ChatChannelKind)(int)league;
             uint stars = LeagueNotifier.GetCurrentStars();
-            LocalRequest request = new LocalRequest(ChatMessage2.acif(), level, false, roles.IsUser, roles.IsAdmin,
+            LocalRequest request = new LocalRequest(ChatMessage2.GetCurrentKey(), level, false, roles.IsUser, roles.IsAdmin,
                                                     roles.IsModerator, text, flag, leagueKind, (int)stars, false);
             // The channel may have been cleared by a disconnect while the roles request was
             // pending.
@@ -810,7 +810,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
         // handled.
         if (target.ToLower() == ServiceLocator.GetInstance().GetUserName().ToLower())
         {
-            nlm(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700098076)));
+            ShowMessage(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700098076)));
             return true;
         }
 

@@ -388,7 +388,7 @@ public abstract class ChatWidget : MonoBehaviour
             }
 
             ChatMessage2 message = _messages[(_messages.Count - 1 - i)];
-            float messageAge = Time.time - message.timestamp;
+            float messageAge = Time.time - message.creationTime;
 
             if (_chatSelected || messageAge <= messageFadeStart)
             {

@@ -35,7 +35,7 @@
              {
                  // A message is accepted if it has the given type or its last string equals this
                  // listener's key.
-                 canUnbind = (receivedMessage.Type == ResourceStrings.Lookup(-700164155) || listenerKey == receivedMessage.GetString(receivedMessage.Count - 1u));
+                 canUnbind = (receivedMessage.Type == ResourceStrings.Lookup(-700164155) || listenerKey == receivedMessage.GetString((uint)receivedMessage.Count - 1u));
                  if (canUnbind)
                  {
                      apiConnection.onMessage(sender, receivedMessage);

@@ -37,7 +37,7 @@ internal sealed partial class ConsoleCommandRegistry
             // Failure to find, or lack of permission, both produce the same message.
             if (!TryExecute(capturedCommand, roles))
             {
-                Log.nlm(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700096701)));
+                Log.ShowMessage(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700096701)));
             }
         });
     }
@@ -100,7 +100,7 @@ internal sealed partial class ConsoleCommandRegistry
                 {
                     // A handler returning false means the arguments were wrong, so the usage
                     // description is echoed; the command still counts as executed.
-                    Log.nlm(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700098327)) + ResourceStrings.Lookup(-700094770) + registered.Description);
+                    Log.ShowMessage(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700098327)) + ResourceStrings.Lookup(-700094770) + registered.Description);
                 }
                 return true;
             }
@@ -116,7 +116,7 @@ internal sealed partial class ConsoleCommandRegistry
 
     internal void Echo(string message)
     {
-        Log.nlm(message);
+        Log.ShowMessage(message);
     }
 
     public struct RegisteredCommand

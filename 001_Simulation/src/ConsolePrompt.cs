@@ -30,7 +30,7 @@ public sealed class ConsolePrompt : MonoBehaviour
 		_mainCam = Camera.main;
 		
 		// Every console type other than Cash gets the trophy prompt.
-		if (consoleType == ConsoleType.Cash)
+		if (consoleType == ConsoleType.Depot)
 			_label = gameObjectFactory.Build("CASH_PROMPT");
 		else
 			_label = gameObjectFactory.Build("TROPHY_PROMPT");

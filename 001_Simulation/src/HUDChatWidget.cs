@@ -143,12 +143,12 @@ public sealed class HUDChatWidget : ChatWidget, IDependencyAware
 			_maxMessageAge = _messageDuration;
 			_updateEnabledQueue = true;
 			
-			view.RegisterWidget (this);
+			view.AttachWidget (this);
 			if (enabled) {
-				view.Focus ();
+				view.RefreshMessages ();
 			}
 
-			this.SetWidgetToggle (view.GetCurrentToggledChannel ());
+			this.SetWidgetToggle (view.GetChatType ());
 		}
 
 		/// <summary>
@@ -362,7 +362,7 @@ public sealed class HUDChatWidget : ChatWidget, IDependencyAware
 		/// </summary>
 		void OnEnable(){
 			if (view != null){
-				view.Focus ();
+				view.RefreshMessages ();
 			}
 			_currEditAlpha = _goalEditAlpha;
 			UpdateEditAlpha (true);
@@ -383,14 +383,14 @@ public sealed class HUDChatWidget : ChatWidget, IDependencyAware
 		/// otherwise nothing happens.
 		/// </summary>
 		void TogglePressed(ChatType chatType){
-			if(!this.view.IsAnyChannelOpen())
+			if(!this.view.HasChatState())
 			{
 				return;
 			}
 			
-			if (this.view.IsDesiredChannelOpen(chatType))
+			if (this.view.CanUseChatMode(chatType))
 			{
-				this.view.MarkChannelAsCurrentlyToggled(chatType);
+				this.view.SetChatMode(chatType);
 			}
 		}
 		
@@ -456,7 +456,7 @@ public sealed class HUDChatWidget : ChatWidget, IDependencyAware
 				}
 				else if (PlayerInput.GetInstance().GetButtonUp("One")) {
 					if(toggles[(int)ToggleType.Friend1].GetComponent<Collider>().enabled
-						&& this.view.GetFriendsCount(ChatChannelBase.ChatChannelType.Friend) >= 1) {
+						&& this.view.GetUnreadCount(ChatChannelBase.ChatChannelType.Friend) >= 1) {
 						toggles[(int)ToggleType.Friend1].value = true;
 						TogglePressed(ChatType.Friend1);
 					
@@ -467,7 +467,7 @@ public sealed class HUDChatWidget : ChatWidget, IDependencyAware
 				}
 				else if (PlayerInput.GetInstance().GetButtonUp("Two")) {
 					if(toggles[(int)ToggleType.Friend2].GetComponent<Collider>().enabled
-						&& this.view.GetFriendsCount(ChatChannelBase.ChatChannelType.Friend) >= 2) {
+						&& this.view.GetUnreadCount(ChatChannelBase.ChatChannelType.Friend) >= 2) {
 						toggles[(int)ToggleType.Friend2].value = true;
 						TogglePressed(ChatType.Friend2);
 					
@@ -478,7 +478,7 @@ public sealed class HUDChatWidget : ChatWidget, IDependencyAware
 				}
 				else if (PlayerInput.GetInstance().GetButtonUp("Three")) {
 					if(toggles[(int)ToggleType.Friend3].GetComponent<Collider>().enabled
-						&& this.view.GetFriendsCount(ChatChannelBase.ChatChannelType.Friend) >= 3) {
+						&& this.view.GetUnreadCount(ChatChannelBase.ChatChannelType.Friend) >= 3) {
 						toggles[(int)ToggleType.Friend3].value = true;
 						TogglePressed(ChatType.Friend3);
 					
@@ -531,7 +531,7 @@ public sealed class HUDChatWidget : ChatWidget, IDependencyAware
 					currentlyToggle = maxChannels;
 				}
 
-				openChannel = this.view.IsDesiredChannelOpen((ChatType)currentlyToggle);
+				openChannel = this.view.CanUseChatMode((ChatType)currentlyToggle);
 
 				++i;
 			}
@@ -572,7 +572,7 @@ public sealed class HUDChatWidget : ChatWidget, IDependencyAware
 				   // a bit of a hack here, team chat key is same as global chat toggle
     			   // ensure correct channel gets set. 
     			   if (_currentChatType == ChatType.Team) {
-    			       this.view.MarkChannelAsCurrentlyToggled(ChatType.Global);
+    			       this.view.SetChatMode(ChatType.Global);
     			   }
     			   toggleType = ToggleType.Global;
 					break;
@@ -582,7 +582,7 @@ public sealed class HUDChatWidget : ChatWidget, IDependencyAware
 				    // a bit of a hack here, team chat key is same as global chat toggle
 				    // ensure correct channel gets set. 
 				    if (_currentChatType == ChatType.Global) {
-				        this.view.MarkChannelAsCurrentlyToggled(ChatType.Team);
+				        this.view.SetChatMode(ChatType.Team);
 				    }
 				    toggleType = ToggleType.Global;
 					break;

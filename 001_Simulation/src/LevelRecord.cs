@@ -1,7 +1,7 @@
 /// <summary>
 /// Exposes the name held by the base record through INameProvider.
 /// </summary>
-internal sealed class LevelRecord : avl, INameProvider
+internal sealed class LevelRecord : ChatMessage, INameProvider
 {
   public LevelRecord (string name, int index, bool flagA, bool flagB, bool flagC, bool flagD, string text, bool flagE, ChatChannelKind channelKind, int count, bool flagF) : base(name, index, flagA, flagB, flagC, flagD, text, flagE, channelKind, count, flagF)
   {

@@ -1,5 +1,5 @@
 /// <summary>
-/// Chat message that is never dropped, unlike messages whose CanBeDropped returns true.
+/// Chat message that is never dropped, unlike messages whose CanStop returns true.
 /// </summary>
 internal sealed class LocalRequest : ChatMessage
 {
@@ -9,7 +9,7 @@ internal sealed class LocalRequest : ChatMessage
     {
     }
 
-    public override bool CanBeDropped()
+    public override bool CanStop()
     {
         return false;
     }

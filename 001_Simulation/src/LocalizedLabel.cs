@@ -9,12 +9,12 @@ internal sealed class LocalizedLabel : ChatMessage2
     {
     }
 
-    public override bool CanBeSelected()
+    public override bool CanStart()
     {
         return false;
     }
 
-    public override bool CanBeDragged()
+    public override bool CanStop()
     {
         return false;
     }
@@ -27,7 +27,7 @@ internal sealed class LocalizedLabel : ChatMessage2
         StringBuilder builder = new StringBuilder();
         builder.Append(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700164096)));
         builder.Append(' ');
-        builder.Append(GetMessageText());
+        builder.Append(GetLabel());
         return builder.ToString();
     }
 }

@@ -13,12 +13,12 @@ internal sealed class LocalizedTextItem : ChatMessage2
     this.label = a;
   }
 
-  public override bool IsHidden()
+  public override bool CanStart()
   {
     return false;
   }
 
-  public override bool IsDisabled()
+  public override bool CanStop()
   {
     return false;
   }

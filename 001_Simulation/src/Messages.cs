@@ -461,22 +461,22 @@ internal sealed class ChatClient : ConnectionProxy, IServiceClient
 
     public void AddConnectListener(Action callback)
     {
-        aduv(callback);
+        adux(callback);
     }
 
     public void RemoveConnectListener(Action callback)
     {
-        aduw(callback);
+        aduy(callback);
     }
 
     public void AddDisconnectListener(Action callback)
     {
-        adux(callback);
+        aduv(callback);
     }
 
     public void RemoveDisconnectListener(Action callback)
     {
-        aduy(callback);
+        aduw(callback);
     }
 
     private readonly Dictionary<string, Svelto.DataStructures.WeakReference<IMessageHandler>> handlers = new Dictionary<string, Svelto.DataStructures.WeakReference<IMessageHandler>>();

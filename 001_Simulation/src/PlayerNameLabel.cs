@@ -803,7 +803,7 @@ internal sealed class ChatPresenter : Svelto.Context.IWaitForFrameworkDestructio
     private void AddWidgetMessage(ChatMessage2 message, bool canChat)
     {
         this.chatWidget.AddMessage(message, canChat);
-        if (message.__n37e124c84400750b52909ed9())
+        if (message.CanStop())
         {
             this.Notifier.addi(this.IsNotifiable(message));
         }
@@ -854,7 +854,7 @@ internal sealed class ChatPresenter : Svelto.Context.IWaitForFrameworkDestructio
             }
             break;
         }
-        if (message.__n37e124c84400750b52909ed9())
+        if (message.CanStop())
         {
             this.Notifier.addi(this.IsNotifiable(message));
         }
@@ -892,7 +892,7 @@ internal sealed class ChatPresenter : Svelto.Context.IWaitForFrameworkDestructio
 
     internal void SetChannelName(string channelName)
     {
-        this.ChatState.nlm(channelName);
+        this.ChatState.ShowMessage(channelName);
     }
 
     internal void SetToggles(bool toggleState, bool[] toggleFlags)

@@ -187,12 +187,12 @@ internal sealed class TaggedRequest : ChatMessage2
 	/// <summary>
 	/// Marked neither cacheable nor persistent.
 	/// </summary>
-	public override bool GetIsCacheable()
+	public override bool CanStart()
 	{
 		return false;
 	}
 
-	public override bool GetIsPersistent()
+	public override bool CanStop()
 	{
 		return false;
 	}

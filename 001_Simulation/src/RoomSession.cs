@@ -16,7 +16,7 @@ internal sealed class RoomSession : ChatChannelBase
         // without joining.
         if (!skipJoin && channelType != ChatChannelBase.ChatChannelType.SinglePlayer)
         {
-            this.Join(roomIndex);
+            this.Rejoin(roomIndex);
         }
     }
 

@@ -69,14 +69,14 @@ internal sealed class ServerSelector : ChatPresenterBase, IDependencyAware
         if (existingChannel == null)
         {
             // A null name falls back to the network's value.
-            _serverName = serverName ?? ChatNetwork.tva();
+            _serverName = serverName ?? ChatNetwork.GetVersion();
             ChatChannelBase channel = ChannelList.AddLocalEntity(_serverName);
             channel.AddChild(this);
             _serverChannel = channel;
         }
 
         SelectChannel(_serverChannel);
-        nlm(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700069499)));
+        ShowMessage(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700069499)));
     }
 
     protected override void SendTeam()
@@ -104,13 +104,13 @@ internal sealed class ServerSelector : ChatPresenterBase, IDependencyAware
 
     void OnServerJoined(Dictionary<string, string> data, string serverName)
     {
-        Notifications.ovg(serverName);
+        Notifications.LoadDictionary(serverName);
         OnServerChanged(serverName);
     }
 
     void OnServerSwitched(string serverName)
     {
-        Notifications.ovg(serverName);
+        Notifications.LoadDictionary(serverName);
         OnServerChanged(serverName);
     }
 
@@ -124,23 +124,23 @@ internal sealed class ServerSelector : ChatPresenterBase, IDependencyAware
 
     protected override void RegisterHandlers()
     {
-        ChatNetwork.tus(OnServerJoined);
-        ChatNetwork.tut(OnServerSwitched);
-        ChatNetwork.tuu(OnChatAvailabilityChanged);
+        ChatNetwork.AddLoadedListener(OnServerJoined);
+        ChatNetwork.AddVersionListener(OnServerSwitched);
+        ChatNetwork.AddEnabledListener(OnChatAvailabilityChanged);
     }
 
-    protected override void __n5c34061edeee3f632790456c()
+    protected override void UnregisterHandlers()
     {
-        ChatNetwork.tuw(OnServerJoined);
-        ChatNetwork.tux(OnServerSwitched);
-        ChatNetwork.tuy(OnChatAvailabilityChanged);
+        ChatNetwork.RemoveLoadedListener(OnServerJoined);
+        ChatNetwork.RemoveVersionListener(OnServerSwitched);
+        ChatNetwork.RemoveEnabledListener(OnChatAvailabilityChanged);
     }
 
     void OnChatAvailabilityChanged(bool isAvailable)
     {
         // The view is active only when this presenter's chat is active and the network reports
         // chat as available.
-        ChatView.iod(isChatActive && isAvailable);
+        ChatView.SetInputEnabled(isChatActive && isAvailable);
     }
 
     static bool IsMothershipChannel(ChatChannelBase channel)

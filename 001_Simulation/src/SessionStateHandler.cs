@@ -21,14 +21,14 @@ internal sealed class SessionStateHandler : ChatPresenterBase, IDependencyAware
 
 	protected override void OnReady()
 	{
-		ChatChannelBase newChannel = ChannelList.rjh();
+		ChatChannelBase newChannel = ChannelList.AddDefaultEntity();
 		newChannel.AddChild(this);
 		channel = newChannel;
 	}
 
 	protected override void ResetChannel()
 	{
-		ChannelList.rjj(channel, true);
+		ChannelList.Remove(channel, true);
 	}
 
 	protected override void SendGlobal()

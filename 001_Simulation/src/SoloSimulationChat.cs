@@ -32,7 +32,7 @@ internal sealed class SoloSimulationChat : ChatPresenterBase, IDependencyAware
 
 	protected override void ResetChannel()
 	{
-		this.ChannelList.rjj(this.channel, true);
+		this.ChannelList.Remove(this.channel, true);
 	}
 
 	protected override void SendGlobal()

@@ -147,7 +147,7 @@ internal sealed class UnitCollection : IEnumerable, IEnumerable<ChatChannelBase>
         }
         else
         {
-            channel.__nbfbaa6de04159c12fced1e2b();
+            channel.Close();
         }
         this.channels.Remove(channel);
     }
@@ -167,7 +167,7 @@ internal sealed class UnitCollection : IEnumerable, IEnumerable<ChatChannelBase>
         // Disposes every channel, then empties the list.
         foreach (ChatChannelBase channel in this.channels)
         {
-            channel.__nbfbaa6de04159c12fced1e2b();
+            channel.Close();
         }
         this.channels.Clear();
     }

@@ -1,0 +1,28 @@
+/// <summary>
+/// A chat line said by a player: the sender's details and the text.
+/// </summary>
+internal abstract class ChatMessage : ChatMessage2
+{
+    /// <summary>
+    /// The sender: acii is the name, acik the first flag given with it.
+    /// </summary>
+    internal struct Sender
+    {
+        public string acii;
+        public bool acik;
+    }
+
+    public readonly Sender suj;
+
+    protected ChatMessage(string senderName, int senderId, bool flagA, bool flagB, bool flagC, bool flagD, string text, bool flagE, ChatChannelKind channelKind, int count, bool flagF)
+        : base(text)
+    {
+        suj.acii = senderName;
+        suj.acik = flagA;
+    }
+
+    public override string ToString()
+    {
+        return suj.acii + ": " + GetLabel();
+    }
+}
