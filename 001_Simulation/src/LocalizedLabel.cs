@@ -9,12 +9,12 @@ internal sealed class LocalizedLabel : ChatMessage2
     {
     }
 
-    public override bool CanBeSelected()
+    public override bool CanStart()
     {
         return false;
     }
 
-    public override bool CanBeDragged()
+    public override bool CanStop()
     {
         return false;
     }
