@@ -4,7 +4,7 @@ using ExitGames.Client.Photon;
 /// <summary>
 /// Game server connection over TCP, set up with fixed queue, timeout and channel limits.
 /// </summary>
-internal sealed class GameServerConnection2 : ConnectionProxy
+internal class GameServerConnection2 : ConnectionProxy
 {
 	public GameServerConnection2(string name) : base(name, ConnectionProtocol.Tcp)
 	{

@@ -1,81 +1,15 @@
-using ExitGames.Client.Photon;
-
 /// <summary>
-/// The web-services connection (profile, garage, inventory, shop operations) of the named player.
+/// The web-services connection (profile, garage, inventory, shop operations) of the named player:
+/// the game-services connection with its settings, to the web-services application.
 /// </summary>
-internal sealed class ProfileClient : ConnectionProxy
+internal sealed class ProfileClient : GameServerConnection2
 {
-    public ProfileClient(string userName) : base(userName, ConnectionProtocol.Tcp)
+    public ProfileClient(string userName) : base(userName)
     {
     }
 
     protected override string GetEndpoint()
     {
         return "WebServices";
-    }
-
-    protected override string GetLobbyEndpoint()
-    {
-        return "WebServices";
-    }
-
-    protected override string GetAuthEndpoint()
-    {
-        return "WebServices";
-    }
-
-    protected override string GetGameId()
-    {
-        return "WebServices";
-    }
-
-    protected override int GetRequestQueueLimit()
-    {
-        return 100;
-    }
-
-    protected override int GetSendQueueLimit()
-    {
-        return 200;
-    }
-
-    protected override int GetConnectTimeoutMs()
-    {
-        return 30000;
-    }
-
-    protected override int GetReceiveQueueLimit()
-    {
-        return 200;
-    }
-
-    protected override int ConnectionDisconnectReason()
-    {
-        return 1;
-    }
-
-    protected override int GetInitialRetryCount()
-    {
-        return 0;
-    }
-
-    protected override byte GetChannelCount()
-    {
-        return 8;
-    }
-
-    protected override byte GetPriorityLevel()
-    {
-        return 50;
-    }
-
-    protected override int GetTimeoutMs()
-    {
-        return 10000;
-    }
-
-    protected override void HandleReady()
-    {
-        tryConnect();
     }
 }

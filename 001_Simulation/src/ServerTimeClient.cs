@@ -14,5 +14,11 @@ internal sealed class ServerTimeClient : IServerTimeClient
 		}
 	}
 
+	float IServerTimeClient.time
+	{
+		get { return this.Time; }
+		set { this.Time = value; }
+	}
+
 	private float time;
 }

@@ -16,6 +16,7 @@ public static class ChatService
     const short DoesNotExist = 5;
     const int MothershipChannel = 0;
 
+    [GameOperation(GameServicesServer.ChatApp)]
     public static OperationResponse Handle(GameSession session, OperationRequest request)
     {
         Dictionary<byte, object> p = request.Parameters;

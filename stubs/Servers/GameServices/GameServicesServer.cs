@@ -4,26 +4,30 @@
 // connections send (hidden strings as their key text) and the profile connection's own name.
 // Every peer first authenticates with its player name (operation 230, parameter 225); a room
 // service is then joined (operation 226). A request's parameter 0 comes back on its response.
+// The answers come from one handler table, (service, operation code) to handler, made from the
+// [GameOperation] methods of this program: an operation of a service is answered by the method
+// marked with both, else by the method marked with the service alone.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using ExitGames.Client.Photon;
 
 public static class GameServicesServer
 {
+    public const string WebServicesApp = "WebServices";
+    public const string SocialApp = "-700100596";
+    public const string ChatApp = "-700097568";
+    public const string SinglePlayerApp = "-700100138";
+
     public static readonly GameServicesState State = new GameServicesState();
 
-    static readonly Dictionary<string, Func<GameSession, OperationRequest, OperationResponse>> services =
-        new Dictionary<string, Func<GameSession, OperationRequest, OperationResponse>>
-        {
-            { "WebServices", WebServices.Handle },
-            { "-700100596", SocialService.Handle },
-            { "-700097568", ChatService.Handle },
-            { "-700100138", SinglePlayerService.Handle }
-        };
+    static readonly Dictionary<string, Dictionary<int, Func<GameSession, OperationRequest, OperationResponse>>> handlers = HandlerTable();
+
+    const int AnyOperation = -1;
 
     static TcpListener listener;
 
@@ -32,9 +36,30 @@ public static class GameServicesServer
         get { return int.Parse(Environment.GetEnvironmentVariable("STANDIN_PHOTON_PORT") ?? "15055"); }
     }
 
+    static Dictionary<string, Dictionary<int, Func<GameSession, OperationRequest, OperationResponse>>> HandlerTable()
+    {
+        Dictionary<string, Dictionary<int, Func<GameSession, OperationRequest, OperationResponse>>> table =
+            new Dictionary<string, Dictionary<int, Func<GameSession, OperationRequest, OperationResponse>>>();
+        foreach (Type type in typeof(GameServicesServer).Assembly.GetTypes())
+        {
+            foreach (MethodInfo method in type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
+            {
+                foreach (GameOperationAttribute operation in method.GetCustomAttributes<GameOperationAttribute>())
+                {
+                    Dictionary<int, Func<GameSession, OperationRequest, OperationResponse>> service;
+                    if (!table.TryGetValue(operation.Service, out service)) table[operation.Service] = service = new Dictionary<int, Func<GameSession, OperationRequest, OperationResponse>>();
+                    int code = operation.OperationCode.HasValue ? operation.OperationCode.Value : AnyOperation;
+                    if (service.ContainsKey(code)) throw new InvalidOperationException("two answers to operation " + code + " of " + operation.Service);
+                    service[code] = (Func<GameSession, OperationRequest, OperationResponse>)method.CreateDelegate(typeof(Func<GameSession, OperationRequest, OperationResponse>));
+                }
+            }
+        }
+        return table;
+    }
+
     public static void Start()
     {
-        lock (services)
+        lock (handlers)
         {
             if (listener != null) return;
             listener = new TcpListener(IPAddress.Parse(HttpServer.Host), Port);
@@ -59,9 +84,9 @@ public static class GameServicesServer
         {
             NetworkStream stream = client.GetStream();
             string address, applicationName;
-            Func<GameSession, OperationRequest, OperationResponse> service;
+            Dictionary<int, Func<GameSession, OperationRequest, OperationResponse>> service;
             if (!PhotonFraming.ReadHandshake(stream, out address, out applicationName)
-                || !services.TryGetValue(applicationName, out service))
+                || !handlers.TryGetValue(applicationName, out service))
             {
                 return;
             }
@@ -86,7 +111,9 @@ public static class GameServicesServer
                 }
                 else
                 {
-                    response = service(session, request);
+                    Func<GameSession, OperationRequest, OperationResponse> handler;
+                    if (!service.TryGetValue(request.OperationCode, out handler)) service.TryGetValue(AnyOperation, out handler);
+                    response = handler != null ? handler(session, request) : Answer();
                 }
                 if (response == null) continue;
                 response.OperationCode = request.OperationCode;

@@ -7,6 +7,7 @@ using ExitGames.Client.Photon;
 
 public static class SinglePlayerService
 {
+    [GameOperation(GameServicesServer.SinglePlayerApp)]
     public static OperationResponse Handle(GameSession session, OperationRequest request)
     {
         PlayerAccount account = session.Account;

@@ -16,6 +16,7 @@ public static class SocialService
     const byte InvitePending = 1;
     const byte Accepted = 2;
 
+    [GameOperation(GameServicesServer.SocialApp)]
     public static OperationResponse Handle(GameSession session, OperationRequest request)
     {
         Dictionary<byte, object> p = request.Parameters;

@@ -11,6 +11,7 @@ public static class WebServices
 {
     const short EACValidationFailed = 12;
 
+    [GameOperation(GameServicesServer.WebServicesApp)]
     public static OperationResponse Handle(GameSession session, OperationRequest request)
     {
         PlayerAccount account = session.Account;
