@@ -11,11 +11,11 @@ internal static class ActionInfoFactory
 		info.Id = id;
 		info.Position = position;
 
-		if (!placement.GetOwner().IsEmpty())
+		if (!placement.GetOwner().IsDestroyed())
 		{
 			// Each depth step lowers the level by one: base 3 plus bonus 1 at depth 2 gives 2.
 			// Only depth 0 is active.
-			info.Level = placement.GetOwner().baseLevel + placement.GetOwner().bonusLevel - depth;
+			info.Level = placement.GetOwner().EffectLevel + placement.GetOwner().BuffLevel - depth;
 			info.IsActive = depth == 0;
 		}
 		else

@@ -83,7 +83,7 @@ internal sealed class BonusCubeTicker : global::IDependencyAware, Svelto.Ticker.
 
 		    // Counts cannot realistically overflow here, since they are cleared on every flush.
 		    map[iD] = map[iD] + 1u;
-		    uint num2 = CubeTypeService.GetCubeBonus( cubeComponent.GetPersistentCubeData().cubeType );
+		    uint num2 = CubeTypeService.GetCostForCubeType( cubeComponent.GetPersistentCubeData().cubeType );
 		    num += num2;
 		    this.pending = true;
 		}

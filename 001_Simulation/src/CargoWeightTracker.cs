@@ -124,7 +124,7 @@ internal sealed partial class CargoWeightTracker : ICubeStatsTracker, IWaitForFr
 	/// </summary>
 	public void TryGetCubeStats(CubeTypeID cubeTypeID, out float newPowerDraw, out uint newPowerCellCount)
 	{
-		float powerDraw = WeightTable.acli(cubeTypeID);
+		float powerDraw = WeightTable.GetWeight(cubeTypeID);
 		newPowerDraw = (float)totalWeight + powerDraw;
 		uint powerCellCount = WeightTable.GetCostForCubeType(cubeTypeID);
 		newPowerCellCount = totalCellCount + powerCellCount;
@@ -139,7 +139,7 @@ internal sealed partial class CargoWeightTracker : ICubeStatsTracker, IWaitForFr
 	void AddCubeStats(Cube weaponCube)
 	{
 		CubeTypeID cubeType = weaponCube.GetPersistentCubeData().cubeType;
-		float powerDraw = WeightTable.acli(cubeType);
+		float powerDraw = WeightTable.GetWeight(cubeType);
 		uint powerCellCount = WeightTable.GetCostForCubeType(cubeType);
 		totalWeight += powerDraw;
 		// Rounds to 2 decimals after every add and remove so float error does not pile up over
@@ -151,7 +151,7 @@ internal sealed partial class CargoWeightTracker : ICubeStatsTracker, IWaitForFr
 	void OnCubeRemoved(Cube weaponCube)
 	{
 		CubeTypeID cubeType = weaponCube.GetPersistentCubeData().cubeType;
-		float powerDraw = WeightTable.acli(cubeType);
+		float powerDraw = WeightTable.GetWeight(cubeType);
 		uint powerCellCount = WeightTable.GetCostForCubeType(cubeType);
 		totalWeight -= powerDraw;
 		totalWeight = Math.Round(totalWeight, 2);

@@ -143,7 +143,7 @@ internal sealed class ChunkMeshBuilder
             // Red 255 highlights a block only on rebuilds and only once it has taken damage; a
             // fresh build never highlights.
             byte highlight = 0;
-            if (isRebuild && cube.damageCount > 0)
+            if (isRebuild && cube.hitCount > 0)
                 highlight = 255;
 
             // Red carries the highlight flag and alpha carries the health shade; green and blue

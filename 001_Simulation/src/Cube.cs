@@ -42,9 +42,28 @@ internal sealed class Cube
     public bool isWheel;
     public Vector3 massDistAngle;
     public ModelBoundsInfo[] colliderInfos;
+    /// <summary>
+    /// Levels of the timed effects and buffs on the cube; its chunk level is their sum.
+    /// </summary>
+    public int EffectLevel;
+    public int BuffLevel;
+    public int upgradeLevel;
+    /// <summary>
+    /// Health a hit left on the cube, counted up while its destruction is processed.
+    /// </summary>
+    public int playerStats;
+    /// <summary>
+    /// Wheel physics: the weight of the cube's mass in the machine's centre of mass, its own mass
+    /// and inertia, and the local offset of its centre of mass.
+    /// </summary>
+    public float eor;
+    public float eos;
+    public float eot;
+    public Vector3 epf;
 
     private readonly BuildingNode _node;
     private readonly PersistentCubeData _data;
+    private CubeInstance _instance;
 
     public Cube(BuildingNode node, PersistentCubeData data, Byte3 gridPosition, int rotationIndex)
     {
@@ -69,6 +88,35 @@ internal sealed class Cube
     public bool IsDestroyed()
     {
         return health <= 0;
+    }
+
+    /// <summary>
+    /// Whether the cube is short of its full health, destroyed ones included.
+    /// </summary>
+    public bool isPendingHealable()
+    {
+        return health < maxHealth;
+    }
+
+    /// <summary>
+    /// The shields of the cube's type.
+    /// </summary>
+    public int MaxShields
+    {
+        get { return _data.shields; }
+    }
+
+    /// <summary>
+    /// The mass of the object built for the cube; 0 until it is set.
+    /// </summary>
+    public float mass
+    {
+        get { return _instance != null ? _instance.mass : 0f; }
+    }
+
+    public void SetCubeInstance(CubeInstance instance)
+    {
+        _instance = instance;
     }
 
     /// <summary>

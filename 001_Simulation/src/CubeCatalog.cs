@@ -1,10 +1,15 @@
+using Svelto.IoC;
+using UnityEngine;
+
 /// <summary>
 /// Per cube type figures from the server's cube stats: the CPU a cube costs, its value, its health,
-/// and whether the type is a module. A type missing from the stats is not a valid cube type, and
-/// asking for its figures throws.
+/// and whether the type is a module; and its weight, the mass on the CubeInstance of the type's
+/// prefab. A type missing from the stats is not a valid cube type, and asking for its figures throws.
 /// </summary>
 internal sealed class CubeCatalog
 {
+    [Inject] internal ICubeCatalog CubeTypes { private get; set; }
+
     public bool IsValidCubeType(CubeTypeID cubeType)
     {
         return CachedGameData.cubeStats != null && CachedGameData.cubeStats.ContainsKey(cubeType);
@@ -28,5 +33,10 @@ internal sealed class CubeCatalog
     public bool IsModule(CubeTypeID cubeType)
     {
         return CachedGameData.cubeStats[cubeType].GetSubCategory().IsModule();
+    }
+
+    public float GetWeight(CubeTypeID cubeType)
+    {
+        return CubeTypes.CubeTypeDataOf(cubeType).prefab.GetComponent<CubeInstance>().mass;
     }
 }

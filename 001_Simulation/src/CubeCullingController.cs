@@ -137,7 +137,7 @@ sealed class CubeCullingController : IDependencyAware
 
       CubeTypeID cubeTypeID = currentCube.GetPersistentCubeData().cubeType;
 
-      uint cubeClockCycleCost = CostTable.GetClockCyclesCost(cubeTypeID);
+      uint cubeClockCycleCost = CostTable.GetCostForCubeType(cubeTypeID);
 
       // A cube that does not fit is dropped and its children are not queued, so cubes reachable
       // only through it are hidden as well.

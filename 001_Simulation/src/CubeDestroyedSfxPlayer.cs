@@ -97,7 +97,7 @@ internal sealed class CubeDestroyedSfxPlayer : IDependencyAware, IWaitForFramewo
     {
         var teamId = PlayerIdResolver.GetStored(TargetType.Player, playerId);
         var playerEntityView = PlayerCubes.GetView(TargetType.Player, teamId);
-        var hashSet = playerEntityView.GetCubes();
+        var hashSet = playerEntityView.GetDirtyEntities();
         var rigidBody = PlayerBodies.Get(TargetType.Player, teamId);
         var center = rigidBody.worldCenterOfMass;
         GameObject go = CreateDeathCubeShape(center);
@@ -110,7 +110,7 @@ internal sealed class CubeDestroyedSfxPlayer : IDependencyAware, IWaitForFramewo
         // starts from the player id.
         var teamIdFromTeamIndex = PlayerIdResolver.GetStored(TargetType.Player, teamId);
 
-        Vector3 relativePos = VoxelMath.GetWorldPosition(explosionShap.position, PlayerBodies.Get(TargetType.Player, teamIdFromTeamIndex), TargetType.Player);
+        Vector3 relativePos = VoxelMath.GetWorldPosition(explosionShap.gridPosition, PlayerBodies.Get(TargetType.Player, teamIdFromTeamIndex), TargetType.Player);
         GameObject go = CreateDeathCubeShape(relativePos);
         return go;
     }

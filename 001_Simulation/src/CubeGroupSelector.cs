@@ -84,7 +84,7 @@ sealed class CubeGroupSelector : IDependencyAware
         // returned.
         if (prevIndex != -1)
         {
-            System.Collections.Generic.HashSet<Cube> dirtyClusters = prevMinNumberOfTypeCubes.PrimaryCubesList();
+            System.Collections.Generic.HashSet<Cube> dirtyClusters = prevMinNumberOfTypeCubes.GetDirtyEntities();
             selectedCubes.Clear();
 
             // Primary cubes are added once each; the isSelected flag blocks duplicates and marks
@@ -136,10 +136,10 @@ sealed class CubeGroupSelector : IDependencyAware
     void SubtractScraps(ref uint tilemapScraps, Svelto.DataStructures.FasterList<Cube> originalCubes, Svelto.DataStructures.FasterList<Cube> currentCubes)
     {
         for (int i = 0; i < originalCubes.Count; i++)
-            tilemapScraps -= CubeCatalog.CubeScrapCost(originalCubes[i].GetPersistentCubeData().cubeType);
+            tilemapScraps -= CubeCatalog.GetCubeValue(originalCubes[i].GetPersistentCubeData().cubeType);
 
         for (int i = 0; i < currentCubes.Count; i++)
-            tilemapScraps -= CubeCatalog.CubeScrapCost(currentCubes[i].GetPersistentCubeData().cubeType);
+            tilemapScraps -= CubeCatalog.GetCubeValue(currentCubes[i].GetPersistentCubeData().cubeType);
     }
 
     /// <summary>
@@ -191,11 +191,11 @@ sealed class CubeGroupSelector : IDependencyAware
     {
         uint scraps = 0;
 
-        System.Collections.Generic.HashSet<Cube> primaryCubes = entityView.PrimaryCubesList();
+        System.Collections.Generic.HashSet<Cube> primaryCubes = entityView.GetDirtyEntities();
 
         foreach (Cube cube in primaryCubes)
         {
-            scraps += CubeCatalog.CubeScrapCost(cube.GetPersistentCubeData().cubeType);
+            scraps += CubeCatalog.GetCubeValue(cube.GetPersistentCubeData().cubeType);
         }
 
         return scraps;

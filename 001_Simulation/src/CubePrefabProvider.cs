@@ -55,7 +55,7 @@ sealed class CubePrefabProvider
         // machineId.
         IWorldGrid grid = CubeService.GetView(TargetType.Player, playerId);
         PlacementInfo placement = grid.GetChunkData(position);
-		if(placement.GetOwner().IsEmpty())
+		if(placement.GetOwner().IsDestroyed())
 		{
 			return null;
 		}
@@ -71,7 +71,7 @@ sealed class CubePrefabProvider
         IWorldGrid grid = CubeService.GetView(TargetType.Player, playerId);
         PlacementInfo placement = grid.GetChunkData(position);
 
-		if(placement.GetOwner().IsEmpty())
+		if(placement.GetOwner().IsDestroyed())
 		{
 			return null;
 		}

@@ -191,7 +191,7 @@ internal sealed class DependencyResolver
                 if (!reachedRoot)
                 {
                     var cube = floodNodes[i].GetElement();
-                    cube.epk = false;
+                    cube.isConnected = false;
                     removedCubes.Add(cube);
                     floodNodes[i].isSelected = true;
                     totalCost += this.cubeCatalog.GetCostForCubeType(cube.GetPersistentCubeData().cubeType);

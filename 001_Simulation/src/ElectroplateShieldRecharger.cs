@@ -69,7 +69,7 @@ internal sealed class ElectroplateShieldRecharger : IBuffObserver
         _canvasMachineShield = 0;
         if (GetShieldData() != null)
         {
-            GetShieldData().MachineShields = 0;
+            GetShieldData().shields = 0;
         }
     }
 
@@ -121,7 +121,7 @@ internal sealed class ElectroplateShieldRecharger : IBuffObserver
         }
         // Divides by the maximum, so a maximum of zero gives a non-finite ratio.
         _electroplateCube.UpdateShields(currentShield / _currentMaxShield);
-        GetShieldData().MachineShields = (int)currentShield;
+        GetShieldData().shields = (int)currentShield;
     }
 
     private void FuseBlowCallback(PlayerInfo player)
@@ -155,7 +155,7 @@ internal sealed class ElectroplateShieldRecharger : IBuffObserver
 
             if (GetShieldData() != null)
             {
-                GetShieldData().MachineShields = (int)_currentMaxShield;
+                GetShieldData().shields = (int)_currentMaxShield;
             }
         }
     }
@@ -183,7 +183,7 @@ internal sealed class ElectroplateShieldRecharger : IBuffObserver
         float finalShield = CalculateShields(MachineRegistry.GetElapsedSeconds());
 
         // The zero-shield sounds play only on the transition from positive shields to empty.
-        if (data.MachineShields > 0 && finalShield <= 0)
+        if (data.shields > 0 && finalShield <= 0)
         {
             if (_targetRegistry.GetPlayerId() == op.ownerPlayerId)
             {
@@ -195,7 +195,7 @@ internal sealed class ElectroplateShieldRecharger : IBuffObserver
             }
             _electroplateCube.PlayZeroShieldWarningLoop();
         }
-        data.MachineShields = (int)finalShield;
+        data.shields = (int)finalShield;
         _electroplateCube.StopRechargingSound();
         _playZeroShieldWarning = false;
     }

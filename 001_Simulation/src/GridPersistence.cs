@@ -33,7 +33,7 @@ internal sealed class GridPersistence : IDependencyAware, IWaitForFrameworkDestr
 		{
 			Cube condition = conditions[i];
 			var key = condition.gridPosition.GridKey();
-			_playerIDConditionCount[key] = (uint)condition.conditionCount;
+			_playerIDConditionCount[key] = (uint)condition.health;
 		}
 	}
 
@@ -45,13 +45,13 @@ internal sealed class GridPersistence : IDependencyAware, IWaitForFrameworkDestr
 		{
 			Cube condition = conditions[i];
 			var key = condition.gridPosition.GridKey();
-			if (condition.conditionCount == condition.conditionTarget)
+			if (condition.health == condition.maxHealth)
 			{
 				_playerIDConditionCount.Remove(key);
 			}
 			else
 			{
-				_playerIDConditionCount[key] = (uint)condition.conditionCount;
+				_playerIDConditionCount[key] = (uint)condition.health;
 
 			}
 		}

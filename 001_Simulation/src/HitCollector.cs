@@ -161,7 +161,7 @@ internal sealed class HitCollector
             zero.y = Mathf.Clamp(zero.y, 0, 255);
             zero.z = Mathf.Clamp(zero.z, 0, 255);
             PlacementInfo placement = query.GetGrid().GetChunkData(zero);
-            if (placement != null && !placement.GetOwner().IsUntouchable())
+            if (placement != null && !placement.GetOwner().IsDestroyed())
             {
                 // Voxels whose owner matches the excluded color are skipped but still use up a
                 // step.

@@ -138,7 +138,7 @@ internal sealed class HitDispatcher
         {
             // The owner counts as present only when eox is positive. A missing placement leaves
             // hasOwner false.
-            hasOwner = placement.GetOwner().eox > 0;
+            hasOwner = placement.GetOwner().health > 0;
         }
         UnityEngine.Rigidbody targetBody = BodyLookup.Get(targetType, chunk.Id);
         // The world hit point is the body position plus the chunk's local grid position rotated

@@ -74,7 +74,7 @@ internal sealed class InertiaAligner
 		for (int i = 0; i < this.cubes.Count; i++)
 		{
 			Cube cube = array[i];
-			float num2 = cube.eoq * cube.eor;
+			float num2 = cube.mass * cube.eor;
 			num += num2;
 			centerOfMass += num2 * this.CalculateWheelMassPosition(cube);
 			mass += cube.eos;
@@ -146,8 +146,8 @@ internal sealed class InertiaAligner
 					{
 						num4 *= -1f;
 					}
-					num2 += cube2.eoq * num4 * num5;
-					num3 += cube2.eoq * (num4 * num4 - num5 * num5);
+					num2 += cube2.mass * num4 * num5;
+					num3 += cube2.mass * (num4 * num4 - num5 * num5);
 				}
 				num2 *= 2f;
 				float num6;
@@ -225,20 +225,20 @@ internal sealed class InertiaAligner
 	{
 		// The mass of each bounds box is shared out by its share of the total box volume. With no
 		// volume, a cube adds nothing, which avoids dividing by zero.
-		float num = this.CalculateInertiaTensorScaleRelative(cube.epm);
+		float num = this.CalculateInertiaTensorScaleRelative(cube.colliderInfos);
 		if (num <= 0f)
 		{
 			return Vector3.zero;
 		}
 		Vector3 result = Vector3.zero;
-		ModelBoundsInfo[] bounds = cube.epm;
+		ModelBoundsInfo[] bounds = cube.colliderInfos;
 		for (int i = 0; i < bounds.Length; i++)
 		{
 			IViewPositions target = bounds[i].target;
 			Vector3 size = target.GetAnchorPosition();
 			// GetAnchorPosition is treated here as the box size, for both volume and box inertia.
 			float num2 = Mathf.Abs(size.x * size.y * size.z);
-			float mass = cube.eoq * (num2 / num);
+			float mass = cube.mass * (num2 / num);
 			Vector3 boxInertia = this.CalculateBoxInertia(mass, target.GetAnchorPosition());
 			Vector3 offset = Quaternion.Inverse(rotation) * (relativePosition + target.GetTargetPosition());
 			// This is the parallel-axis term m*(|d|^2*I - d*d^T), taken along the aligned axes.

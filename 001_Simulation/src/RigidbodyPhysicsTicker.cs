@@ -92,7 +92,7 @@ internal sealed class RigidbodyPhysicsTicker : IPhysicallyTickable
 
     private void post()
     {
-        HashSet<Cube> items = grid.GetCubes();
+        HashSet<Cube> items = grid.GetDirtyEntities();
         // The cube list is refilled only while no job is running, because the worker reads this
         // same list.
         cubes.Clear();

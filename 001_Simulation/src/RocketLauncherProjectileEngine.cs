@@ -452,7 +452,7 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 				Rigidbody machineRigidbody = this.RigidbodyLookup.Get(type, target.machineId);
 				// One damage source with a positive eox value is enough to mark the whole hit as
 				// electroplate.
-				if (target.damageSource.eox > 0)
+				if (target.damageSource.health > 0)
 				{
 					hitElectroplate = true;
 				}

@@ -161,7 +161,7 @@ internal sealed class ApplyLayoutCommand : IInjectableCommand<int>, ICommand
 		Transform transform = TargetRegistry.acop(TargetType.Player, machineId).transform;
 		Transform transform2 = GameObjectUtils.GetRootObject(transform).transform;
 		IWorldGrid worldGrid = TargetHitboxes.GetView(TargetType.Player, machineId);
-		HashSet<Cube> hashSet = worldGrid.__nd460074c7fced72672c72778();
+		HashSet<Cube> hashSet = worldGrid.GetDirtyEntities();
 		// Cube effects are spawned only when the set is non-empty. The vehicle is hidden either
 		// way.
 		if (hashSet.Count > 0)

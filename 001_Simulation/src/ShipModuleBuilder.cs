@@ -58,7 +58,7 @@ internal sealed class ShipModuleBuilder : IDependencyAware, Svelto.Context.IWait
             cube = context.pendingEvents[index];
             category = cube.GetPersistentCubeData().weaponCategory;
             if (category != WeaponCategory.NotAWeapon) {
-                moduleTransform = context.modelSource.GetCubeAt(cube.gridPosition).transform;
+                moduleTransform = context.modelSource.GetChunkObject(cube.gridPosition).transform;
                 // Cloak, shield and teleport modules only take an owner id; all other weapon
                 // categories also take the group, enemy and ready flags.
                 if (category == WeaponCategory.CloakModule || category == WeaponCategory.ShieldModule || category == WeaponCategory.TeleportModule) {
@@ -80,7 +80,7 @@ internal sealed class ShipModuleBuilder : IDependencyAware, Svelto.Context.IWait
                 // object.
                 EnginesRoot.BuildEntity(moduleTransform.gameObject.GetInstanceID(), moduleTransform.gameObject);
             } else if (!cube.GetPersistentCubeData().isBatchable) {
-                powerTransform = context.modelSource.GetCubeAt(cube.gridPosition).transform;
+                powerTransform = context.modelSource.GetChunkObject(cube.gridPosition).transform;
                 powerModule = powerTransform.GetComponent<Simulation.PowerModuleEntity>();
                 if (powerModule != null) {
                     powerModule.SetOwner(ownerId);

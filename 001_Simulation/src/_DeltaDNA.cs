@@ -264,7 +264,7 @@ internal sealed class TreeBatchBuilder
         {
             var lastNode = _queue.Dequeue();
 
-            var remaining = lastNode.GetElement().Capacity - lastNode.GetElement().Filled;
+            var remaining = lastNode.GetElement().maxHealth - lastNode.GetElement().health;
             // Caps the last chunk so the total never exceeds maxAmount. Example: capacity 10,
             // filled 4, 3 left to place gives a chunk of Level 3.
             remaining     = Mathf.Min(remaining, maxAmount - currentAmount);
@@ -289,7 +289,7 @@ internal sealed class TreeBatchBuilder
 
                 // Full children are not queued, so their own children are only reached through
                 // other paths or the disconnected-cube restart below.
-                var childFull = child.GetElement().Capacity == child.GetElement().Filled;
+                var childFull = child.GetElement().maxHealth == child.GetElement().health;
 
                 if (!child.isLocked && !childFull)
                 {
