@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using Mothership;
-using PlayerDataContract.Contracts;
 using Svelto.Context;
 using Svelto.IoC;
 using Svelto.ServiceLayer;

@@ -5,7 +5,6 @@
  */
 using System;
 using System.Collections;
-using Logic;
 using UnityEngine;
 
 public static partial class GoogleAnalyticsHelper

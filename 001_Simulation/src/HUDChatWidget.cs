@@ -7,7 +7,6 @@
  */
 using UnityEngine;
 using Svelto.IoC;
-using Logic;
 using System.Collections.Generic;
 using System;
 

@@ -1,0 +1,36 @@
+using System.IO;
+
+/// <summary>
+/// A player id and a time: written as the int, then the float.
+/// </summary>
+internal sealed class IntFloatPayload : BinaryPayload2
+{
+    public int adiy;
+    public float adiz;
+
+    public IntFloatPayload(byte[] data) : base(data)
+    {
+    }
+
+    public override byte[] Serialize()
+    {
+        using (MemoryStream stream = new MemoryStream())
+        {
+            using (BinaryWriter writer = new BinaryWriter(stream))
+            {
+                writer.Write(adiy);
+                writer.Write(adiz);
+            }
+            return stream.ToArray();
+        }
+    }
+
+    public override void Deserialize(byte[] data)
+    {
+        using (BinaryReader reader = new BinaryReader(new MemoryStream(data)))
+        {
+            adiy = reader.ReadInt32();
+            adiz = reader.ReadSingle();
+        }
+    }
+}
