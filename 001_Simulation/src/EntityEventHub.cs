@@ -222,13 +222,13 @@ internal sealed class EntityEventHub : IDependencyAware
 
 	public void DispatchEntityChange(ref TargetingContext context)
 	{
-		if (context.Kind == TargetType.Player)
+		if (context.TargetType == TargetType.Player)
 		{
 			if (context.IsBlocked)
 			{
-				if (context.Cubes.Count > 0)
+				if (context.Candidates.Count > 0)
 				{
-					_entitiesAddedFlagged(context.Damage, context.Cubes, context.IsFriendly);
+					_entitiesAddedFlagged(context.Damage, context.Candidates, context.IsFriendly);
 				}
 				if (context.Targets != null && context.Targets.Count > 0)
 				{
@@ -237,25 +237,25 @@ internal sealed class EntityEventHub : IDependencyAware
 			}
 			else
 			{
-				if (context.Cubes.Count > 0)
+				if (context.Candidates.Count > 0)
 				{
-					_teamAddedFlagged(context.Damage, context.EntityId, context.Cubes, context.IsFriendly);
+					_teamAddedFlagged(context.Damage, context.HitLayer, context.Candidates, context.IsFriendly);
 				}
 				if (context.Targets != null && context.Targets.Count > 0)
 				{
-					_teamAddedPlain(context.Damage, context.EntityId, context.Targets);
+					_teamAddedPlain(context.Damage, context.HitLayer, context.Targets);
 				}
 			}
 
-			_slotChanged(context.Damage, context.EntityId);
+			_slotChanged(context.Damage, context.HitLayer);
 
 			if (context.IsFriendly)
 			{
-				if (!_registeredRoots.Contains(context.Root))
+				if (!_registeredRoots.Contains(context.Transform))
 				{
-					UnregisterTarget(context.EntityId, context.Damage, context.Kind);
-					NotifyEntityDestroyed(context.EntityId, context.Damage, context.IsBlocked, context.Kind);
-					_registeredRoots.Add(context.Root);
+					UnregisterTarget(context.HitLayer, context.Damage, context.TargetType);
+					NotifyEntityDestroyed(context.HitLayer, context.Damage, context.IsBlocked, context.TargetType);
+					_registeredRoots.Add(context.Transform);
 				}
 				else
 				{
@@ -263,26 +263,26 @@ internal sealed class EntityEventHub : IDependencyAware
 				}
 			}
 		}
-		else if (context.Kind == TargetType.TeamBase)
+		else if (context.TargetType == TargetType.TeamBase)
 		{
-			if (context.Cubes.Count > 0)
+			if (context.Candidates.Count > 0)
 			{
-				_teamBaseAddedFlagged(context.Damage, context.EntityId, context.Cubes, context.IsFriendly);
+				_teamBaseAddedFlagged(context.Damage, context.HitLayer, context.Candidates, context.IsFriendly);
 			}
 			if (context.Targets != null && context.Targets.Count > 0)
 			{
-				_teamBaseAddedPlain(context.Damage, context.EntityId, context.Targets);
+				_teamBaseAddedPlain(context.Damage, context.HitLayer, context.Targets);
 			}
 		}
-		else if (context.Kind == TargetType.FusionTower)
+		else if (context.TargetType == TargetType.FusionTower)
 		{
-			if (context.Cubes.Count > 0)
+			if (context.Candidates.Count > 0)
 			{
-				_fusionTowerAddedFlagged(context.Damage, context.EntityId, context.Cubes, context.IsFriendly);
+				_fusionTowerAddedFlagged(context.Damage, context.HitLayer, context.Candidates, context.IsFriendly);
 			}
 			if (context.Targets != null && context.Targets.Count > 0)
 			{
-				_fusionTowerAddedPlain(context.Damage, context.EntityId, context.Targets);
+				_fusionTowerAddedPlain(context.Damage, context.HitLayer, context.Targets);
 			}
 		}
 	}

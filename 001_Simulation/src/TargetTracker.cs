@@ -59,14 +59,14 @@ sealed class TargetTracker : ILateTickable
     public void QueueHitInfo(ref TargetingContext context)
     {
         // With no colliders nothing is queued and any existing entry keeps its old state.
-        if (context.Colliders.Count > 0)
+        if (context.Candidates.Count > 0)
         {
-            context.ColliderCache.UpdateBoundsWeights(context.Colliders);
-            PhysicsGroupUtility.AdjustMass(context.Body, context.Colliders, null);
+            context.ColliderCache.UpdateBoundsWeights(context.Candidates);
+            PhysicsGroupUtility.AdjustMass(context.Rigidbody, context.Candidates, null);
 
             // Queuing the same id again overwrites the entry and marks it for another rebuild.
-            TrackedTarget target = GetOrCreateTarget(context.TargetId);
-            target.Initialize(context.Body, context.TargetKind, context.IsBlocked, context.ColliderCache);
+            TrackedTarget target = GetOrCreateTarget(context.HitLayer);
+            target.Initialize(context.Rigidbody, context.TargetType, context.IsBlocked, context.ColliderCache);
         }
     }
 
