@@ -25,7 +25,7 @@ internal abstract class LegControllerBase
     /// Layer mask passed to every Physics.Raycast in CastLegGround; a hit on any other layer is
     /// never seen.
     /// </summary>
-    protected int GroundLayers = PhysicsLayers.zyf;
+    protected int GroundLayers = PhysicsLayers.GroundMask;
 
     private int targetId;
 

@@ -1,39 +1,12 @@
 /*
- * Hands each rotor to the driver of the machine it sits on. A rotor that comes before its
- * machine's driver is refused and tries again on its next enable.
+ * Takes a rotor to the driver of the machine it sits on, and back off it. A registry that can't
+ * place the rotor yet answers false, and the rotor tries again on its next enable.
  */
-using System.Collections.Generic;
 using Simulation;
-using UnityEngine;
 
-internal sealed class RotorRegistry
+internal interface RotorRegistry
 {
-	Dictionary<Rigidbody, MachineDriver> _drivers = new Dictionary<Rigidbody, MachineDriver>();
+	bool TryForwardRotor(CubeRotor rotor);
 
-	public void RegisterDriver(Rigidbody body, MachineDriver driver)
-	{
-		_drivers[body] = driver;
-	}
-
-	public bool TryForwardRotor(CubeRotor rotor)
-	{
-		MachineDriver driver;
-		Rigidbody body = rotor.GetComponentInParent<Rigidbody>();
-		if (body == null || !_drivers.TryGetValue(body, out driver))
-		{
-			return false;
-		}
-		driver.RegisterRotor(rotor);
-		return true;
-	}
-
-	public void ApplyRotor(CubeRotor rotor)
-	{
-		MachineDriver driver;
-		Rigidbody body = rotor.GetComponentInParent<Rigidbody>();
-		if (body != null && _drivers.TryGetValue(body, out driver))
-		{
-			driver.UnregisterRotor(rotor);
-		}
-	}
+	void ApplyRotor(CubeRotor rotor);
 }
