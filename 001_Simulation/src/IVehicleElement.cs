@@ -1,5 +1,6 @@
-using UnityEngine;
-
+/// <summary>
+/// Marks a cube that moves its vehicle along the ground or through the air.
+/// </summary>
 public interface IVehicleElement
 {
 }

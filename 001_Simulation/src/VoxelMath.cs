@@ -36,6 +36,23 @@ internal static class VoxelMath
         return new Vector3(cell.x * cellSize + offset, cell.y * cellSize + offset, cell.z * cellSize + offset);
     }
 
+    /// <summary>
+    /// The min and max corners, in world scale, of the box that holds every cube's cell.
+    /// </summary>
+    public static Vector3[] GetBoundsFromMatchingTransformPrefab(System.Collections.Generic.IEnumerable<OrientationCodec> cubes, TargetType type)
+    {
+        Vector3 min = Vector3.one * float.MaxValue;
+        Vector3 max = Vector3.one * float.MinValue;
+        float offset = GameSettings.gridScales[type].cellOffset;
+        foreach (OrientationCodec cube in cubes)
+        {
+            Vector3 centre = ToWorldPosition(cube.Position, type);
+            min = Vector3.Min(min, centre - Vector3.one * offset);
+            max = Vector3.Max(max, centre + Vector3.one * offset);
+        }
+        return new Vector3[] { min, max };
+    }
+
     public static Vector3 GetAveragePosition(Byte3[] cells, TargetType type)
     {
         // Expects at least two cells, the min and max corners; the max is moved up one cell so the
