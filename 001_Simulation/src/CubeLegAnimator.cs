@@ -64,11 +64,11 @@ internal sealed class CubeLegAnimator
 			}
 			for (int i = 0; i < _legs.Count; i++) {
 				CubeLeg leg = _legs[i];
-				if (leg.legGraphics.stepGroup == _activeStepGroup) {
-					leg.legGraphics.canStep = true;
+				if (leg.legGraphics.Index == _activeStepGroup) {
+					leg.legGraphics.Up = true;
 				}
-				else if (!leg.legGraphics.isStepping) {
-					leg.legGraphics.canStep = false;
+				else if (!leg.legGraphics.Down) {
+					leg.legGraphics.Up = false;
 				}
 			}
 		}
@@ -106,14 +106,14 @@ internal sealed class CubeLegAnimator
 
 	void TryStartStep(CubeLeg leg)
 	{
-		if (leg.isHidden || !leg.legGraphics.canStep || leg.legGraphics.isRetracted) {
+		if (leg.isHidden || !leg.legGraphics.Up || leg.legGraphics.Back) {
 			return;
 		}
 		if (NeedsStep(leg)) {
 			StartStep(leg);
 		}
 		else if (NeedsAdjustment(leg)) {
-			leg.legGraphics.isSmallStep = true;
+			leg.legGraphics.Front = true;
 			StartStep(leg);
 		}
 	}
@@ -134,47 +134,47 @@ internal sealed class CubeLegAnimator
 
 	void StartStep(CubeLeg leg)
 	{
-		if (!leg.legGraphics.isStepping) {
+		if (!leg.legGraphics.Down) {
 			// Gives the step the time left in the current interval, but never less than the fast
 			// step time.
-			leg.legGraphics.stepDuration = Mathf.Max(_stepInterval - _stepTimer, leg.animationTimeFastStep);
-			leg.legGraphics.stepTime = 0f;
+			leg.legGraphics.Scale = Mathf.Max(_stepInterval - _stepTimer, leg.animationTimeFastStep);
+			leg.legGraphics.Value = 0f;
 			// The start point is kept in the robot's local space, so it moves along with the body
 			// during the step.
 			Vector3 startOffset = Quaternion.Inverse(leg.T.rotation) * (leg.footPosition - leg.position);
-			leg.legGraphics.startOffset = startOffset;
-			if (!leg.legGraphics.isSmallStep) {
+			leg.legGraphics.LocalVelocity = startOffset;
+			if (!leg.legGraphics.Front) {
 				_legAudio.OnLegAttached(leg);
 			}
 		}
-		leg.legGraphics.targetPosition = leg.legData.targetPosition;
-		leg.legGraphics.isStepping = true;
+		leg.legGraphics.LocalPosition = leg.legData.targetPosition;
+		leg.legGraphics.Down = true;
 	}
 
 	void UpdateStep(CubeLeg leg, float dt)
 	{
-		if (!leg.legGraphics.isStepping) {
+		if (!leg.legGraphics.Down) {
 			return;
 		}
-		leg.legGraphics.stepTime += dt;
-		if (leg.legGraphics.stepTime < leg.legGraphics.stepDuration) {
-			float progress = leg.footMovementCurve.Evaluate(leg.legGraphics.GetStepProgress());
-			Vector3 start = leg.T.rotation * leg.legGraphics.startOffset + leg.position;
-			Vector3 travel = (leg.legGraphics.targetPosition - start) * progress;
+		leg.legGraphics.Value += dt;
+		if (leg.legGraphics.Value < leg.legGraphics.Scale) {
+			float progress = leg.footMovementCurve.Evaluate(leg.legGraphics.GetScaledValue());
+			Vector3 start = leg.T.rotation * leg.legGraphics.LocalVelocity + leg.position;
+			Vector3 travel = (leg.legGraphics.LocalPosition - start) * progress;
 			Vector3 lift = Vector3.zero;
-			if (!leg.legGraphics.isSmallStep) {
+			if (!leg.legGraphics.Front) {
 				lift = leg.up * leg.animationHeight * leg.footHeightCurve.Evaluate(progress);
 			}
 			leg.footPosition = start + travel + lift;
 		}
 		else {
-			if (leg.legData.IsHeld() && !leg.legGraphics.isSmallStep) {
+			if (leg.legData.IsHeld() && !leg.legGraphics.Front) {
 				_legAudio.OnLegDetached(leg);
 			}
-			leg.footPosition = leg.legGraphics.targetPosition;
-			leg.legGraphics.canStep = false;
-			leg.legGraphics.isStepping = false;
-			leg.legGraphics.isSmallStep = false;
+			leg.footPosition = leg.legGraphics.LocalPosition;
+			leg.legGraphics.Up = false;
+			leg.legGraphics.Down = false;
+			leg.legGraphics.Front = false;
 		}
 	}
 
@@ -183,24 +183,24 @@ internal sealed class CubeLegAnimator
 		// A leg that loses the ground is drawn up towards the retracted position; a step already
 		// under way is sent there instead.
 		if (!leg.isHidden && !leg.legData.IsHeld()) {
-			if (!leg.legGraphics.isRetracted) {
-				leg.legGraphics.stepTime = 0f;
-				leg.legGraphics.stepDuration = leg.animationTimeSlowStep;
+			if (!leg.legGraphics.Back) {
+				leg.legGraphics.Value = 0f;
+				leg.legGraphics.Scale = leg.animationTimeSlowStep;
 				Vector3 startOffset = Quaternion.Inverse(leg.T.rotation) * (leg.footPosition - leg.position);
-				leg.legGraphics.startOffset = startOffset;
-				leg.legGraphics.targetPosition = leg.retractedPosition;
-				leg.legGraphics.isStepping = true;
-				leg.legGraphics.isRetracted = true;
+				leg.legGraphics.LocalVelocity = startOffset;
+				leg.legGraphics.LocalPosition = leg.retractedPosition;
+				leg.legGraphics.Down = true;
+				leg.legGraphics.Back = true;
 			}
-			else if (leg.legGraphics.isStepping) {
-				leg.legGraphics.targetPosition = leg.retractedPosition;
+			else if (leg.legGraphics.Down) {
+				leg.legGraphics.LocalPosition = leg.retractedPosition;
 			}
 			else {
 				leg.footPosition = leg.retractedPosition;
 			}
 		}
 		else {
-			leg.legGraphics.isRetracted = false;
+			leg.legGraphics.Back = false;
 		}
 	}
 }

@@ -545,7 +545,7 @@ internal sealed class LegBalanceController : LegFootPlacer, ComponentBase, IComp
     private Vector3 MoveWhenNotMoving(Simulation.CubeLeg a)
     {
         Vector3 force = Vector3.zero;
-        if (!a.legData.isGrounded && !a.legGraphics.wdl)
+        if (!a.legData.isGrounded && !a.legGraphics.Stabilizing)
         {
             force = (((a.T.rotation * a.swaggerDirection.normalized) * a.movement.GetSwaggerForce()) * a.diminishingReturns.diminishingReturnsValue);
             Debug.DrawRay(a.forcePoint, force * 0.001f, new Color(1f, 0.5f, 0f));

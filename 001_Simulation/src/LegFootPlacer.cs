@@ -111,7 +111,7 @@ abstract class LegFootPlacer
 		{
 			// Retarget when a step may start, or when the current target has drifted outside the
 			// leg radius.
-			if (cubeLeg.legGraphics.canStep && !cubeLeg.legGraphics.isStepping ||
+			if (cubeLeg.legGraphics.Up && !cubeLeg.legGraphics.Down ||
 			    !IsWithinReach(cubeLeg, hit.point, cubeLeg.validLegRadius, timeMul))
 			{
 				cubeLeg.legData.targetPosition =

@@ -1,8 +1,7 @@
 /*
- * A leg cube. Its leg state is a ground state (FaceRotationTracker), a step record
- * (LegGraphicsData) and a tuning reader; UpdateCachedValues also finds where the foot IK target
- * is and places the retracted foot position, which the balance controller, the foot placer and
- * the animator read.
+ * A leg cube. Its leg state is a ground state (FaceRotationTracker), a step record (RotorState)
+ * and a tuning reader; UpdateCachedValues also finds where the foot IK target is and places the
+ * retracted foot position, which the balance controller, the foot placer and the animator read.
  */
 using UnityEngine;
 
@@ -31,7 +30,7 @@ namespace Simulation
 
 		internal FaceRotationTracker legData { get; private set; }
 
-		internal LegGraphicsData legGraphics { get; private set; }
+		internal RotorState legGraphics { get; private set; }
 
 		internal CubeLegTuning movement { get; private set; }
 
@@ -42,7 +41,7 @@ namespace Simulation
 		protected override void CreateLegState()
 		{
 			legData = new FaceRotationTracker(T, holdDuration);
-			legGraphics = new LegGraphicsData();
+			legGraphics = new RotorState();
 			movement = new CubeLegTuning(this);
 		}
 
