@@ -122,7 +122,7 @@ internal sealed class AlignmentRectifierEffectController : IDependencyAware, Sve
         if (!PlayerFilter.IsPlayer(TargetType.Player, player.playerId))
         {
             // Re-registering the same player replaces the earlier entry instead of throwing.
-            _effects[player.playerId] = new AlignmentRectifierEffectController.ActiveEffect(player.profile.aaxt, player.profile.aaxx, EffectPool);
+            _effects[player.playerId] = new AlignmentRectifierEffectController.ActiveEffect(player.profile.machineObject, player.profile.machineInfo, EffectPool);
         }
     }
     private UnityEngine.GameObject CreateEffectObject ()

@@ -20,9 +20,9 @@ internal sealed class HeadLightEngine : IDependencyAware, ITickable
 		});
 		this.MachineEvents.AddPlayerRegisteredListener(delegate(PlayerInfo info)
 		{
-			if (info.profile.machineControls != null)
+			if (info.profile.inputWrappers != null)
 			{
-				this.RegisterMachine(info.playerId, info.profile.machineControls[0]);
+				this.RegisterMachine(info.playerId, info.profile.inputWrappers[0]);
 			}
 			else
 			{
