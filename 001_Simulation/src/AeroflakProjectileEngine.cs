@@ -107,15 +107,15 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
         var projectileOwner = castedNode.projectileOwnerComponent;
 
         var projectileAdd = new ShotRaycaster.ShotContext();
-        projectileAdd.targetFinder = TargetIdLookup;
-        projectileAdd.targetRegistry = FactionRelations;
-        projectileAdd.teamResolver = TeamResolver;
-        projectileAdd.targetViews = TargetLookup;
+        projectileAdd.linking = TargetIdLookup;
+        projectileAdd.players = FactionRelations;
+        projectileAdd.playerMachineIdProvider = TeamResolver;
+        projectileAdd.machineIdLookup = TargetLookup;
         // Owner tag: non-enemy owners use ShieldTag and enemy owners use TeamTag;
         // TryStandardRaycast sets the same mapping again before each cast.
-        projectileAdd.ownerTag = !projectileOwner.isEnemy ? ShotRaycaster.ShieldTag : ShotRaycaster.TeamTag;
-        projectileAdd.ownerId = projectileOwner.ownerId;
-        projectileAdd.isAi = projectileOwner.isAi;
+        projectileAdd.enemyShieldTag = !projectileOwner.isEnemy ? ShotRaycaster.ShieldTag : ShotRaycaster.TeamTag;
+        projectileAdd.machineId = projectileOwner.ownerId;
+        projectileAdd.ignoreSelf = projectileOwner.isAi;
         this.projectileAdds.Add(castedNode.ID, projectileAdd);
     }
     public void Remove(INode node)
@@ -504,7 +504,7 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
         IWorldGrid grid = TargetLookup.GetView(targetType, hitResult.hitTargetMachineId);
         int hitPlayerId = TeamResolver.GetValue(targetType, hitResult.hitTargetMachineId);
         Rigidbody body = RigidbodyLookup.Get(targetType, hitResult.hitTargetMachineId);
-        Cube hitCube = BoundsCalculator.GetCube(hitResult.cubeHit.gridLocation, grid);
+        Cube hitCube = BoundsCalculator.GetCube(hitResult.hitInfo.voxel, grid);
         // A cube with a shield value above zero counts as a shield hit, which picks the effect
         // used below.
         bool hitShield = hitCube.shields > 0;

@@ -169,7 +169,7 @@ internal sealed class HitCollector
                 {
                     continue;
                 }
-                hits[num3].hitVoxel.voxel = (Byte3)zero;
+                hits[num3].hitInfo.voxel = (Byte3)zero;
                 num3++;
             }
         }

@@ -84,13 +84,13 @@ public sealed class LaserProjectile :
         this._reportDamage = playerTeamsContainer.IsPlayer(TargetType.Player, ownerId) || considerShieldsBlocked;
 
         this._raycastParameters = new ShotRaycaster.ShotContext {
-            machineRootContainer = machineRootContainer,
-            playerTeamsContainer = playerTeamsContainer,
-            playerMachinesContainer = playerMachinesContainer,
-            raycastEntityType = raycastEntityType,
-			layerMask = hasMuzzle ? ShotRaycaster.TeamTag : ShotRaycaster.ShieldTag,
-            ignorePlayerId = ownerId,
-            checkForRaycastActions = considerShieldsBlocked,
+            linking = machineRootContainer,
+            players = playerTeamsContainer,
+            playerMachineIdProvider = playerMachinesContainer,
+            machineIdLookup = raycastEntityType,
+			enemyShieldTag = hasMuzzle ? ShotRaycaster.TeamTag : ShotRaycaster.ShieldTag,
+            machineId = ownerId,
+            ignoreSelf = considerShieldsBlocked,
         };
 
         _ownerId = ownerId;
@@ -217,7 +217,7 @@ public sealed class LaserProjectile :
         {
             origin = start,
             direction = direction,
-            maxDistance = distance
+            distance = distance
         };
     }
 

@@ -287,14 +287,14 @@ sealed class NanoBeamController : INodeEngine<INode>, IDependencyAware, IWaitFor
 
         ShotRaycaster.ShotContext args = new ShotRaycaster.ShotContext();
 
-        args.machineViewProvider = MachineViewProvider;
-        args.machineStateProvider = MachineStateProvider;
-        args.machineIdProvider = MachineIdProvider;
-        args.targetResolver = TargetResolver;
+        args.linking = MachineViewProvider;
+        args.players = MachineStateProvider;
+        args.playerMachineIdProvider = MachineIdProvider;
+        args.machineIdLookup = TargetResolver;
         // Enemy weapons test against the team layer and friendly ones against the shield layer.
-        args.layerToTest = weapon.isEnemy ? ShotRaycaster.TeamTag : ShotRaycaster.ShieldTag;
-        args.ownerId = weapon.ownerId;
-        args.ownedByAi = weapon.ownedByAi;
+        args.enemyShieldTag = weapon.isEnemy ? ShotRaycaster.TeamTag : ShotRaycaster.ShieldTag;
+        args.machineId = weapon.ownerId;
+        args.ignoreSelf = weapon.ownedByAi;
 
         bool hitSomething = ShotRaycaster.PerformNanoBeamRay(ref rayParams, ref args, ref hit);
 

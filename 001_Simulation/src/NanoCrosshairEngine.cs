@@ -61,20 +61,20 @@ internal sealed class NanoCrosshairEngine : INodeEngine<INode>, ITickable
         Vector3 direction = node.aimingComponent.targetPoint - origin;
 
         var rayData = new ShotRaycaster.RayData();
-        rayData.abag = origin;
-        rayData.abah = direction;
-        rayData.abai = node.rangeComponent.maxRange;
+        rayData.origin = origin;
+        rayData.direction = direction;
+        rayData.distance = node.rangeComponent.maxRange;
 
         // A single-element buffer: only the first hit matters for the crosshair.
         HitResult[] hitResults = new HitResult[1];
         var shotContext = new ShotRaycaster.ShotContext();
-        shotContext.abaj = PhysicsContext;
-        shotContext.abak = LayerMasks;
-        shotContext.abal = PlayerInventory;
-        shotContext.abam = TargetFilter;
-        shotContext.abao = LayerMasks.GetPlayerId();
-        shotContext.abap = false;
-        ShotRaycaster.abac(ref rayData, ref shotContext, hitResults, false);
+        shotContext.linking = PhysicsContext;
+        shotContext.players = LayerMasks;
+        shotContext.playerMachineIdProvider = PlayerInventory;
+        shotContext.machineIdLookup = TargetFilter;
+        shotContext.machineId = LayerMasks.GetPlayerId();
+        shotContext.ignoreSelf = false;
+        ShotRaycaster.RaycastIonCannon(ref rayData, ref shotContext, hitResults, false);
         HitResult crossHairHit = hitResults[0];
         INanoCanHealComponent canHealComponent = node.canHealComponent;
         bool hitAllyTemp = crossHairHit.hitAlly;

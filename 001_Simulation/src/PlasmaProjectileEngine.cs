@@ -92,13 +92,13 @@ sealed class PlasmaProjectileEngine : INodeEngine<INode>, IDependencyAware, ITic
             Simulation.IProjectileOwnerComponent projectileReference = plasmaNode.projectileOwnerComponent;
 
             ShotRaycaster.ShotContext worldReferenceComponenet = new ShotRaycaster.ShotContext();
-            worldReferenceComponenet.boardService   = PlayerRegistry;
-            worldReferenceComponenet.targetRegistry = TeamMembership;
-            worldReferenceComponenet.hierarchyMap   = MachineIdLookup;
-            worldReferenceComponenet.viewRegistry   = TargetResolver;
-            worldReferenceComponenet.teamId         = (projectileReference.isEnemy) ? ShotRaycaster.TeamTag : ShotRaycaster.ShieldTag;
-            worldReferenceComponenet.ownerId        = projectileReference.ownerId;
-            worldReferenceComponenet.isAi           = projectileReference.isAi;
+            worldReferenceComponenet.linking        = PlayerRegistry;
+            worldReferenceComponenet.players = TeamMembership;
+            worldReferenceComponenet.playerMachineIdProvider = MachineIdLookup;
+            worldReferenceComponenet.machineIdLookup = TargetResolver;
+            worldReferenceComponenet.enemyShieldTag = (projectileReference.isEnemy) ? ShotRaycaster.TeamTag : ShotRaycaster.ShieldTag;
+            worldReferenceComponenet.machineId = projectileReference.ownerId;
+            worldReferenceComponenet.ignoreSelf = projectileReference.isAi;
 
             _worldReferenciesLookUp.Add(plasmaNode.ID, worldReferenceComponenet);
         }
@@ -269,7 +269,7 @@ sealed class PlasmaProjectileEngine : INodeEngine<INode>, IDependencyAware, ITic
             // still goes through the team filter in MergeExplosionDamage.
             bool damageAlsoAppliedToOwnMachine = hitResult.hitOwnBase || hitResult.hitSelf || hitResult.hitAlly;
             
-            AddDirectHitToDamageList(ref _playerResults, ref _otherResults, ref _fusionTowerResults, damageComponent.damage, hitTargetTypeIsPlayer, damageAlsoAppliedToOwnMachine, hitResult.cubeHit.gridPosition, hitResult.hitTargetMachineId, hitTargetModel, hitTargetType);
+            AddDirectHitToDamageList(ref _playerResults, ref _otherResults, ref _fusionTowerResults, damageComponent.damage, hitTargetTypeIsPlayer, damageAlsoAppliedToOwnMachine, hitResult.hitInfo.voxel, hitResult.hitTargetMachineId, hitTargetModel, hitTargetType);
             // Splash is merged after the direct hit, so the direct entry can be replaced by a
             // stronger splash entry for the same machine.
             AddExplosionHitToDamageList(ref _playerResults, ref _otherResults, ref _fusionTowerResults, plasmaGunStats, damageComponent.damage, expolosionRadius, ref hitResult);
@@ -589,7 +589,7 @@ sealed class PlasmaProjectileEngine : INodeEngine<INode>, IDependencyAware, ITic
         Cube hitCube = null;
         if (TargetRules.IsPlayerType(targetType))
         {
-            hitCube = BoundsCalculator.GetCube(hitResult.cubeHit.gridPosition, map);
+            hitCube = BoundsCalculator.GetCube(hitResult.hitInfo.voxel, map);
         }
 
         // For a non-player target, hitCube stays null here.

@@ -200,20 +200,20 @@ sealed class ProjectileHitEngine : INodeEngine<INode>, IDependencyAware, ITickab
 
 		var raycast = new ShotRaycaster.ShotContext
 		{
-			boardService = TeamChecker,
-			targetRegistry = AllianceChecker,
-			targetHierarchyMap = MachineIdResolver,
-			targetViewRegistry = MachineTargetLookup,
-			ownershipTag = node.projectileOwnerComponent.isEnemy ? ShotRaycaster.TeamTag : ShotRaycaster.ShieldTag,
-			ownerId = node.projectileOwnerComponent.ownerId,
-			isAi = node.projectileOwnerComponent.isAi,
+			linking = TeamChecker,
+			players = AllianceChecker,
+			playerMachineIdProvider = MachineIdResolver,
+			machineIdLookup = MachineTargetLookup,
+			enemyShieldTag = node.projectileOwnerComponent.isEnemy ? ShotRaycaster.TeamTag : ShotRaycaster.ShieldTag,
+			machineId = node.projectileOwnerComponent.ownerId,
+			ignoreSelf = node.projectileOwnerComponent.isAi,
 		};
 
 		// Buffer size caps how many targets one ray can report; resultsUsed gives how many are
 		// filled.
 		results = new HitResult[node.weaponDamageComponent.hitDepth];
 
-		return ShotRaycaster.RunRaycast(ref line, ref raycast, results, out resultsUsed, node.weaponDamageComponent.hitDepth);
+		return ShotRaycaster.Raycast(ref line, ref raycast, results, out resultsUsed, node.weaponDamageComponent.hitDepth);
 	}
 
 	ShotRaycaster.RayData GetRaycastLine(Vector3 currentPos, Vector3 nextPos, out Vector3 direction, out float dist)
@@ -267,7 +267,7 @@ sealed class ProjectileHitEngine : INodeEngine<INode>, IDependencyAware, ITickab
 
 						Cube shieldCube = null;
 						var targetGrid = MachineTargetLookup.GetView(targetType, hitResult.hitTargetMachineId);
-						shieldCube = BoundsCalculator.GetCubeAt(hitResult.cubeHit.gridLocation, targetGrid);
+						shieldCube = BoundsCalculator.GetCubeAt(hitResult.hitInfo.voxel, targetGrid);
 						// Only a cube that exists and still has health counts as a shield hit;
 						// otherwise an enemy hit is dispatched.
 						var reportBullet = IShieldHit(shieldCube);

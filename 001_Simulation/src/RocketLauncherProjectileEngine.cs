@@ -199,10 +199,10 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 		this.areaContext.qmm = this.RigidbodyLookup;
 		RocketLauncherProjectileEngine engine = this;
 		ShotRaycaster.ShotContext shotContext = new ShotRaycaster.ShotContext();
-		shotContext.abaj = this.TargetLookup;
-		shotContext.abak = this.TeamRelation;
-		shotContext.abal = this.PlayerIdResolver;
-		shotContext.abam = this.MachineLocator;
+		shotContext.linking = this.TargetLookup;
+		shotContext.players = this.TeamRelation;
+		shotContext.playerMachineIdProvider = this.PlayerIdResolver;
+		shotContext.machineIdLookup = this.MachineLocator;
 		engine.shotContext = shotContext;
 	}
 
@@ -573,9 +573,9 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 		distance = direction.magnitude;
 		// Gives a unit direction only when the distance is not zero.
 		direction /= distance;
-		raycast.abag = from;
-		raycast.abah = direction;
-		raycast.abai = distance;
+		raycast.origin = from;
+		raycast.direction = direction;
+		raycast.distance = distance;
 	}
 
 	internal void SortCandidates(ref List<ChunkInfo> targets)

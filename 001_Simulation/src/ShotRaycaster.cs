@@ -46,7 +46,7 @@ internal static class ShotRaycaster
         count = 0;
         for (int i = 0; i < results.Length; ++i)
         {
-            results[i].SetRay(ref ray);
+            results[i].SetFromRay(ref ray);
         }
 
         // First checks whether the ray hits the shooter's own machine; that self hit is returned
@@ -97,7 +97,7 @@ internal static class ShotRaycaster
     {
         for (int i = 0; i < results.Length; ++i)
         {
-            results[i].SetRay(ref p_ray);
+            results[i].SetFromRay(ref p_ray);
         }
 
         // The shooter compared with the local player id chooses which damage layer the ion cannon
@@ -137,7 +137,7 @@ internal static class ShotRaycaster
                 RaycastHit testHit;
                 // Casts back from the hit point toward the origin so a shield the ray started
                 // inside is found between shooter and target.
-                environmentRaycastHit = Physics.Raycast(hit.point, -machineSpaceRay.normal, out testHit, Vector3.Distance(machineSpaceRay.origin, hit.point), 1 << PhysicsLayers.LAYER_FUSION_SHIELD);
+                environmentRaycastHit = Physics.Raycast(hit.point, -machineSpaceRay.direction, out testHit, Vector3.Distance(machineSpaceRay.origin, hit.point), 1 << PhysicsLayers.LAYER_FUSION_SHIELD);
                 if (environmentRaycastHit)
                 {
                     TargetType testType = TargetRules.GetTargetTypeFromLayer(testHit.collider.gameObject.layer);
@@ -151,7 +151,7 @@ internal static class ShotRaycaster
             {
                 // With no forward hit, casting back from the far end of the ray finds a shield
                 // enclosing the origin; only an enemy-tagged one counts.
-                environmentRaycastHit = Physics.Raycast(machineSpaceRay.origin + (machineSpaceRay.normal * machineSpaceRay.maximumDistance), -machineSpaceRay.normal, out hit, machineSpaceRay.maximumDistance, activeTargetMask | 1 << PhysicsLayers.LAYER_FUSION_SHIELD);
+                environmentRaycastHit = Physics.Raycast(machineSpaceRay.origin + (machineSpaceRay.direction * machineSpaceRay.distance), -machineSpaceRay.direction, out hit, machineSpaceRay.distance, activeTargetMask | 1 << PhysicsLayers.LAYER_FUSION_SHIELD);
                 if (environmentRaycastHit && hit.collider && hit.collider.tag != shotContext.enemyShieldTag)
                 {
                     environmentRaycastHit = false;
@@ -168,7 +168,7 @@ internal static class ShotRaycaster
             {
                 bool enemyShieldFound = false;
                 // Looks past a non-enemy shield for an enemy shield further along the ray.
-                var hits = Physics.RaycastAll(hit.point, machineSpaceRay.normal, machineSpaceRay.maximumDistance, 1 << PhysicsLayers.LAYER_FUSION_SHIELD);
+                var hits = Physics.RaycastAll(hit.point, machineSpaceRay.direction, machineSpaceRay.distance, 1 << PhysicsLayers.LAYER_FUSION_SHIELD);
                 foreach (var h in hits)
                 {
                     if (h.collider.tag == shotContext.enemyShieldTag)
@@ -184,7 +184,7 @@ internal static class ShotRaycaster
                 {
                     // With no enemy shield behind it, the trace is repeated with shields left out,
                     // so the shot goes through the friendly shield.
-                    testFireRaycastHit = Physics.Raycast(machineSpaceRay.origin, machineSpaceRay.normal, out hit, machineSpaceRay.maximumDistance, activeTargetMask);
+                    testFireRaycastHit = Physics.Raycast(machineSpaceRay.origin, machineSpaceRay.direction, out hit, machineSpaceRay.distance, activeTargetMask);
                     if (testFireRaycastHit)
                     {
                         type = TargetRules.GetTargetTypeFromLayer(hit.collider.gameObject.layer);
@@ -241,7 +241,7 @@ internal static class ShotRaycaster
                 // stops on terrain.
                 if (!hitResult)
                 {
-                    testFireRaycastHit = Physics.Raycast(machineSpaceRay.origin, machineSpaceRay.normal, out hit, machineSpaceRay.maximumDistance, environmentMask);
+                    testFireRaycastHit = Physics.Raycast(machineSpaceRay.origin, machineSpaceRay.direction, out hit, machineSpaceRay.distance, environmentMask);
 
                     if (testFireRaycastHit)
                     {
@@ -270,7 +270,7 @@ internal static class ShotRaycaster
         bool hitSelf = false;
         RaycastHit hit;
 
-        if (Physics.Raycast(machineSpaceRay.origin, machineSpaceRay.normal, out hit, machineSpaceRay.maximumDistance, filter))
+        if (Physics.Raycast(machineSpaceRay.origin, machineSpaceRay.direction, out hit, machineSpaceRay.distance, filter))
         {
             GameObject hitGameObject = GameObjectUtils.GetRootObject(hit.transform);
             int targetMachineId = shotContext.linking.GetTargetId(TargetType.Player, hitGameObject);
@@ -292,7 +292,7 @@ internal static class ShotRaycaster
         Rigidbody rigidbodyRoot = hit.rigidbody;
 
         hitQuery.Initialize(hit.point, rigidbodyRoot, machineSpaceRay.origin,
-            machineSpaceRay.normal, machineSpaceRay.maximumDistance, targetGrid, type, null);
+            machineSpaceRay.direction, machineSpaceRay.distance, targetGrid, type, null);
         int countResults = HitCollector.CollectHits(hitQuery, hitResults);
 
         if (countResults > 0)
@@ -305,7 +305,7 @@ internal static class ShotRaycaster
                 HitResult hitResult = hitResults[i];
                 // Hit points come in machine-local voxel space and are turned into world space
                 // with the rigidbody pose.
-                Vector3 machineSpaceHitPoint = VoxelMath.ToWorldPosition(hitResult.localHit.penetrationPoint, type);
+                Vector3 machineSpaceHitPoint = VoxelMath.ToWorldPosition(hitResult.hitInfo.voxel, type);
                 Vector3 worldSpaceHitPoint = rigidbodyRootPosition + rigidbodyRootRotation * machineSpaceHitPoint;
                 hitResult.hitTargetMachineId = targetMachineId;
                 hitResult.hitPoint = worldSpaceHitPoint;

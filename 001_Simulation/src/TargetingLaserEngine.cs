@@ -244,29 +244,29 @@ using UnityEngine;
             rayData.distance = weapon.projectileRangeStats.maxRange;
 
             var shotContext = new ShotRaycaster.ShotContext();
-            shotContext.abaj = Registry;
-            shotContext.abak = TargetRelations;
-            shotContext.abal = OwnerLookup;
-            shotContext.abam = PrefabProvider;
+            shotContext.linking = Registry;
+            shotContext.players = TargetRelations;
+            shotContext.playerMachineIdProvider = OwnerLookup;
+            shotContext.machineIdLookup = PrefabProvider;
 
             // The tag passed to the raycast depends on whether the owner is an enemy.
             if (weapon.ownerComponent.isEnemy)
             {
-                shotContext.aban = ShotRaycaster.TeamTag;
+                shotContext.enemyShieldTag = ShotRaycaster.TeamTag;
             }
             else
             {
-                shotContext.aban = ShotRaycaster.ShieldTag;
+                shotContext.enemyShieldTag = ShotRaycaster.ShieldTag;
             }
 
-            shotContext.abao = weapon.ownerComponent.ownerId;
-            shotContext.abap = false;
+            shotContext.machineId = weapon.ownerComponent.ownerId;
+            shotContext.ignoreSelf = false;
 
             var hit = new HitResult();
             // Default normal if the raycast leaves it unset.
             hit.normal = Vector3.up;
 
-            var result = ShotRaycaster.abac(ref rayData, ref shotContext, ref hit);
+            var result = ShotRaycaster.RaycastIonCannon(ref rayData, ref shotContext, ref hit);
             hitPoint = hit.hitPoint;
             hitNormal = hit.normal;
 

@@ -1,5 +1,5 @@
 /*
- * The components a weapon that shoots exposes to the shooting engines: owner, aim, accuracy, the transforms it turns, and its hit signals.
+ * The components a weapon that shoots exposes to the shooting engines: owner, aim, accuracy, the transforms it turns, its hit signals, and what a shot creates and sets off.
  */
 namespace Simulation
 {
@@ -10,5 +10,9 @@ namespace Simulation
         public IWeaponAccuracyModifierComponent accuracyModifier;
         public IWeaponRotatationTransformsComponent weaponRotationTransforms;
         public IHitSomethingComponent hitSomethingComponent;
+        public IWeaponProjectilePrefabComponent projectilePrefabComponent;
+        public IWeaponMuzzleFlash muzzleFlashComponent;
+        public IWeaponFireCostComponent weaponFireCostComponent;
+        public IWeaponSubCategoryComponent weaponSubcategory;
     }
 }
