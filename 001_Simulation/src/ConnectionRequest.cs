@@ -1,0 +1,6 @@
+/// <summary>
+/// One entry of a player's request history, as PendingQueues keeps it (20 per player).
+/// </summary>
+internal sealed class ConnectionRequest : PlayerHistoryFrame
+{
+}

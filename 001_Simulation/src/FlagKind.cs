@@ -1,0 +1,7 @@
+/// <summary>
+/// Who owns a machine slot.
+/// </summary>
+internal enum FlagKind
+{
+    None
+}

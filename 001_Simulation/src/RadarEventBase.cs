@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of the radar's event sources.
+/// </summary>
+internal abstract class RadarEventBase
+{
+}
