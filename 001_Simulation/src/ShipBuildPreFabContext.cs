@@ -56,7 +56,7 @@ sealed class WorldSwitchController : GameplayEventListener, IDependencyAware, Sv
     {
         if (TargetFilter.IsPlayer(TargetType.Player, playerInfo.playerId))
         {
-            ResourceAccumulator.PlayerReady();
+            ResourceAccumulator.Initialize();
         }
     }
 
@@ -65,11 +65,12 @@ sealed class WorldSwitchController : GameplayEventListener, IDependencyAware, Sv
     /// </summary>
     void ShowCubeCountOnNewCubeAdded(Int32 entityID, FasterList<Cube> cubes, Boolean isAnInit)
     {
-        UInt32 cubesAdded = ResourceAccumulator.GetNewCubesNumber(entityID, cubes);
+        UInt32 cubesAdded = ResourceAccumulator.CountCubes(entityID, cubes);
 
         if (cubesAdded > 0)
         {
-            awardCommand.Inject(entityID, TargetFilter.GetPlayerId(), cubesAdded, CellKind.Wings);
+            CellEntry award = new CellEntry(entityID, TargetFilter.GetPlayerId(), cubesAdded, CellKind.Wings);
+            awardCommand.Inject(ref award);
 
             awardCommand.Execute();
         }
@@ -77,7 +78,7 @@ sealed class WorldSwitchController : GameplayEventListener, IDependencyAware, Sv
         // batch adds no cubes.
         if (isAnInit)
         {
-            ResourceAccumulator.CubeCountServiceComplete();
+            ResourceAccumulator.FlushCubeCounts();
         }
     }
 }
