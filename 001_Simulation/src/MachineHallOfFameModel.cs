@@ -625,7 +625,7 @@ internal sealed class SpeedometerSetup : SpeedometerTicker
 		component.SetSpeedometerManager(this, altimeter);
 	}
 }
-internal sealed class StringEventListener : ActionSourceBase<string>, IEventHandler<string>, IEventReceiver, IEventHandler2
+internal sealed class StringEventListener : ActionSourceBase<string>, IEventHandler<string>, qx, IEventHandler2
 {
 	public override int GetEventCode()
 	{
