@@ -121,7 +121,7 @@ internal sealed class RobotShopCommunityPresenter : BaseCubeComponent, IDependen
 
 			// The selected index must be inside m_items. The removal is keyed by the listing's
 			// shop id.
-			var submissionId = m_items[(int)m_selectedIndex].Submission.UserShopId;
+			var submissionId = m_items[(int)m_selectedIndex].GetItemData().GetId();
 			var request = ServiceRequests.Create<IRequestBinding, uint>(submissionId);
 			request.SetAnswer(new ServiceAnswer<CounterSet>(OnRemovePlayerShopSubmissionServiceSucceeded, OnServiceFailed));
 			request.Execute();
@@ -131,7 +131,7 @@ internal sealed class RobotShopCommunityPresenter : BaseCubeComponent, IDependen
 			LoadingPresenter.NotifyLoading();
 
 			var reportAbuseArgs = new NamedValue();
-			reportAbuseArgs.id = m_items[(int)m_selectedIndex].Submission.UserShopId;
+			reportAbuseArgs.id = m_items[(int)m_selectedIndex].GetItemData().GetId();
 			reportAbuseArgs.label = message;
 
 			var request = ServiceRequests.Create<IRequestAnswerHandler, NamedValue>(reportAbuseArgs);
@@ -307,16 +307,16 @@ internal sealed class RobotShopCommunityPresenter : BaseCubeComponent, IDependen
 			var item = listings[i];
 			// Entries are keyed by UserShopId. A listing that shows up again on a later page is
 			// not added twice, so m_items and m_addedIndices always hold the same set of ids.
-			if(!m_addedIndices.Contains(item.Submission.UserShopId))
+			if(!m_addedIndices.Contains(item.GetItemData().GetId()))
 			{
 				InitItem(item);
-				m_addedIndices.Add(item.Submission.UserShopId);
+				m_addedIndices.Add(item.GetItemData().GetId());
 				m_items.Add(item);
 			}
 
 			// This runs even for duplicates, so a robot that was being previewed before a reload
 			// gets its new position in m_items. m_selectedIndex then matches the rebuilt list.
-			if (m_previewRobot != null && item.Submission.UserShopId == m_previewRobot.Submission.UserShopId)
+			if (m_previewRobot != null && item.GetItemData().GetId() == m_previewRobot.GetItemData().GetId())
 			{
 				m_selectedIndex = (uint)m_items.IndexOf(item);
 			}
@@ -336,13 +336,13 @@ internal sealed class RobotShopCommunityPresenter : BaseCubeComponent, IDependen
 
 	private void InitItem(RobotCostInfo item)
 	{
-		item.Submission.Init(m_iconDatas);
+		item.GetItemData().ResolveGroup(m_iconDatas);
 		// Check to see if this item was created by the current player
-		item.IsOwnedByViewer = item.Submission.OwnerName.Equals(ServiceLocator.GetInstance().GetUserName());
+		item.IsOwnedByViewer = item.GetItemData().GetCreatorName().Equals(ServiceLocator.GetInstance().GetUserName());
 		// A submission counts as an underdog when its level is at or below the viewer's current
 		// level.
-		item.IsPremiumUnderdog = item.Submission.SubmissionLevel <= m_playerLevel;
-		item.Submission.PowerBonus = CalculateTotalPowerBonus(item.Submission.PowerBonus);
+		item.IsPremiumUnderdog = item.GetItemData().GetLevel() <= m_playerLevel;
+		item.GetItemData().PowerBonus = CalculateTotalPowerBonus(item.GetItemData().PowerBonus);
 	}
 
 	private void OnTierDataLoaded(List<float> powerToWeightMaxes, List<uint> tierRatings, List<string> iconKeys)
@@ -363,7 +363,7 @@ internal sealed class RobotShopCommunityPresenter : BaseCubeComponent, IDependen
     {
 		if(item != null)
 		{
-			item.FramedRobotCard.DisplayTexture(newThumbnail);
+			item.SetThumbnail(newThumbnail);
 		}
     }
 
@@ -382,7 +382,7 @@ internal sealed class RobotShopCommunityPresenter : BaseCubeComponent, IDependen
 	private void HandlePreviewItem(RobotCostInfo item, bool isNewPreview)
 	{
 		LoadingPresenter.NotifyLoading();
-		var request = ServiceRequests.Create<IUintServiceRequest, uint>(item.Submission.UserShopId);
+		var request = ServiceRequests.Create<IUintServiceRequest, uint>(item.GetItemData().GetId());
 		// Execute2 is issued only for a new preview and before the answer handler is attached. The
 		// normal Execute below always runs.
 		if (isNewPreview)
@@ -400,14 +400,14 @@ internal sealed class RobotShopCommunityPresenter : BaseCubeComponent, IDependen
 	private void HandleBuyRP(uint selectedIndex)
 	{
 		var item = m_items[(int)selectedIndex];
-		var transaction = new RobotShopTransaction(RobotShopTransactionType.RPPurchase, item.Submission, default(DateTime));
+		var transaction = new RobotShopTransaction(RobotShopTransactionType.RPPurchase, item.GetItemData(), default(DateTime));
 		PurchaseProcessor.StartTransaction(transaction);
 	}
 
 	private void HandleBuyGC(uint selectedIndex)
 	{
 		var item = m_items[(int)selectedIndex];
-		var transaction = new RobotShopTransaction(RobotShopTransactionType.GCPurchase, item.Submission, default(DateTime));
+		var transaction = new RobotShopTransaction(RobotShopTransactionType.GCPurchase, item.GetItemData(), default(DateTime));
 		PurchaseProcessor.StartTransaction(transaction);
 
 	}
@@ -421,9 +421,9 @@ internal sealed class RobotShopCommunityPresenter : BaseCubeComponent, IDependen
 	{
 		LoadingPresenter.NotifyLoading();
 		var currentPreviewedRobot = m_items[(int)m_selectedIndex];
-		var submission = currentPreviewedRobot.Submission;
+		var submission = currentPreviewedRobot.GetItemData();
 
-		var request = ServiceRequests.Create<SetFeaturedRequest, uint>(submission.UserShopId);
+		var request = ServiceRequests.Create<SetFeaturedRequest, uint>(submission.GetId());
 		request.SetAnswer(new ServiceAnswer<bool>(HandleDevOnlyCommunityShopTabSuccess, HandleDevOnlyCommunityShopTabFailure));
 		request.Execute();
 	}
@@ -437,9 +437,9 @@ internal sealed class RobotShopCommunityPresenter : BaseCubeComponent, IDependen
 	{
 		LoadingPresenter.NotifyLoading();
 		var currentPreviewedRobot = m_items[(int)m_selectedIndex];
-		var submission = currentPreviewedRobot.Submission;
+		var submission = currentPreviewedRobot.GetItemData();
 		
-		var request = ServiceRequests.Create<HideFeaturedRequest, uint>(submission.UserShopId);
+		var request = ServiceRequests.Create<HideFeaturedRequest, uint>(submission.GetId());
 		request.SetAnswer(new ServiceAnswer<bool>(HandleDevOnlyCommunityShopTabSuccess, HandleDevOnlyCommunityShopTabFailure));
 		request.Execute();
 	}
@@ -448,9 +448,9 @@ internal sealed class RobotShopCommunityPresenter : BaseCubeComponent, IDependen
 	{
 		LoadingPresenter.NotifyLoading();
 		var currentPreviewedRobot = m_items[(int)m_selectedIndex];
-		var submission = currentPreviewedRobot.Submission;
+		var submission = currentPreviewedRobot.GetItemData();
 
-		var request = ServiceRequests.Create<RestoreFeaturedRequest, uint>(submission.UserShopId);
+		var request = ServiceRequests.Create<RestoreFeaturedRequest, uint>(submission.GetId());
 		request.SetAnswer(new ServiceAnswer<bool>(HandleDevOnlyCommunityShopTabSuccess, HandleDevOnlyCommunityShopTabFailure));
 		request.Execute();
 	}
@@ -471,13 +471,13 @@ internal sealed class RobotShopCommunityPresenter : BaseCubeComponent, IDependen
 	private void HandlePreviewData(RobotCostInfo item, SerializedDataPair launchRobotResponse)
 	{
 		// Submissions at level 100 or above are treated as premium.
-		bool isPremium = 100 <= item.Submission.SubmissionLevel;
+		bool isPremium = 100 <= item.GetItemData().GetLevel();
 		Events.NotifyPreviewRobotAttached(
 			launchRobotResponse.primaryBytes,
 			launchRobotResponse.secondaryBytes,
-			item.Submission.ModelName,
+			item.GetItemData().GetName(),
 			isPremium,
-			item.Submission.UserShopId);
+			item.GetItemData().GetId());
 
 		// Previous and next are only meaningful when more than one robot is loaded.
 		var hasMultiplePreviewRobots = m_items.Count > 1;

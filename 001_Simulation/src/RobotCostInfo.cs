@@ -20,6 +20,16 @@ internal sealed class RobotCostInfo
 
     private Texture2D _texture;
 
+    /// <summary>
+    /// Whether the viewing player submitted this robot.
+    /// </summary>
+    public bool IsOwnedByViewer { get; set; }
+
+    /// <summary>
+    /// Whether the robot's level is at or below the viewing player's.
+    /// </summary>
+    public bool IsPremiumUnderdog { get; set; }
+
     public RobotCostInfo(ItemRecord2 robotShopCommunityViewMono)
     {
         SetView(robotShopCommunityViewMono);
