@@ -491,7 +491,7 @@ internal sealed class TargetRegistry2
     }
 }
 
-internal sealed class ItemListRequest : MessageServiceRequest, Svelto.ServiceLayer.IAnswerOnComplete<PackedDataTable>, IRequestTask
+internal sealed class ItemListRequest : MessageServiceRequest, Svelto.ServiceLayer.IAnswerOnComplete<PackedDataTable>, IRequestTask, Svelto.Tasks.IAbstractTask
 {
     private Action<bool> completionCallback;
 
