@@ -39,10 +39,7 @@ public class Garage27Tests : IDisposable
         account.League = 2;
         account.LeagueScore = 3;
         account.LeagueExperience = 40;
-        AchievementTracker.SetBuild("test", user);
-        bool connected = false;
-        ServiceLocator.GetInstance().BasicConnect(user, "secret", c => connected = true, e => Assert.Fail(e.Message));
-        Assert.True(Frames.RunUntil(() => connected, 20), "not connected");
+        GaragePlayer.SignIn(user);
 
         var notifier = new Tests.Svelto.ContainerTests.Notifier();
         var container = new ContextContainer(notifier);

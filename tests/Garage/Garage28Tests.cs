@@ -31,10 +31,7 @@ public class Garage28Tests : IDisposable
     {
         string user = "levelup-" + Guid.NewGuid().ToString("N");
         LevelUps.Grant(user, 5, 1200, 3);
-        AchievementTracker.SetBuild("test", user);
-        bool connected = false;
-        ServiceLocator.GetInstance().BasicConnect(user, "secret", c => connected = true, e => Assert.Fail(e.Message));
-        Assert.True(Frames.RunUntil(() => connected, 20), "not connected");
+        GaragePlayer.SignIn(user);
 
         var notifier = new Tests.Svelto.ContainerTests.Notifier();
         var container = new ContextContainer(notifier);
