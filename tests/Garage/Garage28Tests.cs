@@ -26,15 +26,12 @@ public class Garage28Tests : IDisposable
         GameConnections.CloseAll();
     }
 
-    [Fact]
-    public void ALevelUpTheServicesHoldOpensTheLevelUpScreen()
+    /// <summary>
+    /// The level-up screen and what it needs, bound as the garage binds them, with its view injected.
+    /// </summary>
+    static LevelUpScreenPresenter BindLevelUpScreen(out LevelUpMothershipWidget widget)
     {
-        string user = "levelup-" + Guid.NewGuid().ToString("N");
-        LevelUps.Grant(user, 5, 1200, 3);
-        GaragePlayer.SignIn(user);
-
-        var notifier = new Tests.Svelto.ContainerTests.Notifier();
-        var container = new ContextContainer(notifier);
+        var container = new ContextContainer(new Tests.Svelto.ContainerTests.Notifier());
         var factory = new GameObjectFactory(new Tests.Svelto.ContainerTests.Hierarchy());
         container.Bind<IGameObjectFactory>().AsSingle<IGameObjectFactory>(factory);
         container.Bind<IServiceRequestFactory>().AsSingle<RequestRelationsFactory>();
@@ -55,10 +52,21 @@ public class Garage28Tests : IDisposable
         LevelUpScreenPresenter presenter = container.Build<LevelUpScreenPresenter>();
         container.Build<GuiScreenManager>().RegisterScreens(new IGuiScreen[] { presenter });
 
-        LevelUpMothershipWidget widget = factory.Build("LevelUpScreen").AddComponent<LevelUpMothershipWidget>();
+        widget = factory.Build("LevelUpScreen").AddComponent<LevelUpMothershipWidget>();
         widget.openingAnimationName = "open";
         widget.closingAnimationName = "close";
         container.Inject<MonoBehaviour>(widget);
+        return presenter;
+    }
+
+    [Fact]
+    public void ALevelUpTheServicesHoldOpensTheLevelUpScreen()
+    {
+        string user = "levelup-" + Guid.NewGuid().ToString("N");
+        LevelUps.Grant(user, 5, 1200, 3);
+        GaragePlayer.SignIn(user);
+        LevelUpMothershipWidget widget;
+        LevelUpScreenPresenter presenter = BindLevelUpScreen(out widget);
 
         presenter.RequestLevelUp();
         Assert.True(Frames.RunUntil(() => presenter.IsPopupDone(), 20), "the level-up never settled");
@@ -68,6 +76,20 @@ public class Garage28Tests : IDisposable
         Assert.Equal("5", widget.levelLabel.text);
         Assert.True(widget.cpuPage.activeSelf);
         Assert.Equal("1200", widget.cpuLabel.text);
+    }
+
+    [Fact]
+    public void WithNoLevelUpTheScreenStaysClosed()
+    {
+        GaragePlayer.SignIn("levelup-" + Guid.NewGuid().ToString("N"));
+        LevelUpMothershipWidget widget;
+        LevelUpScreenPresenter presenter = BindLevelUpScreen(out widget);
+
+        presenter.RequestLevelUp();
+        Assert.True(Frames.RunUntil(() => presenter.IsPopupDone(), 20), "the answer never came");
+        presenter.ShowLevelUp();
+
+        Assert.False(presenter.IsActive());
     }
 }
 }
