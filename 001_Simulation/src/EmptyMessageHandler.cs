@@ -6,7 +6,7 @@ using ExitGames.Client.Photon;
 /// </summary>
 internal sealed class EmptyMessageHandler : ActionSourceBase<string>, IEventHandler<string>, IEventHandler2, bcv
 {
-	public override int GetChannelId()
+	public override int GetEventCode()
 	{
 		return 4;
 	}

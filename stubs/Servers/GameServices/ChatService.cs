@@ -107,11 +107,12 @@ public static class ChatService
     }
 
     /// <summary>
-    /// A channel is named by parameter 3; the mothership channel (type 0) by its type alone.
+    /// The mothership channel (type 0) is named by its type alone; any other channel by parameter 3.
     /// </summary>
     static string ChannelName(Dictionary<byte, object> p)
     {
-        if (p.ContainsKey(3)) return (string)p[3];
+        bool mothership = p.ContainsKey(1) && System.Convert.ToInt32(p[1]) == MothershipChannel;
+        if (p.ContainsKey(3) && !mothership) return (string)p[3];
         return "type:" + (p.ContainsKey(1) ? System.Convert.ToInt32(p[1]) : MothershipChannel);
     }
 }
