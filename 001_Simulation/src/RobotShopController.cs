@@ -8,6 +8,7 @@ using Svelto.DataStructures;
 using Svelto.IoC;
 using Svelto.ServiceLayer;
 using UnityEngine;
+using Svelto.Tasks;
 
 internal sealed partial class RobotShopController : ControllerBase, IDependencyAware, IWaitForFrameworkDestruction, IWaitForFrameworkInitialization
 {
@@ -80,11 +81,11 @@ internal sealed partial class RobotShopController : ControllerBase, IDependencyA
 		ShopEventBus.acpa(new Action<ColorPaletteBundle>(OnRobotSelected));
 		ShopEventBus.acpi(new Action(OnShowShowroom));
 		ShopEventBus.acpk(new Action(OnShowShowroom));
-		GameLoopEvents.rwn(delegate(TimeSpan elapsed)
+		GameLoopEvents.RegisterOnPremiumMembershipStart(delegate(TimeSpan elapsed)
 		{
 			_roboshopFeatureActive = true;
 		});
-		GameLoopEvents.rwp(delegate
+		GameLoopEvents.RegisterOnPremiumMembershipTimesup(delegate
 		{
 			_roboshopFeatureActive = false;
 		});
@@ -319,7 +320,7 @@ internal sealed partial class RobotShopController : ControllerBase, IDependencyA
 
 	public void ApplyRobotCostLimit(RobotCostInfo costInfo)
 	{
-		costInfo.aeqd(Mathf.Min((float)costInfo.aepx().ikz(), _physicalPartCount));
+		costInfo.SetProgress(Mathf.Min((float)costInfo.GetItemData().GetPrice(), _physicalPartCount));
 	}
 
 	public bool IsMainViewActive()
@@ -367,7 +368,7 @@ internal sealed partial class RobotShopController : ControllerBase, IDependencyA
 		_propActivator.SetRobotName(bundle.GetPaletteName());
 		_propActivator.SwitchRobotShopProp();
 		_propActivator.ActivateRoboshop();
-		CameraPositioner.ykl(new Vector3(4f, 0f, 4f));
+		CameraPositioner.setTarget(new Vector3(4f, 0f, 4f));
 		if (_activeMachineHash != bundle.GetPaletteBytes())
 		{
 			ClearMachines();

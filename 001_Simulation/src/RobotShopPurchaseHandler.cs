@@ -1,5 +1,6 @@
 using System.Collections;
 using Svelto.IoC;
+using Svelto.Tasks;
 
 /// <summary>
 /// After any purchase it refreshes unlocked items, wallet and bonuses, then reloads the shop and
@@ -15,14 +16,14 @@ sealed class RobotShopPurchaseHandler : IDependencyAware
             // for the reload.
             UnlockedItems.Refresh(() => ItemsShopController.Refresh(OnItemsReloaded));
             Wallet.RefreshBalance();
-            StoreNavigator.RefreshBonuses(true);
+            StoreNavigator.TryForRemainingTimeAndStart(true);
 
             // Analytics are recorded only for GC purchases, tagged by item id with the computed
             // price.
-            if (response.GetTransactionType() == Mothership.RobotShopTransactionType.GCPurchase)
+            if (response.GetTransactionResult() == Mothership.RobotShopTransactionType.GCPurchase)
             {
                 AnalyticsTracker.TrackTagIncrement(item.GetId().ToString(),
-                                                   item.GetGroup().CalculatePrice(item.GetTier(), item.GetScore(), item.GetDiscount()));
+                                                   item.GetGroup().ComputeScaledValue(item.GetTier(), item.GetScore(), item.GetDiscount()));
             }
         });
     }
@@ -36,7 +37,7 @@ sealed class RobotShopPurchaseHandler : IDependencyAware
     [Inject] internal RobotShopPurchasePresenter            PurchaseNotifier    { private get; set; }
     [Inject] internal Mothership.RobotShopLoadingPresenter  LoadingPresenter    { private get; set; }
     [Inject] internal GarageController                      LoadingScreen       { private get; set; }
-    [Inject] internal LevelUpScreen                         LoadingTracker      { private get; set; }
+    [Inject] internal LevelUpScreenPresenter                LoadingTracker      { private get; set; }
     [Inject] public   GuiScreenManager                      ShortCutRouter      { private get; set; }
 
     /// <summary>
