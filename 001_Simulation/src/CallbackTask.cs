@@ -1,4 +1,5 @@
 using System;
+using ExitGames.Client.Photon;
 
 /// <summary>
 /// Base class for network tasks that report one result to a single registered handler.
@@ -9,6 +10,20 @@ internal abstract class CallbackTask<T> : IEventRegistrant, IEventHandler<T>, IE
 
     protected CallbackTask()
     {
+    }
+
+    public abstract int GetEventCode();
+
+    protected abstract void ParseMessage(EventData eventData);
+
+    public override int GetByteCode()
+    {
+        return GetEventCode();
+    }
+
+    public override void HandleEvent(object eventObject)
+    {
+        ParseMessage(eventObject as EventData);
     }
 
     public void SetCompletionHandler(Action<T> handler)

@@ -10,12 +10,12 @@ sealed class RoomMessageEventHandler : CallbackTask<string>, IEventHandler<strin
     {
     }
 
-    public override int EventCode()
+    public override int GetEventCode()
     {
         return 3;
     }
 
-    protected override void HandleEventData(EventData evData)
+    protected override void ParseMessage(EventData evData)
     {
         string param = (string) evData.Parameters[19];
         NotifyCompletion(param);
