@@ -33,7 +33,7 @@ sealed class MessageHandlerFactory : IHandlerProvider
 		{
 			if(listener.Target != null)
 			{
-				connection.AddMessageHandler(new MessageReceivedEventHandler((listener.Target as StubNetworkListener).OnConnectionEvent));
+				connection.AddMessageHandler(new MessageReceivedEventHandler((listener.Target as StubNetworkListener).ConfigMessageHandler));
 				connection.AddDisconnectHandler(new DisconnectEventHandler((listener.Target as StubNetworkListener).OnConnectionEvent));
 			}
 			else

@@ -22,6 +22,8 @@ internal sealed class RoomManager
 
 	private GameModeType _gameModeType = GameModeType.Ranked;
 
+	private Action<PlayerIoConnection> _joinListeners;
+
 	public RoomManager()
 	{
 	}
@@ -113,7 +115,25 @@ internal sealed class RoomManager
 		Utility.Console.Log(ResourceStrings.Lookup(-700062507) + roomID);
 		this._connection = connection;
 		connection.AddOnDisconnect(this.DisconnectHandler);
-		Success(new PlayerIoConnection(connection, client));
+		PlayerIoConnection joined = new PlayerIoConnection(connection, client);
+		if (this._joinListeners != null)
+		{
+			this._joinListeners(joined);
+		}
+		Success(joined);
+	}
+
+	/// <summary>
+	/// Listeners are told of every room connection joined from now on, before the joiner is.
+	/// </summary>
+	public void AddJoinListener(Action<PlayerIoConnection> listener)
+	{
+		this._joinListeners += listener;
+	}
+
+	public void RemoveJoinListener(Action<PlayerIoConnection> listener)
+	{
+		this._joinListeners -= listener;
 	}
 
 	/// <summary>
