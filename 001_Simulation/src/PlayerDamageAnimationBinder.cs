@@ -22,7 +22,7 @@ internal sealed class PlayerDamageAnimationBinder : IDependencyAware
     void IDependencyAware.OnDependenciesInjected()
     {
         healthService.zfk(OnPlayerHealthAdded);
-        healthService.zfi(OnPlayerHealthChanged);
+        healthService.RegisterToHealthComponentForChanges(OnPlayerHealthChanged);
     }
 
     public void SetView(PlayerDamageAnimationView value) { view = value; }
@@ -50,6 +50,6 @@ internal sealed class PlayerDamageAnimationBinder : IDependencyAware
     public void Unregister()
     {
         healthService.zfl(OnPlayerHealthAdded);
-        healthService.zfj(OnPlayerHealthChanged);
+        healthService.UnregisterToHealthComponentForChanges(OnPlayerHealthChanged);
     }
 }

@@ -207,6 +207,17 @@ internal sealed class ProjectileSpawner
     }
 
     /// <summary>
+    /// Rail shots reuse the laser pool and laser projectile type, like nano beams.
+    /// </summary>
+    public void FireRail(global::Simulation.RailWeaponShootingNode node, ref global::UnityEngine.Vector3 origin, ref global::UnityEngine.Vector3 direction)
+    {
+        m_PrefabGameObject = ((!node.weaponOwner.isEnemy) ? node.projectilePrefabComponent.projectilePrefab : node.projectilePrefabComponent.projectilePrefabEnemy);
+        global::Simulation.LaserProjectileMonoBehaviour val = LaserPool.Use(m_PrefabGameObject.name, createLaser);
+        val.gameObject.SetActive(true);
+        val.SetGenericProjectileParamaters(node, origin, direction);
+    }
+
+    /// <summary>
     /// Warms each pool with a fixed count per category: 2 for beam, plasma and flak, 10 for rocket
     /// and seeker. TeslaRam allocates nothing. Any category not listed throws.
     /// </summary>

@@ -1,9 +1,12 @@
 /*
- * The effects of a laser weapon, collected for the effects engine.
+ * The effects a laser or rail weapon plays for each kind of hit, with its owner.
  */
 namespace Simulation
 {
     public sealed class LaserWeaponEffectsNode : Svelto.ES.NodeWithID
     {
+        public IWeaponOwnerComponent ownerComponent;
+        public IWeaponSubCategoryComponent weaponSubcategory;
+        public IHitSomethingComponent hitSomethingComponent;
     }
 }

@@ -70,7 +70,7 @@ namespace Simulation
             _onModuleEnabled -= listener;
         }
 
-        ModuleType IModuleController.ModuleType()
+        ModuleType IModuleController.GetModuleType()
         {
             // The category is mapped by name: the weaponCategory value's name must also be a
             // ModuleType member, or Enum.Parse throws ArgumentException.
@@ -84,7 +84,7 @@ namespace Simulation
         {
             _lastShotTime = value;
         }
-        float IModuleController.lastShotTime()
+        float IModuleController.GetCooldown()
         {
             return _lastShotTime;
         }

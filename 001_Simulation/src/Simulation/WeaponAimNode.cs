@@ -1,9 +1,12 @@
 /*
- * The aim of a weapon, collected for the aiming engine.
+ * What aims a weapon: its owner, its aim state and the transforms it turns.
  */
 namespace Simulation
 {
     public sealed class WeaponAimNode : Svelto.ES.NodeWithID
     {
+        public IWeaponOwnerComponent weaponOwner;
+        public IAimingVariablesComponent aimingComponent;
+        public IWeaponRotatationTransformsComponent weaponRotationTransforms;
     }
 }

@@ -1,0 +1,93 @@
+/*
+ * The health of every machine and building in the battle. Entities are added with their full
+ * health; damage taken lowers it (never below 0). Listeners hear when an entity is added (with its
+ * owner), when one's health is first known, when damage is about to be dealt (with the damage
+ * beyond the health left, the overkill) and when health changes. zfk/zfl add and remove a
+ * health-added listener.
+ */
+using System;
+using System.Collections.Generic;
+
+internal sealed class HealthService
+{
+    public event Action<int, int> OnEntityAdded;
+    public event Action<int, int, int, TargetType> OnBeginTryDealDamageToEntity;
+
+    public void zfk(Action<int, int> listener)
+    {
+        _healthAdded += listener;
+    }
+
+    public void zfl(Action<int, int> listener)
+    {
+        _healthAdded -= listener;
+    }
+
+    public void RegisterToHealthComponentForChanges(Action<int, int, int, TargetType> listener)
+    {
+        _healthChanged += listener;
+    }
+
+    public void UnregisterToHealthComponentForChanges(Action<int, int, int, TargetType> listener)
+    {
+        _healthChanged -= listener;
+    }
+
+    public void AddEntity(TargetType targetType, int entityId, int ownerId, int health)
+    {
+        GetEntities(targetType)[entityId] = new EntityHealth { current = health, full = health };
+
+        if (OnEntityAdded != null)
+            OnEntityAdded(entityId, ownerId);
+        if (_healthAdded != null)
+            _healthAdded(entityId, health);
+    }
+
+    public void DealDamage(TargetType targetType, int shooterId, int targetId, int damage)
+    {
+        EntityHealth health;
+        if (GetEntities(targetType).TryGetValue(targetId, out health) == false)
+            return;
+
+        if (OnBeginTryDealDamageToEntity != null)
+            OnBeginTryDealDamageToEntity(shooterId, targetId, Math.Max(0, damage - health.current), targetType);
+
+        health.current = Math.Max(0, health.current - damage);
+        if (_healthChanged != null)
+            _healthChanged(shooterId, targetId, health.current, targetType);
+    }
+
+    /// <summary>
+    /// The share of its full health an entity has left, from 0 to 1; 0 for an entity not added.
+    /// </summary>
+    public float GetHealthPercentageRatio(TargetType targetType, int entityId)
+    {
+        EntityHealth health;
+        if (GetEntities(targetType).TryGetValue(entityId, out health) == false || health.full <= 0)
+            return 0f;
+
+        return (float)health.current / health.full;
+    }
+
+    Dictionary<int, EntityHealth> GetEntities(TargetType targetType)
+    {
+        Dictionary<int, EntityHealth> entities;
+        if (_entities.TryGetValue(targetType, out entities) == false)
+        {
+            entities = new Dictionary<int, EntityHealth>();
+            _entities.Add(targetType, entities);
+        }
+
+        return entities;
+    }
+
+    sealed class EntityHealth
+    {
+        public int current;
+        public int full;
+    }
+
+    Action<int, int> _healthAdded;
+    Action<int, int, int, TargetType> _healthChanged;
+    readonly Dictionary<TargetType, Dictionary<int, EntityHealth>> _entities = new Dictionary<TargetType, Dictionary<int, EntityHealth>>();
+}

@@ -1,0 +1,9 @@
+/*
+ * Rail gun shooting node; it declares nothing beyond WeaponShootingNode.
+ */
+namespace Simulation
+{
+	public sealed class RailWeaponShootingNode : WeaponShootingNode
+	{
+	}
+}
