@@ -115,6 +115,11 @@ internal sealed class EventBus
         Add(Kill, listener);
     }
 
+    public void RaiseKill(BaseEventArgs args)
+    {
+        Raise(Kill, args);
+    }
+
     public void AddListener(Action<BaseEventArgs> listener)
     {
         Add(Listener, listener);

@@ -8,8 +8,6 @@ internal sealed class GuidValidationAudit : IInjectableCommand<object>, Svelto.C
 {
     ValueSerializer _payload;
 
-
-
     public ICommand Inject(object dependency)
     {
         // A payload of any other type leaves the field null, and Execute then throws.

@@ -4,6 +4,7 @@ using Simulation;
 using Svelto.Command;
 using Svelto.Factories;
 using Svelto.IoC;
+using Svelto.Tasks;
 
 /// <summary>
 /// Shows the victory screen for the pit mode with the local player's name, then opens the battle

@@ -457,7 +457,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         groundedCenter.y = groundedCenter.y - context.machineInfo.MachineSize.y * 0.5f;
         Vector3 offset = position - groundedCenter;
         CharacterView view = MachineFactory.CreateMachine(context, transforms, cubes, offset, position, rotation, MonoBehaviourFactory, grid, targetType);
-        CubeLoader.vea(view.rigidBody, grid, isPlayerMachine);
+        CubeLoader.Attach(view.rigidBody, grid, isPlayerMachine);
         return view;
     }
 
@@ -468,7 +468,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         SkiRemoteManager skis = new SkiRemoteManager();
         skis.InitialiseMachineSkis(body, Ticker);
         RemoteComponentBinder binder = new RemoteComponentBinder();
-        binder.__n0383e1381da21f098ab507ba(body, Ticker);
+        binder.Bind(body, Ticker);
         LevelUpRequestFallback altitude = new LevelUpRequestFallback();
         altitude.Initialize(body, GroundHeightSource.GetGroundHeight(), Ticker);
     }

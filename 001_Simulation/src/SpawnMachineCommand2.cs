@@ -1,0 +1,58 @@
+using Svelto.Command;
+using Svelto.ES;
+using Svelto.IoC;
+
+/// <summary>
+/// Registers a machine the game built itself (an AI opponent) as a player of the battle: its name,
+/// its team, its machine slot and view, its entity, and finally tells the player listeners it
+/// was registered. Inject must run first.
+/// </summary>
+internal sealed class SpawnMachineCommand2 : ICommand
+{
+    int _playerId;
+    int _teamId;
+    string _playerName;
+    MachineViewContext _machine;
+
+    [Inject]
+    public NameIdRegistry PlayerNameRegistry { private get; set; }
+
+    [Inject]
+    public TargetRegistry TeamAssigner { private get; set; }
+
+    [Inject]
+    public TargetHierarchyMap SlotRegistry { private get; set; }
+
+    [Inject]
+    public TargetViewRegistry MachineStatsRegistry { private get; set; }
+
+    [Inject]
+    public EventBus EventDispatcher { private get; set; }
+
+    [Inject]
+    public UnityEnginesRoot EngineRoot { private get; set; }
+
+    public SpawnMachineCommand2 Inject(int playerId, int teamId, string playerName, MachineViewContext machine)
+    {
+        _playerId = playerId;
+        _teamId = teamId;
+        _playerName = playerName;
+        _machine = machine;
+        return this;
+    }
+
+    public void Execute()
+    {
+        int machineId = TargetHierarchyMap.GetLeftChild(_playerId);
+        _machine.activeIndex = machineId;
+
+        PlayerNameRegistry.Register(_playerId, _playerName);
+        TeamAssigner.AddTarget(TargetType.Player, _playerId, _teamId);
+        SlotRegistry.Register(TargetType.Player, _playerId, machineId);
+        SlotRegistry.SetStored(TargetType.Player, _playerId, machineId);
+        MachineStatsRegistry.RegisterView(TargetType.Player, machineId, _machine.modelSource);
+        EngineRoot.BuildEntity(machineId, _machine.machineObject);
+
+        EventDispatcher.abzn(new PlayerInfo(_playerId, _playerName, _teamId, false, _machine, true));
+    }
+}
