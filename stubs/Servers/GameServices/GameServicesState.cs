@@ -20,9 +20,6 @@ public sealed class GameServicesState
     /// </summary>
     public byte[] ColorPalette = BitConverter.GetBytes(0);
 
-    public uint MaxUploadBlocks;
-
-    public uint MaxUploadCubes;
     /// <summary>
     /// How many garage slots a player may have (setting STANDIN_GARAGE_SLOT_LIMIT, 10 when unset);
     /// adding a slot beyond it is refused.

@@ -33,6 +33,9 @@ public sealed class PlayerAccount
     public bool IsAdmin;
     public bool IsUser;
     public bool IsModerator;
+    public uint SoftCurrency;
+    public uint HardCurrency;
+    public readonly Dictionary<uint, uint> Cubes = new Dictionary<uint, uint>();
 
     public PlayerAccount(string name)
     {

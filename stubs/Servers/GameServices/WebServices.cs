@@ -117,8 +117,6 @@ public static class WebServices
                 account.BadgeSeen = true;
                 return GameServicesServer.Answer(1, account.AwardedBadge >= 0, 2, account.AwardedBadge, 3, shown);
             }
-            case 66:
-                return GameServicesServer.Answer(74, (int)state.MaxUploadBlocks, 75, (int)state.MaxUploadCubes);
             default:
                 return GameServicesServer.Answer(1, state.Table(request.OperationCode));
         }
