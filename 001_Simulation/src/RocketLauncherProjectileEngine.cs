@@ -199,10 +199,10 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 		this.areaContext.qmm = this.RigidbodyLookup;
 		RocketLauncherProjectileEngine engine = this;
 		ShotRaycaster.ShotContext shotContext = new ShotRaycaster.ShotContext();
-		shotContext.abaj = this.TargetLookup;
-		shotContext.abak = this.TeamRelation;
-		shotContext.abal = this.PlayerIdResolver;
-		shotContext.abam = this.MachineLocator;
+		shotContext.linking = this.TargetLookup;
+		shotContext.players = this.TeamRelation;
+		shotContext.playerMachineIdProvider = this.PlayerIdResolver;
+		shotContext.machineIdLookup = this.MachineLocator;
 		engine.shotContext = shotContext;
 	}
 
@@ -426,7 +426,7 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 		{
 			bool ownerIsPlayer = this.TeamRelation.IsPlayer(TargetType.Player, node.projectileOwnerComponent.ownerId);
 			bool flag = false;
-			if (TargetRules.fxn(hit.targetType))
+			if (TargetRules.IsMachine(hit.targetType))
 			{
 				int hitPlayerId = this.PlayerIdResolver.GetValue(hit.targetType, hit.hitTargetMachineId);
 				// An unrelated target type leaves the enemy flag false.
@@ -456,10 +456,10 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 				{
 					hitElectroplate = true;
 				}
-				Dictionary<Cube, int> dictionary = this.DamageCalculator.qia(target.damageSource, target.damage, projectileDamageStats, targetView, machineRigidbody, type);
+				Dictionary<Cube, int> dictionary = this.DamageCalculator.ApplyDamageToCubes(target.damageSource, target.damage, projectileDamageStats, targetView, machineRigidbody, type);
 				if (dictionary.Count > 0)
 				{
-					this.DamageCalculator.qid(target.machineId, dictionary, ref this.hitChunks, type, targetView);
+					this.DamageCalculator.FindParentSafeCubes(target.machineId, dictionary, ref this.hitChunks, type, targetView);
 				}
 			}
 			bool ownerIsPlayer = this.TeamRelation.IsPlayer(TargetType.Player, node.projectileOwnerComponent.ownerId);
@@ -573,9 +573,9 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 		distance = direction.magnitude;
 		// Gives a unit direction only when the distance is not zero.
 		direction /= distance;
-		raycast.abag = from;
-		raycast.abah = direction;
-		raycast.abai = distance;
+		raycast.origin = from;
+		raycast.direction = direction;
+		raycast.distance = distance;
 	}
 
 	internal void SortCandidates(ref List<ChunkInfo> targets)
