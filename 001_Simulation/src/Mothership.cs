@@ -293,7 +293,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, IWaitForFramewo
         if (obj is ModuleNode2)
         {
             var _cubeNode = obj as ModuleNode2;
-            IModuleController moduleToCache = _cubeNode.activationComponent;
+            IModuleController moduleToCache = _cubeNode.moduleController;
             // GetLevel() is used as the owner's player id. Modules owned by the local player are
             // driven locally; all others are grouped by owner and type for network mirroring.
             if (PlayerInfo.IsPlayer(TargetType.Player, moduleToCache.GetLevel()))
@@ -341,7 +341,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, IWaitForFramewo
         if (obj is ModuleNode2)
         {
             var _cubeNode = obj as ModuleNode2;
-            IModuleController moduleComp = _cubeNode.activationComponent;
+            IModuleController moduleComp = _cubeNode.moduleController;
             // Only local modules are removed. Remote modules remain in otherPlayersModules.
             if (moduleComp.GetLevel() == PlayerInfo.GetPlayerId())
             {
