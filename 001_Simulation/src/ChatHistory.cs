@@ -1,7 +1,24 @@
 /// <summary>
-/// Bound by the composition roots; no code of the game calls a member of it, so it holds
-/// nothing.
+/// Counts the chat lines that came in to notify the player of since the notifications were last
+/// cleared.
 /// </summary>
 internal sealed class ChatHistory
 {
+    private int unreadCount;
+
+    /// <summary>
+    /// A line that is not to be notified leaves the count as it is.
+    /// </summary>
+    internal void addi(bool notifiable)
+    {
+        if (notifiable)
+        {
+            unreadCount++;
+        }
+    }
+
+    internal void addh()
+    {
+        unreadCount = 0;
+    }
 }

@@ -707,7 +707,7 @@ internal sealed class ChatPresenter : Svelto.Context.IWaitForFrameworkDestructio
 
     private ChatPresenterBase chatState;
 
-    private bxz notifier;
+    private ChatHistory notifier;
 
     /// <summary>
     /// The widget is dropped when the framework is destroyed. Later queued calls accumulate until a
@@ -732,7 +732,7 @@ internal sealed class ChatPresenter : Svelto.Context.IWaitForFrameworkDestructio
     }
 
     [Svelto.IoC.Inject]
-    internal bxz Notifier
+    internal ChatHistory Notifier
     {
         private get
         {

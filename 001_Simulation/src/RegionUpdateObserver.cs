@@ -174,30 +174,6 @@ internal sealed class WorldSwitchGate : IRunOnWorldSwitching, Svelto.ES.Legacy.I
 	}
 }
 
-internal sealed class TaggedRequest : ChatMessage2
-{
-	public readonly bool isTagged;
-
-	public TaggedRequest(string machineId, bool isTagged)
-		: base(machineId)
-	{
-		this.isTagged = isTagged;
-	}
-
-	/// <summary>
-	/// Marked neither cacheable nor persistent.
-	/// </summary>
-	public override bool CanStart()
-	{
-		return false;
-	}
-
-	public override bool CanStop()
-	{
-		return false;
-	}
-}
-
 /// <summary>
 /// Publishes when a weapon subcategory becomes usable or unusable for the weapons this client owns.
 /// </summary>
@@ -360,3 +336,4 @@ internal sealed class WeaponFiringEngine : INodeEngine<INode>, IEngine, INodeEng
 			}
 		}
 	}
+}
