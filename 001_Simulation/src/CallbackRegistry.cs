@@ -73,7 +73,7 @@ internal sealed class CallbackRegistry
 		for (int i = 0; i < neighbourOffsets.Length; i++)
 		{
 			Byte3 position = hitCube.gridPosition + neighbourOffsets[i];
-			if (!grid.HasChunk(position))
+			if (!grid.IsChunkLoaded(position))
 			{
 				continue;
 			}
