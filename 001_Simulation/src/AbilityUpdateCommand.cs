@@ -20,9 +20,9 @@ internal sealed class AbilityUpdateCommand : IInjectableCommand<object>, Svelto.
 
     public void Execute()
     {
-        if (playerService.IsPlayer(TargetType.Player, abilityData.ylv))
+        if (playerService.IsPlayer(TargetType.Player, abilityData.Value))
         {
-            abilityService.abzt(abilityData.ylv);
+            abilityService.abzt(abilityData.Value);
         }
     }
 }

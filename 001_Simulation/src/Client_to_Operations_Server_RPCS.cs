@@ -612,7 +612,7 @@ internal sealed class ForwardCommand : Svelto.Command.IInjectableCommand<object>
     /// </summary>
     public void Execute()
     {
-        GameService.PlayEffect(data.EntityId);
+        GameService.PlayEffect(data.Value);
     }
 }
 

@@ -60,7 +60,7 @@ sealed class ShieldTargetRegistry : IDependencyAware, Svelto.Context.IWaitForFra
             tileStatuses[TargetType.Player] = new Dictionary<int, HashSet<Cube>>();
         }
 
-        int playerId = eventInfo.profile.id;
+        int playerId = eventInfo.profile.activeIndex;
         // The set is keyed by profile id, while removal and queries use the IdMapper index, so the
         // two must be equal for a player.
         tileStatuses[TargetType.Player][playerId] = new HashSet<Cube>();
