@@ -7,7 +7,7 @@ using Svelto.Tasks;
 /// </summary>
 sealed class StartupLogger : IPlayerBuffs, IWaitForFrameworkDestruction, IWaitForFrameworkInitialization
 {
-	float IPlayerBuffs.GetBuffMultiplier(int playerId){ return 1f; }
+	float IPlayerBuffs.GetBuffDuration(int playerId){ return 1f; }
 	float IPlayerBuffs.GetBuffStrength(int playerId){ return 1f; }
 	void IPlayerBuffs.SetBuffData(int playerId, PlayerBuffsData data){}
 	void IPlayerBuffs.AddBuffObserver(IBuffObserver observer){}

@@ -59,7 +59,7 @@ internal sealed class TimerStorage : IWeaponStats, IComponent
         _maxShowUp = value;
     }
 
-    public void SetReserveAmmo( int value ) {
+    public void SetMaxAmmo( int value ) {
         _mistakesAllowed = value;
     }
 
