@@ -70,11 +70,11 @@ public sealed class DrawLag : MonoBehaviour
         // halfway between them. The fraction is used only when both sides were found.
         if (oo == null && oo2 != null) 
         {
-            return oo2.Snapshots[index].position;
+            return oo2.Snapshots[index].Position;
         }
         if (oo != null && oo2 == null) 
         {
-            return oo.Snapshots[index].position;
+            return oo.Snapshots[index].Position;
         }
         if (oo2 == null && oo == null) 
         {
@@ -82,7 +82,7 @@ public sealed class DrawLag : MonoBehaviour
         }
 
         // finally we can lerp
-        return Vector3.Lerp(oo.Snapshots[index].position, oo2.Snapshots[index].position, lerp);
+        return Vector3.Lerp(oo.Snapshots[index].Position, oo2.Snapshots[index].Position, lerp);
     }
 
     Quaternion GetRotationAtTime(PlayerHistoryBuffer<PlayerPhysicsHistory> o, int index, float time)
@@ -115,11 +115,11 @@ public sealed class DrawLag : MonoBehaviour
         // result is the identity rotation, and otherwise it is slerped by the same fraction.
         if (oo == null && oo2 != null) 
         {
-            return oo2.Snapshots[index].rotation;
+            return oo2.Snapshots[index].Rotation;
         }
         if (oo != null && oo2 == null) 
         {
-            return oo.Snapshots[index].rotation;
+            return oo.Snapshots[index].Rotation;
         }
         if (oo2 == null && oo == null) 
         {
@@ -127,7 +127,7 @@ public sealed class DrawLag : MonoBehaviour
         }
         
         // finally we can lerp
-        return Quaternion.Slerp(oo.Snapshots[index].rotation, oo2.Snapshots[index].rotation, lerp);
+        return Quaternion.Slerp(oo.Snapshots[index].Rotation, oo2.Snapshots[index].Rotation, lerp);
     }
 
     sealed class MatrixBuffer

@@ -26,7 +26,7 @@ internal sealed class LoadGarageCommand : ICommand
     /// </summary>
     public void Execute()
     {
-        this.SaveStateService.hvp();
+        this.SaveStateService.ResetData();
         ApplyLayoutCommand commandInstance = this.ServiceBuilder.Build<ApplyLayoutCommand>();
         commandInstance.Inject(this.LayoutSource.GetPlayerId());
         commandInstance.Execute();

@@ -42,7 +42,7 @@ internal sealed class PayloadCommand : IInjectableCommand<object>, IInjectableCo
 	public void Execute()
 	{
 		// Raises a ping at the given position with its type and owner id.
-		this.PingBus.RaisePing(this.pingArgs.position, this.pingArgs.pingType, this.pingArgs.ownerId);
+		this.PingBus.RaisePing(this.pingArgs.position, this.pingArgs.pingType, this.pingArgs.owner);
 	}
 
 	private MapPingEventArgs pingArgs;
