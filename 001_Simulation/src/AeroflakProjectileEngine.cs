@@ -107,15 +107,15 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
         var projectileOwner = castedNode.projectileOwnerComponent;
 
         var projectileAdd = new ShotRaycaster.ShotContext();
-        projectileAdd.targetFinder = TargetIdLookup;
-        projectileAdd.targetRegistry = FactionRelations;
-        projectileAdd.teamResolver = TeamResolver;
-        projectileAdd.targetViews = TargetLookup;
+        projectileAdd.linking = TargetIdLookup;
+        projectileAdd.players = FactionRelations;
+        projectileAdd.playerMachineIdProvider = TeamResolver;
+        projectileAdd.machineIdLookup = TargetLookup;
         // Owner tag: non-enemy owners use ShieldTag and enemy owners use TeamTag;
         // TryStandardRaycast sets the same mapping again before each cast.
-        projectileAdd.ownerTag = !projectileOwner.isEnemy ? ShotRaycaster.ShieldTag : ShotRaycaster.TeamTag;
-        projectileAdd.ownerId = projectileOwner.ownerId;
-        projectileAdd.isAi = projectileOwner.isAi;
+        projectileAdd.enemyShieldTag = !projectileOwner.isEnemy ? ShotRaycaster.ShieldTag : ShotRaycaster.TeamTag;
+        projectileAdd.machineId = projectileOwner.ownerId;
+        projectileAdd.ignoreSelf = projectileOwner.isAi;
         this.projectileAdds.Add(castedNode.ID, projectileAdd);
     }
     public void Remove(INode node)
@@ -268,7 +268,7 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
             var missed = true;
             var isTeamMate = false;
 
-            if (TargetRules.IsDamageable(target))
+            if (TargetRules.IsMachine(target))
             {
                 Rigidbody body = RigidbodyLookup.Get(target, hitResult.hitTargetMachineId);
                 if (body != null)
@@ -444,9 +444,9 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
 
         hitChunks.Clear();
 
-        Dictionary<Cube, int> nodesHit = DamageCalculator.CalculateCubesHit(hitCube, projectileDamageStats.damage, projectileDamageStats, grid, body, targetType);
+        Dictionary<Cube, int> nodesHit = DamageCalculator.ApplyDamageToCubes(hitCube, projectileDamageStats.damage, projectileDamageStats, grid, body, targetType);
 
-        DamageCalculator.CollectChunkHits(raycastHit.hitTargetMachineId, nodesHit, ref hitChunks, targetType, grid);
+        DamageCalculator.FindParentSafeCubes(raycastHit.hitTargetMachineId, nodesHit, ref hitChunks, targetType, grid);
         return hitChunks;
     }
 
@@ -461,8 +461,8 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
             IWorldGrid grid = TargetLookup.GetView(targetType, target.targetId);
             Rigidbody body = RigidbodyLookup.Get(targetType, target.targetId);
 
-            Dictionary<Cube, int> nodesHit = DamageCalculator.CalculateCubesHit(target.candidateHit, projectileStats.damageProximityHit, damageStats, grid, body, targetType);
-            DamageCalculator.CollectChunkHits(target.targetId, nodesHit, ref hitChunks, targetType, grid);
+            Dictionary<Cube, int> nodesHit = DamageCalculator.ApplyDamageToCubes(target.candidateHit, projectileStats.damageProximityHit, damageStats, grid, body, targetType);
+            DamageCalculator.FindParentSafeCubes(target.targetId, nodesHit, ref hitChunks, targetType, grid);
         }
         return hitChunks;
     }
@@ -504,7 +504,7 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
         IWorldGrid grid = TargetLookup.GetView(targetType, hitResult.hitTargetMachineId);
         int hitPlayerId = TeamResolver.GetValue(targetType, hitResult.hitTargetMachineId);
         Rigidbody body = RigidbodyLookup.Get(targetType, hitResult.hitTargetMachineId);
-        Cube hitCube = BoundsCalculator.GetCube(hitResult.cubeHit.gridLocation, grid);
+        Cube hitCube = BoundsCalculator.GetCube(hitResult.hitInfo.voxel, grid);
         // A cube with a shield value above zero counts as a shield hit, which picks the effect
         // used below.
         bool hitShield = hitCube.shields > 0;

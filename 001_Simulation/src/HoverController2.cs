@@ -26,7 +26,7 @@ internal sealed class HoverController2
 	private bool previousUseGravity;
 	private int pendingSettles;
 	private float halfDuration;
-	private Simulation.AlignmentRectifierCollisionDetection collisionDetector;
+	private AlignmentRectifierCollisionDetection collisionDetector;
 	private Action<float> updateImpl;
 	private bool released = true;
 	private Action<float> onCollision = delegate { };
@@ -38,7 +38,7 @@ internal sealed class HoverController2
 		updateImpl = NoUpdate;
 		this.rigidbody = rb;
 		CalculateBuggySize();
-		collisionDetector = rigidbody.gameObject.AddComponent<Simulation.AlignmentRectifierCollisionDetection>();
+		collisionDetector = rigidbody.gameObject.AddComponent<AlignmentRectifierCollisionDetection>();
 	}
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
@@ -125,7 +125,7 @@ internal sealed class HoverController2
 			for (int i = 0; i < colliders.Length; i++)
 			{
 				Collider col = colliders[i];
-				if (col.gameObject.layer != PhysicsLayers.zxx)
+				if (col.gameObject.layer != PhysicsLayers.ExcludedColliders)
 				{
 					// A zero-size Bounds would still include the origin when encapsulated, so the
 					// first collider's bounds replace it instead.
@@ -232,7 +232,7 @@ internal sealed class HoverController2
 			{
 				// Uprighting starts once the sphere is clear of zyf, or after half the duration
 				// anyway.
-				if (!Physics.CheckSphere(centerOfMassWorld, buggySize, PhysicsLayers.zyf))
+				if (!Physics.CheckSphere(centerOfMassWorld, buggySize, PhysicsLayers.GroundMask))
 				{
 					uprightCorrectionStarted = true;
 					StartUprightCorrection(Vector3.up);
