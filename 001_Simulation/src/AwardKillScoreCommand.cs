@@ -17,7 +17,7 @@ sealed class AwardKillScoreCommand : IInjectableCommand<object>, Svelto.Command.
     public void Execute()
     {
         Statistics.UpdatePlayerScore(data.GetConnectionId(), InGameStatId.Score, data.GetScore());
-        ScoreTracker.UpdateScrapCollectedStat(data.GetConnectionId(), data.GetScore());
+        ScoreTracker.SetLevelWeight(data.GetConnectionId(), data.GetScore());
 
         if (Teams.IsPlayer(TargetType.Player, data.GetConnectionId()))
         {

@@ -34,7 +34,7 @@ sealed class AwardXPCommand : IInjectableCommand<object>
     {
         PlayerStatistics.RecordStat(_data.GetPlayerId(), _data.GetStatId(), _data.GetStatValue());
         PlayerStatistics.RecordStat(_data.GetPlayerId(), InGameStatId.Score, _data.GetXP());
-        StatRecorder.AddScore(_data.GetPlayerId(), _data.GetXP());
+        StatRecorder.SetLevelWeight(_data.GetPlayerId(), _data.GetXP());
 
         if (TargetChecker.IsPlayer(TargetType.Player, _data.GetPlayerId()))
         {

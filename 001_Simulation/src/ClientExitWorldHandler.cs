@@ -59,8 +59,8 @@ internal sealed class ClientExitWorldHandler : IInjectableCommand<object>, IInje
   /// </summary>
   public void Execute()
   {
-    if (TargetRegistry.IsPlayer(TargetType.Player, _valueSerializer.playerId))
+    if (TargetRegistry.IsPlayer(TargetType.Player, _valueSerializer.Value))
       return;
-    MachineUpdaterRegistry.RemoveUpdater(_valueSerializer.playerId);
+    MachineUpdaterRegistry.RemoveUpdater(_valueSerializer.Value);
   }
 }

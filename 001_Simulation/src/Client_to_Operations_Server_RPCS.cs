@@ -612,7 +612,7 @@ internal sealed class ForwardCommand : Svelto.Command.IInjectableCommand<object>
     /// </summary>
     public void Execute()
     {
-        GameService.PlayEffect(data.EntityId);
+        GameService.PlayEffect(data.Value);
     }
 }
 
@@ -759,7 +759,7 @@ internal sealed class CubeLegAudio
         int i;
         FaceRotationTracker legData;
         float tierSum;
-        LegGraphicsData graphics;
+        RotorState graphics;
         float closestDistance;
         Simulation.CubeLeg closestLeg;
         float distance;
@@ -783,7 +783,7 @@ internal sealed class CubeLegAudio
 
             // A leg counts as moving while airborne or mid-step before landing; one moving leg
             // makes the whole set move.
-            moving |= !legData.isGrounded || (graphics.isStepping && !graphics.hasLanded);
+            moving |= !legData.isGrounded || (graphics.Down && !graphics.Front);
             snapped |= legData.isSnapped;
             held |= legData.IsHeld();
             tierSum += leg.tier;

@@ -19,7 +19,7 @@ internal sealed class GameLostBaseDestroyedHandler: Svelto.Command.IInjectableCo
         GameStateManager.SetResult(Simulation.GameStateResult.Lost);
         GameStateHost.Resume();
 
-        PromptService.PlaceEffect(os.ChecksumResultInfo, () =>
+        PromptService.PlaceEffect(os.Value, () =>
             {
                 var cmd = CommandBuilder.Build<DefeatCommand>();
 

@@ -51,7 +51,7 @@ sealed class GameWonBaseDestroyedHandler : Svelto.Command.IInjectableCommand<obj
             sendCommand.Execute();
         }
 
-        ActionScheduler.PlaceEffect(_parameter.value, () => {
+        ActionScheduler.PlaceEffect(_parameter.Value, () => {
             Svelto.Command.ICommand gameWon = CommandBuilder.Build<GameWonHandler>();
             gameWon.Execute();
         });

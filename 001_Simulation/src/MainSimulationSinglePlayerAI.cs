@@ -63,7 +63,7 @@ public sealed class MainSimulationSinglePlayerAI : MainSimulation
         container.BindSelf<PingEventBus>();
         container.BindSelf<PingBroadcaster>();
         container.BindSelf<GameObjectNotifier>();
-        container.Bind<WalletProvider>().AsSingle<ProviderFactory>();
+        container.Bind<IInjectableFactory>().AsSingle<ProviderFactory>();
         container.Bind<IRelationFactory>().AsSingle<ServiceRelationFactory>();
         container.Bind<MainMenuController>().AsSingle<MainMenuView>();        
         container.Bind<ChatPresenterBase>().AsSingle<SessionStateHandler>();

@@ -68,7 +68,7 @@ internal sealed class PitDefeatCommand : IInjectableCommand<object>, Svelto.Comm
         UnityEngine.GameObject gameObject = GameObjectFactory.Build(ResourceStrings.Lookup(-700161229));
         // Takes the first player target in the sender's group as the name shown on the label; an
         // empty group throws.
-        IList<int> targetsInGroup = TargetSelector.GetTargetsInGroup(TargetType.Player, _payload.SenderObjectId);
+        IList<int> targetsInGroup = TargetSelector.GetTargetsInGroup(TargetType.Player, _payload.Value);
         int num = targetsInGroup[0];
         gameObject.GetComponent<VictoryLabelSetter>().SetVictoryLabel(string.Format(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700161238)), LabelFormatter.GetName(num)));
         EventManager.Instance.PostEvent(AudioFabricEvent.Name(AudioFabricGameEvents.Pit_End_Defeated), EventAction.PlaySound);

@@ -27,9 +27,9 @@ internal sealed class ProcessEntriesCommand : IInjectableCommand<object>, Svelto
     /// </summary>
     public void Execute()
     {
-        for (int i = 0; i < input.GetShotGroups().Count; i++)
+        for (int i = 0; i < input.Groups().Count; i++)
         {
-            ShotGroup group = input.GetShotGroups()[i];
+            ShotGroup group = input.Groups()[i];
             for (int j = 0; j < group.GetShots().Count; j++)
             {
                 InGameStatEntry entry = group.GetShots()[j];

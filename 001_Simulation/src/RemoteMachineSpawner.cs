@@ -201,7 +201,7 @@ internal class RemoteMachineSpawner
 	{
 		PhysicsAdapter.Enqueue(playerID, machine.activeIndex, machine.moduleList);
 		RemoteMachineTicker remoteMachineTicker = machine.moduleList[0].rigidBody.gameObject.AddComponent<RemoteMachineTicker>();
-		IMachineUpdater updater = new MachineInterpolator(playerID, PhysicsAdapter.GetChannelQueue(machine.activeIndex), machine.moduleList, machine.weaponRaycast, ServerTime, InputProvider, machine.pendingEvents);
+		IMachineUpdater updater = new ServerStateInterpolator(playerID, PhysicsAdapter.GetChannelQueue(machine.activeIndex), machine.moduleList, machine.weaponRaycast, ServerTime);
 		remoteMachineTicker.updater = updater;
 		TickerRegistry.SetUpdater(playerID, updater);
 	}

@@ -342,7 +342,7 @@ internal sealed class SpawnMachineCommand : IInjectableCommand<object>, IInjecta
     /// </summary>
     private void SetSpawnPose(Rigidbody mm, MachineInfo bb)
     {
-        Quaternion quaternion = this.packet.adte;
+        Quaternion quaternion = this.packet.rotation;
         Vector3 vector = this.packet.position;
         // The ray starts one machine height above the packet position and reaches 16 units down.
         // On a miss, the packet pose is kept as is.
