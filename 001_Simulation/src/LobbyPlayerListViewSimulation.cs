@@ -23,7 +23,7 @@ public sealed class LobbyPlayerListViewSimulation : LobbyPlayerListView
 		// counts as being on the own team.
 		bool flag = IsMe(playerID);
 		bool flag2 = IsMyTeam(setting.team);
-		string text = this.profanityFilter.FilterMessageWithEmoji(setting.name);
+		string text = this.profanityFilter.Censor(setting.name);
 		if (flag)
 		{
 			this.myTeam.AddPlayer(setting, setting.name, playerIndex, totalPlayers);

@@ -13,7 +13,7 @@ public sealed class LobbyProgressBar : MonoBehaviour
     internal void Initialise(ApplicationEvents loadingEvents)
     {
         bar.fillAmount = 0f;
-        loadingEvents.actm(Advance);
+        loadingEvents.AddListener(Advance);
     }
 
     void Advance()

@@ -23,7 +23,7 @@ namespace Simulation
 			bool isMe     = IsMe(mrs.GetNetworkId());
 			bool isMyTeam = IsMyTeam(mrs.teamId);
 
-			string filteredName = profanityFilter.FilterString(mrs.playerName);
+			string filteredName = profanityFilter.Censor(mrs.playerName);
 
 			if(isMe)
 			{
