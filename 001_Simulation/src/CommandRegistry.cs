@@ -51,8 +51,8 @@ internal sealed class CommandRegistry : ICommandDispatcher
             for (int i = commands.Count - 1; i >= 0; i--)
             {
                 ICommand value = commands[i];
-                if (value is IInjectableCommand)
-                    (value as IInjectableCommand).Inject(messages[0]);
+                if (value is IInjectableCommand<object>)
+                    (value as IInjectableCommand<object>).Inject(messages[0]);
                 else if (value is IMultiInjectableCommand)
                     (value as IMultiInjectableCommand).Inject(messages);
 

@@ -61,5 +61,36 @@ namespace Tests.Battle
             Assert.Equal(1, onRequestFirstSpotting.runs);
             Assert.Equal(7, ((SmallIntPayload)onRequestFirstSpotting.received).GetValue());
         }
+
+        sealed class PayloadCommand : IInjectableCommand<object>
+        {
+            public object received;
+
+            public ICommand Inject(object dependency)
+            {
+                received = dependency;
+                return this;
+            }
+
+            public void Execute()
+            {
+            }
+        }
+
+        [Fact]
+        public void AHandlerDeclaredOnlyAsAnInjectableCommandGetsThePayload()
+        {
+            var server = new NetworkSessionImpl();
+            var client = new NetworkEventDispatcher4();
+            server.Client = client;
+            client.EventSender = server;
+            client.Serializer = new ObjectIdRegistry();
+            var onRequestFirstSpotting = new PayloadCommand();
+            server.RegisterCommand<SmallIntPayload>(NetworkEvents.NetworkEvent.RequestFirstSpotting, onRequestFirstSpotting);
+
+            client.SendEvent(NetworkEvents.NetworkEvent.RequestFirstSpotting, new SmallIntPayload(9));
+
+            Assert.Equal(9, ((SmallIntPayload)onRequestFirstSpotting.received).GetValue());
+        }
     }
 }
