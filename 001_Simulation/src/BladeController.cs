@@ -1,0 +1,25 @@
+using Svelto.Ticker;
+
+/// <summary>
+/// Ticked with the battle; the teleport tells it (acmo) when the local machine arrived in open air
+/// with no ground below, and it counts the time the machine has hovered since.
+/// </summary>
+internal sealed class BladeController : ITickable
+{
+    bool _arrivedInAir;
+    float _timeInAir;
+
+    public void acmo()
+    {
+        _arrivedInAir = true;
+        _timeInAir = 0f;
+    }
+
+    public void Tick(float deltaSec)
+    {
+        if (_arrivedInAir)
+        {
+            _timeInAir += deltaSec;
+        }
+    }
+}

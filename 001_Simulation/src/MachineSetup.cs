@@ -1,0 +1,19 @@
+using Svelto.Ticker;
+
+/// <summary>
+/// Ticked with the battle; the teleport tells it (zep) when the local machine arrived in open air,
+/// and it counts the arrivals.
+/// </summary>
+internal sealed class MachineSetup : ITickable
+{
+    int _airArrivals;
+
+    public void zep()
+    {
+        _airArrivals++;
+    }
+
+    public void Tick(float deltaSec)
+    {
+    }
+}
