@@ -608,7 +608,7 @@ internal sealed class CubeSetEventSource : IDependencyAware
         {
             if (cubes.Add(cube))
             {
-                weight += _weightProvider.GetWeight((CubeTypeID)cube.GetPersistentCubeData().cubeType.ID);
+                weight += (uint)_weightProvider.GetWeight((CubeTypeID)cube.GetPersistentCubeData().cubeType.ID);
             }
         }
 
@@ -616,7 +616,7 @@ internal sealed class CubeSetEventSource : IDependencyAware
         {
             if (cubes.Remove(cube))
             {
-                weight -= _weightProvider.GetWeight((CubeTypeID)cube.GetPersistentCubeData().cubeType.ID);
+                weight -= (uint)_weightProvider.GetWeight((CubeTypeID)cube.GetPersistentCubeData().cubeType.ID);
             }
         }
 
