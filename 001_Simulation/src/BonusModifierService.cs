@@ -12,7 +12,7 @@ using UnityEngine;
 /// Premium membership: loads offers and prices, checks the wallet before confirming, and counts the
 /// remaining time down every tick.
 /// </summary>
-internal sealed class BonusModifierService : IWaitForFrameworkInitialization, ITickable, ITickableBase
+internal sealed class BonusModifierService : IWaitForFrameworkInitialization, ITickable, ITickableBase, IPremiumAccount
 {
   public VersionedName[] _iapDefinitions;
   private uint _iapIndex;

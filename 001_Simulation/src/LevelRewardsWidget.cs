@@ -312,12 +312,12 @@ public sealed class LevelRewardsWidget : MonoBehaviour, IDependencyAware, IResul
 			float num = 1f;
 			// A premium bonus of 25 gives 1.25; it is applied as the divisor only when the local
 			// player has premium.
-			float num2 = 1f + this.premium.GetPremiumTechPointBonus() * 0.01f;
+			float num2 = 1f + this.premium.GetCost() * 0.01f;
 			if (flag)
 			{
 				num = num2;
 			}
-			float extraBonusMultiplier = this.GetExtraBonusMultiplier(premiumPlayerNames.Count, flag, this.premium.GetPremiumExtraBonusRatio(), this.premium.GetPremiumMaxExtraBonus());
+			float extraBonusMultiplier = this.GetExtraBonusMultiplier(premiumPlayerNames.Count, flag, this.premium.GetReferrerReward(), this.premium.GetReferredReward());
 			float num3 = 1f;
 			if (isDoubleXp)
 			{

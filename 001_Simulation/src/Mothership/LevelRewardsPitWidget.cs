@@ -185,14 +185,14 @@ namespace Mothership
                 flag = rewardReceivedPremiumPlayers.Contains(myPlayerId);
                 float divisor = 1f;
                 // The premium multiplier is given as a percentage, so 50 becomes 1.5.
-                float num5 = 1f + (this.premium.GetMultiplier() * 0.01f);
+                float num5 = 1f + (this.premium.GetCost() * 0.01f);
                 if (flag)
                 {
                     // When the player has premium, totalXP already includes the premium boost, so
                     // it is divided back out to get the basic figure.
                     divisor = num5;
                 }
-                float extraBonusMultiplier = this.GetExtraBonusMultiplier(rewardReceivedPremiumPlayers.Count, flag, this.premium.GetExtraBonusValuePerPlayer(), this.premium.GetMaxBonusForExtraBonusMatch());
+                float extraBonusMultiplier = this.GetExtraBonusMultiplier(rewardReceivedPremiumPlayers.Count, flag, this.premium.GetReferrerReward(), this.premium.GetReferredReward());
                 float num7 = 1f;
                 if (eIsExtraBonusMatch)
                 {

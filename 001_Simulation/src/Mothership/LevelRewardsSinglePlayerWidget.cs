@@ -113,7 +113,7 @@ namespace Mothership
                 bool flag = rewardReceivedPremiumPlayers.Contains(myPlayerId);
                 float divisor = 1f;
                 // The premium percentage becomes a multiplier, for example 50 becomes 1.5.
-                float num2 = 1f + (this.premium.GetMultiplier() * 0.01f);
+                float num2 = 1f + (this.premium.GetCost() * 0.01f);
                 if (flag)
                 {
                     // For premium players, totalXP already includes the premium boost, so it is
