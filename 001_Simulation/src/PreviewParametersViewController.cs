@@ -338,7 +338,7 @@ internal sealed class RobotShopCommunityPresenter : BaseCubeComponent, IDependen
 	{
 		item.GetItemData().ResolveGroup(m_iconDatas);
 		// Check to see if this item was created by the current player
-		item.IsOwnedByViewer = item.GetItemData().GetCreatorName().Equals(ServiceLocator.GetInstance().GetUserName());
+		item.IsOwnedByViewer = item.GetItemData().GetCode().Equals(ServiceLocator.GetInstance().GetUserName());
 		// A submission counts as an underdog when its level is at or below the viewer's current
 		// level.
 		item.IsPremiumUnderdog = item.GetItemData().GetLevel() <= m_playerLevel;

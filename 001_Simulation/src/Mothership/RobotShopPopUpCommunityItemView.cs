@@ -33,34 +33,34 @@ namespace Mothership
 		internal void Setup(RobotCostInfo item)
 		{
 			_displayedItem = item;
-			title.text = item.GetItemData().GetItemName();
+			title.text = item.GetItemData().GetName();
 			description.text = item.GetItemData().GetDescription();
 			cpu.text = GameObjectUtils.FormatCompactNumber(item.GetProgress());
 			// RP cost is shown only for items that are not self-created, have zero gold cost, and
 			// are either not member items or shown during a shop transition; every other case
 			// shows the member-only text.
-			if(item.GetItemData().GetGoldCost() == 0 && (!item.GetItemData().IsMember() || robotShop.IsTransitioning()) && !item.GetItemData().IsSelfCreated())
+			if(item.GetItemData().GetScore() == 0 && (!item.GetItemData().IsMember() || robotShop.IsTransitioning()) && !item.GetItemData().IsSelfCreated())
 			{
-				rpCost.text = item.GetItemData().GetCurrencyType().CalculateCost(item.GetItemData().GetBaseCurrencyCost(), item.GetItemData().GetDepreciationTimes()).ToString(RobotShopModelView.COST_NUMBER_FORMAT, RobotShopModelView.COST_CULTURE_INFO);
+				rpCost.text = item.GetItemData().GetGroup().ComputeRangeDamage(item.GetItemData().GetSlot(), item.GetItemData().GetDiscount()).ToString(RobotShopModelView.COST_NUMBER_FORMAT, RobotShopModelView.COST_CULTURE_INFO);
 			}
 			else
 			{
 				rpCost.text = Localization.Get("robot-shop-popup-memberonly");
 			}
-			gcCost.text = item.GetItemData().GetCurrencyType().CalculateCost(item.GetItemData().GetBaseGoldCurrencyCost(), item.GetItemData().GetGoldCost(), item.GetItemData().GetDepreciationTimes()).ToString(RobotShopModelView.COST_NUMBER_FORMAT, RobotShopModelView.COST_CULTURE_INFO);
-			creator.text = item.GetItemData().GetCreatorName();
+			gcCost.text = item.GetItemData().GetGroup().ComputeScaledValue(item.GetItemData().GetTier(), item.GetItemData().GetScore(), item.GetItemData().GetDiscount()).ToString(RobotShopModelView.COST_NUMBER_FORMAT, RobotShopModelView.COST_CULTURE_INFO);
+			creator.text = item.GetItemData().GetCode();
 			styleRating.Set(item.GetItemData().GetAppearanceRating());
 			combatRating.Set(item.GetItemData().GetCombatRating());
 
 			// Unselected zero-gold items show the required level, and zero-gold member items
 			// outside a transition show member-only; an item with a gold cost never shows the lock
 			// banner.
-			if(!item.IsSelected() && item.GetItemData().GetGoldCost() == 0)
+			if(!item.IsSelected() && item.GetItemData().GetScore() == 0)
 			{
 				lockedRoot.SetActive(true);
-				levelRequired.text = string.Format(Localization.Get("robot-shop-popup-lockedlevel"), item.GetItemData().GetRequiredLevel());
+				levelRequired.text = string.Format(Localization.Get("robot-shop-popup-lockedlevel"), item.GetItemData().GetLevel());
 			}
-			else if(item.GetItemData().GetGoldCost() == 0 && item.GetItemData().IsMember() && robotShop.IsTransitioning() == false)
+			else if(item.GetItemData().GetScore() == 0 && item.GetItemData().IsMember() && robotShop.IsTransitioning() == false)
 			{
 				lockedRoot.SetActive(true);
 				levelRequired.text = Localization.Get("robot-shop-popup-lockedmemberonly");
