@@ -1,6 +1,7 @@
 // Stand-in for the game's Photon chat service: channels and their members, channel messages
-// pushed to every member (event 1), private messages pushed to the receiver (event 2). Operations:
-// 1 join a channel (1 type, 3 or 4 name), 2 say in a channel (1 type, 3 channel, 2 text), 3 tell a
+// pushed to the other members (event 1), private messages pushed to the receiver (event 2). Operations:
+// 1 join a channel (1 type, 3 or 4 name), 2 say in a channel (1 type, 3 channel, 2 text; the sayer shows
+// its own line), 3 tell a
 // player (8 receiver, 2 text), 5 leave (3 channel), 7 put a sanction or note on a player (8 the
 // player, 10 its kind, 2 its text; pushed to the player as event 3 with its date under 9), 8 start
 // a chat with a friend and 9 answer one (8 the friend, 17 the answer; pushed to the friend as
@@ -41,7 +42,7 @@ public static class ChatService
                         { 15, false }, { 16, false }, { 1, channelType }, { 14, false }, { 19, false }, { 3, channel }
                     }
                 };
-                foreach (GameSession member in members) member.Send(message);
+                foreach (GameSession member in members) if (member != session) member.Send(message);
                 return GameServicesServer.Answer();
             }
             case 3:
