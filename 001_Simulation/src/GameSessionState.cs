@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
+using Svelto.Context;
 using Svelto.IoC;
 
-internal sealed class GameSessionState : akf
+internal sealed class GameSessionState : GameStatusReporter, IWaitForFrameworkInitialization
 {
     private TargetRegistry _teamService;
     private EventBus _scoreService;
@@ -33,46 +34,51 @@ internal sealed class GameSessionState : akf
         }
     }
 
-    protected override void OnStart()
+    public void OnFrameworkInitialized()
     {
-        this.ory = false;
+        Initialize();
+    }
+
+    protected override void OnStatusInitialized()
+    {
+        this.forceUpdate = false;
         this.ScoreService.abyt(new Action<PlayerInfo>(this.onPlayerInfoReceived));
         string hash = StringUtil.CalculateMD5Hash(string.Concat(new object[] { MachineRegistry.DefaultName, ResourceStrings.Lookup(-700094061), MachineRegistry.InvalidId, ResourceStrings.Lookup(-700094061), MachineRegistry.DefaultKey }));
-        this.orx = hash + ResourceStrings.Lookup(-700094061) + MachineRegistry.GetCurrentMachineId().ToString();
-        this.orw = new List<string>();
+        this.extraText = hash + ResourceStrings.Lookup(-700094061) + MachineRegistry.GetCurrentMachineId().ToString();
+        this.payloadNames = new List<string>();
     }
 
-    protected override void OnStop()
+    protected override void OnStatusDestroyed()
     {
         this.ScoreService.abyu(new Action<PlayerInfo>(this.onPlayerInfoReceived));
-        this.osp(new Action<Party>(this.onPartyReceived));
+        this.RequestServiceStatus(new Action<Party>(this.onPartyReceived));
     }
 
-    protected override void OnReset()
+    protected override void RefreshLoading()
     {
-        this.orx = null;
-        base.OnReset();
+        this.extraText = null;
+        base.RefreshLoading();
     }
 
-    protected override string GetStateName()
+    protected override string GetCurrentScreenName()
     {
-        return akf.akh.InGame.ToString();
+        return GameScreen.InGame.ToString();
     }
 
     private void onPlayerInfoReceived(PlayerInfo player)
     {
         if (this.TeamService.IsSameGroupAsPlayer(TargetType.Player, player.playerId))
         {
-            this.orw.Add(player.playerName);
+            this.payloadNames.Add(player.playerName);
         }
-        this.osn(null);
+        this.UpdateStatus(null);
     }
 
     private void onPartyReceived(Party party)
     {
         if (!party.IsInitialized())
         {
-            this.oso();
+            this.ForceUpdateStatus();
         }
     }
 }
