@@ -4,9 +4,9 @@ using UnityEngine;
 /// <summary>
 /// The match clock: the server sets the match time, the clock runs on the frame clock between
 /// settings, and listeners hear each time the server sets it. Callers read the elapsed seconds
-/// under several names.
+/// under several names. Ticked with the battle.
 /// </summary>
-internal sealed class GameTimeProvider
+internal sealed class GameTimeProvider : Svelto.Ticker.ITickable
 {
     event Action<float> onTimeSet;
 
@@ -65,5 +65,13 @@ internal sealed class GameTimeProvider
     public void UpdateTimeSpent()
     {
         _timeSpent = DateTime.Now - _equipTime;
+    }
+
+    /// <summary>
+    /// Ticked with the battle: keeps the time spent in the battle current.
+    /// </summary>
+    public void Tick(float deltaSec)
+    {
+        UpdateTimeSpent();
     }
 }

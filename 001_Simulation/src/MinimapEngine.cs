@@ -190,7 +190,7 @@ sealed class MinimapEngine : IDependencyAware
         if (TeamService.IsPlayer(TargetType.Player, player.playerId))
             RegisterMainPlayer(player.playerId);
         else
-            AddNewPlayer(player.playerId, player.profile.machineId);
+            AddNewPlayer(player.playerId, player.profile.activeIndex);
     }
 
     void OnPlayerDisconnected(BaseEventArgs args)

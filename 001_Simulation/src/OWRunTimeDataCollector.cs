@@ -127,7 +127,7 @@ public class OWRunTimeDataCollector : IDependencyAware, IWaitForFrameworkDestruc
         if (_overwolfRunning == false)
             return;
 
-        GameEventsGateway.RegisterConnectionLostCallback(OnConnectionLost);
+        GameEventsGateway.AddConnectionLostListener(OnConnectionLost);
     }
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()

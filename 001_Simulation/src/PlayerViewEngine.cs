@@ -62,7 +62,7 @@ sealed class PlayerViewEngine : IDependencyAware, IWaitForFrameworkDestruction, 
 
     void OnPlayerAdded(PlayerInfo query)
     {
-        SpawnEnemyAmbientAnimationBasedOnIdentifierOnHardpointEquip(query.playerId, query.profile.machineId, query.profile.gameObject);
+        SpawnEnemyAmbientAnimationBasedOnIdentifierOnHardpointEquip(query.playerId, query.profile.activeIndex, query.profile.machineObject);
     }
 
     /// <summary>

@@ -573,7 +573,7 @@ internal sealed class RadarEventSource : RadarEventBase, IIndexedEventSource
         _onSlotCleared -= listener;
     }
 
-    public void ClearSlot(int slot)
+    public void SelectSlot(int slot)
     {
         if (_onSlot != null)
             _onSlot(slot);
@@ -585,7 +585,7 @@ internal sealed class RadarEventSource : RadarEventBase, IIndexedEventSource
             _onSlotValue(slot, value);
     }
 
-    public void NotifySlotCleared(int slot)
+    public void ClearSlot(int slot)
     {
         if (_onSlotCleared != null)
             _onSlotCleared(slot);

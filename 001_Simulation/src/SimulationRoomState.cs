@@ -56,7 +56,7 @@ internal sealed class SimulationRoomState : ChatPresenterBase, IDependencyAware
 
 	protected override void ResetChannel()
 	{
-		this.ChannelList.rjj(this.channel, true);
+		this.ChannelList.Remove(this.channel, true);
 		this.channel = null;
 	}
 
