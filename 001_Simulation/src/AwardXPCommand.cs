@@ -39,11 +39,11 @@ sealed class AwardXPCommand : IInjectableCommand<object>
         if (TargetChecker.IsPlayer(TargetType.Player, _data.GetPlayerId()))
         {
             uint xp = _data.GetXP();
-            if (BonusModifiers.IsBonusActive())
+            if (BonusModifiers.DidPurchaseFinish())
             {
                 // The bonus is a percentage: 25 gives 1.25, so 40 XP becomes 50. Math.Round uses
                 // banker's rounding, so 0.5 cases go to the even number.
-                float multiplier = 1f + BonusModifiers.GetBonusPercent() * 0.01f;
+                float multiplier = 1f + BonusModifiers.GetCost() * 0.01f;
                 xp = (uint)Math.Round(_data.GetXP() * multiplier);
             }
             LevelAdvancement.UpdatePlayerXP(xp);

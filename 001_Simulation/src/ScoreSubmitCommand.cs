@@ -26,10 +26,10 @@ sealed class ScoreSubmitCommand : IInjectableCommand<object>, Svelto.Command.Dis
 	public void Execute()
 	{
 		uint score = healEvent.GetAmount();
-		if(TimeService.IsBonusActive())
+		if(TimeService.DidPurchaseFinish())
 		{
 			// A bonus percent of 25 gives multiplier 1.25, so 40 becomes 50.
-			float multiplier = 1f + TimeService.GetBonusPercent() * 0.01f;
+			float multiplier = 1f + TimeService.GetCost() * 0.01f;
 			score = (uint)Mathf.Round((float)score * multiplier);
 		}
 		AnalyticsTracker.TrackLevelReached(score);
@@ -39,7 +39,7 @@ sealed class ScoreSubmitCommand : IInjectableCommand<object>, Svelto.Command.Dis
 			// The key is upper-cased before the lookup, and a missing key throws inside the
 			// callback.
 			uint value = levels[ServiceLocator.GetInstance().GetCurrentKey().ToUpper()].value;
-			AnalyticsTracker.TrackSettingChange(score, value, TimeService.IsBonusActive());
+			AnalyticsTracker.TrackSettingChange(score, value, TimeService.DidPurchaseFinish());
         }));
 		serviceRequest.Execute();
 	}
