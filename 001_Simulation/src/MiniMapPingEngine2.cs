@@ -73,7 +73,7 @@ sealed class MiniMapPingEngine2 : IDependencyAware, IEngine, Svelto.Ticker.ITick
                          FreeModeCursor.PopFreeMode();
                          // Cursor restore mirrors the release branch of HandleInput;
                          // OnEntityRemoved skips it.
-                         Cursor.SetCursor(miniMapView.GetDefaultMouseCursor(), Vector2.zero, CursorMode.Auto);
+                         Cursor.SetCursor(miniMapView.GetDefaultMouseCursor(), Vector2.zero, UnityEngine.CursorMode.Auto);
                          isPingModeActive = false;
                      }
                  });
@@ -155,7 +155,7 @@ sealed class MiniMapPingEngine2 : IDependencyAware, IEngine, Svelto.Ticker.ITick
                     // Every PushFreeMode here is matched by exactly one PopFreeMode, guarded by
                     // isPingModeActive.
                     FreeModeCursor.PushFreeMode();
-                    Cursor.SetCursor(miniMapView.GetPingMouseCursor(), Vector2.zero, CursorMode.Auto);
+                    Cursor.SetCursor(miniMapView.GetPingMouseCursor(), Vector2.zero, UnityEngine.CursorMode.Auto);
                     isPingModeActive = true;
                 }
                 // The timer is refreshed every frame the input is held, so the context closes only
@@ -177,7 +177,7 @@ sealed class MiniMapPingEngine2 : IDependencyAware, IEngine, Svelto.Ticker.ITick
                     miniMapView.SetCanPing(false);
                     mapModeSource.SwitchMode(MMode.HideMap);
                     FreeModeCursor.PopFreeMode();
-                    Cursor.SetCursor(miniMapView.GetDefaultMouseCursor(), Vector2.zero, CursorMode.Auto);
+                    Cursor.SetCursor(miniMapView.GetDefaultMouseCursor(), Vector2.zero, UnityEngine.CursorMode.Auto);
                     isPingModeActive = false;
                 }
             }
