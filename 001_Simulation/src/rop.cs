@@ -612,7 +612,7 @@ internal static class TypeSignatureHelper
 		{
 			if (current.IsArray)
 			{
-				modifiers.vjo(new TargetSlot
+				modifiers.Push(new TargetSlot
 				{
 					Target = TargetInfo.Array,
 					Index = current.GetArrayRank()
@@ -620,7 +620,7 @@ internal static class TypeSignatureHelper
 			}
 			else if (current.IsByRef)
 			{
-				modifiers.vjo(new TargetSlot
+				modifiers.Push(new TargetSlot
 				{
 					Target = TargetInfo.ByRef
 				});
@@ -631,7 +631,7 @@ internal static class TypeSignatureHelper
 				{
 					break;
 				}
-				modifiers.vjo(new TargetSlot
+				modifiers.Push(new TargetSlot
 				{
 					Target = TargetInfo.Pointer
 				});
@@ -652,7 +652,7 @@ internal static class TypeSignatureHelper
 		{
 			if (text.EndsWith("&", StringComparison.Ordinal))
 			{
-				modifiers.vjo(new TargetSlot
+				modifiers.Push(new TargetSlot
 				{
 					Target = TargetInfo.ByRef
 				});
@@ -660,7 +660,7 @@ internal static class TypeSignatureHelper
 			}
 			else if (text.EndsWith("*", StringComparison.Ordinal))
 			{
-				modifiers.vjo(new TargetSlot
+				modifiers.Push(new TargetSlot
 				{
 					Target = TargetInfo.Pointer
 				});
@@ -679,7 +679,7 @@ internal static class TypeSignatureHelper
 		Type result = type;
 		while (modifiers.Count > 0)
 		{
-			TargetSlot modifier = modifiers.vjn();
+			TargetSlot modifier = modifiers.Pop();
 			switch (modifier.Target)
 			{
 			case TargetInfo.ByRef:
