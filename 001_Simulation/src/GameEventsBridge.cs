@@ -272,7 +272,7 @@ internal sealed partial class GameEventsBridge : Svelto.Context.IWaitForFramewor
         friendsRequest.SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>(OnFriendsLoaded), new System.Action<Svelto.ServiceLayer.ServiceBehaviour>(OnFriendsRequestFailed)));
         // The cache is cleared so the answer reflects the server state rather than an earlier
         // cached list.
-        friendsRequest.ClearCache();
+        friendsRequest.Initialize();
         friendsRequest.Execute();
         unlockedRequest = ServiceRequestFactory.Create<IListRequest>();
         unlockedRequest.SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<System.Collections.Generic.List<uint>>(new System.Action<System.Collections.Generic.List<uint>>(OnUnlockedListLoaded), new System.Action<Svelto.ServiceLayer.ServiceBehaviour>(OnListRequestFailed)));
@@ -445,11 +445,11 @@ internal sealed partial class GameEventsBridge : Svelto.Context.IWaitForFramewor
         RemoteLogger.LogErrorWithDefaults(behaviour.errorTitle, behaviour.errorBody, null, null);
     }
     private void OnGarageSlotLoaded(GarageSlotSnapshot slot) {
-        garageSlotId = slot.slotIndex;
+        garageSlotId = slot.SlotId;
         OWGameEvents.OwGameEventsDllWrapper.owgame_events_begin_info_transaction(eventsHandle);
         string movement = StringUtil.EnumListToString<MovementCategory>(ResourceStrings.Lookup(-700103917), slot.movementCategories);
         SetInfoKey(ResourceStrings.Lookup(-700076085), ResourceStrings.Lookup(-700076469), movement);
-        string weapons = StringUtil.EnumListToString<WeaponCategory>(ResourceStrings.Lookup(-700103917), slot.weapons.GetWeaponCategories());
+        string weapons = StringUtil.EnumListToString<WeaponCategory>(ResourceStrings.Lookup(-700103917), slot.weaponOrder.GetWeaponCategories());
         SetInfoKey(ResourceStrings.Lookup(-700076085), ResourceStrings.Lookup(-700076121), weapons);
         SetInfoKey(ResourceStrings.Lookup(-700076085), ResourceStrings.Lookup(-700076034), garageSlotId.ToString());
         OWGameEvents.OwGameEventsDllWrapper.owgame_events_commit_info_transaction(eventsHandle);

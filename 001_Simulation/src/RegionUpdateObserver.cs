@@ -84,7 +84,7 @@ internal sealed class DestroyMachineCommand : Svelto.Command.IInjectableCommand<
 
 	public void Execute()
 	{
-		DisposeMachineData(_message.ydb);
+		DisposeMachineData(_message.Value);
 	}
 
 	/// <summary>
