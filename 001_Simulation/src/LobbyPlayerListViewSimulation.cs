@@ -18,15 +18,15 @@ public sealed class LobbyPlayerListViewSimulation : LobbyPlayerListView
 
 	internal override void AddPlayer(AssetHandle setting, int playerIndex, int totalPlayers)
 	{
-		var playerID = setting.GetPlayerId();
+		var playerID = setting.GetKey();
 		// The local player is tested first, so that entry gets the me colours even though it also
 		// counts as being on the own team.
 		bool flag = IsMe(playerID);
 		bool flag2 = IsMyTeam(setting.team);
-		string text = this.profanityFilter.Censor(setting.name);
+		string text = this.profanityFilter.Censor(setting.displayName);
 		if (flag)
 		{
-			this.myTeam.AddPlayer(setting, setting.name, playerIndex, totalPlayers);
+			this.myTeam.AddPlayer(setting, setting.displayName, playerIndex, totalPlayers);
 			if (this.playerNamesContainer.ContainsName(playerID))
 			{
 				this.myTeam.SetPlayerColour(playerID, this.mePresentColour, setting.GetPlayerConfig(), flag);

@@ -163,7 +163,7 @@ internal class SaveRobotCommand : IInjectableCommand<MatchSetupData>, ICommand
 		dict.Clear ();
 		// The key is the upper-cased token, so tokens that differ only in case map to the same
 		// entry.
-		dict [currentData.GetRobotToken().ToUpper()] = currentData;
+		dict [currentData.GetKey().ToUpper()] = currentData;
 		
 		IServiceRequestFactory localFactory = LocalRequestFactory;
 		ICatalogInjectable finalTransactionCommand = localFactory.Create<ICatalogInjectable, Dictionary<string, AssetHandle>>(dict);

@@ -20,50 +20,50 @@ namespace Simulation
 
 		internal override void AddPlayer(AssetHandle mrs, int entityId, int position)
 		{
-			bool isMe     = IsMe(mrs.GetNetworkId());
+			bool isMe     = IsMe(mrs.GetKey());
 			bool isMyTeam = IsMyTeam(mrs.teamId);
 
-			string filteredName = profanityFilter.Censor(mrs.playerName);
+			string filteredName = profanityFilter.Censor(mrs.displayName);
 
 			if(isMe)
 			{
-				myTeam.AddPlayer(mrs, mrs.playerName, entityId, position);
+				myTeam.AddPlayer(mrs, mrs.displayName, entityId, position);
 
 				// Presence means the registry holds a name for this network ID; the same test
 				// picks the colour in every branch.
-				if(playerNamesContainer.ContainsName(mrs.GetNetworkId()))
+				if(playerNamesContainer.ContainsName(mrs.GetKey()))
 				{
-					myTeam.SetPlayerColour(mrs.GetNetworkId(), mePresentColour, mrs.GetPremiumRewardEnumArray(), isMe);
+					myTeam.SetPlayerColour(mrs.GetKey(), mePresentColour, mrs.GetPremiumRewardEnumArray(), isMe);
 				}
 				else
 				{
-					myTeam.SetPlayerColour(mrs.GetNetworkId(), meAbsentColour, mrs.GetPremiumRewardEnumArray(), isMe);
+					myTeam.SetPlayerColour(mrs.GetKey(), meAbsentColour, mrs.GetPremiumRewardEnumArray(), isMe);
 				}
 			}
 			else if(isMyTeam == true)
 			{
 				myTeam.AddPlayer(mrs, filteredName, entityId, position);
 
-				if(playerNamesContainer.ContainsName(mrs.GetNetworkId()))
+				if(playerNamesContainer.ContainsName(mrs.GetKey()))
 				{
-					myTeam.SetPlayerColour(mrs.GetNetworkId(), teamPresentColour, mrs.GetPremiumRewardEnumArray(), isMe);
+					myTeam.SetPlayerColour(mrs.GetKey(), teamPresentColour, mrs.GetPremiumRewardEnumArray(), isMe);
 				}
 				else
 				{
-					myTeam.SetPlayerColour(mrs.GetNetworkId(), teamAbsentColour, mrs.GetPremiumRewardEnumArray(), isMe);
+					myTeam.SetPlayerColour(mrs.GetKey(), teamAbsentColour, mrs.GetPremiumRewardEnumArray(), isMe);
 				}
 			}
 			else
 			{
 				enemyTeam.AddPlayer(mrs, filteredName, entityId, position);
 
-				if(playerNamesContainer.ContainsName(mrs.GetNetworkId()))
+				if(playerNamesContainer.ContainsName(mrs.GetKey()))
 				{
-					enemyTeam.SetPlayerColour(mrs.GetNetworkId(), enemyPresentColour, mrs.GetPremiumRewardEnumArray(), isMe);
+					enemyTeam.SetPlayerColour(mrs.GetKey(), enemyPresentColour, mrs.GetPremiumRewardEnumArray(), isMe);
 				}
 				else
 				{
-					enemyTeam.SetPlayerColour(mrs.GetNetworkId(), enemyAbsentColour, mrs.GetPremiumRewardEnumArray(), isMe);
+					enemyTeam.SetPlayerColour(mrs.GetKey(), enemyAbsentColour, mrs.GetPremiumRewardEnumArray(), isMe);
 				}
 			}
 		}
