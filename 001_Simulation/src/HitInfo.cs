@@ -42,6 +42,15 @@ namespace Simulation
         }
 
         /// <summary>
+        /// A hit with the id of the weapon that sent it.
+        /// </summary>
+        public HitInfo(int senderId, TargetType targetType, WeaponSubCategory weaponSubCategory, bool isEnemy, bool hit, bool hitSelf, Vector3 hitPos, Quaternion rotation, Vector3 normal, bool hitElectroplate, bool targetIsMe, bool shooterIsMe, bool targetIsEnemy, Rigidbody target)
+            : this(targetType, weaponSubCategory, isEnemy, hit, hitSelf, hitPos, rotation, normal, hitElectroplate, targetIsMe, shooterIsMe, targetIsEnemy, target)
+        {
+            this.senderId = senderId;
+        }
+
+        /// <summary>
         /// A hit on the environment, known only by its shooter and where it struck.
         /// </summary>
         public HitInfo(int senderId, Vector3 hitPos, Quaternion rotation, Vector3 normal) : this()
