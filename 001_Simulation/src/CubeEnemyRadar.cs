@@ -162,7 +162,7 @@ public sealed class CubeEnemyRadar : MonoBehaviour, ILevelUpReceiver
 					// Range membership is updated even for jammed players; only target choice
 					// skips them.
 					UpdatePlayerInRange(flag, num2);
-					if (flag && sqrMagnitude < num && !jammerManager.IsJammed(machineIdForPlayerId))
+					if (flag && sqrMagnitude < num && !jammerManager.IsBlinking(machineIdForPlayerId))
 					{
 						num = sqrMagnitude;
 						_currentTarget = rigidbody;

@@ -49,8 +49,8 @@ internal sealed class RadarSensorComponentEngine : IDependencyAware, IEngine, IT
   /// </summary>
   public void Tick(float deltaTime)
   {
-    if ((double) _radarSensor.CanBlipBeOverwritten() > 0.0)
-      _radarSensor.SetSpreadAngle(_radarSensor.CanBlipBeOverwritten() - deltaTime);
+    if ((double) _radarSensor.GetSpreadAngle() > 0.0)
+      _radarSensor.SetSpreadAngle(_radarSensor.GetSpreadAngle() - deltaTime);
     HandleGridBlips();
     HandleOtherBlips();
   }

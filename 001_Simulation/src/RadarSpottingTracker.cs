@@ -140,7 +140,7 @@ internal sealed class RadarSpottingTracker : IDependencyAware, IWaitForFramework
         int playerId = OwnerResolver.GetStored(TargetType.Player, id);
         // A radar event counts only if the owning player is not jammed, the radar belongs to the
         // player type, and the entity is not ignored.
-        if (!SpottingState.IsJammed(playerId) && TargetRules.IsPlayer(TargetType.Player, radar.ownerPlayerId) && !ignored.Contains(id))
+        if (!SpottingState.IsBlinking(playerId) && TargetRules.IsPlayer(TargetType.Player, radar.ownerPlayerId) && !ignored.Contains(id))
         {
             RegisterRadarDetection(id);
         }
