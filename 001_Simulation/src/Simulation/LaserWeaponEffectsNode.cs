@@ -8,5 +8,7 @@ namespace Simulation
         public IWeaponOwnerComponent ownerComponent;
         public IWeaponSubCategoryComponent weaponSubcategory;
         public IHitSomethingComponent hitSomethingComponent;
+        public ILaserWeaponHitVFX hitEffects;
+        public ILaserWeaponAudio hitAudio;
     }
 }

@@ -1,5 +1,5 @@
 /*
- * The components a weapon that shoots exposes to the shooting engines: owner, aim, accuracy, the transforms it turns, its hit signals, and what a shot creates and sets off.
+ * The components a weapon that shoots exposes to the shooting engines: owner, aim, accuracy, the transforms it turns, its hit signals, what a shot creates and sets off, and its projectiles' damage, range and speed.
  */
 namespace Simulation
 {
@@ -14,5 +14,10 @@ namespace Simulation
         public IWeaponMuzzleFlash muzzleFlashComponent;
         public IWeaponFireCostComponent weaponFireCostComponent;
         public IWeaponSubCategoryComponent weaponSubcategory;
+        public IProjectileCreationComponent projectileCreationComponent;
+        public IPlayAfterEffectsComponent afterEffectsComponent;
+        public IProjectileDamageStatsComponent projectileDamageStats;
+        public IProjectileRangeComponent projectileRangeStats;
+        public IProjectileSpeedStatsComponent projectileSpeedStats;
     }
 }
