@@ -257,7 +257,7 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
         var projectileOwner = projectileNode.projectileOwnerComponent;
         notificationParams.Setup(projectileOwner.ownerId, projectileOwner.isAi, projectileOwner.isEnemy ? ShotRaycaster.TeamTag : ShotRaycaster.ShieldTag);
 
-        bool processDamage = ShotRaycaster.Cast(ref ray, ref ray, ref notificationParams, ref hitResult);
+        bool processDamage = ShotRaycaster.Raycast(ref ray, ref ray, ref notificationParams, ref hitResult);
 
         if (processDamage)
         {
@@ -570,9 +570,9 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
         input.radius = radius;
 
         var context = new AreaDamageSolver.AreaDamageContext();
-        context.targetFinder = TargetIdLookup;
+        context.boardService = TargetIdLookup;
         context.rigidbodies = RigidbodyLookup;
-        context.targetViews = TargetLookup;
+        context.viewRegistry = TargetLookup;
 
         AreaDamageSolver.AreaDamageResult result = AreaDamageSolver.Solve(ref input, ref context);
 
@@ -582,14 +582,14 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
 
         // Teammates of the local player are excluded, and for each machine only the cube closest
         // to the centre is kept.
-        foreach (KeyValuePair<int, AreaDamageSolver.AreaDamageEntry> entry in result.entries)
+        foreach (KeyValuePair<int, AreaDamageSolver.AreaDamageEntry> entry in result.players)
         {
             int machineId = entry.Key;
             int playerId = TeamResolver.GetValue(targetType, machineId);
 
             if (!FactionRelations.IsSameGroupAsPlayer(targetType, playerId))
             {
-                KeepClosestTarget(proximityTargets, center, machineId, proximityHits, entry.Value.closestCube, targetType);
+                KeepClosestTarget(proximityTargets, center, machineId, proximityHits, entry.Value.cube, targetType);
             }
         }
 

@@ -256,15 +256,15 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
         destruction.IsBlocked = isPlayer;
         // The shooter index is stored in the Damage field.
         destruction.Damage = shooterIndex;
-        destruction.targetIndex = targetIndex;
-        destruction.targetID = targetId;
-        destruction.targetGrid = targetGrid;
-        destruction.targetRigidbody = targetRigidbody;
-        destruction.targetComponents = PlayerDataProvider.GetAssigned(targetType, targetId);
-        destruction.targetRoot = targetRigidbody.transform.parent;
-        destruction.destroyedCubes = m_BlocksLeftAlive;
+        destruction.Range = targetIndex;
+        destruction.HitLayer = targetId;
+        destruction.WorldGrid = targetGrid;
+        destruction.Rigidbody = targetRigidbody;
+        destruction.ColliderCache = PlayerDataProvider.GetAssigned(targetType, targetId);
+        destruction.Transform = targetRigidbody.transform.parent;
+        destruction.Candidates = m_BlocksLeftAlive;
         destruction.Targets = m_BlocksDestroyed;
-        destruction.targetType = targetType;
+        destruction.TargetType = targetType;
 
         // The condition is true whenever the grid held more cubes than died, not only when some
         // cubes died. This means damage is still reported when only damaged survivors exist.
@@ -313,12 +313,12 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
         {
             // Cubes are removed from the grid before the damage and state services run, so those
             // services see the grid without these cubes.
-            unregisterBlocksInBlockRegistry(m_BlocksLeftAlive, destruction.targetGrid);
-            SpawnCubeEffects(m_BlocksLeftAlive, destruction.targetRigidbody, destruction.targetType, destruction.targetIndex);
+            unregisterBlocksInBlockRegistry(m_BlocksLeftAlive, destruction.WorldGrid);
+            SpawnCubeEffects(m_BlocksLeftAlive, destruction.Rigidbody, destruction.TargetType, destruction.Range);
         }
         DamageResolver.QueueHitInfo(ref destruction);
         ShieldResolver.AddDamageFromRef(ref destruction);
-        CubeStateService.UpdateTargets(m_BlocksLeftAlive, m_BlocksDestroyed, destruction.targetType, destruction.targetID);
+        CubeStateService.UpdateTargets(m_BlocksLeftAlive, m_BlocksDestroyed, destruction.TargetType, destruction.HitLayer);
         TargetSyncService.DispatchEntityChange(ref destruction);
 
         // playerStats is cleared only after every service above has read it. Changing this order
@@ -336,11 +336,11 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
 
     void updateAfterDestructionWhenNoBlocksLeft(ref TargetingContext destruction)
     {
-        SpawnExplosionAt(destruction.targetRigidbody.worldCenterOfMass);
+        SpawnExplosionAt(destruction.Rigidbody.worldCenterOfMass);
 
         // Whatever is still in the grid is treated as destroyed in one go. Both lists are cleared
         // first, so this final pass reports only those cubes.
-        HashSet<Cube> remainingCubes = destruction.targetGrid.GetAllCubes();
+        HashSet<Cube> remainingCubes = destruction.WorldGrid.GetAllCubes();
 
         if (remainingCubes.Count > 0)
         {
@@ -353,24 +353,24 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
                 m_BlocksLeftAlive.Add(block);
             }
 
-            if (destruction.targetType == TargetType.TeamBase || destruction.targetType == TargetType.FusionTower)
+            if (destruction.TargetType == TargetType.TeamBase || destruction.TargetType == TargetType.FusionTower)
             {
-                var chunkMeshUpdater = destruction.targetRigidbody.GetComponent<ChunkMeshUpdater>();
+                var chunkMeshUpdater = destruction.Rigidbody.GetComponent<ChunkMeshUpdater>();
 
                 if (chunkMeshUpdater != null)
                     chunkMeshUpdater.UpdateDestroyTexture(m_BlocksLeftAlive, null);
             }
 
-            SpawnCubeEffects(m_BlocksLeftAlive, destruction.targetRigidbody, destruction.targetType, destruction.targetIndex);
+            SpawnCubeEffects(m_BlocksLeftAlive, destruction.Rigidbody, destruction.TargetType, destruction.Range);
         }
 
         TargetSyncService.DispatchEntityChange(ref destruction);
 
-        if (destruction.targetType == TargetType.Player)
+        if (destruction.TargetType == TargetType.Player)
         {
             // Only player roots are hidden. Bases and towers stay visible and instead show the
             // destroyed texture.
-            destruction.targetRoot.gameObject.SetActive(false);
+            destruction.Transform.gameObject.SetActive(false);
         }
     }
 

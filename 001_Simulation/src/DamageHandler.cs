@@ -64,10 +64,10 @@ internal sealed class DamageHandler : IDependencyAware, IWaitForFrameworkDestruc
 
     public void AddDamageFromRef(ref TargetingContext context)
     {
-        DamageHandler.DamageBatch batch = this.GetOrCreateBatch(context.abbn, context.abbm, context.abbt.gameObject);
-        batch.destroyEntries.AddRange(context.abbo);
+        DamageHandler.DamageBatch batch = this.GetOrCreateBatch(context.TargetType, context.HitLayer, context.Rigidbody.gameObject);
+        batch.destroyEntries.AddRange(context.Candidates);
         batch.damageEntries.AddRange(context.Targets);
-        this.RestartBatch(context.abbt, batch);
+        this.RestartBatch(context.Rigidbody, batch);
     }
 
     public void AddDamage(Rigidbody rigidbody, FasterList<Cube> pendingCubes, FasterList<Cube> damagedCubes, int targetId, TargetType targetType)

@@ -160,7 +160,7 @@ public sealed class LaserProjectile :
 
         bool getDamage = false;
 
-        bool didHit = ShotRaycaster.RaycastForAllLasers(ref currentRay, ref prevRay, ref _raycastParameters, ref hitResult);
+        bool didHit = ShotRaycaster.Raycast(ref currentRay, ref prevRay, ref _raycastParameters, ref hitResult);
         
         if (didHit)
         {

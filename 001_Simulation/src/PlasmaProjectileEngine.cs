@@ -214,7 +214,7 @@ sealed class PlasmaProjectileEngine : INodeEngine<INode>, IDependencyAware, ITic
 
         ShotRaycaster.RayData currentRay = CreateRay(currentPosition, nextPosition, out direction, out distance);
 
-        bool hitCheck = ShotRaycaster.CheckHit(ref previousRay, ref currentRay, ref shotContext, ref hitResult);
+        bool hitCheck = ShotRaycaster.Raycast(ref previousRay, ref currentRay, ref shotContext, ref hitResult);
         if (hitCheck)
         {
             // A hit stops the position update for this frame and queues the projectile for

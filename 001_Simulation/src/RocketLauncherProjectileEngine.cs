@@ -194,9 +194,9 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 		this.fireAtBaseCommand = this.DependencyBuilder.Build<FireWeaponAtBaseCommand>();
 		this.fusionTowerDamageCommand = this.DependencyBuilder.Build<FusionTowerDamageCommand>();
 		this.fireMissCommand = this.DependencyBuilder.Build<FireMissCommand>();
-		this.areaContext.qmn = this.MachineLocator;
-		this.areaContext.qml = this.TargetLookup;
-		this.areaContext.qmm = this.RigidbodyLookup;
+		this.areaContext.viewRegistry = this.MachineLocator;
+		this.areaContext.boardService = this.TargetLookup;
+		this.areaContext.rigidbodies = this.RigidbodyLookup;
 		RocketLauncherProjectileEngine engine = this;
 		ShotRaycaster.ShotContext shotContext = new ShotRaycaster.ShotContext();
 		shotContext.linking = this.TargetLookup;
@@ -379,7 +379,7 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 		this.SetupRay(from, to, out direction, out distance, ref this.rayData);
 		this.hitResult.hitPoint = from;
 		this.hitResult.normal = -direction;
-		if (ShotRaycaster.abab(ref this.rayData, ref this.rayData, ref validationData, ref this.hitResult))
+		if (ShotRaycaster.Raycast(ref this.rayData, ref this.rayData, ref validationData, ref this.hitResult))
 		{
 			node.transformComponent.Transform.position = this.hitResult.hitPoint;
 			// Only the local player's or an AI's rockets apply explosion damage, so each hit is
@@ -397,25 +397,25 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 	{
 		Vector3 hitPoint = hit.hitPoint;
 		Vector3 normal = hit.normal;
-		this.areaInput.qmo = hitPoint;
-		this.areaInput.qmp = node.rocketLauncherProjectileStats.damageRadius;
-		this.areaResult = AreaDamageSolver.qmc(ref this.areaInput, ref this.areaContext, ref hit);
+		this.areaInput.center = hitPoint;
+		this.areaInput.radius = node.rocketLauncherProjectileStats.damageRadius;
+		this.areaResult = AreaDamageSolver.Solve(ref this.areaInput, ref this.areaContext, ref hit);
 		this.playerTargets.Clear();
 		this.teamBaseTargets.Clear();
 		this.fusionTowerTargets.Clear();
 		// Each category is collected only when the solver returned entries for it; ProcessTargets
 		// skips empty lists.
-		if (this.areaResult.qmf.Count > 0)
+		if (this.areaResult.players.Count > 0)
 		{
-			this.CollectTargets(node.rocketLauncherProjectileStats, TargetType.Player, this.playerTargets, this.areaResult.qmf);
+			this.CollectTargets(node.rocketLauncherProjectileStats, TargetType.Player, this.playerTargets, this.areaResult.players);
 		}
-		if (this.areaResult.qmh.Count > 0)
+		if (this.areaResult.fusionTowers.Count > 0)
 		{
-			this.CollectTargets(node.rocketLauncherProjectileStats, TargetType.FusionTower, this.fusionTowerTargets, this.areaResult.qmh);
+			this.CollectTargets(node.rocketLauncherProjectileStats, TargetType.FusionTower, this.fusionTowerTargets, this.areaResult.fusionTowers);
 		}
-		if (this.areaResult.qmg.Count > 0)
+		if (this.areaResult.teamBases.Count > 0)
 		{
-			this.CollectTargets(node.rocketLauncherProjectileStats, TargetType.TeamBase, this.teamBaseTargets, this.areaResult.qmg);
+			this.CollectTargets(node.rocketLauncherProjectileStats, TargetType.TeamBase, this.teamBaseTargets, this.areaResult.teamBases);
 		}
 		this.ProcessTargets(node, origin, hitPoint, normal, this.playerTargets, TargetType.Player);
 		this.ProcessTargets(node, origin, hitPoint, normal, this.fusionTowerTargets, TargetType.FusionTower);
@@ -490,12 +490,12 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 				// A zero radius keeps the full centre damage and avoids dividing by zero.
 				if (stats.damageRadius > 0f)
 				{
-					float d = 1f - value.qmk / stats.damageRadius;
+					float d = 1f - value.distance / stats.damageRadius;
 					num = Mathf.CeilToInt(stats.edgeDamage + d * (stats.centerDamage - stats.edgeDamage));
 				}
 				// Allies of the player are skipped; for each remaining machine only the strongest
 				// cube hit is kept.
-				this.KeepStrongestHit(this.strongestTargets, key, num, value.qmj);
+				this.KeepStrongestHit(this.strongestTargets, key, num, value.cube);
 			}
 		}
 		targets.AddRange(this.strongestTargets.Values);
