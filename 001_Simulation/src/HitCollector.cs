@@ -161,11 +161,11 @@ internal sealed class HitCollector
             zero.y = Mathf.Clamp(zero.y, 0, 255);
             zero.z = Mathf.Clamp(zero.z, 0, 255);
             PlacementInfo placement = query.GetGrid().GetChunkData(zero);
-            if (placement != null && !placement.GetOwner().IsUntouchable())
+            if (placement != null && !placement.GetOwner().IsDestroyed())
             {
-                // Voxels whose owner matches the excluded color are skipped but still use up a
+                // Voxels whose owner sits at the excluded cell are skipped but still use up a
                 // step.
-                if (query.GetExcludedColor() != null && query.GetExcludedColor() == placement.GetOwner().Color)
+                if (query.GetExcludedColor() != null && query.GetExcludedColor() == placement.GetOwner().gridPosition)
                 {
                     continue;
                 }
