@@ -38,7 +38,7 @@ sealed class PlasmaProjectileEngine : INodeEngine<INode>, IDependencyAware, ITic
             ShotRaycaster.ShotContext  worldReference = _worldReferenciesLookUp[valueEnumerator.Current.Key];
 
             int                   ownerId     = node.ownerComponent.ownerId;
-            bool                  isAi        = node.ownerComponent.isAi;
+            bool                  isAi        = node.ownerComponent.ownedByAi;
             string                teamId      = (node.ownerComponent.isEnemy) ? ShotRaycaster.TeamTag : ShotRaycaster.ShieldTag;
 
             // The owner and team fields are copied from the owner component every frame, so

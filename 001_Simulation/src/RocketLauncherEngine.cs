@@ -88,7 +88,7 @@ internal sealed class RocketLauncherEngine : INodeEngine<INode>, IEngine, INodeE
         rocketLauncherNodes.Add(rocketLauncherShootingNode.ID, rocketLauncherShootingNode);
         // Every added launcher starts with no lock, so the owner always has an entry that
         // OnCreateProjectile can read.
-        lockOnDataByOwner[rocketLauncherShootingNode.weaponOwner.ownerId] = new LockOnData(0, 0, 0, hasAcquiredLock: false);
+        lockOnDataByOwner[rocketLauncherShootingNode.weaponOwner.ownerId] = new LockOnData(0, 0, 0, false);
     }
 
     public void Remove(INode node)

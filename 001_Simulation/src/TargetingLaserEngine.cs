@@ -125,7 +125,7 @@ using UnityEngine;
                 {
                     var laserData = new LaserEffect
                     {
-                        kbb = UnityEngine.Object.Instantiate(railStateData.targetingLaserPrefab).transform
+                        TargetTransform = UnityEngine.Object.Instantiate(railStateData.targetingLaserPrefab).transform
                     };
                     laserTransformByPlayer[player] = laserData;
                 }
@@ -143,8 +143,8 @@ using UnityEngine;
 
                     var laserData = new LaserEffect
                     {
-                        kbb = laser.transform,
-                        kbc = laser.GetComponentInChildren<Renderer>().material
+                        TargetTransform = laser.transform,
+                        TargetMaterial = laser.GetComponentInChildren<Renderer>().material
                     };
                     laserTransformByPlayer[player] = laserData;
                 }
@@ -170,7 +170,7 @@ using UnityEngine;
             // Positions the sight right away so it does not appear at a stale location for a
             // frame.
             TickSight(player, weapon);
-            var laserTransform = laserTransformByPlayer[player].kbb;
+            var laserTransform = laserTransformByPlayer[player].TargetTransform;
             if (laserTransform != null)
             {
                 laserTransform.gameObject.SetActive(true);
@@ -183,7 +183,7 @@ using UnityEngine;
             LaserEffect laserData;
             if (laserTransformByPlayer.TryGetValue(player, out laserData))
             {
-                var laserTransform = laserData.kbb;
+                var laserTransform = laserData.TargetTransform;
                 if (laserTransform != null)
                 {
                     laserTransform.gameObject.SetActive(false);
@@ -199,7 +199,7 @@ using UnityEngine;
         {
             var laserData = laserTransformByPlayer[player];
 
-            var laserTransform = laserData.kbb;
+            var laserTransform = laserData.TargetTransform;
 
             if (laserTransform == null)
             {
@@ -223,7 +223,7 @@ using UnityEngine;
                     // Other players' sights face back toward the weapon, and their texture scrolls
                     // with the beam length.
                     laserTransform.LookAt(weapon.transformComponent.Transform, bembotCamera.position - hitPoint);
-                    UpdateLaserTexture(laserData.kbc, Vector3.Distance(hitPoint, projectileDestination));
+                    UpdateLaserTexture(laserData.TargetMaterial, Vector3.Distance(hitPoint, projectileDestination));
                 }
             }
             else

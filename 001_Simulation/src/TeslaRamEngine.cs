@@ -59,7 +59,7 @@ sealed class TeslaRamEngine : INodeEngine<INode>, IDependencyAware, IWaitForFram
             TeslaRamNode node = kvp.Value;
             ITransformComponent transform = node.transformComponent;
             IInitialTeslaPositionComponent initialPositionComp = node.teslaPosComponent;
-            Transform teslaTransform = transform.T;
+            Transform teslaTransform = transform.Transform;
             teslaTransform.localPosition = initialPositionComp.initialPosition;
             teslaTransform.localRotation = initialPositionComp.initialRotation;
 

@@ -181,7 +181,7 @@ internal sealed partial class UnregisterWeaponCommand : IInjectableCommand<int>,
 
     public void Execute()
     {
-        this.unregisterWeapon();
+        this.unregisterWeaponRaycast(this.playerId);
     }
 
     private void unregisterWeaponRaycast(int a)

@@ -103,6 +103,6 @@ internal sealed class WeaponAimReporter : IDependencyAware, ITickable, ITickable
 
 		NetworkRigidbodyState state = new NetworkRigidbodyState(_rigidbody, _rigidbody.centerOfMass, _weaponRaycast.aimPoint, Time.time);
 		// SetReporterTarget must have been called before reporting is enabled.
-		GetReporterTarget().SendState(state);
+		GetReporterTarget().Receive(state);
 	}
 }

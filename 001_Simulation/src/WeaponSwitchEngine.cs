@@ -346,7 +346,7 @@ sealed class WeaponSwitchEngine : INodeEngine<INode>, InputComponentBase, IDepen
 
     void OnWeaponSwitchNodeRemoteAdded(ModuleNode2 node)
     {
-        if (TargetFilter.IsPlayer(TargetType.Player, node.ownerComponent.GetOwnerId()))
+        if (TargetFilter.IsPlayer(TargetType.Player, node.ownerComponent.ownerId))
         {
             var subCategory = node.weaponSubCategoryComponent.weaponSubCategory;
 

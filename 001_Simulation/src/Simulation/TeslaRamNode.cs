@@ -10,7 +10,7 @@ namespace Simulation
         public IInitialTeslaPositionComponent teslaPosComponent;
         public ITeslaTargetComponent teslaTargetComponent;
         public ITeslaEffectComponent effectComponent;
-        public ITeslaDamageStats damageStatsComponent;
+        public IProjectileDamageStatsComponent damageStatsComponent;
         public IShootingComponent shootingComponent;
         public IWeaponActiveComponent weaponActiveComponent;
         public IWeaponFireCostComponent weaponFireCostComponent;
