@@ -183,7 +183,7 @@ class AeroflakWeaponEffectsEngine : INodeEngine<INode>, IWaitForFrameworkDestruc
         
         // Protonium effects only exist in these two modes, so the protonium prefab is only set and
         // preallocated here.
-        if (gamemode == GameModeType.TeamVsTeam || gamemode == GameModeType.Ranked)
+        if (gamemode == GameModeType.Normal || gamemode == GameModeType.Ranked)
         {
             _impactProteniumPrefab = (showDifferentEffects) ? node.impactProtonium.prefab_E : node.impactProtonium.prefab;
             ObjectPool.Preallocate(_impactProteniumPrefab.name, 1, _procProteniumSwapParticles);

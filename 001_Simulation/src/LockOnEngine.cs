@@ -431,7 +431,7 @@ internal sealed class LockOnEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>, IDe
         HitResult[] results = new HitResult[1];
         int hitCount = HitCollector.CollectHits(hitQuery, results);
         if (hitCount > 0) {
-            cube = grid.GetChunkData(results[0].hitInfo.voxel).GetCube();
+            cube = grid.GetChunkData(results[0].hitInfo.voxel).GetOwner();
             return true;
         }
         cube = null;

@@ -247,7 +247,7 @@ sealed class NanoBeamController : INodeEngine<INode>, IDependencyAware, IWaitFor
         if (fireRequest.hitEnemy && !fireRequest.hitSelf)
         {
             suspension = TargetResolver.GetView(hit.targetType, hit.hitTargetMachineId);
-            slot = BoundsCalculator.GetSlot(hit.slotColliderInfo.hitColliderIndex, suspension);
+            slot = BoundsCalculator.GetCube(hit.hitInfo.voxel, suspension);
         }
 
         UpdateBeamState(node, ref fireRequest, hit.normal, distance, slot);

@@ -10,9 +10,9 @@ internal sealed class NanoBeamCrosshairWidget : CrosshairController
         this.rangeIndicator = widget.NanoBeamCrosshair.RangeIndicator;
     }
 
-    internal override void __n621b916a211d0a6fce4fbfed()
+    internal override void Update()
     {
-        base.__n621b916a211d0a6fce4fbfed();
+        base.Update();
         this.updateRangeIndicator();
     }
 

@@ -20,7 +20,7 @@ sealed class PlayerBuffService : IPlayerBuffs, IWaitForFrameworkDestruction, IWa
     /// <summary>
     /// Players without buff data get a neutral multiplier of 1.
     /// </summary>
-    float IPlayerBuffs.GetHealingStrength(int playerId)
+    float IPlayerBuffs.GetBuffDuration(int playerId)
     {
         if (_buffs.ContainsKey(playerId))
         {

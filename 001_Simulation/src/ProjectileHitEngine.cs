@@ -267,7 +267,7 @@ sealed class ProjectileHitEngine : INodeEngine<INode>, IDependencyAware, ITickab
 
 						Cube shieldCube = null;
 						var targetGrid = MachineTargetLookup.GetView(targetType, hitResult.hitTargetMachineId);
-						shieldCube = BoundsCalculator.GetCubeAt(hitResult.hitInfo.voxel, targetGrid);
+						shieldCube = BoundsCalculator.GetCube(hitResult.hitInfo.voxel, targetGrid);
 						// Only a cube that exists and still has health counts as a shield hit;
 						// otherwise an enemy hit is dispatched.
 						var reportBullet = IShieldHit(shieldCube);

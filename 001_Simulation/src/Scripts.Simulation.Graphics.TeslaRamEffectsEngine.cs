@@ -91,12 +91,12 @@ internal sealed class TeslaRamEffectsEngine : INodeEngine<INode>, IWaitForFramew
 		: this()
 	{
 		actionHub = hub;
-		actionHub.AddAction(OnRemoteHit);
+		actionHub.AddAction<HitInfo>(OnRemoteHit);
 	}
 
 	void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
-		actionHub.RemoveAction(OnRemoteHit);
+		actionHub.RemoveAction<HitInfo>(OnRemoteHit);
 	}
 
 	/// <summary>

@@ -1,5 +1,5 @@
 /// <summary>
-/// Carries two shield flags and converts them to and from bytes. ToByteArray writes each flag with
+/// Carries two shield flags and converts them to and from bytes. Serialize writes each flag with
 /// BinaryWriter as one byte, so the payload is always 2 bytes. Deserialize reads two booleans back
 /// in the same order, and any nonzero byte reads as true. The array constructor copies only the
 /// first two entries, so the source array needs at least two.
@@ -28,7 +28,7 @@ internal sealed class ShieldStatesEventArgs : BinaryPayload2
         }
     }
 
-    public override  byte[] ToByteArray()
+    public override  byte[] Serialize()
     {
         using(var stream = new System.IO.MemoryStream())
         using(var writer = new System.IO.BinaryWriter(stream))

@@ -246,7 +246,7 @@ sealed class TeslaRamEngine : INodeEngine<INode>, IDependencyAware, IWaitForFram
     /// </summary>
     private void ApplyIndividualProjectileDamages(TargetType targetType, DamageData damages)
     {
-        if (targetType == TargetType.GameMode)
+        if (targetType == TargetType.Player)
         {
             _callSinkExecutableBuilder.Inject(damages).Execute();
         }
