@@ -296,13 +296,13 @@ sealed class NanoBeamController : INodeEngine<INode>, IDependencyAware, IWaitFor
         args.machineId = weapon.ownerId;
         args.ignoreSelf = weapon.ownedByAi;
 
-        bool hitSomething = ShotRaycaster.PerformNanoBeamRay(ref rayParams, ref args, ref hit);
+        bool hitSomething = ShotRaycaster.Raycast(ref rayParams, ref args, ref hit);
 
         if (hitSomething)
         {
             fireRequest.hitEnvironment = true;
             fireRequest.targetType = hit.targetType;
-            if (hit.targetType == TargetType.MachineCube)
+            if (hit.targetType == TargetType.Player)
             {
                 fireRequest.hitEnemy = true;
                 fireRequest.hitSelf = hit.hitSelf;

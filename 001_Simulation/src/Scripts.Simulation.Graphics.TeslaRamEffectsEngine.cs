@@ -195,9 +195,9 @@ internal sealed class TeslaRamEffectsEngine : INodeEngine<INode>, IWaitForFramew
 	private void PreallocateEffects(TeslaRamEffectsNode node, bool isEnemy)
 	{
 		GameModeType gameMode = WorldSwitcher.GetGameMode();
-		// Protonium impacts are preallocated only in Ghost and Ranked modes. In other modes the
+		// Protonium impacts are preallocated only in Normal and Ranked modes. In other modes the
 		// pool creates one on first use.
-		if (gameMode == GameModeType.Ghost || gameMode == GameModeType.Ranked)
+		if (gameMode == GameModeType.Normal || gameMode == GameModeType.Ranked)
 		{
 			protoniumImpactPrefab = (isEnemy ? node.impactProtonium.prefab_E : node.impactProtonium.prefab);
 			Pool.Preallocate(protoniumImpactPrefab.name, 1, createProtoniumImpact);

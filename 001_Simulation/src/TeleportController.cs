@@ -662,8 +662,8 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
                 }
             }
 
-            teleportCamera.__n3142565bb4ffec19d787bea5(false);
-            var startPosition = teleportCamera.__nf0c6591b5b6ad0fbfd43514d();
+            teleportCamera.SetLocked(false);
+            var startPosition = teleportCamera.GetPosition();
             var elapsed = 0f;
 
             // The distance is measured again after the blade offset and rotation, so the speed
@@ -680,15 +680,15 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
 
                 // The camera sequence starts once, after cameraDelay seconds. The camera's own
                 // busy check keeps it from restarting on later frames.
-                if (elapsed >= weaponStats.cameraDelay && !teleportCamera.__nc557ef701d2d7644dcf4ce24())
+                if (elapsed >= weaponStats.cameraDelay && !teleportCamera.IsEnabled())
                 {
-                    teleportCamera.__n1dee13c6472642378bcc706d(true);
-                    teleportCamera.__nce7253e61063191de94bcd59(weaponStats.cameraTime);
+                    teleportCamera.SetEnabled(true);
+                    teleportCamera.SetSpeed(weaponStats.cameraTime);
 
                     // The camera is sent the same distance along the original aim direction,
                     // starting from its own start position, not to the body's exact end point.
                     var cameraPosition = startPosition + direction * moveDistance;
-                    teleportCamera.__n8e874a7127c941e6b222ed74(cameraPosition);
+                    teleportCamera.SetPosition(cameraPosition);
                     mainCamera.GetComponent<CloakCameraEffect>().cloakCameraEffect.SetActive(true);
 
                     cloakFadeTask.Start(FadeCloak(), true);
@@ -703,11 +703,11 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
             // sequence is started here instead.
             if (elapsed < weaponStats.cameraDelay)
             {
-                teleportCamera.__n1dee13c6472642378bcc706d(true);
-                teleportCamera.__nce7253e61063191de94bcd59(weaponStats.cameraTime);
+                teleportCamera.SetEnabled(true);
+                teleportCamera.SetSpeed(weaponStats.cameraTime);
 
                 var cameraTarget = startPosition + direction * moveDistance;
-                teleportCamera.__n8e874a7127c941e6b222ed74(cameraTarget);
+                teleportCamera.SetPosition(cameraTarget);
                 Camera.main.GetComponent<CloakCameraEffect>().cloakCameraEffect.SetActive(true);
 
                 cloakFadeTask.Start(FadeCloak(), true);
@@ -743,7 +743,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
             effect.endEffect.transform.position = body.worldCenterOfMass;
 
             // Layers and physics stay in their teleport state until the camera move has finished.
-            while (teleportCamera.__nc557ef701d2d7644dcf4ce24())
+            while (teleportCamera.IsEnabled())
             {
                 yield return null;
             }
