@@ -127,7 +127,7 @@ internal sealed class ElectroplateShieldRecharger : IBuffObserver
     private void FuseBlowCallback(PlayerInfo player)
     {
         CubeGridLocation posComponent = _electroplateCube.GetComponent<CubeGridLocation>();
-        PlacementInfo placement = player.profile.grid.GetChunkData(posComponent.gridLocation);
+        PlacementInfo placement = player.profile.modelSource.GetChunkData(posComponent.gridLocation);
         if (placement != null && placement.GetTarget() == _electroplateCube.gameObject)
         {
             _playerBuffs.AddBuffObserver(this);

@@ -36,7 +36,7 @@ namespace Simulation
             var rigidBody = playerInfo.profile.rigidbodies[0].rb;
             var info = playerInfo.profile.machineInfo;
 
-            SwitchRendererState(false, playerInfo.profile.localRenderers);
+            SwitchRendererState(false, playerInfo.profile.renderers);
             var effect = EffectPool.Use(spawnEffect.name, () => EffectPool.AddRecycleOnDisableForGameObject(spawnEffect, true, true));
             effect.SetActive(true);
             effect.transform.position = rigidBody.worldCenterOfMass;
@@ -46,7 +46,7 @@ namespace Simulation
             // Size is the vector's length, so (3,4,0) gives 5, not the largest single component.
             float largestSize = info.MachineSize.magnitude;
             // The callback re-enables the same renderer list hidden above.
-            spawnEffectController.StartSpawnEffect(largestSize, () => SwitchRendererState(true, playerInfo.profile.localRenderers));
+            spawnEffectController.StartSpawnEffect(largestSize, () => SwitchRendererState(true, playerInfo.profile.renderers));
 
             Fabric.EventManager.Instance.PostEvent(spawnEffectFabricAudioEvent, Fabric.EventAction.PlaySound, null, effect);
         }
