@@ -1,8 +1,11 @@
 /*
- * Per machine (or team), the events of a timed battle effect that the music and cues follow: it
- * starts (a burst begins), is triggered (each shot), ends (the final shot), is refreshed, and
- * warns (a capture of the team's base starts). Listeners subscribe for one id.
+ * Per team (or machine), the events of a team base capture that the music and cues follow: the
+ * capture starts, each section taken warns, the final section triggers the cue, the capture ends
+ * when it stops and is refreshed when it is reset. A burst of shots runs the same way (its start,
+ * its shots, its final shot). Listeners subscribe for one id; the base's stats listeners register
+ * for it too.
  */
+using System;
 using System.Collections.Generic;
 
 internal sealed class EffectService
@@ -24,33 +27,55 @@ internal sealed class EffectService
     public void SubscribeTriggered(int id, TriggeredHandler handler) { Get(id).triggered += handler; }
     public void UnsubscribeTriggered(int id, TriggeredHandler handler) { Get(id).triggered -= handler; }
 
+    public void Register(int id, Action<float> statsListener)
+    {
+        Get(id).stats += statsListener;
+    }
+
     public void StartBurst(int id, float shotCount)
     {
-        Listeners listeners = Get(id);
-        if (listeners.started != null)
-            listeners.started();
+        Raise(Get(id).started);
     }
 
     public void PlayShot(int id)
     {
-        Listeners listeners = Get(id);
-        if (listeners.triggered != null)
-            listeners.triggered();
+        Raise(Get(id).warning);
     }
 
     public void PlayFinalShot(int id)
     {
-        PlayShot(id);
-        Listeners listeners = Get(id);
-        if (listeners.ended != null)
-            listeners.ended();
+        Raise(Get(id).triggered);
     }
 
     public void OnCaptureStarted(int teamId)
     {
-        Listeners listeners = Get(teamId);
-        if (listeners.warning != null)
-            listeners.warning();
+        Raise(Get(teamId).started);
+    }
+
+    public void OnSectionComplete(int teamId)
+    {
+        Raise(Get(teamId).warning);
+    }
+
+    public void OnFinalSectionComplete(int teamId)
+    {
+        Raise(Get(teamId).triggered);
+    }
+
+    public void OnCaptureStopped(int teamId)
+    {
+        Raise(Get(teamId).ended);
+    }
+
+    public void OnCaptureReset(int teamId)
+    {
+        Raise(Get(teamId).refreshed);
+    }
+
+    static void Raise(Delegate handlers)
+    {
+        if (handlers != null)
+            handlers.DynamicInvoke();
     }
 
     Listeners Get(int id)
@@ -72,6 +97,7 @@ internal sealed class EffectService
         public RefreshedHandler refreshed;
         public WarningHandler warning;
         public TriggeredHandler triggered;
+        public Action<float> stats;
     }
 
     readonly Dictionary<int, Listeners> _listeners = new Dictionary<int, Listeners>();
