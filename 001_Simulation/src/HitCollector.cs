@@ -163,9 +163,9 @@ internal sealed class HitCollector
             PlacementInfo placement = query.GetGrid().GetChunkData(zero);
             if (placement != null && !placement.GetOwner().IsDestroyed())
             {
-                // Voxels whose owner matches the excluded color are skipped but still use up a
+                // Voxels whose owner sits at the excluded cell are skipped but still use up a
                 // step.
-                if (query.GetExcludedColor() != null && query.GetExcludedColor() == placement.GetOwner().Color)
+                if (query.GetExcludedColor() != null && query.GetExcludedColor() == placement.GetOwner().gridPosition)
                 {
                     continue;
                 }

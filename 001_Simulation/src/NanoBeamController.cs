@@ -247,7 +247,7 @@ sealed class NanoBeamController : INodeEngine<INode>, IDependencyAware, IWaitFor
         if (fireRequest.hitEnemy && !fireRequest.hitSelf)
         {
             suspension = TargetResolver.GetView(hit.targetType, hit.hitTargetMachineId);
-            slot = BoundsCalculator.GetSlot(hit.slotColliderInfo.hitColliderIndex, suspension);
+            slot = BoundsCalculator.GetCube(hit.hitInfo.voxel, suspension);
         }
 
         UpdateBeamState(node, ref fireRequest, hit.normal, distance, slot);
@@ -296,13 +296,13 @@ sealed class NanoBeamController : INodeEngine<INode>, IDependencyAware, IWaitFor
         args.machineId = weapon.ownerId;
         args.ignoreSelf = weapon.ownedByAi;
 
-        bool hitSomething = ShotRaycaster.PerformNanoBeamRay(ref rayParams, ref args, ref hit);
+        bool hitSomething = ShotRaycaster.Raycast(ref rayParams, ref args, ref hit);
 
         if (hitSomething)
         {
             fireRequest.hitEnvironment = true;
             fireRequest.targetType = hit.targetType;
-            if (hit.targetType == TargetType.MachineCube)
+            if (hit.targetType == TargetType.Player)
             {
                 fireRequest.hitEnemy = true;
                 fireRequest.hitSelf = hit.hitSelf;
