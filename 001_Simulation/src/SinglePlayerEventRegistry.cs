@@ -1,0 +1,11 @@
+/// <summary>
+/// The single-player service's event registry: events arriving on the single-player connection go
+/// to the handlers made by the given factory.
+/// </summary>
+internal sealed class SinglePlayerEventRegistry : NetworkEventHandler
+{
+    public SinglePlayerEventRegistry(SinglePlayerListenerFactory handlerFactory)
+        : base(handlerFactory, ConnectionService.GetInstance().GetConnection())
+    {
+    }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// The handler factory of the single-player service's events.
+/// </summary>
+internal sealed class SinglePlayerListenerFactory : ListenerFactoryBase
+{
+    public SinglePlayerListenerFactory()
+    {
+        RegisterRelation<IRobotSpawnListener, RobotSpawnEventHandler, RobotSpawnData>();
+    }
+}
