@@ -1,0 +1,78 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Chat console commands (job 33): a command runs only after the server tells the caller's roles; a player
+// without a staff role is refused, a moderator's mute reaches the muted player as a notice.
+namespace Tests.Social
+{
+public class ConsoleCommandTests : IDisposable
+{
+    SocialPlayer a;
+    ChatClient b;
+
+    public ConsoleCommandTests()
+    {
+        GameServicesServer.Start();
+        PlayerEvriVexServer.Start();
+        EngineHost.Reset();
+    }
+
+    public void Dispose()
+    {
+        if (b != null) b.Disconnect();
+        if (a != null) a.Dispose();
+    }
+
+    // The muted player's notices, as the game binds them on its chat connection.
+    sealed class Notices : NetworkEventHandler
+    {
+        public Notices(ChatClient client) : base(new ContextRegistrations(), client) { }
+    }
+
+    static string[] Shown(ChatPresenterBase chat)
+    {
+        ChatMessage2[] messages = chat.GetChannelMessages(null);
+        return messages == null ? new string[0] : messages.Select(m => m.ToString()).ToArray();
+    }
+
+    static string Text(int key)
+    {
+        return StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(key));
+    }
+
+    [Fact]
+    public void MuteIsRefusedToAPlayerAndReachesTheMutedPlayerFromAModerator()
+    {
+        a = new SocialPlayer("console-a-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+        ChatPresenterBase chat = a.Chat;
+        a.Start();
+        Assert.True(Frames.RunUntil(() => chat.IsLoaded() && chat.HasChannelOfType(ChatChannelBase.ChatChannelType.Mothership), 20), "chat never joined the server channel");
+
+        // The registry splits a command line at the separator and skips one character of it (the game's
+        // separator is one character); the hidden separator token is longer, so its rest leads the name the
+        // command is given.
+        string separator = ResourceStrings.Lookup(-700094770);
+        string typedName = "muted-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        b = new ChatClient(separator.Substring(1) + typedName);
+        Exception error = null;
+        b.Connect(e => error = e);
+        Assert.True(Frames.RunUntil(() => b.IsConnectedToChat() || error != null, 20), "b never connected");
+        StampedMessage? notice = null;
+        new Notices(b).Bind<NotificationEvent, StampedMessage>(n => notice = n);
+
+        string mute = ResourceStrings.Lookup(-700095391) + separator + typedName;
+        ConsoleCommandRegistry commands = a.Container.Build<ConsoleCommandRegistry>();
+        commands.ExecuteCommand(mute);
+        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(Text(-700096701))), 10), "the player was not refused");
+
+        GameServicesServer.State.AccountOf(a.Name).IsAdmin = true;
+        CachedGameData.lastState = null;
+        commands.ExecuteCommand(mute);
+        Assert.True(Frames.RunUntil(() => notice != null, 10), "the mute never reached the muted player");
+        Assert.Equal(MessageKind.Mute, notice.Value.Source);
+        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(ResourceStrings.Lookup(-700094611))), 10), "the moderator was not told the mute was sent");
+    }
+}
+}
