@@ -4,7 +4,9 @@ using UnityEngine;
 using Xunit;
 
 // Chat console commands (job 33): a command runs only after the server tells the caller's roles; a player
-// without a staff role is refused, a moderator's mute reaches the muted player as a notice.
+// without a staff role is refused, a moderator's mute reaches the muted player as a notice. The registry's
+// permission levels widen from the callers' Admin (suspend) to Moderator (mute) to Everyone, so the first staff
+// role may mute but not suspend.
 namespace Tests.Social
 {
 public class ConsoleCommandTests : IDisposable
@@ -73,6 +75,28 @@ public class ConsoleCommandTests : IDisposable
         Assert.True(Frames.RunUntil(() => notice != null, 10), "the mute never reached the muted player");
         Assert.Equal(MessageKind.Mute, notice.Value.Source);
         Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(ResourceStrings.Lookup(-700094611))), 10), "the moderator was not told the mute was sent");
+    }
+
+    [Fact]
+    public void SuspendNeedsAHigherStaffRoleThanMute()
+    {
+        a = new SocialPlayer("console-a-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+        ChatPresenterBase chat = a.Chat;
+        a.Start();
+        Assert.True(Frames.RunUntil(() => chat.IsLoaded() && chat.HasChannelOfType(ChatChannelBase.ChatChannelType.Mothership), 20), "chat never joined the server channel");
+        string separator = ResourceStrings.Lookup(-700094770);
+        string suspend = ResourceStrings.Lookup(-700095186) + separator + "someone" + separator + "reason";
+        ConsoleCommandRegistry commands = a.Container.Build<ConsoleCommandRegistry>();
+
+        GameServicesServer.State.AccountOf(a.Name).IsAdmin = true;
+        CachedGameData.lastState = null;
+        commands.ExecuteCommand(suspend);
+        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(Text(-700096701))), 10), "the first staff role was let suspend");
+
+        GameServicesServer.State.AccountOf(a.Name).IsModerator = true;
+        CachedGameData.lastState = null;
+        commands.ExecuteCommand(suspend);
+        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(ResourceStrings.Lookup(-700094582))), 10), "the higher staff role could not suspend");
     }
 }
 }
