@@ -47,8 +47,8 @@ internal sealed class ChatClient : ConnectionProxy, IServiceClient
     }
 
     /// <summary>
-    /// Throws while connected. Otherwise the callback is queued, and advo runs only if the client
-    /// is not already signed in.
+    /// Throws while connected. Otherwise connecting starts if it has not, and the callback runs if
+    /// it fails.
     /// </summary>
     public void Disconnect(Action onSignedIn)
     {
@@ -56,11 +56,7 @@ internal sealed class ChatClient : ConnectionProxy, IServiceClient
         {
             throw new Exception(ResourceStrings.Lookup(-700098204));
         }
-        adui += onSignedIn;
-        if (!adug)
-        {
-            advo();
-        }
+        FetchProfile(delegate (RequestDispatcher dispatcher) { }, delegate (Exception error) { onSignedIn(); });
     }
 
     /// <summary>

@@ -66,5 +66,29 @@ public class ChatTests : IDisposable
         Assert.Single(Shown(chat), l => l.Contains("hello from a"));
         b.Disconnect();
     }
+
+
+    [Fact]
+    public void ALineTypedWhileChatConnectsIsSentOnceConnected()
+    {
+        string nameB = "chat-b-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        ChatClient b = new ChatClient(nameB);
+        Lines heardByB = new Lines();
+        b.SendMessageTo(ChatChannelBase.ChatChannelType.Mothership.ToString(), heardByB);
+        Exception error = null;
+        b.Connect(e => error = e);
+        Assert.True(Frames.RunUntil(() => b.IsConnectedToChat() || error != null, 20), "b never connected");
+        b.LoginWithName(nameB, e => error = e);
+        Frames.RunUntil(() => false, 0.5f);
+
+        SocialPlayer a = new SocialPlayer("chat-a-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+        players.Add(a);
+        ChatPresenterBase chat = a.Chat;
+        Assert.False(chat.IsReadyToChat());
+        a.Container.Build<ChatPresenter>().SendChatMessage("early line");
+        a.Start();
+        Assert.True(Frames.RunUntil(() => { lock (heardByB.Said) return heardByB.Said.Any(l => l.Contains("early line")); }, 10), "the early line was lost: " + string.Join(" | ", Shown(chat)));
+        b.Disconnect();
+    }
 }
 }
