@@ -21,23 +21,23 @@ internal sealed class ItemRecord2
 
     private double price;
 
-    private double weight;
+    private double combatRating;
 
     private uint level;
 
-    private uint stock;
+    private uint powerBonus;
 
     private DateTime createdAt;
 
     private bool isActive;
 
-    private string url;
+    private string thumbnailData;
 
     private DateTime expiresAt;
 
     private uint quantity;
 
-    private uint maxQuantity;
+    private uint appearanceRating;
 
     private uint slot;
 
@@ -45,7 +45,7 @@ internal sealed class ItemRecord2
 
     private uint score;
 
-    private bool isLocked;
+    private bool isMember;
 
     private bool isHidden;
 
@@ -72,24 +72,24 @@ internal sealed class ItemRecord2
         this.SetDescription(message.GetString(index++));
         this.SetCode(message.GetString(index++));
         this.SetPrice(message.GetDouble(index++));
-        this.SetWeight(message.GetDouble(index++));
+        this.SetCombatRating(message.GetDouble(index++));
         this.SetLevel(message.GetUInt(index++));
         this.SetRank(message.GetUInt(index++));
-        this.SetStock(message.GetUInt(index++));
+        this.PowerBonus = message.GetUInt(index++);
         // The long is a tick count (100 ns units) offset from the current UTC time, so a record's
         // times move with the local clock at parse time.
         TimeSpan timeSpan = new TimeSpan(message.GetLong(index++));
         this.SetCreatedAt(DateTime.UtcNow + timeSpan);
         this.SetIsActive(message.GetBoolean(index++));
-        this.SetUrl(message.GetString(index++));
+        this.SetThumbnailData(message.GetString(index++));
         TimeSpan timeSpan2 = new TimeSpan(message.GetLong(index++));
         this.SetExpiresAt(DateTime.UtcNow + timeSpan2);
         this.SetQuantity(message.GetUInt(index++));
-        this.SetMaxQuantity(message.GetUInt(index++));
+        this.SetAppearanceRating(message.GetUInt(index++));
         this.SetSlot(message.GetUInt(index++));
         this.SetTier(message.GetUInt(index++));
         this.SetScore(message.GetUInt(index++));
-        this.SetIsLocked(message.GetBoolean(index++));
+        this.SetIsMember(message.GetBoolean(index++));
         this.SetIsHidden(message.GetBoolean(index++));
         this.SetIconName(message.GetString(index++));
         this.SetColorHex(message.GetString(index++));
@@ -172,14 +172,14 @@ internal sealed class ItemRecord2
         return this.price;
     }
 
-    private void SetWeight(double value)
+    private void SetCombatRating(double value)
     {
-        this.weight = value;
+        this.combatRating = value;
     }
 
-    public double GetWeight()
+    public double GetCombatRating()
     {
-        return this.weight;
+        return this.combatRating;
     }
 
     private void SetLevel(uint value)
@@ -192,14 +192,13 @@ internal sealed class ItemRecord2
         return this.level;
     }
 
-    private void SetStock(uint value)
+    /// <summary>
+    /// The robot's power bonus percent; the shop caps it at the tier's power-to-weight maximum.
+    /// </summary>
+    public uint PowerBonus
     {
-        this.stock = value;
-    }
-
-    public uint GetStock()
-    {
-        return this.stock;
+        get { return this.powerBonus; }
+        set { this.powerBonus = value; }
     }
 
     private void SetCreatedAt(DateTime value)
@@ -222,14 +221,17 @@ internal sealed class ItemRecord2
         return this.isActive;
     }
 
-    private void SetUrl(string value)
+    private void SetThumbnailData(string value)
     {
-        this.url = value;
+        this.thumbnailData = value;
     }
 
-    public string GetUrl()
+    /// <summary>
+    /// The key the robot's thumbnail is fetched under.
+    /// </summary>
+    public string GetThumbnailData()
     {
-        return this.url;
+        return this.thumbnailData;
     }
 
     private void SetExpiresAt(DateTime value)
@@ -252,14 +254,14 @@ internal sealed class ItemRecord2
         return this.quantity;
     }
 
-    private void SetMaxQuantity(uint value)
+    private void SetAppearanceRating(uint value)
     {
-        this.maxQuantity = value;
+        this.appearanceRating = value;
     }
 
-    public uint GetMaxQuantity()
+    public double GetAppearanceRating()
     {
-        return this.maxQuantity;
+        return this.appearanceRating;
     }
 
     private void SetSlot(uint value)
@@ -292,14 +294,25 @@ internal sealed class ItemRecord2
         return this.score;
     }
 
-    private void SetIsLocked(bool value)
+    private void SetIsMember(bool value)
     {
-        this.isLocked = value;
+        this.isMember = value;
     }
 
-    public bool GetIsLocked()
+    /// <summary>
+    /// A member-only robot.
+    /// </summary>
+    public bool IsMember()
     {
-        return this.isLocked;
+        return this.isMember;
+    }
+
+    /// <summary>
+    /// Created by the player viewing it: its creator is the logged-in user.
+    /// </summary>
+    public bool IsSelfCreated()
+    {
+        return this.GetCode() == ServiceLocator.GetInstance().GetUserName();
     }
 
     private void SetIsHidden(bool value)

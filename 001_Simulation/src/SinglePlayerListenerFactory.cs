@@ -1,7 +1,7 @@
 /// <summary>
 /// The handler factory of the single-player service's events.
 /// </summary>
-internal sealed class SinglePlayerListenerFactory : ListenerFactoryBase
+internal sealed class SinglePlayerListenerFactory : ListenerFactoryBase, IDataSource
 {
     public SinglePlayerListenerFactory()
     {

@@ -19,12 +19,12 @@ internal sealed class UnitSpawner : IDependencyAware, IWaitForFrameworkDestructi
     [Inject]
     internal PlayerMachineSpawner MachineSpawner { private get; set; }
 
-    SinglePlayerEventRegistry _events;
+    DataProvider _events;
     int _aiCount;
 
     void IDependencyAware.OnDependenciesInjected()
     {
-        _events = new SinglePlayerEventRegistry(SinglePlayerListeners);
+        _events = new DataProvider(SinglePlayerListeners);
         _events.Bind<IRobotSpawnListener, RobotSpawnData>(OnRobotSpawn);
         SinglePlayerRequests.Create<IRequestMarker>().SetAnswer(new ServiceAnswer(OnFailed)).Execute();
     }

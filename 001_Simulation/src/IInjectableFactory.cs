@@ -1,0 +1,6 @@
+/// <summary>
+/// Makes the single-player service's event registry.
+/// </summary>
+internal interface IInjectableFactory : IFactory<IDataProvider>
+{
+}
