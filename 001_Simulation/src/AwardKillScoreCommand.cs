@@ -23,11 +23,11 @@ sealed class AwardKillScoreCommand : IInjectableCommand<object>, Svelto.Command.
         {
             uint score = data.GetScore();
 
-            if (LevelBonus.HasDifficultyBonus())
+            if (LevelBonus.DidPurchaseFinish())
             {
                 // Bonus is a percent: 25 gives a multiplier of 1.25, so a score of 10 yields 12.5,
                 // which rounds to 12 with banker's rounding.
-                float scorePercentModifier = 1 + LevelBonus.DifficultyPercent() * 0.01f;
+                float scorePercentModifier = 1 + LevelBonus.GetCost() * 0.01f;
                 score = (uint)System.Math.Round(data.GetScore() * scorePercentModifier);
             }
 

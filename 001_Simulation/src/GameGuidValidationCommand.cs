@@ -37,7 +37,7 @@ sealed class GameGuidValidationCommand : ICommand
 
 	void RequestedGuidSuccessRespond(string clientGuid, System.Collections.Generic.Dictionary<string, string> claims)
 	{
-		NetworkPublisher.SendEvent(NetworkEvents.NetworkEvent.ValidateGameGuid, new DictionaryMessage(clientGuid, ServiceLocator.GetInstance().GetCompressionType(), claims));
+		NetworkPublisher.SendEvent(NetworkEvents.NetworkEvent.ValidateGameGuid, new DictionaryMessage(clientGuid, ServiceLocator.GetInstance().GetUserName(), claims));
 	}
 
 	void ErrorGetClaims(Svelto.ServiceLayer.ServiceBehaviour behaviour)

@@ -22,7 +22,7 @@ internal sealed class SendCommand : ICommand
 
 	public void Execute()
 	{
-		AnalyticsTracker.TrackSettingSwitch(0u, MachineRegistry.GetCurrentOrder(), Services.rxh());
+		AnalyticsTracker.TrackSettingSwitch(0u, MachineRegistry.GetCurrentOrder(), Services.DidPurchaseFinish());
 	}
 
 	private BonusModifierService _services;

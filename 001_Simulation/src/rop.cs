@@ -224,13 +224,13 @@ internal sealed class RobotUploadPresenter : IDependencyAware
 				else
 				{
 					ErrorDialogController.ErrorKind blockingReason = this.UploadEligibility.GetBlockingReason();
-					if (blockingReason == ErrorDialogController.ErrorKind.NotAwarded)
+					if (blockingReason == ErrorDialogController.ErrorKind.LeagueBadge)
 					{
 						this.m_triggerUploadView.ShowUploadError(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700063963)));
 					}
 					else
 					{
-						bool isOpen = blockingReason == ErrorDialogController.ErrorKind.Open;
+						bool isOpen = blockingReason == ErrorDialogController.ErrorKind.Blocked;
 						if (isOpen)
 						{
 							this.m_triggerUploadView.ShowUploadError(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700063986)));
