@@ -68,6 +68,8 @@ internal sealed class AbilityService : IDependencyAware
     /// </summary>
     public void SetSlotValue(int playerId, float clockCycles, bool notify)
     {
+        _cycles[playerId] = clockCycles;
+
         int level = GetSlotIndex(playerId);
         int reached = level;
         while (_levelTable != null && _levelTable.ContainsKey((uint)(reached + 1)) && clockCycles >= GetSlotValue(reached + 1))
@@ -90,6 +92,16 @@ internal sealed class AbilityService : IDependencyAware
             if (_levelUp != null)
                 _levelUp(playerId, (uint)newLevel, _levelTable[(uint)newLevel]);
         }
+    }
+
+    /// <summary>
+    /// The clock cycles the player has gathered (0 before any).
+    /// </summary>
+    public float GetAwardedClockCycles(int playerId)
+    {
+        float clockCycles;
+        _cycles.TryGetValue(playerId, out clockCycles);
+        return clockCycles;
     }
 
     /// <summary>
@@ -124,6 +136,7 @@ internal sealed class AbilityService : IDependencyAware
     Action<int, uint, OverclockerLevelData> _levelUp;
     Action<int, float, float, float> _cycleChanged;
     Dictionary<uint, OverclockerLevelData> _levelTable;
+    readonly Dictionary<int, float> _cycles = new Dictionary<int, float>();
     readonly Dictionary<int, int> _levels = new Dictionary<int, int>();
     readonly Dictionary<int, float> _weights = new Dictionary<int, float>();
 }

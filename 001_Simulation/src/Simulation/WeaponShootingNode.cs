@@ -1,5 +1,7 @@
 /*
- * The components a weapon that shoots exposes to the shooting engines: owner, aim, accuracy, the transforms it turns, its hit signals, what a shot creates and sets off, and its projectiles' damage, range and speed.
+ * The components a weapon that shoots exposes to the shooting engines: owner, aim, accuracy, the
+ * transforms it turns, its hit signals, what a shot creates and sets off, and its projectiles'
+ * damage, range and speed.
  */
 namespace Simulation
 {
