@@ -209,7 +209,7 @@ internal sealed class BattleEventCollector : OWRunTimeDataCollector
         if (!PlayerRegistry.IsPlayer(TargetType.Player, playerId))
         {
             eventName = ResourceStrings.Lookup(-700076989);
-            parts = new string[]{ResourceStrings.Lookup(-700067415), ResourceStrings.Lookup(-700076633), ResourceStrings.Lookup(-700117507), PlayerNames.liv(playerId), ResourceStrings.Lookup(-700117507), ResourceStrings.Lookup(-700067338), ResourceStrings.Lookup(-700067349), MatchClock.fxj().ToString(), ResourceStrings.Lookup(-700067367)};
+            parts = new string[]{ResourceStrings.Lookup(-700067415), ResourceStrings.Lookup(-700076633), ResourceStrings.Lookup(-700117507), PlayerNames.GetName(playerId), ResourceStrings.Lookup(-700117507), ResourceStrings.Lookup(-700067338), ResourceStrings.Lookup(-700067349), MatchClock.fxj().ToString(), ResourceStrings.Lookup(-700067367)};
         }
         else
         {
@@ -230,7 +230,7 @@ internal sealed class BattleEventCollector : OWRunTimeDataCollector
             // event.
             gameEvent.SetName(GameObjectUtils.RoundTripUtf8(eventName));
             gameEvent.SetData(GameObjectUtils.RoundTripUtf8(OWRunTimeDataCollector._builder.ToString()));
-            OWGameEvents.OwGameEventsDllWrapper.owgame_events_trigger_event(GameEventsGateway.__n9805a31c2d49dc374fb0892c(), ref gameEvent);
+            OWGameEvents.OwGameEventsDllWrapper.owgame_events_trigger_event(GameEventsGateway.GetNativeHandle(), ref gameEvent);
         }
     }
     private void OnBattleLeft ()
@@ -247,7 +247,7 @@ internal sealed class BattleEventCollector : OWRunTimeDataCollector
             OWGameEvents.OwGameEventsDllWrapper.OwGameEvent gameEvent = new OWGameEvents.OwGameEventsDllWrapper.OwGameEvent();
             gameEvent.SetName(GameObjectUtils.RoundTripUtf8(eventName));
             gameEvent.SetData(GameObjectUtils.RoundTripUtf8(OWRunTimeDataCollector._builder.ToString()));
-            OWGameEvents.OwGameEventsDllWrapper.owgame_events_trigger_event(GameEventsGateway.__n9805a31c2d49dc374fb0892c(), ref gameEvent);
+            OWGameEvents.OwGameEventsDllWrapper.owgame_events_trigger_event(GameEventsGateway.GetNativeHandle(), ref gameEvent);
         }
     }
     protected override void HandleOnPlayerHealthChanged (int shooterId, int targetId, int delta, TargetType targetType)

@@ -127,7 +127,7 @@ internal sealed class ShieldPlacementEngine : INodeEngine<INode>, IWaitForFramew
 			{
 				IPlayerProfile playerProfile = (node as ModuleNode).playerProfile;
 
-				playerProfile.__n187a2ca3753d803ac8bbce42(new Action<int, int, int>(this._onShieldActivationsChanged));
+				playerProfile.RemovePositionListener(new Action<int, int, int>(this._onShieldActivationsChanged));
 			}
 		}
 	}
@@ -163,7 +163,7 @@ internal sealed class ShieldPlacementEngine : INodeEngine<INode>, IWaitForFramew
 			{
 				// The shield is pushed off the surface along the normal by half its energy plus
 				// its shield value. With energy 4 and shield 1, it sits 3 units out.
-				shieldProfile.__nc721fedc8e9a03df66a874bd(hit.point + hit.normal * (energy / 2f + shieldProfile.GetShield()));
+				shieldProfile.SetPosition(hit.point + hit.normal * (energy / 2f + shieldProfile.GetShield()));
 				shieldProfile.SetPosition(shieldEntity.transform.position);
 				shieldProfile.SetGrounded(true);
 				toHitPoint = hit.point - machineRigidbody.worldCenterOfMass;
