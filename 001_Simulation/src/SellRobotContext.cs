@@ -266,7 +266,7 @@ class SellRobotCommand : IInjectableCommand<object>, Svelto.Command.Dispatcher.I
 
 	public void Execute()
 	{
-		GarageService.abqk(m_payload.pig(), m_payload.pii(), false);
+		GarageService.SetSlotValue(m_payload.pig(), m_payload.pii(), false);
 	}
 
 	private ClockCyclesAwardPayload m_payload;
