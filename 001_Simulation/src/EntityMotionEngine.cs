@@ -67,7 +67,7 @@ internal sealed class EntityMotionEngine : INodeEngine, INodeEngine<INode>, ITic
             // StartOpening. Both count in real seconds since startup.
             float duration = profile.GetHealth();
             float startTime = profile.GetSpeed();
-            float delay = profile.GetDelay();
+            float delay = profile.GetStamina();
             if (Time.realtimeSinceStartup - startTime >= delay)
             {
                 // Example: delay 1, duration 3, and 2 seconds elapsed gives t = (2 - 1) / (3 - 1)
@@ -150,7 +150,7 @@ internal sealed class EntityMotionEngine : INodeEngine, INodeEngine<INode>, ITic
         else if (node is ModuleNode2)
         {
             IModuleController module = (node as ModuleNode2).moduleController;
-            if (module.GetModuleType() == ModuleType.Shield)
+            if (module.GetModuleType() == ModuleType.ShieldModule)
             {
                 this.shieldModules.Add(module);
                 module.AddModuleLevelListener(new Action<ModuleType, int>(this.OnModuleLevelChanged));
@@ -175,7 +175,7 @@ internal sealed class EntityMotionEngine : INodeEngine, INodeEngine<INode>, ITic
         else if (node is ModuleNode2)
         {
             IModuleController module = (node as ModuleNode2).moduleController;
-            if (module.GetModuleType() == ModuleType.Shield)
+            if (module.GetModuleType() == ModuleType.ShieldModule)
             {
                 this.shieldModules.Remove(module);
                 // This removes the listener added in Add, because delegates built from the same
@@ -192,7 +192,7 @@ internal sealed class EntityMotionEngine : INodeEngine, INodeEngine<INode>, ITic
     private void StartOpening(IPlayerProfile profile)
     {
         profile.SetCrouching(true);
-        profile.SetVisible(true);
+        profile.SetJumping(true);
         profile.SetSpeed(Time.realtimeSinceStartup);
         profile.SetSprinting(true);
         profile.Reset();
@@ -227,6 +227,6 @@ internal sealed class EntityMotionEngine : INodeEngine, INodeEngine<INode>, ITic
     {
         // The index bounds check runs before the indexer and ContainsKey runs before the lookup.
         // Short-circuit evaluation keeps both safe, so the order must stay.
-        return this.shieldModules.Count > moduleIndex && type == ModuleType.Shield && this.shieldModules[moduleIndex].IsOverheated() && this.profilesByPlayer.ContainsKey(playerId) && this.profilesByPlayer[playerId].Count > 0;
+        return this.shieldModules.Count > moduleIndex && type == ModuleType.ShieldModule && this.shieldModules[moduleIndex].IsOverheated() && this.profilesByPlayer.ContainsKey(playerId) && this.profilesByPlayer[playerId].Count > 0;
     }
 }

@@ -29,5 +29,7 @@ internal sealed class MachineViewContext
 
 	public FasterList<Renderer> renderers;
 
+	public FasterList<Simulation.LocalPlayerRigidbody> rigidbodies;
+
 	public WeaponOrder weaponOrder;
 }
