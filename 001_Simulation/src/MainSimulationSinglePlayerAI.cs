@@ -65,7 +65,7 @@ public sealed class MainSimulationSinglePlayerAI : MainSimulation
         container.BindSelf<GameObjectNotifier>();
         container.Bind<IInjectableFactory>().AsSingle<ProviderFactory>();
         container.Bind<IRelationFactory>().AsSingle<ServiceRelationFactory>();
-        container.BindSelf<SinglePlayerListenerFactory>();
+        container.Bind<IDataSource>().AsSingle<SinglePlayerListenerFactory>();
         container.Bind<MainMenuController>().AsSingle<MainMenuView>();        
         container.Bind<ChatPresenterBase>().AsSingle<SessionStateHandler>();
 

@@ -39,6 +39,6 @@ internal sealed class ServerOperationRequest : RemoteRequestCommand, IRequestMar
     /// </summary>
     protected override ExitGames.Client.Photon.OperationRequest BuildOperationRequest()
     {
-        return new ExitGames.Client.Photon.OperationRequest { OperationCode = GetOperationCode() };
+        return new ExitGames.Client.Photon.OperationRequest { OperationCode = GetOperationCode(), Parameters = new System.Collections.Generic.Dictionary<byte, object>() };
     }
 }

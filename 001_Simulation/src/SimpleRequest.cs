@@ -28,7 +28,8 @@ internal sealed class SimpleRequest : RemoteRequestCommand, ISimpleRequest, IAns
   {
     return new OperationRequest
     {
-      OperationCode = GetOperationCode()
+      OperationCode = GetOperationCode(),
+      Parameters = new System.Collections.Generic.Dictionary<byte, object>()
     };
   }
 }

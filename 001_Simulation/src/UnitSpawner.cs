@@ -14,17 +14,17 @@ internal sealed class UnitSpawner : IDependencyAware, IWaitForFrameworkDestructi
     internal IRelationFactory SinglePlayerRequests { private get; set; }
 
     [Inject]
-    internal SinglePlayerListenerFactory SinglePlayerListeners { private get; set; }
+    internal IInjectableFactory SinglePlayerEvents { private get; set; }
 
     [Inject]
     internal PlayerMachineSpawner MachineSpawner { private get; set; }
 
-    DataProvider _events;
+    IDataProvider _events;
     int _aiCount;
 
     void IDependencyAware.OnDependenciesInjected()
     {
-        _events = new DataProvider(SinglePlayerListeners);
+        _events = SinglePlayerEvents.Create();
         _events.Bind<IRobotSpawnListener, RobotSpawnData>(OnRobotSpawn);
         SinglePlayerRequests.Create<IRequestMarker>().SetAnswer(new ServiceAnswer(OnFailed)).Execute();
     }
