@@ -38,7 +38,7 @@ sealed class ScoreSubmitCommand : IInjectableCommand<object>, Svelto.Command.Dis
 		{
 			// The key is upper-cased before the lookup, and a missing key throws inside the
 			// callback.
-			uint value = levels[ServiceLocator.GetInstance().GetUserName().ToUpper()].value;
+			uint value = levels[ServiceLocator.GetInstance().GetUserName().ToUpper()].piu;
 			AnalyticsTracker.TrackSettingChange(score, value, TimeService.DidPurchaseFinish());
         }));
 		serviceRequest.Execute();
