@@ -22,6 +22,8 @@ internal sealed class CallbackRegistry
 		public int actualHitValue;
 
 		public float timeStamp;
+
+		public int ownerPlayerId;
 	}
 
 	private static readonly Byte3[] neighbourOffsets = new Byte3[]
@@ -125,6 +127,7 @@ internal sealed class CallbackRegistry
 		CallbackArgs args = new CallbackArgs();
 		args.hitValue = hitValue;
 		args.timeStamp = MachineRegistry.GetElapsedSeconds();
+		args.ownerPlayerId = shooterIndex;
 		onCubeDamaged(machineId, cube, args);
 		cube.health = Math.Max(0, cube.health - (hitValue - args.actualHitValue));
 	}

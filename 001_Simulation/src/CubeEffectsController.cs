@@ -25,6 +25,7 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
     [Inject] public TargetRegistry TargetTeamRules { private get; set; }
     [Inject] public TargetViewRegistry CubeMapProvider { private get; set; }
     [Inject] public TargetRegistry2 TargetValidator { private get; set; }
+    [Inject] public BoardService BlockRegistry { private get; set; }
     [Inject] internal CubeGroupSelector CubeCollector { private get; set; }
     [Inject] internal CubeCountTracker DamageAccumulator { private get; set; }
     [Inject] internal CallbackRegistry CubeDamageApplier { private get; set; }
@@ -62,9 +63,9 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
     {
         // Only player targets take this path; other target types never reach destroyTarget from
         // this event.
-        if (d.targetRegistry.ContainsTarget(TargetType.Player, d.targetID))
+        if (TargetValidator.ContainsTarget(TargetType.Player, d.playerId))
         {
-            destroyTarget(d.targetID, d.targetName, d.copiedLastFrameBlockRegistry, d.killerInfo);
+            destroyTarget(d.playerId, d.playerName, BlockRegistry, CubeMapProvider);
         }
     }
 
@@ -396,7 +397,7 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
             {
                 block.GetTarget().SetActive(false);
             }
-            destroyedCubes[index].GetNode().Release();
+            destroyedCubes[index].GetNode().DetachChildren();
         }
     }
 

@@ -106,7 +106,7 @@ sealed class FusionTowerSpawnCommand : IInjectableCommand<object>
         // moduleList[0].
         context.moduleList.Add(view);
         context.machineObject = view.machineRoot;
-        context.graphRoot = weaponSet.rootNode;
+        context.graphRoot = weaponSet.graphRoot;
         context.machineObject.SetActive(true);
         context.machineObject.name = ResourceStrings.Lookup(-700155066) + lane.ToString();
 

@@ -423,7 +423,7 @@ sealed class TeslaRamEngine : INodeEngine<INode>, IDependencyAware, IWaitForFram
 
         if (HitCollector.CollectHits(_hitQuery, _hitResultsList) > 0)
         {
-            return BoundsCalculator.TurretGetDamageableFromHitCollider(_hitResultsList[0].collider.transform, team);
+            return BoundsCalculator.GetCube(_hitResultsList[0].hitInfo.voxel, team);
         }
 
         return null;

@@ -1,3 +1,5 @@
+using System;
+
 namespace Simulation
 {
     /// <summary>
@@ -5,5 +7,16 @@ namespace Simulation
     /// </summary>
     public sealed class BattleLeftEventObserver
     {
+        Action _actions;
+
+        public void AddAction(Action action)
+        {
+            _actions += action;
+        }
+
+        public void RemoveAction(Action action)
+        {
+            _actions -= action;
+        }
     }
 }

@@ -33,7 +33,7 @@ namespace Simulation
         {
             // Only the first rigidbody gives the position, so a profile with no rigidbodies throws
             // here.
-            var rigidBody = playerInfo.profile.rigidbodies[0].rb;
+            var rigidBody = playerInfo.profile.moduleList[0].rigidBody;
             var info = playerInfo.profile.machineInfo;
 
             SwitchRendererState(false, playerInfo.profile.renderers);
