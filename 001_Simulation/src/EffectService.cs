@@ -32,6 +32,16 @@ internal sealed class EffectService
         Get(id).stats += statsListener;
     }
 
+    /// <summary>
+    /// Hands a base's state (its health share) to the stats listeners registered for the id.
+    /// </summary>
+    public void Play(int id, float baseHPPercentage)
+    {
+        Action<float> stats = Get(id).stats;
+        if (stats != null)
+            stats(baseHPPercentage);
+    }
+
     public void StartBurst(int id, float shotCount)
     {
         Raise(Get(id).started);

@@ -55,7 +55,7 @@ sealed class KillsAssistsMapper : IDependencyAware, IWaitForFrameworkDestruction
 		// Requires positive overkill on another player whose health is at or above full, which
 		// marks it as a heal.
 		if (overKillDamage > 0 && damagerUniqueId != receiverUniqueId && 
-			entityDatabase.IsPlayer(TargetType.Player, receiverUniqueId) && targetType == TargetType.Player && damageService.GetHealthPercentageForEntity(TargetType.Player, receiverUniqueId) >= 1f)
+			entityDatabase.IsPlayer(TargetType.Player, receiverUniqueId) && targetType == TargetType.Player && damageService.GetHealthPercentageRatio(TargetType.Player, receiverUniqueId) >= 1f)
 		{
 			// The indexer throws when the damager has no entry, e.g. when the damager is a player.
 			if (!killsAssistMapping[damagerUniqueId].bonusGranted)
