@@ -2,14 +2,14 @@ using Svelto.Command;
 using Svelto.IoC;
 
 /// <summary>
-/// The server set the two fusion shields' states: the flags are published on the event bus for the shields' listeners.
+/// The server set the two fusion shields' states: each team's flag (the team is the flag's index) goes to the shields' listeners.
 /// </summary>
 internal sealed class ShieldStateSetter : IInjectableCommand<object>, Svelto.Command.Dispatcher.IInjectableCommand, ICommand
 {
     ShieldStatesEventArgs _payload;
 
     [Inject]
-    internal EventBus Events { private get; set; }
+    internal ShieldEventSource ShieldEvents { private get; set; }
 
     public ICommand Inject(object dependency)
     {
@@ -20,6 +20,9 @@ internal sealed class ShieldStateSetter : IInjectableCommand<object>, Svelto.Com
 
     public void Execute()
     {
-        Events.Publish(_payload);
+        for (int team = 0; team < _payload.Flags.Length; team++)
+        {
+            ShieldEvents.SetShieldState(team, _payload.Flags[team]);
+        }
     }
 }
