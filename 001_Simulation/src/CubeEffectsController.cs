@@ -56,7 +56,7 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
     {
         // Paired with the removal in OnFrameworkDestroyed, so the listener is dropped when the
         // framework tears down.
-        EventBus.AddListener(onLocalOwnerDestroy);
+        EventBus.RegisterOnPlayerRemoved(onLocalOwnerDestroy);
     }
 
     void onLocalOwnerDestroy(BaseEventArgs d)
@@ -99,7 +99,7 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
     {
-        EventBus.RemoveListener(onLocalOwnerDestroy);
+        EventBus.UnregisterOnPlayerRemoved(onLocalOwnerDestroy);
     }
 
     /// <summary>
