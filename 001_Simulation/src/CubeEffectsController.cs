@@ -25,6 +25,7 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
     [Inject] public TargetRegistry TargetTeamRules { private get; set; }
     [Inject] public TargetViewRegistry CubeMapProvider { private get; set; }
     [Inject] public TargetRegistry2 TargetValidator { private get; set; }
+    [Inject] public BoardService BlockRegistry { private get; set; }
     [Inject] internal CubeGroupSelector CubeCollector { private get; set; }
     [Inject] internal CubeCountTracker DamageAccumulator { private get; set; }
     [Inject] internal CallbackRegistry CubeDamageApplier { private get; set; }
@@ -55,16 +56,16 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
     {
         // Paired with the removal in OnFrameworkDestroyed, so the listener is dropped when the
         // framework tears down.
-        EventBus.AddListener(onLocalOwnerDestroy);
+        EventBus.RegisterOnPlayerRemoved(onLocalOwnerDestroy);
     }
 
     void onLocalOwnerDestroy(BaseEventArgs d)
     {
         // Only player targets take this path; other target types never reach destroyTarget from
         // this event.
-        if (d.targetRegistry.ContainsTarget(TargetType.Player, d.targetID))
+        if (TargetValidator.ContainsTarget(TargetType.Player, d.playerId))
         {
-            destroyTarget(d.targetID, d.targetName, d.copiedLastFrameBlockRegistry, d.killerInfo);
+            destroyTarget(d.playerId, d.playerName, BlockRegistry, CubeMapProvider);
         }
     }
 
@@ -98,7 +99,7 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
     {
-        EventBus.RemoveListener(onLocalOwnerDestroy);
+        EventBus.UnregisterOnPlayerRemoved(onLocalOwnerDestroy);
     }
 
     /// <summary>
@@ -396,7 +397,7 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
             {
                 block.GetTarget().SetActive(false);
             }
-            destroyedCubes[index].GetNode().Release();
+            destroyedCubes[index].GetNode().DetachChildren();
         }
     }
 
