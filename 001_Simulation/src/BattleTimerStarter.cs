@@ -42,7 +42,7 @@ internal sealed class BattleTimerStarter : IDependencyAware, IWaitForFrameworkDe
 
     public void StartBattle()
     {
-        string value = ServiceLocator.GetInstance().GetDataPath();
+        string value = ServiceLocator.GetInstance().GetUserName();
         StringPayload payload = new StringPayload(value);
         _battleTask.Inject(payload);
         _battleTask.Execute();

@@ -276,7 +276,7 @@ internal sealed class TreeBatchBuilder
                 ChunkInfo chunk;
                 chunk          = new ChunkInfo();
                 chunk.Level    = remaining;
-                chunk.gridPosition = lastNode.GetElement().gridPosition;
+                chunk.Position = lastNode.GetElement().gridPosition;
                 chunk.Id       = id;
                 batches.Add(chunk);
             }
@@ -447,7 +447,7 @@ sealed class PauseMenuController3 : IGuiScreen, IPauseMenuController, IComponent
 
     #region IGuiScreen
 
-    public GuiScreens GetScreenId() { return GuiScreens.PauseMenu; }
+    public GuiScreens GetScreenType() { return GuiScreens.PauseMenu; }
 
     public TopBarStyle GetTopBarStyle() { return TopBarStyle.OffScreen; }
 
