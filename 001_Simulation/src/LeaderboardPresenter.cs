@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The Pit leaderboard presenter's other half: its entries start as one plain-styled entry per
-/// player the player registry holds.
+/// The other half of the Pit leaderboard presenter (in _DeltaDNA.cs): its table of the players in
+/// the match, one entry in the base style per player the registry holds.
 /// </summary>
 sealed partial class LeaderboardPresenter
 {
