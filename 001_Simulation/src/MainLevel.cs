@@ -300,6 +300,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
         container.BindSelf<CubeVisibilityService>();
         container.BindSelf<CameraOrbitController>();
         container.BindSelf<RoomJoinService>();
+        container.BindSelf<PartyValidator>();
         container.BindSelf<FloatPairBroadcaster>();
         container.BindSelf<GameModeGate>();
         container.BindSelf<GameModeAvailability>();
@@ -320,6 +321,13 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
         container.BindSelf<LeagueScreenPresenter>();
         container.BindSelf<LeagueRewardsPresenter>();
         container.BindSelf<LeagueBadgeRewardController>();
+        container.Bind<ILeagueScreenController>().AsSingle<LeagueScreenPresenter>();
+        container.Bind<ILeagueBadgeAwardsController>().AsSingle<LeagueBadgeRewardController>();
+        container.Bind<IRewardController>().AsSingle<RewardsController>();
+        container.Bind<IPremiumAccount>().AsSingle<BonusModifierService>();
+        container.BindSelf<LevelUpScreenPresenter>();
+        container.BindSelf<LevelUpUnlocker>();
+        container.BindSelf<SerialPieceBurnPurchaseState>();
         container.BindSelf<ChatPresenter>();
         container.BindSelf<ChatHistory>();
         container.Bind<CollisionRecoveryEngine>().AsSingle<CollisionRecoveryEngine>();

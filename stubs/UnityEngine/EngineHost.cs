@@ -14,6 +14,17 @@ namespace UnityEngine
         public static readonly Dictionary<string, string> SceneTable = new Dictionary<string, string>();
         public static readonly List<string> Log = new List<string>();
         public static string CurrentScene { get; private set; }
+        // Scenes are not in the sources: whoever runs the engine (a test) may put the objects a scene
+        // holds under its root here, before the scene's start component wakes.
+        public static Action<string, GameObject> SceneBuilding;
+
+        // a scene object under the given one: a blank placeholder holding the component
+        public static Component AddSceneObject(GameObject parent, Type component)
+        {
+            GameObject go = GameObject.CreatePlaceholder(component.Name, false, 0);
+            go.transform.parent = parent.transform;
+            return go.AddComponent(component);
+        }
         public static bool QuitRequested { get; internal set; }
         public static bool HasQuit { get; private set; }
         public static string DataDir { get; private set; } = MakeDataDir(Environment.GetEnvironmentVariable("GAME_DATA_DIR") ?? "data");
@@ -52,6 +63,7 @@ namespace UnityEngine
             Screen.SetResolution(1280, 720, false);
             Physics.gravity = new Vector3(0f, -9.81f, 0f);
             lock (Log) Log.Clear();
+            SceneBuilding = null;
             CurrentScene = null;
             QuitRequested = false;
             HasQuit = false;
@@ -91,6 +103,7 @@ namespace UnityEngine
                 Debug.LogError("Level '" + name + "' (" + (typeName ?? "not in the scene table") + ") couldn't be loaded");
                 return;
             }
+            if (SceneBuilding != null) SceneBuilding(name, root);
             root.AddComponent(start);
         }
 

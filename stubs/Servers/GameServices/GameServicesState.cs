@@ -16,9 +16,15 @@ public sealed class GameServicesState
     public readonly Dictionary<string, Platoon> Platoons = new Dictionary<string, Platoon>();
 
     /// <summary>
-    /// The colour palette as the game reads it: a count, then the colours (none).
+    /// The colour palette as the game reads it: a count, then each colour's diffuse, specular and
+    /// overlay RGB and whether it is premium (here white and black, free).
     /// </summary>
-    public byte[] ColorPalette = BitConverter.GetBytes(0);
+    public byte[] ColorPalette =
+    {
+        2, 0, 0, 0,
+        255, 255, 255, 255, 255, 255, 255, 255, 255, 0,
+        0, 0, 0, 0, 0, 0, 0, 0, 0, 0
+    };
 
     /// <summary>
     /// How many garage slots a player may have (setting STANDIN_GARAGE_SLOT_LIMIT, 10 when unset);
@@ -29,6 +35,12 @@ public sealed class GameServicesState
     /// The minutes of a match between which the fusion towers' bonus grows.
     /// </summary>
     public float FusionBonusFromMinute;
+    /// <summary>
+    /// The league parameters (operation 57): the player level leagues open at and the robot tier
+    /// ranked battles need.
+    /// </summary>
+    public int LeagueLevel = 10;
+    public int RankedTier = 1;
     public float FusionBonusToMinute;
 
     public GameServicesState()
@@ -39,12 +51,40 @@ public sealed class GameServicesState
         Table(5)["-700086172"] = new Hashtable();
         Table(34)["-700084344"] = new Hashtable();
         Table(54)["-700169970"] = new Hashtable();
+        // The cube list (operation 2), hex id to the stats the game reads: a chassis cube every player
+        // has, then one cube of each weapon and module category (laser 100 ... teleport 802), with
+        // its health, CPU cost, value and size.
+        Dictionary<string, Hashtable> cubes = Table(2);
+        cubes["1"] = CubeStats(0, 0, true);
+        int[] categories = { 100, 200, 300, 400, 500, 600, 700, 701, 800, 801, 802 };
+        for (int i = 0; i < categories.Length; i++)
+        {
+            cubes[(i + 2).ToString("X")] = CubeStats(categories[i], categories[i] < 800 ? 300 : 0, false);
+        }
+        // The tiers (operation 7), in order: each one's robot ranking threshold, cost and name.
+        Dictionary<string, Hashtable> tiers = Table(7);
+        for (int i = 0; i < 10; i++)
+        {
+            tiers[i.ToString()] = new Hashtable { { "-700085550", (i + 1) * 1000f }, { "-700085556", i }, { "-700085711", "T" + (i + 1) } };
+        }
+        // The player levels (operation 3), by level number from 0: the points a level starts at and
+        // the CPU it allows.
+        Dictionary<string, Hashtable> levels = Table(3);
+        for (int i = 0; i < 30; i++)
+        {
+            levels[i.ToString()] = new Hashtable { { "-700085861", i * 1000 }, { "-700085775", 500 + i * 50 } };
+        }
         // The premium packs the loading reads: six of them, each with its order, version and name.
         Dictionary<string, Hashtable> packs = Table(67);
         for (int i = 0; i < 6; i++)
         {
             packs[i.ToString()] = new Hashtable { { "-700162675", i }, { "-700162576", 1 }, { "-700162591", "pack" + i } };
         }
+    }
+
+    static Hashtable CubeStats(int category, int size, bool isDefault)
+    {
+        return new Hashtable { { "-700085225", 100 }, { "-700066289", category == 0 ? 1 : 10 }, { "-700084840", 100 }, { "-700084814", category }, { "-700084886", size }, { "-700084970", isDefault } };
     }
 
     public bool Maintenance

@@ -13,7 +13,6 @@ public sealed class PlayerAccount
     public readonly List<string> ChatList = new List<string>();
     public readonly List<string> PlatoonInvites = new List<string>();
     public int SelectedSlot;
-    public int GarageVersion;
     public double PremiumSecondsLeft;
     public byte[] AntiCheatData;
     public string Platoon;
@@ -51,7 +50,6 @@ public sealed class PlayerAccount
             while (Slots.ContainsKey(id)) id++;
             GarageSlot slot = new GarageSlot(id);
             Slots[id] = slot;
-            GarageVersion++;
             return slot;
         }
     }

@@ -71,7 +71,6 @@ public static class WebServices
                 lock (account.Slots)
                 {
                     if (!account.Slots.Remove(Convert.ToInt32(p[45]))) return GameServicesServer.Error(9, "no such slot");
-                    account.GarageVersion++;
                 }
                 return GameServicesServer.Answer();
             case 40:
@@ -117,6 +116,8 @@ public static class WebServices
                 account.BadgeSeen = true;
                 return GameServicesServer.Answer(1, account.AwardedBadge >= 0, 2, account.AwardedBadge, 3, shown);
             }
+            case 57:
+                return GameServicesServer.Answer(1, new Dictionary<string, object> { { "-700081181", state.LeagueLevel }, { "-700081191", state.RankedTier } });
             default:
                 return GameServicesServer.Answer(1, state.Table(request.OperationCode));
         }
@@ -145,6 +146,6 @@ public static class WebServices
                 };
             }
         }
-        return GameServicesServer.Answer(43, account.GarageVersion, 44, slots);
+        return GameServicesServer.Answer(43, account.SelectedSlot, 44, slots);
     }
 }

@@ -1,0 +1,36 @@
+using System;
+using UnityEngine;
+
+namespace Tests.Garage
+{
+    // The garage scene's objects that its start needs, put under the scene's root as the scene holds
+    // them (scenes are not in the sources): the garage view and the paint tool.
+    static class GarageScene
+    {
+        public static readonly string Name = ResourceStrings.Lookup(-700061715);
+
+        public static void Hold(params Type[] more)
+        {
+            EngineHost.SceneTable[Name] = "EditorContext";
+            EngineHost.SceneBuilding = (scene, root) =>
+            {
+                if (scene != Name) return;
+                foreach (Type view in new[] { typeof(Mothership.GarageView), typeof(Mothership.PaintToolView), typeof(RobotShopMainView), typeof(Mothership.LeagueScreen), typeof(RobotShopCommunityListView), typeof(PlatoonLayout), typeof(Mothership.MothershipPropActivator), typeof(Mothership.FriendLayout) })
+                {
+                    EngineHost.AddSceneObject(root, view);
+                }
+                foreach (Type view in more)
+                {
+                    EngineHost.AddSceneObject(root, view);
+                }
+            };
+        }
+
+        // The scene ends as on a switch to another: its objects go, and the garage root is told.
+        public static void End()
+        {
+            GameObject root = GameObject.Find(Name);
+            if (root != null) UnityEngine.Object.DestroyImmediate(root);
+        }
+    }
+}
