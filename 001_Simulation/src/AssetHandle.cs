@@ -33,6 +33,44 @@ internal sealed class AssetHandle
 
     public byte[] pje;
 
+    public float rank;
+
+    public object bonusConfiguration;
+
+    /// <summary>
+    /// The practice handle's robot data, the colour data and the second robot's data: the same
+    /// fields the registry reads as the robot data, the colour resource and the other model.
+    /// </summary>
+    public byte[] startData { get { return pjd; } set { pjd = value; } }
+
+    public byte[] weaponboardData { get { return pje; } set { pje = value; } }
+
+    public byte[] finalData { get { return pjf; } set { pjf = value; } }
+
+    /// <summary>
+    /// The practice robot, which has no lobby message: its name, its key (the garage slot), its
+    /// tier (the order the registry reads) and its ranking.
+    /// </summary>
+    public AssetHandle(string robotName, string key, uint tier, float robotRank)
+    {
+        _key = key;
+        displayName = robotName;
+        piu = tier;
+        rank = robotRank;
+        piz = new FasterList<MovementCategory>();
+    }
+
+    /// <summary>
+    /// An AI robot of a practice match, registered under its name with its level and movement kinds.
+    /// </summary>
+    public AssetHandle(string key, uint level, FasterList<MovementCategory> movementCategories)
+    {
+        _key = key;
+        displayName = key;
+        pix = (int)level;
+        piz = movementCategories;
+    }
+
     public AssetHandle(byte[] data)
     {
         using (BinaryReader reader = new BinaryReader(new MemoryStream(data)))

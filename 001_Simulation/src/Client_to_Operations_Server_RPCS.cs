@@ -358,8 +358,8 @@ internal sealed class MiniMapPingController : IDependencyAware, Svelto.ES.Legacy
     /// </summary>
     public void Tick(float deltaTime)
     {
-        float remaining = weaponStats.GetCooldownRemaining();
-        float duration = weaponStats.GetCooldownDuration();
+        float remaining = weaponStats.GetSpreadAngle();
+        float duration = weaponStats.GetFireRate();
         if (remaining > 0f)
         {
             // The buttons are switched only on the edge into and out of cooldown, not every frame.

@@ -12,4 +12,5 @@ internal sealed class GarageSlotSnapshot
     public uint cubesNumber;
     public WeaponOrder weaponOrder;
     public FasterList<MovementCategory> movementCategories;
+    public object bonusConfiguration;
 }

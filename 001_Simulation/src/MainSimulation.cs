@@ -326,6 +326,7 @@ public abstract class MainSimulation : ICompositionRoot, IUnityContextHierarchyC
         container.BindSelf<BladeController>();
         container.BindSelf<MachineSetup>();
         container.BindSelf<PlayerViewEngine>();
+        container.Bind<RotorRegistry>().AsSingle<PlayerViewEngine>();
         container.BindSelf<ICubeLoader>();
         container.BindSelf<ApplicationEvents>();
         container.BindSelf<MachineHealthBarController>();

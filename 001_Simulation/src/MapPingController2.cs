@@ -104,7 +104,7 @@ internal sealed class MapPingController2 : IDependencyAware, Svelto.ES.Legacy.IE
                     isPingPending = true;
                     pingScreenPosition = UnityEngine.Input.mousePosition;
                 }
-            } else if (isPingPending && weaponStats.GetCooldownRemaining() <= 0f) {
+            } else if (isPingPending && weaponStats.GetSpreadAngle() <= 0f) {
                 isPingPending = false;
                 if (IsOutsideMiniMap(pingScreenPosition)) {
                     PingInWorld();

@@ -10,7 +10,7 @@ using Svelto.Context;
 /// Keeps one view driver per machine id and forwards frame and physics ticks and rotor registration
 /// to it.
 /// </summary>
-sealed class PlayerViewEngine : IDependencyAware, IWaitForFrameworkDestruction, IPhysicallyTickable, ITickable
+sealed class PlayerViewEngine : IDependencyAware, IWaitForFrameworkDestruction, IPhysicallyTickable, ITickable, RotorRegistry
 {
     public PlayerViewEngine()
     {
@@ -131,7 +131,7 @@ sealed class PlayerViewEngine : IDependencyAware, IWaitForFrameworkDestruction, 
     /// </summary>
     public bool TryForwardRotor(Simulation.CubeRotor cubeRotor)
     {
-        GameObject model = GameObjectUtils.GetRootObject(cubeRotor.T);
+        GameObject model = GameObjectUtils.GetRootObject(cubeRotor.CachedTransform);
 
         if (PlayerRegistry.IsEntityReferenceRegistered(TargetType.Player, model))
         {
@@ -158,7 +158,7 @@ sealed class PlayerViewEngine : IDependencyAware, IWaitForFrameworkDestruction, 
     /// </summary>
     public void ApplyRotor(Simulation.CubeRotor cubeRotor)
     {
-        GameObject model = GameObjectUtils.GetRootObject(cubeRotor.T);
+        GameObject model = GameObjectUtils.GetRootObject(cubeRotor.CachedTransform);
 
         if (model != null)
         {

@@ -140,14 +140,14 @@ namespace Simulation
                 controlLocation = currentTrack.GetComponent<CubeGridLocation>();
                 // The track's grid cell is shifted along its up axis by distanceToCentreLine so
                 // sides are measured from the track's centre line rather than its anchor cube.
-                gridLocation = controlLocation.gridLocation + new Int3(currentTrack.T.up * currentTrack.distanceToCentreLine);
+                gridLocation = controlLocation.gridLocation + (Byte3)new Int3(currentTrack.CachedTransform.up * currentTrack.distanceToCentreLine);
 
                 CalculateMinMaxGridLocations(ref minLocation, ref maxLocation, gridLocation);
 
                 TankTrackGraphics graphics = currentTrack.GetComponent<TankTrackGraphics>();
                 // Scroll direction is +1 or -1 from which way the track's up axis points along
                 // world x; Mathf.Sign returns 1 when the dot is exactly zero.
-                graphics.wheelScrollScale = Mathf.Sign(Vector3.Dot(currentTrack.T.up, necessarySideDirection));
+                graphics.wheelScrollScale = Mathf.Sign(Vector3.Dot(currentTrack.CachedTransform.up, necessarySideDirection));
             }
             // Integer midpoint along x, e.g. extremes 3 and 10 give 6.
             gridXCentre = (minLocation.x + maxLocation.x) / 2;
@@ -158,7 +158,7 @@ namespace Simulation
                 // Tracks without input are not skipped here, so they also get a machineSide from
                 // extremes they did not help build.
                 controlLocation = currentTrack.GetComponent<CubeGridLocation>();
-                gridLocation = controlLocation.gridLocation + new Int3(currentTrack.T.up * currentTrack.distanceToCentreLine);
+                gridLocation = controlLocation.gridLocation + (Byte3)new Int3(currentTrack.CachedTransform.up * currentTrack.distanceToCentreLine);
 
                 //If the gridLocation x value = one the above extreme x values then we know that it's an outside track.
                 extentCheck = gridLocation.x == minLocation.x || gridLocation.x == maxLocation.x;
@@ -209,9 +209,9 @@ namespace Simulation
             controlLocation = currentJet.GetComponent<CubeGridLocation>();
             gridLocation = controlLocation.gridLocation;
 
-            float forwardFacing = Vector3.Dot(currentJet.T.forward, Vector3.forward);
-            float rightFacing = Vector3.Dot(currentJet.T.forward, Vector3.right);
-            float upFacing = Vector3.Dot(currentJet.T.forward, Vector3.up);
+            float forwardFacing = Vector3.Dot(currentJet.CachedTransform.forward, Vector3.forward);
+            float rightFacing = Vector3.Dot(currentJet.CachedTransform.forward, Vector3.right);
+            float upFacing = Vector3.Dot(currentJet.CachedTransform.forward, Vector3.up);
 
             if (forwardFacing > threshold) //If the facing direction is forward
                 currentJet.FacingDirection = CubeFace.Front;
@@ -518,7 +518,7 @@ namespace Simulation
                 {
                     for (z = 0; z < iterList.Count; z++)
                     {
-                        iterList[z].legGraphics.graphicsGroup = counter;
+                        iterList[z].legGraphics.Index = counter;
                         if (++counter > 1) //We reset the counter if we reach the maximum limit
                             counter = 0;
                     }
@@ -527,7 +527,7 @@ namespace Simulation
                 {
                     for (int reverseZ = iterList.Count - 1; reverseZ >= 0; reverseZ--)
                     {
-                        iterList[reverseZ].legGraphics.graphicsGroup = counter;
+                        iterList[reverseZ].legGraphics.Index = counter;
                         if (++counter > 1) //We reset the counter if we reach the maximum limit
                             counter = 0;
                     }
@@ -583,7 +583,7 @@ namespace Simulation
                 {
                     for (z = 0; z < iterationList.Count; z++)
                     {
-                        iterationList[z].legGraphics.graphicsGroup = counter;
+                        iterationList[z].legGraphics.Index = counter;
                         if (++counter > groupMaxMembers) //We reset the counter if we reach the maximum limit
                             counter = 0;
                     }
@@ -592,7 +592,7 @@ namespace Simulation
                 {
                     for (reverseZ = iterationList.Count - 1; reverseZ >= 0; reverseZ--)
                     {
-                        iterationList[reverseZ].legGraphics.graphicsGroup = counter;
+                        iterationList[reverseZ].legGraphics.Index = counter;
                         if (++counter > groupMaxMembers) //We reset the counter if we reach the maximum limit
                             counter = 0;
                     }
@@ -623,42 +623,42 @@ namespace Simulation
             upFacing = Vector3.Dot(currentLeg.forward, Vector3.up);
 
             if (upFacing > threshold)
-                currentLeg.legData.footFacing(CubeFace.Up);
+                currentLeg.legData.SetCurrentFace(CubeFace.Up);
             else if (upFacing < -threshold)
-                currentLeg.legData.footFacing(CubeFace.Down);
+                currentLeg.legData.SetCurrentFace(CubeFace.Down);
             else if (forwardFacing > threshold) //If the facing direction is forward
             {
-                currentLeg.legData.footFacing(CubeFace.Front);
+                currentLeg.legData.SetCurrentFace(CubeFace.Front);
                 // Legs behind the z centre are marked opposite so front and rear feet step out of
                 // phase.
                 if (gridLocation.z >= gradientZ)
-                    currentLeg.legData.isOppositeFoot = false;
+                    currentLeg.legData.isFlipped = false;
                 else
-                    currentLeg.legData.isOppositeFoot = true;
+                    currentLeg.legData.isFlipped = true;
             }
             else if (forwardFacing < -threshold) //If the facing direction is backwards
             {
-                currentLeg.legData.footFacing(CubeFace.Back);
+                currentLeg.legData.SetCurrentFace(CubeFace.Back);
                 if (gridLocation.z >= gradientZ)
-                    currentLeg.legData.isOppositeFoot = false;
+                    currentLeg.legData.isFlipped = false;
                 else
-                    currentLeg.legData.isOppositeFoot = true;
+                    currentLeg.legData.isFlipped = true;
             }
             else if (rightFacing > threshold)
             {
-                currentLeg.legData.footFacing(CubeFace.Right);
+                currentLeg.legData.SetCurrentFace(CubeFace.Right);
                 if (gridLocation.z >= gradientZ)
-                    currentLeg.legData.isOppositeFoot = false;
+                    currentLeg.legData.isFlipped = false;
                 else
-                    currentLeg.legData.isOppositeFoot = true;
+                    currentLeg.legData.isFlipped = true;
             }
             else if (rightFacing < -threshold)
             {
-                currentLeg.legData.footFacing(CubeFace.Left);
+                currentLeg.legData.SetCurrentFace(CubeFace.Left);
                 if (gridLocation.z >= gradientZ)
-                    currentLeg.legData.isOppositeFoot = false;
+                    currentLeg.legData.isFlipped = false;
                 else
-                    currentLeg.legData.isOppositeFoot = true;
+                    currentLeg.legData.isFlipped = true;
             }
         }
 
@@ -794,41 +794,41 @@ namespace Simulation
             controlLocation = currentRotor.GetComponent<CubeGridLocation>();
             gridLocation = controlLocation.gridLocation;
 
-            float forwardFacing = Vector3.Dot(currentRotor.T.up, Vector3.forward);
-            float rightFacing = Vector3.Dot(currentRotor.T.up, Vector3.right);
-            float upFacing = Vector3.Dot(currentRotor.T.up, Vector3.up);
+            float forwardFacing = Vector3.Dot(currentRotor.CachedTransform.up, Vector3.forward);
+            float rightFacing = Vector3.Dot(currentRotor.CachedTransform.up, Vector3.right);
+            float upFacing = Vector3.Dot(currentRotor.CachedTransform.up, Vector3.up);
 
             if (forwardFacing > threshold) //If the facing direction is forward
-                currentRotor.rotorData.rotorFace = CubeFace.Front;
+                currentRotor.rotorData.face = CubeFace.Front;
             else if (forwardFacing < -threshold) //If the facing direction is backwards
-                currentRotor.rotorData.rotorFace = CubeFace.Back;
+                currentRotor.rotorData.face = CubeFace.Back;
             else if (upFacing > threshold)
             {
-                currentRotor.rotorData.rotorFace = CubeFace.Up;
+                currentRotor.rotorData.face = CubeFace.Up;
                 // Up-facing rotors behind the centre and down-facing rotors at or ahead of it are
                 // marked opposite, so the two halves spin against each other.
                 if (gridLocation.z < gradientZ)
-                    currentRotor.rotorData.rotorIsOpposite = true;
+                    currentRotor.rotorData.dirOfSpinCCW = true;
             }
             else if (upFacing < -threshold)
             {
-                currentRotor.rotorData.rotorFace = CubeFace.Down;
+                currentRotor.rotorData.face = CubeFace.Down;
                 if (gridLocation.z >= gradientZ)
-                    currentRotor.rotorData.rotorIsOpposite = true;
+                    currentRotor.rotorData.dirOfSpinCCW = true;
             }
             else if (rightFacing > threshold) //If the facing direction is to the right
             {
                 if (gridLocation.z >= gradientZ)
-                    currentRotor.rotorData.rotorFace = CubeFace.Right;
+                    currentRotor.rotorData.face = CubeFace.Right;
                 else
-                    currentRotor.rotorData.rotorFace = CubeFace.Left;
+                    currentRotor.rotorData.face = CubeFace.Left;
             }
             else if (rightFacing < -threshold)
             {
                 if (gridLocation.z >= gradientZ)
-                    currentRotor.rotorData.rotorFace = CubeFace.Left;
+                    currentRotor.rotorData.face = CubeFace.Left;
                 else
-                    currentRotor.rotorData.rotorFace = CubeFace.Right;
+                    currentRotor.rotorData.face = CubeFace.Right;
             }
         }
 
