@@ -151,7 +151,7 @@ public class OWRunTimeDataCollector : IDependencyAware, IWaitForFrameworkDestruc
         DamageEvents.SubscribeTeamAddedFlagged(AddDamageCPUEvents);
         DamageEvents.SubscribeEntitiesAddedFlagged(AddCPUDamageEvents);
         DamageEvents.SubscribeAllCleared(HandleOnAllCleared);
-        BaseEvents.Subscribe(ResetDataOnDeath);
+        BaseEvents.Subscribe<BaseEventArgs>(ResetDataOnDeath);
         MatchStateEvents.AddListener(HandleOnMatchStateChanged);
         PlayerLifecycle.AddCountListener(HandleOnPlayerKilled);
         PlayerDeathEvents.AddDeathListener(HandleOnPlayerDeathEvent);
@@ -401,7 +401,7 @@ public class OWRunTimeDataCollector : IDependencyAware, IWaitForFrameworkDestruc
     protected virtual void UnregisterFromEvents()
     {
         PlayerHealth.UnregisterToHealthComponentForChanges(HandleOnPlayerHealthChanged);
-        BaseEvents.Unsubscribe(ResetDataOnDeath);
+        BaseEvents.Unsubscribe<BaseEventArgs>(ResetDataOnDeath);
         MatchStateEvents.RemoveListener(HandleOnMatchStateChanged);
         PlayerLifecycle.RemoveCountListener(HandleOnPlayerKilled);
         PlayerDeathEvents.RemoveDeathListener(HandleOnPlayerDeathEvent);
