@@ -18,8 +18,8 @@ internal sealed class BaseEventReporter : OWRunTimeDataCollector
         base.RegisterToEvents();
 
         battleLeftObserver.AddAction(OnLeftBattle);
-        DamageEvents.guh(OnEntitiesAdded);
-        DamageEvents.guf(OnEntitiesRemoved);
+        DamageEvents.SubscribeTeamBaseAddedPlain(OnEntitiesAdded);
+        DamageEvents.SubscribeTeamBaseAddedFlagged(OnEntitiesRemoved);
         PlayerHealth.zfo(OnDamageableInfoChanged);
         PlayerHealth.zfm(OnDamageableChanged);
     }
@@ -29,8 +29,8 @@ internal sealed class BaseEventReporter : OWRunTimeDataCollector
         base.UnregisterFromEvents();
 
         battleLeftObserver.RemoveAction(OnLeftBattle);
-        DamageEvents.gui(OnEntitiesAdded);
-        DamageEvents.gug(OnEntitiesRemoved);
+        DamageEvents.UnsubscribeTeamBaseAddedPlain(OnEntitiesAdded);
+        DamageEvents.UnsubscribeTeamBaseAddedFlagged(OnEntitiesRemoved);
         PlayerHealth.zfp(OnDamageableInfoChanged);
         PlayerHealth.zfn(OnDamageableChanged);
     }
@@ -41,7 +41,7 @@ internal sealed class BaseEventReporter : OWRunTimeDataCollector
         // 8000 gives a near-death threshold of 4000.
         if (target.targetType == TargetType.TeamBase)
         {
-            if (PlayerRegistry.xte(target.targetType, target.id))
+            if (PlayerRegistry.IsSameGroupAsPlayer(target.targetType, target.id))
             {
                 _myTeamBaseHealth = health;
                 _myBaseNearDeathThreshold = health / 2;
@@ -60,7 +60,7 @@ internal sealed class BaseEventReporter : OWRunTimeDataCollector
         {
             // The base belonging to the local side updates the "my" counters; any other base
             // counts as the enemy's.
-            if (PlayerRegistry.xte(type, entityId) == true)
+            if (PlayerRegistry.IsSameGroupAsPlayer(type, entityId) == true)
             {
                 // changedValue is added, so damage arrives as a negative change.
                 _myTeamBaseHealth += changedValue;
@@ -103,11 +103,11 @@ internal sealed class BaseEventReporter : OWRunTimeDataCollector
         // has no 5 s timer check.
         if (shouldReport)
         {
-            if (PlayerRegistry.xte(TargetType.TeamBase, teamId))
+            if (PlayerRegistry.IsSameGroupAsPlayer(TargetType.TeamBase, teamId))
             {
                 OWTrigger(ResourceStrings.Lookup(-700076863), new[] {
                     ResourceStrings.Lookup(-700067415), ResourceStrings.Lookup(-700067547),
-                    ResourceStrings.Lookup(-700117507), PlayerNames.liv(playerId), ResourceStrings.Lookup(-700117507),
+                    ResourceStrings.Lookup(-700117507), PlayerNames.GetCachedName(playerId), ResourceStrings.Lookup(-700117507),
                     ResourceStrings.Lookup(-700067338), ResourceStrings.Lookup(-700067349),
                           MatchClock.fxj().ToString(), ResourceStrings.Lookup(-700067367)
                 });
@@ -116,7 +116,7 @@ internal sealed class BaseEventReporter : OWRunTimeDataCollector
             {
                 OWTrigger(ResourceStrings.Lookup(-700076999), new[] {
                     ResourceStrings.Lookup(-700067415), ResourceStrings.Lookup(-700067547),
-                    ResourceStrings.Lookup(-700117507), PlayerNames.liv(playerId), ResourceStrings.Lookup(-700117507),
+                    ResourceStrings.Lookup(-700117507), PlayerNames.GetCachedName(playerId), ResourceStrings.Lookup(-700117507),
                     ResourceStrings.Lookup(-700067338), ResourceStrings.Lookup(-700067349),
                           MatchClock.fxj().ToString(), ResourceStrings.Lookup(-700067367)
                 });
@@ -128,22 +128,22 @@ internal sealed class BaseEventReporter : OWRunTimeDataCollector
     {
         // Cube additions share the 5 s timers with the base-health events, so either kind of
         // report delays the other.
-        if (PlayerRegistry.xte(TargetType.TeamBase, teamId) == true && _myBaseEventsTimer >= 5.0f)
+        if (PlayerRegistry.IsSameGroupAsPlayer(TargetType.TeamBase, teamId) == true && _myBaseEventsTimer >= 5.0f)
         {
             OWTrigger(ResourceStrings.Lookup(-700077028), new[] {
                 ResourceStrings.Lookup(-700067415), ResourceStrings.Lookup(-700067547),
-                ResourceStrings.Lookup(-700117507), PlayerNames.liv(playerId), ResourceStrings.Lookup(-700117507),
+                ResourceStrings.Lookup(-700117507), PlayerNames.GetCachedName(playerId), ResourceStrings.Lookup(-700117507),
                 ResourceStrings.Lookup(-700067338), ResourceStrings.Lookup(-700067349),
                       MatchClock.fxj().ToString(), ResourceStrings.Lookup(-700067367)
             });
 
             _myBaseEventsTimer = 0.0f;
         }
-        else if (PlayerRegistry.xte(TargetType.TeamBase, teamId) == false && _enemyBaseEventsTimer >= 5.0f)
+        else if (PlayerRegistry.IsSameGroupAsPlayer(TargetType.TeamBase, teamId) == false && _enemyBaseEventsTimer >= 5.0f)
         {
             OWTrigger(ResourceStrings.Lookup(-700076941), new[] {
                 ResourceStrings.Lookup(-700067415), ResourceStrings.Lookup(-700067547),
-                ResourceStrings.Lookup(-700117507), PlayerNames.liv(playerId), ResourceStrings.Lookup(-700117507),
+                ResourceStrings.Lookup(-700117507), PlayerNames.GetCachedName(playerId), ResourceStrings.Lookup(-700117507),
                 ResourceStrings.Lookup(-700067338), ResourceStrings.Lookup(-700067349),
                       MatchClock.fxj().ToString(), ResourceStrings.Lookup(-700067367)
             });
@@ -167,24 +167,24 @@ internal sealed class BaseEventReporter : OWRunTimeDataCollector
 
         // Runs only when both registry checks pass and at least two team bases exist; otherwise
         // the base tick is skipped as well.
-        if (PlayerRegistry.xsv() && PlayerRegistry.xsw() && PlayerIdLookup.jbl(TargetType.TeamBase) >= 2)
+        if (PlayerRegistry.IsReady() && PlayerRegistry.HasTargets() && PlayerIdLookup.CountStored(TargetType.TeamBase) >= 2)
         {
             base.Tick(dt);
             TwoTeamsModesEvents(dt);
 
-            var enemies = PlayerRegistry.xtg(TargetType.Player);
+            var enemies = PlayerRegistry.GetOtherTargets(TargetType.Player);
 
-            var friendId = PlayerRegistry.xtc(TargetType.Player, PlayerRegistry.xsu());
-            var enemyBaseIndex = PlayerIdLookup.jbk(TargetType.TeamBase, friendId);
-            var enemyBaseRigidbody = PlayerBodies.qfp(TargetType.TeamBase, enemyBaseIndex);
+            var friendId = PlayerRegistry.GetGroup(TargetType.Player, PlayerRegistry.GetPlayerId());
+            var enemyBaseIndex = PlayerIdLookup.GetStored(TargetType.TeamBase, friendId);
+            var enemyBaseRigidbody = PlayerBodies.Get(TargetType.TeamBase, enemyBaseIndex);
 
             // Iterates backwards over the enemy list; a missing rigidbody drops that enemy from
             // the attacking set.
             for (var i = enemies.Count - 1; i >= 0; i--)
             {
                 var enemyId = enemies[i];
-                var enemyDataIndex = PlayerIdLookup.jbk(TargetType.Player, enemyId);
-                var enemyRigidbody = PlayerBodies.qfp(TargetType.Player, enemyDataIndex);
+                var enemyDataIndex = PlayerIdLookup.GetStored(TargetType.Player, enemyId);
+                var enemyRigidbody = PlayerBodies.Get(TargetType.Player, enemyDataIndex);
 
                 if (enemyRigidbody == null)
                 {

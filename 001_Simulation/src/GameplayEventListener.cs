@@ -32,7 +32,7 @@ internal class GameplayEventListener : IDependencyAware, IWaitForFrameworkDestru
     private HealCubesBonusTracker assignments;
     private EventBus clientEvents;
     private BonusCubeTicker resourceAccumulator;
-    private we snapshots;
+    private KillsAssistsMapper snapshots;
     private ct shelter;
     private RadarSpottingTracker gatherer;
     private NetworkSender networkSender;
@@ -181,7 +181,7 @@ internal class GameplayEventListener : IDependencyAware, IWaitForFrameworkDestru
     }
 
 	[Svelto.IoC.Inject]
-    public we Snapshots
+    public KillsAssistsMapper Snapshots
     {
         private get
         {

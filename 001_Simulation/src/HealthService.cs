@@ -3,7 +3,9 @@
  * health; damage taken lowers it (never below 0). Listeners hear when an entity is added (with its
  * owner), when one's health is first known, when damage is about to be dealt (with the damage
  * beyond the health left, the overkill) and when health changes. zfk/zfl add and remove a
- * health-added listener.
+ * health-added listener, zfo/zfp one that hears the added entity as a target with its health (the
+ * service knows no ownership or spawn context, so the target carries neither), zfm/zfn one that
+ * hears each change as the health lost (negative) and the game time.
  */
 using System;
 using System.Collections.Generic;
@@ -21,6 +23,26 @@ internal sealed class HealthService
     public void zfl(Action<int, int> listener)
     {
         _healthAdded -= listener;
+    }
+
+    public void zfm(Action<TargetType, int, int, float> listener)
+    {
+        _healthDelta += listener;
+    }
+
+    public void zfn(Action<TargetType, int, int, float> listener)
+    {
+        _healthDelta -= listener;
+    }
+
+    public void zfo(Action<TargetChangedEvent, int> listener)
+    {
+        _targetAdded += listener;
+    }
+
+    public void zfp(Action<TargetChangedEvent, int> listener)
+    {
+        _targetAdded -= listener;
     }
 
     public void RegisterToHealthComponentForChanges(Action<int, int, int, TargetType> listener)
@@ -41,6 +63,8 @@ internal sealed class HealthService
             OnEntityAdded(entityId, ownerId);
         if (_healthAdded != null)
             _healthAdded(entityId, health);
+        if (_targetAdded != null)
+            _targetAdded(new TargetChangedEvent(entityId, ownerId, false, targetType, null, null), health);
     }
 
     public void DealDamage(TargetType targetType, int shooterId, int targetId, int damage)
@@ -52,9 +76,12 @@ internal sealed class HealthService
         if (OnBeginTryDealDamageToEntity != null)
             OnBeginTryDealDamageToEntity(shooterId, targetId, Math.Max(0, damage - health.current), targetType);
 
+        int before = health.current;
         health.current = Math.Max(0, health.current - damage);
         if (_healthChanged != null)
             _healthChanged(shooterId, targetId, health.current, targetType);
+        if (_healthDelta != null)
+            _healthDelta(targetType, targetId, health.current - before, UnityEngine.Time.time);
     }
 
     /// <summary>
@@ -89,5 +116,7 @@ internal sealed class HealthService
 
     Action<int, int> _healthAdded;
     Action<int, int, int, TargetType> _healthChanged;
+    Action<TargetType, int, int, float> _healthDelta;
+    Action<TargetChangedEvent, int> _targetAdded;
     readonly Dictionary<TargetType, Dictionary<int, EntityHealth>> _entities = new Dictionary<TargetType, Dictionary<int, EntityHealth>>();
 }

@@ -996,6 +996,27 @@ public class OWRunTimeDataCollector : IDependencyAware, IWaitForFrameworkDestruc
     }
 
     /// <summary>
+    /// Sends one overlay event: the components joined as its data, while the database is open.
+    /// </summary>
+    protected void OWTrigger(string eventName, string[] components)
+    {
+        if (_databaseOpened)
+        {
+            _builder.Length = 0;
+            for (int i = 0; i < components.Length; ++i)
+            {
+                _builder.Append(components[i]);
+            }
+
+            var _owGameEvent = new OWGameEvents.OwGameEventsDllWrapper.OwGameEvent();
+            _owGameEvent.SetName(GameObjectUtils.RoundTripUtf8(eventName));
+            _owGameEvent.SetData(GameObjectUtils.RoundTripUtf8(_builder.ToString()));
+
+            OWGameEvents.OwGameEventsDllWrapper.owgame_events_trigger_event(GameEventsGateway.GetNativeHandle(), ref _owGameEvent);
+        }
+    }
+
+    /// <summary>
     /// Stops every later send. The handler also adds itself as a listener through
     /// AddConnectionLostListener.
     /// </summary>
