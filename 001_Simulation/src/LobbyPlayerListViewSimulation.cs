@@ -21,7 +21,7 @@ public sealed class LobbyPlayerListViewSimulation : LobbyPlayerListView
 		var playerID = setting.GetKey();
 		// The local player is tested first, so that entry gets the me colours even though it also
 		// counts as being on the own team.
-		bool flag = IsMe(playerID);
+		bool flag = IsMe(playerIndex);
 		bool flag2 = IsMyTeam(setting.team);
 		string text = this.profanityFilter.Censor(setting.displayName);
 		if (flag)
@@ -29,11 +29,11 @@ public sealed class LobbyPlayerListViewSimulation : LobbyPlayerListView
 			this.myTeam.AddPlayer(setting, setting.displayName, playerIndex, totalPlayers);
 			if (this.playerNamesContainer.ContainsName(playerID))
 			{
-				this.myTeam.SetPlayerColour(playerID, this.mePresentColour, setting.GetPlayerConfig(), flag);
+				this.myTeam.SetPlayerColour(playerIndex, this.mePresentColour, setting.GetPlayerConfig(), flag);
 			}
 			else
 			{
-				this.myTeam.SetPlayerColour(playerID, this.meAbsentColour, setting.GetPlayerConfig(), flag);
+				this.myTeam.SetPlayerColour(playerIndex, this.meAbsentColour, setting.GetPlayerConfig(), flag);
 			}
 		}
 		else if (flag2)
@@ -41,11 +41,11 @@ public sealed class LobbyPlayerListViewSimulation : LobbyPlayerListView
 			this.myTeam.AddPlayer(setting, text, playerIndex, totalPlayers);
 			if (this.playerNamesContainer.ContainsName(playerID))
 			{
-				this.myTeam.SetPlayerColour(playerID, this.teamPresentColour, setting.GetPlayerConfig(), flag);
+				this.myTeam.SetPlayerColour(playerIndex, this.teamPresentColour, setting.GetPlayerConfig(), flag);
 			}
 			else
 			{
-				this.myTeam.SetPlayerColour(playerID, this.teamAbsentColour, setting.GetPlayerConfig(), flag);
+				this.myTeam.SetPlayerColour(playerIndex, this.teamAbsentColour, setting.GetPlayerConfig(), flag);
 			}
 		}
 		else
@@ -53,11 +53,11 @@ public sealed class LobbyPlayerListViewSimulation : LobbyPlayerListView
 			this.enemyTeam.AddPlayer(setting, text, playerIndex, totalPlayers);
 			if (this.playerNamesContainer.ContainsName(playerID))
 			{
-				this.enemyTeam.SetPlayerColour(playerID, this.enemyPresentColour, setting.GetPlayerConfig(), flag);
+				this.enemyTeam.SetPlayerColour(playerIndex, this.enemyPresentColour, setting.GetPlayerConfig(), flag);
 			}
 			else
 			{
-				this.enemyTeam.SetPlayerColour(playerID, this.enemyAbsentColour, setting.GetPlayerConfig(), flag);
+				this.enemyTeam.SetPlayerColour(playerIndex, this.enemyAbsentColour, setting.GetPlayerConfig(), flag);
 			}
 		}
 	}

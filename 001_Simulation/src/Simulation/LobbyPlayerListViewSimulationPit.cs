@@ -20,7 +20,7 @@ namespace Simulation
 
 		internal override void AddPlayer(AssetHandle mrs, int entityId, int position)
 		{
-			bool isMe     = IsMe(mrs.GetKey());
+			bool isMe     = IsMe(entityId);
 			bool isMyTeam = IsMyTeam(mrs.teamId);
 
 			string filteredName = profanityFilter.Censor(mrs.displayName);
@@ -33,11 +33,11 @@ namespace Simulation
 				// picks the colour in every branch.
 				if(playerNamesContainer.ContainsName(mrs.GetKey()))
 				{
-					myTeam.SetPlayerColour(mrs.GetKey(), mePresentColour, mrs.GetPremiumRewardEnumArray(), isMe);
+					myTeam.SetPlayerColour(entityId, mePresentColour, mrs.GetPremiumRewardEnumArray(), isMe);
 				}
 				else
 				{
-					myTeam.SetPlayerColour(mrs.GetKey(), meAbsentColour, mrs.GetPremiumRewardEnumArray(), isMe);
+					myTeam.SetPlayerColour(entityId, meAbsentColour, mrs.GetPremiumRewardEnumArray(), isMe);
 				}
 			}
 			else if(isMyTeam == true)
@@ -46,11 +46,11 @@ namespace Simulation
 
 				if(playerNamesContainer.ContainsName(mrs.GetKey()))
 				{
-					myTeam.SetPlayerColour(mrs.GetKey(), teamPresentColour, mrs.GetPremiumRewardEnumArray(), isMe);
+					myTeam.SetPlayerColour(entityId, teamPresentColour, mrs.GetPremiumRewardEnumArray(), isMe);
 				}
 				else
 				{
-					myTeam.SetPlayerColour(mrs.GetKey(), teamAbsentColour, mrs.GetPremiumRewardEnumArray(), isMe);
+					myTeam.SetPlayerColour(entityId, teamAbsentColour, mrs.GetPremiumRewardEnumArray(), isMe);
 				}
 			}
 			else
@@ -59,11 +59,11 @@ namespace Simulation
 
 				if(playerNamesContainer.ContainsName(mrs.GetKey()))
 				{
-					enemyTeam.SetPlayerColour(mrs.GetKey(), enemyPresentColour, mrs.GetPremiumRewardEnumArray(), isMe);
+					enemyTeam.SetPlayerColour(entityId, enemyPresentColour, mrs.GetPremiumRewardEnumArray(), isMe);
 				}
 				else
 				{
-					enemyTeam.SetPlayerColour(mrs.GetKey(), enemyAbsentColour, mrs.GetPremiumRewardEnumArray(), isMe);
+					enemyTeam.SetPlayerColour(entityId, enemyAbsentColour, mrs.GetPremiumRewardEnumArray(), isMe);
 				}
 			}
 		}
