@@ -151,7 +151,7 @@ public class OWRunTimeDataCollector : IDependencyAware, IWaitForFrameworkDestruc
         DamageEvents.SubscribeTeamAddedFlagged(AddDamageCPUEvents);
         DamageEvents.SubscribeEntitiesAddedFlagged(AddCPUDamageEvents);
         DamageEvents.SubscribeAllCleared(HandleOnAllCleared);
-        BaseEvents.Subscribe(ResetDataOnDeath);
+        BaseEvents.Subscribe<BaseEventArgs>(ResetDataOnDeath);
         MatchStateEvents.AddListener(HandleOnMatchStateChanged);
         PlayerLifecycle.AddCountListener(HandleOnPlayerKilled);
         PlayerDeathEvents.AddDeathListener(HandleOnPlayerDeathEvent);
@@ -401,7 +401,7 @@ public class OWRunTimeDataCollector : IDependencyAware, IWaitForFrameworkDestruc
     protected virtual void UnregisterFromEvents()
     {
         PlayerHealth.UnregisterToHealthComponentForChanges(HandleOnPlayerHealthChanged);
-        BaseEvents.Unsubscribe(ResetDataOnDeath);
+        BaseEvents.Unsubscribe<BaseEventArgs>(ResetDataOnDeath);
         MatchStateEvents.RemoveListener(HandleOnMatchStateChanged);
         PlayerLifecycle.RemoveCountListener(HandleOnPlayerKilled);
         PlayerDeathEvents.RemoveDeathListener(HandleOnPlayerDeathEvent);
@@ -993,6 +993,27 @@ public class OWRunTimeDataCollector : IDependencyAware, IWaitForFrameworkDestruc
         _attackingAttackedList.Remove(args.playerId);
         _playersNearDeath.Remove(args.playerId);
         _damageDataDictionary.Remove(args.playerId);
+    }
+
+    /// <summary>
+    /// Sends one overlay event: the components joined as its data, while the database is open.
+    /// </summary>
+    protected void OWTrigger(string eventName, string[] components)
+    {
+        if (_databaseOpened)
+        {
+            _builder.Length = 0;
+            for (int i = 0; i < components.Length; ++i)
+            {
+                _builder.Append(components[i]);
+            }
+
+            var _owGameEvent = new OWGameEvents.OwGameEventsDllWrapper.OwGameEvent();
+            _owGameEvent.SetName(GameObjectUtils.RoundTripUtf8(eventName));
+            _owGameEvent.SetData(GameObjectUtils.RoundTripUtf8(_builder.ToString()));
+
+            OWGameEvents.OwGameEventsDllWrapper.owgame_events_trigger_event(GameEventsGateway.GetNativeHandle(), ref _owGameEvent);
+        }
     }
 
     /// <summary>
