@@ -1,7 +1,10 @@
 /// <summary>
-/// The handler factory of the web services' events. No web-services event has a handler class in
-/// the game, so it registers no relation.
+/// The handler factory of the web services' events: the maintenance-mode message.
 /// </summary>
 internal sealed class AtaContainer : ListenerFactoryBase, AtaDependencyContainer
 {
+    public AtaContainer()
+    {
+        RegisterRelation<IInternetConnectionService, MaintenanceModeEventHandler, string>();
+    }
 }

@@ -1,8 +1,8 @@
 /*
  * Creates service requests by interface. A subclass relates each request interface to the class
  * that implements it; Create makes a new instance of that class, and the overload with a
- * dependency injects it before returning the request. Relating an interface twice, or creating
- * one never related, throws.
+ * dependency injects it before returning the request. Relating an interface again replaces the
+ * earlier relation (a subclass's constructor runs after its base's); creating one never related throws.
  */
 using System;
 using System.Collections.Generic;
@@ -29,14 +29,14 @@ namespace Svelto.ServiceLayer
         protected void AddRelation<RequestInterface, RequestImplementation>()
             where RequestImplementation : class, RequestInterface, new()
         {
-            _relations.Add(typeof(RequestInterface), typeof(RequestImplementation));
+            _relations[typeof(RequestInterface)] = typeof(RequestImplementation);
         }
 
         protected void AddRelation<RequestInterface, RequestImplementation, Dependency>()
             where RequestInterface : IServiceRequest<Dependency>
             where RequestImplementation : class, RequestInterface, new()
         {
-            _relations.Add(typeof(RequestInterface), typeof(RequestImplementation));
+            _relations[typeof(RequestInterface)] = typeof(RequestImplementation);
         }
 
         Type GetImplementation(Type requestInterface)
