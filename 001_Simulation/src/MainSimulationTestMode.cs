@@ -5,6 +5,8 @@
  * the game's web-service requests.
  */
 using Svelto.ServiceLayer;
+using Mothership;
+using Simulation;
 
 public sealed class MainSimulationTestMode : MainSimulation
 {
@@ -17,6 +19,24 @@ public sealed class MainSimulationTestMode : MainSimulation
         container.Bind<IServiceRequestFactory>().AsSingle<RequestRelationsFactory>();
         container.Bind<IPauseMenuController>().AsSingle<PauseMenuController2>();
         container.Bind<IAnimatedPanel>().AsSingle<ApplicationLifecycle>();
+        container.Bind<IBoolEventSource>().AsSingle<TimedEventNotifier>();
+        container.Bind<IPlayerBuffs>().AsSingle<StartupLogger>();
+        container.Bind<IIntEventSource>().AsSingle<GameEventRelay>();
+        container.Bind<IUiLabelAnimator>().AsSingle<PlayerLabelUpdater>();
+        container.BindSelf<OverclockerGraphicalEffects>();
+        container.Bind<IOverclockLevelListener>().AsSingle<OverclockLevelController>();
+        container.BindSelf<CubeWeightReporter>();
+        container.BindSelf<MachineDestructionHandler>();
+        container.BindSelf<SpectatorHintRotator>();
+        container.BindSelf<RespawnViewController>();
+        container.BindSelf<CharacterInput>();
+        container.BindSelf<CharacterInputComponent2>();
+        container.BindSelf<ProgressNotifier>();
+        container.BindSelf<PingEventBus>();
+        container.BindSelf<PingBroadcaster>();
+        container.BindSelf<GameObjectNotifier>();
+        container.Bind<MainMenuController>().AsSingle<MainMenuView>();
+        container.Bind<ChatPresenterBase>().AsSingle<SessionStateHandler>();
     }
 
     public override void SetupNetworkContainerForContext()

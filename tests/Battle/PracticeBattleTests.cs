@@ -26,6 +26,10 @@ public class PracticeBattleTests : IDisposable
 
     public void Dispose()
     {
+        // The battle scene is left as a switch back to the garage leaves it: destroyed, so its
+        // root lets go of what it listened to.
+        UnityContext context = UnityEngine.Object.FindObjectOfType<UnityContext>();
+        if (context != null) UnityEngine.Object.DestroyImmediate(context.gameObject);
         GameConnections.CloseAll();
         EngineHost.Reset();
         CachedGameData.cubeStats = _savedStats;
