@@ -1,25 +1,12 @@
-using Svelto.Command;
-using Svelto.IoC;
-
 /// <summary>
-/// Starts a test-mode battle from the garage's test mode screen: switches the world to the level
-/// the match setup names, in the game mode it carries.
+/// Starts a test-mode battle from the garage's test mode screen: saves and registers the robot as
+/// the practice battle's command does, then switches the world to the level the match setup names,
+/// in the game mode it carries.
 /// </summary>
-internal sealed class TestModeBootstrap : IInjectableCommand<MatchSetupData>
+internal sealed class TestModeBootstrap : SaveRobotCommand
 {
-    MatchSetupData _setup;
-
-    [Inject]
-    public WorldSwitcher WorldSwitcher { private get; set; }
-
-    public ICommand Inject(MatchSetupData setup)
+    protected override void OnSaveCompleted()
     {
-        _setup = setup;
-        return this;
-    }
-
-    public void Execute()
-    {
-        WorldSwitcher.SwitchToGameMode(_setup.GetGameMode(), _setup.GetMaxPlayers(), _setup);
+        TransitionService.SwitchToGameMode(payload.GetGameMode(), payload.GetMaxPlayers(), payload);
     }
 }
