@@ -47,13 +47,18 @@ internal sealed class AssetHandle
 
     public byte[] finalData { get { return pjf; } set { pjf = value; } }
 
+    public string robotId;
+
     /// <summary>
-    /// The practice robot, which has no lobby message: its name, its key (the garage slot), its
-    /// tier (the order the registry reads) and its ranking.
+    /// The practice robot, which has no lobby message: the local player's own, so it stands under
+    /// the player's name, where the registry's and the catalog's readers look for the player's
+    /// robot; with its name, its id (the garage slot), its tier (the order the registry reads) and
+    /// its ranking.
     /// </summary>
-    public AssetHandle(string robotName, string key, uint tier, float robotRank)
+    public AssetHandle(string robotName, string slotId, uint tier, float robotRank)
     {
-        _key = key;
+        _key = ServiceLocator.GetInstance().GetUserName();
+        robotId = slotId;
         displayName = robotName;
         piu = tier;
         rank = robotRank;
