@@ -329,6 +329,7 @@ public abstract class MainSimulation : ICompositionRoot, IUnityContextHierarchyC
         container.Bind<RotorRegistry>().AsSingle<PlayerViewEngine>();
         container.BindSelf<ICubeLoader>();
         container.BindSelf<ApplicationEvents>();
+        container.BindSelf<PlayerMachineLoader>();
         container.BindSelf<MachineHealthBarController>();
         container.BindSelf<ActiveCubeTracker>();
         container.BindSelf<HeadLightEngine>();
@@ -848,6 +849,7 @@ public abstract class MainSimulation : ICompositionRoot, IUnityContextHierarchyC
         _contextNotifier.AddFrameworkInitializationListener(_errorDialogueBootstrapper);
         _contextNotifier.AddFrameworkDestructionListener(_errorDialogueBootstrapper);
         container.Inject<WeaponSwitchAudioHandler>(new WeaponSwitchAudioHandler());
+        container.Build<PlayerMachineLoader>();
 
         BuildClassesForContext();
     }

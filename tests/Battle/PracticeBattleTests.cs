@@ -7,9 +7,10 @@ using UnityEngine;
 using Xunit;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
-// Practice battle against the AI (job 15): the practice scene's root starts, asks the single-player
-// service for an opponent, and the robot the service sends is built into the level at the start of one
-// of the level's paths, driven by an AI mind and registered under its name.
+// Practice battle against the AI (job 15): the practice scene's root starts, builds the player's own robot
+// (saved and registered for practice), asks the single-player service for an opponent, and the robot the
+// service sends is built into the level at the start of one of the level's paths, driven by an AI mind and
+// registered under its name.
 namespace Tests.Battle
 {
 public class PracticeBattleTests : IDisposable
@@ -41,7 +42,7 @@ public class PracticeBattleTests : IDisposable
     /// the cube assets (a collider to build with), and the player's selected garage robot: two chassis
     /// cubes.
     /// </summary>
-    static void PrepareOpponent(string user)
+    static byte[] PrepareOpponent(string user)
     {
         CachedGameData.cubeStats = CubeStatsFactory.ConvertStatsTable(new Dictionary<string, Hashtable>
         {
@@ -75,6 +76,7 @@ public class PracticeBattleTests : IDisposable
         slot.ColorData = new byte[0];
         lock (account.Slots) ((System.Collections.IDictionary)account.Slots)[2] = slot;
         account.SelectedSlot = 2;
+        return robot.ToArray();
     }
 
     /// <summary>
@@ -104,7 +106,10 @@ public class PracticeBattleTests : IDisposable
         string user = "practice-" + Guid.NewGuid().ToString("N");
         Tests.Garage.GaragePlayer.SignIn(user);
         typeof(ConnectionBase).GetField("client", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ConnectionService.GetInstance(), null);
-        PrepareOpponent(user);
+        byte[] robot = PrepareOpponent(user);
+        // The player's robot as the practice command registers it after saving.
+        MachineRegistry.Clear();
+        MachineRegistry.Register(new AssetHandle("mine", "00000002", 1u, 0f) { startData = robot });
 
         EngineHost.SceneTable["practice"] = "SimulationContextSinglePlayerAI";
         EngineHost.LoadScene("practice");
@@ -114,6 +119,11 @@ public class PracticeBattleTests : IDisposable
         AIMind mind = UnityEngine.Object.FindObjectOfType<AIMind>();
         Assert.Equal(1, mind.aiIndex);
         Assert.Equal("opponent", MachineRegistry.GetDisplayName("opponent"));
+        UnityContext context = UnityEngine.Object.FindObjectOfType<UnityContext>();
+        MainSimulation root = (MainSimulation)context.GetType().BaseType.GetField("_applicationRoot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(context);
+        MachineViewContext mine = root.container.Build<ApplicationEvents>().GetMachineView(user);
+        Assert.NotNull(mine);
+        Assert.NotNull(mine.moduleList[0].rigidBody);
     }
 }
 }

@@ -1,0 +1,52 @@
+using System.Collections;
+using System.Collections.Generic;
+using Svelto.Context;
+using Svelto.IoC;
+using Svelto.Tasks;
+using UnityEngine;
+
+/// <summary>
+/// Builds the machine of every robot the match registered (the lobby's handles, or the practice
+/// robot) once the battle's scene has started (a frame after the framework is up: the level's spawn
+/// points are in) and the cube catalog is there, and hands each to the loaded machines under its
+/// player's name: the loading panels wait for them, and the spawn commands place them.
+/// </summary>
+internal sealed class PlayerMachineLoader : IWaitForFrameworkInitialization
+{
+    [Inject]
+    internal MachineBuilder2 MachineBuilder { private get; set; }
+
+    [Inject]
+    internal ApplicationEvents LoadedMachines { private get; set; }
+
+    [Inject]
+    internal ICubeCatalog CubeCatalog { private get; set; }
+
+    void IWaitForFrameworkInitialization.OnFrameworkInitialized()
+    {
+        TaskRunner.Instance.Run(LoadAfterSceneStart(), true);
+    }
+
+    IEnumerator LoadAfterSceneStart()
+    {
+        yield return null;
+        CubeCatalog.RunWhenCubeCatalogReady(LoadMachines);
+    }
+
+    void LoadMachines()
+    {
+        string localName = ServiceLocator.GetInstance().GetUserName().ToUpper();
+        foreach (AssetHandle handle in new List<AssetHandle>(MachineRegistry.GetAll()))
+        {
+            string name = handle.GetKey();
+            MachineViewContext machine = new MachineViewContext();
+            machine.machineModel = MachineRegistry.CreateModel(name);
+            machine.weaponOrder = handle.pjc;
+            MachineWeaponSet weapons;
+            CharacterView view;
+            MachineBuilder.SpawnPlayerMachine(ref machine, Vector3.zero, Quaternion.identity, name.ToUpper() == localName, out weapons, out view);
+            machine.moduleList = new List<CharacterView> { view };
+            LoadedMachines.AddMachine(handle.piw, name, machine, null);
+        }
+    }
+}
