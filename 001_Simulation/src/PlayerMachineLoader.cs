@@ -46,6 +46,7 @@ internal sealed class PlayerMachineLoader : IWaitForFrameworkInitialization
             CharacterView view;
             MachineBuilder.SpawnPlayerMachine(ref machine, Vector3.zero, Quaternion.identity, name.ToUpper() == localName, out weapons, out view);
             machine.moduleList = new List<CharacterView> { view };
+            machine.machineObject = view.machineRoot;
             LoadedMachines.AddMachine(handle.piw, name, machine, null);
         }
     }

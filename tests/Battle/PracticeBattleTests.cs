@@ -8,9 +8,9 @@ using Xunit;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 // Practice battle against the AI (job 15): the practice scene's root starts, builds the player's own robot
-// (saved and registered for practice), asks the single-player service for an opponent, and the robot the
-// service sends is built into the level at the start of one of the level's paths, driven by an AI mind and
-// registered under its name.
+// (saved and registered for practice) and, over the practice loopback, places it on the level's spawn point;
+// it asks the single-player service for an opponent, and the robot the service sends is built into the level
+// at the start of one of the level's paths, driven by an AI mind and registered under its name.
 namespace Tests.Battle
 {
 public class PracticeBattleTests : IDisposable
@@ -80,9 +80,10 @@ public class PracticeBattleTests : IDisposable
     }
 
     /// <summary>
-    /// The level's AI path, two nodes long, in the scene under the context, as a level would carry it.
+    /// The level's content, in the scene under the context as a level would carry it: an AI path two nodes
+    /// long, a spawn point, the dead-cube effects and the teleport's explosion.
     /// </summary>
-    static void AddPath(UnityContext context)
+    static void AddLevel(UnityContext context)
     {
         object root = context.GetType().BaseType.GetField("_applicationRoot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(context);
         var sceneObjects = (global::Svelto.Context.Legacy.IUnityContextHierarchyChangedListener)root;
@@ -98,6 +99,20 @@ public class PracticeBattleTests : IDisposable
         sceneObjects.OnMonobehaviourAdded(start);
         sceneObjects.OnMonobehaviourAdded(start.NextNode);
         sceneObjects.OnMonobehaviourAdded(path);
+        GameObject spawn = new GameObject("spawn");
+        spawn.transform.SetParent(context.transform);
+        spawn.transform.position = new Vector3(40f, 0f, 60f);
+        SpawnPoints points = spawn.AddComponent<SpawnPoints>();
+        points.spawningPoints = new[] { spawn.AddComponent<SpawningPoint>() };
+        sceneObjects.OnMonobehaviourAdded(points);
+        DeadCubeEffectData deadCubes = spawn.AddComponent<DeadCubeEffectData>();
+        deadCubes.debrisPrefabPlayer = new GameObject("debris");
+        deadCubes.deadCubePrefabPlayer = new GameObject("dead");
+        deadCubes.protoniumDestroy = new GameObject("protonium");
+        deadCubes.protoniumDestroy_N = new GameObject("protoniumN");
+        deadCubes.protoniumDestroy_E = new GameObject("protoniumE");
+        sceneObjects.OnMonobehaviourAdded(deadCubes);
+        ((MainSimulation)root).container.Build<MachineTeleporter>().deadCubeProtonumPrefab = new GameObject("explosion");
     }
 
     [Fact]
@@ -113,9 +128,10 @@ public class PracticeBattleTests : IDisposable
 
         EngineHost.SceneTable["practice"] = "SimulationContextSinglePlayerAI";
         EngineHost.LoadScene("practice");
-        AddPath(UnityEngine.Object.FindObjectOfType<UnityContext>());
+        AddLevel(UnityEngine.Object.FindObjectOfType<UnityContext>());
 
         Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<AIMind>() != null, 10), "no AI opponent");
+        Frames.RunUntil(() => false, 1);
         AIMind mind = UnityEngine.Object.FindObjectOfType<AIMind>();
         Assert.Equal(1, mind.aiIndex);
         Assert.Equal("opponent", MachineRegistry.GetDisplayName("opponent"));
@@ -123,7 +139,10 @@ public class PracticeBattleTests : IDisposable
         MainSimulation root = (MainSimulation)context.GetType().BaseType.GetField("_applicationRoot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(context);
         MachineViewContext mine = root.container.Build<ApplicationEvents>().GetMachineView(user);
         Assert.NotNull(mine);
-        Assert.NotNull(mine.moduleList[0].rigidBody);
+        // Placed on the level's spawn point by the practice loopback's spawn chain.
+        Vector3 placed = mine.moduleList[0].rigidBody.position;
+        Assert.Equal(40f, placed.x, 0);
+        Assert.Equal(60f, placed.z, 0);
     }
 }
 }
