@@ -1,10 +1,10 @@
 /// <summary>
-/// The handler factory of the web services' events: the data-integrity message.
+/// The handler factory of the web services' events: the maintenance-mode message.
 /// </summary>
 internal sealed class AtaContainer : ListenerFactoryBase, AtaDependencyContainer
 {
     public AtaContainer()
     {
-        RegisterRelation<IInternetConnectionService, DataIntegrityEventHandler>();
+        RegisterRelation<IInternetConnectionService, MaintenanceModeEventHandler, string>();
     }
 }
