@@ -3,11 +3,17 @@ using System.Threading;
 using UnityEngine;
 
 // The game's service connections are singletons that the engine's frames service: a test that used them leaves
-// them disconnected, as the next test's engine reset would stop their servicing.
+// them disconnected, as the next test's engine reset would stop their servicing. The scene's context ends first,
+// so its root lets go of the services as on a switch to another scene.
 static class GameConnections
 {
     public static void CloseAll()
     {
+        UnityContext context;
+        while ((context = UnityEngine.Object.FindObjectOfType<UnityContext>()) != null)
+        {
+            UnityEngine.Object.DestroyImmediate(context.gameObject);
+        }
         ConnectionProxy[] connections =
         {
             ProfileServiceSingleton.Instance().GetClient(), ConnectionService.GetInstance().GetConnection(), NetworkSession.GetInstance().GetConnection()

@@ -25,12 +25,5 @@ namespace Tests.Garage
                 }
             };
         }
-
-        // The scene ends as on a switch to another: its objects go, and the garage root is told.
-        public static void End()
-        {
-            GameObject root = GameObject.Find(Name);
-            if (root != null) UnityEngine.Object.DestroyImmediate(root);
-        }
     }
 }

@@ -22,7 +22,6 @@ public class GarageStartTests : IDisposable
 
     public void Dispose()
     {
-        Tests.Garage.GarageScene.End();
         GameConnections.CloseAll();
     }
 
