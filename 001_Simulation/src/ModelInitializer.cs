@@ -46,7 +46,7 @@ internal sealed partial class ModelInitializer : IDependencyAware
 
 	private void Subscribe()
 	{
-		((FriendEventRegistry)actionHandler).Subscribe<ArrayOperationHandler, AssetHandle[]>(new Action<AssetHandle[]>(delegate(AssetHandle[] assets)
+		((FriendEventRegistry)actionHandler).Bind<ArrayOperationHandler, AssetHandle[]>(new Action<AssetHandle[]>(delegate(AssetHandle[] assets)
 		{
 			this.OnAssetsLoaded();
 		}));
