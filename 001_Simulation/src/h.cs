@@ -4,8 +4,9 @@ using Svelto.IoC;
 
 /// <summary>
 /// The award source for cubes whose owner is destroyed (CellKind
-/// CubesWithCashCaseCallbackWhereOwnerDestroyed): the cost of each machine's destroyed cubes is
-/// kept until a forced event ends the machine, and then returned once.
+/// CubesWithCashCaseCallbackWhereOwnerDestroyed): the cost of the cubes each shooter destroys is
+/// kept until a forced event (the robot destroyed) returns that shooter's total once; cnl drops
+/// what is kept when the local player is reset.
 /// </summary>
 internal sealed class h
 {
@@ -18,10 +19,10 @@ internal sealed class h
         pending.Clear();
     }
 
-    public uint cnm(int machineId, FasterList<Cube> cubes, bool force)
+    public uint cnm(int shooterId, FasterList<Cube> cubes, bool force)
     {
         uint cost;
-        pending.TryGetValue(machineId, out cost);
+        pending.TryGetValue(shooterId, out cost);
 
         for (int i = 0; i < cubes.Count; i++)
         {
@@ -30,11 +31,11 @@ internal sealed class h
 
         if (!force)
         {
-            pending[machineId] = cost;
+            pending[shooterId] = cost;
             return 0u;
         }
 
-        pending.Remove(machineId);
+        pending.Remove(shooterId);
         return cost;
     }
 }

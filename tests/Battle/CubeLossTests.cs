@@ -24,7 +24,7 @@ namespace Tests.Battle
         readonly Dictionary<CubeTypeID, WeaponStats> _savedStats = CachedGameData.cubeStats;
         readonly FloatValue _savedThreshold = CachedGameData.eventData;
         readonly Tests.Svelto.ContainerTests.Notifier _notifier = new Tests.Svelto.ContainerTests.Notifier();
-        readonly Sender _sender = new Sender();
+        readonly SentEvents _sender = new SentEvents();
         readonly ContextContainer _container;
         readonly MachineGrid _grid = new MachineGrid();
         readonly GameObject _root;
@@ -169,16 +169,6 @@ namespace Tests.Battle
             PlayerStatsMessage2 stats = (PlayerStatsMessage2)_sender.payloads[report];
             Assert.Equal(1, stats.GetIdentifier());
             Assert.Equal(EnemyBase, stats.GetKind());
-        }
-
-        sealed class Sender : NetworkSender
-        {
-            public readonly List<NetworkEvents.NetworkEvent> events = new List<NetworkEvents.NetworkEvent>();
-            public readonly List<BinaryPayload2> payloads = new List<BinaryPayload2>();
-            public void RegisterCommand(NetworkEvents.NetworkEvent p0, global::Svelto.Command.ICommand p1) { }
-            public void RegisterCommand<T>(NetworkEvents.NetworkEvent p0, global::Svelto.Command.ICommand p1) where T : BinaryPayload2 { }
-            public void SendEvent(NetworkEvents.NetworkEvent p0, BinaryPayload2 p1) { events.Add(p0); payloads.Add(p1); }
-            public void SendData<T>(NetworkEvents.NetworkEvent p0, T p1, byte[] p2) { }
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Tests.Battle
     {
         const int LocalPlayer = 3;
 
-        readonly Sender _sender = new Sender();
+        readonly SentEvents _sender = new SentEvents();
         readonly ContextContainer _container = new ContextContainer(new Tests.Svelto.ContainerTests.Notifier());
         readonly PauseMenuController _menu = new PauseMenuController(new StatusObservable());
 
@@ -67,16 +67,6 @@ namespace Tests.Battle
             _menu.Clicked(ButtonType.Confirm);
             EngineHost.RunFrames(3);
             Assert.Equal(garage, EngineHost.CurrentScene);
-        }
-
-        sealed class Sender : NetworkSender
-        {
-            public readonly List<NetworkEvents.NetworkEvent> events = new List<NetworkEvents.NetworkEvent>();
-            public readonly List<BinaryPayload2> payloads = new List<BinaryPayload2>();
-            public void RegisterCommand(NetworkEvents.NetworkEvent p0, global::Svelto.Command.ICommand p1) { }
-            public void RegisterCommand<T>(NetworkEvents.NetworkEvent p0, global::Svelto.Command.ICommand p1) where T : BinaryPayload2 { }
-            public void SendEvent(NetworkEvents.NetworkEvent p0, BinaryPayload2 p1) { events.Add(p0); payloads.Add(p1); }
-            public void SendData<T>(NetworkEvents.NetworkEvent p0, T p1, byte[] p2) { }
         }
     }
 }
