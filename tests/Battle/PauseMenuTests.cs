@@ -11,13 +11,18 @@ using Xunit;
 // event listener ready, which lets the world switch it holds up go on to the garage scene.
 namespace Tests.Battle
 {
-    public class PauseMenuTests
+    public class PauseMenuTests : IDisposable
     {
         const int LocalPlayer = 3;
 
         readonly SentEvents _sender = new SentEvents();
         readonly ContextContainer _container = new ContextContainer(new Tests.Svelto.ContainerTests.Notifier());
         readonly PauseMenuController _menu = new PauseMenuController(new StatusObservable());
+
+        public void Dispose()
+        {
+            GameConnections.CloseAll();
+        }
 
         public PauseMenuTests()
         {
