@@ -10,7 +10,8 @@ static class GameConnections
     {
         ConnectionProxy[] connections =
         {
-            ProfileServiceSingleton.Instance().GetClient(), ConnectionService.GetInstance().GetConnection(), NetworkSession.GetInstance().GetConnection()
+            ProfileServiceSingleton.Instance().GetClient(), ConnectionService.GetInstance().GetConnection(), NetworkSession.GetInstance().GetConnection(),
+            SessionManager.GetInstance().GetSession()
         };
         foreach (ConnectionProxy connection in connections)
         {

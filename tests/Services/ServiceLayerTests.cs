@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 using System.Threading;
 using Svelto.ServiceLayer;
 using UnityEngine;
@@ -76,6 +78,22 @@ public class ServiceLayerTests : IDisposable
 
         RunUntil(() => succeeded || failure != null);
         Assert.True(succeeded);
+    }
+    [Fact]
+    public void ChatListRequestIsAnsweredFromThePlayersAccount()
+    {
+        PlayerEvriVexServer.Start();
+        string user = "chat-list-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        Tests.Garage.GaragePlayer.SignIn(user);
+        typeof(ConnectionBase).GetField("client", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(SessionManager.GetInstance(), null);
+        GameServicesServer.State.AccountOf(user).ChatList.Add("listed-friend");
+        IList<string> names = null;
+        ServiceBehaviour failure = null;
+        ((IServiceRequestFactory)new ServerRequestFactory()).Create<CubeListRequest>()
+            .SetAnswer(new ServiceAnswer<IList<string>>(list => names = list, behaviour => failure = behaviour)).Execute();
+
+        RunUntil(() => names != null || failure != null);
+        Assert.Equal(new[] { "listed-friend" }, names);
     }
 }
 }
