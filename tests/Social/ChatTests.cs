@@ -4,8 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Chat (job 23): the player's chat presenter joins the server channel once chat connects; a line another player
-// says there comes up in the player's channel, and a line the player types reaches the other player.
+// Chat (job 23) beyond the garage's lines both ways (GarageChatTests): a line typed while chat still connects is
+// sent once it connects, and a whisper reaches its receiver.
 namespace Tests.Social
 {
 public class ChatTests : IDisposable
@@ -35,38 +35,6 @@ public class ChatTests : IDisposable
         ChatMessage2[] messages = chat.GetChannelMessages(null);
         return messages == null ? new string[0] : messages.Select(m => m.ToString()).ToArray();
     }
-
-    [Fact]
-    public void LinesGoBothWaysInTheServerChannel()
-    {
-        SocialPlayer a = new SocialPlayer("chat-a-" + Guid.NewGuid().ToString("N").Substring(0, 8));
-        players.Add(a);
-        ChatPresenterBase chat = a.Chat;
-        a.Start();
-        Assert.True(Frames.RunUntil(() => chat.IsLoaded() && chat.HasChannelOfType(ChatChannelBase.ChatChannelType.Mothership), 20), "chat never joined the server channel");
-
-        string nameB = "chat-b-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        ChatClient b = new ChatClient(nameB);
-        Lines heardByB = new Lines();
-        b.SendMessageTo(ChatChannelBase.ChatChannelType.Mothership.ToString(), heardByB);
-        Exception error = null;
-        b.Connect(e => error = e);
-        Assert.True(Frames.RunUntil(() => b.IsConnectedToChat() || error != null, 20), "b never connected");
-        b.LoginWithName(nameB, e => error = e);
-        bool said = false;
-        b.JoinChatChannel(ChatChannelBase.ChatChannelType.Mothership, ChatChannelBase.ChatChannelType.Mothership.ToString(), "hello from b", () => said = true, code => error = new Exception(code.ToString()), e => error = e, true);
-        Assert.True(Frames.RunUntil(() => said || error != null, 20), "b's line was never answered");
-        Assert.Null(error);
-        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(nameB) && l.Contains("hello from b")), 10), "b's line never came up: " + string.Join(" | ", Shown(chat)));
-
-        a.Container.Build<ChatPresenter>().SendChatMessage("hello from a");
-        Assert.True(Frames.RunUntil(() => { lock (heardByB.Said) return heardByB.Said.Any(l => l.Contains(a.Name) && l.Contains("hello from a")); }, 10), "b never heard a");
-        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(a.Name) && l.Contains("hello from a")), 10), "a's own line is not in a's channel");
-        Frames.RunUntil(() => false, 0.5f);
-        Assert.Single(Shown(chat), l => l.Contains("hello from a"));
-        b.Disconnect();
-    }
-
 
     [Fact]
     public void ALineTypedWhileChatConnectsIsSentOnceConnected()

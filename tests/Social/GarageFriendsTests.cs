@@ -1,0 +1,88 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using Mothership;
+using Svelto.ServiceLayer;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// Friends from the garage scene (job 24): the logged-in player types another player's name into the friends
+// panel the garage root injects and clicks its invite button; the other player accepts, and the panel then
+// lists the other player as a friend who is on line.
+namespace Tests.Social
+{
+public class GarageFriendsTests : IDisposable
+{
+    GameServerConnection2 b;
+
+    public void Dispose()
+    {
+        if (b != null) b.Disconnect();
+        GarageScene.Leave();
+    }
+
+    /// <summary>
+    /// The friends panel with its widgets and its invite button, whose click goes up the panel's signal chain,
+    /// as the garage scene holds it; its scripts are handed to the garage root as the scene's context hands its own.
+    /// </summary>
+    static FriendLayout FriendsPanel(MainLevel root, out GameObject inviteButton)
+    {
+        GameObject panel = new GameObject("FriendsPanel");
+        FriendLayout layout = panel.AddComponent<FriendLayout>();
+        layout._friendSearchEdit = GarageScene.Child<UIInput>(panel, "Search");
+        layout._friendSearchEdit.gameObject.AddComponent<UIEventListener>();
+        layout._friendNotFoundPanel = GarageScene.Child<PanelFlasher>(panel, "NotFound");
+        layout._friendNotFoundPanel.label = GarageScene.Child<UILabel>(layout._friendNotFoundPanel.gameObject, "Text");
+        layout._friendPlayerList = GarageScene.Child<FriendPlayerList>(panel, "Friends");
+        layout.friendButton = GarageScene.Child<UIToggle>(panel, "FriendsTab");
+        UIGenericButtonBroadcaster invite = GarageScene.Child<UIGenericButtonBroadcaster>(panel, "Invite");
+        invite.listener = panel.transform;
+        invite.buttonType = ButtonType.InviteUser;
+        inviteButton = invite.gameObject;
+        GarageScene.Add(root, panel);
+        return layout;
+    }
+
+    /// <summary>
+    /// Whether the panel's list shows the player with the status, and (for a friend) on line.
+    /// </summary>
+    static bool Lists(FriendLayout layout, string name, FriendInviteStatus status)
+    {
+        foreach (object row in (IList)typeof(FriendPlayerList).GetField("rows", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(layout._friendPlayerList))
+        {
+            Type type = row.GetType();
+            if ((string)type.GetField("name").GetValue(row) == name && (FriendInviteStatus)type.GetField("status").GetValue(row) == status
+                && (status != FriendInviteStatus.Accepted || (bool)type.GetField("isOnline").GetValue(row))) return true;
+        }
+        return false;
+    }
+
+    [Fact]
+    public void AnInviteFromTheFriendsPanelIsAcceptedAndListed()
+    {
+        string nameA = "friends-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        MainLevel root = GarageScene.Enter(nameA);
+        FriendsManager friends = root.container.Build<FriendsManager>();
+        Assert.True(Frames.RunUntil(() => friends.IsInitialized(), 20), "the garage's friends list never connected");
+        GameObject inviteButton;
+        FriendLayout layout = FriendsPanel(root, out inviteButton);
+        EngineHost.RunFrames(1);
+
+        string nameB = "friends-b-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        b = new GameServerConnection2(nameB);
+        bool connected = false;
+        b.FetchProfile(d => connected = true, e => Assert.Fail(e.Message));
+        Assert.True(Frames.RunUntil(() => connected, 20), "b never connected");
+
+        UIStandIn.Type(layout._friendSearchEdit, nameB);
+        UIStandIn.Click(inviteButton);
+        Assert.True(Frames.RunUntil(() => Lists(layout, nameB, FriendInviteStatus.InviteSent), 10), "the sent invite is not listed");
+
+        IList<PayloadEnvelope> accepted = null;
+        SocialPlayer.As(b, () => root.container.Build<RequestFactory>().Create<IRoomRequest2, string>(nameA)
+            .SetAnswer(new ServiceAnswer<IList<PayloadEnvelope>>(list => accepted = list, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
+        Assert.True(Frames.RunUntil(() => accepted != null && Lists(layout, nameB, FriendInviteStatus.Accepted), 10), "the friends panel never listed b as a friend on line");
+    }
+}
+}

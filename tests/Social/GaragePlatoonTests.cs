@@ -1,0 +1,93 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using Svelto.ServiceLayer;
+using UnityEngine;
+using Xunit;
+
+// Platoons from the garage scene (job 25): the logged-in player types another player's name into the squad
+// panel the garage root injects and clicks its invite button; the invite reaches the other player, who accepts
+// it, and the squad panel then lists both players.
+namespace Tests.Social
+{
+public class GaragePlatoonTests : IDisposable
+{
+    GameServerConnection2 b;
+
+    public void Dispose()
+    {
+        if (b != null) b.Disconnect();
+        GarageScene.Leave();
+    }
+
+    /// <summary>
+    /// The squad panel with its widgets and its invite button, whose click goes up the panel's signal chain, as
+    /// the garage scene holds it; its scripts are handed to the garage root as the scene's context hands its own.
+    /// </summary>
+    static PlatoonLayout SquadPanel(MainLevel root, out GameObject inviteButton)
+    {
+        GameObject panel = new GameObject("SquadPanel");
+        PlatoonLayout layout = panel.AddComponent<PlatoonLayout>();
+        layout._platoonTitle = GarageScene.Child<UILabel>(panel, "Title");
+        layout._platoonOwnerPanel = GarageScene.Child<UIPanel>(panel, "OwnerPanel");
+        layout._platoonMemberPanel = GarageScene.Child<UIPanel>(panel, "MemberPanel");
+        layout._platoonOwnerSearchEdit = GarageScene.Child<UIInput>(panel, "Search");
+        layout._platoonOwnerSearchEdit.gameObject.AddComponent<UIEventListener>();
+        layout._platoonOwnerSearchNotFoundPanel = GarageScene.Child<PanelFlasher>(panel, "NotFound");
+        layout._platoonOwnerSearchNotFoundPanel.label = GarageScene.Child<UILabel>(layout._platoonOwnerSearchNotFoundPanel.gameObject, "Text");
+        layout._platoonPlayerList = GarageScene.Child<PlatoonPlayerList>(panel, "Members");
+        layout.platoonButton = GarageScene.Child<UIToggle>(panel, "SquadTab");
+        UIGenericButtonBroadcaster invite = GarageScene.Child<UIGenericButtonBroadcaster>(panel, "Invite");
+        invite.listener = panel.transform;
+        invite.buttonType = ButtonType.InviteUser;
+        layout._platoonOwnerSearchButton = invite.gameObject.AddComponent<UIButton>();
+        inviteButton = invite.gameObject;
+        GarageScene.Add(root, panel);
+        return layout;
+    }
+
+    static int ListedPlayers(PlatoonLayout layout)
+    {
+        return ((IList)typeof(PlatoonPlayerList).GetField("rows", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(layout._platoonPlayerList)).Count;
+    }
+
+    [Fact]
+    public void AnInviteFromTheSquadPanelIsAcceptedAndListed()
+    {
+        string nameA = "squad-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        MainLevel root = GarageScene.Enter(nameA);
+        PlatoonController platoons = root.container.Build<PlatoonController>();
+        Assert.True(Frames.RunUntil(() => platoons.IsContextReady(), 20), "the garage's social connection never came up");
+        GameObject inviteButton;
+        PlatoonLayout layout = SquadPanel(root, out inviteButton);
+        // The room server's lobby of the garage's game mode, which the platoon's room is found in.
+        string lobby = null;
+        ServiceLocator.GetInstance().CurrentConnection().Multiplayer.CreateRoom(null, ResourceStrings.Lookup(-700116297), true,
+            new Dictionary<string, string> { { BoltGameID.GameModeType, root.container.Build<GameModeProvider>().GetGameMode().ToString() } }, id => lobby = id);
+        Assert.True(Frames.RunUntil(() => lobby != null, 10), "the lobby room was not made");
+
+        string nameB = "squad-b-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        b = new GameServerConnection2(nameB);
+        bool connected = false;
+        b.FetchProfile(d => connected = true, e => Assert.Fail(e.Message));
+        Assert.True(Frames.RunUntil(() => connected, 20), "b never connected");
+        LobbyScreenBridge invitee = null;
+        SocialPlayer.As(b, () => invitee = new LobbyScreenBridge(new ListenerFactory()));
+        string invitedTo = null;
+        invitee.CreateListener<IInviteEvents, string, string[]>((platoonId, invites) => invitedTo = platoonId);
+
+        // The squad tab shows the panel; the player types the name and clicks invite.
+        layout.gameObject.SetActive(true);
+        EngineHost.RunFrames(1);
+        UIStandIn.Type(layout._platoonOwnerSearchEdit, nameB);
+        UIStandIn.Click(inviteButton);
+        Assert.True(Frames.RunUntil(() => invitedTo != null, 10), "the invite never reached b");
+
+        ChannelInfo accepted = null;
+        SocialPlayer.As(b, () => root.container.Build<RequestFactory>().Create<IChatAnswer, string>(invitedTo)
+            .SetAnswer(new ServiceAnswer<ChannelInfo>(info => accepted = info, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
+        Assert.True(Frames.RunUntil(() => accepted != null && ListedPlayers(layout) == 2, 10), "the squad panel never listed both players");
+    }
+}
+}
