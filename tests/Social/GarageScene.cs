@@ -9,7 +9,8 @@ namespace Tests.Social
     // The garage scene as a log-in reaches it: the player logs in on the log-in scene, which loads the garage,
     // whose context builds the garage root (MainLevel); the social tests act through that root's container. The
     // game's service connections are made once a program, under the name of the player then logged in: they are
-    // dropped first, so that the game makes them again under this player's name.
+    // dropped first, so that the game makes them again under this player's name, and so are the caller's roles the
+    // game keeps.
     static class GarageScene
     {
         static readonly string Scene = ResourceStrings.Lookup(-700061715);
@@ -25,6 +26,7 @@ namespace Tests.Social
             {
                 client.SetValue(connection, null);
             }
+            CachedGameData.lastState = null;
             EngineHost.Reset();
             EngineHost.SceneTable["Login"] = "Login.Login";
             EngineHost.SceneTable[Scene] = "EditorContext";
