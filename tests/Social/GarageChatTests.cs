@@ -16,7 +16,7 @@ public class GarageChatTests : IDisposable
     public void Dispose()
     {
         if (b != null) b.Disconnect();
-        GarageScene.Leave();
+        GameConnections.CloseAll();
     }
 
     sealed class Lines : IMessageHandler

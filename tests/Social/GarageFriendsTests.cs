@@ -7,8 +7,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Friends from the garage scene (job 24): the logged-in player types another player's name into the friends
-// panel the garage root injects and clicks its invite button; the other player accepts, and the panel then
+// Friends from the garage scene (job 24): the logged-in player types another player's name into the scene's
+// friends panel and clicks its invite button; the other player accepts, and the panel then
 // lists the other player as a friend who is on line.
 namespace Tests.Social
 {
@@ -19,29 +19,7 @@ public class GarageFriendsTests : IDisposable
     public void Dispose()
     {
         if (b != null) b.Disconnect();
-        GarageScene.Leave();
-    }
-
-    /// <summary>
-    /// The friends panel with its widgets and its invite button, whose click goes up the panel's signal chain,
-    /// as the garage scene holds it; its scripts are handed to the garage root as the scene's context hands its own.
-    /// </summary>
-    static FriendLayout FriendsPanel(MainLevel root, out GameObject inviteButton)
-    {
-        GameObject panel = new GameObject("FriendsPanel");
-        FriendLayout layout = panel.AddComponent<FriendLayout>();
-        layout._friendSearchEdit = GarageScene.Child<UIInput>(panel, "Search");
-        layout._friendSearchEdit.gameObject.AddComponent<UIEventListener>();
-        layout._friendNotFoundPanel = GarageScene.Child<PanelFlasher>(panel, "NotFound");
-        layout._friendNotFoundPanel.label = GarageScene.Child<UILabel>(layout._friendNotFoundPanel.gameObject, "Text");
-        layout._friendPlayerList = GarageScene.Child<FriendPlayerList>(panel, "Friends");
-        layout.friendButton = GarageScene.Child<UIToggle>(panel, "FriendsTab");
-        UIGenericButtonBroadcaster invite = GarageScene.Child<UIGenericButtonBroadcaster>(panel, "Invite");
-        invite.listener = panel.transform;
-        invite.buttonType = ButtonType.InviteUser;
-        inviteButton = invite.gameObject;
-        GarageScene.Add(root, panel);
-        return layout;
+        GameConnections.CloseAll();
     }
 
     /// <summary>
@@ -65,8 +43,10 @@ public class GarageFriendsTests : IDisposable
         MainLevel root = GarageScene.Enter(nameA);
         FriendsManager friends = root.container.Build<FriendsManager>();
         Assert.True(Frames.RunUntil(() => friends.IsInitialized(), 20), "the garage's friends list never connected");
-        GameObject inviteButton;
-        FriendLayout layout = FriendsPanel(root, out inviteButton);
+        FriendLayout layout = GarageScene.Find<FriendLayout>();
+        GameObject invite = new GameObject("Invite");
+        invite.transform.parent = layout.transform;
+        GameObject inviteButton = GarageScene.Button(layout, invite, ButtonType.InviteUser);
         EngineHost.RunFrames(1);
 
         string nameB = "friends-b-" + Guid.NewGuid().ToString("N").Substring(0, 8);

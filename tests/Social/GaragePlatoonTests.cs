@@ -6,8 +6,8 @@ using Svelto.ServiceLayer;
 using UnityEngine;
 using Xunit;
 
-// Platoons from the garage scene (job 25): the logged-in player types another player's name into the squad
-// panel the garage root injects and clicks its invite button; the invite reaches the other player, who accepts
+// Platoons from the garage scene (job 25): the logged-in player types another player's name into the scene's
+// squad panel and clicks its invite button; the invite reaches the other player, who accepts
 // it, and the squad panel then lists both players.
 namespace Tests.Social
 {
@@ -18,33 +18,7 @@ public class GaragePlatoonTests : IDisposable
     public void Dispose()
     {
         if (b != null) b.Disconnect();
-        GarageScene.Leave();
-    }
-
-    /// <summary>
-    /// The squad panel with its widgets and its invite button, whose click goes up the panel's signal chain, as
-    /// the garage scene holds it; its scripts are handed to the garage root as the scene's context hands its own.
-    /// </summary>
-    static PlatoonLayout SquadPanel(MainLevel root, out GameObject inviteButton)
-    {
-        GameObject panel = new GameObject("SquadPanel");
-        PlatoonLayout layout = panel.AddComponent<PlatoonLayout>();
-        layout._platoonTitle = GarageScene.Child<UILabel>(panel, "Title");
-        layout._platoonOwnerPanel = GarageScene.Child<UIPanel>(panel, "OwnerPanel");
-        layout._platoonMemberPanel = GarageScene.Child<UIPanel>(panel, "MemberPanel");
-        layout._platoonOwnerSearchEdit = GarageScene.Child<UIInput>(panel, "Search");
-        layout._platoonOwnerSearchEdit.gameObject.AddComponent<UIEventListener>();
-        layout._platoonOwnerSearchNotFoundPanel = GarageScene.Child<PanelFlasher>(panel, "NotFound");
-        layout._platoonOwnerSearchNotFoundPanel.label = GarageScene.Child<UILabel>(layout._platoonOwnerSearchNotFoundPanel.gameObject, "Text");
-        layout._platoonPlayerList = GarageScene.Child<PlatoonPlayerList>(panel, "Members");
-        layout.platoonButton = GarageScene.Child<UIToggle>(panel, "SquadTab");
-        UIGenericButtonBroadcaster invite = GarageScene.Child<UIGenericButtonBroadcaster>(panel, "Invite");
-        invite.listener = panel.transform;
-        invite.buttonType = ButtonType.InviteUser;
-        layout._platoonOwnerSearchButton = invite.gameObject.AddComponent<UIButton>();
-        inviteButton = invite.gameObject;
-        GarageScene.Add(root, panel);
-        return layout;
+        GameConnections.CloseAll();
     }
 
     static int ListedPlayers(PlatoonLayout layout)
@@ -59,8 +33,8 @@ public class GaragePlatoonTests : IDisposable
         MainLevel root = GarageScene.Enter(nameA);
         PlatoonController platoons = root.container.Build<PlatoonController>();
         Assert.True(Frames.RunUntil(() => platoons.IsContextReady(), 20), "the garage's social connection never came up");
-        GameObject inviteButton;
-        PlatoonLayout layout = SquadPanel(root, out inviteButton);
+        PlatoonLayout layout = GarageScene.Find<PlatoonLayout>();
+        GameObject inviteButton = GarageScene.Button(layout, layout._platoonOwnerSearchButton.gameObject, ButtonType.InviteUser);
         // The room server's lobby of the garage's game mode, which the platoon's room is found in.
         string lobby = null;
         ServiceLocator.GetInstance().CurrentConnection().Multiplayer.CreateRoom(null, ResourceStrings.Lookup(-700116297), true,
