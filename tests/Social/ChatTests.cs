@@ -4,8 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Chat (job 23) beyond the garage's lines both ways (GarageChatTests): a line typed while chat still connects is
-// sent once it connects, and a whisper reaches its receiver.
+// Chat (job 23) beyond the garage's lines and whispers (GarageChatTests): a line typed while chat still connects
+// is sent once it connects.
 namespace Tests.Social
 {
 public class ChatTests : IDisposable
@@ -56,33 +56,6 @@ public class ChatTests : IDisposable
         a.Container.Build<ChatPresenter>().SendChatMessage("early line");
         a.Start();
         Assert.True(Frames.RunUntil(() => { lock (heardByB.Said) return heardByB.Said.Any(l => l.Contains("early line")); }, 10), "the early line was lost: " + string.Join(" | ", Shown(chat)));
-        b.Disconnect();
-    }
-
-
-    [Fact]
-    public void AWhisperReachesItsReceiver()
-    {
-        SocialPlayer a = new SocialPlayer("chat-a-" + Guid.NewGuid().ToString("N").Substring(0, 8));
-        players.Add(a);
-        ChatPresenterBase chat = a.Chat;
-        a.Start();
-        Assert.True(Frames.RunUntil(() => chat.IsLoaded() && chat.HasChannelOfType(ChatChannelBase.ChatChannelType.Mothership), 20), "chat never joined the server channel");
-
-        // The console splits at the hidden separator token but skips one character of it (the game's separator is
-        // one character), so the token's rest leads the receiver's name and the text.
-        string separator = ResourceStrings.Lookup(-700094770);
-        string typedName = "whispered-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        ChatClient b = new ChatClient(separator.Substring(1) + typedName);
-        Lines heardByB = new Lines();
-        b.SendMessageTo(ChatChannelBase.ChatChannelType.Mothership.ToString(), heardByB);
-        Exception error = null;
-        b.Connect(e => error = e);
-        Assert.True(Frames.RunUntil(() => b.IsConnectedToChat() || error != null, 20), "b never connected");
-
-        a.Container.Build<ConsoleCommandRegistry>().ExecuteCommand(ResourceStrings.Lookup(-700098438) + separator + typedName + separator + "psst");
-        Assert.True(Frames.RunUntil(() => { lock (heardByB.Said) return heardByB.Said.Any(l => l.Contains(a.Name) && l.Contains("psst")); }, 10), "b never got the whisper");
-        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(typedName)), 10), "the sent whisper is not in a's channel");
         b.Disconnect();
     }
 }

@@ -3,7 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Chat console commands (job 33): a command runs only after the server tells the caller's roles; a player
+// Chat console commands (job 33), run by the garage's command registry: a command runs only after the server
+// tells the caller's roles; a player
 // without a staff role is refused, a moderator's mute reaches the muted player as a notice. The registry's
 // permission levels widen from the callers' Admin (suspend) to Moderator (mute) to Everyone, so the first staff
 // role may mute but not suspend.
@@ -11,20 +12,12 @@ namespace Tests.Social
 {
 public class ConsoleCommandTests : IDisposable
 {
-    SocialPlayer a;
     ChatClient b;
-
-    public ConsoleCommandTests()
-    {
-        GameServicesServer.Start();
-        PlayerEvriVexServer.Start();
-        EngineHost.Reset();
-    }
 
     public void Dispose()
     {
         if (b != null) b.Disconnect();
-        if (a != null) a.Dispose();
+        GameConnections.CloseAll();
     }
 
     // The muted player's notices, as the game binds them on its chat connection.
@@ -47,9 +40,9 @@ public class ConsoleCommandTests : IDisposable
     [Fact]
     public void MuteIsRefusedToAPlayerAndReachesTheMutedPlayerFromAModerator()
     {
-        a = new SocialPlayer("console-a-" + Guid.NewGuid().ToString("N").Substring(0, 8));
-        ChatPresenterBase chat = a.Chat;
-        a.Start();
+        string nameA = "console-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        MainLevel root = GarageScene.Enter(nameA);
+        ChatPresenterBase chat = root.container.Build<ChatPresenterBase>();
         Assert.True(Frames.RunUntil(() => chat.IsLoaded() && chat.HasChannelOfType(ChatChannelBase.ChatChannelType.Mothership), 20), "chat never joined the server channel");
 
         // The registry splits a command line at the separator and skips one character of it (the game's
@@ -65,11 +58,11 @@ public class ConsoleCommandTests : IDisposable
         new Notices(b).Bind<NotificationEvent, StampedMessage>(n => notice = n);
 
         string mute = ResourceStrings.Lookup(-700095391) + separator + typedName;
-        ConsoleCommandRegistry commands = a.Container.Build<ConsoleCommandRegistry>();
+        ConsoleCommandRegistry commands = root.container.Build<ConsoleCommandRegistry>();
         commands.ExecuteCommand(mute);
         Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(Text(-700096701))), 10), "the player was not refused");
 
-        GameServicesServer.State.AccountOf(a.Name).IsAdmin = true;
+        GameServicesServer.State.AccountOf(nameA).IsAdmin = true;
         CachedGameData.lastState = null;
         commands.ExecuteCommand(mute);
         Assert.True(Frames.RunUntil(() => notice != null, 10), "the mute never reached the muted player");
@@ -80,20 +73,20 @@ public class ConsoleCommandTests : IDisposable
     [Fact]
     public void SuspendNeedsAHigherStaffRoleThanMute()
     {
-        a = new SocialPlayer("console-a-" + Guid.NewGuid().ToString("N").Substring(0, 8));
-        ChatPresenterBase chat = a.Chat;
-        a.Start();
+        string nameA = "console-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        MainLevel root = GarageScene.Enter(nameA);
+        ChatPresenterBase chat = root.container.Build<ChatPresenterBase>();
         Assert.True(Frames.RunUntil(() => chat.IsLoaded() && chat.HasChannelOfType(ChatChannelBase.ChatChannelType.Mothership), 20), "chat never joined the server channel");
         string separator = ResourceStrings.Lookup(-700094770);
         string suspend = ResourceStrings.Lookup(-700095186) + separator + "someone" + separator + "reason";
-        ConsoleCommandRegistry commands = a.Container.Build<ConsoleCommandRegistry>();
+        ConsoleCommandRegistry commands = root.container.Build<ConsoleCommandRegistry>();
 
-        GameServicesServer.State.AccountOf(a.Name).IsAdmin = true;
+        GameServicesServer.State.AccountOf(nameA).IsAdmin = true;
         CachedGameData.lastState = null;
         commands.ExecuteCommand(suspend);
         Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(Text(-700096701))), 10), "the first staff role was let suspend");
 
-        GameServicesServer.State.AccountOf(a.Name).IsModerator = true;
+        GameServicesServer.State.AccountOf(nameA).IsModerator = true;
         CachedGameData.lastState = null;
         commands.ExecuteCommand(suspend);
         Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(ResourceStrings.Lookup(-700094582))), 10), "the higher staff role could not suspend");

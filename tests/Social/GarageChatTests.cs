@@ -5,8 +5,8 @@ using UnityEngine;
 using Xunit;
 
 // Chat from the garage scene (job 23): once the garage starts, its chat joins the server channel; a line another
-// player says there comes up in the garage's channel, and a line typed into the garage's chat (what the chat
-// widget hands on when the player presses enter) reaches the other player.
+// player says there comes up in the garage's channel, a line typed into the garage's chat (what the chat widget
+// hands on when the player presses enter) reaches the other player, and so does a whisper.
 namespace Tests.Social
 {
 public class GarageChatTests : IDisposable
@@ -55,6 +55,30 @@ public class GarageChatTests : IDisposable
 
         root.container.Build<ChatPresenter>().SendChatMessage("hello from the garage");
         Assert.True(Frames.RunUntil(() => { lock (heardByB.Said) return heardByB.Said.Any(l => l.Contains(nameA) && l.Contains("hello from the garage")); }, 10), "b never heard the garage's line");
+    }
+
+    [Fact]
+    public void AWhisperReachesItsReceiver()
+    {
+        string nameA = "garage-chat-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        MainLevel root = GarageScene.Enter(nameA);
+        ChatPresenterBase chat = root.container.Build<ChatPresenterBase>();
+        Assert.True(Frames.RunUntil(() => chat.IsLoaded() && chat.HasChannelOfType(ChatChannelBase.ChatChannelType.Mothership), 20), "chat never joined the server channel");
+
+        // The console splits at the hidden separator token but skips one character of it (the game's separator is
+        // one character), so the token's rest leads the receiver's name and the text.
+        string separator = ResourceStrings.Lookup(-700094770);
+        string typedName = "whispered-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        b = new ChatClient(separator.Substring(1) + typedName);
+        Lines heardByB = new Lines();
+        b.SendMessageTo(ChatChannelBase.ChatChannelType.Mothership.ToString(), heardByB);
+        Exception error = null;
+        b.Connect(e => error = e);
+        Assert.True(Frames.RunUntil(() => b.IsConnectedToChat() || error != null, 20), "b never connected");
+
+        root.container.Build<ConsoleCommandRegistry>().ExecuteCommand(ResourceStrings.Lookup(-700098438) + separator + typedName + separator + "psst");
+        Assert.True(Frames.RunUntil(() => { lock (heardByB.Said) return heardByB.Said.Any(l => l.Contains(nameA) && l.Contains("psst")); }, 10), "b never got the whisper");
+        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(typedName)), 10), "the sent whisper is not in a's channel");
     }
 }
 }
