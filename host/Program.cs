@@ -13,6 +13,8 @@ public static class Program
         EngineHost.SceneTable["Login"] = "Login.Login";
         EngineHost.SceneTable[ResourceStrings.Lookup(-700061715)] = "EditorContext";
         EngineHost.SceneTable[ResourceStrings.Lookup(-700069508)] = "SimulationContextTestMode";
+        // the map the stand-in lobby sends players to (stubs/Servers/Battle)
+        EngineHost.SceneTable["MultiplayerBattle"] = "SimulationContextMultiplayer";
         int frames;
         if (!int.TryParse(Environment.GetEnvironmentVariable("HOST_FRAMES"), out frames)) frames = int.MaxValue;
         EngineHost.LoadScene(args.Length > 0 ? args[0] : "Login");

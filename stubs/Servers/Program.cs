@@ -7,6 +7,7 @@ public static class Program
         PlayerEvriVexServer.Start();
         GameServicesServer.Start();
         AuthServer.Start();
+        BattleServer.Start();
         System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
     }
 }

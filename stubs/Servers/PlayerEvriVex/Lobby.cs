@@ -110,7 +110,7 @@ public static class Lobby
             }
         }
         if (match == null) return;
-        string sessionKey = Guid.NewGuid().ToString("N");
+        string sessionKey = BattleServer.SceneName;
         int battlePort = int.Parse(Environment.GetEnvironmentVariable("STANDIN_BOLT_PORT") ?? "18100");
         foreach (RoomPlayer member in match)
         {

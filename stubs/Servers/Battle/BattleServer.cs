@@ -1,0 +1,288 @@
+// Stand-in battle server for multiplayer battles on STANDIN_HOST:STANDIN_BOLT_PORT (default 18100), over the
+// Bolt stand-in's framing (BoltFraming). Plain: it keeps one battle, which every player who connects joins, and
+// has no game logic beyond what lets the client's code run. Events go on the reliable channel as the client's
+// payload bytes followed by the 4-byte event code (the game's NetworkEvent numbers); the robot motion channel is
+// relayed as it is to the other players.
+// The battle: a connecting player gets the room-connected event with its player id; the game id it validates
+// (header, user name, claims) is answered with the validated event; a spawn request (spawn, respawn or the Pit's)
+// is answered with a free spawn point (compressed position and rotation, then the player id as stage) and the
+// player's robot is registered with the others by its user name (and theirs with it). Inputs, weapon effects and
+// the module events are relayed to the others (the broadcast requests under the event the others receive). A shot
+// at a player or a base is applied as the shot's own data says: the hit cubes go to every player as destroyed
+// cubes (of the player or of the base). A destroyed machine or a surrender ends the game: its player loses, the
+// others win, and everyone gets the end of the game. Leaving unregisters the player with the others.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Bolt;
+
+public static class BattleServer
+{
+    // The map the lobby sends players to: the host's scene table names the multiplayer battle for it.
+    public const string SceneName = "MultiplayerBattle";
+    public const string MotionChannel = "RobotStream";
+    public const string EventChannel = "ReliableRaceEventStream";
+
+    public const uint OnConnectedToRoom = 13, RequestSpawnPoint = 19, RequestRespawnPoint = 20, FreeSpawnPoint = 21,
+        RegisterNewMachine = 27, MachineDestroyed = 29, OnPlayerInputChanged = 31, OnServerReceivedInputChange = 32,
+        ClientUnregistered = 33, FireWeaponAtPlayer = 35, FireWeaponAtBase = 36, FireWeaponEffect = 38, DestroyCube = 40,
+        DestroyBaseCube = 41, EndGame = 45, GameWon = 46, GameLost = 47, SurrenderRequest = 112, HealSelf = 113,
+        HealSelfResponse = 114, RequestPitSpawnPoint = 124, ValidateGameGuid = 127, GameGuidValidated = 128,
+        SendPlayerBuffs = 131, LockOnNotification = 132, ShieldSpawned = 134, BroadcastOpenShield = 136,
+        BroadcastInvisible = 138, BroadcastVisible = 140, BroadcastActivateTeleportEffect = 142,
+        BroadcastActivateReadyEffect = 144, WeaponSelect = 146, HealAlly = 149;
+
+    // requests the others receive under the next event code (LockOnNotification -> ...Broadcast, ShieldSpawned ->
+    // SpawnShield, BroadcastOpenShield -> OpenShield, ...)
+    static readonly uint[] relayedToNext =
+    {
+        OnPlayerInputChanged, LockOnNotification, ShieldSpawned, BroadcastOpenShield, BroadcastInvisible, BroadcastVisible,
+        BroadcastActivateTeleportEffect, BroadcastActivateReadyEffect, WeaponSelect, HealAlly
+    };
+
+    static TcpListener listener;
+    static readonly List<BattlePlayer> players = new List<BattlePlayer>();
+    static int nextId;
+
+    public static int Port
+    {
+        get { return int.Parse(Environment.GetEnvironmentVariable("STANDIN_BOLT_PORT") ?? "18100"); }
+    }
+
+    public static void Start()
+    {
+        lock (typeof(BattleServer))
+        {
+            if (listener != null) return;
+            listener = new TcpListener(IPAddress.Parse(HttpServer.Host), Port);
+            listener.Start();
+        }
+        Thread thread = new Thread(AcceptLoop);
+        thread.IsBackground = true;
+        thread.Name = "BattleServer";
+        thread.Start();
+        Console.WriteLine("Battle server stand-in listening on " + HttpServer.Host + ":" + Port);
+    }
+
+    static void AcceptLoop()
+    {
+        while (true)
+        {
+            TcpClient client = listener.AcceptTcpClient();
+            Thread thread = new Thread(() => Serve(client));
+            thread.IsBackground = true;
+            thread.Start();
+        }
+    }
+
+    static void Serve(TcpClient client)
+    {
+        BattlePlayer player = null;
+        using (client)
+        {
+            try
+            {
+                client.NoDelay = true;
+                Stream stream = client.GetStream();
+                string endpoint;
+                if (!BoltFraming.ReadHandshake(stream, out endpoint)) return;
+                lock (players)
+                {
+                    player = new BattlePlayer(nextId++, stream);
+                    players.Add(player);
+                }
+                player.Send(OnConnectedToRoom, new[] { (byte)player.Id });
+                string channel;
+                byte[] data;
+                while (BoltFraming.ReadStream(stream, out channel, out data))
+                {
+                    if (channel == MotionChannel) ToOthers(player, channel, data);
+                    else if (channel == EventChannel && data.Length >= 4) Handle(player, BitConverter.ToUInt32(data, data.Length - 4), Payload(data));
+                }
+            }
+            catch (IOException)
+            {
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+        }
+        if (player != null) Left(player);
+    }
+
+    static byte[] Payload(byte[] data)
+    {
+        byte[] payload = new byte[data.Length - 4];
+        Buffer.BlockCopy(data, 0, payload, 0, payload.Length);
+        return payload;
+    }
+
+    static void Handle(BattlePlayer player, uint code, byte[] payload)
+    {
+        switch (code)
+        {
+            case ValidateGameGuid:
+                BinaryReader reader = new BinaryReader(new MemoryStream(payload));
+                reader.ReadString();
+                player.Name = reader.ReadString();
+                player.Send(GameGuidValidated, new[] { (byte)player.Id });
+                break;
+            case RequestSpawnPoint:
+            case RequestRespawnPoint:
+            case RequestPitSpawnPoint:
+                Spawn(player);
+                break;
+            case FireWeaponAtPlayer:
+                ToAll(DestroyCube, HitCubes(payload));
+                break;
+            case FireWeaponAtBase:
+                ToAll(DestroyBaseCube, HitCubes(payload));
+                break;
+            case FireWeaponEffect:
+            case SendPlayerBuffs:
+                ToOthers(player, code, payload);
+                break;
+            case HealSelf:
+                player.Send(HealSelfResponse, payload);
+                break;
+            case MachineDestroyed:
+            case SurrenderRequest:
+                End(player);
+                break;
+            default:
+                if (Array.IndexOf(relayedToNext, code) >= 0) ToOthers(player, code + 1, payload);
+                else Console.WriteLine("Battle: no answer to event " + code);
+                break;
+        }
+    }
+
+    // The spawn point is spread along x by the player id; the robot is registered with the others by name, and the
+    // robots already in the battle with the player.
+    static void Spawn(BattlePlayer player)
+    {
+        short x = (short)(player.Id * 160);
+        MemoryStream spawn = new MemoryStream();
+        BinaryWriter w = new BinaryWriter(spawn);
+        w.Write(x); w.Write((short)0); w.Write((short)0);
+        w.Write((short)0); w.Write((short)0); w.Write((short)0);
+        w.Write((byte)player.Id);
+        player.SpawnPoint = x;
+        player.Send(FreeSpawnPoint, spawn.ToArray());
+        BattlePlayer[] others;
+        lock (players)
+        {
+            player.Spawned = true;
+            others = players.FindAll(p => p != player && p.Spawned).ToArray();
+        }
+        foreach (BattlePlayer other in others)
+        {
+            other.Send(RegisterNewMachine, Machine(player));
+            player.Send(RegisterNewMachine, Machine(other));
+        }
+    }
+
+    // slot and owner (the player id), the robot's name, level, position, rotation and target (as the client's beam
+    // packet reads them)
+    static byte[] Machine(BattlePlayer player)
+    {
+        MemoryStream packet = new MemoryStream();
+        BinaryWriter w = new BinaryWriter(packet);
+        w.Write((byte)player.Id);
+        w.Write((byte)player.Id);
+        string name = player.Name ?? "";
+        w.Write(name.Length);
+        w.Write(System.Text.Encoding.ASCII.GetBytes(name));
+        w.Write(0);
+        w.Write(player.SpawnPoint); w.Write((short)0); w.Write((short)0);
+        w.Write((short)0); w.Write((short)0); w.Write((short)0);
+        w.Write((short)0); w.Write((short)0); w.Write((short)0);
+        return packet.ToArray();
+    }
+
+    // A shot's data (origin, hit point, local hit point and normal as floats, shooter, weapon category and size,
+    // time, then the hit cubes: id, grid position, level, active) as destroyed cubes: shooter, weapon, compressed
+    // hit point and normal, the cubes grouped by id, then the time.
+    static byte[] HitCubes(byte[] shot)
+    {
+        BinaryReader r = new BinaryReader(new MemoryStream(shot));
+        float[] vectors = new float[12];
+        for (int i = 0; i < vectors.Length; i++) vectors[i] = r.ReadSingle();
+        int shooter = r.ReadInt32();
+        int category = r.ReadInt32();
+        int size = r.ReadInt32();
+        float time = r.ReadSingle();
+        int count = r.ReadInt32();
+        List<int> ids = new List<int>();
+        List<byte[]> cubes = new List<byte[]>();
+        for (int i = 0; i < count; i++)
+        {
+            ids.Add(r.ReadInt32());
+            cubes.Add(r.ReadBytes(3 + 4 + 1));
+        }
+        MemoryStream destroyed = new MemoryStream();
+        BinaryWriter w = new BinaryWriter(destroyed);
+        w.Write((byte)shooter);
+        w.Write(category);
+        w.Write(size);
+        for (int i = 3; i < 6; i++) w.Write(Compress(vectors[i], 2048f));
+        for (int i = 9; i < 12; i++) w.Write(Compress(vectors[i], 1f));
+        List<int> groups = new List<int>();
+        for (int i = 0; i < count; i++) if (i == 0 || (byte)ids[i] != (byte)ids[i - 1]) groups.Add(i);
+        groups.Add(count);
+        w.Write((byte)(groups.Count - 1));
+        for (int g = 0; g + 1 < groups.Count; g++)
+        {
+            w.Write((byte)ids[groups[g]]);
+            w.Write((ushort)(groups[g + 1] - groups[g]));
+            for (int i = groups[g]; i < groups[g + 1]; i++) w.Write(cubes[i]);
+        }
+        w.Write(time);
+        return destroyed.ToArray();
+    }
+
+    static short Compress(float value, float range)
+    {
+        return (short)Math.Round(Math.Clamp(value / range, -1f, 1f) * short.MaxValue);
+    }
+
+    static void End(BattlePlayer loser)
+    {
+        BattlePlayer[] all;
+        lock (players) all = players.ToArray();
+        foreach (BattlePlayer p in all)
+        {
+            p.Send(p == loser ? GameLost : GameWon, new[] { (byte)loser.Id });
+            p.Send(EndGame, new[] { (byte)loser.Id });
+        }
+    }
+
+    static void Left(BattlePlayer player)
+    {
+        lock (players) players.Remove(player);
+        ToOthers(player, ClientUnregistered, BitConverter.GetBytes(player.Id));
+    }
+
+    static void ToAll(uint code, byte[] payload)
+    {
+        BattlePlayer[] all;
+        lock (players) all = players.ToArray();
+        foreach (BattlePlayer p in all) p.Send(code, payload);
+    }
+
+    static void ToOthers(BattlePlayer from, uint code, byte[] payload)
+    {
+        BattlePlayer[] all;
+        lock (players) all = players.ToArray();
+        foreach (BattlePlayer p in all) if (p != from) p.Send(code, payload);
+    }
+
+    static void ToOthers(BattlePlayer from, string channel, byte[] data)
+    {
+        BattlePlayer[] all;
+        lock (players) all = players.ToArray();
+        foreach (BattlePlayer p in all) if (p != from) p.Stream(channel, data);
+    }
+}
