@@ -984,6 +984,7 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
     private void OnConnected(PlayerIoConnection newConnection)
     {
         OnConnectionToServerSucceeded(newConnection);
+        StartRequestingMatch();
     }
 
     private void StartRetryWait()

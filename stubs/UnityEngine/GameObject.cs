@@ -82,11 +82,16 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
+        // the types being added on this object, so that two components that require each other are added once
+        readonly List<Type> m_Adding = new List<Type>();
+
         public Component AddComponent(Type componentType)
         {
+            m_Adding.Add(componentType);
             foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type required in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (required != null && GetComponentNoBlank(required) == null) AddComponent(required);
+                    if (required != null && !m_Adding.Contains(required) && GetComponentNoBlank(required) == null) AddComponent(required);
+            m_Adding.Remove(componentType);
             Component c = (Component)Activator.CreateInstance(componentType, true);
             c.m_GameObject = this;
             m_Components.Add(c);
