@@ -5,10 +5,16 @@ using Svelto.ServiceLayer;
 
 /// <summary>
 /// The player's robot points (soft currency) and galaxy cash (hard currency). Every change tells
-/// the listeners the new soft and hard amounts; a refresh loads both from the server.
+/// the listeners the new soft and hard amounts; a refresh loads both from the server, as the
+/// wallet does once built.
 /// </summary>
-internal sealed class Wallet : IWallet
+internal sealed class Wallet : IWallet, IDependencyAware
 {
+    void IDependencyAware.OnDependenciesInjected()
+    {
+        RefreshBalance();
+    }
+
     [Inject]
     public IServiceRequestFactory RequestFactory { private get; set; }
 

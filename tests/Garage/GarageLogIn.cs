@@ -1,0 +1,45 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Garage
+{
+    // A garage job test's start: the servers up, a fresh engine, and the player logged in on the log-in scene
+    // until the garage scene's context has woken (the views the job needs held first: GarageScene.Hold). As in
+    // a new program, the game's service connections are made again under this player's name (they are made
+    // once a program).
+    static class GarageLogIn
+    {
+        public static void Start(params System.Type[] views)
+        {
+            PlayerEvriVexServer.Start();
+            AuthServer.Start();
+            GameServicesServer.Start();
+            GameConnections.CloseAll();
+            FieldInfo client = typeof(ConnectionBase).GetField("client", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (ConnectionBase connection in new ConnectionBase[] { ProfileServiceSingleton.Instance(), ConnectionService.GetInstance(), NetworkSession.GetInstance(), SessionManager.GetInstance() })
+            {
+                client.SetValue(connection, null);
+            }
+            EngineHost.Reset();
+            EngineHost.SceneTable["Login"] = "Login.Login";
+            GarageScene.Hold(views);
+        }
+
+        public static void LogIn(string user)
+        {
+            EngineHost.LoadScene("Login");
+            global::Login.Login login = GameObject.Find("Login").GetComponent<global::Login.Login>();
+            Assert.True(Frames.RunUntil(() => !login.loadingScreen.gameObject.activeSelf, 40));
+            login.EmailCapture.CaptureEmailDialog.gameObject.SetActive(false);
+            login.username.value = user;
+            login.password.value = "secret";
+            login.OnClickLoginButton();
+            Assert.True(Frames.RunUntil(() => EngineHost.CurrentScene == GarageScene.Name || login.EmailCapture.CaptureEmailDialog.gameObject.activeSelf, 40));
+            if (EngineHost.CurrentScene != GarageScene.Name) login.EmailCapture.CaptureEmailDialog.OnLaterClicked();
+            Assert.True(Frames.RunUntil(() => EngineHost.CurrentScene == GarageScene.Name, 40), "the garage never loaded");
+            Assert.True(Frames.RunUntil(() => Object.FindObjectOfType<EditorContext>() != null, 10));
+            Frames.RunUntil(() => false, 2);
+        }
+    }
+}
