@@ -19,9 +19,12 @@
 // pieces burnt ("ReadSerialBurnAnswerRequest") with the user's burnt pieces (a count, then id and count pairs),
 // and the repair price ("ReadRepairingPriceAnswerRequest") with an empty answer. The player level data
 // ("-700081327") is answered with the user's experience; the recent save records ("-700081914") with the records
-// kept for the user (a count, then each name and time in ticks).
+// kept for the user (a count, then each name and time in ticks). The robot rank groups ("-700083062") are the
+// game services' tiers (a count, then each tier's robot ranking threshold, its value multipliers 1, its fixes 0
+// and its minimum 0).
 using System;
 using System.Collections.Generic;
+using ExitGames.Client.Photon;
 
 public static class Lobby
 {
@@ -77,6 +80,7 @@ public static class Lobby
             case "ReadRepairingPriceAnswerRequest": player.Send(message.Type); break;
             case "-700081327": lock (experience) { experience.TryGetValue(player.UserId, out uint points); player.Send(message.Type, points); } break;
             case "-700081914": SaveRecords(player, message); break;
+            case "-700083062": RankGroups(player, message); break;
             default: Console.WriteLine("Lobby: no answer to " + message.Type); break;
         }
     }
@@ -179,6 +183,19 @@ public static class Lobby
         for (int i = 0; i < count; i++) conditions[message.GetUInt(1 + 2 * i)] = message.GetUInt(2 + 2 * i);
         lock (playerConditions) playerConditions[player.UserId] = conditions;
         player.Send(message.Type, true);
+    }
+
+    static void RankGroups(RoomPlayer player, RoomMessage message)
+    {
+        List<object> answer = new List<object>();
+        Dictionary<string, Hashtable> tiers = GameServicesServer.State.Table(7);
+        for (int i = 0; i < tiers.Count; i++)
+        {
+            answer.Add((uint)Convert.ToSingle(tiers[i.ToString()]["-700085550"]));
+            answer.AddRange(new object[] { 1.0, 1.0, 1.0, 0.0, 0.0, 0u });
+        }
+        answer.Insert(0, tiers.Count);
+        player.Send(message.Type, answer.ToArray());
     }
 
     static void BurntPieces(RoomPlayer player, RoomMessage message)
