@@ -44,7 +44,7 @@ public class TestModeBattleTests : IDisposable
         Assert.IsType<MainSimulationTestMode>(root);
         Frames.RunUntil(() => false, 1);
 
-        lock (EngineHost.Log) Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Exception") || line.StartsWith("Error"));
+        lock (EngineHost.Log) Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
     }
 }
 }

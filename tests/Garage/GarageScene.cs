@@ -15,7 +15,7 @@ namespace Tests.Garage
             EngineHost.SceneBuilding = (scene, root) =>
             {
                 if (scene != Name) return;
-                foreach (Type view in new[] { typeof(Mothership.GarageView), typeof(Mothership.PaintToolView), typeof(RobotShopMainView), typeof(Mothership.LeagueScreen), typeof(RobotShopCommunityListView), typeof(PlatoonLayout), typeof(Mothership.MothershipPropActivator), typeof(Mothership.FriendLayout) })
+                foreach (Type view in new[] { typeof(Mothership.GarageView), typeof(Mothership.PaintToolView), typeof(RobotShopMainView), typeof(Mothership.LeagueScreen), typeof(RobotShopCommunityListView), typeof(PlatoonLayout), typeof(Mothership.MothershipPropActivator), typeof(Mothership.FriendLayout), typeof(CharacterMotorEx) })
                 {
                     EngineHost.AddSceneObject(root, view);
                 }
