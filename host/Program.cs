@@ -13,6 +13,7 @@ public static class Program
         EngineHost.SceneTable["Login"] = "Login.Login";
         EngineHost.SceneTable[ResourceStrings.Lookup(-700061715)] = "EditorContext";
         EngineHost.SceneTable[ResourceStrings.Lookup(-700069508)] = "SimulationContextTestMode";
+        EngineHost.SceneTable[GameModeType.PraticeMode.ToString()] = "SimulationContextSinglePlayerAI";
         int frames;
         if (!int.TryParse(Environment.GetEnvironmentVariable("HOST_FRAMES"), out frames)) frames = int.MaxValue;
         EngineHost.LoadScene(args.Length > 0 ? args[0] : "Login");

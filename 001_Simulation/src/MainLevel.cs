@@ -262,6 +262,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
         container.BindSelf<BlurEffectToggle>();
         container.BindSelf<CreditsScreen>();
         container.BindSelf<TestModeScreen>();
+        container.BindSelf<PracticeModeScreen>();
         container.BindSelf<PlatoonController>();
         container.BindSelf<PlatoonInviteController>();
         container.BindSelf<PlatoonModel>();
@@ -389,6 +390,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
             container.Build<RewardsController>(),
             container.Build<CreditsScreen>(),
             container.Build<TestModeScreen>(),
+            container.Build<PracticeModeScreen>(),
             container.Build<GameStateProvider>(),
             container.Build<SocialScreenMediator>(),
             container.Build<ChatScreen>(),
