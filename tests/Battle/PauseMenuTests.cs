@@ -62,6 +62,8 @@ namespace Tests.Battle
         public void TheLeaveButtonLetsTheHeldWorldSwitchGoToTheGarage()
         {
             string garage = ResourceStrings.Lookup(-700061715);
+            // The switch ends where the garage scene is loaded; the garage's own start is job 4's.
+            EngineHost.SceneTable.Remove(garage);
             WorldSwitcher switcher = _container.Build<WorldSwitcher>();
             _container.Build<GameplayEventListener>();
 
