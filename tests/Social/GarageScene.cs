@@ -14,33 +14,10 @@ namespace Tests.Social
     {
         public static MainLevel Enter(string user)
         {
-            PlayerEvriVexServer.Start();
-            AuthServer.Start();
-            GameServicesServer.Start();
-            GameConnections.CloseAll();
-            FieldInfo client = typeof(ConnectionBase).GetField("client", BindingFlags.Instance | BindingFlags.NonPublic);
-            foreach (ConnectionBase connection in new ConnectionBase[] { ProfileServiceSingleton.Instance(), ConnectionService.GetInstance(), NetworkSession.GetInstance(), SessionManager.GetInstance() })
-            {
-                client.SetValue(connection, null);
-            }
+            Tests.Garage.GarageLogIn.Start();
             CachedGameData.lastState = null;
-            EngineHost.Reset();
-            EngineHost.SceneTable["Login"] = "Login.Login";
-            Tests.Garage.GarageScene.Hold();
-            EngineHost.LoadScene("Login");
-            global::Login.Login login = GameObject.Find("Login").GetComponent<global::Login.Login>();
-            Assert.True(Frames.RunUntil(() => !login.loadingScreen.gameObject.activeSelf, 40));
-            login.EmailCapture.CaptureEmailDialog.gameObject.SetActive(false);
-            login.username.value = user;
-            login.password.value = "secret";
-            login.OnClickLoginButton();
-            string scene = Tests.Garage.GarageScene.Name;
-            Assert.True(Frames.RunUntil(() => EngineHost.CurrentScene == scene || login.EmailCapture.CaptureEmailDialog.gameObject.activeSelf, 40));
-            if (EngineHost.CurrentScene != scene) login.EmailCapture.CaptureEmailDialog.OnLaterClicked();
-            Assert.True(Frames.RunUntil(() => EngineHost.CurrentScene == scene, 40), "the garage never loaded");
-            EditorContext context = null;
-            Assert.True(Frames.RunUntil(() => (context = UnityEngine.Object.FindObjectOfType<EditorContext>()) != null, 10));
-            Frames.RunUntil(() => false, 1);
+            Tests.Garage.GarageLogIn.LogIn(user);
+            EditorContext context = UnityEngine.Object.FindObjectOfType<EditorContext>();
             return (MainLevel)typeof(UnityContext<MainLevel>).GetField("_applicationRoot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(context);
         }
 
