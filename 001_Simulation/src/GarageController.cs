@@ -777,8 +777,10 @@ sealed class GarageController : IWaitForFrameworkInitialization, IWaitForFramewo
 
    void CubeStoreReadyHandler()
    {
+      PushOpenRequest();
       LoadGarageData();
       RequestServerSlotLimit();
+      RunWhenReady(SaveSlot);
    }
 
    void SlotSyncedHandler()

@@ -11,13 +11,8 @@ public class Garage15Tests : IDisposable
 {
     public Garage15Tests()
     {
-        PlayerEvriVexServer.Start();
-        AuthServer.Start();
-        GameServicesServer.Start();
-        EngineHost.Reset();
-        EngineHost.SceneTable["Login"] = "Login.Login";
+        GarageLogIn.Start(typeof(Mothership.EnterPlanetDialogue), typeof(EnterPlanetSinglePlayerButton));
         EngineHost.SceneTable[GameModeType.PraticeMode.ToString()] = "SimulationContextSinglePlayerAI";
-        GarageScene.Hold(typeof(Mothership.EnterPlanetDialogue), typeof(EnterPlanetSinglePlayerButton));
     }
 
     public void Dispose()
@@ -26,25 +21,15 @@ public class Garage15Tests : IDisposable
         if (context != null) UnityEngine.Object.DestroyImmediate(context.gameObject);
         GameConnections.CloseAll();
         EngineHost.Reset();
+        // the chat rooms the battle kept, which a battle's end lets go of (the tests that follow start anew)
+        foreach (var room in ChatRoomCache.zdk()) ChatRoomCache.Remove(room.Key);
     }
 
-    // Blocked: the save before the switch (RobotValidationController.SaveRobot → RobotModelUploadTask.BuildOperationRequest)
-    // throws a NullReferenceException on the save arguments (the machine model or the weapon order).
-    [Fact(Skip = "the robot save before the practice switch fails (RobotModelUploadTask.BuildOperationRequest)")]
+    [Fact]
     public void ThePracticeButtonStartsThePracticeBattle()
     {
-        EngineHost.LoadScene("Login");
-        global::Login.Login login = GameObject.Find("Login").GetComponent<global::Login.Login>();
-        Assert.True(Frames.RunUntil(() => !login.loadingScreen.gameObject.activeSelf, 40));
-        login.EmailCapture.CaptureEmailDialog.gameObject.SetActive(false);
-        login.username.value = "practice-" + Guid.NewGuid().ToString("N");
-        login.password.value = "secret";
-        login.OnClickLoginButton();
-        Assert.True(Frames.RunUntil(() => EngineHost.CurrentScene == GarageScene.Name || login.EmailCapture.CaptureEmailDialog.gameObject.activeSelf, 40));
-        if (EngineHost.CurrentScene != GarageScene.Name) login.EmailCapture.CaptureEmailDialog.OnLaterClicked();
-        EditorContext garage = null;
-        Assert.True(Frames.RunUntil(() => (garage = UnityEngine.Object.FindObjectOfType<EditorContext>()) != null, 40));
-        Frames.RunUntil(() => false, 2);
+        GarageLogIn.LogIn("practice-" + Guid.NewGuid().ToString("N"));
+        EditorContext garage = UnityEngine.Object.FindObjectOfType<EditorContext>();
         EnterPlanetSinglePlayerButton practice = garage.GetComponentInChildren<EnterPlanetSinglePlayerButton>(true);
 
         UIStandIn.Click(practice.gameObject);

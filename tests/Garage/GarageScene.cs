@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Tests.Garage
 {
     // The garage scene's objects that its start needs, put under the scene's root as the scene holds
-    // them (scenes are not in the sources): the garage view and the paint tool.
+    // them (scenes are not in the sources): the garage view, the paint tool, the thumbnail camera, the camera preview limits and the upload trigger.
     static class GarageScene
     {
         public static readonly string Name = ResourceStrings.Lookup(-700061715);
@@ -15,7 +15,7 @@ namespace Tests.Garage
             EngineHost.SceneBuilding = (scene, root) =>
             {
                 if (scene != Name) return;
-                foreach (Type view in new[] { typeof(Mothership.GarageView), typeof(Mothership.PaintToolView), typeof(RobotShopMainView), typeof(Mothership.LeagueScreen), typeof(RobotShopCommunityListView), typeof(PlatoonLayout), typeof(Mothership.MothershipPropActivator), typeof(Mothership.FriendLayout), typeof(CharacterMotorEx) })
+                foreach (Type view in new[] { typeof(Mothership.GarageView), typeof(Mothership.PaintToolView), typeof(RobotShopMainView), typeof(Mothership.LeagueScreen), typeof(RobotShopCommunityListView), typeof(PlatoonLayout), typeof(Mothership.MothershipPropActivator), typeof(Mothership.FriendLayout), typeof(CharacterMotorEx), typeof(Mothership.Garage.Thumbnail.ThumbnailCreator), typeof(CameraPreviewView), typeof(Mothership.TriggerUploadView) })
                 {
                     EngineHost.AddSceneObject(root, view);
                 }

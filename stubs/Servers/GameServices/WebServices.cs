@@ -81,8 +81,10 @@ public static class WebServices
                 if (slot == null) return GameServicesServer.Error(9, "no such slot");
                 slot.RobotData = (byte[])p[46];
                 slot.ColorData = (byte[])p[33];
+                slot.WeaponOrder = (int[])p[52];
                 slot.ThumbnailVersion++;
-                return GameServicesServer.Answer(47, slot.ThumbnailVersion);
+                // the save's validation result: 0, the robot is taken as it is (the stand-in checks no building rules)
+                return GameServicesServer.Answer(47, 0);
             }
             case 42:
             case 43:

@@ -1,0 +1,65 @@
+using System;
+using System.Linq;
+using Mothership;
+using UnityEngine;
+using Xunit;
+
+// Picking a robot slot (job 4): in the garage, the player clicks the bay button of another slot; the garage
+// selects it on the game services and loads that slot's robot into the bay, whose name and cube count the
+// garage shows.
+namespace Tests.Garage
+{
+public class Garage4Tests : IDisposable
+{
+    static readonly string GarageKey = ResourceStrings.Lookup(-700118362);
+
+    public Garage4Tests()
+    {
+        GarageLogIn.Start();
+        Action<string, GameObject> scene = EngineHost.SceneBuilding;
+        EngineHost.SceneBuilding = (name, root) =>
+        {
+            scene(name, root);
+            if (name != GarageScene.Name) return;
+            // the bay button template: a garage slot whose button tells the garage view
+            GarageView view = root.GetComponentInChildren<GarageView>(true);
+            Type bayType = typeof(GarageView).Assembly.GetType("GarageSlot");
+            Component bay = view.garageSlotObject.AddComponent(bayType);
+            ((UIButtonBroadcasterUInt)bayType.GetField("buttonBroadcaster").GetValue(bay)).listener = view.transform;
+        };
+    }
+
+    public void Dispose()
+    {
+        GameConnections.CloseAll();
+    }
+
+    [Fact]
+    public void PickingASlotLoadsItsRobot()
+    {
+        // the player's second slot holds a robot of two chassis cubes
+        string user = "slots-" + Guid.NewGuid().ToString("N");
+        PlayerAccount account = GameServicesServer.State.AccountOf(user);
+        var second = account.AddSlot();
+        second.Name = "second";
+        MachineModel robot = new MachineModel();
+        robot.GetCubes().AddCube(new OrientationCodec { SessionId = 1, Position = new Byte3(10, 0, 10) });
+        robot.GetCubes().AddCube(new OrientationCodec { SessionId = 1, Position = new Byte3(10, 1, 10) });
+        second.RobotData = robot.GetCompressedRobotData();
+        GarageLogIn.LogIn(user);
+
+        // the garage key opens the garage screen
+        GarageView garage = UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<GarageView>(true);
+        EngineHost.SetAxis(GarageKey, 1f);
+        Assert.True(Frames.RunUntil(() => garage.IsActive(), 20), "the garage screen never opened");
+        EngineHost.SetAxis(GarageKey, 0f);
+        // the second slot's bay button, once the garage has laid out its bays
+        UIButtonBroadcasterUInt bay = null;
+        Assert.True(Frames.RunUntil(() => (bay = garage.GetComponentsInChildren<UIButtonBroadcasterUInt>().FirstOrDefault(b => b.sendValue == 1)) != null, 10), "no bay of the second slot");
+        UIStandIn.Click(bay.gameObject);
+
+        Assert.True(Frames.RunUntil(() => account.SelectedSlot == 1 && garage.currentNumberCubesLabel.text == "2", 40), "slot " + account.SelectedSlot + ", cubes " + garage.currentNumberCubesLabel.text + "\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
+        Assert.Equal("second", garage.currentGarageNameLabel.text);
+    }
+}
+}
