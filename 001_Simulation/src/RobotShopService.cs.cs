@@ -72,6 +72,7 @@ internal sealed class RobotShopPurchasePresenter
 		// Prices are checked only once the wallet next reports its balances; the listener removes
 		// itself on the first call.
 		Wallet.AddWalletChangedListener(OnWalletChanged);
+		Wallet.RefreshBalance();
 	}
 
 	private void OnWalletChanged(uint currentRP, uint currentGC)

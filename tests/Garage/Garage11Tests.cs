@@ -1,18 +1,23 @@
 using System;
+using ExitGames.Client.Photon;
 using Mothership;
 using Svelto.ServiceLayer;
 using UnityEngine;
 using Xunit;
 
 // The robot shop (job 11): from the garage the player goes to the shop and searches it for a robot's title; the
-// shop's community list shows the robot the room server's shop holds under that title.
+// shop's community list shows the robot the room server's shop holds under that title. A player buys a robot
+// another uploaded with the list's robot-point button and the purchase dialog's confirm: the price goes from the
+// wallet and the robot into a new garage slot; its owner then collects the earnings in the shop.
 namespace Tests.Garage
 {
 public class Garage11Tests : IDisposable
 {
+    static readonly Type[] ShopViews = { typeof(RobotShopTransactionView), typeof(CameraPreviewView) };
+
     public Garage11Tests()
     {
-        GarageLogIn.Start();
+        GarageLogIn.Start(ShopViews);
     }
 
     public void Dispose()
@@ -20,21 +25,38 @@ public class Garage11Tests : IDisposable
         GameConnections.CloseAll();
     }
 
-    [Fact]
-    public void TheShopFromTheGarageListsAnUploadedRobot()
+    static string Errors()
     {
-        GarageLogIn.LogIn("shopper-" + Guid.NewGuid().ToString("N"));
-        // a robot of this player's first slot in the shop, uploaded as the shop's upload presenter does
+        return string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception")));
+    }
+
+    /// <summary>
+    /// The player's first garage slot put in the shop under a new title, as the shop's upload presenter does.
+    /// </summary>
+    static string Upload()
+    {
         string title = "robot-" + Guid.NewGuid().ToString("N");
         bool? uploaded = null;
         SaveLevelRequest upload = new SaveLevelRequest();
         upload.Inject(new ItemRecord(0, title, "built in a test", new Texture2D(2, 2)));
         upload.SetAnswer(new ServiceAnswer<bool>(ok => uploaded = ok, failure => Assert.Fail(failure.errorBody))).Execute();
         Assert.True(Frames.RunUntil(() => uploaded.HasValue, 20));
+        return title;
+    }
 
+    static RobotShopCommunityListView Shop()
+    {
         Transform scene = GameObject.Find(GarageScene.Name).transform;
-        RobotShopCommunityListView list = scene.Find(typeof(RobotShopCommunityListView).Name).GetComponent<RobotShopCommunityListView>();
         scene.Find(typeof(GarageView).Name).GetComponent<GarageView>().Listen(ButtonType.FromGarageToShop);
+        return scene.Find(typeof(RobotShopCommunityListView).Name).GetComponent<RobotShopCommunityListView>();
+    }
+
+    /// <summary>
+    /// From the garage to the shop, its community list searched for the title until the robot is listed.
+    /// </summary>
+    static RobotShopCommunityListView Search(string title)
+    {
+        RobotShopCommunityListView list = Shop();
         list.searchInput.value = title;
         list.searchInput.Submit();
         Func<bool> listed = () =>
@@ -45,7 +67,61 @@ public class Garage11Tests : IDisposable
             }
             return false;
         };
-        Assert.True(Frames.RunUntil(listed, 20), "the robot is not listed\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
+        Assert.True(Frames.RunUntil(listed, 20), "the robot is not listed\n" + Errors());
+        return list;
+    }
+
+    [Fact]
+    public void TheShopFromTheGarageListsAnUploadedRobot()
+    {
+        GarageLogIn.LogIn("shopper-" + Guid.NewGuid().ToString("N"));
+        Search(Upload());
+    }
+
+    [Fact]
+    public void ABoughtRobotIsPaidForAndItsOwnerCollectsTheEarnings()
+    {
+        // the seller's robot: two laser cubes (id 3) at 250 robot points each in the depot
+        string seller = "seller-" + Guid.NewGuid().ToString("N"), buyer = "buyer-" + Guid.NewGuid().ToString("N");
+        GameServicesServer.State.Table(4)["00000003"] = new Hashtable { { "-700084720", 250 }, { "-700084711", 5 } };
+        System.IO.MemoryStream robot = new System.IO.MemoryStream();
+        using (System.IO.BinaryWriter writer = new System.IO.BinaryWriter(robot))
+        {
+            writer.Write(2);
+            writer.Write(3u); writer.Write(new byte[] { 0, 0, 0, 0 });
+            writer.Write(3u); writer.Write(new byte[] { 1, 0, 0, 0 });
+        }
+        GameServicesServer.State.AccountOf(seller).Slots[0].RobotData = robot.ToArray();
+        GarageLogIn.LogIn(seller);
+        string title = Upload();
+        PlayerAccount account = GameServicesServer.State.AccountOf(buyer);
+        account.SoftCurrency = 600;
+
+        GarageLogIn.Start(ShopViews);
+        GarageLogIn.LogIn(buyer);
+        RobotShopCommunityListView list = Search(title);
+        RobotShopTransactionView purchase = UnityEngine.Object.FindObjectOfType<RobotShopTransactionView>();
+        list.Listen(ButtonType.BuyRP);
+        Assert.True(Frames.RunUntil(() => purchase.buyRPConfirmationDialog.activeSelf, 20), "no confirmation\n" + Errors());
+        Assert.Equal("500", purchase.priceLabel.text);
+        purchase.Listen(ButtonType.Confirm);
+        Assert.True(Frames.RunUntil(() => account.Slots.Count == 2, 20), "the robot was never bought\n" + Errors());
+        Assert.Equal(100u, account.SoftCurrency);
+        Assert.Equal(title, account.Slots[1].Name);
+        GarageController garage = Tests.Social.GarageScene.Root().container.Build<GarageController>();
+        Assert.True(Frames.RunUntil(() => garage.GetSlotCount() == 2, 20), "the garage never showed the robot\n" + Errors());
+
+        // the seller, in the shop, collects what the sale earned: 500 robot points for one robot
+        GarageLogIn.Start(ShopViews);
+        GarageLogIn.LogIn(seller);
+        list = Shop();
+        // the pop-up's labels: robots sold for robot points, robot points, robots sold for galaxy cash, galaxy cash
+        list.collectedEarningsLabels = Array.ConvertAll(new int[4], i => new GameObject().AddComponent<UILabel>());
+        list.Listen(ButtonType.ClaimCommunityShopEarnings);
+        Assert.True(Frames.RunUntil(() => list.collectedEarningsLabels[1].text != "", 20), "no earnings collected\n" + Errors());
+        Assert.True(list.collectedEarningsPopup.activeSelf);
+        Assert.Equal(new[] { "1", "500", "0", "0" }, Array.ConvertAll(list.collectedEarningsLabels, l => l.text));
+        Assert.Equal(500u, GameServicesServer.State.AccountOf(seller).SoftCurrency);
     }
 }
 }

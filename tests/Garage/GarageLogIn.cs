@@ -21,6 +21,7 @@ namespace Tests.Garage
             {
                 client.SetValue(connection, null);
             }
+            typeof(ServiceLocator).GetField("_gameConnection", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ServiceLocator.GetInstance(), null);
             EngineHost.Reset();
             EngineHost.SceneTable["Login"] = "Login.Login";
             GarageScene.Hold(views);

@@ -17,6 +17,14 @@ namespace Tests.Social
             Tests.Garage.GarageLogIn.Start();
             CachedGameData.lastState = null;
             Tests.Garage.GarageLogIn.LogIn(user);
+            return Root();
+        }
+
+        /// <summary>
+        /// The root of the garage scene's context.
+        /// </summary>
+        public static MainLevel Root()
+        {
             EditorContext context = UnityEngine.Object.FindObjectOfType<EditorContext>();
             return (MainLevel)typeof(UnityContext<MainLevel>).GetField("_applicationRoot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(context);
         }

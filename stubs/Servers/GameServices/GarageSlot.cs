@@ -1,4 +1,5 @@
-// Stand-in for the game's Photon services: one garage slot of an account and the robot saved in it.
+// Stand-in for the game's Photon services: one garage slot of an account and the robot saved in it;
+// a robot bought in the robot shop names its shop robot (CrfId) and whether the player rated it.
 public sealed class GarageSlot
 {
     public readonly int Id;
@@ -10,6 +11,8 @@ public sealed class GarageSlot
     public int Tier;
     public int Cubes;
     public int ThumbnailVersion;
+    public uint CrfId;
+    public bool BlueprintRated;
 
     public GarageSlot(int id)
     {

@@ -6,8 +6,9 @@
 // Requests of the game's service layer are answered with a message of the same type. Redeeming a promotion code
 // ("RequestParts" for codes the client checks offline, "-700082021" for the others) hands out the code's amount
 // and currency once per user; codes come from the setting STANDIN_PROMO_CODES ("CODE=amount:currency,...").
-// A robot shop purchase ("-700082914": robot id, transaction type, build) is recorded for the buyer and answered
-// with the transaction type and the time the next purchase is allowed. "getAutoQualityProfiles" is answered with
+// A robot shop purchase ("-700082914": robot id, transaction type, build) is made in RobotShop, recorded for the
+// buyer and answered with the transaction type and the time the next purchase is allowed; a refused one with
+// nothing. "getAutoQualityProfiles" is answered with
 // the quality profiles the server holds (a count, then each level's number and multipliers): one GPU-reference
 // multiplier a quality level 0-5, and one a penalty level -1 to -5.
 // "claim_player_reward" is answered true the first time a user claims the player reward, false after that.
@@ -73,6 +74,10 @@ public static class Lobby
             case "SetFeaturedRequest": RobotShop.SetFeatured(player, message, true); break;
             case "-700081505": RobotShop.SetHidden(player, message, true); break;
             case "-700082533": RobotShop.SetHidden(player, message, false); break;
+            case "-700083182": RobotShop.ShowEarnings(player, message); break;
+            case "KingOfTheHillScoreQ": RobotShop.CollectEarnings(player, message); break;
+            case "SellRobotRequest": RobotShop.SellSlotRobot(player, message); break;
+            case "-700082576": RobotShop.Rate(player, message); break;
             case "PingRelationSource": KeepConditions(player, message); break;
             case "IUploadCurrentStateRequest": lock (statesKept) { statesKept.TryGetValue(player.UserId, out int kept); statesKept[player.UserId] = kept + 1; } player.Send(message.Type, true); break;
             case "GetAgencyRankRequest": lock (rankPoints) { rankPoints.TryGetValue(player.UserId, out uint points); player.Send(message.Type, 1, points); } break;
@@ -154,13 +159,17 @@ public static class Lobby
     {
         long robotId = (long)message.Values[0];
         int transactionType = message.GetInt(1);
+        if (!RobotShop.Buy(player, robotId, transactionType))
+        {
+            player.Send(message.Type);
+            return;
+        }
         lock (purchases)
         {
             List<long> bought;
             if (!purchases.TryGetValue(player.UserId, out bought)) purchases[player.UserId] = bought = new List<long>();
             bought.Add(robotId);
         }
-        RobotShop.Sold(robotId);
         player.Send(message.Type, transactionType, DateTime.UtcNow.Ticks);
     }
 
