@@ -1,15 +1,29 @@
 /*
  * NGUI view of the battle minimap: registers itself and the minimap engine on Start. Keeps the
  * map's texture, the bases and towers, the local player's sprite and a sprite per tracked player
- * with its position, rotation, team and visibility, as the engine sets them.
+ * with its position, rotation, team and visibility, as the engine sets them. To the ping engines it
+ * is the minimap component: its size on screen (unscaled, and as the zoom scales it), its offset
+ * from the screen's corner, the zoom, the ping context, the cursors and the ping indicators.
  */
 using System.Collections.Generic;
 using Svelto.IoC;
 using UnityEngine;
 
-public sealed class MinimapView : MonoBehaviour
+public sealed class MinimapView : MonoBehaviour, Simulation.IMiniMapViewComponent, Svelto.ES.Legacy.IComponent
 {
     public UITexture mapTexture;
+    public float halfMapSize = 100f;
+    public float zoomedScale = 2f;
+    public Vector2 pixelOffset;
+    public float closeTime = 0.5f;
+    public Texture2D defaultMouseCursor;
+    public Texture2D pingMouseCursor;
+    // the indicator prefab of each ping type, in the order of the type's values
+    public string[] pingIndicatorNames = new string[0];
+
+    bool _zoomed;
+    bool _pingContextActive;
+    bool _canPing;
 
     sealed class PlayerSprite
     {
@@ -119,5 +133,70 @@ public sealed class MinimapView : MonoBehaviour
         {
             sprite.isSpotted = true;
         }
+    }
+
+    public float GetScaledHalfMapSize()
+    {
+        return _zoomed ? halfMapSize * zoomedScale : halfMapSize;
+    }
+
+    public float GetUnscaledHalfMapSize()
+    {
+        return halfMapSize;
+    }
+
+    public Vector2 GetPixelOffset()
+    {
+        return pixelOffset;
+    }
+
+    public bool GetIsMinimapZoomed()
+    {
+        return _zoomed;
+    }
+
+    public void ToggleMinimap()
+    {
+        _zoomed = !_zoomed;
+    }
+
+    public bool GetIsPingContextActive()
+    {
+        return _pingContextActive;
+    }
+
+    public void SetIsPingContextActive(bool active)
+    {
+        _pingContextActive = active;
+    }
+
+    public bool GetCanPing()
+    {
+        return _canPing;
+    }
+
+    public void SetCanPing(bool canPing)
+    {
+        _canPing = canPing;
+    }
+
+    public float GetCloseTime()
+    {
+        return closeTime;
+    }
+
+    public Texture2D GetDefaultMouseCursor()
+    {
+        return defaultMouseCursor;
+    }
+
+    public Texture2D GetPingMouseCursor()
+    {
+        return pingMouseCursor;
+    }
+
+    public string GetPingIndicatorNameOfType(Simulation.PingType type)
+    {
+        return pingIndicatorNames[(int)type];
     }
 }

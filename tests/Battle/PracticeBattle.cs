@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
+
+// The running practice battle the battle jobs are tested in: the player signed in, the cube data the
+// log-in's loading leaves cached, the player's robot registered as the practice command registers it,
+// the practice scene's HUD views under its root (scenes are not in the sources) and the level's
+// content (an AI path, a spawn point, the dead-cube effects). Start returns once the player's robot
+// is placed on the spawn point.
+namespace Tests.Battle
+{
+    sealed class PracticeBattle : IDisposable
+    {
+        public const string Scene = "practice";
+        public const uint Laser = 0xA1, Chassis = 0xA3, Jet = 0xA5;
+
+        readonly Dictionary<CubeTypeID, WeaponStats> _savedStats = CachedGameData.cubeStats;
+        readonly ColorPaletteData _savedPalette = CachedGameData.colorPalette;
+
+        public PracticeBattle()
+        {
+            GameServicesServer.Start();
+            PlayerEvriVexServer.Start();
+            EngineHost.Reset();
+        }
+
+        public void Dispose()
+        {
+            // The battle scene is left as a switch back to the garage leaves it: destroyed, so its
+            // root lets go of what it listened to.
+            UnityContext context = UnityEngine.Object.FindObjectOfType<UnityContext>();
+            if (context != null) UnityEngine.Object.DestroyImmediate(context.gameObject);
+            GameConnections.CloseAll();
+            EngineHost.Reset();
+            CachedGameData.cubeStats = _savedStats;
+            CachedGameData.colorPalette = _savedPalette;
+        }
+
+        public string User { get; private set; }
+        public UnityContext Context { get; private set; }
+        public MainSimulation Root { get; private set; }
+        public MachineViewContext Mine { get; private set; }
+
+        /// <summary>
+        /// A robot's saved form: the cube count, then each cube's type, cell (x, y, z) and rotation.
+        /// </summary>
+        public static byte[] Robot(params (uint type, byte x, byte y, byte z)[] cubes)
+        {
+            MemoryStream robot = new MemoryStream();
+            BinaryWriter writer = new BinaryWriter(robot);
+            writer.Write(cubes.Length);
+            foreach (var cube in cubes)
+            {
+                writer.Write(cube.type);
+                writer.Write(cube.x); writer.Write(cube.y); writer.Write(cube.z);
+                writer.Write((byte)0);
+            }
+            return robot.ToArray();
+        }
+
+        /// <summary>
+        /// A cube type's asset, as the cube assets hold it, and the simulation cube the battle builds
+        /// from it (a collider to build with), which is returned. A cube of mass gives the robot's body
+        /// its mass; its centre of mass then comes out undefined (nothing sets a cube's weight in it,
+        /// Cube.eor), which the robot's velocity doesn't depend on.
+        /// </summary>
+        public static GameObject CubeAsset(uint cubeType, float mass = 0f)
+        {
+            GameObject simulationCube = new GameObject("cube");
+            simulationCube.AddComponent<BoxCollider>();
+            simulationCube.SetActive(false);
+            UnityEngine.Object.DontDestroyOnLoad(simulationCube);
+            GameObject asset = Resources.Load<GameObject>(new CubeTypeID(cubeType).ToString());
+            CubeInstance instance = asset.AddComponent<CubeInstance>();
+            instance.simulationCube = simulationCube;
+            instance.mass = mass;
+            return simulationCube;
+        }
+
+        /// <summary>
+        /// What the log-in's loading leaves cached (a laser, a chassis and a jet cube type, a one-colour
+        /// palette), the cube assets, and the player's selected garage robot (the practice opponent the
+        /// single-player service sends): two chassis cubes.
+        /// </summary>
+        public byte[] SignIn(string user)
+        {
+            User = user;
+            Tests.Garage.GaragePlayer.SignIn(user);
+            typeof(ConnectionBase).GetField("client", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ConnectionService.GetInstance(), null);
+            CachedGameData.cubeStats = CubeStatsFactory.ConvertStatsTable(new Dictionary<string, Hashtable>
+            {
+                { "A1", new Hashtable { { ResourceStrings.Lookup(-700084814), 100 } } },
+                { "A3", new Hashtable() },
+                { "A5", new Hashtable() }
+            });
+            CachedGameData.colorPalette = new ColorPaletteData(new byte[] { 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 });
+            CubeAsset(Laser);
+            CubeAsset(Chassis);
+
+            byte[] robot = Robot((Chassis, 1, 1, 1), (Chassis, 1, 2, 1));
+            PlayerAccount account = GameServicesServer.State.AccountOf(user);
+            // The stand-in's garage slot (its name is also one of the game's classes).
+            dynamic slot = Activator.CreateInstance(account.Slots.GetType().GetGenericArguments()[1], 2);
+            slot.Name = "opponent";
+            slot.RobotData = robot;
+            slot.ColorData = new byte[0];
+            lock (account.Slots) ((System.Collections.IDictionary)account.Slots)[2] = slot;
+            account.SelectedSlot = 2;
+            return robot;
+        }
+
+        /// <summary>
+        /// Registers the player's robot as the practice command does after saving it, loads the practice
+        /// scene with its HUD views, puts the level in it and runs until the robot is placed.
+        /// </summary>
+        public void Start(byte[] robot)
+        {
+            MachineRegistry.Clear();
+            MachineRegistry.Register(new AssetHandle("mine", "00000002", 1u, 0f) { startData = robot });
+            EngineHost.SceneTable[Scene] = "SimulationContextSinglePlayerAI";
+            EngineHost.SceneBuilding = (scene, root) =>
+            {
+                if (scene != Scene) return;
+                foreach (Type view in new[] { typeof(MinimapView), typeof(SimulationCamera) })
+                {
+                    EngineHost.AddSceneObject(root, view);
+                }
+            };
+            EngineHost.LoadScene(Scene);
+            Context = UnityEngine.Object.FindObjectOfType<UnityContext>();
+            Root = (MainSimulation)Context.GetType().BaseType.GetField("_applicationRoot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Context);
+            AddLevel();
+            Assert.True(Frames.RunUntil(() => (Mine = Root.container.Build<ApplicationEvents>().GetMachineView(User)) != null, 10), "the player's robot was not placed");
+        }
+
+        /// <summary>
+        /// The level's content, in the scene under the context as a level would carry it: an AI path two
+        /// nodes long, a spawn point, the dead-cube effects and the teleport's explosion.
+        /// </summary>
+        void AddLevel()
+        {
+            var sceneObjects = (global::Svelto.Context.Legacy.IUnityContextHierarchyChangedListener)Root;
+            GameObject level = new GameObject("path");
+            level.transform.SetParent(Context.transform);
+            Simulation.SinglePlayer.PathNode start = level.AddComponent<Simulation.SinglePlayer.PathNode>();
+            GameObject next = new GameObject("node");
+            next.transform.SetParent(level.transform);
+            next.transform.position = new Vector3(0f, 0f, 10f);
+            start.NextNode = next.AddComponent<Simulation.SinglePlayer.PathNode>();
+            Simulation.SinglePlayer.PathController path = level.AddComponent<Simulation.SinglePlayer.PathController>();
+            path.StartingNode = start;
+            sceneObjects.OnMonobehaviourAdded(start);
+            sceneObjects.OnMonobehaviourAdded(start.NextNode);
+            sceneObjects.OnMonobehaviourAdded(path);
+            GameObject spawn = new GameObject("spawn");
+            spawn.transform.SetParent(Context.transform);
+            spawn.transform.position = new Vector3(40f, 0f, 60f);
+            SpawnPoints points = spawn.AddComponent<SpawnPoints>();
+            points.spawningPoints = new[] { spawn.AddComponent<SpawningPoint>() };
+            sceneObjects.OnMonobehaviourAdded(points);
+            DeadCubeEffectData deadCubes = spawn.AddComponent<DeadCubeEffectData>();
+            deadCubes.debrisPrefabPlayer = new GameObject("debris");
+            deadCubes.deadCubePrefabPlayer = new GameObject("dead");
+            deadCubes.protoniumDestroy = new GameObject("protonium");
+            deadCubes.protoniumDestroy_N = new GameObject("protoniumN");
+            deadCubes.protoniumDestroy_E = new GameObject("protoniumE");
+            sceneObjects.OnMonobehaviourAdded(deadCubes);
+            Root.container.Build<MachineTeleporter>().deadCubeProtonumPrefab = new GameObject("explosion");
+        }
+    }
+}
