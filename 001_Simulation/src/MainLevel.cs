@@ -429,6 +429,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
         _ticker.Add(container.Build<BalanceRefreshTicker>());
         _ticker.Add(container.Build<BonusModifierService>());
         _ticker.Add(container.Build<PlatoonInviteController>());
+        container.Build<LogForwarder>();
         _ticker.Add(container.Build<RetryPrompt>());
         _ticker.Add(container.Build<ControlsRemapScreen>());
         _ticker.Add(container.Build<CollisionRecoveryEngine>());

@@ -9,7 +9,9 @@ using Xunit;
 
 // Friends from the garage scene (job 24): the logged-in player types another player's name into the scene's
 // friends panel and clicks its invite button; the other player accepts, and the panel then
-// lists the other player as a friend who is on line.
+// lists the other player as a friend who is on line. The other player removes the friend: the panel drops
+// the row as the server's push arrives. Invited and accepted again, the player blocks the friend from the
+// row's menu: the other player is told and the row goes.
 namespace Tests.Social
 {
 public class GarageFriendsTests : IDisposable
@@ -36,8 +38,17 @@ public class GarageFriendsTests : IDisposable
         return false;
     }
 
+    static bool Lists(FriendLayout layout, string name)
+    {
+        foreach (object row in (IList)typeof(FriendPlayerList).GetField("rows", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(layout._friendPlayerList))
+        {
+            if ((string)row.GetType().GetField("name").GetValue(row) == name) return true;
+        }
+        return false;
+    }
+
     [Fact]
-    public void AnInviteFromTheFriendsPanelIsAcceptedAndListed()
+    public void AnInviteFromTheFriendsPanelIsAcceptedListedRemovedAndBlocked()
     {
         string nameA = "friends-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         MainLevel root = GarageScene.Enter(nameA);
@@ -59,10 +70,33 @@ public class GarageFriendsTests : IDisposable
         UIStandIn.Click(inviteButton);
         Assert.True(Frames.RunUntil(() => Lists(layout, nameB, FriendInviteStatus.InviteSent), 10), "the sent invite is not listed");
 
+        RequestFactory requests = root.container.Build<RequestFactory>();
+        Accept(requests, nameA);
+        Assert.True(Frames.RunUntil(() => Lists(layout, nameB, FriendInviteStatus.Accepted), 10), "the friends panel never listed b as a friend on line");
+
+        bool removed = false;
+        SocialPlayer.As(b, () => requests.Create<RemoveFriendRequest, string>(nameA)
+            .SetAnswer(new ServiceAnswer<IList<PayloadEnvelope>>(list => removed = true, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
+        Assert.True(Frames.RunUntil(() => removed && !Lists(layout, nameB), 10), "the friend b removed is still listed");
+
+        string blockedBy = null;
+        LobbyScreenBridge blocked = null;
+        SocialPlayer.As(b, () => blocked = new LobbyScreenBridge(new ListenerFactory()));
+        blocked.Bind<FriendBlockedEvent, NamedItems>(items => blockedBy = items.Name);
+        UIStandIn.Click(inviteButton);
+        Assert.True(Frames.RunUntil(() => Lists(layout, nameB, FriendInviteStatus.InviteSent), 10), "the second invite is not listed");
+        Accept(requests, nameA);
+        Assert.True(Frames.RunUntil(() => Lists(layout, nameB, FriendInviteStatus.Accepted), 10), "b was not listed as a friend again");
+        GarageScene.ClickMenuItem(layout._friendPlayerList, "name", nameB, "step2");
+        Assert.True(Frames.RunUntil(() => blockedBy == nameA && !Lists(layout, nameB), 10), "the blocked friend was not told or is still listed");
+    }
+
+    void Accept(RequestFactory requests, string inviter)
+    {
         IList<PayloadEnvelope> accepted = null;
-        SocialPlayer.As(b, () => root.container.Build<RequestFactory>().Create<IRoomRequest2, string>(nameA)
+        SocialPlayer.As(b, () => requests.Create<IRoomRequest2, string>(inviter)
             .SetAnswer(new ServiceAnswer<IList<PayloadEnvelope>>(list => accepted = list, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
-        Assert.True(Frames.RunUntil(() => accepted != null && Lists(layout, nameB, FriendInviteStatus.Accepted), 10), "the friends panel never listed b as a friend on line");
+        Assert.True(Frames.RunUntil(() => accepted != null, 10), "b's accept was not answered");
     }
 }
 }

@@ -8,7 +8,10 @@ using Xunit;
 
 // Platoons from the garage scene (job 25): the logged-in player types another player's name into the scene's
 // squad panel and clicks its invite button; the invite reaches the other player, who accepts
-// it, and the squad panel then lists both players.
+// it, and the squad panel then lists both players. The player kicks the other from the row's menu: the
+// other player is out and the panel lists the player alone. The other player then invites the player: the
+// invite pop-up comes up, the player accepts it and the panel shows the member's view of both; the player
+// clicks its leave button and is out again, listed alone.
 namespace Tests.Social
 {
 public class GaragePlatoonTests : IDisposable
@@ -27,10 +30,10 @@ public class GaragePlatoonTests : IDisposable
     }
 
     [Fact]
-    public void AnInviteFromTheSquadPanelIsAcceptedAndListed()
+    public void AnInviteFromTheSquadPanelIsAcceptedListedKickedAndLeft()
     {
         string nameA = "squad-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        MainLevel root = GarageScene.Enter(nameA);
+        MainLevel root = GarageScene.Enter(nameA, typeof(PlatoonInvitePopup));
         PlatoonController platoons = root.container.Build<PlatoonController>();
         Assert.True(Frames.RunUntil(() => platoons.IsContextReady(), 20), "the garage's social connection never came up");
         PlatoonLayout layout = GarageScene.Find<PlatoonLayout>();
@@ -58,10 +61,31 @@ public class GaragePlatoonTests : IDisposable
         UIStandIn.Click(inviteButton);
         Assert.True(Frames.RunUntil(() => invitedTo != null, 10), "the invite never reached b");
 
+        RequestFactory requests = root.container.Build<RequestFactory>();
         ChannelInfo accepted = null;
-        SocialPlayer.As(b, () => root.container.Build<RequestFactory>().Create<IChatAnswer, string>(invitedTo)
+        SocialPlayer.As(b, () => requests.Create<IChatAnswer, string>(invitedTo)
             .SetAnswer(new ServiceAnswer<ChannelInfo>(info => accepted = info, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
         Assert.True(Frames.RunUntil(() => accepted != null && ListedPlayers(layout) == 2, 10), "the squad panel never listed both players");
+
+        GarageScene.ClickMenuItem(layout._platoonPlayerList, "playerId", nameB, "kick-button");
+        Assert.True(Frames.RunUntil(() => ListedPlayers(layout) == 1 && GameServicesServer.State.AccountOf(nameB).Platoon == null, 10), "the kicked player is still in the squad");
+
+        // b asks a in; a's invite pop-up comes up and a accepts it, then leaves by the member view's button.
+        PlatoonInvitePopup popup = GarageScene.Find<PlatoonInvitePopup>();
+        GameObject acceptButton = new GameObject("Accept");
+        acceptButton.transform.parent = popup.transform;
+        GarageScene.Button(popup, acceptButton, ButtonType.AcceptPlatoonInvite);
+        GameObject leaveButton = GarageScene.Button(layout, layout._platoonMemberLeaveButton.gameObject, ButtonType.LeavePlatoon);
+        Party invited = null;
+        SocialPlayer.As(b, () => requests.Create<ILeagueInviteRequest, SettingEntry>(new SettingEntry(nameB, nameA, lobby, false))
+            .SetAnswer(new ServiceAnswer<Party>(party => invited = party, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
+        Assert.True(Frames.RunUntil(() => invited != null && popup.gameObject.activeSelf, 10), "a's invite pop-up never came up");
+        EngineHost.RunFrames(1);
+        UIStandIn.Click(acceptButton);
+        Assert.True(Frames.RunUntil(() => ListedPlayers(layout) == 2 && layout._platoonMemberPanel.gameObject.activeSelf, 10), "a never joined b's squad");
+        EngineHost.RunFrames(1);
+        UIStandIn.Click(leaveButton);
+        Assert.True(Frames.RunUntil(() => ListedPlayers(layout) == 1 && GameServicesServer.State.AccountOf(nameB).Platoon == null, 10), "a never left b's squad");
     }
 }
 }

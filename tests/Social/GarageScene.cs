@@ -9,13 +9,16 @@ namespace Tests.Social
     // the objects the scene holds (Tests.Garage.GarageScene), whose context builds the garage root (MainLevel); the
     // social tests act through the scene's objects and that root's container. The game's service connections are
     // made once a program, under the name of the player then logged in: they are dropped first, so that the game
-    // makes them again under this player's name, and so are the caller's roles the game keeps.
+    // makes them again under this player's name, and so are the caller's roles, the chat settings and the
+    // local player's name the game keeps.
     static class GarageScene
     {
-        public static MainLevel Enter(string user)
+        public static MainLevel Enter(string user, params Type[] views)
         {
-            Tests.Garage.GarageLogIn.Start();
+            Tests.Garage.GarageLogIn.Start(views);
             CachedGameData.lastState = null;
+            CachedGameData.audioData = null;
+            typeof(PlatoonController).GetField("cachedLocalUserName", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             Tests.Garage.GarageLogIn.LogIn(user);
             EditorContext context = UnityEngine.Object.FindObjectOfType<EditorContext>();
             return (MainLevel)typeof(UnityContext<MainLevel>).GetField("_applicationRoot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(context);
@@ -27,6 +30,22 @@ namespace Tests.Social
         public static T Find<T>() where T : Component
         {
             return UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentsInChildren<T>(true)[0];
+        }
+
+        /// <summary>
+        /// Clicks the item of the menu of the list's row that the field names, which the menu must offer.
+        /// </summary>
+        public static void ClickMenuItem(Component list, string idField, string name, string item)
+        {
+            foreach (object row in (System.Collections.IList)list.GetType().GetField("rows", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list))
+            {
+                Type type = row.GetType();
+                if ((string)type.GetField(idField).GetValue(row) != name) continue;
+                Assert.Contains(item, ((System.Collections.Generic.Dictionary<string, string>)type.GetField("commands").GetValue(row)).Keys);
+                ((Action<string, string>)type.GetField("onItemClicked").GetValue(row))(name, item);
+                return;
+            }
+            Assert.Fail(name + " is not listed");
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
-// Stand-in for the Photon .NET client: an operation a peer sends to the server.
+// Stand-in for the Photon .NET client: an operation a peer sends to the server; its parameters
+// start as an empty table.
 using System.Collections.Generic;
 
 namespace ExitGames.Client.Photon
@@ -7,6 +8,6 @@ namespace ExitGames.Client.Photon
     {
         public byte OperationCode;
 
-        public Dictionary<byte, object> Parameters;
+        public Dictionary<byte, object> Parameters = new Dictionary<byte, object>();
     }
 }
