@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -24,5 +25,20 @@ static class GameConnections
             connection.Disconnect();
         }
         Frames.RunUntil(() => Array.TrueForAll(connections, c => !c.adug), 2);
+    }
+
+    /// <summary>
+    /// Closes them and lets the game make them again, as a new program does (they are made once a program, under
+    /// the name of the player who logs in).
+    /// </summary>
+    public static void Renew()
+    {
+        CloseAll();
+        FieldInfo client = typeof(ConnectionBase).GetField("client", BindingFlags.Instance | BindingFlags.NonPublic);
+        foreach (ConnectionBase connection in new ConnectionBase[] { ProfileServiceSingleton.Instance(), ConnectionService.GetInstance(), NetworkSession.GetInstance(), SessionManager.GetInstance() })
+        {
+            client.SetValue(connection, null);
+        }
+        typeof(ServiceLocator).GetField("_gameConnection", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ServiceLocator.GetInstance(), null);
     }
 }

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -15,13 +14,7 @@ namespace Tests.Garage
             PlayerEvriVexServer.Start();
             AuthServer.Start();
             GameServicesServer.Start();
-            GameConnections.CloseAll();
-            FieldInfo client = typeof(ConnectionBase).GetField("client", BindingFlags.Instance | BindingFlags.NonPublic);
-            foreach (ConnectionBase connection in new ConnectionBase[] { ProfileServiceSingleton.Instance(), ConnectionService.GetInstance(), NetworkSession.GetInstance(), SessionManager.GetInstance() })
-            {
-                client.SetValue(connection, null);
-            }
-            typeof(ServiceLocator).GetField("_gameConnection", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ServiceLocator.GetInstance(), null);
+            GameConnections.Renew();
             EngineHost.Reset();
             EngineHost.SceneTable["Login"] = "Login.Login";
             GarageScene.Hold(views);

@@ -18,6 +18,7 @@ namespace Tests.Login
             PlayerEvriVexServer.Start();
             AuthServer.Start();
             GameServicesServer.Start();
+            GameConnections.Renew();
             EngineHost.Reset();
             EngineHost.SceneTable["Login"] = "Login.Login";
             EngineHost.SceneTable[GarageScene] = "EditorContext";

@@ -18,6 +18,7 @@ namespace Tests.Login
             PlayerEvriVexServer.Start();
             AuthServer.Start();
             GameServicesServer.Start();
+            GameConnections.Renew();
             Environment.SetEnvironmentVariable("STANDIN_STEAM_USER", ((ulong)System.Random.Shared.NextInt64(1, long.MaxValue)).ToString());
             RestartSteam();
         }
