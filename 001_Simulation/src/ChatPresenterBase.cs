@@ -316,7 +316,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
         ChatInput.UnregisterCommand(ResourceStrings.Lookup(-700098492));
         serviceClient.RemoveDisconnectListener(OnConnected);
         serviceClient.RemoveConnectListener(OnChatDisconnected);
-        serviceClient.RemoveConnectListener(__ne16153b5d52abc3106248b0f);
+        serviceClient.RemoveDisconnectListener(__ne16153b5d52abc3106248b0f);
     }
 
     /// <summary>
