@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// have listeners of several forms (a player's info, the leaving player's id and name). The
 /// add and remove methods stand under the names their callers use. Publish hands a message to the
 /// Subscribe listeners of its type; abzn (a machine spawned and registered) raises the
-/// player-registered listeners, abzo (a player leaving) the player-removed ones with the player's
+/// player-registered listeners and publishes the player's info, abzo (a player leaving) the player-removed ones with the player's
 /// id and name; events no caller listens to find no listener.
 /// </summary>
 internal sealed class EventBus
@@ -68,6 +68,7 @@ internal sealed class EventBus
     public void abzn(PlayerInfo playerInfo)
     {
         Raise(PlayerRegistered, playerInfo);
+        Publish(playerInfo);
     }
 
     public void abzo(int playerId, string playerName)

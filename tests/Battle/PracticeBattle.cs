@@ -44,6 +44,8 @@ namespace Tests.Battle
         public UnityContext Context { get; private set; }
         public MainSimulation Root { get; private set; }
         public MachineViewContext Mine { get; private set; }
+        // the HUD views a test asked the scene to hold, besides the minimap's
+        public readonly Dictionary<Type, Component> Views = new Dictionary<Type, Component>();
 
         /// <summary>
         /// A robot's saved form: the cube count, then each cube's type, cell (x, y, z) and rotation.
@@ -115,9 +117,9 @@ namespace Tests.Battle
 
         /// <summary>
         /// Registers the player's robot as the practice command does after saving it, loads the practice
-        /// scene with its HUD views, puts the level in it and runs until the robot is placed.
+        /// scene with its HUD views (and the more a test names), puts the level in it and runs until the robot is placed.
         /// </summary>
-        public void Start(byte[] robot)
+        public void Start(byte[] robot, params Type[] more)
         {
             MachineRegistry.Clear();
             MachineRegistry.Register(new AssetHandle("mine", "00000002", 1u, 0f) { startData = robot });
@@ -128,6 +130,10 @@ namespace Tests.Battle
                 foreach (Type view in new[] { typeof(MinimapView), typeof(SimulationCamera) })
                 {
                     EngineHost.AddSceneObject(root, view);
+                }
+                foreach (Type view in more)
+                {
+                    Views[view] = EngineHost.AddSceneObject(root, view);
                 }
             };
             EngineHost.LoadScene(Scene);

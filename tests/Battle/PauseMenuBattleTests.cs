@@ -1,0 +1,43 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// Pause menu, leave the battle (job 21), in the running practice battle: the player presses the pause key;
+// the battle's pause menu opens (the practice battle's menu, with the test-mode buttons); its leave button
+// starts the switch out of the battle, which ends where the garage scene is loaded (the garage's own start
+// is job 4's).
+namespace Tests.Battle
+{
+    public class PauseMenuBattleTests : IDisposable
+    {
+        readonly PracticeBattle _battle = new PracticeBattle();
+
+        public void Dispose()
+        {
+            _battle.Dispose();
+        }
+
+        [Fact]
+        public void ThePauseKeyOpensTheMenuAndItsLeaveButtonGoesToTheGarage()
+        {
+            string garage = ResourceStrings.Lookup(-700061715);
+            EngineHost.SceneTable.Remove(garage);
+            byte[] robot = _battle.SignIn("pause-" + Guid.NewGuid().ToString("N"));
+            _battle.Start(robot, typeof(PauseMenuWidgetSimulation));
+            PauseMenuWidgetSimulation menu = (PauseMenuWidgetSimulation)_battle.Views[typeof(PauseMenuWidgetSimulation)];
+            // Its panel per menu type, as the view holds them.
+            menu.menuTypePanels = new[] { new GameObject("battle"), new GameObject("test"), new GameObject("pit"), new GameObject("classic"), new GameObject("spectator") };
+            Assert.False(menu.IsActive());
+
+            // The key bound to the pause menu's action, pressed and let go.
+            string pause = ResourceStrings.Lookup(-700111107);
+            EngineHost.SetAxis(pause, 1f);
+            Assert.True(Frames.RunUntil(() => menu.IsActive(), 1), "the pause menu did not open");
+            EngineHost.SetAxis(pause, 0f);
+
+            menu.Listen(ButtonType.Confirm);
+
+            Assert.True(Frames.RunUntil(() => EngineHost.CurrentScene == garage, 5), "still in " + EngineHost.CurrentScene);
+        }
+    }
+}
