@@ -5,21 +5,41 @@ using UnityEngine;
 /// <summary>
 /// One shot's damage as it goes to the battle server and comes back as destroyed cubes: where it
 /// was fired from and struck, the shooter's machine, the weapon, the cubes hit and the time of the
-/// shot. The time is also the key the timed effects of the shot are kept under.
+/// shot. The time is also the key the timed effects of the shot are kept under. It is the weapon
+/// state snapshot the destroy-cube handlers take: the shooter is its slot, the hit point and normal
+/// its position and normal, the weapon its sub-category, the parts and time its own.
 /// Wire layout: four Vector3 as three floats each, machine id (int), weapon category and
 /// size (int each), time (float), the number of cubes hit (int) and per cube its id (int),
 /// cell (three bytes), level (int) and active flag (bool).
 /// </summary>
-class DamageData : BinaryPayload2
+class DamageData : WeaponStateSnapshot
 {
     public Vector3 origin;
-    public Vector3 hitPoint;
     public Vector3 localHitPoint;
-    public Vector3 hitNormal;
-    public int shooterMachineId;
-    public WeaponSubCategory weaponSubCategory;
-    public List<ChunkInfo> weaponParts = new List<ChunkInfo>();
-    private float _readiness;
+
+    public Vector3 hitPoint
+    {
+        get { return position; }
+        set { position = value; }
+    }
+
+    public Vector3 hitNormal
+    {
+        get { return normal; }
+        set { normal = value; }
+    }
+
+    public int shooterMachineId
+    {
+        get { return slotIndex; }
+        set { slotIndex = value; }
+    }
+
+    public WeaponSubCategory weaponSubCategory
+    {
+        get { return subCategory; }
+        set { subCategory = value; }
+    }
 
     public DamageData()
     {
@@ -35,28 +55,8 @@ class DamageData : BinaryPayload2
     public void Fill(Vector3 origin, Vector3 hitPoint, Vector3 localHitPoint, Vector3 hitNormal, int shooterMachineId, WeaponSubCategory weaponSubCategory, List<ChunkInfo> hits, float time)
     {
         this.origin = origin;
-        this.hitPoint = hitPoint;
         this.localHitPoint = localHitPoint;
-        this.hitNormal = hitNormal;
-        this.shooterMachineId = shooterMachineId;
-        this.weaponSubCategory = weaponSubCategory;
-        weaponParts.Clear();
-        weaponParts.AddRange(hits);
-        _readiness = time;
-    }
-
-    public float GetReadiness()
-    {
-        return _readiness;
-    }
-
-    /// <summary>
-    /// Moves the time a little later; at large times the step may be lost to float precision and
-    /// leave the time unchanged.
-    /// </summary>
-    public void AdvanceReadiness()
-    {
-        _readiness += 0.0001f;
+        Configure(shooterMachineId, hitPoint, hitNormal, weaponSubCategory, new List<ChunkInfo>(hits), time);
     }
 
     public override byte[] Serialize()
@@ -72,7 +72,7 @@ class DamageData : BinaryPayload2
                 writer.Write(shooterMachineId);
                 writer.Write((int)weaponSubCategory.weaponCategory);
                 writer.Write((int)weaponSubCategory.weaponSize);
-                writer.Write(_readiness);
+                writer.Write(GetReadiness());
                 writer.Write(weaponParts.Count);
                 for (int i = 0; i < weaponParts.Count; i++)
                 {
@@ -95,14 +95,14 @@ class DamageData : BinaryPayload2
         using (BinaryReader reader = new BinaryReader(new MemoryStream(serializedData)))
         {
             origin = ReadVector3(reader);
-            hitPoint = ReadVector3(reader);
+            Vector3 struck = ReadVector3(reader);
             localHitPoint = ReadVector3(reader);
-            hitNormal = ReadVector3(reader);
-            shooterMachineId = reader.ReadInt32();
-            weaponSubCategory = new WeaponSubCategory((WeaponCategory)reader.ReadInt32(), (WeaponSize)reader.ReadInt32());
-            _readiness = reader.ReadSingle();
+            Vector3 struckNormal = ReadVector3(reader);
+            int shooter = reader.ReadInt32();
+            WeaponSubCategory weapon = new WeaponSubCategory((WeaponCategory)reader.ReadInt32(), (WeaponSize)reader.ReadInt32());
+            float time = reader.ReadSingle();
             int count = reader.ReadInt32();
-            weaponParts = new List<ChunkInfo>(count);
+            List<ChunkInfo> weaponParts = new List<ChunkInfo>(count);
             for (int i = 0; i < count; i++)
             {
                 ChunkInfo part = new ChunkInfo();
@@ -112,6 +112,7 @@ class DamageData : BinaryPayload2
                 part.IsActive = reader.ReadBoolean();
                 weaponParts.Add(part);
             }
+            Configure(shooter, struck, struckNormal, weapon, weaponParts, time);
         }
     }
 

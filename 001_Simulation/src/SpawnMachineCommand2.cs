@@ -4,7 +4,7 @@ using Svelto.IoC;
 
 /// <summary>
 /// Registers a machine the game built itself (an AI opponent) as a player of the battle: its name,
-/// its team, its machine slot and view, its entity, and finally tells the player listeners it
+/// its kill count, its team, its machine slot and view, its entity, and finally tells the player listeners it
 /// was registered. Inject must run first.
 /// </summary>
 internal sealed class SpawnMachineCommand2 : ICommand
@@ -16,6 +16,9 @@ internal sealed class SpawnMachineCommand2 : ICommand
 
     [Inject]
     public NameIdRegistry PlayerNameRegistry { private get; set; }
+
+    [Inject]
+    public IntCounterMap KillCounts { private get; set; }
 
     [Inject]
     public TargetRegistry TeamAssigner { private get; set; }
@@ -47,6 +50,7 @@ internal sealed class SpawnMachineCommand2 : ICommand
         _machine.activeIndex = machineId;
 
         PlayerNameRegistry.Register(_playerId, _playerName);
+        KillCounts.Add(_playerId, 0);
         TeamAssigner.AddTarget(TargetType.Player, _playerId, _teamId);
         SlotRegistry.Register(TargetType.Player, _playerId, machineId);
         SlotRegistry.SetStored(TargetType.Player, _playerId, machineId);

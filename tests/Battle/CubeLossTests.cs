@@ -9,12 +9,10 @@ using Svelto.ServiceLayer;
 using UnityEngine;
 using Xunit;
 
-// Take damage, lose cubes, die (job 19) and destroy a team base's cubes (job 20): the battle
-// server's destroy-cube events reach the player and team-base command handlers, which strike the
-// hit cubes of the target. A robot's cube whose health runs out is lost from the robot's count,
-// and when its cubes are gone the robot dies: its body is hidden and the shooter is credited with
-// the kill. Base cubes the local player destroys are reported to the server as protonium
-// destroyed.
+// Destroy a team base's cubes (job 20): the battle server's destroy-base-cube events reach the
+// team-base command handler, which strikes the hit cubes of the base. Base cubes the local player
+// destroys are reported to the server as protonium destroyed. (A robot's cubes and death, job 19:
+// CubeLossBattleTests, in the running practice battle.)
 namespace Tests.Battle
 {
     public class CubeLossTests : IDisposable
@@ -125,29 +123,6 @@ namespace Tests.Battle
             List<ChunkInfo> hits = new List<ChunkInfo> { new ChunkInfo { Id = machine, Position = cube.gridPosition, Level = damage } };
             snapshot.Configure(ShooterMachine, Vector3.zero, Vector3.up, new WeaponSubCategory(WeaponCategory.LaserCannon, WeaponSize.Small), hits, 0f);
             _container.Build<CommandFactory2>().Build<TCommand>().Inject(snapshot).Execute();
-        }
-
-        [Fact]
-        public void AStruckCubeLeavesTheRobotAndTheLastCubesLossKillsIt()
-        {
-            Cube first = Place(new Byte3(5, 0, 5));
-            Cube second = Place(new Byte3(6, 0, 5));
-            Spawn(TargetType.Player, Target, TargetMachine);
-            _container.Build<TargetRegistry>().SetPlayerId(Target);
-            MachineViewContext robot = new MachineViewContext();
-            robot.pendingEvents = new FasterList<Cube>(new[] { first, second });
-            _container.Build<EventBus>().abzn(new PlayerInfo(Target, "target", 2, true, robot, true));
-            _notifier.NotifyFrameworkInitialized();
-
-            Hit<PlayerCommandHandler>(TargetMachine, first, 30);
-            Assert.Equal(0, first.health);
-            Assert.Equal(10, second.health);
-            Assert.True(_root.activeSelf);
-
-            Hit<PlayerCommandHandler>(TargetMachine, second, 30);
-            Assert.Equal(0, second.health);
-            Assert.False(_root.activeSelf);
-            Assert.Equal(1, _container.Build<IntCounterMap>().Get(Shooter));
         }
 
         [Fact]

@@ -20,6 +20,7 @@ namespace Tests.Battle
 
         readonly Dictionary<CubeTypeID, WeaponStats> _savedStats = CachedGameData.cubeStats;
         readonly ColorPaletteData _savedPalette = CachedGameData.colorPalette;
+        readonly FloatValue _savedThreshold = CachedGameData.eventData;
 
         public PracticeBattle()
         {
@@ -38,6 +39,7 @@ namespace Tests.Battle
             EngineHost.Reset();
             CachedGameData.cubeStats = _savedStats;
             CachedGameData.colorPalette = _savedPalette;
+            CachedGameData.eventData = _savedThreshold;
         }
 
         public string User { get; private set; }
@@ -84,9 +86,10 @@ namespace Tests.Battle
         }
 
         /// <summary>
-        /// What the log-in's loading leaves cached (a laser, a chassis and a jet cube type, a one-colour
-        /// palette), the cube assets, and the player's selected garage robot (the practice opponent the
-        /// single-player service sends): two chassis cubes.
+        /// What the log-in's loading leaves cached (a laser, a chassis of 10 health and cost and a jet cube
+        /// type, a one-colour palette, a robot dying with its last cube), the cube assets, and the
+        /// player's selected garage robot (the practice opponent the single-player service sends): two
+        /// chassis cubes.
         /// </summary>
         public byte[] SignIn(string user)
         {
@@ -96,9 +99,10 @@ namespace Tests.Battle
             CachedGameData.cubeStats = CubeStatsFactory.ConvertStatsTable(new Dictionary<string, Hashtable>
             {
                 { "A1", new Hashtable { { ResourceStrings.Lookup(-700084814), 100 } } },
-                { "A3", new Hashtable() },
+                { "A3", new Hashtable { { ResourceStrings.Lookup(-700085225), 10 }, { ResourceStrings.Lookup(-700066289), 10 } } },
                 { "A5", new Hashtable() }
             });
+            CachedGameData.eventData = new FloatValue(0f);
             CachedGameData.colorPalette = new ColorPaletteData(new byte[] { 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 });
             CubeAsset(Laser);
             CubeAsset(Chassis);
@@ -127,7 +131,7 @@ namespace Tests.Battle
             EngineHost.SceneBuilding = (scene, root) =>
             {
                 if (scene != Scene) return;
-                foreach (Type view in new[] { typeof(MinimapView), typeof(SimulationCamera) })
+                foreach (Type view in new[] { typeof(MinimapView), typeof(SimulationCamera), typeof(HUDPracticeKillsUpdater), typeof(HUDPracticeHighScoreUpdater) })
                 {
                     EngineHost.AddSceneObject(root, view);
                 }

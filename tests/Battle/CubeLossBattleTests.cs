@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using Simulation.SinglePlayer;
+using UnityEngine;
+using Xunit;
+
+// Take damage, lose cubes, die (job 19), in the running practice battle: the AI opponent's shot at the
+// player's robot goes to the practice loopback's server side as the weapon sends it, which hands the cubes it
+// destroys back to the robot. A hit short of a cube's health leaves it damaged; a cube whose health runs out
+// is lost, and the robot whose last cube is lost dies: its body is hidden and the AI is credited with the kill.
+namespace Tests.Battle
+{
+    public class CubeLossBattleTests : IDisposable
+    {
+        const int Me = 0, MyMachine = 0, Opponent = 1, OpponentMachine = 2;
+
+        readonly PracticeBattle _battle = new PracticeBattle();
+
+        public void Dispose()
+        {
+            _battle.Dispose();
+        }
+
+        void Shoot(int damage)
+        {
+            DamageData shot = new DamageData();
+            List<ChunkInfo> hits = new List<ChunkInfo> { new ChunkInfo { Id = MyMachine, Position = new Byte3(1, 1, 1), Level = damage } };
+            shot.Fill(Vector3.zero, Vector3.zero, Vector3.zero, Vector3.up, OpponentMachine, new WeaponSubCategory(WeaponCategory.LaserCannon, WeaponSize.Small), hits, 1f);
+            _battle.Root.container.Build<NetworkSender>().SendEvent(NetworkEvents.NetworkEvent.FireWeaponAtPlayer, shot);
+        }
+
+        [Fact]
+        public void TheOpponentsShotsDamageTheRobotsCubeAndItsLossKillsTheRobot()
+        {
+            _battle.Start(_battle.SignIn("hit-" + Guid.NewGuid().ToString("N")));
+            Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<AIMind>() != null, 10), "no AI opponent");
+            Assert.Equal(Me, _battle.Root.container.Build<TargetRegistry>().GetPlayerId());
+            Cube cube = _battle.Mine.pendingEvents[0];
+            GameObject robot = _battle.Mine.machineObject;
+            Assert.Equal(10, cube.health);
+
+            Shoot(4);
+            Assert.Equal(6, cube.health);
+            Assert.True(robot.activeSelf);
+
+            Shoot(30);
+            Assert.Equal(0, cube.health);
+            Assert.False(robot.activeSelf);
+            Assert.Equal(1, _battle.Root.container.Build<IntCounterMap>().Get(Opponent));
+        }
+    }
+}
