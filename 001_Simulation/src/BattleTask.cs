@@ -1,24 +1,12 @@
-using Svelto.Command;
-using Svelto.IoC;
-
 /// <summary>
-/// Asks the server for a spawn point for the client the payload names, to (re)enter the battle.
+/// Answers a player's respawn request on the practice battle's own server side: frees a respawn point
+/// for the character the payload names, sending that point's position and rotation back to it as a
+/// freed respawn point (its first spawn point comes the same way as a freed spawn point).
 /// </summary>
-internal sealed class BattleTask : IInjectableCommand<StringPayload>
+internal sealed class BattleTask : FreeSpawnPointCommand
 {
-    StringPayload _payload;
-
-    [Inject]
-    public NetworkSender NetworkDispatcher { private get; set; }
-
-    public ICommand Inject(StringPayload payload)
+    protected override void RaiseFreeSpawnPoint(int characterId, MachineStateData machineState)
     {
-        _payload = payload;
-        return this;
-    }
-
-    public void Execute()
-    {
-        NetworkDispatcher.SendEvent(NetworkEvents.NetworkEvent.RequestSpawnPoint, _payload);
+        EventDispatcher.SendEventToPlayer(NetworkEvents.NetworkEvent.FreeRespawnPoint, characterId, machineState);
     }
 }
