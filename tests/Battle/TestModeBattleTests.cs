@@ -10,26 +10,18 @@ namespace Tests.Battle
 {
 public class TestModeBattleTests : IDisposable
 {
-    readonly System.Collections.Generic.Dictionary<CubeTypeID, WeaponStats> _savedStats = CachedGameData.cubeStats;
+    // The battle scenes' set-up and clean-up (servers, engine, the game's caches restored after).
+    readonly PracticeBattle _battle = new PracticeBattle();
 
     public TestModeBattleTests()
     {
         // No cube list loaded yet: the battle's cube catalog waits for it.
         CachedGameData.cubeStats = null;
-        GameServicesServer.Start();
-        PlayerEvriVexServer.Start();
-        EngineHost.Reset();
     }
 
     public void Dispose()
     {
-        // The battle scene is left as a switch back to the garage leaves it: destroyed, so its
-        // root lets go of what it listened to.
-        UnityContext context = UnityEngine.Object.FindObjectOfType<UnityContext>();
-        if (context != null) UnityEngine.Object.DestroyImmediate(context.gameObject);
-        GameConnections.CloseAll();
-        EngineHost.Reset();
-        CachedGameData.cubeStats = _savedStats;
+        _battle.Dispose();
     }
 
     [Fact]
