@@ -10,7 +10,7 @@ using Hashtable = ExitGames.Client.Photon.Hashtable;
 // log-in's loading leaves cached, the player's robot registered as the practice command registers it,
 // the practice scene's HUD views under its root (scenes are not in the sources) and the level's
 // content (an AI path, a spawn point, the dead-cube effects). Start returns once the player's robot
-// is placed on the spawn point.
+// is placed on the spawn point. Its set-up and clean-up also serve the test-mode scene's test.
 namespace Tests.Battle
 {
     sealed class PracticeBattle : IDisposable
@@ -46,7 +46,7 @@ namespace Tests.Battle
         public UnityContext Context { get; private set; }
         public MainSimulation Root { get; private set; }
         public MachineViewContext Mine { get; private set; }
-        // the HUD views a test asked the scene to hold, besides the minimap's
+        // the HUD views a test asked the scene to hold, besides the minimap, the camera and the practice HUD's
         public readonly Dictionary<Type, Component> Views = new Dictionary<Type, Component>();
 
         /// <summary>
