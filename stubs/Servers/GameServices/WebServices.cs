@@ -81,6 +81,7 @@ public static class WebServices
                 if (slot == null) return GameServicesServer.Error(9, "no such slot");
                 slot.RobotData = (byte[])p[46];
                 slot.ColorData = (byte[])p[33];
+                slot.WeaponOrder = (int[])p[52];
                 slot.ThumbnailVersion++;
                 return GameServicesServer.Answer(47, slot.ThumbnailVersion);
             }
