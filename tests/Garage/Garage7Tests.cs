@@ -1,0 +1,68 @@
+using System;
+using System.Linq;
+using Mothership;
+using Xunit;
+
+// Editing the robot (job 7): in the garage the player goes to build mode with the keys, and the editing keys reach
+// the build-mode handlers the garage binds: the centre key moves the robot to the middle of the bay, a nudge key
+// moves it one cell, the mirror key turns mirror mode on and the line key moves the mirror line half a cell, and
+// with the paint tool the rotate key steps the brush back a colour (a premium player's palette wraps round).
+namespace Tests.Garage
+{
+public class Garage7Tests : IDisposable
+{
+    const int GarageKey = -700118362, BuildModeKey = -700118394, CentreKey = -700111318, NudgeRightKey = -700111284;
+    const int MirrorKey = -700111136, MirrorLineRightKey = -700111253, PaintToolKey = -700111309, RotateKey = -700111335;
+
+    readonly byte[] palette = GameServicesServer.State.ColorPalette;
+
+    public Garage7Tests()
+    {
+        GarageLogIn.Start(GarageRoot.With(typeof(GridSizeData), typeof(CameraPreviewView), typeof(DisplayCubePainter)));
+    }
+
+    public void Dispose()
+    {
+        GameServicesServer.State.ColorPalette = palette;
+        GameConnections.CloseAll();
+    }
+
+    [Fact]
+    public void TheEditingKeysCentreNudgeMirrorAndPaint()
+    {
+        // a premium player with a palette of 16 colours, whose robot is two cubes near the bay's left edge
+        string user = "editing-" + Guid.NewGuid().ToString("N");
+        PlayerAccount account = GameServicesServer.State.AccountOf(user);
+        account.PremiumSecondsLeft = 3600;
+        GameServicesServer.State.ColorPalette = new byte[4 + 16 * 10];
+        GameServicesServer.State.ColorPalette[0] = 16;
+        MachineModel robot = new MachineModel();
+        robot.GetCubes().AddCube(new OrientationCodec { SessionId = 1, Position = new Byte3(2, 0, 24) });
+        robot.GetCubes().AddCube(new OrientationCodec { SessionId = 1, Position = new Byte3(3, 0, 24) });
+        account.Slots[0].RobotData = robot.GetCompressedRobotData();
+        GarageLogIn.LogIn(user);
+        GarageRoot.Open();
+        IWorldGrid bay = GarageRoot.Get<IWorldGrid>();
+        Func<int[]> columns = () => bay.GetDirtyEntities().Select(c => (int)c.gridPosition.x).OrderBy(x => x).ToArray();
+
+        GarageRoot.Press(GarageKey);
+        GarageRoot.Press(BuildModeKey);
+        GarageRoot.Press(CentreKey);
+        Assert.Equal(new[] { 23, 24 }, columns());
+        GarageRoot.Press(NudgeRightKey);
+        Assert.Equal(new[] { 24, 25 }, columns());
+
+        MirrorModeInput mirror = GarageRoot.Get<MirrorModeInput>();
+        GarageRoot.Press(MirrorKey);
+        GarageRoot.Press(MirrorLineRightKey);
+        int column, side;
+        mirror.GetMirrorLine(out column, out side);
+        Assert.True(mirror.IsMirrored());
+        Assert.Equal(1, side);
+
+        GarageRoot.Press(PaintToolKey);
+        GarageRoot.Press(RotateKey);
+        Assert.Equal(15, GarageRoot.Get<ICubeHolder>().currentPaletteId);
+    }
+}
+}
