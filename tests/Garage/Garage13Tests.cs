@@ -4,12 +4,15 @@ using UnityEngine;
 using Xunit;
 
 // Choosing a battle mode (job 13): in the garage, the player opens the planet dialogue with its key and clicks a
-// mode's button; the mode is picked and the battle countdown screen opens, which queues for that mode.
+// mode's button (or presses the mode's key); the mode is picked and the battle countdown screen opens, which
+// queues for that mode.
 namespace Tests.Garage
 {
 public class Garage13Tests : IDisposable
 {
-    const int PlanetKey = -700118661;
+    const int PlanetKey = -700118661, NormalBattleKey = -700114595, RankedKey = -700114266;
+
+    readonly int rankedTier = GameServicesServer.State.RankedTier;
 
     public Garage13Tests()
     {
@@ -18,6 +21,8 @@ public class Garage13Tests : IDisposable
 
     public void Dispose()
     {
+        GameServicesServer.State.RankedTier = rankedTier;
+        CachedGameData.lastRewardId = CachedGameData.lastSlotId = null;
         GameConnections.CloseAll();
     }
 
@@ -34,6 +39,28 @@ public class Garage13Tests : IDisposable
 
         Assert.Equal(GuiScreens.BattleCountdown, GarageRoot.Get<GuiScreenManager>().GetActiveScreen());
         Assert.Equal(GameModeType.ClassicMode, GarageRoot.Get<GameModeProvider>().GetGameMode());
+    }
+
+    // The planet dialogue's shortcut keys: ranked battles need the robot to reach the ranked tier the game
+    // services set; a robot below it (a new robot is of tier 1, the ranked tier here is 2) can't pick them, so
+    // the ranked key leaves the dialogue open, and the normal battle key, which has no such gate, opens the
+    // countdown for a normal battle.
+    [Fact]
+    public void TheRankedKeyIsRefusedBelowTheRankedTierAndTheBattleKeyIsNot()
+    {
+        GameServicesServer.State.RankedTier = 2;
+        CachedGameData.lastRewardId = CachedGameData.lastSlotId = null;
+        GarageLogIn.LogIn("modekeys-" + Guid.NewGuid().ToString("N"));
+        GarageRoot.Open();
+        GuiScreenManager screens = GarageRoot.Get<GuiScreenManager>();
+
+        GarageRoot.Press(PlanetKey);
+        GarageRoot.Press(RankedKey);
+        Assert.Equal(GuiScreens.EnterPlanetDialogue, screens.GetActiveScreen());
+
+        GarageRoot.Press(NormalBattleKey);
+        Assert.Equal(GuiScreens.BattleCountdown, screens.GetActiveScreen());
+        Assert.Equal(GameModeType.Normal, GarageRoot.Get<GameModeProvider>().GetGameMode());
     }
 }
 }
