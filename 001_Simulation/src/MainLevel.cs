@@ -351,6 +351,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
         container.BindSelf<CubeGunPresenter>();
         container.BindSelf<IUndoHistory>();
         container.BindSelf<PaintFillController>();
+        container.BindSelf<PaintFillInput>();
         container.BindSelf<FrameRateSettings>();
         container.BindSelf<WeaponOrderController>();
         container.BindSelf<WeaponSubCategoryUtility>();
@@ -434,6 +435,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
         _ticker.Add(container.Build<ControlsRemapScreen>());
         _ticker.Add(container.Build<CollisionRecoveryEngine>());
         _ticker.Add(container.Build<WeaponReorderScreen>());
+        _ticker.Add(container.Build<PaintFillInput>());
 
         // The handler is built by hand from container singletons, so it is not injected itself.
         var shortcutHandler = new GameModeShortcutHandler( screenManager,
@@ -456,6 +458,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
         enginesRoot.AddComponent(container.Build<RobotShopCommunityPresenter>());
         enginesRoot.AddComponent(container.Build<EditingInputHandler>());
         enginesRoot.AddComponent(container.Build<PlacementService>());
+        enginesRoot.AddComponent(container.Build<PaintFillInput>());
 
         // Must run after the engines root and ticker are set up, since the controllers may rely on
         // them.

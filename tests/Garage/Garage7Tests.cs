@@ -1,12 +1,14 @@
 using System;
 using System.Linq;
 using Mothership;
+using UnityEngine;
 using Xunit;
 
 // Editing the robot (job 7): in the garage the player goes to build mode with the keys, and the editing keys reach
 // the build-mode handlers the garage binds: the centre key moves the robot to the middle of the bay, a nudge key
 // moves it one cell, the mirror key turns mirror mode on and the line key moves the mirror line half a cell, and
-// with the paint tool the rotate key steps the brush back a colour (a premium player's palette wraps round).
+// with the paint tool the rotate key steps the brush back a colour (a premium player's palette wraps round), a
+// click on the robot floods it with the brush's colour and a click while the fill spreads undoes it.
 namespace Tests.Garage
 {
 public class Garage7Tests : IDisposable
@@ -18,35 +20,47 @@ public class Garage7Tests : IDisposable
 
     public Garage7Tests()
     {
-        GarageLogIn.Start(GarageRoot.With(typeof(GridSizeData), typeof(CameraPreviewView), typeof(DisplayCubePainter)));
+        GarageLogIn.Start(GarageRoot.With(typeof(GridSizeData), typeof(CameraPreviewView), typeof(DisplayCubePainter), typeof(PaintFillProgressView)));
     }
 
     public void Dispose()
     {
         GameServicesServer.State.ColorPalette = palette;
+        CachedGameData.colorPalette = null;
         GameConnections.CloseAll();
     }
 
-    [Fact]
-    public void TheEditingKeysCentreNudgeMirrorAndPaint()
+    /// <summary>
+    /// A premium player with a palette of 16 colours, whose robot is a row of cubes from the bay's left edge,
+    /// in build mode.
+    /// </summary>
+    static IWorldGrid BuildModeWithARowOf(int cubes)
     {
-        // a premium player with a palette of 16 colours, whose robot is two cubes near the bay's left edge
         string user = "editing-" + Guid.NewGuid().ToString("N");
         PlayerAccount account = GameServicesServer.State.AccountOf(user);
         account.PremiumSecondsLeft = 3600;
         GameServicesServer.State.ColorPalette = new byte[4 + 16 * 10];
         GameServicesServer.State.ColorPalette[0] = 16;
+        CachedGameData.colorPalette = null;
         MachineModel robot = new MachineModel();
-        robot.GetCubes().AddCube(new OrientationCodec { SessionId = 1, Position = new Byte3(2, 0, 24) });
-        robot.GetCubes().AddCube(new OrientationCodec { SessionId = 1, Position = new Byte3(3, 0, 24) });
+        for (int x = 2; x < 2 + cubes; x++)
+        {
+            robot.GetCubes().AddCube(new OrientationCodec { SessionId = 1, Position = new Byte3((byte)x, 0, 24) });
+        }
         account.Slots[0].RobotData = robot.GetCompressedRobotData();
         GarageLogIn.LogIn(user);
         GarageRoot.Open();
-        IWorldGrid bay = GarageRoot.Get<IWorldGrid>();
-        Func<int[]> columns = () => bay.GetDirtyEntities().Select(c => (int)c.gridPosition.x).OrderBy(x => x).ToArray();
-
         GarageRoot.Press(GarageKey);
         GarageRoot.Press(BuildModeKey);
+        return GarageRoot.Get<IWorldGrid>();
+    }
+
+    [Fact]
+    public void TheEditingKeysCentreNudgeMirrorAndPaint()
+    {
+        IWorldGrid bay = BuildModeWithARowOf(2);
+        Func<int[]> columns = () => bay.GetDirtyEntities().Select(c => (int)c.gridPosition.x).OrderBy(x => x).ToArray();
+
         GarageRoot.Press(CentreKey);
         Assert.Equal(new[] { 23, 24 }, columns());
         GarageRoot.Press(NudgeRightKey);
@@ -63,6 +77,36 @@ public class Garage7Tests : IDisposable
         GarageRoot.Press(PaintToolKey);
         GarageRoot.Press(RotateKey);
         Assert.Equal(15, GarageRoot.Get<ICubeHolder>().currentPaletteId);
+    }
+
+    [Fact]
+    public void APaintFillColoursTheRobotAndAClickWhileItSpreadsUndoesIt()
+    {
+        IWorldGrid bay = BuildModeWithARowOf(4);
+        PaintFillController fill = GarageRoot.Get<PaintFillController>();
+        Func<int[]> colours = () => bay.GetDirtyEntities().Select(c => (int)c.PaletteIndex).Distinct().ToArray();
+        GarageRoot.Get<RaycastResultStore>().SetHit(new RaycastHit(), bay.GetChunkData(new Byte3(2, 0, 24)).GetOwner());
+        GarageRoot.Press(PaintToolKey);
+
+        GarageRoot.Press(RotateKey);
+        Click();
+        Assert.True(Frames.RunUntil(() => !fill.IsBusy(), 5), "the fill never ended");
+        Assert.Equal(new[] { 15 }, colours());
+
+        GarageRoot.Press(RotateKey);
+        Click();
+        Assert.True(fill.IsBusy());
+        Click();
+        Assert.True(Frames.RunUntil(() => !fill.IsUndoing(), 5), "the undo never ended");
+        Assert.Equal(new[] { 15 }, colours());
+    }
+
+    static void Click()
+    {
+        EngineHost.SetMouseButton(0, true);
+        EngineHost.RunFrames(1);
+        EngineHost.SetMouseButton(0, false);
+        EngineHost.RunFrames(1);
     }
 }
 }
