@@ -8,19 +8,22 @@ using Xunit;
 // the build-mode handlers the garage binds: the centre key moves the robot to the middle of the bay, a nudge key
 // moves it one cell, the mirror key turns mirror mode on and the line key moves the mirror line half a cell, and
 // with the paint tool the rotate key steps the brush back a colour (a premium player's palette wraps round), a
-// click on the robot floods it with the brush's colour and a click while the fill spreads undoes it.
+// click on the robot floods it with the brush's colour (saved when the player leaves build mode) and a click
+// while the fill spreads undoes it.
 namespace Tests.Garage
 {
 public class Garage7Tests : IDisposable
 {
     const int GarageKey = -700118362, BuildModeKey = -700118394, CentreKey = -700111318, NudgeRightKey = -700111284;
     const int MirrorKey = -700111136, MirrorLineRightKey = -700111253, PaintToolKey = -700111309, RotateKey = -700111335;
+    const int PlanetKey = -700118661;
 
     readonly byte[] palette = GameServicesServer.State.ColorPalette;
+    PlayerAccount account;
 
     public Garage7Tests()
     {
-        GarageLogIn.Start(GarageRoot.With(typeof(GridSizeData), typeof(CameraPreviewView), typeof(DisplayCubePainter), typeof(PaintFillProgressView)));
+        GarageLogIn.Start(GarageRoot.With(typeof(GridSizeData), typeof(CameraPreviewView), typeof(DisplayCubePainter), typeof(PaintFillProgressView), typeof(EnterPlanetDialogue)));
     }
 
     public void Dispose()
@@ -34,10 +37,10 @@ public class Garage7Tests : IDisposable
     /// A premium player with a palette of 16 colours, whose robot is a row of cubes from the bay's left edge,
     /// in build mode.
     /// </summary>
-    static IWorldGrid BuildModeWithARowOf(int cubes)
+    IWorldGrid BuildModeWithARowOf(int cubes)
     {
         string user = "editing-" + Guid.NewGuid().ToString("N");
-        PlayerAccount account = GameServicesServer.State.AccountOf(user);
+        account = GameServicesServer.State.AccountOf(user);
         account.PremiumSecondsLeft = 3600;
         GameServicesServer.State.ColorPalette = new byte[4 + 16 * 10];
         GameServicesServer.State.ColorPalette[0] = 16;
@@ -92,6 +95,11 @@ public class Garage7Tests : IDisposable
         Click();
         Assert.True(Frames.RunUntil(() => !fill.IsBusy(), 5), "the fill never ended");
         Assert.Equal(new[] { 15 }, colours());
+        // leaving build mode saves the robot's colours: four cubes of colour 15
+        GarageRoot.Press(PlanetKey);
+        Assert.True(Frames.RunUntil(() => account.Slots[0].ColorData.SequenceEqual(new byte[] { 4, 0, 0, 0, 15, 15, 15, 15 }), 10), "the colours were never saved");
+        GarageRoot.Press(BuildModeKey);
+        GarageRoot.Press(PaintToolKey);
 
         GarageRoot.Press(RotateKey);
         Click();
