@@ -24,12 +24,6 @@ public class ChatTests : IDisposable
         foreach (IDisposable player in players) player.Dispose();
     }
 
-    sealed class Lines : IMessageHandler
-    {
-        public readonly List<string> Said = new List<string>();
-        public void HandleMessage(ChatMessage2 message, object context) { lock (Said) Said.Add(message.ToString()); }
-    }
-
     static string[] Shown(ChatPresenterBase chat)
     {
         ChatMessage2[] messages = chat.GetChannelMessages(null);
@@ -40,13 +34,8 @@ public class ChatTests : IDisposable
     public void ALineTypedWhileChatConnectsIsSentOnceConnected()
     {
         string nameB = "chat-b-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        ChatClient b = new ChatClient(nameB);
         Lines heardByB = new Lines();
-        b.SendMessageTo(ChatChannelBase.ChatChannelType.Mothership.ToString(), heardByB);
-        Exception error = null;
-        b.Connect(e => error = e);
-        Assert.True(Frames.RunUntil(() => b.IsConnectedToChat() || error != null, 20), "b never connected");
-        b.LoginWithName(nameB, e => error = e);
+        ChatClient b = ChatPlayer.LogIn(nameB, heardByB);
         Frames.RunUntil(() => false, 0.5f);
 
         SocialPlayer a = new SocialPlayer("chat-a-" + Guid.NewGuid().ToString("N").Substring(0, 8));

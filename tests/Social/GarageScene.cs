@@ -15,7 +15,20 @@ namespace Tests.Social
     {
         public static MainLevel Enter(string user, params Type[] views)
         {
+            Start(views);
+            return LogIn(user);
+        }
+
+        /// <summary>
+        /// The servers and a fresh engine, before the log-in: a test may put the game's files in place here.
+        /// </summary>
+        public static void Start(params Type[] views)
+        {
             Tests.Garage.GarageLogIn.Start(views);
+        }
+
+        public static MainLevel LogIn(string user)
+        {
             CachedGameData.lastState = null;
             CachedGameData.audioData = null;
             typeof(PlatoonController).GetField("cachedLocalUserName", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);

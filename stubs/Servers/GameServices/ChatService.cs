@@ -3,7 +3,9 @@
 // 1 join a channel (1 type, 3 or 4 name), 2 say in a channel (1 type, 3 channel, 2 text; the sayer shows
 // its own line), 3 tell a
 // player (8 receiver, 2 text), 5 leave (3 channel), 7 put a sanction or note on a player (8 the
-// player, 10 its kind, 2 its text; pushed to the player as event 3 with its date under 9), 8 start
+// player, 10 its kind, 2 its text, 11 true to lift a mute or suspension; a warning, mute or
+// suspension put is pushed to the player as event 3 with its date under 9; a muted player's lines
+// and tells are refused until the mute is lifted), 8 start
 // a chat with a friend and 9 answer one (8 the friend, 17 the answer; pushed to the friend as
 // events 4 and 5 with the player under 5), 10 the player's chat list, 11 and 12 add a player to
 // it and take one off (8; answered with 17 whether it was done, 2 the name and 18 the list);
@@ -13,9 +15,20 @@ using ExitGames.Client.Photon;
 
 public static class ChatService
 {
+    const short Muted = 3;
     const short NotOnline = 4;
     const short DoesNotExist = 5;
+    const short SanctionAlreadyExists = 9;
+    const short NoSanctionExists = 11;
     const int MothershipChannel = 0;
+    const int Mute = 1;
+    const int Suspension = 2;
+    const int Note = 3;
+
+    /// <summary>
+    /// The mutes and suspensions that stand, as kind and player name.
+    /// </summary>
+    static readonly HashSet<string> Sanctions = new HashSet<string>();
 
     [GameOperation(GameServicesServer.ChatApp)]
     public static OperationResponse Handle(GameSession session, OperationRequest request)
@@ -32,6 +45,7 @@ public static class ChatService
                 string channel = ChannelName(p);
                 List<GameSession> members = state.Members(channel);
                 if (!members.Contains(session)) return GameServicesServer.Error(DoesNotExist, channel);
+                if (IsMuted(session.UserName)) return GameServicesServer.Error(Muted, session.UserName);
                 int channelType = p.ContainsKey(1) ? System.Convert.ToInt32(p[1]) : MothershipChannel;
                 EventData message = new EventData
                 {
@@ -48,6 +62,7 @@ public static class ChatService
             case 3:
             {
                 string receiver = (string)p[8];
+                if (IsMuted(session.UserName)) return GameServicesServer.Error(Muted, session.UserName);
                 List<GameSession> receivers = state.SessionsOf(receiver, session.Service);
                 if (receivers.Count == 0) return GameServicesServer.Error(NotOnline, receiver);
                 EventData message = new EventData
@@ -64,12 +79,24 @@ public static class ChatService
             {
                 string receiver = (string)p[8];
                 if (!state.HasAccount(receiver)) return GameServicesServer.Error(DoesNotExist, receiver);
+                int kind = System.Convert.ToInt32(p[10]);
+                bool lift = p.ContainsKey(11) && System.Convert.ToBoolean(p[11]);
+                if (kind == Mute || kind == Suspension)
+                {
+                    lock (Sanctions)
+                    {
+                        if (lift && !Sanctions.Remove(kind + ":" + receiver)) return GameServicesServer.Error(NoSanctionExists, receiver);
+                        if (!lift && !Sanctions.Add(kind + ":" + receiver)) return GameServicesServer.Error(SanctionAlreadyExists, receiver);
+                    }
+                }
+                // A lifted sanction and a note are not told to the player.
+                if (lift || kind == Note) return GameServicesServer.Answer();
                 EventData sanction = new EventData
                 {
                     Code = 3,
                     Parameters = new Dictionary<byte, object>
                     {
-                        { 2, p.ContainsKey(2) ? p[2] : string.Empty }, { 10, System.Convert.ToInt32(p[10]) },
+                        { 2, p.ContainsKey(2) ? p[2] : string.Empty }, { 10, kind },
                         { 9, System.DateTimeOffset.UtcNow.ToString("o", System.Globalization.CultureInfo.InvariantCulture) }
                     }
                 };
@@ -106,6 +133,11 @@ public static class ChatService
             default:
                 return GameServicesServer.Answer();
         }
+    }
+
+    static bool IsMuted(string userName)
+    {
+        lock (Sanctions) return Sanctions.Contains(Mute + ":" + userName);
     }
 
     /// <summary>
