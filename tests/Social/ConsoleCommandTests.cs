@@ -7,7 +7,9 @@ using Xunit;
 // tells the caller's roles; a player
 // without a staff role is refused, a moderator's mute reaches the muted player as a notice. The registry's
 // permission levels widen from the callers' Admin (suspend) to Moderator (mute) to Everyone, so the first staff
-// role may mute but not suspend.
+// role may mute but not suspend. The highest role's promote puts a player on the caller's chat list, whose
+// lines the garage's chat then leaves out, those shown before too; demote takes the player off and the lines
+// come back.
 namespace Tests.Social
 {
 public class ConsoleCommandTests : IDisposable
@@ -90,6 +92,31 @@ public class ConsoleCommandTests : IDisposable
         CachedGameData.lastState = null;
         commands.ExecuteCommand(suspend);
         Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(ResourceStrings.Lookup(-700094582))), 10), "the higher staff role could not suspend");
+    }
+
+    [Fact]
+    public void PromoteLeavesAPlayersLinesOutOfTheChatAndDemoteBringsThemBack()
+    {
+        string nameA = "console-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        MainLevel root = GarageScene.Enter(nameA);
+        ChatPresenterBase chat = root.container.Build<ChatPresenterBase>();
+        Assert.True(Frames.RunUntil(() => chat.IsLoaded() && chat.HasChannelOfType(ChatChannelBase.ChatChannelType.Mothership), 20), "chat never joined the server channel");
+        string separator = ResourceStrings.Lookup(-700094770);
+        string typedName = "listed-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        b = ChatPlayer.LogIn(separator.Substring(1) + typedName, new Lines());
+        bool said = false;
+        b.JoinChatChannel(ChatChannelBase.ChatChannelType.Mothership, ChatChannelBase.ChatChannelType.Mothership.ToString(), "first line", () => said = true, code => { }, e => { }, true);
+        Assert.True(Frames.RunUntil(() => said && Shown(chat).Any(l => l.Contains("first line")), 10), "b's line never came up");
+
+        GameServicesServer.State.AccountOf(nameA).IsUser = true;
+        CachedGameData.lastState = null;
+        ConsoleCommandRegistry commands = root.container.Build<ConsoleCommandRegistry>();
+        commands.ExecuteCommand(ResourceStrings.Lookup(-700113526) + separator + typedName);
+        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(ResourceStrings.Lookup(-700113561))), 10), "the promote was not answered");
+        Assert.DoesNotContain(Shown(chat), l => l.Contains("first line"));
+
+        commands.ExecuteCommand(ResourceStrings.Lookup(-700113450) + separator + typedName);
+        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains("first line")), 10), "the demoted player's lines never came back");
     }
 }
 }
