@@ -9,7 +9,7 @@ using Xunit;
 
 // Friends from the garage scene (job 24): the logged-in player types another player's name into the scene's
 // friends panel and clicks its invite button; the other player accepts, and the panel then
-// lists the other player as a friend who is on line. The other player removes the friend: the panel drops
+// lists the other player as a friend who is on line; inviting a friend again is refused. The other player removes the friend: the panel drops
 // the row as the server's push arrives. Invited and accepted again, the player blocks the friend from the
 // row's menu: the other player is told and the row goes.
 namespace Tests.Social
@@ -73,6 +73,8 @@ public class GarageFriendsTests : IDisposable
         RequestFactory requests = root.container.Build<RequestFactory>();
         Accept(requests, nameA);
         Assert.True(Frames.RunUntil(() => Lists(layout, nameB, FriendInviteStatus.Accepted), 10), "the friends panel never listed b as a friend on line");
+        UIStandIn.Click(inviteButton);
+        Assert.Equal(StringTableBase<StringTable>.Instance.GetString(SocialReason.STR_SOCIAL_REASON_USER_ALREADY_FRIENDS.ToString()), layout._friendNotFoundPanel.label.text);
 
         bool removed = false;
         SocialPlayer.As(b, () => requests.Create<RemoveFriendRequest, string>(nameA)

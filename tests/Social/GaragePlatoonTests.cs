@@ -8,7 +8,7 @@ using Xunit;
 
 // Platoons from the garage scene (job 25): the logged-in player types another player's name into the scene's
 // squad panel and clicks its invite button; the invite reaches the other player, who accepts
-// it, and the squad panel then lists both players. The player kicks the other from the row's menu: the
+// it, and the squad panel then lists both players; inviting a member again is refused. The player kicks the other from the row's menu: the
 // other player is out and the panel lists the player alone. The other player then invites the player: the
 // invite pop-up comes up, the player accepts it and the panel shows the member's view of both; the player
 // clicks its leave button and is out again, listed alone.
@@ -66,6 +66,9 @@ public class GaragePlatoonTests : IDisposable
         SocialPlayer.As(b, () => requests.Create<IChatAnswer, string>(invitedTo)
             .SetAnswer(new ServiceAnswer<ChannelInfo>(info => accepted = info, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
         Assert.True(Frames.RunUntil(() => accepted != null && ListedPlayers(layout) == 2, 10), "the squad panel never listed both players");
+        UIStandIn.Click(inviteButton);
+        string again = StringTableBase<StringTable>.Instance.GetString(SocialReason.STR_SOCIAL_REASON_ALREADY_INVITED.ToString());
+        Assert.True(Frames.RunUntil(() => layout._platoonOwnerSearchNotFoundPanel.label.text == again, 10), "inviting a member again was not refused");
 
         GarageScene.ClickMenuItem(layout._platoonPlayerList, "playerId", nameB, "kick-button");
         Assert.True(Frames.RunUntil(() => ListedPlayers(layout) == 1 && GameServicesServer.State.AccountOf(nameB).Platoon == null, 10), "the kicked player is still in the squad");
