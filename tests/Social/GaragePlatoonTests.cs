@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 using UnityEngine;
 using Xunit;
@@ -11,7 +12,8 @@ using Xunit;
 // it, and the squad panel then lists both players; inviting a member again is refused. The player kicks the other from the row's menu: the
 // other player is out and the panel lists the player alone. The other player then invites the player: the
 // invite pop-up comes up, the player accepts it and the panel shows the member's view of both; the player
-// clicks its leave button and is out again, listed alone.
+// clicks its leave button and is out again, listed alone. Invited and accepted again, the other player
+// leaves: the server's push tells the player, whose panel lists the player alone.
 namespace Tests.Social
 {
 public class GaragePlatoonTests : IDisposable
@@ -89,6 +91,17 @@ public class GaragePlatoonTests : IDisposable
         EngineHost.RunFrames(1);
         UIStandIn.Click(leaveButton);
         Assert.True(Frames.RunUntil(() => ListedPlayers(layout) == 1 && GameServicesServer.State.AccountOf(nameB).Platoon == null, 10), "a never left b's squad");
+
+        // a asks b in again and b accepts; b's client then sends the leave, and the server's push tells a.
+        invitedTo = null;
+        UIStandIn.Click(inviteButton);
+        Assert.True(Frames.RunUntil(() => invitedTo != null, 10), "the second invite never reached b");
+        accepted = null;
+        SocialPlayer.As(b, () => requests.Create<IChatAnswer, string>(invitedTo)
+            .SetAnswer(new ServiceAnswer<ChannelInfo>(info => accepted = info, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
+        Assert.True(Frames.RunUntil(() => accepted != null && ListedPlayers(layout) == 2, 10), "the squad panel never listed both players again");
+        b.advj(new OperationRequest { OperationCode = (byte)SocialServiceLayer.Photon.SocialOperationCode.LeavePlatoon }, e => Assert.Fail(e.Message), true, 0);
+        Assert.True(Frames.RunUntil(() => ListedPlayers(layout) == 1, 10), "a's panel never heard that b left");
     }
 }
 }
