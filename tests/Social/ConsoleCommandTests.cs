@@ -44,8 +44,7 @@ public class ConsoleCommandTests : IDisposable
     {
         string nameA = "console-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         MainLevel root = GarageScene.Enter(nameA);
-        ChatPresenterBase chat = root.container.Build<ChatPresenterBase>();
-        Assert.True(Frames.RunUntil(() => chat.IsLoaded() && chat.HasChannelOfType(ChatChannelBase.ChatChannelType.Mothership), 20), "chat never joined the server channel");
+        ChatPresenterBase chat = GarageScene.JoinedChat(root);
 
         // The registry splits a command line at the separator and skips one character of it (the game's
         // separator is one character); the hidden separator token is longer, so its rest leads the name the
@@ -77,8 +76,7 @@ public class ConsoleCommandTests : IDisposable
     {
         string nameA = "console-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         MainLevel root = GarageScene.Enter(nameA);
-        ChatPresenterBase chat = root.container.Build<ChatPresenterBase>();
-        Assert.True(Frames.RunUntil(() => chat.IsLoaded() && chat.HasChannelOfType(ChatChannelBase.ChatChannelType.Mothership), 20), "chat never joined the server channel");
+        ChatPresenterBase chat = GarageScene.JoinedChat(root);
         string separator = ResourceStrings.Lookup(-700094770);
         string suspend = ResourceStrings.Lookup(-700095186) + separator + "someone" + separator + "reason";
         ConsoleCommandRegistry commands = root.container.Build<ConsoleCommandRegistry>();
@@ -99,8 +97,7 @@ public class ConsoleCommandTests : IDisposable
     {
         string nameA = "console-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         MainLevel root = GarageScene.Enter(nameA);
-        ChatPresenterBase chat = root.container.Build<ChatPresenterBase>();
-        Assert.True(Frames.RunUntil(() => chat.IsLoaded() && chat.HasChannelOfType(ChatChannelBase.ChatChannelType.Mothership), 20), "chat never joined the server channel");
+        ChatPresenterBase chat = GarageScene.JoinedChat(root);
         string separator = ResourceStrings.Lookup(-700094770);
         string typedName = "listed-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         b = ChatPlayer.LogIn(separator.Substring(1) + typedName, new Lines());

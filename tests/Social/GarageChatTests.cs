@@ -34,8 +34,7 @@ public class GarageChatTests : IDisposable
     {
         string nameA = "garage-chat-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         MainLevel root = GarageScene.Enter(nameA);
-        ChatPresenterBase chat = root.container.Build<ChatPresenterBase>();
-        Assert.True(Frames.RunUntil(() => chat.IsLoaded() && chat.HasChannelOfType(ChatChannelBase.ChatChannelType.Mothership), 20), "the garage's chat never joined the server channel");
+        ChatPresenterBase chat = GarageScene.JoinedChat(root);
 
         string nameB = "garage-chat-b-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         Lines heardByB = JoinAsB(nameB, "hello from b");
@@ -50,8 +49,7 @@ public class GarageChatTests : IDisposable
     {
         string nameA = "garage-chat-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         MainLevel root = GarageScene.Enter(nameA);
-        ChatPresenterBase chat = root.container.Build<ChatPresenterBase>();
-        Assert.True(Frames.RunUntil(() => chat.IsLoaded() && chat.HasChannelOfType(ChatChannelBase.ChatChannelType.Mothership), 20), "chat never joined the server channel");
+        ChatPresenterBase chat = GarageScene.JoinedChat(root);
 
         // The console splits at the hidden separator token but skips one character of it (the game's separator is
         // one character), so the token's rest leads the receiver's name and the text.
@@ -109,8 +107,7 @@ public class GarageChatTests : IDisposable
         WriteResource(ResourceStrings.Lookup(-700080075) + language + ResourceStrings.Lookup(-700080083) + language, "1 l\n");
         WriteResource(ResourceStrings.Lookup(-700080075) + language + ResourceStrings.Lookup(-700080098) + language, ".\n");
         MainLevel root = GarageScene.LogIn(nameA);
-        ChatPresenterBase chat = root.container.Build<ChatPresenterBase>();
-        Assert.True(Frames.RunUntil(() => chat.IsLoaded() && chat.HasChannelOfType(ChatChannelBase.ChatChannelType.Mothership), 20), "the garage's chat never joined the server channel");
+        ChatPresenterBase chat = GarageScene.JoinedChat(root);
 
         string nameB = "garage-chat-b-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         JoinAsB(nameB, "a grumbleweed, a grumb1eweed and a grumble.weed");
@@ -123,8 +120,7 @@ public class GarageChatTests : IDisposable
     {
         string nameA = "garage-chat-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         MainLevel root = GarageScene.Enter(nameA);
-        ChatPresenterBase chat = root.container.Build<ChatPresenterBase>();
-        Assert.True(Frames.RunUntil(() => chat.IsLoaded() && chat.HasChannelOfType(ChatChannelBase.ChatChannelType.Mothership), 20), "the garage's chat never joined the server channel");
+        ChatPresenterBase chat = GarageScene.JoinedChat(root);
         Lines heardByB = JoinAsB("garage-chat-b-" + Guid.NewGuid().ToString("N").Substring(0, 8), "hello from b");
 
         // b, a moderator, mutes the garage's player.

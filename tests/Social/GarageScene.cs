@@ -46,6 +46,16 @@ namespace Tests.Social
         }
 
         /// <summary>
+        /// The garage's chat, once it has joined the server channel.
+        /// </summary>
+        public static ChatPresenterBase JoinedChat(MainLevel root)
+        {
+            ChatPresenterBase chat = root.container.Build<ChatPresenterBase>();
+            Assert.True(Frames.RunUntil(() => chat.IsLoaded() && chat.HasChannelOfType(ChatChannelBase.ChatChannelType.Mothership), 20), "the garage's chat never joined the server channel");
+            return chat;
+        }
+
+        /// <summary>
         /// The scene's object of the type, shown or hidden.
         /// </summary>
         public static T Find<T>() where T : Component
