@@ -15,6 +15,11 @@ static class GameConnections
         {
             UnityEngine.Object.DestroyImmediate(context.gameObject);
         }
+        // The chat rooms kept for the next scene go with the program (a root that never ended leaves its own).
+        foreach (var room in ChatRoomCache.zdk())
+        {
+            ChatRoomCache.Remove(room.Key);
+        }
         ConnectionProxy[] connections =
         {
             ProfileServiceSingleton.Instance().GetClient(), ConnectionService.GetInstance().GetConnection(), NetworkSession.GetInstance().GetConnection(),
