@@ -7,10 +7,11 @@ using Xunit;
 
 // Chat from the garage scene (job 23): once the garage starts, its chat joins the server channel; a line another
 // player says there comes up in the garage's channel, a line typed into the garage's chat (what the chat widget
-// hands on when the player presses enter) reaches the other player, and so does a whisper. With the
-// player's chat filter on, a filtered word in another player's line comes up masked, also when spelt with an
-// alternative letter or with an ignored character inside. A player a moderator mutes is shown the mute's
-// notice, and the player's lines are refused with the reason and reach no one.
+// hands on when the player presses enter) reaches the other player, and so does a whisper (one to a player not
+// on line is refused with the reason). With the player's chat filter on, a filtered word in another player's
+// line comes up masked, also when spelt with an alternative letter or with an ignored character inside. A
+// player a moderator mutes is shown the mute's notice, and the player's lines are refused with the reason and
+// reach no one.
 namespace Tests.Social
 {
 public class GarageChatTests : IDisposable
@@ -65,6 +66,10 @@ public class GarageChatTests : IDisposable
         root.container.Build<ConsoleCommandRegistry>().ExecuteCommand(ResourceStrings.Lookup(-700098438) + separator + typedName + separator + "psst");
         Assert.True(Frames.RunUntil(() => { lock (heardByB.Said) return heardByB.Said.Any(l => l.Contains(nameA) && l.Contains("psst")); }, 10), "b never got the whisper");
         Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(typedName)), 10), "the sent whisper is not in a's channel");
+
+        root.container.Build<ConsoleCommandRegistry>().ExecuteCommand(ResourceStrings.Lookup(-700098438) + separator + "nobody-on-line" + separator + "anyone?");
+        string notOnline = StringTableBase<StringTable>.Instance.GetString(ChatReasonCode.STR_CHAT_REASON_USER_NOT_ONLINE.ToString());
+        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(notOnline)), 10), "a whisper to a player not on line was not refused");
     }
 
     /// <summary>
