@@ -10,7 +10,7 @@ using Hashtable = ExitGames.Client.Photon.Hashtable;
 // log-in's loading leaves cached, the player's robot registered as the practice command registers it,
 // the practice scene's HUD views under its root (scenes are not in the sources) and the level's
 // content (an AI path, a spawn point, the dead-cube effects). Start returns once the player's robot
-// is placed on the spawn point.
+// is placed on the spawn point. Its set-up and clean-up also serve the test-mode scene's test.
 namespace Tests.Battle
 {
     sealed class PracticeBattle : IDisposable
@@ -20,6 +20,7 @@ namespace Tests.Battle
 
         readonly Dictionary<CubeTypeID, WeaponStats> _savedStats = CachedGameData.cubeStats;
         readonly ColorPaletteData _savedPalette = CachedGameData.colorPalette;
+        readonly FloatValue _savedThreshold = CachedGameData.eventData;
 
         public PracticeBattle()
         {
@@ -38,12 +39,15 @@ namespace Tests.Battle
             EngineHost.Reset();
             CachedGameData.cubeStats = _savedStats;
             CachedGameData.colorPalette = _savedPalette;
+            CachedGameData.eventData = _savedThreshold;
         }
 
         public string User { get; private set; }
         public UnityContext Context { get; private set; }
         public MainSimulation Root { get; private set; }
         public MachineViewContext Mine { get; private set; }
+        // the HUD views a test asked the scene to hold, besides the minimap, the camera and the practice HUD's
+        public readonly Dictionary<Type, Component> Views = new Dictionary<Type, Component>();
 
         /// <summary>
         /// A robot's saved form: the cube count, then each cube's type, cell (x, y, z) and rotation.
@@ -82,9 +86,10 @@ namespace Tests.Battle
         }
 
         /// <summary>
-        /// What the log-in's loading leaves cached (a laser, a chassis and a jet cube type, a one-colour
-        /// palette), the cube assets, and the player's selected garage robot (the practice opponent the
-        /// single-player service sends): two chassis cubes.
+        /// What the log-in's loading leaves cached (a laser, a chassis of 10 health and cost and a jet cube
+        /// type, a one-colour palette, a robot dying with its last cube), the cube assets, and the
+        /// player's selected garage robot (the practice opponent the single-player service sends): two
+        /// chassis cubes.
         /// </summary>
         public byte[] SignIn(string user)
         {
@@ -94,9 +99,10 @@ namespace Tests.Battle
             CachedGameData.cubeStats = CubeStatsFactory.ConvertStatsTable(new Dictionary<string, Hashtable>
             {
                 { "A1", new Hashtable { { ResourceStrings.Lookup(-700084814), 100 } } },
-                { "A3", new Hashtable() },
+                { "A3", new Hashtable { { ResourceStrings.Lookup(-700085225), 10 }, { ResourceStrings.Lookup(-700066289), 10 } } },
                 { "A5", new Hashtable() }
             });
+            CachedGameData.eventData = new FloatValue(0f);
             CachedGameData.colorPalette = new ColorPaletteData(new byte[] { 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 });
             CubeAsset(Laser);
             CubeAsset(Chassis);
@@ -115,9 +121,9 @@ namespace Tests.Battle
 
         /// <summary>
         /// Registers the player's robot as the practice command does after saving it, loads the practice
-        /// scene with its HUD views, puts the level in it and runs until the robot is placed.
+        /// scene with its HUD views (and the more a test names), puts the level in it and runs until the robot is placed.
         /// </summary>
-        public void Start(byte[] robot)
+        public void Start(byte[] robot, params Type[] more)
         {
             MachineRegistry.Clear();
             MachineRegistry.Register(new AssetHandle("mine", "00000002", 1u, 0f) { startData = robot });
@@ -125,9 +131,13 @@ namespace Tests.Battle
             EngineHost.SceneBuilding = (scene, root) =>
             {
                 if (scene != Scene) return;
-                foreach (Type view in new[] { typeof(MinimapView), typeof(SimulationCamera) })
+                foreach (Type view in new[] { typeof(MinimapView), typeof(SimulationCamera), typeof(HUDPracticeKillsUpdater), typeof(HUDPracticeHighScoreUpdater) })
                 {
                     EngineHost.AddSceneObject(root, view);
+                }
+                foreach (Type view in more)
+                {
+                    Views[view] = EngineHost.AddSceneObject(root, view);
                 }
             };
             EngineHost.LoadScene(Scene);

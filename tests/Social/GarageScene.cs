@@ -15,7 +15,20 @@ namespace Tests.Social
     {
         public static MainLevel Enter(string user, params Type[] views)
         {
+            Start(views);
+            return LogIn(user);
+        }
+
+        /// <summary>
+        /// The servers and a fresh engine, before the log-in: a test may put the game's files in place here.
+        /// </summary>
+        public static void Start(params Type[] views)
+        {
             Tests.Garage.GarageLogIn.Start(views);
+        }
+
+        public static MainLevel LogIn(string user)
+        {
             CachedGameData.lastState = null;
             CachedGameData.audioData = null;
             typeof(PlatoonController).GetField("cachedLocalUserName", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
@@ -30,6 +43,16 @@ namespace Tests.Social
         {
             EditorContext context = UnityEngine.Object.FindObjectOfType<EditorContext>();
             return (MainLevel)typeof(UnityContext<MainLevel>).GetField("_applicationRoot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(context);
+        }
+
+        /// <summary>
+        /// The garage's chat, once it has joined the server channel.
+        /// </summary>
+        public static ChatPresenterBase JoinedChat(MainLevel root)
+        {
+            ChatPresenterBase chat = root.container.Build<ChatPresenterBase>();
+            Assert.True(Frames.RunUntil(() => chat.IsLoaded() && chat.HasChannelOfType(ChatChannelBase.ChatChannelType.Mothership), 20), "the garage's chat never joined the server channel");
+            return chat;
         }
 
         /// <summary>
