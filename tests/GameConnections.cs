@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -14,6 +15,11 @@ static class GameConnections
         {
             UnityEngine.Object.DestroyImmediate(context.gameObject);
         }
+        // The chat rooms kept for the next scene go with the program (a root that never ended leaves its own).
+        foreach (var room in ChatRoomCache.zdk())
+        {
+            ChatRoomCache.Remove(room.Key);
+        }
         ConnectionProxy[] connections =
         {
             ProfileServiceSingleton.Instance().GetClient(), ConnectionService.GetInstance().GetConnection(), NetworkSession.GetInstance().GetConnection(),
@@ -24,5 +30,20 @@ static class GameConnections
             connection.Disconnect();
         }
         Frames.RunUntil(() => Array.TrueForAll(connections, c => !c.adug), 2);
+    }
+
+    /// <summary>
+    /// Closes them and lets the game make them again, as a new program does (they are made once a program, under
+    /// the name of the player who logs in).
+    /// </summary>
+    public static void Renew()
+    {
+        CloseAll();
+        FieldInfo client = typeof(ConnectionBase).GetField("client", BindingFlags.Instance | BindingFlags.NonPublic);
+        foreach (ConnectionBase connection in new ConnectionBase[] { ProfileServiceSingleton.Instance(), ConnectionService.GetInstance(), NetworkSession.GetInstance(), SessionManager.GetInstance() })
+        {
+            client.SetValue(connection, null);
+        }
+        typeof(ServiceLocator).GetField("_gameConnection", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ServiceLocator.GetInstance(), null);
     }
 }
