@@ -1,0 +1,65 @@
+using System;
+using Mothership;
+using UnityEngine;
+using Xunit;
+
+// Adding and renaming a garage slot (job 5): in the garage screen, the player types a new name into the robot
+// name field and leaves it, then presses the add-slot button and confirms; the game services hold the slot
+// under its new name and the added slot.
+namespace Tests.Garage
+{
+public class Garage5Tests : IDisposable
+{
+    static readonly string GarageKey = ResourceStrings.Lookup(-700118362);
+    UIGenericButtonBroadcaster add, confirm;
+
+    public Garage5Tests()
+    {
+        GarageLogIn.Start();
+        Action<string, GameObject> scene = EngineHost.SceneBuilding;
+        EngineHost.SceneBuilding = (name, root) =>
+        {
+            scene(name, root);
+            if (name != GarageScene.Name) return;
+            // the add-slot button and the confirmation dialog's button, both telling the garage view
+            GarageView view = root.GetComponentInChildren<GarageView>(true);
+            add = (UIGenericButtonBroadcaster)EngineHost.AddSceneObject(view.addNewGarageSlotObject, typeof(UIGenericButtonBroadcaster));
+            add.listener = view.transform;
+            add.buttonType = ButtonType.Purchase;
+            confirm = (UIGenericButtonBroadcaster)EngineHost.AddSceneObject(view.confirmDialog.gameObject, typeof(UIGenericButtonBroadcaster));
+            confirm.listener = view.transform;
+            confirm.buttonType = ButtonType.Confirm;
+        };
+    }
+
+    public void Dispose()
+    {
+        GameConnections.CloseAll();
+    }
+
+    [Fact]
+    public void ASlotIsRenamedAndAnotherAdded()
+    {
+        string user = "bays-" + Guid.NewGuid().ToString("N");
+        PlayerAccount account = GameServicesServer.State.AccountOf(user);
+        GarageLogIn.LogIn(user);
+        GarageView garage = UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<GarageView>(true);
+        EngineHost.SetAxis(GarageKey, 1f);
+        Assert.True(Frames.RunUntil(() => garage.IsActive(), 20), "the garage screen never opened");
+        EngineHost.SetAxis(GarageKey, 0f);
+
+        garage.robotNameInput.Select();
+        garage.robotNameInput.value = "Big|Bot";
+        garage.robotNameInput.Deselect();
+        Assert.True(Frames.RunUntil(() => account.Slots[0].Name == "BigBot", 20), "the slot was never renamed: " + account.Slots[0].Name);
+
+        Assert.True(Frames.RunUntil(() => add.gameObject.activeInHierarchy, 10), "no add-slot button");
+        EngineHost.RunFrames(1);
+        UIStandIn.Click(add.gameObject);
+        Assert.True(Frames.RunUntil(() => confirm.gameObject.activeInHierarchy, 10), "no confirmation asked");
+        EngineHost.RunFrames(1);
+        UIStandIn.Click(confirm.gameObject);
+        Assert.True(Frames.RunUntil(() => { lock (account.Slots) return account.Slots.Count == 2; }, 20), "no slot was added\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
+    }
+}
+}
