@@ -11,7 +11,7 @@ namespace Tests.Garage
 {
 public class Garage4Tests : IDisposable
 {
-    static readonly string GarageKey = ResourceStrings.Lookup(-700118362);
+    const int GarageKey = -700118362;
 
     public Garage4Tests()
     {
@@ -50,9 +50,8 @@ public class Garage4Tests : IDisposable
 
         // the garage key opens the garage screen
         GarageView garage = UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<GarageView>(true);
-        EngineHost.SetAxis(GarageKey, 1f);
-        Assert.True(Frames.RunUntil(() => garage.IsActive(), 20), "the garage screen never opened");
-        EngineHost.SetAxis(GarageKey, 0f);
+        GarageRoot.Press(GarageKey);
+        Assert.True(garage.IsActive(), "the garage screen never opened");
         // the second slot's bay button, once the garage has laid out its bays
         UIButtonBroadcasterUInt bay = null;
         Assert.True(Frames.RunUntil(() => (bay = garage.GetComponentsInChildren<UIButtonBroadcasterUInt>().FirstOrDefault(b => b.sendValue == 1)) != null, 10), "no bay of the second slot");

@@ -10,7 +10,7 @@ namespace Tests.Garage
 {
 public class Garage5Tests : IDisposable
 {
-    static readonly string GarageKey = ResourceStrings.Lookup(-700118362);
+    const int GarageKey = -700118362;
     UIGenericButtonBroadcaster add, confirm;
 
     public Garage5Tests()
@@ -44,9 +44,8 @@ public class Garage5Tests : IDisposable
         PlayerAccount account = GameServicesServer.State.AccountOf(user);
         GarageLogIn.LogIn(user);
         GarageView garage = UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<GarageView>(true);
-        EngineHost.SetAxis(GarageKey, 1f);
-        Assert.True(Frames.RunUntil(() => garage.IsActive(), 20), "the garage screen never opened");
-        EngineHost.SetAxis(GarageKey, 0f);
+        GarageRoot.Press(GarageKey);
+        Assert.True(garage.IsActive(), "the garage screen never opened");
 
         garage.robotNameInput.Select();
         garage.robotNameInput.value = "Big|Bot";
