@@ -237,6 +237,7 @@ internal sealed class BonusModifierService : IWaitForFrameworkInitialization, IT
   {
     _iapIndex = index;
     Wallet.AddWalletChangedListener(new Action<uint, uint>(ValidatePurchase));
+    Wallet.RefreshBalance();
   }
 
   private void ValidatePurchase(uint oldGCValue, uint newGCValue)

@@ -9,7 +9,7 @@ using Xunit;
 
 // Premium (job 10): buying premium time costs Galaxy Cash, which is bought with real money; the payment stand-in
 // never takes a payment, so the player has none and the premium screen, bound as the garage binds it, answers
-// a purchase with its not-enough-money dialog once the wallet reports the balance.
+// a purchase with its not-enough-money dialog once it has asked the wallet for the balance.
 namespace Tests.Garage
 {
 public class Garage10Tests : IDisposable
@@ -59,7 +59,6 @@ public class Garage10Tests : IDisposable
         container.Build<BuyPremiumScreen>().GetNavigationConfig();
 
         view.Listen(ButtonType.Purchase);
-        container.Build<IWallet>().RefreshBalance();
         Assert.True(Frames.RunUntil(() => view.notEnoughMoneyDialog.gameObject.activeSelf, 20), "no not-enough-money dialog");
 
         Assert.False(view.confirmDialog.gameObject.activeSelf);

@@ -13,7 +13,7 @@ namespace Tests.Garage
 {
 public class Garage11Tests : IDisposable
 {
-    static readonly Type[] ShopViews = { typeof(RobotShopTransactionView), typeof(CameraPreviewView) };
+    static readonly Type[] ShopViews = { typeof(RobotShopTransactionView), typeof(CameraPreviewView), typeof(SellRobotListener), typeof(SellRobotDialog) };
 
     public Garage11Tests()
     {
@@ -71,6 +71,22 @@ public class Garage11Tests : IDisposable
         return list;
     }
 
+    /// <summary>
+    /// A robot of two laser cubes (id 3), the depot selling them at 250 robot points (5 galaxy cash) each.
+    /// </summary>
+    static byte[] TwoLaserCubes()
+    {
+        GameServicesServer.State.Table(4)["00000003"] = new Hashtable { { "-700084720", 250 }, { "-700084711", 5 } };
+        System.IO.MemoryStream robot = new System.IO.MemoryStream();
+        using (System.IO.BinaryWriter writer = new System.IO.BinaryWriter(robot))
+        {
+            writer.Write(2);
+            writer.Write(3u); writer.Write(new byte[] { 0, 0, 0, 0 });
+            writer.Write(3u); writer.Write(new byte[] { 1, 0, 0, 0 });
+        }
+        return robot.ToArray();
+    }
+
     [Fact]
     public void TheShopFromTheGarageListsAnUploadedRobot()
     {
@@ -83,15 +99,7 @@ public class Garage11Tests : IDisposable
     {
         // the seller's robot: two laser cubes (id 3) at 250 robot points each in the depot
         string seller = "seller-" + Guid.NewGuid().ToString("N"), buyer = "buyer-" + Guid.NewGuid().ToString("N");
-        GameServicesServer.State.Table(4)["00000003"] = new Hashtable { { "-700084720", 250 }, { "-700084711", 5 } };
-        System.IO.MemoryStream robot = new System.IO.MemoryStream();
-        using (System.IO.BinaryWriter writer = new System.IO.BinaryWriter(robot))
-        {
-            writer.Write(2);
-            writer.Write(3u); writer.Write(new byte[] { 0, 0, 0, 0 });
-            writer.Write(3u); writer.Write(new byte[] { 1, 0, 0, 0 });
-        }
-        GameServicesServer.State.AccountOf(seller).Slots[0].RobotData = robot.ToArray();
+        GameServicesServer.State.AccountOf(seller).Slots[0].RobotData = TwoLaserCubes();
         GarageLogIn.LogIn(seller);
         string title = Upload();
         PlayerAccount account = GameServicesServer.State.AccountOf(buyer);
