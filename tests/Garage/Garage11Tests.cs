@@ -13,7 +13,7 @@ namespace Tests.Garage
 {
 public class Garage11Tests : IDisposable
 {
-    static readonly Type[] ShopViews = { typeof(RobotShopTransactionView), typeof(CameraPreviewView), typeof(SellRobotListener), typeof(SellRobotDialog) };
+    static readonly Type[] ShopViews = { typeof(RobotShopTransactionView), typeof(CameraPreviewView) };
 
     public Garage11Tests()
     {
@@ -44,11 +44,18 @@ public class Garage11Tests : IDisposable
         return title;
     }
 
+    /// <summary>
+    /// The garage scene's view of the type, shown or hidden.
+    /// </summary>
+    static T SceneView<T>() where T : Component
+    {
+        return Tests.Social.GarageScene.Find<T>();
+    }
+
     static RobotShopCommunityListView Shop()
     {
-        Transform scene = GameObject.Find(GarageScene.Name).transform;
-        scene.Find(typeof(GarageView).Name).GetComponent<GarageView>().Listen(ButtonType.FromGarageToShop);
-        return scene.Find(typeof(RobotShopCommunityListView).Name).GetComponent<RobotShopCommunityListView>();
+        SceneView<GarageView>().Listen(ButtonType.FromGarageToShop);
+        return SceneView<RobotShopCommunityListView>();
     }
 
     /// <summary>

@@ -74,6 +74,7 @@ public static class Lobby
             case "SetFeaturedRequest": RobotShop.SetFeatured(player, message, true); break;
             case "-700081505": RobotShop.SetHidden(player, message, true); break;
             case "-700082533": RobotShop.SetHidden(player, message, false); break;
+            case "-700082964": RobotShop.UploadLimits(player, message); break;
             case "-700083182": RobotShop.ShowEarnings(player, message); break;
             case "KingOfTheHillScoreQ": RobotShop.CollectEarnings(player, message); break;
             case "SellRobotRequest": RobotShop.SellSlotRobot(player, message); break;

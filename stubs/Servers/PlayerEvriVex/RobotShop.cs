@@ -14,7 +14,9 @@
 // ("KingOfTheHillScoreQ") puts the money in the owner's wallet and answers what was collected. Selling the robot
 // of a garage slot ("SellRobotRequest": slot) empties the slot and pays its cubes' robot-point prices at the
 // depot's sell scale (operation 5's table), rounded up. Rating the shop robot of a garage slot ("-700082576":
-// slot, rating, reaction) keeps the rating once a slot and counts it in the robot's average.
+// slot, rating, reaction) keeps the rating once a slot and counts it in the robot's average. A player has
+// MaxUploads robots in the shop at most: the upload limits ("-700082964") are the robots the player has in the
+// shop and that maximum, and an upload past it is refused.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -52,6 +54,7 @@ public static class RobotShop
         public uint SoldForGalaxyCash;
     }
 
+    const int MaxUploads = 5;
     const string SoftPrice = "-700084720";
     const string HardPrice = "-700084711";
     const string SellSettings = "-700086172";
@@ -92,7 +95,7 @@ public static class RobotShop
         {
             account.Slots.TryGetValue((int)slotId, out slot);
         }
-        if (slot == null)
+        if (slot == null || Uploads(player.UserId) >= MaxUploads)
         {
             player.Send(message.Type, false);
             return;
@@ -113,6 +116,16 @@ public static class RobotShop
             });
         }
         player.Send(message.Type, true);
+    }
+
+    static uint Uploads(string owner)
+    {
+        lock (robots) return (uint)robots.FindAll(r => r.Owner == owner).Count;
+    }
+
+    public static void UploadLimits(RoomPlayer player, RoomMessage message)
+    {
+        player.Send(message.Type, Uploads(player.UserId), (uint)MaxUploads);
     }
 
     public static void Search(RoomPlayer player, RoomMessage message, ICollection<long> bought)
