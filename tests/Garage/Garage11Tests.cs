@@ -101,24 +101,37 @@ public class Garage11Tests : IDisposable
         Search(Upload());
     }
 
-    [Fact]
-    public void ABoughtRobotIsPaidForAndItsOwnerCollectsTheEarnings()
+    /// <summary>
+    /// A seller's robot of two laser cubes (500 robot points) put in the shop from the seller's garage, and a
+    /// buyer holding the robot points given, from the garage, asking to buy it with robot points in the shop;
+    /// the purchase dialogs.
+    /// </summary>
+    static RobotShopTransactionView OfferToBuy(uint robotPoints, out string seller, out PlayerAccount account, out string title)
     {
-        // the seller's robot: two laser cubes (id 3) at 250 robot points each in the depot
-        string seller = "seller-" + Guid.NewGuid().ToString("N"), buyer = "buyer-" + Guid.NewGuid().ToString("N");
+        seller = "seller-" + Guid.NewGuid().ToString("N");
+        string buyer = "buyer-" + Guid.NewGuid().ToString("N");
+        account = GameServicesServer.State.AccountOf(buyer);
+        account.SoftCurrency = robotPoints;
         GameServicesServer.State.AccountOf(seller).Slots[0].RobotData = TwoLaserCubes();
         GarageLogIn.LogIn(seller);
-        string title = Upload();
-        PlayerAccount account = GameServicesServer.State.AccountOf(buyer);
-        account.SoftCurrency = 600;
-
+        title = Upload();
         GarageLogIn.Start(ShopViews);
         GarageLogIn.LogIn(buyer);
         RobotShopCommunityListView list = Search(title);
-        RobotShopTransactionView purchase = UnityEngine.Object.FindObjectOfType<RobotShopTransactionView>();
+        RobotShopTransactionView purchase = SceneView<RobotShopTransactionView>();
         list.Listen(ButtonType.BuyRP);
-        Assert.True(Frames.RunUntil(() => purchase.buyRPConfirmationDialog.activeSelf, 20), "no confirmation\n" + Errors());
+        Assert.True(Frames.RunUntil(() => purchase.buyRPConfirmationDialog.activeSelf || purchase.notEnoughRPDialog.activeSelf, 20), "no purchase dialog\n" + Errors());
         Assert.Equal("500", purchase.priceLabel.text);
+        return purchase;
+    }
+
+    [Fact]
+    public void ABoughtRobotIsPaidForAndItsOwnerCollectsTheEarnings()
+    {
+        string seller, title;
+        PlayerAccount account;
+        RobotShopTransactionView purchase = OfferToBuy(600, out seller, out account, out title);
+        Assert.True(purchase.buyRPConfirmationDialog.activeSelf);
         purchase.Listen(ButtonType.Confirm);
         Assert.True(Frames.RunUntil(() => account.Slots.Count == 2, 20), "the robot was never bought\n" + Errors());
         Assert.Equal(100u, account.SoftCurrency);
@@ -129,7 +142,7 @@ public class Garage11Tests : IDisposable
         // the seller, in the shop, collects what the sale earned: 500 robot points for one robot
         GarageLogIn.Start(ShopViews);
         GarageLogIn.LogIn(seller);
-        list = Shop();
+        RobotShopCommunityListView list = Shop();
         // the pop-up's labels: robots sold for robot points, robot points, robots sold for galaxy cash, galaxy cash
         list.collectedEarningsLabels = Array.ConvertAll(new int[4], i => new GameObject().AddComponent<UILabel>());
         list.Listen(ButtonType.ClaimCommunityShopEarnings);
@@ -137,6 +150,18 @@ public class Garage11Tests : IDisposable
         Assert.True(list.collectedEarningsPopup.activeSelf);
         Assert.Equal(new[] { "1", "500", "0", "0" }, Array.ConvertAll(list.collectedEarningsLabels, l => l.text));
         Assert.Equal(500u, GameServicesServer.State.AccountOf(seller).SoftCurrency);
+    }
+
+    [Fact]
+    public void ARobotCostingMoreThanTheWalletHoldsIsNotBought()
+    {
+        string seller, title;
+        PlayerAccount account;
+        RobotShopTransactionView purchase = OfferToBuy(499, out seller, out account, out title);
+        Assert.True(purchase.notEnoughRPDialog.activeSelf);
+        Assert.False(purchase.buyRPConfirmationDialog.activeSelf);
+        Assert.Single(account.Slots);
+        Assert.Equal(499u, account.SoftCurrency);
     }
 }
 }

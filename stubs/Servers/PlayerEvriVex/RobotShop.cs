@@ -5,9 +5,9 @@
 // robots of other players and, unless asked for, the robots the player bought; each robot goes out as the
 // record the client reads (26 values). A robot's data ("-700081557": id) is its robot and colour data. Featuring
 // ("SetFeaturedRequest"), hiding ("-700081505") and restoring ("-700082533") a robot set its flags.
-// A robot costs what its cubes cost in the cube depot (operation 4's table): its robot-point price is the sum of
-// their robot-point prices, its galaxy-cash price its tier plus the sum of their galaxy-cash prices (the record's
-// build cost and score, priced by the client with the tiers' multipliers of 1 and no discount). Buying it takes
+// A robot's robot-point price is what its cubes cost in the cube depot (operation 4's table), its galaxy-cash
+// price its tier (the record's build cost and tier, priced by the client with the tiers' multipliers of 1, no
+// discount and no added galaxy-cash score). Buying it takes
 // the price from the buyer's wallet (refused when the wallet can't pay) and puts the robot in a new garage slot of
 // the buyer that names the shop robot; the owner earns the price. The owner's earnings ("-700083182") are the
 // robot points and galaxy cash not yet collected and the number of robots sold for each; collecting them
@@ -40,7 +40,6 @@ public static class RobotShop
         public bool Hidden;
         public uint Sales;
         public uint Price;
-        public uint HardPrice;
         public double RatingTotal;
         public uint Ratings;
     }
@@ -56,7 +55,6 @@ public static class RobotShop
 
     const int MaxUploads = 5;
     const string SoftPrice = "-700084720";
-    const string HardPrice = "-700084711";
     const string SellSettings = "-700086172";
     const string SellScale = "-700086185";
     static readonly List<ShopRobot> robots = new List<ShopRobot>();
@@ -100,19 +98,15 @@ public static class RobotShop
             player.Send(message.Type, false);
             return;
         }
-        uint price = 0, hardPrice = 0;
-        foreach (Hashtable cube in CubePrices(slot.RobotData))
-        {
-            price += Convert.ToUInt32(cube[SoftPrice]);
-            hardPrice += Convert.ToUInt32(cube[HardPrice]);
-        }
+        uint price = 0;
+        foreach (Hashtable cube in CubePrices(slot.RobotData)) price += Convert.ToUInt32(cube[SoftPrice]);
         lock (robots)
         {
             robots.Add(new ShopRobot
             {
                 Id = ++lastId, Owner = player.UserId, Slot = slotId, Title = message.GetString(1), Description = message.GetString(2),
                 Icon = (byte[])message.Values[3], RobotData = slot.RobotData, ColorData = slot.ColorData, Tier = slot.Tier,
-                Created = DateTime.UtcNow, Price = price, HardPrice = hardPrice
+                Created = DateTime.UtcNow, Price = price
             });
         }
         player.Send(message.Type, true);
@@ -154,7 +148,7 @@ public static class RobotShop
             answer.AddRange(new object[]
             {
                 robot.Id, robot.Title, robot.Description, robot.Owner, 0d, robot.Ratings == 0 ? 0d : robot.RatingTotal / robot.Ratings, 0u, 0u, 0u,
-                (robot.Created - now).Ticks, true, string.Empty, 0L, robot.Sales, 0u, robot.Price, (uint)robot.Tier, robot.HardPrice, false,
+                (robot.Created - now).Ticks, true, string.Empty, 0L, robot.Sales, 0u, robot.Price, (uint)robot.Tier, 0u, false,
                 robot.Hidden, string.Empty, string.Empty, 1d, robot.Featured, string.Empty, !robot.Hidden
             });
         }
@@ -191,7 +185,7 @@ public static class RobotShop
         ShopRobot robot = Find((uint)robotId);
         if (robot == null) return false;
         bool withCash = transactionType == 1;
-        uint price = withCash ? (uint)robot.Tier + robot.HardPrice : robot.Price;
+        uint price = withCash ? (uint)robot.Tier : robot.Price;
         PlayerAccount buyer = GameServicesServer.State.AccountOf(player.UserId);
         lock (buyer.Cubes)
         {
