@@ -5,6 +5,8 @@
  */
 using Svelto.Factories;
 using Svelto.ServiceLayer;
+using Mothership;
+using Simulation;
 
 public sealed class MainSimulationMultiplayer : MainSimulation
 {
@@ -17,16 +19,37 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         container.Bind<IServiceRequestFactory>().AsSingle<RequestRelationsFactory>();
         container.Bind<IPauseMenuController>().AsSingle<PauseMenuController2>();
         container.Bind<IAnimatedPanel>().AsSingle<ApplicationLifecycle>();
+        container.Bind<IBoolEventSource>().AsSingle<TimedEventNotifier>();
+        container.Bind<IPlayerBuffs>().AsSingle<StartupLogger>();
+        container.Bind<IIntEventSource>().AsSingle<GameEventRelay>();
+        container.Bind<IUiLabelAnimator>().AsSingle<PlayerLabelUpdater>();
+        container.BindSelf<OverclockerGraphicalEffects>();
+        container.Bind<IOverclockLevelListener>().AsSingle<OverclockLevelController>();
+        container.BindSelf<CubeWeightReporter>();
+        container.BindSelf<MachineDestructionHandler>();
+        container.BindSelf<SpectatorHintRotator>();
+        container.BindSelf<RespawnViewController>();
+        container.BindSelf<CharacterInput>();
+        container.BindSelf<CharacterInputComponent2>();
+        container.BindSelf<ProgressNotifier>();
+        container.BindSelf<PingEventBus>();
+        container.BindSelf<PingBroadcaster>();
+        container.BindSelf<GameObjectNotifier>();
+        container.Bind<MainMenuController>().AsSingle<MainMenuView>();
+        container.Bind<ChatPresenterBase>().AsSingle<SessionStateHandler>();
     }
 
     public override void SetupNetworkContainerForContext()
     {
         container.Bind<NetworkSender>().AsSingle<NetworkEventDispatcher2>();
         container.Bind<IServerTimeClient>().AsSingle<ServerTimeClient>();
+        container.BindSelf<WeaponAimReporter>();
+        container.BindSelf<RemoteInputService>();
     }
 
     public override void SetupTickablesForContext()
     {
+        _tickEngine.Add(container.Build<WeaponAimReporter>());
     }
 
     public override void SetUpEntitySystemForContext()

@@ -108,8 +108,9 @@ namespace Tests.PlayerEvriVex
             Message queuing = received.Find(m => m.Type == "Queuing");
             Assert.Equal(1, queuing.GetInt(0));
             Message join = received.Find(m => m.Type == "GameModes");
-            Assert.Equal(client.ConnectUserId, join.GetString(9));
-            Assert.Equal(7u, join.GetUInt(5));
+            // after the match's one robot
+            Assert.Equal(client.ConnectUserId, join.GetString(10));
+            Assert.Equal(7u, join.GetUInt(6));
         }
 
         [Fact]

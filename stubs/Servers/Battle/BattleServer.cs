@@ -4,7 +4,8 @@
 // payload bytes followed by the 4-byte event code (the game's NetworkEvent numbers); the robot motion channel is
 // relayed as it is to the other players.
 // The battle: a connecting player gets the room-connected event with its player id; the game id it validates
-// (header, user name, claims) is answered with the validated event; a spawn request (spawn, respawn or the Pit's)
+// (header, user name, claims) is answered with the validated event; the fusion towers' request with the battle's
+// three towers; a spawn request (spawn, respawn or the Pit's)
 // is answered with a free spawn point (compressed position and rotation, then the player id as stage) and the
 // player's robot is registered with the others by its user name (and theirs with it). Inputs, weapon effects and
 // the module events are relayed to the others (the broadcast requests under the event the others receive). A shot
@@ -27,6 +28,7 @@ public static class BattleServer
     public const string EventChannel = "ReliableRaceEventStream";
 
     public const uint OnConnectedToRoom = 13, RequestSpawnPoint = 19, RequestRespawnPoint = 20, FreeSpawnPoint = 21,
+        RequestFusionTowerModel = 23, FusionTower = 25,
         RegisterNewMachine = 27, MachineDestroyed = 29, OnPlayerInputChanged = 31, OnServerReceivedInputChange = 32,
         ClientUnregistered = 33, FireWeaponAtPlayer = 35, FireWeaponAtBase = 36, FireWeaponEffect = 38, DestroyCube = 40,
         DestroyBaseCube = 41, EndGame = 45, GameWon = 46, GameLost = 47, SurrenderRequest = 112, HealSelf = 113,
@@ -130,6 +132,9 @@ public static class BattleServer
                 player.Name = reader.ReadString();
                 player.Send(GameGuidValidated, new[] { (byte)player.Id });
                 break;
+            case RequestFusionTowerModel:
+                player.Send(FusionTower, Towers());
+                break;
             case RequestSpawnPoint:
             case RequestRespawnPoint:
             case RequestPitSpawnPoint:
@@ -159,11 +164,11 @@ public static class BattleServer
         }
     }
 
-    // The spawn point is spread along x by the player id; the robot is registered with the others by name, and the
+    // The spawn points are spread along x by the player id, clear of the origin; the robot is registered with the others by name, and the
     // robots already in the battle with the player.
     static void Spawn(BattlePlayer player)
     {
-        short x = (short)(player.Id * 160);
+        short x = (short)((player.Id + 1) * 160);
         MemoryStream spawn = new MemoryStream();
         BinaryWriter w = new BinaryWriter(spawn);
         w.Write(x); w.Write((short)0); w.Write((short)0);
@@ -182,6 +187,25 @@ public static class BattleServer
             other.Send(RegisterNewMachine, Machine(player));
             player.Send(RegisterNewMachine, Machine(other));
         }
+    }
+
+    // The battle's three fusion towers (top, middle and bottom lane), unowned, a lane apart along z: each one's
+    // compressed position and rotation and its owner (-1: none), then their level and the unowned and owned
+    // health scales.
+    static byte[] Towers()
+    {
+        MemoryStream towers = new MemoryStream();
+        BinaryWriter w = new BinaryWriter(towers);
+        for (int lane = 0; lane < 3; lane++)
+        {
+            w.Write((short)0); w.Write((short)0); w.Write((short)((lane - 1) * 320));
+            w.Write((short)0); w.Write((short)0); w.Write((short)0);
+            w.Write((sbyte)-1);
+        }
+        w.Write(10);
+        w.Write(0.5f);
+        w.Write(1f);
+        return towers.ToArray();
     }
 
     // slot and owner (the player id), the robot's name, level, position, rotation and target (as the client's beam

@@ -2,7 +2,8 @@
 // operation code, in the shape the game's request classes read back. Account operations (anti-cheat
 // data, garage slots and robots, settings) answer from the signed-in player's account; the catalog
 // and configuration operations hand out the state's table for the operation under parameter 1.
-// Operation 14 answers the player's roles (10 admin, 11 user, 12 moderator) as the account holds them.
+// Operation 14 answers the player's roles (10 admin, 11 user, 12 moderator) as the account holds them; operation
+// 36 the colour maps of the robots named under 38 (their players' selected slots) under 39.
 using System;
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
@@ -51,6 +52,19 @@ public static class WebServices
             }
             case 34:
                 return GameServicesServer.Answer(36, state.Table(34));
+            case 36:
+            {
+                // the colour maps of the match's robots named under 38: each player's selected slot's colours
+                Dictionary<string, byte[]> colorMaps = new Dictionary<string, byte[]>();
+                foreach (string robot in ((IDictionary<string, string>)p[38]).Keys)
+                {
+                    if (!state.HasAccount(robot)) continue;
+                    PlayerAccount owner = state.AccountOf(robot);
+                    GarageSlot slot = SlotOf(owner, owner.SelectedSlot);
+                    if (slot != null) colorMaps[robot] = slot.ColorData;
+                }
+                return GameServicesServer.Answer(39, colorMaps);
+            }
             case 37:
             {
                 byte[] antiCheatData = (byte[])p[64];

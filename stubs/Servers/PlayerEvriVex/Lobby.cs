@@ -1,8 +1,11 @@
 // Stand-in room server of 003_PlayerEvriVex: the lobby's answers to the room messages the game sends. Message
-// types are the game's tokens as the client sends them. Matchmaking: "QueueForGame" (game mode) is answered with
-// "Queuing" (players queued for the mode, players a match needs), then "MatchFound" and the join reply
-// "GameModes" that sends the player to the battle server (STANDIN_BOLT_PORT); "DequeueForAllGames" takes the
-// player out of every queue and is answered with "DeregistrationCompleted".
+// types are the game's tokens as the client sends them. The lobby has a room for each game mode (the mode's
+// number as the room data "GameModeType"), of the room type the game lists for matchmaking. Matchmaking:
+// "QueueForGame" (game mode) is answered with "Queuing" (players queued for the mode, players a match needs);
+// once a match's players are queued for the mode, each gets "MatchFound" and the join reply "GameModes" that sends
+// it to the battle server (STANDIN_BOLT_PORT) with every member's robot (the robot in the player's selected
+// garage slot of the game services) and the fusion towers' model; "DequeueForAllGames" takes the player out of
+// every queue and is answered with "DeregistrationCompleted".
 // Requests of the game's service layer are answered with a message of the same type. Redeeming a promotion code
 // ("RequestParts" for codes the client checks offline, "-700082021" for the others) hands out the code's amount
 // and currency once per user; codes come from the setting STANDIN_PROMO_CODES ("CODE=amount:currency,...").
@@ -24,11 +27,21 @@
 // and its minimum 0).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using ExitGames.Client.Photon;
 
 public static class Lobby
 {
-    const int PlayersPerMatch = 1;
+    public const string RoomType = "-700116297";
+    public const int GameModes = 6;
+    // the players a match needs (setting STANDIN_MATCH_PLAYERS, 1 by default)
+    static int PlayersPerMatch
+    {
+        get { return int.Parse(Environment.GetEnvironmentVariable("STANDIN_MATCH_PLAYERS") ?? "1"); }
+    }
+    // the fusion towers' model the battle builds them from (the join reply's blob): one chassis cube (the cube
+    // count, then each cube's type, cell and rotation)
+    static readonly byte[] fusionTowerModel = { 1, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 0 };
     static readonly float[] qualityLevelMultipliers = { 5f, 30f, 80f, 130f, 200f, 320f };
     static readonly float[] penaltyLevelMultipliers = { 2.5f, 1.2f, 0.6f, 0.3f, 0.1f };
     static readonly Dictionary<uint, List<RoomPlayer>> queues = new Dictionary<uint, List<RoomPlayer>>();
@@ -101,26 +114,63 @@ public static class Lobby
     static void QueueForGame(RoomPlayer player, uint gameMode)
     {
         List<RoomPlayer> match = null;
+        int playersPerMatch = PlayersPerMatch;
         lock (queues)
         {
             List<RoomPlayer> queue;
             if (!queues.TryGetValue(gameMode, out queue)) queues[gameMode] = queue = new List<RoomPlayer>();
             if (!queue.Contains(player)) queue.Add(player);
-            player.Send("Queuing", queue.Count, PlayersPerMatch);
-            if (queue.Count >= PlayersPerMatch)
+            player.Send("Queuing", queue.Count, playersPerMatch);
+            if (queue.Count >= playersPerMatch)
             {
-                match = queue.GetRange(0, PlayersPerMatch);
-                queue.RemoveRange(0, PlayersPerMatch);
+                match = queue.GetRange(0, playersPerMatch);
+                queue.RemoveRange(0, playersPerMatch);
             }
         }
         if (match == null) return;
         string sessionKey = BattleServer.SceneName;
         int battlePort = int.Parse(Environment.GetEnvironmentVariable("STANDIN_BOLT_PORT") ?? "18100");
+        List<object> robots = new List<object>();
+        for (int i = 0; i < match.Count; i++) robots.Add(Robot(match[i].UserId, i));
         foreach (RoomPlayer member in match)
         {
-            member.Send("MatchFound", match.Count, PlayersPerMatch, (int)gameMode);
-            member.Send("GameModes", sessionKey, HttpServer.Host, battlePort, 0, false, gameMode, 0u, new byte[0], new byte[0], member.UserId, 0);
+            member.Send("MatchFound", match.Count, playersPerMatch, (int)gameMode);
+            List<object> join = new List<object> { sessionKey, HttpServer.Host, battlePort, robots.Count };
+            join.AddRange(robots);
+            join.AddRange(new object[] { false, gameMode, 0u, new byte[0], fusionTowerModel, member.UserId, 0 });
+            member.Send("GameModes", join.ToArray());
         }
+    }
+
+    /// <summary>
+    /// A match member's robot as the join reply hands it out: the robot in the player's selected garage slot
+    /// of the game services, under the player's name, with the player's place in the match as its id and
+    /// team (alternating).
+    /// </summary>
+    static byte[] Robot(string userId, int place)
+    {
+        PlayerAccount account = GameServicesServer.State.AccountOf(userId);
+        GarageSlot slot;
+        lock (account.Slots)
+        {
+            if (!account.Slots.TryGetValue(account.SelectedSlot, out slot)) slot = new GarageSlot(account.SelectedSlot);
+        }
+        MemoryStream data = new MemoryStream();
+        BinaryWriter w = new BinaryWriter(data);
+        w.Write(userId);
+        w.Write(userId);
+        w.Write(place);
+        w.Write((uint)slot.Tier);
+        w.Write((uint)(place % 2));
+        w.Write(0);
+        w.Write(slot.RobotData.Length);
+        w.Write(slot.RobotData);
+        w.Write(-1);
+        w.Write(slot.WeaponOrder.Length);
+        foreach (int weapon in slot.WeaponOrder) w.Write(weapon);
+        w.Write(slot.MovementCategories.Length);
+        foreach (int category in slot.MovementCategories) w.Write(category);
+        return data.ToArray();
     }
 
     /// <summary>

@@ -32,6 +32,13 @@ public static class PlayerEvriVexServer
         HttpServer.Route("/api/", HandleApi);
         HttpServer.Start();
         RoomServer.Start();
+        lock (sync)
+        {
+            for (int mode = 0; mode < Lobby.GameModes; mode++)
+            {
+                if (!rooms.ContainsKey(Lobby.RoomType + mode)) NewRoom(Lobby.RoomType + mode, Lobby.RoomType, true, new Dictionary<string, string> { { "GameModeType", mode.ToString() } });
+            }
+        }
     }
 
     public static JoinTicket TakeJoinTicket(string joinKey)

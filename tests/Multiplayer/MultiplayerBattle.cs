@@ -1,0 +1,98 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Multiplayer
+{
+    // The running two-player battle the multiplayer jobs are tested in: the player logged in to the garage and
+    // an opponent (BattleOpponent), each with a saved robot of two chassis cubes; the player presses the
+    // garage's battle button and both are matched and sent to the battle server. The battle scene holds what
+    // scenes hold (not in the sources): the object of the shared network components (found by its tag), the
+    // level's effects and the HUD views; the chassis cube's asset is what the cube assets hold. Enter returns
+    // once the battle's root is up.
+    sealed class MultiplayerBattle : IDisposable
+    {
+        public readonly string User = "multi-" + Guid.NewGuid().ToString("N");
+        public readonly BattleOpponent Opponent = new BattleOpponent("rival-" + Guid.NewGuid().ToString("N"));
+        public MainSimulation Root { get; private set; }
+
+        public MultiplayerBattle()
+        {
+            // a match of two players
+            Environment.SetEnvironmentVariable("STANDIN_MATCH_PLAYERS", "2");
+            BattleServer.Start();
+            Tests.Garage.GarageLogIn.Start(typeof(Mothership.BattleOnlineButton));
+            EngineHost.SceneTable[BattleServer.SceneName] = "SimulationContextMultiplayer";
+            Action<string, GameObject> garage = EngineHost.SceneBuilding;
+            EngineHost.SceneBuilding = (scene, root) =>
+            {
+                garage(scene, root);
+                if (scene != BattleServer.SceneName) return;
+                new GameObject("network") { tag = ResourceStrings.Lookup(-700066266) }.transform.parent = root.transform;
+                foreach (Type view in new[] { typeof(DeadCubeEffectData), typeof(MachineTeleportData), typeof(MinimapView), typeof(SimulationCamera) })
+                {
+                    EngineHost.AddSceneObject(root, view);
+                }
+            };
+        }
+
+        public void Dispose()
+        {
+            Opponent.Dispose();
+            // Bolt's run ends with the battle's scene still there, as a program's end would end it
+            BoltLauncher.Shutdown();
+            GameConnections.CloseAll();
+            EngineHost.Reset();
+            Environment.SetEnvironmentVariable("STANDIN_MATCH_PLAYERS", null);
+        }
+
+        public void Enter()
+        {
+            SaveRobot(User);
+            SaveRobot(Opponent.User);
+            Tests.Garage.GarageLogIn.LogIn(User);
+            Mothership.BattleOnlineButton battle = UnityEngine.Object.FindObjectOfType<Mothership.BattleOnlineButton>();
+            GameObject simulationCube = new GameObject("cube");
+            simulationCube.AddComponent<BoxCollider>();
+            simulationCube.SetActive(false);
+            UnityEngine.Object.DontDestroyOnLoad(simulationCube);
+            Resources.Load<GameObject>(new CubeTypeID(1u).ToString()).AddComponent<CubeInstance>().simulationCube = simulationCube;
+            Opponent.Queue(GameModeType.Normal);
+
+            UIStandIn.Click(battle.gameObject);
+
+            Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<SimulationContextMultiplayer>() != null, 30), "the battle never started\n" + Errors());
+            UnityContext context = UnityEngine.Object.FindObjectOfType<UnityContext>();
+            Root = (MainSimulation)context.GetType().BaseType.GetField("_applicationRoot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(context);
+        }
+
+        // the player's saved robot, in the selected garage slot: two chassis cubes one above the other
+        static void SaveRobot(string user)
+        {
+            MemoryStream robot = new MemoryStream();
+            BinaryWriter writer = new BinaryWriter(robot);
+            writer.Write(2);
+            foreach (byte y in new byte[] { 1, 2 })
+            {
+                writer.Write(1u);
+                writer.Write((byte)1); writer.Write(y); writer.Write((byte)1);
+                writer.Write((byte)0);
+            }
+            PlayerAccount account = GameServicesServer.State.AccountOf(user);
+            lock (account.Slots) account.Slots[account.SelectedSlot].RobotData = robot.ToArray();
+        }
+
+        // a compressed position's value along one axis, as the battle server sends positions
+        public static float Position(short compressed)
+        {
+            return DataCompressor.DecompressVector3(new DataCompressor.V3Compressed { x = compressed }, DataCompressor.CompressionType.MachinePosition).x;
+        }
+
+        public static string Errors()
+        {
+            lock (EngineHost.Log) return EngineHost.CurrentScene + "\n" + string.Join("\n", EngineHost.Log.FindAll(l => !l.StartsWith("Log")));
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// Multiplayer battles (jobs 14 and 20): in the garage the player presses the battle button; the battle countdown
+// screen queues the player in the lobby, the match with the other player is made, and both are sent on to the
+// battle server: the multiplayer battle's scene starts its root, both robots are built from their saved models
+// and spawned where the battle server places them, and the battle's fusion towers stand where it puts them.
+namespace Tests.Multiplayer
+{
+public class MultiplayerBattleTests : IDisposable
+{
+    readonly MultiplayerBattle battle = new MultiplayerBattle();
+
+    public void Dispose()
+    {
+        battle.Dispose();
+    }
+
+    [Fact]
+    public void TheBattleButtonQueuesAndBothRobotsSpawnInTheBattle()
+    {
+        battle.Enter();
+
+        // on the spawn points the battle server handed out (clear of the origin the robots are built at, a player
+        // id apart along x): the player's own as the server answers its spawn request, the other's as the server
+        // registers it
+        ApplicationEvents machines = battle.Root.container.Build<ApplicationEvents>();
+        float spacing = MultiplayerBattle.Position(160);
+        Func<string, float> placed = name => machines.GetMachineView(name) == null ? 0f : machines.GetMachineView(name).moduleList[0].rigidBody.position.x;
+        Assert.True(Frames.RunUntil(() => placed(battle.User) > spacing / 2 && placed(battle.Opponent.User) > spacing / 2, 20), "the robots were not spawned\n" + MultiplayerBattle.Errors());
+        Assert.Equal(spacing, Math.Abs(placed(battle.User) - placed(battle.Opponent.User)), 1);
+        Assert.Equal(2, machines.GetMachineView(battle.Opponent.User).machineModel.GetCubes().GetCubeCount());
+    }
+
+    [Fact]
+    public void TheBattleServersFusionTowersStandInTheirLanes()
+    {
+        battle.Enter();
+
+        // the server's answer to the towers' request, built from the model the lobby sent, one a lane
+        Func<string, GameObject> tower = lane => GameObject.Find(ResourceStrings.Lookup(-700155066) + lane);
+        Assert.True(Frames.RunUntil(() => tower("top") != null && tower("mid") != null && tower("bot") != null, 20), "the towers were not built\n" + MultiplayerBattle.Errors());
+        Assert.Equal(MultiplayerBattle.Position(-320), tower("top").transform.position.z, 1);
+        Assert.Equal(0f, tower("mid").transform.position.z, 1);
+        Assert.Equal(MultiplayerBattle.Position(320), tower("bot").transform.position.z, 1);
+    }
+}
+}
