@@ -1,12 +1,11 @@
 /*
  * Composition root of the multiplayer battle, entered from the lobby once a match is found: the
  * battle server over Bolt (NetworkBootstrap3, started once the loading panel goes idle), with the
- * battle pause menu and the game's web-service requests.
+ * battle pause menu, the game's web-service requests, the aim reported to the server and the other
+ * players' robots driven by their input.
  */
 using Svelto.Factories;
 using Svelto.ServiceLayer;
-using Mothership;
-using Simulation;
 
 public sealed class MainSimulationMultiplayer : MainSimulation
 {
@@ -19,24 +18,7 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         container.Bind<IServiceRequestFactory>().AsSingle<RequestRelationsFactory>();
         container.Bind<IPauseMenuController>().AsSingle<PauseMenuController2>();
         container.Bind<IAnimatedPanel>().AsSingle<ApplicationLifecycle>();
-        container.Bind<IBoolEventSource>().AsSingle<TimedEventNotifier>();
-        container.Bind<IPlayerBuffs>().AsSingle<StartupLogger>();
-        container.Bind<IIntEventSource>().AsSingle<GameEventRelay>();
-        container.Bind<IUiLabelAnimator>().AsSingle<PlayerLabelUpdater>();
-        container.BindSelf<OverclockerGraphicalEffects>();
-        container.Bind<IOverclockLevelListener>().AsSingle<OverclockLevelController>();
-        container.BindSelf<CubeWeightReporter>();
-        container.BindSelf<MachineDestructionHandler>();
-        container.BindSelf<SpectatorHintRotator>();
-        container.BindSelf<RespawnViewController>();
-        container.BindSelf<CharacterInput>();
-        container.BindSelf<CharacterInputComponent2>();
-        container.BindSelf<ProgressNotifier>();
-        container.BindSelf<PingEventBus>();
-        container.BindSelf<PingBroadcaster>();
-        container.BindSelf<GameObjectNotifier>();
-        container.Bind<MainMenuController>().AsSingle<MainMenuView>();
-        container.Bind<ChatPresenterBase>().AsSingle<SessionStateHandler>();
+        BattleContextBindings.Bind(container);
     }
 
     public override void SetupNetworkContainerForContext()

@@ -19,24 +19,7 @@ public sealed class MainSimulationTestMode : MainSimulation
         container.Bind<IServiceRequestFactory>().AsSingle<RequestRelationsFactory>();
         container.Bind<IPauseMenuController>().AsSingle<PauseMenuController2>();
         container.Bind<IAnimatedPanel>().AsSingle<ApplicationLifecycle>();
-        container.Bind<IBoolEventSource>().AsSingle<TimedEventNotifier>();
-        container.Bind<IPlayerBuffs>().AsSingle<StartupLogger>();
-        container.Bind<IIntEventSource>().AsSingle<GameEventRelay>();
-        container.Bind<IUiLabelAnimator>().AsSingle<PlayerLabelUpdater>();
-        container.BindSelf<OverclockerGraphicalEffects>();
-        container.Bind<IOverclockLevelListener>().AsSingle<OverclockLevelController>();
-        container.BindSelf<CubeWeightReporter>();
-        container.BindSelf<MachineDestructionHandler>();
-        container.BindSelf<SpectatorHintRotator>();
-        container.BindSelf<RespawnViewController>();
-        container.BindSelf<CharacterInput>();
-        container.BindSelf<CharacterInputComponent2>();
-        container.BindSelf<ProgressNotifier>();
-        container.BindSelf<PingEventBus>();
-        container.BindSelf<PingBroadcaster>();
-        container.BindSelf<GameObjectNotifier>();
-        container.Bind<MainMenuController>().AsSingle<MainMenuView>();
-        container.Bind<ChatPresenterBase>().AsSingle<SessionStateHandler>();
+        BattleContextBindings.Bind(container);
     }
 
     public override void SetupNetworkContainerForContext()

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -14,6 +13,8 @@ namespace Tests.Multiplayer
     // once the battle's root is up.
     sealed class MultiplayerBattle : IDisposable
     {
+        // the game services' chassis cube
+        const uint Chassis = 1;
         public readonly string User = "multi-" + Guid.NewGuid().ToString("N");
         public readonly BattleOpponent Opponent = new BattleOpponent("rival-" + Guid.NewGuid().ToString("N"));
         public MainSimulation Root { get; private set; }
@@ -46,6 +47,9 @@ namespace Tests.Multiplayer
             GameConnections.CloseAll();
             EngineHost.Reset();
             Environment.SetEnvironmentVariable("STANDIN_MATCH_PLAYERS", null);
+            // the switch to the match's level is left behind, as a new program has none
+            FieldInfo world = typeof(WorldSwitcher).GetField("currentState", BindingFlags.Static | BindingFlags.NonPublic);
+            world.SetValue(null, Activator.CreateInstance(world.FieldType, true));
         }
 
         public void Enter()
@@ -54,11 +58,7 @@ namespace Tests.Multiplayer
             SaveRobot(Opponent.User);
             Tests.Garage.GarageLogIn.LogIn(User);
             Mothership.BattleOnlineButton battle = UnityEngine.Object.FindObjectOfType<Mothership.BattleOnlineButton>();
-            GameObject simulationCube = new GameObject("cube");
-            simulationCube.AddComponent<BoxCollider>();
-            simulationCube.SetActive(false);
-            UnityEngine.Object.DontDestroyOnLoad(simulationCube);
-            Resources.Load<GameObject>(new CubeTypeID(1u).ToString()).AddComponent<CubeInstance>().simulationCube = simulationCube;
+            Tests.Battle.PracticeBattle.CubeAsset(Chassis);
             Opponent.Queue(GameModeType.Normal);
 
             UIStandIn.Click(battle.gameObject);
@@ -71,17 +71,8 @@ namespace Tests.Multiplayer
         // the player's saved robot, in the selected garage slot: two chassis cubes one above the other
         static void SaveRobot(string user)
         {
-            MemoryStream robot = new MemoryStream();
-            BinaryWriter writer = new BinaryWriter(robot);
-            writer.Write(2);
-            foreach (byte y in new byte[] { 1, 2 })
-            {
-                writer.Write(1u);
-                writer.Write((byte)1); writer.Write(y); writer.Write((byte)1);
-                writer.Write((byte)0);
-            }
             PlayerAccount account = GameServicesServer.State.AccountOf(user);
-            lock (account.Slots) account.Slots[account.SelectedSlot].RobotData = robot.ToArray();
+            lock (account.Slots) account.Slots[account.SelectedSlot].RobotData = Tests.Battle.PracticeBattle.Robot((Chassis, 1, 1, 1), (Chassis, 1, 2, 1));
         }
 
         // a compressed position's value along one axis, as the battle server sends positions

@@ -15,9 +15,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using Bolt;
 
 public static class BattleServer
@@ -45,7 +43,7 @@ public static class BattleServer
         BroadcastActivateTeleportEffect, BroadcastActivateReadyEffect, WeaponSelect, HealAlly
     };
 
-    static TcpListener listener;
+    static bool started;
     static readonly List<BattlePlayer> players = new List<BattlePlayer>();
     static int nextId;
 
@@ -58,25 +56,9 @@ public static class BattleServer
     {
         lock (typeof(BattleServer))
         {
-            if (listener != null) return;
-            listener = new TcpListener(IPAddress.Parse(HttpServer.Host), Port);
-            listener.Start();
-        }
-        Thread thread = new Thread(AcceptLoop);
-        thread.IsBackground = true;
-        thread.Name = "BattleServer";
-        thread.Start();
-        Console.WriteLine("Battle server stand-in listening on " + HttpServer.Host + ":" + Port);
-    }
-
-    static void AcceptLoop()
-    {
-        while (true)
-        {
-            TcpClient client = listener.AcceptTcpClient();
-            Thread thread = new Thread(() => Serve(client));
-            thread.IsBackground = true;
-            thread.Start();
+            if (started) return;
+            started = true;
+            TcpAcceptor.Start("Battle server", Port, Serve);
         }
     }
 

@@ -4,13 +4,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 
 public static class RoomServer
 {
-    static TcpListener listener;
+    static bool started;
 
     public static int Port
     {
@@ -21,25 +19,9 @@ public static class RoomServer
     {
         lock (typeof(RoomServer))
         {
-            if (listener != null) return;
-            listener = new TcpListener(IPAddress.Parse(HttpServer.Host), Port);
-            listener.Start();
-        }
-        Thread thread = new Thread(AcceptLoop);
-        thread.IsBackground = true;
-        thread.Name = "RoomServer";
-        thread.Start();
-        Console.WriteLine("Room server stand-in listening on " + HttpServer.Host + ":" + Port);
-    }
-
-    static void AcceptLoop()
-    {
-        while (true)
-        {
-            TcpClient client = listener.AcceptTcpClient();
-            Thread thread = new Thread(() => Serve(client));
-            thread.IsBackground = true;
-            thread.Start();
+            if (started) return;
+            started = true;
+            TcpAcceptor.Start("Room server", Port, Serve);
         }
     }
 
