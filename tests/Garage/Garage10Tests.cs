@@ -1,24 +1,30 @@
 using System;
-using Mothership;
-using Svelto.Context;
-using Svelto.Factories;
-using Svelto.IoC.Extensions.Context;
-using Svelto.ServiceLayer;
 using UnityEngine;
 using Xunit;
 
-// Premium (job 10): buying premium time costs Galaxy Cash, which is bought with real money; the payment stand-in
-// never takes a payment, so the player has none and the premium screen, bound as the garage binds it, answers
-// a purchase with its not-enough-money dialog once it has asked the wallet for the balance.
+// Premium (job 10): in the garage the player opens the premium screen with its shortcut key, picks a pack and
+// buys it. Premium time costs Galaxy Cash, which is bought with real money; the payment stand-in never takes a
+// payment, so the player has none and the screen answers with its not-enough-money dialog.
 namespace Tests.Garage
 {
 public class Garage10Tests : IDisposable
 {
+    BuyPremiumView view;
+
     public Garage10Tests()
     {
-        GameServicesServer.Start();
-        PlayerEvriVexServer.Start();
-        EngineHost.Reset();
+        GarageLogIn.Start();
+        Action<string, GameObject> scene = EngineHost.SceneBuilding;
+        EngineHost.SceneBuilding = (name, root) =>
+        {
+            scene(name, root);
+            if (name != GarageScene.Name) return;
+            // the premium screen with its six packs' labels and boxes
+            view = (BuyPremiumView)EngineHost.AddSceneObject(root, typeof(BuyPremiumView));
+            view.priceLabels = Widgets<UILabel>(6);
+            view.timeLabels = Widgets<UILabel>(6);
+            view.checkboxGroup.checkboxes = Widgets<UIToggle>(6);
+        };
     }
 
     public void Dispose()
@@ -36,33 +42,15 @@ public class Garage10Tests : IDisposable
     [Fact]
     public void BuyingPremiumWithoutGalaxyCashShowsTheNotEnoughMoneyDialog()
     {
-        GaragePlayer.SignIn("premium-" + Guid.NewGuid().ToString("N"));
+        GarageLogIn.LogIn("premium-" + Guid.NewGuid().ToString("N"));
+        GarageRoot.Open();
+        GarageRoot.Press(-700088921);
+        Assert.True(Frames.RunUntil(() => view.IsActive(), 10), "the premium screen never opened");
 
-        var notifier = new Tests.Svelto.ContainerTests.Notifier();
-        var container = new ContextContainer(notifier);
-        var factory = new GameObjectFactory(new Tests.Svelto.ContainerTests.Hierarchy());
-        container.Bind<IGameObjectFactory>().AsSingle<IGameObjectFactory>(factory);
-        container.Bind<IServiceRequestFactory>().AsSingle<RequestRelationsFactory>();
-        container.Bind<IWallet>().AsSingle<Wallet>();
-        container.BindSelf<BuyPremiumScreen>();
-        container.BindSelf<BonusModifierService>();
-        BonusModifierService premium = container.Build<BonusModifierService>();
-
-        BuyPremiumView view = factory.Build("BuyPremium").AddComponent<BuyPremiumView>();
-        view.priceLabels = Widgets<UILabel>(6);
-        view.timeLabels = Widgets<UILabel>(6);
-        view.checkboxGroup.checkboxes = Widgets<UIToggle>(6);
         view.checkboxGroup.checkboxes[2].value = true;
-        container.Inject<MonoBehaviour>(view);
-        notifier.NotifyFrameworkInitialized();
-        Assert.True(Frames.RunUntil(() => premium.DidPremiumAlreadyStart(), 20), "the premium packs never came");
-        container.Build<BuyPremiumScreen>().GetNavigationConfig();
-
         view.Listen(ButtonType.Purchase);
-        Assert.True(Frames.RunUntil(() => view.notEnoughMoneyDialog.gameObject.activeSelf, 20), "no not-enough-money dialog");
-
+        Assert.True(Frames.RunUntil(() => view.notEnoughMoneyDialog.gameObject.activeSelf, 20), "no not-enough-money dialog\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
         Assert.False(view.confirmDialog.gameObject.activeSelf);
-        Assert.False(premium.DidPurchaseFinish());
     }
 }
 }

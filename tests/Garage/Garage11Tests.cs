@@ -13,7 +13,7 @@ namespace Tests.Garage
 {
 public class Garage11Tests : IDisposable
 {
-    static readonly Type[] ShopViews = { typeof(RobotShopTransactionView), typeof(CameraPreviewView) };
+    static readonly Type[] ShopViews = { typeof(RobotShopTransactionView), typeof(SellRobotListener), typeof(SellRobotDialog) };
 
     public Garage11Tests()
     {
@@ -136,7 +136,7 @@ public class Garage11Tests : IDisposable
         Assert.True(Frames.RunUntil(() => account.Slots.Count == 2, 20), "the robot was never bought\n" + Errors());
         Assert.Equal(100u, account.SoftCurrency);
         Assert.Equal(title, account.Slots[1].Name);
-        GarageController garage = Tests.Social.GarageScene.Root().container.Build<GarageController>();
+        GarageController garage = GarageRoot.Get<GarageController>();
         Assert.True(Frames.RunUntil(() => garage.GetSlotCount() == 2, 20), "the garage never showed the robot\n" + Errors());
 
         // the seller, in the shop, collects what the sale earned: 500 robot points for one robot
@@ -162,6 +162,26 @@ public class Garage11Tests : IDisposable
         Assert.False(purchase.buyRPConfirmationDialog.activeSelf);
         Assert.Single(account.Slots);
         Assert.Equal(499u, account.SoftCurrency);
+    }
+
+    [Fact]
+    public void SellingTheRobotOfTheSlotPaysItsCubesAtTheSellScale()
+    {
+        // cubes sell at half their robot-point price
+        string user = "sells-" + Guid.NewGuid().ToString("N");
+        PlayerAccount account = GameServicesServer.State.AccountOf(user);
+        account.Slots[0].RobotData = TwoLaserCubes();
+        GameServicesServer.State.Table(5)["-700086172"]["-700086185"] = 0.5f;
+        GarageLogIn.LogIn(user);
+        GarageRoot.Open();
+
+        SellRobotDialog dialog = SceneView<SellRobotDialog>();
+        SceneView<SellRobotListener>().Listen(ButtonType.Confirm);
+        Assert.True(dialog.gameObject.activeSelf);
+        dialog.Listen(ButtonType.Confirm);
+        Assert.True(Frames.RunUntil(() => !dialog.gameObject.activeSelf, 20), "the robot was never sold\n" + Errors());
+        Assert.Equal(250u, account.SoftCurrency);
+        Assert.Empty(account.Slots[0].RobotData);
     }
 }
 }

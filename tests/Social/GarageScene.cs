@@ -33,14 +33,6 @@ namespace Tests.Social
             CachedGameData.audioData = null;
             typeof(PlatoonController).GetField("cachedLocalUserName", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             Tests.Garage.GarageLogIn.LogIn(user);
-            return Root();
-        }
-
-        /// <summary>
-        /// The root of the garage scene's context.
-        /// </summary>
-        public static MainLevel Root()
-        {
             EditorContext context = UnityEngine.Object.FindObjectOfType<EditorContext>();
             return (MainLevel)typeof(UnityContext<MainLevel>).GetField("_applicationRoot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(context);
         }
