@@ -241,6 +241,7 @@ internal sealed class RobotUploadPresenter : IDependencyAware
 							// appears after the wallet next reports a change; the listener is
 							// removed again inside OnWalletChanged.
 							this.Wallet.AddWalletChangedListener(new Action<uint, uint>(this.OnWalletChanged));
+							this.Wallet.RefreshBalance();
 						}
 					}
 				}

@@ -5,15 +5,15 @@ using Svelto.ServiceLayer;
 using UnityEngine;
 using Xunit;
 
-// The robot shop (job 11): from the garage the player goes to the shop and searches it for a robot's title; the
-// shop's community list shows the robot the room server's shop holds under that title. A player buys a robot
-// another uploaded with the list's robot-point button and the purchase dialog's confirm: the price goes from the
-// wallet and the robot into a new garage slot; its owner then collects the earnings in the shop.
+// The robot shop (job 11): in the garage the player uploads the slot's robot with the upload button and the
+// submission dialog, goes to the shop and finds it by its title. A player buys a robot another uploaded with the
+// list's robot-point button and the purchase dialog's confirm: the price goes from the wallet and the robot into a
+// new garage slot; its owner then collects the earnings in the shop. Selling the slot's robot pays its cubes.
 namespace Tests.Garage
 {
 public class Garage11Tests : IDisposable
 {
-    static readonly Type[] ShopViews = { typeof(RobotShopTransactionView), typeof(SellRobotListener), typeof(SellRobotDialog) };
+    static readonly Type[] ShopViews = { typeof(RobotShopTransactionView), typeof(SellRobotListener), typeof(SellRobotDialog), typeof(RobotSubmissionView) };
 
     public Garage11Tests()
     {
@@ -92,13 +92,6 @@ public class Garage11Tests : IDisposable
             writer.Write(3u); writer.Write(new byte[] { 1, 0, 0, 0 });
         }
         return robot.ToArray();
-    }
-
-    [Fact]
-    public void TheShopFromTheGarageListsAnUploadedRobot()
-    {
-        GarageLogIn.LogIn("shopper-" + Guid.NewGuid().ToString("N"));
-        Search(Upload());
     }
 
     /// <summary>
@@ -182,6 +175,24 @@ public class Garage11Tests : IDisposable
         Assert.True(Frames.RunUntil(() => !dialog.gameObject.activeSelf, 20), "the robot was never sold\n" + Errors());
         Assert.Equal(250u, account.SoftCurrency);
         Assert.Empty(account.Slots[0].RobotData);
+    }
+
+    [Fact]
+    public void TheGaragesRobotIsUploadedToTheShopFromTheSubmissionDialog()
+    {
+        string user = "uploads-" + Guid.NewGuid().ToString("N");
+        GameServicesServer.State.AccountOf(user).Slots[0].RobotData = TwoLaserCubes();
+        GarageLogIn.LogIn(user);
+        GarageRoot.Open();
+
+        RobotSubmissionView submission = SceneView<RobotSubmissionView>();
+        TriggerUploadView upload = SceneView<TriggerUploadView>();
+        UIStandIn.Click(upload.gameObject);
+        Assert.True(Frames.RunUntil(() => submission.gameObject.activeSelf, 20), "no submission dialog\n" + Errors() + upload.errorLabel.text);
+        string title = "robot-" + Guid.NewGuid().ToString("N");
+        submission.nameInput.value = title;
+        submission.Listen(ButtonType.Confirm);
+        Search(title);
     }
 }
 }
