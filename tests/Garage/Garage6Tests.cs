@@ -1,0 +1,67 @@
+using System;
+using System.Linq;
+using Mothership;
+using UnityEngine;
+using Xunit;
+
+// Building a robot (job 6): in build mode, with the crosshair on a cube of the robot, the player left-clicks to
+// place the selected cube on its top face and right-clicks the new cube to delete it; leaving build mode saves
+// the robot to the game services, whose copy grows by the cube and shrinks back.
+namespace Tests.Garage
+{
+public class Garage6Tests : IDisposable
+{
+    const int GarageKey = -700118362, BuildModeKey = -700118394, PlanetKey = -700118661;
+
+    public Garage6Tests()
+    {
+        GarageLogIn.Start(typeof(EnterPlanetDialogue), typeof(SetCurrentCubeTypeCommand));
+    }
+
+    public void Dispose()
+    {
+        GameConnections.CloseAll();
+    }
+
+    [Fact]
+    public void ACubePlacedAndDeletedWithTheMouseIsSaved()
+    {
+        string user = "build-" + Guid.NewGuid().ToString("N");
+        PlayerAccount account = GameServicesServer.State.AccountOf(user);
+        MachineModel robot = new MachineModel();
+        robot.GetCubes().AddCube(new OrientationCodec { SessionId = 1, Position = new Byte3(2, 0, 24) });
+        account.Slots[0].RobotData = robot.GetCompressedRobotData();
+        account.Cubes[1] = 5;
+        GarageLogIn.LogIn(user);
+        GarageRoot.Press(GarageKey);
+        GarageRoot.Press(BuildModeKey);
+        // the cube selector's chassis cube button
+        SetCurrentCubeTypeCommand chassis = UnityEngine.Object.FindObjectOfType<SetCurrentCubeTypeCommand>();
+        chassis.cube = new CubeTypeID(1);
+        UIStandIn.Click(chassis.gameObject);
+        IWorldGrid bay = GarageRoot.Get<IWorldGrid>();
+        Func<int> savedCubes = () => new MachineModel(account.Slots[0].RobotData).GetCubes().GetCubeCount();
+
+        // the crosshair on the robot's cube, on its top face
+        GarageRoot.Get<RaycastResultStore>().SetHit(new RaycastHit { normal = Vector3.up }, bay.GetChunkData(new Byte3(2, 0, 24)).GetOwner());
+        Click(0);
+        Assert.Equal(2, bay.GetDirtyEntities().Count);
+        GarageRoot.Press(PlanetKey);
+        Assert.True(Frames.RunUntil(() => savedCubes() == 2, 10), "the placed cube was never saved\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
+
+        GarageRoot.Press(BuildModeKey);
+        GarageRoot.Get<RaycastResultStore>().SetHit(new RaycastHit { normal = Vector3.up }, bay.GetChunkData(new Byte3(2, 1, 24)).GetOwner());
+        Click(1);
+        GarageRoot.Press(PlanetKey);
+        Assert.True(Frames.RunUntil(() => savedCubes() == 1, 10), "the deleted cube was never saved");
+    }
+
+    static void Click(int button)
+    {
+        EngineHost.SetMouseButton(button, true);
+        EngineHost.RunFrames(1);
+        EngineHost.SetMouseButton(button, false);
+        EngineHost.RunFrames(1);
+    }
+}
+}
