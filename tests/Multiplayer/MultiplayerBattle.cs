@@ -56,9 +56,9 @@ namespace Tests.Multiplayer
         {
             SaveRobot(User);
             SaveRobot(Opponent.User);
+            Tests.Battle.PracticeBattle.CubeAsset(Chassis);
             Tests.Garage.GarageLogIn.LogIn(User);
             Mothership.BattleOnlineButton battle = UnityEngine.Object.FindObjectOfType<Mothership.BattleOnlineButton>();
-            Tests.Battle.PracticeBattle.CubeAsset(Chassis);
             Opponent.Queue(GameModeType.Normal);
 
             UIStandIn.Click(battle.gameObject);
