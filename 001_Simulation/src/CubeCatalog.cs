@@ -2,8 +2,8 @@ using Svelto.IoC;
 using UnityEngine;
 
 /// <summary>
-/// Per cube type figures from the server's cube stats: the CPU a cube costs, its value, its health,
-/// and whether the type is a module; and its weight, the mass on the CubeInstance of the type's
+/// Per cube type figures from the server's cube stats: the CPU a cube costs, its value, its health;
+/// and its weight, the mass on the CubeInstance of the type's
 /// prefab. A type missing from the stats is not a valid cube type, and asking for its figures throws.
 /// </summary>
 internal sealed class CubeCatalog
@@ -28,11 +28,6 @@ internal sealed class CubeCatalog
     public int GetHealth(CubeTypeID cubeType)
     {
         return (int)CachedGameData.cubeStats[cubeType].GetDurability();
-    }
-
-    public bool IsModule(CubeTypeID cubeType)
-    {
-        return CachedGameData.cubeStats[cubeType].GetSubCategory().IsModule();
     }
 
     public float GetWeight(CubeTypeID cubeType)

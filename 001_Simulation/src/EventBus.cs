@@ -22,10 +22,8 @@ internal sealed class EventBus
     private const string Listener = "Listener";
     private const string Player = "Player";
     private const string PlayerAdded = "PlayerAdded";
-    private const string PlayerConnected = "PlayerConnected";
     private const string PlayerDisconnected = "PlayerDisconnected";
     private const string PlayerInfo = "PlayerInfo";
-    private const string PlayerLoaded = "PlayerLoaded";
     private const string PlayerReady = "PlayerReady";
     private const string PlayerRegistered = "PlayerRegistered";
     private const string PlayerRemoved = "PlayerRemoved";
@@ -206,16 +204,6 @@ internal sealed class EventBus
         Remove(FusionTowerSelected, listener);
     }
 
-    public void RegisterOnPlayerLoaded(Action<PlayerInfo> listener)
-    {
-        Add(PlayerLoaded, listener);
-    }
-
-    public void UnregisterOnPlayerLoaded(Action<PlayerInfo> listener)
-    {
-        Remove(PlayerLoaded, listener);
-    }
-
     public void RegisterOnPlayerRemoved(Action<BaseEventArgs> listener)
     {
         Add(PlayerRemoved, listener);
@@ -269,16 +257,6 @@ internal sealed class EventBus
     public void UnsubscribePlayerAdded(Action<PlayerInfo> listener)
     {
         Remove(PlayerAdded, listener);
-    }
-
-    public void SubscribePlayerConnected(Action<PlayerInfo> listener)
-    {
-        Add(PlayerConnected, listener);
-    }
-
-    public void UnsubscribePlayerConnected(Action<PlayerInfo> listener)
-    {
-        Remove(PlayerConnected, listener);
     }
 
     public void SubscribePlayerDisconnected(Action<BaseEventArgs> listener)

@@ -281,7 +281,7 @@ internal sealed class MachineBuilder
 				ConnectionPoint connectionPoint = connectionPoints[i];
 				OrientationCodec blueprintCube;
 				bool flag = this.TryGetConnectedCube(node, connectionPoint, out blueprintCube);
-				if (flag && this.cubeCatalogData.IsModule((CubeTypeID)blueprintCube.SessionId))
+				if (flag && this.cubeCatalogData.IsValidCubeType((CubeTypeID)blueprintCube.SessionId))
 				{
 					int hashCode2 = blueprintCube.Position.GetHashCode();
 					num = this.GetBonusFromCubeTypeId(blueprintCube);

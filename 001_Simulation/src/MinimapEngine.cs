@@ -60,7 +60,7 @@ sealed class MinimapEngine : IDependencyAware
 
     void IDependencyAware.OnDependenciesInjected()
     {
-        PlayerEvents.SubscribePlayerConnected(OnPlayerConnected);
+        PlayerEvents.SubscribePlayerRegistered(OnPlayerConnected);
         PlayerEvents.SubscribePlayerDisconnected(OnPlayerDisconnected);
         PlayerEvents.SubscribePlayerRegistered(OnSimulationPlayerCreated);
         PlayerLifecycleEvents.SubscribeEntityRemoved(OnDestroyVisualRepresentation);
@@ -85,7 +85,7 @@ sealed class MinimapEngine : IDependencyAware
     /// </summary>
     public void RegisterListeners()
     {
-        PlayerEvents.UnsubscribePlayerConnected(OnPlayerConnected);
+        PlayerEvents.UnsubscribePlayerRegistered(OnPlayerConnected);
         PlayerLifecycleEvents.UnsubscribeEntityRemoved(OnDestroyVisualRepresentation);
         PlayerEvents.UnsubscribePlayerDisconnected(OnPlayerDisconnected);
         PlayerEvents.UnsubscribePlayerRegistered(OnSimulationPlayerCreated);

@@ -19,14 +19,14 @@ internal sealed class PlayerFadeService : IDependencyAware, IWaitForFrameworkDes
 
     public void OnDependenciesInjected()
     {
-        EventBus.SubscribePlayerAdded(OnDamagableCreate);
+        EventBus.SubscribePlayerRegistered(OnDamagableCreate);
         EventBus.SubscribePlayerRemoved(OnTeamRemove);
         FrameTicker.SubscribeEntityRemoved(OnPlayerDestroyed);
     }
 
     public void OnFrameworkDestroyed()
     {
-        EventBus.UnsubscribePlayerAdded(OnDamagableCreate);
+        EventBus.UnsubscribePlayerRegistered(OnDamagableCreate);
         EventBus.UnsubscribePlayerRemoved(OnTeamRemove);
         FrameTicker.UnsubscribeEntityRemoved(OnPlayerDestroyed);
     }

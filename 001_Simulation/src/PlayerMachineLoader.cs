@@ -47,6 +47,7 @@ internal sealed class PlayerMachineLoader : IWaitForFrameworkInitialization
             MachineBuilder.SpawnPlayerMachine(ref machine, Vector3.zero, Quaternion.identity, name.ToUpper() == localName, out weapons, out view);
             machine.moduleList = new List<CharacterView> { view };
             machine.machineObject = view.machineRoot;
+            machine.graphRoot = weapons.graphRoot;
             LoadedMachines.AddMachine(handle.piw, name, machine, null);
         }
     }

@@ -14,14 +14,14 @@ sealed class ShieldTargetRegistry : IDependencyAware, Svelto.Context.IWaitForFra
 
     void IDependencyAware.OnDependenciesInjected()
     {
-        EventBus.RegisterOnPlayerLoaded(OnPlayerAdded);
+        EventBus.SubscribePlayerRegistered(OnPlayerAdded);
         EventBus.RegisterOnPlayerRemoved(OnPlayerRemoved);
         EventBus.RegisterOnFusionTowerSelected(OnFusionTowerAdded);
     }
 
     void Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed()
     {
-        EventBus.UnregisterOnPlayerLoaded(OnPlayerAdded);
+        EventBus.UnsubscribePlayerRegistered(OnPlayerAdded);
         EventBus.UnregisterOnPlayerRemoved(OnPlayerRemoved);
         EventBus.UnregisterOnFusionTowerSelected(OnFusionTowerAdded);
     }

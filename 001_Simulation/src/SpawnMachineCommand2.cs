@@ -4,7 +4,7 @@ using Svelto.IoC;
 
 /// <summary>
 /// Registers a machine the game built itself (an AI opponent) as a player of the battle: its name,
-/// its kill count, its team, its machine slot and view, its entity, and finally tells the player listeners it
+/// its kill count, its team, its machine slot and view, its body and collider cache, its entity, and finally tells the player listeners it
 /// was registered. Inject must run first.
 /// </summary>
 internal sealed class SpawnMachineCommand2 : ICommand
@@ -28,6 +28,12 @@ internal sealed class SpawnMachineCommand2 : ICommand
 
     [Inject]
     public TargetViewRegistry MachineStatsRegistry { private get; set; }
+
+    [Inject]
+    public RigidbodyRegistry RigidbodyRegistry { private get; set; }
+
+    [Inject]
+    public ComponentAssignService ColliderCaches { private get; set; }
 
     [Inject]
     public EventBus EventDispatcher { private get; set; }
@@ -55,6 +61,8 @@ internal sealed class SpawnMachineCommand2 : ICommand
         SlotRegistry.Register(TargetType.Player, _playerId, machineId);
         SlotRegistry.SetStored(TargetType.Player, _playerId, machineId);
         MachineStatsRegistry.RegisterView(TargetType.Player, machineId, _machine.modelSource);
+        RigidbodyRegistry.Register(TargetType.Player, machineId, _machine.moduleList[0].rigidBody);
+        ColliderCaches.Assign(TargetType.Player, machineId, _machine.graphRoot);
         EngineRoot.BuildEntity(machineId, _machine.machineObject);
 
         EventDispatcher.abzn(new PlayerInfo(_playerId, _playerName, _teamId, false, _machine, true));

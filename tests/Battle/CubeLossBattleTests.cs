@@ -6,8 +6,9 @@ using Xunit;
 
 // Take damage, lose cubes, die (job 19), in the running practice battle: the AI opponent's shot at the
 // player's robot goes to the practice loopback's server side as the weapon sends it, which hands the cubes it
-// destroys back to the robot. A hit short of a cube's health leaves it damaged; a cube whose health runs out
-// is lost, and the robot whose last cube is lost dies: its body is hidden and the AI is credited with the kill.
+// destroys back to the robot. The robot is built with both cubes of its saved form (two stacked chassis cubes).
+// A hit short of a cube's health leaves it damaged; a cube whose health runs out is lost while the robot goes
+// on, and the robot whose last cube is lost dies: its body is hidden and the AI is credited with the kill.
 namespace Tests.Battle
 {
     public class CubeLossBattleTests : IDisposable
@@ -21,10 +22,10 @@ namespace Tests.Battle
             _battle.Dispose();
         }
 
-        void Shoot(int damage)
+        void Shoot(int damage, byte y = 1)
         {
             DamageData shot = new DamageData();
-            List<ChunkInfo> hits = new List<ChunkInfo> { new ChunkInfo { Id = MyMachine, Position = new Byte3(1, 1, 1), Level = damage } };
+            List<ChunkInfo> hits = new List<ChunkInfo> { new ChunkInfo { Id = MyMachine, Position = new Byte3(1, y, 1), Level = damage } };
             shot.Fill(Vector3.zero, Vector3.zero, Vector3.zero, Vector3.up, OpponentMachine, new WeaponSubCategory(WeaponCategory.LaserCannon, WeaponSize.Small), hits, 1f);
             _battle.Root.container.Build<NetworkSender>().SendEvent(NetworkEvents.NetworkEvent.FireWeaponAtPlayer, shot);
         }
@@ -35,7 +36,9 @@ namespace Tests.Battle
             _battle.Start(_battle.SignIn("hit-" + Guid.NewGuid().ToString("N")));
             Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<AIMind>() != null, 10), "no AI opponent");
             Assert.Equal(Me, _battle.Root.container.Build<TargetRegistry>().GetPlayerId());
+            Assert.Equal(2, _battle.Mine.pendingEvents.Count);
             Cube cube = _battle.Mine.pendingEvents[0];
+            Cube above = _battle.Mine.pendingEvents[1];
             GameObject robot = _battle.Mine.machineObject;
             Assert.Equal(10, cube.health);
 
@@ -45,6 +48,11 @@ namespace Tests.Battle
 
             Shoot(30);
             Assert.Equal(0, cube.health);
+            Assert.Equal(10, above.health);
+            Assert.True(robot.activeSelf);
+
+            Shoot(30, 2);
+            Assert.Equal(0, above.health);
             Assert.False(robot.activeSelf);
             Assert.Equal(1, _battle.Root.container.Build<IntCounterMap>().Get(Opponent));
         }
