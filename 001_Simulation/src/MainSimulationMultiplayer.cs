@@ -1,7 +1,8 @@
 /*
  * Composition root of the multiplayer battle, entered from the lobby once a match is found: the
  * battle server over Bolt (NetworkBootstrap3, started once the loading panel goes idle), with the
- * battle pause menu and the game's web-service requests.
+ * battle pause menu, the game's web-service requests, the aim reported to the server and the other
+ * players' robots driven by their input.
  */
 using Svelto.Factories;
 using Svelto.ServiceLayer;
@@ -17,16 +18,20 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         container.Bind<IServiceRequestFactory>().AsSingle<RequestRelationsFactory>();
         container.Bind<IPauseMenuController>().AsSingle<PauseMenuController2>();
         container.Bind<IAnimatedPanel>().AsSingle<ApplicationLifecycle>();
+        BattleContextBindings.Bind(container);
     }
 
     public override void SetupNetworkContainerForContext()
     {
         container.Bind<NetworkSender>().AsSingle<NetworkEventDispatcher2>();
         container.Bind<IServerTimeClient>().AsSingle<ServerTimeClient>();
+        container.BindSelf<WeaponAimReporter>();
+        container.BindSelf<RemoteInputService>();
     }
 
     public override void SetupTickablesForContext()
     {
+        _tickEngine.Add(container.Build<WeaponAimReporter>());
     }
 
     public override void SetUpEntitySystemForContext()

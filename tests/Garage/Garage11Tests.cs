@@ -44,11 +44,18 @@ public class Garage11Tests : IDisposable
         return title;
     }
 
+    /// <summary>
+    /// The garage scene's view of the type, shown or hidden.
+    /// </summary>
+    static T SceneView<T>() where T : Component
+    {
+        return Tests.Social.GarageScene.Find<T>();
+    }
+
     static RobotShopCommunityListView Shop()
     {
-        Transform scene = GameObject.Find(GarageScene.Name).transform;
-        scene.Find(typeof(GarageView).Name).GetComponent<GarageView>().Listen(ButtonType.FromGarageToShop);
-        return scene.Find(typeof(RobotShopCommunityListView).Name).GetComponent<RobotShopCommunityListView>();
+        SceneView<GarageView>().Listen(ButtonType.FromGarageToShop);
+        return SceneView<RobotShopCommunityListView>();
     }
 
     /// <summary>
@@ -71,18 +78,11 @@ public class Garage11Tests : IDisposable
         return list;
     }
 
-    [Fact]
-    public void TheShopFromTheGarageListsAnUploadedRobot()
+    /// <summary>
+    /// A robot of two laser cubes (id 3), the depot selling them at 250 robot points (5 galaxy cash) each.
+    /// </summary>
+    static byte[] TwoLaserCubes()
     {
-        GarageLogIn.LogIn("shopper-" + Guid.NewGuid().ToString("N"));
-        Search(Upload());
-    }
-
-    [Fact]
-    public void ABoughtRobotIsPaidForAndItsOwnerCollectsTheEarnings()
-    {
-        // the seller's robot: two laser cubes (id 3) at 250 robot points each in the depot
-        string seller = "seller-" + Guid.NewGuid().ToString("N"), buyer = "buyer-" + Guid.NewGuid().ToString("N");
         GameServicesServer.State.Table(4)["00000003"] = new Hashtable { { "-700084720", 250 }, { "-700084711", 5 } };
         System.IO.MemoryStream robot = new System.IO.MemoryStream();
         using (System.IO.BinaryWriter writer = new System.IO.BinaryWriter(robot))
@@ -91,19 +91,47 @@ public class Garage11Tests : IDisposable
             writer.Write(3u); writer.Write(new byte[] { 0, 0, 0, 0 });
             writer.Write(3u); writer.Write(new byte[] { 1, 0, 0, 0 });
         }
-        GameServicesServer.State.AccountOf(seller).Slots[0].RobotData = robot.ToArray();
-        GarageLogIn.LogIn(seller);
-        string title = Upload();
-        PlayerAccount account = GameServicesServer.State.AccountOf(buyer);
-        account.SoftCurrency = 600;
+        return robot.ToArray();
+    }
 
+    [Fact]
+    public void TheShopFromTheGarageListsAnUploadedRobot()
+    {
+        GarageLogIn.LogIn("shopper-" + Guid.NewGuid().ToString("N"));
+        Search(Upload());
+    }
+
+    /// <summary>
+    /// A seller's robot of two laser cubes (500 robot points) put in the shop from the seller's garage, and a
+    /// buyer holding the robot points given, from the garage, asking to buy it with robot points in the shop;
+    /// the purchase dialogs.
+    /// </summary>
+    static RobotShopTransactionView OfferToBuy(uint robotPoints, out string seller, out PlayerAccount account, out string title)
+    {
+        seller = "seller-" + Guid.NewGuid().ToString("N");
+        string buyer = "buyer-" + Guid.NewGuid().ToString("N");
+        account = GameServicesServer.State.AccountOf(buyer);
+        account.SoftCurrency = robotPoints;
+        GameServicesServer.State.AccountOf(seller).Slots[0].RobotData = TwoLaserCubes();
+        GarageLogIn.LogIn(seller);
+        title = Upload();
         GarageLogIn.Start(ShopViews);
         GarageLogIn.LogIn(buyer);
         RobotShopCommunityListView list = Search(title);
-        RobotShopTransactionView purchase = UnityEngine.Object.FindObjectOfType<RobotShopTransactionView>();
+        RobotShopTransactionView purchase = SceneView<RobotShopTransactionView>();
         list.Listen(ButtonType.BuyRP);
-        Assert.True(Frames.RunUntil(() => purchase.buyRPConfirmationDialog.activeSelf, 20), "no confirmation\n" + Errors());
+        Assert.True(Frames.RunUntil(() => purchase.buyRPConfirmationDialog.activeSelf || purchase.notEnoughRPDialog.activeSelf, 20), "no purchase dialog\n" + Errors());
         Assert.Equal("500", purchase.priceLabel.text);
+        return purchase;
+    }
+
+    [Fact]
+    public void ABoughtRobotIsPaidForAndItsOwnerCollectsTheEarnings()
+    {
+        string seller, title;
+        PlayerAccount account;
+        RobotShopTransactionView purchase = OfferToBuy(600, out seller, out account, out title);
+        Assert.True(purchase.buyRPConfirmationDialog.activeSelf);
         purchase.Listen(ButtonType.Confirm);
         Assert.True(Frames.RunUntil(() => account.Slots.Count == 2, 20), "the robot was never bought\n" + Errors());
         Assert.Equal(100u, account.SoftCurrency);
@@ -114,7 +142,7 @@ public class Garage11Tests : IDisposable
         // the seller, in the shop, collects what the sale earned: 500 robot points for one robot
         GarageLogIn.Start(ShopViews);
         GarageLogIn.LogIn(seller);
-        list = Shop();
+        RobotShopCommunityListView list = Shop();
         // the pop-up's labels: robots sold for robot points, robot points, robots sold for galaxy cash, galaxy cash
         list.collectedEarningsLabels = Array.ConvertAll(new int[4], i => new GameObject().AddComponent<UILabel>());
         list.Listen(ButtonType.ClaimCommunityShopEarnings);
@@ -122,6 +150,18 @@ public class Garage11Tests : IDisposable
         Assert.True(list.collectedEarningsPopup.activeSelf);
         Assert.Equal(new[] { "1", "500", "0", "0" }, Array.ConvertAll(list.collectedEarningsLabels, l => l.text));
         Assert.Equal(500u, GameServicesServer.State.AccountOf(seller).SoftCurrency);
+    }
+
+    [Fact]
+    public void ARobotCostingMoreThanTheWalletHoldsIsNotBought()
+    {
+        string seller, title;
+        PlayerAccount account;
+        RobotShopTransactionView purchase = OfferToBuy(499, out seller, out account, out title);
+        Assert.True(purchase.notEnoughRPDialog.activeSelf);
+        Assert.False(purchase.buyRPConfirmationDialog.activeSelf);
+        Assert.Single(account.Slots);
+        Assert.Equal(499u, account.SoftCurrency);
     }
 }
 }
