@@ -4,11 +4,12 @@ using Simulation.SinglePlayer;
 using UnityEngine;
 using Xunit;
 
-// Take damage, lose cubes, die (job 19), in the running practice battle: the AI opponent's shot at the
+// Take damage, lose cubes, die and respawn (job 19), in the running practice battle: the AI opponent's shot at the
 // player's robot goes to the practice loopback's server side as the weapon sends it, which hands the cubes it
 // destroys back to the robot. The robot is built with both cubes of its saved form (two stacked chassis cubes).
 // A hit short of a cube's health leaves it damaged; a cube whose health runs out is lost while the robot goes
-// on, and the robot whose last cube is lost dies: its body is hidden and the AI is credited with the kill.
+// on, and the robot whose last cube is lost dies: its body is hidden and the AI is credited with the kill. Its respawn request
+// (as the respawn view sends it) brings the robot back whole on the level's respawn point.
 namespace Tests.Battle
 {
     public class CubeLossBattleTests : IDisposable
@@ -55,6 +56,12 @@ namespace Tests.Battle
             Assert.Equal(0, above.health);
             Assert.False(robot.activeSelf);
             Assert.Equal(1, _battle.Root.container.Build<IntCounterMap>().Get(Opponent));
+
+            _battle.Root.container.Build<CommandFactory2>().Build<RequestRespawnCommand>().Execute();
+            Assert.True(Frames.RunUntil(() => robot.activeSelf, 5), "the dead robot did not respawn");
+            Assert.Equal(10, cube.health);
+            Assert.Equal(10, above.health);
+            Assert.Equal(40f, _battle.Mine.moduleList[0].rigidBody.position.x, 0);
         }
     }
 }
