@@ -43,7 +43,7 @@ public class Garage10Tests : IDisposable
     public void BuyingPremiumWithoutGalaxyCashShowsTheNotEnoughMoneyDialog()
     {
         GarageLogIn.LogIn("premium-" + Guid.NewGuid().ToString("N"));
-        GarageRoot.Open();
+        GarageRoot.WaitUntilOpen();
         GarageRoot.Press(-700088921);
         Assert.True(Frames.RunUntil(() => view.IsActive(), 10), "the premium screen never opened");
 

@@ -166,7 +166,7 @@ public class Garage11Tests : IDisposable
         account.Slots[0].RobotData = TwoLaserCubes();
         GameServicesServer.State.Table(5)["-700086172"]["-700086185"] = 0.5f;
         GarageLogIn.LogIn(user);
-        GarageRoot.Open();
+        GarageRoot.WaitUntilOpen();
 
         SellRobotDialog dialog = SceneView<SellRobotDialog>();
         SceneView<SellRobotListener>().Listen(ButtonType.Confirm);
@@ -183,7 +183,7 @@ public class Garage11Tests : IDisposable
         string user = "uploads-" + Guid.NewGuid().ToString("N");
         GameServicesServer.State.AccountOf(user).Slots[0].RobotData = TwoLaserCubes();
         GarageLogIn.LogIn(user);
-        GarageRoot.Open();
+        GarageRoot.WaitUntilOpen();
 
         RobotSubmissionView submission = SceneView<RobotSubmissionView>();
         TriggerUploadView upload = SceneView<TriggerUploadView>();

@@ -16,7 +16,7 @@ public class Garage13Tests : IDisposable
 
     public Garage13Tests()
     {
-        GarageLogIn.Start(GarageRoot.With(typeof(EnterPlanetDialogue)));
+        GarageLogIn.Start(typeof(EnterPlanetDialogue));
     }
 
     public void Dispose()
@@ -30,7 +30,7 @@ public class Garage13Tests : IDisposable
     public void TheClassicButtonOpensTheCountdownForClassicMode()
     {
         GarageLogIn.LogIn("modes-" + Guid.NewGuid().ToString("N"));
-        GarageRoot.Open();
+        GarageRoot.WaitUntilOpen();
         EnterPlanetDialogue dialogue = UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<EnterPlanetDialogue>(true);
 
         GarageRoot.Press(PlanetKey);
@@ -51,7 +51,7 @@ public class Garage13Tests : IDisposable
         GameServicesServer.State.RankedTier = 2;
         CachedGameData.lastRewardId = CachedGameData.lastSlotId = null;
         GarageLogIn.LogIn("modekeys-" + Guid.NewGuid().ToString("N"));
-        GarageRoot.Open();
+        GarageRoot.WaitUntilOpen();
         GuiScreenManager screens = GarageRoot.Get<GuiScreenManager>();
 
         GarageRoot.Press(PlanetKey);

@@ -23,7 +23,7 @@ public class Garage7Tests : IDisposable
 
     public Garage7Tests()
     {
-        GarageLogIn.Start(GarageRoot.With(typeof(GridSizeData), typeof(CameraPreviewView), typeof(DisplayCubePainter), typeof(PaintFillProgressView), typeof(EnterPlanetDialogue)));
+        GarageLogIn.Start(typeof(GridSizeData), typeof(DisplayCubePainter), typeof(PaintFillProgressView), typeof(EnterPlanetDialogue));
     }
 
     public void Dispose()
@@ -52,7 +52,7 @@ public class Garage7Tests : IDisposable
         }
         account.Slots[0].RobotData = robot.GetCompressedRobotData();
         GarageLogIn.LogIn(user);
-        GarageRoot.Open();
+        GarageRoot.WaitUntilOpen();
         GarageRoot.Press(GarageKey);
         GarageRoot.Press(BuildModeKey);
         return GarageRoot.Get<IWorldGrid>();

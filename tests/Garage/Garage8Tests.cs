@@ -18,7 +18,7 @@ public class Garage8Tests : IDisposable
 
     public Garage8Tests()
     {
-        GarageLogIn.Start(GarageRoot.OpeningViews);
+        GarageLogIn.Start();
         Action<string, GameObject> scene = EngineHost.SceneBuilding;
         EngineHost.SceneBuilding = (name, root) =>
         {
@@ -55,7 +55,7 @@ public class Garage8Tests : IDisposable
         var slot = account.Slots[account.SelectedSlot];
         slot.WeaponOrder = new[] { Laser, Plasma };
         GarageLogIn.LogIn(user);
-        GarageRoot.Open();
+        GarageRoot.WaitUntilOpen();
 
         GarageRoot.Press(BuildModeKey);
         GarageRoot.Press(LoadoutKey);

@@ -7,16 +7,6 @@ namespace Tests.Garage
     // shows), and the player's keys, each pressed for a frame and let go.
     static class GarageRoot
     {
-        /// <summary>
-        /// The views the garage's opening of a slot reaches: the thumbnail camera and the robot-upload trigger.
-        /// </summary>
-        public static readonly System.Type[] OpeningViews = { typeof(Mothership.Garage.Thumbnail.ThumbnailCreator), typeof(Mothership.TriggerUploadView) };
-
-        public static System.Type[] With(params System.Type[] views)
-        {
-            return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(OpeningViews, views));
-        }
-
         public static T Get<T>()
         {
             EditorContext context = Object.FindObjectOfType<EditorContext>();
@@ -25,16 +15,15 @@ namespace Tests.Garage
         }
 
         /// <summary>
-        /// The garage opens the player's slot: it loads the slot's robot and lets the keys in. Nothing in the
-        /// garage's start does this yet (the garage part's open request), so a test that needs it opens the
-        /// slot as the garage's other openers do.
+        /// Waits until the garage has opened the player's slot at its start: the slot's robot loaded and the
+        /// keys let in.
         /// </summary>
-        public static void Open()
+        public static void WaitUntilOpen()
         {
             GarageController garage = Get<GarageController>();
-            bool opened = false;
-            garage.RunWhenReady(() => { garage.SyncSlotToServer(); opened = true; });
-            Xunit.Assert.True(Frames.RunUntil(() => opened && !garage.HasOpenRequests(), 20), "the garage never opened its slot");
+            bool ready = false;
+            garage.RunWhenReady(() => ready = true);
+            Xunit.Assert.True(Frames.RunUntil(() => ready && !garage.HasOpenRequests(), 20), "the garage never opened its slot");
         }
 
         public static void Press(int action)

@@ -16,6 +16,7 @@ public class ServiceLayerTests : IDisposable
     public ServiceLayerTests()
     {
         GameServicesServer.Start();
+        GameConnections.Renew();
     }
 
     public void Dispose()
