@@ -35,8 +35,8 @@ internal sealed class ApplicationEvents
 		{
 			defendersByName[playerName] = defender;
 		}
-		onMachineLoaded();
 		onWeaponOrderChanged();
+		onMachineLoaded();
 	}
 
 	/// <summary>

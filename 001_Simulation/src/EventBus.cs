@@ -163,12 +163,12 @@ internal sealed class EventBus
 
     public void AddPlayerListener(Action<PlayerInfo> listener)
     {
-        Add(Player, listener);
+        Add(PlayerRegistered, listener);
     }
 
     public void RemovePlayerListener(Action<PlayerInfo> listener)
     {
-        Remove(Player, listener);
+        Remove(PlayerRegistered, listener);
     }
 
     public void AddPlayerRegisteredListener(Action<PlayerInfo> listener)

@@ -24,7 +24,12 @@ internal sealed class MachineInputEngine : INodeEngine<INode>, ITickable
     public void Add(INode node)
     {
         MachineInputNode inputNode = node as MachineInputNode;
-        if (inputNode != null) _nodes[inputNode.ID] = inputNode;
+        if (inputNode == null) return;
+        // the machine is built under its id, and its control (player input or AI) sits on its body
+        inputNode.machineOwner.machineId = inputNode.ID;
+        if (inputNode.machineInput.machineInput == null)
+            inputNode.machineInput.machineInput = inputNode.machineRootObj.machineRoot.GetComponentInChildren<IMachineControl>();
+        _nodes[inputNode.ID] = inputNode;
     }
 
     public void Remove(INode node)

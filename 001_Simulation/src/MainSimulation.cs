@@ -79,6 +79,12 @@ public abstract class MainSimulation : ICompositionRoot, IUnityContextHierarchyC
             if (monobehaviour != null)
                 ((IUnityContextHierarchyChangedListener) this).OnMonobehaviourAdded(monobehaviour);
         }
+        // The scene's node holders (the HUD's power bar) make their objects entities.
+        foreach (var monobehaviour in monobehaviours)
+        {
+            if (monobehaviour is Svelto.ES.IEntityDescriptorHolder)
+                _nodeEnginesRoot.BuildEntity(monobehaviour.gameObject.GetInstanceID(), monobehaviour.gameObject);
+        }
     }
 
     /// <summary>

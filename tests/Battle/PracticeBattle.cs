@@ -43,6 +43,8 @@ namespace Tests.Battle
         }
 
         public string User { get; private set; }
+        // the weapon order the player's robot was saved with (the weapon keys' slots)
+        public WeaponOrder WeaponOrder { get; set; }
         public UnityContext Context { get; private set; }
         public MainSimulation Root { get; private set; }
         public MachineViewContext Mine { get; private set; }
@@ -126,7 +128,7 @@ namespace Tests.Battle
         public void Start(byte[] robot, params Type[] more)
         {
             MachineRegistry.Clear();
-            MachineRegistry.Register(new AssetHandle("mine", "00000002", 1u, 0f) { startData = robot });
+            MachineRegistry.Register(new AssetHandle("mine", "00000002", 1u, 0f) { startData = robot, pjc = WeaponOrder });
             EngineHost.SceneTable[Scene] = "SimulationContextSinglePlayerAI";
             EngineHost.SceneBuilding = (scene, root) =>
             {

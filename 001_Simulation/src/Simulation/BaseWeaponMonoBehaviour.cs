@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace Simulation
 {
-	public class BaseWeaponMonoBehaviour : MonoBehaviour
+	public class BaseWeaponMonoBehaviour : MonoBehaviour, IWeaponOwnerComponent, IWeaponSubCategoryComponent, IWeaponCategoryComponent, IWeaponCrosshairTypeComponent
 	{
 		public CrosshairType crosshairType;
 
@@ -26,6 +26,15 @@ namespace Simulation
 		public Byte3 gridPosition { get; private set; }
 
 		public WeaponSubCategory weaponSubCategory { get; private set; }
+
+		int IWeaponOwnerComponent.ownerTeam { get { return groupId; } }
+		// the machine builder hands the machine's id as the active index
+		int IWeaponOwnerComponent.machineId { get { return activeIndex; } }
+		bool IWeaponOwnerComponent.weaponOwnedByMe { get { return isPlayer; } }
+		// only the AI's spawn hands its machine over ready
+		bool IWeaponOwnerComponent.ownedByAi { get { return isReady; } }
+		WeaponCategory IWeaponCategoryComponent.weaponCategory { get { return weaponSubCategory.weaponCategory; } }
+		CrosshairType IWeaponCrosshairTypeComponent.crosshairType { get { return crosshairType; } }
 
 		public void SetOwner(int owner, int group, int index, bool player, bool enemy, bool ready)
 		{

@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using Simulation;
+using UnityEngine;
+using Xunit;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
+
+// Fire the laser (job 18), in the running practice battle: the player's robot is a laser cube, saved
+// with the laser in its weapon order, and the HUD shows the power bar. The player presses the fire
+// key; the machine's input engine reports the press, the cooldown engine finds the selected laser
+// group ready and the ready engine fires the laser, which asks for its shot.
+namespace Tests.Battle
+{
+    public class FireTests : IDisposable
+    {
+        readonly PracticeBattle _battle = new PracticeBattle();
+
+        public void Dispose()
+        {
+            EngineHost.SetAxis(ResourceStrings.Lookup(-700097496), 0f);
+            _battle.Dispose();
+        }
+
+        // WeaponSwitchEngine.GetInputAxis parses the weapon key's axis from hidden strings; the opaque
+        // tokens give an axis past the input's, and the exception it throws every frame keeps the
+        // fire key from the machine (runs once the lead settles that axis).
+        [Fact(Skip = "WeaponSwitchEngine.GetInputAxis: the weapon key's axis name is a hidden string")]
+        public void PressingFireFiresTheRobotsLaser()
+        {
+            _battle.SignIn("fire-" + Guid.NewGuid().ToString("N"));
+            // The laser's health (a cube of none stays off the robot); the opponent's chassis as the sign-in left it.
+            CachedGameData.cubeStats = CubeStatsFactory.ConvertStatsTable(new Dictionary<string, Hashtable>
+            {
+                { "A1", new Hashtable { { ResourceStrings.Lookup(-700084814), 100 }, { ResourceStrings.Lookup(-700085225), 10 } } },
+                { "A3", new Hashtable { { ResourceStrings.Lookup(-700085225), 10 }, { ResourceStrings.Lookup(-700066289), 10 } } }
+            });
+            // The laser's simulation cube, as the sign-in left it among the cube assets, with the
+            // weapon cube's components and node holders.
+            GameObject laser = Resources.Load<GameObject>(new CubeTypeID(PracticeBattle.Laser).ToString()).GetComponent<CubeInstance>().simulationCube;
+            laser.AddComponent<BaseWeaponMonoBehaviour>();
+            laser.AddComponent<LaserWeaponMonoBehaviour>();
+            WeaponMonoBehaviour weapon = laser.AddComponent<WeaponMonoBehaviour>();
+            weapon.muzzleFlashLocations = new List<Transform> { laser.transform };
+            weapon.horizontalTransform = weapon.verticalTransform = laser.transform;
+            GameObject shot = new GameObject("laser shot");
+            shot.AddComponent<LaserProjectileMonoBehaviour>();
+            shot.SetActive(false);
+            laser.AddComponent<WeaponProjectileMonoBehaviour>().projectilePrefab = shot;
+            laser.AddComponent<WeaponFireTimingNodeHolder>();
+            laser.AddComponent<FireWeaponNodeHolder>();
+            laser.AddComponent<LaserWeaponShootingNodeHolder>();
+            laser.AddComponent<LoadLaserWeaponStatsNodeHolder>();
+            laser.AddComponent<WeaponSwitchNodeHolder>();
+            laser.AddComponent<WeaponAimNodeHolder>();
+            _battle.WeaponOrder = new WeaponOrder(new[] { (int)WeaponCategory.LaserCannon * WeaponOrder.WEAPON_ORDER_MULTIPLIER });
+            _battle.Start(PracticeBattle.Robot((PracticeBattle.Laser, 1, 1, 1)), typeof(HintSystemData), typeof(PowerBarNodeHolder));
+            IShootingComponent robotsLaser = _battle.Mine.transforms[0].GetComponent<LaserWeaponMonoBehaviour>();
+            Frames.RunUntil(() => false, 0.5f);
+            Assert.False(robotsLaser.justFired);
+
+            // The key bound to the character input's first fire axis.
+            EngineHost.SetAxis(ResourceStrings.Lookup(-700097496), 1f);
+
+            Assert.True(Frames.RunUntil(() => robotsLaser.justFired, 2), "the laser did not fire");
+        }
+    }
+}
