@@ -5,16 +5,18 @@
 // robots of other players and, unless asked for, the robots the player bought; each robot goes out as the
 // record the client reads (26 values). A robot's data ("-700081557": id) is its robot and colour data. Featuring
 // ("SetFeaturedRequest"), hiding ("-700081505") and restoring ("-700082533") a robot set its flags.
-// A robot costs what its cubes cost in the cube depot (operation 4's table): its robot-point price is the sum of
-// their robot-point prices, its galaxy-cash price its tier plus the sum of their galaxy-cash prices (the record's
-// build cost and score, priced by the client with the tiers' multipliers of 1 and no discount). Buying it takes
+// A robot's robot-point price is what its cubes cost in the cube depot (operation 4's table), its galaxy-cash
+// price its tier (the record's build cost and tier, priced by the client with the tiers' multipliers of 1, no
+// discount and no added galaxy-cash score). Buying it takes
 // the price from the buyer's wallet (refused when the wallet can't pay) and puts the robot in a new garage slot of
 // the buyer that names the shop robot; the owner earns the price. The owner's earnings ("-700083182") are the
 // robot points and galaxy cash not yet collected and the number of robots sold for each; collecting them
 // ("KingOfTheHillScoreQ") puts the money in the owner's wallet and answers what was collected. Selling the robot
 // of a garage slot ("SellRobotRequest": slot) empties the slot and pays its cubes' robot-point prices at the
 // depot's sell scale (operation 5's table), rounded up. Rating the shop robot of a garage slot ("-700082576":
-// slot, rating, reaction) keeps the rating once a slot and counts it in the robot's average.
+// slot, rating, reaction) keeps the rating once a slot and counts it in the robot's average. A player has
+// MaxUploads robots in the shop at most: the upload limits ("-700082964") are the robots the player has in the
+// shop and that maximum, and an upload past it is refused.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,7 +40,6 @@ public static class RobotShop
         public bool Hidden;
         public uint Sales;
         public uint Price;
-        public uint HardPrice;
         public double RatingTotal;
         public uint Ratings;
     }
@@ -52,8 +53,8 @@ public static class RobotShop
         public uint SoldForGalaxyCash;
     }
 
+    const int MaxUploads = 5;
     const string SoftPrice = "-700084720";
-    const string HardPrice = "-700084711";
     const string SellSettings = "-700086172";
     const string SellScale = "-700086185";
     static readonly List<ShopRobot> robots = new List<ShopRobot>();
@@ -92,27 +93,33 @@ public static class RobotShop
         {
             account.Slots.TryGetValue((int)slotId, out slot);
         }
-        if (slot == null)
+        if (slot == null || Uploads(player.UserId) >= MaxUploads)
         {
             player.Send(message.Type, false);
             return;
         }
-        uint price = 0, hardPrice = 0;
-        foreach (Hashtable cube in CubePrices(slot.RobotData))
-        {
-            price += Convert.ToUInt32(cube[SoftPrice]);
-            hardPrice += Convert.ToUInt32(cube[HardPrice]);
-        }
+        uint price = 0;
+        foreach (Hashtable cube in CubePrices(slot.RobotData)) price += Convert.ToUInt32(cube[SoftPrice]);
         lock (robots)
         {
             robots.Add(new ShopRobot
             {
                 Id = ++lastId, Owner = player.UserId, Slot = slotId, Title = message.GetString(1), Description = message.GetString(2),
                 Icon = (byte[])message.Values[3], RobotData = slot.RobotData, ColorData = slot.ColorData, Tier = slot.Tier,
-                Created = DateTime.UtcNow, Price = price, HardPrice = hardPrice
+                Created = DateTime.UtcNow, Price = price
             });
         }
         player.Send(message.Type, true);
+    }
+
+    static uint Uploads(string owner)
+    {
+        lock (robots) return (uint)robots.FindAll(r => r.Owner == owner).Count;
+    }
+
+    public static void UploadLimits(RoomPlayer player, RoomMessage message)
+    {
+        player.Send(message.Type, Uploads(player.UserId), (uint)MaxUploads);
     }
 
     public static void Search(RoomPlayer player, RoomMessage message, ICollection<long> bought)
@@ -141,7 +148,7 @@ public static class RobotShop
             answer.AddRange(new object[]
             {
                 robot.Id, robot.Title, robot.Description, robot.Owner, 0d, robot.Ratings == 0 ? 0d : robot.RatingTotal / robot.Ratings, 0u, 0u, 0u,
-                (robot.Created - now).Ticks, true, string.Empty, 0L, robot.Sales, 0u, robot.Price, (uint)robot.Tier, robot.HardPrice, false,
+                (robot.Created - now).Ticks, true, string.Empty, 0L, robot.Sales, 0u, robot.Price, (uint)robot.Tier, 0u, false,
                 robot.Hidden, string.Empty, string.Empty, 1d, robot.Featured, string.Empty, !robot.Hidden
             });
         }
@@ -178,7 +185,7 @@ public static class RobotShop
         ShopRobot robot = Find((uint)robotId);
         if (robot == null) return false;
         bool withCash = transactionType == 1;
-        uint price = withCash ? (uint)robot.Tier + robot.HardPrice : robot.Price;
+        uint price = withCash ? (uint)robot.Tier : robot.Price;
         PlayerAccount buyer = GameServicesServer.State.AccountOf(player.UserId);
         lock (buyer.Cubes)
         {
