@@ -402,6 +402,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
             container.Build<LeagueScreenPresenter>(),
             container.Build<LeagueRewardsPresenter>(),
             container.Build<LeagueBadgeRewardController>(),
+            container.Build<LevelUpScreenPresenter>(),
             container.Build<IUndoHistory>(),
             container.Build<WeaponReorderScreen>(),
             container.Build<Mothership.BundleAwardController>() });

@@ -1,22 +1,28 @@
 using System;
 using Mothership;
-using Svelto.Context;
-using Svelto.IoC.Extensions.Context;
-using Svelto.ServiceLayer;
 using UnityEngine;
 using Xunit;
 
-// Leagues (job 27): the league screen, bound as the garage binds it, shows the player's league and stars as the
-// game services hold them, once its league request has been answered.
+// Leagues (job 27): the player logs in and the garage's league screen, as the garage root binds it, shows the
+// player's league and stars as the game services hold them, once its league request has been answered.
 namespace Tests.Garage
 {
 public class Garage27Tests : IDisposable
 {
+    LeagueScreen screen;
+
     public Garage27Tests()
     {
-        GameServicesServer.Start();
-        PlayerEvriVexServer.Start();
-        EngineHost.Reset();
+        GarageLogIn.Start();
+        Action<string, GameObject> scene = EngineHost.SceneBuilding;
+        EngineHost.SceneBuilding = (name, root) =>
+        {
+            scene(name, root);
+            if (name != GarageScene.Name) return;
+            screen = root.GetComponentInChildren<LeagueScreen>();
+            screen.leagues = Children(5);
+            screen.stars = Children(5);
+        };
     }
 
     public void Dispose()
@@ -39,25 +45,9 @@ public class Garage27Tests : IDisposable
         account.League = 2;
         account.LeagueScore = 3;
         account.LeagueExperience = 40;
-        GaragePlayer.SignIn(user);
+        GarageLogIn.LogIn(user);
 
-        var notifier = new Tests.Svelto.ContainerTests.Notifier();
-        var container = new ContextContainer(notifier);
-        container.Bind<IServiceRequestFactory>().AsSingle<RequestRelationsFactory>();
-        container.Bind<ILeagueChangeNotifier>().AsSingle<LeagueChangeNotifier>();
-        container.Bind<ILeagueScreenController>().AsSingle<LeagueScreenPresenter>();
-        container.BindSelf<LeagueScreenPresenter>();
-        LeagueScreenPresenter presenter = container.Build<LeagueScreenPresenter>();
-
-        LeagueScreen screen = new GameObject("LeagueScreen").AddComponent<LeagueScreen>();
-        screen.leagues = Children(5);
-        screen.stars = Children(5);
-        screen.panelStars = new GameObject();
-        screen.panelLeague = new GameObject();
-        screen.panelWarningMessage = new GameObject();
-        container.Inject<MonoBehaviour>(screen);
-        notifier.NotifyFrameworkInitialized();
-
+        LeagueScreenPresenter presenter = GarageRoot.Get<LeagueScreenPresenter>();
         Assert.True(Frames.RunUntil(() => presenter.IsDataLoaded(), 20), "no league standing ");
         presenter.GetNavigationConfig();
 

@@ -1,24 +1,29 @@
 using System;
 using Mothership;
-using Svelto.Context;
-using Svelto.Factories;
-using Svelto.IoC.Extensions.Context;
-using Svelto.ServiceLayer;
 using UnityEngine;
 using Xunit;
 
-// Level-up (job 28): a level-up the game services hold for the player is asked for by the level-up screen,
-// bound as the garage binds it; once the level's unlocks are in, the screen opens through the screen manager
-// on the level reached and the new CPU maximum.
+// Level-up (job 28): the player logs in; a level-up the game services hold for the player is asked for by the
+// garage's level-up screen, as the garage root binds it; once the level's unlocks are in, the screen opens
+// through the screen manager on the level reached, and its CPU counter counts up to the new CPU maximum.
 namespace Tests.Garage
 {
 public class Garage28Tests : IDisposable
 {
+    LevelUpMothershipWidget widget;
+
     public Garage28Tests()
     {
-        GameServicesServer.Start();
-        PlayerEvriVexServer.Start();
-        EngineHost.Reset();
+        GarageLogIn.Start();
+        Action<string, GameObject> scene = EngineHost.SceneBuilding;
+        EngineHost.SceneBuilding = (name, root) =>
+        {
+            scene(name, root);
+            if (name != GarageScene.Name) return;
+            widget = (LevelUpMothershipWidget)EngineHost.AddSceneObject(root, typeof(LevelUpMothershipWidget));
+            widget.openingAnimationName = "open";
+            widget.closingAnimationName = "close";
+        };
     }
 
     public void Dispose()
@@ -26,36 +31,12 @@ public class Garage28Tests : IDisposable
         GameConnections.CloseAll();
     }
 
-    /// <summary>
-    /// The level-up screen and what it needs, bound as the garage binds them, with its view injected.
-    /// </summary>
-    static LevelUpScreenPresenter BindLevelUpScreen(out LevelUpMothershipWidget widget)
+    static LevelUpScreenPresenter RequestLevelUp()
     {
-        var container = new ContextContainer(new Tests.Svelto.ContainerTests.Notifier());
-        var factory = new GameObjectFactory(new Tests.Svelto.ContainerTests.Hierarchy());
-        container.Bind<IGameObjectFactory>().AsSingle<IGameObjectFactory>(factory);
-        container.Bind<IServiceRequestFactory>().AsSingle<RequestRelationsFactory>();
-        container.Bind<ICubeCatalog>().AsSingle<CubeCatalog2>();
-        container.Bind<IWallet>().AsSingle<Wallet>();
-        container.Bind<ICubeTypeCatalog>().AsSingle<CubeTypeRegistry>();
-        container.Bind<IUnlockedItemsData>().AsSingle<UnlockedItemsData>();
-        container.Bind<IUintEventSource>().AsSingle<PlayerLevelProgress>();
-        container.Bind<ICursorMode>().AsSingle<CursorMode>();
-        container.BindSelf<NameCatalog>();
-        container.BindSelf<GuiScreenManager>();
-        container.BindSelf<GameStateProvider>();
-        container.BindSelf<BlurEffectToggle>();
-        container.BindSelf<InfoScreenPresenter>();
-        container.BindSelf<CallbackList>();
-        container.BindSelf<LevelUpUnlocker>();
-        container.BindSelf<LevelUpScreenPresenter>();
-        LevelUpScreenPresenter presenter = container.Build<LevelUpScreenPresenter>();
-        container.Build<GuiScreenManager>().RegisterScreens(new IGuiScreen[] { presenter });
-
-        widget = factory.Build("LevelUpScreen").AddComponent<LevelUpMothershipWidget>();
-        widget.openingAnimationName = "open";
-        widget.closingAnimationName = "close";
-        container.Inject<MonoBehaviour>(widget);
+        LevelUpScreenPresenter presenter = GarageRoot.Get<LevelUpScreenPresenter>();
+        presenter.RequestLevelUp();
+        Assert.True(Frames.RunUntil(() => presenter.IsPopupDone(), 20), "the level-up never settled");
+        presenter.ShowLevelUp();
         return presenter;
     }
 
@@ -64,32 +45,20 @@ public class Garage28Tests : IDisposable
     {
         string user = "levelup-" + Guid.NewGuid().ToString("N");
         LevelUps.Grant(user, 5, 1200, 3);
-        GaragePlayer.SignIn(user);
-        LevelUpMothershipWidget widget;
-        LevelUpScreenPresenter presenter = BindLevelUpScreen(out widget);
+        GarageLogIn.LogIn(user);
 
-        presenter.RequestLevelUp();
-        Assert.True(Frames.RunUntil(() => presenter.IsPopupDone(), 20), "the level-up never settled");
-        presenter.ShowLevelUp();
-
-        Assert.True(presenter.IsActive());
+        Assert.True(RequestLevelUp().IsActive());
         Assert.Equal("5", widget.levelLabel.text);
         Assert.True(widget.cpuPage.activeSelf);
-        Assert.Equal("1200", widget.cpuLabel.text);
+        Assert.True(Frames.RunUntil(() => widget.cpuLabel.text == "1200", 5), "the CPU counter stopped at " + widget.cpuLabel.text);
     }
 
     [Fact]
     public void WithNoLevelUpTheScreenStaysClosed()
     {
-        GaragePlayer.SignIn("levelup-" + Guid.NewGuid().ToString("N"));
-        LevelUpMothershipWidget widget;
-        LevelUpScreenPresenter presenter = BindLevelUpScreen(out widget);
+        GarageLogIn.LogIn("levelup-" + Guid.NewGuid().ToString("N"));
 
-        presenter.RequestLevelUp();
-        Assert.True(Frames.RunUntil(() => presenter.IsPopupDone(), 20), "the answer never came");
-        presenter.ShowLevelUp();
-
-        Assert.False(presenter.IsActive());
+        Assert.False(RequestLevelUp().IsActive());
     }
 }
 }
