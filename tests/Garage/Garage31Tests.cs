@@ -1,45 +1,51 @@
+using System;
 using UnityEngine;
 using Xunit;
 
-// Tutorial and info screens (job 31): a one-time tutorial panel closed with its button is closed for good; the
-// panel the next start of the garage shows with the same save code starts hidden.
+// Tutorial and info screens (job 31): the player logs in and closes a one-time tutorial panel of the garage
+// with its button; it is closed for good: at the next log-in the garage's panel with the same save code starts
+// hidden.
 namespace Tests.Garage
 {
-public class Garage31Tests
+public class Garage31Tests : IDisposable
 {
+    GameObject panel;
+    GameObject closeButton;
+
     public Garage31Tests()
     {
-        EngineHost.Reset();
+        GarageLogIn.Start();
+        Action<string, GameObject> scene = EngineHost.SceneBuilding;
+        EngineHost.SceneBuilding = (name, root) =>
+        {
+            scene(name, root);
+            if (name != GarageScene.Name) return;
+            panel = EngineHost.AddSceneObject(root, typeof(UIFirstScreenViewWidget)).gameObject;
+            panel.GetComponent<UIFirstScreenViewWidget>().saveCode = "tutorial-panel";
+            UIGenericButtonBroadcaster close = (UIGenericButtonBroadcaster)EngineHost.AddSceneObject(panel, typeof(UIGenericButtonBroadcaster));
+            close.listener = panel.transform;
+            close.buttonType = ButtonType.HideAPanel;
+            closeButton = close.gameObject;
+        };
     }
 
-    /// <summary>
-    /// The panel with its close button, whose click goes up the panel's signal chain, as the garage scene has it.
-    /// </summary>
-    static GameObject ShowPanel(out GameObject closeButton)
+    public void Dispose()
     {
-        GameObject panel = new GameObject("TutorialPanel");
-        panel.AddComponent<UIFirstScreenViewWidget>().saveCode = "tutorial-panel";
-        closeButton = new GameObject("Close");
-        closeButton.transform.parent = panel.transform;
-        UIGenericButtonBroadcaster broadcaster = closeButton.AddComponent<UIGenericButtonBroadcaster>();
-        broadcaster.listener = panel.transform;
-        broadcaster.buttonType = ButtonType.HideAPanel;
-        EngineHost.RunFrames(1);
-        return panel;
+        GameConnections.CloseAll();
     }
 
     [Fact]
     public void AClosedOneTimePanelStaysClosedAtTheNextStart()
     {
-        GameObject closeButton;
-        GameObject panel = ShowPanel(out closeButton);
+        string user = "tutorial-" + Guid.NewGuid().ToString("N");
+        GarageLogIn.LogIn(user);
         Assert.True(panel.activeSelf);
 
         UIStandIn.Click(closeButton);
         Assert.False(panel.activeSelf);
 
-        GameObject next = ShowPanel(out closeButton);
-        Assert.False(next.activeSelf);
+        GarageLogIn.LogIn(user);
+        Assert.False(panel.activeSelf);
     }
 }
 }
