@@ -16,12 +16,7 @@ public class Garage26Tests : IDisposable
     public Garage26Tests()
     {
         GarageLogIn.Start();
-        Action<string, GameObject> scene = EngineHost.SceneBuilding;
-        EngineHost.SceneBuilding = (name, root) =>
-        {
-            scene(name, root);
-            if (name == GarageScene.Name) audio = (AudioVolumeSetter)EngineHost.AddSceneObject(root, typeof(AudioVolumeSetter));
-        };
+        GarageScene.Build(root => audio = (AudioVolumeSetter)EngineHost.AddSceneObject(root, typeof(AudioVolumeSetter)));
     }
 
     public void Dispose()

@@ -14,15 +14,12 @@ public class Garage27Tests : IDisposable
     public Garage27Tests()
     {
         GarageLogIn.Start();
-        Action<string, GameObject> scene = EngineHost.SceneBuilding;
-        EngineHost.SceneBuilding = (name, root) =>
+        GarageScene.Build(root =>
         {
-            scene(name, root);
-            if (name != GarageScene.Name) return;
             screen = root.GetComponentInChildren<LeagueScreen>();
             screen.leagues = Children(5);
             screen.stars = Children(5);
-        };
+        });
     }
 
     public void Dispose()

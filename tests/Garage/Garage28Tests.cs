@@ -15,15 +15,12 @@ public class Garage28Tests : IDisposable
     public Garage28Tests()
     {
         GarageLogIn.Start();
-        Action<string, GameObject> scene = EngineHost.SceneBuilding;
-        EngineHost.SceneBuilding = (name, root) =>
+        GarageScene.Build(root =>
         {
-            scene(name, root);
-            if (name != GarageScene.Name) return;
             widget = (LevelUpMothershipWidget)EngineHost.AddSceneObject(root, typeof(LevelUpMothershipWidget));
             widget.openingAnimationName = "open";
             widget.closingAnimationName = "close";
-        };
+        });
     }
 
     public void Dispose()

@@ -15,18 +15,15 @@ public class Garage31Tests : IDisposable
     public Garage31Tests()
     {
         GarageLogIn.Start();
-        Action<string, GameObject> scene = EngineHost.SceneBuilding;
-        EngineHost.SceneBuilding = (name, root) =>
+        GarageScene.Build(root =>
         {
-            scene(name, root);
-            if (name != GarageScene.Name) return;
             panel = EngineHost.AddSceneObject(root, typeof(UIFirstScreenViewWidget)).gameObject;
             panel.GetComponent<UIFirstScreenViewWidget>().saveCode = "tutorial-panel";
             UIGenericButtonBroadcaster close = (UIGenericButtonBroadcaster)EngineHost.AddSceneObject(panel, typeof(UIGenericButtonBroadcaster));
             close.listener = panel.transform;
             close.buttonType = ButtonType.HideAPanel;
             closeButton = close.gameObject;
-        };
+        });
     }
 
     public void Dispose()

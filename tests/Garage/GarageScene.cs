@@ -25,5 +25,18 @@ namespace Tests.Garage
                 }
             };
         }
+
+        /// <summary>
+        /// Has each load of the garage scene also build what a job's test needs, after what Hold puts there.
+        /// </summary>
+        public static void Build(Action<GameObject> build)
+        {
+            Action<string, GameObject> scene = EngineHost.SceneBuilding;
+            EngineHost.SceneBuilding = (name, root) =>
+            {
+                scene(name, root);
+                if (name == Name) build(root);
+            };
+        }
     }
 }
