@@ -72,6 +72,11 @@ namespace Tests.Multiplayer
             listen.Start();
         }
 
+        public void Surrender()
+        {
+            sender.Send(BattleServer.SurrenderRequest, new byte[0]);
+        }
+
         public void Dispose()
         {
             if (lobby != null) lobby.Disconnect();

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Multiplayer battles (jobs 14 and 20): in the garage the player presses the battle button; the battle countdown
+// Multiplayer battles (jobs 14, 20 and 22): in the garage the player presses the battle button; the battle countdown
 // screen queues the player in the lobby, the match with the other player is made, and both are sent on to the
 // battle server: the multiplayer battle's scene starts its root, both robots are built from their saved models
 // and spawned where the battle server places them, and the battle's fusion towers stand where it puts them.
@@ -44,6 +44,22 @@ public class MultiplayerBattleTests : IDisposable
         Assert.Equal(MultiplayerBattle.Position(-320), tower("top").transform.position.z, 1);
         Assert.Equal(0f, tower("mid").transform.position.z, 1);
         Assert.Equal(MultiplayerBattle.Position(320), tower("bot").transform.position.z, 1);
+    }
+
+    // job 22: the opponent surrenders; the battle server ends the game and the player's game-won handler records
+    // the win (the battle stats screen it then opens is not in the sources: no screen stands under its id)
+    [Fact]
+    public void TheOpponentsSurrenderWinsTheGame()
+    {
+        battle.Enter();
+        // once the player's robot is registered with the opponent, both are in the battle
+        Assert.True(Frames.RunUntil(() => { lock (battle.Opponent.Events) return battle.Opponent.Events.Contains(BattleServer.RegisterNewMachine); }, 20), "the player never spawned\n" + MultiplayerBattle.Errors());
+
+        battle.Opponent.Surrender();
+
+        GameEndState end = battle.Root.container.Build<GameEndState>();
+        Assert.True(Frames.RunUntil(() => end.GetHasEnded(), 20), "the game did not end\n" + MultiplayerBattle.Errors());
+        Assert.Equal(Simulation.GameStateResult.Won.ToString(), end.GetResultName());
     }
 }
 }
