@@ -14,17 +14,14 @@ public class Garage10Tests : IDisposable
     public Garage10Tests()
     {
         GarageLogIn.Start();
-        Action<string, GameObject> scene = EngineHost.SceneBuilding;
-        EngineHost.SceneBuilding = (name, root) =>
+        GarageScene.Build(root =>
         {
-            scene(name, root);
-            if (name != GarageScene.Name) return;
             // the premium screen with its six packs' labels and boxes
             view = (BuyPremiumView)EngineHost.AddSceneObject(root, typeof(BuyPremiumView));
             view.priceLabels = Widgets<UILabel>(6);
             view.timeLabels = Widgets<UILabel>(6);
             view.checkboxGroup.checkboxes = Widgets<UIToggle>(6);
-        };
+        });
     }
 
     public void Dispose()

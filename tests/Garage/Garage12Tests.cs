@@ -15,16 +15,13 @@ public class Garage12Tests : IDisposable
     public Garage12Tests()
     {
         GarageLogIn.Start();
-        Action<string, GameObject> scene = EngineHost.SceneBuilding;
-        EngineHost.SceneBuilding = (name, root) =>
+        GarageScene.Build(root =>
         {
-            scene(name, root);
-            if (name != GarageScene.Name) return;
             // the tech tree screen and, under it, its layout whose hex template is a cube button
             tree = (TechTree)EngineHost.AddSceneObject(root, typeof(TechTree));
             TechTreeLayout layout = (TechTreeLayout)EngineHost.AddSceneObject(tree.gameObject, typeof(TechTreeLayout));
             layout.cubeWidget.AddComponent<TechTreeCubeButton>();
-        };
+        });
     }
 
     public void Dispose()

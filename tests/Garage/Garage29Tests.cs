@@ -14,12 +14,7 @@ public class Garage29Tests : IDisposable
     public Garage29Tests()
     {
         GarageLogIn.Start();
-        Action<string, GameObject> scene = EngineHost.SceneBuilding;
-        EngineHost.SceneBuilding = (name, root) =>
-        {
-            scene(name, root);
-            if (name == GarageScene.Name) screen = (EnterCodeScreen)EngineHost.AddSceneObject(root, typeof(EnterCodeScreen));
-        };
+        GarageScene.Build(root => screen = (EnterCodeScreen)EngineHost.AddSceneObject(root, typeof(EnterCodeScreen)));
     }
 
     public void Dispose()

@@ -16,11 +16,8 @@ public class Garage5Tests : IDisposable
     public Garage5Tests()
     {
         GarageLogIn.Start();
-        Action<string, GameObject> scene = EngineHost.SceneBuilding;
-        EngineHost.SceneBuilding = (name, root) =>
+        GarageScene.Build(root =>
         {
-            scene(name, root);
-            if (name != GarageScene.Name) return;
             // the add-slot button and the confirmation dialog's button, both telling the garage view
             GarageView view = root.GetComponentInChildren<GarageView>(true);
             add = (UIGenericButtonBroadcaster)EngineHost.AddSceneObject(view.addNewGarageSlotObject, typeof(UIGenericButtonBroadcaster));
@@ -29,7 +26,7 @@ public class Garage5Tests : IDisposable
             confirm = (UIGenericButtonBroadcaster)EngineHost.AddSceneObject(view.confirmDialog.gameObject, typeof(UIGenericButtonBroadcaster));
             confirm.listener = view.transform;
             confirm.buttonType = ButtonType.Confirm;
-        };
+        });
     }
 
     public void Dispose()

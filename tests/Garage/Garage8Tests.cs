@@ -19,18 +19,15 @@ public class Garage8Tests : IDisposable
     public Garage8Tests()
     {
         GarageLogIn.Start();
-        Action<string, GameObject> scene = EngineHost.SceneBuilding;
-        EngineHost.SceneBuilding = (name, root) =>
+        GarageScene.Build(root =>
         {
-            scene(name, root);
-            if (name != GarageScene.Name) return;
             // the loadout panel: two weapon slots, and its move-right and confirm buttons sending to it
             loadout = (WeaponReorderView)EngineHost.AddSceneObject(root, typeof(WeaponReorderView));
             loadout.buttons = new[] { (WeaponReorderButton)EngineHost.AddSceneObject(loadout.gameObject, typeof(WeaponReorderButton)),
                                       (WeaponReorderButton)EngineHost.AddSceneObject(loadout.gameObject, typeof(WeaponReorderButton)) };
             moveRight = Broadcaster(ButtonType.WeaponReorderMoveRight);
             confirm = Broadcaster(ButtonType.Confirm);
-        };
+        });
     }
 
     UIGenericButtonBroadcaster Broadcaster(ButtonType type)

@@ -13,16 +13,13 @@ public class Garage9Tests : IDisposable
     public Garage9Tests()
     {
         GarageLogIn.Start(typeof(UIProcessCartButton));
-        Action<string, GameObject> scene = EngineHost.SceneBuilding;
-        EngineHost.SceneBuilding = (name, root) =>
+        GarageScene.Build(root =>
         {
-            scene(name, root);
-            if (name != GarageScene.Name) return;
             // the cart panel: its layout and its listener on one object, its row template holding an add button
             DepotCartLayout cart = (DepotCartLayout)EngineHost.AddSceneObject(root, typeof(DepotCartLayout));
             cart.gameObject.AddComponent<DepotCartListener>();
             EngineHost.AddSceneObject(cart.cartWidget, typeof(UIAddToCartButton));
-        };
+        });
     }
 
     public void Dispose()
