@@ -19,6 +19,10 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         container.Bind<IPauseMenuController>().AsSingle<PauseMenuController2>();
         container.Bind<IAnimatedPanel>().AsSingle<ApplicationLifecycle>();
         BattleContextBindings.Bind(container);
+        // the game mode's services: the team bases' capture events, the Pit's leaderboard and its leader
+        container.BindSelf<EffectService>();
+        container.BindSelf<LeaderboardPresenter>();
+        container.Bind<ISaveService>().AsSingle<SaveStateService>();
     }
 
     public override void SetupNetworkContainerForContext()

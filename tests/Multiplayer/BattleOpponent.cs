@@ -77,6 +77,17 @@ namespace Tests.Multiplayer
             sender.Send(BattleServer.SurrenderRequest, new byte[0]);
         }
 
+        public void Send(uint code, byte[] payload)
+        {
+            sender.Send(code, payload);
+        }
+
+        // its robot's motion, as a game sends it on the motion channel
+        public void Move(byte[] motion)
+        {
+            sender.Stream(BattleServer.MotionChannel, motion);
+        }
+
         public void Dispose()
         {
             if (lobby != null) lobby.Disconnect();

@@ -18,6 +18,9 @@ namespace Tests.Multiplayer
         public readonly string User = "multi-" + Guid.NewGuid().ToString("N");
         public readonly BattleOpponent Opponent = new BattleOpponent("rival-" + Guid.NewGuid().ToString("N"));
         public MainSimulation Root { get; private set; }
+        // the game mode both queue for, and how the player picks it in the garage (by default the battle button's)
+        public GameModeType Mode = GameModeType.Normal;
+        public Action ChooseMode;
 
         public MultiplayerBattle()
         {
@@ -59,9 +62,10 @@ namespace Tests.Multiplayer
             Tests.Battle.PracticeBattle.CubeAsset(Chassis);
             Tests.Garage.GarageLogIn.LogIn(User);
             Mothership.BattleOnlineButton battle = UnityEngine.Object.FindObjectOfType<Mothership.BattleOnlineButton>();
-            Opponent.Queue(GameModeType.Normal);
+            Opponent.Queue(Mode);
 
-            UIStandIn.Click(battle.gameObject);
+            if (ChooseMode == null) UIStandIn.Click(battle.gameObject);
+            else ChooseMode();
 
             Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<SimulationContextMultiplayer>() != null, 30), "the battle never started\n" + Errors());
             UnityContext context = UnityEngine.Object.FindObjectOfType<UnityContext>();

@@ -9,6 +9,10 @@ public class BattlePlayer
     public string Name;
     public bool Spawned;
     public short SpawnPoint;
+    // the game mode's state (BattleModes): a team base capture, the Pit's eliminations
+    public bool Capturing;
+    public DateTime CaptureStarted;
+    public int Sections, Eliminations, Streak, LastShooter = -1;
     readonly Stream stream;
 
     public BattlePlayer(int id, Stream stream)

@@ -10,8 +10,9 @@
 // player's robot is registered with the others by its user name (and theirs with it). Inputs, weapon effects and
 // the module events are relayed to the others (the broadcast requests under the event the others receive). A shot
 // at a player or a base is applied as the shot's own data says: the hit cubes go to every player as destroyed
-// cubes (of the player or of the base). A destroyed machine or a surrender ends the game: its player loses, the
-// others win, and everyone gets the end of the game. Leaving unregisters the player with the others.
+// cubes (of the player or of the base). A destroyed machine (but in the Pit) or a surrender ends the game: its
+// player loses, the others win, and everyone gets the end of the game. Leaving unregisters the player with the
+// others. The game mode's own events (team bases, the Pit's scores) are BattleModes'.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -83,7 +84,11 @@ public static class BattleServer
                 byte[] data;
                 while (BoltFraming.ReadStream(stream, out channel, out data))
                 {
-                    if (channel == MotionChannel) ToOthers(player, channel, data);
+                    if (channel == MotionChannel)
+                    {
+                        ToOthers(player, channel, data);
+                        BattleModes.Moved(player, data);
+                    }
                     else if (channel == EventChannel && data.Length >= 4) Handle(player, BitConverter.ToUInt32(data, data.Length - 4), Payload(data));
                 }
             }
@@ -113,16 +118,21 @@ public static class BattleServer
                 reader.ReadString();
                 player.Name = reader.ReadString();
                 player.Send(GameGuidValidated, new[] { (byte)player.Id });
+                BattleModes.Validated(player);
                 break;
             case RequestFusionTowerModel:
                 player.Send(FusionTower, Towers());
                 break;
             case RequestSpawnPoint:
             case RequestRespawnPoint:
-            case RequestPitSpawnPoint:
                 Spawn(player);
                 break;
+            case RequestPitSpawnPoint:
+                Spawn(player);
+                BattleModes.PitSpawn(player);
+                break;
             case FireWeaponAtPlayer:
+                BattleModes.Shot(payload);
                 ToAll(DestroyCube, HitCubes(payload));
                 break;
             case FireWeaponAtBase:
@@ -136,6 +146,8 @@ public static class BattleServer
                 player.Send(HealSelfResponse, payload);
                 break;
             case MachineDestroyed:
+                if (!BattleModes.Destroyed(player)) End(player);
+                break;
             case SurrenderRequest:
                 End(player);
                 break;
@@ -271,11 +283,16 @@ public static class BattleServer
         ToOthers(player, ClientUnregistered, BitConverter.GetBytes(player.Id));
     }
 
-    static void ToAll(uint code, byte[] payload)
+    internal static void ToAll(uint code, byte[] payload)
     {
         BattlePlayer[] all;
         lock (players) all = players.ToArray();
         foreach (BattlePlayer p in all) p.Send(code, payload);
+    }
+
+    public static BattlePlayer[] Players()
+    {
+        lock (players) return players.ToArray();
     }
 
     static void ToOthers(BattlePlayer from, uint code, byte[] payload)

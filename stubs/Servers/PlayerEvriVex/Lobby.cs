@@ -4,7 +4,8 @@
 // "QueueForGame" (game mode) is answered with "Queuing" (players queued for the mode, players a match needs);
 // once a match's players are queued for the mode, each gets "MatchFound" and the join reply "GameModes" that sends
 // it to the battle server (STANDIN_BOLT_PORT) with every member's robot (the robot in the player's selected
-// garage slot of the game services) and the fusion towers' model; "DequeueForAllGames" takes the player out of
+// garage slot of the game services) and the fusion towers' model, and the battle server is told the match's game
+// mode; "DequeueForAllGames" takes the player out of
 // every queue and is answered with "DeregistrationCompleted".
 // Requests of the game's service layer are answered with a message of the same type. Redeeming a promotion code
 // ("RequestParts" for codes the client checks offline, "-700082021" for the others) hands out the code's amount
@@ -134,6 +135,7 @@ public static class Lobby
             }
         }
         if (match == null) return;
+        BattleModes.Mode = gameMode;
         string sessionKey = BattleServer.SceneName;
         int battlePort = int.Parse(Environment.GetEnvironmentVariable("STANDIN_BOLT_PORT") ?? "18100");
         List<object> robots = new List<object>();

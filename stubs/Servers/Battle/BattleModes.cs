@@ -1,0 +1,176 @@
+// Stand-in battle server: the game mode's events of the battle. The lobby tells the battle its game mode when it
+// makes the match (the game's GameModeType numbers). Plain: the rules are only what the client's events carry.
+// Team modes (normal, ranked, classic): the two teams (a player's team is its player id's parity, as the lobby
+// deals them) have a base each, a base's distance along x either side of the origin; the normal and ranked
+// battles tell each validated player where the bases stand (the team base event: both bases' compressed position
+// and rotation, then sequence, time, duration, active and intensity). A robot whose relayed position is inside the
+// other team's base captures it: the capture starts, a section is taken every SectionSeconds while the robot
+// stays, the last one completes the capture and the robot's team wins (won and lost by base destroyed, then the
+// end of the game); a robot that leaves stops its capture, which starts over on its return. Each capture event
+// goes to every player: the base's team, the capturing player, the sections taken, then two unused ids.
+// The Pit: each player plays for itself. A destroyed machine is an elimination for the player whose shot hit it
+// last: its eliminations and streak go up, the victim's streak ends, and every player gets the leaderboard update
+// (scorer, its eliminations and streak, victim, the player in first place). A Pit spawn request also gets the
+// Pit's state: each player's eliminations and streak, then the player in first place (-1: nobody scored yet).
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+public static class BattleModes
+{
+    public const uint Normal = 0, Ranked = 1, ClassicMode = 2, Pit = 3;
+    public const uint TeamBase = 24, GameWonBaseDestroyed = 48, GameLostBaseDestroyed = 49, TeamBaseCaptureStart = 56,
+        TeamBaseCaptureStop = 58, TeamBaseSectionComplete = 59, TeamBaseFinalSectionComplete = 60, PitLeaderBoardUpdate = 123,
+        PitModeState = 125;
+    // a base's distance from the origin along x and its radius, in compressed position units
+    public const short BaseDistance = 960, BaseRadius = 160;
+    public const int Sections = 3;
+    public const double SectionSeconds = 5;
+
+    public static uint Mode;
+
+    static bool TeamMode
+    {
+        get { return Mode != Pit; }
+    }
+
+    public static short BaseX(int team)
+    {
+        return (short)(team == 0 ? -BaseDistance : BaseDistance);
+    }
+
+    public static void Validated(BattlePlayer player)
+    {
+        if (Mode != Normal && Mode != Ranked) return;
+        MemoryStream bases = new MemoryStream();
+        BinaryWriter w = new BinaryWriter(bases);
+        for (int team = 0; team < 2; team++)
+        {
+            w.Write(BaseX(team)); w.Write((short)0); w.Write((short)0);
+            w.Write((short)0); w.Write((short)0); w.Write((short)0);
+        }
+        w.Write(0);
+        w.Write(0f);
+        w.Write(0f);
+        w.Write(true);
+        w.Write(byte.MaxValue);
+        player.Send(TeamBase, bases.ToArray());
+    }
+
+    // A robot's motion (time sync, elapsed time, then the compressed position) moves its capture on.
+    public static void Moved(BattlePlayer player, byte[] motion)
+    {
+        if (!TeamMode || motion.Length < 22) return;
+        short x = BitConverter.ToInt16(motion, 16), z = BitConverter.ToInt16(motion, 20);
+        int team = player.Id % 2, enemy = 1 - team;
+        bool inside = Math.Pow(x - BaseX(enemy), 2) + Math.Pow(z, 2) <= BaseRadius * BaseRadius;
+        lock (player)
+        {
+            if (inside && !player.Capturing)
+            {
+                player.Capturing = true;
+                player.CaptureStarted = DateTime.UtcNow;
+                player.Sections = 0;
+                BattleServer.ToAll(TeamBaseCaptureStart, Capture(enemy, player));
+            }
+            else if (inside)
+            {
+                int taken = Math.Min(Sections, (int)((DateTime.UtcNow - player.CaptureStarted).TotalSeconds / SectionSeconds));
+                while (player.Sections < taken)
+                {
+                    player.Sections++;
+                    BattleServer.ToAll(player.Sections < Sections ? TeamBaseSectionComplete : TeamBaseFinalSectionComplete, Capture(enemy, player));
+                }
+                if (player.Sections == Sections)
+                {
+                    player.Capturing = false;
+                    foreach (BattlePlayer p in BattleServer.Players())
+                    {
+                        p.Send(p.Id % 2 == team ? GameWonBaseDestroyed : GameLostBaseDestroyed, new[] { (byte)team });
+                        p.Send(BattleServer.EndGame, new[] { (byte)team });
+                    }
+                }
+            }
+            else if (player.Capturing)
+            {
+                player.Capturing = false;
+                BattleServer.ToAll(TeamBaseCaptureStop, Capture(enemy, player));
+            }
+        }
+    }
+
+    static byte[] Capture(int baseTeam, BattlePlayer player)
+    {
+        MemoryStream capture = new MemoryStream();
+        BinaryWriter w = new BinaryWriter(capture);
+        w.Write(baseTeam);
+        w.Write(player.Id);
+        w.Write((uint)player.Sections);
+        w.Write(0);
+        w.Write(0);
+        return capture.ToArray();
+    }
+
+    // A shot at players (shooter after the four vectors; the hit cubes from byte 68, each the target's id first):
+    // the shooter is the last to have hit each target.
+    public static void Shot(byte[] shot)
+    {
+        if (Mode != Pit || shot.Length < 68) return;
+        int shooter = BitConverter.ToInt32(shot, 48);
+        int count = BitConverter.ToInt32(shot, 64);
+        foreach (BattlePlayer p in BattleServer.Players())
+        {
+            for (int i = 0; i < count && 68 + i * 12 + 4 <= shot.Length; i++)
+            {
+                if (BitConverter.ToInt32(shot, 68 + i * 12) == p.Id) p.LastShooter = shooter;
+            }
+        }
+    }
+
+    // A destroyed machine in the Pit is an elimination (true: the game goes on); in the other modes it is not
+    // the mode's.
+    public static bool Destroyed(BattlePlayer victim)
+    {
+        if (Mode != Pit) return false;
+        BattlePlayer[] all = BattleServer.Players();
+        BattlePlayer scorer = Array.Find(all, p => p.Id == victim.LastShooter && p != victim);
+        victim.LastShooter = -1;
+        victim.Streak = 0;
+        if (scorer == null) return true;
+        scorer.Eliminations++;
+        scorer.Streak++;
+        MemoryStream update = new MemoryStream();
+        BinaryWriter w = new BinaryWriter(update);
+        w.Write((byte)scorer.Id);
+        w.Write((uint)scorer.Eliminations);
+        w.Write((uint)scorer.Streak);
+        w.Write((byte)victim.Id);
+        w.Write((byte)Leader(all));
+        BattleServer.ToAll(PitLeaderBoardUpdate, update.ToArray());
+        return true;
+    }
+
+    public static void PitSpawn(BattlePlayer player)
+    {
+        BattlePlayer[] all = BattleServer.Players();
+        MemoryStream state = new MemoryStream();
+        BinaryWriter w = new BinaryWriter(state);
+        w.Write((byte)all.Length);
+        foreach (BattlePlayer p in all)
+        {
+            w.Write((byte)p.Id);
+            w.Write((uint)p.Eliminations);
+            w.Write((uint)p.Streak);
+        }
+        w.Write(Leader(all));
+        player.Send(PitModeState, state.ToArray());
+    }
+
+    // the player with the most eliminations (the first of them), or -1 while nobody has any
+    static int Leader(BattlePlayer[] all)
+    {
+        BattlePlayer leader = null;
+        foreach (BattlePlayer p in all) if (p.Eliminations > 0 && (leader == null || p.Eliminations > leader.Eliminations)) leader = p;
+        return leader == null ? -1 : leader.Id;
+    }
+}

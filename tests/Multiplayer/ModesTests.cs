@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// The battle modes' server events (job 20) in the two-player battle: the lobby tells the battle server the match's
+// mode. In a normal battle the opponent's robot drives into the player's team base and out again, and the battle
+// server's capture start and stop reach the player's team base service. In the Pit (picked in the garage's planet
+// dialogue with its key) the player's shot hits the opponent's robot, whose destruction is the player's
+// elimination, and the battle server's leaderboard update makes the player the Pit's leader.
+namespace Tests.Multiplayer
+{
+public class ModesTests : IDisposable
+{
+    const int PlanetKey = -700118661, PitKey = -700114580;
+
+    readonly MultiplayerBattle battle = new MultiplayerBattle();
+
+    public void Dispose()
+    {
+        battle.Dispose();
+    }
+
+    void EnterWhenBothSpawned()
+    {
+        battle.Enter();
+        Assert.True(Frames.RunUntil(() => { lock (battle.Opponent.Events) return battle.Opponent.Events.Contains(BattleServer.RegisterNewMachine); }, 20), "the player never spawned\n" + MultiplayerBattle.Errors());
+    }
+
+    // a player's id in the battle server's battle
+    static int BattleId(string user)
+    {
+        return Array.Find(BattleServer.Players(), p => p.Name == user).Id;
+    }
+
+    // the opponent's robot motion with its position at x along the battle's x axis, as a game streams it
+    static byte[] MotionAt(float x)
+    {
+        Rigidbody body = new GameObject("opponent").AddComponent<Rigidbody>();
+        return new NetworkRigidbodyState(body, Vector3.zero, new Vector3(x, 0f, 0f), 0f).Serialize();
+    }
+
+    [Fact]
+    public void TheOpponentInThePlayersBaseStartsAndStopsItsCapture()
+    {
+        EnterWhenBothSpawned();
+        int team = BattleId(battle.User) % 2;
+        EffectService bases = battle.Root.container.Build<EffectService>();
+        bool started = false, stopped = false;
+        bases.SubscribeStarted(team, () => started = true);
+        bases.SubscribeEnded(team, () => stopped = true);
+
+        battle.Opponent.Move(MotionAt(MultiplayerBattle.Position(BattleModes.BaseX(team))));
+        Assert.True(Frames.RunUntil(() => started, 20), "no capture started\n" + MultiplayerBattle.Errors());
+        Assert.False(stopped);
+
+        battle.Opponent.Move(MotionAt(0f));
+        Assert.True(Frames.RunUntil(() => stopped, 20), "the capture never stopped\n" + MultiplayerBattle.Errors());
+    }
+
+    // The leaderboard update's leader is heard here (the HUD's leaderboard is left: its leader marker command finds
+    // no indexed event source under the bound one). The opponent's surrender then wins the Pit through its handler.
+    [Fact]
+    public void ThePlayersEliminationLeadsThePitAndTheOpponentsSurrenderWinsIt()
+    {
+        battle.Mode = GameModeType.Pit;
+        battle.ChooseMode = () =>
+        {
+            Tests.Garage.GarageRoot.WaitUntilOpen();
+            Tests.Garage.GarageRoot.Press(PlanetKey);
+            Tests.Garage.GarageRoot.Press(PitKey);
+        };
+        Tests.Garage.GarageScene.Build(root => EngineHost.AddSceneObject(root, typeof(Mothership.EnterPlanetDialogue)));
+        EnterWhenBothSpawned();
+        Assert.Equal(GameModeType.Pit, WorldSwitcher.GetGameMode());
+        int me = BattleId(battle.User);
+        int leader = -1;
+        battle.Root.container.Build<ISaveService>().LeaderChanged += id => leader = id;
+
+        DamageData shot = new DamageData();
+        shot.Fill(Vector3.zero, Vector3.zero, Vector3.zero, Vector3.up, me, new WeaponSubCategory(WeaponCategory.LaserCannon, WeaponSize.Small), new List<ChunkInfo> { new ChunkInfo { Id = BattleId(battle.Opponent.User), Position = new Byte3(1, 1, 1), Level = 30 } }, 1f);
+        battle.Root.container.Build<NetworkSender>().SendEvent(NetworkEvents.NetworkEvent.FireWeaponAtPlayer, shot);
+        Assert.True(Frames.RunUntil(() => { lock (battle.Opponent.Events) return battle.Opponent.Events.Contains(BattleServer.DestroyCube); }, 20), "the shot never hit");
+        battle.Opponent.Send(BattleServer.MachineDestroyed, new byte[1]);
+        Assert.True(Frames.RunUntil(() => leader == me, 20), "the player does not lead the Pit\n" + MultiplayerBattle.Errors());
+
+        battle.Opponent.Surrender();
+        GameEndState end = battle.Root.container.Build<GameEndState>();
+        Assert.True(Frames.RunUntil(() => end.GetHasEnded(), 20), "the Pit did not end\n" + MultiplayerBattle.Errors());
+        Assert.Equal(Simulation.GameStateResult.Won.ToString(), end.GetResultName());
+    }
+}
+}
