@@ -1,8 +1,8 @@
 /*
  * Composition root of the multiplayer battle, entered from the lobby once a match is found: the
  * battle server over Bolt (NetworkBootstrap3, started once the loading panel goes idle), with the
- * battle pause menu, the game's web-service requests, the aim reported to the server and the other
- * players' robots driven by their input.
+ * battle pause menu, the game's web-service requests, the aim reported to the server, the other
+ * players' robots driven by their input and the game mode's services (team bases, the Pit, the core).
  */
 using Svelto.Factories;
 using Svelto.ServiceLayer;
@@ -19,10 +19,12 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         container.Bind<IPauseMenuController>().AsSingle<PauseMenuController2>();
         container.Bind<IAnimatedPanel>().AsSingle<ApplicationLifecycle>();
         BattleContextBindings.Bind(container);
-        // the game mode's services: the team bases' capture events, the Pit's leaderboard and its leader
+        // the game mode's services: the team bases' capture events, the Pit's leaderboard and its leader, the core's events
         container.BindSelf<EffectService>();
         container.BindSelf<LeaderboardPresenter>();
         container.Bind<ISaveService>().AsSingle<SaveStateService>();
+        container.BindSelf<GameEventHub>();
+        container.BindSelf<ProtoniumCoreEngine>();
     }
 
     public override void SetupNetworkContainerForContext()
@@ -45,6 +47,11 @@ public sealed class MainSimulationMultiplayer : MainSimulation
     public override void SetUpEntitySystemForContextLegacy()
     {
         _guiScreenManager.RegisterScreens(new IGuiScreen[] { container.Build<IPauseMenuController>() as IGuiScreen });
+
+        // the protonium core the battle server spawns, placed by the scene's core controller
+        ProtoniumCoreEngine protoniumCoreEngine = container.Build<ProtoniumCoreEngine>();
+        enginesRoot.AddEngine(protoniumCoreEngine);
+        _tickEngine.Add(protoniumCoreEngine);
     }
 
     public override void BuildClassesForContext()

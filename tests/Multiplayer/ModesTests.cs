@@ -5,7 +5,8 @@ using Xunit;
 
 // The battle modes' server events (job 20) in the two-player battle: the lobby tells the battle server the match's
 // mode. In a normal battle the opponent's robot drives into the player's team base and out again, and the battle
-// server's capture start and stop reach the player's team base service. In the Pit (picked in the garage's planet
+// server's capture start and stop reach the player's team base service; the protonium core spawns at the
+// centre. In the Pit (picked in the garage's planet
 // dialogue with its key) the player's shot hits the opponent's robot, whose destruction is the player's
 // elimination, and the battle server's leaderboard update makes the player the Pit's leader.
 namespace Tests.Multiplayer
@@ -27,6 +28,20 @@ public class ModesTests : IDisposable
         Assert.True(Frames.RunUntil(() => { lock (battle.Opponent.Events) return battle.Opponent.Events.Contains(BattleServer.RegisterNewMachine); }, 20), "the player never spawned\n" + MultiplayerBattle.Errors());
     }
 
+    // a view the battle's scene holds besides the battle's own
+    T InBattleScene<T>() where T : Component
+    {
+        T view = null;
+        Action<string, GameObject> scene = EngineHost.SceneBuilding;
+        EngineHost.SceneBuilding = (name, root) =>
+        {
+            scene(name, root);
+            if (name == BattleServer.SceneName) view = (T)EngineHost.AddSceneObject(root, typeof(T));
+        };
+        EnterWhenBothSpawned();
+        return view;
+    }
+
     // a player's id in the battle server's battle
     static int BattleId(string user)
     {
@@ -38,6 +53,16 @@ public class ModesTests : IDisposable
     {
         Rigidbody body = new GameObject("opponent").AddComponent<Rigidbody>();
         return new NetworkRigidbodyState(body, Vector3.zero, new Vector3(x, 0f, 0f), 0f).Serialize();
+    }
+
+    // once a robot of each team is in, the battle server's core is placed by the scene's core controller
+    [Fact]
+    public void TheCoreSpawnsAtTheCentreOnceBothTeamsAreIn()
+    {
+        ProtoniumCoreController core = InBattleScene<ProtoniumCoreController>();
+
+        Assert.True(Frames.RunUntil(() => core.gameObject.activeSelf, 20), "the core never spawned\n" + MultiplayerBattle.Errors());
+        Assert.Equal(Vector3.zero, core.transform.position);
     }
 
     [Fact]

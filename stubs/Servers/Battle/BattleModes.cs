@@ -8,6 +8,9 @@
 // stays, the last one completes the capture and the robot's team wins (won and lost by base destroyed, then the
 // end of the game); a robot that leaves stops its capture, which starts over on its return. Each capture event
 // goes to every player: the base's team, the capturing player, the sections taken, then two unused ids.
+// The protonium core (normal and ranked battles) spawns at the centre once a robot of each team is in the battle;
+// a robot that reaches it picks it up (every player is told the carrier's player id) and, taking it into its
+// team's shield, delivers it: the core is gone.
 // The Pit: each player plays for itself. A destroyed machine is an elimination for the player whose shot hit it
 // last: its eliminations and streak go up, the victim's streak ends, and every player gets the leaderboard update
 // (scorer, its eliminations and streak, victim, the player in first place). A Pit spawn request also gets the
@@ -21,13 +24,28 @@ public static class BattleModes
     public const uint Normal = 0, Ranked = 1, ClassicMode = 2, Pit = 3;
     public const uint TeamBase = 24, GameWonBaseDestroyed = 48, GameLostBaseDestroyed = 49, TeamBaseCaptureStart = 56,
         TeamBaseCaptureStop = 58, TeamBaseSectionComplete = 59, TeamBaseFinalSectionComplete = 60, PitLeaderBoardUpdate = 123,
-        PitModeState = 125;
+        PitModeState = 125, EnterShieldWithCore = 101, PickupCore = 102, PreSpawnCoreNotification = 105, SpawnCore = 106,
+        CoreExpired = 107;
     // a base's distance from the origin along x and its radius, in compressed position units
-    public const short BaseDistance = 960, BaseRadius = 160;
+    public const short BaseDistance = 960, BaseRadius = 160, CoreRadius = 80;
     public const int Sections = 3;
     public const double SectionSeconds = 5;
 
     public static uint Mode;
+    // the protonium core: out on the ground or carried (its carrier's player id, -1: on the ground)
+    static bool coreOut;
+    static int carrier = -1;
+    static readonly object core = new object();
+
+    public static void NewMatch(uint mode)
+    {
+        Mode = mode;
+        lock (core)
+        {
+            coreOut = false;
+            carrier = -1;
+        }
+    }
 
     static bool TeamMode
     {
@@ -57,11 +75,52 @@ public static class BattleModes
         player.Send(TeamBase, bases.ToArray());
     }
 
-    // A robot's motion (time sync, elapsed time, then the compressed position) moves its capture on.
+    // Once a robot of each team is in a normal or ranked battle, the core spawns at the centre (the warning, then
+    // its compressed position); a robot that spawns while it is on the ground is told where it is.
+    public static void Spawned(BattlePlayer player)
+    {
+        if (Mode != Normal && Mode != Ranked) return;
+        BattlePlayer[] all = BattleServer.Players();
+        lock (core)
+        {
+            if (coreOut)
+            {
+                if (carrier < 0) player.Send(SpawnCore, new byte[6]);
+                return;
+            }
+            if (!Array.Exists(all, p => p.Spawned && p.Id % 2 == 0) || !Array.Exists(all, p => p.Spawned && p.Id % 2 == 1)) return;
+            coreOut = true;
+            BattleServer.ToAll(PreSpawnCoreNotification, new byte[1]);
+            BattleServer.ToAll(SpawnCore, new byte[6]);
+        }
+    }
+
+    // The core's carrier took it into its team's shield: the core is gone.
+    public static void CoreDelivered(BattlePlayer player)
+    {
+        lock (core)
+        {
+            if (!coreOut || carrier != player.Id) return;
+            coreOut = false;
+            carrier = -1;
+        }
+        BattleServer.ToAll(CoreExpired, new byte[1]);
+    }
+
+    // A robot's motion (time sync, elapsed time, then the compressed position) picks the core up when the robot
+    // reaches it on the ground, and moves its capture on.
     public static void Moved(BattlePlayer player, byte[] motion)
     {
         if (!TeamMode || motion.Length < 22) return;
         short x = BitConverter.ToInt16(motion, 16), z = BitConverter.ToInt16(motion, 20);
+        lock (core)
+        {
+            if (coreOut && carrier < 0 && x * x + z * z <= CoreRadius * CoreRadius)
+            {
+                carrier = player.Id;
+                BattleServer.ToAll(PickupCore, new[] { (byte)player.Id });
+            }
+        }
         int team = player.Id % 2, enemy = 1 - team;
         bool inside = Math.Pow(x - BaseX(enemy), 2) + Math.Pow(z, 2) <= BaseRadius * BaseRadius;
         lock (player)

@@ -126,6 +126,10 @@ public static class BattleServer
             case RequestSpawnPoint:
             case RequestRespawnPoint:
                 Spawn(player);
+                BattleModes.Spawned(player);
+                break;
+            case BattleModes.EnterShieldWithCore:
+                BattleModes.CoreDelivered(player);
                 break;
             case RequestPitSpawnPoint:
                 Spawn(player);

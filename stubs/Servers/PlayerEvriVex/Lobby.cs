@@ -135,7 +135,7 @@ public static class Lobby
             }
         }
         if (match == null) return;
-        BattleModes.Mode = gameMode;
+        BattleModes.NewMatch(gameMode);
         string sessionKey = BattleServer.SceneName;
         int battlePort = int.Parse(Environment.GetEnvironmentVariable("STANDIN_BOLT_PORT") ?? "18100");
         List<object> robots = new List<object>();
