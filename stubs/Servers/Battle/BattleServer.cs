@@ -12,7 +12,7 @@
 // at a player or a base is applied as the shot's own data says: the hit cubes go to every player as destroyed
 // cubes (of the player or of the base). A destroyed machine (but in the Pit) or a surrender ends the game: its
 // player loses, the others win, and everyone gets the end of the game. Leaving unregisters the player with the
-// others. The game mode's own events (team bases, the Pit's scores) are BattleModes'.
+// others. The game mode's own events (team bases, the core, the Pit's scores) are BattleModes'.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -84,12 +84,9 @@ public static class BattleServer
                 byte[] data;
                 while (BoltFraming.ReadStream(stream, out channel, out data))
                 {
-                    if (channel == MotionChannel)
-                    {
-                        ToOthers(player, channel, data);
-                        BattleModes.Moved(player, data);
-                    }
+                    if (channel == MotionChannel) ToOthers(player, channel, data);
                     else if (channel == EventChannel && data.Length >= 4) Handle(player, BitConverter.ToUInt32(data, data.Length - 4), Payload(data));
+                    if (channel == MotionChannel) BattleModes.Moved(player, data);
                 }
             }
             catch (IOException)
