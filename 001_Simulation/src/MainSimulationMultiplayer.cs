@@ -22,6 +22,8 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         // the game mode's services: the team bases' capture events, the Pit's leaderboard and its leader, the core's events
         container.BindSelf<EffectService>();
         container.BindSelf<LeaderboardPresenter>();
+        // the Pit's leaderboard commands take the int event source as the indexed one: the radar's event source is both
+        container.Bind<IIntEventSource>().AsSingle<RadarEventSource>();
         container.Bind<ISaveService>().AsSingle<SaveStateService>();
         container.BindSelf<GameEventHub>();
         container.BindSelf<ProtoniumCoreEngine>();

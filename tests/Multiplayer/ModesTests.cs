@@ -8,7 +8,7 @@ using Xunit;
 // server's capture start and stop reach the player's team base service; the protonium core spawns at the
 // centre. In the Pit (picked in the garage's planet
 // dialogue with its key) the player's shot hits the opponent's robot, whose destruction is the player's
-// elimination, and the battle server's leaderboard update makes the player the Pit's leader.
+// elimination, and the battle server's leaderboard update makes the player the Pit's leader on its HUD.
 namespace Tests.Multiplayer
 {
 public class ModesTests : IDisposable
@@ -83,8 +83,8 @@ public class ModesTests : IDisposable
         Assert.True(Frames.RunUntil(() => stopped, 20), "the capture never stopped\n" + MultiplayerBattle.Errors());
     }
 
-    // The leaderboard update's leader is heard here (the HUD's leaderboard is left: its leader marker command finds
-    // no indexed event source under the bound one). The opponent's surrender then wins the Pit through its handler.
+    // The leaderboard update names the player the Pit's leader and shows the leader's eliminations on the Pit's HUD;
+    // the opponent's surrender then wins the Pit through the Pit's own handler.
     [Fact]
     public void ThePlayersEliminationLeadsThePitAndTheOpponentsSurrenderWinsIt()
     {
@@ -96,7 +96,7 @@ public class ModesTests : IDisposable
             Tests.Garage.GarageRoot.Press(PitKey);
         };
         Tests.Garage.GarageScene.Build(root => EngineHost.AddSceneObject(root, typeof(Mothership.EnterPlanetDialogue)));
-        EnterWhenBothSpawned();
+        Simulation.Pit.PitModeHudView hud = InBattleScene<Simulation.Pit.PitModeHudView>();
         Assert.Equal(GameModeType.Pit, WorldSwitcher.GetGameMode());
         int me = BattleId(battle.User);
         int leader = -1;
@@ -108,6 +108,7 @@ public class ModesTests : IDisposable
         Assert.True(Frames.RunUntil(() => { lock (battle.Opponent.Events) return battle.Opponent.Events.Contains(BattleServer.DestroyCube); }, 20), "the shot never hit");
         battle.Opponent.Send(BattleServer.MachineDestroyed, new byte[1]);
         Assert.True(Frames.RunUntil(() => leader == me, 20), "the player does not lead the Pit\n" + MultiplayerBattle.Errors());
+        Assert.Equal("1", hud.leaderLabel.text);
 
         battle.Opponent.Surrender();
         GameEndState end = battle.Root.container.Build<GameEndState>();
