@@ -5,10 +5,10 @@ using Xunit;
 
 // The battle modes' server events (job 20) in the two-player battle: the lobby tells the battle server the match's
 // mode. In a normal battle the opponent's robot drives into the player's team base and out again, and the battle
-// server's capture start and stop reach the player's team base service; the protonium core spawns at the
-// centre. In the Pit (picked in the garage's planet
-// dialogue with its key) the player's shot hits the opponent's robot, whose destruction is the player's
-// elimination, and the battle server's leaderboard update makes the player the Pit's leader on its HUD.
+// server's capture start and stop reach the player's team base service; the protonium core spawns at the centre.
+// In the Pit (picked in the garage's planet dialogue with its key) the player's shot (sent as its weapon sends it)
+// hits the opponent's robot, whose destruction is the player's elimination, and the battle server's leaderboard
+// update makes the player the Pit's leader on its HUD.
 namespace Tests.Multiplayer
 {
 public class ModesTests : IDisposable
