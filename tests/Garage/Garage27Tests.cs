@@ -4,7 +4,8 @@ using UnityEngine;
 using Xunit;
 
 // Leagues (job 27): the player logs in and the garage's league screen, as the garage root binds it, shows the
-// player's league and stars as the game services hold them, once its league request has been answered.
+// player's league and stars as the game services hold them, once its league request has been answered. Nothing in
+// the code opens it by a button or key, so the test opens it through the garage's screen manager.
 namespace Tests.Garage
 {
 public class Garage27Tests : IDisposable
@@ -46,7 +47,7 @@ public class Garage27Tests : IDisposable
 
         LeagueScreenPresenter presenter = GarageRoot.Get<LeagueScreenPresenter>();
         Assert.True(Frames.RunUntil(() => presenter.IsDataLoaded(), 20), "no league standing ");
-        presenter.GetNavigationConfig();
+        GarageRoot.Get<GuiScreenManager>().SetScreenState(GuiScreens.LeagueScreen, GuiInputType.Show);
 
         Assert.True(presenter.IsActive());
         Assert.Equal(new[] { false, false, true, false, false }, Array.ConvertAll(screen.leagues, l => l.activeSelf));

@@ -3,13 +3,15 @@ using Mothership;
 using UnityEngine;
 using Xunit;
 
-// Level-up (job 28): the player logs in; a level-up the game services hold for the player is asked for by the
-// garage's level-up screen, as the garage root binds it; once the level's unlocks are in, the screen opens
-// through the screen manager on the level reached, and its CPU counter counts up to the new CPU maximum.
+// Level-up (job 28): the player comes back to the garage with a level-up and a new league badge that the game
+// services hold. At the garage's start its badge controller takes in the badge's unlocks and tells the level-up
+// screen, which asks for the level-up; at the next change of screen (the player's garage key) it opens through the
+// screen manager on the level reached, and its CPU counter counts up to the new CPU maximum.
 namespace Tests.Garage
 {
 public class Garage28Tests : IDisposable
 {
+    const int GarageKey = -700118362;
     LevelUpMothershipWidget widget;
 
     public Garage28Tests()
@@ -28,12 +30,19 @@ public class Garage28Tests : IDisposable
         GameConnections.CloseAll();
     }
 
-    static LevelUpScreenPresenter RequestLevelUp()
+    /// <summary>
+    /// The player, awarded a league badge not yet seen, in the garage, who presses the garage key once the
+    /// level-up screen has had its answer.
+    /// </summary>
+    static LevelUpScreenPresenter BackInTheGarage(string user)
     {
+        PlayerAccount account = GameServicesServer.State.AccountOf(user);
+        account.AwardedBadge = 1;
+        account.BadgeSeen = false;
+        GarageLogIn.LogIn(user);
         LevelUpScreenPresenter presenter = GarageRoot.Get<LevelUpScreenPresenter>();
-        presenter.RequestLevelUp();
-        Assert.True(Frames.RunUntil(() => presenter.IsPopupDone(), 20), "the level-up never settled");
-        presenter.ShowLevelUp();
+        Assert.True(Frames.RunUntil(() => presenter.IsPopupDone(), 20), "the level-up was never asked for");
+        GarageRoot.Press(GarageKey);
         return presenter;
     }
 
@@ -42,9 +51,8 @@ public class Garage28Tests : IDisposable
     {
         string user = "levelup-" + Guid.NewGuid().ToString("N");
         LevelUps.Grant(user, 5, 1200, 3);
-        GarageLogIn.LogIn(user);
 
-        Assert.True(RequestLevelUp().IsActive());
+        Assert.True(BackInTheGarage(user).IsActive());
         Assert.Equal("5", widget.levelLabel.text);
         Assert.True(widget.cpuPage.activeSelf);
         Assert.True(Frames.RunUntil(() => widget.cpuLabel.text == "1200", 5), "the CPU counter stopped at " + widget.cpuLabel.text);
@@ -53,9 +61,7 @@ public class Garage28Tests : IDisposable
     [Fact]
     public void WithNoLevelUpTheScreenStaysClosed()
     {
-        GarageLogIn.LogIn("levelup-" + Guid.NewGuid().ToString("N"));
-
-        Assert.False(RequestLevelUp().IsActive());
+        Assert.False(BackInTheGarage("levelup-" + Guid.NewGuid().ToString("N")).IsActive());
     }
 }
 }

@@ -44,24 +44,16 @@ public class Garage6Tests : IDisposable
 
         // the crosshair on the robot's cube, on its top face
         GarageRoot.Get<RaycastResultStore>().SetHit(new RaycastHit { normal = Vector3.up }, bay.GetChunkData(new Byte3(2, 0, 24)).GetOwner());
-        Click(0);
+        GarageRoot.Click(0);
         Assert.Equal(2, bay.GetDirtyEntities().Count);
         GarageRoot.Press(PlanetKey);
         Assert.True(Frames.RunUntil(() => savedCubes() == 2, 10), "the placed cube was never saved\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
 
         GarageRoot.Press(BuildModeKey);
         GarageRoot.Get<RaycastResultStore>().SetHit(new RaycastHit { normal = Vector3.up }, bay.GetChunkData(new Byte3(2, 1, 24)).GetOwner());
-        Click(1);
+        GarageRoot.Click(1);
         GarageRoot.Press(PlanetKey);
         Assert.True(Frames.RunUntil(() => savedCubes() == 1, 10), "the deleted cube was never saved");
-    }
-
-    static void Click(int button)
-    {
-        EngineHost.SetMouseButton(button, true);
-        EngineHost.RunFrames(1);
-        EngineHost.SetMouseButton(button, false);
-        EngineHost.RunFrames(1);
     }
 }
 }

@@ -92,7 +92,7 @@ public class Garage7Tests : IDisposable
         GarageRoot.Press(PaintToolKey);
 
         GarageRoot.Press(RotateKey);
-        Click();
+        GarageRoot.Click(0);
         Assert.True(Frames.RunUntil(() => !fill.IsBusy(), 5), "the fill never ended");
         Assert.Equal(new[] { 15 }, colours());
         // leaving build mode saves the robot's colours: four cubes of colour 15
@@ -102,19 +102,11 @@ public class Garage7Tests : IDisposable
         GarageRoot.Press(PaintToolKey);
 
         GarageRoot.Press(RotateKey);
-        Click();
+        GarageRoot.Click(0);
         Assert.True(fill.IsBusy());
-        Click();
+        GarageRoot.Click(0);
         Assert.True(Frames.RunUntil(() => !fill.IsUndoing(), 5), "the undo never ended");
         Assert.Equal(new[] { 15 }, colours());
-    }
-
-    static void Click()
-    {
-        EngineHost.SetMouseButton(0, true);
-        EngineHost.RunFrames(1);
-        EngineHost.SetMouseButton(0, false);
-        EngineHost.RunFrames(1);
     }
 }
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Tests.Garage
 {
     // The running garage as a job test sees it: the objects its root built (the screens' state that no view
-    // shows), and the player's keys, each pressed for a frame and let go.
+    // shows), and the player's keys and mouse buttons, each pressed for a frame and let go.
     static class GarageRoot
     {
         public static T Get<T>()
@@ -32,6 +32,14 @@ namespace Tests.Garage
             EngineHost.SetAxis(name, 1f);
             EngineHost.RunFrames(1);
             EngineHost.SetAxis(name, 0f);
+            EngineHost.RunFrames(1);
+        }
+
+        public static void Click(int button)
+        {
+            EngineHost.SetMouseButton(button, true);
+            EngineHost.RunFrames(1);
+            EngineHost.SetMouseButton(button, false);
             EngineHost.RunFrames(1);
         }
     }
