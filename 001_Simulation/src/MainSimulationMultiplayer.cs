@@ -1,8 +1,8 @@
 /*
  * Composition root of the multiplayer battle, entered from the lobby once a match is found: the
  * battle server over Bolt (NetworkBootstrap3, started once the loading panel goes idle), with the
- * battle pause menu, the game's web-service requests, the aim reported to the server and the other
- * players' robots driven by their input.
+ * battle pause menu and stats screen, the game's web-service requests, the aim reported to the
+ * server and the other players' robots driven by their input.
  */
 using Svelto.Factories;
 using Svelto.ServiceLayer;
@@ -27,6 +27,7 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         container.Bind<IServerTimeClient>().AsSingle<ServerTimeClient>();
         container.BindSelf<WeaponAimReporter>();
         container.BindSelf<RemoteInputService>();
+        container.BindSelf<BattleStatsScreen>();
     }
 
     public override void SetupTickablesForContext()
@@ -40,7 +41,7 @@ public sealed class MainSimulationMultiplayer : MainSimulation
 
     public override void SetUpEntitySystemForContextLegacy()
     {
-        _guiScreenManager.RegisterScreens(new IGuiScreen[] { container.Build<IPauseMenuController>() as IGuiScreen });
+        _guiScreenManager.RegisterScreens(new IGuiScreen[] { container.Build<IPauseMenuController>() as IGuiScreen, container.Build<BattleStatsScreen>() });
     }
 
     public override void BuildClassesForContext()

@@ -46,10 +46,10 @@ public class MultiplayerBattleTests : IDisposable
         Assert.Equal(MultiplayerBattle.Position(320), tower("bot").transform.position.z, 1);
     }
 
-    // job 22: the opponent surrenders; the battle server ends the game and the player's game-won handler records
-    // the win (the battle stats screen it then opens is not in the sources: no screen stands under its id)
+    // job 22: the opponent surrenders; the battle server ends the game, the player's game-won handler records
+    // the win and opens the battle stats screen, whose confirm button goes back to the garage
     [Fact]
-    public void TheOpponentsSurrenderWinsTheGame()
+    public void TheOpponentsSurrenderWinsTheGameAndTheStatsScreenGoesBackToTheGarage()
     {
         battle.Enter();
         // once the player's robot is registered with the opponent, both are in the battle
@@ -60,6 +60,13 @@ public class MultiplayerBattleTests : IDisposable
         GameEndState end = battle.Root.container.Build<GameEndState>();
         Assert.True(Frames.RunUntil(() => end.GetHasEnded(), 20), "the game did not end\n" + MultiplayerBattle.Errors());
         Assert.Equal(Simulation.GameStateResult.Won.ToString(), end.GetResultName());
+        Assert.True(Frames.RunUntil(() => battle.Root._guiScreenManager.GetActiveScreen() == GuiScreens.BattleStatsScreen, 5), "no stats screen\n" + MultiplayerBattle.Errors());
+
+        // the switch ends where the garage scene is loaded (the garage's own start is job 4's)
+        string garage = ResourceStrings.Lookup(-700061715);
+        EngineHost.SceneTable.Remove(garage);
+        battle.Root.container.Build<BattleStatsScreen>().Clicked(ButtonType.Confirm);
+        Assert.True(Frames.RunUntil(() => EngineHost.CurrentScene == garage, 5), "still in " + EngineHost.CurrentScene);
     }
 }
 }
