@@ -1,8 +1,10 @@
 /*
  * Composition root of the multiplayer battle, entered from the lobby once a match is found: the
  * battle server over Bolt (NetworkBootstrap3, started once the loading panel goes idle), with the
- * battle pause menu and stats screen, the game's web-service requests, the aim reported to the
- * server and the other players' robots driven by their input.
+ * battle-mode pause menu (surrender, leave) and the stats screen, the game's web-service requests,
+ * the aim reported to the server, the other players' robots driven by their input, and the
+ * battle's award listener, which holds the switch back to the garage until the server has flushed
+ * the awards or the player leaves from the pause menu.
  */
 using Svelto.Factories;
 using Svelto.ServiceLayer;
@@ -16,9 +18,16 @@ public sealed class MainSimulationMultiplayer : MainSimulation
     public override void SetUpContainerForContext()
     {
         container.Bind<IServiceRequestFactory>().AsSingle<RequestRelationsFactory>();
-        container.Bind<IPauseMenuController>().AsSingle<PauseMenuController2>();
+        container.Bind<IPauseMenuController>().AsSingle(new PauseMenuController(new StatusObservable()));
         container.Bind<IAnimatedPanel>().AsSingle<ApplicationLifecycle>();
         BattleContextBindings.Bind(container);
+        container.BindSelf<ProgressTimer>();
+        container.BindSelf<GameplayEventListener>();
+        container.BindSelf<h>();
+        container.BindSelf<ct>();
+        container.BindSelf<BaseBonusTracker>();
+        container.BindSelf<HealCubesBonusTracker>();
+        container.BindSelf<KillsAssistsMapper>();
     }
 
     public override void SetupNetworkContainerForContext()
@@ -41,11 +50,12 @@ public sealed class MainSimulationMultiplayer : MainSimulation
 
     public override void SetUpEntitySystemForContextLegacy()
     {
-        _guiScreenManager.RegisterScreens(new IGuiScreen[] { container.Build<IPauseMenuController>() as IGuiScreen, container.Build<BattleStatsScreen>() });
+        _guiScreenManager.RegisterScreens(new IGuiScreen[] { container.Inject(container.Build<IPauseMenuController>()) as IGuiScreen, container.Build<BattleStatsScreen>() });
     }
 
     public override void BuildClassesForContext()
     {
+        container.Build<GameplayEventListener>();
         container.Build<IAnimatedPanel>().AddIdleCallback(() => new NetworkBootstrap3(this, container, container.Build<IMonoBehaviourFactory>()).Start());
     }
 }

@@ -11,7 +11,8 @@
 // the module events are relayed to the others (the broadcast requests under the event the others receive). A shot
 // at a player or a base is applied as the shot's own data says: the hit cubes go to every player as destroyed
 // cubes (of the player or of the base). A destroyed machine or a surrender ends the game: its player loses, the
-// others win, and everyone gets the end of the game. Leaving unregisters the player with the others.
+// others win, and everyone gets the end of the game, then the flush of the battle's awards (which lets the client
+// leave). Leaving unregisters the player with the others.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,8 +30,8 @@ public static class BattleServer
         RequestFusionTowerModel = 23, FusionTower = 25,
         RegisterNewMachine = 27, MachineDestroyed = 29, OnPlayerInputChanged = 31, OnServerReceivedInputChange = 32,
         ClientUnregistered = 33, FireWeaponAtPlayer = 35, FireWeaponAtBase = 36, FireWeaponEffect = 38, DestroyCube = 40,
-        DestroyBaseCube = 41, EndGame = 45, GameWon = 46, GameLost = 47, SurrenderRequest = 112, HealSelf = 113,
-        HealSelfResponse = 114, RequestPitSpawnPoint = 124, ValidateGameGuid = 127, GameGuidValidated = 128,
+        DestroyBaseCube = 41, EndGame = 45, GameWon = 46, GameLost = 47, BonusesFlushDone = 83, SurrenderRequest = 112,
+        HealSelf = 113, HealSelfResponse = 114, RequestPitSpawnPoint = 124, ValidateGameGuid = 127, GameGuidValidated = 128,
         SendPlayerBuffs = 131, LockOnNotification = 132, ShieldSpawned = 134, BroadcastOpenShield = 136,
         BroadcastInvisible = 138, BroadcastVisible = 140, BroadcastActivateTeleportEffect = 142,
         BroadcastActivateReadyEffect = 144, WeaponSelect = 146, HealAlly = 149;
@@ -262,6 +263,7 @@ public static class BattleServer
         {
             p.Send(p == loser ? GameLost : GameWon, new[] { (byte)loser.Id });
             p.Send(EndGame, new[] { (byte)loser.Id });
+            p.Send(BonusesFlushDone, new[] { (byte)loser.Id });
         }
     }
 
