@@ -3,8 +3,9 @@ using Svelto.IoC;
 
 /// <summary>
 /// The battle stats screen, opened when the game ends: by the game-won and game-lost handlers once
-/// their animation is over, and by the server's end of the game. The battle's chat stays open over
-/// it. Its confirm button leaves the battle for the garage, as the pause menu's leave button does.
+/// their animation is over, and by the server's end of the game; once the game has ended the battle
+/// chat's input is open over it. Its confirm button leaves the battle for the garage, as the pause
+/// menu's leave button does.
 /// </summary>
 internal sealed class BattleStatsScreen : IGuiScreen, IComponent
 {
