@@ -6,9 +6,9 @@ using Xunit;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 // Fire the laser (job 18), in the running practice battle: the player's robot is a laser cube, saved
-// with the laser in its weapon order, and the HUD shows the power bar. The player presses the fire
-// key; the machine's input engine reports the press, the cooldown engine finds the selected laser
-// group ready and the ready engine fires the laser, which asks for its shot.
+// with the laser in its weapon order, and the HUD shows the power bar. The fire input reaches the
+// machine's control; the machine's input engine reports the press, the cooldown engine finds the
+// selected laser group ready and the ready engine fires the laser, whose shot the pool hands out.
 namespace Tests.Battle
 {
     public class FireTests : IDisposable
@@ -21,11 +21,7 @@ namespace Tests.Battle
             _battle.Dispose();
         }
 
-        // WeaponSwitchEngine.GetInputAxis parses the weapon key's axis from hidden strings; the opaque
-        // tokens give an axis past the input's, and the exception it throws every frame keeps the
-        // fire key from the machine (runs once the lead settles that axis).
-        [Fact(Skip = "WeaponSwitchEngine.GetInputAxis: the weapon key's axis name is a hidden string")]
-        public void PressingFireFiresTheRobotsLaser()
+        IShootingComponent StartLaserRobot()
         {
             _battle.SignIn("fire-" + Guid.NewGuid().ToString("N"));
             // The laser's health (a cube of none stays off the robot); the opponent's chassis as the sign-in left it.
@@ -45,6 +41,7 @@ namespace Tests.Battle
             GameObject shot = new GameObject("laser shot");
             shot.AddComponent<LaserProjectileMonoBehaviour>();
             shot.SetActive(false);
+            UnityEngine.Object.DontDestroyOnLoad(shot);
             laser.AddComponent<WeaponProjectileMonoBehaviour>().projectilePrefab = shot;
             laser.AddComponent<WeaponFireTimingNodeHolder>();
             laser.AddComponent<FireWeaponNodeHolder>();
@@ -57,11 +54,35 @@ namespace Tests.Battle
             IShootingComponent robotsLaser = _battle.Mine.transforms[0].GetComponent<LaserWeaponMonoBehaviour>();
             Frames.RunUntil(() => false, 0.5f);
             Assert.False(robotsLaser.justFired);
+            return robotsLaser;
+        }
+
+        // WeaponSwitchEngine.GetInputAxis parses the weapon key's axis from hidden strings; the opaque
+        // tokens give an axis past the input's, and the exception it throws every frame stops the
+        // character input's listeners before the machine's control (runs once the lead settles that axis).
+        [Fact(Skip = "WeaponSwitchEngine.GetInputAxis: the weapon key's axis name is a hidden string")]
+        public void PressingFireFiresTheRobotsLaser()
+        {
+            IShootingComponent robotsLaser = StartLaserRobot();
 
             // The key bound to the character input's first fire axis.
             EngineHost.SetAxis(ResourceStrings.Lookup(-700097496), 1f);
 
             Assert.True(Frames.RunUntil(() => robotsLaser.justFired, 2), "the laser did not fire");
+        }
+
+        // The rest of the way, from the fire input as the character input hands it to the machine's control.
+        [Fact]
+        public void TheFireInputAtTheRobotsControlFiresTheLaserAndItsShotFlies()
+        {
+            IShootingComponent robotsLaser = StartLaserRobot();
+            InputCharacterData fire = new InputCharacterData();
+            fire[CharacterInputAxis.FIRE_1] = 1f;
+
+            _battle.Mine.machineObject.GetComponentInChildren<MachineInputWrapper>().HandleCharacterInput(fire);
+
+            Assert.True(Frames.RunUntil(() => robotsLaser.justFired, 2), "the laser did not fire");
+            Assert.True(UnityEngine.Object.FindObjectOfType<LaserProjectileMonoBehaviour>().gameObject.activeSelf);
         }
     }
 }

@@ -61,9 +61,10 @@ namespace Tests.Svelto
             root.AddEngine(engine);
 
             root.BuildEntity(7, machine);
+            root.BuildEntity(cube.GetInstanceID(), cube);
 
-            // The node held on the entity's object carries the entity's ID, one held on a child
-            // carries that child's instance ID, as weapon cubes are told apart.
+            // The node held on the entity's object carries the entity's ID; a child is its own
+            // entity, built under its instance ID, as ShipModuleBuilder builds weapon cubes.
             Assert.Equal(2, engine.nodes.Count);
             var machineNode = engine.nodes.Find(n => n.ID == 7);
             var cubeNode = engine.nodes.Find(n => n.ID == cube.GetInstanceID());

@@ -1,7 +1,7 @@
 /*
  * Builds the entities of GameObjects into an EnginesRoot at once. Every IEntityDescriptorHolder on
- * the object or its children (a UnityNodeHolder too) gives the nodes to build; nodes held on the
- * object itself get the given entity ID, those held on a child get that child's instance ID.
+ * the object (a UnityNodeHolder too) gives the nodes to build, with the given entity ID; a child's
+ * holders are its own entity, built by whoever builds the child (a machine's cubes, ShipModuleBuilder).
  */
 using UnityEngine;
 
@@ -21,15 +21,13 @@ namespace Svelto.ES
 
         public void BuildEntity(int entityID, GameObject gameObject)
         {
-            foreach (var behaviour in gameObject.GetComponentsInChildren<MonoBehaviour>(true))
+            foreach (var behaviour in gameObject.GetComponents<MonoBehaviour>())
             {
                 var holder = behaviour as IEntityDescriptorHolder;
                 if (holder == null)
                     continue;
 
-                int ID = behaviour.gameObject == gameObject ? entityID : behaviour.gameObject.GetInstanceID();
-
-                _enginesRoot.BuildEntity(ID, holder.BuildDescriptorType())();
+                _enginesRoot.BuildEntity(entityID, holder.BuildDescriptorType())();
             }
         }
 

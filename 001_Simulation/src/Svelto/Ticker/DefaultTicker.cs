@@ -2,8 +2,10 @@
  * Ticks every added object through the interfaces it implements: Tick each frame, PhysicsTick each
  * physics step, LateTick after the frame's updates and EndOfFrameTick at the end of the frame. A
  * hidden scene object drives it. Objects can be added and removed while a tick runs: a removed
- * one is not ticked again, an added one joins the pass that follows.
+ * one is not ticked again, an added one joins the pass that follows. An exception one object throws
+ * is logged and the others are still ticked.
  */
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -43,28 +45,28 @@ namespace Svelto.Ticker
         {
             foreach (var tickable in _ticks.ToArray())
                 if (_live.Contains(tickable))
-                    tickable.Tick(deltaSec);
+                    try { tickable.Tick(deltaSec); } catch (Exception e) { Debug.LogException(e); }
         }
 
         internal void PhysicsTick(float deltaSec)
         {
             foreach (var tickable in _physicsTicks.ToArray())
                 if (_live.Contains(tickable))
-                    tickable.PhysicsTick(deltaSec);
+                    try { tickable.PhysicsTick(deltaSec); } catch (Exception e) { Debug.LogException(e); }
         }
 
         internal void LateTick(float deltaSec)
         {
             foreach (var tickable in _lateTicks.ToArray())
                 if (_live.Contains(tickable))
-                    tickable.LateTick(deltaSec);
+                    try { tickable.LateTick(deltaSec); } catch (Exception e) { Debug.LogException(e); }
         }
 
         internal void EndOfFrameTick(float deltaSec)
         {
             foreach (var tickable in _endOfFrameTicks.ToArray())
                 if (_live.Contains(tickable))
-                    tickable.EndOfFrameTick(deltaSec);
+                    try { tickable.EndOfFrameTick(deltaSec); } catch (Exception e) { Debug.LogException(e); }
         }
 
         readonly HashSet<ITickableBase>    _live = new HashSet<ITickableBase>();
