@@ -38,6 +38,7 @@ namespace Tests.Battle
             WeaponMonoBehaviour weapon = laser.AddComponent<WeaponMonoBehaviour>();
             weapon.muzzleFlashLocations = new List<Transform> { laser.transform };
             weapon.horizontalTransform = weapon.verticalTransform = laser.transform;
+            // The shot's prefab, kept over the scene's load as an asset is; the pool's copies wait inactive.
             GameObject shot = new GameObject("laser shot");
             shot.AddComponent<LaserProjectileMonoBehaviour>();
             shot.SetActive(false);
