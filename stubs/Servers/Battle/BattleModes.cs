@@ -6,8 +6,9 @@
 // and rotation, then sequence, time, duration, active and intensity). A robot whose relayed position is inside the
 // other team's base captures it: the capture starts, a section is taken every SectionSeconds while the robot
 // stays, the last one completes the capture and the robot's team wins (won and lost by base destroyed, then the
-// end of the game); a robot that leaves stops its capture, which starts over on its return. Each capture event
-// goes to every player: the base's team, the capturing player, the sections taken, then two unused ids.
+// end of the game and the awards' flush); a robot that leaves stops its capture, which starts over on its return.
+// Each capture event goes to every player: the base's team, the capturing player, the sections taken, then two
+// unused ids.
 // The protonium core (normal and ranked battles) spawns at the centre once a robot of each team is in the battle;
 // a robot that reaches it picks it up (every player is told the carrier's player id) and, taking it into its
 // team's shield, delivers it: the core is gone.
@@ -147,6 +148,7 @@ public static class BattleModes
                     {
                         p.Send(p.Id % 2 == team ? GameWonBaseDestroyed : GameLostBaseDestroyed, new[] { (byte)team });
                         p.Send(BattleServer.EndGame, new[] { (byte)team });
+                        p.Send(BattleServer.BonusesFlushDone, new[] { (byte)team });
                     }
                 }
             }
