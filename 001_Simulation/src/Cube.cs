@@ -53,10 +53,10 @@ internal sealed class Cube
     /// </summary>
     public int playerStats;
     /// <summary>
-    /// Wheel physics: the weight of the cube's mass in the machine's centre of mass, its own mass
-    /// and inertia, and the local offset of its centre of mass.
+    /// Wheel physics: the weight of the cube's mass in the machine's centre of mass (whole unless
+    /// set), its own mass and inertia, and the local offset of its centre of mass.
     /// </summary>
-    public float eor;
+    public float eor = 1f;
     public float eos;
     public float eot;
     public Vector3 epf;

@@ -2,7 +2,9 @@
  * The wheel forces of one machine. Each physics step, every grounded wheel collider of the
  * machine pushes the body up by its suspension spring and damper, drives it along the wheel's
  * heading by motor torque over radius, brakes against the rolling speed, and grips sideways by
- * its sideways friction stiffness, all at the ground contact.
+ * its sideways friction stiffness, all at the ground contact. A wheel handed over takes the
+ * collider on its wheel object (one is added if it has none), sized from its data, and its wheel
+ * parts are told it is active.
  */
 using System.Collections.Generic;
 using Simulation;
@@ -29,7 +31,28 @@ internal sealed class WheelPhysics
 			if (!_wheels.Contains(wheels[i]))
 			{
 				_wheels.Add(wheels[i]);
+				Activate(wheels[i]);
 			}
+		}
+	}
+
+	static void Activate(WheelColliderData wheel)
+	{
+		if (wheel.wheelCollider == null)
+		{
+			wheel.wheelCollider = wheel.wheelObj.GetComponent<WheelCollider>();
+			if (wheel.wheelCollider == null)
+			{
+				wheel.wheelCollider = wheel.wheelObj.gameObject.AddComponent<WheelCollider>();
+			}
+			wheel.wheelCollider.radius = wheel.radius;
+			wheel.wheelCollider.mass = wheel.mass;
+			wheel.wheelCollider.suspensionDistance = wheel.suspensionDistance;
+			wheel.wheelCollider.center = wheel.centerOffset;
+		}
+		for (int i = 0; i < wheel.wheelColliderInfo.Count; i++)
+		{
+			wheel.wheelColliderInfo[i].WheelColliderActivated();
 		}
 	}
 

@@ -347,7 +347,10 @@ namespace UnityEngine
                 return copy;
             }
             if (value.GetType().IsValueType) return value;
-            object clone = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(value.GetType());
+            // built by its constructor where it has one, as the engine's deserializer does, so its unserialized fields keep their initial values
+            object clone = value.GetType().GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(value.GetType(), true)
+                : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(value.GetType());
             for (Type t = value.GetType(); t != null && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (!f.IsNotSerialized && !f.IsInitOnly && Copyable(f.FieldType)) f.SetValue(clone, CopyValue(f.GetValue(value), map, depth + 1));

@@ -5,17 +5,47 @@ using Xunit;
 // Drive the robot (job 17), in the running practice battle: the player holds a movement key; the battle's
 // input engine hands it to the robot's machine controls, the robot's jet reads the direction it fires on
 // (a jet left at its first facing fires on "up") and pushes the robot along the jet's forward axis, up to
-// the jet's top speed.
+// the jet's top speed. The other movement parts go their own ways from the controls: hover blades push
+// the robot themselves, rotors through the rotor driver the battle gives the player's robot, wheels and
+// tracks through their drive controllers, which turn their wheel colliders.
 namespace Tests.Battle
 {
     public class DriveTests : IDisposable
     {
         readonly PracticeBattle _battle = new PracticeBattle();
 
+        // the keys bound to the character input's jump and vertical (forward) axes
+        static readonly string Up = ResourceStrings.Lookup(-700097325), Forward = ResourceStrings.Lookup(-700097312);
+
         public void Dispose()
         {
-            EngineHost.SetAxis(ResourceStrings.Lookup(-700097325), 0f);
+            EngineHost.SetAxis(Up, 0f);
+            EngineHost.SetAxis(Forward, 0f);
             _battle.Dispose();
+        }
+
+        /// <summary>
+        /// The player's robot in the running battle: a cube of 10 mass standing on a cube that carries the
+        /// movement part; returns its body once it has stood half a second with no key held.
+        /// </summary>
+        Rigidbody StartWith(Action<GameObject> part)
+        {
+            _battle.SignIn("drive-" + Guid.NewGuid().ToString("N"));
+            Resources.Load<GameObject>(new CubeTypeID(PracticeBattle.Chassis).ToString()).GetComponent<CubeInstance>().mass = 10f;
+            part(PracticeBattle.CubeAsset(PracticeBattle.Jet, 1f));
+            _battle.Start(PracticeBattle.Robot((PracticeBattle.Chassis, 1, 2, 1), (PracticeBattle.Jet, 1, 1, 1)));
+            Rigidbody robot = _battle.Mine.moduleList[0].rigidBody;
+            Frames.RunUntil(() => false, 0.5f);
+            Assert.Equal(0f, robot.velocity.z, 1);
+            return robot;
+        }
+
+        static void AddWheelColliders(GameObject cube)
+        {
+            GameObject wheel = new GameObject("wheel");
+            wheel.transform.SetParent(cube.transform);
+            cube.AddComponent<Simulation.WheelColliderCreator>().wheelObj = new[] { new Simulation.WheelColliderData { wheelObj = wheel.transform, radius = 0.5f, suspensionDistance = 0.3f } };
+            cube.AddComponent<Simulation.WheelColliderNodeHolder>();
         }
 
         [Fact]
@@ -37,6 +67,75 @@ namespace Tests.Battle
 
             Assert.True(Frames.RunUntil(() => robot.velocity.z > 9f, 3), "the jet did not push the robot: " + robot.velocity);
             Assert.True(robot.velocity.z < 10.5f);
+        }
+
+        [Fact]
+        public void HoldingForwardDrivesTheRobotOnItsHoverBlade()
+        {
+            Rigidbody robot = StartWith(cube =>
+            {
+                CubeHoverBlade blade = cube.AddComponent<CubeHoverBlade>();
+                blade.thrustTransform = cube.transform;
+                blade.diminishingReturns = new DiminishingReturnsScalar();
+            });
+
+            EngineHost.SetAxis(Forward, 1f);
+
+            // up to the blade's top speed (2) and a quarter more before its brake holds it back
+            Assert.True(Frames.RunUntil(() => robot.velocity.z > 1.5f, 3), "the hover blade did not drive the robot: " + robot.velocity);
+            Assert.True(robot.velocity.z < 2.5f);
+        }
+
+        [Fact]
+        public void HoldingForwardFliesTheRobotForwardOnItsRotor()
+        {
+            Rigidbody robot = StartWith(cube =>
+            {
+                Simulation.CubeRotor rotor = cube.AddComponent<Simulation.CubeRotor>();
+                rotor.maxCarryingMass = 20f;
+                rotor.graphics = new RotorGraphics();
+                rotor.dragCurve = new AnimationCurve();
+                rotor.rotorRadiusExpansion = new DiminishingReturnsScalar();
+                rotor.hoverDiminishingReturns = new DiminishingReturnsScalar();
+                rotor.propDiminishingReturns = new DiminishingReturnsScalar();
+            });
+
+            EngineHost.SetAxis(Forward, 1f);
+
+            Assert.True(Frames.RunUntil(() => robot.velocity.z > 0.5f, 3), "the rotor did not fly the robot forward: " + robot.velocity);
+        }
+
+        [Fact]
+        public void HoldingForwardPutsDriveTorqueOnTheRobotsWheel()
+        {
+            Rigidbody robot = StartWith(cube =>
+            {
+                AddWheelColliders(cube);
+                CubeWheel wheel = cube.AddComponent<CubeWheel>();
+                wheel.diminishingReturns = new DiminishingReturnsScalar();
+                wheel.friction = new WheelFriction();
+            });
+            WheelCollider collider = robot.GetComponentInChildren<WheelCollider>();
+
+            EngineHost.SetAxis(Forward, 1f);
+
+            Assert.True(Frames.RunUntil(() => collider.motorTorque > 0f, 1), "the wheel was not driven");
+        }
+
+        [Fact]
+        public void HoldingForwardPutsDriveTorqueOnTheRobotsTrack()
+        {
+            Rigidbody robot = StartWith(cube =>
+            {
+                AddWheelColliders(cube);
+                Simulation.CubeTankTrack track = cube.AddComponent<Simulation.CubeTankTrack>();
+                track.friction = new TankTrackFriction();
+            });
+            WheelCollider collider = robot.GetComponentInChildren<WheelCollider>();
+
+            EngineHost.SetAxis(Forward, 1f);
+
+            Assert.True(Frames.RunUntil(() => collider.motorTorque > 0f, 1), "the track was not driven");
         }
     }
 }

@@ -71,8 +71,7 @@ namespace Tests.Battle
         /// <summary>
         /// A cube type's asset, as the cube assets hold it, and the simulation cube the battle builds
         /// from it (a collider to build with), which is returned. A cube of mass gives the robot's body
-        /// its mass; its centre of mass then comes out undefined (nothing sets a cube's weight in it,
-        /// Cube.eor), which the robot's velocity doesn't depend on.
+        /// its mass.
         /// </summary>
         public static GameObject CubeAsset(uint cubeType, float mass = 0f)
         {
