@@ -135,6 +135,9 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         context.renderers = new FasterList<Renderer>();
         CollectCubes(context, batched, TargetType.Player);
         SetPlayerLayers(context.transforms);
+        // The movement parts take their keys from their facing and place while the machine still
+        // stands in its build pose.
+        new Simulation.AutomaticButtonAssignment().PopulateCubeControls(context.transforms);
         view = CreateMachineView(context, context.transforms, context.pendingEvents, position, rotation, context.modelSource, true, TargetType.Player);
         // The 1.5 here is smaller than the 4 used for the other machine kinds. The layer passed
         // matches the collider layer set in SetPlayerLayers.

@@ -4,28 +4,30 @@ using Xunit;
 
 // Drive the robot (job 17), in the running practice battle: the player holds a movement key; the battle's
 // input engine hands it to the robot's machine controls, the robot's jet reads the direction it fires on
-// (a jet left at its first facing fires on "up") and pushes the robot along the jet's forward axis, up to
+// (a jet facing forward fires on the forward key) and pushes the robot along the jet's forward axis, up to
 // the jet's top speed. The other movement parts go their own ways from the controls: hover blades push
-// the robot themselves, rotors through the rotor driver the battle gives the player's robot, wheels and
-// tracks through their drive controllers, which turn their wheel colliders.
+// the robot themselves, rotors through the rotor driver the battle gives the player's robot, wheels,
+// tracks and skis through their managers, which drive or steer their wheel colliders, and wings flap
+// on the keys their place on the robot gives them.
 namespace Tests.Battle
 {
     public class DriveTests : IDisposable
     {
         readonly PracticeBattle _battle = new PracticeBattle();
 
-        // the keys bound to the character input's jump and vertical (forward) axes
-        static readonly string Up = ResourceStrings.Lookup(-700097325), Forward = ResourceStrings.Lookup(-700097312);
+        // the keys bound to the character input's jump, vertical (forward) and horizontal (right) axes
+        static readonly string Up = ResourceStrings.Lookup(-700097325), Forward = ResourceStrings.Lookup(-700097312), Right = ResourceStrings.Lookup(-700097293);
 
         public void Dispose()
         {
             EngineHost.SetAxis(Up, 0f);
             EngineHost.SetAxis(Forward, 0f);
+            EngineHost.SetAxis(Right, 0f);
             _battle.Dispose();
         }
 
         /// <summary>
-        /// The player's robot in the running battle: a cube of 10 mass standing on a cube that carries the
+        /// The player's robot in the running battle: a cube of 10 mass on top of the cube that carries the
         /// movement part; returns its body once it has stood half a second with no key held.
         /// </summary>
         Rigidbody StartWith(Action<GameObject> part)
@@ -49,21 +51,16 @@ namespace Tests.Battle
         }
 
         [Fact]
-        public void HoldingTheUpKeyFiresTheRobotsJetAndPushesTheRobot()
+        public void HoldingForwardFiresTheRobotsJetAndPushesTheRobot()
         {
             _battle.SignIn("drive-" + Guid.NewGuid().ToString("N"));
-            CubeJet jet = PracticeBattle.CubeAsset(PracticeBattle.Jet, 1f).AddComponent<CubeJet>();
-            jet.ForceMagnitude = 100f;
-            jet.MaxVelocity = 10f;
-            jet.diminishingReturns = new DiminishingReturnsScalar();
-            jet.jetParticleSystems = new ParticleSystem[0];
+            PracticeBattle.AddJet(PracticeBattle.CubeAsset(PracticeBattle.Jet, 1f));
             _battle.Start(PracticeBattle.Robot((PracticeBattle.Jet, 1, 1, 1)));
             Rigidbody robot = _battle.Mine.moduleList[0].rigidBody;
             Frames.RunUntil(() => false, 0.5f);
             Assert.Equal(0f, robot.velocity.z, 2);
 
-            // The key bound to the character input's jump axis.
-            EngineHost.SetAxis(ResourceStrings.Lookup(-700097325), 1f);
+            EngineHost.SetAxis(Forward, 1f);
 
             Assert.True(Frames.RunUntil(() => robot.velocity.z > 9f, 3), "the jet did not push the robot: " + robot.velocity);
             Assert.True(robot.velocity.z < 10.5f);
@@ -130,12 +127,63 @@ namespace Tests.Battle
                 AddWheelColliders(cube);
                 Simulation.CubeTankTrack track = cube.AddComponent<Simulation.CubeTankTrack>();
                 track.friction = new TankTrackFriction();
+                cube.AddComponent<Simulation.TankTrackGraphics>().trackScroll = new Simulation.TrackScrollItem { scrollingMaterial = new Material((Shader)null) };
             });
             WheelCollider collider = robot.GetComponentInChildren<WheelCollider>();
 
             EngineHost.SetAxis(Forward, 1f);
 
             Assert.True(Frames.RunUntil(() => collider.motorTorque > 0f, 1), "the track was not driven");
+        }
+
+        [Fact]
+        public void HoldingRightSteersTheRobotsSki()
+        {
+            Rigidbody robot = StartWith(cube =>
+            {
+                AddWheelColliders(cube);
+                Simulation.CubeSki ski = cube.AddComponent<Simulation.CubeSki>();
+                ski.maxSteerAngle = 30f;
+                ski.steerDegreesPerSec = 90f;
+                ski.friction = new WheelFriction();
+                ski.lightForces = new Simulation.SkiForces();
+                ski.heavyForces = new Simulation.SkiForces();
+            });
+            WheelCollider collider = robot.GetComponentInChildren<WheelCollider>();
+
+            EngineHost.SetAxis(Right, 1f);
+
+            Assert.True(Frames.RunUntil(() => collider.steerAngle >= 30f, 1), "the ski was not steered: " + collider.steerAngle);
+        }
+
+        [Fact]
+        public void HoldingRightFlapsTheRobotsWingsAndPushesItRight()
+        {
+            _battle.SignIn("drive-" + Guid.NewGuid().ToString("N"));
+            PracticeBattle.AddJet(PracticeBattle.CubeAsset(PracticeBattle.Jet, 1f));
+            // a wing on each side of the jet (on the chassis cubes, the opponent's too)
+            GameObject cube = Resources.Load<GameObject>(new CubeTypeID(PracticeBattle.Chassis).ToString()).GetComponent<CubeInstance>().simulationCube;
+            CubeAerofoil wing = cube.AddComponent<CubeAerofoil>();
+            wing.T = wing.flap = cube.transform;
+            wing.flapSpeed = 5f;
+            wing.flapForceScalar = 10f;
+            wing.optimumVelocity = 10f;
+            wing.maxCarryingMass = 100f;
+            wing.dragMinVelocity = 100f;
+            wing.dragMaxVelocity = 120f;
+            wing.liftRatio = new AnimationCurve();
+            wing.verticalDiminishingReturns = new DiminishingReturnsScalar();
+            wing.horizontalDiminishingReturns = new DiminishingReturnsScalar();
+            _battle.Start(PracticeBattle.Robot((PracticeBattle.Chassis, 0, 1, 1), (PracticeBattle.Jet, 1, 1, 1), (PracticeBattle.Chassis, 2, 1, 1)));
+            Rigidbody robot = _battle.Mine.moduleList[0].rigidBody;
+            EngineHost.SetAxis(Forward, 1f);
+            Assert.True(Frames.RunUntil(() => robot.velocity.z > 9f, 3), "the jet did not push the robot: " + robot.velocity);
+            Assert.Equal(0f, robot.velocity.x, 1);
+
+            EngineHost.SetAxis(Right, 1f);
+
+            // (the wings carry the robot once their controller has counted them, within a second)
+            Assert.True(Frames.RunUntil(() => robot.velocity.x > 0.1f, 2), "the wings did not push the robot right: " + robot.velocity);
         }
     }
 }
