@@ -22,11 +22,7 @@ namespace Tests.Battle
         public void HoldingTheUpKeyFiresTheRobotsJetAndPushesTheRobot()
         {
             _battle.SignIn("drive-" + Guid.NewGuid().ToString("N"));
-            CubeJet jet = PracticeBattle.CubeAsset(PracticeBattle.Jet, 1f).AddComponent<CubeJet>();
-            jet.ForceMagnitude = 100f;
-            jet.MaxVelocity = 10f;
-            jet.diminishingReturns = new DiminishingReturnsScalar();
-            jet.jetParticleSystems = new ParticleSystem[0];
+            PracticeBattle.AddJet(PracticeBattle.CubeAsset(PracticeBattle.Jet, 1f));
             _battle.Start(PracticeBattle.Robot((PracticeBattle.Jet, 1, 1, 1)));
             Rigidbody robot = _battle.Mine.moduleList[0].rigidBody;
             Frames.RunUntil(() => false, 0.5f);

@@ -88,6 +88,18 @@ namespace Tests.Battle
         }
 
         /// <summary>
+        /// A jet on a cube's simulation object: it pushes up to 10 units a second.
+        /// </summary>
+        public static void AddJet(GameObject cube)
+        {
+            CubeJet jet = cube.AddComponent<CubeJet>();
+            jet.ForceMagnitude = 100f;
+            jet.MaxVelocity = 10f;
+            jet.diminishingReturns = new DiminishingReturnsScalar();
+            jet.jetParticleSystems = new ParticleSystem[0];
+        }
+
+        /// <summary>
         /// What the log-in's loading leaves cached (a laser, a chassis of 10 health and cost and a jet cube
         /// type, a one-colour palette, a robot dying with its last cube), the cube assets, and the
         /// player's selected garage robot (the practice opponent the single-player service sends): two

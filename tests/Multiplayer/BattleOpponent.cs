@@ -15,6 +15,8 @@ namespace Tests.Multiplayer
     {
         public readonly string User;
         public readonly List<uint> Events = new List<uint>();
+        // the robot motion it hears: each sender's player id and the state's bytes
+        public readonly List<byte[]> Motion = new List<byte[]>();
         Connection lobby;
         TcpClient battle;
         BattlePlayer sender;
@@ -59,6 +61,7 @@ namespace Tests.Multiplayer
                     while (Bolt.BoltFraming.ReadStream(stream, out channel, out data))
                     {
                         if (channel == BattleServer.EventChannel) lock (Events) Events.Add(BitConverter.ToUInt32(data, data.Length - 4));
+                        else if (channel == BattleServer.MotionChannel) lock (Motion) Motion.Add(data);
                     }
                 }
                 catch (IOException)

@@ -52,11 +52,13 @@ namespace Tests.Multiplayer
             world.SetValue(null, Activator.CreateInstance(world.FieldType, true));
         }
 
-        public void Enter()
+        // jets: the chassis cubes carry a jet each (and mass, for the jets to push)
+        public void Enter(bool jets = false)
         {
             SaveRobot(User);
             SaveRobot(Opponent.User);
-            Tests.Battle.PracticeBattle.CubeAsset(Chassis);
+            GameObject cube = Tests.Battle.PracticeBattle.CubeAsset(Chassis, jets ? 1f : 0f);
+            if (jets) Tests.Battle.PracticeBattle.AddJet(cube);
             Tests.Garage.GarageLogIn.LogIn(User);
             Mothership.BattleOnlineButton battle = UnityEngine.Object.FindObjectOfType<Mothership.BattleOnlineButton>();
             Opponent.Queue(GameModeType.Normal);

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Multiplayer battles (jobs 14, 20 and 22): in the garage the player presses the battle button; the battle countdown
+// Multiplayer battles (jobs 14, 17, 20 and 22): in the garage the player presses the battle button; the battle countdown
 // screen queues the player in the lobby, the match with the other player is made, and both are sent on to the
 // battle server: the multiplayer battle's scene starts its root, both robots are built from their saved models
 // and spawned where the battle server places them, and the battle's fusion towers stand where it puts them.
@@ -44,6 +44,26 @@ public class MultiplayerBattleTests : IDisposable
         Assert.Equal(MultiplayerBattle.Position(-320), tower("top").transform.position.z, 1);
         Assert.Equal(0f, tower("mid").transform.position.z, 1);
         Assert.Equal(MultiplayerBattle.Position(320), tower("bot").transform.position.z, 1);
+    }
+
+    // job 17: the game is on once the player's robot spawns (the battle server sends the game time); the player holds
+    // the key the robot's jets fire on and they push the robot, the server takes the input change and tells the
+    // opponent, and the robot's motion reaches the opponent under the player's id
+    [Fact]
+    public void TheRobotDrivesAndTheOpponentHearsItsInputAndMotion()
+    {
+        battle.Enter(jets: true);
+        // the player's id is the spawn's; the opponent hears of the player's robot
+        TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
+        Assert.True(Frames.RunUntil(() => { lock (battle.Opponent.Events) return targets.IsReady() && battle.Opponent.Events.Contains(BattleServer.RegisterNewMachine); }, 20), "the player never spawned\n" + MultiplayerBattle.Errors());
+        Rigidbody robot = battle.Root.container.Build<ApplicationEvents>().GetMachineView(battle.User).moduleList[0].rigidBody;
+
+        // the key bound to the character input's jump axis (the engine's reset lets go of it)
+        EngineHost.SetAxis(ResourceStrings.Lookup(-700097325), 1f);
+
+        Assert.True(Frames.RunUntil(() => robot.velocity.z > 9f, 3), "the jets did not push the robot: " + robot.velocity);
+        lock (battle.Opponent.Events) Assert.Contains(BattleServer.OnServerReceivedInputChange, battle.Opponent.Events);
+        lock (battle.Opponent.Motion) Assert.Contains(battle.Opponent.Motion, m => m[0] == targets.GetPlayerId());
     }
 
     // job 22: the opponent surrenders; the battle server ends the game and the player's game-won handler records

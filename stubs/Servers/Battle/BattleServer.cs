@@ -2,16 +2,17 @@
 // Bolt stand-in's framing (BoltFraming). Plain: it keeps one battle, which every player who connects joins, and
 // has no game logic beyond what lets the client's code run. Events go on the reliable channel as the client's
 // payload bytes followed by the 4-byte event code (the game's NetworkEvent numbers); the robot motion channel is
-// relayed as it is to the other players.
+// relayed to the other players with the sender's player id before it.
 // The battle: a connecting player gets the room-connected event with its player id; the game id it validates
 // (header, user name, claims) is answered with the validated event; the fusion towers' request with the battle's
 // three towers; a spawn request (spawn, respawn or the Pit's)
 // is answered with a free spawn point (compressed position and rotation, then the player id as stage) and the
-// player's robot is registered with the others by its user name (and theirs with it). Inputs, weapon effects and
-// the module events are relayed to the others (the broadcast requests under the event the others receive). A shot
-// at a player or a base is applied as the shot's own data says: the hit cubes go to every player as destroyed
-// cubes (of the player or of the base). A destroyed machine or a surrender ends the game: its player loses, the
-// others win, and everyone gets the end of the game. Leaving unregisters the player with the others.
+// game time (the game is on from the spawn), and the player's robot is registered with the others by its user
+// name (and theirs with it). A player's input change is confirmed to everyone (the player id and the game time);
+// weapon effects and the module events are relayed to the others (the broadcast requests under the event the
+// others receive). A shot at a player or a base is applied as the shot's own data says: the hit cubes go to every
+// player as destroyed cubes (of the player or of the base). A destroyed machine or a surrender ends the game: its
+// player loses, the others win, and everyone gets the end of the game. Leaving unregisters the player with the others.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,7 +30,7 @@ public static class BattleServer
         RequestFusionTowerModel = 23, FusionTower = 25,
         RegisterNewMachine = 27, MachineDestroyed = 29, OnPlayerInputChanged = 31, OnServerReceivedInputChange = 32,
         ClientUnregistered = 33, FireWeaponAtPlayer = 35, FireWeaponAtBase = 36, FireWeaponEffect = 38, DestroyCube = 40,
-        DestroyBaseCube = 41, EndGame = 45, GameWon = 46, GameLost = 47, SurrenderRequest = 112, HealSelf = 113,
+        DestroyBaseCube = 41, CurrentGameTime = 44, EndGame = 45, GameWon = 46, GameLost = 47, SurrenderRequest = 112, HealSelf = 113,
         HealSelfResponse = 114, RequestPitSpawnPoint = 124, ValidateGameGuid = 127, GameGuidValidated = 128,
         SendPlayerBuffs = 131, LockOnNotification = 132, ShieldSpawned = 134, BroadcastOpenShield = 136,
         BroadcastInvisible = 138, BroadcastVisible = 140, BroadcastActivateTeleportEffect = 142,
@@ -39,13 +40,15 @@ public static class BattleServer
     // SpawnShield, BroadcastOpenShield -> OpenShield, ...)
     static readonly uint[] relayedToNext =
     {
-        OnPlayerInputChanged, LockOnNotification, ShieldSpawned, BroadcastOpenShield, BroadcastInvisible, BroadcastVisible,
+        LockOnNotification, ShieldSpawned, BroadcastOpenShield, BroadcastInvisible, BroadcastVisible,
         BroadcastActivateTeleportEffect, BroadcastActivateReadyEffect, WeaponSelect, HealAlly
     };
 
     static bool started;
     static readonly List<BattlePlayer> players = new List<BattlePlayer>();
     static int nextId;
+    // when the battle's first player connected: the game time runs from then
+    static readonly System.Diagnostics.Stopwatch clock = new System.Diagnostics.Stopwatch();
 
     public static int Port
     {
@@ -77,13 +80,14 @@ public static class BattleServer
                 {
                     player = new BattlePlayer(nextId++, stream);
                     players.Add(player);
+                    if (!clock.IsRunning) clock.Start();
                 }
                 player.Send(OnConnectedToRoom, new[] { (byte)player.Id });
                 string channel;
                 byte[] data;
                 while (BoltFraming.ReadStream(stream, out channel, out data))
                 {
-                    if (channel == MotionChannel) ToOthers(player, channel, data);
+                    if (channel == MotionChannel) ToOthers(player, channel, Prefixed((byte)player.Id, data));
                     else if (channel == EventChannel && data.Length >= 4) Handle(player, BitConverter.ToUInt32(data, data.Length - 4), Payload(data));
                 }
             }
@@ -95,6 +99,15 @@ public static class BattleServer
             }
         }
         if (player != null) Left(player);
+    }
+
+    // a robot's motion as the others get it: the sender's player id, then the motion
+    static byte[] Prefixed(byte id, byte[] data)
+    {
+        byte[] prefixed = new byte[data.Length + 1];
+        prefixed[0] = id;
+        Buffer.BlockCopy(data, 0, prefixed, 1, data.Length);
+        return prefixed;
     }
 
     static byte[] Payload(byte[] data)
@@ -128,6 +141,14 @@ public static class BattleServer
             case FireWeaponAtBase:
                 ToAll(DestroyBaseCube, HitCubes(payload));
                 break;
+            case OnPlayerInputChanged:
+                // everyone hears that the server took the player's input change: its id and the game time
+                MemoryStream input = new MemoryStream();
+                BinaryWriter w = new BinaryWriter(input);
+                w.Write(player.Id);
+                w.Write((float)clock.Elapsed.TotalSeconds);
+                ToAll(OnServerReceivedInputChange, input.ToArray());
+                break;
             case FireWeaponEffect:
             case SendPlayerBuffs:
                 ToOthers(player, code, payload);
@@ -158,6 +179,8 @@ public static class BattleServer
         w.Write((byte)player.Id);
         player.SpawnPoint = x;
         player.Send(FreeSpawnPoint, spawn.ToArray());
+        // the game is on from the player's spawn: the game time so far
+        player.Send(CurrentGameTime, BitConverter.GetBytes((float)clock.Elapsed.TotalSeconds));
         BattlePlayer[] others;
         lock (players)
         {
