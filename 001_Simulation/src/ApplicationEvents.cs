@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 /// <summary>
-/// The machines loaded for the players of a battle, found by player name or id: each player's
+/// The machines loaded for the players of a battle, found by player name or, once spawned, by the
+/// machine id the spawn gives them (MachineViewContext.activeIndex): each player's
 /// machine and the defender machine that may stand beside it. Listeners hear each machine that
 /// comes in (the loading screens count them, the weapon switcher reloads the weapon order).
 /// </summary>
@@ -12,8 +13,6 @@ internal sealed class ApplicationEvents
 	private readonly Dictionary<string, MachineViewContext> machinesByName = new Dictionary<string, MachineViewContext>();
 
 	private readonly Dictionary<string, MachineViewContext> defendersByName = new Dictionary<string, MachineViewContext>();
-
-	private readonly Dictionary<int, MachineViewContext> machinesById = new Dictionary<int, MachineViewContext>();
 
 	private Action onMachineLoaded = delegate()
 	{
@@ -30,7 +29,6 @@ internal sealed class ApplicationEvents
 	public void AddMachine(int playerId, string playerName, MachineViewContext machine, MachineViewContext defender)
 	{
 		machinesByName[playerName] = machine;
-		machinesById[playerId] = machine;
 		if (defender != null)
 		{
 			defendersByName[playerName] = defender;
@@ -49,11 +47,16 @@ internal sealed class ApplicationEvents
 		return machine;
 	}
 
-	public MachineViewContext GetMachineView(int playerId)
+	public MachineViewContext GetMachineView(int machineId)
 	{
-		MachineViewContext machine;
-		machinesById.TryGetValue(playerId, out machine);
-		return machine;
+		foreach (MachineViewContext machine in machinesByName.Values)
+		{
+			if (machine.activeIndex == machineId)
+			{
+				return machine;
+			}
+		}
+		return null;
 	}
 
 	public MachineViewContext GetPlayer(int playerId)

@@ -350,6 +350,7 @@ public abstract class MainSimulation : ICompositionRoot, IUnityContextHierarchyC
         container.BindSelf<AltimeterManager>();
         container.BindSelf<GroundHeight>();
         container.BindSelf<SaveStateService>();
+        container.BindSelf<ServerReconciliationSystem>();
         container.BindSelf<AlignmentRectifierEffectController>();
         container.BindSelf<IEntityFactory>();
         container.BindSelf<GameSessionState>();
@@ -779,7 +780,7 @@ public abstract class MainSimulation : ICompositionRoot, IUnityContextHierarchyC
         enginesRoot.AddEngine(inputEngine);
         _tickEngine.Add(inputEngine);
         
-        var serverReconciliationSystem = container.Inject<ServerReconciliationSystem>(new ServerReconciliationSystem());
+        var serverReconciliationSystem = container.Build<ServerReconciliationSystem>();
         enginesRoot.AddEngine(serverReconciliationSystem);
         _tickEngine.Add(serverReconciliationSystem);
 

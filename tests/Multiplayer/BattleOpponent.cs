@@ -10,10 +10,13 @@ namespace Tests.Multiplayer
     // The other player of a two-player match, without a game of its own: it queues in the lobby's room of the
     // game mode over the back-end client, and once the lobby sends it to the battle server it joins there as
     // a game client does (the handshake, its game id validated under its name, a spawn point asked for). It
-    // hears the battle server's events (the payload, then the event code) on its reliable channel.
+    // hears the battle server's events (the payload, then the event code) on its reliable channel and the robot
+    // motion the server relays.
     sealed class BattleOpponent : IDisposable
     {
         public readonly string User;
+        // its player id, as the battle server gave it
+        public int Id = -1;
         public readonly List<uint> Events = new List<uint>();
         // the robot motion it hears: each sender's player id and the state's bytes
         public readonly List<byte[]> Motion = new List<byte[]>();
@@ -60,7 +63,9 @@ namespace Tests.Multiplayer
                 {
                     while (Bolt.BoltFraming.ReadStream(stream, out channel, out data))
                     {
-                        if (channel == BattleServer.EventChannel) lock (Events) Events.Add(BitConverter.ToUInt32(data, data.Length - 4));
+                        uint code = channel == BattleServer.EventChannel ? BitConverter.ToUInt32(data, data.Length - 4) : 0;
+                        if (code == BattleServer.OnConnectedToRoom) Id = data[0];
+                        if (channel == BattleServer.EventChannel) lock (Events) Events.Add(code);
                         else if (channel == BattleServer.MotionChannel) lock (Motion) Motion.Add(data);
                     }
                 }
@@ -73,6 +78,12 @@ namespace Tests.Multiplayer
             });
             listen.IsBackground = true;
             listen.Start();
+        }
+
+        // a shot's damage (the game's own form of it), as the opponent's weapon sends it
+        public void Fire(BinaryPayload2 shot)
+        {
+            sender.Send(BattleServer.FireWeaponAtPlayer, shot.Serialize());
         }
 
         public void Surrender()

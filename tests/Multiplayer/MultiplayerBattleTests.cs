@@ -1,8 +1,9 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Multiplayer battles (jobs 14, 17, 20 and 22): in the garage the player presses the battle button; the battle countdown
+// Multiplayer battles (jobs 14, 17, 19, 20 and 22): in the garage the player presses the battle button; the battle countdown
 // screen queues the player in the lobby, the match with the other player is made, and both are sent on to the
 // battle server: the multiplayer battle's scene starts its root, both robots are built from their saved models
 // and spawned where the battle server places them, and the battle's fusion towers stand where it puts them.
@@ -64,6 +65,43 @@ public class MultiplayerBattleTests : IDisposable
         Assert.True(Frames.RunUntil(() => robot.velocity.z > 9f, 3), "the jets did not push the robot: " + robot.velocity);
         lock (battle.Opponent.Events) Assert.Contains(BattleServer.OnServerReceivedInputChange, battle.Opponent.Events);
         lock (battle.Opponent.Motion) Assert.Contains(battle.Opponent.Motion, m => m[0] == targets.GetPlayerId());
+    }
+
+    // job 19: the opponent's shots at the player's robot go to the battle server as its weapon sends them, which
+    // hands the hit cubes to the player as destroyed cubes: a hit short of a cube's health leaves it damaged, the
+    // robot whose last cube is lost dies (its body hidden), and its respawn request brings it back whole where the
+    // server's respawn point puts it
+    [Fact]
+    public void TheOpponentsShotsKillTheRobotAndItRespawns()
+    {
+        battle.Enter();
+        TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
+        ApplicationEvents machines = battle.Root.container.Build<ApplicationEvents>();
+        Assert.True(Frames.RunUntil(() => targets.IsReady() && machines.GetMachineView(battle.Opponent.User) != null, 20), "the robots were not spawned\n" + MultiplayerBattle.Errors());
+        MachineViewContext mine = machines.GetMachineView(battle.User);
+        TargetHierarchyMap ids = battle.Root.container.Build<TargetHierarchyMap>();
+        Cube cube = mine.pendingEvents[0], above = mine.pendingEvents[1];
+        Action<int, byte> shoot = (damage, y) =>
+        {
+            DamageData shot = new DamageData();
+            List<ChunkInfo> hits = new List<ChunkInfo> { new ChunkInfo { Id = mine.activeIndex, Position = new Byte3(1, y, 1), Level = damage } };
+            shot.Fill(Vector3.zero, Vector3.zero, Vector3.zero, Vector3.up, ids.GetStored(TargetType.Player, battle.Opponent.Id), new WeaponSubCategory(WeaponCategory.LaserCannon, WeaponSize.Small), hits, y);
+            battle.Opponent.Fire(shot);
+        };
+
+        shoot(40, 1);
+        Assert.True(Frames.RunUntil(() => cube.health == 60, 5), "the hit did not reach the robot: " + cube.health);
+        shoot(100, 1);
+        Assert.True(Frames.RunUntil(() => cube.health == 0, 5), "the cube was not lost: " + cube.health);
+        Assert.True(mine.machineObject.activeSelf);
+        shoot(100, 2);
+        Assert.True(Frames.RunUntil(() => !mine.machineObject.activeSelf, 5), "the robot did not die\n" + MultiplayerBattle.Errors());
+
+        battle.Root.container.Build<CommandFactory2>().Build<RequestRespawnCommand>().Execute();
+        Assert.True(Frames.RunUntil(() => mine.machineObject.activeSelf, 5), "the dead robot did not respawn\n" + MultiplayerBattle.Errors());
+        Assert.Equal(100, cube.health);
+        Assert.Equal(100, above.health);
+        Assert.Equal(MultiplayerBattle.Position((short)(160 * (targets.GetPlayerId() + 1))), mine.moduleList[0].rigidBody.position.x, 1);
     }
 
     // job 22: the opponent surrenders; the battle server ends the game and the player's game-won handler records

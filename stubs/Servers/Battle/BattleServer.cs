@@ -5,14 +5,15 @@
 // relayed to the other players with the sender's player id before it.
 // The battle: a connecting player gets the room-connected event with its player id; the game id it validates
 // (header, user name, claims) is answered with the validated event; the fusion towers' request with the battle's
-// three towers; a spawn request (spawn, respawn or the Pit's)
-// is answered with a free spawn point (compressed position and rotation, then the player id as stage) and the
-// game time (the game is on from the spawn), and the player's robot is registered with the others by its user
-// name (and theirs with it). A player's input change is confirmed to everyone (the player id and the game time);
+// three towers; a spawn request (spawn or the Pit's) is answered with a free spawn point (compressed position and
+// rotation, then the player id as stage) and the game time (the game is on from the spawn), and the player's robot
+// is registered with the others by its user name (and theirs with it); a respawn request with the player's
+// respawn point, to everyone. A player's input change is confirmed to everyone (the player id and the game time);
 // weapon effects and the module events are relayed to the others (the broadcast requests under the event the
 // others receive). A shot at a player or a base is applied as the shot's own data says: the hit cubes go to every
 // player as destroyed cubes (of the player or of the base). A destroyed machine or a surrender ends the game: its
-// player loses, the others win, and everyone gets the end of the game. Leaving unregisters the player with the others.
+// player loses, the others win, and everyone gets the end of the game. Leaving unregisters the player with the
+// others.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,7 +29,7 @@ public static class BattleServer
 
     public const uint OnConnectedToRoom = 13, RequestSpawnPoint = 19, RequestRespawnPoint = 20, FreeSpawnPoint = 21,
         RequestFusionTowerModel = 23, FusionTower = 25,
-        RegisterNewMachine = 27, MachineDestroyed = 29, OnPlayerInputChanged = 31, OnServerReceivedInputChange = 32,
+        FreeRespawnPoint = 26, RegisterNewMachine = 27, MachineDestroyed = 29, OnPlayerInputChanged = 31, OnServerReceivedInputChange = 32,
         ClientUnregistered = 33, FireWeaponAtPlayer = 35, FireWeaponAtBase = 36, FireWeaponEffect = 38, DestroyCube = 40,
         DestroyBaseCube = 41, CurrentGameTime = 44, EndGame = 45, GameWon = 46, GameLost = 47, SurrenderRequest = 112, HealSelf = 113,
         HealSelfResponse = 114, RequestPitSpawnPoint = 124, ValidateGameGuid = 127, GameGuidValidated = 128,
@@ -131,9 +132,11 @@ public static class BattleServer
                 player.Send(FusionTower, Towers());
                 break;
             case RequestSpawnPoint:
-            case RequestRespawnPoint:
             case RequestPitSpawnPoint:
                 Spawn(player);
+                break;
+            case RequestRespawnPoint:
+                ToAll(FreeRespawnPoint, SpawnPoint(player));
                 break;
             case FireWeaponAtPlayer:
                 ToAll(DestroyCube, HitCubes(payload));
@@ -171,14 +174,7 @@ public static class BattleServer
     // robots already in the battle with the player.
     static void Spawn(BattlePlayer player)
     {
-        short x = (short)((player.Id + 1) * 160);
-        MemoryStream spawn = new MemoryStream();
-        BinaryWriter w = new BinaryWriter(spawn);
-        w.Write(x); w.Write((short)0); w.Write((short)0);
-        w.Write((short)0); w.Write((short)0); w.Write((short)0);
-        w.Write((byte)player.Id);
-        player.SpawnPoint = x;
-        player.Send(FreeSpawnPoint, spawn.ToArray());
+        player.Send(FreeSpawnPoint, SpawnPoint(player));
         // the game is on from the player's spawn: the game time so far
         player.Send(CurrentGameTime, BitConverter.GetBytes((float)clock.Elapsed.TotalSeconds));
         BattlePlayer[] others;
@@ -192,6 +188,19 @@ public static class BattleServer
             other.Send(RegisterNewMachine, Machine(player));
             player.Send(RegisterNewMachine, Machine(other));
         }
+    }
+
+    // the player's spawn point (compressed position and rotation, then the player id)
+    static byte[] SpawnPoint(BattlePlayer player)
+    {
+        short x = (short)((player.Id + 1) * 160);
+        MemoryStream spawn = new MemoryStream();
+        BinaryWriter w = new BinaryWriter(spawn);
+        w.Write(x); w.Write((short)0); w.Write((short)0);
+        w.Write((short)0); w.Write((short)0); w.Write((short)0);
+        w.Write((byte)player.Id);
+        player.SpawnPoint = x;
+        return spawn.ToArray();
     }
 
     // The battle's three fusion towers (top, middle and bottom lane), unowned, a lane apart along z: each one's
