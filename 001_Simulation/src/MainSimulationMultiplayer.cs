@@ -9,6 +9,9 @@ using Svelto.ServiceLayer;
 
 public sealed class MainSimulationMultiplayer : MainSimulation
 {
+    // the battle's own pause menu (leave, surrender, quit), injected once the container is set up
+    readonly PauseMenuController _pauseMenu = new PauseMenuController(new StatusObservable());
+
     protected override void Init()
     {
     }
@@ -16,7 +19,7 @@ public sealed class MainSimulationMultiplayer : MainSimulation
     public override void SetUpContainerForContext()
     {
         container.Bind<IServiceRequestFactory>().AsSingle<RequestRelationsFactory>();
-        container.Bind<IPauseMenuController>().AsSingle<PauseMenuController2>();
+        container.Bind<IPauseMenuController>().AsSingle(_pauseMenu);
         container.Bind<IAnimatedPanel>().AsSingle<ApplicationLifecycle>();
         BattleContextBindings.Bind(container);
     }
@@ -27,6 +30,8 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         container.Bind<IServerTimeClient>().AsSingle<ServerTimeClient>();
         container.BindSelf<WeaponAimReporter>();
         container.BindSelf<RemoteInputService>();
+        container.BindSelf<ProgressTimer>();
+        container.Bind<GameplayEventListener>().AsSingle<WorldSwitchController>();
     }
 
     public override void SetupTickablesForContext()
@@ -40,7 +45,7 @@ public sealed class MainSimulationMultiplayer : MainSimulation
 
     public override void SetUpEntitySystemForContextLegacy()
     {
-        _guiScreenManager.RegisterScreens(new IGuiScreen[] { container.Build<IPauseMenuController>() as IGuiScreen });
+        _guiScreenManager.RegisterScreens(new IGuiScreen[] { container.Inject(_pauseMenu) });
     }
 
     public override void BuildClassesForContext()

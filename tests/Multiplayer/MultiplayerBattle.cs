@@ -9,8 +9,8 @@ namespace Tests.Multiplayer
     // an opponent (BattleOpponent), each with a saved robot of two chassis cubes; the player presses the
     // garage's battle button and both are matched and sent to the battle server. The battle scene holds what
     // scenes hold (not in the sources): the object of the shared network components (found by its tag), the
-    // level's effects and the HUD views; the chassis cube's asset is what the cube assets hold. Enter returns
-    // once the battle's root is up.
+    // level's effects, the HUD views and the pause menu; the chassis cube's asset is what the cube assets hold.
+    // Enter returns once the battle's root is up.
     sealed class MultiplayerBattle : IDisposable
     {
         // the game services' chassis cube
@@ -18,6 +18,7 @@ namespace Tests.Multiplayer
         public readonly string User = "multi-" + Guid.NewGuid().ToString("N");
         public readonly BattleOpponent Opponent = new BattleOpponent("rival-" + Guid.NewGuid().ToString("N"));
         public MainSimulation Root { get; private set; }
+        public PauseMenuWidgetSimulation PauseMenu { get; private set; }
 
         public MultiplayerBattle()
         {
@@ -36,6 +37,7 @@ namespace Tests.Multiplayer
                 {
                     EngineHost.AddSceneObject(root, view);
                 }
+                PauseMenu = (PauseMenuWidgetSimulation)EngineHost.AddSceneObject(root, typeof(PauseMenuWidgetSimulation));
             };
         }
 
@@ -47,7 +49,8 @@ namespace Tests.Multiplayer
             GameConnections.CloseAll();
             EngineHost.Reset();
             Environment.SetEnvironmentVariable("STANDIN_MATCH_PLAYERS", null);
-            // the switch to the match's level is left behind, as a new program has none
+            // the switch to the match's level and the match's robots are left behind, as a new program has neither
+            MachineRegistry.Clear();
             FieldInfo world = typeof(WorldSwitcher).GetField("currentState", BindingFlags.Static | BindingFlags.NonPublic);
             world.SetValue(null, Activator.CreateInstance(world.FieldType, true));
         }

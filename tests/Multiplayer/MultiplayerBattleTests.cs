@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Multiplayer battles (jobs 14, 17, 19, 20 and 22): in the garage the player presses the battle button; the battle countdown
+// Multiplayer battles (jobs 14, 17, 19, 20, 21 and 22): in the garage the player presses the battle button; the battle countdown
 // screen queues the player in the lobby, the match with the other player is made, and both are sent on to the
 // battle server: the multiplayer battle's scene starts its root, both robots are built from their saved models
 // and spawned where the battle server places them, and the battle's fusion towers stand where it puts them.
@@ -102,6 +102,42 @@ public class MultiplayerBattleTests : IDisposable
         Assert.Equal(100, cube.health);
         Assert.Equal(100, above.health);
         Assert.Equal(MultiplayerBattle.Position((short)(160 * (targets.GetPlayerId() + 1))), mine.moduleList[0].rigidBody.position.x, 1);
+    }
+
+    // job 21: once the game is on, the pause key opens the battle's pause menu; its surrender button asks the battle
+    // server to end the game, which the player loses and the opponent wins; the menu opened again leaves for the
+    // garage (whose own start is job 4's)
+    [Fact]
+    public void ThePauseMenuSurrendersAndLeavesForTheGarage()
+    {
+        string garage = ResourceStrings.Lookup(-700061715);
+        battle.Enter();
+        TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
+        Assert.True(Frames.RunUntil(() => targets.IsReady() && battle.Root.container.Build<LobbyStartCountdown>().IsStopped(), 20), "the game never started\n" + MultiplayerBattle.Errors());
+        PauseMenuWidgetSimulation menu = battle.PauseMenu;
+        // its panel per menu type, as the view holds them
+        menu.menuTypePanels = new[] { new GameObject("battle"), new GameObject("test"), new GameObject("pit"), new GameObject("classic"), new GameObject("spectator") };
+        Action pause = () =>
+        {
+            string key = ResourceStrings.Lookup(-700111107);
+            EngineHost.SetAxis(key, 1f);
+            Assert.True(Frames.RunUntil(() => menu.IsActive(), 1), "the pause menu did not open");
+            EngineHost.SetAxis(key, 0f);
+        };
+
+        pause();
+        Assert.True(menu.menuTypePanels[(int)PauseMenuWidgetSimulation.MenuType.BattleMode].activeSelf);
+        menu.Listen(ButtonType.Surrender);
+
+        GameEndState end = battle.Root.container.Build<GameEndState>();
+        Assert.True(Frames.RunUntil(() => end.GetHasEnded(), 20), "the game did not end\n" + MultiplayerBattle.Errors());
+        Assert.Equal(Simulation.GameStateResult.Lost.ToString(), end.GetResultName());
+        lock (battle.Opponent.Events) Assert.Contains(BattleServer.GameWon, battle.Opponent.Events);
+
+        EngineHost.SceneTable.Remove(garage);
+        pause();
+        menu.Listen(ButtonType.Confirm);
+        Assert.True(Frames.RunUntil(() => EngineHost.CurrentScene == garage, 5), "still in " + EngineHost.CurrentScene);
     }
 
     // job 22: the opponent surrenders; the battle server ends the game and the player's game-won handler records
