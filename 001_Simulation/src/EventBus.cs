@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// add and remove methods stand under the names their callers use. Publish hands a message to the
 /// Subscribe listeners of its type; abzn (a machine spawned and registered) raises the
 /// player-registered listeners and publishes the player's info, abzo (a player leaving) the player-removed ones with the player's
-/// id and name; events no caller listens to find no listener.
+/// id and name (the player-disconnected listeners among them); events no caller listens to find no listener.
 /// </summary>
 internal sealed class EventBus
 {
@@ -22,7 +22,6 @@ internal sealed class EventBus
     private const string Listener = "Listener";
     private const string Player = "Player";
     private const string PlayerAdded = "PlayerAdded";
-    private const string PlayerDisconnected = "PlayerDisconnected";
     private const string PlayerInfo = "PlayerInfo";
     private const string PlayerReady = "PlayerReady";
     private const string PlayerRegistered = "PlayerRegistered";
@@ -261,12 +260,12 @@ internal sealed class EventBus
 
     public void SubscribePlayerDisconnected(Action<BaseEventArgs> listener)
     {
-        Add(PlayerDisconnected, listener);
+        Add(PlayerRemoved, listener);
     }
 
     public void UnsubscribePlayerDisconnected(Action<BaseEventArgs> listener)
     {
-        Remove(PlayerDisconnected, listener);
+        Remove(PlayerRemoved, listener);
     }
 
     public void SubscribePlayerReady(Action<PlayerInfo> listener)

@@ -25,7 +25,8 @@
 // ("-700081327") is answered with the user's experience; the recent save records ("-700081914") with the records
 // kept for the user (a count, then each name and time in ticks). The robot rank groups ("-700083062") are the
 // game services' tiers (a count, then each tier's robot ranking threshold, its value multipliers 1, its fixes 0
-// and its minimum 0).
+// and its minimum 0). The options a battle's spawn submits ("-700082840": updated, successful, local) are
+// answered true.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -100,6 +101,7 @@ public static class Lobby
             case "-700081327": lock (experience) { experience.TryGetValue(player.UserId, out uint points); player.Send(message.Type, points); } break;
             case "-700081914": SaveRecords(player, message); break;
             case "-700083062": RankGroups(player, message); break;
+            case "-700082840": player.Send(message.Type, true); break;
             default: Console.WriteLine("Lobby: no answer to " + message.Type); break;
         }
     }
