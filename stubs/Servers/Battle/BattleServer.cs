@@ -7,13 +7,13 @@
 // (header, user name, claims) is answered with the validated event; the fusion towers' request with the battle's
 // three towers; a spawn request (spawn or the Pit's) is answered with a free spawn point (compressed position and
 // rotation, then the player id as stage) and the game time (the game is on from the spawn), and the player's robot
-// is registered with the others by its user name (and theirs with it); a respawn request with the player's
-// respawn point, to everyone. A player's input change is confirmed to everyone (the player id and the game time);
-// weapon effects and the module events are relayed to the others (the broadcast requests under the event the
-// others receive). A shot at a player or a base is applied as the shot's own data says: the hit cubes go to every
-// player as destroyed cubes (of the player or of the base). A destroyed machine or a surrender ends the game: its
-// player loses, the others win, and everyone gets the end of the game. Leaving unregisters the player with the
-// others.
+// is registered with the others by its user name and the lobby's id of its robot (and theirs with it); a respawn
+// request with the player's respawn point, to everyone. A player's input change is confirmed to everyone (the
+// player id and the game time); weapon effects and the module events are relayed to the others (the broadcast
+// requests under the event the others receive). A shot at a player or a base is applied as the shot's own data
+// says: the hit cubes go to every player as destroyed cubes (of the player or of the base). A destroyed machine or
+// a surrender ends the game: its player loses, the others win, and everyone gets the end of the game. Leaving
+// unregisters the player with the others.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -222,14 +222,14 @@ public static class BattleServer
         return towers.ToArray();
     }
 
-    // slot and owner (the player id), the robot's name, level, position, rotation and target (as the client's beam
-    // packet reads them)
+    // slot (the player id) and owner (the id the lobby handed the player's robot out under), the robot's name, level,
+    // position, rotation and target (as the client's beam packet reads them)
     static byte[] Machine(BattlePlayer player)
     {
         MemoryStream packet = new MemoryStream();
         BinaryWriter w = new BinaryWriter(packet);
         w.Write((byte)player.Id);
-        w.Write((byte)player.Id);
+        w.Write((byte)Lobby.Place(player.Name));
         string name = player.Name ?? "";
         w.Write(name.Length);
         w.Write(System.Text.Encoding.ASCII.GetBytes(name));

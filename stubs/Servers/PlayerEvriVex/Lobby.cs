@@ -47,6 +47,8 @@ public static class Lobby
     static readonly float[] qualityLevelMultipliers = { 5f, 30f, 80f, 130f, 200f, 320f };
     static readonly float[] penaltyLevelMultipliers = { 2.5f, 1.2f, 0.6f, 0.3f, 0.1f };
     static readonly Dictionary<uint, List<RoomPlayer>> queues = new Dictionary<uint, List<RoomPlayer>>();
+    // each matched player's place in the last match, the id its robot is handed out under
+    static readonly Dictionary<string, int> places = new Dictionary<string, int>();
     static readonly HashSet<string> redeemed = new HashSet<string>();
     static readonly HashSet<string> rewardsClaimed = new HashSet<string>();
     static readonly Dictionary<string, List<long>> purchases = new Dictionary<string, List<long>>();
@@ -140,6 +142,7 @@ public static class Lobby
         int battlePort = int.Parse(Environment.GetEnvironmentVariable("STANDIN_BOLT_PORT") ?? "18100");
         List<object> robots = new List<object>();
         for (int i = 0; i < match.Count; i++) robots.Add(Robot(match[i].UserId, i));
+        lock (places) for (int i = 0; i < match.Count; i++) places[match[i].UserId] = i;
         foreach (RoomPlayer member in match)
         {
             member.Send("MatchFound", match.Count, playersPerMatch, (int)gameMode);
@@ -148,6 +151,15 @@ public static class Lobby
             join.AddRange(new object[] { false, gameMode, 0u, new byte[0], fusionTowerModel, member.UserId, 0 });
             member.Send("GameModes", join.ToArray());
         }
+    }
+
+    /// <summary>
+    /// The id the player's robot was handed out under in its last match (its place), -1 if it was in none.
+    /// </summary>
+    public static int Place(string userId)
+    {
+        int place;
+        lock (places) return userId != null && places.TryGetValue(userId, out place) ? place : -1;
     }
 
     /// <summary>
