@@ -44,8 +44,10 @@ namespace Tests.Multiplayer
         public void Dispose()
         {
             Opponent.Dispose();
-            // Bolt's run ends with the battle's scene still there, as a program's end would end it
+            // Bolt's run ends with the battle's scene still there, as a program's end would end it; the battle's tasks
+            // end as a switch out of the battle ends them
             BoltLauncher.Shutdown();
+            global::Svelto.Tasks.TaskRunner.Instance.StopAllTasksAndDestroy();
             GameConnections.CloseAll();
             EngineHost.Reset();
             Environment.SetEnvironmentVariable("STANDIN_MATCH_PLAYERS", null);
