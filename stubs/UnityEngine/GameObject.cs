@@ -65,7 +65,6 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (m_Destroyed || m_ActiveSelf == value) return;
-            if (!value && Environment.GetEnvironmentVariable("DBG_ACTIVE") != null) Console.Error.WriteLine("DBGACTIVE " + name + "\n" + Environment.StackTrace);
             bool before = activeInHierarchy;
             m_ActiveSelf = value;
             if (before != activeInHierarchy) PropagateActivation();

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Multiplayer battles (jobs 14, 17, 19, 20, 21 and 22): in the garage the player presses the battle button; the battle countdown
-// screen queues the player in the lobby, the match with the other player is made, and both are sent on to the
-// battle server: the multiplayer battle's scene starts its root, both robots are built from their saved models
+// Multiplayer battles (jobs 14, 17, 19, 20, 21 and 22): in the garage the player presses the battle button; the
+// battle countdown screen queues the player in the lobby, the match with the other player is made, and both are sent
+// on to the battle server: the multiplayer battle's scene starts its root, both robots are built from their saved models
 // and spawned where the battle server places them, and the battle's fusion towers stand where it puts them.
 namespace Tests.Multiplayer
 {
