@@ -48,6 +48,7 @@ internal sealed class PlayerMachineLoader : IWaitForFrameworkInitialization
             machine.moduleList = new List<CharacterView> { view };
             machine.machineObject = view.machineRoot;
             machine.graphRoot = weapons.graphRoot;
+            machine.weaponRaycast = view.rigidBody.GetComponent<WeaponRaycast>();
             LoadedMachines.AddMachine(handle.piw, name, machine, null);
         }
     }

@@ -151,12 +151,12 @@ internal sealed class ServerStateInterpolator : IMachineUpdater
         float progress = (time - previousTime) / (nextTime - previousTime);
         if (previous == null && next != null)
         {
-            return next.Snapshots[index].Position;
+            return next.Snapshots[index].WorldCenterOfMass;
         }
 
         if (previous != null && next == null)
         {
-            return previous.Snapshots[index].Position;
+            return previous.Snapshots[index].WorldCenterOfMass;
         }
 
         if (next == null && previous == null)
@@ -164,7 +164,7 @@ internal sealed class ServerStateInterpolator : IMachineUpdater
             return UnityEngine.Vector3.zero;
         }
 
-        return UnityEngine.Vector3.Lerp(previous.Snapshots[index].Position, next.Snapshots[index].Position, progress);
+        return UnityEngine.Vector3.Lerp(previous.Snapshots[index].WorldCenterOfMass, next.Snapshots[index].WorldCenterOfMass, progress);
     }
 
     private UnityEngine.Quaternion InterpolateRotation(int index, float time)
@@ -235,12 +235,12 @@ internal sealed class ServerStateInterpolator : IMachineUpdater
         float progress = (time - previousTime) / (nextTime - previousTime);
         if (previous == null && next != null)
         {
-            return next.Owner.position;
+            return next.Owner.velocity;
         }
 
         if (previous != null && next == null)
         {
-            return previous.Owner.position;
+            return previous.Owner.velocity;
         }
 
         if (next == null && previous == null)
@@ -248,7 +248,7 @@ internal sealed class ServerStateInterpolator : IMachineUpdater
             return UnityEngine.Vector3.zero;
         }
 
-        return UnityEngine.Vector3.Lerp(previous.Owner.position, next.Owner.position, progress);
+        return UnityEngine.Vector3.Lerp(previous.Owner.velocity, next.Owner.velocity, progress);
     }
 
     /// <summary>

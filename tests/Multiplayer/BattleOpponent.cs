@@ -86,6 +86,12 @@ namespace Tests.Multiplayer
             sender.Send(BattleServer.FireWeaponAtPlayer, shot.Serialize());
         }
 
+        // its robot's motion (the game's own form of it), as its game streams it
+        public void Move(byte[] motion)
+        {
+            sender.Stream(BattleServer.MotionChannel, motion);
+        }
+
         public void Surrender()
         {
             sender.Send(BattleServer.SurrenderRequest, new byte[0]);

@@ -67,6 +67,29 @@ public class MultiplayerBattleTests : IDisposable
         lock (battle.Opponent.Motion) Assert.Contains(battle.Opponent.Motion, m => m[0] == targets.GetPlayerId());
     }
 
+    // job 17, the other way: the opponent's robot moves in the player's battle as the motion the opponent's game
+    // streams says (its position, played back once the battle holds 20 states of it)
+    [Fact]
+    public void TheOpponentsRobotMovesAsItsStreamedMotionSays()
+    {
+        battle.Enter();
+        ApplicationEvents machines = battle.Root.container.Build<ApplicationEvents>();
+        Assert.True(Frames.RunUntil(() => machines.GetMachineView(battle.Opponent.User)?.activeIndex >= 0, 20), "the opponent was not spawned\n" + MultiplayerBattle.Errors());
+        Rigidbody theirs = machines.GetMachineView(battle.Opponent.User).moduleList[0].rigidBody;
+        Rigidbody motion = new GameObject("motion").AddComponent<Rigidbody>();
+        float x = theirs.position.x;
+
+        for (int i = 0; i < 40 && theirs.position.z < 5f; i++)
+        {
+            motion.position = new Vector3(x, 0f, i * 0.5f);
+            battle.Opponent.Move(new NetworkRigidbodyState(motion, Vector3.zero, motion.position, Time.time).Serialize());
+            Frames.RunUntil(() => false, 0.1f);
+        }
+
+        Assert.InRange(theirs.position.z, 5f, 20f);
+        Assert.Equal(x, theirs.position.x, 1);
+    }
+
     // job 19: the opponent's shots at the player's robot go to the battle server as its weapon sends them, which
     // hands the hit cubes to the player as destroyed cubes: a hit short of a cube's health leaves it damaged, the
     // robot whose last cube is lost dies (its body hidden), and its respawn request brings it back whole where the
