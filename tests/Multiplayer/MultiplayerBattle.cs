@@ -9,8 +9,8 @@ namespace Tests.Multiplayer
     // an opponent (BattleOpponent), each with a saved robot of two chassis cubes; the player presses the
     // garage's battle button and both are matched and sent to the battle server. The battle scene holds what
     // scenes hold (not in the sources): the object of the shared network components (found by its tag), the
-    // level's effects and the HUD views; the chassis cube's asset is what the cube assets hold. Enter returns
-    // once the battle's root is up.
+    // level's effects, the HUD views and the pause menu; the chassis cube's asset is what the cube assets hold.
+    // Enter returns once the battle's root is up.
     sealed class MultiplayerBattle : IDisposable
     {
         // the game services' chassis cube
@@ -21,6 +21,7 @@ namespace Tests.Multiplayer
         // the game mode both queue for, and how the player picks it in the garage (by default the battle button's)
         public GameModeType Mode = GameModeType.Normal;
         public Action ChooseMode;
+        public PauseMenuWidgetSimulation PauseMenu { get; private set; }
 
         public MultiplayerBattle()
         {
@@ -39,27 +40,33 @@ namespace Tests.Multiplayer
                 {
                     EngineHost.AddSceneObject(root, view);
                 }
+                PauseMenu = (PauseMenuWidgetSimulation)EngineHost.AddSceneObject(root, typeof(PauseMenuWidgetSimulation));
             };
         }
 
         public void Dispose()
         {
             Opponent.Dispose();
-            // Bolt's run ends with the battle's scene still there, as a program's end would end it
+            // Bolt's run ends with the battle's scene still there, as a program's end would end it; the battle's tasks
+            // end as a switch out of the battle ends them
             BoltLauncher.Shutdown();
+            global::Svelto.Tasks.TaskRunner.Instance.StopAllTasksAndDestroy();
             GameConnections.CloseAll();
             EngineHost.Reset();
             Environment.SetEnvironmentVariable("STANDIN_MATCH_PLAYERS", null);
-            // the switch to the match's level is left behind, as a new program has none
+            // the switch to the match's level and the match's robots are left behind, as a new program has neither
+            MachineRegistry.Clear();
             FieldInfo world = typeof(WorldSwitcher).GetField("currentState", BindingFlags.Static | BindingFlags.NonPublic);
             world.SetValue(null, Activator.CreateInstance(world.FieldType, true));
         }
 
-        public void Enter()
+        // jets: the chassis cubes carry a jet each (and mass, for the jets to push)
+        public void Enter(bool jets = false)
         {
             SaveRobot(User);
             SaveRobot(Opponent.User);
-            Tests.Battle.PracticeBattle.CubeAsset(Chassis);
+            GameObject cube = Tests.Battle.PracticeBattle.CubeAsset(Chassis, jets ? 1f : 0f);
+            if (jets) Tests.Battle.PracticeBattle.AddJet(cube);
             Tests.Garage.GarageLogIn.LogIn(User);
             Mothership.BattleOnlineButton battle = UnityEngine.Object.FindObjectOfType<Mothership.BattleOnlineButton>();
             Opponent.Queue(Mode);

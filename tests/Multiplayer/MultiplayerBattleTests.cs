@@ -1,10 +1,11 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Multiplayer battles (jobs 14, 20 and 22): in the garage the player presses the battle button; the battle countdown
-// screen queues the player in the lobby, the match with the other player is made, and both are sent on to the
-// battle server: the multiplayer battle's scene starts its root, both robots are built from their saved models
+// Multiplayer battles (jobs 14, 17, 19, 20, 21 and 22): in the garage the player presses the battle button; the
+// battle countdown screen queues the player in the lobby, the match with the other player is made, and both are sent
+// on to the battle server: the multiplayer battle's scene starts its root, both robots are built from their saved models
 // and spawned where the battle server places them, and the battle's fusion towers stand where it puts them.
 namespace Tests.Multiplayer
 {
@@ -44,6 +45,113 @@ public class MultiplayerBattleTests : IDisposable
         Assert.Equal(MultiplayerBattle.Position(-320), tower("top").transform.position.z, 1);
         Assert.Equal(0f, tower("mid").transform.position.z, 1);
         Assert.Equal(MultiplayerBattle.Position(320), tower("bot").transform.position.z, 1);
+    }
+
+    // job 17: the game is on once the player's robot spawns (the battle server sends the game time); the player holds
+    // the key the robot's jets fire on and they push the robot, the server takes the input change and tells the
+    // opponent, and the robot's motion reaches the opponent under the player's id
+    [Fact]
+    public void TheRobotDrivesAndTheOpponentHearsItsInputAndMotion()
+    {
+        battle.Enter(jets: true);
+        // the player's id is the spawn's; the opponent hears of the player's robot
+        TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
+        Assert.True(Frames.RunUntil(() => { lock (battle.Opponent.Events) return targets.IsReady() && battle.Opponent.Events.Contains(BattleServer.RegisterNewMachine); }, 20), "the player never spawned\n" + MultiplayerBattle.Errors());
+        Rigidbody robot = battle.Root.container.Build<ApplicationEvents>().GetMachineView(battle.User).moduleList[0].rigidBody;
+
+        // the key bound to the character input's forward axis, which a forward-facing jet fires on (the engine's
+        // reset lets go of it)
+        EngineHost.SetAxis(ResourceStrings.Lookup(-700097312), 1f);
+
+        Assert.True(Frames.RunUntil(() => robot.velocity.z > 9f, 3), "the jets did not push the robot: " + robot.velocity);
+        lock (battle.Opponent.Events) Assert.Contains(BattleServer.OnServerReceivedInputChange, battle.Opponent.Events);
+        lock (battle.Opponent.Motion) Assert.Contains(battle.Opponent.Motion, m => m[0] == targets.GetPlayerId());
+    }
+
+    // job 17, the other way: the opponent's robot moves in the player's battle as the motion the opponent's game
+    // streams says (its position, played back once the battle holds 20 states of it)
+    [Fact]
+    public void TheOpponentsRobotMovesAsItsStreamedMotionSays()
+    {
+        battle.Enter();
+        ApplicationEvents machines = battle.Root.container.Build<ApplicationEvents>();
+        Assert.True(Frames.RunUntil(() => machines.GetMachineView(battle.Opponent.User)?.activeIndex >= 0, 20), "the opponent was not spawned\n" + MultiplayerBattle.Errors());
+        Rigidbody theirs = machines.GetMachineView(battle.Opponent.User).moduleList[0].rigidBody;
+        Rigidbody motion = new GameObject("motion").AddComponent<Rigidbody>();
+        float x = theirs.position.x;
+
+        for (int i = 0; i < 40 && theirs.position.z < 5f; i++)
+        {
+            motion.position = new Vector3(x, 0f, i * 0.5f);
+            battle.Opponent.Move(new NetworkRigidbodyState(motion, Vector3.zero, motion.position, Time.time).Serialize());
+            Frames.RunUntil(() => false, 0.1f);
+        }
+
+        Assert.InRange(theirs.position.z, 5f, 20f);
+        Assert.Equal(x, theirs.position.x, 1);
+    }
+
+    // job 19: the opponent's shots at the player's robot go to the battle server as its weapon sends them, which
+    // hands the hit cubes to the player as destroyed cubes: a hit short of a cube's health leaves it damaged, the
+    // robot whose last cube is lost dies (its body hidden), and its respawn request brings it back whole where the
+    // server's respawn point puts it
+    [Fact]
+    public void TheOpponentsShotsKillTheRobotAndItRespawns()
+    {
+        battle.Enter();
+        TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
+        ApplicationEvents machines = battle.Root.container.Build<ApplicationEvents>();
+        Assert.True(Frames.RunUntil(() => targets.IsReady() && machines.GetMachineView(battle.Opponent.User) != null, 20), "the robots were not spawned\n" + MultiplayerBattle.Errors());
+        MachineViewContext mine = machines.GetMachineView(battle.User);
+        TargetHierarchyMap ids = battle.Root.container.Build<TargetHierarchyMap>();
+        Cube cube = mine.pendingEvents[0], above = mine.pendingEvents[1];
+        Action<int, byte> shoot = (damage, y) =>
+        {
+            DamageData shot = new DamageData();
+            List<ChunkInfo> hits = new List<ChunkInfo> { new ChunkInfo { Id = mine.activeIndex, Position = new Byte3(1, y, 1), Level = damage } };
+            shot.Fill(Vector3.zero, Vector3.zero, Vector3.zero, Vector3.up, ids.GetStored(TargetType.Player, battle.Opponent.Id), new WeaponSubCategory(WeaponCategory.LaserCannon, WeaponSize.Small), hits, y);
+            battle.Opponent.Fire(shot);
+        };
+
+        shoot(40, 1);
+        Assert.True(Frames.RunUntil(() => cube.health == 60, 5), "the hit did not reach the robot: " + cube.health);
+        shoot(100, 1);
+        Assert.True(Frames.RunUntil(() => cube.health == 0, 5), "the cube was not lost: " + cube.health);
+        Assert.True(mine.machineObject.activeSelf);
+        shoot(100, 2);
+        Assert.True(Frames.RunUntil(() => !mine.machineObject.activeSelf, 5), "the robot did not die\n" + MultiplayerBattle.Errors());
+
+        battle.Root.container.Build<CommandFactory2>().Build<RequestRespawnCommand>().Execute();
+        Assert.True(Frames.RunUntil(() => mine.machineObject.activeSelf, 5), "the dead robot did not respawn\n" + MultiplayerBattle.Errors());
+        Assert.Equal(100, cube.health);
+        Assert.Equal(100, above.health);
+        Assert.Equal(MultiplayerBattle.Position((short)(160 * (targets.GetPlayerId() + 1))), mine.moduleList[0].rigidBody.position.x, 1);
+    }
+
+    // job 21: once the game is on, the pause key opens the battle's pause menu; its surrender button asks the battle
+    // server to end the game, which the player loses (the game-lost handler opens the stats screen) and the opponent
+    // wins (the pause menu's leave is tested in the practice battle)
+    [Fact]
+    public void ThePauseMenuSurrenderLosesTheGame()
+    {
+        battle.Enter();
+        TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
+        Assert.True(Frames.RunUntil(() => targets.IsReady() && battle.Root.container.Build<LobbyStartCountdown>().IsStopped(), 20), "the game never started\n" + MultiplayerBattle.Errors());
+        PauseMenuWidgetSimulation menu = battle.PauseMenu;
+        // its panel per menu type, as the view holds them
+        menu.menuTypePanels = new[] { new GameObject("battle"), new GameObject("test"), new GameObject("pit"), new GameObject("classic"), new GameObject("spectator") };
+        string key = ResourceStrings.Lookup(-700111107);
+        EngineHost.SetAxis(key, 1f);
+        Assert.True(Frames.RunUntil(() => menu.IsActive(), 1), "the pause menu did not open");
+        EngineHost.SetAxis(key, 0f);
+        Assert.True(menu.menuTypePanels[(int)PauseMenuWidgetSimulation.MenuType.BattleMode].activeSelf);
+        menu.Listen(ButtonType.Surrender);
+
+        GameEndState end = battle.Root.container.Build<GameEndState>();
+        Assert.True(Frames.RunUntil(() => end.GetHasEnded(), 20), "the game did not end\n" + MultiplayerBattle.Errors());
+        Assert.Equal(Simulation.GameStateResult.Lost.ToString(), end.GetResultName());
+        lock (battle.Opponent.Events) Assert.Contains(BattleServer.GameWon, battle.Opponent.Events);
+        Assert.True(Frames.RunUntil(() => battle.Root._guiScreenManager.GetActiveScreen() == GuiScreens.BattleStatsScreen, 5), "no stats screen\n" + MultiplayerBattle.Errors());
     }
 
     // job 22: the opponent surrenders; the battle server ends the game, the player's game-won handler records

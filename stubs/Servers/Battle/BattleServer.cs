@@ -2,18 +2,19 @@
 // Bolt stand-in's framing (BoltFraming). Plain: it keeps one battle, which every player who connects joins, and
 // has no game logic beyond what lets the client's code run. Events go on the reliable channel as the client's
 // payload bytes followed by the 4-byte event code (the game's NetworkEvent numbers); the robot motion channel is
-// relayed as it is to the other players.
+// relayed to the other players with the sender's player id before it.
 // The battle: a connecting player gets the room-connected event with its player id; the game id it validates
 // (header, user name, claims) is answered with the validated event; the fusion towers' request with the battle's
-// three towers; a spawn request (spawn, respawn or the Pit's)
-// is answered with a free spawn point (compressed position and rotation, then the player id as stage) and the
-// player's robot is registered with the others by its user name (and theirs with it). Inputs, weapon effects and
-// the module events are relayed to the others (the broadcast requests under the event the others receive). A shot
-// at a player or a base is applied as the shot's own data says: the hit cubes go to every player as destroyed
-// cubes (of the player or of the base). A destroyed machine (but in the Pit) or a surrender ends the game: its
-// player loses, the others win, and everyone gets the end of the game, then the flush of the battle's awards
-// (which lets the client leave). Leaving unregisters the player with the others. The game mode's own events
-// (team bases, the core, the Pit's scores) are BattleModes'.
+// three towers; a spawn request (spawn or the Pit's) is answered with a free spawn point (compressed position and
+// rotation, then the player id as stage) and the game time (the game is on from the spawn), and the player's robot
+// is registered with the others by its user name and the lobby's id of its robot (and theirs with it); a respawn
+// request with the player's respawn point, to everyone. A player's input change is confirmed to everyone (the
+// player id and the game time); weapon effects and the module events are relayed to the others (the broadcast
+// requests under the event the others receive). A shot at a player or a base is applied as the shot's own data
+// says: the hit cubes go to every player as destroyed cubes (of the player or of the base). A destroyed machine
+// (but in the Pit) or a surrender ends the game: its player loses, the others win, and everyone gets the end of
+// the game, then the flush of the battle's awards (which lets the client leave). Leaving unregisters the player
+// with the others. The game mode's own events (team bases, the core, the Pit's scores) are BattleModes'.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,10 +30,11 @@ public static class BattleServer
 
     public const uint OnConnectedToRoom = 13, RequestSpawnPoint = 19, RequestRespawnPoint = 20, FreeSpawnPoint = 21,
         RequestFusionTowerModel = 23, FusionTower = 25,
-        RegisterNewMachine = 27, MachineDestroyed = 29, OnPlayerInputChanged = 31, OnServerReceivedInputChange = 32,
+        FreeRespawnPoint = 26, RegisterNewMachine = 27, MachineDestroyed = 29, OnPlayerInputChanged = 31, OnServerReceivedInputChange = 32,
         ClientUnregistered = 33, FireWeaponAtPlayer = 35, FireWeaponAtBase = 36, FireWeaponEffect = 38, DestroyCube = 40,
-        DestroyBaseCube = 41, EndGame = 45, GameWon = 46, GameLost = 47, BonusesFlushDone = 83, SurrenderRequest = 112,
-        HealSelf = 113, HealSelfResponse = 114, RequestPitSpawnPoint = 124, ValidateGameGuid = 127, GameGuidValidated = 128,
+        DestroyBaseCube = 41, CurrentGameTime = 44, EndGame = 45, GameWon = 46, GameLost = 47, BonusesFlushDone = 83,
+        SurrenderRequest = 112, HealSelf = 113, HealSelfResponse = 114, RequestPitSpawnPoint = 124, ValidateGameGuid = 127,
+        GameGuidValidated = 128,
         SendPlayerBuffs = 131, LockOnNotification = 132, ShieldSpawned = 134, BroadcastOpenShield = 136,
         BroadcastInvisible = 138, BroadcastVisible = 140, BroadcastActivateTeleportEffect = 142,
         BroadcastActivateReadyEffect = 144, WeaponSelect = 146, HealAlly = 149;
@@ -41,13 +43,15 @@ public static class BattleServer
     // SpawnShield, BroadcastOpenShield -> OpenShield, ...)
     static readonly uint[] relayedToNext =
     {
-        OnPlayerInputChanged, LockOnNotification, ShieldSpawned, BroadcastOpenShield, BroadcastInvisible, BroadcastVisible,
+        LockOnNotification, ShieldSpawned, BroadcastOpenShield, BroadcastInvisible, BroadcastVisible,
         BroadcastActivateTeleportEffect, BroadcastActivateReadyEffect, WeaponSelect, HealAlly
     };
 
     static bool started;
     static readonly List<BattlePlayer> players = new List<BattlePlayer>();
     static int nextId;
+    // when the battle's first player connected: the game time runs from then
+    static readonly System.Diagnostics.Stopwatch clock = new System.Diagnostics.Stopwatch();
 
     public static int Port
     {
@@ -79,13 +83,14 @@ public static class BattleServer
                 {
                     player = new BattlePlayer(nextId++, stream);
                     players.Add(player);
+                    if (!clock.IsRunning) clock.Start();
                 }
                 player.Send(OnConnectedToRoom, new[] { (byte)player.Id });
                 string channel;
                 byte[] data;
                 while (BoltFraming.ReadStream(stream, out channel, out data))
                 {
-                    if (channel == MotionChannel) ToOthers(player, channel, data);
+                    if (channel == MotionChannel) ToOthers(player, channel, Prefixed((byte)player.Id, data));
                     else if (channel == EventChannel && data.Length >= 4) Handle(player, BitConverter.ToUInt32(data, data.Length - 4), Payload(data));
                     if (channel == MotionChannel) BattleModes.Moved(player, data);
                 }
@@ -98,6 +103,15 @@ public static class BattleServer
             }
         }
         if (player != null) Left(player);
+    }
+
+    // a robot's motion as the others get it: the sender's player id, then the motion
+    static byte[] Prefixed(byte id, byte[] data)
+    {
+        byte[] prefixed = new byte[data.Length + 1];
+        prefixed[0] = id;
+        Buffer.BlockCopy(data, 0, prefixed, 1, data.Length);
+        return prefixed;
     }
 
     static byte[] Payload(byte[] data)
@@ -122,7 +136,6 @@ public static class BattleServer
                 player.Send(FusionTower, Towers());
                 break;
             case RequestSpawnPoint:
-            case RequestRespawnPoint:
                 Spawn(player);
                 BattleModes.Spawned(player);
                 break;
@@ -133,12 +146,23 @@ public static class BattleServer
                 Spawn(player);
                 BattleModes.PitSpawn(player);
                 break;
+            case RequestRespawnPoint:
+                ToAll(FreeRespawnPoint, SpawnPoint(player));
+                break;
             case FireWeaponAtPlayer:
                 BattleModes.Shot(payload);
                 ToAll(DestroyCube, HitCubes(payload));
                 break;
             case FireWeaponAtBase:
                 ToAll(DestroyBaseCube, HitCubes(payload));
+                break;
+            case OnPlayerInputChanged:
+                // everyone hears that the server took the player's input change: its id and the game time
+                MemoryStream input = new MemoryStream();
+                BinaryWriter w = new BinaryWriter(input);
+                w.Write(player.Id);
+                w.Write((float)clock.Elapsed.TotalSeconds);
+                ToAll(OnServerReceivedInputChange, input.ToArray());
                 break;
             case FireWeaponEffect:
             case SendPlayerBuffs:
@@ -164,14 +188,9 @@ public static class BattleServer
     // robots already in the battle with the player.
     static void Spawn(BattlePlayer player)
     {
-        short x = (short)((player.Id + 1) * 160);
-        MemoryStream spawn = new MemoryStream();
-        BinaryWriter w = new BinaryWriter(spawn);
-        w.Write(x); w.Write((short)0); w.Write((short)0);
-        w.Write((short)0); w.Write((short)0); w.Write((short)0);
-        w.Write((byte)player.Id);
-        player.SpawnPoint = x;
-        player.Send(FreeSpawnPoint, spawn.ToArray());
+        player.Send(FreeSpawnPoint, SpawnPoint(player));
+        // the game is on from the player's spawn: the game time so far
+        player.Send(CurrentGameTime, BitConverter.GetBytes((float)clock.Elapsed.TotalSeconds));
         BattlePlayer[] others;
         lock (players)
         {
@@ -183,6 +202,19 @@ public static class BattleServer
             other.Send(RegisterNewMachine, Machine(player));
             player.Send(RegisterNewMachine, Machine(other));
         }
+    }
+
+    // the player's spawn point (compressed position and rotation, then the player id)
+    static byte[] SpawnPoint(BattlePlayer player)
+    {
+        short x = (short)((player.Id + 1) * 160);
+        MemoryStream spawn = new MemoryStream();
+        BinaryWriter w = new BinaryWriter(spawn);
+        w.Write(x); w.Write((short)0); w.Write((short)0);
+        w.Write((short)0); w.Write((short)0); w.Write((short)0);
+        w.Write((byte)player.Id);
+        player.SpawnPoint = x;
+        return spawn.ToArray();
     }
 
     // The battle's three fusion towers (top, middle and bottom lane), unowned, a lane apart along z: each one's
@@ -204,14 +236,14 @@ public static class BattleServer
         return towers.ToArray();
     }
 
-    // slot and owner (the player id), the robot's name, level, position, rotation and target (as the client's beam
-    // packet reads them)
+    // slot (the player id) and owner (the id the lobby handed the player's robot out under), the robot's name, level,
+    // position, rotation and target (as the client's beam packet reads them)
     static byte[] Machine(BattlePlayer player)
     {
         MemoryStream packet = new MemoryStream();
         BinaryWriter w = new BinaryWriter(packet);
         w.Write((byte)player.Id);
-        w.Write((byte)player.Id);
+        w.Write((byte)Lobby.Place(player.Name));
         string name = player.Name ?? "";
         w.Write(name.Length);
         w.Write(System.Text.Encoding.ASCII.GetBytes(name));

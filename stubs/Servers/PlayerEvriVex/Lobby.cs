@@ -26,7 +26,8 @@
 // ("-700081327") is answered with the user's experience; the recent save records ("-700081914") with the records
 // kept for the user (a count, then each name and time in ticks). The robot rank groups ("-700083062") are the
 // game services' tiers (a count, then each tier's robot ranking threshold, its value multipliers 1, its fixes 0
-// and its minimum 0).
+// and its minimum 0). The options a battle's spawn submits ("-700082840": updated, successful, local) are
+// answered true.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -47,6 +48,8 @@ public static class Lobby
     static readonly float[] qualityLevelMultipliers = { 5f, 30f, 80f, 130f, 200f, 320f };
     static readonly float[] penaltyLevelMultipliers = { 2.5f, 1.2f, 0.6f, 0.3f, 0.1f };
     static readonly Dictionary<uint, List<RoomPlayer>> queues = new Dictionary<uint, List<RoomPlayer>>();
+    // each matched player's place in the last match, the id its robot is handed out under
+    static readonly Dictionary<string, int> places = new Dictionary<string, int>();
     static readonly HashSet<string> redeemed = new HashSet<string>();
     static readonly HashSet<string> rewardsClaimed = new HashSet<string>();
     static readonly Dictionary<string, List<long>> purchases = new Dictionary<string, List<long>>();
@@ -101,6 +104,7 @@ public static class Lobby
             case "-700081327": lock (experience) { experience.TryGetValue(player.UserId, out uint points); player.Send(message.Type, points); } break;
             case "-700081914": SaveRecords(player, message); break;
             case "-700083062": RankGroups(player, message); break;
+            case "-700082840": player.Send(message.Type, true); break;
             default: Console.WriteLine("Lobby: no answer to " + message.Type); break;
         }
     }
@@ -140,6 +144,7 @@ public static class Lobby
         int battlePort = int.Parse(Environment.GetEnvironmentVariable("STANDIN_BOLT_PORT") ?? "18100");
         List<object> robots = new List<object>();
         for (int i = 0; i < match.Count; i++) robots.Add(Robot(match[i].UserId, i));
+        lock (places) for (int i = 0; i < match.Count; i++) places[match[i].UserId] = i;
         foreach (RoomPlayer member in match)
         {
             member.Send("MatchFound", match.Count, playersPerMatch, (int)gameMode);
@@ -148,6 +153,15 @@ public static class Lobby
             join.AddRange(new object[] { false, gameMode, 0u, new byte[0], fusionTowerModel, member.UserId, 0 });
             member.Send("GameModes", join.ToArray());
         }
+    }
+
+    /// <summary>
+    /// The id the player's robot was handed out under in its last match (its place), -1 if it was in none.
+    /// </summary>
+    public static int Place(string userId)
+    {
+        int place;
+        lock (places) return userId != null && places.TryGetValue(userId, out place) ? place : -1;
     }
 
     /// <summary>
