@@ -12,7 +12,7 @@
 // at a player or a base is applied as the shot's own data says: the hit cubes go to every player as destroyed
 // cubes (of the player or of the base). A destroyed machine or a surrender ends the game: its player loses, the
 // others win, and everyone gets the end of the game, then the flush of the battle's awards (which lets the client
-// leave). Leaving unregisters the player with the others.
+// leave); a winner's selected garage slot has its win of the day kept by the game services. Leaving unregisters the player with the others.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -261,6 +261,11 @@ public static class BattleServer
         lock (players) all = players.ToArray();
         foreach (BattlePlayer p in all)
         {
+            if (p != loser && p.Name != null && GameServicesServer.State.HasAccount(p.Name))
+            {
+                PlayerAccount account = GameServicesServer.State.AccountOf(p.Name);
+                lock (account.Slots) if (account.Slots.ContainsKey(account.SelectedSlot)) account.Slots[account.SelectedSlot].LastWin = DateTime.UtcNow;
+            }
             p.Send(p == loser ? GameLost : GameWon, new[] { (byte)loser.Id });
             p.Send(EndGame, new[] { (byte)loser.Id });
             p.Send(BonusesFlushDone, new[] { (byte)loser.Id });

@@ -155,7 +155,7 @@ public static class WebServices
                 slots[slot.Id] = new Hashtable
                 {
                     { "Name", slot.Name }, { "RobotTier", slot.Tier }, { "NumberCubes", slot.Cubes },
-                    { "CanBeRewarded", false }, { "CrfId", (int)slot.CrfId }, { "BlueprintIsBlueprintRated", slot.BlueprintRated },
+                    { "CanBeRewarded", slot.CanBeRewarded }, { "CrfId", (int)slot.CrfId }, { "BlueprintIsBlueprintRated", slot.BlueprintRated },
                     { "SunkCubes", new Dictionary<string, int>() }, { "MovementCategories", slot.MovementCategories },
                     { "UniqueSlotIdHigh", 0L }, { "UniqueSlotIdLow", (long)slot.Id },
                     { "ThumbNailSchemaVersion", slot.ThumbnailVersion }, { "RobotRanking", 0f }

@@ -1,0 +1,37 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// Back in the garage (job 22, the garage side): the player's selected robot has not won today, so the game
+// services answer its slot as one that can be rewarded; in build mode the first-victory bonus panel shows.
+namespace Tests.Garage
+{
+public class AfterBattleTests : IDisposable
+{
+    const int GarageKey = -700118362, BuildModeKey = -700118394;
+    GameObject panel;
+
+    public AfterBattleTests()
+    {
+        GarageLogIn.Start();
+        GarageScene.Build(root => panel = EngineHost.AddSceneObject(root, typeof(FirstVictoryBonusView)).gameObject);
+    }
+
+    public void Dispose()
+    {
+        GameConnections.CloseAll();
+    }
+
+    [Fact]
+    public void TheFirstVictoryBonusShowsInBuildModeWhenTheRobotHasNotWonToday()
+    {
+        GarageLogIn.LogIn("victory-" + Guid.NewGuid().ToString("N"));
+        GarageRoot.WaitUntilOpen();
+        GarageRoot.Press(GarageKey);
+        GarageRoot.Press(BuildModeKey);
+
+        Assert.Equal(GuiScreens.BuildMode, GarageRoot.Get<GuiScreenManager>().GetCurrentScreen());
+        Assert.True(Frames.RunUntil(() => panel.activeSelf, 5), "the first-victory bonus panel stayed hidden");
+    }
+}
+}
