@@ -12,7 +12,8 @@
 // at a player or a base is applied as the shot's own data says: the hit cubes go to every player as destroyed
 // cubes (of the player or of the base). A destroyed machine or a surrender ends the game: its player loses, the
 // others win, and everyone gets the end of the game, then the flush of the battle's awards (which lets the client
-// leave); a winner's selected garage slot has its win of the day kept by the game services. Leaving unregisters the player with the others.
+// leave); a winner's selected garage slot has its win of the day kept by the game services. Leaving unregisters
+// the player with the others.
 using System;
 using System.Collections.Generic;
 using System.IO;
