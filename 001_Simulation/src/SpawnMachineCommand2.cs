@@ -4,7 +4,7 @@ using Svelto.IoC;
 
 /// <summary>
 /// Registers a machine the game built itself (an AI opponent) as a player of the battle: its name,
-/// its kill count, its team, its machine slot and view, its body and collider cache, its entity, and finally tells the player listeners it
+/// its kill count, its team, its machine slot and view, its root object, its body and collider cache, its entity, and finally tells the player listeners it
 /// was registered. Inject must run first.
 /// </summary>
 internal sealed class SpawnMachineCommand2 : ICommand
@@ -31,6 +31,9 @@ internal sealed class SpawnMachineCommand2 : ICommand
 
     [Inject]
     public RigidbodyRegistry RigidbodyRegistry { private get; set; }
+
+    [Inject]
+    public BoardService RootRegistry { private get; set; }
 
     [Inject]
     public ComponentAssignService ColliderCaches { private get; set; }
@@ -62,6 +65,7 @@ internal sealed class SpawnMachineCommand2 : ICommand
         SlotRegistry.SetStored(TargetType.Player, _playerId, machineId);
         MachineStatsRegistry.RegisterView(TargetType.Player, machineId, _machine.modelSource);
         RigidbodyRegistry.Register(TargetType.Player, machineId, _machine.moduleList[0].rigidBody);
+        RootRegistry.acom(TargetType.Player, machineId, _machine.machineObject);
         ColliderCaches.Assign(TargetType.Player, machineId, _machine.graphRoot);
         EngineRoot.BuildEntity(machineId, _machine.machineObject);
 

@@ -31,8 +31,9 @@ namespace Tests.Battle
 
         public void Dispose()
         {
-            // The battle scene is left as a switch back to the garage leaves it: destroyed, so its
-            // root lets go of what it listened to.
+            // The battle scene is left as a switch back to the garage leaves it: its tasks stopped and
+            // the scene destroyed, so its root lets go of what it listened to.
+            global::Svelto.Tasks.TaskRunner.Instance.StopAllTasksAndDestroy();
             UnityContext context = UnityEngine.Object.FindObjectOfType<UnityContext>();
             if (context != null) UnityEngine.Object.DestroyImmediate(context.gameObject);
             GameConnections.CloseAll();

@@ -6,7 +6,8 @@ using Xunit;
 
 // Single-player battle (job 15): the practice battle asks the single-player service for its first
 // opponent, and the robot the service sends back (the player's selected garage robot, its colours and
-// name) reaches the spawn listener on the single-player connection.
+// name) reaches the spawn listener on the single-player connection. In the running practice battle the
+// opponent's AI mind drives its robot along the level's path.
 namespace Tests.Battle
 {
 public class PracticeOpponentTests : IDisposable
@@ -50,6 +51,25 @@ public class PracticeOpponentTests : IDisposable
         Assert.Equal(new byte[] { 1, 2, 3 }, robot.robotData);
         Assert.Equal(new byte[] { 4 }, robot.colorData);
         Assert.Equal("opponent", robot.robotName);
+    }
+
+    [Fact]
+    public void TheOpponentsAIDrivesItsRobotTowardItsPathsNextNode()
+    {
+        using (var battle = new PracticeBattle())
+        {
+            byte[] robot = battle.SignIn("practice-" + Guid.NewGuid().ToString("N"));
+            // the opponent's robot (two chassis cubes) carries jets
+            CubeInstance chassis = Resources.Load<GameObject>(new CubeTypeID(PracticeBattle.Chassis).ToString()).GetComponent<CubeInstance>();
+            chassis.mass = 10f;
+            PracticeBattle.AddJet(chassis.simulationCube);
+            battle.Start(robot);
+            Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>() != null, 10), "no AI opponent");
+            Transform opponent = UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>().transform;
+
+            // It starts at the path's first node, facing the next one 10 ahead.
+            Assert.True(Frames.RunUntil(() => opponent.position.z > 5f, 3), "the AI did not drive its robot: " + opponent.position);
+        }
     }
 }
 }
