@@ -239,22 +239,22 @@ internal sealed class EntityEventHub : IDependencyAware
 			{
 				if (context.Candidates.Count > 0)
 				{
-					_teamAddedFlagged(context.Damage, context.HitLayer, context.Candidates, context.IsFriendly);
+					_teamAddedFlagged(context.Damage, context.Range, context.Candidates, context.IsFriendly);
 				}
 				if (context.Targets != null && context.Targets.Count > 0)
 				{
-					_teamAddedPlain(context.Damage, context.HitLayer, context.Targets);
+					_teamAddedPlain(context.Damage, context.Range, context.Targets);
 				}
 			}
 
-			_slotChanged(context.Damage, context.HitLayer);
+			_slotChanged(context.Damage, context.Range);
 
 			if (context.IsFriendly)
 			{
 				if (!_registeredRoots.Contains(context.Transform))
 				{
-					UnregisterTarget(context.HitLayer, context.Damage, context.TargetType);
-					NotifyEntityDestroyed(context.HitLayer, context.Damage, context.IsBlocked, context.TargetType);
+					UnregisterTarget(context.Range, context.Damage, context.TargetType);
+					NotifyEntityDestroyed(context.Range, context.Damage, context.IsBlocked, context.TargetType);
 					_registeredRoots.Add(context.Transform);
 				}
 				else

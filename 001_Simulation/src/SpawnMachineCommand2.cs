@@ -4,7 +4,7 @@ using Svelto.IoC;
 
 /// <summary>
 /// Registers a machine the game built itself (an AI opponent) as a player of the battle: its name,
-/// its kill count, its team, its machine slot and view, its root object, its body and collider cache, its entity, and finally tells the player listeners it
+/// its kill count, its team, its being alive, its machine slot and view, its root object, its body and collider cache, its entity, and finally tells the player listeners it
 /// was registered. Inject must run first.
 /// </summary>
 internal sealed class SpawnMachineCommand2 : ICommand
@@ -36,6 +36,9 @@ internal sealed class SpawnMachineCommand2 : ICommand
     public BoardService RootRegistry { private get; set; }
 
     [Inject]
+    public TargetRegistry2 LivePlayers { private get; set; }
+
+    [Inject]
     public ComponentAssignService ColliderCaches { private get; set; }
 
     [Inject]
@@ -61,6 +64,7 @@ internal sealed class SpawnMachineCommand2 : ICommand
         PlayerNameRegistry.Register(_playerId, _playerName);
         KillCounts.Add(_playerId, 0);
         TeamAssigner.AddTarget(TargetType.Player, _playerId, _teamId);
+        LivePlayers.AddTarget(TargetType.Player, _playerId);
         SlotRegistry.Register(TargetType.Player, _playerId, machineId);
         SlotRegistry.SetStored(TargetType.Player, _playerId, machineId);
         MachineStatsRegistry.RegisterView(TargetType.Player, machineId, _machine.modelSource);

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Simulation.SinglePlayer;
 using UnityEngine;
 using Xunit;
@@ -25,10 +24,7 @@ namespace Tests.Battle
 
         void Shoot(int damage, byte y = 1)
         {
-            DamageData shot = new DamageData();
-            List<ChunkInfo> hits = new List<ChunkInfo> { new ChunkInfo { Id = MyMachine, Position = new Byte3(1, y, 1), Level = damage } };
-            shot.Fill(Vector3.zero, Vector3.zero, Vector3.zero, Vector3.up, OpponentMachine, new WeaponSubCategory(WeaponCategory.LaserCannon, WeaponSize.Small), hits, 1f);
-            _battle.Root.container.Build<NetworkSender>().SendEvent(NetworkEvents.NetworkEvent.FireWeaponAtPlayer, shot);
+            _battle.Shoot(MyMachine, OpponentMachine, damage, y);
         }
 
         [Fact]

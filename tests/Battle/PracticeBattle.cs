@@ -162,6 +162,18 @@ namespace Tests.Battle
         }
 
         /// <summary>
+        /// A laser shot of the shooter's machine at the target machine's cube in cell (1, y, 1), sent as the
+        /// weapon sends it.
+        /// </summary>
+        public void Shoot(int target, int shooter, int damage, byte y)
+        {
+            DamageData shot = new DamageData();
+            List<ChunkInfo> hits = new List<ChunkInfo> { new ChunkInfo { Id = target, Position = new Byte3(1, y, 1), Level = damage } };
+            shot.Fill(Vector3.zero, Vector3.zero, Vector3.zero, Vector3.up, shooter, new WeaponSubCategory(WeaponCategory.LaserCannon, WeaponSize.Small), hits, 1f);
+            Root.container.Build<NetworkSender>().SendEvent(NetworkEvents.NetworkEvent.FireWeaponAtPlayer, shot);
+        }
+
+        /// <summary>
         /// The level's content, in the scene under the context as a level would carry it: an AI path two
         /// nodes long, a spawn point, the dead-cube effects and the teleport's explosion.
         /// </summary>

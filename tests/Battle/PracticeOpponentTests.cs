@@ -7,7 +7,8 @@ using Xunit;
 // Single-player battle (job 15): the practice battle asks the single-player service for its first
 // opponent, and the robot the service sends back (the player's selected garage robot, its colours and
 // name) reaches the spawn listener on the single-player connection. In the running practice battle the
-// opponent's AI mind drives its robot along the level's path.
+// opponent's AI mind drives its robot along the level's path, and the player's shots that destroy its
+// cubes kill it: the player is credited with the kill and its machine leaves the battle.
 namespace Tests.Battle
 {
 public class PracticeOpponentTests : IDisposable
@@ -69,6 +70,24 @@ public class PracticeOpponentTests : IDisposable
 
             // It starts at the path's first node, facing the next one 10 ahead.
             Assert.True(Frames.RunUntil(() => opponent.position.z > 5f, 3), "the AI did not drive its robot: " + opponent.position);
+        }
+    }
+
+    [Fact]
+    public void ThePlayersShotsKillTheOpponentAndItsMachineLeavesTheBattle()
+    {
+        using (var battle = new PracticeBattle())
+        {
+            battle.Start(battle.SignIn("practice-" + Guid.NewGuid().ToString("N")));
+            Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>() != null, 10), "no AI opponent");
+            GameObject opponent = UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>().transform.root.gameObject;
+
+            // the player's machine 0 at the opponent's (player 1) machine 2, both its chassis cubes
+            battle.Shoot(2, 0, 30, 1);
+            battle.Shoot(2, 0, 30, 2);
+
+            Assert.Equal(1, battle.Root.container.Build<IntCounterMap>().Get(0));
+            Assert.True(Frames.RunUntil(() => opponent == null, 2), "the dead opponent's machine stayed");
         }
     }
 }
