@@ -31,8 +31,9 @@ namespace Tests.Battle
 
         public void Dispose()
         {
-            // The battle scene is left as a switch back to the garage leaves it: destroyed, so its
-            // root lets go of what it listened to.
+            // The battle scene is left as a switch back to the garage leaves it: its tasks stopped and
+            // the scene destroyed, so its root lets go of what it listened to.
+            global::Svelto.Tasks.TaskRunner.Instance.StopAllTasksAndDestroy();
             UnityContext context = UnityEngine.Object.FindObjectOfType<UnityContext>();
             if (context != null) UnityEngine.Object.DestroyImmediate(context.gameObject);
             GameConnections.CloseAll();
@@ -158,6 +159,18 @@ namespace Tests.Battle
             Root = (MainSimulation)Context.GetType().BaseType.GetField("_applicationRoot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Context);
             AddLevel();
             Assert.True(Frames.RunUntil(() => (Mine = Root.container.Build<ApplicationEvents>().GetMachineView(User)) != null, 10), "the player's robot was not placed");
+        }
+
+        /// <summary>
+        /// A laser shot of the shooter's machine at the target machine's cube in cell (1, y, 1), sent as the
+        /// weapon sends it.
+        /// </summary>
+        public void Shoot(int target, int shooter, int damage, byte y)
+        {
+            DamageData shot = new DamageData();
+            List<ChunkInfo> hits = new List<ChunkInfo> { new ChunkInfo { Id = target, Position = new Byte3(1, y, 1), Level = damage } };
+            shot.Fill(Vector3.zero, Vector3.zero, Vector3.zero, Vector3.up, shooter, new WeaponSubCategory(WeaponCategory.LaserCannon, WeaponSize.Small), hits, 1f);
+            Root.container.Build<NetworkSender>().SendEvent(NetworkEvents.NetworkEvent.FireWeaponAtPlayer, shot);
         }
 
         /// <summary>

@@ -6,7 +6,9 @@ using Xunit;
 
 // Single-player battle (job 15): the practice battle asks the single-player service for its first
 // opponent, and the robot the service sends back (the player's selected garage robot, its colours and
-// name) reaches the spawn listener on the single-player connection.
+// name) reaches the spawn listener on the single-player connection. In the running practice battle the
+// opponent's AI mind drives its robot along the level's path, and the player's shots that destroy its
+// cubes kill it: the player is credited with the kill and its machine leaves the battle.
 namespace Tests.Battle
 {
 public class PracticeOpponentTests : IDisposable
@@ -50,6 +52,43 @@ public class PracticeOpponentTests : IDisposable
         Assert.Equal(new byte[] { 1, 2, 3 }, robot.robotData);
         Assert.Equal(new byte[] { 4 }, robot.colorData);
         Assert.Equal("opponent", robot.robotName);
+    }
+
+    [Fact]
+    public void TheOpponentsAIDrivesItsRobotTowardItsPathsNextNode()
+    {
+        using (var battle = new PracticeBattle())
+        {
+            byte[] robot = battle.SignIn("practice-" + Guid.NewGuid().ToString("N"));
+            // the opponent's robot (two chassis cubes) carries jets
+            CubeInstance chassis = Resources.Load<GameObject>(new CubeTypeID(PracticeBattle.Chassis).ToString()).GetComponent<CubeInstance>();
+            chassis.mass = 10f;
+            PracticeBattle.AddJet(chassis.simulationCube);
+            battle.Start(robot);
+            Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>() != null, 10), "no AI opponent");
+            Transform opponent = UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>().transform;
+
+            // It starts at the path's first node, facing the next one 10 ahead.
+            Assert.True(Frames.RunUntil(() => opponent.position.z > 5f, 3), "the AI did not drive its robot: " + opponent.position);
+        }
+    }
+
+    [Fact]
+    public void ThePlayersShotsKillTheOpponentAndItsMachineLeavesTheBattle()
+    {
+        using (var battle = new PracticeBattle())
+        {
+            battle.Start(battle.SignIn("practice-" + Guid.NewGuid().ToString("N")));
+            Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>() != null, 10), "no AI opponent");
+            GameObject opponent = UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>().transform.root.gameObject;
+
+            // the player's machine 0 at the opponent's (player 1) machine 2, both its chassis cubes
+            battle.Shoot(2, 0, 30, 1);
+            battle.Shoot(2, 0, 30, 2);
+
+            Assert.Equal(1, battle.Root.container.Build<IntCounterMap>().Get(0));
+            Assert.True(Frames.RunUntil(() => opponent == null, 2), "the dead opponent's machine stayed");
+        }
     }
 }
 }
