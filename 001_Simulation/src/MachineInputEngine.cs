@@ -5,11 +5,13 @@ using Svelto.ES;
 using Svelto.Ticker;
 
 /// <summary>
-/// Each tick copies every machine's fire buttons from its control (player input or AI) onto its
+/// Each late tick copies every machine's fire buttons from its control (player input or AI) onto its
 /// input component, and tells the weapons when the fire button goes down (the machine's fire-pressed
-/// dispatcher and the shared fire-pressed observable) and when the zoom button changes.
+/// dispatcher and the shared fire-pressed observable) and when the zoom button changes. Late, after
+/// the frame's ticks: a shot fired here is first moved by the projectile engines in the next frame,
+/// from its muzzle on, as their prediction (one frame back to one ahead) takes it.
 /// </summary>
-internal sealed class MachineInputEngine : INodeEngine<INode>, ITickable
+internal sealed class MachineInputEngine : INodeEngine<INode>, ILateTickable
 {
     readonly FirePressedObservable _firePressedObservable;
     readonly Dictionary<int, MachineInputNode> _nodes = new Dictionary<int, MachineInputNode>();
@@ -38,7 +40,7 @@ internal sealed class MachineInputEngine : INodeEngine<INode>, ITickable
         if (inputNode != null) _nodes.Remove(inputNode.ID);
     }
 
-    public void Tick(float deltaSec)
+    public void LateTick(float deltaSec)
     {
         foreach (MachineInputNode node in _nodes.Values)
         {

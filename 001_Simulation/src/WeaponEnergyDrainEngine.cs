@@ -6,9 +6,10 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Keeps the local machine's power bar: each shot the local player fires takes its fire cost from
-/// the bar, and while a refill module is active (RefillBonusEngine reports the seconds a full
-/// refill takes, 0 when none) the bar fills back up to full. The bar's fill follows its power.
+/// Keeps the local machine's power bar, full when the battle's HUD hands it over: each shot the
+/// local player fires takes its fire cost from the bar, and while a refill module is active
+/// (RefillBonusEngine reports the seconds a full refill takes, 0 when none) the bar fills back up
+/// to full. The bar's fill follows its power.
 /// </summary>
 internal sealed class WeaponEnergyDrainEngine : INodeEngine<INode>, ITickable, IWaitForFrameworkDestruction
 {
@@ -37,6 +38,7 @@ internal sealed class WeaponEnergyDrainEngine : INodeEngine<INode>, ITickable, I
     public void Add(INode node)
     {
         _powerBar = ((PowerBarNode)node).powerBarDataComponent;
+        SetPower(FullPower);
     }
 
     public void Remove(INode node)

@@ -3,8 +3,9 @@
  * and no parameters. When CachedGameData already holds the stats, it answers from that cache
  * instead. On a cache hit, Execute hands the cached dictionary to the stored answer's succeed
  * callback and completes the task itself, with done set, progress 1 and onComplete fired with
- * true. On a miss it runs the base request path. ParseWeaponStats turns one Hashtable of stat
- * fields into a WeaponStatsData, reading each field by a looked-up key.
+ * true. On a miss it runs the base request path; HandleResponse fills the cache from the server's
+ * table and hands it to succeed once the response is handled. ParseWeaponStats turns one Hashtable
+ * of stat fields into a WeaponStatsData, reading each field by a looked-up key.
  */
 using System;
 using System.Collections.Generic;
@@ -108,6 +109,28 @@ internal sealed class WeaponStatsRequest : ServerRequest, IAnswerOnComplete<Dict
 			// Execute are not called for this run.
 			Complete();
 		}
+	}
+
+	/// <summary>
+	/// The table's keys are sub-categories packed as the weapon order packs them: the category times
+	/// WEAPON_ORDER_MULTIPLIER plus the size, so "10000300" is the medium laser.
+	/// </summary>
+	protected override void HandleResponse(OperationResponse response)
+	{
+		Dictionary<WeaponSubCategory, WeaponStatsData> stats = new Dictionary<WeaponSubCategory, WeaponStatsData>();
+		foreach (KeyValuePair<string, Hashtable> entry in (Dictionary<string, Hashtable>)response.Parameters[(byte)1])
+		{
+			int packed = Convert.ToInt32(entry.Key);
+			stats.Add(new WeaponSubCategory((WeaponCategory)(packed / WeaponOrder.WEAPON_ORDER_MULTIPLIER), (WeaponSize)(packed % WeaponOrder.WEAPON_ORDER_MULTIPLIER)), ParseWeaponStats(entry.Value));
+		}
+		CachedGameData.weaponStats = stats;
+		onCompleted = () =>
+		{
+			IServiceAnswer<Dictionary<WeaponSubCategory, WeaponStatsData>> answer = serviceAnswer as IServiceAnswer<Dictionary<WeaponSubCategory, WeaponStatsData>>;
+			if (answer != null && answer.succeed != null)
+				answer.succeed((Dictionary<WeaponSubCategory, WeaponStatsData>)(CachedGameData.weaponStats));
+		};
+		Complete();
 	}
 
 	private void Complete()

@@ -24,10 +24,11 @@ namespace Tests.Battle
         IShootingComponent StartLaserRobot()
         {
             _battle.SignIn("fire-" + Guid.NewGuid().ToString("N"));
-            // The laser's health (a cube of none stays off the robot); the opponent's chassis as the sign-in left it.
+            // The laser's health (a cube of none stays off the robot) and size (the stand-in's weapon stats are
+            // of medium weapons); the opponent's chassis as the sign-in left it.
             CachedGameData.cubeStats = CubeStatsFactory.ConvertStatsTable(new Dictionary<string, Hashtable>
             {
-                { "A1", new Hashtable { { ResourceStrings.Lookup(-700084814), 100 }, { ResourceStrings.Lookup(-700085225), 10 } } },
+                { "A1", new Hashtable { { ResourceStrings.Lookup(-700084814), 100 }, { ResourceStrings.Lookup(-700085225), 10 }, { ResourceStrings.Lookup(-700084886), 300 } } },
                 { "A3", new Hashtable { { ResourceStrings.Lookup(-700085225), 10 }, { ResourceStrings.Lookup(-700066289), 10 } } }
             });
             // The laser's simulation cube, as the sign-in left it among the cube assets, with the
@@ -38,11 +39,14 @@ namespace Tests.Battle
             WeaponMonoBehaviour weapon = laser.AddComponent<WeaponMonoBehaviour>();
             weapon.muzzleFlashLocations = new List<Transform> { laser.transform };
             weapon.horizontalTransform = weapon.verticalTransform = laser.transform;
-            // The shot's prefab, kept over the scene's load as an asset is; the pool's copies wait inactive.
-            GameObject shot = new GameObject("laser shot");
+            // The shot's prefab, an asset, with its trail; the pool's copies of it are the shots, switched off
+            // while they wait (a second after they are made or have flown).
+            GameObject shot = Resources.Load<GameObject>("laser shot");
             shot.AddComponent<LaserProjectileMonoBehaviour>();
-            shot.SetActive(false);
-            UnityEngine.Object.DontDestroyOnLoad(shot);
+            shot.AddComponent<LaserProjectileNodeHolder>();
+            shot.AddComponent<TrailRenderer>();
+            shot.AddComponent<LaserProjectileTrailMonoBehaviour>().trailRendererObject = shot;
+            shot.AddComponent<LaserProjectileTrailNodeHolder>();
             laser.AddComponent<WeaponProjectileMonoBehaviour>().projectilePrefab = shot;
             laser.AddComponent<WeaponFireTimingNodeHolder>();
             laser.AddComponent<FireWeaponNodeHolder>();
@@ -50,10 +54,10 @@ namespace Tests.Battle
             laser.AddComponent<LoadLaserWeaponStatsNodeHolder>();
             laser.AddComponent<WeaponSwitchNodeHolder>();
             laser.AddComponent<WeaponAimNodeHolder>();
-            _battle.WeaponOrder = new WeaponOrder(new[] { (int)WeaponCategory.LaserCannon * WeaponOrder.WEAPON_ORDER_MULTIPLIER });
+            _battle.WeaponOrder = new WeaponOrder(new[] { (int)WeaponCategory.LaserCannon * WeaponOrder.WEAPON_ORDER_MULTIPLIER + (int)WeaponSize.Medium });
             _battle.Start(PracticeBattle.Robot((PracticeBattle.Laser, 1, 1, 1)), typeof(HintSystemData), typeof(PowerBarNodeHolder));
             IShootingComponent robotsLaser = _battle.Mine.transforms[0].GetComponent<LaserWeaponMonoBehaviour>();
-            Frames.RunUntil(() => false, 0.5f);
+            Frames.RunUntil(() => false, 1.5f);
             Assert.False(robotsLaser.justFired);
             return robotsLaser;
         }
@@ -83,7 +87,12 @@ namespace Tests.Battle
             _battle.Mine.machineObject.GetComponentInChildren<MachineInputWrapper>().HandleCharacterInput(fire);
 
             Assert.True(Frames.RunUntil(() => robotsLaser.justFired, 2), "the laser did not fire");
-            Assert.True(UnityEngine.Object.FindObjectOfType<LaserProjectileMonoBehaviour>().gameObject.activeSelf);
+            // The shot flies at the speed of the laser's stats, within their range.
+            Transform shot = UnityEngine.Object.FindObjectOfType<LaserProjectileMonoBehaviour>().transform;
+            Vector3 muzzle = shot.position;
+            Frames.RunUntil(() => false, 0.2f);
+            Assert.True(shot.gameObject.activeSelf, "the shot was switched off");
+            Assert.True(Vector3.Distance(muzzle, shot.position) > 10f, "the shot did not fly");
         }
     }
 }

@@ -1,7 +1,7 @@
 /*
  * A weapon cube's shared components, beside its kind's own (LaserWeaponMonoBehaviour and the like)
- * and its owner (BaseWeaponMonoBehaviour): the fire cost, cooldown and damage the stats loading
- * sets, its health (the cube's object is switched off when the cube dies and on when it is healed),
+ * and its owner (BaseWeaponMonoBehaviour): the fire cost, cooldown, damage and accuracy the stats
+ * loading sets, its health (the cube's object is switched off when the cube dies and on when it is healed),
  * the dispatchers its shot goes out on, whether it is the selected weapon, its aim, and the inspector-set muzzle and turning
  * transforms. Awake creates the dispatchers, each owned by this component.
  */
@@ -24,6 +24,7 @@ namespace Simulation
         , IWeaponMuzzleFlash
         , IWeaponRotatationTransformsComponent
         , IWeaponAccuracyModifierComponent
+        , IWeaponAccuracyStatsComponent
         , IWeaponActiveComponent
     {
         public GameObject muzzleFlashPrefab;
@@ -83,6 +84,22 @@ namespace Simulation
         float IWeaponAccuracyModifierComponent.repeatFiringModifier { get; set; }
         float IWeaponAccuracyModifierComponent.totalAccuracy { get; set; }
         float IWeaponAccuracyModifierComponent.crosshairAccuracyModifier { get; set; }
+
+        float IWeaponAccuracyStatsComponent.baseInAccuracyDegrees { get; set; }
+        float IWeaponAccuracyStatsComponent.movementInAccuracyDegrees { get; set; }
+        float IWeaponAccuracyStatsComponent.movementMaxThresholdSpeed { get; set; }
+        float IWeaponAccuracyStatsComponent.movementMinThresholdSpeed { get; set; }
+        float IWeaponAccuracyStatsComponent.movementInAccuracyDecayTime { get; set; }
+        float IWeaponAccuracyStatsComponent.movementInAccuracyRecoveryTime { get; set; }
+        float IWeaponAccuracyStatsComponent.repeatFireInAccuracyTotalDegrees { get; set; }
+        float IWeaponAccuracyStatsComponent.repeatFireInAccuracyDecayTime { get; set; }
+        float IWeaponAccuracyStatsComponent.repeatFireInAccuracyRecoveryTime { get; set; }
+        float IWeaponAccuracyStatsComponent.fireInstantAccuracyDecayDegrees { get; set; }
+        float IWeaponAccuracyStatsComponent.accuracyDecayTime { get; set; }
+        float IWeaponAccuracyStatsComponent.accuracyNonRecoverTime { get; set; }
+        float IWeaponAccuracyStatsComponent.gunRotationThresholdSlow { get; set; }
+        float IWeaponAccuracyStatsComponent.slowRotationInAccuracyDecayTime { get; set; }
+        float IWeaponAccuracyStatsComponent.quickRotationInAccuracyDecayTime { get; set; }
 
         bool IWeaponActiveComponent.active { get; set; }
 

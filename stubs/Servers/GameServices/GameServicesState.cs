@@ -4,6 +4,8 @@
 // properties), chat channels and their members, platoons.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using ExitGames.Client.Photon;
 
 public sealed class GameServicesState
@@ -73,6 +75,27 @@ public sealed class GameServicesState
         for (int i = 0; i < 30; i++)
         {
             levels[i.ToString()] = new Hashtable { { "-700085861", i * 1000 }, { "-700085775", 500 + i * 50 } };
+        }
+        // The weapon stats (operation 47), from the data file: a header of sub-category keys, then
+        // a row per stat, its key and one value per sub-category.
+        Dictionary<string, Hashtable> weaponStats = Table(47);
+        using (StreamReader reader = new StreamReader(typeof(GameServicesState).Assembly.GetManifestResourceStream("WeaponStats.txt")))
+        {
+            string[] subCategories = null;
+            string line;
+            while ((line = reader.ReadLine()) != null)
+            {
+                string[] cells = line.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                if (cells.Length == 0) continue;
+                if (subCategories == null) { subCategories = cells; continue; }
+                for (int i = 1; i < cells.Length; i++)
+                {
+                    if (!weaponStats.ContainsKey(subCategories[i])) weaponStats[subCategories[i]] = new Hashtable();
+                    weaponStats[subCategories[i]][cells[0]] = cells[i].Contains(",")
+                        ? (object)Array.ConvertAll(cells[i].Split(','), v => float.Parse(v, CultureInfo.InvariantCulture))
+                        : float.Parse(cells[i], CultureInfo.InvariantCulture);
+                }
+            }
         }
         // The premium packs the loading reads: six of them, each with its order, version and name.
         Dictionary<string, Hashtable> packs = Table(67);
