@@ -29,6 +29,10 @@ static class GameConnections
         {
             connection.Disconnect();
         }
+        // The lobby room's connection goes with the program too: while it is open, a player the lobby holds in a
+        // queue stays queued and would be matched in the next test's place.
+        PlayerEvriVex.Connection lobby = (PlayerEvriVex.Connection)typeof(RoomManager).GetField("_connection", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(RoomManager.Instance());
+        if (lobby != null) lobby.Disconnect();
         Frames.RunUntil(() => Array.TrueForAll(connections, c => !c.adug), 2);
     }
 
