@@ -2,8 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// A keyed cache holding at most its capacity of entries: adding beyond it drops the entry used
-/// least recently, and a lookup counts as a use. Adding a key already held throws, as a dictionary
-/// does.
+/// least recently, and a lookup counts as a use. Adding a key already held replaces its entry (a
+/// slot's thumbnail is saved again under its key on each change).
 /// </summary>
 internal sealed class LruCache<TKey, TValue>
 {
@@ -14,10 +14,13 @@ internal sealed class LruCache<TKey, TValue>
 
     public void Add(TKey key, TValue value)
     {
-        if (_entries.ContainsKey(key))
-            throw new System.ArgumentException("An entry with the same key already exists.");
-
-        if (_entries.Count >= _capacity)
+        LinkedListNode<KeyValuePair<TKey, TValue>> held;
+        if (_entries.TryGetValue(key, out held))
+        {
+            _entries.Remove(key);
+            _usage.Remove(held);
+        }
+        else if (_entries.Count >= _capacity)
         {
             _entries.Remove(_usage.First.Value.Key);
             _usage.RemoveFirst();

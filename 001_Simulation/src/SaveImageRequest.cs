@@ -21,8 +21,7 @@ internal sealed class SaveImageRequest : IServiceRequest<ImageSaveData>, IDataRe
             Directory.CreateDirectory(StoragePaths.GetBasePath());
         }
 
-        // The cache's Add throws on a duplicate key, so saving the same key twice fails before the
-        // file is written.
+        // Saving the same key again replaces the cached image and the file.
         FileCache.workshopIconsCache.Add(imageData.key, imageData.texture);
         var path = StoragePaths.GetFilePath(ResourceStrings.Lookup(-700098133) + imageData.key);
         File.WriteAllBytes(path, imageData.texture.EncodeToPNG());

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -142,10 +143,23 @@ namespace Tests.Battle
             MachineRegistry.Clear();
             MachineRegistry.Register(new AssetHandle("mine", "00000002", 1u, 0f) { startData = robot, pjc = WeaponOrder });
             EngineHost.SceneTable[Scene] = "SimulationContextSinglePlayerAI";
+            Hold(Scene, more, typeof(HUDPracticeKillsUpdater), typeof(HUDPracticeHighScoreUpdater));
+            EngineHost.LoadScene(Scene);
+            Enter(User, true);
+        }
+
+        /// <summary>
+        /// Has each load of the named battle scene also hold the HUD views (the minimap, the camera, the given
+        /// ones) and the more a test names.
+        /// </summary>
+        public void Hold(string battle, Type[] more, params Type[] hud)
+        {
+            Action<string, GameObject> before = EngineHost.SceneBuilding;
             EngineHost.SceneBuilding = (scene, root) =>
             {
-                if (scene != Scene) return;
-                foreach (Type view in new[] { typeof(MinimapView), typeof(SimulationCamera), typeof(HUDPracticeKillsUpdater), typeof(HUDPracticeHighScoreUpdater) })
+                if (before != null) before(scene, root);
+                if (scene != battle) return;
+                foreach (Type view in new[] { typeof(MinimapView), typeof(SimulationCamera) }.Concat(hud))
                 {
                     EngineHost.AddSceneObject(root, view);
                 }
@@ -154,10 +168,18 @@ namespace Tests.Battle
                     Views[view] = EngineHost.AddSceneObject(root, view);
                 }
             };
-            EngineHost.LoadScene(Scene);
+        }
+
+        /// <summary>
+        /// Takes the loaded battle scene's context and root, puts the level in it (with an AI path or not) and
+        /// runs until the user's robot is placed.
+        /// </summary>
+        public void Enter(string user, bool aiPath = false)
+        {
+            User = user;
             Context = UnityEngine.Object.FindObjectOfType<UnityContext>();
             Root = (MainSimulation)Context.GetType().BaseType.GetField("_applicationRoot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Context);
-            AddLevel();
+            AddLevel(aiPath);
             Assert.True(Frames.RunUntil(() => (Mine = Root.container.Build<ApplicationEvents>().GetMachineView(User)) != null, 10), "the player's robot was not placed");
         }
 
@@ -175,23 +197,26 @@ namespace Tests.Battle
 
         /// <summary>
         /// The level's content, in the scene under the context as a level would carry it: an AI path two
-        /// nodes long, a spawn point, the dead-cube effects and the teleport's explosion.
+        /// nodes long (a practice level's), a spawn point, the dead-cube effects and the teleport's explosion.
         /// </summary>
-        void AddLevel()
+        void AddLevel(bool aiPath)
         {
             var sceneObjects = (global::Svelto.Context.Legacy.IUnityContextHierarchyChangedListener)Root;
-            GameObject level = new GameObject("path");
-            level.transform.SetParent(Context.transform);
-            Simulation.SinglePlayer.PathNode start = level.AddComponent<Simulation.SinglePlayer.PathNode>();
-            GameObject next = new GameObject("node");
-            next.transform.SetParent(level.transform);
-            next.transform.position = new Vector3(0f, 0f, 10f);
-            start.NextNode = next.AddComponent<Simulation.SinglePlayer.PathNode>();
-            Simulation.SinglePlayer.PathController path = level.AddComponent<Simulation.SinglePlayer.PathController>();
-            path.StartingNode = start;
-            sceneObjects.OnMonobehaviourAdded(start);
-            sceneObjects.OnMonobehaviourAdded(start.NextNode);
-            sceneObjects.OnMonobehaviourAdded(path);
+            if (aiPath)
+            {
+                GameObject level = new GameObject("path");
+                level.transform.SetParent(Context.transform);
+                Simulation.SinglePlayer.PathNode start = level.AddComponent<Simulation.SinglePlayer.PathNode>();
+                GameObject next = new GameObject("node");
+                next.transform.SetParent(level.transform);
+                next.transform.position = new Vector3(0f, 0f, 10f);
+                start.NextNode = next.AddComponent<Simulation.SinglePlayer.PathNode>();
+                Simulation.SinglePlayer.PathController path = level.AddComponent<Simulation.SinglePlayer.PathController>();
+                path.StartingNode = start;
+                sceneObjects.OnMonobehaviourAdded(start);
+                sceneObjects.OnMonobehaviourAdded(start.NextNode);
+                sceneObjects.OnMonobehaviourAdded(path);
+            }
             GameObject spawn = new GameObject("spawn");
             spawn.transform.SetParent(Context.transform);
             spawn.transform.position = new Vector3(40f, 0f, 60f);

@@ -1,22 +1,23 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Test-mode battle (job 16): the scene the garage's test mode screen switches to (its token, as the host's
-// scene table maps it) starts the test-mode root: every engine and service of the battle is built and
-// wired, and the battle runs its frames without an error.
+// Test-mode battle (job 16), from the garage: the garage's test mode button opens the test mode screen, which
+// saves the robot and switches to the test level (its token, as the host's scene table maps it), whose root
+// places the player's robot; the test-mode pause menu's leave goes back to the garage.
 namespace Tests.Battle
 {
 public class TestModeBattleTests : IDisposable
 {
-    // The battle scenes' set-up and clean-up (servers, engine, the game's caches restored after).
+    // The battle scenes' clean-up (servers, engine, the game's caches restored after) and the level's content.
     readonly PracticeBattle _battle = new PracticeBattle();
+    static readonly string TestLevel = ResourceStrings.Lookup(-700069508);
 
     public TestModeBattleTests()
     {
-        // No cube list loaded yet: the battle's cube catalog waits for it.
-        CachedGameData.cubeStats = null;
+        Tests.Garage.GarageLogIn.Start(typeof(Mothership.TestModeButton));
+        EngineHost.SceneTable[TestLevel] = "SimulationContextTestMode";
+        _battle.Hold(TestLevel, new[] { typeof(PauseMenuWidgetSimulation) });
     }
 
     public void Dispose()
@@ -25,18 +26,35 @@ public class TestModeBattleTests : IDisposable
     }
 
     [Fact]
-    public void TheTestModeBattleStartsAndRuns()
+    public void TheTestModeButtonStartsTheTestModeBattle()
     {
-        Tests.Garage.GaragePlayer.SignIn("testmode-" + Guid.NewGuid().ToString("N"));
-        string scene = ResourceStrings.Lookup(-700069508);
-        EngineHost.SceneTable[scene] = "SimulationContextTestMode";
-        EngineHost.LoadScene(scene);
-        UnityContext context = UnityEngine.Object.FindObjectOfType<UnityContext>();
-        object root = context.GetType().BaseType.GetField("_applicationRoot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(context);
-        Assert.IsType<MainSimulationTestMode>(root);
-        Frames.RunUntil(() => false, 1);
+        // the player's garage robot: one chassis cube
+        string user = "testmode-" + Guid.NewGuid().ToString("N");
+        MachineModel robot = new MachineModel();
+        robot.GetCubes().AddCube(new OrientationCodec { SessionId = 1, Position = new Byte3(10, 0, 10) });
+        GameServicesServer.State.AccountOf(user).Slots[0].RobotData = robot.GetCompressedRobotData();
+        PracticeBattle.CubeAsset(1);
+        Tests.Garage.GarageLogIn.LogIn(user);
 
-        lock (EngineHost.Log) Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+        UIStandIn.Click(UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<Mothership.TestModeButton>(true).gameObject);
+
+        Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<SimulationContextTestMode>() != null, 40), EngineHost.CurrentScene);
+        Assert.Equal(GameModeType.TestMode, WorldSwitcher.GetGameMode());
+        _battle.Enter(user);
+        Assert.IsType<MainSimulationTestMode>(_battle.Root);
+        PauseMenuWidgetSimulation menu = (PauseMenuWidgetSimulation)_battle.Views[typeof(PauseMenuWidgetSimulation)];
+        menu.menuTypePanels = new[] { new GameObject("battle"), new GameObject("test"), new GameObject("pit"), new GameObject("classic"), new GameObject("spectator") };
+
+        // the pause key opens the test-mode pause menu; its leave goes back to the garage
+        string pause = ResourceStrings.Lookup(-700111107);
+        EngineHost.SetAxis(pause, 1f);
+        Assert.True(Frames.RunUntil(() => menu.IsActive(), 1), "the pause menu did not open");
+        EngineHost.SetAxis(pause, 0f);
+        Assert.True(menu.menuTypePanels[1].activeSelf);
+        menu.Listen(ButtonType.Confirm);
+
+        Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<EditorContext>() != null, 40), "still in " + EngineHost.CurrentScene);
+        lock (EngineHost.Log) Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error") || line.StartsWith("Exception"));
     }
 }
 }
