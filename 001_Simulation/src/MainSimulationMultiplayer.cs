@@ -30,6 +30,9 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         container.BindSelf<KillsAssistsMapper>();
         // the game mode's services: the team bases' capture events, the Pit's leaderboard and its leader, the core's events
         container.BindSelf<EffectService>();
+        // the team bases, built from the match's page payload, and the effect that ends a battle over the destroyed one
+        container.BindSelf<MachineBootstrap>();
+        container.BindSelf<EffectPlacer>();
         container.BindSelf<LeaderboardPresenter>();
         // the Pit's leaderboard commands take the int event source as the indexed one: the radar's event source is both
         container.Bind<IIntEventSource>().AsSingle<RadarEventSource>();
@@ -68,6 +71,8 @@ public sealed class MainSimulationMultiplayer : MainSimulation
 
     public override void BuildClassesForContext()
     {
+        // the team bases are built as the battle starts, before the battle server places them
+        container.Build<MachineBootstrap>();
         container.Build<GameplayEventListener>();
         container.Build<IAnimatedPanel>().AddIdleCallback(() => new NetworkBootstrap3(this, container, container.Build<IMonoBehaviourFactory>()).Start());
     }

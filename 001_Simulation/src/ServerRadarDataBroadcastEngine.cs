@@ -315,7 +315,7 @@ internal sealed class NetworkEventDispatcher5
         Raise(networkEvent, EventArgs.Empty);
     }
 }
-internal sealed class CorePickupHandler : IInjectableCommand<CodeMessage>
+internal sealed class CorePickupHandler : IInjectableCommand<object>
 {
     CodeMessage value;
     GameEventHub _service;
@@ -330,9 +330,9 @@ internal sealed class CorePickupHandler : IInjectableCommand<CodeMessage>
     /// <summary>
     /// Inject must run before Execute, because Execute reads the stored message's Code.
     /// </summary>
-    public ICommand Inject(CodeMessage value)
+    public ICommand Inject(object value)
     {
-        this.value = value;
+        this.value = value as CodeMessage;
         return this;
     }
 

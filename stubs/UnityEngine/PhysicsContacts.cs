@@ -85,7 +85,8 @@ namespace UnityEngine
         static void Notify(Collider a, Collider b, int phase)
         {
             bool trigger = a.isTrigger || b.isTrigger;
-            Vector3 point = b.ClosestSurfacePoint(a.bounds.center);
+            // a destroyed collider's pair is left without a point of contact
+            Vector3 point = Object.IsAlive(a) && Object.IsAlive(b) ? b.ClosestSurfacePoint(a.bounds.center) : Vector3.zero;
             Send(a, b, trigger, phase, point);
             Send(b, a, trigger, phase, point);
         }

@@ -5,7 +5,9 @@ using Xunit;
 
 // The battle modes' server events (job 20) in the two-player battle: the lobby tells the battle server the match's
 // mode. In a normal battle the opponent's robot drives into the player's team base and out again, and the battle
-// server's capture start and stop reach the player's team base service; the protonium core spawns at the centre.
+// server's capture start and stop reach the player's team base service; the player's robot that stays in the
+// opponent's base for the full capture wins by the base destroyed; the protonium core spawns at the centre and the
+// opponent's robot picks it up.
 // In the Pit (picked in the garage's planet dialogue with its key) the player's shot (sent as its weapon sends it)
 // hits the opponent's robot, whose destruction is the player's elimination, and the battle server's leaderboard
 // update makes the player the Pit's leader on its HUD.
@@ -48,25 +50,33 @@ public class ModesTests : IDisposable
         return Array.Find(BattleServer.Players(), p => p.Name == user).Id;
     }
 
-    // the opponent's robot motion with its position at x along the battle's x axis, as a game streams it
+    // the opponent's robot motion with its body at x along the battle's x axis, as a game streams it
     static byte[] MotionAt(float x)
     {
         Rigidbody body = new GameObject("opponent").AddComponent<Rigidbody>();
-        return new NetworkRigidbodyState(body, Vector3.zero, new Vector3(x, 0f, 0f), 0f).Serialize();
+        body.position = new Vector3(x, 0f, 0f);
+        return new NetworkRigidbodyState(body, Vector3.zero, Vector3.zero, 0f).Serialize();
     }
 
-    // once a robot of each team is in, the battle server's core is placed by the scene's core controller
+    // once a robot of each team is in, the battle server's core is placed by the scene's core controller; the robot
+    // that reaches it picks it up
     [Fact]
-    public void TheCoreSpawnsAtTheCentreOnceBothTeamsAreIn()
+    public void TheCoreSpawnsAtTheCentreOnceBothTeamsAreInAndIsPickedUp()
     {
         ProtoniumCoreController core = InBattleScene<ProtoniumCoreController>();
 
         Assert.True(Frames.RunUntil(() => core.gameObject.activeSelf, 20), "the core never spawned\n" + MultiplayerBattle.Errors());
         Assert.Equal(Vector3.zero, core.transform.position);
+
+        // the opponent's robot that reaches it carries it (the scene's core holds its four particle systems)
+        core.particles = Array.ConvertAll(new int[4], i => new GameObject("particles").AddComponent<ParticleSystem>());
+        Rigidbody theirs = battle.Root.container.Build<ApplicationEvents>().GetMachineView(battle.Opponent.User).moduleList[0].rigidBody;
+        battle.Opponent.Move(MotionAt(0f));
+        Assert.True(Frames.RunUntil(() => core.mcParticles.robotRB == theirs, 20), "the opponent did not pick the core up\n" + MultiplayerBattle.Errors());
     }
 
     [Fact]
-    public void TheOpponentInThePlayersBaseStartsAndStopsItsCapture()
+    public void TheOpponentInThePlayersBaseStartsAndStopsItsCaptureAndThePlayersFullCaptureWins()
     {
         EnterWhenBothSpawned();
         int team = BattleId(battle.User) % 2;
@@ -81,6 +91,12 @@ public class ModesTests : IDisposable
 
         battle.Opponent.Move(MotionAt(0f));
         Assert.True(Frames.RunUntil(() => stopped, 20), "the capture never stopped\n" + MultiplayerBattle.Errors());
+
+        // the player's robot stays in the opponent's base for the full capture: the opponent's base is destroyed
+        Rigidbody robot = battle.Root.container.Build<ApplicationEvents>().GetMachineView(battle.User).moduleList[0].rigidBody;
+        Vector3 enemyBase = new Vector3(MultiplayerBattle.Position(BattleModes.BaseX(1 - team)), 0f, 0f);
+        Assert.True(Frames.RunUntil(() => { robot.position = enemyBase; return battle.Root._guiScreenManager.GetActiveScreen() == GuiScreens.BattleStatsScreen; }, 25), "no base-destroyed win\n" + MultiplayerBattle.Errors());
+        Assert.Equal(Simulation.GameStateResult.Won.ToString(), battle.Root.container.Build<GameEndState>().GetResultName());
     }
 
     // The leaderboard update names the player the Pit's leader and shows the leader's eliminations on the Pit's HUD;

@@ -108,12 +108,12 @@ public static class BattleModes
         BattleServer.ToAll(CoreExpired, new byte[1]);
     }
 
-    // A robot's motion (time sync, elapsed time, then the compressed position) picks the core up when the robot
-    // reaches it on the ground, and moves its capture on.
+    // A robot's motion (time sync, elapsed time, the compressed aim point, then the body's compressed position)
+    // picks the core up when the robot reaches it on the ground, and moves its capture on.
     public static void Moved(BattlePlayer player, byte[] motion)
     {
-        if (!TeamMode || motion.Length < 22) return;
-        short x = BitConverter.ToInt16(motion, 16), z = BitConverter.ToInt16(motion, 20);
+        if (!TeamMode || motion.Length < 28) return;
+        short x = BitConverter.ToInt16(motion, 22), z = BitConverter.ToInt16(motion, 26);
         lock (core)
         {
             if (coreOut && carrier < 0 && x * x + z * z <= CoreRadius * CoreRadius)

@@ -42,8 +42,8 @@ public static class Lobby
     {
         get { return int.Parse(Environment.GetEnvironmentVariable("STANDIN_MATCH_PLAYERS") ?? "1"); }
     }
-    // the fusion towers' model the battle builds them from (the join reply's blob): one chassis cube (the cube
-    // count, then each cube's type, cell and rotation)
+    // the fusion towers' model the battle builds them from (the join reply's blob), which the team bases are built
+    // from too (its page payload): one chassis cube (the cube count, then each cube's type, cell and rotation)
     static readonly byte[] fusionTowerModel = { 1, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 0 };
     static readonly float[] qualityLevelMultipliers = { 5f, 30f, 80f, 130f, 200f, 320f };
     static readonly float[] penaltyLevelMultipliers = { 2.5f, 1.2f, 0.6f, 0.3f, 0.1f };
@@ -150,7 +150,7 @@ public static class Lobby
             member.Send("MatchFound", match.Count, playersPerMatch, (int)gameMode);
             List<object> join = new List<object> { sessionKey, HttpServer.Host, battlePort, robots.Count };
             join.AddRange(robots);
-            join.AddRange(new object[] { false, gameMode, 0u, new byte[0], fusionTowerModel, member.UserId, 0 });
+            join.AddRange(new object[] { false, gameMode, 0u, fusionTowerModel, fusionTowerModel, member.UserId, 0 });
             member.Send("GameModes", join.ToArray());
         }
     }
