@@ -89,6 +89,18 @@ namespace Tests.Battle
         }
 
         /// <summary>
+        /// The player's garage robot in the first slot, for a battle the garage switches to: one chassis cube
+        /// (type 1, with its cube asset).
+        /// </summary>
+        public static void GarageRobot(string user)
+        {
+            MachineModel robot = new MachineModel();
+            robot.GetCubes().AddCube(new OrientationCodec { SessionId = 1, Position = new Byte3(10, 0, 10) });
+            GameServicesServer.State.AccountOf(user).Slots[0].RobotData = robot.GetCompressedRobotData();
+            CubeAsset(1);
+        }
+
+        /// <summary>
         /// A jet on a cube's simulation object: it pushes up to 10 units a second.
         /// </summary>
         public static void AddJet(GameObject cube)

@@ -28,12 +28,8 @@ public class TestModeBattleTests : IDisposable
     [Fact]
     public void TheTestModeButtonStartsTheTestModeBattle()
     {
-        // the player's garage robot: one chassis cube
         string user = "testmode-" + Guid.NewGuid().ToString("N");
-        MachineModel robot = new MachineModel();
-        robot.GetCubes().AddCube(new OrientationCodec { SessionId = 1, Position = new Byte3(10, 0, 10) });
-        GameServicesServer.State.AccountOf(user).Slots[0].RobotData = robot.GetCompressedRobotData();
-        PracticeBattle.CubeAsset(1);
+        PracticeBattle.GarageRobot(user);
         Tests.Garage.GarageLogIn.LogIn(user);
 
         UIStandIn.Click(UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<Mothership.TestModeButton>(true).gameObject);
@@ -54,6 +50,8 @@ public class TestModeBattleTests : IDisposable
         menu.Listen(ButtonType.Confirm);
 
         Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<EditorContext>() != null, 40), "still in " + EngineHost.CurrentScene);
+        // the garage's first frame: its root starts, so the clean-up ends a started garage as a switch would
+        EngineHost.RunFrames(1);
         lock (EngineHost.Log) Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error") || line.StartsWith("Exception"));
     }
 }
