@@ -15,6 +15,13 @@ static class GameConnections
         {
             UnityEngine.Object.DestroyImmediate(context.gameObject);
         }
+        // The roots' tickers go with the scene as on a switch (their hosts are scene objects), so the ended roots'
+        // engines are not ticked by the frames below.
+        GameObject ticker;
+        while ((ticker = GameObject.Find("SveltoTicker")) != null)
+        {
+            UnityEngine.Object.DestroyImmediate(ticker);
+        }
         // The chat rooms kept for the next scene go with the program (a root that never ended leaves its own).
         foreach (var room in ChatRoomCache.zdk())
         {
