@@ -15,6 +15,9 @@ static class GameConnections
         {
             UnityEngine.Object.DestroyImmediate(context.gameObject);
         }
+        // The game's tasks end with the program (a task of an ended root, such as the lobby's registration, would go
+        // on in the next test).
+        global::Svelto.Tasks.TaskRunner.Instance.StopAllTasksAndDestroy();
         // The roots' tickers go with the scene as on a switch (their hosts are scene objects), so the ended roots'
         // engines are not ticked by the frames below.
         GameObject ticker;
