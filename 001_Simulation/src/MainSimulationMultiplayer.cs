@@ -39,6 +39,7 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         container.Bind<ISaveService>().AsSingle<SaveStateService>();
         container.BindSelf<GameEventHub>();
         container.BindSelf<ProtoniumCoreEngine>();
+        container.BindSelf<FusionShieldEngine>();
     }
 
     public override void SetupNetworkContainerForContext()
@@ -67,6 +68,10 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         ProtoniumCoreEngine protoniumCoreEngine = container.Build<ProtoniumCoreEngine>();
         enginesRoot.AddEngine(protoniumCoreEngine);
         _tickEngine.Add(protoniumCoreEngine);
+        // the allies' fusion shield, which tells the core's engine when the player's robot is inside
+        FusionShieldEngine fusionShieldEngine = container.Build<FusionShieldEngine>();
+        enginesRoot.AddEngine(fusionShieldEngine);
+        _tickEngine.Add(fusionShieldEngine);
     }
 
     public override void BuildClassesForContext()

@@ -44,7 +44,8 @@ internal sealed class PlayerMachineLoader : IWaitForFrameworkInitialization
             machine.weaponOrder = handle.pjc;
             MachineWeaponSet weapons;
             CharacterView view;
-            MachineBuilder.SpawnPlayerMachine(ref machine, Vector3.zero, Quaternion.identity, name.ToUpper() == localName, out weapons, out view);
+            if (name.ToUpper() == localName) MachineBuilder.SpawnPlayerMachine(ref machine, Vector3.zero, Quaternion.identity, true, out weapons, out view);
+            else MachineBuilder.SpawnDroneMachine(ref machine, Vector3.zero, Quaternion.identity, out weapons, out view);
             machine.moduleList = new List<CharacterView> { view };
             machine.machineObject = view.machineRoot;
             machine.graphRoot = weapons.graphRoot;

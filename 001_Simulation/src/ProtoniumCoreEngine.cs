@@ -46,6 +46,8 @@ internal sealed class ProtoniumCoreEngine : IWaitForFrameworkDestruction, IWaitF
 		EventSource.AddFinishedListener(new Action(OnCoreDespawned));
 		_audioBinder.BindCoreEvents(EventSource, TargetResolver, ObjectBuilder);
 		_actionBinder.BindPrimary(EventSource);
+		ShieldEngine.AddEnterListener(new Action(OnShieldEntered));
+		ShieldEngine.AddExitListener(new Action(OnShieldExited));
 	}
 
 	void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
@@ -57,6 +59,8 @@ internal sealed class ProtoniumCoreEngine : IWaitForFrameworkDestruction, IWaitF
 		EventSource.RemoveFinishedListener(new Action(OnCoreDespawned));
 		_audioBinder.UnbindCoreEvents(EventSource);
 		_actionBinder.BindSecondary(EventSource);
+		ShieldEngine.RemoveEnterListener(new Action(OnShieldEntered));
+		ShieldEngine.RemoveExitListener(new Action(OnShieldExited));
 	}
 
 	[Inject]
@@ -137,6 +141,10 @@ internal sealed class ProtoniumCoreEngine : IWaitForFrameworkDestruction, IWaitF
 		}
 	}
 
+	// the allies' fusion shield the local player's robot enters and leaves
+	[Inject]
+	public FusionShieldEngine ShieldEngine { private get; set; }
+
 	public Type[] AcceptedComponents()
 	{
 		return new Type[] { typeof(ProtoniumCoreController) };
@@ -170,6 +178,16 @@ internal sealed class ProtoniumCoreEngine : IWaitForFrameworkDestruction, IWaitF
 
 	private void OnPreSpawn()
 	{
+	}
+
+	private void OnShieldEntered()
+	{
+		_isInShield = true;
+	}
+
+	private void OnShieldExited()
+	{
+		_isInShield = false;
 	}
 
 	private void OnCoreSpawned(Vector3 position)

@@ -6,8 +6,8 @@ using Xunit;
 // The battle modes' server events (job 20) in the two-player battle: the lobby tells the battle server the match's
 // mode. In a normal battle the opponent's robot drives into the player's team base and out again, and the battle
 // server's capture start and stop reach the player's team base service; the player's robot that stays in the
-// opponent's base for the full capture wins by the base destroyed; the protonium core spawns at the centre and the
-// opponent's robot picks it up.
+// opponent's base for the full capture wins by the base destroyed; the protonium core spawns at the centre, the
+// player's robot picks it up and delivers it in its team's fusion shield.
 // In the Pit (picked in the garage's planet dialogue with its key) the player's shot (sent as its weapon sends it)
 // hits the opponent's robot, whose destruction is the player's elimination, and the battle server's leaderboard
 // update makes the player the Pit's leader on its HUD.
@@ -58,21 +58,34 @@ public class ModesTests : IDisposable
         return new NetworkRigidbodyState(body, Vector3.zero, Vector3.zero, 0f).Serialize();
     }
 
-    // once a robot of each team is in, the battle server's core is placed by the scene's core controller; the robot
-    // that reaches it picks it up
+    // once a robot of each team is in, the battle server's core is placed by the scene's core controller; the player's
+    // robot that reaches it picks it up and, carrying it into its team's fusion shield (the scene's), delivers it: the
+    // battle server's core expiry despawns it
     [Fact]
-    public void TheCoreSpawnsAtTheCentreOnceBothTeamsAreInAndIsPickedUp()
+    public void TheCoreSpawnsAtTheCentreOnceBothTeamsAreInAndIsPickedUpAndDeliveredInTheShield()
     {
+        Vector3 shieldAt = new Vector3(0f, 0f, 30f);
+        Action<string, GameObject> scene = EngineHost.SceneBuilding;
+        EngineHost.SceneBuilding = (name, root) =>
+        {
+            scene(name, root);
+            if (name != BattleServer.SceneName) return;
+            AlliesFusionShield shield = (AlliesFusionShield)EngineHost.AddSceneObject(root, typeof(AlliesFusionShield));
+            shield.transform.position = shieldAt;
+            shield.capsuleCollider.radius = 5f;
+        };
         ProtoniumCoreController core = InBattleScene<ProtoniumCoreController>();
 
         Assert.True(Frames.RunUntil(() => core.gameObject.activeSelf, 20), "the core never spawned\n" + MultiplayerBattle.Errors());
         Assert.Equal(Vector3.zero, core.transform.position);
 
-        // the opponent's robot that reaches it carries it (the scene's core holds its four particle systems)
+        // the player's robot that reaches it carries it (the scene's core holds its four particle systems)
         core.particles = Array.ConvertAll(new int[4], i => new GameObject("particles").AddComponent<ParticleSystem>());
-        Rigidbody theirs = battle.Root.container.Build<ApplicationEvents>().GetMachineView(battle.Opponent.User).moduleList[0].rigidBody;
-        battle.Opponent.Move(MotionAt(0f));
-        Assert.True(Frames.RunUntil(() => core.mcParticles.robotRB == theirs, 20), "the opponent did not pick the core up\n" + MultiplayerBattle.Errors());
+        Rigidbody robot = battle.Root.container.Build<ApplicationEvents>().GetMachineView(battle.User).moduleList[0].rigidBody;
+        Assert.True(Frames.RunUntil(() => { robot.position = Vector3.zero; return core.mcParticles.robotRB == robot; }, 20), "the player did not pick the core up\n" + MultiplayerBattle.Errors());
+        Assert.True(core.pickedUpTrail.gameObject.activeSelf);
+
+        Assert.True(Frames.RunUntil(() => { robot.position = shieldAt; return !core.pickedUpTrail.gameObject.activeSelf; }, 20), "the core was not delivered\n" + MultiplayerBattle.Errors());
     }
 
     [Fact]
