@@ -92,7 +92,8 @@ public class ModesTests : IDisposable
     public void TheOpponentInThePlayersBaseStartsAndStopsItsCaptureAndThePlayersFullCaptureWins()
     {
         EnterWhenBothSpawned();
-        int team = BattleId(battle.User) % 2;
+        // the player's team: the group its robot is registered in, as the battle server's team base events name it
+        int team = battle.Root.container.Build<TargetRegistry>().GetPlayerGroup();
         EffectService bases = battle.Root.container.Build<EffectService>();
         bool started = false, stopped = false;
         bases.SubscribeStarted(team, () => started = true);

@@ -1,7 +1,7 @@
 // Stand-in battle server: the game mode's events of the battle. The lobby tells the battle its game mode when it
 // makes the match (the game's GameModeType numbers). Plain: the rules are only what the client's events carry.
-// Team modes (normal, ranked, classic): the two teams (a player's team is its player id's parity, as the lobby
-// deals them) have a base each, a base's distance along x either side of the origin; the normal and ranked
+// Team modes (normal, ranked, classic): the two teams (a player's team is the one the lobby dealt its robot) have a
+// base each, a base's distance along x either side of the origin; the normal and ranked
 // battles tell each validated player where the bases stand (the team base event: both bases' compressed position
 // and rotation, then sequence, time, duration, active and intensity). A robot whose relayed position is inside the
 // other team's base captures it: the capture starts, a section is taken every SectionSeconds while the robot
@@ -89,7 +89,7 @@ public static class BattleModes
                 if (carrier < 0) player.Send(SpawnCore, new byte[6]);
                 return;
             }
-            if (!Array.Exists(all, p => p.Spawned && p.Id % 2 == 0) || !Array.Exists(all, p => p.Spawned && p.Id % 2 == 1)) return;
+            if (!Array.Exists(all, p => p.Spawned && Team(p) == 0) || !Array.Exists(all, p => p.Spawned && Team(p) == 1)) return;
             coreOut = true;
             BattleServer.ToAll(PreSpawnCoreNotification, new byte[1]);
             BattleServer.ToAll(SpawnCore, new byte[6]);
@@ -122,7 +122,7 @@ public static class BattleModes
                 BattleServer.ToAll(PickupCore, new[] { (byte)player.Id });
             }
         }
-        int team = player.Id % 2, enemy = 1 - team;
+        int team = Team(player), enemy = 1 - team;
         bool inside = Math.Pow(x - BaseX(enemy), 2) + Math.Pow(z, 2) <= BaseRadius * BaseRadius;
         lock (player)
         {
@@ -146,7 +146,7 @@ public static class BattleModes
                     player.Capturing = false;
                     foreach (BattlePlayer p in BattleServer.Players())
                     {
-                        p.Send(p.Id % 2 == team ? GameWonBaseDestroyed : GameLostBaseDestroyed, new[] { (byte)team });
+                        p.Send(Team(p) == team ? GameWonBaseDestroyed : GameLostBaseDestroyed, new[] { (byte)team });
                         p.Send(BattleServer.EndGame, new[] { (byte)team });
                         p.Send(BattleServer.BonusesFlushDone, new[] { (byte)team });
                     }
@@ -158,6 +158,12 @@ public static class BattleModes
                 BattleServer.ToAll(TeamBaseCaptureStop, Capture(enemy, player));
             }
         }
+    }
+
+    // the player's team, as the lobby dealt it (the group the game registers its robot in)
+    public static int Team(BattlePlayer player)
+    {
+        return Lobby.Team(player.Name);
     }
 
     static byte[] Capture(int baseTeam, BattlePlayer player)

@@ -237,14 +237,14 @@ public static class BattleServer
         return towers.ToArray();
     }
 
-    // slot (the player id) and owner (the id the lobby handed the player's robot out under), the robot's name, level,
+    // slot (the player id) and owner (the team the lobby handed the player's robot out under), the robot's name, level,
     // position, rotation and target (as the client's beam packet reads them)
     static byte[] Machine(BattlePlayer player)
     {
         MemoryStream packet = new MemoryStream();
         BinaryWriter w = new BinaryWriter(packet);
         w.Write((byte)player.Id);
-        w.Write((byte)Lobby.Place(player.Name));
+        w.Write((byte)Lobby.Team(player.Name));
         string name = player.Name ?? "";
         w.Write(name.Length);
         w.Write(System.Text.Encoding.ASCII.GetBytes(name));

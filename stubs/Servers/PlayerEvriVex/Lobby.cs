@@ -48,8 +48,8 @@ public static class Lobby
     static readonly float[] qualityLevelMultipliers = { 5f, 30f, 80f, 130f, 200f, 320f };
     static readonly float[] penaltyLevelMultipliers = { 2.5f, 1.2f, 0.6f, 0.3f, 0.1f };
     static readonly Dictionary<uint, List<RoomPlayer>> queues = new Dictionary<uint, List<RoomPlayer>>();
-    // each matched player's place in the last match, the id its robot is handed out under
-    static readonly Dictionary<string, int> places = new Dictionary<string, int>();
+    // each matched player's team in the last match, the group its robot is handed out under
+    static readonly Dictionary<string, int> teams = new Dictionary<string, int>();
     static readonly HashSet<string> redeemed = new HashSet<string>();
     static readonly HashSet<string> rewardsClaimed = new HashSet<string>();
     static readonly Dictionary<string, List<long>> purchases = new Dictionary<string, List<long>>();
@@ -143,8 +143,8 @@ public static class Lobby
         string sessionKey = BattleServer.SceneName;
         int battlePort = int.Parse(Environment.GetEnvironmentVariable("STANDIN_BOLT_PORT") ?? "18100");
         List<object> robots = new List<object>();
-        for (int i = 0; i < match.Count; i++) robots.Add(Robot(match[i].UserId, i));
-        lock (places) for (int i = 0; i < match.Count; i++) places[match[i].UserId] = i;
+        for (int i = 0; i < match.Count; i++) robots.Add(Robot(match[i].UserId, i, Team(i, gameMode)));
+        lock (teams) for (int i = 0; i < match.Count; i++) teams[match[i].UserId] = Team(i, gameMode);
         foreach (RoomPlayer member in match)
         {
             member.Send("MatchFound", match.Count, playersPerMatch, (int)gameMode);
@@ -156,20 +156,26 @@ public static class Lobby
     }
 
     /// <summary>
-    /// The id the player's robot was handed out under in its last match (its place), -1 if it was in none.
+    /// The team the player's robot was handed out under in its last match, -1 if it was in none.
     /// </summary>
-    public static int Place(string userId)
+    public static int Team(string userId)
     {
-        int place;
-        lock (places) return userId != null && places.TryGetValue(userId, out place) ? place : -1;
+        int team;
+        lock (teams) return userId != null && teams.TryGetValue(userId, out team) ? team : -1;
+    }
+
+    // a match member's team by its place in the match: the teams alternate; in the Pit each player is its own
+    static int Team(int place, uint gameMode)
+    {
+        return gameMode == BattleModes.Pit ? place : place % 2;
     }
 
     /// <summary>
     /// A match member's robot as the join reply hands it out: the robot in the player's selected garage slot
-    /// of the game services, under the player's name, with the player's place in the match as its id and
-    /// team (alternating).
+    /// of the game services, under the player's name, with the player's team as its id (the group the game
+    /// registers the robot in) and its place in the match.
     /// </summary>
-    static byte[] Robot(string userId, int place)
+    static byte[] Robot(string userId, int place, int team)
     {
         PlayerAccount account = GameServicesServer.State.AccountOf(userId);
         GarageSlot slot;
@@ -181,9 +187,9 @@ public static class Lobby
         BinaryWriter w = new BinaryWriter(data);
         w.Write(userId);
         w.Write(userId);
-        w.Write(place);
+        w.Write(team);
         w.Write((uint)slot.Tier);
-        w.Write((uint)(place % 2));
+        w.Write((uint)place);
         w.Write(0);
         w.Write(slot.RobotData.Length);
         w.Write(slot.RobotData);
