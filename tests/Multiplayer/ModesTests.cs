@@ -92,8 +92,8 @@ public class ModesTests : IDisposable
     public void TheOpponentInThePlayersBaseStartsAndStopsItsCaptureAndThePlayersFullCaptureWins()
     {
         EnterWhenBothSpawned();
-        // the player's team: the group its robot is registered in, as the battle server's team base events name it
-        int team = battle.Root.container.Build<TargetRegistry>().GetPlayerGroup();
+        // the player's team: the id its robot came under from the lobby, the group the game registers it in
+        int team = MachineRegistry.GetCurrentMachineId();
         EffectService bases = battle.Root.container.Build<EffectService>();
         bool started = false, stopped = false;
         bases.SubscribeStarted(team, () => started = true);
