@@ -7,9 +7,10 @@ using UnityEngine;
 
 /// <summary>
 /// Builds the machine of every robot the match registered (the lobby's handles, or the practice
-/// robot; the player's own as the local one, the others' as remote ones) once the battle's scene has started (a frame after the framework is up: the level's spawn
-/// points are in) and the cube catalog is there, and hands each to the loaded machines under its
-/// player's name: the loading panels wait for them, and the spawn commands place them.
+/// robot; the player's own as the local one, the others' as remote ones) once the battle's scene
+/// has started (a frame after the framework is up: the level's spawn points are in) and the cube
+/// catalog is there, and hands each to the loaded machines under its player's name: the loading
+/// panels wait for them, and the spawn commands place them.
 /// </summary>
 internal sealed class PlayerMachineLoader : IWaitForFrameworkInitialization
 {

@@ -1,9 +1,9 @@
 // Stand-in battle server: the game mode's events of the battle. The lobby tells the battle its game mode when it
 // makes the match (the game's GameModeType numbers). Plain: the rules are only what the client's events carry.
 // Team modes (normal, ranked, classic): the two teams (a player's team is the one the lobby dealt its robot) have a
-// base each, a base's distance along x either side of the origin; the normal and ranked
-// battles tell each validated player where the bases stand (the team base event: both bases' compressed position
-// and rotation, then sequence, time, duration, active and intensity). A robot whose relayed position is inside the
+// base each, a base's distance along x either side of the origin; the normal and ranked battles tell each
+// validated player where the bases stand (the team base event: both bases' compressed position and rotation, then
+// sequence, time, duration, active and intensity). A robot whose relayed position is inside the
 // other team's base captures it: the capture starts, a section is taken every SectionSeconds while the robot
 // stays, the last one completes the capture and the robot's team wins (won and lost by base destroyed, then the
 // end of the game and the awards' flush); a robot that leaves stops its capture, which starts over on its return.

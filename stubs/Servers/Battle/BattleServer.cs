@@ -7,7 +7,7 @@
 // (header, user name, claims) is answered with the validated event; the fusion towers' request with the battle's
 // three towers; a spawn request (spawn or the Pit's) is answered with a free spawn point (compressed position and
 // rotation, then the player id as stage) and the game time (the game is on from the spawn), and the player's robot
-// is registered with the others by its user name and the lobby's id of its robot (and theirs with it); a respawn
+// is registered with the others by its user name and the lobby's team of its robot (and theirs with it); a respawn
 // request with the player's respawn point, to everyone. A player's input change is confirmed to everyone (the
 // player id and the game time); weapon effects and the module events are relayed to the others (the broadcast
 // requests under the event the others receive). A shot at a player or a base is applied as the shot's own data
