@@ -167,8 +167,8 @@ internal sealed class LegBalanceController : LegFootPlacer, ComponentBase, IComp
     private void UpdateLegData(Simulation.CubeLeg val, float a)
     {
         val.legData.isAnimating = true;
-        val.legData.offsetPosition = Vector3.zero;
-        val.legData.targetAngle = 0.0f;
+        val.legData.velocity = Vector3.zero;
+        val.legData.speed = 0.0f;
         val.legData.pivotPoint = val.legData.originPosition = val.exactFootPosition;
     }
 
@@ -394,7 +394,7 @@ internal sealed class LegBalanceController : LegFootPlacer, ComponentBase, IComp
     {
         Vector3 force = Vector3.zero;
 
-        float footToGroundMagnitude = Vector3.Dot(a.legData.offsetPosition, a.up);
+        float footToGroundMagnitude = Vector3.Dot(a.legData.velocity, a.up);
         // Weight falls off linearly with the gap between ground distance and scale factor, for
         // example scale 2 and distance 2.5 gives 1 - 0.5 * 0.5 = 0.75; a zero scale factor divides
         // by zero.
@@ -483,8 +483,8 @@ internal sealed class LegBalanceController : LegFootPlacer, ComponentBase, IComp
 
     private Vector3 MoveTowardsGroundForMovementAlongAxis(Simulation.CubeLeg a, Vector3 axisNormalized, float b, float c)
     {
-        float p = Vector3.Dot(axisNormalized, a.legData.offsetPosition);
-        // Force shrinks as the foot moves along the axis, clamped to [-1, 1]; an offset of twice
+        float p = Vector3.Dot(axisNormalized, a.legData.velocity);
+        // Force shrinks as the leg speeds up along the axis, clamped to [-1, 1]; a speed of twice
         // vij gives -1 and pushes back.
         float p2 = Mathf.Clamp(1f - (p / a.movement.GetMaxLateralSpeed()), -1, 1);
         float num = p2 * b * c;
@@ -496,7 +496,7 @@ internal sealed class LegBalanceController : LegFootPlacer, ComponentBase, IComp
 
     private Vector3 MoveTowardsGroundForMovementHoldPositionAlongAxis(Simulation.CubeLeg a, Vector3 axisNormalized, float b)
     {
-        float p = Vector3.Dot(a.legData.offsetPosition, axisNormalized);
+        float p = Vector3.Dot(a.legData.velocity, axisNormalized);
         float num = Mathf.Clamp(b * p, -a.movement.GetMaxDampingForce(), a.movement.GetMaxDampingForce());
         num *= a.diminishingReturns.diminishingReturnsValue;
         Vector3 force = -axisNormalized * num;
@@ -525,17 +525,17 @@ internal sealed class LegBalanceController : LegFootPlacer, ComponentBase, IComp
     {
         float vij = a.movement.GetMaxLateralSpeed();
         Vector3 force = Vector3.zero;
-        if (a.legData.IsHeld() && a.legData.targetAngle > vij)
+        if (a.legData.IsHeld() && a.legData.speed > vij)
         {
             float vik = a.movement.GetMaxWorkingSpeed();
             float num = 1;
             if (vik > vij)
             {
-                // The push-back ramps from 0 at angle vij to 1 at vik; if vik is not above vij it
+                // The push-back ramps from 0 at speed vij to 1 at vik; if vik is not above vij it
                 // is applied at full strength.
-                num = Mathf.Clamp01((a.legData.targetAngle - vij) / (vik - vij));
+                num = Mathf.Clamp01((a.legData.speed - vij) / (vik - vij));
             }
-            force = -(1 * a.legData.offsetPosition.normalized) * a.movement.GetMovingTooFastForce() * num;
+            force = -(1 * a.legData.velocity.normalized) * a.movement.GetMovingTooFastForce() * num;
             Debug.DrawRay(a.forcePoint, force * 0.001f, Color.red);
         }
 

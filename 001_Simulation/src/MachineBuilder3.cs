@@ -161,6 +161,9 @@ internal sealed class MachineBuilder3
 		Simulation.SkiManager skiManager = ComponentLocator.giu(typeof(Simulation.SkiManager)) as Simulation.SkiManager;
 		skiManager.InitialiseMachineSkis(rb, machineWrapper, Ticker);
 
+		LegManager legManager = ComponentLocator.giu(typeof(LegManager)) as LegManager;
+		legManager.Initialize(rb, machineWrapper, Ticker);
+
 		SpeedometerSetup speedometer = new SpeedometerSetup();
 		speedometer.Attach(rb, Ticker, GameObjectFactory, PoolService);
 

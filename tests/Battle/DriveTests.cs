@@ -8,7 +8,8 @@ using Xunit;
 // the jet's top speed. The other movement parts go their own ways from the controls: hover blades push
 // the robot themselves, rotors through the rotor driver the battle gives the player's robot, wheels,
 // tracks and skis through their managers, which drive or steer their wheel colliders, and wings flap
-// on the keys their place on the robot gives them.
+// on the keys their place on the robot gives them; legs, mech or insect, stand the robot on the ground
+// and walk it through the controller the battle builds for them.
 namespace Tests.Battle
 {
     public class DriveTests : IDisposable
@@ -154,6 +155,62 @@ namespace Tests.Battle
             EngineHost.SetAxis(Right, 1f);
 
             Assert.True(Frames.RunUntil(() => collider.steerAngle >= 30f, 1), "the ski was not steered: " + collider.steerAngle);
+        }
+
+        /// <summary>
+        /// The player's robot in the running battle on the level's ground: one cube of 10 mass that carries
+        /// a leg; returns its body once the leg has stood it up for a second with no key held.
+        /// </summary>
+        Rigidbody StandOn<T>(Action<T> leg) where T : Simulation.CubeLegBase
+        {
+            GameObject ground = new GameObject("ground");
+            ground.layer = PhysicsLayers.LayerIndex4;
+            ground.AddComponent<BoxCollider>().size = new Vector3(400f, 1f, 400f);
+            ground.transform.position = new Vector3(40f, -0.5f, 60f);
+            UnityEngine.Object.DontDestroyOnLoad(ground);
+            _battle.SignIn("drive-" + Guid.NewGuid().ToString("N"));
+            GameObject cube = PracticeBattle.CubeAsset(PracticeBattle.Jet, 10f);
+            T part = cube.AddComponent<T>();
+            part.footIKTransform = new GameObject("foot").transform;
+            part.footIKTransform.SetParent(cube.transform);
+            leg(part);
+            _battle.Start(PracticeBattle.Robot((PracticeBattle.Jet, 1, 1, 1)));
+            Rigidbody robot = _battle.Mine.moduleList[0].rigidBody;
+            Frames.RunUntil(() => false, 1f);
+            Assert.InRange(robot.position.y, 0.5f, 3f);
+            Assert.Equal(0f, robot.velocity.z, 0);
+            return robot;
+        }
+
+        [Fact]
+        public void HoldingForwardWalksTheRobotOnItsMechLeg()
+        {
+            Rigidbody robot = StandOn<Simulation.CubeMechLeg>(leg => leg.actualFootTransform = leg.footIKTransform);
+
+            EngineHost.SetAxis(Forward, 1f);
+
+            // along the leg's back (nothing sets a mech leg's face, so the key stays in the leg's frame), up
+            // to the leg's top lateral speed (8), still standing
+            Assert.True(Frames.RunUntil(() => robot.velocity.z < -6f, 3), "the mech leg did not walk the robot: " + robot.velocity);
+            Frames.RunUntil(() => false, 1f);
+            Assert.True(robot.velocity.z > -9f && robot.position.y > 0.5f, robot.position + " " + robot.velocity);
+        }
+
+        [Fact]
+        public void HoldingForwardWalksTheRobotOnItsInsectLeg()
+        {
+            Rigidbody robot = StandOn<Simulation.CubeLeg>(leg =>
+            {
+                leg.diminishingReturns = new DiminishingReturnsScalar();
+                leg.tier = 7;
+            });
+
+            EngineHost.SetAxis(Forward, 1f);
+
+            // forward (the leg faces the robot's front), up to the leg's top lateral speed (8), still standing
+            Assert.True(Frames.RunUntil(() => robot.velocity.z > 6f, 3), "the leg did not walk the robot: " + robot.velocity);
+            Frames.RunUntil(() => false, 1f);
+            Assert.True(robot.velocity.z < 9f && robot.position.y > 0.5f, robot.position + " " + robot.velocity);
         }
 
         [Fact]
