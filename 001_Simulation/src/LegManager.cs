@@ -23,6 +23,9 @@ sealed class LegManager : IPhysicallyTickable
 	[Inject]
 	public TargetViewRegistry MachineViews { private get; set; }
 
+	[Inject]
+	public BoardService Machines { private get; set; }
+
 	/// <summary>
 	/// A machine with no legs is not added to the ticker.
 	/// </summary>
@@ -54,8 +57,11 @@ sealed class LegManager : IPhysicallyTickable
 			_ticker.Remove(this);
 			return;
 		}
-		if (_mechLegController != null)
+		GameObject root = GameObjectUtils.GetRootObject(_rigidbody.transform);
+		// The mech legs probe their own machine's cubes, which are known by its id once it is registered.
+		if (_mechLegController != null && Machines.IsEntityReferenceRegistered(TargetType.Player, root))
 		{
+			_mechLegController.SetTargetId(Machines.GetMachineIdForRootObject(TargetType.Player, root));
 			UpdateActiveLegs(_mechLegs, _mechLegController.AddLeg, _mechLegController.RemoveLeg);
 			_mechLegController.UpdateLegs(deltaSec);
 			_mechLegController.PostUpdateLegs(deltaSec);
