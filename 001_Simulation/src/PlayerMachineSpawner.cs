@@ -54,6 +54,9 @@ internal sealed class PlayerMachineSpawner : IDependencyAware, IWaitForFramework
   [Inject]
   internal Svelto.ES.UnityEnginesRoot UnityRoot { private get; set; }
 
+  [Inject]
+  internal IEntityFactory EntityFactory { private get; set; }
+
   /// <summary>
   /// The palette arrives asynchronously; a failure is stored and reported once the framework has
   /// initialized.
@@ -211,6 +214,9 @@ internal sealed class PlayerMachineSpawner : IDependencyAware, IWaitForFramework
 
       BladeManager bladeManager = new BladeManager();
       bladeManager.Initialize(view.rigidBody.gameObject, Ticker);
+
+      LegManager legManager = EntityFactory.Create(typeof(LegManager), new object[0]) as LegManager;
+      legManager.Initialize(view.rigidBody, mind.moveMachine.GetAIInput(), Ticker);
     }
 
     GameObject machineRoot = view.rigidBody.gameObject;
