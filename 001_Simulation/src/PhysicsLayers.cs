@@ -57,8 +57,12 @@ internal sealed class PhysicsLayers
     /// </summary>
     public static int LocalPlayerLayer = LayerIndex12;
     public static int ActiveTargetLayer = LayerIndex12;
-    public static int LocalColliders = LayerIndex12;
     public static int RemotePlayerLayer = LayerIndex14;
+    /// <summary>
+    /// The AI machines' colliders (built by the game itself) stand on the other machines' layer,
+    /// where their rebuilds after a hit put them.
+    /// </summary>
+    public static int LocalColliders = LayerIndex14;
     public static int TargetLayer = LayerIndex14;
     public static int SwitchingPlayerLayer = LayerIndex15;
     public static int PendingSwitchTargetLayer = LayerIndex15;
@@ -126,7 +130,11 @@ internal sealed class PhysicsLayers
     public static int ShieldAndRigidbodyMask = ShotMask;
     public static int LAYER_FILTER_DAMAGE = ShotMask;
     public static int LAYER_FILTER_DAMAGE_PLAYER = MovingMask;
-    public static int LAYER_FILTER_DAMAGE_ENEMY = (1 << LayerIndex14);
+    /// <summary>
+    /// What an AI's shots (and a non-player's ion cannon) hit: the local player's machine and the
+    /// other machines.
+    /// </summary>
+    public static int LAYER_FILTER_DAMAGE_ENEMY = (1 << LayerIndex12 | 1 << LayerIndex14);
     public static int LAYER_FILTER_DAMAGE_OTHERS = (1 << LayerIndex14 | 1 << LayerIndex19 | 1 << LayerIndex21 | 1 << LayerIndex2);
     public static int LAYER_FILTER_ENVIRONMENT = ZoneAndGroundMask;
     public static int LAYER_FILTER_SHIELD = (1 << LayerIndex2);

@@ -18,9 +18,9 @@ sealed class PlayerSightSensor
         // off forward fail.
         minDot = Mathf.Cos(sightSettings.MaxAngle * Mathf.Deg2Rad);
 
-        // The ray stops on obstacles or the target layer, so hitting the target first means a
+        // The ray stops on obstacles or the player's layer, so hitting the player first means a
         // clear line of sight.
-        sightMask = PhysicsLayers.ObstacleMask | (1 << PhysicsLayers.TargetLayer);
+        sightMask = PhysicsLayers.ObstacleMask | (1 << PhysicsLayers.LocalPlayerLayer);
     }
 
     public Vector3 GetTargetPosition()
@@ -84,7 +84,7 @@ sealed class PlayerSightSensor
 
                             if (Physics.Raycast(sensorTransform.position, directionToTarget, out RaycastHit raycastHit, sightSettings.Speed, sightMask))
                             {
-                                isVisible = raycastHit.collider.gameObject.layer == PhysicsLayers.TargetLayer;
+                                isVisible = raycastHit.collider.gameObject.layer == PhysicsLayers.LocalPlayerLayer;
                             }
                         }
                     }

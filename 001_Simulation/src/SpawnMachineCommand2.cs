@@ -42,6 +42,9 @@ internal sealed class SpawnMachineCommand2 : ICommand
     public ComponentAssignService ColliderCaches { private get; set; }
 
     [Inject]
+    public WeaponRaycastContainer WeaponRaycasts { private get; set; }
+
+    [Inject]
     public EventBus EventDispatcher { private get; set; }
 
     [Inject]
@@ -71,6 +74,9 @@ internal sealed class SpawnMachineCommand2 : ICommand
         RigidbodyRegistry.Register(TargetType.Player, machineId, _machine.moduleList[0].rigidBody);
         RootRegistry.acom(TargetType.Player, machineId, _machine.machineObject);
         ColliderCaches.Assign(TargetType.Player, machineId, _machine.graphRoot);
+        WeaponRaycasts.RegisterWeaponRaycast(machineId, _machine.machineObject.GetComponentInChildren<WeaponRaycast>());
+        _machine.machineObject.AddComponent<Simulation.MachineInputMonoBehaviour>();
+        _machine.machineObject.AddComponent<Simulation.MachineInputNodeHolder>();
         EngineRoot.BuildEntity(machineId, _machine.machineObject);
 
         EventDispatcher.abzn(new PlayerInfo(_playerId, _playerName, _teamId, false, _machine, true));

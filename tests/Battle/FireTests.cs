@@ -24,6 +24,21 @@ namespace Tests.Battle
         IShootingComponent StartLaserRobot()
         {
             _battle.SignIn("fire-" + Guid.NewGuid().ToString("N"));
+            ArmLaser();
+            _battle.WeaponOrder = new WeaponOrder(new[] { (int)WeaponCategory.LaserCannon * WeaponOrder.WEAPON_ORDER_MULTIPLIER + (int)WeaponSize.Medium });
+            _battle.Start(PracticeBattle.Robot((PracticeBattle.Laser, 1, 1, 1)), typeof(HintSystemData), typeof(PowerBarNodeHolder));
+            IShootingComponent robotsLaser = _battle.Mine.transforms[0].GetComponent<LaserWeaponMonoBehaviour>();
+            Frames.RunUntil(() => false, 1.5f);
+            Assert.False(robotsLaser.justFired);
+            return robotsLaser;
+        }
+
+        /// <summary>
+        /// The laser cube type as the cube assets and the log-in's cached stats hold it, for the player's
+        /// robot or the opponent's.
+        /// </summary>
+        internal static void ArmLaser()
+        {
             // The laser's health (a cube of none stays off the robot) and size (the stand-in's weapon stats are
             // of medium weapons); the opponent's chassis as the sign-in left it.
             CachedGameData.cubeStats = CubeStatsFactory.ConvertStatsTable(new Dictionary<string, Hashtable>
@@ -47,19 +62,14 @@ namespace Tests.Battle
             shot.AddComponent<TrailRenderer>();
             shot.AddComponent<LaserProjectileTrailMonoBehaviour>().trailRendererObject = shot;
             shot.AddComponent<LaserProjectileTrailNodeHolder>();
-            laser.AddComponent<WeaponProjectileMonoBehaviour>().projectilePrefab = shot;
+            WeaponProjectileMonoBehaviour projectile = laser.AddComponent<WeaponProjectileMonoBehaviour>();
+            projectile.projectilePrefab = projectile.projectilePrefabEnemy = shot;
             laser.AddComponent<WeaponFireTimingNodeHolder>();
             laser.AddComponent<FireWeaponNodeHolder>();
             laser.AddComponent<LaserWeaponShootingNodeHolder>();
             laser.AddComponent<LoadLaserWeaponStatsNodeHolder>();
             laser.AddComponent<WeaponSwitchNodeHolder>();
             laser.AddComponent<WeaponAimNodeHolder>();
-            _battle.WeaponOrder = new WeaponOrder(new[] { (int)WeaponCategory.LaserCannon * WeaponOrder.WEAPON_ORDER_MULTIPLIER + (int)WeaponSize.Medium });
-            _battle.Start(PracticeBattle.Robot((PracticeBattle.Laser, 1, 1, 1)), typeof(HintSystemData), typeof(PowerBarNodeHolder));
-            IShootingComponent robotsLaser = _battle.Mine.transforms[0].GetComponent<LaserWeaponMonoBehaviour>();
-            Frames.RunUntil(() => false, 1.5f);
-            Assert.False(robotsLaser.justFired);
-            return robotsLaser;
         }
 
         // WeaponSwitchEngine.GetInputAxis parses the weapon key's axis from hidden strings; the opaque

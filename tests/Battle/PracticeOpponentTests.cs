@@ -7,8 +7,9 @@ using Xunit;
 // Single-player battle (job 15): the practice battle asks the single-player service for its first
 // opponent, and the robot the service sends back (the player's selected garage robot, its colours and
 // name) reaches the spawn listener on the single-player connection. In the running practice battle the
-// opponent's AI mind drives its robot along the level's path, and the player's shots that destroy its
-// cubes kill it: the player is credited with the kill and its machine leaves the battle.
+// opponent's AI mind drives its robot along the level's path, sees the player's robot, turns to it and
+// shoots at it, and the player's shots that destroy its cubes kill it: the player is credited with the
+// kill and its machine leaves the battle.
 namespace Tests.Battle
 {
 public class PracticeOpponentTests : IDisposable
@@ -70,6 +71,43 @@ public class PracticeOpponentTests : IDisposable
 
             // It starts at the path's first node, facing the next one 10 ahead.
             Assert.True(Frames.RunUntil(() => opponent.position.z > 5f, 3), "the AI did not drive its robot: " + opponent.position);
+        }
+    }
+
+    [Fact]
+    public void TheOpponentsAISeesThePlayerTurnsToItAndItsLaserShootsAtIt()
+    {
+        using (var battle = new PracticeBattle())
+        {
+            string user = "practice-" + Guid.NewGuid().ToString("N");
+            byte[] robot = battle.SignIn(user);
+            // the opponent (the selected garage robot) carries a laser on its chassis, facing its path
+            FireTests.ArmLaser();
+            dynamic slot = ((System.Collections.IDictionary)GameServicesServer.State.AccountOf(user).Slots)[2];
+            slot.RobotData = PracticeBattle.Robot((PracticeBattle.Chassis, 1, 1, 1), (PracticeBattle.Laser, 1, 2, 1));
+            battle.Start(robot);
+            // a wall (on the ground's layer) between the opponent's start and the player's robot
+            GameObject wall = new GameObject("wall");
+            wall.layer = PhysicsLayers.LayerIndex4;
+            wall.transform.position = new Vector3(0f, 0f, 15f);
+            wall.AddComponent<BoxCollider>().size = new Vector3(200f, 200f, 1f);
+            Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>() != null, 10), "no AI opponent");
+            Simulation.SinglePlayer.AIMind mind = UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>();
+            // both robots held (the level has no ground), the player's 30 ahead of the opponent, a little to the right
+            Rigidbody opponent = mind.GetComponent<Rigidbody>(), mine = battle.Mine.moduleList[0].rigidBody;
+            opponent.isKinematic = mine.isKinematic = true;
+            mine.position = opponent.position + new Vector3(0.3f, 0f, 30f);
+            // (while the laser's pooled shots are made and switched off)
+            Frames.RunUntil(() => false, 1.5f);
+            Assert.False(mind.IsPlayerFound(), "the AI saw the player through the wall");
+            UnityEngine.Object.DestroyImmediate(wall);
+
+            // its laser's shot stops on the player's robot
+            Simulation.LaserProjectileMonoBehaviour shot = null;
+            Assert.True(Frames.RunUntil(() => (shot = UnityEngine.Object.FindObjectOfType<Simulation.LaserProjectileMonoBehaviour>()) != null
+                && Mathf.Abs(shot.transform.position.z - mine.position.z) < 1f, 3), "the AI's laser did not shoot at the player");
+            Assert.True(mind.IsPlayerFound());
+            Assert.True(mind.moveMachine.GetAIInput().horizontalAxis > 0f, "the AI did not turn to the player");
         }
     }
 
