@@ -4,7 +4,8 @@ using Svelto.IoC;
 
 /// <summary>
 /// Registers a machine the game built itself (an AI opponent) as a player of the battle: its name,
-/// its kill count, its team, its being alive, its machine slot and view, its root object, its body and collider cache, its entity, and finally tells the player listeners it
+/// its kill count, its team, its being alive, its machine slot and view, its root object, its body and collider cache, its weapon
+/// raycast, its input (the AI's control reaches its weapons), its entity, and finally tells the player listeners it
 /// was registered. Inject must run first.
 /// </summary>
 internal sealed class SpawnMachineCommand2 : ICommand
