@@ -93,20 +93,21 @@ public class PracticeOpponentTests : IDisposable
             wall.AddComponent<BoxCollider>().size = new Vector3(200f, 200f, 1f);
             Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>() != null, 10), "no AI opponent");
             Simulation.SinglePlayer.AIMind mind = UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>();
-            // both robots held (the level has no ground), the player's 30 ahead of the opponent, a little to the right
+            // the player's robot held 30 ahead of the opponent (which falls: the level has no ground), a little to the right
             Rigidbody opponent = mind.GetComponent<Rigidbody>(), mine = battle.Mine.moduleList[0].rigidBody;
-            opponent.isKinematic = mine.isKinematic = true;
-            mine.position = opponent.position + new Vector3(0.3f, 0f, 30f);
+            mine.isKinematic = true;
+            Func<bool> hold = () => { mine.position = opponent.position + new Vector3(0.3f, 0f, 30f); return false; };
             // (while the laser's pooled shots are made and switched off)
-            Frames.RunUntil(() => false, 1.5f);
+            Frames.RunUntil(hold, 1.5f);
             Assert.False(mind.IsPlayerFound(), "the AI saw the player through the wall");
             UnityEngine.Object.DestroyImmediate(wall);
 
-            // its laser's shot stops on the player's robot
             Simulation.LaserProjectileMonoBehaviour shot = null;
-            Assert.True(Frames.RunUntil(() => (shot = UnityEngine.Object.FindObjectOfType<Simulation.LaserProjectileMonoBehaviour>()) != null
-                && Mathf.Abs(shot.transform.position.z - mine.position.z) < 1f, 3), "the AI's laser did not shoot at the player");
+            Assert.True(Frames.RunUntil(() => hold() || (shot = UnityEngine.Object.FindObjectOfType<Simulation.LaserProjectileMonoBehaviour>()) != null, 2), "the AI did not shoot");
             Assert.True(mind.IsPlayerFound());
+            // its laser's shot stops on the player's robot
+            Frames.RunUntil(() => hold() || !shot.gameObject.activeSelf, 1);
+            Assert.InRange(shot.transform.position.z - opponent.position.z, 29f, 31f);
             Assert.True(mind.moveMachine.GetAIInput().horizontalAxis > 0f, "the AI did not turn to the player");
         }
     }
