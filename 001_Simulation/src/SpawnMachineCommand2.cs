@@ -4,7 +4,8 @@ using Svelto.IoC;
 
 /// <summary>
 /// Registers a machine the game built itself (an AI opponent) as a player of the battle: its name,
-/// its kill count, its team, its being alive, its machine slot and view, its root object, its body and collider cache, its entity, and finally tells the player listeners it
+/// its kill count, its team, its being alive, its machine slot and view, its root object, its body and collider cache, its weapon
+/// raycast, its input (the AI's control reaches its weapons), its entity, and finally tells the player listeners it
 /// was registered. Inject must run first.
 /// </summary>
 internal sealed class SpawnMachineCommand2 : ICommand
@@ -42,6 +43,9 @@ internal sealed class SpawnMachineCommand2 : ICommand
     public ComponentAssignService ColliderCaches { private get; set; }
 
     [Inject]
+    public WeaponRaycastContainer WeaponRaycasts { private get; set; }
+
+    [Inject]
     public EventBus EventDispatcher { private get; set; }
 
     [Inject]
@@ -71,6 +75,9 @@ internal sealed class SpawnMachineCommand2 : ICommand
         RigidbodyRegistry.Register(TargetType.Player, machineId, _machine.moduleList[0].rigidBody);
         RootRegistry.acom(TargetType.Player, machineId, _machine.machineObject);
         ColliderCaches.Assign(TargetType.Player, machineId, _machine.graphRoot);
+        WeaponRaycasts.RegisterWeaponRaycast(machineId, _machine.machineObject.GetComponentInChildren<WeaponRaycast>());
+        _machine.machineObject.AddComponent<Simulation.MachineInputMonoBehaviour>();
+        _machine.machineObject.AddComponent<Simulation.MachineInputNodeHolder>();
         EngineRoot.BuildEntity(machineId, _machine.machineObject);
 
         EventDispatcher.abzn(new PlayerInfo(_playerId, _playerName, _teamId, false, _machine, true));
