@@ -658,6 +658,8 @@ public abstract class MainSimulation : ICompositionRoot, IUnityContextHierarchyC
         _nodeEnginesRoot.AddEngine(projectileHitEngine);
         _tickEngine.Add(projectileHitEngine);
 
+        _nodeEnginesRoot.AddEngine(container.Inject<ProjectileDamageEngine>(new ProjectileDamageEngine()));
+
         var projectileEngine = container.Inject<ProjectileEngine>(new ProjectileEngine());
         _nodeEnginesRoot.AddEngine(projectileEngine);
         _tickEngine.Add(projectileEngine);

@@ -1,5 +1,5 @@
 /*
- * The components of one projectile in flight: transform, movement, owner, time, range, state, its predicted position, damage, weapon and hit signals.
+ * The components of one projectile in flight: transform, movement, owner, time, range, state, its predicted position, damage stats and signal, weapon and hit signals.
  */
 namespace Simulation
 {
@@ -14,6 +14,7 @@ namespace Simulation
         public IProjectileStateComponent projectileStateComponent;
         public IPredictedProjectilePositionComponent predictedProjectilePosition;
         public IWeaponDamageComponent weaponDamageComponent;
+        public IProjectileDamageStatsComponent projectileDamageStats;
         public IWeaponIdComponent weaponIdComponent;
         public IWeaponSubCategoryComponent weaponSubcategory;
         public IHitSomethingComponent hitSomethingComponent;
