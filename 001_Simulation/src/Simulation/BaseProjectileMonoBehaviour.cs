@@ -1,8 +1,8 @@
 /*
  * A projectile in flight: the components its nodes are built from. SetGenericProjectileParamaters
  * arms it for one shot from the firing weapon's node: owner, damage, range, speed, weapon id and
- * sub-category, start point and direction. Its hit signals are the firing weapon's, so the
- * weapon's effects hear what its projectiles hit.
+ * sub-category, start point and direction; it stands for its weapon's owner too. Its hit signals
+ * are the firing weapon's, so the weapon's effects hear what its projectiles hit.
  */
 using UnityEngine;
 
@@ -11,7 +11,7 @@ namespace Simulation
     public class BaseProjectileMonoBehaviour : MonoBehaviour, ITransformComponent, IProjectileMovementStatsComponent,
         IProjectileDamageStatsComponent, IProjectileOwnerComponent, IProjectileTimeComponent, IProjectileRangeComponent,
         IProjectileAliveComponent, IProjectileStateComponent, IPredictedProjectilePositionComponent, IWeaponDamageComponent,
-        IWeaponIdComponent, IWeaponSubCategoryComponent, IHitSomethingComponent
+        IWeaponIdComponent, IWeaponSubCategoryComponent, IHitSomethingComponent, IWeaponOwnerComponent
     {
         /// <summary>
         /// How many targets one shot of this projectile can pass through.
@@ -88,6 +88,8 @@ namespace Simulation
         public bool isEnemy { get; set; }
         public bool ownedByMe { get; set; }
         public bool reportDamage { get; set; }
+        bool IWeaponOwnerComponent.weaponOwnedByMe { get { return ownedByMe; } }
+        bool IWeaponOwnerComponent.ownedByAi { get { return isAi; } }
 
         public float maxTime { get; set; }
         public float startTime { get; set; }

@@ -1,0 +1,11 @@
+/*
+ * Unity node holder typed to RailProjectileNode, with no members of its own.
+ */
+using Svelto.ES;
+
+namespace Simulation
+{
+	public sealed class RailProjectileNodeHolder : UnityNodeHolder<RailProjectileNode>
+	{
+	}
+}
