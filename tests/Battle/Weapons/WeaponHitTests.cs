@@ -8,6 +8,7 @@ using Xunit;
 // weapon's shot prefab, with the kind's stats) strikes it and the shot's damage goes to the practice
 // loopback, which destroys the struck cubes: the opponent dies and the player gets the kill. The rail and
 // nano shots are laser shots (the laser's pool) under their own nodes; the plasma's is its own projectile.
+// The nano shot heals an ally's cubes instead.
 namespace Tests.Battle.Weapons
 {
     public class WeaponHitTests : IDisposable
@@ -23,19 +24,47 @@ namespace Tests.Battle.Weapons
         [Fact]
         public void TheLasersShotKillsTheOpponent()
         {
-            FireAtTheOpponent(WeaponCategory.LaserCannon, typeof(LaserWeaponShootingNodeHolder), typeof(LaserProjectileNodeHolder));
+            Arm(WeaponCategory.LaserCannon, typeof(LaserWeaponShootingNodeHolder), typeof(LaserProjectileNodeHolder));
+
+            AssertKilled(FireAtTheOpponent());
         }
 
         [Fact]
         public void TheRailGunsShotKillsTheOpponent()
         {
-            FireAtTheOpponent(WeaponCategory.RailGun, typeof(RailWeaponShootingNodeHolder), typeof(RailProjectileNodeHolder));
+            Arm(WeaponCategory.RailGun, typeof(RailWeaponShootingNodeHolder), typeof(RailProjectileNodeHolder));
+
+            AssertKilled(FireAtTheOpponent());
         }
 
         [Fact]
         public void TheNanoShotKillsTheOpponent()
         {
-            FireAtTheOpponent(WeaponCategory.NanoBeam, typeof(NanoWeaponShootingNodeHolder), typeof(NanoProjectileNodeHolder));
+            Arm(WeaponCategory.NanoBeam, typeof(NanoWeaponShootingNodeHolder), typeof(NanoProjectileNodeHolder));
+
+            AssertKilled(FireAtTheOpponent());
+        }
+
+        // The practice has no allies: the opponent is taken into the player's team once its lower cube is
+        // damaged, the chassis heals at its full rate (no cube stat the game reads sets a heal rate) and, as the
+        // battle server would, the healing the player sends comes back as the healed robot's answer.
+        [Fact]
+        public void TheNanoShotHealsAnAllysDamagedCube()
+        {
+            Arm(WeaponCategory.NanoBeam, typeof(NanoWeaponShootingNodeHolder), typeof(NanoProjectileNodeHolder));
+            MainSimulation root = _practice.Battle.Root;
+            _practice.Battle.Shoot(2, 0, 4, 1);
+            Cube cube = root.container.Build<TargetViewRegistry>().GetView(TargetType.Player, 2).GetChunkData(new Byte3(1, 1, 1)).GetOwner();
+            Assert.Equal(6, cube.health);
+            cube.GetPersistentCubeData().healRate = 1f;
+            TargetRegistry teams = root.container.Build<TargetRegistry>();
+            teams.MoveTarget(TargetType.Player, 1, teams.GetPlayerGroup());
+            root.container.Build<NetworkEventDispatcher3>().RegisterCommand<TargetedSkillMessage>(NetworkEvents.NetworkEvent.HealAlly,
+                root.container.Build<CommandFactory2>().Build<PlayerSpawnCommand>());
+
+            FireAtTheOpponent();
+
+            Assert.True(Frames.RunUntil(() => cube.health == 10, 2), "the cube was not healed: " + cube.health);
         }
 
         [Fact]
@@ -48,20 +77,22 @@ namespace Tests.Battle.Weapons
             // The robot (fallen, as there is no ground) is far off the crosshair's camera: the shot's arc would
             // fall short of the opponent's cube.
             Physics.gravity = Vector3.zero;
-            FireAtTheOpponent(plasma, ArmedPractice.Prefab("plasma shot", typeof(PlasmaProjectileMonoBehaviour), typeof(PlasmaProjectileNodeHolder)));
+            Arm(plasma, ArmedPractice.Prefab("plasma shot", typeof(PlasmaProjectileMonoBehaviour), typeof(PlasmaProjectileNodeHolder)));
+
+            AssertKilled(FireAtTheOpponent());
         }
 
         // A laser cube's kind: the laser's own component and stats, the kind's shooting node, its shot's node.
-        void FireAtTheOpponent(WeaponCategory kind, Type shooting, Type shotNode)
+        void Arm(WeaponCategory kind, Type shooting, Type shotNode)
         {
             GameObject weapon = _practice.SignIn(kind);
             weapon.AddComponent<LaserWeaponMonoBehaviour>();
             weapon.AddComponent(shooting);
             weapon.AddComponent<LoadLaserWeaponStatsNodeHolder>();
-            FireAtTheOpponent(weapon, ArmedPractice.Prefab(kind + " shot", typeof(LaserProjectileMonoBehaviour), shotNode));
+            Arm(weapon, ArmedPractice.Prefab(kind + " shot", typeof(LaserProjectileMonoBehaviour), shotNode));
         }
 
-        void FireAtTheOpponent(GameObject weapon, GameObject shot)
+        void Arm(GameObject weapon, GameObject shot)
         {
             weapon.AddComponent<WeaponProjectileMonoBehaviour>().projectilePrefab = shot;
             weapon.AddComponent<WeaponFireTimingNodeHolder>();
@@ -69,11 +100,21 @@ namespace Tests.Battle.Weapons
             weapon.AddComponent<WeaponSwitchNodeHolder>();
             weapon.AddComponent<WeaponAimNodeHolder>();
             _practice.Start();
+        }
+
+        GameObject FireAtTheOpponent()
+        {
             IShootingComponent robotsWeapon = _practice.Weapon.GetComponent<IShootingComponent>();
             GameObject opponent = _practice.PlaceOpponentInCrosshair(30f);
 
             _practice.Fire();
+
             Assert.True(Frames.RunUntil(() => robotsWeapon.justFired, 2), "the weapon did not fire");
+            return opponent;
+        }
+
+        void AssertKilled(GameObject opponent)
+        {
             Assert.True(Frames.RunUntil(() => opponent == null, 2), "the opponent was not killed");
             Assert.Equal(1, _practice.Battle.Root.container.Build<IntCounterMap>().Get(0));
         }
