@@ -322,7 +322,7 @@ internal sealed class SpawnMachineCommand : IInjectableCommand<object>, IInjecta
         this.WeaponSlotRegistry.Register(TargetType.Player, ctRef, machineStats.moduleList[0].rigidBody);
         WeaponRaycast componentInChildren = machineEquipmentPart.GetComponentInChildren<WeaponRaycast>();
         this.WeaponRaycasts.RegisterWeaponRaycast(ctRef, componentInChildren);
-        machineObject.AddComponent<Simulation.MachineInputMonoBehaviour>();
+        ((Simulation.IMachineOwnerComponent)machineObject.AddComponent<Simulation.MachineInputMonoBehaviour>()).isOwnedByMe = true;
         machineObject.AddComponent<Simulation.MachineInputNodeHolder>();
         this.EngineRoot.BuildEntity(ctRef, machineObject);
     }

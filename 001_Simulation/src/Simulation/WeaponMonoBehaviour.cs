@@ -2,8 +2,9 @@
  * A weapon cube's shared components, beside its kind's own (LaserWeaponMonoBehaviour and the like)
  * and its owner (BaseWeaponMonoBehaviour): the fire cost, cooldown, damage and accuracy the stats
  * loading sets, its health (the cube's object is switched off when the cube dies and on when it is healed),
- * the dispatchers its shot goes out on, whether it is the selected weapon, its aim, and the inspector-set muzzle and turning
- * transforms. Awake creates the dispatchers, each owned by this component.
+ * the dispatchers its shot goes out on, whether it is the selected weapon, its aim, its transform and motion, the machine's body its
+ * recoil pushes, the scene camera's shake, and the inspector-set muzzle and turning transforms, zoom and shake.
+ * Awake creates the dispatchers, each owned by this component.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -26,12 +27,22 @@ namespace Simulation
         , IWeaponAccuracyModifierComponent
         , IWeaponAccuracyStatsComponent
         , IWeaponActiveComponent
+        , IZoomComponent
+        , ICameraShakeComponent
+        , IRigidBodyComponent
+        , IWeaponMovementComponent
+        , ITransformComponent
     {
         public GameObject muzzleFlashPrefab;
         public GameObject muzzleFlashPrefabEnemy;
         public List<Transform> muzzleFlashLocations;
         public Transform horizontalTransform;
         public Transform verticalTransform;
+        public float zoomedFov;
+        public bool canZoom;
+        public float cameraShakeDuration;
+        public float cameraShakeMagnitude;
+        public bool camShakeEnabled;
 
         float IWeaponFireCostComponent.weaponFireCost { get; set; }
         float IWeaponCooldownComponent.weaponCooldown { get; set; }
@@ -102,6 +113,24 @@ namespace Simulation
         float IWeaponAccuracyStatsComponent.quickRotationInAccuracyDecayTime { get; set; }
 
         bool IWeaponActiveComponent.active { get; set; }
+
+        float IZoomComponent.zoomedFov { get { return zoomedFov; } }
+        bool IZoomComponent.canZoom { get { return canZoom; } }
+        bool IZoomComponent.isZoomed { get; set; }
+
+        CameraShake ICameraShakeComponent.cameraShake { get { return FindObjectOfType<CameraShake>(); } }
+        float ICameraShakeComponent.cameraShakeDuration { get { return cameraShakeDuration; } }
+        float ICameraShakeComponent.cameraShakeMagnitude { get { return cameraShakeMagnitude; } }
+        bool ICameraShakeComponent.camShakeEnabled { get { return camShakeEnabled; } }
+
+        Rigidbody IRigidBodyComponent.rigidbody { get { return GetComponentInParent<Rigidbody>(); } }
+
+        Vector3 IWeaponMovementComponent.velocity { get; set; }
+        Vector3 IWeaponMovementComponent.rotationVelocity { get; set; }
+        Vector3 IWeaponMovementComponent.lastPosition { get; set; }
+        Vector3 IWeaponMovementComponent.lastRotation { get; set; }
+
+        Transform ITransformComponent.Transform { get { return transform; } }
 
         Dispatcher<IWeaponHealthStatusComponent, int> _weaponDestroyed;
         Dispatcher<IWeaponHealthStatusComponent, int> _weaponEnabled;
