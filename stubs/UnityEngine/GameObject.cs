@@ -295,6 +295,7 @@ namespace UnityEngine
                 copy.m_Components.Add(cc);
                 map[c] = cc;
                 if (cc is Behaviour b) b.m_Enabled = ((Behaviour)c).m_Enabled;
+                if (cc is Collider col) col.isTrigger = ((Collider)c).isTrigger;
                 if (cc is MonoBehaviour mb) MonoBehaviour.s_All.Add(mb);
             }
             foreach (Transform child in ot.m_Children)

@@ -75,18 +75,22 @@ namespace Tests.Battle.Weapons
         }
 
         /// <summary>
-        /// Holds the robot still (there is no ground), moves the opponent's robot (kept still too) so that its
-        /// lower cube stands in the crosshair (the screen's centre) at the given distance from the camera, and
-        /// returns its root.
+        /// Holds the robot still (there is no ground) and moves the opponent's robot (kept still too) so that its
+        /// lower cube stands in the crosshair (the screen's centre) at the given distance from the camera, or
+        /// at the given point; returns its root.
         /// </summary>
         public GameObject PlaceOpponentInCrosshair(float distance)
         {
+            return PlaceOpponentAt(Camera.main.ScreenPointToRay(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f)).GetPoint(distance));
+        }
+
+        public GameObject PlaceOpponentAt(Vector3 point)
+        {
             Battle.Mine.machineObject.GetComponentInChildren<Rigidbody>().isKinematic = true;
-            Ray crosshair = Camera.main.ScreenPointToRay(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f));
             GameObject opponent = UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>().transform.root.gameObject;
             Rigidbody body = opponent.GetComponentInChildren<Rigidbody>();
             body.isKinematic = true;
-            body.position = crosshair.GetPoint(distance) - body.rotation * VoxelMath.ToWorldPosition(new Byte3(1, 1, 1), TargetType.Player);
+            body.position = point - body.rotation * VoxelMath.ToWorldPosition(new Byte3(1, 1, 1), TargetType.Player);
             body.transform.position = body.position;
             return opponent;
         }
