@@ -41,6 +41,7 @@ public static class BattleModes
     public static void NewMatch(uint mode)
     {
         Mode = mode;
+        BattleTowers.NewMatch();
         lock (core)
         {
             coreOut = false;

@@ -16,6 +16,7 @@
 // the game, then the flush of the battle's awards (which lets the client leave); a winner's selected garage slot has its win of the
 // day kept by the game services. Leaving unregisters the player
 // with the others. The game mode's own events (team bases, the core, the Pit's scores) are BattleModes'.
+// The fusion towers and the shots at them are BattleTowers'.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,7 +33,7 @@ public static class BattleServer
     public const uint OnConnectedToRoom = 13, RequestSpawnPoint = 19, RequestRespawnPoint = 20, FreeSpawnPoint = 21,
         RequestFusionTowerModel = 23, FusionTower = 25,
         FreeRespawnPoint = 26, RegisterNewMachine = 27, MachineDestroyed = 29, OnPlayerInputChanged = 31, OnServerReceivedInputChange = 32,
-        ClientUnregistered = 33, FireWeaponAtPlayer = 35, FireWeaponAtBase = 36, FireWeaponEffect = 38, DestroyCube = 40,
+        ClientUnregistered = 33, FireWeaponAtPlayer = 35, FireWeaponAtBase = 36, FireWeaponAtTower = 37, FireWeaponEffect = 38, DestroyCube = 40,
         DestroyBaseCube = 41, CurrentGameTime = 44, EndGame = 45, GameWon = 46, GameLost = 47, BonusesFlushDone = 83,
         SurrenderRequest = 112, HealSelf = 113, HealSelfResponse = 114, RequestPitSpawnPoint = 124, ValidateGameGuid = 127,
         GameGuidValidated = 128,
@@ -134,7 +135,7 @@ public static class BattleServer
                 BattleModes.Validated(player);
                 break;
             case RequestFusionTowerModel:
-                player.Send(FusionTower, Towers());
+                player.Send(FusionTower, BattleTowers.Model());
                 break;
             case RequestSpawnPoint:
                 Spawn(player);
@@ -156,6 +157,9 @@ public static class BattleServer
                 break;
             case FireWeaponAtBase:
                 ToAll(DestroyBaseCube, HitCubes(payload));
+                break;
+            case FireWeaponAtTower:
+                BattleTowers.Shot(player, payload, HitCubes(payload));
                 break;
             case OnPlayerInputChanged:
                 // everyone hears that the server took the player's input change: its id and the game time
@@ -216,25 +220,6 @@ public static class BattleServer
         w.Write((byte)player.Id);
         player.SpawnPoint = x;
         return spawn.ToArray();
-    }
-
-    // The battle's three fusion towers (top, middle and bottom lane), unowned, a lane apart along z: each one's
-    // compressed position and rotation and its owner (-1: none), then their level and the unowned and owned
-    // health scales.
-    static byte[] Towers()
-    {
-        MemoryStream towers = new MemoryStream();
-        BinaryWriter w = new BinaryWriter(towers);
-        for (int lane = 0; lane < 3; lane++)
-        {
-            w.Write((short)0); w.Write((short)0); w.Write((short)((lane - 1) * 320));
-            w.Write((short)0); w.Write((short)0); w.Write((short)0);
-            w.Write((sbyte)-1);
-        }
-        w.Write(10);
-        w.Write(0.5f);
-        w.Write(1f);
-        return towers.ToArray();
     }
 
     // slot (the player id) and owner (the id the lobby handed the player's robot out under), the robot's name, level,

@@ -155,6 +155,12 @@ public static class Lobby
         }
     }
 
+    // the cubes of a fusion tower, as the battle counts them
+    public static int TowerCubes()
+    {
+        return BitConverter.ToInt32(fusionTowerModel, 0);
+    }
+
     /// <summary>
     /// The id the player's robot was handed out under in its last match (its place), -1 if it was in none.
     /// </summary>
