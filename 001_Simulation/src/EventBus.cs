@@ -5,7 +5,8 @@ using System.Collections.Generic;
 /// The battle's event bus: listeners are kept per event and per delegate type, so one event can
 /// have listeners of several forms (a player's info, the leaving player's id and name). The
 /// add and remove methods stand under the names their callers use. Publish hands a message to the
-/// Subscribe listeners of its type; abzn (a machine spawned and registered) raises the
+/// Subscribe listeners of its type (the target-changed and fusion-tower listeners are those of a target's
+/// change, which a tower's spawn publishes); abzn (a machine spawned and registered) raises the
 /// player-registered listeners and publishes the player's info, abzo (a player leaving) the player-removed ones with the player's
 /// id and name (the player-disconnected listeners among them); events no caller listens to find no listener.
 /// </summary>
@@ -17,7 +18,6 @@ internal sealed class EventBus
     private const string CountdownStarted = "CountdownStarted";
     private const string CubeInfo = "CubeInfo";
     private const string EventArgs = "EventArgs";
-    private const string FusionTowerSelected = "FusionTowerSelected";
     private const string Kill = "Kill";
     private const string Listener = "Listener";
     private const string Player = "Player";
@@ -31,7 +31,6 @@ internal sealed class EventBus
     private const string PlayerSpawned = "PlayerSpawned";
     private const string PlayerUnregistered = "PlayerUnregistered";
     private const string RespawnReady = "RespawnReady";
-    private const string TargetChanged = "TargetChanged";
     private const string WaitTimeStarted = "WaitTimeStarted";
     private const string WaitTimeStopped = "WaitTimeStopped";
 
@@ -190,17 +189,17 @@ internal sealed class EventBus
 
     public void AddTargetChangedListener(Action<TargetChangedEvent> listener)
     {
-        Add(TargetChanged, listener);
+        Subscribe(listener);
     }
 
     public void RegisterOnFusionTowerSelected(Action<TargetChangedEvent> listener)
     {
-        Add(FusionTowerSelected, listener);
+        Subscribe(listener);
     }
 
     public void UnregisterOnFusionTowerSelected(Action<TargetChangedEvent> listener)
     {
-        Remove(FusionTowerSelected, listener);
+        Unsubscribe(listener);
     }
 
     public void RegisterOnPlayerRemoved(Action<BaseEventArgs> listener)
