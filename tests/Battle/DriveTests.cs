@@ -189,11 +189,10 @@ namespace Tests.Battle
 
             EngineHost.SetAxis(Forward, 1f);
 
-            // along the leg's back (nothing sets a mech leg's face, so the key stays in the leg's frame), up
-            // to the leg's top lateral speed (8), still standing
-            Assert.True(Frames.RunUntil(() => robot.velocity.z < -6f, 3), "the mech leg did not walk the robot: " + robot.velocity);
+            // forward (the leg faces the robot's front), up to the leg's top lateral speed (8), still standing
+            Assert.True(Frames.RunUntil(() => robot.velocity.z > 6f, 3), "the mech leg did not walk the robot: " + robot.velocity);
             Frames.RunUntil(() => false, 1f);
-            Assert.True(robot.velocity.z > -9f && robot.position.y > 0.5f, robot.position + " " + robot.velocity);
+            Assert.True(robot.velocity.z < 9f && robot.position.y > 0.5f, robot.position + " " + robot.velocity);
         }
 
         [Fact]

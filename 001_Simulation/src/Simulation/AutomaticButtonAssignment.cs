@@ -461,7 +461,7 @@ namespace Simulation
         {
             //Variables
             List<CubeLeg> leftLeg = CreateLeftLegList(classComponents);
-            // Mech legs only get graphics groups; they take no part in the leg z centre below.
+            // Mech legs get graphics groups and the face they point to; they take no part in the leg z centre below.
             List<CubeMechLeg> mechleg = CreateMechLegList(classComponents);
 
             int gradientZ;
@@ -481,6 +481,9 @@ namespace Simulation
 
             foreach (CubeLeg currentLeg in leftLeg)
                 AssignLegOrientation(currentLeg, gradientZ);
+
+            foreach (CubeMechLeg currentMechLeg in mechleg)
+                currentMechLeg.legData.SetFace(BoundsCalculator.DirectionToFaceOrOther(currentMechLeg.forward));
         }
 
         /// <summary>
