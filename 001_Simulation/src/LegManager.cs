@@ -8,14 +8,15 @@ using UnityEngine;
 /// <summary>
 /// Walks a machine on its legs: builds the mech leg controller for its mech legs and the balance
 /// controller for its insect legs, on the ground layers, hands them the legs whose cubes are active
-/// and runs both on each physics step.
+/// and runs both on each physics step. Another player's machine, moved from the network, only has its
+/// insect legs place their feet (CubeLegsController).
 /// </summary>
 sealed class LegManager : IPhysicallyTickable
 {
 	Rigidbody _rigidbody;
 	ITicker _ticker;
 	MechLegController _mechLegController;
-	LegBalanceController _legController;
+	LegFootPlacer _legController;
 	CubeMechLeg[] _mechLegs;
 	CubeLeg[] _legs;
 	HashSet<Component> _activeLegs = new HashSet<Component>();
@@ -48,6 +49,18 @@ sealed class LegManager : IPhysicallyTickable
 		_rigidbody = rigidbody;
 		_ticker = ticker;
 		ticker.Add(this);
+	}
+
+	public void InitializeRemote(Rigidbody rigidbody, ITicker ticker)
+	{
+		_legs = rigidbody.GetComponentsInChildren<CubeLeg>();
+		if (_legs.Length > 0)
+		{
+			_legController = new CubeLegsController(rigidbody.gameObject);
+			_rigidbody = rigidbody;
+			_ticker = ticker;
+			ticker.Add(this);
+		}
 	}
 
 	public void PhysicsTick(float deltaSec)

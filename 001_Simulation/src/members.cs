@@ -470,6 +470,8 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
         tankTracks.InitialiseMachineTankTracks(body, Ticker);
         SkiRemoteManager skis = new SkiRemoteManager();
         skis.InitialiseMachineSkis(body, Ticker);
+        LegManager legs = new LegManager();
+        legs.InitializeRemote(body, Ticker);
         RemoteComponentBinder binder = new RemoteComponentBinder();
         binder.Bind(body, Ticker);
         LevelUpRequestFallback altitude = new LevelUpRequestFallback();

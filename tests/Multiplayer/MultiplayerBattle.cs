@@ -60,13 +60,14 @@ namespace Tests.Multiplayer
             world.SetValue(null, Activator.CreateInstance(world.FieldType, true));
         }
 
-        // jets: the chassis cubes carry a jet each (and mass, for the jets to push)
-        public void Enter(bool jets = false)
+        // jets: the chassis cubes carry a jet each (and mass, for the jets to push); part: what else they carry
+        public void Enter(bool jets = false, Action<GameObject> part = null)
         {
             SaveRobot(User);
             SaveRobot(Opponent.User);
             GameObject cube = Tests.Battle.PracticeBattle.CubeAsset(Chassis, jets ? 1f : 0f);
             if (jets) Tests.Battle.PracticeBattle.AddJet(cube);
+            part?.Invoke(cube);
             Tests.Garage.GarageLogIn.LogIn(User);
             Mothership.BattleOnlineButton battle = UnityEngine.Object.FindObjectOfType<Mothership.BattleOnlineButton>();
             Opponent.Queue(Mode);

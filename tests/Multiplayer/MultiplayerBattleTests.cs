@@ -91,6 +91,30 @@ public class MultiplayerBattleTests : IDisposable
         Assert.Equal(x, theirs.position.x, 1);
     }
 
+    // job 17, legs: the opponent's robot, moved from the network, has its legs put their feet on the ground under it
+    [Fact]
+    public void TheOpponentsRobotPutsItsLegsFeetOnTheGround()
+    {
+        battle.Enter(part: cube =>
+        {
+            Simulation.CubeLeg leg = cube.AddComponent<Simulation.CubeLeg>();
+            leg.footIKTransform = new GameObject("foot").transform;
+            leg.footIKTransform.SetParent(cube.transform);
+            leg.diminishingReturns = new DiminishingReturnsScalar();
+        });
+        ApplicationEvents machines = battle.Root.container.Build<ApplicationEvents>();
+        Assert.True(Frames.RunUntil(() => machines.GetMachineView(battle.Opponent.User)?.activeIndex >= 0, 20), "the opponent was not spawned\n" + MultiplayerBattle.Errors());
+        Rigidbody theirs = machines.GetMachineView(battle.Opponent.User).moduleList[0].rigidBody;
+        // the level's ground, a leg's length under the robot
+        GameObject ground = new GameObject("ground");
+        ground.layer = PhysicsLayers.LayerIndex4;
+        ground.AddComponent<BoxCollider>().size = new Vector3(400f, 1f, 400f);
+        ground.transform.position = theirs.position + Vector3.down * 2.5f;
+        Simulation.CubeLeg[] legs = theirs.GetComponentsInChildren<Simulation.CubeLeg>();
+
+        Assert.True(Frames.RunUntil(() => Array.TrueForAll(legs, l => Math.Abs(l.footPosition.y - (theirs.position.y - 2f)) < 0.1f), 3), "the legs did not reach the ground: " + theirs.position + " " + string.Join(" ", Array.ConvertAll(legs, l => l.footPosition)));
+    }
+
     // job 19: the opponent's shots at the player's robot go to the battle server as its weapon sends them, which
     // hands the hit cubes to the player as destroyed cubes: a hit short of a cube's health leaves it damaged, the
     // robot whose last cube is lost dies (its body hidden), and its respawn request brings it back whole where the
