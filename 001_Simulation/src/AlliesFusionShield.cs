@@ -7,7 +7,7 @@
 using UnityEngine;
 using Simulation;
 
-public class AlliesFusionShield: MonoBehaviour, IHealer, Svelto.ES.Legacy.IComponent
+public class AlliesFusionShield: MonoBehaviour, IHealer, ShieldComponent, Svelto.ES.Legacy.IComponent
 {
     public CapsuleCollider capsuleCollider;
 
@@ -47,6 +47,17 @@ public class AlliesFusionShield: MonoBehaviour, IHealer, Svelto.ES.Legacy.ICompo
     public FusionShieldCollider[] GetSpheres()
     {
         return _spheres;
+    }
+
+    // the allies' shield: the server's shield state for the player's team turns it on or off
+    bool ShieldComponent.isEnemy
+    {
+        get { return false; }
+    }
+
+    void ShieldComponent.EnableShield(bool enable)
+    {
+        gameObject.SetActive(enable);
     }
 
     private FusionShieldCollider _cylinder;

@@ -3,8 +3,9 @@
  * battle server over Bolt (NetworkBootstrap3, started once the loading panel goes idle), with the
  * battle-mode pause menu (surrender, leave) and the stats screen, the game's web-service requests,
  * the aim reported to the server, the other players' robots driven by their input, the game mode's
- * services (team bases, the Pit, the core), and the battle's award listener, which holds the switch
- * back to the garage until the server has flushed the awards or the player leaves from the pause menu.
+ * services (team bases, the Pit, the core, the fusion shields' states), and the battle's award
+ * listener, which holds the switch back to the garage until the server has flushed the awards or the
+ * player leaves from the pause menu.
  */
 using Svelto.Factories;
 using Svelto.ServiceLayer;
@@ -40,6 +41,9 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         container.BindSelf<GameEventHub>();
         container.BindSelf<ProtoniumCoreEngine>();
         container.BindSelf<FusionShieldEngine>();
+        // the server's fusion shield states: the shields on each side, and the shields' sounds and voice-overs
+        container.BindSelf<EnemyShieldController>();
+        container.BindSelf<FusionShieldAudioHandler>();
     }
 
     public override void SetupNetworkContainerForContext()
@@ -72,6 +76,7 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         FusionShieldEngine fusionShieldEngine = container.Build<FusionShieldEngine>();
         enginesRoot.AddEngine(fusionShieldEngine);
         _tickEngine.Add(fusionShieldEngine);
+        enginesRoot.AddEngine(container.Build<EnemyShieldController>());
     }
 
     public override void BuildClassesForContext()
@@ -79,6 +84,7 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         // the team bases are built as the battle starts, before the battle server places them
         container.Build<MachineBootstrap>();
         container.Build<GameplayEventListener>();
+        container.Build<FusionShieldAudioHandler>();
         container.Build<IAnimatedPanel>().AddIdleCallback(() => new NetworkBootstrap3(this, container, container.Build<IMonoBehaviourFactory>()).Start());
     }
 }

@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The base fusion shields (job 20) in the two-player battle: the server's shield states (each team's flag), as the
+// battle's shield-state handler takes them, turn the player's team's shield (the scene's) off and on again, and the
+// shield's sound plays at the team's base.
+namespace Tests.Multiplayer
+{
+public class ShieldTests : IDisposable
+{
+    readonly MultiplayerBattle battle = new MultiplayerBattle();
+
+    public void Dispose()
+    {
+        battle.Dispose();
+    }
+
+    [Fact]
+    public void TheShieldStatesTurnThePlayersTeamShieldOffAndOn()
+    {
+        AlliesFusionShield shield = null;
+        Action<string, GameObject> scene = EngineHost.SceneBuilding;
+        EngineHost.SceneBuilding = (name, root) =>
+        {
+            scene(name, root);
+            if (name == BattleServer.SceneName) shield = (AlliesFusionShield)EngineHost.AddSceneObject(root, typeof(AlliesFusionShield));
+        };
+        battle.Enter();
+        TargetHierarchyMap bases = battle.Root.container.Build<TargetHierarchyMap>();
+        Assert.True(Frames.RunUntil(() => bases.CountStored(TargetType.TeamBase) == 2, 20), "the team bases were not placed\n" + MultiplayerBattle.Errors());
+        int team = battle.Root.container.Build<TargetRegistry>().IsPlayerGroup(0) ? 0 : 1;
+        Action<bool> states = up =>
+        {
+            bool[] flags = { true, true };
+            flags[team] = up;
+            battle.Root.container.Build<CommandFactory2>().Build<ShieldStateSetter>().Inject(new ShieldStatesEventArgs(flags)).Execute();
+        };
+
+        states(false);
+        Assert.False(shield.gameObject.activeSelf);
+        GameObject teamBase = battle.Root.container.Build<BoardService>().acop(TargetType.TeamBase, team);
+        HashSet<KeyValuePair<string, GameObject>> playing = (HashSet<KeyValuePair<string, GameObject>>)typeof(Fabric.EventManager).GetField("_playing", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Fabric.EventManager.Instance);
+        lock (playing) Assert.Contains(new KeyValuePair<string, GameObject>(AudioFabricEvent.Name(AudioFabricGameEvents.FusionShieldOff), teamBase), playing);
+
+        states(true);
+        Assert.True(shield.gameObject.activeSelf);
+    }
+}
+}
