@@ -3,6 +3,7 @@ using Svelto.IoC;
 
 /// <summary>
 /// A fusion tower respawned (tower index first, owner id second): the minimap shows it in its owner's colours again; an owner id of -1 marks an unowned tower.
+/// The tower joins its owner's group and its change is published, as its spawn's is, to the listeners that count the towers a team holds.
 /// </summary>
 internal sealed class FusionTowerRespawner : IInjectableCommand<object>, Svelto.Command.Dispatcher.IInjectableCommand, ICommand
 {
@@ -10,6 +11,12 @@ internal sealed class FusionTowerRespawner : IInjectableCommand<object>, Svelto.
 
     [Inject]
     public MinimapEngine TowerSkins { private get; set; }
+
+    [Inject]
+    public TargetRegistry TowerGroups { private get; set; }
+
+    [Inject]
+    public EventBus TowerSpawner { private get; set; }
 
     public ICommand Inject(object dependency)
     {
@@ -25,5 +32,7 @@ internal sealed class FusionTowerRespawner : IInjectableCommand<object>, Svelto.
         {
             TowerSkins.SetTowerTeam(MachineRegistry.GetCurrentMachineId() == ownerId, _payload.GetFirstValue());
         }
+        TowerGroups.MoveTarget(TargetType.FusionTower, _payload.GetFirstValue(), ownerId);
+        TowerSpawner.Publish(new TargetChangedEvent(_payload.GetFirstValue(), ownerId, MachineRegistry.GetCurrentMachineId() == ownerId, TargetType.FusionTower, null, null));
     }
 }

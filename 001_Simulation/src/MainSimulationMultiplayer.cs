@@ -44,6 +44,10 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         // the server's fusion shield states: the shields on each side, and the shields' sounds and voice-overs
         container.BindSelf<EnemyShieldController>();
         container.BindSelf<FusionShieldAudioHandler>();
+        // the fusion towers held: the weapons' protonivity and its HUD panel, from the towers' upgrade data
+        container.BindSelf<FusionTowersService>();
+        container.BindSelf<ProtonivityUpdater>();
+        container.BindSelf<FusionTowerProtonivityEngine>();
     }
 
     public override void SetupNetworkContainerForContext()
@@ -62,6 +66,9 @@ public sealed class MainSimulationMultiplayer : MainSimulation
 
     public override void SetUpEntitySystemForContext()
     {
+        FusionTowerProtonivityEngine protonivityEngine = container.Build<FusionTowerProtonivityEngine>();
+        _nodeEnginesRoot.AddEngine(protonivityEngine);
+        _tickEngine.Add(protonivityEngine);
     }
 
     public override void SetUpEntitySystemForContextLegacy()

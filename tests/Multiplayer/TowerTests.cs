@@ -8,7 +8,8 @@ using Xunit;
 // the weapons' tower damage command sends it, the opponent's as its game would), and the server hands the hit cubes
 // to every player as destroyed tower cubes: the hit takes the unowned tower cube's health (the level times the
 // unowned scale), and the tower falls to the shooter's team: the server says it respawned under that team, which the
-// player's minimap shows as the player's tower or the enemy's.
+// player's minimap shows as the player's tower or the enemy's; the team that holds a tower has its protonivity grow
+// by the towers' upgrade, shown on the HUD.
 namespace Tests.Multiplayer
 {
 public class TowerTests : IDisposable
@@ -23,6 +24,17 @@ public class TowerTests : IDisposable
     [Fact]
     public void ShotsAtTowersCaptureThemForTheShootersTeam()
     {
+        // holding one tower scales the team's protonivity by 1.5 (the game services' tower upgrades), on the HUD's panel
+        GameServicesServer.State.Table(55)["1"] = new ExitGames.Client.Photon.Hashtable { { "protonivityMultiplier", 1.5f }, { "protonivityBonus", 0f } };
+        Simulation.NormalModeBattleStatsView hud = null;
+        Action<string, GameObject> scene = EngineHost.SceneBuilding;
+        EngineHost.SceneBuilding = (name, root) =>
+        {
+            scene(name, root);
+            if (name != BattleServer.SceneName) return;
+            hud = (Simulation.NormalModeBattleStatsView)EngineHost.AddSceneObject(root, typeof(Simulation.NormalModeBattleStatsView));
+            hud.TowerHexagons = new UISprite[0];
+        };
         battle.Enter();
         TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
         Assert.True(Frames.RunUntil(() => targets.IsReady() && GameObject.Find(ResourceStrings.Lookup(-700155066) + "mid") != null && battle.Opponent.Id >= 0, 20), "the towers were not built\n" + MultiplayerBattle.Errors());
@@ -43,6 +55,8 @@ public class TowerTests : IDisposable
         Assert.True(Frames.RunUntil(() => mid.health == 0, 5), "the hit did not reach the tower: " + mid.health + "\n" + MultiplayerBattle.Errors());
         Assert.True(Frames.RunUntil(() => minimap.ContainsKey((int)LayerPosition.mid), 5), "the tower was not captured\n" + MultiplayerBattle.Errors());
         Assert.True(minimap[(int)LayerPosition.mid]);
+        Assert.True(Frames.RunUntil(() => hud.protonivityTeamLabel.text.StartsWith(1.5f.ToString("0.0")), 5), "the team's protonivity did not grow: " + hud.protonivityTeamLabel.text + "\n" + MultiplayerBattle.Errors());
+        Assert.StartsWith(1f.ToString("0.0"), hud.protonivityEnemyLabel.text);
 
         battle.Opponent.Send(BattleServer.FireWeaponAtTower, shot(LayerPosition.top, battle.Opponent.Id).Serialize());
         Assert.True(Frames.RunUntil(() => minimap.ContainsKey((int)LayerPosition.top), 5), "the opponent's tower was not captured\n" + MultiplayerBattle.Errors());

@@ -76,6 +76,12 @@ public sealed class GameServicesState
         {
             levels[i.ToString()] = new Hashtable { { "-700085861", i * 1000 }, { "-700085775", 500 + i * 50 } };
         }
+        // The fusion towers' upgrades (operation 55) by the towers a team holds, none to the battle's three: holding
+        // them scales the weapons' protonivity by one, with no bonus.
+        for (int i = 0; i <= 3; i++)
+        {
+            Table(55)[i.ToString()] = new Hashtable { { "protonivityMultiplier", 1f }, { "protonivityBonus", 0f } };
+        }
         // The weapon stats (operation 47), from the data file: a header of sub-category keys, then
         // a row per stat, its key and one value per sub-category.
         Dictionary<string, Hashtable> weaponStats = Table(47);
