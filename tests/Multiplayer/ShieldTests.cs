@@ -30,8 +30,9 @@ public class ShieldTests : IDisposable
         };
         battle.Enter();
         TargetHierarchyMap bases = battle.Root.container.Build<TargetHierarchyMap>();
-        Assert.True(Frames.RunUntil(() => bases.CountStored(TargetType.TeamBase) == 2, 20), "the team bases were not placed\n" + MultiplayerBattle.Errors());
-        int team = battle.Root.container.Build<TargetRegistry>().IsPlayerGroup(0) ? 0 : 1;
+        TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
+        Assert.True(Frames.RunUntil(() => targets.IsReady() && bases.CountStored(TargetType.TeamBase) == 2, 20), "the team bases were not placed\n" + MultiplayerBattle.Errors());
+        int team = targets.GetPlayerGroup();
         Action<bool> states = up =>
         {
             bool[] flags = { true, true };
