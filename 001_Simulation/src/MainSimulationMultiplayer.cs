@@ -3,9 +3,9 @@
  * battle server over Bolt (NetworkBootstrap3, started once the loading panel goes idle), with the
  * battle-mode pause menu (surrender, leave) and the stats screen, the game's web-service requests,
  * the aim reported to the server, the other players' robots driven by their input, the game mode's
- * services (team bases, the Pit, the core, the fusion shields' states), and the battle's award
- * listener, which holds the switch back to the garage until the server has flushed the awards or the
- * player leaves from the pause menu.
+ * services (team bases, the Pit, the core, the fusion shields' states, the protonivity of the towers
+ * held), and the battle's award listener, which holds the switch back to the garage until the server
+ * has flushed the awards or the player leaves from the pause menu.
  */
 using Svelto.Factories;
 using Svelto.ServiceLayer;
