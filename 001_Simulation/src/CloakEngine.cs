@@ -167,9 +167,9 @@ internal sealed class CloakEngine : INodeEngine<INode>, IWaitForFrameworkInitial
 
     void OnStatsInitialized()
     {
-        // Cloak timings and power cost come from the medium shield module stats, which stay null
+        // Cloak timings and power cost come from the medium cloak module stats, which stay null
         // until the stats provider has initialized.
-        WeaponSubCategory subCategory = new WeaponSubCategory(WeaponCategory.ShieldModule, WeaponSize.Medium);
+        WeaponSubCategory subCategory = new WeaponSubCategory(WeaponCategory.CloakModule, WeaponSize.Medium);
         cloakStats = GameStatsProvider.GetWeaponStats(subCategory);
     }
 

@@ -382,6 +382,7 @@ public abstract class MainSimulation : ICompositionRoot, IUnityContextHierarchyC
         container.BindSelf<ShieldPlacementEngine>();
         container.BindSelf<EntityMotionEngine>();
         container.BindSelf<TeleportController>();
+        container.BindSelf<CloakEngine>();
         container.BindSelf<WeaponZoomEngine>();
         container.BindSelf<PlayerFadeService>();
         container.BindSelf<ModuleEvents>();
@@ -403,6 +404,7 @@ public abstract class MainSimulation : ICompositionRoot, IUnityContextHierarchyC
         container.BindSelf<DamageIndicatorArrowPool>();
         container.BindSelf<ProjectileSpawner>();
         container.BindSelf<ShieldEntityFactory>();
+        container.Bind<IShieldEntityPool>().AsSingle<ShieldEntityFactory>();
         container.BindSelf<WeaponStatsProvider>();
         container.BindSelf<ShipModuleBuilder>();
         container.BindSelf<ChatPresenter>();
@@ -552,6 +554,9 @@ public abstract class MainSimulation : ICompositionRoot, IUnityContextHierarchyC
         var teleportController = container.Build<TeleportController>();
         _nodeEnginesRoot.AddEngine(teleportController);
         _contextNotifier.AddFrameworkDestructionListener(teleportController);
+
+        var cloakEngine = container.Build<CloakEngine>();
+        _nodeEnginesRoot.AddEngine(cloakEngine);
 
         var weaponFiringEngine = container.Inject<WeaponFiringEngine>(new WeaponFiringEngine(weaponSubCategoryObservable, weaponSubCategoryObservable2));
         _nodeEnginesRoot.AddEngine(weaponFiringEngine);

@@ -1,5 +1,6 @@
 /*
- * The components of a module (shield, cloak, teleport): its controller, its owner and sub-category, and the entity it places.
+ * The components of a module (shield, cloak, teleport): its controller, its owner (the module's own, as a
+ * power module cube gives its owner) and sub-category, and the entity it places.
  */
 using Simulation;
 
@@ -7,6 +8,6 @@ internal class ModuleNode2 : Svelto.ES.NodeWithID
 {
     public IModuleController moduleController;
     public ITransformProvider shieldEntity;
-    public IWeaponOwnerComponent ownerComponent;
+    public IPowerModuleOwnerComponent ownerComponent;
     public IWeaponSubCategoryComponent weaponSubCategoryComponent;
 }

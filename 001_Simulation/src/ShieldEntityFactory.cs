@@ -4,13 +4,16 @@ using Svelto.IoC;
 using UnityEngine;
 
 /// <summary>
-/// Builds the battle's shield entities from their prefab and keeps the closed ones, per prefab
-/// name, for the next shield placed.
+/// Builds the battle's shield entities from their prefab (each an entity, as the projectile spawner
+/// builds its shots) and keeps the closed ones, per prefab name, for the next shield placed.
 /// </summary>
 internal sealed class ShieldEntityFactory : IShieldEntityPool
 {
     [Inject]
     internal IGameObjectFactory GameObjectFactory { private get; set; }
+
+    [Inject]
+    internal Svelto.ES.UnityEnginesRoot UnityRoot { private get; set; }
 
     readonly Dictionary<string, Stack<Simulation.ShieldEntity>> _pools = new Dictionary<string, Stack<Simulation.ShieldEntity>>();
 
@@ -46,6 +49,8 @@ internal sealed class ShieldEntityFactory : IShieldEntityPool
 
     Simulation.ShieldEntity Build(string prefabName)
     {
-        return GameObjectFactory.Build(prefabName).GetComponent<Simulation.ShieldEntity>();
+        GameObject shield = GameObjectFactory.Build(prefabName);
+        UnityRoot.BuildEntity(shield.GetInstanceID(), shield);
+        return shield.GetComponent<Simulation.ShieldEntity>();
     }
 }

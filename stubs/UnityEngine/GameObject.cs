@@ -260,6 +260,9 @@ namespace UnityEngine
             copy.name = original.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> pair in map)
                 if (pair.Key is Component c && !(c is Transform)) CopySerializedFields(c, (Component)pair.Value, map);
+            // a renderer's copy draws with the original's materials
+            foreach (KeyValuePair<Object, Object> pair in map)
+                if (pair.Key is Renderer r) ((Renderer)pair.Value).sharedMaterials = r.sharedMaterials;
             Transform t = copy.transform;
             t.m_LocalPosition = setPose ? position : original.transform.position;
             t.m_LocalRotation = setPose ? rotation : original.transform.rotation;

@@ -11,7 +11,7 @@ using UnityEngine;
 
 namespace Simulation
 {
-    internal sealed class ModuleMonoBehaviour : MonoBehaviour, ComponentBase, ITransformProvider, IModuleController, IWeaponSubCategoryComponent
+    internal sealed class ModuleMonoBehaviour : MonoBehaviour, ComponentBase, ITransformProvider, IModuleController, IWeaponSubCategoryComponent, IPowerModuleOwnerComponent
     {
         /// <summary>
         /// Each event starts with an empty handler, so it can be invoked with no subscribers and
@@ -44,6 +44,7 @@ namespace Simulation
         private WeaponSubCategory _weaponSubCategory;
 
         WeaponSubCategory IWeaponSubCategoryComponent.weaponSubCategory => _weaponSubCategory;
+        int IPowerModuleOwnerComponent.ownerId => _owner;
 
         void IModuleController.AddModuleLevelListener(Action<ModuleType, int> listener)
         {

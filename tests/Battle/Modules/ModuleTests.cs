@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Simulation;
+using UnityEngine;
+using Xunit;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
+
+// The modules (job 18): shield, cloak and teleport, in the running practice battle. The player's robot
+// is a module cube, saved with the module in its weapon order, and the HUD shows the power bar. The
+// weapon key of a module switches to it (WeaponSwitchEngine hands the module's type to ModuleEvents;
+// the key's axis name is a hidden string, see FireTests): the cooldown engine finds the module ready,
+// pays its power and activates it, and the module's engine runs it.
+namespace Tests.Battle.Modules
+{
+    public class ModuleTests : IDisposable
+    {
+        const uint Module = 0xA7;
+        readonly PracticeBattle _battle = new PracticeBattle();
+        IPowerBarDataComponent _powerBar;
+
+        public void Dispose()
+        {
+            _battle.Dispose();
+        }
+
+        void StartModuleRobot(WeaponCategory category, params (string Key, object Value)[] prefab)
+        {
+            _battle.SignIn("module-" + Guid.NewGuid().ToString("N"));
+            CachedGameData.cubeStats = CubeStatsFactory.ConvertStatsTable(new Dictionary<string, Hashtable>
+            {
+                // the laser the catalog always holds (its weapon icons start from it)
+                { "A1", new Hashtable { { ResourceStrings.Lookup(-700084814), 100 }, { ResourceStrings.Lookup(-700084886), 300 } } },
+                { "A7", new Hashtable { { ResourceStrings.Lookup(-700084814), (int)category }, { ResourceStrings.Lookup(-700085225), 10 }, { ResourceStrings.Lookup(-700084886), 300 } } },
+                { "A3", new Hashtable { { ResourceStrings.Lookup(-700085225), 10 }, { ResourceStrings.Lookup(-700066289), 10 } } }
+            });
+            // The module's simulation cube, with what its prefab holds (a fade material, an icon object).
+            ModuleMonoBehaviour module = PracticeBattle.CubeAsset(Module).AddComponent<ModuleMonoBehaviour>();
+            module.gameObject.AddComponent<MeshRenderer>().material = new Material(Shader.Find("robot"));
+            module.gameObject.AddComponent<ModuleNodeHolder>();
+            foreach (var field in prefab)
+            {
+                typeof(ModuleMonoBehaviour).GetField(field.Key, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(module, field.Value);
+            }
+            _battle.WeaponOrder = new WeaponOrder(new[] { (int)category * WeaponOrder.WEAPON_ORDER_MULTIPLIER + (int)WeaponSize.Medium });
+            _battle.Start(PracticeBattle.Robot((Module, 1, 1, 1)), typeof(HintSystemData), typeof(PowerBarNodeHolder), typeof(TeleportCameraNodeHolder));
+            _powerBar = _battle.Views[typeof(PowerBarNodeHolder)].GetComponent<PowerBarMonoBehaviour>();
+            Frames.RunUntil(() => false, 1.5f);
+        }
+
+        // What the weapon switch does once the module's key is pressed.
+        void SwitchTo(ModuleType module)
+        {
+            _battle.Root.container.Build<ModuleEvents>().SwitchToModule(module);
+        }
+
+        [Fact]
+        public void TheShieldModulePlacesAShieldWhereTheRobotAimsAndItOpens()
+        {
+            // The shields' prefabs (the team's and the enemy's), whose pooled copies are the shields placed.
+            foreach (int name in new[] { -700083739, -700155573 })
+            {
+                GameObject prefab = (GameObject)Resources.Load(ResourceStrings.Lookup(name));
+                prefab.AddComponent<ShieldEntity>();
+                prefab.AddComponent<ShieldNodeHolder>();
+                foreach (Renderer renderer in prefab.GetComponentsInChildren<Renderer>(true)) renderer.material = new Material((Shader)null);
+            }
+            StartModuleRobot(WeaponCategory.ShieldModule);
+
+            SwitchTo(ModuleType.ShieldModule);
+
+            // Aimed at no ground, it is placed at its range (20) beyond the screen's centre (1 ahead
+            // of the camera) and opens there; its power (0.25) is paid.
+            Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<ShieldEntity>() != null, 2), "no shield placed");
+            IPlayerProfile shield = UnityEngine.Object.FindObjectOfType<ShieldEntity>();
+            Assert.True(Frames.RunUntil(() => shield.IsJumping(), 1), "the shield did not open");
+            Assert.Equal(21f, Vector3.Distance(Camera.main.transform.position, shield.GetVelocity()), 3);
+            Assert.Equal(0.75f, _powerBar.powerValue, 3);
+        }
+
+        [Fact]
+        public void TheCloakModuleFadesTheRobotOutWhileItsPowerDrains()
+        {
+            Shader cloak = Shader.Find("cloak");
+            StartModuleRobot(WeaponCategory.CloakModule, ("fadeToMaterial", new Material(cloak)));
+            Material robot = _battle.Mine.renderers[0].material;
+
+            SwitchTo(ModuleType.CloakModule);
+
+            // The robot's materials take the module's cloak shader once faded out, and while it is
+            // hidden its power drains at the cloak's cost (0.1 a second) and does not refill.
+            Assert.True(Frames.RunUntil(() => robot.shader == cloak, 2), "the robot did not fade out");
+            float hidden = _powerBar.powerValue;
+            Frames.RunUntil(() => false, 1f);
+            Assert.Equal(0.1f, hidden - _powerBar.powerValue, 2);
+            Assert.False(_powerBar.progressiveIncrementActive);
+        }
+
+        [Fact]
+        public void TheTeleportModuleMovesTheRobotWhereItAims()
+        {
+            GameObject effect = (GameObject)Resources.Load("teleport");
+            effect.AddComponent<TeleportEffect>();
+            StartModuleRobot(WeaponCategory.TeleportModule, ("particleShotEffect", effect));
+            Rigidbody robot = _battle.Mine.machineObject.GetComponentInChildren<Rigidbody>();
+            Vector3 aim = Camera.main.transform.position + Camera.main.transform.forward * 80f;
+
+            SwitchTo(ModuleType.TeleportModule);
+
+            // Aimed at nothing, it lands at the module's range (80) ahead of the camera, and physics
+            // takes it again once the camera's flight has ended.
+            Assert.True(Frames.RunUntil(() => Vector3.Distance(robot.position, aim) < 1f, 2), "the robot did not teleport: " + robot.position);
+            Assert.True(Frames.RunUntil(() => !robot.isKinematic, 2), "the robot was not released");
+        }
+    }
+}
