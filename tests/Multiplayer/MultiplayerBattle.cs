@@ -22,6 +22,8 @@ namespace Tests.Multiplayer
         public GameModeType Mode = GameModeType.Normal;
         public Action ChooseMode;
         public PauseMenuWidgetSimulation PauseMenu { get; private set; }
+        // the opponent's saved robot, when it is not the player's
+        public byte[] OpponentRobot;
 
         public MultiplayerBattle()
         {
@@ -64,7 +66,7 @@ namespace Tests.Multiplayer
         public void Enter(bool jets = false, Action<GameObject> part = null)
         {
             SaveRobot(User);
-            SaveRobot(Opponent.User);
+            SaveRobot(Opponent.User, OpponentRobot);
             GameObject cube = Tests.Battle.PracticeBattle.CubeAsset(Chassis, jets ? 1f : 0f);
             if (jets) Tests.Battle.PracticeBattle.AddJet(cube);
             part?.Invoke(cube);
@@ -81,10 +83,10 @@ namespace Tests.Multiplayer
         }
 
         // the player's saved robot, in the selected garage slot: two chassis cubes one above the other
-        static void SaveRobot(string user)
+        static void SaveRobot(string user, byte[] robot = null)
         {
             PlayerAccount account = GameServicesServer.State.AccountOf(user);
-            lock (account.Slots) account.Slots[account.SelectedSlot].RobotData = Tests.Battle.PracticeBattle.Robot((Chassis, 1, 1, 1), (Chassis, 1, 2, 1));
+            lock (account.Slots) account.Slots[account.SelectedSlot].RobotData = robot ?? Tests.Battle.PracticeBattle.Robot((Chassis, 1, 1, 1), (Chassis, 1, 2, 1));
         }
 
         // a compressed position's value along one axis, as the battle server sends positions

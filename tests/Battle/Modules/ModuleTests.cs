@@ -54,10 +54,9 @@ namespace Tests.Battle.Modules
             _battle.Root.container.Build<ModuleEvents>().SwitchToModule(module);
         }
 
-        [Fact]
-        public void TheShieldModulePlacesAShieldWhereTheRobotAimsAndItOpens()
+        // The shields' prefabs (the team's and the enemy's), whose pooled copies are the shields placed.
+        static void ShieldPrefabs()
         {
-            // The shields' prefabs (the team's and the enemy's), whose pooled copies are the shields placed.
             foreach (int name in new[] { -700083739, -700155573 })
             {
                 GameObject prefab = (GameObject)Resources.Load(ResourceStrings.Lookup(name));
@@ -65,6 +64,12 @@ namespace Tests.Battle.Modules
                 prefab.AddComponent<ShieldNodeHolder>();
                 foreach (Renderer renderer in prefab.GetComponentsInChildren<Renderer>(true)) renderer.material = new Material((Shader)null);
             }
+        }
+
+        [Fact]
+        public void TheShieldModulePlacesAShieldWhereTheRobotAimsAndItOpens()
+        {
+            ShieldPrefabs();
             StartModuleRobot(WeaponCategory.ShieldModule);
 
             SwitchTo(ModuleType.ShieldModule);
@@ -75,6 +80,27 @@ namespace Tests.Battle.Modules
             IPlayerProfile shield = UnityEngine.Object.FindObjectOfType<ShieldEntity>();
             Assert.True(Frames.RunUntil(() => shield.IsJumping(), 1), "the shield did not open");
             Assert.Equal(21f, Vector3.Distance(Camera.main.transform.position, shield.GetVelocity()), 3);
+            Assert.Equal(0.75f, _powerBar.powerValue, 3);
+        }
+
+        // A module is paid for with power, and is not ready again until its cooldown (5 s for the shield) has run.
+        [Fact]
+        public void AModuleIsRefusedWithoutEnoughPowerAndOnItsCooldown()
+        {
+            ShieldPrefabs();
+            StartModuleRobot(WeaponCategory.ShieldModule);
+
+            _powerBar.powerValue = 0.2f;
+            SwitchTo(ModuleType.ShieldModule);
+            Frames.RunUntil(() => false, 0.5f);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<ShieldEntity>());
+            Assert.Equal(0.2f, _powerBar.powerValue, 3);
+
+            _powerBar.powerValue = 1f;
+            SwitchTo(ModuleType.ShieldModule);
+            Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<ShieldEntity>() != null, 1), "no shield placed");
+            SwitchTo(ModuleType.ShieldModule);
+            Frames.RunUntil(() => false, 0.5f);
             Assert.Equal(0.75f, _powerBar.powerValue, 3);
         }
 
