@@ -5,15 +5,16 @@ using Tests.Multiplayer;
 using UnityEngine;
 using Xunit;
 
-// The other player's module (job 18) in the two-player battle: the opponent's robot carries a cloak module, and
-// the cloak its game sends (as the cloak engine broadcasts it) comes back from the battle server to the player's
-// game, whose cloak engine fades the opponent's robot out with its module's fade material.
+// The other player's modules (job 18) in the two-player battle: the opponent's robot is a module cube, and what
+// its game sends as the module's engine broadcasts it comes back from the battle server to the player's game:
+// the cloak fades the opponent's robot out with its module's fade material, and the teleport hides the robot
+// while it flies and shows it where it lands.
 namespace Tests.Battle.Modules
 {
     public class RemoteModuleTests : IDisposable
     {
-        // the game services' cloak module cube
-        const uint Cloak = 0xB;
+        // the game services' cloak and teleport module cubes
+        const uint Cloak = 0xB, Teleport = 0xC;
         readonly MultiplayerBattle _battle = new MultiplayerBattle();
 
         public void Dispose()
@@ -21,23 +22,47 @@ namespace Tests.Battle.Modules
             _battle.Dispose();
         }
 
+        // The opponent's robot, of one module cube with what its prefab holds, once spawned: its first renderer.
+        Renderer StartOpponent(uint cube, string field, object value)
+        {
+            GameObject module = PracticeBattle.CubeAsset(cube);
+            module.AddComponent<MeshRenderer>().material = new Material(Shader.Find("robot"));
+            typeof(ModuleMonoBehaviour).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(module.AddComponent<ModuleMonoBehaviour>(), value);
+            module.AddComponent<ModuleNodeHolder>();
+            _battle.OpponentRobot = PracticeBattle.Robot((cube, 1, 1, 1));
+            _battle.Enter();
+            ApplicationEvents machines = _battle.Root.container.Build<ApplicationEvents>();
+            Assert.True(Frames.RunUntil(() => machines.GetMachineView(_battle.Opponent.User)?.activeIndex >= 0 && _battle.Opponent.Id >= 0, 20), "the opponent was not spawned\n" + MultiplayerBattle.Errors());
+            return machines.GetMachineView(_battle.Opponent.User).renderers[0];
+        }
+
         [Fact]
         public void TheOpponentsCloakFadesItsRobotOut()
         {
             Shader cloak = Shader.Find("cloak");
-            GameObject module = PracticeBattle.CubeAsset(Cloak);
-            module.AddComponent<MeshRenderer>().material = new Material(Shader.Find("robot"));
-            typeof(ModuleMonoBehaviour).GetField("fadeToMaterial", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(module.AddComponent<ModuleMonoBehaviour>(), new Material(cloak));
-            module.AddComponent<ModuleNodeHolder>();
-            _battle.OpponentRobot = PracticeBattle.Robot((Cloak, 1, 1, 1));
-            _battle.Enter();
-            ApplicationEvents machines = _battle.Root.container.Build<ApplicationEvents>();
-            Assert.True(Frames.RunUntil(() => machines.GetMachineView(_battle.Opponent.User)?.activeIndex >= 0 && _battle.Opponent.Id >= 0, 20), "the opponent was not spawned\n" + MultiplayerBattle.Errors());
-            Material theirs = machines.GetMachineView(_battle.Opponent.User).renderers[0].material;
+            Material theirs = StartOpponent(Cloak, "fadeToMaterial", new Material(cloak)).material;
 
             _battle.Opponent.Send(BattleServer.BroadcastInvisible, new CommandData(_battle.Opponent.Id, 5f).Serialize());
 
             Assert.True(Frames.RunUntil(() => theirs.shader == cloak, 3), "the opponent's robot did not fade out\n" + MultiplayerBattle.Errors());
+        }
+
+        [Fact]
+        public void TheOpponentsTeleportHidesItsRobotUntilItLands()
+        {
+            // the effect the other team sees (the module's model object)
+            GameObject effect = (GameObject)Resources.Load("teleport");
+            effect.AddComponent<TeleportEffect>();
+            Renderer theirs = StartOpponent(Teleport, "particleShotEffectEnemy", effect);
+            ProjectileStateMessage teleport = new ProjectileStateMessage();
+
+            teleport.SetState(true, _battle.Opponent.Id, 0);
+            _battle.Opponent.Send(BattleServer.BroadcastActivateTeleportEffect, teleport.Serialize());
+            Assert.True(Frames.RunUntil(() => !theirs.enabled, 3), "the opponent's robot was not hidden\n" + MultiplayerBattle.Errors());
+
+            teleport.SetState(false, _battle.Opponent.Id, 0);
+            _battle.Opponent.Send(BattleServer.BroadcastActivateTeleportEffect, teleport.Serialize());
+            Assert.True(Frames.RunUntil(() => theirs.enabled, 3), "the opponent's robot was not shown again\n" + MultiplayerBattle.Errors());
         }
     }
 }
