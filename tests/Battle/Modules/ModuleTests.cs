@@ -18,6 +18,8 @@ namespace Tests.Battle.Modules
         const uint Module = 0xA7;
         readonly PracticeBattle _battle = new PracticeBattle();
         IPowerBarDataComponent _powerBar;
+        // the player's robot: the module cube alone
+        byte[] _robot = PracticeBattle.Robot((Module, 1, 1, 1));
 
         public void Dispose()
         {
@@ -43,7 +45,7 @@ namespace Tests.Battle.Modules
                 typeof(ModuleMonoBehaviour).GetField(field.Key, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(module, field.Value);
             }
             _battle.WeaponOrder = new WeaponOrder(new[] { (int)category * WeaponOrder.WEAPON_ORDER_MULTIPLIER + (int)WeaponSize.Medium });
-            _battle.Start(PracticeBattle.Robot((Module, 1, 1, 1)), typeof(HintSystemData), typeof(PowerBarNodeHolder), typeof(TeleportCameraNodeHolder));
+            _battle.Start(_robot, typeof(HintSystemData), typeof(PowerBarNodeHolder), typeof(TeleportCameraNodeHolder));
             _powerBar = _battle.Views[typeof(PowerBarNodeHolder)].GetComponent<PowerBarMonoBehaviour>();
             Frames.RunUntil(() => false, 1.5f);
         }
@@ -102,6 +104,23 @@ namespace Tests.Battle.Modules
             SwitchTo(ModuleType.ShieldModule);
             Frames.RunUntil(() => false, 0.5f);
             Assert.Equal(0.75f, _powerBar.powerValue, 3);
+        }
+
+        // A module whose cube is shot off is switched off and is not activated again.
+        [Fact]
+        public void ALostModuleIsNotActivated()
+        {
+            ShieldPrefabs();
+            _robot = PracticeBattle.Robot((PracticeBattle.Chassis, 1, 1, 1), (Module, 1, 2, 1));
+            StartModuleRobot(WeaponCategory.ShieldModule);
+
+            // the opponent's (machine 2) shot destroys the module cube of the player's robot (machine 0)
+            _battle.Shoot(0, 2, 30, 2);
+            SwitchTo(ModuleType.ShieldModule);
+
+            Frames.RunUntil(() => false, 0.5f);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<ShieldEntity>());
+            Assert.Equal(1f, _powerBar.powerValue, 3);
         }
 
         [Fact]
