@@ -69,7 +69,7 @@ namespace Tests.Battle.Modules
         }
 
         [Fact]
-        public void TheShieldModulePlacesAShieldWhereTheRobotAimsAndItOpens()
+        public void TheShieldModulePlacesAShieldWhereTheRobotAimsWhichOpensAndCloses()
         {
             ShieldPrefabs();
             StartModuleRobot(WeaponCategory.ShieldModule);
@@ -83,6 +83,8 @@ namespace Tests.Battle.Modules
             Assert.True(Frames.RunUntil(() => shield.IsJumping(), 1), "the shield did not open");
             Assert.Equal(21f, Vector3.Distance(Camera.main.transform.position, shield.GetVelocity()), 3);
             Assert.Equal(0.75f, _powerBar.powerValue, 3);
+            // It closes after its lifetime (10 s) and goes back to its pool.
+            Assert.True(Frames.RunUntil(() => !((ShieldEntity)shield).gameObject.activeSelf, 12), "the shield did not close");
         }
 
         // A module is paid for with power, and is not ready again until its cooldown (5 s for the shield) has run.
