@@ -1,11 +1,15 @@
+using System.Collections;
 using System.Collections.Generic;
 using Svelto.Factories;
 using Svelto.IoC;
+using Svelto.Tasks;
 using UnityEngine;
 
 /// <summary>
-/// Builds the battle's shield entities from their prefab (each an entity, as the projectile spawner
-/// builds its shots) and keeps the closed ones, per prefab name, for the next shield placed.
+/// Builds the battle's shields from their prefab and keeps the closed ones, per prefab name, for the
+/// next shield placed. A shield becomes an entity (as the projectile spawner builds its shots) the
+/// first time it is taken, a frame later: the engines group shields under their owner when they are
+/// added, and the taker sets the owner after GetShield.
 /// </summary>
 internal sealed class ShieldEntityFactory : IShieldEntityPool
 {
@@ -16,6 +20,7 @@ internal sealed class ShieldEntityFactory : IShieldEntityPool
     internal Svelto.ES.UnityEnginesRoot UnityRoot { private get; set; }
 
     readonly Dictionary<string, Stack<Simulation.ShieldEntity>> _pools = new Dictionary<string, Stack<Simulation.ShieldEntity>>();
+    readonly HashSet<Simulation.ShieldEntity> _entities = new HashSet<Simulation.ShieldEntity>();
 
     public void PreallocateShields(string prefabName, int count)
     {
@@ -30,11 +35,18 @@ internal sealed class ShieldEntityFactory : IShieldEntityPool
     public Simulation.ShieldEntity GetShield(string prefabName)
     {
         Stack<Simulation.ShieldEntity> pool;
-        if (_pools.TryGetValue(prefabName, out pool) && pool.Count > 0)
+        Simulation.ShieldEntity shield = _pools.TryGetValue(prefabName, out pool) && pool.Count > 0 ? pool.Pop() : Build(prefabName);
+        if (_entities.Add(shield))
         {
-            return pool.Pop();
+            TaskRunner.Instance.Run(BuildEntity(shield.gameObject));
         }
-        return Build(prefabName);
+        return shield;
+    }
+
+    IEnumerator BuildEntity(GameObject shield)
+    {
+        yield return null;
+        UnityRoot.BuildEntity(shield.GetInstanceID(), shield);
     }
 
     public void Recycle(Simulation.ShieldEntity shield, string poolName)
@@ -49,8 +61,6 @@ internal sealed class ShieldEntityFactory : IShieldEntityPool
 
     Simulation.ShieldEntity Build(string prefabName)
     {
-        GameObject shield = GameObjectFactory.Build(prefabName);
-        UnityRoot.BuildEntity(shield.GetInstanceID(), shield);
-        return shield.GetComponent<Simulation.ShieldEntity>();
+        return GameObjectFactory.Build(prefabName).GetComponent<Simulation.ShieldEntity>();
     }
 }

@@ -57,7 +57,7 @@ namespace Tests.Battle.Modules
         }
 
         // The shields' prefabs (the team's and the enemy's), whose pooled copies are the shields placed.
-        static void ShieldPrefabs()
+        internal static void ShieldPrefabs()
         {
             foreach (int name in new[] { -700083739, -700155573 })
             {

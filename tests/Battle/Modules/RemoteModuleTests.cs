@@ -8,7 +8,7 @@ using Xunit;
 // The other player's modules (job 18) in the two-player battle: the opponent's robot is a module cube, and what
 // its game sends as the module's engine broadcasts it comes back from the battle server to the player's game:
 // the cloak fades the opponent's robot out with its module's fade material, and the teleport hides the robot
-// while it flies and shows it where it lands.
+// while it flies and shows it where it lands, and the shield it places opens when its module is pressed again.
 namespace Tests.Battle.Modules
 {
     public class RemoteModuleTests : IDisposable
@@ -63,6 +63,24 @@ namespace Tests.Battle.Modules
             teleport.SetState(false, _battle.Opponent.Id, 0);
             _battle.Opponent.Send(BattleServer.BroadcastActivateTeleportEffect, teleport.Serialize());
             Assert.True(Frames.RunUntil(() => theirs.enabled, 3), "the opponent's robot was not shown again\n" + MultiplayerBattle.Errors());
+        }
+
+        // The opponent's shield flies to where it aimed (far off), and opens there at once when its module is pressed again.
+        [Fact]
+        public void TheOpponentsShieldOpensWhenItsModuleIsPressedAgain()
+        {
+            ModuleTests.ShieldPrefabs();
+            // the opponent's player id is not 0 (the ids the battle server gives go on from the last battle's)
+            typeof(BattleServer).GetField("nextId", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 1);
+            StartOpponent(Cloak, "fadeToMaterial", new Material(Shader.Find("cloak")));
+
+            _battle.Opponent.Send(BattleServer.ShieldSpawned, new TransformSnapshot().Set(Vector3.zero, Vector3.forward * 500f, Quaternion.identity, _battle.Opponent.Id, 0).Serialize());
+            Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<ShieldEntity>() != null, 3), "no shield of the opponent's placed\n" + MultiplayerBattle.Errors());
+            IPlayerProfile shield = UnityEngine.Object.FindObjectOfType<ShieldEntity>();
+            Assert.True(Frames.RunUntil(() => shield.GetVelocity().z > 0f, 1), "the opponent's shield did not fly\n" + MultiplayerBattle.Errors());
+            _battle.Opponent.Send(BattleServer.BroadcastOpenShield, new ShieldOpenEventArgs(_battle.Opponent.Id, 0, Quaternion.identity).Serialize());
+
+            Assert.True(Frames.RunUntil(() => shield.IsJumping(), 1), "the opponent's shield did not open\n" + MultiplayerBattle.Errors());
         }
     }
 }
