@@ -10,7 +10,7 @@ using UnityEngine;
 /// robot; the player's own as the local one, the others' as remote ones) once the battle's scene
 /// has started (a frame after the framework is up: the level's spawn points are in) and the cube
 /// catalog is there, and hands each to the loaded machines under its player's name: the loading
-/// panels wait for them, and the spawn commands place them.
+/// panels wait for them, and the spawn commands activate and place them (hidden until then).
 /// </summary>
 internal sealed class PlayerMachineLoader : IWaitForFrameworkInitialization
 {
@@ -49,6 +49,7 @@ internal sealed class PlayerMachineLoader : IWaitForFrameworkInitialization
             else MachineBuilder.SpawnDroneMachine(ref machine, Vector3.zero, Quaternion.identity, out weapons, out view);
             machine.moduleList = new List<CharacterView> { view };
             machine.machineObject = view.machineRoot;
+            machine.machineObject.SetActive(false);
             machine.graphRoot = weapons.graphRoot;
             machine.weaponRaycast = view.rigidBody.GetComponent<WeaponRaycast>();
             LoadedMachines.AddMachine(handle.piw, name, machine, null);
