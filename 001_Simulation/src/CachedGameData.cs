@@ -41,4 +41,5 @@ internal static class CachedGameData
     public static Dictionary<CubeTypeID, Balance> cubeBalances;
     public static AutoRegenHealthSettingsData autoRegenSettings;
     public static Dictionary<WeaponSubCategory, WeaponStatsData> weaponStats;
+    public static PowerBarSettingsData powerBarSettings;
 }

@@ -37,6 +37,7 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<SlotUpdateRequest, CreateRoomRequest, SlotUpdate>();
         this.AddRelation<IRoomRequest, RoomRequest>();
         this.AddRelation<WeaponStatsRequest2, WeaponStatsRequest>();
+        this.AddRelation<IPowerBarSettingsRequest, PowerBarSettingsRequest>();
         this.AddRelation<GetBoosterStatsDataRequest, btz>();
         this.AddRelation<ConsoleCommandRequest, FetchFlagsRequest>();
         this.AddRelation<MachineServiceRequest, WorldDataRequest, MachineRequestData>();

@@ -1,17 +1,20 @@
 using Simulation;
 using Svelto.Context;
 using Svelto.ES;
+using Svelto.IoC;
+using Svelto.ServiceLayer;
 using Svelto.Ticker;
 using System;
 using UnityEngine;
 
 /// <summary>
-/// Keeps the local machine's power bar, full when the battle's HUD hands it over: each shot the
-/// local player fires takes its fire cost from the bar, and while a refill module is active
-/// (RefillBonusEngine reports the seconds a full refill takes, 0 when none) the bar fills back up
-/// to full. The bar's fill follows its power.
+/// Keeps the local machine's power bar, full and refilling when the battle's HUD hands it over: each
+/// shot the local player fires takes its fire cost from the bar, and while the bar's refill is on
+/// (the cloak pauses it) the bar fills back up over the refill time of the power bar settings, faster
+/// by the refill bonus RefillBonusEngine reports (power a second, 0 when no booster is active). The
+/// bar's fill follows its power.
 /// </summary>
-internal sealed class WeaponEnergyDrainEngine : INodeEngine<INode>, ITickable, IWaitForFrameworkDestruction
+internal sealed class WeaponEnergyDrainEngine : INodeEngine<INode>, ITickable, IDependencyAware, IWaitForFrameworkDestruction
 {
     const float FullPower = 1f;
 
@@ -22,6 +25,14 @@ internal sealed class WeaponEnergyDrainEngine : INodeEngine<INode>, ITickable, I
 
         _weaponFiredObserver.AddAction(OnWeaponFired);
         _refillObserver.AddAction(OnRefillChanged);
+    }
+
+    [Inject]
+    internal IServiceRequestFactory RequestFactory { private get; set; }
+
+    void IDependencyAware.OnDependenciesInjected()
+    {
+        RequestFactory.Create<IPowerBarSettingsRequest>().SetAnswer(new ServiceAnswer<PowerBarSettingsData>(OnSettingsLoaded)).Execute();
     }
 
     public void OnFrameworkDestroyed()
@@ -38,6 +49,7 @@ internal sealed class WeaponEnergyDrainEngine : INodeEngine<INode>, ITickable, I
     public void Add(INode node)
     {
         _powerBar = ((PowerBarNode)node).powerBarDataComponent;
+        _powerBar.progressiveIncrementActive = true;
         SetPower(FullPower);
     }
 
@@ -48,10 +60,10 @@ internal sealed class WeaponEnergyDrainEngine : INodeEngine<INode>, ITickable, I
 
     public void Tick(float deltaSec)
     {
-        if (_powerBar == null || _refillTime <= 0f || _powerBar.powerValue >= FullPower)
+        if (_powerBar == null || !_powerBar.progressiveIncrementActive || _powerBar.powerValue >= FullPower)
             return;
 
-        SetPower(_powerBar.powerValue + deltaSec * FullPower / _refillTime);
+        SetPower(_powerBar.powerValue + deltaSec * (_refillPerSecond + _refillBonus));
     }
 
     void OnWeaponFired(float fireCost)
@@ -60,11 +72,14 @@ internal sealed class WeaponEnergyDrainEngine : INodeEngine<INode>, ITickable, I
             SetPower(_powerBar.powerValue - fireCost);
     }
 
-    void OnRefillChanged(float refillTime)
+    void OnSettingsLoaded(PowerBarSettingsData settings)
     {
-        _refillTime = refillTime;
-        if (_powerBar != null)
-            _powerBar.progressiveIncrementActive = refillTime > 0f;
+        _refillPerSecond = FullPower / settings.refillTime;
+    }
+
+    void OnRefillChanged(float refillBonus)
+    {
+        _refillBonus = refillBonus;
     }
 
     void SetPower(float power)
@@ -76,5 +91,6 @@ internal sealed class WeaponEnergyDrainEngine : INodeEngine<INode>, ITickable, I
     readonly WeaponFiredObserver _weaponFiredObserver;
     readonly FloatObserver _refillObserver;
     IPowerBarDataComponent _powerBar;
-    float _refillTime;
+    float _refillPerSecond;
+    float _refillBonus;
 }

@@ -104,5 +104,24 @@ namespace Tests.Battle
             Assert.True(shot.gameObject.activeSelf, "the shot was switched off");
             Assert.True(Vector3.Distance(muzzle, shot.position) > 10f, "the shot did not fly");
         }
+
+        // The power the laser's shot spends (its fire cost, 0.02) refills at the power bar settings' rate:
+        // the web services' refill time, 10 s for a full bar, so 0.01 in 0.1 s (within the laser's cooldown).
+        [Fact]
+        public void ThePowerAShotSpendsRefillsOverThePowerBarsRefillTime()
+        {
+            IShootingComponent robotsLaser = StartLaserRobot();
+            IPowerBarDataComponent powerBar = _battle.Views[typeof(PowerBarNodeHolder)].GetComponent<PowerBarMonoBehaviour>();
+            InputCharacterData fire = new InputCharacterData();
+            fire[CharacterInputAxis.FIRE_1] = 1f;
+
+            _battle.Mine.machineObject.GetComponentInChildren<MachineInputWrapper>().HandleCharacterInput(fire);
+
+            Assert.True(Frames.RunUntil(() => robotsLaser.justFired, 2), "the laser did not fire");
+            float spent = powerBar.powerValue;
+            Assert.True(spent < 0.99f, "the shot spent no power: " + spent);
+            EngineHost.RunFrames(5);
+            Assert.Equal(spent + 0.01f, powerBar.powerValue, 3);
+        }
     }
 }

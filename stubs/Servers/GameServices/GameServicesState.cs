@@ -44,6 +44,10 @@ public sealed class GameServicesState
     public int LeagueLevel = 10;
     public int RankedTier = 1;
     public float FusionBonusToMinute;
+    /// <summary>
+    /// The power bar's settings (operation 51): the seconds the bar takes to refill from empty.
+    /// </summary>
+    public float PowerBarRefillTime = 10f;
 
     public GameServicesState()
     {

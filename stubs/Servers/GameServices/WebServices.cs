@@ -118,6 +118,8 @@ public static class WebServices
                 slot.Name = (string)p[42];
                 return GameServicesServer.Answer();
             }
+            case 51:
+                return GameServicesServer.Answer(1, state.PowerBarRefillTime);
             case 55:
                 return GameServicesServer.Answer(1, state.Table(55), 2, state.FusionBonusFromMinute, 3, state.FusionBonusToMinute);
             case 59:

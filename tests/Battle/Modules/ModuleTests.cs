@@ -73,6 +73,8 @@ namespace Tests.Battle.Modules
         {
             ShieldPrefabs();
             StartModuleRobot(WeaponCategory.ShieldModule);
+            // the bar's refill paused (as the cloak pauses it), so the power shows what the shield pays
+            _powerBar.progressiveIncrementActive = false;
 
             SwitchTo(ModuleType.ShieldModule);
 
@@ -93,6 +95,7 @@ namespace Tests.Battle.Modules
         {
             ShieldPrefabs();
             StartModuleRobot(WeaponCategory.ShieldModule);
+            _powerBar.progressiveIncrementActive = false;
 
             _powerBar.powerValue = 0.2f;
             SwitchTo(ModuleType.ShieldModule);
