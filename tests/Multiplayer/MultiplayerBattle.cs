@@ -9,7 +9,8 @@ namespace Tests.Multiplayer
     // an opponent (BattleOpponent), each with a saved robot of two chassis cubes; the player presses the
     // garage's battle button and both are matched and sent to the battle server. The battle scene holds what
     // scenes hold (not in the sources): the object of the shared network components (found by its tag), the
-    // level's effects, the HUD views and the pause menu; the chassis cube's asset is what the cube assets hold.
+    // level's effects, the HUD views (the hints and the power bar among them) and the pause menu; the chassis
+    // cube's asset is what the cube assets hold.
     // Enter returns once the battle's root is up.
     sealed class MultiplayerBattle : IDisposable
     {
@@ -24,6 +25,8 @@ namespace Tests.Multiplayer
         public PauseMenuWidgetSimulation PauseMenu { get; private set; }
         // the opponent's saved robot, when it is not the player's
         public byte[] OpponentRobot;
+        // the player's saved robot, when it is not the two chassis cubes
+        public byte[] Robot;
 
         public MultiplayerBattle()
         {
@@ -38,7 +41,7 @@ namespace Tests.Multiplayer
                 garage(scene, root);
                 if (scene != BattleServer.SceneName) return;
                 new GameObject("network") { tag = ResourceStrings.Lookup(-700066266) }.transform.parent = root.transform;
-                foreach (Type view in new[] { typeof(DeadCubeEffectData), typeof(MachineTeleportData), typeof(MinimapView), typeof(SimulationCamera) })
+                foreach (Type view in new[] { typeof(DeadCubeEffectData), typeof(MachineTeleportData), typeof(MinimapView), typeof(SimulationCamera), typeof(HintSystemData), typeof(Simulation.PowerBarNodeHolder) })
                 {
                     EngineHost.AddSceneObject(root, view);
                 }
@@ -65,7 +68,7 @@ namespace Tests.Multiplayer
         // jets: the chassis cubes carry a jet each (and mass, for the jets to push); part: what else they carry
         public void Enter(bool jets = false, Action<GameObject> part = null)
         {
-            SaveRobot(User);
+            SaveRobot(User, Robot);
             SaveRobot(Opponent.User, OpponentRobot);
             GameObject cube = Tests.Battle.PracticeBattle.CubeAsset(Chassis, jets ? 1f : 0f);
             if (jets) Tests.Battle.PracticeBattle.AddJet(cube);

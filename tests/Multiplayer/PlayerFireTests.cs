@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using Simulation;
+using UnityEngine;
+using Xunit;
+
+// Jobs 18/19 in the multiplayer battle: the player's robot carries the game services' laser cube (type 2, a
+// medium laser) on its chassis, in its weapon order; its laser, fired from the robot's control, strikes the
+// opponent's robot, the shot's damage goes to the battle server, which sends the struck cubes to everyone as
+// destroyed: the opponent's robot on the player's client loses its cubes and dies, and the player gets the kill.
+namespace Tests.Multiplayer
+{
+public class PlayerFireTests : IDisposable
+{
+    const uint Laser = 2;
+    readonly MultiplayerBattle battle = new MultiplayerBattle();
+
+    public void Dispose()
+    {
+        battle.Dispose();
+    }
+
+    [Fact]
+    public void ThePlayersLaserKillsTheOpponentsRobot()
+    {
+        // the laser cube's asset with the components and node holders its prefab would carry
+        GameObject laser = Tests.Battle.PracticeBattle.CubeAsset(Laser);
+        laser.AddComponent<BaseWeaponMonoBehaviour>();
+        laser.AddComponent<LaserWeaponMonoBehaviour>();
+        WeaponMonoBehaviour weapon = laser.AddComponent<WeaponMonoBehaviour>();
+        weapon.muzzleFlashLocations = new List<Transform> { laser.transform };
+        weapon.horizontalTransform = weapon.verticalTransform = laser.transform;
+        laser.AddComponent<WeaponProjectileMonoBehaviour>().projectilePrefab = Tests.Battle.Weapons.ArmedPractice.Prefab("laser shot", typeof(LaserProjectileMonoBehaviour), typeof(LaserProjectileNodeHolder));
+        foreach (Type node in new[] { typeof(WeaponFireTimingNodeHolder), typeof(FireWeaponNodeHolder), typeof(LaserWeaponShootingNodeHolder), typeof(LoadLaserWeaponStatsNodeHolder), typeof(WeaponSwitchNodeHolder), typeof(WeaponAimNodeHolder) })
+        {
+            laser.AddComponent(node);
+        }
+        battle.Robot = Tests.Battle.PracticeBattle.Robot((1, 1, 1, 1), (Laser, 1, 2, 1));
+        PlayerAccount account = GameServicesServer.State.AccountOf(battle.User);
+        lock (account.Slots) account.Slots[account.SelectedSlot].WeaponOrder = new[] { (int)WeaponCategory.LaserCannon * WeaponOrder.WEAPON_ORDER_MULTIPLIER + (int)WeaponSize.Medium };
+        battle.Enter();
+        TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
+        ApplicationEvents machines = battle.Root.container.Build<ApplicationEvents>();
+        Assert.True(Frames.RunUntil(() => targets.IsReady() && machines.GetMachineView(battle.Opponent.User)?.activeIndex >= 0, 20), "the robots were not spawned\n" + MultiplayerBattle.Errors());
+        MachineViewContext mine = machines.GetMachineView(battle.User), theirs = machines.GetMachineView(battle.Opponent.User);
+        IShootingComponent robotsLaser = mine.machineObject.GetComponentInChildren<LaserWeaponMonoBehaviour>();
+        // the weapon's stats loaded; both robots held still, the opponent's lower cube in the crosshair 10 m out
+        // (short of the fusion tower standing on the crosshair's line)
+        Frames.RunUntil(() => false, 1.5f);
+        mine.moduleList[0].rigidBody.isKinematic = true;
+        Rigidbody body = theirs.moduleList[0].rigidBody;
+        body.isKinematic = true;
+        body.position = Camera.main.ScreenPointToRay(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f)).GetPoint(10f) - body.rotation * VoxelMath.ToWorldPosition(new Byte3(1, 1, 1), TargetType.Player);
+        body.transform.position = body.position;
+
+        // the fire input handed to the machine's control as the character input does (the fire key stops at the
+        // weapon switch's hidden axis name)
+        InputCharacterData fire = new InputCharacterData();
+        fire[CharacterInputAxis.FIRE_1] = 1f;
+        mine.machineObject.GetComponentInChildren<MachineInputWrapper>().HandleCharacterInput(fire);
+
+        Assert.True(Frames.RunUntil(() => robotsLaser.justFired, 2), "the laser did not fire\n" + MultiplayerBattle.Errors());
+        Assert.True(Frames.RunUntil(() => !theirs.machineObject.activeSelf, 5), "the opponent's robot did not die: " + theirs.pendingEvents[0].health + "\n" + MultiplayerBattle.Errors());
+        Assert.Equal(0, theirs.pendingEvents[1].health);
+        // the kill is the player's (counted under its battle id)
+        Assert.True(Frames.RunUntil(() => battle.Root.container.Build<IntCounterMap>().Get(targets.GetPlayerId()) == 1, 3), "no kill");
+    }
+}
+}
