@@ -40,9 +40,11 @@ static class GameConnections
             connection.Disconnect();
         }
         // The lobby room's connection goes with the program too: while it is open, a player the lobby holds in a
-        // queue stays queued and would be matched in the next test's place.
+        // queue stays queued and would be matched in the next test's place. So does its room manager: a join still in
+        // flight would hold the next program's joins back for good.
         PlayerEvriVex.Connection lobby = (PlayerEvriVex.Connection)typeof(RoomManager).GetField("_connection", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(RoomManager.Instance());
         if (lobby != null) lobby.Disconnect();
+        typeof(RoomManager).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         Frames.RunUntil(() => Array.TrueForAll(connections, c => !c.adug), 2);
     }
 
