@@ -17,6 +17,9 @@ namespace UnityEngine
         // Scenes are not in the sources: whoever runs the engine (a test) may put the objects a scene
         // holds under its root here, before the scene's start component wakes.
         public static Action<string, GameObject> SceneBuilding;
+        // Prefabs are not in the sources either: the same may give a prefab that Resources.Load makes by its
+        // path's last name what the prefab held.
+        public static Action<string, GameObject> PrefabBuilding;
 
         // a scene object under the given one: a blank placeholder holding the component
         public static Component AddSceneObject(GameObject parent, Type component)
@@ -64,6 +67,7 @@ namespace UnityEngine
             Physics.gravity = new Vector3(0f, -9.81f, 0f);
             lock (Log) Log.Clear();
             SceneBuilding = null;
+            PrefabBuilding = null;
             CurrentScene = null;
             QuitRequested = false;
             HasQuit = false;

@@ -40,7 +40,12 @@ namespace UnityEngine
                 }
                 if (type == typeof(TextAsset)) return null;
             }
-            if (type == typeof(Object) || type == typeof(GameObject)) return GameObject.CreatePlaceholder(name, true, 0);
+            if (type == typeof(Object) || type == typeof(GameObject))
+            {
+                GameObject prefab = GameObject.CreatePlaceholder(name, true, 0);
+                if (EngineHost.PrefabBuilding != null) EngineHost.PrefabBuilding(name, prefab);
+                return prefab;
+            }
             if (typeof(Component).IsAssignableFrom(type))
                 return type.IsAbstract ? null : GameObject.CreatePlaceholder(name, true, 0).GetComponent(type);
             if (type.IsAbstract) return null;

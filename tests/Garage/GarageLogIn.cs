@@ -16,7 +16,6 @@ namespace Tests.Garage
             GameServicesServer.Start();
             GameConnections.Renew();
             EngineHost.Reset();
-            EngineHost.SceneTable["Login"] = "Login.Login";
             GarageScene.Hold(views);
         }
 
