@@ -9,12 +9,9 @@ namespace Tests.Garage
 public class AfterBattleTests : IDisposable
 {
     const int GarageKey = -700118362, BuildModeKey = -700118394;
-    GameObject panel;
-
     public AfterBattleTests()
     {
         GarageLogIn.Start();
-        GarageScene.Build(root => panel = EngineHost.AddSceneObject(root, typeof(FirstVictoryBonusView)).gameObject);
     }
 
     public void Dispose()
@@ -27,6 +24,8 @@ public class AfterBattleTests : IDisposable
     {
         GarageLogIn.LogIn("victory-" + Guid.NewGuid().ToString("N"));
         GarageRoot.WaitUntilOpen();
+        GameObject panel = Tests.Social.GarageScene.Find<FirstVictoryBonusView>().gameObject;
+        Assert.False(panel.activeSelf);
         GarageRoot.Press(GarageKey);
         GarageRoot.Press(BuildModeKey);
 

@@ -9,19 +9,9 @@ namespace Tests.Garage
 {
 public class Garage10Tests : IDisposable
 {
-    BuyPremiumView view;
-
     public Garage10Tests()
     {
         GarageLogIn.Start();
-        GarageScene.Build(root =>
-        {
-            // the premium screen with its six packs' labels and boxes
-            view = (BuyPremiumView)EngineHost.AddSceneObject(root, typeof(BuyPremiumView));
-            view.priceLabels = Widgets<UILabel>(6);
-            view.timeLabels = Widgets<UILabel>(6);
-            view.checkboxGroup.checkboxes = Widgets<UIToggle>(6);
-        });
     }
 
     public void Dispose()
@@ -29,18 +19,12 @@ public class Garage10Tests : IDisposable
         GameConnections.CloseAll();
     }
 
-    static T[] Widgets<T>(int count) where T : Component
-    {
-        T[] widgets = new T[count];
-        for (int i = 0; i < count; i++) widgets[i] = new GameObject().AddComponent<T>();
-        return widgets;
-    }
-
     [Fact]
     public void BuyingPremiumWithoutGalaxyCashShowsTheNotEnoughMoneyDialog()
     {
         GarageLogIn.LogIn("premium-" + Guid.NewGuid().ToString("N"));
         GarageRoot.WaitUntilOpen();
+        BuyPremiumView view = Tests.Social.GarageScene.Find<BuyPremiumView>();
         GarageRoot.Press(-700088921);
         Assert.True(Frames.RunUntil(() => view.IsActive(), 10), "the premium screen never opened");
 

@@ -13,11 +13,9 @@ namespace Tests.Garage
 {
 public class Garage11Tests : IDisposable
 {
-    static readonly Type[] ShopViews = { typeof(RobotShopTransactionView), typeof(SellRobotListener), typeof(SellRobotDialog), typeof(RobotSubmissionView) };
-
     public Garage11Tests()
     {
-        GarageLogIn.Start(ShopViews);
+        GarageLogIn.Start();
     }
 
     public void Dispose()
@@ -108,7 +106,7 @@ public class Garage11Tests : IDisposable
         GameServicesServer.State.AccountOf(seller).Slots[0].RobotData = TwoLaserCubes();
         GarageLogIn.LogIn(seller);
         title = Upload();
-        GarageLogIn.Start(ShopViews);
+        GarageLogIn.Start();
         GarageLogIn.LogIn(buyer);
         RobotShopCommunityListView list = Search(title);
         RobotShopTransactionView purchase = SceneView<RobotShopTransactionView>();
@@ -133,11 +131,10 @@ public class Garage11Tests : IDisposable
         Assert.True(Frames.RunUntil(() => garage.GetSlotCount() == 2, 20), "the garage never showed the robot\n" + Errors());
 
         // the seller, in the shop, collects what the sale earned: 500 robot points for one robot
-        GarageLogIn.Start(ShopViews);
+        GarageLogIn.Start();
         GarageLogIn.LogIn(seller);
         RobotShopCommunityListView list = Shop();
         // the pop-up's labels: robots sold for robot points, robot points, robots sold for galaxy cash, galaxy cash
-        list.collectedEarningsLabels = Array.ConvertAll(new int[4], i => new GameObject().AddComponent<UILabel>());
         list.Listen(ButtonType.ClaimCommunityShopEarnings);
         Assert.True(Frames.RunUntil(() => list.collectedEarningsLabels[1].text != "", 20), "no earnings collected\n" + Errors());
         Assert.True(list.collectedEarningsPopup.activeSelf);

@@ -10,18 +10,9 @@ namespace Tests.Garage
 {
 public class Garage12Tests : IDisposable
 {
-    TechTree tree;
-
     public Garage12Tests()
     {
         GarageLogIn.Start();
-        GarageScene.Build(root =>
-        {
-            // the tech tree screen and, under it, its layout whose hex template is a cube button
-            tree = (TechTree)EngineHost.AddSceneObject(root, typeof(TechTree));
-            TechTreeLayout layout = (TechTreeLayout)EngineHost.AddSceneObject(tree.gameObject, typeof(TechTreeLayout));
-            layout.cubeWidget.AddComponent<TechTreeCubeButton>();
-        });
     }
 
     public void Dispose()
@@ -38,6 +29,7 @@ public class Garage12Tests : IDisposable
         CachedGameData.cubeInfos = null;
         GarageLogIn.LogIn("techtree-" + Guid.NewGuid().ToString("N"));
 
+        TechTree tree = Tests.Social.GarageScene.Find<TechTree>();
         tree.Show();
         Func<TechTreeCubeButton[]> nodes = () => Array.FindAll(tree.GetComponentsInChildren<TechTreeCubeButton>(), b => b.gameObject.activeSelf && (b.type.ID == 3 || b.type.ID == 4));
         Assert.True(Frames.RunUntil(() => nodes().Length == 2, 20), "the nodes were never laid out\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));

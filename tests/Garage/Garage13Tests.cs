@@ -16,7 +16,7 @@ public class Garage13Tests : IDisposable
 
     public Garage13Tests()
     {
-        GarageLogIn.Start(typeof(EnterPlanetDialogue));
+        GarageLogIn.Start();
     }
 
     public void Dispose()

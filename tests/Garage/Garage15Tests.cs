@@ -10,13 +10,14 @@ namespace Tests.Garage
 {
 public class Garage15Tests : IDisposable
 {
+    const int PlanetKey = -700118661;
+
     // The battle scenes' clean-up and the practice level's content.
     readonly Tests.Battle.PracticeBattle _battle = new Tests.Battle.PracticeBattle();
 
     public Garage15Tests()
     {
-        GarageLogIn.Start(typeof(Mothership.EnterPlanetDialogue), typeof(EnterPlanetSinglePlayerButton));
-        EngineHost.SceneTable[GameModeType.PraticeMode.ToString()] = "SimulationContextSinglePlayerAI";
+        GarageLogIn.Start();
         _battle.Hold(GameModeType.PraticeMode.ToString(), new Type[0], typeof(HUDPracticeKillsUpdater), typeof(HUDPracticeHighScoreUpdater));
     }
 
@@ -31,9 +32,10 @@ public class Garage15Tests : IDisposable
         string user = "practice-" + Guid.NewGuid().ToString("N");
         Tests.Battle.PracticeBattle.GarageRobot(user);
         GarageLogIn.LogIn(user);
-        EditorContext garage = UnityEngine.Object.FindObjectOfType<EditorContext>();
-        EnterPlanetSinglePlayerButton practice = garage.GetComponentInChildren<EnterPlanetSinglePlayerButton>(true);
+        GarageRoot.WaitUntilOpen();
+        EnterPlanetSinglePlayerButton practice = Tests.Social.GarageScene.Find<EnterPlanetSinglePlayerButton>();
 
+        GarageRoot.Press(PlanetKey);
         UIStandIn.Click(practice.gameObject);
 
         Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<SimulationContextSinglePlayerAI>() != null, 40), EngineHost.CurrentScene + "\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));

@@ -11,12 +11,9 @@ namespace Tests.Garage
 {
 public class Garage26Tests : IDisposable
 {
-    AudioVolumeSetter audio;
-
     public Garage26Tests()
     {
         GarageLogIn.Start();
-        GarageScene.Build(root => audio = (AudioVolumeSetter)EngineHost.AddSceneObject(root, typeof(AudioVolumeSetter)));
     }
 
     public void Dispose()
@@ -29,6 +26,7 @@ public class Garage26Tests : IDisposable
     {
         string user = "volumes-" + Guid.NewGuid().ToString("N");
         GarageLogIn.LogIn(user);
+        AudioVolumeSetter audio = Tests.Social.GarageScene.Find<AudioVolumeSetter>();
         GarageRoot.Get<AudioVolumeSettings>().SetVolumes(0.25f, 0.75f, 1f);
         Assert.Equal(0.25f, audio.musicGroupComp.Volume);
         audio.gameObject.SetActive(false);
@@ -37,6 +35,7 @@ public class Garage26Tests : IDisposable
         Assert.Contains("f\t" + ResourceStrings.Lookup(-700068327) + "\t0.25", saved);
 
         GarageLogIn.LogIn(user);
+        audio = Tests.Social.GarageScene.Find<AudioVolumeSetter>();
         Assert.Equal(0.25f, audio.musicGroupComp.Volume);
         Assert.Equal(0.75f, audio.afxGroupComp.Volume);
     }

@@ -10,29 +10,14 @@ namespace Tests.Garage
 {
 public class Garage27Tests : IDisposable
 {
-    LeagueScreen screen;
-
     public Garage27Tests()
     {
         GarageLogIn.Start();
-        GarageScene.Build(root =>
-        {
-            screen = root.GetComponentInChildren<LeagueScreen>();
-            screen.leagues = Children(5);
-            screen.stars = Children(5);
-        });
     }
 
     public void Dispose()
     {
         GameConnections.CloseAll();
-    }
-
-    static GameObject[] Children(int count)
-    {
-        GameObject[] children = new GameObject[count];
-        for (int i = 0; i < count; i++) children[i] = new GameObject();
-        return children;
     }
 
     [Fact]
@@ -50,6 +35,7 @@ public class Garage27Tests : IDisposable
         GarageRoot.Get<GuiScreenManager>().SetScreenState(GuiScreens.LeagueScreen, GuiInputType.Show);
 
         Assert.True(presenter.IsActive());
+        LeagueScreen screen = Tests.Social.GarageScene.Find<LeagueScreen>();
         Assert.Equal(new[] { false, false, true, false, false }, Array.ConvertAll(screen.leagues, l => l.activeSelf));
         Assert.Equal(new[] { true, true, true, false, false }, Array.ConvertAll(screen.stars, s => s.activeSelf));
         Assert.True(screen.panelLeague.activeSelf);

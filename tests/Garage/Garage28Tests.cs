@@ -12,17 +12,9 @@ namespace Tests.Garage
 public class Garage28Tests : IDisposable
 {
     const int GarageKey = -700118362;
-    LevelUpMothershipWidget widget;
-
     public Garage28Tests()
     {
         GarageLogIn.Start();
-        GarageScene.Build(root =>
-        {
-            widget = (LevelUpMothershipWidget)EngineHost.AddSceneObject(root, typeof(LevelUpMothershipWidget));
-            widget.openingAnimationName = "open";
-            widget.closingAnimationName = "close";
-        });
     }
 
     public void Dispose()
@@ -53,6 +45,7 @@ public class Garage28Tests : IDisposable
         LevelUps.Grant(user, 5, 1200, 3);
 
         Assert.True(BackInTheGarage(user).IsActive());
+        LevelUpMothershipWidget widget = Tests.Social.GarageScene.Find<LevelUpMothershipWidget>();
         Assert.Equal("5", widget.levelLabel.text);
         Assert.True(widget.cpuPage.activeSelf);
         Assert.True(Frames.RunUntil(() => widget.cpuLabel.text == "1200", 5), "the CPU counter stopped at " + widget.cpuLabel.text);

@@ -9,12 +9,9 @@ namespace Tests.Garage
 {
 public class Garage29Tests : IDisposable
 {
-    EnterCodeScreen screen;
-
     public Garage29Tests()
     {
         GarageLogIn.Start();
-        GarageScene.Build(root => screen = (EnterCodeScreen)EngineHost.AddSceneObject(root, typeof(EnterCodeScreen)));
     }
 
     public void Dispose()
@@ -22,15 +19,13 @@ public class Garage29Tests : IDisposable
         GameConnections.CloseAll();
     }
 
+    // the screen shown, the code typed and the screen's confirm button clicked
     static void Confirm(EnterCodeScreen screen, string code)
     {
-        screen.codeInput.value = code;
-        UIGenericButtonBroadcaster confirm = new GameObject("Confirm").AddComponent<UIGenericButtonBroadcaster>();
-        confirm.transform.parent = screen.transform;
-        confirm.listener = screen.transform;
-        confirm.buttonType = ButtonType.Confirm;
+        screen.Show();
         EngineHost.RunFrames(1);
-        confirm.OnClick();
+        UIStandIn.Type(screen.codeInput, code);
+        UIStandIn.Click(screen.GetComponentInChildren<UIGenericButtonBroadcaster>().gameObject);
     }
 
     [Fact]
@@ -39,13 +34,12 @@ public class Garage29Tests : IDisposable
         string code = "PROMO" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
         Environment.SetEnvironmentVariable("STANDIN_PROMO_CODES", code + "=100:RP");
         GarageLogIn.LogIn("redeem-" + Guid.NewGuid().ToString("N"));
-        screen.Show();
+        EnterCodeScreen screen = Tests.Social.GarageScene.Find<EnterCodeScreen>();
 
         Confirm(screen, code);
         Assert.True(Frames.RunUntil(() => screen.successPanel.activeSelf, 20), "the code was never redeemed\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
         Assert.Equal(string.Empty, screen.codeInput.value);
 
-        screen.Show();
         Confirm(screen, code);
         Frames.RunUntil(() => false, 3);
         Assert.False(screen.successPanel.activeSelf);

@@ -12,14 +12,7 @@ public class Garage9Tests : IDisposable
 {
     public Garage9Tests()
     {
-        GarageLogIn.Start(typeof(UIProcessCartButton));
-        GarageScene.Build(root =>
-        {
-            // the cart panel: its layout and its listener on one object, its row template holding an add button
-            DepotCartLayout cart = (DepotCartLayout)EngineHost.AddSceneObject(root, typeof(DepotCartLayout));
-            cart.gameObject.AddComponent<DepotCartListener>();
-            EngineHost.AddSceneObject(cart.cartWidget, typeof(UIAddToCartButton));
-        });
+        GarageLogIn.Start();
     }
 
     public void Dispose()

@@ -1,0 +1,124 @@
+using Mothership;
+using UnityEngine;
+
+public static partial class GameScenes
+{
+    // The garage scene's shop, battle-mode and settings screens: the depot cart, the premium screen, the robot
+    // shop's dialogs, the tech tree, the planet dialogue with its practice button, the audio volume setter, the
+    // league screen's badges, the level-up widget, the enter-code screen and the first-victory bonus panel.
+    // A screen that hides itself at its start or on injection is left shown; the others start hidden.
+    static partial void BuildGarageShops(GameObject root)
+    {
+        GarageShops.Build(root);
+    }
+
+    static class GarageShops
+    {
+        public static void Build(GameObject root)
+        {
+            BuildDepotCart(root);
+            BuildPremium(root);
+            BuildRobotShop(root);
+            BuildTechTree(root);
+            BuildPlanetDialogue(root);
+            EngineHost.AddSceneObject(root, typeof(AudioVolumeSetter));
+            BuildLeagueScreen(root);
+            BuildLevelUp(root);
+            BuildEnterCode(root);
+            Hidden(root, typeof(FirstVictoryBonusView));
+        }
+
+        // the cart panel: its layout and its listener on one object, its row template holding an add button; the
+        // cart's confirm button
+        static void BuildDepotCart(GameObject root)
+        {
+            DepotCartLayout cart = (DepotCartLayout)EngineHost.AddSceneObject(root, typeof(DepotCartLayout));
+            cart.gameObject.AddComponent<DepotCartListener>();
+            EngineHost.AddSceneObject(cart.cartWidget, typeof(UIAddToCartButton));
+            EngineHost.AddSceneObject(root, typeof(UIProcessCartButton));
+        }
+
+        // the premium screen with its six packs' price and time labels and their boxes
+        static void BuildPremium(GameObject root)
+        {
+            BuyPremiumView premium = (BuyPremiumView)EngineHost.AddSceneObject(root, typeof(BuyPremiumView));
+            premium.priceLabels = Widgets<UILabel>(premium.gameObject, 6);
+            premium.timeLabels = Widgets<UILabel>(premium.gameObject, 6);
+            premium.checkboxGroup.checkboxes = Widgets<UIToggle>(premium.checkboxGroup.gameObject, 6);
+        }
+
+        // the robot shop's purchase dialogs, its sell button's listener and sell dialog, the upload's submission
+        // dialog, and the earnings pop-up's labels: robots sold for robot points, robot points, robots sold for
+        // galaxy cash, galaxy cash
+        static void BuildRobotShop(GameObject root)
+        {
+            EngineHost.AddSceneObject(root, typeof(RobotShopTransactionView));
+            EngineHost.AddSceneObject(root, typeof(SellRobotListener));
+            Hidden(root, typeof(SellRobotDialog));
+            EngineHost.AddSceneObject(root, typeof(RobotSubmissionView));
+            RobotShopCommunityListView list = root.GetComponentInChildren<RobotShopCommunityListView>(true);
+            list.collectedEarningsLabels = Widgets<UILabel>(list.collectedEarningsPopup, 4);
+        }
+
+        // the tech tree screen and, under it, its layout whose hex template is a cube button
+        static void BuildTechTree(GameObject root)
+        {
+            TechTree tree = (TechTree)EngineHost.AddSceneObject(root, typeof(TechTree));
+            TechTreeLayout layout = (TechTreeLayout)EngineHost.AddSceneObject(tree.gameObject, typeof(TechTreeLayout));
+            layout.cubeWidget.AddComponent<TechTreeCubeButton>();
+        }
+
+        // the battle-mode picker, its mode buttons and the practice button
+        static void BuildPlanetDialogue(GameObject root)
+        {
+            EnterPlanetDialogue dialogue = (EnterPlanetDialogue)EngineHost.AddSceneObject(root, typeof(EnterPlanetDialogue));
+            EngineHost.AddSceneObject(dialogue.gameObject, typeof(EnterPlanetSinglePlayerButton));
+        }
+
+        // the league screen's five league badges and five stars
+        static void BuildLeagueScreen(GameObject root)
+        {
+            LeagueScreen screen = root.GetComponentInChildren<LeagueScreen>(true);
+            screen.leagues = Children(screen.panelLeague, 5);
+            screen.stars = Children(screen.panelStars, 5);
+        }
+
+        static void BuildLevelUp(GameObject root)
+        {
+            LevelUpMothershipWidget widget = (LevelUpMothershipWidget)Hidden(root, typeof(LevelUpMothershipWidget));
+            widget.openingAnimationName = "open";
+            widget.closingAnimationName = "close";
+        }
+
+        // the enter-code screen and its confirm button
+        static void BuildEnterCode(GameObject root)
+        {
+            EnterCodeScreen screen = (EnterCodeScreen)EngineHost.AddSceneObject(root, typeof(EnterCodeScreen));
+            UIGenericButtonBroadcaster confirm = (UIGenericButtonBroadcaster)EngineHost.AddSceneObject(screen.gameObject, typeof(UIGenericButtonBroadcaster));
+            confirm.listener = screen.transform;
+            confirm.buttonType = ButtonType.Confirm;
+        }
+
+        static Component Hidden(GameObject root, System.Type view)
+        {
+            Component component = EngineHost.AddSceneObject(root, view);
+            component.gameObject.SetActive(false);
+            return component;
+        }
+
+        static T[] Widgets<T>(GameObject parent, int count) where T : Component
+        {
+            T[] widgets = new T[count];
+            for (int i = 0; i < count; i++) widgets[i] = (T)EngineHost.AddSceneObject(parent, typeof(T));
+            return widgets;
+        }
+
+        static GameObject[] Children(GameObject parent, int count)
+        {
+            GameObject[] children = new GameObject[count];
+            for (int i = 0; i < count; i++) children[i] = new GameObject(parent.name + i);
+            foreach (GameObject child in children) child.transform.parent = parent.transform;
+            return children;
+        }
+    }
+}
