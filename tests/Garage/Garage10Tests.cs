@@ -28,8 +28,9 @@ public class Garage10Tests : IDisposable
         GarageRoot.Press(-700088921);
         Assert.True(Frames.RunUntil(() => view.IsActive(), 10), "the premium screen never opened");
 
-        view.checkboxGroup.checkboxes[2].value = true;
-        view.Listen(ButtonType.Purchase);
+        EngineHost.RunFrames(1);
+        UIStandIn.Click(view.checkboxGroup.checkboxes[2].gameObject);
+        UIStandIn.Click(Array.Find(view.GetComponentsInChildren<UIGenericButtonBroadcaster>(), b => b.buttonType == ButtonType.Purchase).gameObject);
         Assert.True(Frames.RunUntil(() => view.notEnoughMoneyDialog.gameObject.activeSelf, 20), "no not-enough-money dialog\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
         Assert.False(view.confirmDialog.gameObject.activeSelf);
     }

@@ -50,6 +50,15 @@ public class Garage11Tests : IDisposable
         return Tests.Social.GarageScene.Find<T>();
     }
 
+    /// <summary>
+    /// Clicks the view's button that sends the type.
+    /// </summary>
+    static void Press(Component view, ButtonType type)
+    {
+        EngineHost.RunFrames(1);
+        UIStandIn.Click(Array.Find(view.GetComponentsInChildren<UIGenericButtonBroadcaster>(), b => b.buttonType == type).gameObject);
+    }
+
     static RobotShopCommunityListView Shop()
     {
         SceneView<GarageView>().Listen(ButtonType.FromGarageToShop);
@@ -110,7 +119,7 @@ public class Garage11Tests : IDisposable
         GarageLogIn.LogIn(buyer);
         RobotShopCommunityListView list = Search(title);
         RobotShopTransactionView purchase = SceneView<RobotShopTransactionView>();
-        list.Listen(ButtonType.BuyRP);
+        Press(list, ButtonType.BuyRP);
         Assert.True(Frames.RunUntil(() => purchase.buyRPConfirmationDialog.activeSelf || purchase.notEnoughRPDialog.activeSelf, 20), "no purchase dialog\n" + Errors());
         Assert.Equal("500", purchase.priceLabel.text);
         return purchase;
@@ -123,7 +132,7 @@ public class Garage11Tests : IDisposable
         PlayerAccount account;
         RobotShopTransactionView purchase = OfferToBuy(600, out seller, out account, out title);
         Assert.True(purchase.buyRPConfirmationDialog.activeSelf);
-        purchase.Listen(ButtonType.Confirm);
+        Press(purchase, ButtonType.Confirm);
         Assert.True(Frames.RunUntil(() => account.Slots.Count == 2, 20), "the robot was never bought\n" + Errors());
         Assert.Equal(100u, account.SoftCurrency);
         Assert.Equal(title, account.Slots[1].Name);
@@ -135,7 +144,7 @@ public class Garage11Tests : IDisposable
         GarageLogIn.LogIn(seller);
         RobotShopCommunityListView list = Shop();
         // the pop-up's labels: robots sold for robot points, robot points, robots sold for galaxy cash, galaxy cash
-        list.Listen(ButtonType.ClaimCommunityShopEarnings);
+        Press(list, ButtonType.ClaimCommunityShopEarnings);
         Assert.True(Frames.RunUntil(() => list.collectedEarningsLabels[1].text != "", 20), "no earnings collected\n" + Errors());
         Assert.True(list.collectedEarningsPopup.activeSelf);
         Assert.Equal(new[] { "1", "500", "0", "0" }, Array.ConvertAll(list.collectedEarningsLabels, l => l.text));
@@ -166,9 +175,9 @@ public class Garage11Tests : IDisposable
         GarageRoot.WaitUntilOpen();
 
         SellRobotDialog dialog = SceneView<SellRobotDialog>();
-        SceneView<SellRobotListener>().Listen(ButtonType.Confirm);
+        Press(SceneView<SellRobotListener>(), ButtonType.Confirm);
         Assert.True(dialog.gameObject.activeSelf);
-        dialog.Listen(ButtonType.Confirm);
+        Press(dialog, ButtonType.Confirm);
         Assert.True(Frames.RunUntil(() => !dialog.gameObject.activeSelf, 20), "the robot was never sold\n" + Errors());
         Assert.Equal(250u, account.SoftCurrency);
         Assert.Empty(account.Slots[0].RobotData);
@@ -188,7 +197,7 @@ public class Garage11Tests : IDisposable
         Assert.True(Frames.RunUntil(() => submission.gameObject.activeSelf, 20), "no submission dialog\n" + Errors() + upload.errorLabel.text);
         string title = "robot-" + Guid.NewGuid().ToString("N");
         submission.nameInput.value = title;
-        submission.Listen(ButtonType.Confirm);
+        Press(submission, ButtonType.Confirm);
         Search(title);
     }
 }

@@ -43,8 +43,8 @@ public class Garage9Tests : IDisposable
         add.currencyType = CurrencyType.SC;
         EngineHost.RunFrames(1);
 
-        add.OnClick();
-        UnityEngine.Object.FindObjectOfType<UIProcessCartButton>().OnClick();
+        UIStandIn.Click(rpButton);
+        UIStandIn.Click(cart.GetComponentInChildren<UIProcessCartButton>().gameObject);
 
         Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return account.Cubes.ContainsKey(3); }, 20), "the cube was never bought\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
         Assert.Equal(1u, account.Cubes[3]);

@@ -28,36 +28,45 @@ public static partial class GameScenes
             Hidden(root, typeof(FirstVictoryBonusView));
         }
 
-        // the cart panel: its layout and its listener on one object, its row template holding an add button; the
-        // cart's confirm button
+        // the cart panel: its layout and its listener on one object, its row template holding an add button, and
+        // its confirm button, which has the cart's layout lay the cart out again after a purchase
         static void BuildDepotCart(GameObject root)
         {
             DepotCartLayout cart = (DepotCartLayout)EngineHost.AddSceneObject(root, typeof(DepotCartLayout));
             cart.gameObject.AddComponent<DepotCartListener>();
             EngineHost.AddSceneObject(cart.cartWidget, typeof(UIAddToCartButton));
-            EngineHost.AddSceneObject(root, typeof(UIProcessCartButton));
+            UIProcessCartButton confirm = (UIProcessCartButton)EngineHost.AddSceneObject(cart.gameObject, typeof(UIProcessCartButton));
+            confirm.cartLayoutListener = cart.transform;
         }
 
-        // the premium screen with its six packs' price and time labels and their boxes
+        // the premium screen with its six packs' price and time labels, their boxes and the purchase button
         static void BuildPremium(GameObject root)
         {
             BuyPremiumView premium = (BuyPremiumView)EngineHost.AddSceneObject(root, typeof(BuyPremiumView));
             premium.priceLabels = Widgets<UILabel>(premium.gameObject, 6);
             premium.timeLabels = Widgets<UILabel>(premium.gameObject, 6);
             premium.checkboxGroup.checkboxes = Widgets<UIToggle>(premium.checkboxGroup.gameObject, 6);
+            Button(Child(premium.gameObject, "Purchase"), premium, ButtonType.Purchase);
         }
 
-        // the robot shop's purchase dialogs, its sell button's listener and sell dialog, the upload's submission
-        // dialog, and the earnings pop-up's labels: robots sold for robot points, robot points, robots sold for
-        // galaxy cash, galaxy cash
+        // the robot shop: the list's robot-point buy and earnings buttons and the earnings pop-up's labels (robots
+        // sold for robot points, robot points, robots sold for galaxy cash, galaxy cash); the purchase dialogs
+        // with the confirmation's confirm button; the sell button and the sell dialog with its confirm button;
+        // the upload's submission dialog with its confirm button
         static void BuildRobotShop(GameObject root)
         {
-            EngineHost.AddSceneObject(root, typeof(RobotShopTransactionView));
-            EngineHost.AddSceneObject(root, typeof(SellRobotListener));
-            Hidden(root, typeof(SellRobotDialog));
-            EngineHost.AddSceneObject(root, typeof(RobotSubmissionView));
             RobotShopCommunityListView list = root.GetComponentInChildren<RobotShopCommunityListView>(true);
+            Button(Child(list.gameObject, "BuyRP"), list, ButtonType.BuyRP);
+            Button(list.earningButton.gameObject, list, ButtonType.ClaimCommunityShopEarnings);
             list.collectedEarningsLabels = Widgets<UILabel>(list.collectedEarningsPopup, 4);
+            RobotShopTransactionView purchase = (RobotShopTransactionView)EngineHost.AddSceneObject(root, typeof(RobotShopTransactionView));
+            Button(Child(purchase.buyRPConfirmationDialog, "Confirm"), purchase, ButtonType.Confirm);
+            SellRobotListener sell = (SellRobotListener)EngineHost.AddSceneObject(root, typeof(SellRobotListener));
+            Button(sell.startSellRobotButton.gameObject, sell, ButtonType.Confirm);
+            SellRobotDialog dialog = (SellRobotDialog)Hidden(root, typeof(SellRobotDialog));
+            Button(Child(dialog.gameObject, "Confirm"), dialog, ButtonType.Confirm);
+            RobotSubmissionView submission = (RobotSubmissionView)EngineHost.AddSceneObject(root, typeof(RobotSubmissionView));
+            Button(Child(submission.gameObject, "Confirm"), submission, ButtonType.Confirm);
         }
 
         // the tech tree screen and, under it, its layout whose hex template is a cube button
@@ -94,9 +103,22 @@ public static partial class GameScenes
         static void BuildEnterCode(GameObject root)
         {
             EnterCodeScreen screen = (EnterCodeScreen)EngineHost.AddSceneObject(root, typeof(EnterCodeScreen));
-            UIGenericButtonBroadcaster confirm = (UIGenericButtonBroadcaster)EngineHost.AddSceneObject(screen.gameObject, typeof(UIGenericButtonBroadcaster));
-            confirm.listener = screen.transform;
-            confirm.buttonType = ButtonType.Confirm;
+            Button(Child(screen.gameObject, "Confirm"), screen, ButtonType.Confirm);
+        }
+
+        // a button on the object that sends its type to the listener's object
+        static void Button(GameObject button, Component listener, ButtonType type)
+        {
+            UIGenericButtonBroadcaster broadcaster = button.AddComponent<UIGenericButtonBroadcaster>();
+            broadcaster.listener = listener.transform;
+            broadcaster.buttonType = type;
+        }
+
+        static GameObject Child(GameObject parent, string name)
+        {
+            GameObject child = new GameObject(name);
+            child.transform.parent = parent.transform;
+            return child;
         }
 
         static Component Hidden(GameObject root, System.Type view)
@@ -116,8 +138,7 @@ public static partial class GameScenes
         static GameObject[] Children(GameObject parent, int count)
         {
             GameObject[] children = new GameObject[count];
-            for (int i = 0; i < count; i++) children[i] = new GameObject(parent.name + i);
-            foreach (GameObject child in children) child.transform.parent = parent.transform;
+            for (int i = 0; i < count; i++) children[i] = Child(parent, parent.name + i);
             return children;
         }
     }
