@@ -13,6 +13,8 @@ namespace Tests.Garage
 {
 public class Garage11Tests : IDisposable
 {
+    const int RobotShopKey = -700118281;
+
     public Garage11Tests()
     {
         GarageLogIn.Start();
@@ -61,7 +63,8 @@ public class Garage11Tests : IDisposable
 
     static RobotShopCommunityListView Shop()
     {
-        SceneView<GarageView>().Listen(ButtonType.FromGarageToShop);
+        GarageRoot.WaitUntilOpen();
+        GarageRoot.Press(RobotShopKey);
         return SceneView<RobotShopCommunityListView>();
     }
 
