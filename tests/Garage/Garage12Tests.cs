@@ -35,7 +35,8 @@ public class Garage12Tests : IDisposable
         Assert.True(Frames.RunUntil(() => nodes().Length == 2, 20), "the nodes were never laid out\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
         foreach (TechTreeCubeButton node in nodes())
         {
-            Assert.True(node.purchasedState.activeSelf);
+            // the state shown: a copy of the button's purchased state
+            Assert.Equal(node.purchasedState.name + "(Clone)", node.GetComponentInChildren<TechTreeItemState>().name);
         }
     }
 }

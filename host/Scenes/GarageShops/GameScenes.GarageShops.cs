@@ -69,12 +69,17 @@ public static partial class GameScenes
             Button(Child(submission.gameObject, "Confirm"), submission, ButtonType.Confirm);
         }
 
-        // the tech tree screen and, under it, its layout whose hex template is a cube button
+        // the tech tree screen and, under it, its layout whose hex template is a cube button; the button's state
+        // visuals are templates kept inactive, so that a copy is shown once it knows its button
         static void BuildTechTree(GameObject root)
         {
             TechTree tree = (TechTree)EngineHost.AddSceneObject(root, typeof(TechTree));
             TechTreeLayout layout = (TechTreeLayout)EngineHost.AddSceneObject(tree.gameObject, typeof(TechTreeLayout));
-            layout.cubeWidget.AddComponent<TechTreeCubeButton>();
+            TechTreeCubeButton button = layout.cubeWidget.AddComponent<TechTreeCubeButton>();
+            foreach (GameObject state in new[] { button.unlockableState, button.lockedState, button.nonPremiumState, button.purchasedState, button.playerLevelLockedState })
+            {
+                state.SetActive(false);
+            }
         }
 
         // the battle-mode picker, its mode buttons and the practice button
