@@ -30,7 +30,7 @@ public class Garage12Tests : IDisposable
         GarageLogIn.LogIn("techtree-" + Guid.NewGuid().ToString("N"));
 
         TechTree tree = Tests.Social.GarageScene.Find<TechTree>();
-        tree.Show();
+        GarageRoot.Get<GuiScreenManager>().SetScreenState(GuiScreens.TechTree, GuiInputType.Show);
         Func<TechTreeCubeButton[]> nodes = () => Array.FindAll(tree.GetComponentsInChildren<TechTreeCubeButton>(), b => b.gameObject.activeSelf && (b.type.ID == 3 || b.type.ID == 4));
         Assert.True(Frames.RunUntil(() => nodes().Length == 2, 20), "the nodes were never laid out\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
         foreach (TechTreeCubeButton node in nodes())
