@@ -32,7 +32,8 @@ public class Garage9Tests : IDisposable
         CachedGameData.cubeStats = null;
         GarageLogIn.LogIn(user);
 
-        // the depot's button of the laser cube (id 3), its robot-point add button sending to the cart panel
+        // the depot's button of the laser cube (id 3), its robot-point add button sending to the cart panel: the
+        // depot lays its buttons out only on a load of the unlocked items after it opens, which nothing makes
         DepotCartListener cart = UnityEngine.Object.FindObjectOfType<DepotCartListener>();
         GameObject depotCube = new GameObject("DepotCube");
         depotCube.AddComponent<DepotCubeButton>().type = new CubeTypeID(3);
