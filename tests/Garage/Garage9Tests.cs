@@ -33,7 +33,8 @@ public class Garage9Tests : IDisposable
         GarageLogIn.LogIn(user);
 
         // the depot's button of the laser cube (id 3), its robot-point add button sending to the cart panel: the
-        // depot lays its buttons out only on a load of the unlocked items after it opens, which nothing makes
+        // depot lays its buttons out not on opening but on the next load of the unlocked items (after a redeemed
+        // code, a robot bought or a level-up)
         DepotCartListener cart = UnityEngine.Object.FindObjectOfType<DepotCartListener>();
         GameObject depotCube = new GameObject("DepotCube");
         depotCube.AddComponent<DepotCubeButton>().type = new CubeTypeID(3);
