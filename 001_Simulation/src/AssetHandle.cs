@@ -103,6 +103,20 @@ internal sealed class AssetHandle
         return _key;
     }
 
+    /// <summary>
+    /// The player's bonus configuration, which the lobby's player lists hand to a team list with the
+    /// player's colour (GetPremiumRewardEnumArray is the same, under the name the pit's list reads).
+    /// </summary>
+    public object GetPlayerConfig()
+    {
+        return bonusConfiguration;
+    }
+
+    public object GetPremiumRewardEnumArray()
+    {
+        return bonusConfiguration;
+    }
+
     static byte[] ReadBytes(BinaryReader reader)
     {
         int length = reader.ReadInt32();

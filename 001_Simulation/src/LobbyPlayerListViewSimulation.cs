@@ -22,7 +22,7 @@ public sealed class LobbyPlayerListViewSimulation : LobbyPlayerListView
 		// The local player is tested first, so that entry gets the me colours even though it also
 		// counts as being on the own team.
 		bool flag = IsMe(playerIndex);
-		bool flag2 = IsMyTeam(setting.team);
+		bool flag2 = IsMyTeam(setting.piw);
 		string text = this.profanityFilter.Censor(setting.displayName);
 		if (flag)
 		{

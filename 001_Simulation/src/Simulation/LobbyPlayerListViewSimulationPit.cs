@@ -21,7 +21,7 @@ namespace Simulation
 		internal override void AddPlayer(AssetHandle mrs, int entityId, int position)
 		{
 			bool isMe     = IsMe(entityId);
-			bool isMyTeam = IsMyTeam(mrs.teamId);
+			bool isMyTeam = IsMyTeam(mrs.piw);
 
 			string filteredName = profanityFilter.Censor(mrs.displayName);
 
