@@ -20,7 +20,7 @@ namespace PlayerEvriVex.Internal
 
 			public List<string>  PlayCodes;
 
-			public abstract T Convert(GetUrlOutput output);
+			public abstract T Convert(UpdateBroadcastsResponse output);
 
 			/// <summary>
 			/// Blocking call to send the `GetUrl` to the server.
@@ -31,7 +31,7 @@ namespace PlayerEvriVex.Internal
 			{
                 // The blocking form never touches inUse, so it can run while an async call on the
                 // same instance is pending and may be repeated freely.
-                return Convert(Channel.Call<GetUrlArgs, GetUrlOutput, PlayerIOError>(244, new GetUrlArgs()
+                return Convert(Channel.Call<PlayCodesResponse, UpdateBroadcastsResponse, PlayerIOError>(244, new PlayCodesResponse()
 					{ PlayCodes = PlayCodes }));   
 
             }
@@ -56,7 +56,7 @@ namespace PlayerEvriVex.Internal
 					this.onSuccess = onSuccess;
                     // PlayCodes is passed by reference into the args, so edits to the list before
                     // the request is serialized can change what is sent.
-                    Channel.Call<GetUrlArgs, GetUrlOutput, PlayerIOError>(244, new GetUrlArgs { PlayCodes = PlayCodes }, success, onError);
+                    Channel.Call<PlayCodesResponse, UpdateBroadcastsResponse, PlayerIOError>(244, new PlayCodesResponse { PlayCodes = PlayCodes }, success, onError);
 				}
 				else
 				{
@@ -68,7 +68,7 @@ namespace PlayerEvriVex.Internal
 			/// Convert runs before the user callback, so an exception thrown by Convert means
 			/// onSuccess is never invoked for this reply.
 			/// </summary>
-			private void success(GetUrlOutput output)
+			private void success(UpdateBroadcastsResponse output)
 			{
 				var returnValue = Convert(output);
 				// A null onSuccess is allowed; the reply is still converted and then dropped.
@@ -188,13 +188,13 @@ namespace PlayerEvriVex.Internal
 		{
 			private object cachedSizeId;
 			private int cachedSize;
-			private List<AchievementProgressEntry> requests;
+			private List<Message> requests;
 			private bool moreRequestsWaiting;
 
             /// <summary>
             /// Gets or sets an array of achievement progresses for a player.
             /// </summary>
-            public List<AchievementProgressEntry> Requests
+            public List<Message> Requests
 			{
 				get { return requests; }
 				set { requests = value; }
@@ -251,10 +251,10 @@ namespace PlayerEvriVex.Internal
 						case 1:
 							if(wireType == WireType.LengthDelimited)
 							{
-								if(Requests == null) Requests = new List<AchievementProgressEntry>();
+								if(Requests == null) Requests = new List<Message>();
 								// Each entry is read into a fresh object, so entries never share
 								// state across list items.
-								Requests.Add(reader.ReadMessage<AchievementProgressEntry>(new AchievementProgressEntry()));
+								Requests.Add(reader.ReadMessage<Message>(new Message()));
 								break;
 							}
 							throw new MessageErrors.InvalidWireTypeException(1, "Requests");

@@ -11,7 +11,7 @@ namespace PlayerEvriVex.Internal {
 	using Serializer = identifier1069;
 	using InvalidProtocolBufferException = identifier1063;
 	public abstract partial class identifier114 {
-		public partial class AwardProgressionOutput : IMessage {
+		public partial class AchievementProgressAddOutput : IMessage {
 			public int CalculateSize(object sizeCacheId) {
 				// This is a reference comparison. Passing a new object forces a fresh calculation,
 				// and passing the same object reuses cachedSize.
@@ -36,11 +36,11 @@ namespace PlayerEvriVex.Internal {
 			private Callback<T> onSuccess;
 			public string AchievementId;
 			public int Progress;
-			public abstract T Convert(AwardProgressionOutput output);
+			public abstract T Convert(AchievementProgressAddOutput output);
 			public T Call() {
 				// The synchronous path builds its input from the public fields at the moment of
 				// the call. Change AchievementId or Progress beforehand, not afterwards.
-				return Convert(Channel.Call<AwardProgressionInput, AwardProgressionOutput, PlayerIOError>(277, new AwardProgressionInput { AchievementId = AchievementId, Progress = Progress }));
+				return Convert(Channel.Call<AchievementProgressAddArgs, AchievementProgressAddOutput, PlayerIOError>(277, new AchievementProgressAddArgs { AchievementId = AchievementId, Progress = Progress }));
 			}
 			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
 				// Nothing in this class clears inUse. Each caller instance therefore accepts a
@@ -51,7 +51,7 @@ namespace PlayerEvriVex.Internal {
 					this.onSuccess = onSuccess;
 					// The input is built when the request is sent, so later changes to the public
 					// fields do not affect this request.
-					Channel.Call<AwardProgressionInput, AwardProgressionOutput, PlayerIOError>(277, new AwardProgressionInput { AchievementId = AchievementId, Progress = Progress }, success, onError);
+					Channel.Call<AchievementProgressAddArgs, AchievementProgressAddOutput, PlayerIOError>(277, new AchievementProgressAddArgs { AchievementId = AchievementId, Progress = Progress }, success, onError);
 				} else {
 					// The instance is not reset for reuse. Create a new caller for each
 					// asynchronous request.
@@ -62,7 +62,7 @@ namespace PlayerEvriVex.Internal {
 			/// Convert runs even when no success callback was given, so any side effects in a
 			/// subclass's Convert still happen.
 			/// </summary>
-			private void success(AwardProgressionOutput output) {
+			private void success(AchievementProgressAddOutput output) {
 				T returnValue = Convert(output);
 				// A null onSuccess is allowed; the converted result is then dropped.
 				if (onSuccess != null) onSuccess(returnValue);
@@ -148,11 +148,11 @@ namespace PlayerEvriVex.Internal {
 		public class ProgressAchievementOutput : IMessage {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
-			public Achievement Achievement {
+			public AchievementInfo Achievement {
 				get { return m_Achievement; }
 				set { m_Achievement = value; }
 			}
-			private Achievement m_Achievement = null;
+			private AchievementInfo m_Achievement = null;
 			public bool CompletedNow {
 				get { return m_CompletedNow; }
 				set { m_CompletedNow = value; }
@@ -180,7 +180,7 @@ namespace PlayerEvriVex.Internal {
 								// The nested message is read into a fresh instance, so a repeated
 								// field 1 replaces the earlier Achievement rather than merging
 								// into it.
-								Achievement = input.ReadMessage<Achievement>(new Achievement());
+								Achievement = input.ReadMessage<AchievementInfo>(new AchievementInfo());
 							} else {
 								throw new InvalidProtocolBufferException.InvalidMessageStreamException(1, "Achievement");
 							}
@@ -302,11 +302,11 @@ namespace PlayerEvriVex.Internal {
 		public class SetProgressionOutput : IMessage {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
-			public Achievement Achievement {
+			public AchievementInfo Achievement {
 				get { return m_Achievement; }
 				set { m_Achievement = value; }
 			}
-			private Achievement m_Achievement = null;
+			private AchievementInfo m_Achievement = null;
 			public bool CompletedNow {
 				get { return m_CompletedNow; }
 				set { m_CompletedNow = value; }
@@ -330,7 +330,7 @@ namespace PlayerEvriVex.Internal {
 					switch (fieldNumber = tag) {
 						case 1: {
 							if (wire == WireType.LengthDelimited) {
-								Achievement = input.ReadMessage<Achievement>(new Achievement());
+								Achievement = input.ReadMessage<AchievementInfo>(new AchievementInfo());
 							} else {
 								throw new InvalidProtocolBufferException.InvalidMessageStreamException(1, "Achievement");
 							}
@@ -429,11 +429,11 @@ namespace PlayerEvriVex.Internal {
 		public class StartAchievementOutput : IMessage {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
-			public Achievement Achievement {
+			public AchievementInfo Achievement {
 				get { return m_Achievement; }
 				set { m_Achievement = value; }
 			}
-			private Achievement m_Achievement = null;
+			private AchievementInfo m_Achievement = null;
 			public bool CompletedNow {
 				get { return m_CompletedNow; }
 				set { m_CompletedNow = value; }
@@ -460,7 +460,7 @@ namespace PlayerEvriVex.Internal {
 					switch (fieldNumber = tag) {
 						case 1: {
 							if (wire == WireType.LengthDelimited) {
-								Achievement = input.ReadMessage<Achievement>(new Achievement());
+								Achievement = input.ReadMessage<AchievementInfo>(new AchievementInfo());
 							} else {
 								throw new InvalidProtocolBufferException.InvalidMessageStreamException(1, "Achievement");
 							}
@@ -542,14 +542,14 @@ namespace PlayerEvriVex.Internal {
 				return __size;
 			}
 		}
-		public class GetAchievementsOutput : IMessage {
+		public class identifier527 : IMessage {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
-			public AchievementsState State {
+			public identifier136 State {
 				get { return m_State; }
 				set { m_State = value; }
 			}
-			private AchievementsState m_State = null;
+			private identifier136 m_State = null;
 			public void Serialize(CodedOutputStream output, object sizeCacheId) {
 				if (State != null) {
 					output.WriteTag(1, WireType.LengthDelimited);
@@ -566,7 +566,7 @@ namespace PlayerEvriVex.Internal {
 							if (wire == WireType.LengthDelimited) {
 								// A missing field 1 leaves State null. Convert implementations
 								// should expect that case.
-								State = input.ReadMessage<AchievementsState>(new AchievementsState());
+								State = input.ReadMessage<identifier136>(new identifier136());
 							} else {
 								throw new InvalidProtocolBufferException.InvalidMessageStreamException(1, "State");
 							}
@@ -589,21 +589,21 @@ namespace PlayerEvriVex.Internal {
 			public identifier114 Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
-			public abstract T Convert(GetAchievementsOutput output);
+			public abstract T Convert(identifier527 output);
 			public T Call() {
 				// The request carries no parameters; a fresh empty input is sent each time.
-				return Convert(Channel.Call<GetAchievementsInput, GetAchievementsOutput, PlayerIOError>(301, new GetAchievementsInput()));
+				return Convert(Channel.Call<GetAchievementsInput, identifier527, PlayerIOError>(301, new GetAchievementsInput()));
 			}
 			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
 				if (!inUse) {
 					inUse = true;
 					this.onSuccess = onSuccess;
-					Channel.Call<GetAchievementsInput, GetAchievementsOutput, PlayerIOError>(301, new GetAchievementsInput(), success, onError);
+					Channel.Call<GetAchievementsInput, identifier527, PlayerIOError>(301, new GetAchievementsInput(), success, onError);
 				} else {
 					throw new System.Exception("Caller already in use");
 				}
 			}
-			private void success(GetAchievementsOutput output) {
+			private void success(identifier527 output) {
 				T returnValue = Convert(output);
 				if (onSuccess != null) onSuccess(returnValue);
 			}
@@ -674,11 +674,11 @@ namespace PlayerEvriVex.Internal {
 		public class GetStateForSegmentsOutput : IMessage {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
-			public AchievementsState State {
+			public identifier136 State {
 				get { return m_State; }
 				set { m_State = value; }
 			}
-			private AchievementsState m_State = null;
+			private identifier136 m_State = null;
 			public void Serialize(CodedOutputStream output, object sizeCacheId) {
 				if (State != null) {
 					output.WriteTag(1, WireType.LengthDelimited);
@@ -694,7 +694,7 @@ namespace PlayerEvriVex.Internal {
 						case 1: {
 							if (wire == WireType.LengthDelimited) {
 								// State stays null if the reply does not contain field 1.
-								State = input.ReadMessage<AchievementsState>(new AchievementsState());
+								State = input.ReadMessage<identifier136>(new identifier136());
 							} else {
 								throw new InvalidProtocolBufferException.InvalidMessageStreamException(1, "State");
 							}

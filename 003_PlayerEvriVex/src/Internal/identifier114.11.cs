@@ -320,5 +320,38 @@ namespace PlayerEvriVex.Internal {
                 return size;
             }
         }
+
+        /// <summary>
+        /// Writing, reading and sizing half of the message whose field is in PlayerIOChannel.2.cs.
+        /// </summary>
+        public partial class GetAchievementsMessagesOutput {
+            public void Serialize(identifier1070 writer, object sizeCacheId) {
+                if (Messages != null) foreach (var val in Messages) if (val != null) { writer.WriteTag(1, identifier1048.LengthDelimited); writer.WriteMessage(val, sizeCacheId); }
+            }
+
+            public void Deserialize(identifier1068 reader) {
+                int fieldNumber;
+                identifier1048 descriptor;
+                while (reader.ReadHeader(out fieldNumber, out descriptor)) {
+                    switch (fieldNumber) {
+                        case 1:
+                            if (descriptor == identifier1048.LengthDelimited) { if (Messages == null) Messages = new System.Collections.Generic.List<AchievementsMessage>(); Messages.Add(reader.ReadMessage(new AchievementsMessage())); } else throw new identifier1063.identifier1064(1, "Messages");
+                            break;
+                        default:
+                            reader.Skip(fieldNumber, descriptor);
+                            break;
+                    }
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId) {
+                if (cachedSizeId == sizeCacheId) return cachedSize;
+                var size = 0;
+                if (Messages != null) foreach (var val in Messages) if (val != null) size += identifier1069.GetTagSize(1) + identifier1069.GetMessageSize(val, sizeCacheId);
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
     }
 }

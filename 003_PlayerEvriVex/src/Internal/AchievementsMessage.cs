@@ -1,0 +1,34 @@
+namespace PlayerEvriVex.Internal {
+    public abstract partial class identifier114 {
+        /// <summary>
+        /// The list item of GetAchievementsMessagesOutput.Messages; nothing sets or reads a field of it, so it has none.
+        /// </summary>
+        public class AchievementsMessage : identifier1044 {
+            private object cachedSizeId;
+            private int cachedSize;
+
+            public void Serialize(identifier1070 writer, object sizeCacheId) {
+            }
+
+            public void Deserialize(identifier1068 reader) {
+                int fieldNumber;
+                identifier1048 descriptor;
+                while (reader.ReadHeader(out fieldNumber, out descriptor)) {
+                    switch (fieldNumber) {
+                        default:
+                            reader.Skip(fieldNumber, descriptor);
+                            break;
+                    }
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId) {
+                if (cachedSizeId == sizeCacheId) return cachedSize;
+                var size = 0;
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+    }
+}
