@@ -1,14 +1,20 @@
 namespace PlayerEvriVex.Internal
 {
-	public abstract partial class PlayerIOConnection
+	using IMessage = identifier1044;
+	using IOutputStream = identifier1070;
+	using IInputStream = identifier1068;
+	using WireType = identifier1048;
+	using WireFormat = identifier1069;
+	using InvalidProtocolBufferException = identifier1063;
+	public abstract partial class identifier114
 	{
         
-        public partial class GetCaptchaImageRequest : global::PlayerIO.Protobuf.IMessage
+        public partial class identifier643 : IMessage
         {
-            public void Deserialize(global::PlayerIO.Protobuf.IInputStream reader)
+            public void Deserialize(IInputStream reader)
             {
                 int _num;
-                global::PlayerIO.Protobuf.WireFormat.WireType _type;
+                WireType _type;
                 // The loop reads tag headers until the input ends. Fields may come in any order,
                 // and a repeated scalar field takes the last value read.
                 while (reader.ReadHeader(out _num, out _type))
@@ -19,16 +25,16 @@ namespace PlayerEvriVex.Internal
 
                         case 1:
 
-                            if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited)
+                            if (_type == WireType.LengthDelimited)
                             {
-                                GameId = reader.ReadString();
+                                identifier644 = reader.ReadString();
                             }
                             else
                             {
                                 // A known field number with the wrong wire type is treated as a
                                 // broken message rather than skipped, because reading it as the
                                 // wrong type would misalign every later field.
-                                throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(1, "GameId");
+                                throw new InvalidProtocolBufferException.ExpectedWireType(1, "GameId");
                             }
 
                             break;
@@ -36,13 +42,13 @@ namespace PlayerEvriVex.Internal
 
                         case 2:
 
-                            if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.Varint)
+                            if (_type == WireType.Varint)
                             {
-                                Width = reader.ReadInt32();
+                                identifier645 = reader.ReadInt32();
                             }
                             else
                             {
-                                throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(2, "Width");
+                                throw new InvalidProtocolBufferException.ExpectedWireType(2, "Width");
                             }
 
                             break;
@@ -50,13 +56,13 @@ namespace PlayerEvriVex.Internal
 
                         case 3:
 
-                            if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.Varint)
+                            if (_type == WireType.Varint)
                             {
-                                Height = reader.ReadInt32();
+                                identifier646 = reader.ReadInt32();
                             }
                             else
                             {
-                                throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(3, "Height");
+                                throw new InvalidProtocolBufferException.ExpectedWireType(3, "Height");
                             }
 
                             break;
@@ -82,25 +88,25 @@ namespace PlayerEvriVex.Internal
                 }
 
                 int size = 0;
-                if (GameId != null)
+                if (identifier644 != null)
                 {
                     // The tag for field numbers 1 to 15 is 1 byte. A string adds a varint length
-                    // before its UTF-8 bytes, so a GameId of "abc" costs 1 + 1 + 3 = 5 bytes.
-                    size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(1) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(GameId);
+                    // before its UTF-8 bytes, so a identifier644 of "abc" costs 1 + 1 + 3 = 5 bytes.
+                    size += WireFormat.GetTagSize(1) + WireFormat.GetStringSize(identifier644);
                 }
 
                 // Zero is the default and is not sent. In standard protobuf encoding a width of
                 // 300 costs a 1-byte tag plus a 2-byte varint, so 3 bytes. A negative value takes
                 // a 10-byte varint.
-                if (Width != 0)
+                if (identifier645 != 0)
                 {
-                    size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(2) + global::PlayerIO.Protobuf.WireFormat.GetInt32Size(Width);
+                    size += WireFormat.GetTagSize(2) + WireFormat.GetInt32Size(identifier645);
                 }
 
 
-                if (Height != 0)
+                if (identifier646 != 0)
                 {
-                    size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(3) + global::PlayerIO.Protobuf.WireFormat.GetInt32Size(Height);
+                    size += WireFormat.GetTagSize(3) + WireFormat.GetInt32Size(identifier646);
                 }
 
                 // cache calculated size
@@ -115,7 +121,7 @@ namespace PlayerEvriVex.Internal
         /// These are the captcha result fields. Strings that are null are left out on the wire and
         /// stay null after reading.
         /// </summary>
-        public class GetCaptchaImageResult : global::PlayerIO.Protobuf.IMessage
+        public class GetCaptchaImageResult : IMessage
         {
 
             private object cachedSizeId = null;
@@ -138,25 +144,25 @@ namespace PlayerEvriVex.Internal
             }
 
 
-            public void Serialize(global::PlayerIO.Protobuf.IOutputStream writer, object sizeCacheId)
+            public void Serialize(IOutputStream writer, object sizeCacheId)
             {
                 if (_CaptchaKey != null)
                 {
-                    writer.WriteTag(1, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(_CaptchaKey);
                 }
 
                 if (_CaptchaImageUrl != null)
                 {
-                    writer.WriteTag(2, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+                    writer.WriteTag(2, WireType.LengthDelimited);
                     writer.WriteString(_CaptchaImageUrl);
                 }
             }
 
-            public void Deserialize(global::PlayerIO.Protobuf.IInputStream reader)
+            public void Deserialize(IInputStream reader)
             {
                 int _num;
-                global::PlayerIO.Protobuf.WireFormat.WireType _type;
+                WireType _type;
                 while (reader.ReadHeader(out _num, out _type))
                 {
                     switch (_num)
@@ -165,26 +171,26 @@ namespace PlayerEvriVex.Internal
 
                         case 1:
 
-                            if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited)
+                            if (_type == WireType.LengthDelimited)
                             {
                                 _CaptchaKey = reader.ReadString();
                             }
                             else
                             {
-                                throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(1, "CaptchaKey");
+                                throw new InvalidProtocolBufferException.ExpectedWireType(1, "CaptchaKey");
                             }
 
                             break;
 
                         case 2:
 
-                            if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited)
+                            if (_type == WireType.LengthDelimited)
                             {
                                 _CaptchaImageUrl = reader.ReadString();
                             }
                             else
                             {
-                                throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(2, "CaptchaImageUrl");
+                                throw new InvalidProtocolBufferException.ExpectedWireType(2, "CaptchaImageUrl");
                             }
 
                             break;
@@ -206,12 +212,12 @@ namespace PlayerEvriVex.Internal
                 int size = 0;
                 if (_CaptchaKey != null)
                 {
-                    size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(1) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(_CaptchaKey);
+                    size += WireFormat.GetTagSize(1) + WireFormat.GetStringSize(_CaptchaKey);
                 }
 
                 if (_CaptchaImageUrl != null)
                 {
-                    size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(2) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(_CaptchaImageUrl);
+                    size += WireFormat.GetTagSize(2) + WireFormat.GetStringSize(_CaptchaImageUrl);
                 }
 
                 // cache calculated size
@@ -228,7 +234,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public abstract class API_GetCaptchaImage<t_GetCaptchaImageResult>
         {
-            public PlayerIOConnection Channel;
+            public identifier114 Channel;
 
             private bool inUse = false;
             private Callback<t_GetCaptchaImageResult> onSuccess = null;
@@ -245,12 +251,12 @@ namespace PlayerEvriVex.Internal
             {
                 // 415 is the request number the channel uses to route this call. The request and
                 // result types given here must match what that number expects.
-                return Convert(Channel.Call<GetCaptchaImageRequest, GetCaptchaImageResult, PlayerIOError>(415, new GetCaptchaImageRequest()
+                return Convert(Channel.Call<identifier643, GetCaptchaImageResult, PlayerIOError>(415, new identifier643()
                 {
 
-                    GameId = GameId,
-                    Width = Width,
-                    Height = Height
+                    identifier644 = GameId,
+                    identifier645 = Width,
+                    identifier646 = Height
 
                 }));
             }
@@ -266,12 +272,12 @@ namespace PlayerEvriVex.Internal
                     // the private success method rather than the caller's delegate.
                     this.onSuccess = onSuccess;
 
-                    Channel.Call<GetCaptchaImageRequest, GetCaptchaImageResult, PlayerIOError>(415, new GetCaptchaImageRequest()
+                    Channel.Call<identifier643, GetCaptchaImageResult, PlayerIOError>(415, new identifier643()
                     {
 
-                        GameId = GameId,
-                        Width = Width,
-                        Height = Height
+                        identifier644 = GameId,
+                        identifier645 = Width,
+                        identifier646 = Height
 
                     }, success, onError);
                 }
@@ -294,7 +300,7 @@ namespace PlayerEvriVex.Internal
 		/// This is the request that exchanges an access token for a session. Strings are fields 1,
 		/// 2, 3 and 5, segments are repeated field 4, and client info is repeated message field 6.
 		/// </summary>
-		public class RandomAccessTokenRequest : global::PlayerIO.Protobuf.IMessage
+		public class RandomAccessTokenRequest : IMessage
 		{
 			private string _GameId;
 			public string GameId { get { return _GameId; } set { _GameId = value; } }
@@ -311,8 +317,8 @@ namespace PlayerEvriVex.Internal
             private string _ClientAPI;
 			public string ClientAPI { get { return _ClientAPI; } set { _ClientAPI = value; } }
 
-            private System.Collections.Generic.List<PlayerIOConnection.KeyValuePair> _ClientInfo;
-            public System.Collections.Generic.List<PlayerIOConnection.KeyValuePair> ClientInfo { get { return _ClientInfo; } set { _ClientInfo = value; } }
+            private System.Collections.Generic.List<identifier126> _ClientInfo;
+            public System.Collections.Generic.List<identifier126> ClientInfo { get { return _ClientInfo; } set { _ClientInfo = value; } }
 		
 			
 
@@ -323,17 +329,17 @@ namespace PlayerEvriVex.Internal
 			/// Fields are written in ascending number order. Readers accept any order, so this
 			/// keeps the output stable rather than being required.
 			/// </summary>
-			public void Serialize(global::PlayerIO.Protobuf.IOutputStream writer, object sizeCacheId) {
+			public void Serialize(IOutputStream writer, object sizeCacheId) {
                 if (_GameId != null) {
-					writer.WriteTag(1, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(_GameId);
 				}
                 if (_AccessToken != null) {
-					writer.WriteTag(2, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(_AccessToken);
 				}
                 if (_PartnerId != null) {
-					writer.WriteTag(3, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+					writer.WriteTag(3, WireType.LengthDelimited);
 					writer.WriteString(_PartnerId);
 				}
 				if (_PlayerInsightSegments != null && _PlayerInsightSegments.Count > 0) {
@@ -342,19 +348,19 @@ namespace PlayerEvriVex.Internal
 						// null comes back from Deserialize with two entries, and CalculateSize
 						// skips the same entries so the size stays in step.
 						if (element != null) {
-							writer.WriteTag(4, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+							writer.WriteTag(4, WireType.LengthDelimited);
 							writer.WriteString(element);
 						}
 					}
 				}
                 if (_ClientAPI != null) {
-                    writer.WriteTag(5, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+                    writer.WriteTag(5, WireType.LengthDelimited);
                     writer.WriteString(_ClientAPI);
                 }
                 if (_ClientInfo != null && _ClientInfo.Count > 0) {
-                    foreach (PlayerIOConnection.KeyValuePair element in _ClientInfo) {
+                    foreach (identifier126 element in _ClientInfo) {
                         if (element != null) {
-                            writer.WriteTag(6, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+                            writer.WriteTag(6, WireType.LengthDelimited);
                             // The same sizeCacheId is passed down so that the length prefix
                             // written for the nested message comes from the size computed in this
                             // pass. The prefix and the bytes that follow must agree, or the reader
@@ -365,34 +371,34 @@ namespace PlayerEvriVex.Internal
                 }
 			}
 			
-			public void Deserialize(global::PlayerIO.Protobuf.IInputStream reader) {
-                int _num; global::PlayerIO.Protobuf.WireFormat.WireType _type;
+			public void Deserialize(IInputStream reader) {
+                int _num; WireType _type;
 				while (reader.ReadHeader(out _num, out _type)) {
 					switch (_num) {
 
 						case 1: {
-							if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited) {
+							if (_type == WireType.LengthDelimited) {
 								_GameId = reader.ReadString();
 							} else {
-								throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(1, "GameId");
+								throw new InvalidProtocolBufferException.ExpectedWireType(1, "GameId");
 							}
 						} break;
 						case 2: {
-							if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited) {
+							if (_type == WireType.LengthDelimited) {
 								_AccessToken = reader.ReadString();
 							} else {
-								throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(2, "AccessToken");
+								throw new InvalidProtocolBufferException.ExpectedWireType(2, "AccessToken");
 							}
 						} break;
 						case 3: {
-							if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited) {
+							if (_type == WireType.LengthDelimited) {
 								_PartnerId = reader.ReadString();
 							} else {
-								throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(3, "PartnerId");
+								throw new InvalidProtocolBufferException.ExpectedWireType(3, "PartnerId");
 							}
 						} break;
 						case 4: {
-							if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited) {
+							if (_type == WireType.LengthDelimited) {
 								// The list is created only when the first entry arrives. A message
 								// with no segments leaves it null, not empty. Entries are
 								// appended, so calling Deserialize twice on one instance joins
@@ -401,35 +407,35 @@ namespace PlayerEvriVex.Internal
 									_PlayerInsightSegments = new System.Collections.Generic.List<string>();
 								_PlayerInsightSegments.Add(reader.ReadString());
 							} else {
-								throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(4, "PlayerInsightSegments");
+								throw new InvalidProtocolBufferException.ExpectedWireType(4, "PlayerInsightSegments");
 							}
 						} break;
                         case 5:
                             {
-                                if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited)
+                                if (_type == WireType.LengthDelimited)
                                 {
                                     _ClientAPI = reader.ReadString();
                                 }
                                 else
                                 {
-                                    throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(5, "ClientAPI");
+                                    throw new InvalidProtocolBufferException.ExpectedWireType(5, "ClientAPI");
                                 }
                             }
                             break;
                         case 6:
                             {
-                                if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited)
+                                if (_type == WireType.LengthDelimited)
                                 {
                                     if (_ClientInfo == null)
-                                        _ClientInfo = new System.Collections.Generic.List<PlayerIOConnection.KeyValuePair>();
+                                        _ClientInfo = new System.Collections.Generic.List<identifier126>();
                                     // A new KeyValuePair is made for each entry so that the
                                     // entries never share state. Repeated field 6 adds one list
                                     // item for each occurrence on the wire.
-                                    _ClientInfo.Add(reader.ReadMessage(new KeyValuePair()));
+                                    _ClientInfo.Add(reader.ReadMessage(new identifier126()));
                                 }
                                 else
                                 {
-                                    throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(6, "ClientInfo");
+                                    throw new InvalidProtocolBufferException.ExpectedWireType(6, "ClientInfo");
                                 }
                             }
                             break;
@@ -447,28 +453,28 @@ namespace PlayerEvriVex.Internal
 				
 				int size = 0;
 				if (_GameId != null) {
-					size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(1) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(_GameId);
+					size += WireFormat.GetTagSize(1) + WireFormat.GetStringSize(_GameId);
 				}
 				if (_AccessToken != null) {
-					size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(2) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(_AccessToken);
+					size += WireFormat.GetTagSize(2) + WireFormat.GetStringSize(_AccessToken);
 				}
 				if (_PartnerId != null) {
-					size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(3) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(_PartnerId);
+					size += WireFormat.GetTagSize(3) + WireFormat.GetStringSize(_PartnerId);
 				}
 				if (_PlayerInsightSegments != null && _PlayerInsightSegments.Count > 0) {
 					foreach (string element in _PlayerInsightSegments) {
 						if (element != null) {
-							size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(4) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(element);
+							size += WireFormat.GetTagSize(4) + WireFormat.GetStringSize(element);
 						}
 					}
 				}
 				if (_ClientAPI != null) {
-					size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(5) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(_ClientAPI);
+					size += WireFormat.GetTagSize(5) + WireFormat.GetStringSize(_ClientAPI);
 				}
 				if (_ClientInfo != null && _ClientInfo.Count > 0) {
-					foreach (PlayerIOConnection.KeyValuePair element in _ClientInfo) {
+					foreach (identifier126 element in _ClientInfo) {
 						if (element != null)
-							size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(6) + global::PlayerIO.Protobuf.WireFormat.GetMessageSize(element, sizeCacheId);
+							size += WireFormat.GetTagSize(6) + WireFormat.GetMessageSize(element, sizeCacheId);
 					}
 				}
 
@@ -484,7 +490,7 @@ namespace PlayerEvriVex.Internal
 		/// This is the session result. Token and UserId are fields 1 and 2, and the branding flag
 		/// is the one varint field, 3.
 		/// </summary>
-		public class RandomAccessTokenResult : global::PlayerIO.Protobuf.IMessage
+		public class RandomAccessTokenResult : IMessage
         {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
@@ -507,41 +513,41 @@ namespace PlayerEvriVex.Internal
             private string _PartnerId;
             public string PartnerId { get { return _PartnerId; } set { _PartnerId = value; } }
 
-            private PlayerIOConnection.PlayerInsightState _PlayerInsightState;
-            public PlayerIOConnection.PlayerInsightState PlayerInsightState { get { return _PlayerInsightState; } set { _PlayerInsightState = value; } }
+            private identifier136 _PlayerInsightState;
+            public identifier136 PlayerInsightState { get { return _PlayerInsightState; } set { _PlayerInsightState = value; } }
 		
             /// <summary>Serializes the message and writes it to the given serialization context.</summary>
-			public void Serialize(global::PlayerIO.Protobuf.IOutputStream writer, object sizeCacheId) {
+			public void Serialize(IOutputStream writer, object sizeCacheId) {
 
                 if (_Token != null) {
-					writer.WriteTag(1, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(_Token);
 				}
                 if (_UserId != null)
                 {
-                    writer.WriteTag(2, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+                    writer.WriteTag(2, WireType.LengthDelimited);
                     writer.WriteString(_UserId);
                 }
                 // False is the protobuf default and is not written. A reader that gets no field 3
                 // leaves ShowBranding false, so skipping it gives the same result.
                 if (_ShowBranding != false)
                 {
-                    writer.WriteTag(3, global::PlayerIO.Protobuf.WireFormat.WireType.Varint);
+                    writer.WriteTag(3, WireType.Varint);
                     writer.WriteBool(_ShowBranding);
                 }
                 if (_GameFSRedirectMap != null)
                 {
-                    writer.WriteTag(4, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+                    writer.WriteTag(4, WireType.LengthDelimited);
                     writer.WriteString(_GameFSRedirectMap);
                 }
                 if (_FacebookUserId != null)
                 {
-                    writer.WriteTag(5, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+                    writer.WriteTag(5, WireType.LengthDelimited);
                     writer.WriteString(_FacebookUserId);
                 }
                 if (_PartnerId != null)
                 {
-                    writer.WriteTag(6, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+                    writer.WriteTag(6, WireType.LengthDelimited);
                     writer.WriteString(_PartnerId);
                 }
                 // Field numbers are fixed for each message type. Here PartnerId is 6 and
@@ -549,66 +555,66 @@ namespace PlayerEvriVex.Internal
                 // must not be copied from one message to the other.
                 if (_PlayerInsightState != null)
                 {
-                    writer.WriteTag(7, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+                    writer.WriteTag(7, WireType.LengthDelimited);
                     writer.WriteMessage(_PlayerInsightState, sizeCacheId);
                 }
             }
 		
-			public void Deserialize(global::PlayerIO.Protobuf.IInputStream reader) {
-                int _num; global::PlayerIO.Protobuf.WireFormat.WireType _type;
+			public void Deserialize(IInputStream reader) {
+                int _num; WireType _type;
 				while (reader.ReadHeader(out _num, out _type)) {
 					switch (_num) {
 						case 1: {
-							if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited) {
+							if (_type == WireType.LengthDelimited) {
 								_Token = reader.ReadString();
 							} else {
-								throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(1, "Token");
+								throw new InvalidProtocolBufferException.ExpectedWireType(1, "Token");
 							}
 						} break;
                         case 2: {
-                            if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited) {
+                            if (_type == WireType.LengthDelimited) {
                                 _UserId = reader.ReadString();
                             } else {
-                                throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(2, "UserId");
+                                throw new InvalidProtocolBufferException.ExpectedWireType(2, "UserId");
                             }
                         } break;
                         case 3: {
-                            if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.Varint) {
+                            if (_type == WireType.Varint) {
                                 // ReadBool matches the Varint check above, so a length-delimited
                                 // field 3 throws instead of being read as a flag.
                                 _ShowBranding = reader.ReadBool();
                             } else {
-                                throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(3, "ShowBranding");
+                                throw new InvalidProtocolBufferException.ExpectedWireType(3, "ShowBranding");
                             }
                         } break;
                         case 4: {
-                            if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited) {
+                            if (_type == WireType.LengthDelimited) {
                                 _GameFSRedirectMap = reader.ReadString();
                             } else {
-                                throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(4, "GameFSRedirectMap");
+                                throw new InvalidProtocolBufferException.ExpectedWireType(4, "GameFSRedirectMap");
                             }
                         } break;
                         case 5: {
-                            if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited) {
+                            if (_type == WireType.LengthDelimited) {
                                 _FacebookUserId = reader.ReadString();
                             } else {
-                                throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(5, "FacebookUserId");
+                                throw new InvalidProtocolBufferException.ExpectedWireType(5, "FacebookUserId");
                             }
                         } break;
                         case 6: {
-                            if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited) {
+                            if (_type == WireType.LengthDelimited) {
                                 _PartnerId = reader.ReadString();
                             } else {
-                                throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(6, "PartnerId");
+                                throw new InvalidProtocolBufferException.ExpectedWireType(6, "PartnerId");
                             }
                         } break;
                         case 7: {
-                            if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited) {
+                            if (_type == WireType.LengthDelimited) {
                                 // The nested state is read into a new instance, replacing any
                                 // earlier value. If field 7 appears twice, the last one wins.
-                                _PlayerInsightState = reader.ReadMessage(new PlayerIOConnection.PlayerInsightState());
+                                _PlayerInsightState = reader.ReadMessage(new identifier136());
                             } else {
-                                throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(7, "PlayerInsightState");
+                                throw new InvalidProtocolBufferException.ExpectedWireType(7, "PlayerInsightState");
                             }
                         } break;
                         default:
@@ -630,25 +636,25 @@ namespace PlayerEvriVex.Internal
 				
 				int size = 0;
 				if (_Token != null) {
-					size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(1) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(_Token);
+					size += WireFormat.GetTagSize(1) + WireFormat.GetStringSize(_Token);
 				}
                 if (_UserId != null) {
-                    size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(2) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(_UserId);
+                    size += WireFormat.GetTagSize(2) + WireFormat.GetStringSize(_UserId);
                 }
                 if (_ShowBranding != false) {
-                    size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(3) + global::PlayerIO.Protobuf.WireFormat.GetBoolSize(_ShowBranding);
+                    size += WireFormat.GetTagSize(3) + WireFormat.GetBoolSize(_ShowBranding);
                 }
                 if (_GameFSRedirectMap != null) {
-                    size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(4) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(_GameFSRedirectMap);
+                    size += WireFormat.GetTagSize(4) + WireFormat.GetStringSize(_GameFSRedirectMap);
                 }
                 if (_FacebookUserId != null) {
-                    size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(5) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(_FacebookUserId);
+                    size += WireFormat.GetTagSize(5) + WireFormat.GetStringSize(_FacebookUserId);
                 }
                 if (_PartnerId != null) {
-                    size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(6) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(_PartnerId);
+                    size += WireFormat.GetTagSize(6) + WireFormat.GetStringSize(_PartnerId);
                 }
                 if (_PlayerInsightState != null) {
-                    size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(7) + global::PlayerIO.Protobuf.WireFormat.GetMessageSize(_PlayerInsightState, sizeCacheId);
+                    size += WireFormat.GetTagSize(7) + WireFormat.GetMessageSize(_PlayerInsightState, sizeCacheId);
                 }
 
 				// cache calculated size
@@ -665,7 +671,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public abstract class API_RandomAccessToken<t_RandomAccessTokenResult>
 		{
-			public PlayerIOConnection Channel;
+			public identifier114 Channel;
 			
 			private bool inUse = false;
 			private Callback<t_RandomAccessTokenResult> onSuccess = null;
@@ -692,7 +698,7 @@ namespace PlayerEvriVex.Internal
                     PartnerId = PartnerId,
                     PlayerInsightSegments = PlayerInsightSegments,
                     ClientAPI = ClientAPI,
-                    ClientInfo = KeyValuePairConverter.Convert(ClientInfo)
+                    ClientInfo = identifier29.Convert(ClientInfo)
 				}));
 			}
 			
@@ -711,7 +717,7 @@ namespace PlayerEvriVex.Internal
                         PartnerId = PartnerId,
                         PlayerInsightSegments = PlayerInsightSegments,
                         ClientAPI = ClientAPI,
-                        ClientInfo = KeyValuePairConverter.Convert(ClientInfo)
+                        ClientInfo = identifier29.Convert(ClientInfo)
                     }, success, onError);
 				} else {
 					throw new System.Exception("Caller already in use");
@@ -729,7 +735,7 @@ namespace PlayerEvriVex.Internal
 		/// This request uses the same layout as the access token request, except that fields 2 and
 		/// 3 carry the app id and the session ticket.
 		/// </summary>
-		public class ExchangeSteamSessionTicketRequest : global::PlayerIO.Protobuf.IMessage
+		public class ExchangeSteamSessionTicketRequest : IMessage
 		{
 			private string _GameId;
 			public string GameId { get { return _GameId; } set { _GameId = value; } }
@@ -746,26 +752,26 @@ namespace PlayerEvriVex.Internal
             private string _ClientAPI;
 			public string ClientAPI { get { return _ClientAPI; } set { _ClientAPI = value; } }
 
-            private System.Collections.Generic.List<PlayerIOConnection.KeyValuePair> _ClientInfo;
-            public System.Collections.Generic.List<PlayerIOConnection.KeyValuePair> ClientInfo { get { return _ClientInfo; } set { _ClientInfo = value; } }
+            private System.Collections.Generic.List<identifier126> _ClientInfo;
+            public System.Collections.Generic.List<identifier126> ClientInfo { get { return _ClientInfo; } set { _ClientInfo = value; } }
 		
 			
 
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
 			
-			public void Serialize(global::PlayerIO.Protobuf.IOutputStream writer, object sizeCacheId) {
+			public void Serialize(IOutputStream writer, object sizeCacheId) {
                 if (_GameId != null) {
-					writer.WriteTag(1, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(_GameId);
 				}
                 if (_SteamAppId != null)
                 {
-                    writer.WriteTag(2, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+                    writer.WriteTag(2, WireType.LengthDelimited);
                     writer.WriteString(_SteamAppId);
                 }
                 if (_SteamSessionTicket != null) {
-					writer.WriteTag(3, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+					writer.WriteTag(3, WireType.LengthDelimited);
 					writer.WriteString(_SteamSessionTicket);
 				}
 				// This follows the same repeated-field rule as above: one tag for each non-null
@@ -773,91 +779,91 @@ namespace PlayerEvriVex.Internal
 				if (_PlayerInsightSegments != null && _PlayerInsightSegments.Count > 0) {
 					foreach (string element in _PlayerInsightSegments) {
 						if (element != null) {
-							writer.WriteTag(4, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+							writer.WriteTag(4, WireType.LengthDelimited);
 							writer.WriteString(element);
 						}
 					}
 				}
                 if (_ClientAPI != null)
                 {
-                    writer.WriteTag(5, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+                    writer.WriteTag(5, WireType.LengthDelimited);
                     writer.WriteString(_ClientAPI);
                 }
                 // Client info entries are nested messages, and each is written with the shared
                 // sizeCacheId so its length prefix matches its body.
                 if (_ClientInfo != null && _ClientInfo.Count > 0)
                 {
-                    foreach (PlayerIOConnection.KeyValuePair element in _ClientInfo)                
+                    foreach (identifier126 element in _ClientInfo)                
                     {
                         if (element != null)
                         {
-                            writer.WriteTag(6, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+                            writer.WriteTag(6, WireType.LengthDelimited);
                             writer.WriteMessage(element, sizeCacheId);
                         }
                     }
                 }
             }
 			
-			public void Deserialize(global::PlayerIO.Protobuf.IInputStream reader) {
-                int _num; global::PlayerIO.Protobuf.WireFormat.WireType _type;
+			public void Deserialize(IInputStream reader) {
+                int _num; WireType _type;
 				while (reader.ReadHeader(out _num, out _type)) {
 					switch (_num) {
 
 						case 1: {
-							if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited) {
+							if (_type == WireType.LengthDelimited) {
 								_GameId = reader.ReadString();
 							} else {
-								throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(1, "GameId");
+								throw new InvalidProtocolBufferException.ExpectedWireType(1, "GameId");
 							}
 						} break;
 						case 2: {
-							if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited) {
+							if (_type == WireType.LengthDelimited) {
 								_SteamAppId = reader.ReadString();
 							} else {
-								throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(2, "SteamAppId");
+								throw new InvalidProtocolBufferException.ExpectedWireType(2, "SteamAppId");
 							}
 						} break;
                         case 3: {
-							if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited) {
+							if (_type == WireType.LengthDelimited) {
 								_SteamSessionTicket = reader.ReadString();
 							} else {
-								throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(3, "SteamSessionTicket");
+								throw new InvalidProtocolBufferException.ExpectedWireType(3, "SteamSessionTicket");
 							}
 						} break;
 						case 4: {
-							if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited) {
+							if (_type == WireType.LengthDelimited) {
 								// The list stays null when no field 4 arrives, and entries are
 								// appended to any list that already exists.
 								if (_PlayerInsightSegments == null)
 									_PlayerInsightSegments = new System.Collections.Generic.List<string>();
 								_PlayerInsightSegments.Add(reader.ReadString());
 							} else {
-								throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(4, "PlayerInsightSegments");
+								throw new InvalidProtocolBufferException.ExpectedWireType(4, "PlayerInsightSegments");
 							}
 						} break;
                         case 5:
                             {
-                                if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited)
+                                if (_type == WireType.LengthDelimited)
                                 {
                                     _ClientAPI = reader.ReadString();
                                 }
                                 else
                                 {
-                                    throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(5, "ClientAPI");
+                                    throw new InvalidProtocolBufferException.ExpectedWireType(5, "ClientAPI");
                                 }
                             }
                             break;
                         case 6:
                             {
-                                if (_type == global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited)
+                                if (_type == WireType.LengthDelimited)
                                 {
                                     if (_ClientInfo == null)
-                                        _ClientInfo = new System.Collections.Generic.List<PlayerIOConnection.KeyValuePair>();
-                                    _ClientInfo.Add(reader.ReadMessage(new KeyValuePair()));
+                                        _ClientInfo = new System.Collections.Generic.List<identifier126>();
+                                    _ClientInfo.Add(reader.ReadMessage(new identifier126()));
                                 }
                                 else
                                 {
-                                    throw new global::PlayerIO.Protobuf.InvalidProtocolBufferException.ExpectedWireType(6, "ClientInfo");
+                                    throw new InvalidProtocolBufferException.ExpectedWireType(6, "ClientInfo");
                                 }
                             }
                             break;
@@ -879,28 +885,28 @@ namespace PlayerEvriVex.Internal
 				
 				int size = 0;
 				if (_GameId != null) {
-					size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(1) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(_GameId);
+					size += WireFormat.GetTagSize(1) + WireFormat.GetStringSize(_GameId);
 				}
 				if (_SteamAppId != null) {
-					size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(2) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(_SteamAppId);
+					size += WireFormat.GetTagSize(2) + WireFormat.GetStringSize(_SteamAppId);
 				}
 				if (_SteamSessionTicket != null) {
-					size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(3) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(_SteamSessionTicket);
+					size += WireFormat.GetTagSize(3) + WireFormat.GetStringSize(_SteamSessionTicket);
 				}
 				if (_PlayerInsightSegments != null && _PlayerInsightSegments.Count > 0) {
 					foreach (string element in _PlayerInsightSegments) {
 						if (element != null) {
-							size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(4) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(element);
+							size += WireFormat.GetTagSize(4) + WireFormat.GetStringSize(element);
 						}
 					}
 				}
 				if (_ClientAPI != null) {
-					size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(5) + global::PlayerIO.Protobuf.WireFormat.GetStringSize(_ClientAPI);
+					size += WireFormat.GetTagSize(5) + WireFormat.GetStringSize(_ClientAPI);
 				}
 				if (_ClientInfo != null && _ClientInfo.Count > 0) {
-					foreach (PlayerIOConnection.KeyValuePair element in _ClientInfo) {
+					foreach (identifier126 element in _ClientInfo) {
 						if (element != null)
-							size += global::PlayerIO.Protobuf.WireFormat.GetTagSize(6) + global::PlayerIO.Protobuf.WireFormat.GetMessageSize(element, sizeCacheId);
+							size += WireFormat.GetTagSize(6) + WireFormat.GetMessageSize(element, sizeCacheId);
 					}
 				}
 
@@ -912,7 +918,7 @@ namespace PlayerEvriVex.Internal
 			}
 		}
 
-		public partial class ExchangeSteamSessionTicketResult : global::PlayerIO.Protobuf.IMessage
+		public partial class ExchangeSteamSessionTicketResult : IMessage
         {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
@@ -932,35 +938,35 @@ namespace PlayerEvriVex.Internal
             private string _PartnerId;
             public string PartnerId { get { return _PartnerId; } set { _PartnerId = value; } }
 
-            private PlayerIOConnection.PlayerInsightState _PlayerInsightState;
-			public PlayerIOConnection.PlayerInsightState PlayerInsightState { get { return _PlayerInsightState; } set { _PlayerInsightState = value; } }
+            private identifier136 _PlayerInsightState;
+			public identifier136 PlayerInsightState { get { return _PlayerInsightState; } set { _PlayerInsightState = value; } }
 		
 			
 
             /// <summary>Serializes the message and writes it to the given serialization context.</summary>
-			public void Serialize(global::PlayerIO.Protobuf.IOutputStream writer, object sizeCacheId) {
+			public void Serialize(IOutputStream writer, object sizeCacheId) {
                 if (_Token != null) {
-					writer.WriteTag(1, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(_Token);
 				}
                 if (_UserId != null)
                 {
-                    writer.WriteTag(2, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+                    writer.WriteTag(2, WireType.LengthDelimited);
                     writer.WriteString(_UserId);
                 }
                 if (_ShowBranding != false)
                 {
-                    writer.WriteTag(3, global::PlayerIO.Protobuf.WireFormat.WireType.Varint);
+                    writer.WriteTag(3, WireType.Varint);
                     writer.WriteBool(_ShowBranding);
                 }
                 if (_GameFSRedirectMap != null)
                 {
-                    writer.WriteTag(4, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+                    writer.WriteTag(4, WireType.LengthDelimited);
                     writer.WriteString(_GameFSRedirectMap);
                 }
                 if (_PartnerId != null)
                 {
-                    writer.WriteTag(5, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+                    writer.WriteTag(5, WireType.LengthDelimited);
                     writer.WriteString(_PartnerId);
                 }
                 // PlayerInsightState is field 6 and PartnerId is field 5 in this message, one
@@ -968,7 +974,7 @@ namespace PlayerEvriVex.Internal
                 // FacebookUserId.
                 if (_PlayerInsightState != null)
                 {
-                    writer.WriteTag(6, global::PlayerIO.Protobuf.WireFormat.WireType.LengthDelimited);
+                    writer.WriteTag(6, WireType.LengthDelimited);
                     writer.WriteMessage(_PlayerInsightState, sizeCacheId);
                 }
             }

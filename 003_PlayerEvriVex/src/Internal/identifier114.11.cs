@@ -10,19 +10,6 @@ namespace PlayerEvriVex.Internal {
         }
 
         /// <summary>
-        /// Fields of the reply of call 421 (SteamConnect).
-        /// </summary>
-        public partial class identifier674 {
-            private object cachedSizeId;
-            private int cachedSize;
-            public string identifier675 { get; set; }
-            public string identifier676 { get; set; }
-            public bool identifier677 { get; set; }
-            public string identifier678 { get; set; }
-            public string identifier679 { get; set; }
-            public identifier136 identifier680 { get; set; }
-        }
-        /// <summary>
         /// Reading and sizing half of the message whose fields and writing half are in identifier115.identifier169.cs.
         /// </summary>
         public partial class identifier271 {
@@ -54,45 +41,6 @@ namespace PlayerEvriVex.Internal {
             }
         }
 
-        /// <summary>
-        /// Reading and sizing half of the message whose fields and writing half are in identifier114.7.cs.
-        /// </summary>
-        public partial class identifier643 {
-            public void Deserialize(identifier1068 reader) {
-                int fieldNumber;
-                identifier1048 descriptor;
-                while (reader.ReadHeader(out fieldNumber, out descriptor)) {
-                    switch (fieldNumber) {
-                        case 1:
-                            if (descriptor == identifier1048.LengthDelimited) identifier644 = reader.ReadString();
-                            else throw new identifier1063.identifier1064(1, "Field1");
-                            break;
-                        case 2:
-                            if (descriptor == identifier1048.Varint) identifier645 = reader.ReadInt32();
-                            else throw new identifier1063.identifier1064(2, "Field2");
-                            break;
-                        case 3:
-                            if (descriptor == identifier1048.Varint) identifier646 = reader.ReadInt32();
-                            else throw new identifier1063.identifier1064(3, "Field3");
-                            break;
-                        default:
-                            reader.Skip(fieldNumber, descriptor);
-                            break;
-                    }
-                }
-            }
-
-            public int CalculateSize(object sizeCacheId) {
-                if (cachedSizeId == sizeCacheId) return cachedSize;
-                var size = 0;
-                if (identifier644 != null) size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier644);
-                if (identifier645 != 0) size += identifier1069.GetTagSize(2) + identifier1069.GetInt32Size(identifier645);
-                if (identifier646 != 0) size += identifier1069.GetTagSize(3) + identifier1069.GetInt32Size(identifier646);
-                cachedSizeId = sizeCacheId;
-                cachedSize = size;
-                return size;
-            }
-        }
         /// <summary>
         /// Fields and writing half of the request of call 85 (LoadObjects), whose reading half is in PlayerIOChannel.cs.
         /// </summary>
@@ -214,19 +162,6 @@ namespace PlayerEvriVex.Internal {
             private int cachedSize;
         }
 
-        /// <summary>
-        /// Writing half of the reply of call 421 (SteamConnect), whose reading and sizing half is in identifier114.8.cs.
-        /// </summary>
-        public partial class identifier674 {
-            public void Serialize(identifier1070 writer, object sizeCacheId) {
-                if (identifier675 != null) { writer.WriteTag(1, identifier1048.LengthDelimited); writer.WriteString(identifier675); }
-                if (identifier676 != null) { writer.WriteTag(2, identifier1048.LengthDelimited); writer.WriteString(identifier676); }
-                if (identifier677) { writer.WriteTag(3, identifier1048.Varint); writer.WriteBool(identifier677); }
-                if (identifier678 != null) { writer.WriteTag(4, identifier1048.LengthDelimited); writer.WriteString(identifier678); }
-                if (identifier679 != null) { writer.WriteTag(5, identifier1048.LengthDelimited); writer.WriteString(identifier679); }
-                if (identifier680 != null) { writer.WriteTag(6, identifier1048.LengthDelimited); writer.WriteMessage(identifier680, sizeCacheId); }
-            }
-        }
 
         /// <summary>
         /// Reading and sizing half of the message whose fields and writing half are in identifier114.8.cs.

@@ -6,7 +6,7 @@ namespace PlayerEvriVex.Internal
 {
 	public abstract partial class identifier114
 	{
-		public partial class identifier674 : identifier1044
+		public partial class ExchangeSteamSessionTicketResult : identifier1044
 		{
 			/// <summary>
 			/// Reads fields in whatever order they arrive until the reader runs out of headers. A
@@ -26,7 +26,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == identifier1048.LengthDelimited)
 							{
-								identifier675 = reader.ReadString();
+								Token = reader.ReadString();
 								break;
 							}
 
@@ -36,7 +36,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == identifier1048.LengthDelimited)
 							{
-								identifier676 = reader.ReadString();
+								UserId = reader.ReadString();
 								break;
 							}
 
@@ -46,7 +46,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == identifier1048.Varint)
 							{
-								identifier677 = reader.ReadBool();
+								ShowBranding = reader.ReadBool();
 								break;
 							}
 
@@ -56,7 +56,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == identifier1048.LengthDelimited)
 							{
-								identifier678 = reader.ReadString();
+								GameFSRedirectMap = reader.ReadString();
 								break;
 							}
 
@@ -66,7 +66,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == identifier1048.LengthDelimited)
 							{
-								identifier679 = reader.ReadString();
+								PartnerId = reader.ReadString();
 								break;
 							}
 
@@ -76,7 +76,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == identifier1048.LengthDelimited)
 							{
-								identifier680 = reader.ReadMessage<identifier114.identifier136>(new identifier114.identifier136());
+								PlayerInsightState = reader.ReadMessage<identifier114.identifier136>(new identifier114.identifier136());
 								break;
 							}
 
@@ -106,38 +106,38 @@ namespace PlayerEvriVex.Internal
 				}
 
 				int size = 0;
-				if ((null != identifier675))
+				if ((null != Token))
 				{
-					size += (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier675));
+					size += (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(Token));
 				}
 
-				if ((null != identifier676))
+				if ((null != UserId))
 				{
-					size += (identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier676));
+					size += (identifier1069.GetTagSize(2) + identifier1069.GetStringSize(UserId));
 				}
 
 				// A false bool costs nothing on the wire, because the reader leaves the default of
 				// false in place when the field is absent.
-				if (identifier677)
+				if (ShowBranding)
 				{
-					size += (identifier1069.GetTagSize(3) + identifier1069.GetBoolSize(identifier677));
+					size += (identifier1069.GetTagSize(3) + identifier1069.GetBoolSize(ShowBranding));
 				}
 
-				if ((null != identifier678))
+				if ((null != GameFSRedirectMap))
 				{
-					size += (identifier1069.GetTagSize(4) + identifier1069.GetStringSize(identifier678));
+					size += (identifier1069.GetTagSize(4) + identifier1069.GetStringSize(GameFSRedirectMap));
 				}
 
-				if ((null != identifier679))
+				if ((null != PartnerId))
 				{
-					size += (identifier1069.GetTagSize(5) + identifier1069.GetStringSize(identifier679));
+					size += (identifier1069.GetTagSize(5) + identifier1069.GetStringSize(PartnerId));
 				}
 
-				if (null != identifier680)
+				if (null != PlayerInsightState)
 				{
 					// The same sizeCacheId goes down to the nested message so that its own cache
 					// belongs to the same pass.
-					size += (identifier1069.GetTagSize(6) + identifier1069.GetMessageSize(identifier680, sizeCacheId));
+					size += (identifier1069.GetTagSize(6) + identifier1069.GetMessageSize(PlayerInsightState, sizeCacheId));
 				}
 
 				cachedSizeId = sizeCacheId;
@@ -162,7 +162,7 @@ namespace PlayerEvriVex.Internal
 			public string ClientAPI;
 			public Dictionary<string, string> ClientInfo;
 
-			public abstract T Convert(identifier114.identifier674 output);
+			public abstract T Convert(ExchangeSteamSessionTicketResult output);
 
 			/// <summary>
 			/// Blocking form. The request is built fresh from the public fields at call time, so
@@ -170,15 +170,15 @@ namespace PlayerEvriVex.Internal
 			/// </summary>
 			public T Call()
 			{
-				return Convert(Channel.Call<identifier114.identifier667, identifier114.identifier674, PlayerIOError>(421,
-					new identifier114.identifier667()
+				return Convert(Channel.Call<ExchangeSteamSessionTicketRequest, ExchangeSteamSessionTicketResult, PlayerIOError>(421,
+					new ExchangeSteamSessionTicketRequest()
 					{
-						identifier668 = GameId,
-						identifier669 = SteamAppId,
-						identifier670 = SteamSessionTicket,
-						identifier671 = PlayerInsightSegments,
-						identifier672 = ClientAPI,
-						identifier673 = identifier29.Convert(ClientInfo),
+						GameId = GameId,
+						SteamAppId = SteamAppId,
+						SteamSessionTicket = SteamSessionTicket,
+						PlayerInsightSegments = PlayerInsightSegments,
+						ClientAPI = ClientAPI,
+						ClientInfo = identifier29.Convert(ClientInfo),
 					}));
 			}
 
@@ -192,15 +192,15 @@ namespace PlayerEvriVex.Internal
 				{
 					inUse = true;
 					this.onSuccess = onSuccess;
-					Channel.Call<identifier114.identifier667, identifier114.identifier674, PlayerIOError>(421,
-						new identifier114.identifier667()
+					Channel.Call<ExchangeSteamSessionTicketRequest, ExchangeSteamSessionTicketResult, PlayerIOError>(421,
+						new ExchangeSteamSessionTicketRequest()
 						{
-							identifier668 = GameId,
-							identifier669 = SteamAppId,
-							identifier670 = SteamSessionTicket,
-							identifier671 = PlayerInsightSegments,
-							identifier672 = ClientAPI,
-							identifier673 = identifier29.Convert(ClientInfo),
+							GameId = GameId,
+							SteamAppId = SteamAppId,
+							SteamSessionTicket = SteamSessionTicket,
+							PlayerInsightSegments = PlayerInsightSegments,
+							ClientAPI = ClientAPI,
+							ClientInfo = identifier29.Convert(ClientInfo),
 						}, success, onError);
 				}
 				else
@@ -213,7 +213,7 @@ namespace PlayerEvriVex.Internal
 			/// Convert runs before onSuccess is checked, so a reply is always converted even when
 			/// no success callback was given.
 			/// </summary>
-			void success(identifier114.identifier674 output)
+			void success(ExchangeSteamSessionTicketResult output)
 			{
 				T value = Convert(output);
 				if (null != onSuccess)

@@ -377,14 +377,14 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// The Steam app id and session ticket are both strings and are passed through unchanged.
 		/// </summary>
-		public identifier674 SteamConnect(string gameId, string steamAppId, string steamSessionTicket, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
+		public ExchangeSteamSessionTicketResult SteamConnect(string gameId, string steamAppId, string steamSessionTicket, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
 		{
-			var res = Call<identifier667, identifier674, PlayerIOError>(421, new identifier667 { identifier668 = gameId, identifier669 = steamAppId, identifier670 = steamSessionTicket, identifier671 = playerInsightSegments, identifier672 = clientAPI, identifier673 = identifier29.Convert(clientInfo) });
+			var res = Call<ExchangeSteamSessionTicketRequest, ExchangeSteamSessionTicketResult, PlayerIOError>(421, new ExchangeSteamSessionTicketRequest { GameId = gameId, SteamAppId = steamAppId, SteamSessionTicket = steamSessionTicket, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier29.Convert(clientInfo) });
 			return res;
 		}
-		public void SteamConnect(string gameId, string steamAppId, string steamSessionTicket, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<identifier674> onSuccess, Callback<PlayerIOError> onError)
+		public void SteamConnect(string gameId, string steamAppId, string steamSessionTicket, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<ExchangeSteamSessionTicketResult> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier667, identifier674, PlayerIOError>(421, new identifier667 { identifier668 = gameId, identifier669 = steamAppId, identifier670 = steamSessionTicket, identifier671 = playerInsightSegments, identifier672 = clientAPI, identifier673 = identifier29.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier674>)null, onError);
+			Call<ExchangeSteamSessionTicketRequest, ExchangeSteamSessionTicketResult, PlayerIOError>(421, new ExchangeSteamSessionTicketRequest { GameId = gameId, SteamAppId = steamAppId, SteamSessionTicket = steamSessionTicket, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier29.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<ExchangeSteamSessionTicketResult>)null, onError);
 		}
 		/// <summary>
 		/// The request has no fields, so the reply depends only on state the server holds for this

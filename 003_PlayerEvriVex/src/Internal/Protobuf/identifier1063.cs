@@ -20,5 +20,6 @@ namespace PlayerEvriVex.Internal
 		public class UnexpectedWireTypeException : identifier1064 { public UnexpectedWireTypeException(int field, string name) : base(field, name) { } }
 		public class ParseException : identifier1064 { public ParseException(int field, string name) : base(field, name) { } }
 		public class InvalidWireType : identifier1064 { public InvalidWireType(int field, string name) : base(field, name) { } }
+		public class ExpectedWireType : identifier1064 { public ExpectedWireType(int field, string name) : base(field, name) { } }
 	}
 }
