@@ -37,83 +37,83 @@ namespace PlayerEvriVex.Internal
 		/// The enabled flag is sent with the whole endpoint list, so every endpoint in one request
 		/// gets the same state. Make separate calls to give endpoints different states.
 		/// </summary>
-		public identifier441 NotificationsToggleEndpoints(string lastVersion, System.Collections.Generic.List<identifier438> endpoints, bool enabled)
+		public CheckForUpdateResponse NotificationsToggleEndpoints(string lastVersion, System.Collections.Generic.List<Endpoint> endpoints, bool enabled)
 		{
-			var res = Call<identifier434, identifier441, PlayerIOError>(222, new identifier434 { identifier435 = lastVersion, identifier436 = endpoints, identifier437 = enabled });
+			var res = Call<identifier434, CheckForUpdateResponse, PlayerIOError>(222, new identifier434 { identifier435 = lastVersion, identifier436 = endpoints, identifier437 = enabled });
 			return res;
 		}
-		public void NotificationsToggleEndpoints(string lastVersion, System.Collections.Generic.List<identifier438> endpoints, bool enabled, Callback<identifier441> onSuccess, Callback<PlayerIOError> onError)
+		public void NotificationsToggleEndpoints(string lastVersion, System.Collections.Generic.List<Endpoint> endpoints, bool enabled, Callback<CheckForUpdateResponse> onSuccess, Callback<PlayerIOError> onError)
 		{
 			// This keeps the same null-callback rule as the blocking twin: a null onSuccess sends
 			// no success handler, and errors still reach onError.
-			Call<identifier434, identifier441, PlayerIOError>(222, new identifier434 { identifier435 = lastVersion, identifier436 = endpoints, identifier437 = enabled }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier441>)null, onError);
+			Call<identifier434, CheckForUpdateResponse, PlayerIOError>(222, new identifier434 { identifier435 = lastVersion, identifier436 = endpoints, identifier437 = enabled }, onSuccess != null ? onSuccess.Invoke : (Callback<CheckForUpdateResponse>)null, onError);
 		}
 		/// <summary>
 		/// The delete call takes the same endpoint element type as the toggle call, so a list built
 		/// for one can be passed to the other.
 		/// </summary>
-		public identifier448 NotificationsDeleteEndpoints(string lastVersion, System.Collections.Generic.List<identifier438> endpoints)
+		public GetRequestsResponse NotificationsDeleteEndpoints(string lastVersion, System.Collections.Generic.List<Endpoint> endpoints)
 		{
-			var res = Call<identifier445, identifier448, PlayerIOError>(225, new identifier445 { identifier446 = lastVersion, identifier447 = endpoints });
+			var res = Call<GetRequestsRequest, GetRequestsResponse, PlayerIOError>(225, new GetRequestsRequest { LastVersion = lastVersion, Endpoints = endpoints });
 			return res;
 		}
-		public void NotificationsDeleteEndpoints(string lastVersion, System.Collections.Generic.List<identifier438> endpoints, Callback<identifier448> onSuccess, Callback<PlayerIOError> onError)
+		public void NotificationsDeleteEndpoints(string lastVersion, System.Collections.Generic.List<Endpoint> endpoints, Callback<GetRequestsResponse> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier445, identifier448, PlayerIOError>(225, new identifier445 { identifier446 = lastVersion, identifier447 = endpoints }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier448>)null, onError);
+			Call<GetRequestsRequest, GetRequestsResponse, PlayerIOError>(225, new GetRequestsRequest { LastVersion = lastVersion, Endpoints = endpoints }, onSuccess != null ? onSuccess.Invoke : (Callback<GetRequestsResponse>)null, onError);
 		}
 		public void GameRequestsSend(string requestType, System.Collections.Generic.Dictionary<string, string> requestData, System.Collections.Generic.List<string> requestRecipients)
 		{
 			// requestData goes through identifier29.Convert before sending, as do the other
 			// dictionaries in this file. Keep that step when adding dictionary parameters, because
 			// the request field is not typed as the dictionary.
-			Call<identifier452, identifier456, PlayerIOError>(241, new identifier452 { identifier453 = requestType, identifier454 = identifier29.Convert(requestData), identifier455 = requestRecipients });
+			Call<NotifyRequest, NotifyResponse, PlayerIOError>(241, new NotifyRequest { RequestType = requestType, RequestData = identifier29.Convert(requestData), RequestRecipients = requestRecipients });
 		}
 		public void GameRequestsSend(string requestType, System.Collections.Generic.Dictionary<string, string> requestData, System.Collections.Generic.List<string> requestRecipients, Callback onSuccess, Callback<PlayerIOError> onError)
 		{
 			// The wrapper discards the reply, the same as the blocking overload that returns void.
-			Call<identifier452, identifier456, PlayerIOError>(241, new identifier452 { identifier453 = requestType, identifier454 = identifier29.Convert(requestData), identifier455 = requestRecipients }, onSuccess != null ? (Callback<identifier456>)(result => onSuccess()) : null, onError);
+			Call<NotifyRequest, NotifyResponse, PlayerIOError>(241, new NotifyRequest { RequestType = requestType, RequestData = identifier29.Convert(requestData), RequestRecipients = requestRecipients }, onSuccess != null ? (Callback<NotifyResponse>)(result => onSuccess()) : null, onError);
 		}
-		public identifier460 GameRequestsRefresh(System.Collections.Generic.List<string> playCodes)
+		public UpdateBroadcastsResponse GameRequestsRefresh(System.Collections.Generic.List<string> playCodes)
 		{
-			var res = Call<identifier458, identifier460, PlayerIOError>(244, new identifier458 { identifier459 = playCodes });
+			var res = Call<PlayCodesResponse, UpdateBroadcastsResponse, PlayerIOError>(244, new PlayCodesResponse { PlayCodes = playCodes });
 			return res;
 		}
-		public void GameRequestsRefresh(System.Collections.Generic.List<string> playCodes, Callback<identifier460> onSuccess, Callback<PlayerIOError> onError)
+		public void GameRequestsRefresh(System.Collections.Generic.List<string> playCodes, Callback<UpdateBroadcastsResponse> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier458, identifier460, PlayerIOError>(244, new identifier458 { identifier459 = playCodes }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier460>)null, onError);
+			Call<PlayCodesResponse, UpdateBroadcastsResponse, PlayerIOError>(244, new PlayCodesResponse { PlayCodes = playCodes }, onSuccess != null ? onSuccess.Invoke : (Callback<UpdateBroadcastsResponse>)null, onError);
 		}
-		public identifier473 GameRequestsDelete(System.Collections.Generic.List<string> requestIds)
+		public GetAchievementProgressOutput GameRequestsDelete(System.Collections.Generic.List<string> requestIds)
 		{
-			var res = Call<identifier471, identifier473, PlayerIOError>(247, new identifier471 { identifier472 = requestIds });
+			var res = Call<GetAchievementProgressArgs, GetAchievementProgressOutput, PlayerIOError>(247, new GetAchievementProgressArgs { RequestIds = requestIds });
 			return res;
 		}
-		public void GameRequestsDelete(System.Collections.Generic.List<string> requestIds, Callback<identifier473> onSuccess, Callback<PlayerIOError> onError)
+		public void GameRequestsDelete(System.Collections.Generic.List<string> requestIds, Callback<GetAchievementProgressOutput> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier471, identifier473, PlayerIOError>(247, new identifier471 { identifier472 = requestIds }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier473>)null, onError);
+			Call<GetAchievementProgressArgs, GetAchievementProgressOutput, PlayerIOError>(247, new GetAchievementProgressArgs { RequestIds = requestIds }, onSuccess != null ? onSuccess.Invoke : (Callback<GetAchievementProgressOutput>)null, onError);
 		}
-		public identifier479 AchievementsRefresh(string lastVersion)
+		public GetAchievementsOutput AchievementsRefresh(string lastVersion)
 		{
-			var res = Call<identifier477, identifier479, PlayerIOError>(271, new identifier477 { identifier478 = lastVersion });
+			var res = Call<GetAchievementsArgs, GetAchievementsOutput, PlayerIOError>(271, new GetAchievementsArgs { LastVersion = lastVersion });
 			return res;
 		}
-		public void AchievementsRefresh(string lastVersion, Callback<identifier479> onSuccess, Callback<PlayerIOError> onError)
+		public void AchievementsRefresh(string lastVersion, Callback<GetAchievementsOutput> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier477, identifier479, PlayerIOError>(271, new identifier477 { identifier478 = lastVersion }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier479>)null, onError);
+			Call<GetAchievementsArgs, GetAchievementsOutput, PlayerIOError>(271, new GetAchievementsArgs { LastVersion = lastVersion }, onSuccess != null ? onSuccess.Invoke : (Callback<GetAchievementsOutput>)null, onError);
 		}
 		/// <summary>
 		/// Only one field of the response is returned, so callers get the list and never the
 		/// response object around it.
 		/// </summary>
-		public System.Collections.Generic.List<identifier495> AchievementsLoad(System.Collections.Generic.List<string> userIds)
+		public System.Collections.Generic.List<UserAchievementsInfo> AchievementsLoad(System.Collections.Generic.List<string> userIds)
 		{
-			var res = Call<identifier491, identifier493, PlayerIOError>(274, new identifier491 { identifier492 = userIds });
-			return res.identifier494;
+			var res = Call<GetUsersAchievementsArgs, GetUsersAchievementsOutput, PlayerIOError>(274, new GetUsersAchievementsArgs { UserIds = userIds });
+			return res.UserAchievements;
 		}
-		public void AchievementsLoad(System.Collections.Generic.List<string> userIds, Callback<System.Collections.Generic.List<identifier495>> onSuccess, Callback<PlayerIOError> onError)
+		public void AchievementsLoad(System.Collections.Generic.List<string> userIds, Callback<System.Collections.Generic.List<UserAchievementsInfo>> onSuccess, Callback<PlayerIOError> onError)
 		{
 			// The success lambda reads the same field as the blocking form. If the response shape
 			// changes, update both forms so they keep returning the same data.
-			Call<identifier491, identifier493, PlayerIOError>(274, new identifier491 { identifier492 = userIds }, onSuccess != null ? (Callback<identifier493>)(result => onSuccess(result.identifier494)) : null, onError);
+			Call<GetUsersAchievementsArgs, GetUsersAchievementsOutput, PlayerIOError>(274, new GetUsersAchievementsArgs { UserIds = userIds }, onSuccess != null ? (Callback<GetUsersAchievementsOutput>)(result => onSuccess(result.UserAchievements)) : null, onError);
 		}
 		/// <summary>
 		/// Set, Add, Max and Complete each use their own method number and request type. They
@@ -121,41 +121,41 @@ namespace PlayerEvriVex.Internal
 		/// For example, progress 5 is sent as 5 by Set and Max, and progressDelta 5 is sent as 5 by
 		/// Add.
 		/// </summary>
-		public identifier502 AchievementsProgressSet(string achievementId, int progress)
+		public AchievementProgressAddOutput AchievementsProgressSet(string achievementId, int progress)
 		{
-			var res = Call<identifier499, identifier502, PlayerIOError>(277, new identifier499 { identifier500 = achievementId, identifier501 = progress });
+			var res = Call<AchievementProgressAddArgs, AchievementProgressAddOutput, PlayerIOError>(277, new AchievementProgressAddArgs { AchievementId = achievementId, Progress = progress });
 			return res;
 		}
-		public void AchievementsProgressSet(string achievementId, int progress, Callback<identifier502> onSuccess, Callback<PlayerIOError> onError)
+		public void AchievementsProgressSet(string achievementId, int progress, Callback<AchievementProgressAddOutput> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier499, identifier502, PlayerIOError>(277, new identifier499 { identifier500 = achievementId, identifier501 = progress }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier502>)null, onError);
+			Call<AchievementProgressAddArgs, AchievementProgressAddOutput, PlayerIOError>(277, new AchievementProgressAddArgs { AchievementId = achievementId, Progress = progress }, onSuccess != null ? onSuccess.Invoke : (Callback<AchievementProgressAddOutput>)null, onError);
 		}
-		public identifier509 AchievementsProgressAdd(string achievementId, int progressDelta)
+		public ProgressAchievementOutput AchievementsProgressAdd(string achievementId, int progressDelta)
 		{
-			var res = Call<identifier506, identifier509, PlayerIOError>(280, new identifier506 { identifier507 = achievementId, identifier508 = progressDelta });
+			var res = Call<ProgressAchievementInput, ProgressAchievementOutput, PlayerIOError>(280, new ProgressAchievementInput { AchievementId = achievementId, ProgressDelta = progressDelta });
 			return res;
 		}
-		public void AchievementsProgressAdd(string achievementId, int progressDelta, Callback<identifier509> onSuccess, Callback<PlayerIOError> onError)
+		public void AchievementsProgressAdd(string achievementId, int progressDelta, Callback<ProgressAchievementOutput> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier506, identifier509, PlayerIOError>(280, new identifier506 { identifier507 = achievementId, identifier508 = progressDelta }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier509>)null, onError);
+			Call<ProgressAchievementInput, ProgressAchievementOutput, PlayerIOError>(280, new ProgressAchievementInput { AchievementId = achievementId, ProgressDelta = progressDelta }, onSuccess != null ? onSuccess.Invoke : (Callback<ProgressAchievementOutput>)null, onError);
 		}
-		public identifier516 AchievementsProgressMax(string achievementId, int progress)
+		public SetProgressionOutput AchievementsProgressMax(string achievementId, int progress)
 		{
-			var res = Call<identifier513, identifier516, PlayerIOError>(283, new identifier513 { identifier514 = achievementId, identifier515 = progress });
+			var res = Call<SetProgressionInput, SetProgressionOutput, PlayerIOError>(283, new SetProgressionInput { AchievementId = achievementId, Progress = progress });
 			return res;
 		}
-		public void AchievementsProgressMax(string achievementId, int progress, Callback<identifier516> onSuccess, Callback<PlayerIOError> onError)
+		public void AchievementsProgressMax(string achievementId, int progress, Callback<SetProgressionOutput> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier513, identifier516, PlayerIOError>(283, new identifier513 { identifier514 = achievementId, identifier515 = progress }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier516>)null, onError);
+			Call<SetProgressionInput, SetProgressionOutput, PlayerIOError>(283, new SetProgressionInput { AchievementId = achievementId, Progress = progress }, onSuccess != null ? onSuccess.Invoke : (Callback<SetProgressionOutput>)null, onError);
 		}
-		public identifier522 AchievementsProgressComplete(string achievementId)
+		public StartAchievementOutput AchievementsProgressComplete(string achievementId)
 		{
-			var res = Call<identifier520, identifier522, PlayerIOError>(286, new identifier520 { identifier521 = achievementId });
+			var res = Call<StartAchievementInput, StartAchievementOutput, PlayerIOError>(286, new StartAchievementInput { AchievementId = achievementId });
 			return res;
 		}
-		public void AchievementsProgressComplete(string achievementId, Callback<identifier522> onSuccess, Callback<PlayerIOError> onError)
+		public void AchievementsProgressComplete(string achievementId, Callback<StartAchievementOutput> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier520, identifier522, PlayerIOError>(286, new identifier520 { identifier521 = achievementId }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier522>)null, onError);
+			Call<StartAchievementInput, StartAchievementOutput, PlayerIOError>(286, new StartAchievementInput { AchievementId = achievementId }, onSuccess != null ? onSuccess.Invoke : (Callback<StartAchievementOutput>)null, onError);
 		}
 		/// <summary>
 		/// The request has no fields, yet an instance is still created because Call needs a request
@@ -163,14 +163,14 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public identifier136 PlayerInsightRefresh()
 		{
-			var res = Call<identifier526, identifier527, PlayerIOError>(301, new identifier526());
-			return res.identifier528;
+			var res = Call<GetAchievementsInput, identifier527, PlayerIOError>(301, new GetAchievementsInput());
+			return res.State;
 		}
 		public void PlayerInsightRefresh(Callback<identifier136> onSuccess, Callback<PlayerIOError> onError)
 		{
 			// The callback form unwraps the same field as the blocking form, so both give the
 			// caller an identifier136.
-			Call<identifier526, identifier527, PlayerIOError>(301, new identifier526(), onSuccess != null ? (Callback<identifier527>)(result => onSuccess(result.identifier528)) : null, onError);
+			Call<GetAchievementsInput, identifier527, PlayerIOError>(301, new GetAchievementsInput(), onSuccess != null ? (Callback<identifier527>)(result => onSuccess(result.State)) : null, onError);
 		}
 		/// <summary>
 		/// The segments are sent as given, so an empty or null list is passed to the server without
@@ -178,20 +178,20 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public identifier136 PlayerInsightSetSegments(System.Collections.Generic.List<string> segments)
 		{
-			var res = Call<identifier530, identifier532, PlayerIOError>(304, new identifier530 { identifier531 = segments });
-			return res.identifier533;
+			var res = Call<GetStateForSegmentsInput, GetStateForSegmentsOutput, PlayerIOError>(304, new GetStateForSegmentsInput { Segments = segments });
+			return res.State;
 		}
 		public void PlayerInsightSetSegments(System.Collections.Generic.List<string> segments, Callback<identifier136> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier530, identifier532, PlayerIOError>(304, new identifier530 { identifier531 = segments }, onSuccess != null ? (Callback<identifier532>)(result => onSuccess(result.identifier533)) : null, onError);
+			Call<GetStateForSegmentsInput, GetStateForSegmentsOutput, PlayerIOError>(304, new GetStateForSegmentsInput { Segments = segments }, onSuccess != null ? (Callback<GetStateForSegmentsOutput>)(result => onSuccess(result.State)) : null, onError);
 		}
 		public void PlayerInsightTrackInvitedBy(string invitingUserId, string invitationChannel)
 		{
-			Call<identifier535, identifier538, PlayerIOError>(307, new identifier535 { identifier536 = invitingUserId, identifier537 = invitationChannel });
+			Call<TrackEnteredForSegmentsInput, TrackEnteredForSegmentsOutput, PlayerIOError>(307, new TrackEnteredForSegmentsInput { InvitingUserId = invitingUserId, InvitationChannel = invitationChannel });
 		}
 		public void PlayerInsightTrackInvitedBy(string invitingUserId, string invitationChannel, Callback onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier535, identifier538, PlayerIOError>(307, new identifier535 { identifier536 = invitingUserId, identifier537 = invitationChannel }, onSuccess != null ? (Callback<identifier538>)(result => onSuccess()) : null, onError);
+			Call<TrackEnteredForSegmentsInput, TrackEnteredForSegmentsOutput, PlayerIOError>(307, new TrackEnteredForSegmentsInput { InvitingUserId = invitingUserId, InvitationChannel = invitationChannel }, onSuccess != null ? (Callback<TrackEnteredForSegmentsOutput>)(result => onSuccess()) : null, onError);
 		}
 		public void PlayerInsightTrackEvents(System.Collections.Generic.List<identifier542> events)
 		{
@@ -289,11 +289,11 @@ namespace PlayerEvriVex.Internal
 		public identifier562 OneScoreRefresh()
 		{
 			var res = Call<identifier578, identifier579, PlayerIOError>(360, new identifier578 { });
-			return res.identifier580;
+			return res.OneScore;
 		}
 		public void OneScoreRefresh(Callback<identifier562> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier578, identifier579, PlayerIOError>(360, new identifier578 { }, onSuccess != null ? (Callback<identifier579>)(result => onSuccess(result.identifier580)) : null, onError);
+			Call<identifier578, identifier579, PlayerIOError>(360, new identifier578 { }, onSuccess != null ? (Callback<identifier579>)(result => onSuccess(result.OneScore)) : null, onError);
 		}
 		/// <summary>
 		/// Login overloads pass clientInfo through identifier29.Convert, and pass
@@ -353,26 +353,26 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// Width and height are sent as given, with no range check on the client.
 		/// </summary>
-		public identifier647 SimpleGetCaptcha(string gameId, int width, int height)
+		public GetCaptchaImageResult SimpleGetCaptcha(string gameId, int width, int height)
 		{
-			var res = Call<identifier643, identifier647, PlayerIOError>(415, new identifier643 { identifier644 = gameId, identifier645 = width, identifier646 = height });
+			var res = Call<identifier643, GetCaptchaImageResult, PlayerIOError>(415, new identifier643 { identifier644 = gameId, identifier645 = width, identifier646 = height });
 			return res;
 		}
-		public void SimpleGetCaptcha(string gameId, int width, int height, Callback<identifier647> onSuccess, Callback<PlayerIOError> onError)
+		public void SimpleGetCaptcha(string gameId, int width, int height, Callback<GetCaptchaImageResult> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier643, identifier647, PlayerIOError>(415, new identifier643 { identifier644 = gameId, identifier645 = width, identifier646 = height }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier647>)null, onError);
+			Call<identifier643, GetCaptchaImageResult, PlayerIOError>(415, new identifier643 { identifier644 = gameId, identifier645 = width, identifier646 = height }, onSuccess != null ? onSuccess.Invoke : (Callback<GetCaptchaImageResult>)null, onError);
 		}
 		/// <summary>
 		/// The partnerId argument appears only here and in SimpleRegister, and is sent as given.
 		/// </summary>
-		public identifier658 FacebookOAuthConnect(string gameId, string accessToken, string partnerId, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
+		public RandomAccessTokenResult FacebookOAuthConnect(string gameId, string accessToken, string partnerId, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
 		{
-			var res = Call<identifier651, identifier658, PlayerIOError>(418, new identifier651 { identifier652 = gameId, identifier653 = accessToken, identifier654 = partnerId, identifier655 = playerInsightSegments, identifier656 = clientAPI, identifier657 = identifier29.Convert(clientInfo) });
+			var res = Call<RandomAccessTokenRequest, RandomAccessTokenResult, PlayerIOError>(418, new RandomAccessTokenRequest { GameId = gameId, AccessToken = accessToken, PartnerId = partnerId, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier29.Convert(clientInfo) });
 			return res;
 		}
-		public void FacebookOAuthConnect(string gameId, string accessToken, string partnerId, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<identifier658> onSuccess, Callback<PlayerIOError> onError)
+		public void FacebookOAuthConnect(string gameId, string accessToken, string partnerId, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<RandomAccessTokenResult> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier651, identifier658, PlayerIOError>(418, new identifier651 { identifier652 = gameId, identifier653 = accessToken, identifier654 = partnerId, identifier655 = playerInsightSegments, identifier656 = clientAPI, identifier657 = identifier29.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier658>)null, onError);
+			Call<RandomAccessTokenRequest, RandomAccessTokenResult, PlayerIOError>(418, new RandomAccessTokenRequest { GameId = gameId, AccessToken = accessToken, PartnerId = partnerId, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier29.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<RandomAccessTokenResult>)null, onError);
 		}
 		/// <summary>
 		/// The Steam app id and session ticket are both strings and are passed through unchanged.
