@@ -11,7 +11,7 @@ namespace PlayerEvriVex.Internal
 	using WireSize = identifier1069;
 	using InvalidProtocolBufferException = identifier1063;
     public abstract partial class identifier114 {
-		public partial class GetClusterInfoMessage : IMessage {
+		public partial class identifier702 : IMessage {
 			/// <summary>
 			/// Reads fields until the buffer runs out. Fields may arrive in any order, and a field
 			/// seen twice overwrites the earlier value, except for the list fields, which append. A
@@ -24,49 +24,49 @@ namespace PlayerEvriVex.Internal
 					switch (tag) {
 						case 1:
 							if (wt == WireType.LengthDelimited) {
-								InstanceId = reader.ReadString();
+								identifier703 = reader.ReadString();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(1, "InstanceId");
 							}
 							break;
 						case 2:
 							if (wt == WireType.LengthDelimited) {
-								JoinedClusterName = reader.ReadString();
+								identifier704 = reader.ReadString();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(2, "JoinedClusterName");
 							}
 							break;
 						case 3:
 							if (wt == WireType.Varint) {
-								MaxPlayersPerRoom = reader.ReadUInt32();
+								identifier705 = reader.ReadUInt32();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(3, "MaxPlayersPerRoom");
 							}
 							break;
 						case 4:
 							if (wt == WireType.Varint) {
-								MaxCPUWatchTime = reader.ReadUInt32();
+								identifier706 = reader.ReadUInt32();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(4, "MaxCPUWatchTime");
 							}
 							break;
 						case 5:
 							if (wt == WireType.Varint) {
-								MaxRoomMB = reader.ReadUInt32();
+								identifier707 = reader.ReadUInt32();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(5, "MaxRoomMB");
 							}
 							break;
 						case 6:
 							if (wt == WireType.Varint) {
-								CodescanGameCode = reader.ReadBool();
+								identifier708 = reader.ReadBool();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(6, "CodescanGameCode");
 							}
 							break;
 						case 7:
 							if (wt == WireType.LengthDelimited) {
-								EncryptionKey = reader.ReadBytes();
+								identifier709 = reader.ReadBytes();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(7, "EncryptionKey");
 							}
@@ -74,83 +74,83 @@ namespace PlayerEvriVex.Internal
 						case 8:
 							if (wt == WireType.LengthDelimited) {
 								// The list is created only when the first item arrives, so a reply
-								// without endpoints leaves ValidEndpoints null rather than empty.
+								// without endpoints leaves identifier710 null rather than empty.
 								// Callers must check for null.
-								if (ValidEndpoints == null) {
-									ValidEndpoints = new List<Channel.ServerEndpoint>();
+								if (identifier710 == null) {
+									identifier710 = new List<RoomEndpoint>();
 								}
 								// Each endpoint arrives as its own length-delimited record under
 								// field 8. Three endpoints produce three tag-8 records and a list
 								// of three.
-								ValidEndpoints.Add(reader.ReadMessage<Channel.ServerEndpoint>(new Channel.ServerEndpoint()));
+								identifier710.Add(reader.ReadMessage<RoomEndpoint>(new RoomEndpoint()));
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(8, "ValidEndpoints");
 							}
 							break;
 						case 9:
 							if (wt == WireType.LengthDelimited) {
-								DevelopmentServerRequiredVersion = reader.ReadString();
+								identifier711 = reader.ReadString();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(9, "DevelopmentServerRequiredVersion");
 							}
 							break;
 						case 10:
 							if (wt == WireType.LengthDelimited) {
-								DevelopmentServerLatestVersion = reader.ReadString();
+								identifier712 = reader.ReadString();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(10, "DevelopmentServerLatestVersion");
 							}
 							break;
 						case 11:
 							if (wt == WireType.LengthDelimited) {
-								DevelopmentServerDownloadUrl = reader.ReadString();
+								identifier713 = reader.ReadString();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(11, "DevelopmentServerDownloadUrl");
 							}
 							break;
 						case 12:
 							if (wt == WireType.LengthDelimited) {
-								DevelopmentServerReleaseNotes = reader.ReadString();
+								identifier714 = reader.ReadString();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(12, "DevelopmentServerReleaseNotes");
 							}
 							break;
 						case 13:
 							if (wt == WireType.LengthDelimited) {
-								// APIEndpoints stays null when the reply holds no field 13, the
-								// same as ValidEndpoints.
-								if (APIEndpoints == null) {
-									APIEndpoints = new List<string>();
+								// identifier715 stays null when the reply holds no field 13, the
+								// same as identifier710.
+								if (identifier715 == null) {
+									identifier715 = new List<string>();
 								}
-								APIEndpoints.Add(reader.ReadString());
+								identifier715.Add(reader.ReadString());
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(13, "APIEndpoints");
 							}
 							break;
 						case 14:
 							if (wt == WireType.Varint) {
-								MaxRoomCloseAPIRequests = reader.ReadUInt32();
+								identifier716 = reader.ReadUInt32();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(14, "MaxRoomCloseAPIRequests");
 							}
 							break;
 						case 15:
 							if (wt == WireType.LengthDelimited) {
-								ApiServerName = reader.ReadString();
+								identifier717 = reader.ReadString();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(15, "ApiServerName");
 							}
 							break;
 						case 16:
 							if (wt == WireType.LengthDelimited) {
-								ApiServerVersion = reader.ReadString();
+								identifier718 = reader.ReadString();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(16, "ApiServerVersion");
 							}
 							break;
 						case 17:
 							if (wt == WireType.LengthDelimited) {
-								ActivityLog = reader.ReadString();
+								identifier719 = reader.ReadString();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(17, "ActivityLog");
 							}
@@ -176,41 +176,41 @@ namespace PlayerEvriVex.Internal
 				}
 				// Zero, false and null values add nothing, so an all-default message has size 0.
 				// Tags for fields 1 to 15 take one byte and from 16 on take two. For example,
-				// InstanceId "abc" adds 1 tag byte, 1 length byte and 3 bytes of text, 5 bytes in
+				// identifier703 "abc" adds 1 tag byte, 1 length byte and 3 bytes of text, 5 bytes in
 				// all.
 				int size = 0;
-				if (InstanceId != null) {
+				if (identifier703 != null) {
 					size += WireSize.GetTagSize(1);
-					size += WireSize.GetStringSize(InstanceId);
+					size += WireSize.GetStringSize(identifier703);
 				}
-				if (JoinedClusterName != null) {
+				if (identifier704 != null) {
 					size += WireSize.GetTagSize(2);
-					size += WireSize.GetStringSize(JoinedClusterName);
+					size += WireSize.GetStringSize(identifier704);
 				}
-				if (MaxPlayersPerRoom != 0) {
+				if (identifier705 != 0) {
 					size += WireSize.GetTagSize(3);
-					size += WireSize.GetUInt32Size(MaxPlayersPerRoom);
+					size += WireSize.GetUInt32Size(identifier705);
 				}
-				if (MaxCPUWatchTime != 0) {
+				if (identifier706 != 0) {
 					size += WireSize.GetTagSize(4);
-					size += WireSize.GetUInt32Size(MaxCPUWatchTime);
+					size += WireSize.GetUInt32Size(identifier706);
 				}
-				if (MaxRoomMB != 0) {
+				if (identifier707 != 0) {
 					size += WireSize.GetTagSize(5);
-					size += WireSize.GetUInt32Size(MaxRoomMB);
+					size += WireSize.GetUInt32Size(identifier707);
 				}
-				if (CodescanGameCode != false) {
+				if (identifier708 != false) {
 					size += WireSize.GetTagSize(6);
-					size += WireSize.GetBoolSize(CodescanGameCode);
+					size += WireSize.GetBoolSize(identifier708);
 				}
-				if (EncryptionKey != null) {
+				if (identifier709 != null) {
 					size += WireSize.GetTagSize(7);
-					size += WireSize.GetBytesSize(EncryptionKey);
+					size += WireSize.GetBytesSize(identifier709);
 				}
 				// Null items inside the list are left out of the size. Any writer must leave them
 				// out the same way, or the size won't match the bytes written.
-				if (ValidEndpoints != null && ValidEndpoints.Count > 0) {
-					foreach (Channel.ServerEndpoint ValidEndpoints_item in ValidEndpoints) {
+				if (identifier710 != null && identifier710.Count > 0) {
+					foreach (RoomEndpoint ValidEndpoints_item in identifier710) {
 						if (ValidEndpoints_item != null) {
 							size += WireSize.GetTagSize(8);
 							// Nested endpoints are sized with the same sizeCacheId, so each one
@@ -219,46 +219,46 @@ namespace PlayerEvriVex.Internal
 						}
 					}
 				}
-				if (DevelopmentServerRequiredVersion != null) {
+				if (identifier711 != null) {
 					size += WireSize.GetTagSize(9);
-					size += WireSize.GetStringSize(DevelopmentServerRequiredVersion);
+					size += WireSize.GetStringSize(identifier711);
 				}
-				if (DevelopmentServerLatestVersion != null) {
+				if (identifier712 != null) {
 					size += WireSize.GetTagSize(10);
-					size += WireSize.GetStringSize(DevelopmentServerLatestVersion);
+					size += WireSize.GetStringSize(identifier712);
 				}
-				if (DevelopmentServerDownloadUrl != null) {
+				if (identifier713 != null) {
 					size += WireSize.GetTagSize(11);
-					size += WireSize.GetStringSize(DevelopmentServerDownloadUrl);
+					size += WireSize.GetStringSize(identifier713);
 				}
-				if (DevelopmentServerReleaseNotes != null) {
+				if (identifier714 != null) {
 					size += WireSize.GetTagSize(12);
-					size += WireSize.GetStringSize(DevelopmentServerReleaseNotes);
+					size += WireSize.GetStringSize(identifier714);
 				}
-				if (APIEndpoints != null && APIEndpoints.Count > 0) {
-					foreach (string APIEndpoints_item in APIEndpoints) {
+				if (identifier715 != null && identifier715.Count > 0) {
+					foreach (string APIEndpoints_item in identifier715) {
 						if (APIEndpoints_item != null) {
 							size += WireSize.GetTagSize(13);
 							size += WireSize.GetStringSize(APIEndpoints_item);
 						}
 					}
 				}
-				if (MaxRoomCloseAPIRequests != 0) {
+				if (identifier716 != 0) {
 					size += WireSize.GetTagSize(14);
-					size += WireSize.GetUInt32Size(MaxRoomCloseAPIRequests);
+					size += WireSize.GetUInt32Size(identifier716);
 				}
-				if (ApiServerName != null) {
+				if (identifier717 != null) {
 					size += WireSize.GetTagSize(15);
-					size += WireSize.GetStringSize(ApiServerName);
+					size += WireSize.GetStringSize(identifier717);
 				}
-				if (ApiServerVersion != null) {
+				if (identifier718 != null) {
 					// Field 16 is past 15, so its tag costs two bytes here, not one.
 					size += WireSize.GetTagSize(16);
-					size += WireSize.GetStringSize(ApiServerVersion);
+					size += WireSize.GetStringSize(identifier718);
 				}
-				if (ActivityLog != null) {
+				if (identifier719 != null) {
 					size += WireSize.GetTagSize(17);
-					size += WireSize.GetStringSize(ActivityLog);
+					size += WireSize.GetStringSize(identifier719);
 				}
 				// The id and size are stored only after the whole sum is done, so an exception
 				// above leaves the previous cache in place.
@@ -270,7 +270,7 @@ namespace PlayerEvriVex.Internal
 
 		/// <summary>
 		/// Sends the server's machine and cluster details as a GetServerInfoMessage under request
-		/// code 504 and turns the GetClusterInfoMessage reply into T through Convert. The public
+		/// code 504 and turns the identifier702 reply into T through Convert. The public
 		/// fields must be set before calling. They are read at call time, and Ports is passed on as
 		/// the same list reference.
 		/// </summary>
@@ -294,28 +294,28 @@ namespace PlayerEvriVex.Internal
 			public uint ramMegabytes;
 			public uint ramSpeed;
 
-			public abstract T Convert(GetClusterInfoMessage output);
+			public abstract T Convert(identifier702 output);
 
 			/// <summary>
 			/// Blocking form. It doesn't look at or set _using, so it can be called repeatedly on
 			/// the same instance, even alongside CallAsync.
 			/// </summary>
 			public T Call() {
-				GetClusterInfoMessage result = Channel.Call<GetServerInfoMessage,GetClusterInfoMessage,PlayerIOError>(504, new GetServerInfoMessage() {
-					ClusterAccessKey = ClusterAccessKey,
-					IsDevelopmentServer = IsDevelopmentServer,
-					Ports = Ports,
-					MachineName = MachineName,
-					Version = Version,
-					MachineId = MachineId,
-					os = os,
-					cpu = cpu,
-					cpuCores = cpuCores,
-					cpuLogicalCores = cpuLogicalCores,
-					cpuAddressWidth = cpuAddressWidth,
-					cpuMaxClockSpeed = cpuMaxClockSpeed,
-					ramMegabytes = ramMegabytes,
-					ramSpeed = ramSpeed
+				identifier702 result = Channel.Call<identifier687,identifier702,PlayerIOError>(504, new identifier687() {
+					identifier688 = ClusterAccessKey,
+					identifier689 = IsDevelopmentServer,
+					identifier690 = Ports,
+					identifier691 = MachineName,
+					identifier692 = Version,
+					identifier693 = MachineId,
+					identifier694 = os,
+					identifier695 = cpu,
+					identifier696 = cpuCores,
+					identifier697 = cpuLogicalCores,
+					identifier698 = cpuAddressWidth,
+					identifier699 = cpuMaxClockSpeed,
+					identifier700 = ramMegabytes,
+					identifier701 = ramSpeed
 				});
 				// Convert receives the reply as returned by Channel.Call. A reply with no fields
 				// arrives with every string and list still null.
@@ -335,21 +335,21 @@ namespace PlayerEvriVex.Internal
 				// The callback is stored in a field because success needs it later. That is also
 				// why one instance can't serve two calls at once.
 				this.onSuccess = onSuccess;
-				Channel.Call<GetServerInfoMessage,GetClusterInfoMessage,PlayerIOError>(504, new GetServerInfoMessage() {
-					ClusterAccessKey = ClusterAccessKey,
-					IsDevelopmentServer = IsDevelopmentServer,
-					Ports = Ports,
-					MachineName = MachineName,
-					Version = Version,
-					MachineId = MachineId,
-					os = os,
-					cpu = cpu,
-					cpuCores = cpuCores,
-					cpuLogicalCores = cpuLogicalCores,
-					cpuAddressWidth = cpuAddressWidth,
-					cpuMaxClockSpeed = cpuMaxClockSpeed,
-					ramMegabytes = ramMegabytes,
-					ramSpeed =ramSpeed
+				Channel.Call<identifier687,identifier702,PlayerIOError>(504, new identifier687() {
+					identifier688 = ClusterAccessKey,
+					identifier689 = IsDevelopmentServer,
+					identifier690 = Ports,
+					identifier691 = MachineName,
+					identifier692 = Version,
+					identifier693 = MachineId,
+					identifier694 = os,
+					identifier695 = cpu,
+					identifier696 = cpuCores,
+					identifier697 = cpuLogicalCores,
+					identifier698 = cpuAddressWidth,
+					identifier699 = cpuMaxClockSpeed,
+					identifier700 = ramMegabytes,
+					identifier701 =ramSpeed
 				}, success, onError);
 			}
 
@@ -357,7 +357,7 @@ namespace PlayerEvriVex.Internal
 			/// Convert runs even when onSuccess is null, so any side effects of Convert happen
 			/// either way. An exception from Convert means onSuccess is never called.
 			/// </summary>
-			private void success(GetClusterInfoMessage output) {
+			private void success(identifier702 output) {
 				T output2 = Convert(output);
 				if (onSuccess != null) onSuccess(output2);
 			}
@@ -386,10 +386,10 @@ namespace PlayerEvriVex.Internal
 			private int _AvaliableMemory;
 			public int FreeMemory { get { return _FreeMemory; } set { _FreeMemory = value; } }
 			private int _FreeMemory;
-			public List<Channel.RunningRoomsMax> RunningRooms { get { return _RunningRooms; } set { _RunningRooms = value; } }
-			private List<Channel.RunningRoomsMax> _RunningRooms;
-			public List<Channel.UsedResources> UsedResources { get { return _UsedResources; } set { _UsedResources = value; } }
-			private List<Channel.UsedResources> _UsedResources;
+			public List<RunningRoomsMax> RunningRooms { get { return _RunningRooms; } set { _RunningRooms = value; } }
+			private List<RunningRoomsMax> _RunningRooms;
+			public List<HostResource> UsedResources { get { return _UsedResources; } set { _UsedResources = value; } }
+			private List<HostResource> _UsedResources;
 			public uint APIRequests { get { return _APIRequests; } set { _APIRequests = value; } }
 			private uint _APIRequests;
 			public uint APIRequestsError { get { return _APIRequestsError; } set { _APIRequestsError = value; } }
@@ -448,7 +448,7 @@ namespace PlayerEvriVex.Internal
 				// Rooms are written one record per room under field 11, and null entries are
 				// dropped. A list of [room, null, room] goes out as two records.
 				if (RunningRooms != null && RunningRooms.Count > 0) {
-					foreach (Channel.RunningRoomsMax RunningRooms_item in RunningRooms) {
+					foreach (RunningRoomsMax RunningRooms_item in RunningRooms) {
 						if (RunningRooms_item != null) {
 							writer.WriteTag(11, WireType.LengthDelimited);
 							writer.WriteMessage(RunningRooms_item, sizeCacheId);
@@ -456,7 +456,7 @@ namespace PlayerEvriVex.Internal
 					}
 				}
 				if (UsedResources != null && UsedResources.Count > 0) {
-					foreach (Channel.UsedResources UsedResources_item in UsedResources) {
+					foreach (HostResource UsedResources_item in UsedResources) {
 						if (UsedResources_item != null) {
 							writer.WriteTag(12, WireType.LengthDelimited);
 							writer.WriteMessage(UsedResources_item, sizeCacheId);
@@ -559,9 +559,9 @@ namespace PlayerEvriVex.Internal
 						case 11:
 							if (wt == WireType.LengthDelimited) {
 								if (RunningRooms == null) {
-									RunningRooms = new List<Channel.RunningRoomsMax>();
+									RunningRooms = new List<RunningRoomsMax>();
 								}
-								RunningRooms.Add(reader.ReadMessage<Channel.RunningRoomsMax>(new Channel.RunningRoomsMax()));
+								RunningRooms.Add(reader.ReadMessage<RunningRoomsMax>(new RunningRoomsMax()));
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(11, "RunningRooms");
 							}
@@ -569,9 +569,9 @@ namespace PlayerEvriVex.Internal
 						case 12:
 							if (wt == WireType.LengthDelimited) {
 								if (UsedResources == null) {
-									UsedResources = new List<Channel.UsedResources>();
+									UsedResources = new List<HostResource>();
 								}
-								UsedResources.Add(reader.ReadMessage<Channel.UsedResources>(new Channel.UsedResources()));
+								UsedResources.Add(reader.ReadMessage<HostResource>(new HostResource()));
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(12, "UsedResources");
 							}
@@ -678,7 +678,7 @@ namespace PlayerEvriVex.Internal
 				// passes to WriteMessage, so the nested sizes counted here are the ones cached
 				// under that id.
 				if (RunningRooms != null && RunningRooms.Count > 0) {
-					foreach (Channel.RunningRoomsMax RunningRooms_item in RunningRooms) {
+					foreach (RunningRoomsMax RunningRooms_item in RunningRooms) {
 						if (RunningRooms_item != null) {
 							size += WireSize.GetTagSize(11);
 							size += WireSize.GetMessageSize(RunningRooms_item, sizeCacheId);
@@ -686,7 +686,7 @@ namespace PlayerEvriVex.Internal
 					}
 				}
 				if (UsedResources != null && UsedResources.Count > 0) {
-					foreach (Channel.UsedResources UsedResources_item in UsedResources) {
+					foreach (HostResource UsedResources_item in UsedResources) {
 						if (UsedResources_item != null) {
 							size += WireSize.GetTagSize(12);
 							size += WireSize.GetMessageSize(UsedResources_item, sizeCacheId);
@@ -736,8 +736,8 @@ namespace PlayerEvriVex.Internal
 			private string _ExtendedRoomId;
 			public int OnlineCount { get { return _OnlineCount; } set { _OnlineCount = value; } }
 			private int _OnlineCount;
-			public List<Channel.RoomData> RoomData { get { return _RoomData; } set { _RoomData = value; } }
-			private List<Channel.RoomData> _RoomData;
+			public List<identifier126> RoomData { get { return _RoomData; } set { _RoomData = value; } }
+			private List<identifier126> _RoomData;
 			public List<uint> OnlineUserIds { get { return _OnlineUserIds; } set { _OnlineUserIds = value; } }
 			private List<uint> _OnlineUserIds;
 			public List<string> OnlinePlayerTokens { get { return _OnlinePlayerTokens; } set { _OnlinePlayerTokens = value; } }
@@ -756,7 +756,7 @@ namespace PlayerEvriVex.Internal
 					writer.WriteInt32(OnlineCount);
 				}
 				if (RoomData != null && RoomData.Count > 0) {
-					foreach (Channel.RoomData RoomData_item in RoomData) {
+					foreach (identifier126 RoomData_item in RoomData) {
 						if (RoomData_item != null) {
 							writer.WriteTag(3, WireType.LengthDelimited);
 							writer.WriteMessage(RoomData_item, sizeCacheId);
@@ -805,9 +805,9 @@ namespace PlayerEvriVex.Internal
 						case 3:
 							if (wt == WireType.LengthDelimited) {
 								if (RoomData == null) {
-									RoomData = new List<Channel.RoomData>();
+									RoomData = new List<identifier126>();
 								}
-								RoomData.Add(reader.ReadMessage<Channel.RoomData>(new Channel.RoomData()));
+								RoomData.Add(reader.ReadMessage<identifier126>(new identifier126()));
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(3, "RoomData");
 							}

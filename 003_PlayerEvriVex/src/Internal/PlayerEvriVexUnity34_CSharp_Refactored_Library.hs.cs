@@ -11,7 +11,7 @@ namespace PlayerEvriVex.Internal
 
     public abstract partial class identifier114
     {
-        public partial class RunningRoom : IMessage
+        public partial class RunningRoomsMax : IMessage
         {
             public int CalculateSize(object sizeCacheId)
             {
@@ -23,19 +23,19 @@ namespace PlayerEvriVex.Internal
                     return cachedSize;
                 }
                 int size = 0;
-                if (RoomId != null)
+                if (ExtendedRoomId != null)
                 {
-                    size += SizeCalculator.GetTagSize(1) + SizeCalculator.GetStringSize(RoomId);
+                    size += SizeCalculator.GetTagSize(1) + SizeCalculator.GetStringSize(ExtendedRoomId);
                 }
-                if (Number != 0)
+                if (OnlineCount != 0)
                 {
                     // Zero is treated as absent and costs no bytes. A reader that sees no field 2
                     // keeps its default of zero, so the value still round-trips.
-                    size += SizeCalculator.GetTagSize(2) + SizeCalculator.GetInt32Size(Number);
+                    size += SizeCalculator.GetTagSize(2) + SizeCalculator.GetInt32Size(OnlineCount);
                 }
-                if (Entries != null && Entries.Count > 0)
+                if (RoomData != null && RoomData.Count > 0)
                 {
-                    foreach (RoomEntry entry in Entries)
+                    foreach (identifier126 entry in RoomData)
                     {
                         if (entry != null)
                         {
@@ -46,18 +46,18 @@ namespace PlayerEvriVex.Internal
                         }
                     }
                 }
-                if (Values != null && Values.Count > 0)
+                if (OnlineUserIds != null && OnlineUserIds.Count > 0)
                 {
-                    // Unlike Number, every element is counted, including zeros. Each value costs
+                    // Unlike OnlineCount, every element is counted, including zeros. Each value costs
                     // its own tag plus its varint.
-                    foreach (uint value in Values)
+                    foreach (uint value in OnlineUserIds)
                     {
                         size += SizeCalculator.GetTagSize(4) + SizeCalculator.GetUInt32Size(value);
                     }
                 }
-                if (Labels != null && Labels.Count > 0)
+                if (OnlinePlayerTokens != null && OnlinePlayerTokens.Count > 0)
                 {
-                    foreach (string label in Labels)
+                    foreach (string label in OnlinePlayerTokens)
                     {
                         if (label != null)
                         {
@@ -72,7 +72,7 @@ namespace PlayerEvriVex.Internal
                 return size;
             }
 
-            public RunningRoom()
+            public RunningRoomsMax()
             {
             }
         }
@@ -407,7 +407,7 @@ namespace PlayerEvriVex.Internal
             public int MemoryUsage;
             public int AvaliableMemory;
             public int FreeMemory;
-            public List<RunningRoom> RunningRooms;
+            public List<RunningRoomsMax> RunningRooms;
             public List<HostResource> UsedResources;
             public uint APIRequests;
             public uint APIRequestsError;
@@ -425,7 +425,7 @@ namespace PlayerEvriVex.Internal
 
             public T Call()
             {
-                RegisterServerArgs args = new RegisterServerArgs
+                ServerStatus args = new ServerStatus
                 {
                     ServerId = ServerId,
                     AppDomains = AppDomains,
@@ -447,7 +447,7 @@ namespace PlayerEvriVex.Internal
                 };
                 // The call number selects the remote operation and must be the same in Call and
                 // CallAsync.
-                return Convert(Channel.Call<RegisterServerArgs, RegisterServerOutput, PlayerIOError>(510, args));
+                return Convert(Channel.Call<ServerStatus, RegisterServerOutput, PlayerIOError>(510, args));
             }
 
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
@@ -463,7 +463,7 @@ namespace PlayerEvriVex.Internal
                 // The success callback is stored on the instance, which is why a second concurrent
                 // async call is refused.
                 this.onSuccess = onSuccess;
-                RegisterServerArgs args = new RegisterServerArgs
+                ServerStatus args = new ServerStatus
                 {
                     ServerId = ServerId,
                     AppDomains = AppDomains,
@@ -485,7 +485,7 @@ namespace PlayerEvriVex.Internal
                 };
                 // The error callback goes straight to the channel. Only success is routed through
                 // this class so that Convert can be applied.
-                Channel.Call<RegisterServerArgs, RegisterServerOutput, PlayerIOError>(510, args, new Callback<RegisterServerOutput>(success), onError);
+                Channel.Call<ServerStatus, RegisterServerOutput, PlayerIOError>(510, args, new Callback<RegisterServerOutput>(success), onError);
             }
 
             private void success(RegisterServerOutput output)

@@ -163,98 +163,6 @@ namespace PlayerEvriVex.Internal {
         }
 
 
-        /// <summary>
-        /// Reading and sizing half of the message whose fields and writing half are in identifier114.8.cs.
-        /// </summary>
-        public partial class identifier702 {
-            public void Deserialize(identifier1068 reader) {
-                int fieldNumber;
-                identifier1048 descriptor;
-                while (reader.ReadHeader(out fieldNumber, out descriptor)) {
-                    switch (fieldNumber) {
-                        case 1:
-                            if (descriptor == identifier1048.LengthDelimited) { identifier703 = reader.ReadString(); } else throw new identifier1063.identifier1064(1, "Field1");
-                            break;
-                        case 2:
-                            if (descriptor == identifier1048.LengthDelimited) { identifier704 = reader.ReadString(); } else throw new identifier1063.identifier1064(2, "Field2");
-                            break;
-                        case 3:
-                            if (descriptor == identifier1048.Varint) { identifier705 = reader.ReadUInt32(); } else throw new identifier1063.identifier1064(3, "Field3");
-                            break;
-                        case 4:
-                            if (descriptor == identifier1048.Varint) { identifier706 = reader.ReadUInt32(); } else throw new identifier1063.identifier1064(4, "Field4");
-                            break;
-                        case 5:
-                            if (descriptor == identifier1048.Varint) { identifier707 = reader.ReadUInt32(); } else throw new identifier1063.identifier1064(5, "Field5");
-                            break;
-                        case 6:
-                            if (descriptor == identifier1048.Varint) { identifier708 = reader.ReadBool(); } else throw new identifier1063.identifier1064(6, "Field6");
-                            break;
-                        case 7:
-                            if (descriptor == identifier1048.LengthDelimited) { identifier709 = reader.ReadBytes(); } else throw new identifier1063.identifier1064(7, "Field7");
-                            break;
-                        case 8:
-                            if (descriptor == identifier1048.LengthDelimited) { if (identifier710 == null) identifier710 = new System.Collections.Generic.List<identifier186>(); identifier710.Add(reader.ReadMessage(new identifier186())); } else throw new identifier1063.identifier1064(8, "Field8");
-                            break;
-                        case 9:
-                            if (descriptor == identifier1048.LengthDelimited) { identifier711 = reader.ReadString(); } else throw new identifier1063.identifier1064(9, "Field9");
-                            break;
-                        case 10:
-                            if (descriptor == identifier1048.LengthDelimited) { identifier712 = reader.ReadString(); } else throw new identifier1063.identifier1064(10, "Field10");
-                            break;
-                        case 11:
-                            if (descriptor == identifier1048.LengthDelimited) { identifier713 = reader.ReadString(); } else throw new identifier1063.identifier1064(11, "Field11");
-                            break;
-                        case 12:
-                            if (descriptor == identifier1048.LengthDelimited) { identifier714 = reader.ReadString(); } else throw new identifier1063.identifier1064(12, "Field12");
-                            break;
-                        case 13:
-                            if (descriptor == identifier1048.LengthDelimited) { if (identifier715 == null) identifier715 = new System.Collections.Generic.List<string>(); identifier715.Add(reader.ReadString()); } else throw new identifier1063.identifier1064(13, "Field13");
-                            break;
-                        case 14:
-                            if (descriptor == identifier1048.Varint) { identifier716 = reader.ReadUInt32(); } else throw new identifier1063.identifier1064(14, "Field14");
-                            break;
-                        case 15:
-                            if (descriptor == identifier1048.LengthDelimited) { identifier717 = reader.ReadString(); } else throw new identifier1063.identifier1064(15, "Field15");
-                            break;
-                        case 16:
-                            if (descriptor == identifier1048.LengthDelimited) { identifier718 = reader.ReadString(); } else throw new identifier1063.identifier1064(16, "Field16");
-                            break;
-                        case 17:
-                            if (descriptor == identifier1048.LengthDelimited) { identifier719 = reader.ReadString(); } else throw new identifier1063.identifier1064(17, "Field17");
-                            break;
-                        default:
-                            reader.Skip(fieldNumber, descriptor);
-                            break;
-                    }
-                }
-            }
-
-            public int CalculateSize(object sizeCacheId) {
-                if (cachedSizeId == sizeCacheId) return cachedSize;
-                var size = 0;
-                if (identifier703 != null) size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier703);
-                if (identifier704 != null) size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier704);
-                if (identifier705 != 0) size += identifier1069.GetTagSize(3) + identifier1069.GetUInt32Size(identifier705);
-                if (identifier706 != 0) size += identifier1069.GetTagSize(4) + identifier1069.GetUInt32Size(identifier706);
-                if (identifier707 != 0) size += identifier1069.GetTagSize(5) + identifier1069.GetUInt32Size(identifier707);
-                if (identifier708) size += identifier1069.GetTagSize(6) + identifier1069.GetBoolSize(identifier708);
-                if (identifier709 != null) size += identifier1069.GetTagSize(7) + identifier1069.GetBytesSize(identifier709);
-                if (identifier710 != null) foreach (var val in identifier710) if (val != null) size += identifier1069.GetTagSize(8) + identifier1069.GetMessageSize(val, sizeCacheId);
-                if (identifier711 != null) size += identifier1069.GetTagSize(9) + identifier1069.GetStringSize(identifier711);
-                if (identifier712 != null) size += identifier1069.GetTagSize(10) + identifier1069.GetStringSize(identifier712);
-                if (identifier713 != null) size += identifier1069.GetTagSize(11) + identifier1069.GetStringSize(identifier713);
-                if (identifier714 != null) size += identifier1069.GetTagSize(12) + identifier1069.GetStringSize(identifier714);
-                if (identifier715 != null) foreach (var val in identifier715) if (val != null) size += identifier1069.GetTagSize(13) + identifier1069.GetStringSize(val);
-                if (identifier716 != 0) size += identifier1069.GetTagSize(14) + identifier1069.GetUInt32Size(identifier716);
-                if (identifier717 != null) size += identifier1069.GetTagSize(15) + identifier1069.GetStringSize(identifier717);
-                if (identifier718 != null) size += identifier1069.GetTagSize(16) + identifier1069.GetStringSize(identifier718);
-                if (identifier719 != null) size += identifier1069.GetTagSize(17) + identifier1069.GetStringSize(identifier719);
-                cachedSizeId = sizeCacheId;
-                cachedSize = size;
-                return size;
-            }
-        }
 
         /// <summary>
         /// Writing, reading and sizing half of the message whose field is in PlayerIOChannel.2.cs.
@@ -283,6 +191,39 @@ namespace PlayerEvriVex.Internal {
                 if (cachedSizeId == sizeCacheId) return cachedSize;
                 var size = 0;
                 if (Messages != null) foreach (var val in Messages) if (val != null) size += identifier1069.GetTagSize(1) + identifier1069.GetMessageSize(val, sizeCacheId);
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
+
+        /// <summary>
+        /// Reading and sizing half of the message whose fields and writing half are in PlayerEvriVexUnity34_CSharp_Refactored_Library.hs.cs.
+        /// </summary>
+        public partial class TextPair {
+            public void Deserialize(identifier1068 reader) {
+                int fieldNumber;
+                identifier1048 descriptor;
+                while (reader.ReadHeader(out fieldNumber, out descriptor)) {
+                    switch (fieldNumber) {
+                        case 1:
+                            if (descriptor == identifier1048.LengthDelimited) { First = reader.ReadString(); } else throw new identifier1063.identifier1064(1, "First");
+                            break;
+                        case 2:
+                            if (descriptor == identifier1048.LengthDelimited) { Second = reader.ReadString(); } else throw new identifier1063.identifier1064(2, "Second");
+                            break;
+                        default:
+                            reader.Skip(fieldNumber, descriptor);
+                            break;
+                    }
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId) {
+                if (cachedSizeId == sizeCacheId) return cachedSize;
+                var size = 0;
+                if (First != null) size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(First);
+                if (Second != null) size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(Second);
                 cachedSizeId = sizeCacheId;
                 cachedSize = size;
                 return size;

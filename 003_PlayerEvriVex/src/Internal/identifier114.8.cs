@@ -1057,8 +1057,8 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 
-			private List<identifier186> field8 = null;
-			public List<identifier186> identifier710
+			private List<RoomEndpoint> field8 = null;
+			public List<RoomEndpoint> identifier710
 			{
 				get
 				{
