@@ -28,8 +28,8 @@ namespace PlayerEvriVex.Internal
 				set { itemKey = value; }
 			}
 			
-			private List<VaultCreationInfo> payload;
-			public List<VaultCreationInfo> Payload {
+			private List<identifier243> payload;
+			public List<identifier243> Payload {
 				get { return payload; }
 				set { payload = value; }
 			}
@@ -43,7 +43,7 @@ namespace PlayerEvriVex.Internal
 				// overall length. An empty or null list writes nothing, and null entries are
 				// dropped silently.
 				if (Payload != null && Payload.Count > 0) {
-					foreach(VaultCreationInfo e in Payload) {
+					foreach(identifier243 e in Payload) {
 						if (e != null) {
 							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(e, sizeCacheId);
@@ -72,8 +72,8 @@ namespace PlayerEvriVex.Internal
 							// Repeated field 2 records append to the list in wire order. The list
 							// is created lazily, so a message with no items leaves Payload null
 							// rather than empty.
-							if (Payload == null) Payload = new List<VaultCreationInfo>();
-							Payload.Add(reader.ReadMessage<VaultCreationInfo>(new VaultCreationInfo()));
+							if (Payload == null) Payload = new List<identifier243>();
+							Payload.Add(reader.ReadMessage<identifier243>(new identifier243()));
 						}
 						else {
 							throw new ProtocolBufferException.MessageFormatException(2, "Payload");
@@ -100,7 +100,7 @@ namespace PlayerEvriVex.Internal
 				if (Payload != null && Payload.Count > 0) {
 					// This must skip exactly the same null entries that Serialize skips. Otherwise
 					// the length prefix computed here would not match the bytes written.
-					foreach(VaultCreationInfo e in Payload) {if (e != null) {
+					foreach(identifier243 e in Payload) {if (e != null) {
 						size += ProtocolBuffer.GetTagSize(2);
 						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
 					}}
@@ -185,7 +185,7 @@ namespace PlayerEvriVex.Internal
 			public T Call() {
 				// The synchronous path bypasses the inUse guard, so it can be called repeatedly,
 				// even after CallAsync.
-				return Convert(Channel.Call<VaultAddContentsArguments, VaultAddContents, PlayerIOError>(175, new VaultAddContentsArguments{
+				return Convert(Channel.Call<VaultShopListInput, VaultAddContents, PlayerIOError>(175, new VaultShopListInput{
 					Items = Items,
 					StoreItems = StoreItems,
 				}));
@@ -202,7 +202,7 @@ namespace PlayerEvriVex.Internal
 					// Stored so success can forward the converted result. The error callback goes
 					// straight to the channel instead.
 					this.onSuccess = onSuccess;
-					Channel.Call<VaultAddContentsArguments, VaultAddContents, PlayerIOError>(175, new VaultAddContentsArguments{
+					Channel.Call<VaultShopListInput, VaultAddContents, PlayerIOError>(175, new VaultShopListInput{
 						Items = Items,
 						StoreItems = StoreItems,
 					}, success, onError);
@@ -386,8 +386,8 @@ namespace PlayerEvriVex.Internal
 				set { provider = value; }
 			}
 			
-			private List<StringPair> purchaseArguments;
-			public List<StringPair> PurchaseArguments {
+			private List<identifier126> purchaseArguments;
+			public List<identifier126> PurchaseArguments {
 				get { return purchaseArguments; }
 				set { purchaseArguments = value; }
 			}
@@ -404,9 +404,9 @@ namespace PlayerEvriVex.Internal
 					writer.WriteString(Provider);
 				}
 				// Pairs are written in the list's order. When they come from a Dictionary, that
-				// order is whatever DictionaryConverter produced.
+				// order is whatever identifier29 produced.
 				if (PurchaseArguments != null && PurchaseArguments.Count > 0) {
-					foreach(StringPair e in PurchaseArguments) {
+					foreach(identifier126 e in PurchaseArguments) {
 						if (e != null) {
 							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(e, sizeCacheId);
@@ -438,8 +438,8 @@ namespace PlayerEvriVex.Internal
 						break;
 					case 2:
 						if (wireType == WireType.LengthDelimited) {
-							if (PurchaseArguments == null) PurchaseArguments = new List<StringPair>();
-							PurchaseArguments.Add(reader.ReadMessage<StringPair>(new StringPair()));
+							if (PurchaseArguments == null) PurchaseArguments = new List<identifier126>();
+							PurchaseArguments.Add(reader.ReadMessage<identifier126>(new identifier126()));
 						}
 						else {
 							throw new ProtocolBufferException.MessageFormatException(2, "PurchaseArguments");
@@ -469,7 +469,7 @@ namespace PlayerEvriVex.Internal
 					size += ProtocolBuffer.GetStringSize(Provider);
 				}
 				if (PurchaseArguments != null && PurchaseArguments.Count > 0) {
-					foreach(StringPair e in PurchaseArguments) {if (e != null) {
+					foreach(identifier126 e in PurchaseArguments) {if (e != null) {
 						size += ProtocolBuffer.GetTagSize(2);
 						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
 					}}
@@ -494,15 +494,15 @@ namespace PlayerEvriVex.Internal
 			private int cachedSize;
 		
 			
-			private List<StringPair> providerArguments;
-			public List<StringPair> ProviderArguments {
+			private List<identifier126> providerArguments;
+			public List<identifier126> ProviderArguments {
 				get { return providerArguments; }
 				set { providerArguments = value; }
 			}
 			
 			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
 				if (ProviderArguments != null && ProviderArguments.Count > 0) {
-					foreach(StringPair e in ProviderArguments) {
+					foreach(identifier126 e in ProviderArguments) {
 						if (e != null) {
 							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteMessage(e, sizeCacheId);
@@ -518,8 +518,8 @@ namespace PlayerEvriVex.Internal
 					switch (fieldIndex) {
 					case 1:
 						if (wireType == WireType.LengthDelimited) {
-							if (ProviderArguments == null) ProviderArguments = new List<StringPair>();
-							ProviderArguments.Add(reader.ReadMessage<StringPair>(new StringPair()));
+							if (ProviderArguments == null) ProviderArguments = new List<identifier126>();
+							ProviderArguments.Add(reader.ReadMessage<identifier126>(new identifier126()));
 						}
 						else {
 							throw new ProtocolBufferException.MessageFormatException(1, "ProviderArguments");
@@ -536,7 +536,7 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
 				if (ProviderArguments != null && ProviderArguments.Count > 0) {
-					foreach(StringPair e in ProviderArguments) {if (e != null) {
+					foreach(identifier126 e in ProviderArguments) {if (e != null) {
 						size += ProtocolBuffer.GetTagSize(1);
 						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
 					}}
@@ -568,7 +568,7 @@ namespace PlayerEvriVex.Internal
 				// each send the dictionary's current state.
 				return Convert(Channel.Call<VaultArguments, VaultArgumentsResult, PlayerIOError>(181, new VaultArguments{
 					Provider = Provider,
-					PurchaseArguments = DictionaryConverter.Convert(PurchaseArguments),
+					PurchaseArguments = identifier29.Convert(PurchaseArguments),
 					Items = Items,
 				}));
 			}
@@ -582,7 +582,7 @@ namespace PlayerEvriVex.Internal
 					this.onSuccess = onSuccess;
 					Channel.Call<VaultArguments, VaultArgumentsResult, PlayerIOError>(181, new VaultArguments{
 						Provider = Provider,
-						PurchaseArguments = DictionaryConverter.Convert(PurchaseArguments),
+						PurchaseArguments = identifier29.Convert(PurchaseArguments),
 						Items = Items,
 					}, success, onError);
 				}
@@ -609,8 +609,8 @@ namespace PlayerEvriVex.Internal
 				set { provider = value; }
 			}
 			
-			private List<StringPair> providerArguments;
-			public List<StringPair> ProviderArguments {
+			private List<identifier126> providerArguments;
+			public List<identifier126> ProviderArguments {
 				get { return providerArguments; }
 				set { providerArguments = value; }
 			}
@@ -621,7 +621,7 @@ namespace PlayerEvriVex.Internal
 					writer.WriteString(Provider);
 				}
 				if (ProviderArguments != null && ProviderArguments.Count > 0) {
-					foreach(StringPair e in ProviderArguments) {
+					foreach(identifier126 e in ProviderArguments) {
 						if (e != null) {
 							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(e, sizeCacheId);
@@ -645,8 +645,8 @@ namespace PlayerEvriVex.Internal
 						break;
 					case 2:
 						if (wireType == WireType.LengthDelimited) {
-							if (ProviderArguments == null) ProviderArguments = new List<StringPair>();
-							ProviderArguments.Add(reader.ReadMessage<StringPair>(new StringPair()));
+							if (ProviderArguments == null) ProviderArguments = new List<identifier126>();
+							ProviderArguments.Add(reader.ReadMessage<identifier126>(new identifier126()));
 						}
 						else {
 							throw new ProtocolBufferException.MessageFormatException(2, "ProviderArguments");
@@ -667,7 +667,7 @@ namespace PlayerEvriVex.Internal
 					size += ProtocolBuffer.GetStringSize(Provider);
 				}
 				if (ProviderArguments != null && ProviderArguments.Count > 0) {
-					foreach(StringPair e in ProviderArguments) {if (e != null) {
+					foreach(identifier126 e in ProviderArguments) {if (e != null) {
 						size += ProtocolBuffer.GetTagSize(2);
 						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
 					}}
@@ -687,8 +687,8 @@ namespace PlayerEvriVex.Internal
 			private int cachedSize;
 		
 			
-			private List<StringPair> providerResults;
-			public List<StringPair> ProviderResults {
+			private List<identifier126> providerResults;
+			public List<identifier126> ProviderResults {
 				get { return providerResults; }
 				set { providerResults = value; }
 			}
@@ -701,7 +701,7 @@ namespace PlayerEvriVex.Internal
 			
 			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
 				if (ProviderResults != null && ProviderResults.Count > 0) {
-					foreach(StringPair e in ProviderResults) {
+					foreach(identifier126 e in ProviderResults) {
 						if (e != null) {
 							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteMessage(e, sizeCacheId);
@@ -721,8 +721,8 @@ namespace PlayerEvriVex.Internal
 					switch (fieldIndex) {
 					case 1:
 						if (wireType == WireType.LengthDelimited) {
-							if (ProviderResults == null) ProviderResults = new List<StringPair>();
-							ProviderResults.Add(reader.ReadMessage<StringPair>(new StringPair()));
+							if (ProviderResults == null) ProviderResults = new List<identifier126>();
+							ProviderResults.Add(reader.ReadMessage<identifier126>(new identifier126()));
 						}
 						else {
 							throw new ProtocolBufferException.MessageFormatException(1, "ProviderResults");
@@ -747,7 +747,7 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
 				if (ProviderResults != null && ProviderResults.Count > 0) {
-					foreach(StringPair e in ProviderResults) {if (e != null) {
+					foreach(identifier126 e in ProviderResults) {if (e != null) {
 						size += ProtocolBuffer.GetTagSize(1);
 						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
 					}}
@@ -780,7 +780,7 @@ namespace PlayerEvriVex.Internal
 			public T Call() {
 				return Convert(Channel.Call<VaultPurchaseArguments, VaultPurchaseResult, PlayerIOError>(184, new VaultPurchaseArguments{
 					Provider = Provider,
-					ProviderArguments = DictionaryConverter.Convert(ProviderArguments),
+					ProviderArguments = identifier29.Convert(ProviderArguments),
 				}));
 			}
 			
@@ -793,7 +793,7 @@ namespace PlayerEvriVex.Internal
 					this.onSuccess = onSuccess;
 					Channel.Call<VaultPurchaseArguments, VaultPurchaseResult, PlayerIOError>(184, new VaultPurchaseArguments{
 						Provider = Provider,
-						ProviderArguments = DictionaryConverter.Convert(ProviderArguments),
+						ProviderArguments = identifier29.Convert(ProviderArguments),
 					}, success, onError);
 				}
 			}

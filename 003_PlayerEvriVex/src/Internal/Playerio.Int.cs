@@ -5,17 +5,22 @@ using PlayerEvriVex.Internal;
 
 namespace PlayerEvriVex.Internal
 {
-	public abstract partial class Channel
+	using MessageWriter = identifier1070;
+	using MessageReader = identifier1068;
+	using WireType = identifier1048;
+	using FieldSize = identifier1069;
+	using MessageFormat = identifier1063;
+	public abstract partial class identifier114
 	{
-		public abstract partial class GetMatches<T> {
+		public abstract partial class identifier338<T> {
 			/// <summary>
-			/// Blocking call on method id 160; the ListInput is rebuilt from the current Page and
+			/// Blocking call on method id 160; the identifier325 is rebuilt from the current Page and
 			/// PageSize on every call, so changes to those fields between calls take effect.
 			/// </summary>
 			public T Call() {
-				return Convert(Channel.Call<ListInput,MatchData,PlayerIOError>(160, new ListInput() {
-	Page = Page,
-	PageSize = PageSize
+				return Convert(Channel.Call<identifier325,identifier328,PlayerIOError>(160, new identifier325() {
+	identifier326 = Page,
+	identifier327 = PageSize
 				}));
 			}
 			/// <summary>
@@ -27,9 +32,9 @@ namespace PlayerEvriVex.Internal
 				if(!inUse) {
 					inUse = true;
 					this.onSuccess = onSuccess;
-					Channel.Call<ListInput,MatchData,PlayerIOError>(160, new ListInput() {
-	Page = Page,
-	PageSize = PageSize
+					Channel.Call<identifier325,identifier328,PlayerIOError>(160, new identifier325() {
+	identifier326 = Page,
+	identifier327 = PageSize
 					}, success, onError);
 				} else
 					throw new Exception("Caller already in use");
@@ -38,7 +43,7 @@ namespace PlayerEvriVex.Internal
 			/// Converts before checking for a handler, so Convert runs even when no success
 			/// callback was given. An exception from Convert is not caught here.
 			/// </summary>
-			private void success(MatchData output) {
+			private void success(identifier328 output) {
 				var res = Convert(output);
 				if(onSuccess != null)
 					onSuccess(res);
@@ -48,7 +53,7 @@ namespace PlayerEvriVex.Internal
 		/// Request body for the vault read. A null LastVersion leaves field 1 out entirely, so the
 		/// request encodes to zero bytes.
 		/// </summary>
-		public class GetVaultInput : Message {
+		public class GetVaultInput : identifier1044 {
 			private object cachedSizeId;
 			private int cachedSize;
 			private string lastVersion = null;
@@ -64,7 +69,7 @@ namespace PlayerEvriVex.Internal
 			/// </summary>
 			public void Serialize(MessageWriter writer, object sizeCacheId) {
 				if(LastVersion != null) {
-					writer.WriteTag(1, WireFormat.WireType.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(LastVersion);
 				}
 			}
@@ -73,10 +78,10 @@ namespace PlayerEvriVex.Internal
 				// Reads fields until the input ends. Unknown field numbers are skipped, so newer
 				// senders can add fields; a known number with the wrong wire type throws
 				// ParseException instead of being skipped.
-				while(reader.ReadHeader(out int fn, out WireFormat.WireType wt)) {
+				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
-							if(wt == WireFormat.WireType.LengthDelimited) 
+							if(wt == WireType.LengthDelimited) 
 								LastVersion = reader.ReadString();
 							else
 								throw new MessageFormat.ParseException(1, "LastVersion");
@@ -105,7 +110,7 @@ namespace PlayerEvriVex.Internal
 		/// Response of the vault read; it holds at most one nested VaultContents, and it stays null
 		/// when the response omits field 1.
 		/// </summary>
-		public class VaultItems : Message {
+		public class VaultItems : identifier1044 {
 			private object cachedSizeId;
 			private int cachedSize;
 			private VaultContents vaultContents = null;
@@ -117,7 +122,7 @@ namespace PlayerEvriVex.Internal
 
 			public void Serialize(MessageWriter writer, object sizeCacheId) {
 				if(VaultContents != null) {
-					writer.WriteTag(1, WireFormat.WireType.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					// The same sizeCacheId is passed down so the nested message reuses the size
 					// worked out in CalculateSize for its length prefix.
 					writer.WriteMessage(VaultContents, sizeCacheId);
@@ -125,12 +130,12 @@ namespace PlayerEvriVex.Internal
 			}
 
 			public void Deserialize(MessageReader reader) {
-				while(reader.ReadHeader(out int fn, out WireFormat.WireType wt)) {
+				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
 							// If field 1 appears more than once, the last occurrence replaces the
 							// earlier one rather than merging with it.
-							if(wt == WireFormat.WireType.LengthDelimited) 
+							if(wt == WireType.LengthDelimited) 
 								VaultContents = reader.ReadMessage<VaultContents>(new VaultContents());
 							else
 								throw new MessageFormat.ParseException(1, "VaultContents");
@@ -155,7 +160,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// Snapshot of a vault: a version string, the coin balance and the items held.
 		/// </summary>
-		public class VaultContents : Message {
+		public class VaultContents : identifier1044 {
 			private object cachedSizeId;
 			private int cachedSize;
 			private string version = null;
@@ -177,14 +182,14 @@ namespace PlayerEvriVex.Internal
 
 			public void Serialize(MessageWriter writer, object sizeCacheId) {
 				if(Version != null) {
-					writer.WriteTag(1, WireFormat.WireType.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Version);
 				}
 				// Zero coins are not written, so a reader sees a missing field 2 and keeps its
 				// default of 0. Negative balances are written as a 32-bit varint and take the
 				// widest encoding.
 				if(Coins != 0) {
-					writer.WriteTag(2, WireFormat.WireType.Varint);
+					writer.WriteTag(2, WireType.Varint);
 					writer.WriteInt32(Coins);
 				}
 				// Null entries in Items are dropped on write, so a list of three with one null
@@ -193,7 +198,7 @@ namespace PlayerEvriVex.Internal
 				if(Items != null && Items.Count > 0) {
 					foreach(var item in Items) {
 						if(item != null) {
-							writer.WriteTag(3, WireFormat.WireType.LengthDelimited);
+							writer.WriteTag(3, WireType.LengthDelimited);
 							writer.WriteMessage(item, sizeCacheId);
 						}
 					}
@@ -201,22 +206,22 @@ namespace PlayerEvriVex.Internal
 			}
 
 			public void Deserialize(MessageReader reader) {
-				while(reader.ReadHeader(out int fn, out WireFormat.WireType wt)) {
+				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
-							if(wt == WireFormat.WireType.LengthDelimited) 
+							if(wt == WireType.LengthDelimited) 
 								Version = reader.ReadString();
 							else
 								throw new MessageFormat.ParseException(1, "Version");
 							break; }
 						case 2: {
-							if(wt == WireFormat.WireType.Varint) 
+							if(wt == WireType.Varint) 
 								Coins = reader.ReadInt32();
 							else
 								throw new MessageFormat.ParseException(2, "Coins");
 							break; }
 						case 3: {
-							if(wt == WireFormat.WireType.LengthDelimited) {
+							if(wt == WireType.LengthDelimited) {
 								// The list is created lazily, so a vault with no items
 								// deserialises with Items null, not empty. Callers have to check
 								// for null.
@@ -258,13 +263,13 @@ namespace PlayerEvriVex.Internal
 		/// One vault item, carrying an id, an item key, a purchase date held as a 64-bit value, and
 		/// a list of properties.
 		/// </summary>
-		public class Item : Message {
+		public class Item : identifier1044 {
 			private object cachedSizeId;
 			private int cachedSize;
 			private string id = null;
 			private string itemKey = null;
 			private long purchaseDate = 0L;
-			private List<ItemProp> properties = null;
+			private List<identifier243> properties = null;
 
 			public string Id {
 				get { return id; }
@@ -278,30 +283,30 @@ namespace PlayerEvriVex.Internal
 				get { return purchaseDate; }
 				set { purchaseDate = value; }
 			}
-			public List<ItemProp> Properties {
+			public List<identifier243> Properties {
 				get { return properties; }
 				set { properties = value; }
 			}
 
 			public void Serialize(MessageWriter writer, object sizeCacheId) {
 				if(Id != null) {
-					writer.WriteTag(1, WireFormat.WireType.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Id);
 				}
 				if(ItemKey != null) {
-					writer.WriteTag(2, WireFormat.WireType.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(ItemKey);
 				}
 				// A PurchaseDate of 0 is indistinguishable from one that was never set, because
 				// zero is not sent.
 				if(PurchaseDate != 0L) {
-					writer.WriteTag(3, WireFormat.WireType.Varint);
+					writer.WriteTag(3, WireType.Varint);
 					writer.WriteInt64(PurchaseDate);
 				}
 				if(Properties != null && Properties.Count > 0) {
 					foreach(var item in Properties) {
 						if(item != null) {
-							writer.WriteTag(4, WireFormat.WireType.LengthDelimited);
+							writer.WriteTag(4, WireType.LengthDelimited);
 							writer.WriteMessage(item, sizeCacheId);
 						}
 					}
@@ -309,31 +314,31 @@ namespace PlayerEvriVex.Internal
 			}
 
 			public void Deserialize(MessageReader reader) {
-				while(reader.ReadHeader(out int fn, out WireFormat.WireType wt)) {
+				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
-							if(wt == WireFormat.WireType.LengthDelimited) 
+							if(wt == WireType.LengthDelimited) 
 								Id = reader.ReadString();
 							else
 								throw new MessageFormat.ParseException(1, "Id");
 							break; }
 						case 2: {
-							if(wt == WireFormat.WireType.LengthDelimited) 
+							if(wt == WireType.LengthDelimited) 
 								ItemKey = reader.ReadString();
 							else
 								throw new MessageFormat.ParseException(2, "ItemKey");
 							break; }
 						case 3: {
-							if(wt == WireFormat.WireType.Varint) 
+							if(wt == WireType.Varint) 
 								PurchaseDate = reader.ReadInt64();
 							else
 								throw new MessageFormat.ParseException(3, "PurchaseDate");
 							break; }
 						case 4: {
-							if(wt == WireFormat.WireType.LengthDelimited) {
+							if(wt == WireType.LengthDelimited) {
 								// As with Items, Properties stays null when no field 4 arrives.
-								if(Properties == null) Properties = new List<ItemProp>();
-								Properties.Add(reader.ReadMessage<ItemProp>(new ItemProp()));
+								if(Properties == null) Properties = new List<identifier243>();
+								Properties.Add(reader.ReadMessage<identifier243>(new identifier243()));
 							} else
 								throw new MessageFormat.ParseException(4, "Properties");
 							break; }
@@ -372,7 +377,7 @@ namespace PlayerEvriVex.Internal
 		/// into T. Channel must be set before either Call or CallAsync runs.
 		/// </summary>
 		public abstract class GetVault<T> {
-			public Channel Channel;
+			public identifier114 Channel;
 			private bool inUse = false;
 			private Callback<T> onSuccess;
 			public string LastVersion;
@@ -406,7 +411,7 @@ namespace PlayerEvriVex.Internal
 		/// Request listing vault item ids. Each non-null id becomes its own repeated field 1, and a
 		/// null or empty list sends nothing.
 		/// </summary>
-		public class GetVaultItemsInput : Message {
+		public class GetVaultItemsInput : identifier1044 {
 			private object cachedSizeId;
 			private int cachedSize;
 			private List<string> ids = null;
@@ -420,7 +425,7 @@ namespace PlayerEvriVex.Internal
 				if(Ids != null && Ids.Count > 0) {
 					foreach(var item in Ids) {
 						if(item != null) {
-							writer.WriteTag(1, WireFormat.WireType.LengthDelimited);
+							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteString(item);
 						}
 					}
@@ -428,10 +433,10 @@ namespace PlayerEvriVex.Internal
 			}
 
 			public void Deserialize(MessageReader reader) {
-				while(reader.ReadHeader(out int fn, out WireFormat.WireType wt)) {
+				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
-							if(wt == WireFormat.WireType.LengthDelimited) {
+							if(wt == WireType.LengthDelimited) {
 								// Ids are appended in the order received; duplicates are kept.
 								if(Ids == null) Ids = new List<string>();
 								Ids.Add(reader.ReadString());
@@ -463,7 +468,7 @@ namespace PlayerEvriVex.Internal
 		/// Response of the item-by-id fetch. Its shape matches VaultItems, but it is a separate
 		/// type so that each call has its own Convert signature.
 		/// </summary>
-		public class VaultItemsOutput : Message {
+		public class VaultItemsOutput : identifier1044 {
 			private object cachedSizeId;
 			private int cachedSize;
 			private VaultContents vaultContents = null;
@@ -475,16 +480,16 @@ namespace PlayerEvriVex.Internal
 
 			public void Serialize(MessageWriter writer, object sizeCacheId) {
 				if(VaultContents != null) {
-					writer.WriteTag(1, WireFormat.WireType.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteMessage(VaultContents, sizeCacheId);
 				}
 			}
 
 			public void Deserialize(MessageReader reader) {
-				while(reader.ReadHeader(out int fn, out WireFormat.WireType wt)) {
+				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
-							if(wt == WireFormat.WireType.LengthDelimited) 
+							if(wt == WireType.LengthDelimited) 
 								VaultContents = reader.ReadMessage<VaultContents>(new VaultContents());
 							else
 								throw new MessageFormat.ParseException(1, "VaultContents");
@@ -511,7 +516,7 @@ namespace PlayerEvriVex.Internal
 		/// so changing it before serialisation changes what is sent.
 		/// </summary>
 		public abstract class GetVaultItems<T> {
-			public Channel Channel;
+			public identifier114 Channel;
 			private bool inUse = false;
 			private Callback<T> onSuccess;
 			public List<string> Ids;
@@ -541,7 +546,7 @@ namespace PlayerEvriVex.Internal
 		/// Credit request. Amount is unsigned, so negative credits cannot be expressed. An Amount
 		/// of 0 is not written at all, and the receiver sees it as 0.
 		/// </summary>
-		public class AddCoinsInput : Message {
+		public class AddCoinsInput : identifier1044 {
 			private object cachedSizeId;
 			private int cachedSize;
 			private uint amount = 0;
@@ -558,26 +563,26 @@ namespace PlayerEvriVex.Internal
 
 			public void Serialize(MessageWriter writer, object sizeCacheId) {
 				if(Amount != 0) {
-					writer.WriteTag(1, WireFormat.WireType.Varint);
+					writer.WriteTag(1, WireType.Varint);
 					writer.WriteUInt32(Amount);
 				}
 				if(Reason != null) {
-					writer.WriteTag(2, WireFormat.WireType.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(Reason);
 				}
 			}
 
 			public void Deserialize(MessageReader reader) {
-				while(reader.ReadHeader(out int fn, out WireFormat.WireType wt)) {
+				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
-							if(wt == WireFormat.WireType.Varint) 
+							if(wt == WireType.Varint) 
 								Amount = reader.ReadUInt32();
 							else
 								throw new MessageFormat.ParseException(1, "Amount");
 							break; }
 						case 2: {
-							if(wt == WireFormat.WireType.LengthDelimited) 
+							if(wt == WireType.LengthDelimited) 
 								Reason = reader.ReadString();
 							else
 								throw new MessageFormat.ParseException(2, "Reason");
@@ -604,7 +609,7 @@ namespace PlayerEvriVex.Internal
 				return cachedSize;
 			}
 		}
-		public class AddCoinsOutput : Message {
+		public class AddCoinsOutput : identifier1044 {
 			private object cachedSizeId;
 			private int cachedSize;
 			private VaultContents vaultContents = null;
@@ -616,16 +621,16 @@ namespace PlayerEvriVex.Internal
 
 			public void Serialize(MessageWriter writer, object sizeCacheId) {
 				if(VaultContents != null) {
-					writer.WriteTag(1, WireFormat.WireType.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteMessage(VaultContents, sizeCacheId);
 				}
 			}
 
 			public void Deserialize(MessageReader reader) {
-				while(reader.ReadHeader(out int fn, out WireFormat.WireType wt)) {
+				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
-							if(wt == WireFormat.WireType.LengthDelimited) 
+							if(wt == WireType.LengthDelimited) 
 								VaultContents = reader.ReadMessage<VaultContents>(new VaultContents());
 							else
 								throw new MessageFormat.ParseException(1, "VaultContents");
@@ -652,7 +657,7 @@ namespace PlayerEvriVex.Internal
 		/// The output carries the resulting VaultContents.
 		/// </summary>
 		public abstract class AddCoins<T> {
-			public Channel Channel;
+			public identifier114 Channel;
 			private bool inUse = false;
 			private Callback<T> onSuccess;
 			public uint Amount;
@@ -685,7 +690,7 @@ namespace PlayerEvriVex.Internal
 		/// Its layout is identical to AddCoinsInput, field for field. It only carries an amount and
 		/// a reason; no item key is encoded.
 		/// </summary>
-		public class AddItemInput : Message {
+		public class AddItemInput : identifier1044 {
 			private object cachedSizeId;
 			private int cachedSize;
 			private uint amount = 0;
@@ -702,26 +707,26 @@ namespace PlayerEvriVex.Internal
 
 			public void Serialize(MessageWriter writer, object sizeCacheId) {
 				if(Amount != 0) {
-					writer.WriteTag(1, WireFormat.WireType.Varint);
+					writer.WriteTag(1, WireType.Varint);
 					writer.WriteUInt32(Amount);
 				}
 				if(Reason != null) {
-					writer.WriteTag(2, WireFormat.WireType.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(Reason);
 				}
 			}
 
 			public void Deserialize(MessageReader reader) {
-				while(reader.ReadHeader(out int fn, out WireFormat.WireType wt)) {
+				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
-							if(wt == WireFormat.WireType.Varint) 
+							if(wt == WireType.Varint) 
 								Amount = reader.ReadUInt32();
 							else
 								throw new MessageFormat.ParseException(1, "Amount");
 							break; }
 						case 2: {
-							if(wt == WireFormat.WireType.LengthDelimited) 
+							if(wt == WireType.LengthDelimited) 
 								Reason = reader.ReadString();
 							else
 								throw new MessageFormat.ParseException(2, "Reason");
@@ -746,7 +751,7 @@ namespace PlayerEvriVex.Internal
 				return cachedSize;
 			}
 		}
-		public class AddItemOutput : Message {
+		public class AddItemOutput : identifier1044 {
 			private object cachedSizeId;
 			private int cachedSize;
 			private VaultContents vaultContents = null;
@@ -758,16 +763,16 @@ namespace PlayerEvriVex.Internal
 
 			public void Serialize(MessageWriter writer, object sizeCacheId) {
 				if(VaultContents != null) {
-					writer.WriteTag(1, WireFormat.WireType.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteMessage(VaultContents, sizeCacheId);
 				}
 			}
 
 			public void Deserialize(MessageReader reader) {
-				while(reader.ReadHeader(out int fn, out WireFormat.WireType wt)) {
+				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
-							if(wt == WireFormat.WireType.LengthDelimited) 
+							if(wt == WireType.LengthDelimited) 
 								VaultContents = reader.ReadMessage<VaultContents>(new VaultContents());
 							else
 								throw new MessageFormat.ParseException(1, "VaultContents");
@@ -794,7 +799,7 @@ namespace PlayerEvriVex.Internal
 		/// other callers.
 		/// </summary>
 		public abstract class AddItem<T> {
-			public Channel Channel;
+			public identifier114 Channel;
 			private bool inUse = false;
 			private Callback<T> onSuccess;
 			public uint Amount;
@@ -827,13 +832,13 @@ namespace PlayerEvriVex.Internal
 		/// The items are written before the StoreItems flag, but field numbers, not order, decide
 		/// how each value is read. StoreItems is only sent when it is true.
 		/// </summary>
-		public class VaultShopListInput : Message {
+		public class VaultShopListInput : identifier1044 {
 			private object cachedSizeId;
 			private int cachedSize;
 			private bool storeItems = false;
-			private List<BuyItemInfo> items = null;
+			private List<VaultAddContent> items = null;
 
-			public List<BuyItemInfo> Items {
+			public List<VaultAddContent> Items {
 				get { return items; }
 				set { items = value; }
 			}
@@ -846,7 +851,7 @@ namespace PlayerEvriVex.Internal
 				if(Items != null && Items.Count > 0) {
 					foreach(var item in Items) {
 						if(item != null) {
-							writer.WriteTag(1, WireFormat.WireType.LengthDelimited);
+							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteMessage(item, sizeCacheId);
 						}
 					}
@@ -854,23 +859,23 @@ namespace PlayerEvriVex.Internal
 				// A false value is not sent, so an explicit false and an unset value look the same
 				// to the receiver.
 				if(StoreItems != false) {
-					writer.WriteTag(2, WireFormat.WireType.Varint);
+					writer.WriteTag(2, WireType.Varint);
 					writer.WriteBool(StoreItems);
 				}
 			}
 
 			public void Deserialize(MessageReader reader) {
-				while(reader.ReadHeader(out int fn, out WireFormat.WireType wt)) {
+				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
-							if(wt == WireFormat.WireType.LengthDelimited) {
-								if(Items == null) Items = new List<BuyItemInfo>();
-								Items.Add(reader.ReadMessage<BuyItemInfo>(new BuyItemInfo()));
+							if(wt == WireType.LengthDelimited) {
+								if(Items == null) Items = new List<VaultAddContent>();
+								Items.Add(reader.ReadMessage<VaultAddContent>(new VaultAddContent()));
 							} else
 								throw new MessageFormat.ParseException(1, "Items");
 							break; }
 						case 2: {
-							if(wt == WireFormat.WireType.Varint) 
+							if(wt == WireType.Varint) 
 								StoreItems = reader.ReadBool();
 							else
 								throw new MessageFormat.ParseException(2, "StoreItems");

@@ -199,7 +199,7 @@ namespace PlayerEvriVex.Internal
                 case UnityEngine.RuntimePlatform.IPhonePlayer:
                     return identifier113.GetPlayCodes();
                 case UnityEngine.RuntimePlatform.Android:
-                    identifier1020 bridge = new identifier1020();
+                    UnityAndroidJNI bridge = new UnityAndroidJNI();
                     bridge.Setup("com.playerio.PlayCodeStorage");
 
                     string raw = bridge.Call<string>("getPlayCodes");
@@ -224,7 +224,7 @@ namespace PlayerEvriVex.Internal
                     identifier113.SetPlayCodes(playCodes);
                     break;
                 case UnityEngine.RuntimePlatform.Android:
-                    identifier1020 bridge = new identifier1020();
+                    UnityAndroidJNI bridge = new UnityAndroidJNI();
                     bridge.Setup("com.playerio.PlayCodeStorage");
                     // A code that itself contains '|' would split into two codes when read back.
                     bridge.Call("setPlayCodes", string.Join("|", playCodes.ToArray()));

@@ -229,5 +229,33 @@ namespace PlayerEvriVex.Internal {
                 return size;
             }
         }
+
+        /// <summary>
+        /// Writing, reading and sizing half of the empty reply whose declaration is in PlayerIO.GamePlayConnectLib.cs; nothing sets or reads a field of it, so it has none.
+        /// </summary>
+        public partial class VaultEmpty {
+            public void Serialize(identifier1070 writer, object sizeCacheId) {
+            }
+
+            public void Deserialize(identifier1068 reader) {
+                int fieldNumber;
+                identifier1048 descriptor;
+                while (reader.ReadHeader(out fieldNumber, out descriptor)) {
+                    switch (fieldNumber) {
+                        default:
+                            reader.Skip(fieldNumber, descriptor);
+                            break;
+                    }
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId) {
+                if (cachedSizeId == sizeCacheId) return cachedSize;
+                var size = 0;
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
+        }
     }
 }
