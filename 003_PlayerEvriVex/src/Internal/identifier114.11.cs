@@ -69,59 +69,6 @@ namespace PlayerEvriVex.Internal {
             }
         }
         /// <summary>
-        /// Request of call 222 (toggle notification endpoints): LastVersion = 1, Endpoints = 2, Enabled = 3.
-        /// </summary>
-        public class CheckForUpdateRequest : identifier1044 {
-            private object cachedSizeId;
-            private int cachedSize;
-            public string LastVersion { get; set; }
-            public System.Collections.Generic.List<Endpoint> Endpoints { get; set; }
-            public bool Enabled { get; set; }
-
-            public void Serialize(identifier1070 writer, object sizeCacheId) {
-                if (LastVersion != null) { writer.WriteTag(1, identifier1048.LengthDelimited); writer.WriteString(LastVersion); }
-                if (Endpoints != null) foreach (var item in Endpoints) if (item != null) { writer.WriteTag(2, identifier1048.LengthDelimited); writer.WriteMessage(item, sizeCacheId); }
-                if (Enabled) { writer.WriteTag(3, identifier1048.Varint); writer.WriteBool(Enabled); }
-            }
-
-            public void Deserialize(identifier1068 reader) {
-                int fieldNumber;
-                identifier1048 descriptor;
-                while (reader.ReadHeader(out fieldNumber, out descriptor)) {
-                    switch (fieldNumber) {
-                        case 1:
-                            if (descriptor == identifier1048.LengthDelimited) LastVersion = reader.ReadString();
-                            else throw new identifier1063.identifier1064(1, "LastVersion");
-                            break;
-                        case 2:
-                            if (descriptor == identifier1048.LengthDelimited) {
-                                if (Endpoints == null) Endpoints = new System.Collections.Generic.List<Endpoint>();
-                                Endpoints.Add(reader.ReadMessage(new Endpoint()));
-                            } else throw new identifier1063.identifier1064(2, "Endpoints");
-                            break;
-                        case 3:
-                            if (descriptor == identifier1048.Varint) Enabled = reader.ReadBool();
-                            else throw new identifier1063.identifier1064(3, "Enabled");
-                            break;
-                        default:
-                            reader.Skip(fieldNumber, descriptor);
-                            break;
-                    }
-                }
-            }
-
-            public int CalculateSize(object sizeCacheId) {
-                if (cachedSizeId == sizeCacheId) return cachedSize;
-                var size = 0;
-                if (LastVersion != null) size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(LastVersion);
-                if (Endpoints != null) foreach (var item in Endpoints) if (item != null) size += identifier1069.GetTagSize(2) + identifier1069.GetMessageSize(item, sizeCacheId);
-                if (Enabled) size += identifier1069.GetTagSize(3) + identifier1069.GetBoolSize(Enabled);
-                cachedSizeId = sizeCacheId;
-                cachedSize = size;
-                return size;
-            }
-        }
-        /// <summary>
         /// Request of call 203 (PartnerPay set tag): PartnerId = 1.
         /// </summary>
         public class identifier403 : identifier1044 {
