@@ -269,7 +269,7 @@ namespace PlayerEvriVex.Internal
 		}
 
 		/// <summary>
-		/// Sends the server's machine and cluster details as a GetServerInfoMessage under request
+		/// Sends the server's machine and cluster details as an identifier687 under request
 		/// code 504 and turns the identifier702 reply into T through Convert. The public
 		/// fields must be set before calling. They are read at call time, and Ports is passed on as
 		/// the same list reference.
