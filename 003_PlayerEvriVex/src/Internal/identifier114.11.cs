@@ -68,38 +68,6 @@ namespace PlayerEvriVex.Internal {
                 if (identifier778 != null) { writer.WriteTag(2, identifier1048.LengthDelimited); writer.WriteString(identifier778); }
             }
         }
-        /// <summary>
-        /// Request of call 203 (PartnerPay set tag): PartnerId = 1.
-        /// </summary>
-        public class identifier403 : identifier1044 {
-            private object cachedSizeId;
-            private int cachedSize;
-            public string identifier404 { get; set; }
-
-            public void Serialize(identifier1070 writer, object sizeCacheId) {
-                if (identifier404 != null) { writer.WriteTag(1, identifier1048.LengthDelimited); writer.WriteString(identifier404); }
-            }
-
-            public void Deserialize(identifier1068 reader) {
-                int fieldNumber;
-                identifier1048 descriptor;
-                while (reader.ReadHeader(out fieldNumber, out descriptor)) {
-                    if (fieldNumber == 1) {
-                        if (descriptor == identifier1048.LengthDelimited) identifier404 = reader.ReadString();
-                        else throw new identifier1063.identifier1064(1, "PartnerId");
-                    } else reader.Skip(fieldNumber, descriptor);
-                }
-            }
-
-            public int CalculateSize(object sizeCacheId) {
-                if (cachedSizeId == sizeCacheId) return cachedSize;
-                var size = 0;
-                if (identifier404 != null) size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier404);
-                cachedSizeId = sizeCacheId;
-                cachedSize = size;
-                return size;
-            }
-        }
 
         /// <summary>
         /// Size cache of the (empty) reply of call 203, whose methods are in identifier114.4.cs.

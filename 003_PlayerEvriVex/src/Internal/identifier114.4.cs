@@ -63,8 +63,8 @@ public abstract partial class identifier114 {
         public void Call() {
             // PartnerId is read when the call is made. A null value leaves field 1 out of the
             // request entirely.
-            this.Channel.Call<identifier114.identifier403, identifier114.identifier405, PlayerIOError>(203, new identifier114.identifier403 {
-                        identifier404 = this.PartnerId});
+            this.Channel.Call<identifier114.VaultLoadArguments, identifier114.identifier405, PlayerIOError>(203, new identifier114.VaultLoadArguments {
+                        PartnerId = this.PartnerId});
         }
         
         /// <summary>
@@ -78,8 +78,8 @@ public abstract partial class identifier114 {
                 // The callback is stored before the request goes out, because success may run as
                 // soon as the channel answers.
                 this.onSuccess = onSuccess;
-                this.Channel.Call<identifier114.identifier403, identifier114.identifier405, PlayerIOError>(203, new identifier114.identifier403 {
-                            identifier404 = this.PartnerId}, new Callback<identifier114.identifier405>(this.success), onError);
+                this.Channel.Call<identifier114.VaultLoadArguments, identifier114.identifier405, PlayerIOError>(203, new identifier114.VaultLoadArguments {
+                            PartnerId = this.PartnerId}, new Callback<identifier114.identifier405>(this.success), onError);
                 return;
             }
             throw new System.Exception("Caller already in use");
