@@ -10,19 +10,6 @@ namespace PlayerEvriVex.Internal {
         }
 
         /// <summary>
-        /// Fields of the reply of call 421 (SteamConnect).
-        /// </summary>
-        public partial class identifier674 {
-            private object cachedSizeId;
-            private int cachedSize;
-            public string identifier675 { get; set; }
-            public string identifier676 { get; set; }
-            public bool identifier677 { get; set; }
-            public string identifier678 { get; set; }
-            public string identifier679 { get; set; }
-            public identifier136 identifier680 { get; set; }
-        }
-        /// <summary>
         /// Reading and sizing half of the message whose fields and writing half are in identifier115.identifier169.cs.
         /// </summary>
         public partial class identifier271 {
@@ -55,45 +42,6 @@ namespace PlayerEvriVex.Internal {
         }
 
         /// <summary>
-        /// Reading and sizing half of the message whose fields and writing half are in identifier114.7.cs.
-        /// </summary>
-        public partial class identifier643 {
-            public void Deserialize(identifier1068 reader) {
-                int fieldNumber;
-                identifier1048 descriptor;
-                while (reader.ReadHeader(out fieldNumber, out descriptor)) {
-                    switch (fieldNumber) {
-                        case 1:
-                            if (descriptor == identifier1048.LengthDelimited) identifier644 = reader.ReadString();
-                            else throw new identifier1063.identifier1064(1, "Field1");
-                            break;
-                        case 2:
-                            if (descriptor == identifier1048.Varint) identifier645 = reader.ReadInt32();
-                            else throw new identifier1063.identifier1064(2, "Field2");
-                            break;
-                        case 3:
-                            if (descriptor == identifier1048.Varint) identifier646 = reader.ReadInt32();
-                            else throw new identifier1063.identifier1064(3, "Field3");
-                            break;
-                        default:
-                            reader.Skip(fieldNumber, descriptor);
-                            break;
-                    }
-                }
-            }
-
-            public int CalculateSize(object sizeCacheId) {
-                if (cachedSizeId == sizeCacheId) return cachedSize;
-                var size = 0;
-                if (identifier644 != null) size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier644);
-                if (identifier645 != 0) size += identifier1069.GetTagSize(2) + identifier1069.GetInt32Size(identifier645);
-                if (identifier646 != 0) size += identifier1069.GetTagSize(3) + identifier1069.GetInt32Size(identifier646);
-                cachedSizeId = sizeCacheId;
-                cachedSize = size;
-                return size;
-            }
-        }
-        /// <summary>
         /// Fields and writing half of the request of call 85 (LoadObjects), whose reading half is in PlayerIOChannel.cs.
         /// </summary>
         public partial class LoadObjectsRequest {
@@ -120,20 +68,23 @@ namespace PlayerEvriVex.Internal {
                 if (identifier778 != null) { writer.WriteTag(2, identifier1048.LengthDelimited); writer.WriteString(identifier778); }
             }
         }
+
         /// <summary>
-        /// Request of call 222 (toggle notification endpoints): LastVersion = 1, Endpoints = 2, Enabled = 3.
+        /// Size cache of the (empty) reply of call 203, whose methods are in identifier114.4.cs.
         /// </summary>
-        public class CheckForUpdateRequest : identifier1044 {
+        public partial class identifier405 {
             private object cachedSizeId;
             private int cachedSize;
-            public string LastVersion { get; set; }
-            public System.Collections.Generic.List<Endpoint> Endpoints { get; set; }
-            public bool Enabled { get; set; }
+        }
 
+
+
+        /// <summary>
+        /// Writing, reading and sizing half of the message whose field is in PlayerIOChannel.2.cs.
+        /// </summary>
+        public partial class GetAchievementsMessagesOutput {
             public void Serialize(identifier1070 writer, object sizeCacheId) {
-                if (LastVersion != null) { writer.WriteTag(1, identifier1048.LengthDelimited); writer.WriteString(LastVersion); }
-                if (Endpoints != null) foreach (var item in Endpoints) if (item != null) { writer.WriteTag(2, identifier1048.LengthDelimited); writer.WriteMessage(item, sizeCacheId); }
-                if (Enabled) { writer.WriteTag(3, identifier1048.Varint); writer.WriteBool(Enabled); }
+                if (Messages != null) foreach (var val in Messages) if (val != null) { writer.WriteTag(1, identifier1048.LengthDelimited); writer.WriteMessage(val, sizeCacheId); }
             }
 
             public void Deserialize(identifier1068 reader) {
@@ -142,18 +93,7 @@ namespace PlayerEvriVex.Internal {
                 while (reader.ReadHeader(out fieldNumber, out descriptor)) {
                     switch (fieldNumber) {
                         case 1:
-                            if (descriptor == identifier1048.LengthDelimited) LastVersion = reader.ReadString();
-                            else throw new identifier1063.identifier1064(1, "LastVersion");
-                            break;
-                        case 2:
-                            if (descriptor == identifier1048.LengthDelimited) {
-                                if (Endpoints == null) Endpoints = new System.Collections.Generic.List<Endpoint>();
-                                Endpoints.Add(reader.ReadMessage(new Endpoint()));
-                            } else throw new identifier1063.identifier1064(2, "Endpoints");
-                            break;
-                        case 3:
-                            if (descriptor == identifier1048.Varint) Enabled = reader.ReadBool();
-                            else throw new identifier1063.identifier1064(3, "Enabled");
+                            if (descriptor == identifier1048.LengthDelimited) { if (Messages == null) Messages = new System.Collections.Generic.List<AchievementsMessage>(); Messages.Add(reader.ReadMessage(new AchievementsMessage())); } else throw new identifier1063.identifier1064(1, "Messages");
                             break;
                         default:
                             reader.Skip(fieldNumber, descriptor);
@@ -165,41 +105,40 @@ namespace PlayerEvriVex.Internal {
             public int CalculateSize(object sizeCacheId) {
                 if (cachedSizeId == sizeCacheId) return cachedSize;
                 var size = 0;
-                if (LastVersion != null) size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(LastVersion);
-                if (Endpoints != null) foreach (var item in Endpoints) if (item != null) size += identifier1069.GetTagSize(2) + identifier1069.GetMessageSize(item, sizeCacheId);
-                if (Enabled) size += identifier1069.GetTagSize(3) + identifier1069.GetBoolSize(Enabled);
+                if (Messages != null) foreach (var val in Messages) if (val != null) size += identifier1069.GetTagSize(1) + identifier1069.GetMessageSize(val, sizeCacheId);
                 cachedSizeId = sizeCacheId;
                 cachedSize = size;
                 return size;
             }
         }
+
         /// <summary>
-        /// Request of call 203 (PartnerPay set tag): PartnerId = 1.
+        /// Reading and sizing half of the message whose fields and writing half are in PlayerEvriVexUnity34_CSharp_Refactored_Library.hs.cs.
         /// </summary>
-        public class identifier403 : identifier1044 {
-            private object cachedSizeId;
-            private int cachedSize;
-            public string identifier404 { get; set; }
-
-            public void Serialize(identifier1070 writer, object sizeCacheId) {
-                if (identifier404 != null) { writer.WriteTag(1, identifier1048.LengthDelimited); writer.WriteString(identifier404); }
-            }
-
+        public partial class TextPair {
             public void Deserialize(identifier1068 reader) {
                 int fieldNumber;
                 identifier1048 descriptor;
                 while (reader.ReadHeader(out fieldNumber, out descriptor)) {
-                    if (fieldNumber == 1) {
-                        if (descriptor == identifier1048.LengthDelimited) identifier404 = reader.ReadString();
-                        else throw new identifier1063.identifier1064(1, "PartnerId");
-                    } else reader.Skip(fieldNumber, descriptor);
+                    switch (fieldNumber) {
+                        case 1:
+                            if (descriptor == identifier1048.LengthDelimited) { First = reader.ReadString(); } else throw new identifier1063.identifier1064(1, "First");
+                            break;
+                        case 2:
+                            if (descriptor == identifier1048.LengthDelimited) { Second = reader.ReadString(); } else throw new identifier1063.identifier1064(2, "Second");
+                            break;
+                        default:
+                            reader.Skip(fieldNumber, descriptor);
+                            break;
+                    }
                 }
             }
 
             public int CalculateSize(object sizeCacheId) {
                 if (cachedSizeId == sizeCacheId) return cachedSize;
                 var size = 0;
-                if (identifier404 != null) size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier404);
+                if (First != null) size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(First);
+                if (Second != null) size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(Second);
                 cachedSizeId = sizeCacheId;
                 cachedSize = size;
                 return size;
@@ -207,11 +146,31 @@ namespace PlayerEvriVex.Internal {
         }
 
         /// <summary>
-        /// Size cache of the (empty) reply of call 203, whose methods are in identifier114.4.cs.
+        /// Writing, reading and sizing half of the empty reply whose declaration is in PlayerIO.GamePlayConnectLib.cs; nothing sets or reads a field of it, so it has none.
         /// </summary>
-        public partial class identifier405 {
-            private object cachedSizeId;
-            private int cachedSize;
+        public partial class VaultEmpty {
+            public void Serialize(identifier1070 writer, object sizeCacheId) {
+            }
+
+            public void Deserialize(identifier1068 reader) {
+                int fieldNumber;
+                identifier1048 descriptor;
+                while (reader.ReadHeader(out fieldNumber, out descriptor)) {
+                    switch (fieldNumber) {
+                        default:
+                            reader.Skip(fieldNumber, descriptor);
+                            break;
+                    }
+                }
+            }
+
+            public int CalculateSize(object sizeCacheId) {
+                if (cachedSizeId == sizeCacheId) return cachedSize;
+                var size = 0;
+                cachedSizeId = sizeCacheId;
+                cachedSize = size;
+                return size;
+            }
         }
     }
 }
