@@ -37,26 +37,26 @@ namespace Tests.Battle
             Cube cube = _battle.Mine.pendingEvents[0];
             Cube above = _battle.Mine.pendingEvents[1];
             GameObject robot = _battle.Mine.machineObject;
-            Assert.Equal(10, cube.health);
+            Assert.Equal(100, cube.health);
 
-            Shoot(4);
-            Assert.Equal(6, cube.health);
+            Shoot(40);
+            Assert.Equal(60, cube.health);
             Assert.True(robot.activeSelf);
 
-            Shoot(30);
+            Shoot(300);
             Assert.Equal(0, cube.health);
-            Assert.Equal(10, above.health);
+            Assert.Equal(100, above.health);
             Assert.True(robot.activeSelf);
 
-            Shoot(30, 2);
+            Shoot(300, 2);
             Assert.Equal(0, above.health);
             Assert.False(robot.activeSelf);
             Assert.Equal(1, _battle.Root.container.Build<IntCounterMap>().Get(Opponent));
 
             _battle.Root.container.Build<CommandFactory2>().Build<RequestRespawnCommand>().Execute();
             Assert.True(Frames.RunUntil(() => robot.activeSelf, 5), "the dead robot did not respawn");
-            Assert.Equal(10, cube.health);
-            Assert.Equal(10, above.health);
+            Assert.Equal(100, cube.health);
+            Assert.Equal(100, above.health);
             Assert.Equal(40f, _battle.Mine.moduleList[0].rigidBody.position.x, 0);
         }
     }

@@ -28,34 +28,23 @@ namespace Tests.Battle
         }
 
         /// <summary>
-        /// The player's robot in the running battle: a cube of 10 mass on top of the cube that carries the
-        /// movement part; returns its body once it has stood half a second with no key held.
+        /// The player's robot in the running battle: a chassis cube (of 10 mass) on top of the movement cube;
+        /// returns its body once it has stood half a second with no key held.
         /// </summary>
-        Rigidbody StartWith(Action<GameObject> part)
+        Rigidbody StartWith(uint part)
         {
             _battle.SignIn("drive-" + Guid.NewGuid().ToString("N"));
-            Resources.Load<GameObject>(new CubeTypeID(PracticeBattle.Chassis).ToString()).GetComponent<CubeInstance>().mass = 10f;
-            part(PracticeBattle.CubeAsset(PracticeBattle.Jet, 1f));
-            _battle.Start(PracticeBattle.Robot((PracticeBattle.Chassis, 1, 2, 1), (PracticeBattle.Jet, 1, 1, 1)));
+            _battle.Start(PracticeBattle.Robot((PracticeBattle.Chassis, 1, 2, 1), (part, 1, 1, 1)));
             Rigidbody robot = _battle.Mine.moduleList[0].rigidBody;
             Frames.RunUntil(() => false, 0.5f);
             Assert.Equal(0f, robot.velocity.z, 1);
             return robot;
         }
 
-        static void AddWheelColliders(GameObject cube)
-        {
-            GameObject wheel = new GameObject("wheel");
-            wheel.transform.SetParent(cube.transform);
-            cube.AddComponent<Simulation.WheelColliderCreator>().wheelObj = new[] { new Simulation.WheelColliderData { wheelObj = wheel.transform, radius = 0.5f, suspensionDistance = 0.3f } };
-            cube.AddComponent<Simulation.WheelColliderNodeHolder>();
-        }
-
         [Fact]
         public void HoldingForwardFiresTheRobotsJetAndPushesTheRobot()
         {
             _battle.SignIn("drive-" + Guid.NewGuid().ToString("N"));
-            PracticeBattle.AddJet(PracticeBattle.CubeAsset(PracticeBattle.Jet, 1f));
             _battle.Start(PracticeBattle.Robot((PracticeBattle.Jet, 1, 1, 1)));
             Rigidbody robot = _battle.Mine.moduleList[0].rigidBody;
             Frames.RunUntil(() => false, 0.5f);
@@ -70,12 +59,7 @@ namespace Tests.Battle
         [Fact]
         public void HoldingForwardDrivesTheRobotOnItsHoverBlade()
         {
-            Rigidbody robot = StartWith(cube =>
-            {
-                CubeHoverBlade blade = cube.AddComponent<CubeHoverBlade>();
-                blade.thrustTransform = cube.transform;
-                blade.diminishingReturns = new DiminishingReturnsScalar();
-            });
+            Rigidbody robot = StartWith(GameScenes.HoverBlade);
 
             EngineHost.SetAxis(Forward, 1f);
 
@@ -87,16 +71,7 @@ namespace Tests.Battle
         [Fact]
         public void HoldingForwardFliesTheRobotForwardOnItsRotor()
         {
-            Rigidbody robot = StartWith(cube =>
-            {
-                Simulation.CubeRotor rotor = cube.AddComponent<Simulation.CubeRotor>();
-                rotor.maxCarryingMass = 20f;
-                rotor.graphics = new RotorGraphics();
-                rotor.dragCurve = new AnimationCurve();
-                rotor.rotorRadiusExpansion = new DiminishingReturnsScalar();
-                rotor.hoverDiminishingReturns = new DiminishingReturnsScalar();
-                rotor.propDiminishingReturns = new DiminishingReturnsScalar();
-            });
+            Rigidbody robot = StartWith(GameScenes.Rotor);
 
             EngineHost.SetAxis(Forward, 1f);
 
@@ -106,13 +81,7 @@ namespace Tests.Battle
         [Fact]
         public void HoldingForwardPutsDriveTorqueOnTheRobotsWheel()
         {
-            Rigidbody robot = StartWith(cube =>
-            {
-                AddWheelColliders(cube);
-                CubeWheel wheel = cube.AddComponent<CubeWheel>();
-                wheel.diminishingReturns = new DiminishingReturnsScalar();
-                wheel.friction = new WheelFriction();
-            });
+            Rigidbody robot = StartWith(GameScenes.Wheel);
             WheelCollider collider = robot.GetComponentInChildren<WheelCollider>();
 
             EngineHost.SetAxis(Forward, 1f);
@@ -123,13 +92,7 @@ namespace Tests.Battle
         [Fact]
         public void HoldingForwardPutsDriveTorqueOnTheRobotsTrack()
         {
-            Rigidbody robot = StartWith(cube =>
-            {
-                AddWheelColliders(cube);
-                Simulation.CubeTankTrack track = cube.AddComponent<Simulation.CubeTankTrack>();
-                track.friction = new TankTrackFriction();
-                cube.AddComponent<Simulation.TankTrackGraphics>().trackScroll = new Simulation.TrackScrollItem { scrollingMaterial = new Material((Shader)null) };
-            });
+            Rigidbody robot = StartWith(GameScenes.Track);
             WheelCollider collider = robot.GetComponentInChildren<WheelCollider>();
 
             EngineHost.SetAxis(Forward, 1f);
@@ -140,16 +103,7 @@ namespace Tests.Battle
         [Fact]
         public void HoldingRightSteersTheRobotsSki()
         {
-            Rigidbody robot = StartWith(cube =>
-            {
-                AddWheelColliders(cube);
-                Simulation.CubeSki ski = cube.AddComponent<Simulation.CubeSki>();
-                ski.maxSteerAngle = 30f;
-                ski.steerDegreesPerSec = 90f;
-                ski.friction = new WheelFriction();
-                ski.lightForces = new Simulation.SkiForces();
-                ski.heavyForces = new Simulation.SkiForces();
-            });
+            Rigidbody robot = StartWith(GameScenes.Ski);
             WheelCollider collider = robot.GetComponentInChildren<WheelCollider>();
 
             EngineHost.SetAxis(Right, 1f);
@@ -158,10 +112,10 @@ namespace Tests.Battle
         }
 
         /// <summary>
-        /// The player's robot in the running battle on the level's ground: one cube of 10 mass that carries
-        /// a leg; returns its body once the leg has stood it up for a second with no key held.
+        /// The player's robot in the running battle on the level's ground: one leg cube (of 10 mass); returns its
+        /// body once the leg has stood it up for a second with no key held.
         /// </summary>
-        Rigidbody StandOn<T>(Action<T> leg) where T : Simulation.CubeLegBase
+        Rigidbody StandOn(uint leg)
         {
             GameObject ground = new GameObject("ground");
             ground.layer = PhysicsLayers.LayerIndex4;
@@ -169,12 +123,7 @@ namespace Tests.Battle
             ground.transform.position = new Vector3(40f, -0.5f, 60f);
             UnityEngine.Object.DontDestroyOnLoad(ground);
             _battle.SignIn("drive-" + Guid.NewGuid().ToString("N"));
-            GameObject cube = PracticeBattle.CubeAsset(PracticeBattle.Jet, 10f);
-            T part = cube.AddComponent<T>();
-            part.footIKTransform = new GameObject("foot").transform;
-            part.footIKTransform.SetParent(cube.transform);
-            leg(part);
-            _battle.Start(PracticeBattle.Robot((PracticeBattle.Jet, 1, 1, 1)));
+            _battle.Start(PracticeBattle.Robot((leg, 1, 1, 1)));
             Rigidbody robot = _battle.Mine.moduleList[0].rigidBody;
             Frames.RunUntil(() => false, 1f);
             Assert.InRange(robot.position.y, 0.5f, 3f);
@@ -185,7 +134,7 @@ namespace Tests.Battle
         [Fact]
         public void HoldingForwardWalksTheRobotOnItsMechLeg()
         {
-            Rigidbody robot = StandOn<Simulation.CubeMechLeg>(leg => leg.actualFootTransform = leg.footIKTransform);
+            Rigidbody robot = StandOn(GameScenes.MechLeg);
 
             EngineHost.SetAxis(Forward, 1f);
 
@@ -198,11 +147,7 @@ namespace Tests.Battle
         [Fact]
         public void HoldingForwardWalksTheRobotOnItsInsectLeg()
         {
-            Rigidbody robot = StandOn<Simulation.CubeLeg>(leg =>
-            {
-                leg.diminishingReturns = new DiminishingReturnsScalar();
-                leg.tier = 7;
-            });
+            Rigidbody robot = StandOn(GameScenes.InsectLeg);
 
             EngineHost.SetAxis(Forward, 1f);
 
@@ -216,21 +161,8 @@ namespace Tests.Battle
         public void HoldingRightFlapsTheRobotsWingsAndPushesItRight()
         {
             _battle.SignIn("drive-" + Guid.NewGuid().ToString("N"));
-            PracticeBattle.AddJet(PracticeBattle.CubeAsset(PracticeBattle.Jet, 1f));
-            // a wing on each side of the jet (on the chassis cubes, the opponent's too)
-            GameObject cube = Resources.Load<GameObject>(new CubeTypeID(PracticeBattle.Chassis).ToString()).GetComponent<CubeInstance>().simulationCube;
-            CubeAerofoil wing = cube.AddComponent<CubeAerofoil>();
-            wing.T = wing.flap = cube.transform;
-            wing.flapSpeed = 5f;
-            wing.flapForceScalar = 10f;
-            wing.optimumVelocity = 10f;
-            wing.maxCarryingMass = 100f;
-            wing.dragMinVelocity = 100f;
-            wing.dragMaxVelocity = 120f;
-            wing.liftRatio = new AnimationCurve();
-            wing.verticalDiminishingReturns = new DiminishingReturnsScalar();
-            wing.horizontalDiminishingReturns = new DiminishingReturnsScalar();
-            _battle.Start(PracticeBattle.Robot((PracticeBattle.Chassis, 0, 1, 1), (PracticeBattle.Jet, 1, 1, 1), (PracticeBattle.Chassis, 2, 1, 1)));
+            // a wing on each side of the jet
+            _battle.Start(PracticeBattle.Robot((GameScenes.Wing, 0, 1, 1), (PracticeBattle.Jet, 1, 1, 1), (GameScenes.Wing, 2, 1, 1)));
             Rigidbody robot = _battle.Mine.moduleList[0].rigidBody;
             EngineHost.SetAxis(Forward, 1f);
             Assert.True(Frames.RunUntil(() => robot.velocity.z > 9f, 3), "the jet did not push the robot: " + robot.velocity);

@@ -34,18 +34,11 @@ namespace Tests.Battle
         }
 
         /// <summary>
-        /// The laser cube type as the cube assets and the log-in's cached stats hold it, for the player's
+        /// The laser cube type (the stand-in's, a medium laser) as the cube assets hold it, for the player's
         /// robot or the opponent's.
         /// </summary>
         internal static void ArmLaser()
         {
-            // The laser's health (a cube of none stays off the robot) and size (the stand-in's weapon stats are
-            // of medium weapons); the opponent's chassis as the sign-in left it.
-            CachedGameData.cubeStats = CubeStatsFactory.ConvertStatsTable(new Dictionary<string, Hashtable>
-            {
-                { "A1", new Hashtable { { ResourceStrings.Lookup(-700084814), 100 }, { ResourceStrings.Lookup(-700085225), 10 }, { ResourceStrings.Lookup(-700084886), 300 } } },
-                { "A3", new Hashtable { { ResourceStrings.Lookup(-700085225), 10 }, { ResourceStrings.Lookup(-700066289), 10 } } }
-            });
             // The laser's simulation cube, as the sign-in left it among the cube assets, with the
             // weapon cube's components and node holders.
             GameObject laser = Resources.Load<GameObject>(new CubeTypeID(PracticeBattle.Laser).ToString()).GetComponent<CubeInstance>().simulationCube;

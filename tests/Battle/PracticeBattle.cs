@@ -7,8 +7,8 @@ using UnityEngine;
 using Xunit;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
-// The running practice battle the battle jobs are tested in: the player signed in, the cube data the
-// log-in's loading leaves cached, the player's robot registered as the practice command registers it,
+// The running practice battle the battle jobs are tested in: the player signed in, the cube data fetched
+// from the stand-in by the log-in's loading, the player's robot registered as the practice command registers it,
 // the practice scene's HUD views under its root (scenes are not in the sources) and the level's
 // content (an AI path, a spawn point, the dead-cube effects). Start returns once the player's robot
 // is placed on the spawn point. Its set-up and clean-up also serve the test-mode scene's test.
@@ -17,7 +17,8 @@ namespace Tests.Battle
     sealed class PracticeBattle : IDisposable
     {
         public const string Scene = "practice";
-        public const uint Laser = 0xA1, Chassis = 0xA3, Jet = 0xA5;
+        // cubes of the stand-in's cube list
+        public const uint Laser = 2, Chassis = GameScenes.Chassis, Jet = GameScenes.Jet;
 
         readonly Dictionary<CubeTypeID, WeaponStats> _savedStats = CachedGameData.cubeStats;
         readonly ColorPaletteData _savedPalette = CachedGameData.colorPalette;
@@ -28,6 +29,7 @@ namespace Tests.Battle
             GameServicesServer.Start();
             PlayerEvriVexServer.Start();
             EngineHost.Reset();
+            GameScenes.Hold();
         }
 
         public void Dispose()
@@ -71,33 +73,24 @@ namespace Tests.Battle
         }
 
         /// <summary>
-        /// A cube type's asset, as the cube assets hold it, and the simulation cube the battle builds
-        /// from it (a collider to build with), which is returned. A cube of mass gives the robot's body
-        /// its mass.
+        /// The simulation cube the battle builds from a cube type's asset (as the program's cube assets hold
+        /// it); a mass given is the cube's mass instead of the asset's.
         /// </summary>
-        public static GameObject CubeAsset(uint cubeType, float mass = 0f)
+        public static GameObject CubeAsset(uint cubeType, float? mass = null)
         {
-            GameObject simulationCube = new GameObject("cube");
-            simulationCube.AddComponent<BoxCollider>();
-            simulationCube.SetActive(false);
-            UnityEngine.Object.DontDestroyOnLoad(simulationCube);
-            GameObject asset = Resources.Load<GameObject>(new CubeTypeID(cubeType).ToString());
-            CubeInstance instance = asset.AddComponent<CubeInstance>();
-            instance.simulationCube = simulationCube;
-            instance.mass = mass;
-            return simulationCube;
+            CubeInstance instance = Resources.Load<GameObject>(new CubeTypeID(cubeType).ToString()).GetComponent<CubeInstance>();
+            if (mass.HasValue) instance.mass = mass.Value;
+            return instance.simulationCube;
         }
 
         /// <summary>
-        /// The player's garage robot in the first slot, for a battle the garage switches to: one chassis cube
-        /// (type 1, with its cube asset).
+        /// The player's garage robot in the first slot, for a battle the garage switches to: one chassis cube.
         /// </summary>
         public static void GarageRobot(string user)
         {
             MachineModel robot = new MachineModel();
-            robot.GetCubes().AddCube(new OrientationCodec { SessionId = 1, Position = new Byte3(10, 0, 10) });
+            robot.GetCubes().AddCube(new OrientationCodec { SessionId = Chassis, Position = new Byte3(10, 0, 10) });
             GameServicesServer.State.AccountOf(user).Slots[0].RobotData = robot.GetCompressedRobotData();
-            CubeAsset(1);
         }
 
         /// <summary>
@@ -113,26 +106,27 @@ namespace Tests.Battle
         }
 
         /// <summary>
-        /// What the log-in's loading leaves cached (a laser, a chassis of 10 health and cost and a jet cube
-        /// type, a one-colour palette, a robot dying with its last cube), the cube assets, and the
-        /// player's selected garage robot (the practice opponent the single-player service sends): two
-        /// chassis cubes.
+        /// The player signed in, the log-in's loading run (a new program's: the cube list, the palette and the
+        /// event data fetched from the stand-in), and the player's selected garage robot (the practice opponent
+        /// the single-player service sends): two chassis cubes.
         /// </summary>
         public byte[] SignIn(string user)
         {
             User = user;
             Tests.Garage.GaragePlayer.SignIn(user);
             typeof(ConnectionBase).GetField("client", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ConnectionService.GetInstance(), null);
-            CachedGameData.cubeStats = CubeStatsFactory.ConvertStatsTable(new Dictionary<string, Hashtable>
-            {
-                { "A1", new Hashtable { { ResourceStrings.Lookup(-700084814), 100 } } },
-                { "A3", new Hashtable { { ResourceStrings.Lookup(-700085225), 10 }, { ResourceStrings.Lookup(-700066289), 10 } } },
-                { "A5", new Hashtable() }
-            });
-            CachedGameData.eventData = new FloatValue(0f);
-            CachedGameData.colorPalette = new ColorPaletteData(new byte[] { 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 });
-            CubeAsset(Laser);
-            CubeAsset(Chassis);
+            CachedGameData.cubeStats = null;
+            CachedGameData.colorPalette = null;
+            CachedGameData.eventData = null;
+            // the log-in's loading requests for them, as the loading screen makes them
+            int answered = 0;
+            global::Svelto.ServiceLayer.ServiceBehaviour failure = null;
+            global::Svelto.ServiceLayer.IServiceRequestFactory requests = new RequestRelationsFactory();
+            requests.Create<es>().SetAnswer(new global::Svelto.ServiceLayer.ServiceAnswer<Dictionary<CubeTypeID, WeaponStats>>(a => answered++, f => failure = f)).Execute();
+            requests.Create<ColorPaletteRequest2>().SetAnswer(new global::Svelto.ServiceLayer.ServiceAnswer<ColorPaletteData>(a => answered++, f => failure = f)).Execute();
+            requests.Create<CubeCountStateRequest>().SetAnswer(new global::Svelto.ServiceLayer.ServiceAnswer<FloatValue>(a => answered++, f => failure = f)).Execute();
+            Assert.True(Frames.RunUntil(() => answered == 3 || failure != null, 20), "the loading did not end: " + answered);
+            Assert.Null(failure);
 
             byte[] robot = Robot((Chassis, 1, 1, 1), (Chassis, 1, 2, 1));
             PlayerAccount account = GameServicesServer.State.AccountOf(user);

@@ -60,11 +60,11 @@ public class PracticeOpponentTests : IDisposable
     {
         using (var battle = new PracticeBattle())
         {
-            byte[] robot = battle.SignIn("practice-" + Guid.NewGuid().ToString("N"));
-            // the opponent's robot (two chassis cubes) carries jets
-            CubeInstance chassis = Resources.Load<GameObject>(new CubeTypeID(PracticeBattle.Chassis).ToString()).GetComponent<CubeInstance>();
-            chassis.mass = 10f;
-            PracticeBattle.AddJet(chassis.simulationCube);
+            string user = "practice-" + Guid.NewGuid().ToString("N");
+            byte[] robot = battle.SignIn(user);
+            // the opponent's robot (the selected garage robot) stands on a jet
+            dynamic slot = ((System.Collections.IDictionary)GameServicesServer.State.AccountOf(user).Slots)[2];
+            slot.RobotData = PracticeBattle.Robot((PracticeBattle.Chassis, 1, 2, 1), (PracticeBattle.Jet, 1, 1, 1));
             battle.Start(robot);
             Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>() != null, 10), "no AI opponent");
             Transform opponent = UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>().transform;
@@ -122,8 +122,8 @@ public class PracticeOpponentTests : IDisposable
             GameObject opponent = UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>().transform.root.gameObject;
 
             // the player's machine 0 at the opponent's (player 1) machine 2, both its chassis cubes
-            battle.Shoot(2, 0, 30, 1);
-            battle.Shoot(2, 0, 30, 2);
+            battle.Shoot(2, 0, 300, 1);
+            battle.Shoot(2, 0, 300, 2);
 
             Assert.Equal(1, battle.Root.container.Build<IntCounterMap>().Get(0));
             Assert.True(Frames.RunUntil(() => opponent == null, 2), "the dead opponent's machine stayed");

@@ -58,14 +58,20 @@ public sealed class GameServicesState
         Table(34)["-700084344"] = new Hashtable();
         Table(54)["-700169970"] = new Hashtable();
         // The cube list (operation 2), hex id to the stats the game reads: a chassis cube every player
-        // has, then one cube of each weapon and module category (laser 100 ... teleport 802), with
-        // its health, CPU cost, value and size.
+        // has, then one cube of each weapon and module category (laser 100 ... teleport 802), then the
+        // movement cubes, each with its health, CPU cost, value and size.
         Dictionary<string, Hashtable> cubes = Table(2);
         cubes["1"] = CubeStats(0, 0, true);
         int[] categories = { 100, 200, 300, 400, 500, 600, 700, 701, 800, 801, 802 };
         for (int i = 0; i < categories.Length; i++)
         {
             cubes[(i + 2).ToString("X")] = CubeStats(categories[i], categories[i] < 800 ? 300 : 0, false);
+        }
+        // From 0x10, one cube of each movement part (the host's cube assets carry the parts): jet, hover blade,
+        // rotor, wheel, track, ski, wing, mech leg, insect leg.
+        for (int i = 0x10; i <= 0x18; i++)
+        {
+            cubes[i.ToString("X")] = CubeStats(0, 0, false);
         }
         // The tiers (operation 7), in order: each one's robot ranking threshold, cost and name.
         Dictionary<string, Hashtable> tiers = Table(7);

@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+
+public static partial class GameScenes
+{
+    // The movement cubes of the stand-in's cube list (stubs/Servers/GameServices), by id.
+    public const uint Chassis = 1, Jet = 0x10, HoverBlade = 0x11, Rotor = 0x12, Wheel = 0x13, Track = 0x14, Ski = 0x15, Wing = 0x16, MechLeg = 0x17, InsectLeg = 0x18;
+
+    // Each movement cube's part, on its simulation cube, as its prefab held it.
+    static readonly Dictionary<uint, Action<GameObject>> MovementParts = new Dictionary<uint, Action<GameObject>>
+    {
+        { Jet, cube =>
+            {
+                // pushes up to 10 units a second
+                CubeJet jet = cube.AddComponent<CubeJet>();
+                jet.ForceMagnitude = 100f;
+                jet.MaxVelocity = 10f;
+                jet.diminishingReturns = new DiminishingReturnsScalar();
+                jet.jetParticleSystems = new ParticleSystem[0];
+            } },
+        { HoverBlade, cube =>
+            {
+                CubeHoverBlade blade = cube.AddComponent<CubeHoverBlade>();
+                blade.thrustTransform = cube.transform;
+                blade.diminishingReturns = new DiminishingReturnsScalar();
+            } },
+        { Rotor, cube =>
+            {
+                Simulation.CubeRotor rotor = cube.AddComponent<Simulation.CubeRotor>();
+                rotor.maxCarryingMass = 20f;
+                rotor.graphics = new RotorGraphics();
+                rotor.dragCurve = new AnimationCurve();
+                rotor.rotorRadiusExpansion = new DiminishingReturnsScalar();
+                rotor.hoverDiminishingReturns = new DiminishingReturnsScalar();
+                rotor.propDiminishingReturns = new DiminishingReturnsScalar();
+            } },
+        { Wheel, cube =>
+            {
+                AddWheelColliders(cube);
+                CubeWheel wheel = cube.AddComponent<CubeWheel>();
+                wheel.diminishingReturns = new DiminishingReturnsScalar();
+                wheel.friction = new WheelFriction();
+            } },
+        { Track, cube =>
+            {
+                AddWheelColliders(cube);
+                Simulation.CubeTankTrack track = cube.AddComponent<Simulation.CubeTankTrack>();
+                track.friction = new TankTrackFriction();
+                cube.AddComponent<Simulation.TankTrackGraphics>().trackScroll = new Simulation.TrackScrollItem { scrollingMaterial = new Material((Shader)null) };
+            } },
+        { Ski, cube =>
+            {
+                AddWheelColliders(cube);
+                Simulation.CubeSki ski = cube.AddComponent<Simulation.CubeSki>();
+                ski.maxSteerAngle = 30f;
+                ski.steerDegreesPerSec = 90f;
+                ski.friction = new WheelFriction();
+                ski.lightForces = new Simulation.SkiForces();
+                ski.heavyForces = new Simulation.SkiForces();
+            } },
+        { Wing, cube =>
+            {
+                CubeAerofoil wing = cube.AddComponent<CubeAerofoil>();
+                wing.T = wing.flap = cube.transform;
+                wing.flapSpeed = 5f;
+                wing.flapForceScalar = 10f;
+                wing.optimumVelocity = 10f;
+                wing.maxCarryingMass = 100f;
+                wing.dragMinVelocity = 100f;
+                wing.dragMaxVelocity = 120f;
+                wing.liftRatio = new AnimationCurve();
+                wing.verticalDiminishingReturns = new DiminishingReturnsScalar();
+                wing.horizontalDiminishingReturns = new DiminishingReturnsScalar();
+            } },
+        { MechLeg, cube =>
+            {
+                Simulation.CubeMechLeg leg = AddLeg<Simulation.CubeMechLeg>(cube);
+                leg.actualFootTransform = leg.footIKTransform;
+            } },
+        { InsectLeg, cube =>
+            {
+                Simulation.CubeLeg leg = AddLeg<Simulation.CubeLeg>(cube);
+                leg.diminishingReturns = new DiminishingReturnsScalar();
+                leg.tier = 7;
+            } },
+    };
+
+    // The cube assets (Resources.Load of a cube type's id, as the cube catalog loads them): each one's
+    // CubeInstance names its simulation cube (a collider to build with) and gives its mass, 10 for the
+    // chassis and the legs, 1 for the others; a movement cube's simulation cube carries its part.
+    static partial void BuildCubeAsset(string name, GameObject asset)
+    {
+        uint type;
+        if (!uint.TryParse(name, NumberStyles.None, CultureInfo.InvariantCulture, out type)) return;
+        GameObject simulationCube = new GameObject(name);
+        simulationCube.AddComponent<BoxCollider>();
+        simulationCube.SetActive(false);
+        UnityEngine.Object.DontDestroyOnLoad(simulationCube);
+        CubeInstance instance = asset.AddComponent<CubeInstance>();
+        instance.simulationCube = simulationCube;
+        instance.mass = type == Chassis || type == MechLeg || type == InsectLeg ? 10f : 1f;
+        Action<GameObject> part;
+        if (MovementParts.TryGetValue(type, out part)) part(simulationCube);
+    }
+
+    // A wheel's collider under the cube, made when the robot is built.
+    static void AddWheelColliders(GameObject cube)
+    {
+        GameObject wheel = new GameObject("wheel");
+        wheel.transform.SetParent(cube.transform);
+        cube.AddComponent<Simulation.WheelColliderCreator>().wheelObj = new[] { new Simulation.WheelColliderData { wheelObj = wheel.transform, radius = 0.5f, suspensionDistance = 0.3f } };
+        cube.AddComponent<Simulation.WheelColliderNodeHolder>();
+    }
+
+    static T AddLeg<T>(GameObject cube) where T : Simulation.CubeLegBase
+    {
+        T leg = cube.AddComponent<T>();
+        leg.footIKTransform = new GameObject("foot").transform;
+        leg.footIKTransform.SetParent(cube.transform);
+        return leg;
+    }
+}
