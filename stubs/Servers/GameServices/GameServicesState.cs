@@ -65,7 +65,7 @@ public sealed class GameServicesState
         int[] categories = { 100, 200, 300, 400, 500, 600, 700, 701, 800, 801, 802 };
         for (int i = 0; i < categories.Length; i++)
         {
-            cubes[(i + 2).ToString("X")] = CubeStats(categories[i], categories[i] < 800 ? 300 : 0, false);
+            cubes[(i + 2).ToString("X")] = CubeStats(categories[i], 300, false);
         }
         // From 0x10, one cube of each movement part (the host's cube assets carry the parts): jet, hover blade,
         // rotor, wheel, track, ski, wing, mech leg, insect leg.

@@ -1,13 +1,10 @@
 using System;
-using System.Collections.Generic;
-using System.Reflection;
 using Simulation;
 using UnityEngine;
 using Xunit;
-using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 // The modules (job 18): shield, cloak and teleport, in the running practice battle. The player's robot
-// is a module cube, saved with the module in its weapon order, and the HUD shows the power bar. The
+// is the stand-in's cube of the module, saved with the module in its weapon order, and the HUD shows the power bar. The
 // weapon key of a module switches to it (WeaponSwitchEngine hands the module's type to ModuleEvents;
 // the key's axis name is a hidden string, see FireTests): the cooldown engine finds the module ready,
 // pays its power and activates it, and the module's engine runs it.
@@ -15,37 +12,23 @@ namespace Tests.Battle.Modules
 {
     public class ModuleTests : IDisposable
     {
-        const uint Module = 0xA7;
         readonly PracticeBattle _battle = new PracticeBattle();
         IPowerBarDataComponent _powerBar;
-        // the player's robot: the module cube alone
-        byte[] _robot = PracticeBattle.Robot((Module, 1, 1, 1));
+        // the player's robot: the module cube alone, or under a chassis cube
+        bool _onChassis;
 
         public void Dispose()
         {
             _battle.Dispose();
         }
 
-        void StartModuleRobot(WeaponCategory category, params (string Key, object Value)[] prefab)
+        void StartModuleRobot(WeaponCategory category)
         {
             _battle.SignIn("module-" + Guid.NewGuid().ToString("N"));
-            CachedGameData.cubeStats = CubeStatsFactory.ConvertStatsTable(new Dictionary<string, Hashtable>
-            {
-                // the laser the catalog always holds (its weapon icons start from it)
-                { "A1", new Hashtable { { ResourceStrings.Lookup(-700084814), 100 }, { ResourceStrings.Lookup(-700084886), 300 } } },
-                { "A7", new Hashtable { { ResourceStrings.Lookup(-700084814), (int)category }, { ResourceStrings.Lookup(-700085225), 10 }, { ResourceStrings.Lookup(-700084886), 300 } } },
-                { "A3", new Hashtable { { ResourceStrings.Lookup(-700085225), 10 }, { ResourceStrings.Lookup(-700066289), 10 } } }
-            });
-            // The module's simulation cube, with what its prefab holds (a fade material, an icon object).
-            ModuleMonoBehaviour module = PracticeBattle.CubeAsset(Module).AddComponent<ModuleMonoBehaviour>();
-            module.gameObject.AddComponent<MeshRenderer>().material = new Material(Shader.Find("robot"));
-            module.gameObject.AddComponent<ModuleNodeHolder>();
-            foreach (var field in prefab)
-            {
-                typeof(ModuleMonoBehaviour).GetField(field.Key, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(module, field.Value);
-            }
+            uint module = Tests.Battle.Weapons.ArmedPractice.CubeOf(category);
+            byte[] robot = _onChassis ? PracticeBattle.Robot((PracticeBattle.Chassis, 1, 1, 1), (module, 1, 2, 1)) : PracticeBattle.Robot((module, 1, 1, 1));
             _battle.WeaponOrder = new WeaponOrder(new[] { (int)category * WeaponOrder.WEAPON_ORDER_MULTIPLIER + (int)WeaponSize.Medium });
-            _battle.Start(_robot, typeof(HintSystemData), typeof(PowerBarNodeHolder), typeof(TeleportCameraNodeHolder));
+            _battle.Start(robot, typeof(HintSystemData), typeof(PowerBarNodeHolder), typeof(TeleportCameraNodeHolder));
             _powerBar = _battle.Views[typeof(PowerBarNodeHolder)].GetComponent<PowerBarMonoBehaviour>();
             Frames.RunUntil(() => false, 1.5f);
         }
@@ -56,22 +39,9 @@ namespace Tests.Battle.Modules
             _battle.Root.container.Build<ModuleEvents>().SwitchToModule(module);
         }
 
-        // The shields' prefabs (the team's and the enemy's), whose pooled copies are the shields placed.
-        internal static void ShieldPrefabs()
-        {
-            foreach (int name in new[] { -700083739, -700155573 })
-            {
-                GameObject prefab = (GameObject)Resources.Load(ResourceStrings.Lookup(name));
-                prefab.AddComponent<ShieldEntity>();
-                prefab.AddComponent<ShieldNodeHolder>();
-                foreach (Renderer renderer in prefab.GetComponentsInChildren<Renderer>(true)) renderer.material = new Material((Shader)null);
-            }
-        }
-
         [Fact]
         public void TheShieldModulePlacesAShieldWhereTheRobotAimsWhichOpensAndCloses()
         {
-            ShieldPrefabs();
             StartModuleRobot(WeaponCategory.ShieldModule);
             // the bar's refill paused (as the cloak pauses it), so the power shows what the shield pays
             _powerBar.progressiveIncrementActive = false;
@@ -93,7 +63,6 @@ namespace Tests.Battle.Modules
         [Fact]
         public void AModuleIsRefusedWithoutEnoughPowerAndOnItsCooldown()
         {
-            ShieldPrefabs();
             StartModuleRobot(WeaponCategory.ShieldModule);
             _powerBar.progressiveIncrementActive = false;
 
@@ -115,12 +84,11 @@ namespace Tests.Battle.Modules
         [Fact]
         public void ALostModuleIsNotActivated()
         {
-            ShieldPrefabs();
-            _robot = PracticeBattle.Robot((PracticeBattle.Chassis, 1, 1, 1), (Module, 1, 2, 1));
+            _onChassis = true;
             StartModuleRobot(WeaponCategory.ShieldModule);
 
             // the opponent's (machine 2) shot destroys the module cube of the player's robot (machine 0)
-            _battle.Shoot(0, 2, 30, 2);
+            _battle.Shoot(0, 2, 300, 2);
             SwitchTo(ModuleType.ShieldModule);
 
             Frames.RunUntil(() => false, 0.5f);
@@ -131,15 +99,14 @@ namespace Tests.Battle.Modules
         [Fact]
         public void TheCloakModuleFadesTheRobotOutWhileItsPowerDrains()
         {
-            Shader cloak = Shader.Find("cloak");
-            StartModuleRobot(WeaponCategory.CloakModule, ("fadeToMaterial", new Material(cloak)));
+            StartModuleRobot(WeaponCategory.CloakModule);
             Material robot = _battle.Mine.renderers[0].material;
 
             SwitchTo(ModuleType.CloakModule);
 
             // The robot's materials take the module's cloak shader once faded out, and while it is
             // hidden its power drains at the cloak's cost (0.1 a second) and does not refill.
-            Assert.True(Frames.RunUntil(() => robot.shader == cloak, 2), "the robot did not fade out");
+            Assert.True(Frames.RunUntil(() => robot.shader.name == "cloak", 2), "the robot did not fade out");
             float hidden = _powerBar.powerValue;
             Frames.RunUntil(() => false, 1f);
             Assert.Equal(0.1f, hidden - _powerBar.powerValue, 2);
@@ -149,9 +116,7 @@ namespace Tests.Battle.Modules
         [Fact]
         public void TheTeleportModuleMovesTheRobotWhereItAims()
         {
-            GameObject effect = (GameObject)Resources.Load("teleport");
-            effect.AddComponent<TeleportEffect>();
-            StartModuleRobot(WeaponCategory.TeleportModule, ("particleShotEffect", effect));
+            StartModuleRobot(WeaponCategory.TeleportModule);
             Rigidbody robot = _battle.Mine.machineObject.GetComponentInChildren<Rigidbody>();
             Vector3 aim = Camera.main.transform.position + Camera.main.transform.forward * 80f;
 

@@ -22,13 +22,9 @@ namespace Tests.Battle.Modules
             _battle.Dispose();
         }
 
-        // The opponent's robot, of one module cube with what its prefab holds, once spawned: its first renderer.
-        Renderer StartOpponent(uint cube, string field, object value)
+        // The opponent's robot, of one module cube, once spawned: its first renderer.
+        Renderer StartOpponent(uint cube)
         {
-            GameObject module = PracticeBattle.CubeAsset(cube);
-            module.AddComponent<MeshRenderer>().material = new Material(Shader.Find("robot"));
-            typeof(ModuleMonoBehaviour).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(module.AddComponent<ModuleMonoBehaviour>(), value);
-            module.AddComponent<ModuleNodeHolder>();
             _battle.OpponentRobot = PracticeBattle.Robot((cube, 1, 1, 1));
             _battle.Enter();
             ApplicationEvents machines = _battle.Root.container.Build<ApplicationEvents>();
@@ -39,21 +35,17 @@ namespace Tests.Battle.Modules
         [Fact]
         public void TheOpponentsCloakFadesItsRobotOut()
         {
-            Shader cloak = Shader.Find("cloak");
-            Material theirs = StartOpponent(Cloak, "fadeToMaterial", new Material(cloak)).material;
+            Material theirs = StartOpponent(Cloak).material;
 
             _battle.Opponent.Send(BattleServer.BroadcastInvisible, new CommandData(_battle.Opponent.Id, 5f).Serialize());
 
-            Assert.True(Frames.RunUntil(() => theirs.shader == cloak, 3), "the opponent's robot did not fade out\n" + MultiplayerBattle.Errors());
+            Assert.True(Frames.RunUntil(() => theirs.shader.name == "cloak", 3), "the opponent's robot did not fade out\n" + MultiplayerBattle.Errors());
         }
 
         [Fact]
         public void TheOpponentsTeleportHidesItsRobotUntilItLands()
         {
-            // the effect the other team sees (the module's model object)
-            GameObject effect = (GameObject)Resources.Load("teleport");
-            effect.AddComponent<TeleportEffect>();
-            Renderer theirs = StartOpponent(Teleport, "particleShotEffectEnemy", effect);
+            Renderer theirs = StartOpponent(Teleport);
             ProjectileStateMessage teleport = new ProjectileStateMessage();
 
             teleport.SetState(true, _battle.Opponent.Id, 0);
@@ -69,10 +61,9 @@ namespace Tests.Battle.Modules
         [Fact]
         public void TheOpponentsShieldOpensWhenItsModuleIsPressedAgain()
         {
-            ModuleTests.ShieldPrefabs();
             // the opponent's player id is not 0 (the ids the battle server gives go on from the last battle's)
             typeof(BattleServer).GetField("nextId", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 1);
-            StartOpponent(Cloak, "fadeToMaterial", new Material(Shader.Find("cloak")));
+            StartOpponent(Cloak);
 
             _battle.Opponent.Send(BattleServer.ShieldSpawned, new TransformSnapshot().Set(Vector3.zero, Vector3.forward * 500f, Quaternion.identity, _battle.Opponent.Id, 0).Serialize());
             Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<ShieldEntity>() != null, 3), "no shield of the opponent's placed\n" + MultiplayerBattle.Errors());

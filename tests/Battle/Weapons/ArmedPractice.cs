@@ -1,19 +1,17 @@
 using System;
-using System.Collections.Generic;
 using Simulation;
 using UnityEngine;
 using Xunit;
-using Hashtable = ExitGames.Client.Photon.Hashtable;
 
-// The running practice battle with the player's robot one weapon cube of a kind (medium, the stand-in's
-// weapon stats are of medium weapons), saved with that kind in its weapon order, and the HUD's power bar.
-// The weapon cube carries the components and node holders its prefab would; Fire hands the fire input to
-// the machine's control as the character input does (the fire key itself stops at the weapon switch).
+// The running practice battle with the player's robot one weapon cube of a kind (the stand-in's cube of the
+// kind, a medium one, with the parts the program's cube asset gives it), saved with that kind in its weapon
+// order, and the HUD's power bar. Fire hands the fire input to the machine's control as the character input
+// does (the fire key itself stops at the weapon switch).
 namespace Tests.Battle.Weapons
 {
     sealed class ArmedPractice : IDisposable
     {
-        const uint Cube = 0xA7;
+        uint _cube;
         public readonly PracticeBattle Battle = new PracticeBattle();
         // the robot's weapon cube
         public GameObject Weapon { get; private set; }
@@ -25,35 +23,34 @@ namespace Tests.Battle.Weapons
         }
 
         /// <summary>
-        /// Signs in and adds a weapon cube type of the kind (besides the laser, whose cube a battle's weapon
-        /// icons need); returns its simulation cube, with the components every weapon cube carries, for the
-        /// kind's own.
+        /// The stand-in's cube (operation 2's list) of a weapon or module kind.
         /// </summary>
-        public GameObject SignIn(WeaponCategory kind)
+        public static uint CubeOf(WeaponCategory kind)
+        {
+            foreach (var cube in GameServicesServer.State.Table(2))
+            {
+                if (Convert.ToInt32(cube.Value[ResourceStrings.Lookup(-700084814)]) == (int)kind) return Convert.ToUInt32(cube.Key, 16);
+            }
+            throw new ArgumentException("no cube of " + kind);
+        }
+
+        /// <summary>
+        /// Signs in with the robot one cube of the kind, saved with that kind in its weapon order.
+        /// </summary>
+        public void SignIn(WeaponCategory kind)
         {
             Battle.SignIn("armed-" + Guid.NewGuid().ToString("N"));
-            CachedGameData.cubeStats = CubeStatsFactory.ConvertStatsTable(new Dictionary<string, Hashtable>
-            {
-                { "A1", new Hashtable { { ResourceStrings.Lookup(-700084814), 100 } } },
-                { "A3", new Hashtable { { ResourceStrings.Lookup(-700085225), 10 }, { ResourceStrings.Lookup(-700066289), 10 } } },
-                { "A7", new Hashtable { { ResourceStrings.Lookup(-700084814), (int)kind }, { ResourceStrings.Lookup(-700085225), 10 }, { ResourceStrings.Lookup(-700084886), (int)WeaponSize.Medium } } }
-            });
-            GameObject cube = PracticeBattle.CubeAsset(Cube);
-            cube.AddComponent<BaseWeaponMonoBehaviour>();
-            WeaponMonoBehaviour weapon = cube.AddComponent<WeaponMonoBehaviour>();
-            weapon.muzzleFlashLocations = new List<Transform> { cube.transform };
-            weapon.horizontalTransform = weapon.verticalTransform = cube.transform;
-            weapon.muzzleFlashPrefab = Resources.Load<GameObject>("muzzle flash");
+            _cube = CubeOf(kind);
             Battle.WeaponOrder = new WeaponOrder(new[] { (int)kind * WeaponOrder.WEAPON_ORDER_MULTIPLIER + (int)WeaponSize.Medium });
             // The weapon stats, as the garage leaves them cached for the battle.
             CachedGameData.weaponStats = null;
             new RequestRelationsFactory().Create<WeaponStatsRequest2>().Execute();
             Assert.True(Frames.RunUntil(() => CachedGameData.weaponStats != null, 5), "no weapon stats");
-            return cube;
         }
 
         /// <summary>
-        /// A projectile's prefab (an asset, kept over the scene load) with the given components.
+        /// A projectile's prefab (an asset, kept over the scene load) with the given components (the multiplayer
+        /// laser test's).
         /// </summary>
         public static GameObject Prefab(string name, params Type[] components)
         {
@@ -68,7 +65,7 @@ namespace Tests.Battle.Weapons
         /// </summary>
         public void Start()
         {
-            Battle.Start(PracticeBattle.Robot((Cube, 1, 1, 1)), typeof(HintSystemData), typeof(PowerBarNodeHolder));
+            Battle.Start(PracticeBattle.Robot((_cube, 1, 1, 1)), typeof(HintSystemData), typeof(PowerBarNodeHolder));
             Weapon = Battle.Mine.transforms[0].gameObject;
             Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>() != null, 10), "no AI opponent");
             Frames.RunUntil(() => false, 1.5f);

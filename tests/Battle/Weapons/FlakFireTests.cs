@@ -21,16 +21,7 @@ namespace Tests.Battle.Weapons
         [Fact]
         public void TheFlaksShellStrikesTheOpponentAndKillsIt()
         {
-            GameObject flak = _practice.SignIn(WeaponCategory.Aeroflak);
-            flak.AddComponent<AeroflakWeaponMonoBehaviour>();
-            GameObject shell = ArmedPractice.Prefab("flak shell", typeof(AeroflakProjectileMonoBehaviour), typeof(AeroflakProjectileNodeHolder));
-            flak.AddComponent<WeaponProjectileMonoBehaviour>().projectilePrefab = shell;
-            flak.AddComponent<WeaponFireTimingNodeHolder>();
-            flak.AddComponent<FireWeaponNodeHolder>();
-            flak.AddComponent<AeroflakWeaponShootingNodeHolder>();
-            flak.AddComponent<LoadAeroflakWeaponStatsNodeHolder>();
-            flak.AddComponent<WeaponSwitchNodeHolder>();
-            flak.AddComponent<WeaponAimNodeHolder>();
+            _practice.SignIn(WeaponCategory.Aeroflak);
             _practice.Start();
             IShootingComponent robotsFlak = _practice.Weapon.GetComponent<AeroflakWeaponMonoBehaviour>();
             GameObject opponent = _practice.PlaceOpponentInCrosshair(100f);

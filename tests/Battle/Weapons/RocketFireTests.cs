@@ -23,11 +23,7 @@ namespace Tests.Battle.Weapons
         [Fact]
         public void TheRocketHomesOnTheLockedOpponentAndKillsIt()
         {
-            GameObject launcher = _practice.SignIn(WeaponCategory.RocketLauncher);
-            launcher.AddComponent<RocketLauncherMonoBehaviour>();
-            GameObject rocket = ArmedPractice.Prefab("rocket", typeof(RocketLauncherProjectileMonoBehaviour), typeof(RocketLauncherProjectileNodeHolder));
-            launcher.AddComponent<WeaponProjectileMonoBehaviour>().projectilePrefab = rocket;
-            launcher.AddComponent<RocketLauncherEntityDescriptorHolder>();
+            _practice.SignIn(WeaponCategory.RocketLauncher);
             _practice.Start();
             IShootingComponent robotsLauncher = _practice.Weapon.GetComponent<RocketLauncherMonoBehaviour>();
             GameObject opponent = _practice.PlaceOpponentInCrosshair(100f);

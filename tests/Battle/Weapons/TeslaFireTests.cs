@@ -22,18 +22,7 @@ namespace Tests.Battle.Weapons
         [Fact]
         public void TheRamsBladeTouchingTheOpponentKillsIt()
         {
-            GameObject tesla = _practice.SignIn(WeaponCategory.TeslaRam);
-            TeslaRamMonoBehaviour ram = tesla.AddComponent<TeslaRamMonoBehaviour>();
-            GameObject blade = new GameObject("blade");
-            blade.transform.SetParent(tesla.transform);
-            blade.transform.localPosition = Vector3.forward;
-            blade.AddComponent<BoxCollider>().isTrigger = true;
-            blade.AddComponent<TeslaRamCollisionObserver>().owner = ram;
-            tesla.AddComponent<WeaponFireTimingNodeHolder>();
-            tesla.AddComponent<FireWeaponNodeHolder>();
-            tesla.AddComponent<TeslaRamNodeHolder>();
-            tesla.AddComponent<LoadTeslaWeaponStatsNodeHolder>();
-            tesla.AddComponent<WeaponSwitchNodeHolder>();
+            _practice.SignIn(WeaponCategory.TeslaRam);
             _practice.Start();
 
             GameObject opponent = _practice.PlaceOpponentAt(_practice.Weapon.transform.Find("blade").position);

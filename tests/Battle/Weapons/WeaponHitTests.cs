@@ -24,7 +24,7 @@ namespace Tests.Battle.Weapons
         [Fact]
         public void TheLasersShotKillsTheOpponent()
         {
-            Arm(WeaponCategory.LaserCannon, typeof(LaserWeaponShootingNodeHolder), typeof(LaserProjectileNodeHolder));
+            Arm(WeaponCategory.LaserCannon);
 
             AssertKilled(FireAtTheOpponent());
         }
@@ -32,7 +32,7 @@ namespace Tests.Battle.Weapons
         [Fact]
         public void TheRailGunsShotKillsTheOpponent()
         {
-            Arm(WeaponCategory.RailGun, typeof(RailWeaponShootingNodeHolder), typeof(RailProjectileNodeHolder));
+            Arm(WeaponCategory.RailGun);
 
             AssertKilled(FireAtTheOpponent());
         }
@@ -40,7 +40,7 @@ namespace Tests.Battle.Weapons
         [Fact]
         public void TheNanoShotKillsTheOpponent()
         {
-            Arm(WeaponCategory.NanoBeam, typeof(NanoWeaponShootingNodeHolder), typeof(NanoProjectileNodeHolder));
+            Arm(WeaponCategory.NanoBeam);
 
             AssertKilled(FireAtTheOpponent());
         }
@@ -51,11 +51,11 @@ namespace Tests.Battle.Weapons
         [Fact]
         public void TheNanoShotHealsAnAllysDamagedCube()
         {
-            Arm(WeaponCategory.NanoBeam, typeof(NanoWeaponShootingNodeHolder), typeof(NanoProjectileNodeHolder));
+            Arm(WeaponCategory.NanoBeam);
             MainSimulation root = _practice.Battle.Root;
             _practice.Battle.Shoot(2, 0, 4, 1);
             Cube cube = root.container.Build<TargetViewRegistry>().GetView(TargetType.Player, 2).GetChunkData(new Byte3(1, 1, 1)).GetOwner();
-            Assert.Equal(6, cube.health);
+            Assert.Equal(96, cube.health);
             cube.GetPersistentCubeData().healRate = 1f;
             TargetRegistry teams = root.container.Build<TargetRegistry>();
             teams.MoveTarget(TargetType.Player, 1, teams.GetPlayerGroup());
@@ -64,41 +64,23 @@ namespace Tests.Battle.Weapons
 
             FireAtTheOpponent();
 
-            Assert.True(Frames.RunUntil(() => cube.health == 10, 2), "the cube was not healed: " + cube.health);
+            Assert.True(Frames.RunUntil(() => cube.health == 100, 2), "the cube was not healed: " + cube.health);
         }
 
         [Fact]
         public void ThePlasmasShotKillsTheOpponent()
         {
-            GameObject plasma = _practice.SignIn(WeaponCategory.PlasmaCannon);
-            plasma.AddComponent<PlasmaWeaponMonoBehaviour>();
-            plasma.AddComponent<PlasmaWeaponShootingNodeHolder>();
-            plasma.AddComponent<LoadPlasmaWeaponStatsNodeHolder>();
             // The robot (fallen, as there is no ground) is far off the crosshair's camera: the shot's arc would
             // fall short of the opponent's cube.
             Physics.gravity = Vector3.zero;
-            Arm(plasma, ArmedPractice.Prefab("plasma shot", typeof(PlasmaProjectileMonoBehaviour), typeof(PlasmaProjectileNodeHolder)));
+            Arm(WeaponCategory.PlasmaCannon);
 
             AssertKilled(FireAtTheOpponent());
         }
 
-        // A laser cube's kind: the laser's own component and stats, the kind's shooting node, its shot's node.
-        void Arm(WeaponCategory kind, Type shooting, Type shotNode)
+        void Arm(WeaponCategory kind)
         {
-            GameObject weapon = _practice.SignIn(kind);
-            weapon.AddComponent<LaserWeaponMonoBehaviour>();
-            weapon.AddComponent(shooting);
-            weapon.AddComponent<LoadLaserWeaponStatsNodeHolder>();
-            Arm(weapon, ArmedPractice.Prefab(kind + " shot", typeof(LaserProjectileMonoBehaviour), shotNode));
-        }
-
-        void Arm(GameObject weapon, GameObject shot)
-        {
-            weapon.AddComponent<WeaponProjectileMonoBehaviour>().projectilePrefab = shot;
-            weapon.AddComponent<WeaponFireTimingNodeHolder>();
-            weapon.AddComponent<FireWeaponNodeHolder>();
-            weapon.AddComponent<WeaponSwitchNodeHolder>();
-            weapon.AddComponent<WeaponAimNodeHolder>();
+            _practice.SignIn(kind);
             _practice.Start();
         }
 
