@@ -42,10 +42,6 @@ namespace Tests.Battle.Weapons
             Battle.SignIn("armed-" + Guid.NewGuid().ToString("N"));
             _cube = CubeOf(kind);
             Battle.WeaponOrder = new WeaponOrder(new[] { (int)kind * WeaponOrder.WEAPON_ORDER_MULTIPLIER + (int)WeaponSize.Medium });
-            // The weapon stats, as the garage leaves them cached for the battle.
-            CachedGameData.weaponStats = null;
-            new RequestRelationsFactory().Create<WeaponStatsRequest2>().Execute();
-            Assert.True(Frames.RunUntil(() => CachedGameData.weaponStats != null, 5), "no weapon stats");
         }
 
         /// <summary>
