@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Simulation;
 using UnityEngine;
 using Xunit;
-using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 // Fire the laser (job 18), in the running practice battle: the player's robot is a laser cube, saved
 // with the laser in its weapon order, and the HUD shows the power bar. The fire input reaches the
@@ -26,7 +25,7 @@ namespace Tests.Battle
             _battle.SignIn("fire-" + Guid.NewGuid().ToString("N"));
             ArmLaser();
             _battle.WeaponOrder = new WeaponOrder(new[] { (int)WeaponCategory.LaserCannon * WeaponOrder.WEAPON_ORDER_MULTIPLIER + (int)WeaponSize.Medium });
-            _battle.Start(PracticeBattle.Robot((PracticeBattle.Laser, 1, 1, 1)), typeof(HintSystemData), typeof(PowerBarNodeHolder));
+            _battle.Start(PracticeBattle.Robot((PracticeBattle.Laser, 1, 1, 1)), typeof(PowerBarNodeHolder));
             IShootingComponent robotsLaser = _battle.Mine.transforms[0].GetComponent<LaserWeaponMonoBehaviour>();
             Frames.RunUntil(() => false, 1.5f);
             Assert.False(robotsLaser.justFired);
@@ -39,9 +38,10 @@ namespace Tests.Battle
         /// </summary>
         internal static void ArmLaser()
         {
-            // The laser's simulation cube, as the sign-in left it among the cube assets, with the
-            // weapon cube's components and node holders.
-            GameObject laser = Resources.Load<GameObject>(new CubeTypeID(PracticeBattle.Laser).ToString()).GetComponent<CubeInstance>().simulationCube;
+            // The laser's simulation cube among the cube assets, with the weapon cube's components and node
+            // holders where the program's weapon assets (host/Scenes/Weapons) do not give them yet.
+            GameObject laser = PracticeBattle.CubeAsset(PracticeBattle.Laser);
+            if (laser.GetComponents<LaserWeaponMonoBehaviour>().Length > 0) return;
             laser.AddComponent<BaseWeaponMonoBehaviour>();
             laser.AddComponent<LaserWeaponMonoBehaviour>();
             WeaponMonoBehaviour weapon = laser.AddComponent<WeaponMonoBehaviour>();
@@ -65,21 +65,8 @@ namespace Tests.Battle
             laser.AddComponent<WeaponAimNodeHolder>();
         }
 
-        // WeaponSwitchEngine.GetInputAxis parses the weapon key's axis from hidden strings; the opaque
-        // tokens give an axis past the input's, and the exception it throws every frame stops the
-        // character input's listeners before the machine's control (runs once the lead settles that axis).
-        [Fact(Skip = "WeaponSwitchEngine.GetInputAxis: the weapon key's axis name is a hidden string")]
-        public void PressingFireFiresTheRobotsLaser()
-        {
-            IShootingComponent robotsLaser = StartLaserRobot();
-
-            // The key bound to the character input's first fire axis.
-            EngineHost.SetAxis(ResourceStrings.Lookup(-700097496), 1f);
-
-            Assert.True(Frames.RunUntil(() => robotsLaser.justFired, 2), "the laser did not fire");
-        }
-
-        // The rest of the way, from the fire input as the character input hands it to the machine's control.
+        // From the fire input as the character input hands it to the machine's control (the fire key itself
+        // stops at the weapon switch, whose axis name is a hidden string).
         [Fact]
         public void TheFireInputAtTheRobotsControlFiresTheLaserAndItsShotFlies()
         {

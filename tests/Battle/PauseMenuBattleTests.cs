@@ -25,8 +25,6 @@ namespace Tests.Battle
             byte[] robot = _battle.SignIn("pause-" + Guid.NewGuid().ToString("N"));
             _battle.Start(robot, typeof(PauseMenuWidgetSimulation));
             PauseMenuWidgetSimulation menu = (PauseMenuWidgetSimulation)_battle.Views[typeof(PauseMenuWidgetSimulation)];
-            // Its panel per menu type, as the view holds them.
-            menu.menuTypePanels = new[] { new GameObject("battle"), new GameObject("test"), new GameObject("pit"), new GameObject("classic"), new GameObject("spectator") };
             Assert.False(menu.IsActive());
 
             // The key bound to the pause menu's action, pressed and let go.

@@ -1,22 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
-using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 // The running practice battle the battle jobs are tested in: the player signed in, the cube data fetched
 // from the stand-in by the log-in's loading, the player's robot registered as the practice command registers it,
-// the practice scene's HUD views under its root (scenes are not in the sources) and the level's
-// content (an AI path, a spawn point, the dead-cube effects). Start returns once the player's robot
-// is placed on the spawn point. Its set-up and clean-up also serve the test-mode scene's test.
+// and the practice scene as the program holds it. Start returns once the player's robot is placed on the
+// level's spawn point. Its set-up and clean-up also serve the test-mode scene's test.
 namespace Tests.Battle
 {
     sealed class PracticeBattle : IDisposable
     {
-        public const string Scene = "practice";
+        public static readonly string Scene = GameScenes.Practice;
         // cubes of the stand-in's cube list
         public const uint Laser = 2, Chassis = GameScenes.Chassis, Jet = GameScenes.Jet;
 
@@ -52,7 +49,7 @@ namespace Tests.Battle
         public UnityContext Context { get; private set; }
         public MainSimulation Root { get; private set; }
         public MachineViewContext Mine { get; private set; }
-        // the HUD views a test asked the scene to hold, besides the minimap, the camera and the practice HUD's
+        // the scene's views a test reads
         public readonly Dictionary<Type, Component> Views = new Dictionary<Type, Component>();
 
         /// <summary>
@@ -142,50 +139,42 @@ namespace Tests.Battle
 
         /// <summary>
         /// Registers the player's robot as the practice command does after saving it, loads the practice
-        /// scene with its HUD views (and the more a test names), puts the level in it and runs until the robot is placed.
+        /// scene (as the program holds it) and runs until the robot is placed; the scene's views a test
+        /// names are its Views.
         /// </summary>
-        public void Start(byte[] robot, params Type[] more)
+        public void Start(byte[] robot, params Type[] views)
         {
             MachineRegistry.Clear();
             MachineRegistry.Register(new AssetHandle("mine", "00000002", 1u, 0f) { startData = robot, pjc = WeaponOrder });
-            EngineHost.SceneTable[Scene] = "SimulationContextSinglePlayerAI";
-            Hold(Scene, more, typeof(HUDPracticeKillsUpdater), typeof(HUDPracticeHighScoreUpdater));
+            Hold(Scene, views);
             EngineHost.LoadScene(Scene);
-            Enter(User, true);
+            Enter(User);
         }
 
         /// <summary>
-        /// Has each load of the named battle scene also hold the HUD views (the minimap, the camera, the given
-        /// ones) and the more a test names.
+        /// Names the views of the battle scene (as the program holds them) that a test reads from Views.
         /// </summary>
-        public void Hold(string battle, Type[] more, params Type[] hud)
+        public void Hold(string battle, Type[] views, params Type[] more)
         {
-            Action<string, GameObject> before = EngineHost.SceneBuilding;
-            EngineHost.SceneBuilding = (scene, root) =>
-            {
-                if (before != null) before(scene, root);
-                if (scene != battle) return;
-                foreach (Type view in new[] { typeof(MinimapView), typeof(SimulationCamera) }.Concat(hud))
-                {
-                    EngineHost.AddSceneObject(root, view);
-                }
-                foreach (Type view in more)
-                {
-                    Views[view] = EngineHost.AddSceneObject(root, view);
-                }
-            };
+            _views.AddRange(views);
+            _views.AddRange(more);
         }
 
+        readonly List<Type> _views = new List<Type>();
+
         /// <summary>
-        /// Takes the loaded battle scene's context and root, puts the level in it (with an AI path or not) and
-        /// runs until the user's robot is placed.
+        /// Takes the loaded battle scene's context, root and views and runs until the user's robot is placed
+        /// (the practice level holds its AI path whether aiPath is given or not).
         /// </summary>
         public void Enter(string user, bool aiPath = false)
         {
             User = user;
             Context = UnityEngine.Object.FindObjectOfType<UnityContext>();
             Root = (MainSimulation)Context.GetType().BaseType.GetField("_applicationRoot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Context);
-            AddLevel(aiPath);
+            foreach (Type view in _views)
+            {
+                Views[view] = Array.Find(Context.GetComponentsInChildren<Component>(true), view.IsInstanceOfType);
+            }
             Assert.True(Frames.RunUntil(() => (Mine = Root.container.Build<ApplicationEvents>().GetMachineView(User)) != null, 10), "the player's robot was not placed");
         }
 
@@ -199,44 +188,6 @@ namespace Tests.Battle
             List<ChunkInfo> hits = new List<ChunkInfo> { new ChunkInfo { Id = target, Position = new Byte3(1, y, 1), Level = damage } };
             shot.Fill(Vector3.zero, Vector3.zero, Vector3.zero, Vector3.up, shooter, new WeaponSubCategory(WeaponCategory.LaserCannon, WeaponSize.Small), hits, 1f);
             Root.container.Build<NetworkSender>().SendEvent(NetworkEvents.NetworkEvent.FireWeaponAtPlayer, shot);
-        }
-
-        /// <summary>
-        /// The level's content, in the scene under the context as a level would carry it: an AI path two
-        /// nodes long (a practice level's), a spawn point, the dead-cube effects and the teleport's explosion.
-        /// </summary>
-        void AddLevel(bool aiPath)
-        {
-            var sceneObjects = (global::Svelto.Context.Legacy.IUnityContextHierarchyChangedListener)Root;
-            if (aiPath)
-            {
-                GameObject level = new GameObject("path");
-                level.transform.SetParent(Context.transform);
-                Simulation.SinglePlayer.PathNode start = level.AddComponent<Simulation.SinglePlayer.PathNode>();
-                GameObject next = new GameObject("node");
-                next.transform.SetParent(level.transform);
-                next.transform.position = new Vector3(0f, 0f, 10f);
-                start.NextNode = next.AddComponent<Simulation.SinglePlayer.PathNode>();
-                Simulation.SinglePlayer.PathController path = level.AddComponent<Simulation.SinglePlayer.PathController>();
-                path.StartingNode = start;
-                sceneObjects.OnMonobehaviourAdded(start);
-                sceneObjects.OnMonobehaviourAdded(start.NextNode);
-                sceneObjects.OnMonobehaviourAdded(path);
-            }
-            GameObject spawn = new GameObject("spawn");
-            spawn.transform.SetParent(Context.transform);
-            spawn.transform.position = new Vector3(40f, 0f, 60f);
-            SpawnPoints points = spawn.AddComponent<SpawnPoints>();
-            points.spawningPoints = new[] { spawn.AddComponent<SpawningPoint>() };
-            sceneObjects.OnMonobehaviourAdded(points);
-            DeadCubeEffectData deadCubes = spawn.AddComponent<DeadCubeEffectData>();
-            deadCubes.debrisPrefabPlayer = new GameObject("debris");
-            deadCubes.deadCubePrefabPlayer = new GameObject("dead");
-            deadCubes.protoniumDestroy = new GameObject("protonium");
-            deadCubes.protoniumDestroy_N = new GameObject("protoniumN");
-            deadCubes.protoniumDestroy_E = new GameObject("protoniumE");
-            sceneObjects.OnMonobehaviourAdded(deadCubes);
-            Root.container.Build<MachineTeleporter>().deadCubeProtonumPrefab = new GameObject("explosion");
         }
     }
 }

@@ -9,15 +9,13 @@ namespace Tests.Battle
 {
 public class TestModeBattleTests : IDisposable
 {
-    // The battle scenes' clean-up (servers, engine, the game's caches restored after) and the level's content.
+    // The battle scenes' clean-up (servers, engine, the game's caches restored after).
     readonly PracticeBattle _battle = new PracticeBattle();
-    static readonly string TestLevel = ResourceStrings.Lookup(-700069508);
 
     public TestModeBattleTests()
     {
         Tests.Garage.GarageLogIn.Start(typeof(Mothership.TestModeButton));
-        EngineHost.SceneTable[TestLevel] = "SimulationContextTestMode";
-        _battle.Hold(TestLevel, new[] { typeof(PauseMenuWidgetSimulation) });
+        _battle.Hold(GameScenes.TestMode, new[] { typeof(PauseMenuWidgetSimulation) });
     }
 
     public void Dispose()
@@ -39,7 +37,6 @@ public class TestModeBattleTests : IDisposable
         _battle.Enter(user);
         Assert.IsType<MainSimulationTestMode>(_battle.Root);
         PauseMenuWidgetSimulation menu = (PauseMenuWidgetSimulation)_battle.Views[typeof(PauseMenuWidgetSimulation)];
-        menu.menuTypePanels = new[] { new GameObject("battle"), new GameObject("test"), new GameObject("pit"), new GameObject("classic"), new GameObject("spectator") };
 
         // the pause key opens the test-mode pause menu; its leave goes back to the garage
         string pause = ResourceStrings.Lookup(-700111107);

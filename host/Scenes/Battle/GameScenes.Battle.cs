@@ -1,0 +1,48 @@
+using System;
+using UnityEngine;
+
+public static partial class GameScenes
+{
+    // The practice and test-mode levels: the views (the minimap, the camera, the hints, the power bar, the
+    // practice HUD's kills and high score, the pause menu with its panel per menu type) and the level's
+    // content (the practice level's AI path, two nodes long; a spawn point; the dead-cube effects; the
+    // teleport's explosion). The context hands what is under its root when it wakes to its root.
+    static partial void BuildBattle(string scene, GameObject root)
+    {
+        foreach (Type view in new[] { typeof(MinimapView), typeof(SimulationCamera), typeof(HintSystemData), typeof(Simulation.PowerBarNodeHolder) })
+        {
+            EngineHost.AddSceneObject(root, view);
+        }
+        PauseMenuWidgetSimulation menu = (PauseMenuWidgetSimulation)EngineHost.AddSceneObject(root, typeof(PauseMenuWidgetSimulation));
+        menu.menuTypePanels = new GameObject[5];
+        for (int i = 0; i < menu.menuTypePanels.Length; i++)
+        {
+            menu.menuTypePanels[i] = new GameObject(((PauseMenuWidgetSimulation.MenuType)i).ToString());
+            menu.menuTypePanels[i].transform.SetParent(menu.transform);
+        }
+        if (scene == Practice)
+        {
+            EngineHost.AddSceneObject(root, typeof(HUDPracticeKillsUpdater));
+            EngineHost.AddSceneObject(root, typeof(HUDPracticeHighScoreUpdater));
+            GameObject level = new GameObject("path");
+            level.transform.SetParent(root.transform);
+            Simulation.SinglePlayer.PathNode start = level.AddComponent<Simulation.SinglePlayer.PathNode>();
+            GameObject next = new GameObject("node");
+            next.transform.SetParent(level.transform);
+            next.transform.position = new Vector3(0f, 0f, 10f);
+            start.NextNode = next.AddComponent<Simulation.SinglePlayer.PathNode>();
+            level.AddComponent<Simulation.SinglePlayer.PathController>().StartingNode = start;
+        }
+        GameObject spawn = new GameObject("spawn");
+        spawn.transform.SetParent(root.transform);
+        spawn.transform.position = new Vector3(40f, 0f, 60f);
+        spawn.AddComponent<SpawnPoints>().spawningPoints = new[] { spawn.AddComponent<SpawningPoint>() };
+        DeadCubeEffectData deadCubes = spawn.AddComponent<DeadCubeEffectData>();
+        deadCubes.debrisPrefabPlayer = new GameObject("debris");
+        deadCubes.deadCubePrefabPlayer = new GameObject("dead");
+        deadCubes.protoniumDestroy = new GameObject("protonium");
+        deadCubes.protoniumDestroy_N = new GameObject("protoniumN");
+        deadCubes.protoniumDestroy_E = new GameObject("protoniumE");
+        spawn.AddComponent<MachineTeleportData>().ExplosionPrefab = new GameObject("explosion");
+    }
+}
