@@ -38,6 +38,7 @@ public static partial class GameScenes
         }
         else if (scene == Practice || scene == TestMode) BuildBattle(scene, root);
         else if (scene == Multiplayer) BuildMultiplayer(root);
+        BuildWeaponViews(scene, root);
     }
 
     static void BuildPrefab(string name, GameObject prefab)
@@ -54,4 +55,5 @@ public static partial class GameScenes
     static partial void BuildMultiplayer(GameObject root);
     static partial void BuildCubeAsset(string name, GameObject asset);
     static partial void BuildWeaponAsset(string name, GameObject asset);
+    static partial void BuildWeaponViews(string scene, GameObject root);
 }

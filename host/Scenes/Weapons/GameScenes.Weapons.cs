@@ -26,6 +26,12 @@ public static partial class GameScenes
         else BuildWeaponPrefab(name, asset);
     }
 
+    // The battle scenes' camera flight that the teleport module flies the camera along.
+    static partial void BuildWeaponViews(string scene, GameObject root)
+    {
+        if (scene == Practice || scene == TestMode || scene == Multiplayer) EngineHost.AddSceneObject(root, typeof(TeleportCameraNodeHolder));
+    }
+
     static void BuildWeaponCube(WeaponCategory kind, GameObject cube)
     {
         if (kind >= WeaponCategory.ShieldModule)

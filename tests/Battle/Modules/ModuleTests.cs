@@ -28,7 +28,7 @@ namespace Tests.Battle.Modules
             uint module = Tests.Battle.Weapons.ArmedPractice.CubeOf(category);
             byte[] robot = _onChassis ? PracticeBattle.Robot((PracticeBattle.Chassis, 1, 1, 1), (module, 1, 2, 1)) : PracticeBattle.Robot((module, 1, 1, 1));
             _battle.WeaponOrder = new WeaponOrder(new[] { (int)category * WeaponOrder.WEAPON_ORDER_MULTIPLIER + (int)WeaponSize.Medium });
-            _battle.Start(robot, typeof(HintSystemData), typeof(PowerBarNodeHolder), typeof(TeleportCameraNodeHolder));
+            _battle.Start(robot, typeof(PowerBarNodeHolder));
             _powerBar = _battle.Views[typeof(PowerBarNodeHolder)].GetComponent<PowerBarMonoBehaviour>();
             Frames.RunUntil(() => false, 1.5f);
         }

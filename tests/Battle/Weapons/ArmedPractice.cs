@@ -61,7 +61,7 @@ namespace Tests.Battle.Weapons
         /// </summary>
         public void Start()
         {
-            Battle.Start(PracticeBattle.Robot((_cube, 1, 1, 1)), typeof(HintSystemData), typeof(PowerBarNodeHolder));
+            Battle.Start(PracticeBattle.Robot((_cube, 1, 1, 1)));
             Weapon = Battle.Mine.transforms[0].gameObject;
             Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>() != null, 10), "no AI opponent");
             Frames.RunUntil(() => false, 1.5f);
