@@ -1,23 +1,21 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
-using Hashtable = ExitGames.Client.Photon.Hashtable;
 
-// The running practice battle the battle jobs are tested in: the player signed in, the cube data the
-// log-in's loading leaves cached, the player's robot registered as the practice command registers it,
-// the practice scene's HUD views under its root (scenes are not in the sources) and the level's
-// content (an AI path, a spawn point, the dead-cube effects). Start returns once the player's robot
-// is placed on the spawn point. Its set-up and clean-up also serve the test-mode scene's test.
+// The running practice battle the battle jobs are tested in: the player signed in, the cube data fetched
+// from the stand-in by the log-in's loading, the player's robot registered as the practice command registers it,
+// and the practice scene as the program holds it. Start returns once the player's robot is placed on the
+// level's spawn point. Its set-up and clean-up also serve the test-mode scene's test.
 namespace Tests.Battle
 {
     sealed class PracticeBattle : IDisposable
     {
-        public const string Scene = "practice";
-        public const uint Laser = 0xA1, Chassis = 0xA3, Jet = 0xA5;
+        public static readonly string Scene = GameScenes.Practice;
+        // cubes of the stand-in's cube list
+        public const uint Laser = 2, Chassis = GameScenes.Chassis, Jet = GameScenes.Jet;
 
         readonly Dictionary<CubeTypeID, WeaponStats> _savedStats = CachedGameData.cubeStats;
         readonly ColorPaletteData _savedPalette = CachedGameData.colorPalette;
@@ -28,6 +26,7 @@ namespace Tests.Battle
             GameServicesServer.Start();
             PlayerEvriVexServer.Start();
             EngineHost.Reset();
+            GameScenes.Hold();
         }
 
         public void Dispose()
@@ -50,7 +49,7 @@ namespace Tests.Battle
         public UnityContext Context { get; private set; }
         public MainSimulation Root { get; private set; }
         public MachineViewContext Mine { get; private set; }
-        // the HUD views a test asked the scene to hold, besides the minimap, the camera and the practice HUD's
+        // the scene's views a test reads
         public readonly Dictionary<Type, Component> Views = new Dictionary<Type, Component>();
 
         /// <summary>
@@ -71,33 +70,24 @@ namespace Tests.Battle
         }
 
         /// <summary>
-        /// A cube type's asset, as the cube assets hold it, and the simulation cube the battle builds
-        /// from it (a collider to build with), which is returned. A cube of mass gives the robot's body
-        /// its mass.
+        /// The simulation cube the battle builds from a cube type's asset (as the program's cube assets hold
+        /// it); a mass given is the cube's mass instead of the asset's.
         /// </summary>
-        public static GameObject CubeAsset(uint cubeType, float mass = 0f)
+        public static GameObject CubeAsset(uint cubeType, float? mass = null)
         {
-            GameObject simulationCube = new GameObject("cube");
-            simulationCube.AddComponent<BoxCollider>();
-            simulationCube.SetActive(false);
-            UnityEngine.Object.DontDestroyOnLoad(simulationCube);
-            GameObject asset = Resources.Load<GameObject>(new CubeTypeID(cubeType).ToString());
-            CubeInstance instance = asset.AddComponent<CubeInstance>();
-            instance.simulationCube = simulationCube;
-            instance.mass = mass;
-            return simulationCube;
+            CubeInstance instance = Resources.Load<GameObject>(new CubeTypeID(cubeType).ToString()).GetComponent<CubeInstance>();
+            if (mass.HasValue) instance.mass = mass.Value;
+            return instance.simulationCube;
         }
 
         /// <summary>
-        /// The player's garage robot in the first slot, for a battle the garage switches to: one chassis cube
-        /// (type 1, with its cube asset).
+        /// The player's garage robot in the first slot, for a battle the garage switches to: one chassis cube.
         /// </summary>
         public static void GarageRobot(string user)
         {
             MachineModel robot = new MachineModel();
-            robot.GetCubes().AddCube(new OrientationCodec { SessionId = 1, Position = new Byte3(10, 0, 10) });
+            robot.GetCubes().AddCube(new OrientationCodec { SessionId = Chassis, Position = new Byte3(10, 0, 10) });
             GameServicesServer.State.AccountOf(user).Slots[0].RobotData = robot.GetCompressedRobotData();
-            CubeAsset(1);
         }
 
         /// <summary>
@@ -113,26 +103,27 @@ namespace Tests.Battle
         }
 
         /// <summary>
-        /// What the log-in's loading leaves cached (a laser, a chassis of 10 health and cost and a jet cube
-        /// type, a one-colour palette, a robot dying with its last cube), the cube assets, and the
-        /// player's selected garage robot (the practice opponent the single-player service sends): two
-        /// chassis cubes.
+        /// The player signed in, the log-in's loading run (a new program's: the cube list, the palette and the
+        /// event data fetched from the stand-in), and the player's selected garage robot (the practice opponent
+        /// the single-player service sends): two chassis cubes.
         /// </summary>
         public byte[] SignIn(string user)
         {
             User = user;
             Tests.Garage.GaragePlayer.SignIn(user);
             typeof(ConnectionBase).GetField("client", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ConnectionService.GetInstance(), null);
-            CachedGameData.cubeStats = CubeStatsFactory.ConvertStatsTable(new Dictionary<string, Hashtable>
-            {
-                { "A1", new Hashtable { { ResourceStrings.Lookup(-700084814), 100 } } },
-                { "A3", new Hashtable { { ResourceStrings.Lookup(-700085225), 10 }, { ResourceStrings.Lookup(-700066289), 10 } } },
-                { "A5", new Hashtable() }
-            });
-            CachedGameData.eventData = new FloatValue(0f);
-            CachedGameData.colorPalette = new ColorPaletteData(new byte[] { 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 });
-            CubeAsset(Laser);
-            CubeAsset(Chassis);
+            CachedGameData.cubeStats = null;
+            CachedGameData.colorPalette = null;
+            CachedGameData.eventData = null;
+            // the log-in's loading requests for them, as the loading screen makes them
+            int answered = 0;
+            global::Svelto.ServiceLayer.ServiceBehaviour failure = null;
+            global::Svelto.ServiceLayer.IServiceRequestFactory requests = new RequestRelationsFactory();
+            requests.Create<es>().SetAnswer(new global::Svelto.ServiceLayer.ServiceAnswer<Dictionary<CubeTypeID, WeaponStats>>(a => answered++, f => failure = f)).Execute();
+            requests.Create<ColorPaletteRequest2>().SetAnswer(new global::Svelto.ServiceLayer.ServiceAnswer<ColorPaletteData>(a => answered++, f => failure = f)).Execute();
+            requests.Create<CubeCountStateRequest>().SetAnswer(new global::Svelto.ServiceLayer.ServiceAnswer<FloatValue>(a => answered++, f => failure = f)).Execute();
+            Assert.True(Frames.RunUntil(() => answered == 3 || failure != null, 20), "the loading did not end: " + answered);
+            Assert.Null(failure);
 
             byte[] robot = Robot((Chassis, 1, 1, 1), (Chassis, 1, 2, 1));
             PlayerAccount account = GameServicesServer.State.AccountOf(user);
@@ -148,50 +139,42 @@ namespace Tests.Battle
 
         /// <summary>
         /// Registers the player's robot as the practice command does after saving it, loads the practice
-        /// scene with its HUD views (and the more a test names), puts the level in it and runs until the robot is placed.
+        /// scene (as the program holds it) and runs until the robot is placed; the scene's views a test
+        /// names are its Views.
         /// </summary>
-        public void Start(byte[] robot, params Type[] more)
+        public void Start(byte[] robot, params Type[] views)
         {
             MachineRegistry.Clear();
             MachineRegistry.Register(new AssetHandle("mine", "00000002", 1u, 0f) { startData = robot, pjc = WeaponOrder });
-            EngineHost.SceneTable[Scene] = "SimulationContextSinglePlayerAI";
-            Hold(Scene, more, typeof(HUDPracticeKillsUpdater), typeof(HUDPracticeHighScoreUpdater));
+            Hold(Scene, views);
             EngineHost.LoadScene(Scene);
-            Enter(User, true);
+            Enter(User);
         }
 
         /// <summary>
-        /// Has each load of the named battle scene also hold the HUD views (the minimap, the camera, the given
-        /// ones) and the more a test names.
+        /// Names the views of the battle scene (as the program holds them) that a test reads from Views.
         /// </summary>
-        public void Hold(string battle, Type[] more, params Type[] hud)
+        public void Hold(string battle, Type[] views, params Type[] more)
         {
-            Action<string, GameObject> before = EngineHost.SceneBuilding;
-            EngineHost.SceneBuilding = (scene, root) =>
-            {
-                if (before != null) before(scene, root);
-                if (scene != battle) return;
-                foreach (Type view in new[] { typeof(MinimapView), typeof(SimulationCamera) }.Concat(hud))
-                {
-                    EngineHost.AddSceneObject(root, view);
-                }
-                foreach (Type view in more)
-                {
-                    Views[view] = EngineHost.AddSceneObject(root, view);
-                }
-            };
+            _views.AddRange(views);
+            _views.AddRange(more);
         }
 
+        readonly List<Type> _views = new List<Type>();
+
         /// <summary>
-        /// Takes the loaded battle scene's context and root, puts the level in it (with an AI path or not) and
-        /// runs until the user's robot is placed.
+        /// Takes the loaded battle scene's context, root and views and runs until the user's robot is placed
+        /// (the practice level holds its AI path whether aiPath is given or not).
         /// </summary>
         public void Enter(string user, bool aiPath = false)
         {
             User = user;
             Context = UnityEngine.Object.FindObjectOfType<UnityContext>();
             Root = (MainSimulation)Context.GetType().BaseType.GetField("_applicationRoot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Context);
-            AddLevel(aiPath);
+            foreach (Type view in _views)
+            {
+                Views[view] = Array.Find(Context.GetComponentsInChildren<Component>(true), view.IsInstanceOfType);
+            }
             Assert.True(Frames.RunUntil(() => (Mine = Root.container.Build<ApplicationEvents>().GetMachineView(User)) != null, 10), "the player's robot was not placed");
         }
 
@@ -205,44 +188,6 @@ namespace Tests.Battle
             List<ChunkInfo> hits = new List<ChunkInfo> { new ChunkInfo { Id = target, Position = new Byte3(1, y, 1), Level = damage } };
             shot.Fill(Vector3.zero, Vector3.zero, Vector3.zero, Vector3.up, shooter, new WeaponSubCategory(WeaponCategory.LaserCannon, WeaponSize.Small), hits, 1f);
             Root.container.Build<NetworkSender>().SendEvent(NetworkEvents.NetworkEvent.FireWeaponAtPlayer, shot);
-        }
-
-        /// <summary>
-        /// The level's content, in the scene under the context as a level would carry it: an AI path two
-        /// nodes long (a practice level's), a spawn point, the dead-cube effects and the teleport's explosion.
-        /// </summary>
-        void AddLevel(bool aiPath)
-        {
-            var sceneObjects = (global::Svelto.Context.Legacy.IUnityContextHierarchyChangedListener)Root;
-            if (aiPath)
-            {
-                GameObject level = new GameObject("path");
-                level.transform.SetParent(Context.transform);
-                Simulation.SinglePlayer.PathNode start = level.AddComponent<Simulation.SinglePlayer.PathNode>();
-                GameObject next = new GameObject("node");
-                next.transform.SetParent(level.transform);
-                next.transform.position = new Vector3(0f, 0f, 10f);
-                start.NextNode = next.AddComponent<Simulation.SinglePlayer.PathNode>();
-                Simulation.SinglePlayer.PathController path = level.AddComponent<Simulation.SinglePlayer.PathController>();
-                path.StartingNode = start;
-                sceneObjects.OnMonobehaviourAdded(start);
-                sceneObjects.OnMonobehaviourAdded(start.NextNode);
-                sceneObjects.OnMonobehaviourAdded(path);
-            }
-            GameObject spawn = new GameObject("spawn");
-            spawn.transform.SetParent(Context.transform);
-            spawn.transform.position = new Vector3(40f, 0f, 60f);
-            SpawnPoints points = spawn.AddComponent<SpawnPoints>();
-            points.spawningPoints = new[] { spawn.AddComponent<SpawningPoint>() };
-            sceneObjects.OnMonobehaviourAdded(points);
-            DeadCubeEffectData deadCubes = spawn.AddComponent<DeadCubeEffectData>();
-            deadCubes.debrisPrefabPlayer = new GameObject("debris");
-            deadCubes.deadCubePrefabPlayer = new GameObject("dead");
-            deadCubes.protoniumDestroy = new GameObject("protonium");
-            deadCubes.protoniumDestroy_N = new GameObject("protoniumN");
-            deadCubes.protoniumDestroy_E = new GameObject("protoniumE");
-            sceneObjects.OnMonobehaviourAdded(deadCubes);
-            Root.container.Build<MachineTeleporter>().deadCubeProtonumPrefab = new GameObject("explosion");
         }
     }
 }
