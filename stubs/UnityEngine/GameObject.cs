@@ -105,7 +105,8 @@ namespace UnityEngine
         }
 
         // the null serialized reference fields of a component on a placeholder get blank placeholders; a
-        // component that an object up the hierarchy already carries is referenced, as a scene would
+        // component that an object up the hierarchy already carries is referenced, as a scene would, and so is
+        // an object that a scene's builder put under the component's object by the field's name
         static void FillPlaceholderFields(Component c, int depth)
         {
             if (depth >= PlaceholderDepth) return;
@@ -136,11 +137,13 @@ namespace UnityEngine
             if (type == typeof(GameObject) || type == typeof(Transform) || typeof(Component).IsAssignableFrom(type))
             {
                 if (type.IsAbstract || type.IsInterface) return null;
-                GameObject go = CreatePlaceholder(name, owner.m_IsAsset, depth);
+                Transform held = owner.transform.Find(name);
+                GameObject go = held != null && held.gameObject.m_Placeholder <= 0 ? held.gameObject : CreatePlaceholder(name, owner.m_IsAsset, depth);
+                if (go.m_Placeholder < 0) go.m_Placeholder = depth;
                 go.transform.SetParent(owner.transform, false);
                 if (type == typeof(GameObject)) return go;
                 if (type == typeof(Transform)) return go.transform;
-                return go.AddComponent(type);
+                return go.GetComponentNoBlank(type) ?? go.AddComponent(type);
             }
             if (type.IsAbstract || type == typeof(Object)) return null;
             try { Object o = (Object)Activator.CreateInstance(type, true); o.name = name; return o; }

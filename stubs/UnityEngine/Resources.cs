@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Resources. The build's assets are not in the sources: a text asset is read
 // from the Resources folder of the run's data folder when a file stands there (path plus .txt, .bytes, .json,
-// .xml or none), a prefab or an asset of another kind is a blank placeholder with the path's last name.
+// .xml or none), else from the build's Resources folder beside the program, a prefab or an asset of another
+// kind is a blank placeholder with the path's last name.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,10 +34,13 @@ namespace UnityEngine
             string name = path.Substring(path.LastIndexOf('/') + 1);
             if (type.IsAssignableFrom(typeof(TextAsset)))
             {
-                foreach (string ext in TextExtensions)
+                foreach (string folder in new[] { EngineHost.DataDir, AppContext.BaseDirectory })
                 {
-                    string file = Path.Combine(EngineHost.DataDir, "Resources", path + ext);
-                    if (File.Exists(file)) return new TextAsset(File.ReadAllBytes(file)) { name = name };
+                    foreach (string ext in TextExtensions)
+                    {
+                        string file = Path.Combine(folder, "Resources", path + ext);
+                        if (File.Exists(file)) return new TextAsset(File.ReadAllBytes(file)) { name = name };
+                    }
                 }
                 if (type == typeof(TextAsset)) return null;
             }

@@ -6,8 +6,9 @@ using Xunit;
 namespace Tests.Login
 {
     /// <summary>
-    /// The log-in scene from the program's start, on the stand-in servers: the start, a log-in that reaches the
-    /// garage scene, a wrong password refused with the error dialog.
+    /// The log-in scene from the program's start, on the stand-in servers: the start, showing the build's version
+    /// with its dialogs hidden, a log-in that reaches the garage scene, a wrong password or an older build than the
+    /// servers' latest refused with the error dialog.
     /// </summary>
     public class LoginTests : IDisposable
     {
@@ -20,8 +21,7 @@ namespace Tests.Login
             GameServicesServer.Start();
             GameConnections.Renew();
             EngineHost.Reset();
-            EngineHost.SceneTable["Login"] = "Login.Login";
-            EngineHost.SceneTable[GarageScene] = "EditorContext";
+            GameScenes.Hold();
         }
 
         public void Dispose()
@@ -67,8 +67,10 @@ namespace Tests.Login
             EngineHost.RunFrames(10);
 
             Assert.Empty(Errors());
-            Assert.StartsWith("Version: ", login.version.text);
+            Assert.Equal("Version: 1.0.1", login.version.text);
             Assert.False(login.errorDialog.isOpen);
+            Assert.False(login.errorDialog.graphicHolder.activeSelf);
+            Assert.False(login.EmailCapture.CaptureEmailDialog.gameObject.activeSelf);
         }
 
         [Fact]
@@ -76,7 +78,6 @@ namespace Tests.Login
         {
             global::Login.Login login = Start();
             global::Login.EmailCaptureDialog emailDialog = login.EmailCapture.CaptureEmailDialog;
-            emailDialog.gameObject.SetActive(false);
             ClickLogIn(login, "pilot-" + Guid.NewGuid().ToString("N"), "secret");
 
             Assert.True(RunUntil(() => EngineHost.CurrentScene == GarageScene || emailDialog.gameObject.activeSelf || login.errorDialog.isOpen));
@@ -103,6 +104,24 @@ namespace Tests.Login
             Assert.True(RunUntil(() => login.errorDialog.isOpen));
             Assert.Equal("Failed to Authenticate player", login.errorDialog.bodyText.text);
             Assert.Equal("Login", EngineHost.CurrentScene);
+        }
+
+        [Fact]
+        public void ABuildOlderThanTheServersLatestIsRefusedWithTheErrorDialog()
+        {
+            Environment.SetEnvironmentVariable("STANDIN_LATEST_BUILD", "2");
+            try
+            {
+                global::Login.Login login = Start();
+                ClickLogIn(login, "pilot-" + Guid.NewGuid().ToString("N"), "secret");
+
+                Assert.True(RunUntil(() => login.errorDialog.isOpen || EngineHost.CurrentScene == GarageScene));
+                Assert.Equal("Login", EngineHost.CurrentScene);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("STANDIN_LATEST_BUILD", null);
+            }
         }
 
         [Fact]

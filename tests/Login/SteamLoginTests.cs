@@ -54,18 +54,12 @@ namespace Tests.Login
         static global::Login.Login Start()
         {
             EngineHost.Reset();
-            EngineHost.SceneTable["Login"] = "Login.Login";
+            GameScenes.Hold();
             // The Steam log-in ends where the garage scene is loaded; the garage's own start is job 4's.
             EngineHost.SceneTable.Remove(GarageScene);
             EngineHost.LoadScene("Login");
             global::Login.Login login = GameObject.Find("Login").GetComponent<global::Login.Login>();
             Assert.True(RunUntil(() => !login.loadingScreen.gameObject.activeSelf), "the start never finished");
-            // The scene has the dialogs closed.
-            login.EmailCapture.CaptureEmailDialog.gameObject.SetActive(false);
-            foreach (InputDialog dialog in new[] { login.SteamLogin.DisplayNameDialog, login.SteamLogin.PromptDialog, login.SteamLogin.ConfirmationDialog })
-            {
-                dialog.GraphicHolder.SetActive(false);
-            }
             return login;
         }
 

@@ -3,20 +3,20 @@ using Xunit;
 
 public class CursorInitTests
 {
-    // job 34: the cursor set-up takes effect when its scene starts
+    // job 34: the cursor set-up that the log-in scene holds takes effect when the scene starts
     [Fact]
     public void TheSceneStartSetsTheCursorFromTheComponentsValues()
     {
         EngineHost.Reset();
-        CursorInit init = new GameObject("cursor").AddComponent<CursorInit>();
-        Texture2D texture = new Texture2D(16, 16);
-        init.cursorTexture = texture;
-        init.hotSpot = new Vector2(3f, 4f);
+        GameScenes.Hold();
+        EngineHost.LoadScene(GameScenes.LogIn);
+        CursorInit init = Object.FindObjectOfType<CursorInit>();
+        Assert.NotNull(init.cursorTexture);
 
         EngineHost.RunFrames(1);
 
-        Assert.Same(texture, Cursor.texture);
-        Assert.Equal(new Vector2(3f, 4f), Cursor.hotspot);
+        Assert.Same(init.cursorTexture, Cursor.texture);
+        Assert.Equal(init.hotSpot, Cursor.hotspot);
         Assert.Equal(UnityEngine.CursorMode.Auto, Cursor.mode);
     }
 }

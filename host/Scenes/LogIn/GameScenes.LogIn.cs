@@ -1,0 +1,30 @@
+using Login;
+using UnityEngine;
+
+public static partial class GameScenes
+{
+    // The log-in scene's objects that its start needs: the log-in's dialogs, held under the names of its fields,
+    // hidden until the log-in opens them (the e-mail capture's, the error dialog, the Steam log-in's), the cursor
+    // set-up of the scene that starts first and the hour's time-out quit.
+    static partial void BuildLogIn(GameObject root)
+    {
+        EmailCapture email = (EmailCapture)EngineHost.AddSceneObject(root, typeof(EmailCapture));
+        email.CaptureEmailDialog.gameObject.SetActive(false);
+        email.ValidateEmailDialog.gameObject.SetActive(false);
+        email.Reward3Dialog.gameObject.SetActive(false);
+        GenericErrorDialogue error = (GenericErrorDialogue)EngineHost.AddSceneObject(root, typeof(GenericErrorDialogue));
+        error.name = "errorDialog";
+        error.graphicHolder.SetActive(false);
+        GameObject steam = new GameObject("SteamLogin");
+        steam.transform.parent = root.transform;
+        foreach (string name in new[] { "DisplayNameDialog", "PromptDialog", "ConfirmationDialog" })
+        {
+            InputDialog dialog = (InputDialog)EngineHost.AddSceneObject(steam, typeof(InputDialog));
+            dialog.name = name;
+            dialog.GraphicHolder.SetActive(false);
+        }
+        EngineHost.AddSceneObject(root, typeof(CursorInit));
+        // kept across the scenes that follow
+        new GameObject("QuitOnTimeoutThreaded").AddComponent<QuitOnTimeoutThreaded>();
+    }
+}
