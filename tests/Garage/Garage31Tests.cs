@@ -9,21 +9,14 @@ namespace Tests.Garage
 {
 public class Garage31Tests : IDisposable
 {
-    GameObject panel;
-    GameObject closeButton;
-
     public Garage31Tests()
     {
         GarageLogIn.Start();
-        GarageScene.Build(root =>
-        {
-            panel = EngineHost.AddSceneObject(root, typeof(UIFirstScreenViewWidget)).gameObject;
-            panel.GetComponent<UIFirstScreenViewWidget>().saveCode = "tutorial-panel";
-            UIGenericButtonBroadcaster close = (UIGenericButtonBroadcaster)EngineHost.AddSceneObject(panel, typeof(UIGenericButtonBroadcaster));
-            close.listener = panel.transform;
-            close.buttonType = ButtonType.HideAPanel;
-            closeButton = close.gameObject;
-        });
+    }
+
+    static GameObject Panel()
+    {
+        return UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<UIFirstScreenViewWidget>(true).gameObject;
     }
 
     public void Dispose()
@@ -36,13 +29,14 @@ public class Garage31Tests : IDisposable
     {
         string user = "tutorial-" + Guid.NewGuid().ToString("N");
         GarageLogIn.LogIn(user);
+        GameObject panel = Panel();
         Assert.True(panel.activeSelf);
 
-        UIStandIn.Click(closeButton);
+        UIStandIn.Click(panel.GetComponentInChildren<UIGenericButtonBroadcaster>().gameObject);
         Assert.False(panel.activeSelf);
 
         GarageLogIn.LogIn(user);
-        Assert.False(panel.activeSelf);
+        Assert.False(Panel().activeSelf);
     }
 }
 }

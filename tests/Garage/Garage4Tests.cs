@@ -16,14 +16,6 @@ public class Garage4Tests : IDisposable
     public Garage4Tests()
     {
         GarageLogIn.Start();
-        GarageScene.Build(root =>
-        {
-            // the bay button template: a garage slot whose button tells the garage view
-            GarageView view = root.GetComponentInChildren<GarageView>(true);
-            Type bayType = typeof(GarageView).Assembly.GetType("GarageSlot");
-            Component bay = view.garageSlotObject.AddComponent(bayType);
-            ((UIButtonBroadcasterUInt)bayType.GetField("buttonBroadcaster").GetValue(bay)).listener = view.transform;
-        });
     }
 
     public void Dispose()

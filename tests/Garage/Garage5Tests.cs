@@ -11,22 +11,10 @@ namespace Tests.Garage
 public class Garage5Tests : IDisposable
 {
     const int GarageKey = -700118362;
-    UIGenericButtonBroadcaster add, confirm;
 
     public Garage5Tests()
     {
         GarageLogIn.Start();
-        GarageScene.Build(root =>
-        {
-            // the add-slot button and the confirmation dialog's button, both telling the garage view
-            GarageView view = root.GetComponentInChildren<GarageView>(true);
-            add = (UIGenericButtonBroadcaster)EngineHost.AddSceneObject(view.addNewGarageSlotObject, typeof(UIGenericButtonBroadcaster));
-            add.listener = view.transform;
-            add.buttonType = ButtonType.Purchase;
-            confirm = (UIGenericButtonBroadcaster)EngineHost.AddSceneObject(view.confirmDialog.gameObject, typeof(UIGenericButtonBroadcaster));
-            confirm.listener = view.transform;
-            confirm.buttonType = ButtonType.Confirm;
-        });
     }
 
     public void Dispose()
@@ -43,18 +31,21 @@ public class Garage5Tests : IDisposable
         GarageView garage = UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<GarageView>(true);
         GarageRoot.Press(GarageKey);
         Assert.True(garage.IsActive(), "the garage screen never opened");
+        // the add-slot button and the confirmation dialog's button
+        GameObject add = garage.addNewGarageSlotObject.GetComponentInChildren<UIGenericButtonBroadcaster>(true).gameObject;
+        GameObject confirm = garage.confirmDialog.GetComponentInChildren<UIGenericButtonBroadcaster>(true).gameObject;
 
         garage.robotNameInput.Select();
         garage.robotNameInput.value = "Big|Bot";
         garage.robotNameInput.Deselect();
         Assert.True(Frames.RunUntil(() => account.Slots[0].Name == "BigBot", 20), "the slot was never renamed: " + account.Slots[0].Name);
 
-        Assert.True(Frames.RunUntil(() => add.gameObject.activeInHierarchy, 10), "no add-slot button");
+        Assert.True(Frames.RunUntil(() => add.activeInHierarchy, 10), "no add-slot button");
         EngineHost.RunFrames(1);
-        UIStandIn.Click(add.gameObject);
-        Assert.True(Frames.RunUntil(() => confirm.gameObject.activeInHierarchy, 10), "no confirmation asked");
+        UIStandIn.Click(add);
+        Assert.True(Frames.RunUntil(() => confirm.activeInHierarchy, 10), "no confirmation asked");
         EngineHost.RunFrames(1);
-        UIStandIn.Click(confirm.gameObject);
+        UIStandIn.Click(confirm);
         Assert.True(Frames.RunUntil(() => { lock (account.Slots) return account.Slots.Count == 2; }, 20), "no slot was added\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
     }
 }

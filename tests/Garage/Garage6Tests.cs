@@ -15,7 +15,7 @@ public class Garage6Tests : IDisposable
 
     public Garage6Tests()
     {
-        GarageLogIn.Start(typeof(EnterPlanetDialogue), typeof(SetCurrentCubeTypeCommand));
+        GarageLogIn.Start();
     }
 
     public void Dispose()
@@ -35,9 +35,9 @@ public class Garage6Tests : IDisposable
         GarageLogIn.LogIn(user);
         GarageRoot.Press(GarageKey);
         GarageRoot.Press(BuildModeKey);
-        // the cube selector's chassis cube button
-        SetCurrentCubeTypeCommand chassis = UnityEngine.Object.FindObjectOfType<SetCurrentCubeTypeCommand>();
-        chassis.cube = new CubeTypeID(1);
+        // the cube selector's button of the chassis cube the player owns
+        SetCurrentCubeTypeCommand chassis = null;
+        Assert.True(Frames.RunUntil(() => (chassis = UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentsInChildren<SetCurrentCubeTypeCommand>().FirstOrDefault(c => c.cube.Equals(new CubeTypeID(1)))) != null, 5), "no button of the chassis cube");
         UIStandIn.Click(chassis.gameObject);
         IWorldGrid bay = GarageRoot.Get<IWorldGrid>();
         Func<int> savedCubes = () => new MachineModel(account.Slots[0].RobotData).GetCubes().GetCubeCount();

@@ -23,7 +23,7 @@ public class Garage7Tests : IDisposable
 
     public Garage7Tests()
     {
-        GarageLogIn.Start(typeof(GridSizeData), typeof(DisplayCubePainter), typeof(PaintFillProgressView), typeof(EnterPlanetDialogue));
+        GarageLogIn.Start();
     }
 
     public void Dispose()

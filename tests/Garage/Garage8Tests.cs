@@ -13,29 +13,15 @@ public class Garage8Tests : IDisposable
     const int LoadoutKey = -700114198;
     const int Laser = 100 * 100000 + 200, Plasma = 200 * 100000 + 200;
 
-    WeaponReorderView loadout;
-    UIGenericButtonBroadcaster moveRight, confirm;
-
     public Garage8Tests()
     {
         GarageLogIn.Start();
-        GarageScene.Build(root =>
-        {
-            // the loadout panel: two weapon slots, and its move-right and confirm buttons sending to it
-            loadout = (WeaponReorderView)EngineHost.AddSceneObject(root, typeof(WeaponReorderView));
-            loadout.buttons = new[] { (WeaponReorderButton)EngineHost.AddSceneObject(loadout.gameObject, typeof(WeaponReorderButton)),
-                                      (WeaponReorderButton)EngineHost.AddSceneObject(loadout.gameObject, typeof(WeaponReorderButton)) };
-            moveRight = Broadcaster(ButtonType.WeaponReorderMoveRight);
-            confirm = Broadcaster(ButtonType.Confirm);
-        });
     }
 
-    UIGenericButtonBroadcaster Broadcaster(ButtonType type)
+    // the loadout screen's button of the given type
+    static GameObject Button(WeaponReorderView loadout, ButtonType type)
     {
-        UIGenericButtonBroadcaster button = (UIGenericButtonBroadcaster)EngineHost.AddSceneObject(loadout.gameObject, typeof(UIGenericButtonBroadcaster));
-        button.listener = loadout.transform;
-        button.buttonType = type;
-        return button;
+        return Array.Find(loadout.GetComponentsInChildren<UIGenericButtonBroadcaster>(true), b => b.buttonType == type).gameObject;
     }
 
     public void Dispose()
@@ -54,12 +40,13 @@ public class Garage8Tests : IDisposable
         GarageLogIn.LogIn(user);
         GarageRoot.WaitUntilOpen();
 
+        WeaponReorderView loadout = UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<WeaponReorderView>(true);
         GarageRoot.Press(BuildModeKey);
         GarageRoot.Press(LoadoutKey);
         Assert.True(loadout.IsActive(), "the loadout screen never opened: " + GarageRoot.Get<GuiScreenManager>().GetActiveScreen());
         UIStandIn.Click(loadout.buttons[0].gameObject);
-        UIStandIn.Click(moveRight.gameObject);
-        UIStandIn.Click(confirm.gameObject);
+        UIStandIn.Click(Button(loadout, ButtonType.WeaponReorderMoveRight));
+        UIStandIn.Click(Button(loadout, ButtonType.Confirm));
 
         Assert.True(Frames.RunUntil(() => slot.WeaponOrder[0] == Plasma, 20), "the new order was never saved\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
         Assert.Equal(new[] { Plasma, Laser }, slot.WeaponOrder);

@@ -24,7 +24,6 @@ namespace Tests.Garage
             EngineHost.LoadScene("Login");
             global::Login.Login login = GameObject.Find("Login").GetComponent<global::Login.Login>();
             Assert.True(Frames.RunUntil(() => !login.loadingScreen.gameObject.activeSelf, 40));
-            login.EmailCapture.CaptureEmailDialog.gameObject.SetActive(false);
             login.username.value = user;
             login.password.value = "secret";
             login.OnClickLoginButton();

@@ -3,7 +3,8 @@ using UnityEngine;
 
 namespace Tests.Garage
 {
-    // The garage scene as the program holds it (GameScenes), and the more views a job's test still puts there.
+    // The garage scene as the program holds it (GameScenes), and the more views a job's test still puts there
+    // (one the program's scene holds already is not put there twice).
     static class GarageScene
     {
         public static readonly string Name = ResourceStrings.Lookup(-700061715);
@@ -15,6 +16,7 @@ namespace Tests.Garage
             {
                 foreach (Type view in more)
                 {
+                    if (Array.Exists(root.GetComponentsInChildren<Component>(true), c => c.GetType() == view)) continue;
                     EngineHost.AddSceneObject(root, view);
                 }
             });

@@ -1,16 +1,54 @@
 using System;
+using Mothership;
 using UnityEngine;
 
 public static partial class GameScenes
 {
     // The garage scene's objects that its start needs: the garage view, the paint tool, the robot shop's views,
     // the league screen, the platoon and friend layouts, the props, the character motor, the thumbnail camera,
-    // the camera preview limits and the upload trigger.
+    // the camera preview limits and the upload trigger; and the garage's base: the build grid, the cube
+    // selector, the display cube painter, the paint fill's progress, the battle-mode picker (the screen that
+    // leaving build mode opens), the loadout screen and a one-time first-screen panel, each with its buttons.
+    // The screens start hidden (each view hides itself at its start).
     static partial void BuildGarage(GameObject root)
     {
-        foreach (Type view in new[] { typeof(Mothership.GarageView), typeof(Mothership.PaintToolView), typeof(RobotShopMainView), typeof(Mothership.LeagueScreen), typeof(RobotShopCommunityListView), typeof(PlatoonLayout), typeof(Mothership.MothershipPropActivator), typeof(Mothership.FriendLayout), typeof(CharacterMotorEx), typeof(Mothership.Garage.Thumbnail.ThumbnailCreator), typeof(CameraPreviewView), typeof(Mothership.TriggerUploadView) })
+        foreach (Type view in new[] { typeof(GarageView), typeof(PaintToolView), typeof(RobotShopMainView), typeof(LeagueScreen), typeof(RobotShopCommunityListView), typeof(PlatoonLayout), typeof(MothershipPropActivator), typeof(FriendLayout), typeof(CharacterMotorEx), typeof(Mothership.Garage.Thumbnail.ThumbnailCreator), typeof(CameraPreviewView), typeof(TriggerUploadView), typeof(GridSizeData), typeof(DisplayCubePainter), typeof(PaintFillProgressView), typeof(EnterPlanetDialogue) })
         {
             EngineHost.AddSceneObject(root, view);
         }
+        GarageView garage = root.GetComponentInChildren<GarageView>(true);
+        // the bay button template tells the garage view its bay; the add-bay button and the dialog's confirm
+        garage.garageSlotObject.AddComponent<GarageSlot>().buttonBroadcaster.listener = garage.transform;
+        GarageButton(garage.addNewGarageSlotObject, garage.transform, ButtonType.Purchase);
+        GarageButton(garage.confirmDialog.gameObject, garage.transform, ButtonType.Confirm);
+
+        // the cube selector's button template: a button for each owned cube of the category
+        CubeSelectorLayout selector = (CubeSelectorLayout)EngineHost.AddSceneObject(root, typeof(CubeSelectorLayout));
+        selector.cubeWidget.AddComponent<SelectorCubeButton>();
+
+        // the loadout screen: a slot for each weapon category a robot may carry, its move and confirm buttons
+        WeaponReorderView loadout = (WeaponReorderView)EngineHost.AddSceneObject(root, typeof(WeaponReorderView));
+        loadout.buttons = new WeaponReorderButton[WeaponOrder.MAX_WEAPON_CATEGORY_PER_MACHINE];
+        for (int i = 0; i < loadout.buttons.Length; i++)
+        {
+            loadout.buttons[i] = (WeaponReorderButton)EngineHost.AddSceneObject(loadout.gameObject, typeof(WeaponReorderButton));
+        }
+        foreach (ButtonType type in new[] { ButtonType.WeaponReorderMoveLeft, ButtonType.WeaponReorderMoveRight, ButtonType.Confirm })
+        {
+            GarageButton(loadout.gameObject, loadout.transform, type);
+        }
+
+        // the first-screen panel, which its button hides for good
+        UIFirstScreenViewWidget panel = (UIFirstScreenViewWidget)EngineHost.AddSceneObject(root, typeof(UIFirstScreenViewWidget));
+        panel.saveCode = "GarageFirstScreen";
+        GarageButton(panel.gameObject, panel.transform, ButtonType.HideAPanel);
+    }
+
+    // a button under the given object that tells the listener its type
+    static void GarageButton(GameObject parent, Transform listener, ButtonType type)
+    {
+        UIGenericButtonBroadcaster button = (UIGenericButtonBroadcaster)EngineHost.AddSceneObject(parent, typeof(UIGenericButtonBroadcaster));
+        button.listener = listener;
+        button.buttonType = type;
     }
 }
