@@ -4,18 +4,20 @@ using Svelto.IoC.Extensions.Context;
 using Svelto.Ticker;
 using UnityEngine;
 using Xunit;
+using Tests.Garage;
 using Notifier = Tests.Svelto.ContainerTests.Notifier;
 
 namespace Tests.Quit
 {
     /// <summary>
-    /// Job 32, wired as the garage root wires it: the pause menu's confirmed quit ends the program through
-    /// the engine and runs the quit handlers; the idle ticker quits after a minute with no ids when the
-    /// flag file is there, and not while ids are registered.
+    /// Job 32: in the garage, the escape key opens the pause menu, whose quit button, confirmed, ends the program
+    /// through the engine and runs the quit handlers; the idle ticker, wired as the battle root wires it, quits
+    /// after a minute with no ids when the flag file is there, and not while ids are registered.
     /// </summary>
     public class QuitTests : IDisposable
     {
         static readonly string FlagFile = ResourceStrings.Lookup(-700079785);
+        const int PauseKey = -700111107;
 
         public QuitTests()
         {
@@ -26,6 +28,7 @@ namespace Tests.Quit
         // The quit ended "the program": the next test starts a fresh one in this process.
         public void Dispose()
         {
+            GameConnections.CloseAll();
             File.Delete(FlagFile);
             EngineHost.Reset();
             RunnerBehaviour.isQuitting = false;
@@ -35,14 +38,19 @@ namespace Tests.Quit
         [Fact]
         public void ThePauseMenusConfirmedQuitEndsTheProgramAndRunsTheQuitHandlers()
         {
-            var container = new ContextContainer(new Notifier());
-            container.Bind<IPauseMenuController>().AsSingle<PauseMenuMothershipController>();
-            container.BindSelf<QuitNotifier>();
+            GarageLogIn.Start();
+            GarageLogIn.LogIn("quit-" + Guid.NewGuid().ToString("N"));
+            GarageRoot.WaitUntilOpen();
             bool handled = false;
-            container.Build<QuitNotifier>().SubscribeQuit(() => handled = true);
-            EngineHost.RunFrames(1);
+            GarageRoot.Get<QuitNotifier>().SubscribeQuit(() => handled = true);
+            PauseMenuWidgetSimulation menu = UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<PauseMenuWidgetSimulation>(true);
 
-            ((PauseMenuMothershipController)container.Build<IPauseMenuController>()).Clicked(ButtonType.Confirm);
+            GarageRoot.Press(PauseKey);
+            Assert.True(menu.IsActive(), "the pause menu never opened");
+            UIStandIn.Click(menu.GetComponentInChildren<UIGenericButtonBroadcaster>().gameObject);
+            Assert.True(menu.confirmQuitDialog.activeSelf, "no quit confirmation asked");
+            EngineHost.RunFrames(1);
+            UIStandIn.Click(Array.Find(menu.confirmQuitDialog.GetComponentsInChildren<UIGenericButtonBroadcaster>(), b => b.buttonType == ButtonType.Confirm).gameObject);
             EngineHost.RunFrames(1);
 
             Assert.True(EngineHost.HasQuit);

@@ -8,7 +8,8 @@ public static partial class GameScenes
     // the league screen, the platoon and friend layouts, the props, the character motor, the thumbnail camera,
     // the camera preview limits and the upload trigger; and the garage's base: the build grid, the cube
     // selector, the display cube painter, the paint fill's progress, the battle-mode picker (the screen that
-    // leaving build mode opens), the loadout screen and a one-time first-screen panel, each with its buttons.
+    // leaving build mode opens), the loadout screen, the pause menu and a one-time first-screen panel, each with
+    // its buttons.
     // The screens start hidden (each view hides itself at its start).
     static partial void BuildGarage(GameObject root)
     {
@@ -37,6 +38,19 @@ public static partial class GameScenes
         {
             GarageButton(loadout.gameObject, loadout.transform, type);
         }
+
+        // the pause menu (the escape key at the garage's root screen): its panel per menu type, the quit button on
+        // the panel it shows, and the quit confirmation with its confirm and cancel buttons
+        PauseMenuWidgetSimulation pause = (PauseMenuWidgetSimulation)EngineHost.AddSceneObject(root, typeof(PauseMenuWidgetSimulation));
+        pause.menuTypePanels = new GameObject[Enum.GetValues(typeof(PauseMenuWidgetSimulation.MenuType)).Length];
+        for (int i = 0; i < pause.menuTypePanels.Length; i++)
+        {
+            pause.menuTypePanels[i] = new GameObject(((PauseMenuWidgetSimulation.MenuType)i).ToString());
+            pause.menuTypePanels[i].transform.parent = pause.transform;
+        }
+        GarageButton(pause.menuTypePanels[(int)PauseMenuWidgetSimulation.MenuType.BattleMode], pause.transform, ButtonType.QuitGame);
+        GarageButton(pause.confirmQuitDialog, pause.transform, ButtonType.Confirm);
+        GarageButton(pause.confirmQuitDialog, pause.transform, ButtonType.Cancel);
 
         // the first-screen panel, which its button hides for good
         UIFirstScreenViewWidget panel = (UIFirstScreenViewWidget)EngineHost.AddSceneObject(root, typeof(UIFirstScreenViewWidget));
