@@ -19,7 +19,7 @@ public class GarageStartTests : IDisposable
         GarageLogIn.Start();
         GarageLogIn.LogIn("pilot-" + Guid.NewGuid().ToString("N"));
 
-        lock (EngineHost.Log) Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error:"));
+        lock (EngineHost.Log) Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error:") || line.StartsWith("Exception:"));
     }
 }
 }

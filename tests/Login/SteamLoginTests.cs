@@ -55,8 +55,6 @@ namespace Tests.Login
         {
             EngineHost.Reset();
             GameScenes.Hold();
-            // The Steam log-in ends where the garage scene is loaded; the garage's own start is job 4's.
-            EngineHost.SceneTable.Remove(GarageScene);
             EngineHost.LoadScene("Login");
             global::Login.Login login = GameObject.Find("Login").GetComponent<global::Login.Login>();
             Assert.True(RunUntil(() => !login.loadingScreen.gameObject.activeSelf), "the start never finished");
