@@ -4,14 +4,15 @@ using Mothership;
 using UnityEngine;
 using Xunit;
 
-// Building a robot (job 6): in build mode, with the crosshair on a cube of the robot, the player left-clicks to
-// place the selected cube on its top face and right-clicks the new cube to delete it; leaving build mode saves
-// the robot to the game services, whose copy grows by the cube and shrinks back.
+// Building a robot (job 6): in build mode the player picks the chassis cube in the cube selector; with the
+// crosshair on a cube of the robot, the player left-clicks to place it on its top face and right-clicks the new
+// cube to delete it; leaving build mode saves the robot to the game services, whose copy grows by the cube and
+// shrinks back.
 namespace Tests.Garage
 {
 public class Garage6Tests : IDisposable
 {
-    const int GarageKey = -700118362, BuildModeKey = -700118394, PlanetKey = -700118661;
+    const int GarageKey = -700118362, BuildModeKey = -700118394, PlanetKey = -700118661, CubeSelectorKey = -700118679;
 
     public Garage6Tests()
     {
@@ -36,6 +37,7 @@ public class Garage6Tests : IDisposable
         GarageRoot.Press(GarageKey);
         GarageRoot.Press(BuildModeKey);
         // the cube selector's button of the chassis cube the player owns
+        GarageRoot.Press(CubeSelectorKey);
         SetCurrentCubeTypeCommand chassis = null;
         Assert.True(Frames.RunUntil(() => (chassis = UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentsInChildren<SetCurrentCubeTypeCommand>().FirstOrDefault(c => c.cube.Equals(new CubeTypeID(1)))) != null, 5), "no button of the chassis cube");
         UIStandIn.Click(chassis.gameObject);

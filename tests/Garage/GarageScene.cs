@@ -16,7 +16,7 @@ namespace Tests.Garage
             {
                 foreach (Type view in more)
                 {
-                    if (Array.Exists(root.GetComponentsInChildren<Component>(true), c => c.GetType() == view)) continue;
+                    if (Array.Exists(root.GetComponentsInChildren<Component>(true), c => c.GetType() == view && c.transform.parent == root.transform)) continue;
                     EngineHost.AddSceneObject(root, view);
                 }
             });

@@ -23,9 +23,10 @@ public static partial class GameScenes
         GarageButton(garage.addNewGarageSlotObject, garage.transform, ButtonType.Purchase);
         GarageButton(garage.confirmDialog.gameObject, garage.transform, ButtonType.Confirm);
 
-        // the cube selector's button template: a button for each owned cube of the category
-        CubeSelectorLayout selector = (CubeSelectorLayout)EngineHost.AddSceneObject(root, typeof(CubeSelectorLayout));
-        selector.cubeWidget.AddComponent<SelectorCubeButton>();
+        // build mode's cube selector, whose layout's button template makes a button for each owned cube of the category
+        CubeSelector selector = (CubeSelector)EngineHost.AddSceneObject(root, typeof(CubeSelector));
+        CubeSelectorLayout layout = (CubeSelectorLayout)EngineHost.AddSceneObject(selector.gameObject, typeof(CubeSelectorLayout));
+        layout.cubeWidget.AddComponent<SelectorCubeButton>();
 
         // the loadout screen: a slot for each weapon category a robot may carry, its move and confirm buttons
         WeaponReorderView loadout = (WeaponReorderView)EngineHost.AddSceneObject(root, typeof(WeaponReorderView));
