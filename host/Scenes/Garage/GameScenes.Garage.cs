@@ -7,12 +7,12 @@ public static partial class GameScenes
     // The garage scene's objects that its start needs: the garage view, the paint tool, the robot shop's views,
     // the league screen, the platoon and friend layouts, the props, the character motor, the thumbnail camera,
     // the camera preview limits and the upload trigger; and the garage's base: the build grid, build mode's cube
-    // selector, the display cube painter, the paint fill's progress, the battle-mode picker (the screen that
-    // leaving build mode opens), the loadout screen, the pause menu and a one-time first-screen panel, each with
-    // its buttons. The screens start hidden (each view hides itself at its start).
+    // selector, the display cube painter, the paint fill's progress, the loadout screen, the pause menu and a
+    // one-time first-screen panel, each with its buttons (the battle-mode picker, the screen that leaving build
+    // mode opens, is the shops' part). The screens start hidden (each view hides itself at its start).
     static partial void BuildGarage(GameObject root)
     {
-        foreach (Type view in new[] { typeof(GarageView), typeof(PaintToolView), typeof(RobotShopMainView), typeof(LeagueScreen), typeof(RobotShopCommunityListView), typeof(PlatoonLayout), typeof(MothershipPropActivator), typeof(FriendLayout), typeof(CharacterMotorEx), typeof(Mothership.Garage.Thumbnail.ThumbnailCreator), typeof(CameraPreviewView), typeof(TriggerUploadView), typeof(GridSizeData), typeof(DisplayCubePainter), typeof(PaintFillProgressView), typeof(EnterPlanetDialogue) })
+        foreach (Type view in new[] { typeof(GarageView), typeof(PaintToolView), typeof(RobotShopMainView), typeof(LeagueScreen), typeof(RobotShopCommunityListView), typeof(PlatoonLayout), typeof(MothershipPropActivator), typeof(FriendLayout), typeof(CharacterMotorEx), typeof(Mothership.Garage.Thumbnail.ThumbnailCreator), typeof(CameraPreviewView), typeof(TriggerUploadView), typeof(GridSizeData), typeof(DisplayCubePainter), typeof(PaintFillProgressView) })
         {
             EngineHost.AddSceneObject(root, view);
         }
