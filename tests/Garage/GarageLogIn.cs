@@ -24,9 +24,9 @@ namespace Tests.Garage
             EngineHost.LoadScene("Login");
             global::Login.Login login = GameObject.Find("Login").GetComponent<global::Login.Login>();
             Assert.True(Frames.RunUntil(() => !login.loadingScreen.gameObject.activeSelf, 40));
-            login.username.value = user;
-            login.password.value = "secret";
-            login.OnClickLoginButton();
+            UIStandIn.Type(login.username, user);
+            UIStandIn.Type(login.password, "secret");
+            UIStandIn.Click(GameObject.Find("LoginButton"));
             Assert.True(Frames.RunUntil(() => EngineHost.CurrentScene == GarageScene.Name || login.EmailCapture.CaptureEmailDialog.gameObject.activeSelf, 40));
             if (EngineHost.CurrentScene != GarageScene.Name) login.EmailCapture.CaptureEmailDialog.OnLaterClicked();
             Assert.True(Frames.RunUntil(() => EngineHost.CurrentScene == GarageScene.Name, 40), "the garage never loaded");

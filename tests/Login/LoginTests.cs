@@ -47,9 +47,9 @@ namespace Tests.Login
 
         static void ClickLogIn(global::Login.Login login, string name, string password)
         {
-            login.username.value = name;
-            login.password.value = password;
-            login.OnClickLoginButton();
+            UIStandIn.Type(login.username, name);
+            UIStandIn.Type(login.password, password);
+            UIStandIn.Click(GameObject.Find("LoginButton"));
         }
 
         static string[] Errors()

@@ -126,9 +126,9 @@ namespace Tests.Login
             global::Login.Login login = Start();
             login.SteamLogin.SwapToUsernameAndPasswordLogin();
             string name = "pilot-" + Guid.NewGuid().ToString("N");
-            login.username.value = name;
-            login.password.value = "secret";
-            login.OnClickLoginButton();
+            UIStandIn.Type(login.username, name);
+            UIStandIn.Type(login.password, "secret");
+            UIStandIn.Click(GameObject.Find("LoginButton"));
 
             SteamLogin steam = login.SteamLogin;
             Assert.True(RunUntil(() => Open(steam.PromptDialog) || login.errorDialog.isOpen), Errors());

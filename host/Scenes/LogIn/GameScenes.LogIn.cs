@@ -5,7 +5,7 @@ public static partial class GameScenes
 {
     // The log-in scene's objects that its start needs: the log-in's dialogs, held under the names of its fields,
     // hidden until the log-in opens them (the e-mail capture's, the error dialog, the Steam log-in's), the cursor
-    // set-up of the scene that starts first and the hour's time-out quit.
+    // set-up of the scene that starts first, the log-in button and the hour's time-out quit.
     static partial void BuildLogIn(GameObject root)
     {
         EmailCapture email = (EmailCapture)EngineHost.AddSceneObject(root, typeof(EmailCapture));
@@ -23,6 +23,13 @@ public static partial class GameScenes
             dialog.name = name;
             dialog.GraphicHolder.SetActive(false);
         }
+        // the log-in button and the remember-me toggle, which tell the log-in
+        UIButton logIn = (UIButton)EngineHost.AddSceneObject(root, typeof(UIButton));
+        logIn.name = "LoginButton";
+        EventDelegate.Add(logIn.onClick, () => root.GetComponent<Login.Login>().OnClickLoginButton());
+        UIToggle rememberMe = (UIToggle)EngineHost.AddSceneObject(root, typeof(UIToggle));
+        rememberMe.name = "rememberMe";
+        EventDelegate.Add(rememberMe.onChange, () => root.GetComponent<Login.Login>().OnValueChangeRememberMe());
         EngineHost.AddSceneObject(root, typeof(CursorInit));
         // kept across the scenes that follow
         new GameObject("QuitOnTimeoutThreaded").AddComponent<QuitOnTimeoutThreaded>();

@@ -1,0 +1,74 @@
+// The player's part of the host: with no screen, keyboard or mouse, the player acts on the running game by lines
+// on the standard input, as the engine's input and the widget library's event system would hand them on:
+//   click NAME          click the active object of that name (or path): its buttons and OnClick handlers hear it
+//   type NAME TEXT      type the text into the input field of that name
+//   press KEY           a key (a KeyCode name) or an input axis (its name) pressed for one frame
+//   hold KEY / release KEY
+//   mouse N             mouse button N clicked for one frame
+//   look NAME           prints whether the object is shown, and its label's text
+//   wait SECONDS        lets the game run before the next line (for lines given all at once)
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+using UnityEngine;
+
+public static class PlayerConsole
+{
+    static readonly BlockingCollection<string> s_Lines = new BlockingCollection<string>();
+    static float s_WaitUntil;
+    static string s_Release;
+
+    public static void Start()
+    {
+        Thread reader = new Thread(() =>
+        {
+            string line;
+            while ((line = Console.In.ReadLine()) != null) s_Lines.Add(line);
+        }) { IsBackground = true };
+        reader.Start();
+    }
+
+    /// <summary>
+    /// Hands the game the player's lines that are due, before a frame.
+    /// </summary>
+    public static void Apply()
+    {
+        if (s_Release != null)
+        {
+            Hold(s_Release, false);
+            s_Release = null;
+        }
+        string line;
+        while (Time.time >= s_WaitUntil && s_Release == null && s_Lines.TryTake(out line)) Act(line.Trim().Split(new[] { ' ' }, 3));
+    }
+
+    static void Act(string[] words)
+    {
+        string what = words.Length > 1 ? words[1] : string.Empty;
+        GameObject go = GameObject.Find(what);
+        if (go == null && (words[0] == "click" || words[0] == "type" || words[0] == "look"))
+        {
+            Console.WriteLine(what + ": not shown");
+            return;
+        }
+        switch (words[0])
+        {
+            case "click": UIStandIn.Click(go); break;
+            case "type": UIStandIn.Type(go.GetComponent<UIInput>(), words.Length > 2 ? words[2] : string.Empty); break;
+            case "press": Hold(what, true); s_Release = what; break;
+            case "hold": Hold(what, true); break;
+            case "release": Hold(what, false); break;
+            case "mouse": Hold("Mouse" + what, true); s_Release = "Mouse" + what; break;
+            case "wait": s_WaitUntil = Time.time + float.Parse(what, System.Globalization.CultureInfo.InvariantCulture); break;
+            case "look": Console.WriteLine(what + ": shown " + go.GetComponent<UILabel>().text); break;
+            default: Console.WriteLine("unknown: " + words[0]); break;
+        }
+    }
+
+    static void Hold(string key, bool down)
+    {
+        KeyCode code;
+        if (Enum.TryParse(key, out code)) EngineHost.SetKey(code, down);
+        else EngineHost.SetAxis(key, down ? 1f : 0f);
+    }
+}
