@@ -54,10 +54,10 @@ public class GarageFriendsTests : IDisposable
         MainLevel root = GarageScene.Enter(nameA);
         FriendsManager friends = root.container.Build<FriendsManager>();
         Assert.True(Frames.RunUntil(() => friends.IsInitialized(), 20), "the garage's friends list never connected");
+        // The friends tab shows the panel.
         FriendLayout layout = GarageScene.Find<FriendLayout>();
-        GameObject invite = new GameObject("Invite");
-        invite.transform.parent = layout.transform;
-        GameObject inviteButton = GarageScene.Button(layout, invite, ButtonType.InviteUser);
+        UIStandIn.Click(layout.friendButton.gameObject);
+        GameObject inviteButton = GarageScene.Button(layout, ButtonType.InviteUser);
         EngineHost.RunFrames(1);
 
         string nameB = "friends-b-" + Guid.NewGuid().ToString("N").Substring(0, 8);

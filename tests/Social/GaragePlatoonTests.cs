@@ -35,11 +35,11 @@ public class GaragePlatoonTests : IDisposable
     public void AnInviteFromTheSquadPanelIsAcceptedListedKickedAndLeft()
     {
         string nameA = "squad-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        MainLevel root = GarageScene.Enter(nameA, typeof(PlatoonInvitePopup));
+        MainLevel root = GarageScene.Enter(nameA);
         PlatoonController platoons = root.container.Build<PlatoonController>();
         Assert.True(Frames.RunUntil(() => platoons.IsContextReady(), 20), "the garage's social connection never came up");
         PlatoonLayout layout = GarageScene.Find<PlatoonLayout>();
-        GameObject inviteButton = GarageScene.Button(layout, layout._platoonOwnerSearchButton.gameObject, ButtonType.InviteUser);
+        GameObject inviteButton = GarageScene.Button(layout, ButtonType.InviteUser);
         // The room server's lobby of the garage's game mode, which the platoon's room is found in.
         string lobby = null;
         ServiceLocator.GetInstance().CurrentConnection().Multiplayer.CreateRoom(null, ResourceStrings.Lookup(-700116297), true,
@@ -57,7 +57,7 @@ public class GaragePlatoonTests : IDisposable
         invitee.CreateListener<IInviteEvents, string, string[]>((platoonId, invites) => invitedTo = platoonId);
 
         // The squad tab shows the panel; the player types the name and clicks invite.
-        layout.gameObject.SetActive(true);
+        UIStandIn.Click(layout.platoonButton.gameObject);
         EngineHost.RunFrames(1);
         UIStandIn.Type(layout._platoonOwnerSearchEdit, nameB);
         UIStandIn.Click(inviteButton);
@@ -77,10 +77,8 @@ public class GaragePlatoonTests : IDisposable
 
         // b asks a in; a's invite pop-up comes up and a accepts it, then leaves by the member view's button.
         PlatoonInvitePopup popup = GarageScene.Find<PlatoonInvitePopup>();
-        GameObject acceptButton = new GameObject("Accept");
-        acceptButton.transform.parent = popup.transform;
-        GarageScene.Button(popup, acceptButton, ButtonType.AcceptPlatoonInvite);
-        GameObject leaveButton = GarageScene.Button(layout, layout._platoonMemberLeaveButton.gameObject, ButtonType.LeavePlatoon);
+        GameObject acceptButton = GarageScene.Button(popup, ButtonType.AcceptPlatoonInvite);
+        GameObject leaveButton = GarageScene.Button(layout, ButtonType.LeavePlatoon);
         Party invited = null;
         SocialPlayer.As(b, () => requests.Create<ILeagueInviteRequest, SettingEntry>(new SettingEntry(nameB, nameA, lobby, false))
             .SetAnswer(new ServiceAnswer<Party>(party => invited = party, behaviour => Assert.Fail(behaviour.errorBody))).Execute());

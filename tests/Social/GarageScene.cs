@@ -72,14 +72,16 @@ namespace Tests.Social
         }
 
         /// <summary>
-        /// The panel's button that sends the signal up the panel's chain when clicked, as the scene wires it.
+        /// The scene's button under the panel that sends the signal to it when clicked.
         /// </summary>
-        public static GameObject Button(Component panel, GameObject button, ButtonType signal)
+        public static GameObject Button(Component panel, ButtonType signal)
         {
-            UIGenericButtonBroadcaster broadcaster = button.AddComponent<UIGenericButtonBroadcaster>();
-            broadcaster.listener = panel.transform;
-            broadcaster.buttonType = signal;
-            return button;
+            foreach (UIGenericButtonBroadcaster button in panel.GetComponentsInChildren<UIGenericButtonBroadcaster>(true))
+            {
+                if (button.listener == panel.transform && button.buttonType == signal) return button.gameObject;
+            }
+            Assert.Fail(panel.name + " has no button for " + signal);
+            return null;
         }
     }
 }
