@@ -1,51 +1,37 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
-// Chat (job 23) beyond the garage's lines and whispers (GarageChatTests): a line typed while chat still connects
-// is sent once it connects.
+// Chat (job 23) beyond the garage's lines and whispers (GarageChatTests): a line the garage's chat is handed
+// while it still connects is sent once it connects.
 namespace Tests.Social
 {
 public class ChatTests : IDisposable
 {
-    readonly List<IDisposable> players = new List<IDisposable>();
-
-    public ChatTests()
-    {
-        GameServicesServer.Start();
-        PlayerEvriVexServer.Start();
-        EngineHost.Reset();
-    }
+    ChatClient b;
 
     public void Dispose()
     {
-        foreach (IDisposable player in players) player.Dispose();
-    }
-
-    static string[] Shown(ChatPresenterBase chat)
-    {
-        ChatMessage2[] messages = chat.GetChannelMessages(null);
-        return messages == null ? new string[0] : messages.Select(m => m.ToString()).ToArray();
+        if (b != null) b.Disconnect();
+        GameConnections.CloseAll();
     }
 
     [Fact]
     public void ALineTypedWhileChatConnectsIsSentOnceConnected()
     {
+        GarageScene.Start();
         string nameB = "chat-b-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         Lines heardByB = new Lines();
-        ChatClient b = ChatPlayer.LogIn(nameB, heardByB);
-        Frames.RunUntil(() => false, 0.5f);
+        b = ChatPlayer.LogIn(nameB, heardByB);
 
-        SocialPlayer a = new SocialPlayer("chat-a-" + Guid.NewGuid().ToString("N").Substring(0, 8));
-        players.Add(a);
-        ChatPresenterBase chat = a.Chat;
-        Assert.False(chat.IsReadyToChat());
-        a.Container.Build<ChatPresenter>().SendChatMessage("early line");
-        a.Start();
-        Assert.True(Frames.RunUntil(() => { lock (heardByB.Said) return heardByB.Said.Any(l => l.Contains("early line")); }, 10), "the early line was lost: " + string.Join(" | ", Shown(chat)));
-        b.Disconnect();
+        MainLevel root = GarageScene.LogInUntilTheGarageWakes("chat-a-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+        // The chat strips a low level's lines, so the player's level is known before anything is typed.
+        bool levelKnown = false;
+        root.container.Build<IPlayerLevel>().OnPlayerLevelChanged(level => levelKnown = true);
+        Assert.True(Frames.RunUntil(() => levelKnown, 10), "the player's level never came");
+        Assert.False(root.container.Build<ChatPresenterBase>().IsReadyToChat());
+        root.container.Build<ChatPresenter>().SendChatMessage("early line");
+        Assert.True(Frames.RunUntil(() => { lock (heardByB.Said) return heardByB.Said.Any(l => l.Contains("early line")); }, 10), "the early line was lost");
     }
 }
 }

@@ -77,13 +77,13 @@ public class GarageFriendsTests : IDisposable
         Assert.Equal(StringTableBase<StringTable>.Instance.GetString(SocialReason.STR_SOCIAL_REASON_USER_ALREADY_FRIENDS.ToString()), layout._friendNotFoundPanel.label.text);
 
         bool removed = false;
-        SocialPlayer.As(b, () => requests.Create<RemoveFriendRequest, string>(nameA)
+        SecondPlayer.As(b, () => requests.Create<RemoveFriendRequest, string>(nameA)
             .SetAnswer(new ServiceAnswer<IList<PayloadEnvelope>>(list => removed = true, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
         Assert.True(Frames.RunUntil(() => removed && !Lists(layout, nameB), 10), "the friend b removed is still listed");
 
         string blockedBy = null;
         LobbyScreenBridge blocked = null;
-        SocialPlayer.As(b, () => blocked = new LobbyScreenBridge(new ListenerFactory()));
+        SecondPlayer.As(b, () => blocked = new LobbyScreenBridge(new ListenerFactory()));
         blocked.Bind<FriendBlockedEvent, NamedItems>(items => blockedBy = items.Name);
         UIStandIn.Click(inviteButton);
         Assert.True(Frames.RunUntil(() => Lists(layout, nameB, FriendInviteStatus.InviteSent), 10), "the second invite is not listed");
@@ -96,7 +96,7 @@ public class GarageFriendsTests : IDisposable
     void Accept(RequestFactory requests, string inviter)
     {
         IList<PayloadEnvelope> accepted = null;
-        SocialPlayer.As(b, () => requests.Create<IRoomRequest2, string>(inviter)
+        SecondPlayer.As(b, () => requests.Create<IRoomRequest2, string>(inviter)
             .SetAnswer(new ServiceAnswer<IList<PayloadEnvelope>>(list => accepted = list, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
         Assert.True(Frames.RunUntil(() => accepted != null, 10), "b's accept was not answered");
     }

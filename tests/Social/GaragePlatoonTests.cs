@@ -52,7 +52,7 @@ public class GaragePlatoonTests : IDisposable
         b.FetchProfile(d => connected = true, e => Assert.Fail(e.Message));
         Assert.True(Frames.RunUntil(() => connected, 20), "b never connected");
         LobbyScreenBridge invitee = null;
-        SocialPlayer.As(b, () => invitee = new LobbyScreenBridge(new ListenerFactory()));
+        SecondPlayer.As(b, () => invitee = new LobbyScreenBridge(new ListenerFactory()));
         string invitedTo = null;
         invitee.CreateListener<IInviteEvents, string, string[]>((platoonId, invites) => invitedTo = platoonId);
 
@@ -65,7 +65,7 @@ public class GaragePlatoonTests : IDisposable
 
         RequestFactory requests = root.container.Build<RequestFactory>();
         ChannelInfo accepted = null;
-        SocialPlayer.As(b, () => requests.Create<IChatAnswer, string>(invitedTo)
+        SecondPlayer.As(b, () => requests.Create<IChatAnswer, string>(invitedTo)
             .SetAnswer(new ServiceAnswer<ChannelInfo>(info => accepted = info, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
         Assert.True(Frames.RunUntil(() => accepted != null && ListedPlayers(layout) == 2, 10), "the squad panel never listed both players");
         UIStandIn.Click(inviteButton);
@@ -80,7 +80,7 @@ public class GaragePlatoonTests : IDisposable
         GameObject acceptButton = GarageScene.Button(popup, ButtonType.AcceptPlatoonInvite);
         GameObject leaveButton = GarageScene.Button(layout, ButtonType.LeavePlatoon);
         Party invited = null;
-        SocialPlayer.As(b, () => requests.Create<ILeagueInviteRequest, SettingEntry>(new SettingEntry(nameB, nameA, lobby, false))
+        SecondPlayer.As(b, () => requests.Create<ILeagueInviteRequest, SettingEntry>(new SettingEntry(nameB, nameA, lobby, false))
             .SetAnswer(new ServiceAnswer<Party>(party => invited = party, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
         Assert.True(Frames.RunUntil(() => invited != null && popup.gameObject.activeSelf, 10), "a's invite pop-up never came up");
         EngineHost.RunFrames(1);
@@ -95,7 +95,7 @@ public class GaragePlatoonTests : IDisposable
         UIStandIn.Click(inviteButton);
         Assert.True(Frames.RunUntil(() => invitedTo != null, 10), "the second invite never reached b");
         accepted = null;
-        SocialPlayer.As(b, () => requests.Create<IChatAnswer, string>(invitedTo)
+        SecondPlayer.As(b, () => requests.Create<IChatAnswer, string>(invitedTo)
             .SetAnswer(new ServiceAnswer<ChannelInfo>(info => accepted = info, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
         Assert.True(Frames.RunUntil(() => accepted != null && ListedPlayers(layout) == 2, 10), "the squad panel never listed both players again");
         b.advj(new OperationRequest { OperationCode = (byte)SocialServiceLayer.Photon.SocialOperationCode.LeavePlatoon }, e => Assert.Fail(e.Message), true, 0);
