@@ -7,8 +7,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Friends from the garage scene (job 24): the logged-in player opens the scene's friends panel by its tab,
-// types another player's name into it and clicks its invite button; the other player accepts, and the panel then
+// Friends from the garage scene (job 24): the logged-in player opens the social screen with its key, types
+// another player's name into its friends panel and clicks the panel's invite button; the other player accepts, and the panel then
 // lists the other player as a friend who is on line; inviting a friend again is refused. The other player removes the friend: the panel drops
 // the row as the server's push arrives. Invited and accepted again, the player blocks the friend from the
 // row's menu: the other player is told and the row goes.
@@ -54,8 +54,8 @@ public class GarageFriendsTests : IDisposable
         MainLevel root = GarageScene.Enter(nameA);
         FriendsManager friends = root.container.Build<FriendsManager>();
         Assert.True(Frames.RunUntil(() => friends.IsInitialized(), 20), "the garage's friends list never connected");
+        GarageScene.OpenSocialScreen();
         FriendLayout layout = GarageScene.Find<FriendLayout>();
-        UIStandIn.Click(layout.friendButton.gameObject);
         GameObject inviteButton = GarageScene.Button(layout, ButtonType.InviteUser);
         EngineHost.RunFrames(1);
 

@@ -7,8 +7,8 @@ using Svelto.ServiceLayer;
 using UnityEngine;
 using Xunit;
 
-// Platoons from the garage scene (job 25): the logged-in player types another player's name into the scene's
-// squad panel and clicks its invite button; the invite reaches the other player, who accepts
+// Platoons from the garage scene (job 25): the logged-in player opens the social screen's squad tab, types
+// another player's name into its squad panel and clicks the panel's invite button; the invite reaches the other player, who accepts
 // it, and the squad panel then lists both players; inviting a member again is refused. The player kicks the other from the row's menu: the
 // other player is out and the panel lists the player alone. The other player then invites the player: the
 // invite pop-up comes up, the player accepts it and the panel shows the member's view of both; the player
@@ -56,7 +56,8 @@ public class GaragePlatoonTests : IDisposable
         string invitedTo = null;
         invitee.CreateListener<IInviteEvents, string, string[]>((platoonId, invites) => invitedTo = platoonId);
 
-        // The squad tab shows the panel; the player types the name and clicks invite.
+        // The social screen's squad tab shows the panel; the player types the name and clicks invite.
+        GarageScene.OpenSocialScreen();
         UIStandIn.Click(layout.platoonButton.gameObject);
         EngineHost.RunFrames(1);
         UIStandIn.Type(layout._platoonOwnerSearchEdit, nameB);

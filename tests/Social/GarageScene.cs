@@ -77,6 +77,19 @@ namespace Tests.Social
         }
 
         /// <summary>
+        /// The player presses the social key, which opens the garage's social screen (its friends tab on).
+        /// </summary>
+        public static void OpenSocialScreen()
+        {
+            string key = ResourceStrings.Lookup(-700118379);
+            EngineHost.SetAxis(key, 1);
+            EngineHost.RunFrames(1);
+            EngineHost.SetAxis(key, 0);
+            EngineHost.RunFrames(1);
+            Assert.True(Find<global::Social>().gameObject.activeInHierarchy, "the social key did not open the social screen");
+        }
+
+        /// <summary>
         /// The scene's object of the type, shown or hidden.
         /// </summary>
         public static T Find<T>() where T : Component

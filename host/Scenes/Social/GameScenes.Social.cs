@@ -3,20 +3,23 @@ using UnityEngine;
 
 public static partial class GameScenes
 {
-    // The garage's friends and squad panels (their layouts stand under the root, BuildGarage) and the squad
-    // invite pop-up: each panel's tab shows and hides it (the panels start hidden; the squad panel hides
-    // itself once injected), the buttons under a panel send their signal to it.
+    // The garage's social screen (the social key opens it; it hides itself at its start) holds the friends and
+    // squad panels (their layouts stand under the root, BuildGarage) and their tabs, one of which is on: a tab
+    // shows its panel while on (the squad panel also hides itself once injected). The buttons under a panel send
+    // their signal to it. The squad invite pop-up stands beside the screen.
     static partial void BuildGarageSocial(GameObject root)
     {
+        GameObject social = EngineHost.AddSceneObject(root, typeof(Social)).gameObject;
+
         FriendLayout friends = root.GetComponentInChildren<FriendLayout>(true);
-        SocialTab(root, friends.friendButton, friends.gameObject);
-        friends.gameObject.SetActive(false);
+        SocialTab(social, friends.friendButton, friends.gameObject);
         SocialButton(friends, friends._platoonOwnerSearchButton.gameObject, ButtonType.InviteUser);
 
         PlatoonLayout squad = root.GetComponentInChildren<PlatoonLayout>(true);
-        SocialTab(root, squad.platoonButton, squad.gameObject);
+        SocialTab(social, squad.platoonButton, squad.gameObject);
         SocialButton(squad, squad._platoonOwnerSearchButton.gameObject, ButtonType.InviteUser);
         SocialButton(squad, squad._platoonMemberLeaveButton.gameObject, ButtonType.LeavePlatoon);
+        friends.friendButton.value = true;
 
         Component popup = EngineHost.AddSceneObject(root, typeof(PlatoonInvitePopup));
         GameObject accept = new GameObject("Accept");
@@ -24,10 +27,16 @@ public static partial class GameScenes
         SocialButton(popup, accept, ButtonType.AcceptPlatoonInvite);
     }
 
-    // A panel's tab stands beside the panel: turned on, it shows the panel, turned off, it hides it.
-    static void SocialTab(GameObject root, UIToggle tab, GameObject panel)
+    // The social screen's tabs are one radio group.
+    const int SocialTabs = 15;
+
+    // A panel and its tab stand on the social screen: the tab shows the panel while on.
+    static void SocialTab(GameObject social, UIToggle tab, GameObject panel)
     {
-        tab.transform.parent = root.transform;
+        panel.transform.parent = social.transform;
+        tab.transform.parent = social.transform;
+        tab.group = SocialTabs;
+        panel.SetActive(false);
         EventDelegate.Add(tab.onChange, () => panel.SetActive(UIToggle.current.value));
     }
 
