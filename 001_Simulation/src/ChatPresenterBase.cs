@@ -14,7 +14,10 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
     /// </summary>
     protected ChatChannelBase currentChannel;
 
-    protected bool isChatActive;
+    /// <summary>
+    /// Chat starts active; the lobby turns it off while it builds and on again after.
+    /// </summary>
+    protected bool isChatActive = true;
 
     private string platoonId;
 

@@ -28,7 +28,8 @@ public class ConsoleCommandTests : IDisposable
         public Notices(ChatClient client) : base(new ContextRegistrations(), client) { }
     }
 
-    static string[] Shown(ChatPresenterBase chat)
+    // The lines of the garage's chat channel (its widget keeps the lines it shows until it shows the channel again).
+    static string[] Lines(ChatPresenterBase chat)
     {
         ChatMessage2[] messages = chat.GetChannelMessages(null);
         return messages == null ? new string[0] : messages.Select(m => m.ToString()).ToArray();
@@ -44,7 +45,7 @@ public class ConsoleCommandTests : IDisposable
     {
         string nameA = "console-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         MainLevel root = GarageScene.Enter(nameA);
-        ChatPresenterBase chat = GarageScene.JoinedChat(root);
+        GarageScene.JoinedChat(root);
 
         // The registry splits a command line at the separator and skips one character of it (the game's
         // separator is one character); the hidden separator token is longer, so its rest leads the name the
@@ -61,14 +62,14 @@ public class ConsoleCommandTests : IDisposable
         string mute = ResourceStrings.Lookup(-700095391) + separator + typedName;
         ConsoleCommandRegistry commands = root.container.Build<ConsoleCommandRegistry>();
         commands.ExecuteCommand(mute);
-        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(Text(-700096701))), 10), "the player was not refused");
+        Assert.True(Frames.RunUntil(() => GarageScene.Shown().Any(l => l.Contains(Text(-700096701))), 10), "the player was not refused");
 
         GameServicesServer.State.AccountOf(nameA).IsAdmin = true;
         CachedGameData.lastState = null;
         commands.ExecuteCommand(mute);
         Assert.True(Frames.RunUntil(() => notice != null, 10), "the mute never reached the muted player");
         Assert.Equal(MessageKind.Mute, notice.Value.Source);
-        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(ResourceStrings.Lookup(-700094611))), 10), "the moderator was not told the mute was sent");
+        Assert.True(Frames.RunUntil(() => GarageScene.Shown().Any(l => l.Contains(ResourceStrings.Lookup(-700094611))), 10), "the moderator was not told the mute was sent");
     }
 
     [Fact]
@@ -76,7 +77,7 @@ public class ConsoleCommandTests : IDisposable
     {
         string nameA = "console-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         MainLevel root = GarageScene.Enter(nameA);
-        ChatPresenterBase chat = GarageScene.JoinedChat(root);
+        GarageScene.JoinedChat(root);
         string separator = ResourceStrings.Lookup(-700094770);
         string suspend = ResourceStrings.Lookup(-700095186) + separator + "someone" + separator + "reason";
         ConsoleCommandRegistry commands = root.container.Build<ConsoleCommandRegistry>();
@@ -84,12 +85,12 @@ public class ConsoleCommandTests : IDisposable
         GameServicesServer.State.AccountOf(nameA).IsAdmin = true;
         CachedGameData.lastState = null;
         commands.ExecuteCommand(suspend);
-        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(Text(-700096701))), 10), "the first staff role was let suspend");
+        Assert.True(Frames.RunUntil(() => GarageScene.Shown().Any(l => l.Contains(Text(-700096701))), 10), "the first staff role was let suspend");
 
         GameServicesServer.State.AccountOf(nameA).IsModerator = true;
         CachedGameData.lastState = null;
         commands.ExecuteCommand(suspend);
-        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(ResourceStrings.Lookup(-700094582))), 10), "the higher staff role could not suspend");
+        Assert.True(Frames.RunUntil(() => GarageScene.Shown().Any(l => l.Contains(ResourceStrings.Lookup(-700094582))), 10), "the higher staff role could not suspend");
     }
 
     [Fact]
@@ -103,17 +104,17 @@ public class ConsoleCommandTests : IDisposable
         b = ChatPlayer.LogIn(separator.Substring(1) + typedName, new Lines());
         bool said = false;
         b.JoinChatChannel(ChatChannelBase.ChatChannelType.Mothership, ChatChannelBase.ChatChannelType.Mothership.ToString(), "first line", () => said = true, code => { }, e => { }, true);
-        Assert.True(Frames.RunUntil(() => said && Shown(chat).Any(l => l.Contains("first line")), 10), "b's line never came up");
+        Assert.True(Frames.RunUntil(() => said && Lines(chat).Any(l => l.Contains("first line")), 10), "b's line never came up");
 
         GameServicesServer.State.AccountOf(nameA).IsUser = true;
         CachedGameData.lastState = null;
         ConsoleCommandRegistry commands = root.container.Build<ConsoleCommandRegistry>();
         commands.ExecuteCommand(ResourceStrings.Lookup(-700113526) + separator + typedName);
-        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(ResourceStrings.Lookup(-700113561))), 10), "the promote was not answered");
-        Assert.DoesNotContain(Shown(chat), l => l.Contains("first line"));
+        Assert.True(Frames.RunUntil(() => Lines(chat).Any(l => l.Contains(ResourceStrings.Lookup(-700113561))), 10), "the promote was not answered");
+        Assert.DoesNotContain(Lines(chat), l => l.Contains("first line"));
 
         commands.ExecuteCommand(ResourceStrings.Lookup(-700113450) + separator + typedName);
-        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains("first line")), 10), "the demoted player's lines never came back");
+        Assert.True(Frames.RunUntil(() => Lines(chat).Any(l => l.Contains("first line")), 10), "the demoted player's lines never came back");
     }
 }
 }

@@ -24,25 +24,20 @@ public class GarageChatTests : IDisposable
         GameConnections.CloseAll();
     }
 
-    static string[] Shown(ChatPresenterBase chat)
-    {
-        ChatMessage2[] messages = chat.GetChannelMessages(null);
-        return messages == null ? new string[0] : messages.Select(m => m.ToString()).ToArray();
-    }
-
     [Fact]
     public void LinesGoBothWaysBetweenTheGarageAndAnotherPlayer()
     {
         string nameA = "garage-chat-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         MainLevel root = GarageScene.Enter(nameA);
-        ChatPresenterBase chat = GarageScene.JoinedChat(root);
+        GarageScene.JoinedChat(root);
 
         string nameB = "garage-chat-b-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         Lines heardByB = JoinAsB(nameB, "hello from b");
-        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(nameB) && l.Contains("hello from b")), 10), "b's line never came up in the garage");
+        Assert.True(Frames.RunUntil(() => GarageScene.Shown().Any(l => l.Contains(nameB) && l.Contains("hello from b")), 10), "b's line never came up in the garage");
 
-        root.container.Build<ChatPresenter>().SendChatMessage("hello from the garage");
+        GarageScene.Say("hello from the garage");
         Assert.True(Frames.RunUntil(() => { lock (heardByB.Said) return heardByB.Said.Any(l => l.Contains(nameA) && l.Contains("hello from the garage")); }, 10), "b never heard the garage's line");
+        Assert.True(Frames.RunUntil(() => GarageScene.Shown().Any(l => l.Contains("hello from the garage")), 10), "the garage's chat does not show its line: " + string.Join(" | ", GarageScene.Shown()));
     }
 
     [Fact]
@@ -50,7 +45,7 @@ public class GarageChatTests : IDisposable
     {
         string nameA = "garage-chat-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         MainLevel root = GarageScene.Enter(nameA);
-        ChatPresenterBase chat = GarageScene.JoinedChat(root);
+        GarageScene.JoinedChat(root);
 
         // The console splits at the hidden separator token but skips one character of it (the game's separator is
         // one character), so the token's rest leads the receiver's name and the text.
@@ -65,11 +60,11 @@ public class GarageChatTests : IDisposable
 
         root.container.Build<ConsoleCommandRegistry>().ExecuteCommand(ResourceStrings.Lookup(-700098438) + separator + typedName + separator + "psst");
         Assert.True(Frames.RunUntil(() => { lock (heardByB.Said) return heardByB.Said.Any(l => l.Contains(nameA) && l.Contains("psst")); }, 10), "b never got the whisper");
-        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(typedName)), 10), "the sent whisper is not in a's channel");
+        Assert.True(Frames.RunUntil(() => GarageScene.Shown().Any(l => l.Contains(typedName)), 10), "the sent whisper is not in a's channel");
 
         root.container.Build<ConsoleCommandRegistry>().ExecuteCommand(ResourceStrings.Lookup(-700098438) + separator + "nobody-on-line" + separator + "anyone?");
         string notOnline = StringTableBase<StringTable>.Instance.GetString(ChatReasonCode.STR_CHAT_REASON_USER_NOT_ONLINE.ToString());
-        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(notOnline)), 10), "a whisper to a player not on line was not refused");
+        Assert.True(Frames.RunUntil(() => GarageScene.Shown().Any(l => l.Contains(notOnline)), 10), "a whisper to a player not on line was not refused");
     }
 
     /// <summary>
@@ -112,12 +107,12 @@ public class GarageChatTests : IDisposable
         WriteResource(ResourceStrings.Lookup(-700080075) + language + ResourceStrings.Lookup(-700080083) + language, "1 l\n");
         WriteResource(ResourceStrings.Lookup(-700080075) + language + ResourceStrings.Lookup(-700080098) + language, ".\n");
         MainLevel root = GarageScene.LogIn(nameA);
-        ChatPresenterBase chat = GarageScene.JoinedChat(root);
+        GarageScene.JoinedChat(root);
 
         string nameB = "garage-chat-b-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         JoinAsB(nameB, "a grumbleweed, a grumb1eweed and a grumble.weed");
-        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(nameB) && l.Contains("a ~~~~~~~~~~~, a ~~~~~~~~~~~ and a ~~~~~~~~~~~~")), 10),
-            "b's line did not come up masked: " + string.Join(" | ", Shown(chat)));
+        Assert.True(Frames.RunUntil(() => GarageScene.Shown().Any(l => l.Contains(nameB) && l.Contains("a ~~~~~~~~~~~, a ~~~~~~~~~~~ and a ~~~~~~~~~~~~")), 10),
+            "b's line did not come up masked: " + string.Join(" | ", GarageScene.Shown()));
     }
 
     [Fact]
@@ -125,7 +120,7 @@ public class GarageChatTests : IDisposable
     {
         string nameA = "garage-chat-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         MainLevel root = GarageScene.Enter(nameA);
-        ChatPresenterBase chat = GarageScene.JoinedChat(root);
+        GarageScene.JoinedChat(root);
         Lines heardByB = JoinAsB("garage-chat-b-" + Guid.NewGuid().ToString("N").Substring(0, 8), "hello from b");
 
         // b, a moderator, mutes the garage's player.
@@ -135,10 +130,10 @@ public class GarageChatTests : IDisposable
         Assert.True(Frames.RunUntil(() => IsOpen(UnityEngine.Object.FindObjectOfType<GenericErrorDialogue>(), header), 10), "the mute's notice never came up");
         Assert.Null(error);
 
-        root.container.Build<ChatPresenter>().SendChatMessage("can you hear me");
+        GarageScene.Say("can you hear me");
         string muted = StringTableBase<StringTable>.Instance.GetString(ChatReasonCode.STR_CHAT_REASON_MUTED.ToString());
-        Assert.True(Frames.RunUntil(() => Shown(chat).Any(l => l.Contains(muted)), 10), "the muted player's line was not refused");
-        Assert.DoesNotContain(Shown(chat), l => l.Contains("can you hear me"));
+        Assert.True(Frames.RunUntil(() => GarageScene.Shown().Any(l => l.Contains(muted)), 10), "the muted player's line was not refused");
+        Assert.DoesNotContain(GarageScene.Shown(), l => l.Contains("can you hear me"));
         lock (heardByB.Said) Assert.DoesNotContain(heardByB.Said, l => l.Contains("can you hear me"));
     }
 }

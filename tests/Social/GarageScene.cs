@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -9,8 +10,8 @@ namespace Tests.Social
     // the objects the scene holds (Tests.Garage.GarageScene), whose context builds the garage root (MainLevel); the
     // social tests act through the scene's objects and that root's container. The game's service connections are
     // made once a program, under the name of the player then logged in: they are dropped first, so that the game
-    // makes them again under this player's name, and so are the caller's roles, the chat settings and the
-    // local player's name the game keeps.
+    // makes them again under this player's name, and so are the caller's roles, the chat settings, the local
+    // player's name and the time of the last line sent (the engine's clock starts again) the game keeps.
     static class GarageScene
     {
         public static MainLevel Enter(string user, params Type[] views)
@@ -58,6 +59,7 @@ namespace Tests.Social
             CachedGameData.lastState = null;
             CachedGameData.audioData = null;
             typeof(PlatoonController).GetField("cachedLocalUserName", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            typeof(ChatPermissions).GetField("lastSendTime", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, float.MinValue);
         }
 
         static MainLevel Root()
@@ -77,15 +79,39 @@ namespace Tests.Social
         }
 
         /// <summary>
-        /// The player presses the social key, which opens the garage's social screen (its friends tab on).
+        /// The player clicks into the garage's chat line, types the text and presses Return.
         /// </summary>
-        public static void OpenSocialScreen()
+        public static void Say(string text)
         {
-            string key = ResourceStrings.Lookup(-700118379);
+            ChatInput line = Find<HUDChatWidget>().editText;
+            UIStandIn.Select(line.gameObject);
+            EngineHost.RunFrames(2);
+            UIStandIn.Type(line, text);
+            Press("Return");
+        }
+
+        /// <summary>
+        /// The lines the garage's chat shows.
+        /// </summary>
+        public static string[] Shown()
+        {
+            return Find<HUDChatWidget>().serverText.Select(l => l.text).Where(t => !string.IsNullOrEmpty(t)).ToArray();
+        }
+
+        static void Press(string key)
+        {
             EngineHost.SetAxis(key, 1);
             EngineHost.RunFrames(1);
             EngineHost.SetAxis(key, 0);
             EngineHost.RunFrames(1);
+        }
+
+        /// <summary>
+        /// The player presses the social key, which opens the garage's social screen (its friends tab on).
+        /// </summary>
+        public static void OpenSocialScreen()
+        {
+            Press(ResourceStrings.Lookup(-700118379));
             Assert.True(Find<global::Social>().gameObject.activeInHierarchy, "the social key did not open the social screen");
         }
 

@@ -9,6 +9,8 @@ public static partial class GameScenes
     // their signal to it. The squad invite pop-up stands beside the screen.
     static partial void BuildGarageSocial(GameObject root)
     {
+        BuildChatWidget(root);
+
         GameObject social = EngineHost.AddSceneObject(root, typeof(Social)).gameObject;
 
         FriendLayout friends = root.GetComponentInChildren<FriendLayout>(true);
@@ -26,6 +28,25 @@ public static partial class GameScenes
         accept.transform.parent = popup.transform;
         SocialButton(popup, accept, ButtonType.AcceptPlatoonInvite);
     }
+
+    // The chat widget: its input line, the lines it shows (the newest first) and its channel tabs (global, squad
+    // and three friends).
+    static void BuildChatWidget(GameObject root)
+    {
+        HUDChatWidget chat = (HUDChatWidget)EngineHost.AddSceneObject(root, typeof(HUDChatWidget));
+        chat.serverText = new UILabel[ChatLines];
+        for (int i = 0; i < ChatLines; i++)
+        {
+            chat.serverText[i] = (UILabel)EngineHost.AddSceneObject(chat.gameObject, typeof(UILabel));
+        }
+        chat.toggles = new System.Collections.Generic.List<UIToggle>();
+        foreach (HUDChatWidget.ToggleType tab in System.Enum.GetValues(typeof(HUDChatWidget.ToggleType)))
+        {
+            chat.toggles.Add((UIToggle)EngineHost.AddSceneObject(chat.gameObject, typeof(UIToggle)));
+        }
+    }
+
+    const int ChatLines = 10;
 
     // The social screen's tabs are one radio group.
     const int SocialTabs = 15;
