@@ -6,9 +6,9 @@ using UnityEngine;
 using Xunit;
 
 // Chat from the garage scene (job 23): once the garage starts, its chat joins the server channel; a line another
-// player says there comes up in the garage's channel, a line typed into the garage's chat (what the chat widget
-// hands on when the player presses enter) reaches the other player, and so does a whisper (one to a player not
-// on line is refused with the reason). With the player's chat filter on, a filtered word in another player's
+// player says there comes up in the garage's chat widget, a line the player types into its line and sends with
+// Return reaches the other player and comes up too, and so does a whisper (one to a player not on line is
+// refused with the reason). With the player's chat filter on, a filtered word in another player's
 // line comes up masked, also when spelt with an alternative letter or with an ignored character inside. A
 // player a moderator mutes is shown the mute's notice, and the player's lines are refused with the reason and
 // reach no one.
