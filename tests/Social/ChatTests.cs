@@ -1,51 +1,44 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
-// Chat (job 23) beyond the garage's lines and whispers (GarageChatTests): a line typed while chat still connects
-// is sent once it connects.
+// Chat (job 23) beyond the garage's lines and whispers (GarageChatTests): a line the garage's chat is handed
+// while it still connects (what its widget hands on when the player presses enter) is sent once it connects.
 namespace Tests.Social
 {
 public class ChatTests : IDisposable
 {
-    readonly List<IDisposable> players = new List<IDisposable>();
-
-    public ChatTests()
-    {
-        GameServicesServer.Start();
-        PlayerEvriVexServer.Start();
-        EngineHost.Reset();
-    }
+    ChatClient b;
 
     public void Dispose()
     {
-        foreach (IDisposable player in players) player.Dispose();
-    }
-
-    static string[] Shown(ChatPresenterBase chat)
-    {
-        ChatMessage2[] messages = chat.GetChannelMessages(null);
-        return messages == null ? new string[0] : messages.Select(m => m.ToString()).ToArray();
+        if (b != null) b.Disconnect();
+        GameConnections.CloseAll();
     }
 
     [Fact]
     public void ALineTypedWhileChatConnectsIsSentOnceConnected()
     {
-        string nameB = "chat-b-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        Lines heardByB = new Lines();
-        ChatClient b = ChatPlayer.LogIn(nameB, heardByB);
-        Frames.RunUntil(() => false, 0.5f);
+        // The garage's chat starts connecting as the garage wakes, and its lines need the player's level, which
+        // comes about as soon: the log-in is made again (up to five times) until the level comes first.
+        Lines heardByB = null;
+        MainLevel root = null;
+        for (int attempt = 0; attempt < 5 && (root == null || root.container.Build<ChatPresenterBase>().IsReadyToChat()); attempt++)
+        {
+            if (b != null) b.Disconnect();
+            GameConnections.CloseAll();
+            GarageScene.Start();
+            heardByB = new Lines();
+            b = ChatPlayer.LogIn("chat-b-" + Guid.NewGuid().ToString("N").Substring(0, 8), heardByB);
+            root = GarageScene.LogInUntilTheGarageWakes("chat-a-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            bool levelKnown = false;
+            root.container.Build<IPlayerLevel>().OnPlayerLevelChanged(level => levelKnown = true);
+            Assert.True(Frames.RunUntil(() => levelKnown, 10), "the player's level never came");
+        }
+        Assert.False(root.container.Build<ChatPresenterBase>().IsReadyToChat(), "the garage's chat always connected before the player's level came");
 
-        SocialPlayer a = new SocialPlayer("chat-a-" + Guid.NewGuid().ToString("N").Substring(0, 8));
-        players.Add(a);
-        ChatPresenterBase chat = a.Chat;
-        Assert.False(chat.IsReadyToChat());
-        a.Container.Build<ChatPresenter>().SendChatMessage("early line");
-        a.Start();
-        Assert.True(Frames.RunUntil(() => { lock (heardByB.Said) return heardByB.Said.Any(l => l.Contains("early line")); }, 10), "the early line was lost: " + string.Join(" | ", Shown(chat)));
-        b.Disconnect();
+        root.container.Build<ChatPresenter>().SendChatMessage("early line");
+        Assert.True(Frames.RunUntil(() => { lock (heardByB.Said) return heardByB.Said.Any(l => l.Contains("early line")); }, 10), "the early line was lost");
     }
 }
 }

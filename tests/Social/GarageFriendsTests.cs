@@ -7,8 +7,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Friends from the garage scene (job 24): the logged-in player types another player's name into the scene's
-// friends panel and clicks its invite button; the other player accepts, and the panel then
+// Friends from the garage scene (job 24): the logged-in player opens the social screen with its key, types
+// another player's name into its friends panel and clicks the panel's invite button; the other player accepts, and the panel then
 // lists the other player as a friend who is on line; inviting a friend again is refused. The other player removes the friend: the panel drops
 // the row as the server's push arrives. Invited and accepted again, the player blocks the friend from the
 // row's menu: the other player is told and the row goes.
@@ -54,10 +54,9 @@ public class GarageFriendsTests : IDisposable
         MainLevel root = GarageScene.Enter(nameA);
         FriendsManager friends = root.container.Build<FriendsManager>();
         Assert.True(Frames.RunUntil(() => friends.IsInitialized(), 20), "the garage's friends list never connected");
+        GarageScene.OpenSocialScreen();
         FriendLayout layout = GarageScene.Find<FriendLayout>();
-        GameObject invite = new GameObject("Invite");
-        invite.transform.parent = layout.transform;
-        GameObject inviteButton = GarageScene.Button(layout, invite, ButtonType.InviteUser);
+        GameObject inviteButton = GarageScene.Button(layout, ButtonType.InviteUser);
         EngineHost.RunFrames(1);
 
         string nameB = "friends-b-" + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -77,13 +76,13 @@ public class GarageFriendsTests : IDisposable
         Assert.Equal(StringTableBase<StringTable>.Instance.GetString(SocialReason.STR_SOCIAL_REASON_USER_ALREADY_FRIENDS.ToString()), layout._friendNotFoundPanel.label.text);
 
         bool removed = false;
-        SocialPlayer.As(b, () => requests.Create<RemoveFriendRequest, string>(nameA)
+        SecondPlayer.As(b, () => requests.Create<RemoveFriendRequest, string>(nameA)
             .SetAnswer(new ServiceAnswer<IList<PayloadEnvelope>>(list => removed = true, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
         Assert.True(Frames.RunUntil(() => removed && !Lists(layout, nameB), 10), "the friend b removed is still listed");
 
         string blockedBy = null;
         LobbyScreenBridge blocked = null;
-        SocialPlayer.As(b, () => blocked = new LobbyScreenBridge(new ListenerFactory()));
+        SecondPlayer.As(b, () => blocked = new LobbyScreenBridge(new ListenerFactory()));
         blocked.Bind<FriendBlockedEvent, NamedItems>(items => blockedBy = items.Name);
         UIStandIn.Click(inviteButton);
         Assert.True(Frames.RunUntil(() => Lists(layout, nameB, FriendInviteStatus.InviteSent), 10), "the second invite is not listed");
@@ -96,7 +95,7 @@ public class GarageFriendsTests : IDisposable
     void Accept(RequestFactory requests, string inviter)
     {
         IList<PayloadEnvelope> accepted = null;
-        SocialPlayer.As(b, () => requests.Create<IRoomRequest2, string>(inviter)
+        SecondPlayer.As(b, () => requests.Create<IRoomRequest2, string>(inviter)
             .SetAnswer(new ServiceAnswer<IList<PayloadEnvelope>>(list => accepted = list, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
         Assert.True(Frames.RunUntil(() => accepted != null, 10), "b's accept was not answered");
     }

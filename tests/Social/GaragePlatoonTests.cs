@@ -7,8 +7,8 @@ using Svelto.ServiceLayer;
 using UnityEngine;
 using Xunit;
 
-// Platoons from the garage scene (job 25): the logged-in player types another player's name into the scene's
-// squad panel and clicks its invite button; the invite reaches the other player, who accepts
+// Platoons from the garage scene (job 25): the logged-in player opens the social screen's squad tab, types
+// another player's name into its squad panel and clicks the panel's invite button; the invite reaches the other player, who accepts
 // it, and the squad panel then lists both players; inviting a member again is refused. The player kicks the other from the row's menu: the
 // other player is out and the panel lists the player alone. The other player then invites the player: the
 // invite pop-up comes up, the player accepts it and the panel shows the member's view of both; the player
@@ -35,11 +35,11 @@ public class GaragePlatoonTests : IDisposable
     public void AnInviteFromTheSquadPanelIsAcceptedListedKickedAndLeft()
     {
         string nameA = "squad-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        MainLevel root = GarageScene.Enter(nameA, typeof(PlatoonInvitePopup));
+        MainLevel root = GarageScene.Enter(nameA);
         PlatoonController platoons = root.container.Build<PlatoonController>();
         Assert.True(Frames.RunUntil(() => platoons.IsContextReady(), 20), "the garage's social connection never came up");
         PlatoonLayout layout = GarageScene.Find<PlatoonLayout>();
-        GameObject inviteButton = GarageScene.Button(layout, layout._platoonOwnerSearchButton.gameObject, ButtonType.InviteUser);
+        GameObject inviteButton = GarageScene.Button(layout, ButtonType.InviteUser);
         // The room server's lobby of the garage's game mode, which the platoon's room is found in.
         string lobby = null;
         ServiceLocator.GetInstance().CurrentConnection().Multiplayer.CreateRoom(null, ResourceStrings.Lookup(-700116297), true,
@@ -52,12 +52,13 @@ public class GaragePlatoonTests : IDisposable
         b.FetchProfile(d => connected = true, e => Assert.Fail(e.Message));
         Assert.True(Frames.RunUntil(() => connected, 20), "b never connected");
         LobbyScreenBridge invitee = null;
-        SocialPlayer.As(b, () => invitee = new LobbyScreenBridge(new ListenerFactory()));
+        SecondPlayer.As(b, () => invitee = new LobbyScreenBridge(new ListenerFactory()));
         string invitedTo = null;
         invitee.CreateListener<IInviteEvents, string, string[]>((platoonId, invites) => invitedTo = platoonId);
 
-        // The squad tab shows the panel; the player types the name and clicks invite.
-        layout.gameObject.SetActive(true);
+        // The social screen's squad tab shows the panel; the player types the name and clicks invite.
+        GarageScene.OpenSocialScreen();
+        UIStandIn.Click(layout.platoonButton.gameObject);
         EngineHost.RunFrames(1);
         UIStandIn.Type(layout._platoonOwnerSearchEdit, nameB);
         UIStandIn.Click(inviteButton);
@@ -65,7 +66,7 @@ public class GaragePlatoonTests : IDisposable
 
         RequestFactory requests = root.container.Build<RequestFactory>();
         ChannelInfo accepted = null;
-        SocialPlayer.As(b, () => requests.Create<IChatAnswer, string>(invitedTo)
+        SecondPlayer.As(b, () => requests.Create<IChatAnswer, string>(invitedTo)
             .SetAnswer(new ServiceAnswer<ChannelInfo>(info => accepted = info, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
         Assert.True(Frames.RunUntil(() => accepted != null && ListedPlayers(layout) == 2, 10), "the squad panel never listed both players");
         UIStandIn.Click(inviteButton);
@@ -77,12 +78,10 @@ public class GaragePlatoonTests : IDisposable
 
         // b asks a in; a's invite pop-up comes up and a accepts it, then leaves by the member view's button.
         PlatoonInvitePopup popup = GarageScene.Find<PlatoonInvitePopup>();
-        GameObject acceptButton = new GameObject("Accept");
-        acceptButton.transform.parent = popup.transform;
-        GarageScene.Button(popup, acceptButton, ButtonType.AcceptPlatoonInvite);
-        GameObject leaveButton = GarageScene.Button(layout, layout._platoonMemberLeaveButton.gameObject, ButtonType.LeavePlatoon);
+        GameObject acceptButton = GarageScene.Button(popup, ButtonType.AcceptPlatoonInvite);
+        GameObject leaveButton = GarageScene.Button(layout, ButtonType.LeavePlatoon);
         Party invited = null;
-        SocialPlayer.As(b, () => requests.Create<ILeagueInviteRequest, SettingEntry>(new SettingEntry(nameB, nameA, lobby, false))
+        SecondPlayer.As(b, () => requests.Create<ILeagueInviteRequest, SettingEntry>(new SettingEntry(nameB, nameA, lobby, false))
             .SetAnswer(new ServiceAnswer<Party>(party => invited = party, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
         Assert.True(Frames.RunUntil(() => invited != null && popup.gameObject.activeSelf, 10), "a's invite pop-up never came up");
         EngineHost.RunFrames(1);
@@ -97,7 +96,7 @@ public class GaragePlatoonTests : IDisposable
         UIStandIn.Click(inviteButton);
         Assert.True(Frames.RunUntil(() => invitedTo != null, 10), "the second invite never reached b");
         accepted = null;
-        SocialPlayer.As(b, () => requests.Create<IChatAnswer, string>(invitedTo)
+        SecondPlayer.As(b, () => requests.Create<IChatAnswer, string>(invitedTo)
             .SetAnswer(new ServiceAnswer<ChannelInfo>(info => accepted = info, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
         Assert.True(Frames.RunUntil(() => accepted != null && ListedPlayers(layout) == 2, 10), "the squad panel never listed both players again");
         b.advj(new OperationRequest { OperationCode = (byte)SocialServiceLayer.Photon.SocialOperationCode.LeavePlatoon }, e => Assert.Fail(e.Message), true, 0);

@@ -1,0 +1,71 @@
+using Mothership;
+using UnityEngine;
+
+public static partial class GameScenes
+{
+    // The garage's social screen (the social key opens it; it hides itself at its start) holds the friends and
+    // squad panels (their layouts stand under the root, BuildGarage) and their tabs, one of which is on: a tab
+    // shows its panel while on (the squad panel also hides itself once injected). The buttons under a panel send
+    // their signal to it. The squad invite pop-up stands beside the screen.
+    static partial void BuildGarageSocial(GameObject root)
+    {
+        BuildChatWidget(root);
+
+        GameObject social = EngineHost.AddSceneObject(root, typeof(Social)).gameObject;
+
+        FriendLayout friends = root.GetComponentInChildren<FriendLayout>(true);
+        SocialTab(social, friends.friendButton, friends.gameObject);
+        SocialButton(friends, friends._platoonOwnerSearchButton.gameObject, ButtonType.InviteUser);
+
+        PlatoonLayout squad = root.GetComponentInChildren<PlatoonLayout>(true);
+        SocialTab(social, squad.platoonButton, squad.gameObject);
+        SocialButton(squad, squad._platoonOwnerSearchButton.gameObject, ButtonType.InviteUser);
+        SocialButton(squad, squad._platoonMemberLeaveButton.gameObject, ButtonType.LeavePlatoon);
+        friends.friendButton.value = true;
+
+        Component popup = EngineHost.AddSceneObject(root, typeof(PlatoonInvitePopup));
+        GameObject accept = new GameObject("Accept");
+        accept.transform.parent = popup.transform;
+        SocialButton(popup, accept, ButtonType.AcceptPlatoonInvite);
+    }
+
+    // The chat widget: its input line, the lines it shows (the newest first) and its channel tabs (global, squad
+    // and three friends).
+    static void BuildChatWidget(GameObject root)
+    {
+        HUDChatWidget chat = (HUDChatWidget)EngineHost.AddSceneObject(root, typeof(HUDChatWidget));
+        chat.serverText = new UILabel[ChatLines];
+        for (int i = 0; i < ChatLines; i++)
+        {
+            chat.serverText[i] = (UILabel)EngineHost.AddSceneObject(chat.gameObject, typeof(UILabel));
+        }
+        chat.toggles = new System.Collections.Generic.List<UIToggle>();
+        foreach (HUDChatWidget.ToggleType tab in System.Enum.GetValues(typeof(HUDChatWidget.ToggleType)))
+        {
+            chat.toggles.Add((UIToggle)EngineHost.AddSceneObject(chat.gameObject, typeof(UIToggle)));
+        }
+    }
+
+    const int ChatLines = 10;
+
+    // The social screen's tabs are one radio group.
+    const int SocialTabs = 15;
+
+    // A panel and its tab stand on the social screen: the tab shows the panel while on.
+    static void SocialTab(GameObject social, UIToggle tab, GameObject panel)
+    {
+        panel.transform.parent = social.transform;
+        tab.transform.parent = social.transform;
+        tab.group = SocialTabs;
+        panel.SetActive(false);
+        EventDelegate.Add(tab.onChange, () => panel.SetActive(UIToggle.current.value));
+    }
+
+    // A button that sends the signal to the panel when clicked.
+    static void SocialButton(Component panel, GameObject button, ButtonType signal)
+    {
+        UIGenericButtonBroadcaster broadcaster = button.AddComponent<UIGenericButtonBroadcaster>();
+        broadcaster.listener = panel.transform;
+        broadcaster.buttonType = signal;
+    }
+}
