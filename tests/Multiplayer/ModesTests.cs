@@ -30,20 +30,6 @@ public class ModesTests : IDisposable
         Assert.True(Frames.RunUntil(() => { lock (battle.Opponent.Events) return battle.Opponent.Events.Contains(BattleServer.RegisterNewMachine); }, 20), "the player never spawned\n" + MultiplayerBattle.Errors());
     }
 
-    // a view the battle's scene holds besides the battle's own
-    T InBattleScene<T>() where T : Component
-    {
-        T view = null;
-        Action<string, GameObject> scene = EngineHost.SceneBuilding;
-        EngineHost.SceneBuilding = (name, root) =>
-        {
-            scene(name, root);
-            if (name == BattleServer.SceneName) view = (T)EngineHost.AddSceneObject(root, typeof(T));
-        };
-        EnterWhenBothSpawned();
-        return view;
-    }
-
     // a player's id in the battle server's battle
     static int BattleId(string user)
     {
@@ -64,23 +50,14 @@ public class ModesTests : IDisposable
     [Fact]
     public void TheCoreSpawnsAtTheCentreOnceBothTeamsAreInAndIsPickedUpAndDeliveredInTheShield()
     {
-        Vector3 shieldAt = new Vector3(0f, 0f, 30f);
-        Action<string, GameObject> scene = EngineHost.SceneBuilding;
-        EngineHost.SceneBuilding = (name, root) =>
-        {
-            scene(name, root);
-            if (name != BattleServer.SceneName) return;
-            AlliesFusionShield shield = (AlliesFusionShield)EngineHost.AddSceneObject(root, typeof(AlliesFusionShield));
-            shield.transform.position = shieldAt;
-            shield.capsuleCollider.radius = 5f;
-        };
-        ProtoniumCoreController core = InBattleScene<ProtoniumCoreController>();
+        EnterWhenBothSpawned();
+        ProtoniumCoreController core = MultiplayerBattle.View<ProtoniumCoreController>();
+        Vector3 shieldAt = MultiplayerBattle.View<AlliesFusionShield>().transform.position;
 
         Assert.True(Frames.RunUntil(() => core.gameObject.activeSelf, 20), "the core never spawned\n" + MultiplayerBattle.Errors());
         Assert.Equal(Vector3.zero, core.transform.position);
 
-        // the player's robot that reaches it carries it (the scene's core holds its four particle systems)
-        core.particles = Array.ConvertAll(new int[4], i => new GameObject("particles").AddComponent<ParticleSystem>());
+        // the player's robot that reaches it carries it
         Rigidbody robot = battle.Root.container.Build<ApplicationEvents>().GetMachineView(battle.User).moduleList[0].rigidBody;
         Assert.True(Frames.RunUntil(() => { robot.position = Vector3.zero; return core.mcParticles.robotRB == robot; }, 20), "the player did not pick the core up\n" + MultiplayerBattle.Errors());
         Assert.True(core.pickedUpTrail.gameObject.activeSelf);
@@ -126,7 +103,8 @@ public class ModesTests : IDisposable
             Tests.Garage.GarageRoot.Press(PitKey);
         };
         Tests.Garage.GarageScene.Build(root => EngineHost.AddSceneObject(root, typeof(Mothership.EnterPlanetDialogue)));
-        Simulation.Pit.PitModeHudView hud = InBattleScene<Simulation.Pit.PitModeHudView>();
+        EnterWhenBothSpawned();
+        Simulation.Pit.PitModeHudView hud = MultiplayerBattle.View<Simulation.Pit.PitModeHudView>();
         Assert.Equal(GameModeType.Pit, WorldSwitcher.GetGameMode());
         int me = BattleId(battle.User);
         int leader = -1;

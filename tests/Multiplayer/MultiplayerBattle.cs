@@ -7,10 +7,8 @@ namespace Tests.Multiplayer
 {
     // The running two-player battle the multiplayer jobs are tested in: the player logged in to the garage and
     // an opponent (BattleOpponent), each with a saved robot of two chassis cubes; the player presses the
-    // garage's battle button and both are matched and sent to the battle server. The battle scene holds what
-    // scenes hold (not in the sources): the object of the shared network components (found by its tag), the
-    // level's effects, the HUD views (the hints and the power bar among them) and the pause menu; the chassis
-    // cube's asset is what the cube assets hold.
+    // garage's battle button and both are matched and sent to the battle server, whose map is the program's
+    // (GameScenes); the chassis cube's asset is what the cube assets hold.
     // Enter returns once the battle's root is up.
     sealed class MultiplayerBattle : IDisposable
     {
@@ -22,7 +20,6 @@ namespace Tests.Multiplayer
         // the game mode both queue for, and how the player picks it in the garage (by default the battle button's)
         public GameModeType Mode = GameModeType.Normal;
         public Action ChooseMode;
-        public PauseMenuWidgetSimulation PauseMenu { get; private set; }
         // the opponent's saved robot, when it is not the player's
         public byte[] OpponentRobot;
         // the player's saved robot, when it is not the two chassis cubes
@@ -34,19 +31,6 @@ namespace Tests.Multiplayer
             Environment.SetEnvironmentVariable("STANDIN_MATCH_PLAYERS", "2");
             BattleServer.Start();
             Tests.Garage.GarageLogIn.Start(typeof(Mothership.BattleOnlineButton));
-            EngineHost.SceneTable[BattleServer.SceneName] = "SimulationContextMultiplayer";
-            Action<string, GameObject> garage = EngineHost.SceneBuilding;
-            EngineHost.SceneBuilding = (scene, root) =>
-            {
-                garage(scene, root);
-                if (scene != BattleServer.SceneName) return;
-                new GameObject("network") { tag = ResourceStrings.Lookup(-700066266) }.transform.parent = root.transform;
-                foreach (Type view in new[] { typeof(DeadCubeEffectData), typeof(MachineTeleportData), typeof(MinimapView), typeof(SimulationCamera), typeof(HintSystemData), typeof(Simulation.PowerBarNodeHolder) })
-                {
-                    EngineHost.AddSceneObject(root, view);
-                }
-                PauseMenu = (PauseMenuWidgetSimulation)EngineHost.AddSceneObject(root, typeof(PauseMenuWidgetSimulation));
-            };
         }
 
         public void Dispose()
@@ -90,6 +74,12 @@ namespace Tests.Multiplayer
         {
             PlayerAccount account = GameServicesServer.State.AccountOf(user);
             lock (account.Slots) account.Slots[account.SelectedSlot].RobotData = robot ?? Tests.Battle.PracticeBattle.Robot((Chassis, 1, 1, 1), (Chassis, 1, 2, 1));
+        }
+
+        // a view the battle's scene holds
+        public static T View<T>() where T : Component
+        {
+            return UnityEngine.Object.FindObjectOfType<SimulationContextMultiplayer>().GetComponentInChildren<T>(true);
         }
 
         // a compressed position's value along one axis, as the battle server sends positions

@@ -161,9 +161,7 @@ public class MultiplayerBattleTests : IDisposable
         battle.Enter();
         TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
         Assert.True(Frames.RunUntil(() => targets.IsReady() && battle.Root.container.Build<LobbyStartCountdown>().IsStopped(), 20), "the game never started\n" + MultiplayerBattle.Errors());
-        PauseMenuWidgetSimulation menu = battle.PauseMenu;
-        // its panel per menu type, as the view holds them
-        menu.menuTypePanels = new[] { new GameObject("battle"), new GameObject("test"), new GameObject("pit"), new GameObject("classic"), new GameObject("spectator") };
+        PauseMenuWidgetSimulation menu = MultiplayerBattle.View<PauseMenuWidgetSimulation>();
         string key = ResourceStrings.Lookup(-700111107);
         EngineHost.SetAxis(key, 1f);
         Assert.True(Frames.RunUntil(() => menu.IsActive(), 1), "the pause menu did not open");

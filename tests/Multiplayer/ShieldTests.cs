@@ -21,14 +21,8 @@ public class ShieldTests : IDisposable
     [Fact]
     public void TheShieldStatesTurnThePlayersTeamShieldOffAndOn()
     {
-        AlliesFusionShield shield = null;
-        Action<string, GameObject> scene = EngineHost.SceneBuilding;
-        EngineHost.SceneBuilding = (name, root) =>
-        {
-            scene(name, root);
-            if (name == BattleServer.SceneName) shield = (AlliesFusionShield)EngineHost.AddSceneObject(root, typeof(AlliesFusionShield));
-        };
         battle.Enter();
+        AlliesFusionShield shield = MultiplayerBattle.View<AlliesFusionShield>();
         TargetHierarchyMap bases = battle.Root.container.Build<TargetHierarchyMap>();
         TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
         Assert.True(Frames.RunUntil(() => targets.IsReady() && bases.CountStored(TargetType.TeamBase) == 2, 20), "the team bases were not placed\n" + MultiplayerBattle.Errors());

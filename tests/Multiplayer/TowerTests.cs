@@ -26,16 +26,8 @@ public class TowerTests : IDisposable
     {
         // holding one tower scales the team's protonivity by 1.5 (the game services' tower upgrades), on the HUD's panel
         GameServicesServer.State.Table(55)["1"] = new ExitGames.Client.Photon.Hashtable { { "protonivityMultiplier", 1.5f }, { "protonivityBonus", 0f } };
-        Simulation.NormalModeBattleStatsView hud = null;
-        Action<string, GameObject> scene = EngineHost.SceneBuilding;
-        EngineHost.SceneBuilding = (name, root) =>
-        {
-            scene(name, root);
-            if (name != BattleServer.SceneName) return;
-            hud = (Simulation.NormalModeBattleStatsView)EngineHost.AddSceneObject(root, typeof(Simulation.NormalModeBattleStatsView));
-            hud.TowerHexagons = new UISprite[0];
-        };
         battle.Enter();
+        Simulation.NormalModeBattleStatsView hud = MultiplayerBattle.View<Simulation.NormalModeBattleStatsView>();
         TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
         Assert.True(Frames.RunUntil(() => targets.IsReady() && GameObject.Find(ResourceStrings.Lookup(-700155066) + "mid") != null && battle.Opponent.Id >= 0, 20), "the towers were not built\n" + MultiplayerBattle.Errors());
         TargetHierarchyMap ids = battle.Root.container.Build<TargetHierarchyMap>();
@@ -49,7 +41,7 @@ public class TowerTests : IDisposable
             data.Fill(Vector3.zero, Vector3.zero, Vector3.zero, Vector3.up, ids.GetStored(TargetType.Player, shooter), new WeaponSubCategory(WeaponCategory.LaserCannon, WeaponSize.Small), hits, 1f);
             return data;
         };
-        Dictionary<int, bool> minimap = (Dictionary<int, bool>)typeof(MinimapView).GetField("_towerTeams", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UnityEngine.Object.FindObjectOfType<MinimapView>());
+        Dictionary<int, bool> minimap = (Dictionary<int, bool>)typeof(MinimapView).GetField("_towerTeams", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(MultiplayerBattle.View<MinimapView>());
 
         battle.Root.container.Build<CommandFactory2>().Build<FusionTowerDamageCommand>().Inject(shot(LayerPosition.mid, targets.GetPlayerId())).Execute();
         Assert.True(Frames.RunUntil(() => mid.health == 0, 5), "the hit did not reach the tower: " + mid.health + "\n" + MultiplayerBattle.Errors());

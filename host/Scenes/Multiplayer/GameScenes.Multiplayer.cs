@@ -1,10 +1,40 @@
+using System;
 using UnityEngine;
 
 public static partial class GameScenes
 {
-    // The multiplayer map: the object of the shared network components, found by its tag.
+    // The multiplayer map: the object of the shared network components (found by its tag), the level's effects
+    // (dead cubes, teleport), the minimap, the camera, the HUD's hints and power bar, the pause menu with its panel
+    // per menu type, the modes' views: the protonium core with its particle systems, the player's team fusion shield
+    // (off the spawn line, where a carried core is delivered), the normal battle's stats HUD with a hexagon per fusion
+    // tower, the Pit's HUD. The spawn points are the battle server's.
     static partial void BuildMultiplayer(GameObject root)
     {
         new GameObject("network") { tag = ResourceStrings.Lookup(-700066266) }.transform.parent = root.transform;
+        foreach (Type view in new[] { typeof(DeadCubeEffectData), typeof(MachineTeleportData), typeof(MinimapView), typeof(SimulationCamera), typeof(HintSystemData), typeof(Simulation.PowerBarNodeHolder), typeof(Simulation.Pit.PitModeHudView) })
+        {
+            EngineHost.AddSceneObject(root, view);
+        }
+        PauseMenuWidgetSimulation menu = (PauseMenuWidgetSimulation)EngineHost.AddSceneObject(root, typeof(PauseMenuWidgetSimulation));
+        menu.menuTypePanels = MultiplayerChildren(menu.gameObject, Enum.GetValues(typeof(PauseMenuWidgetSimulation.MenuType)).Length, "panel");
+        ProtoniumCoreController core = (ProtoniumCoreController)EngineHost.AddSceneObject(root, typeof(ProtoniumCoreController));
+        core.particles = Array.ConvertAll(MultiplayerChildren(core.gameObject, 5, "particles"), p => p.AddComponent<ParticleSystem>());
+        AlliesFusionShield shield = (AlliesFusionShield)EngineHost.AddSceneObject(root, typeof(AlliesFusionShield));
+        shield.transform.position = new Vector3(0f, 0f, 30f);
+        shield.capsuleCollider.radius = 5f;
+        Simulation.NormalModeBattleStatsView stats = (Simulation.NormalModeBattleStatsView)EngineHost.AddSceneObject(root, typeof(Simulation.NormalModeBattleStatsView));
+        stats.TowerHexagons = Array.ConvertAll(MultiplayerChildren(stats.gameObject, (int)LayerPosition.count, "hexagon"), h => h.AddComponent<UISprite>());
+    }
+
+    // count objects under a multiplayer map's view
+    static GameObject[] MultiplayerChildren(GameObject view, int count, string name)
+    {
+        GameObject[] children = new GameObject[count];
+        for (int i = 0; i < count; i++)
+        {
+            children[i] = new GameObject(name);
+            children[i].transform.parent = view.transform;
+        }
+        return children;
     }
 }
