@@ -152,9 +152,9 @@ public class MultiplayerBattleTests : IDisposable
         Assert.Equal(MultiplayerBattle.Position((short)(160 * (targets.GetPlayerId() + 1))), mine.moduleList[0].rigidBody.position.x, 1);
     }
 
-    // job 21: once the game is on, the pause key opens the battle's pause menu; its surrender button asks the battle
-    // server to end the game, which the player loses (the game-lost handler opens the stats screen) and the opponent
-    // wins (the pause menu's leave is tested in the practice battle)
+    // job 21: once the game is on, the pause key opens the battle's pause menu; its surrender button (the scene's)
+    // asks the battle server to end the game, which the player loses (the game-lost handler opens the stats screen)
+    // and the opponent wins (the pause menu's leave is tested in the practice battle)
     [Fact]
     public void ThePauseMenuSurrenderLosesTheGame()
     {
@@ -167,7 +167,9 @@ public class MultiplayerBattleTests : IDisposable
         Assert.True(Frames.RunUntil(() => menu.IsActive(), 1), "the pause menu did not open");
         EngineHost.SetAxis(key, 0f);
         Assert.True(menu.menuTypePanels[(int)PauseMenuWidgetSimulation.MenuType.BattleMode].activeSelf);
-        menu.Listen(ButtonType.Surrender);
+        // the player clicks the battle panel's surrender button (a frame on, once the button has started)
+        EngineHost.RunFrames(1);
+        UIStandIn.Click(Array.Find(menu.GetComponentsInChildren<UIGenericButtonBroadcaster>(), b => b.buttonType == ButtonType.Surrender).gameObject);
 
         GameEndState end = battle.Root.container.Build<GameEndState>();
         Assert.True(Frames.RunUntil(() => end.GetHasEnded(), 20), "the game did not end\n" + MultiplayerBattle.Errors());

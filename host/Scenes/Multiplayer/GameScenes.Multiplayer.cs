@@ -5,9 +5,10 @@ public static partial class GameScenes
 {
     // The multiplayer map: the object of the shared network components (found by its tag), the level's effects
     // (dead cubes, teleport), the minimap, the camera, the HUD's hints and power bar, the pause menu with its panel
-    // per menu type, the modes' views: the protonium core with its particle systems, the player's team fusion shield
-    // (off the spawn line, where a carried core is delivered), the normal battle's stats HUD with a hexagon per fusion
-    // tower, the Pit's HUD. The spawn points are the battle server's.
+    // per menu type (the battle's with its surrender button), the modes' views: the protonium core with its
+    // particle systems, the player's team fusion shield (off the spawn line, where a carried core is delivered),
+    // the normal battle's stats HUD with a hexagon per fusion tower, the Pit's HUD. The spawn points are the
+    // battle server's.
     static partial void BuildMultiplayer(GameObject root)
     {
         new GameObject("network") { tag = ResourceStrings.Lookup(-700066266) }.transform.parent = root.transform;
@@ -17,6 +18,9 @@ public static partial class GameScenes
         }
         PauseMenuWidgetSimulation menu = (PauseMenuWidgetSimulation)EngineHost.AddSceneObject(root, typeof(PauseMenuWidgetSimulation));
         menu.menuTypePanels = MultiplayerChildren(menu.gameObject, Enum.GetValues(typeof(PauseMenuWidgetSimulation.MenuType)).Length, "panel");
+        UIGenericButtonBroadcaster surrender = MultiplayerChildren(menu.menuTypePanels[(int)PauseMenuWidgetSimulation.MenuType.BattleMode], 1, "surrender")[0].AddComponent<UIGenericButtonBroadcaster>();
+        surrender.listener = menu.transform;
+        surrender.buttonType = ButtonType.Surrender;
         ProtoniumCoreController core = (ProtoniumCoreController)EngineHost.AddSceneObject(root, typeof(ProtoniumCoreController));
         core.particles = Array.ConvertAll(MultiplayerChildren(core.gameObject, 5, "particles"), p => p.AddComponent<ParticleSystem>());
         AlliesFusionShield shield = (AlliesFusionShield)EngineHost.AddSceneObject(root, typeof(AlliesFusionShield));
