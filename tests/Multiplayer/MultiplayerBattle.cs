@@ -6,14 +6,12 @@ using Xunit;
 namespace Tests.Multiplayer
 {
     // The running two-player battle the multiplayer jobs are tested in: the player logged in to the garage and
-    // an opponent (BattleOpponent), each with a saved robot of two chassis cubes; the player presses the
+    // an opponent (BattleOpponent), each with a saved robot (of two chassis cubes unless a test says); the player presses the
     // garage's battle button and both are matched and sent to the battle server, whose map is the program's
-    // (GameScenes); the chassis cube's asset is what the cube assets hold.
+    // (GameScenes), with the cubes of the game services' cube list as the program's cube assets hold them.
     // Enter returns once the battle's root is up.
     sealed class MultiplayerBattle : IDisposable
     {
-        // the game services' chassis cube
-        const uint Chassis = 1;
         public readonly string User = "multi-" + Guid.NewGuid().ToString("N");
         public readonly BattleOpponent Opponent = new BattleOpponent("rival-" + Guid.NewGuid().ToString("N"));
         public MainSimulation Root { get; private set; }
@@ -49,14 +47,10 @@ namespace Tests.Multiplayer
             world.SetValue(null, Activator.CreateInstance(world.FieldType, true));
         }
 
-        // jets: the chassis cubes carry a jet each (and mass, for the jets to push); part: what else they carry
-        public void Enter(bool jets = false, Action<GameObject> part = null)
+        public void Enter()
         {
             SaveRobot(User, Robot);
             SaveRobot(Opponent.User, OpponentRobot);
-            GameObject cube = Tests.Battle.PracticeBattle.CubeAsset(Chassis, jets ? 1f : 0f);
-            if (jets) Tests.Battle.PracticeBattle.AddJet(cube);
-            part?.Invoke(cube);
             Tests.Garage.GarageLogIn.LogIn(User);
             Mothership.BattleOnlineButton battle = UnityEngine.Object.FindObjectOfType<Mothership.BattleOnlineButton>();
             Opponent.Queue(Mode);
@@ -73,7 +67,7 @@ namespace Tests.Multiplayer
         static void SaveRobot(string user, byte[] robot = null)
         {
             PlayerAccount account = GameServicesServer.State.AccountOf(user);
-            lock (account.Slots) account.Slots[account.SelectedSlot].RobotData = robot ?? Tests.Battle.PracticeBattle.Robot((Chassis, 1, 1, 1), (Chassis, 1, 2, 1));
+            lock (account.Slots) account.Slots[account.SelectedSlot].RobotData = robot ?? Tests.Battle.PracticeBattle.Robot((GameScenes.Chassis, 1, 1, 1), (GameScenes.Chassis, 1, 2, 1));
         }
 
         // a view the battle's scene holds

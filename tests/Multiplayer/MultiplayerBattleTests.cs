@@ -48,12 +48,13 @@ public class MultiplayerBattleTests : IDisposable
     }
 
     // job 17: the game is on once the player's robot spawns (the battle server sends the game time); the player holds
-    // the key the robot's jets fire on and they push the robot, the server takes the input change and tells the
+    // the key the jets of the robot (two jet cubes) fire on and they push the robot, the server takes the input change and tells the
     // opponent, and the robot's motion reaches the opponent under the player's id
     [Fact]
     public void TheRobotDrivesAndTheOpponentHearsItsInputAndMotion()
     {
-        battle.Enter(jets: true);
+        battle.Robot = Tests.Battle.PracticeBattle.Robot((GameScenes.Jet, 1, 1, 1), (GameScenes.Jet, 1, 2, 1));
+        battle.Enter();
         // the player's id is the spawn's; the opponent hears of the player's robot
         TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
         Assert.True(Frames.RunUntil(() => { lock (battle.Opponent.Events) return targets.IsReady() && battle.Opponent.Events.Contains(BattleServer.RegisterNewMachine); }, 20), "the player never spawned\n" + MultiplayerBattle.Errors());
@@ -91,17 +92,13 @@ public class MultiplayerBattleTests : IDisposable
         Assert.Equal(x, theirs.position.x, 1);
     }
 
-    // job 17, legs: the opponent's robot, moved from the network, has its legs put their feet on the ground under it
+    // job 17, legs: the opponent's robot (two insect leg cubes), moved from the network, has its legs put their feet
+    // on the ground under it
     [Fact]
     public void TheOpponentsRobotPutsItsLegsFeetOnTheGround()
     {
-        battle.Enter(part: cube =>
-        {
-            Simulation.CubeLeg leg = cube.AddComponent<Simulation.CubeLeg>();
-            leg.footIKTransform = new GameObject("foot").transform;
-            leg.footIKTransform.SetParent(cube.transform);
-            leg.diminishingReturns = new DiminishingReturnsScalar();
-        });
+        battle.OpponentRobot = Tests.Battle.PracticeBattle.Robot((GameScenes.InsectLeg, 1, 1, 1), (GameScenes.InsectLeg, 1, 2, 1));
+        battle.Enter();
         ApplicationEvents machines = battle.Root.container.Build<ApplicationEvents>();
         Assert.True(Frames.RunUntil(() => machines.GetMachineView(battle.Opponent.User)?.activeIndex >= 0, 20), "the opponent was not spawned\n" + MultiplayerBattle.Errors());
         Rigidbody theirs = machines.GetMachineView(battle.Opponent.User).moduleList[0].rigidBody;
@@ -117,8 +114,8 @@ public class MultiplayerBattleTests : IDisposable
 
     // job 19: the opponent's shots at the player's robot go to the battle server as its weapon sends them, which
     // hands the hit cubes to the player as destroyed cubes: a hit short of a cube's health leaves it damaged, the
-    // robot whose last cube is lost dies (its body hidden), and its respawn request brings it back whole where the
-    // server's respawn point puts it
+    // robot whose last cube is lost dies (its body hidden), and its respawn request brings it back whole, its centre
+    // of mass on the server's respawn point
     [Fact]
     public void TheOpponentsShotsKillTheRobotAndItRespawns()
     {
@@ -149,7 +146,7 @@ public class MultiplayerBattleTests : IDisposable
         Assert.True(Frames.RunUntil(() => mine.machineObject.activeSelf, 5), "the dead robot did not respawn\n" + MultiplayerBattle.Errors());
         Assert.Equal(100, cube.health);
         Assert.Equal(100, above.health);
-        Assert.Equal(MultiplayerBattle.Position((short)(160 * (targets.GetPlayerId() + 1))), mine.moduleList[0].rigidBody.position.x, 1);
+        Assert.Equal(MultiplayerBattle.Position((short)(160 * (targets.GetPlayerId() + 1))), mine.moduleList[0].rigidBody.worldCenterOfMass.x, 1);
     }
 
     // job 21: once the game is on, the pause key opens the battle's pause menu; its surrender button (the scene's)
