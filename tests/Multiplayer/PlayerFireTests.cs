@@ -1,13 +1,13 @@
 using System;
-using System.Collections.Generic;
 using Simulation;
 using UnityEngine;
 using Xunit;
 
 // Jobs 18/19 in the multiplayer battle: the player's robot carries the game services' laser cube (type 2, a
-// medium laser) on its chassis, in its weapon order; its laser, fired from the robot's control, strikes the
-// opponent's robot, the shot's damage goes to the battle server, which sends the struck cubes to everyone as
-// destroyed: the opponent's robot on the player's client loses its cubes and dies, and the player gets the kill.
+// medium laser, as the program's cube assets arm it) on its chassis, in its weapon order; its laser, fired from
+// the robot's control, strikes the opponent's robot, the shot's damage goes to the battle server, which sends the
+// struck cubes to everyone as destroyed: the opponent's robot on the player's client loses its cubes and dies, and
+// the player gets the kill.
 namespace Tests.Multiplayer
 {
 public class PlayerFireTests : IDisposable
@@ -23,19 +23,7 @@ public class PlayerFireTests : IDisposable
     [Fact]
     public void ThePlayersLaserKillsTheOpponentsRobot()
     {
-        // the laser cube's asset with the components and node holders its prefab would carry
-        GameObject laser = Tests.Battle.PracticeBattle.CubeAsset(Laser);
-        laser.AddComponent<BaseWeaponMonoBehaviour>();
-        laser.AddComponent<LaserWeaponMonoBehaviour>();
-        WeaponMonoBehaviour weapon = laser.AddComponent<WeaponMonoBehaviour>();
-        weapon.muzzleFlashLocations = new List<Transform> { laser.transform };
-        weapon.horizontalTransform = weapon.verticalTransform = laser.transform;
-        laser.AddComponent<WeaponProjectileMonoBehaviour>().projectilePrefab = Tests.Battle.Weapons.ArmedPractice.Prefab("laser shot", typeof(LaserProjectileMonoBehaviour), typeof(LaserProjectileNodeHolder));
-        foreach (Type node in new[] { typeof(WeaponFireTimingNodeHolder), typeof(FireWeaponNodeHolder), typeof(LaserWeaponShootingNodeHolder), typeof(LoadLaserWeaponStatsNodeHolder), typeof(WeaponSwitchNodeHolder), typeof(WeaponAimNodeHolder) })
-        {
-            laser.AddComponent(node);
-        }
-        battle.Robot = Tests.Battle.PracticeBattle.Robot((1, 1, 1, 1), (Laser, 1, 2, 1));
+        battle.Robot = Tests.Battle.PracticeBattle.Robot((GameScenes.Chassis, 1, 1, 1), (Laser, 1, 2, 1));
         PlayerAccount account = GameServicesServer.State.AccountOf(battle.User);
         lock (account.Slots) account.Slots[account.SelectedSlot].WeaponOrder = new[] { (int)WeaponCategory.LaserCannon * WeaponOrder.WEAPON_ORDER_MULTIPLIER + (int)WeaponSize.Medium };
         battle.Enter();
