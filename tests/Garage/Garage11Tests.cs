@@ -13,11 +13,11 @@ namespace Tests.Garage
 {
 public class Garage11Tests : IDisposable
 {
-    static readonly Type[] ShopViews = { typeof(RobotShopTransactionView), typeof(SellRobotListener), typeof(SellRobotDialog), typeof(RobotSubmissionView) };
+    const int RobotShopKey = -700118281;
 
     public Garage11Tests()
     {
-        GarageLogIn.Start(ShopViews);
+        GarageLogIn.Start();
     }
 
     public void Dispose()
@@ -52,9 +52,19 @@ public class Garage11Tests : IDisposable
         return Tests.Social.GarageScene.Find<T>();
     }
 
+    /// <summary>
+    /// Clicks the view's button that sends the type.
+    /// </summary>
+    static void Press(Component view, ButtonType type)
+    {
+        EngineHost.RunFrames(1);
+        UIStandIn.Click(Array.Find(view.GetComponentsInChildren<UIGenericButtonBroadcaster>(), b => b.buttonType == type).gameObject);
+    }
+
     static RobotShopCommunityListView Shop()
     {
-        SceneView<GarageView>().Listen(ButtonType.FromGarageToShop);
+        GarageRoot.WaitUntilOpen();
+        GarageRoot.Press(RobotShopKey);
         return SceneView<RobotShopCommunityListView>();
     }
 
@@ -108,11 +118,11 @@ public class Garage11Tests : IDisposable
         GameServicesServer.State.AccountOf(seller).Slots[0].RobotData = TwoLaserCubes();
         GarageLogIn.LogIn(seller);
         title = Upload();
-        GarageLogIn.Start(ShopViews);
+        GarageLogIn.Start();
         GarageLogIn.LogIn(buyer);
         RobotShopCommunityListView list = Search(title);
         RobotShopTransactionView purchase = SceneView<RobotShopTransactionView>();
-        list.Listen(ButtonType.BuyRP);
+        Press(list, ButtonType.BuyRP);
         Assert.True(Frames.RunUntil(() => purchase.buyRPConfirmationDialog.activeSelf || purchase.notEnoughRPDialog.activeSelf, 20), "no purchase dialog\n" + Errors());
         Assert.Equal("500", purchase.priceLabel.text);
         return purchase;
@@ -125,7 +135,7 @@ public class Garage11Tests : IDisposable
         PlayerAccount account;
         RobotShopTransactionView purchase = OfferToBuy(600, out seller, out account, out title);
         Assert.True(purchase.buyRPConfirmationDialog.activeSelf);
-        purchase.Listen(ButtonType.Confirm);
+        Press(purchase, ButtonType.Confirm);
         Assert.True(Frames.RunUntil(() => account.Slots.Count == 2, 20), "the robot was never bought\n" + Errors());
         Assert.Equal(100u, account.SoftCurrency);
         Assert.Equal(title, account.Slots[1].Name);
@@ -133,12 +143,11 @@ public class Garage11Tests : IDisposable
         Assert.True(Frames.RunUntil(() => garage.GetSlotCount() == 2, 20), "the garage never showed the robot\n" + Errors());
 
         // the seller, in the shop, collects what the sale earned: 500 robot points for one robot
-        GarageLogIn.Start(ShopViews);
+        GarageLogIn.Start();
         GarageLogIn.LogIn(seller);
         RobotShopCommunityListView list = Shop();
         // the pop-up's labels: robots sold for robot points, robot points, robots sold for galaxy cash, galaxy cash
-        list.collectedEarningsLabels = Array.ConvertAll(new int[4], i => new GameObject().AddComponent<UILabel>());
-        list.Listen(ButtonType.ClaimCommunityShopEarnings);
+        Press(list, ButtonType.ClaimCommunityShopEarnings);
         Assert.True(Frames.RunUntil(() => list.collectedEarningsLabels[1].text != "", 20), "no earnings collected\n" + Errors());
         Assert.True(list.collectedEarningsPopup.activeSelf);
         Assert.Equal(new[] { "1", "500", "0", "0" }, Array.ConvertAll(list.collectedEarningsLabels, l => l.text));
@@ -169,9 +178,9 @@ public class Garage11Tests : IDisposable
         GarageRoot.WaitUntilOpen();
 
         SellRobotDialog dialog = SceneView<SellRobotDialog>();
-        SceneView<SellRobotListener>().Listen(ButtonType.Confirm);
+        Press(SceneView<SellRobotListener>(), ButtonType.Confirm);
         Assert.True(dialog.gameObject.activeSelf);
-        dialog.Listen(ButtonType.Confirm);
+        Press(dialog, ButtonType.Confirm);
         Assert.True(Frames.RunUntil(() => !dialog.gameObject.activeSelf, 20), "the robot was never sold\n" + Errors());
         Assert.Equal(250u, account.SoftCurrency);
         Assert.Empty(account.Slots[0].RobotData);
@@ -191,7 +200,7 @@ public class Garage11Tests : IDisposable
         Assert.True(Frames.RunUntil(() => submission.gameObject.activeSelf, 20), "no submission dialog\n" + Errors() + upload.errorLabel.text);
         string title = "robot-" + Guid.NewGuid().ToString("N");
         submission.nameInput.value = title;
-        submission.Listen(ButtonType.Confirm);
+        Press(submission, ButtonType.Confirm);
         Search(title);
     }
 }

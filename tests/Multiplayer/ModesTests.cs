@@ -102,7 +102,6 @@ public class ModesTests : IDisposable
             Tests.Garage.GarageRoot.Press(PlanetKey);
             Tests.Garage.GarageRoot.Press(PitKey);
         };
-        Tests.Garage.GarageScene.Build(root => EngineHost.AddSceneObject(root, typeof(Mothership.EnterPlanetDialogue)));
         EnterWhenBothSpawned();
         Simulation.Pit.PitModeHudView hud = MultiplayerBattle.View<Simulation.Pit.PitModeHudView>();
         Assert.Equal(GameModeType.Pit, WorldSwitcher.GetGameMode());

@@ -1,0 +1,150 @@
+using Mothership;
+using UnityEngine;
+
+public static partial class GameScenes
+{
+    // The garage scene's shop, battle-mode and settings screens: the depot cart, the premium screen, the robot
+    // shop's dialogs, the tech tree, the planet dialogue with its practice button, the audio volume setter, the
+    // league screen's badges, the level-up widget, the enter-code screen and the first-victory bonus panel.
+    // A screen that hides itself at its start or on injection is left shown; the others start hidden.
+    static partial void BuildGarageShops(GameObject root)
+    {
+        GarageShops.Build(root);
+    }
+
+    static class GarageShops
+    {
+        public static void Build(GameObject root)
+        {
+            BuildDepotCart(root);
+            BuildPremium(root);
+            BuildRobotShop(root);
+            BuildTechTree(root);
+            BuildPlanetDialogue(root);
+            EngineHost.AddSceneObject(root, typeof(AudioVolumeSetter));
+            BuildLeagueScreen(root);
+            BuildLevelUp(root);
+            BuildEnterCode(root);
+            Hidden(root, typeof(FirstVictoryBonusView));
+        }
+
+        // the cart panel: its layout and its listener on one object, its row template holding an add button, and
+        // its confirm button, which has the cart's layout lay the cart out again after a purchase
+        static void BuildDepotCart(GameObject root)
+        {
+            DepotCartLayout cart = (DepotCartLayout)EngineHost.AddSceneObject(root, typeof(DepotCartLayout));
+            cart.gameObject.AddComponent<DepotCartListener>();
+            EngineHost.AddSceneObject(cart.cartWidget, typeof(UIAddToCartButton));
+            UIProcessCartButton confirm = (UIProcessCartButton)EngineHost.AddSceneObject(cart.gameObject, typeof(UIProcessCartButton));
+            confirm.cartLayoutListener = cart.transform;
+        }
+
+        // the premium screen with its six packs' price and time labels, their boxes and the purchase button
+        static void BuildPremium(GameObject root)
+        {
+            BuyPremiumView premium = (BuyPremiumView)EngineHost.AddSceneObject(root, typeof(BuyPremiumView));
+            premium.priceLabels = Widgets<UILabel>(premium.gameObject, 6);
+            premium.timeLabels = Widgets<UILabel>(premium.gameObject, 6);
+            premium.checkboxGroup.checkboxes = Widgets<UIToggle>(premium.checkboxGroup.gameObject, 6);
+            Button(Child(premium.gameObject, "Purchase"), premium, ButtonType.Purchase);
+        }
+
+        // the robot shop: the list's robot-point buy and earnings buttons and the earnings pop-up's labels (robots
+        // sold for robot points, robot points, robots sold for galaxy cash, galaxy cash); the purchase dialogs
+        // with the confirmation's confirm button; the sell button and the sell dialog with its confirm button;
+        // the upload's submission dialog with its confirm button
+        static void BuildRobotShop(GameObject root)
+        {
+            RobotShopCommunityListView list = root.GetComponentInChildren<RobotShopCommunityListView>(true);
+            Button(Child(list.gameObject, "BuyRP"), list, ButtonType.BuyRP);
+            Button(list.earningButton.gameObject, list, ButtonType.ClaimCommunityShopEarnings);
+            list.collectedEarningsLabels = Widgets<UILabel>(list.collectedEarningsPopup, 4);
+            RobotShopTransactionView purchase = (RobotShopTransactionView)EngineHost.AddSceneObject(root, typeof(RobotShopTransactionView));
+            Button(Child(purchase.buyRPConfirmationDialog, "Confirm"), purchase, ButtonType.Confirm);
+            SellRobotListener sell = (SellRobotListener)EngineHost.AddSceneObject(root, typeof(SellRobotListener));
+            Button(sell.startSellRobotButton.gameObject, sell, ButtonType.Confirm);
+            SellRobotDialog dialog = (SellRobotDialog)Hidden(root, typeof(SellRobotDialog));
+            Button(Child(dialog.gameObject, "Confirm"), dialog, ButtonType.Confirm);
+            RobotSubmissionView submission = (RobotSubmissionView)EngineHost.AddSceneObject(root, typeof(RobotSubmissionView));
+            Button(Child(submission.gameObject, "Confirm"), submission, ButtonType.Confirm);
+        }
+
+        // the tech tree screen and, under it, its layout whose hex template is a cube button; the button's state
+        // visuals are templates kept inactive, so that a copy is shown once it knows its button
+        static void BuildTechTree(GameObject root)
+        {
+            TechTree tree = (TechTree)EngineHost.AddSceneObject(root, typeof(TechTree));
+            TechTreeLayout layout = (TechTreeLayout)EngineHost.AddSceneObject(tree.gameObject, typeof(TechTreeLayout));
+            TechTreeCubeButton button = layout.cubeWidget.AddComponent<TechTreeCubeButton>();
+            foreach (GameObject state in new[] { button.unlockableState, button.lockedState, button.nonPremiumState, button.purchasedState, button.playerLevelLockedState })
+            {
+                state.SetActive(false);
+            }
+        }
+
+        // the battle-mode picker, its mode buttons and the practice button
+        static void BuildPlanetDialogue(GameObject root)
+        {
+            EnterPlanetDialogue dialogue = (EnterPlanetDialogue)EngineHost.AddSceneObject(root, typeof(EnterPlanetDialogue));
+            EngineHost.AddSceneObject(dialogue.gameObject, typeof(EnterPlanetSinglePlayerButton));
+        }
+
+        // the league screen's five league badges and five stars
+        static void BuildLeagueScreen(GameObject root)
+        {
+            LeagueScreen screen = root.GetComponentInChildren<LeagueScreen>(true);
+            screen.leagues = Children(screen.panelLeague, 5);
+            screen.stars = Children(screen.panelStars, 5);
+        }
+
+        static void BuildLevelUp(GameObject root)
+        {
+            LevelUpMothershipWidget widget = (LevelUpMothershipWidget)Hidden(root, typeof(LevelUpMothershipWidget));
+            widget.openingAnimationName = "open";
+            widget.closingAnimationName = "close";
+        }
+
+        // the enter-code screen and its confirm button
+        static void BuildEnterCode(GameObject root)
+        {
+            EnterCodeScreen screen = (EnterCodeScreen)EngineHost.AddSceneObject(root, typeof(EnterCodeScreen));
+            Button(Child(screen.gameObject, "Confirm"), screen, ButtonType.Confirm);
+        }
+
+        // a button on the object that sends its type to the listener's object
+        static void Button(GameObject button, Component listener, ButtonType type)
+        {
+            UIGenericButtonBroadcaster broadcaster = button.AddComponent<UIGenericButtonBroadcaster>();
+            broadcaster.listener = listener.transform;
+            broadcaster.buttonType = type;
+        }
+
+        static GameObject Child(GameObject parent, string name)
+        {
+            GameObject child = new GameObject(name);
+            child.transform.parent = parent.transform;
+            return child;
+        }
+
+        static Component Hidden(GameObject root, System.Type view)
+        {
+            Component component = EngineHost.AddSceneObject(root, view);
+            component.gameObject.SetActive(false);
+            return component;
+        }
+
+        static T[] Widgets<T>(GameObject parent, int count) where T : Component
+        {
+            T[] widgets = new T[count];
+            for (int i = 0; i < count; i++) widgets[i] = (T)EngineHost.AddSceneObject(parent, typeof(T));
+            return widgets;
+        }
+
+        static GameObject[] Children(GameObject parent, int count)
+        {
+            GameObject[] children = new GameObject[count];
+            for (int i = 0; i < count; i++) children[i] = Child(parent, parent.name + i);
+            return children;
+        }
+    }
+}
