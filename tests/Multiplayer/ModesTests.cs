@@ -15,7 +15,7 @@ namespace Tests.Multiplayer
 {
 public class ModesTests : IDisposable
 {
-    const int PlanetKey = -700118661, PitKey = -700114580;
+    const int PitKey = -700114580;
 
     readonly MultiplayerBattle battle = new MultiplayerBattle();
 
@@ -98,8 +98,7 @@ public class ModesTests : IDisposable
         battle.Mode = GameModeType.Pit;
         battle.ChooseMode = () =>
         {
-            Tests.Garage.GarageRoot.WaitUntilOpen();
-            Tests.Garage.GarageRoot.Press(PlanetKey);
+            Tests.Garage.GarageRoot.Press(MultiplayerBattle.PlanetKey);
             Tests.Garage.GarageRoot.Press(PitKey);
         };
         EnterWhenBothSpawned();

@@ -6,18 +6,22 @@ using Xunit;
 namespace Tests.Multiplayer
 {
     // The running two-player battle the multiplayer jobs are tested in: the player logged in to the garage and
-    // an opponent (BattleOpponent), each with a saved robot (of two chassis cubes unless a test says); the player presses the
-    // garage's battle button and both are matched and sent to the battle server, whose map is the program's
-    // (GameScenes), with the cubes of the game services' cube list as the program's cube assets hold them.
+    // an opponent (BattleOpponent), each with a saved robot (of two chassis cubes unless a test says); the player
+    // presses the battle button of the garage's planet dialogue and both are matched and sent to the battle server,
+    // whose map is the program's (GameScenes), with the cubes of the game services' cube list as the program's cube
+    // assets hold them.
     // Enter returns once the battle's root is up.
     sealed class MultiplayerBattle : IDisposable
     {
         public readonly string User = "multi-" + Guid.NewGuid().ToString("N");
         public readonly BattleOpponent Opponent = new BattleOpponent("rival-" + Guid.NewGuid().ToString("N"));
         public MainSimulation Root { get; private set; }
-        // the game mode both queue for, and how the player picks it in the garage (by default the battle button's)
+        // the game mode both queue for, and how the player picks it in the garage (by default the planet dialogue's
+        // battle button)
         public GameModeType Mode = GameModeType.Normal;
         public Action ChooseMode;
+        // the garage's key that opens the planet dialogue
+        public const int PlanetKey = -700118661;
         // the opponent's saved robot, when it is not the player's
         public byte[] OpponentRobot;
         // the player's saved robot, when it is not the two chassis cubes
@@ -28,7 +32,7 @@ namespace Tests.Multiplayer
             // a match of two players
             Environment.SetEnvironmentVariable("STANDIN_MATCH_PLAYERS", "2");
             BattleServer.Start();
-            Tests.Garage.GarageLogIn.Start(typeof(Mothership.BattleOnlineButton));
+            Tests.Garage.GarageLogIn.Start();
         }
 
         public void Dispose()
@@ -52,10 +56,14 @@ namespace Tests.Multiplayer
             SaveRobot(User, Robot);
             SaveRobot(Opponent.User, OpponentRobot);
             Tests.Garage.GarageLogIn.LogIn(User);
-            Mothership.BattleOnlineButton battle = UnityEngine.Object.FindObjectOfType<Mothership.BattleOnlineButton>();
             Opponent.Queue(Mode);
 
-            if (ChooseMode == null) UIStandIn.Click(battle.gameObject);
+            Tests.Garage.GarageRoot.WaitUntilOpen();
+            if (ChooseMode == null)
+            {
+                Tests.Garage.GarageRoot.Press(PlanetKey);
+                UIStandIn.Click(UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<Mothership.EnterPlanetDialogue>(true).battleOnlineButton.gameObject);
+            }
             else ChooseMode();
 
             Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<SimulationContextMultiplayer>() != null, 30), "the battle never started\n" + Errors());
