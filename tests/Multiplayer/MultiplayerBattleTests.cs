@@ -191,11 +191,11 @@ public class MultiplayerBattleTests : IDisposable
         Assert.Equal(Simulation.GameStateResult.Won.ToString(), end.GetResultName());
         Assert.True(Frames.RunUntil(() => battle.Root._guiScreenManager.GetActiveScreen() == GuiScreens.BattleStatsScreen, 5), "no stats screen\n" + MultiplayerBattle.Errors());
 
-        // the switch ends where the garage scene is loaded (the garage's own start is job 4's)
-        string garage = ResourceStrings.Lookup(-700061715);
-        EngineHost.SceneTable.Remove(garage);
+        // the garage scene loads and its root opens again (nothing in the code calls the screen's Clicked: the
+        // test presses its confirm button there)
         battle.Root.container.Build<BattleStatsScreen>().Clicked(ButtonType.Confirm);
-        Assert.True(Frames.RunUntil(() => EngineHost.CurrentScene == garage, 5), "still in " + EngineHost.CurrentScene);
+        Assert.True(Frames.RunUntil(() => EngineHost.CurrentScene == GameScenes.Garage, 5), "still in " + EngineHost.CurrentScene);
+        Tests.Garage.GarageRoot.WaitUntilOpen();
     }
 }
 }
