@@ -48,8 +48,8 @@ public class MultiplayerBattleTests : IDisposable
     }
 
     // job 17: the game is on once the player's robot spawns (the battle server sends the game time); the player holds
-    // the key the jets of the robot (two jet cubes) fire on and they push the robot, the server takes the input change and tells the
-    // opponent, and the robot's motion reaches the opponent under the player's id
+    // the key the jets of the robot (two jet cubes) fire on and they push the robot, the server takes the input
+    // change and tells the opponent, and the robot's motion reaches the opponent under the player's id
     [Fact]
     public void TheRobotDrivesAndTheOpponentHearsItsInputAndMotion()
     {
