@@ -48,12 +48,13 @@ public class MultiplayerBattleTests : IDisposable
     }
 
     // job 17: the game is on once the player's robot spawns (the battle server sends the game time); the player holds
-    // the key the robot's jets fire on and they push the robot, the server takes the input change and tells the
-    // opponent, and the robot's motion reaches the opponent under the player's id
+    // the key the jets of the robot (two jet cubes) fire on and they push the robot, the server takes the input
+    // change and tells the opponent, and the robot's motion reaches the opponent under the player's id
     [Fact]
     public void TheRobotDrivesAndTheOpponentHearsItsInputAndMotion()
     {
-        battle.Enter(jets: true);
+        battle.Robot = Tests.Battle.PracticeBattle.Robot((GameScenes.Jet, 1, 1, 1), (GameScenes.Jet, 1, 2, 1));
+        battle.Enter();
         // the player's id is the spawn's; the opponent hears of the player's robot
         TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
         Assert.True(Frames.RunUntil(() => { lock (battle.Opponent.Events) return targets.IsReady() && battle.Opponent.Events.Contains(BattleServer.RegisterNewMachine); }, 20), "the player never spawned\n" + MultiplayerBattle.Errors());
@@ -91,17 +92,13 @@ public class MultiplayerBattleTests : IDisposable
         Assert.Equal(x, theirs.position.x, 1);
     }
 
-    // job 17, legs: the opponent's robot, moved from the network, has its legs put their feet on the ground under it
+    // job 17, legs: the opponent's robot (two insect leg cubes), moved from the network, has its legs put their feet
+    // on the ground under it
     [Fact]
     public void TheOpponentsRobotPutsItsLegsFeetOnTheGround()
     {
-        battle.Enter(part: cube =>
-        {
-            Simulation.CubeLeg leg = cube.AddComponent<Simulation.CubeLeg>();
-            leg.footIKTransform = new GameObject("foot").transform;
-            leg.footIKTransform.SetParent(cube.transform);
-            leg.diminishingReturns = new DiminishingReturnsScalar();
-        });
+        battle.OpponentRobot = Tests.Battle.PracticeBattle.Robot((GameScenes.InsectLeg, 1, 1, 1), (GameScenes.InsectLeg, 1, 2, 1));
+        battle.Enter();
         ApplicationEvents machines = battle.Root.container.Build<ApplicationEvents>();
         Assert.True(Frames.RunUntil(() => machines.GetMachineView(battle.Opponent.User)?.activeIndex >= 0, 20), "the opponent was not spawned\n" + MultiplayerBattle.Errors());
         Rigidbody theirs = machines.GetMachineView(battle.Opponent.User).moduleList[0].rigidBody;
@@ -117,8 +114,8 @@ public class MultiplayerBattleTests : IDisposable
 
     // job 19: the opponent's shots at the player's robot go to the battle server as its weapon sends them, which
     // hands the hit cubes to the player as destroyed cubes: a hit short of a cube's health leaves it damaged, the
-    // robot whose last cube is lost dies (its body hidden), and its respawn request brings it back whole where the
-    // server's respawn point puts it
+    // robot whose last cube is lost dies (its body hidden), and its respawn request brings it back whole, its centre
+    // of mass on the server's respawn point
     [Fact]
     public void TheOpponentsShotsKillTheRobotAndItRespawns()
     {
@@ -149,27 +146,27 @@ public class MultiplayerBattleTests : IDisposable
         Assert.True(Frames.RunUntil(() => mine.machineObject.activeSelf, 5), "the dead robot did not respawn\n" + MultiplayerBattle.Errors());
         Assert.Equal(100, cube.health);
         Assert.Equal(100, above.health);
-        Assert.Equal(MultiplayerBattle.Position((short)(160 * (targets.GetPlayerId() + 1))), mine.moduleList[0].rigidBody.position.x, 1);
+        Assert.Equal(MultiplayerBattle.Position((short)(160 * (targets.GetPlayerId() + 1))), mine.moduleList[0].rigidBody.worldCenterOfMass.x, 1);
     }
 
-    // job 21: once the game is on, the pause key opens the battle's pause menu; its surrender button asks the battle
-    // server to end the game, which the player loses (the game-lost handler opens the stats screen) and the opponent
-    // wins (the pause menu's leave is tested in the practice battle)
+    // job 21: once the game is on, the pause key opens the battle's pause menu; its surrender button (the scene's)
+    // asks the battle server to end the game, which the player loses (the game-lost handler opens the stats screen)
+    // and the opponent wins (the pause menu's leave is tested in the practice battle)
     [Fact]
     public void ThePauseMenuSurrenderLosesTheGame()
     {
         battle.Enter();
         TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
         Assert.True(Frames.RunUntil(() => targets.IsReady() && battle.Root.container.Build<LobbyStartCountdown>().IsStopped(), 20), "the game never started\n" + MultiplayerBattle.Errors());
-        PauseMenuWidgetSimulation menu = battle.PauseMenu;
-        // its panel per menu type, as the view holds them
-        menu.menuTypePanels = new[] { new GameObject("battle"), new GameObject("test"), new GameObject("pit"), new GameObject("classic"), new GameObject("spectator") };
+        PauseMenuWidgetSimulation menu = MultiplayerBattle.View<PauseMenuWidgetSimulation>();
         string key = ResourceStrings.Lookup(-700111107);
         EngineHost.SetAxis(key, 1f);
         Assert.True(Frames.RunUntil(() => menu.IsActive(), 1), "the pause menu did not open");
         EngineHost.SetAxis(key, 0f);
         Assert.True(menu.menuTypePanels[(int)PauseMenuWidgetSimulation.MenuType.BattleMode].activeSelf);
-        menu.Listen(ButtonType.Surrender);
+        // the player clicks the battle panel's surrender button (a frame on, once the button has started)
+        EngineHost.RunFrames(1);
+        UIStandIn.Click(Array.Find(menu.GetComponentsInChildren<UIGenericButtonBroadcaster>(), b => b.buttonType == ButtonType.Surrender).gameObject);
 
         GameEndState end = battle.Root.container.Build<GameEndState>();
         Assert.True(Frames.RunUntil(() => end.GetHasEnded(), 20), "the game did not end\n" + MultiplayerBattle.Errors());
@@ -194,11 +191,11 @@ public class MultiplayerBattleTests : IDisposable
         Assert.Equal(Simulation.GameStateResult.Won.ToString(), end.GetResultName());
         Assert.True(Frames.RunUntil(() => battle.Root._guiScreenManager.GetActiveScreen() == GuiScreens.BattleStatsScreen, 5), "no stats screen\n" + MultiplayerBattle.Errors());
 
-        // the switch ends where the garage scene is loaded (the garage's own start is job 4's)
-        string garage = ResourceStrings.Lookup(-700061715);
-        EngineHost.SceneTable.Remove(garage);
+        // the garage scene loads and its root opens again (nothing in the code calls the screen's Clicked: the
+        // test presses its confirm button there)
         battle.Root.container.Build<BattleStatsScreen>().Clicked(ButtonType.Confirm);
-        Assert.True(Frames.RunUntil(() => EngineHost.CurrentScene == garage, 5), "still in " + EngineHost.CurrentScene);
+        Assert.True(Frames.RunUntil(() => EngineHost.CurrentScene == GameScenes.Garage, 5), "still in " + EngineHost.CurrentScene);
+        Tests.Garage.GarageRoot.WaitUntilOpen();
     }
 }
 }
