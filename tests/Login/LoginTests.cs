@@ -84,7 +84,7 @@ namespace Tests.Login
             Assert.False(login.errorDialog.isOpen, string.Join("\n", Errors()));
             if (EngineHost.CurrentScene != GarageScene)
             {
-                emailDialog.OnLaterClicked();
+                UIStandIn.Click(GameObject.Find("LaterButton"));
             }
 
             Assert.True(RunUntil(() => EngineHost.CurrentScene == GarageScene), string.Join("\n", Errors()));

@@ -76,7 +76,7 @@ namespace Tests.Login
             Assert.False(login.errorDialog.isOpen, Errors());
             if (EngineHost.CurrentScene != GarageScene)
             {
-                emailDialog.OnLaterClicked();
+                UIStandIn.Click(GameObject.Find("LaterButton"));
             }
             Assert.True(RunUntil(() => EngineHost.CurrentScene == GarageScene), Errors());
         }

@@ -10,6 +10,11 @@ public static partial class GameScenes
     {
         EmailCapture email = (EmailCapture)EngineHost.AddSceneObject(root, typeof(EmailCapture));
         email.CaptureEmailDialog.gameObject.SetActive(false);
+        // the e-mail dialog's buttons: submit, later, don't ask again
+        EmailCaptureDialog capture = email.CaptureEmailDialog;
+        DialogButton(capture.gameObject, "SubmitButton", capture.OnSubmitClicked);
+        DialogButton(capture.gameObject, "LaterButton", capture.OnLaterClicked);
+        DialogButton(capture.gameObject, "DontAskAgainButton", capture.OnDontAskAgainClicked);
         email.ValidateEmailDialog.gameObject.SetActive(false);
         email.Reward3Dialog.gameObject.SetActive(false);
         GenericErrorDialogue error = (GenericErrorDialogue)EngineHost.AddSceneObject(root, typeof(GenericErrorDialogue));
@@ -24,14 +29,20 @@ public static partial class GameScenes
             dialog.GraphicHolder.SetActive(false);
         }
         // the log-in button and the remember-me toggle, which tell the log-in
-        UIButton logIn = (UIButton)EngineHost.AddSceneObject(root, typeof(UIButton));
-        logIn.name = "LoginButton";
-        EventDelegate.Add(logIn.onClick, () => root.GetComponent<Login.Login>().OnClickLoginButton());
+        DialogButton(root, "LoginButton", () => root.GetComponent<Login.Login>().OnClickLoginButton());
         UIToggle rememberMe = (UIToggle)EngineHost.AddSceneObject(root, typeof(UIToggle));
         rememberMe.name = "rememberMe";
         EventDelegate.Add(rememberMe.onChange, () => root.GetComponent<Login.Login>().OnValueChangeRememberMe());
         EngineHost.AddSceneObject(root, typeof(CursorInit));
         // kept across the scenes that follow
         new GameObject("QuitOnTimeoutThreaded").AddComponent<QuitOnTimeoutThreaded>();
+    }
+
+    // a button of the given name under the object, which calls back when clicked
+    static void DialogButton(GameObject parent, string name, EventDelegate.Callback onClick)
+    {
+        UIButton button = (UIButton)EngineHost.AddSceneObject(parent, typeof(UIButton));
+        button.name = name;
+        EventDelegate.Add(button.onClick, onClick);
     }
 }
