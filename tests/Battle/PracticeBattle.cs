@@ -5,9 +5,9 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The running practice battle the battle jobs are tested in: the player signed in, the cube data fetched
-// from the stand-in by the log-in's loading, the player's robot registered as the practice command registers it,
-// and the practice scene as the program holds it. Start returns once the player's robot is placed on the
+// The running practice battle the battle jobs are tested in, reached as the player goes: the player's robot
+// saved in the stand-in's account, the log-in (whose loading fetches the cube data from the stand-in), the
+// garage's practice button, and the practice scene as the program holds it. Start returns once the player's robot is placed on the
 // level's spawn point. Its set-up and clean-up also serve the test-mode scene's test.
 namespace Tests.Battle
 {
@@ -33,7 +33,7 @@ namespace Tests.Battle
         {
             // The battle scene is left as a switch back to the garage leaves it: its tasks stopped and
             // the scene destroyed, so its root lets go of what it listened to.
-            global::Svelto.Tasks.TaskRunner.Instance.StopAllTasksAndDestroy();
+            EngineHost.Reset();
             UnityContext context = UnityEngine.Object.FindObjectOfType<UnityContext>();
             if (context != null) UnityEngine.Object.DestroyImmediate(context.gameObject);
             GameConnections.CloseAll();
@@ -103,28 +103,12 @@ namespace Tests.Battle
         }
 
         /// <summary>
-        /// The player signed in, the log-in's loading run (a new program's: the cube list, the palette and the
-        /// event data fetched from the stand-in), and the player's selected garage robot (the practice opponent
-        /// the single-player service sends): two chassis cubes.
+        /// The player's account on the stand-in, with its selected garage robot: two chassis cubes, the robot
+        /// Start places (or the one it is given) and the practice opponent the single-player service sends.
         /// </summary>
         public byte[] SignIn(string user)
         {
             User = user;
-            Tests.Garage.GaragePlayer.SignIn(user);
-            typeof(ConnectionBase).GetField("client", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ConnectionService.GetInstance(), null);
-            CachedGameData.cubeStats = null;
-            CachedGameData.colorPalette = null;
-            CachedGameData.eventData = null;
-            // the log-in's loading requests for them, as the loading screen makes them
-            int answered = 0;
-            global::Svelto.ServiceLayer.ServiceBehaviour failure = null;
-            global::Svelto.ServiceLayer.IServiceRequestFactory requests = new RequestRelationsFactory();
-            requests.Create<es>().SetAnswer(new global::Svelto.ServiceLayer.ServiceAnswer<Dictionary<CubeTypeID, WeaponStats>>(a => answered++, f => failure = f)).Execute();
-            requests.Create<ColorPaletteRequest2>().SetAnswer(new global::Svelto.ServiceLayer.ServiceAnswer<ColorPaletteData>(a => answered++, f => failure = f)).Execute();
-            requests.Create<CubeCountStateRequest>().SetAnswer(new global::Svelto.ServiceLayer.ServiceAnswer<FloatValue>(a => answered++, f => failure = f)).Execute();
-            Assert.True(Frames.RunUntil(() => answered == 3 || failure != null, 20), "the loading did not end: " + answered);
-            Assert.Null(failure);
-
             byte[] robot = Robot((Chassis, 1, 1, 1), (Chassis, 1, 2, 1));
             PlayerAccount account = GameServicesServer.State.AccountOf(user);
             // The stand-in's garage slot (its name is also one of the game's classes).
@@ -138,16 +122,26 @@ namespace Tests.Battle
         }
 
         /// <summary>
-        /// Registers the player's robot as the practice command does after saving it, loads the practice
-        /// scene (as the program holds it) and runs until the robot is placed; the scene's views a test
-        /// names are its Views.
+        /// Saves the player's robot (with the weapon order) in its selected garage slot, logs the player in (the
+        /// log-in's loading fetches the cube list, the palette and the event data from the stand-in), presses the
+        /// garage's practice button and runs until the robot is placed in the practice scene; the scene's views a
+        /// test names are its Views.
         /// </summary>
         public void Start(byte[] robot, params Type[] views)
         {
-            MachineRegistry.Clear();
-            MachineRegistry.Register(new AssetHandle("mine", "00000002", 1u, 0f) { startData = robot, pjc = WeaponOrder });
+            PlayerAccount account = GameServicesServer.State.AccountOf(User);
+            lock (account.Slots)
+            {
+                account.Slots[account.SelectedSlot].RobotData = robot;
+                if (WeaponOrder != null) account.Slots[account.SelectedSlot].WeaponOrder = WeaponOrder.Serialise();
+            }
+            AuthServer.Start();
+            GameConnections.Renew();
+            Tests.Garage.GarageScene.Hold(typeof(Mothership.EnterPlanetDialogue), typeof(EnterPlanetSinglePlayerButton));
             Hold(Scene, views);
-            EngineHost.LoadScene(Scene);
+            Tests.Garage.GarageLogIn.LogIn(User);
+            UIStandIn.Click(UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<EnterPlanetSinglePlayerButton>(true).gameObject);
+            Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<SimulationContextSinglePlayerAI>() != null, 40), "no practice battle: " + EngineHost.CurrentScene);
             Enter(User);
         }
 

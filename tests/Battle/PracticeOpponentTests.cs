@@ -60,12 +60,9 @@ public class PracticeOpponentTests : IDisposable
     {
         using (var battle = new PracticeBattle())
         {
-            string user = "practice-" + Guid.NewGuid().ToString("N");
-            byte[] robot = battle.SignIn(user);
-            // the opponent's robot (the selected garage robot) stands on a jet
-            dynamic slot = ((System.Collections.IDictionary)GameServicesServer.State.AccountOf(user).Slots)[2];
-            slot.RobotData = PracticeBattle.Robot((PracticeBattle.Chassis, 1, 2, 1), (PracticeBattle.Jet, 1, 1, 1));
-            battle.Start(robot);
+            battle.SignIn("practice-" + Guid.NewGuid().ToString("N"));
+            // the opponent's robot (the player's selected garage robot) stands on a jet
+            battle.Start(PracticeBattle.Robot((PracticeBattle.Chassis, 1, 2, 1), (PracticeBattle.Jet, 1, 1, 1)));
             Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>() != null, 10), "no AI opponent");
             Transform opponent = UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>().transform;
 
@@ -79,13 +76,10 @@ public class PracticeOpponentTests : IDisposable
     {
         using (var battle = new PracticeBattle())
         {
-            string user = "practice-" + Guid.NewGuid().ToString("N");
-            byte[] robot = battle.SignIn(user);
-            // the opponent (the selected garage robot) carries a laser on its chassis, facing its path
+            battle.SignIn("practice-" + Guid.NewGuid().ToString("N"));
+            // the opponent (the player's selected garage robot) carries a laser on its chassis, facing its path
             FireTests.ArmLaser();
-            dynamic slot = ((System.Collections.IDictionary)GameServicesServer.State.AccountOf(user).Slots)[2];
-            slot.RobotData = PracticeBattle.Robot((PracticeBattle.Chassis, 1, 1, 1), (PracticeBattle.Laser, 1, 2, 1));
-            battle.Start(robot);
+            battle.Start(PracticeBattle.Robot((PracticeBattle.Chassis, 1, 1, 1), (PracticeBattle.Laser, 1, 2, 1)));
             // a wall (on the ground's layer) between the opponent's start and the player's robot
             GameObject wall = new GameObject("wall");
             wall.layer = PhysicsLayers.LayerIndex4;
