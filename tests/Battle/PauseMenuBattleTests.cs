@@ -4,8 +4,7 @@ using Xunit;
 
 // Pause menu, leave the battle (job 21), in the running practice battle: the player presses the pause key;
 // the battle's pause menu opens (the practice battle's menu, with the test-mode buttons); its leave button
-// starts the switch out of the battle, which ends where the garage scene is loaded (the garage's own start
-// is job 4's).
+// goes back to the garage.
 namespace Tests.Battle
 {
     public class PauseMenuBattleTests : IDisposable
@@ -21,7 +20,6 @@ namespace Tests.Battle
         public void ThePauseKeyOpensTheMenuAndItsLeaveButtonGoesToTheGarage()
         {
             string garage = ResourceStrings.Lookup(-700061715);
-            EngineHost.SceneTable.Remove(garage);
             byte[] robot = _battle.SignIn("pause-" + Guid.NewGuid().ToString("N"));
             _battle.Start(robot, typeof(PauseMenuWidgetSimulation));
             PauseMenuWidgetSimulation menu = (PauseMenuWidgetSimulation)_battle.Views[typeof(PauseMenuWidgetSimulation)];
@@ -35,7 +33,10 @@ namespace Tests.Battle
 
             menu.Listen(ButtonType.Confirm);
 
-            Assert.True(Frames.RunUntil(() => EngineHost.CurrentScene == garage, 5), "still in " + EngineHost.CurrentScene);
+            Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<EditorContext>() != null, 40), "still in " + EngineHost.CurrentScene);
+            Assert.Equal(garage, EngineHost.CurrentScene);
+            // the garage's first frame: its root starts, so the clean-up ends a started garage as a switch would
+            EngineHost.RunFrames(1);
         }
     }
 }

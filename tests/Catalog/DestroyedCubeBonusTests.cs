@@ -1,10 +1,9 @@
 using System.Collections.Generic;
-using ExitGames.Client.Photon;
 using Svelto.DataStructures;
 using Xunit;
 
 // Cubes destroyed in battle earn a bonus (job: battle): the ticker that batches them for the server
-// sums the CPU cost of each cube's type from the server's cube stats, once per cube.
+// sums the CPU cost of each cube's type from the server's cube list, once per cube.
 namespace Tests.Catalog
 {
     public class DestroyedCubeBonusTests
@@ -22,20 +21,16 @@ namespace Tests.Catalog
             Dictionary<CubeTypeID, WeaponStats> saved = CachedGameData.cubeStats;
             try
             {
-                Dictionary<string, Hashtable> table = new Dictionary<string, Hashtable>
-                {
-                    { "B1", new Hashtable { { ResourceStrings.Lookup(-700066289), 7 } } },
-                    { "B2", new Hashtable { { ResourceStrings.Lookup(-700066289), 30 } } }
-                };
-                CachedGameData.cubeStats = CubeStatsFactory.ConvertStatsTable(table);
+                // the stand-in's cube list (operation 2): the chassis costs 1, the laser 10
+                CachedGameData.cubeStats = CubeStatsFactory.ConvertStatsTable(new GameServicesState().Table(2));
                 BonusCubeTicker ticker = new BonusCubeTicker();
                 ticker.CubeTypeService = new CubeCatalog();
                 FasterList<Cube> destroyed = new FasterList<Cube>();
-                destroyed.Add(MakeCube(0xB1));
-                destroyed.Add(MakeCube(0xB1));
-                destroyed.Add(MakeCube(0xB2));
+                destroyed.Add(MakeCube(GameScenes.Chassis));
+                destroyed.Add(MakeCube(GameScenes.Chassis));
+                destroyed.Add(MakeCube(2));
 
-                Assert.Equal(44u, ticker.CountCubes(3, destroyed));
+                Assert.Equal(12u, ticker.CountCubes(3, destroyed));
             }
             finally
             {
