@@ -23,46 +23,12 @@ namespace Tests.Battle
         IShootingComponent StartLaserRobot()
         {
             _battle.SignIn("fire-" + Guid.NewGuid().ToString("N"));
-            ArmLaser();
             _battle.WeaponOrder = new WeaponOrder(new[] { (int)WeaponCategory.LaserCannon * WeaponOrder.WEAPON_ORDER_MULTIPLIER + (int)WeaponSize.Medium });
             _battle.Start(PracticeBattle.Robot((PracticeBattle.Laser, 1, 1, 1)), typeof(PowerBarNodeHolder));
             IShootingComponent robotsLaser = _battle.Mine.transforms[0].GetComponent<LaserWeaponMonoBehaviour>();
             Frames.RunUntil(() => false, 1.5f);
             Assert.False(robotsLaser.justFired);
             return robotsLaser;
-        }
-
-        /// <summary>
-        /// The laser cube type (the stand-in's, a medium laser) as the cube assets hold it, for the player's
-        /// robot or the opponent's.
-        /// </summary>
-        internal static void ArmLaser()
-        {
-            // The laser's simulation cube among the cube assets, with the weapon cube's components and node
-            // holders where the program's weapon assets (host/Scenes/Weapons) do not give them yet.
-            GameObject laser = PracticeBattle.CubeAsset(PracticeBattle.Laser);
-            if (laser.GetComponents<LaserWeaponMonoBehaviour>().Length > 0) return;
-            laser.AddComponent<BaseWeaponMonoBehaviour>();
-            laser.AddComponent<LaserWeaponMonoBehaviour>();
-            WeaponMonoBehaviour weapon = laser.AddComponent<WeaponMonoBehaviour>();
-            weapon.muzzleFlashLocations = new List<Transform> { laser.transform };
-            weapon.horizontalTransform = weapon.verticalTransform = laser.transform;
-            // The shot's prefab, an asset, with its trail; the pool's copies of it are the shots, switched off
-            // while they wait (a second after they are made or have flown).
-            GameObject shot = Resources.Load<GameObject>("laser shot");
-            shot.AddComponent<LaserProjectileMonoBehaviour>();
-            shot.AddComponent<LaserProjectileNodeHolder>();
-            shot.AddComponent<TrailRenderer>();
-            shot.AddComponent<LaserProjectileTrailMonoBehaviour>().trailRendererObject = shot;
-            shot.AddComponent<LaserProjectileTrailNodeHolder>();
-            WeaponProjectileMonoBehaviour projectile = laser.AddComponent<WeaponProjectileMonoBehaviour>();
-            projectile.projectilePrefab = projectile.projectilePrefabEnemy = shot;
-            laser.AddComponent<WeaponFireTimingNodeHolder>();
-            laser.AddComponent<FireWeaponNodeHolder>();
-            laser.AddComponent<LaserWeaponShootingNodeHolder>();
-            laser.AddComponent<LoadLaserWeaponStatsNodeHolder>();
-            laser.AddComponent<WeaponSwitchNodeHolder>();
-            laser.AddComponent<WeaponAimNodeHolder>();
         }
 
         // From the fire input as the character input hands it to the machine's control (the fire key itself

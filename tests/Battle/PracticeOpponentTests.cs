@@ -78,7 +78,6 @@ public class PracticeOpponentTests : IDisposable
         {
             battle.SignIn("practice-" + Guid.NewGuid().ToString("N"));
             // the opponent (the player's selected garage robot) carries a laser on its chassis, facing its path
-            FireTests.ArmLaser();
             battle.Start(PracticeBattle.Robot((PracticeBattle.Chassis, 1, 1, 1), (PracticeBattle.Laser, 1, 2, 1)));
             // a wall (on the ground's layer) between the opponent's start and the player's robot
             GameObject wall = new GameObject("wall");

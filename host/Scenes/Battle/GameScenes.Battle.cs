@@ -3,13 +3,13 @@ using UnityEngine;
 
 public static partial class GameScenes
 {
-    // The practice and test-mode levels: the views (the minimap, the camera, the hints, the power bar, the teleport camera, the
+    // The practice and test-mode levels: the views (the minimap, the camera, the hints, the power bar, the
     // practice HUD's kills and high score, the pause menu with its panel per menu type) and the level's
     // content (the practice level's AI path, two nodes long; a spawn point; the dead-cube effects; the
     // teleport's explosion). The context hands what is under its root when it wakes to its root.
     static partial void BuildBattle(string scene, GameObject root)
     {
-        foreach (Type view in new[] { typeof(MinimapView), typeof(SimulationCamera), typeof(HintSystemData), typeof(Simulation.PowerBarNodeHolder), typeof(TeleportCameraNodeHolder) })
+        foreach (Type view in new[] { typeof(MinimapView), typeof(SimulationCamera), typeof(HintSystemData), typeof(Simulation.PowerBarNodeHolder) })
         {
             EngineHost.AddSceneObject(root, view);
         }
