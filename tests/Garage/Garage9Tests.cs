@@ -12,14 +12,7 @@ public class Garage9Tests : IDisposable
 {
     public Garage9Tests()
     {
-        GarageLogIn.Start(typeof(UIProcessCartButton));
-        GarageScene.Build(root =>
-        {
-            // the cart panel: its layout and its listener on one object, its row template holding an add button
-            DepotCartLayout cart = (DepotCartLayout)EngineHost.AddSceneObject(root, typeof(DepotCartLayout));
-            cart.gameObject.AddComponent<DepotCartListener>();
-            EngineHost.AddSceneObject(cart.cartWidget, typeof(UIAddToCartButton));
-        });
+        GarageLogIn.Start();
     }
 
     public void Dispose()
@@ -39,7 +32,9 @@ public class Garage9Tests : IDisposable
         CachedGameData.cubeStats = null;
         GarageLogIn.LogIn(user);
 
-        // the depot's button of the laser cube (id 3), its robot-point add button sending to the cart panel
+        // the depot's button of the laser cube (id 3), its robot-point add button sending to the cart panel: the
+        // depot lays its buttons out not on opening but on the next load of the unlocked items (after a redeemed
+        // code, a robot bought or a level-up)
         DepotCartListener cart = UnityEngine.Object.FindObjectOfType<DepotCartListener>();
         GameObject depotCube = new GameObject("DepotCube");
         depotCube.AddComponent<DepotCubeButton>().type = new CubeTypeID(3);
@@ -50,8 +45,8 @@ public class Garage9Tests : IDisposable
         add.currencyType = CurrencyType.SC;
         EngineHost.RunFrames(1);
 
-        add.OnClick();
-        UnityEngine.Object.FindObjectOfType<UIProcessCartButton>().OnClick();
+        UIStandIn.Click(rpButton);
+        UIStandIn.Click(cart.GetComponentInChildren<UIProcessCartButton>().gameObject);
 
         Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return account.Cubes.ContainsKey(3); }, 20), "the cube was never bought\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
         Assert.Equal(1u, account.Cubes[3]);
