@@ -123,8 +123,8 @@ namespace Tests.Battle
 
         /// <summary>
         /// Saves the player's robot (with the weapon order) in its selected garage slot, logs the player in (the
-        /// log-in's loading fetches the cube list, the palette and the event data from the stand-in), presses the
-        /// garage's practice button and runs until the robot is placed in the practice scene; the scene's views a
+        /// log-in's loading fetches the cube list, the palette and the event data from the stand-in), opens the
+        /// garage's planet dialogue and clicks its practice button and runs until the robot is placed in the practice scene; the scene's views a
         /// test names are its Views.
         /// </summary>
         public void Start(byte[] robot, params Type[] views)
@@ -137,10 +137,13 @@ namespace Tests.Battle
             }
             AuthServer.Start();
             GameConnections.Renew();
-            Tests.Garage.GarageScene.Hold(typeof(Mothership.EnterPlanetDialogue), typeof(EnterPlanetSinglePlayerButton));
+            GameScenes.Hold();
             Hold(Scene, views);
             Tests.Garage.GarageLogIn.LogIn(User);
-            UIStandIn.Click(UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<EnterPlanetSinglePlayerButton>(true).gameObject);
+            Tests.Garage.GarageRoot.WaitUntilOpen();
+            // the planet key opens the planet dialogue, whose practice button the player clicks
+            Tests.Garage.GarageRoot.Press(-700118661);
+            UIStandIn.Click(Tests.Social.GarageScene.Find<EnterPlanetSinglePlayerButton>().gameObject);
             Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<SimulationContextSinglePlayerAI>() != null, 40), "no practice battle: " + EngineHost.CurrentScene);
             Enter(User);
         }

@@ -14,7 +14,7 @@ public class TestModeBattleTests : IDisposable
 
     public TestModeBattleTests()
     {
-        Tests.Garage.GarageLogIn.Start(typeof(Mothership.TestModeButton));
+        Tests.Garage.GarageLogIn.Start();
         _battle.Hold(GameScenes.TestMode, new[] { typeof(PauseMenuWidgetSimulation) });
     }
 
