@@ -6,23 +6,22 @@ using Xunit;
 namespace Tests.Multiplayer
 {
     // The running two-player battle the multiplayer jobs are tested in: the player logged in to the garage and
-    // an opponent (BattleOpponent), each with a saved robot of two chassis cubes; the player presses the
-    // garage's battle button and both are matched and sent to the battle server. The battle scene holds what
-    // scenes hold (not in the sources): the object of the shared network components (found by its tag), the
-    // level's effects, the HUD views (the hints and the power bar among them) and the pause menu; the chassis
-    // cube's asset is what the cube assets hold.
+    // an opponent (BattleOpponent), each with a saved robot (of two chassis cubes unless a test says); the player
+    // presses the battle button of the garage's planet dialogue and both are matched and sent to the battle server,
+    // whose map is the program's (GameScenes), with the cubes of the game services' cube list as the program's cube
+    // assets hold them.
     // Enter returns once the battle's root is up.
     sealed class MultiplayerBattle : IDisposable
     {
-        // the game services' chassis cube
-        const uint Chassis = 1;
         public readonly string User = "multi-" + Guid.NewGuid().ToString("N");
         public readonly BattleOpponent Opponent = new BattleOpponent("rival-" + Guid.NewGuid().ToString("N"));
         public MainSimulation Root { get; private set; }
-        // the game mode both queue for, and how the player picks it in the garage (by default the battle button's)
+        // the game mode both queue for, and how the player picks it in the garage (by default the planet dialogue's
+        // battle button)
         public GameModeType Mode = GameModeType.Normal;
         public Action ChooseMode;
-        public PauseMenuWidgetSimulation PauseMenu { get; private set; }
+        // the garage's key that opens the planet dialogue
+        public const int PlanetKey = -700118661;
         // the opponent's saved robot, when it is not the player's
         public byte[] OpponentRobot;
         // the player's saved robot, when it is not the two chassis cubes
@@ -33,20 +32,7 @@ namespace Tests.Multiplayer
             // a match of two players
             Environment.SetEnvironmentVariable("STANDIN_MATCH_PLAYERS", "2");
             BattleServer.Start();
-            Tests.Garage.GarageLogIn.Start(typeof(Mothership.BattleOnlineButton));
-            EngineHost.SceneTable[BattleServer.SceneName] = "SimulationContextMultiplayer";
-            Action<string, GameObject> garage = EngineHost.SceneBuilding;
-            EngineHost.SceneBuilding = (scene, root) =>
-            {
-                garage(scene, root);
-                if (scene != BattleServer.SceneName) return;
-                new GameObject("network") { tag = ResourceStrings.Lookup(-700066266) }.transform.parent = root.transform;
-                foreach (Type view in new[] { typeof(DeadCubeEffectData), typeof(MachineTeleportData), typeof(MinimapView), typeof(SimulationCamera), typeof(HintSystemData), typeof(Simulation.PowerBarNodeHolder) })
-                {
-                    EngineHost.AddSceneObject(root, view);
-                }
-                PauseMenu = (PauseMenuWidgetSimulation)EngineHost.AddSceneObject(root, typeof(PauseMenuWidgetSimulation));
-            };
+            Tests.Garage.GarageLogIn.Start();
         }
 
         public void Dispose()
@@ -65,19 +51,19 @@ namespace Tests.Multiplayer
             world.SetValue(null, Activator.CreateInstance(world.FieldType, true));
         }
 
-        // jets: the chassis cubes carry a jet each (and mass, for the jets to push); part: what else they carry
-        public void Enter(bool jets = false, Action<GameObject> part = null)
+        public void Enter()
         {
             SaveRobot(User, Robot);
             SaveRobot(Opponent.User, OpponentRobot);
-            GameObject cube = Tests.Battle.PracticeBattle.CubeAsset(Chassis, jets ? 1f : 0f);
-            if (jets) Tests.Battle.PracticeBattle.AddJet(cube);
-            part?.Invoke(cube);
             Tests.Garage.GarageLogIn.LogIn(User);
-            Mothership.BattleOnlineButton battle = UnityEngine.Object.FindObjectOfType<Mothership.BattleOnlineButton>();
             Opponent.Queue(Mode);
 
-            if (ChooseMode == null) UIStandIn.Click(battle.gameObject);
+            Tests.Garage.GarageRoot.WaitUntilOpen();
+            if (ChooseMode == null)
+            {
+                Tests.Garage.GarageRoot.Press(PlanetKey);
+                UIStandIn.Click(UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<Mothership.EnterPlanetDialogue>(true).battleOnlineButton.gameObject);
+            }
             else ChooseMode();
 
             Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<SimulationContextMultiplayer>() != null, 30), "the battle never started\n" + Errors());
@@ -89,7 +75,13 @@ namespace Tests.Multiplayer
         static void SaveRobot(string user, byte[] robot = null)
         {
             PlayerAccount account = GameServicesServer.State.AccountOf(user);
-            lock (account.Slots) account.Slots[account.SelectedSlot].RobotData = robot ?? Tests.Battle.PracticeBattle.Robot((Chassis, 1, 1, 1), (Chassis, 1, 2, 1));
+            lock (account.Slots) account.Slots[account.SelectedSlot].RobotData = robot ?? Tests.Battle.PracticeBattle.Robot((GameScenes.Chassis, 1, 1, 1), (GameScenes.Chassis, 1, 2, 1));
+        }
+
+        // a view the battle's scene holds
+        public static T View<T>() where T : Component
+        {
+            return UnityEngine.Object.FindObjectOfType<SimulationContextMultiplayer>().GetComponentInChildren<T>(true);
         }
 
         // a compressed position's value along one axis, as the battle server sends positions
