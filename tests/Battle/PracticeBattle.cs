@@ -70,17 +70,6 @@ namespace Tests.Battle
         }
 
         /// <summary>
-        /// The simulation cube the battle builds from a cube type's asset (as the program's cube assets hold
-        /// it); a mass given is the cube's mass instead of the asset's.
-        /// </summary>
-        public static GameObject CubeAsset(uint cubeType, float? mass = null)
-        {
-            CubeInstance instance = Resources.Load<GameObject>(new CubeTypeID(cubeType).ToString()).GetComponent<CubeInstance>();
-            if (mass.HasValue) instance.mass = mass.Value;
-            return instance.simulationCube;
-        }
-
-        /// <summary>
         /// The player's garage robot in the first slot, for a battle the garage switches to: one chassis cube.
         /// </summary>
         public static void GarageRobot(string user)
@@ -88,18 +77,6 @@ namespace Tests.Battle
             MachineModel robot = new MachineModel();
             robot.GetCubes().AddCube(new OrientationCodec { SessionId = Chassis, Position = new Byte3(10, 0, 10) });
             GameServicesServer.State.AccountOf(user).Slots[0].RobotData = robot.GetCompressedRobotData();
-        }
-
-        /// <summary>
-        /// A jet on a cube's simulation object: it pushes up to 10 units a second.
-        /// </summary>
-        public static void AddJet(GameObject cube)
-        {
-            CubeJet jet = cube.AddComponent<CubeJet>();
-            jet.ForceMagnitude = 100f;
-            jet.MaxVelocity = 10f;
-            jet.diminishingReturns = new DiminishingReturnsScalar();
-            jet.jetParticleSystems = new ParticleSystem[0];
         }
 
         /// <summary>
