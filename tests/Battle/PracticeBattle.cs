@@ -7,8 +7,8 @@ using Xunit;
 
 // The running practice battle the battle jobs are tested in, reached as the player goes: the player's robot
 // saved in the stand-in's account, the log-in (whose loading fetches the cube data from the stand-in), the
-// garage's practice button, and the practice scene as the program holds it. Start returns once the player's robot is placed on the
-// level's spawn point. Its set-up and clean-up also serve the test-mode scene's test.
+// garage's practice button, and the practice scene as the program holds it. Start returns once the player's
+// robot is placed on the level's spawn point. Its set-up and clean-up also serve the test-mode scene's test.
 namespace Tests.Battle
 {
     sealed class PracticeBattle : IDisposable
@@ -33,7 +33,7 @@ namespace Tests.Battle
         {
             // The battle scene is left as a switch back to the garage leaves it: its tasks stopped and
             // the scene destroyed, so its root lets go of what it listened to.
-            EngineHost.Reset();
+            global::Svelto.Tasks.TaskRunner.Instance.StopAllTasksAndDestroy();
             UnityContext context = UnityEngine.Object.FindObjectOfType<UnityContext>();
             if (context != null) UnityEngine.Object.DestroyImmediate(context.gameObject);
             GameConnections.CloseAll();
@@ -101,8 +101,8 @@ namespace Tests.Battle
         /// <summary>
         /// Saves the player's robot (with the weapon order) in its selected garage slot, logs the player in (the
         /// log-in's loading fetches the cube list, the palette and the event data from the stand-in), opens the
-        /// garage's planet dialogue and clicks its practice button and runs until the robot is placed in the practice scene; the scene's views a
-        /// test names are its Views.
+        /// garage's planet dialogue, clicks its practice button and runs until the robot is placed in the practice
+        /// scene; the scene's views a test names are its Views.
         /// </summary>
         public void Start(byte[] robot, params Type[] views)
         {
