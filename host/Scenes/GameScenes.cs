@@ -35,7 +35,6 @@ public static partial class GameScenes
             BuildGarage(root);
             BuildGarageShops(root);
             BuildGarageSocial(root);
-            BuildBattle(scene, root);
         }
         else if (scene == Practice || scene == TestMode) BuildBattle(scene, root);
         else if (scene == Multiplayer) BuildMultiplayer(root);

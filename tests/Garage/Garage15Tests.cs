@@ -12,13 +12,12 @@ public class Garage15Tests : IDisposable
 {
     const int PlanetKey = -700118661;
 
-    // The battle scenes' clean-up and the practice level's content.
+    // The battle scenes' clean-up.
     readonly Tests.Battle.PracticeBattle _battle = new Tests.Battle.PracticeBattle();
 
     public Garage15Tests()
     {
         GarageLogIn.Start();
-        _battle.Hold(GameModeType.PraticeMode.ToString(), new Type[0], typeof(HUDPracticeKillsUpdater), typeof(HUDPracticeHighScoreUpdater));
     }
 
     public void Dispose()

@@ -4,19 +4,19 @@ using Xunit;
 namespace Tests.Garage
 {
     // A garage job test's start: the servers up, a fresh engine, and the player logged in on the log-in scene
-    // until the garage scene's context has woken (the views the job needs held first: GarageScene.Hold). As in
+    // until the garage scene's context has woken (the scenes as the program holds them: GameScenes). As in
     // a new program, the game's service connections are made again under this player's name (they are made
     // once a program).
     static class GarageLogIn
     {
-        public static void Start(params System.Type[] views)
+        public static void Start()
         {
             PlayerEvriVexServer.Start();
             AuthServer.Start();
             GameServicesServer.Start();
             GameConnections.Renew();
             EngineHost.Reset();
-            GarageScene.Hold(views);
+            GameScenes.Hold();
         }
 
         public static void LogIn(string user)

@@ -7,25 +7,25 @@ using Xunit;
 namespace Tests.Social
 {
     // The garage scene as a log-in reaches it: the player logs in on the log-in scene, which loads the garage with
-    // the objects the scene holds (Tests.Garage.GarageScene), whose context builds the garage root (MainLevel); the
+    // the objects the scene holds (GameScenes), whose context builds the garage root (MainLevel); the
     // social tests act through the scene's objects and that root's container. The game's service connections are
     // made once a program, under the name of the player then logged in: they are dropped first, so that the game
     // makes them again under this player's name, and so are the caller's roles, the chat settings, the local
     // player's name and the time of the last line sent (the engine's clock starts again) the game keeps.
     static class GarageScene
     {
-        public static MainLevel Enter(string user, params Type[] views)
+        public static MainLevel Enter(string user)
         {
-            Start(views);
+            Start();
             return LogIn(user);
         }
 
         /// <summary>
         /// The servers and a fresh engine, before the log-in: a test may put the game's files in place here.
         /// </summary>
-        public static void Start(params Type[] views)
+        public static void Start()
         {
-            Tests.Garage.GarageLogIn.Start(views);
+            Tests.Garage.GarageLogIn.Start();
         }
 
         public static MainLevel LogIn(string user)

@@ -7,14 +7,8 @@ public static partial class GameScenes
     // practice HUD's kills and high score, the pause menu with its panel per menu type) and the level's
     // content (the practice level's AI path, two nodes long; a spawn point; the dead-cube effects; the
     // teleport's explosion). The context hands what is under its root when it wakes to its root.
-    // In the garage, the test-mode button that opens the test mode screen.
     static partial void BuildBattle(string scene, GameObject root)
     {
-        if (scene == Garage)
-        {
-            EngineHost.AddSceneObject(root, typeof(Mothership.TestModeButton));
-            return;
-        }
         foreach (Type view in new[] { typeof(MinimapView), typeof(SimulationCamera), typeof(HintSystemData), typeof(Simulation.PowerBarNodeHolder) })
         {
             EngineHost.AddSceneObject(root, view);

@@ -21,6 +21,8 @@ public static partial class GameScenes
             BuildRobotShop(root);
             BuildTechTree(root);
             BuildPlanetDialogue(root);
+            // the test-mode button, which opens the test mode screen
+            EngineHost.AddSceneObject(root, typeof(Mothership.TestModeButton));
             EngineHost.AddSceneObject(root, typeof(AudioVolumeSetter));
             BuildLeagueScreen(root);
             BuildLevelUp(root);
