@@ -88,8 +88,7 @@ public class Garage7Tests : IDisposable
         IWorldGrid bay = BuildModeWithARowOf(4);
         PaintFillController fill = GarageRoot.Get<PaintFillController>();
         Func<int[]> colours = () => bay.GetDirtyEntities().Select(c => (int)c.PaletteIndex).Distinct().ToArray();
-        // the robot in the bay's middle, under the crosshair
-        GarageRoot.Press(CentreKey);
+        GarageRoot.Get<RaycastResultStore>().SetHit(new RaycastHit(), bay.GetChunkData(new Byte3(2, 0, 24)).GetOwner());
         GarageRoot.Press(PaintToolKey);
 
         GarageRoot.Press(RotateKey);

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,9 +17,6 @@ namespace Tests.Garage
             GameConnections.Renew();
             EngineHost.Reset();
             GameScenes.Hold();
-            // as a new program, no world switch is behind it: the player's character stands where the scene puts it
-            FieldInfo world = typeof(WorldSwitcher).GetField("currentState", BindingFlags.Static | BindingFlags.NonPublic);
-            world.SetValue(null, System.Activator.CreateInstance(world.FieldType, true));
         }
 
         public static void LogIn(string user)
