@@ -68,7 +68,7 @@ public static class PlayerConsole
     static void Hold(string key, bool down)
     {
         KeyCode code;
-        if (Enum.TryParse(key, out code)) EngineHost.SetKey(code, down);
+        if (Enum.TryParse(key, out code) && Enum.IsDefined(typeof(KeyCode), code)) EngineHost.SetKey(code, down);
         else EngineHost.SetAxis(key, down ? 1f : 0f);
     }
 }
