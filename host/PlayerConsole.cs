@@ -60,7 +60,7 @@ public static class PlayerConsole
             case "release": Hold(what, false); break;
             case "mouse": Hold("Mouse" + what, true); s_Release = "Mouse" + what; break;
             case "wait": s_WaitUntil = Time.time + float.Parse(what, System.Globalization.CultureInfo.InvariantCulture); break;
-            case "look": Console.WriteLine(what + ": shown " + go.GetComponent<UILabel>().text); break;
+            case "look": Console.WriteLine(what + ": shown " + (go.GetComponent<UILabel>() == null ? string.Empty : go.GetComponent<UILabel>().text)); break;
             default: Console.WriteLine("unknown: " + words[0]); break;
         }
     }
