@@ -12,15 +12,16 @@ namespace Tests.Multiplayer
     sealed class HostProgram : IDisposable
     {
         readonly Process process;
-        readonly string dataDir = Path.Combine(Path.GetTempPath(), "host-" + Guid.NewGuid().ToString("N"));
+        // the program's folder: its data folder, and the files the game's storage names beside it
+        readonly string folder = Path.Combine(Path.GetTempPath(), "host-" + Guid.NewGuid().ToString("N"));
         readonly List<string> output = new List<string>();
 
         public HostProgram()
         {
-            Directory.CreateDirectory(dataDir);
-            ProcessStartInfo start = new ProcessStartInfo("dotnet") { WorkingDirectory = dataDir, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
+            Directory.CreateDirectory(folder);
+            ProcessStartInfo start = new ProcessStartInfo("dotnet") { WorkingDirectory = folder, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
             start.ArgumentList.Add(typeof(GameScenes).Assembly.Location);
-            start.Environment["GAME_DATA_DIR"] = dataDir;
+            start.Environment["GAME_DATA_DIR"] = Path.Combine(folder, "data");
             process = Process.Start(start);
             process.OutputDataReceived += (sender, e) => { if (e.Data != null) lock (output) output.Add(e.Data); };
             process.ErrorDataReceived += (sender, e) => { if (e.Data != null) lock (output) output.Add(e.Data); };
@@ -33,7 +34,7 @@ namespace Tests.Multiplayer
             try { process.Kill(true); } catch (InvalidOperationException) { }
             process.WaitForExit(10000);
             process.Dispose();
-            try { Directory.Delete(dataDir, true); } catch (IOException) { }
+            try { Directory.Delete(folder, true); } catch (IOException) { }
         }
 
         // the player's line
