@@ -5,7 +5,7 @@
 //   press KEY           a key (a KeyCode name) or an input axis (its name) pressed for one frame
 //   hold KEY / release KEY
 //   mouse N             mouse button N clicked for one frame
-//   look NAME           prints whether the object is shown, and its label's text
+//   look NAME           prints whether the object is shown, and its label's text (when it has a label)
 //   wait SECONDS        lets the game run before the next line (for lines given all at once)
 using System;
 using System.Collections.Concurrent;
