@@ -5,13 +5,18 @@ using Svelto.ServiceLayer;
 
 /// <summary>
 /// The ids of the player's unlocked cubes, tech tree nodes and special items, as the unlocked-list
-/// request loads them; nodes unlocked during the session join the list at once.
+/// request loads them; nodes unlocked during the session join the list at once. A handler added to the
+/// load event once the list has loaded runs at once (the depot's layout adds its own each time it lays out).
 /// </summary>
 internal sealed class UnlockedItemsData : IUnlockedItemsData
 {
     public event Action<uint[]> onNodesUnlocked = delegate { };
 
-    public event Action onUnlockedItemsLoaded = delegate { };
+    public event Action onUnlockedItemsLoaded
+    {
+        add { if (_loaded) value(); else _onUnlockedItemsLoaded += value; }
+        remove { _onUnlockedItemsLoaded -= value; }
+    }
 
     [Inject]
     public IServiceRequestFactory RequestFactory { private get; set; }
@@ -57,7 +62,8 @@ internal sealed class UnlockedItemsData : IUnlockedItemsData
     void OnLoaded(List<uint> ids)
     {
         _unlockedIds = new HashSet<uint>(ids);
-        onUnlockedItemsLoaded();
+        _loaded = true;
+        _onUnlockedItemsLoaded();
     }
 
     void OnLoadFailed(ServiceBehaviour behaviour)
@@ -66,4 +72,6 @@ internal sealed class UnlockedItemsData : IUnlockedItemsData
     }
 
     HashSet<uint> _unlockedIds = new HashSet<uint>();
+    bool _loaded;
+    Action _onUnlockedItemsLoaded = delegate { };
 }

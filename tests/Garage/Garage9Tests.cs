@@ -3,13 +3,15 @@ using ExitGames.Client.Photon;
 using UnityEngine;
 using Xunit;
 
-// The depot cart (job 9): in the garage, the player adds a laser cube to the cart with its robot-point button
-// and confirms the cart; the garage's cart inventory buys it from the game services, which take the price
-// from the player's wallet and hold the cube.
+// The depot cart (job 9): in the garage, the player opens the depot with its key, picks the weapons' category,
+// adds a laser cube to the cart with its robot-point button and confirms the cart; the garage's cart inventory
+// buys it from the game services, which take the price from the player's wallet and hold the cube.
 namespace Tests.Garage
 {
 public class Garage9Tests : IDisposable
 {
+    const int DepotKey = -700118695;
+
     public Garage9Tests()
     {
         GarageLogIn.Start();
@@ -23,30 +25,28 @@ public class Garage9Tests : IDisposable
     [Fact]
     public void ACubeAddedToTheCartIsBoughtWithRobotPoints()
     {
-        // the laser cube (id 3) in the depot at 250 robot points; the player holds 1000, and the cube data and
-        // prices are loaded afresh, as by a new program
+        // the laser cube (id 3), unlocked for the player, in the depot at 250 robot points; the player holds
+        // 1000, and the cube data, prices and unlocked items are loaded afresh, as by a new program
         string user = "depot-" + Guid.NewGuid().ToString("N");
         GameServicesServer.State.Table(4)["00000003"] = new Hashtable { { "-700084720", 250 }, { "-700084711", 5 } };
         PlayerAccount account = GameServicesServer.State.AccountOf(user);
         account.SoftCurrency = 1000;
+        account.Unlocked.Add(3);
         CachedGameData.cubeStats = null;
+        CachedGameData.ownedIds = null;
         GarageLogIn.LogIn(user);
+        GarageRoot.WaitUntilOpen();
 
-        // the depot's button of the laser cube (id 3), its robot-point add button sending to the cart panel: the
-        // depot lays its buttons out not on opening but on the next load of the unlocked items (after a redeemed
-        // code, a robot bought or a level-up)
-        DepotCartListener cart = UnityEngine.Object.FindObjectOfType<DepotCartListener>();
-        GameObject depotCube = new GameObject("DepotCube");
-        depotCube.AddComponent<DepotCubeButton>().type = new CubeTypeID(3);
-        GameObject rpButton = new GameObject("RP");
-        rpButton.transform.parent = depotCube.transform;
-        UIAddToCartButton add = rpButton.AddComponent<UIAddToCartButton>();
-        add.listenerParent = cart.transform;
-        add.currencyType = CurrencyType.SC;
+        CubeDepot depot = Tests.Social.GarageScene.Find<CubeDepot>();
+        GarageRoot.Press(DepotKey);
+        Assert.True(Frames.RunUntil(() => depot.IsActive(), 10), "the depot never opened");
+        UIStandIn.Click(Array.Find(depot.GetComponentsInChildren<UICubeCategoryButton>(), b => b.cubeCategory == CubeCategory.Hardware).gameObject);
+        Func<DepotCubeButton> laser = () => Array.Find(depot.GetComponentsInChildren<DepotCubeButton>(), b => b.type.ID == 3);
+        Assert.True(Frames.RunUntil(() => laser() != null, 20), "the depot never laid out the laser's button\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
         EngineHost.RunFrames(1);
 
-        UIStandIn.Click(rpButton);
-        UIStandIn.Click(cart.GetComponentInChildren<UIProcessCartButton>().gameObject);
+        UIStandIn.Click(laser().rpButton);
+        UIStandIn.Click(depot.GetComponentInChildren<UIProcessCartButton>().gameObject);
 
         Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return account.Cubes.ContainsKey(3); }, 20), "the cube was never bought\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
         Assert.Equal(1u, account.Cubes[3]);

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public static partial class GameScenes
 {
-    // The garage scene's shop, battle-mode and settings screens: the depot cart, the premium screen, the robot
+    // The garage scene's shop, battle-mode and settings screens: the depot with its cart, the premium screen, the robot
     // shop's dialogs, the tech tree, the planet dialogue with its practice button, the audio volume setter, the
     // league screen's badges, the level-up widget, the enter-code screen and the first-victory bonus panel.
     // A screen that hides itself at its start or on injection is left shown; the others start hidden.
@@ -16,7 +16,7 @@ public static partial class GameScenes
     {
         public static void Build(GameObject root)
         {
-            BuildDepotCart(root);
+            BuildDepot(root);
             BuildPremium(root);
             BuildRobotShop(root);
             BuildTechTree(root);
@@ -30,15 +30,60 @@ public static partial class GameScenes
             Hidden(root, typeof(FirstVictoryBonusView));
         }
 
+        // the depot panel (it hides itself at its start; its key opens it) and its layout, whose cube-button
+        // template holds the robot-point add button that sends to the cart, with a button for each cube
+        // category; the cart panel is under the depot, so that the cart's confirm has the depot lay its buttons
+        // out again
+        static void BuildDepot(GameObject root)
+        {
+            CubeDepot depot = (CubeDepot)EngineHost.AddSceneObject(root, typeof(CubeDepot));
+            CubeDepotLayout layout = (CubeDepotLayout)EngineHost.AddSceneObject(depot.gameObject, typeof(CubeDepotLayout));
+            layout.cubeWidgetSize = new Vector2(100f, 100f);
+            layout.spacing = 10f;
+            DepotCartLayout cart = BuildDepotCart(depot.gameObject);
+            DepotCubeButton button = CubeButtonTemplate(layout);
+            UIAddToCartButton add = button.rpButton.AddComponent<UIAddToCartButton>();
+            add.listenerParent = cart.transform;
+            add.currencyType = CurrencyType.SC;
+            foreach (CubeCategory category in new[] { CubeCategory.Chassis, CubeCategory.Driving, CubeCategory.Special, CubeCategory.Hardware, CubeCategory.Cosmetic })
+            {
+                UICubeCategoryButton categoryButton = (UICubeCategoryButton)EngineHost.AddSceneObject(layout.toggleButtonGroup.gameObject, typeof(UICubeCategoryButton));
+                categoryButton.name = category.ToString();
+                categoryButton.cubeCategory = category;
+                categoryButton.listenerParent = layout.transform;
+                categoryButton.gameObject.AddComponent<UIToggleButtonBroadcaster>().listenerParent = layout.toggleButtonGroup.transform;
+            }
+        }
+
+        // the depot layout's cube-button template, whole (a blank would take on any component asked of it, such
+        // as the cart row's that the add button looks for on it): its labels, sprite, buttons and new-cube marker
+        static DepotCubeButton CubeButtonTemplate(CubeDepotLayout layout)
+        {
+            Object.Destroy(layout.cubeWidget);
+            layout.cubeWidget = Child(layout.gameObject, "cubeWidget");
+            DepotCubeButton button = layout.cubeWidget.AddComponent<DepotCubeButton>();
+            button.nameLabel = Child(button.gameObject, "name").AddComponent<UILabel>();
+            button.softCurrencyLabel = Child(button.gameObject, "softCurrency").AddComponent<UILabel>();
+            button.hardCurrencyLabel = Child(button.gameObject, "hardCurrency").AddComponent<UILabel>();
+            button.numberOwnesLabel = Child(button.gameObject, "owned").AddComponent<UILabel>();
+            button.cubeSprite = Child(button.gameObject, "sprite").AddComponent<UISprite>();
+            button.rpButton = Child(button.gameObject, "RP");
+            button.sellButton = Child(button.gameObject, "Sell");
+            button.gcButton = Child(button.gameObject, "GC");
+            button.newCubeSpriteGobj = Child(button.gameObject, "New");
+            return button;
+        }
+
         // the cart panel: its layout and its listener on one object, its row template holding an add button, and
         // its confirm button, which has the cart's layout lay the cart out again after a purchase
-        static void BuildDepotCart(GameObject root)
+        static DepotCartLayout BuildDepotCart(GameObject depot)
         {
-            DepotCartLayout cart = (DepotCartLayout)EngineHost.AddSceneObject(root, typeof(DepotCartLayout));
+            DepotCartLayout cart = (DepotCartLayout)EngineHost.AddSceneObject(depot, typeof(DepotCartLayout));
             cart.gameObject.AddComponent<DepotCartListener>();
             EngineHost.AddSceneObject(cart.cartWidget, typeof(UIAddToCartButton));
             UIProcessCartButton confirm = (UIProcessCartButton)EngineHost.AddSceneObject(cart.gameObject, typeof(UIProcessCartButton));
             confirm.cartLayoutListener = cart.transform;
+            return cart;
         }
 
         // the premium screen with its six packs' price and time labels, their boxes and the purchase button

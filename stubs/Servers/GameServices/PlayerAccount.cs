@@ -35,6 +35,8 @@ public sealed class PlayerAccount
     public uint SoftCurrency;
     public uint HardCurrency;
     public readonly Dictionary<uint, uint> Cubes = new Dictionary<uint, uint>();
+    // the ids of the cubes, tech tree nodes and items unlocked for the player
+    public readonly List<uint> Unlocked = new List<uint>();
 
     public PlayerAccount(string name)
     {

@@ -16,9 +16,9 @@
 // the quality profiles the server holds (a count, then each level's number and multipliers): one GPU-reference
 // multiplier a quality level 0-5, and one a penalty level -1 to -5.
 // "claim_player_reward" is answered true the first time a user claims the player reward, false after that.
-// The owned-robots list ("-700082708") is answered with the ids of the robots the user bought (a count, then the
-// ids). The robot shop's messages go to RobotShop. The quick-match player
-// conditions ("PingRelationSource": a count, then id and count pairs) are kept for the user and answered true.
+// The owned-robots list ("-700082708") is answered with the ids of the robots the user bought and of the items
+// unlocked for the user's account (a count, then the ids). The robot shop's messages go to RobotShop. The
+// quick-match player conditions ("PingRelationSource": a count, then id and count pairs) are kept for the user and answered true.
 // Keeping the client's state ("IUploadCurrentStateRequest") is answered true and counted for the user. The rank
 // model ("GetAgencyRankRequest") is answered with the user's rank points (a count, then the values); the serial
 // pieces burnt ("ReadSerialBurnAnswerRequest") with the user's burnt pieces (a count, then id and count pairs),
@@ -260,6 +260,8 @@ public static class Lobby
             List<long> bought;
             if (purchases.TryGetValue(player.UserId, out bought)) foreach (long robotId in bought) answer.Add((uint)robotId);
         }
+        PlayerAccount account = GameServicesServer.State.AccountOf(player.UserId);
+        lock (account.Unlocked) foreach (uint id in account.Unlocked) answer.Add(id);
         answer.Insert(0, answer.Count);
         player.Send(message.Type, answer.ToArray());
     }
