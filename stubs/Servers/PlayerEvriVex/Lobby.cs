@@ -18,7 +18,8 @@
 // "claim_player_reward" is answered true the first time a user claims the player reward, false after that.
 // The owned-robots list ("-700082708") is answered with the ids of the robots the user bought and of the items
 // unlocked for the user's account (a count, then the ids). The robot shop's messages go to RobotShop. The
-// quick-match player conditions ("PingRelationSource": a count, then id and count pairs) are kept for the user and answered true.
+// quick-match player
+// conditions ("PingRelationSource": a count, then id and count pairs) are kept for the user and answered true.
 // Keeping the client's state ("IUploadCurrentStateRequest") is answered true and counted for the user. The rank
 // model ("GetAgencyRankRequest") is answered with the user's rank points (a count, then the values); the serial
 // pieces burnt ("ReadSerialBurnAnswerRequest") with the user's burnt pieces (a count, then id and count pairs),
