@@ -46,7 +46,12 @@ internal sealed class PlayerMachineLoader : IWaitForFrameworkInitialization
             MachineWeaponSet weapons;
             CharacterView view;
             if (name.ToUpper() == localName) MachineBuilder.SpawnPlayerMachine(ref machine, Vector3.zero, Quaternion.identity, true, out weapons, out view);
-            else MachineBuilder.SpawnDroneMachine(ref machine, Vector3.zero, Quaternion.identity, out weapons, out view);
+            else
+            {
+                MachineBuilder.SpawnDroneMachine(ref machine, Vector3.zero, Quaternion.identity, out weapons, out view);
+                // the other player's aim, which its streamed motion sets
+                view.rigidBody.gameObject.AddComponent<WeaponRaycast>();
+            }
             machine.moduleList = new List<CharacterView> { view };
             machine.machineObject = view.machineRoot;
             machine.machineObject.SetActive(false);
