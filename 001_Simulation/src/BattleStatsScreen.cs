@@ -4,13 +4,11 @@ using Svelto.IoC;
 /// <summary>
 /// The battle stats screen, opened when the game ends: by the game-won and game-lost handlers once
 /// their animation is over, and by the server's end of the game; once the game has ended the battle
-/// chat's input is open over it. Its confirm button leaves the battle for the garage, as the pause
-/// menu's leave button does.
+/// chat's input is open over it. It shows and hides the scene's panel (BattleStatsView), whose
+/// confirm button leaves the battle for the garage, as the pause menu's leave button does.
 /// </summary>
 internal sealed class BattleStatsScreen : IGuiScreen, IComponent
 {
-	bool _isActive;
-
 	[Inject]
 	public CommandFactory2 CommandFactory { private get; set; }
 
@@ -45,19 +43,19 @@ internal sealed class BattleStatsScreen : IGuiScreen, IComponent
 
 	public ScreenResult GetNavigationConfig()
 	{
-		_isActive = true;
+		View.Show();
 		return ScreenResult.OpenScreen;
 	}
 
 	public bool Hide()
 	{
-		_isActive = false;
+		View.Hide();
 		return true;
 	}
 
 	public bool IsActive()
 	{
-		return _isActive;
+		return View.IsActive();
 	}
 
 	public void Clicked(ButtonType button)
@@ -67,4 +65,6 @@ internal sealed class BattleStatsScreen : IGuiScreen, IComponent
 			CommandFactory.Build<ConfirmCommand>().Inject(true).Execute();
 		}
 	}
+
+	public BattleStatsView View;
 }

@@ -191,9 +191,10 @@ public class MultiplayerBattleTests : IDisposable
         Assert.Equal(Simulation.GameStateResult.Won.ToString(), end.GetResultName());
         Assert.True(Frames.RunUntil(() => battle.Root._guiScreenManager.GetActiveScreen() == GuiScreens.BattleStatsScreen, 5), "no stats screen\n" + MultiplayerBattle.Errors());
 
-        // the garage scene loads and its root opens again (nothing in the code calls the screen's Clicked: the
-        // test presses its confirm button there)
-        battle.Root.container.Build<BattleStatsScreen>().Clicked(ButtonType.Confirm);
+        // the player clicks the stats panel's confirm button (a frame on, once the shown button has started); the
+        // garage scene loads and its root opens again
+        EngineHost.RunFrames(1);
+        UIStandIn.Click(GameObject.Find("ConfirmButton"));
         Assert.True(Frames.RunUntil(() => EngineHost.CurrentScene == GameScenes.Garage, 5), "still in " + EngineHost.CurrentScene);
         Tests.Garage.GarageRoot.WaitUntilOpen();
     }

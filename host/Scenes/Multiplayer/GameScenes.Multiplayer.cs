@@ -7,8 +7,8 @@ public static partial class GameScenes
     // (dead cubes, teleport), the minimap, the camera, the HUD's hints and power bar, the pause menu with its panel
     // per menu type (the battle's with its surrender button), the modes' views: the protonium core with its
     // particle systems, the player's team fusion shield (off the spawn line, where a carried core is delivered),
-    // the normal battle's stats HUD with a hexagon per fusion tower, the Pit's HUD. The spawn points are the
-    // battle server's.
+    // the normal battle's stats HUD with a hexagon per fusion tower, the Pit's HUD, the battle stats panel (hidden
+    // until the game ends) with its confirm button. The spawn points are the battle server's.
     static partial void BuildMultiplayer(GameObject root)
     {
         new GameObject("network") { tag = ResourceStrings.Lookup(-700066266) }.transform.parent = root.transform;
@@ -28,6 +28,10 @@ public static partial class GameScenes
         shield.capsuleCollider.radius = 5f;
         Simulation.NormalModeBattleStatsView stats = (Simulation.NormalModeBattleStatsView)EngineHost.AddSceneObject(root, typeof(Simulation.NormalModeBattleStatsView));
         stats.TowerHexagons = Array.ConvertAll(MultiplayerChildren(stats.gameObject, (int)LayerPosition.count, "hexagon"), h => h.AddComponent<UISprite>());
+        BattleStatsView statsPanel = (BattleStatsView)EngineHost.AddSceneObject(root, typeof(BattleStatsView));
+        UIGenericButtonBroadcaster confirm = MultiplayerChildren(statsPanel.gameObject, 1, "ConfirmButton")[0].AddComponent<UIGenericButtonBroadcaster>();
+        confirm.listener = statsPanel.transform;
+        confirm.buttonType = ButtonType.Confirm;
     }
 
     // count objects under a multiplayer map's view
