@@ -7,8 +7,8 @@ using Xunit;
 // player's robot goes to the practice loopback's server side as the weapon sends it, which hands the cubes it
 // destroys back to the robot. The robot is built with both cubes of its saved form (two stacked chassis cubes).
 // A hit short of a cube's health leaves it damaged; a cube whose health runs out is lost while the robot goes
-// on, and the robot whose last cube is lost dies: its body is hidden and the AI is credited with the kill. Its respawn request
-// (as the respawn view sends it) brings the robot back whole on the level's respawn point.
+// on, and the robot whose last cube is lost dies: its body is hidden and the AI is credited with the kill. Three seconds
+// on, its respawn countdown asks for the respawn, which brings the robot back whole on the level's respawn point.
 namespace Tests.Battle
 {
     public class CubeLossBattleTests : IDisposable
@@ -53,8 +53,9 @@ namespace Tests.Battle
             Assert.False(robot.activeSelf);
             Assert.Equal(1, _battle.Root.container.Build<IntCounterMap>().Get(Opponent));
 
-            _battle.Root.container.Build<CommandFactory2>().Build<RequestRespawnCommand>().Execute();
-            Assert.True(Frames.RunUntil(() => robot.activeSelf, 5), "the dead robot did not respawn");
+            // the respawn countdown (three seconds from the death) asks for the respawn
+            Assert.False(Frames.RunUntil(() => robot.activeSelf, 2.5f), "the robot respawned before its countdown");
+            Assert.True(Frames.RunUntil(() => robot.activeSelf, 2), "the dead robot did not respawn");
             Assert.Equal(100, cube.health);
             Assert.Equal(100, above.health);
             Assert.Equal(40f, _battle.Mine.moduleList[0].rigidBody.position.x, 0);

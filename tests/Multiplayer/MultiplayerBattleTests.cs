@@ -114,8 +114,8 @@ public class MultiplayerBattleTests : IDisposable
 
     // job 19: the opponent's shots at the player's robot go to the battle server as its weapon sends them, which
     // hands the hit cubes to the player as destroyed cubes: a hit short of a cube's health leaves it damaged, the
-    // robot whose last cube is lost dies (its body hidden), and its respawn request brings it back whole, its centre
-    // of mass on the server's respawn point
+    // robot whose last cube is lost dies (its body hidden), and three seconds on its respawn countdown asks for the
+    // respawn, which brings it back whole, its centre of mass on the server's respawn point
     [Fact]
     public void TheOpponentsShotsKillTheRobotAndItRespawns()
     {
@@ -142,8 +142,9 @@ public class MultiplayerBattleTests : IDisposable
         shoot(100, 2);
         Assert.True(Frames.RunUntil(() => !mine.machineObject.activeSelf, 5), "the robot did not die\n" + MultiplayerBattle.Errors());
 
-        battle.Root.container.Build<CommandFactory2>().Build<RequestRespawnCommand>().Execute();
-        Assert.True(Frames.RunUntil(() => mine.machineObject.activeSelf, 5), "the dead robot did not respawn\n" + MultiplayerBattle.Errors());
+        // the respawn countdown (three seconds from the death) asks for the respawn
+        Assert.False(Frames.RunUntil(() => mine.machineObject.activeSelf, 2.5f), "the robot respawned before its countdown");
+        Assert.True(Frames.RunUntil(() => mine.machineObject.activeSelf, 3), "the dead robot did not respawn\n" + MultiplayerBattle.Errors());
         Assert.Equal(100, cube.health);
         Assert.Equal(100, above.health);
         Assert.Equal(MultiplayerBattle.Position((short)(160 * (targets.GetPlayerId() + 1))), mine.moduleList[0].rigidBody.worldCenterOfMass.x, 1);
