@@ -8,7 +8,7 @@ using Xunit;
 // server's capture start and stop reach the player's team base service; the player's robot that stays in the
 // opponent's base for the full capture wins by the base destroyed; the protonium core spawns at the centre, the
 // player's robot picks it up and delivers it in its team's fusion shield.
-// In the Pit (picked in the garage's planet dialogue with its key) the player's shot (sent as its weapon sends it)
+// In the Pit (picked in the garage's planet dialogue with its key) the player's laser (fired from the robot's control)
 // hits the opponent's robot, whose destruction is the player's elimination, and the battle server's leaderboard
 // update makes the player the Pit's leader on its HUD.
 namespace Tests.Multiplayer
@@ -101,6 +101,7 @@ public class ModesTests : IDisposable
             Tests.Garage.GarageRoot.Press(MultiplayerBattle.PlanetKey);
             Tests.Garage.GarageRoot.Press(PitKey);
         };
+        battle.ArmWithLaser();
         EnterWhenBothSpawned();
         Simulation.Pit.PitModeHudView hud = MultiplayerBattle.View<Simulation.Pit.PitModeHudView>();
         Assert.Equal(GameModeType.Pit, WorldSwitcher.GetGameMode());
@@ -108,9 +109,10 @@ public class ModesTests : IDisposable
         int leader = -1;
         battle.Root.container.Build<ISaveService>().LeaderChanged += id => leader = id;
 
-        DamageData shot = new DamageData();
-        shot.Fill(Vector3.zero, Vector3.zero, Vector3.zero, Vector3.up, me, new WeaponSubCategory(WeaponCategory.LaserCannon, WeaponSize.Small), new List<ChunkInfo> { new ChunkInfo { Id = BattleId(battle.Opponent.User), Position = new Byte3(1, 1, 1), Level = 30 } }, 1f);
-        battle.Root.container.Build<NetworkSender>().SendEvent(NetworkEvents.NetworkEvent.FireWeaponAtPlayer, shot);
+        ApplicationEvents machines = battle.Root.container.Build<ApplicationEvents>();
+        Assert.True(Frames.RunUntil(() => machines.GetMachineView(battle.Opponent.User)?.activeIndex >= 0, 20), "the opponent was not spawned\n" + MultiplayerBattle.Errors());
+        battle.HoldTheOpponentInTheCrosshair();
+        battle.FireTheLaser();
         Assert.True(Frames.RunUntil(() => { lock (battle.Opponent.Events) return battle.Opponent.Events.Contains(BattleServer.DestroyCube); }, 20), "the shot never hit");
         battle.Opponent.Send(BattleServer.MachineDestroyed, new byte[1]);
         Assert.True(Frames.RunUntil(() => leader == me, 20), "the player does not lead the Pit\n" + MultiplayerBattle.Errors());

@@ -78,6 +78,41 @@ namespace Tests.Multiplayer
             lock (account.Slots) account.Slots[account.SelectedSlot].RobotData = robot ?? Tests.Battle.PracticeBattle.Robot((GameScenes.Chassis, 1, 1, 1), (GameScenes.Chassis, 1, 2, 1));
         }
 
+        // the player's saved robot: the game services' laser cube (type 2, a medium laser, as the program's cube assets
+        // arm it) on its chassis, in its weapon order
+        public void ArmWithLaser()
+        {
+            Robot = Tests.Battle.PracticeBattle.Robot((GameScenes.Chassis, 1, 1, 1), (2, 1, 2, 1));
+            PlayerAccount account = GameServicesServer.State.AccountOf(User);
+            lock (account.Slots) account.Slots[account.SelectedSlot].WeaponOrder = new[] { (int)WeaponCategory.LaserCannon * WeaponOrder.WEAPON_ORDER_MULTIPLIER + (int)WeaponSize.Medium };
+        }
+
+        // once the weapon's stats have loaded, the player's robot held still with its laser 3 m right of the
+        // crosshair's line (wherever the robot spawned), and the fire input handed to its control as the character
+        // input does (the fire key stops at the weapon switch's hidden axis name)
+        public void FireTheLaser()
+        {
+            MachineViewContext mine = Root.container.Build<ApplicationEvents>().GetMachineView(User);
+            Frames.RunUntil(() => false, 1.5f);
+            Rigidbody body = mine.moduleList[0].rigidBody;
+            body.isKinematic = true;
+            body.position += Camera.main.transform.position + Vector3.right * 3f - mine.machineObject.GetComponentInChildren<Simulation.LaserWeaponMonoBehaviour>().transform.position;
+            body.transform.position = body.position;
+            InputCharacterData fire = new InputCharacterData();
+            fire[CharacterInputAxis.FIRE_1] = 1f;
+            mine.machineObject.GetComponentInChildren<MachineInputWrapper>().HandleCharacterInput(fire);
+        }
+
+        // the opponent's robot held still, its lower cube in the player's crosshair 10 m out (short of the fusion tower
+        // standing on the crosshair's line)
+        public void HoldTheOpponentInTheCrosshair()
+        {
+            Rigidbody body = Root.container.Build<ApplicationEvents>().GetMachineView(Opponent.User).moduleList[0].rigidBody;
+            body.isKinematic = true;
+            body.position = Camera.main.ScreenPointToRay(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f)).GetPoint(10f) - body.rotation * VoxelMath.ToWorldPosition(new Byte3(1, 1, 1), TargetType.Player);
+            body.transform.position = body.position;
+        }
+
         // a view the battle's scene holds
         public static T View<T>() where T : Component
         {

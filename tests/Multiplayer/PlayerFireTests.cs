@@ -12,7 +12,6 @@ namespace Tests.Multiplayer
 {
 public class PlayerFireTests : IDisposable
 {
-    const uint Laser = 2;
     readonly MultiplayerBattle battle = new MultiplayerBattle();
 
     public void Dispose()
@@ -23,29 +22,16 @@ public class PlayerFireTests : IDisposable
     [Fact]
     public void ThePlayersLaserKillsTheOpponentsRobot()
     {
-        battle.Robot = Tests.Battle.PracticeBattle.Robot((GameScenes.Chassis, 1, 1, 1), (Laser, 1, 2, 1));
-        PlayerAccount account = GameServicesServer.State.AccountOf(battle.User);
-        lock (account.Slots) account.Slots[account.SelectedSlot].WeaponOrder = new[] { (int)WeaponCategory.LaserCannon * WeaponOrder.WEAPON_ORDER_MULTIPLIER + (int)WeaponSize.Medium };
+        battle.ArmWithLaser();
         battle.Enter();
         TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
         ApplicationEvents machines = battle.Root.container.Build<ApplicationEvents>();
         Assert.True(Frames.RunUntil(() => targets.IsReady() && machines.GetMachineView(battle.Opponent.User)?.activeIndex >= 0, 20), "the robots were not spawned\n" + MultiplayerBattle.Errors());
         MachineViewContext mine = machines.GetMachineView(battle.User), theirs = machines.GetMachineView(battle.Opponent.User);
         IShootingComponent robotsLaser = mine.machineObject.GetComponentInChildren<LaserWeaponMonoBehaviour>();
-        // the weapon's stats loaded; both robots held still, the opponent's lower cube in the crosshair 10 m out
-        // (short of the fusion tower standing on the crosshair's line)
-        Frames.RunUntil(() => false, 1.5f);
-        mine.moduleList[0].rigidBody.isKinematic = true;
-        Rigidbody body = theirs.moduleList[0].rigidBody;
-        body.isKinematic = true;
-        body.position = Camera.main.ScreenPointToRay(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f)).GetPoint(10f) - body.rotation * VoxelMath.ToWorldPosition(new Byte3(1, 1, 1), TargetType.Player);
-        body.transform.position = body.position;
 
-        // the fire input handed to the machine's control as the character input does (the fire key stops at the
-        // weapon switch's hidden axis name)
-        InputCharacterData fire = new InputCharacterData();
-        fire[CharacterInputAxis.FIRE_1] = 1f;
-        mine.machineObject.GetComponentInChildren<MachineInputWrapper>().HandleCharacterInput(fire);
+        battle.HoldTheOpponentInTheCrosshair();
+        battle.FireTheLaser();
 
         Assert.True(Frames.RunUntil(() => robotsLaser.justFired, 2), "the laser did not fire\n" + MultiplayerBattle.Errors());
         Assert.True(Frames.RunUntil(() => !theirs.machineObject.activeSelf, 5), "the opponent's robot did not die: " + theirs.pendingEvents[0].health + "\n" + MultiplayerBattle.Errors());

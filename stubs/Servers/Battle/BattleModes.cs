@@ -179,18 +179,19 @@ public static class BattleModes
         return capture.ToArray();
     }
 
-    // A shot at players (shooter after the four vectors; the hit cubes from byte 68, each the target's id first):
-    // the shooter is the last to have hit each target.
+    // A shot at players (the shooter's machine after the four vectors; the hit cubes from byte 68, each the target's
+    // machine first): the shooter is the last to have hit each target. A player's machine id is twice its player id,
+    // as the client numbers them (its machine is the player's left child).
     public static void Shot(byte[] shot)
     {
         if (Mode != Pit || shot.Length < 68) return;
-        int shooter = BitConverter.ToInt32(shot, 48);
+        int shooter = BitConverter.ToInt32(shot, 48) / 2;
         int count = BitConverter.ToInt32(shot, 64);
         foreach (BattlePlayer p in BattleServer.Players())
         {
             for (int i = 0; i < count && 68 + i * 12 + 4 <= shot.Length; i++)
             {
-                if (BitConverter.ToInt32(shot, 68 + i * 12) == p.Id) p.LastShooter = shooter;
+                if (BitConverter.ToInt32(shot, 68 + i * 12) == p.Id * 2) p.LastShooter = shooter;
             }
         }
     }
