@@ -102,14 +102,9 @@ public class MultiplayerBattleTests : IDisposable
         ApplicationEvents machines = battle.Root.container.Build<ApplicationEvents>();
         Assert.True(Frames.RunUntil(() => machines.GetMachineView(battle.Opponent.User)?.activeIndex >= 0, 20), "the opponent was not spawned\n" + MultiplayerBattle.Errors());
         Rigidbody theirs = machines.GetMachineView(battle.Opponent.User).moduleList[0].rigidBody;
-        // the level's ground, a leg's length under the robot
-        GameObject ground = new GameObject("ground");
-        ground.layer = PhysicsLayers.LayerIndex4;
-        ground.AddComponent<BoxCollider>().size = new Vector3(400f, 1f, 400f);
-        ground.transform.position = theirs.position + Vector3.down * 2.5f;
         Simulation.CubeLeg[] legs = theirs.GetComponentsInChildren<Simulation.CubeLeg>();
 
-        Assert.True(Frames.RunUntil(() => Array.TrueForAll(legs, l => Math.Abs(l.footPosition.y - (theirs.position.y - 2f)) < 0.1f), 3), "the legs did not reach the ground: " + theirs.position + " " + string.Join(" ", Array.ConvertAll(legs, l => l.footPosition)));
+        Assert.True(Frames.RunUntil(() => Array.TrueForAll(legs, l => Math.Abs(l.footPosition.y + 2f) < 0.1f), 3), "the legs did not reach the ground: " + theirs.position + " " + string.Join(" ", Array.ConvertAll(legs, l => l.footPosition)));
     }
 
     // job 19: the opponent's shots at the player's robot go to the battle server as its weapon sends them, which

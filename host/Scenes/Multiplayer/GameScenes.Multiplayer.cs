@@ -3,7 +3,8 @@ using UnityEngine;
 
 public static partial class GameScenes
 {
-    // The multiplayer map: the object of the shared network components (found by its tag), the level's effects
+    // The multiplayer map: the object of the shared network components (found by its tag), the level's ground (2 m
+    // under the spawn points), the level's effects
     // (dead cubes, teleport), the minimap, the camera, the HUD's hints and power bar, the pause menu with its panel
     // per menu type (the battle's with its surrender button), the modes' views: the protonium core with its
     // particle systems, the player's team fusion shield (off the spawn line, where a carried core is delivered),
@@ -28,6 +29,10 @@ public static partial class GameScenes
         shield.capsuleCollider.radius = 5f;
         Simulation.NormalModeBattleStatsView stats = (Simulation.NormalModeBattleStatsView)EngineHost.AddSceneObject(root, typeof(Simulation.NormalModeBattleStatsView));
         stats.TowerHexagons = Array.ConvertAll(MultiplayerChildren(stats.gameObject, (int)LayerPosition.count, "hexagon"), h => h.AddComponent<UISprite>());
+        GameObject ground = new GameObject("ground") { layer = PhysicsLayers.LayerIndex4 };
+        ground.transform.parent = root.transform;
+        ground.transform.position = new Vector3(0f, -2.5f, 0f);
+        ground.AddComponent<BoxCollider>().size = new Vector3(2000f, 1f, 2000f);
         BattleStatsView statsPanel = (BattleStatsView)EngineHost.AddSceneObject(root, typeof(BattleStatsView));
         UIGenericButtonBroadcaster confirm = MultiplayerChildren(statsPanel.gameObject, 1, "ConfirmButton")[0].AddComponent<UIGenericButtonBroadcaster>();
         confirm.listener = statsPanel.transform;
