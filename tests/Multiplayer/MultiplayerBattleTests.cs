@@ -102,20 +102,15 @@ public class MultiplayerBattleTests : IDisposable
         ApplicationEvents machines = battle.Root.container.Build<ApplicationEvents>();
         Assert.True(Frames.RunUntil(() => machines.GetMachineView(battle.Opponent.User)?.activeIndex >= 0, 20), "the opponent was not spawned\n" + MultiplayerBattle.Errors());
         Rigidbody theirs = machines.GetMachineView(battle.Opponent.User).moduleList[0].rigidBody;
-        // the level's ground, a leg's length under the robot
-        GameObject ground = new GameObject("ground");
-        ground.layer = PhysicsLayers.LayerIndex4;
-        ground.AddComponent<BoxCollider>().size = new Vector3(400f, 1f, 400f);
-        ground.transform.position = theirs.position + Vector3.down * 2.5f;
         Simulation.CubeLeg[] legs = theirs.GetComponentsInChildren<Simulation.CubeLeg>();
 
-        Assert.True(Frames.RunUntil(() => Array.TrueForAll(legs, l => Math.Abs(l.footPosition.y - (theirs.position.y - 2f)) < 0.1f), 3), "the legs did not reach the ground: " + theirs.position + " " + string.Join(" ", Array.ConvertAll(legs, l => l.footPosition)));
+        Assert.True(Frames.RunUntil(() => Array.TrueForAll(legs, l => Math.Abs(l.footPosition.y + 2f) < 0.1f), 3), "the legs did not reach the ground: " + theirs.position + " " + string.Join(" ", Array.ConvertAll(legs, l => l.footPosition)));
     }
 
     // job 19: the opponent's shots at the player's robot go to the battle server as its weapon sends them, which
     // hands the hit cubes to the player as destroyed cubes: a hit short of a cube's health leaves it damaged, the
-    // robot whose last cube is lost dies (its body hidden), and its respawn request brings it back whole, its centre
-    // of mass on the server's respawn point
+    // robot whose last cube is lost dies (its body hidden), and three seconds on its respawn countdown asks for the
+    // respawn, which brings it back whole, its centre of mass on the server's respawn point
     [Fact]
     public void TheOpponentsShotsKillTheRobotAndItRespawns()
     {
@@ -142,8 +137,9 @@ public class MultiplayerBattleTests : IDisposable
         shoot(100, 2);
         Assert.True(Frames.RunUntil(() => !mine.machineObject.activeSelf, 5), "the robot did not die\n" + MultiplayerBattle.Errors());
 
-        battle.Root.container.Build<CommandFactory2>().Build<RequestRespawnCommand>().Execute();
-        Assert.True(Frames.RunUntil(() => mine.machineObject.activeSelf, 5), "the dead robot did not respawn\n" + MultiplayerBattle.Errors());
+        // the respawn countdown (three seconds from the death) asks for the respawn
+        Assert.False(Frames.RunUntil(() => mine.machineObject.activeSelf, 2.5f), "the robot respawned before its countdown");
+        Assert.True(Frames.RunUntil(() => mine.machineObject.activeSelf, 3), "the dead robot did not respawn\n" + MultiplayerBattle.Errors());
         Assert.Equal(100, cube.health);
         Assert.Equal(100, above.health);
         Assert.Equal(MultiplayerBattle.Position((short)(160 * (targets.GetPlayerId() + 1))), mine.moduleList[0].rigidBody.worldCenterOfMass.x, 1);
@@ -191,9 +187,10 @@ public class MultiplayerBattleTests : IDisposable
         Assert.Equal(Simulation.GameStateResult.Won.ToString(), end.GetResultName());
         Assert.True(Frames.RunUntil(() => battle.Root._guiScreenManager.GetActiveScreen() == GuiScreens.BattleStatsScreen, 5), "no stats screen\n" + MultiplayerBattle.Errors());
 
-        // the garage scene loads and its root opens again (nothing in the code calls the screen's Clicked: the
-        // test presses its confirm button there)
-        battle.Root.container.Build<BattleStatsScreen>().Clicked(ButtonType.Confirm);
+        // the player clicks the stats panel's confirm button (a frame on, once the shown button has started); the
+        // garage scene loads and its root opens again
+        EngineHost.RunFrames(1);
+        UIStandIn.Click(GameObject.Find("ConfirmButton"));
         Assert.True(Frames.RunUntil(() => EngineHost.CurrentScene == GameScenes.Garage, 5), "still in " + EngineHost.CurrentScene);
         Tests.Garage.GarageRoot.WaitUntilOpen();
     }
