@@ -4,7 +4,8 @@ using Xunit;
 
 // Two programs on the same stand-in servers (jobs 14, 21 and 22): each player logs in from the player's lines, opens
 // the planet dialogue and presses its battle button; the lobby matches the two, both load the multiplayer battle and
-// each sees the other's robot spawn there; one surrenders from the battle's pause menu and loses, the other wins.
+// each sees the other's robot spawn there; one surrenders from the battle's pause menu and loses, the other wins;
+// both confirm the battle stats screen and are back in the garage.
 namespace Tests.Multiplayer
 {
 public class TwoProgramsTests : IDisposable
@@ -72,6 +73,13 @@ public class TwoProgramsTests : IDisposable
         programs[1].Until("look " + won, won + ": shown", 20);
         programs[0].Until("look " + won, won + ": not shown", 5);
         programs[1].Until("look " + lost, lost + ": not shown", 5);
+
+        // each confirms the battle stats screen and is back in the garage
+        foreach (HostProgram program in programs)
+        {
+            program.Until("look BattleStatsView", "BattleStatsView: shown", 30);
+            program.Until("click ConfirmButton\nwait 2\nlook " + GameScenes.Garage, GameScenes.Garage + ": shown", 60, 5);
+        }
     }
 }
 }
