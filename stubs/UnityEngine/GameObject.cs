@@ -317,11 +317,13 @@ namespace UnityEngine
         // serializable data copied deep and references into the copied hierarchy pointed at the copies
         static void CopySerializedFields(Component from, Component to, Dictionary<Object, Object> map)
         {
-            for (Type t = from.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
+            // the engine's own components copy their properties' values (a body's kinematic flag, a box's size)
+            for (Type t = from.GetType(); t != null && t != typeof(Component); t = t.BaseType)
             {
+                bool engine = t.Assembly == typeof(GameObject).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    bool serialized = (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), true) || f.Name.EndsWith(">k__BackingField");
+                    bool serialized = (!engine && ((f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), true))) || f.Name.EndsWith(">k__BackingField");
                     if (!serialized || f.IsInitOnly || f.IsLiteral || !Copyable(f.FieldType)) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map, 0));
                 }

@@ -5,14 +5,14 @@ using UnityEngine;
 using Xunit;
 
 // Building a robot (job 6): in build mode the player picks the chassis cube in the cube selector; with the
-// crosshair on a cube of the robot, the player left-clicks to place it on its top face and right-clicks the new
+// crosshair on a cube of the robot (the centre key brings it under the camera), the player left-clicks to place it on its top face and right-clicks the new
 // cube to delete it; leaving build mode saves the robot to the game services, whose copy grows by the cube and
 // shrinks back.
 namespace Tests.Garage
 {
 public class Garage6Tests : IDisposable
 {
-    const int GarageKey = -700118362, BuildModeKey = -700118394, PlanetKey = -700118661, CubeSelectorKey = -700118679;
+    const int GarageKey = -700118362, BuildModeKey = -700118394, PlanetKey = -700118661, CubeSelectorKey = -700118679, CentreKey = -700111318;
 
     public Garage6Tests()
     {
@@ -44,15 +44,16 @@ public class Garage6Tests : IDisposable
         IWorldGrid bay = GarageRoot.Get<IWorldGrid>();
         Func<int> savedCubes = () => new MachineModel(account.Slots[0].RobotData).GetCubes().GetCubeCount();
 
-        // the crosshair on the robot's cube, on its top face
-        GarageRoot.Get<RaycastResultStore>().SetHit(new RaycastHit { normal = Vector3.up }, bay.GetChunkData(new Byte3(2, 0, 24)).GetOwner());
+        // the centre key moves the robot to the bay's middle, where the camera looks in build mode: the crosshair
+        // on the robot's cube, on its top face
+        GarageRoot.Press(CentreKey);
         GarageRoot.Click(0);
         Assert.Equal(2, bay.GetDirtyEntities().Count);
         GarageRoot.Press(PlanetKey);
         Assert.True(Frames.RunUntil(() => savedCubes() == 2, 10), "the placed cube was never saved\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
 
         GarageRoot.Press(BuildModeKey);
-        GarageRoot.Get<RaycastResultStore>().SetHit(new RaycastHit { normal = Vector3.up }, bay.GetChunkData(new Byte3(2, 1, 24)).GetOwner());
+        // the crosshair now on the placed cube
         GarageRoot.Click(1);
         GarageRoot.Press(PlanetKey);
         Assert.True(Frames.RunUntil(() => savedCubes() == 1, 10), "the deleted cube was never saved");

@@ -88,7 +88,8 @@ public class Garage7Tests : IDisposable
         IWorldGrid bay = BuildModeWithARowOf(4);
         PaintFillController fill = GarageRoot.Get<PaintFillController>();
         Func<int[]> colours = () => bay.GetDirtyEntities().Select(c => (int)c.PaletteIndex).Distinct().ToArray();
-        GarageRoot.Get<RaycastResultStore>().SetHit(new RaycastHit(), bay.GetChunkData(new Byte3(2, 0, 24)).GetOwner());
+        // the robot in the bay's middle, under the crosshair
+        GarageRoot.Press(CentreKey);
         GarageRoot.Press(PaintToolKey);
 
         GarageRoot.Press(RotateKey);

@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -17,6 +18,9 @@ namespace Tests.Garage
             GameConnections.Renew();
             EngineHost.Reset();
             GameScenes.Hold();
+            // as a new program, no world switch is behind it: the player's character stands where the scene puts it
+            FieldInfo world = typeof(WorldSwitcher).GetField("currentState", BindingFlags.Static | BindingFlags.NonPublic);
+            world.SetValue(null, System.Activator.CreateInstance(world.FieldType, true));
         }
 
         public static void LogIn(string user)

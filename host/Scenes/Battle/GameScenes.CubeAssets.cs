@@ -98,8 +98,16 @@ public static partial class GameScenes
         simulationCube.AddComponent<BoxCollider>();
         simulationCube.SetActive(false);
         UnityEngine.Object.DontDestroyOnLoad(simulationCube);
+        // the cube as the garage builds it: a cell-sized box on the cube layer, with a still body the crosshair's
+        // raycast resolves to the cube
+        GameObject editorCube = new GameObject(name);
+        editorCube.layer = PhysicsLayers.CubeLayer;
+        editorCube.AddComponent<BoxCollider>().size = Vector3.one * GameSettings.gridScales[TargetType.Player].cellSize;
+        editorCube.AddComponent<Rigidbody>().isKinematic = true;
+        editorCube.transform.SetParent(asset.transform, false);
         CubeInstance instance = asset.AddComponent<CubeInstance>();
         instance.simulationCube = simulationCube;
+        instance.editorCube = editorCube;
         instance.mass = type == Chassis || type == MechLeg || type == InsectLeg ? 10f : 1f;
         Action<GameObject> part;
         if (MovementParts.TryGetValue(type, out part)) part(simulationCube);

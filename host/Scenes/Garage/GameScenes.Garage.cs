@@ -12,10 +12,19 @@ public static partial class GameScenes
     // mode opens, is the shops' part). The screens start hidden (each view hides itself at its start).
     static partial void BuildGarage(GameObject root)
     {
-        foreach (Type view in new[] { typeof(GarageView), typeof(PaintToolView), typeof(RobotShopMainView), typeof(LeagueScreen), typeof(RobotShopCommunityListView), typeof(PlatoonLayout), typeof(MothershipPropActivator), typeof(FriendLayout), typeof(CharacterMotorEx), typeof(Mothership.Garage.Thumbnail.ThumbnailCreator), typeof(CameraPreviewView), typeof(TriggerUploadView), typeof(GridSizeData), typeof(DisplayCubePainter), typeof(PaintFillProgressView) })
+        foreach (Type view in new[] { typeof(GarageView), typeof(PaintToolView), typeof(RobotShopMainView), typeof(LeagueScreen), typeof(RobotShopCommunityListView), typeof(PlatoonLayout), typeof(MothershipPropActivator), typeof(FriendLayout), typeof(Mothership.Garage.Thumbnail.ThumbnailCreator), typeof(CameraPreviewView), typeof(TriggerUploadView), typeof(GridSizeData), typeof(DisplayCubePainter), typeof(PaintFillProgressView) })
         {
             EngineHost.AddSceneObject(root, view);
         }
+        // the crosshair's raycast; the main camera is the eyes of the player's character, which stands 3 units from
+        // the bay's middle at the garage screen's orbit angle, so that the view the orbit leaves in build mode falls
+        // on the middle cell's top (the floor it stood on is art, so its body takes no gravity)
+        GameObject character = new GameObject(nameof(CharacterMotorEx));
+        character.transform.SetParent(root.transform, false);
+        character.transform.position = new Vector3(6.74f, 1.7f, 6.74f);
+        character.AddComponent<CharacterMotorEx>().GetComponent<Rigidbody>().useGravity = false;
+        Camera.main.transform.SetParent(character.transform, false);
+        EngineHost.AddSceneObject(root, typeof(CubeRaycaster));
         GarageView garage = root.GetComponentInChildren<GarageView>(true);
         // the bay button template tells the garage view its bay; the add-bay button and the dialog's confirm
         garage.garageSlotObject.AddComponent<GarageSlot>().buttonBroadcaster.listener = garage.transform;
