@@ -53,7 +53,9 @@ public class Garage6Tests : IDisposable
         Assert.True(Frames.RunUntil(() => savedCubes() == 2, 10), "the placed cube was never saved\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
 
         GarageRoot.Press(BuildModeKey);
-        // the crosshair now on the placed cube
+        // the crosshair now on the placed cube, once build mode is back
+        RaycastResultStore crosshair = GarageRoot.Get<RaycastResultStore>();
+        Assert.True(Frames.RunUntil(() => crosshair.GetHitTarget() != null, 5), "the crosshair is on no cube");
         GarageRoot.Click(1);
         GarageRoot.Press(PlanetKey);
         Assert.True(Frames.RunUntil(() => savedCubes() == 1, 10), "the deleted cube was never saved");
