@@ -5,9 +5,9 @@ using UnityEngine;
 using Xunit;
 
 // Building a robot (job 6): in build mode the player picks the chassis cube in the cube selector; with the
-// crosshair on a cube of the robot (the centre key brings it under the camera), the player left-clicks to place it on its top face and right-clicks the new
-// cube to delete it; leaving build mode saves the robot to the game services, whose copy grows by the cube and
-// shrinks back.
+// crosshair on a cube of the robot (the centre key brings it under the camera), the player left-clicks to place
+// it on its top face and right-clicks the new cube to delete it; leaving build mode saves the robot to the game
+// services, whose copy grows by the cube and shrinks back.
 namespace Tests.Garage
 {
 public class Garage6Tests : IDisposable
@@ -34,6 +34,7 @@ public class Garage6Tests : IDisposable
         account.Slots[0].RobotData = robot.GetCompressedRobotData();
         account.Cubes[1] = 5;
         GarageLogIn.LogIn(user);
+        GarageRoot.WaitUntilOpen();
         GarageRoot.Press(GarageKey);
         GarageRoot.Press(BuildModeKey);
         // the cube selector's button of the chassis cube the player owns
@@ -43,6 +44,10 @@ public class Garage6Tests : IDisposable
         UIStandIn.Click(chassis.gameObject);
         IWorldGrid bay = GarageRoot.Get<IWorldGrid>();
         Func<int> savedCubes = () => new MachineModel(account.Slots[0].RobotData).GetCubes().GetCubeCount();
+        // the garage's save ends when the robot and its colours are both answered: an edit before that end is
+        // counted as saved and lost, so the player edits again only once the garage has heard its save through
+        int saves = 0;
+        GarageRoot.Get<RobotValidationController>().AddRobotSavedListener(plan => saves++);
 
         // the centre key moves the robot to the bay's middle, where the camera looks in build mode: the crosshair
         // on the robot's cube, on its top face
@@ -50,15 +55,15 @@ public class Garage6Tests : IDisposable
         GarageRoot.Click(0);
         Assert.Equal(2, bay.GetDirtyEntities().Count);
         GarageRoot.Press(PlanetKey);
-        Assert.True(Frames.RunUntil(() => savedCubes() == 2, 10), "the placed cube was never saved\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
+        Assert.True(Frames.RunUntil(() => saves == 1, 10), "the placed cube was never saved\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
+        Assert.Equal(2, savedCubes());
 
         GarageRoot.Press(BuildModeKey);
-        // the crosshair now on the placed cube, once build mode is back
-        RaycastResultStore crosshair = GarageRoot.Get<RaycastResultStore>();
-        Assert.True(Frames.RunUntil(() => crosshair.GetHitTarget() != null, 5), "the crosshair is on no cube");
+        // the crosshair now on the placed cube
         GarageRoot.Click(1);
         GarageRoot.Press(PlanetKey);
-        Assert.True(Frames.RunUntil(() => savedCubes() == 1, 10), "the deleted cube was never saved");
+        Assert.True(Frames.RunUntil(() => saves == 2, 10), "the deleted cube was never saved");
+        Assert.Equal(1, savedCubes());
     }
 }
 }

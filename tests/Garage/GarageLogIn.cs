@@ -18,7 +18,10 @@ namespace Tests.Garage
             GameConnections.Renew();
             EngineHost.Reset();
             GameScenes.Hold();
-            // as a new program, no world switch is behind it: the player's character stands where the scene puts it
+            // as a new program, no world switch is behind it: the player's character stands where the scene puts it.
+            // The world switcher keeps its state in a static for the process's life (the first garage start arms it,
+            // every later one moves the character to where the last switch out left it, the origin if none did), and
+            // the game has no member that clears it, so a test, a new program start in the same process, clears it here
             FieldInfo world = typeof(WorldSwitcher).GetField("currentState", BindingFlags.Static | BindingFlags.NonPublic);
             world.SetValue(null, System.Activator.CreateInstance(world.FieldType, true));
         }
