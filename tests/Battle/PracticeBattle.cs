@@ -70,16 +70,6 @@ namespace Tests.Battle
         }
 
         /// <summary>
-        /// The player's garage robot in the first slot, for a battle the garage switches to: one chassis cube.
-        /// </summary>
-        public static void GarageRobot(string user)
-        {
-            MachineModel robot = new MachineModel();
-            robot.GetCubes().AddCube(new OrientationCodec { SessionId = Chassis, Position = new Byte3(10, 0, 10) });
-            GameServicesServer.State.AccountOf(user).Slots[0].RobotData = robot.GetCompressedRobotData();
-        }
-
-        /// <summary>
         /// The player's account on the stand-in, with its selected garage robot: two chassis cubes, the robot
         /// Start places (or the one it is given) and the practice opponent the single-player service sends.
         /// </summary>

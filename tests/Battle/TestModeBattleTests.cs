@@ -2,9 +2,9 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Test-mode battle (job 16), from the garage: the garage's test mode button opens the test mode screen, which
-// saves the robot and switches to the test level (its token, as the host's scene table maps it), whose root
-// places the player's robot; the test-mode pause menu's leave goes back to the garage.
+// Test-mode battle (job 16), from the garage, with a new account's robot: the garage's test mode button opens
+// the test mode screen, which saves the robot and switches to the test level (its token, as the host's scene
+// table maps it), whose root places the player's robot; the test-mode pause menu's leave goes back to the garage.
 namespace Tests.Battle
 {
 public class TestModeBattleTests : IDisposable
@@ -27,7 +27,6 @@ public class TestModeBattleTests : IDisposable
     public void TheTestModeButtonStartsTheTestModeBattle()
     {
         string user = "testmode-" + Guid.NewGuid().ToString("N");
-        PracticeBattle.GarageRobot(user);
         Tests.Garage.GarageLogIn.LogIn(user);
 
         UIStandIn.Click(UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<Mothership.TestModeButton>(true).gameObject);

@@ -42,13 +42,13 @@ public class Garage13Tests : IDisposable
     }
 
     // The planet dialogue's shortcut keys: ranked battles need the robot to reach the ranked tier the game
-    // services set; a robot below it (a new robot is of tier 1, the ranked tier here is 2) can't pick them, so
-    // the ranked key leaves the dialogue open, and the normal battle key, which has no such gate, opens the
-    // countdown for a normal battle.
+    // services set; a robot below it (a new account's robot, one chassis cube, is of tier 2, the ranked tier here
+    // is 3) can't pick them, so the ranked key leaves the dialogue open, and the normal battle key, which has no
+    // such gate, opens the countdown for a normal battle.
     [Fact]
     public void TheRankedKeyIsRefusedBelowTheRankedTierAndTheBattleKeyIsNot()
     {
-        GameServicesServer.State.RankedTier = 2;
+        GameServicesServer.State.RankedTier = 3;
         CachedGameData.lastRewardId = CachedGameData.lastSlotId = null;
         GarageLogIn.LogIn("modekeys-" + Guid.NewGuid().ToString("N"));
         GarageRoot.WaitUntilOpen();

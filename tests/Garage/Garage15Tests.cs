@@ -1,16 +1,20 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Practice from the garage (issue 10, jobs 13 and 15): in the garage, the planet dialogue's practice button opens the
-// practice screen, which saves the robot and switches to the
-// practice battle's scene (the practice mode's name, which the host maps to the practice root), whose root places
-// the player's robot.
+// Practice from the garage (issue 10, jobs 6, 13, 15 and 17), from a new account's start (a robot of one chassis
+// cube, chassis and jet cubes to build with): in build mode the player picks the jet in the cube selector and
+// places it on the robot with the mouse; leaving build mode saves the robot. The planet dialogue's practice button
+// opens the practice screen, which saves the robot and switches to the practice battle's scene (the practice
+// mode's name, which the host maps to the practice root), whose root places the player's robot; holding the
+// forward key fires its jet and the robot moves.
 namespace Tests.Garage
 {
 public class Garage15Tests : IDisposable
 {
-    const int PlanetKey = -700118661;
+    const int GarageKey = -700118362, BuildModeKey = -700118394, PlanetKey = -700118661, CubeSelectorKey = -700118679, CentreKey = -700111318;
+    static readonly string Forward = ResourceStrings.Lookup(-700097312);
 
     // The battle scenes' clean-up.
     readonly Tests.Battle.PracticeBattle _battle = new Tests.Battle.PracticeBattle();
@@ -22,24 +26,42 @@ public class Garage15Tests : IDisposable
 
     public void Dispose()
     {
+        EngineHost.SetAxis(Forward, 0f);
         _battle.Dispose();
     }
 
     [Fact]
-    public void ThePracticeButtonStartsThePracticeBattle()
+    public void ARobotBuiltWithAJetDrivesInThePracticeBattle()
     {
         string user = "practice-" + Guid.NewGuid().ToString("N");
-        Tests.Battle.PracticeBattle.GarageRobot(user);
+        PlayerAccount account = GameServicesServer.State.AccountOf(user);
         GarageLogIn.LogIn(user);
         GarageRoot.WaitUntilOpen();
-        EnterPlanetSinglePlayerButton practice = Tests.Social.GarageScene.Find<EnterPlanetSinglePlayerButton>();
-
+        GarageRoot.Press(GarageKey);
+        GarageRoot.Press(BuildModeKey);
+        GarageRoot.Press(CubeSelectorKey);
+        SetCurrentCubeTypeCommand jet = null;
+        Assert.True(Frames.RunUntil(() => (jet = UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentsInChildren<SetCurrentCubeTypeCommand>().FirstOrDefault(c => c.cube.Equals(new CubeTypeID(GameScenes.Jet)))) != null, 5), "no button of the jet");
+        UIStandIn.Click(jet.gameObject);
+        int saves = 0;
+        GarageRoot.Get<RobotValidationController>().AddRobotSavedListener(plan => saves++);
+        // the centre key brings the robot's chassis cube under the crosshair; the click places the jet on its top
+        GarageRoot.Press(CentreKey);
+        GarageRoot.Click(0);
         GarageRoot.Press(PlanetKey);
-        UIStandIn.Click(practice.gameObject);
+        Assert.True(Frames.RunUntil(() => saves == 1, 10), "the robot was never saved");
+        Assert.Equal(2, new MachineModel(account.Slots[0].RobotData).GetCubes().GetCubeCount());
+
+        UIStandIn.Click(Tests.Social.GarageScene.Find<EnterPlanetSinglePlayerButton>().gameObject);
 
         Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<SimulationContextSinglePlayerAI>() != null, 40), EngineHost.CurrentScene + "\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
         Assert.Equal(GameModeType.PraticeMode, WorldSwitcher.GetGameMode());
         _battle.Enter(user, true);
+        Rigidbody robot = _battle.Mine.moduleList[0].rigidBody;
+        Frames.RunUntil(() => false, 0.5f);
+        Vector3 start = robot.position;
+        EngineHost.SetAxis(Forward, 1f);
+        Assert.True(Frames.RunUntil(() => robot.position.z - start.z > 2f, 3), "the robot's jet did not drive it: " + robot.velocity);
     }
 }
 }

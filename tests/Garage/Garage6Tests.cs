@@ -4,10 +4,11 @@ using Mothership;
 using UnityEngine;
 using Xunit;
 
-// Building a robot (job 6): in build mode the player picks the chassis cube in the cube selector; with the
-// crosshair on a cube of the robot (the centre key brings it under the camera), the player left-clicks to place
-// it on its top face and right-clicks the new cube to delete it; leaving build mode saves the robot to the game
-// services, whose copy grows by the cube and shrinks back.
+// Building a robot (job 6): from a new account's start (a robot of one chassis cube, and chassis cubes to build
+// with), in build mode the player picks the chassis cube in the cube selector; with the crosshair on a cube of
+// the robot (the centre key brings it under the camera), the player left-clicks to place it on its top face
+// and right-clicks the new cube to delete it; leaving build mode saves the robot to the game services, whose
+// copy grows by the cube and shrinks back.
 namespace Tests.Garage
 {
 public class Garage6Tests : IDisposable
@@ -29,10 +30,6 @@ public class Garage6Tests : IDisposable
     {
         string user = "build-" + Guid.NewGuid().ToString("N");
         PlayerAccount account = GameServicesServer.State.AccountOf(user);
-        MachineModel robot = new MachineModel();
-        robot.GetCubes().AddCube(new OrientationCodec { SessionId = 1, Position = new Byte3(2, 0, 24) });
-        account.Slots[0].RobotData = robot.GetCompressedRobotData();
-        account.Cubes[1] = 5;
         GarageLogIn.LogIn(user);
         GarageRoot.WaitUntilOpen();
         GarageRoot.Press(GarageKey);

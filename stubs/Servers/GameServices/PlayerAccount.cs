@@ -1,5 +1,7 @@
-// Stand-in for the game's Photon services: one player's kept data. A new account starts with one
-// empty garage slot, selected, and nothing else; its roles are none until set.
+// Stand-in for the game's Photon services: one player's kept data. A new account starts with one garage
+// slot, selected, whose robot is one chassis cube (the cube list's cube 1, at the bay's cell (2, 0, 24): the
+// garage places a cube only against a face of a cube of the robot), and the cubes to build with: ten chassis
+// cubes and two jets (0x10), enough for an unarmed robot that drives; nothing else; its roles are none until set.
 using System.Collections.Generic;
 
 public sealed class PlayerAccount
@@ -41,7 +43,12 @@ public sealed class PlayerAccount
     public PlayerAccount(string name)
     {
         Name = name;
-        AddSlot();
+        GarageSlot first = AddSlot();
+        // the robot's saved form: the cube count, then each cube's type, cell (x, y, z) and rotation
+        first.RobotData = new byte[] { 1, 0, 0, 0, 1, 0, 0, 0, 2, 0, 24, 0 };
+        first.Cubes = 1;
+        Cubes[1] = 10;
+        Cubes[0x10] = 2;
     }
 
     public GarageSlot AddSlot()
