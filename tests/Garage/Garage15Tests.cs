@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -40,9 +39,10 @@ public class Garage15Tests : IDisposable
         GarageRoot.Press(GarageKey);
         GarageRoot.Press(BuildModeKey);
         GarageRoot.Press(CubeSelectorKey);
-        SetCurrentCubeTypeCommand jet = null;
-        Assert.True(Frames.RunUntil(() => (jet = UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentsInChildren<SetCurrentCubeTypeCommand>().FirstOrDefault(c => c.cube.Equals(new CubeTypeID(GameScenes.Jet)))) != null, 5), "no button of the jet");
-        UIStandIn.Click(jet.gameObject);
+        // the selector's button of the jet, named as the stand-in's cube list names the cube
+        GameObject jet = null;
+        Assert.True(Frames.RunUntil(() => (jet = GameObject.Find("jet/buttonRoot")) != null, 5), "no button of the jet");
+        UIStandIn.Click(jet);
         int saves = 0;
         GarageRoot.Get<RobotValidationController>().AddRobotSavedListener(plan => saves++);
         // the centre key brings the robot's chassis cube under the crosshair; the click places the jet on its top

@@ -59,19 +59,22 @@ public sealed class GameServicesState
         Table(54)["-700169970"] = new Hashtable();
         // The cube list (operation 2), hex id to the stats the game reads: a chassis cube every player
         // has, then one cube of each weapon and module category (laser 100 ... teleport 802), then the
-        // movement cubes, each with its health, CPU cost, value and size.
+        // movement cubes, each with its health, CPU cost, value, size and name (the name the cube selector's
+        // and the depot's buttons take).
         Dictionary<string, Hashtable> cubes = Table(2);
-        cubes["1"] = CubeStats(0, 0, true);
+        cubes["1"] = CubeStats(0, 0, true, "chassis");
         int[] categories = { 100, 200, 300, 400, 500, 600, 700, 701, 800, 801, 802 };
+        string[] names = { "laser", "plasma", "rail", "nano", "tesla", "flak", "rocket", "seeker", "shield", "cloak", "teleport" };
         for (int i = 0; i < categories.Length; i++)
         {
-            cubes[(i + 2).ToString("X")] = CubeStats(categories[i], 300, false);
+            cubes[(i + 2).ToString("X")] = CubeStats(categories[i], 300, false, names[i]);
         }
         // From 0x10, one cube of each movement part (the host's cube assets carry the parts): jet, hover blade,
         // rotor, wheel, track, ski, wing, mech leg, insect leg.
+        string[] parts = { "jet", "hoverblade", "rotor", "wheel", "track", "ski", "wing", "mechleg", "insectleg" };
         for (int i = 0x10; i <= 0x18; i++)
         {
-            cubes[i.ToString("X")] = CubeStats(0, 0, false);
+            cubes[i.ToString("X")] = CubeStats(0, 0, false, parts[i - 0x10]);
         }
         // The tiers (operation 7), in order: each one's robot ranking threshold, cost and name.
         Dictionary<string, Hashtable> tiers = Table(7);
@@ -121,9 +124,9 @@ public sealed class GameServicesState
         }
     }
 
-    static Hashtable CubeStats(int category, int size, bool isDefault)
+    static Hashtable CubeStats(int category, int size, bool isDefault, string name)
     {
-        return new Hashtable { { "-700085225", 100 }, { "-700066289", category == 0 ? 1 : 10 }, { "-700084840", 100 }, { "-700084814", category }, { "-700084886", size }, { "-700084970", isDefault } };
+        return new Hashtable { { "-700085225", 100 }, { "-700066289", category == 0 ? 1 : 10 }, { "-700084840", 100 }, { "-700084814", category }, { "-700084886", size }, { "-700084970", isDefault }, { "-700084868", name } };
     }
 
     public bool Maintenance
