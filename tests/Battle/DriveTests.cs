@@ -78,11 +78,15 @@ namespace Tests.Battle
             Assert.True(Frames.RunUntil(() => robot.velocity.z > 0.5f, 3), "the rotor did not fly the robot forward: " + robot.velocity);
         }
 
+        // The robot is placed on the level's ground, where its wheel's suspension takes it (the stand-in's bodies
+        // rest on no collider: it sinks, tipping back, and its wheel soon turns backward, which brakes it), so
+        // the key is held from its placing.
         [Fact]
         public void HoldingForwardPutsDriveTorqueOnTheRobotsWheel()
         {
-            Rigidbody robot = StartWith(GameScenes.Wheel);
-            WheelCollider collider = robot.GetComponentInChildren<WheelCollider>();
+            _battle.SignIn("drive-" + Guid.NewGuid().ToString("N"));
+            _battle.Start(PracticeBattle.Robot((PracticeBattle.Chassis, 1, 2, 1), (GameScenes.Wheel, 1, 1, 1)));
+            WheelCollider collider = _battle.Mine.moduleList[0].rigidBody.GetComponentInChildren<WheelCollider>();
 
             EngineHost.SetAxis(Forward, 1f);
 
@@ -117,11 +121,6 @@ namespace Tests.Battle
         /// </summary>
         Rigidbody StandOn(uint leg)
         {
-            GameObject ground = new GameObject("ground");
-            ground.layer = PhysicsLayers.LayerIndex4;
-            ground.AddComponent<BoxCollider>().size = new Vector3(400f, 1f, 400f);
-            ground.transform.position = new Vector3(40f, -0.5f, 60f);
-            UnityEngine.Object.DontDestroyOnLoad(ground);
             _battle.SignIn("drive-" + Guid.NewGuid().ToString("N"));
             _battle.Start(PracticeBattle.Robot((leg, 1, 1, 1)));
             Rigidbody robot = _battle.Mine.moduleList[0].rigidBody;

@@ -86,7 +86,8 @@ public class PracticeOpponentTests : IDisposable
             wall.AddComponent<BoxCollider>().size = new Vector3(200f, 200f, 1f);
             Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>() != null, 10), "no AI opponent");
             Simulation.SinglePlayer.AIMind mind = UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>();
-            // the player's robot held 30 ahead of the opponent (which falls: the level has no ground), a little to the right
+            // the player's robot held 30 ahead of the opponent (which sinks through the level's ground: the stand-in's
+            // bodies rest on no collider), a little to the right
             Rigidbody opponent = mind.GetComponent<Rigidbody>(), mine = battle.Mine.moduleList[0].rigidBody;
             mine.isKinematic = true;
             Func<bool> hold = () => { mine.position = opponent.position + new Vector3(0.3f, 0f, 30f); return false; };

@@ -6,7 +6,8 @@ public static partial class GameScenes
     // The practice and test-mode levels: the views (the minimap, the camera, the hints, the power bar, the
     // practice HUD's kills and high score, the pause menu with its panel per menu type) and the level's
     // content (the practice level's AI path, two nodes long; a spawn point; the dead-cube effects; the
-    // teleport's explosion). The context hands what is under its root when it wakes to its root.
+    // teleport's explosion; the ground, on the ground's layer, level with the spawn point). The context hands
+    // what is under its root when it wakes to its root.
     static partial void BuildBattle(string scene, GameObject root)
     {
         foreach (Type view in new[] { typeof(MinimapView), typeof(SimulationCamera), typeof(HintSystemData), typeof(Simulation.PowerBarNodeHolder) })
@@ -44,5 +45,9 @@ public static partial class GameScenes
         deadCubes.protoniumDestroy_N = new GameObject("protoniumN");
         deadCubes.protoniumDestroy_E = new GameObject("protoniumE");
         spawn.AddComponent<MachineTeleportData>().ExplosionPrefab = new GameObject("explosion");
+        GameObject ground = new GameObject("ground") { layer = PhysicsLayers.LayerIndex4 };
+        ground.transform.parent = root.transform;
+        ground.transform.position = new Vector3(0f, -0.5f, 0f);
+        ground.AddComponent<BoxCollider>().size = new Vector3(2000f, 1f, 2000f);
     }
 }

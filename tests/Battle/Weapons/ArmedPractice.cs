@@ -68,9 +68,9 @@ namespace Tests.Battle.Weapons
         }
 
         /// <summary>
-        /// Holds the robot still (there is no ground) and moves the opponent's robot (kept still too) so that its
-        /// lower cube stands in the crosshair (the screen's centre) at the given distance from the camera, or
-        /// at the given point; returns its root.
+        /// Holds the robot still (the stand-in's bodies sink through the level's ground) and moves the opponent's
+        /// robot (kept still too) so that its lower cube stands in the crosshair (the screen's centre) at the
+        /// given distance from the camera, or at the given point; returns its root.
         /// </summary>
         public GameObject PlaceOpponentInCrosshair(float distance)
         {

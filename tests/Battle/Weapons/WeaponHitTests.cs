@@ -70,8 +70,8 @@ namespace Tests.Battle.Weapons
         [Fact]
         public void ThePlasmasShotKillsTheOpponent()
         {
-            // The robot (fallen, as there is no ground) is far off the crosshair's camera: the shot's arc would
-            // fall short of the opponent's cube.
+            // The robot (sunk through the level's ground, as the stand-in's bodies rest on no collider) is far off
+            // the crosshair's camera: the shot's arc would fall short of the opponent's cube.
             Physics.gravity = Vector3.zero;
             Arm(WeaponCategory.PlasmaCannon);
 
