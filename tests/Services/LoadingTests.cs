@@ -36,7 +36,7 @@ public class LoadingTests : IDisposable
 
         List<string> errors = new List<string>();
         GenericLoadingScreen screen = new GameObject().AddComponent<GenericLoadingScreen>();
-        SerialTaskCollection loading = LoadingScreenController.CreateLoadingTasks(failure => errors.Add(failure.errorBody), false, screen);
+        SerialTaskCollection loading = LoadingScreenController.CreateLoadingTasks(failure => errors.Add(failure.errorTitle + ": " + failure.errorBody), false, screen);
         bool done = false;
         loading.onComplete += () => done = true;
         TaskRunner.Instance.Run(loading.GetEnumerator());
