@@ -3,7 +3,8 @@
 //   click NAME          click the active object of that name (or path): its buttons and OnClick handlers hear it
 //   type NAME TEXT      type the text into the input field of that name
 //   press KEY           a key (a KeyCode name) or an input axis (its name) pressed for one frame
-//   hold KEY / release KEY
+//   hold KEY [VALUE]    a key or an axis held (an axis at VALUE, 1 unless given: -1 is its other key)
+//   release KEY
 //   mouse N             mouse button N clicked for one frame
 //   look NAME           prints whether the object is shown, and its label's text (when it has a label)
 //   wait SECONDS        lets the game run before the next line (for lines given all at once)
@@ -56,7 +57,7 @@ public static class PlayerConsole
             case "click": UIStandIn.Click(go); break;
             case "type": UIStandIn.Type(go.GetComponent<UIInput>(), words.Length > 2 ? words[2] : string.Empty); break;
             case "press": Hold(what, true); s_Release = what; break;
-            case "hold": Hold(what, true); break;
+            case "hold": Hold(what, true, words.Length > 2 ? float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) : 1f); break;
             case "release": Hold(what, false); break;
             case "mouse": Hold("Mouse" + what, true); s_Release = "Mouse" + what; break;
             case "wait": s_WaitUntil = Time.time + float.Parse(what, System.Globalization.CultureInfo.InvariantCulture); break;
@@ -65,10 +66,10 @@ public static class PlayerConsole
         }
     }
 
-    static void Hold(string key, bool down)
+    static void Hold(string key, bool down, float axis = 1f)
     {
         KeyCode code;
         if (Enum.TryParse(key, out code) && Enum.IsDefined(typeof(KeyCode), code)) EngineHost.SetKey(code, down);
-        else EngineHost.SetAxis(key, down ? 1f : 0f);
+        else EngineHost.SetAxis(key, down ? axis : 0f);
     }
 }
