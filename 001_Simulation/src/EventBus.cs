@@ -8,7 +8,8 @@ using System.Collections.Generic;
 /// Subscribe listeners of its type (the target-changed and fusion-tower listeners are those of a target's
 /// change, which a tower's spawn publishes); abzn (a machine spawned and registered) raises the
 /// player-registered listeners and publishes the player's info, abzo (a player leaving) the player-removed ones with the player's
-/// id and name (the player-disconnected listeners among them); events no caller listens to find no listener.
+/// id and name, then the player-disconnected ones (the minimap's, which clear what the removal left); events no caller listens
+/// to find no listener.
 /// </summary>
 internal sealed class EventBus
 {
@@ -22,6 +23,7 @@ internal sealed class EventBus
     private const string Listener = "Listener";
     private const string Player = "Player";
     private const string PlayerAdded = "PlayerAdded";
+    private const string PlayerDisconnected = "PlayerDisconnected";
     private const string PlayerInfo = "PlayerInfo";
     private const string PlayerReady = "PlayerReady";
     private const string PlayerRegistered = "PlayerRegistered";
@@ -71,6 +73,7 @@ internal sealed class EventBus
     {
         BaseEventArgs args = new BaseEventArgs(playerId, playerName);
         Raise(PlayerRemoved, args);
+        Raise(PlayerDisconnected, args);
     }
 
     public void abzq(int rotation, int level)
@@ -259,12 +262,12 @@ internal sealed class EventBus
 
     public void SubscribePlayerDisconnected(Action<BaseEventArgs> listener)
     {
-        Add(PlayerRemoved, listener);
+        Add(PlayerDisconnected, listener);
     }
 
     public void UnsubscribePlayerDisconnected(Action<BaseEventArgs> listener)
     {
-        Remove(PlayerRemoved, listener);
+        Remove(PlayerDisconnected, listener);
     }
 
     public void SubscribePlayerReady(Action<PlayerInfo> listener)

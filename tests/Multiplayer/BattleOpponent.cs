@@ -97,6 +97,12 @@ namespace Tests.Multiplayer
             sender.Send(BattleServer.SurrenderRequest, new byte[0]);
         }
 
+        // leaves the battle, as its game does going back to its garage: its battle connection closes
+        public void Leave()
+        {
+            battle.Close();
+        }
+
         public void Send(uint code, byte[] payload)
         {
             sender.Send(code, payload);
