@@ -2,14 +2,19 @@ using System;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Two programs on the same stand-in servers (jobs 14, 21 and 22): each player logs in from the player's lines, opens
-// the planet dialogue and presses its battle button; the lobby matches the two, both load the multiplayer battle and
-// each sees the other's robot spawn there; one surrenders from the battle's pause menu and loses, the other wins;
-// both confirm the battle stats screen and are back in the garage.
+// Two programs on the same stand-in servers (jobs 14, 20, 21 and 22): each player logs in from the player's lines,
+// opens the planet dialogue and presses its battle button; the lobby matches the two, both load the multiplayer
+// battle and each sees the other's robot spawn there. One surrenders from the battle's pause menu and loses, the
+// other wins; both confirm the battle stats screen and are back in the garage. Or one walks its robot into the
+// other team's base and stays there for the capture: its team wins by the base destroyed, the other loses.
 namespace Tests.Multiplayer
 {
 public class TwoProgramsTests : IDisposable
 {
+    // the keys bound to the vertical (forward) and horizontal (right) axes
+    static readonly string Forward = ResourceStrings.Lookup(-700097312), Right = ResourceStrings.Lookup(-700097293);
+    static readonly string Lost = ResourceStrings.Lookup(-700161068) + "(Clone)", Won = ResourceStrings.Lookup(-700161083) + "(Clone)";
+
     readonly string[] users = { "one-" + Guid.NewGuid().ToString("N"), "two-" + Guid.NewGuid().ToString("N") };
     readonly HostProgram[] programs = new HostProgram[2];
 
@@ -29,14 +34,17 @@ public class TwoProgramsTests : IDisposable
         Environment.SetEnvironmentVariable("STANDIN_MATCH_PLAYERS", null);
     }
 
-    [Fact]
-    public void TwoProgramsAreMatchedIntoOneBattleAndASurrenderEndsItForBoth()
+    /// <summary>
+    /// Each player's saved robot, then the two programs: each logs in and queues from the garage's battle button,
+    /// and is matched into one battle where it spawns the other's robot; returns, for each program, the other's
+    /// player id there.
+    /// </summary>
+    int[] Matched(byte[] saved)
     {
         for (int i = 0; i < 2; i++)
         {
-            // each player's saved robot: two chassis cubes
             PlayerAccount account = GameServicesServer.State.AccountOf(users[i]);
-            lock (account.Slots) account.Slots[account.SelectedSlot].RobotData = Tests.Battle.PracticeBattle.Robot((GameScenes.Chassis, 1, 1, 1), (GameScenes.Chassis, 1, 2, 1));
+            lock (account.Slots) account.Slots[account.SelectedSlot].RobotData = saved;
             programs[i] = new HostProgram();
         }
         foreach (HostProgram program in programs)
@@ -65,14 +73,21 @@ public class TwoProgramsTests : IDisposable
             programs[i].Until("look " + robot, robot + ": shown", 10);
         }
         Assert.NotEqual(others[0], others[1]);
+        return others;
+    }
+
+    [Fact]
+    public void TwoProgramsAreMatchedIntoOneBattleAndASurrenderEndsItForBoth()
+    {
+        // each player's robot: two chassis cubes
+        Matched(Tests.Battle.PracticeBattle.Robot((GameScenes.Chassis, 1, 1, 1), (GameScenes.Chassis, 1, 2, 1)));
 
         // the first player opens the pause menu and surrenders, once the game is on: its game is lost (the defeat's
         // results show), the other's won
-        string lost = ResourceStrings.Lookup(-700161068) + "(Clone)", won = ResourceStrings.Lookup(-700161083) + "(Clone)";
-        programs[0].Until("press " + ResourceStrings.Lookup(-700111107) + "\nwait 1\nclick surrender\nwait 2\nlook " + lost, lost + ": shown", 60, 5);
-        programs[1].Until("look " + won, won + ": shown", 20);
-        programs[0].Until("look " + won, won + ": not shown", 5);
-        programs[1].Until("look " + lost, lost + ": not shown", 5);
+        programs[0].Until("press " + ResourceStrings.Lookup(-700111107) + "\nwait 1\nclick surrender\nwait 2\nlook " + Lost, Lost + ": shown", 60, 5);
+        programs[1].Until("look " + Won, Won + ": shown", 20);
+        programs[0].Until("look " + Won, Won + ": not shown", 5);
+        programs[1].Until("look " + Lost, Lost + ": not shown", 5);
 
         // each confirms the battle stats screen and is back in the garage
         foreach (HostProgram program in programs)
@@ -80,6 +95,27 @@ public class TwoProgramsTests : IDisposable
             program.Until("look BattleStatsView", "BattleStatsView: shown", 30);
             program.Until("click ConfirmButton\nwait 2\nlook " + GameScenes.Garage, GameScenes.Garage + ": shown", 60, 5);
         }
+    }
+
+    [Fact]
+    public void ARobotWalkedIntoTheOtherTeamsBaseCapturesItAndWinsForItsTeam()
+    {
+        // each player's robot: a mech leg, which stands it on the ground and walks it
+        int[] others = Matched(Tests.Battle.PracticeBattle.Robot((GameScenes.MechLeg, 1, 1, 1)));
+
+        // the player of the first team walks: the other team's base is ahead on its right (+x), where its robot faces
+        // once the game is on and it has held the other turn key a seventh of a second (the legs turn it three
+        // quarters to the left); it walks (8 m/s) from its spawn point (the battle server's, 10 m along x a player id
+        // past the first) to the base's centre and stands there, the capture's 15 s
+        int walker = Lobby.Team(users[0]) == 0 ? 0 : 1, other = 1 - walker;
+        float distance = BattleModes.BaseX(1) / 16f - (others[other] + 1) * 10f;
+        programs[walker].Say(FormattableString.Invariant($"wait 3\nhold {Right} -1\nwait 0.14\nrelease {Right}\nwait 1.5\nhold {Forward}\nwait {distance / 8f}\nrelease {Forward}"));
+
+        // the base destroyed: the walker's game is won, the other's lost
+        programs[walker].Until("look " + Won, Won + ": shown", 50, 2);
+        programs[other].Until("look " + Lost, Lost + ": shown", 10);
+        programs[walker].Until("look " + Lost, Lost + ": not shown", 5);
+        programs[other].Until("look " + Won, Won + ": not shown", 5);
     }
 }
 }
