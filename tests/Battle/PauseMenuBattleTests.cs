@@ -31,7 +31,9 @@ namespace Tests.Battle
             Assert.True(Frames.RunUntil(() => menu.IsActive(), 1), "the pause menu did not open");
             EngineHost.SetAxis(pause, 0f);
 
-            menu.Listen(ButtonType.Confirm);
+            // the player clicks the panel's leave button (a frame on, once the shown button has started)
+            EngineHost.RunFrames(1);
+            UIStandIn.Click(GameObject.Find("leave"));
 
             Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<EditorContext>() != null, 40), "still in " + EngineHost.CurrentScene);
             Assert.Equal(garage, EngineHost.CurrentScene);

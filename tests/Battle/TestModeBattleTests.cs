@@ -43,7 +43,9 @@ public class TestModeBattleTests : IDisposable
         Assert.True(Frames.RunUntil(() => menu.IsActive(), 1), "the pause menu did not open");
         EngineHost.SetAxis(pause, 0f);
         Assert.True(menu.menuTypePanels[1].activeSelf);
-        menu.Listen(ButtonType.Confirm);
+        // the player clicks the panel's leave button (a frame on, once the shown button has started)
+        EngineHost.RunFrames(1);
+        UIStandIn.Click(GameObject.Find("leave"));
 
         Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<EditorContext>() != null, 40), "still in " + EngineHost.CurrentScene);
         // the garage's first frame: its root starts, so the clean-up ends a started garage as a switch would

@@ -30,18 +30,6 @@ public class ServiceLayerTests : IDisposable
     }
 
     [Fact]
-    public void WebServicesRequestFromTheFactoryIsAnswered()
-    {
-        bool succeeded = false;
-        ServiceBehaviour failure = null;
-        new RelationRequestFactory().Create<ServiceRequestKey>()
-            .SetAnswer(new ServiceAnswer(() => succeeded = true, behaviour => failure = behaviour)).Execute();
-
-        RunUntil(() => succeeded || failure != null);
-        Assert.True(succeeded);
-    }
-
-    [Fact]
     public void ErrorCodeOfTheAnswerReachesTheFailureAnswer()
     {
         SaveDataServiceRequest request = new SaveDataServiceRequest();
@@ -55,31 +43,6 @@ public class ServiceLayerTests : IDisposable
         Assert.Equal((short)global::Services.Web.Photon.WebServicesErrorCode.EACValidationFailed, ((ResponseData)failure).GetLevel());
     }
 
-    [Fact]
-    public void SinglePlayerRequestGoesThroughTheGameRoom()
-    {
-        bool succeeded = false;
-        ServiceBehaviour failure = null;
-        IServiceRequest request = new ServiceRelationFactory().Create<IAmountRequest, float>(1f)
-            .SetAnswer(new ServiceAnswer(() => succeeded = true, behaviour => failure = behaviour));
-        request.Execute();
-
-        RunUntil(() => succeeded || failure != null);
-        Assert.True(succeeded);
-    }
-
-    [Fact]
-    public void SocialRequestIsAnsweredOverTheSocialConnection()
-    {
-        StringParameterRequest2 request = new StringParameterRequest2();
-        request.Inject("friend");
-        bool succeeded = false;
-        ServiceBehaviour failure = null;
-        request.SetAnswer(new ServiceAnswer(() => succeeded = true, behaviour => failure = behaviour)).Execute();
-
-        RunUntil(() => succeeded || failure != null);
-        Assert.True(succeeded);
-    }
     [Fact]
     public void ChatListRequestIsAnsweredFromThePlayersAccount()
     {

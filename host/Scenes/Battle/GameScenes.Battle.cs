@@ -4,10 +4,10 @@ using UnityEngine;
 public static partial class GameScenes
 {
     // The practice and test-mode levels: the views (the minimap, the camera, the hints, the power bar, the
-    // practice HUD's kills and high score, the pause menu with its panel per menu type) and the level's
-    // content (the practice level's AI path, two nodes long; a spawn point; the dead-cube effects; the
-    // teleport's explosion; the ground, on the ground's layer, level with the spawn point). The context hands
-    // what is under its root when it wakes to its root.
+    // practice HUD's kills and high score, the pause menu with its panel per menu type, the test-mode panel with
+    // its leave button) and the level's content (the practice level's AI path, two nodes long; a spawn point; the
+    // dead-cube effects; the teleport's explosion; the ground, on the ground's layer, level with the spawn point).
+    // The context hands what is under its root when it wakes to its root.
     static partial void BuildBattle(string scene, GameObject root)
     {
         foreach (Type view in new[] { typeof(MinimapView), typeof(SimulationCamera), typeof(HintSystemData), typeof(Simulation.PowerBarNodeHolder) })
@@ -21,6 +21,12 @@ public static partial class GameScenes
             menu.menuTypePanels[i] = new GameObject(((PauseMenuWidgetSimulation.MenuType)i).ToString());
             menu.menuTypePanels[i].transform.SetParent(menu.transform);
         }
+        // the test-mode panel's leave button (the practice battle shows that panel too)
+        GameObject leave = new GameObject("leave");
+        leave.transform.SetParent(menu.menuTypePanels[(int)PauseMenuWidgetSimulation.MenuType.TestMode].transform);
+        UIGenericButtonBroadcaster button = leave.AddComponent<UIGenericButtonBroadcaster>();
+        button.listener = menu.transform;
+        button.buttonType = ButtonType.Confirm;
         if (scene == Practice)
         {
             EngineHost.AddSceneObject(root, typeof(HUDPracticeKillsUpdater));
