@@ -90,7 +90,7 @@ namespace Tests.Login
             GameConnections.CloseAll();
 
             login = Start();
-            login.SteamLogin.LoginWithSteam();
+            UIStandIn.Click(GameObject.Find("SteamLoginButton"));
             ReachGarage(login);
             Assert.Equal(name, Authentication.User.Instance().Username);
         }
@@ -102,7 +102,7 @@ namespace Tests.Login
             SteamLogin steam = login.SteamLogin;
             Assert.True(steam.SteamLoginPanel.gameObject.activeSelf);
 
-            steam.LoginWithSteam();
+            UIStandIn.Click(GameObject.Find("SteamLoginButton"));
             Assert.True(RunUntil(() => Open(steam.DisplayNameDialog) || login.errorDialog.isOpen), Errors());
             Assert.False(login.errorDialog.isOpen, Errors());
             string taken = "pilot-" + Guid.NewGuid().ToString("N");
@@ -112,8 +112,9 @@ namespace Tests.Login
             string name = "steam-" + Guid.NewGuid().ToString("N");
             foreach ((string typed, string answer) in new[] { (taken, "strDisplayNameInUse"), (name, "strNameAvailable") })
             {
-                steam.DisplayNameDialog.Input.value = typed;
-                steam.CheckPlayerNameAvailablity();
+                // the player clears the name field and types a name
+                steam.DisplayNameDialog.Input.value = string.Empty;
+                UIStandIn.Type(steam.DisplayNameDialog.Input, typed);
                 Assert.True(RunUntil(() => steam.DisplayNameDialog.Message.text == StringTableBase<StringTable>.Instance.GetString(answer)));
             }
             UIStandIn.Click(steam.DisplayNameDialog.OkButton.gameObject);
@@ -124,7 +125,8 @@ namespace Tests.Login
         public void APasswordAccountLinksToSteam()
         {
             global::Login.Login login = Start();
-            login.SteamLogin.SwapToUsernameAndPasswordLogin();
+            UIStandIn.Click(GameObject.Find("UsernameLoginButton"));
+            Assert.False(login.SteamLogin.SteamLoginPanel.gameObject.activeSelf);
             string name = "pilot-" + Guid.NewGuid().ToString("N");
             UIStandIn.Type(login.username, name);
             UIStandIn.Type(login.password, "secret");

@@ -4,8 +4,9 @@ using UnityEngine;
 public static partial class GameScenes
 {
     // The log-in scene's objects that its start needs: the log-in's dialogs, held under the names of its fields,
-    // hidden until the log-in opens them (the e-mail capture's, the error dialog, the Steam log-in's), the cursor
-    // set-up of the scene that starts first, the log-in button and the hour's time-out quit.
+    // hidden until the log-in opens them (the e-mail capture's, the error dialog, the Steam log-in's), the Steam
+    // log-in's panel and buttons, the cursor set-up of the scene that starts first, the log-in button and the hour's
+    // time-out quit.
     static partial void BuildLogIn(GameObject root)
     {
         EmailCapture email = (EmailCapture)EngineHost.AddSceneObject(root, typeof(EmailCapture));
@@ -28,6 +29,13 @@ public static partial class GameScenes
             dialog.name = name;
             dialog.GraphicHolder.SetActive(false);
         }
+        // the Steam log-in's panel, with its log-in button and the button that swaps to the name and password; the
+        // display name dialog checks the name as it is typed
+        GameObject panel = new GameObject("SteamLoginPanel");
+        panel.transform.parent = steam.transform;
+        DialogButton(panel, "SteamLoginButton", () => steam.GetComponent<SteamLogin>().LoginWithSteam());
+        DialogButton(panel, "UsernameLoginButton", () => steam.GetComponent<SteamLogin>().SwapToUsernameAndPasswordLogin());
+        EventDelegate.Add(steam.transform.Find("DisplayNameDialog").GetComponent<InputDialog>().Input.onChange, () => steam.GetComponent<SteamLogin>().CheckPlayerNameAvailablity());
         // the log-in button and the remember-me toggle, which tell the log-in
         DialogButton(root, "LoginButton", () => root.GetComponent<Login.Login>().OnClickLoginButton());
         UIToggle rememberMe = (UIToggle)EngineHost.AddSceneObject(root, typeof(UIToggle));
