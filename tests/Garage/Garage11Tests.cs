@@ -1,14 +1,14 @@
 using System;
 using ExitGames.Client.Photon;
 using Mothership;
-using Svelto.ServiceLayer;
 using UnityEngine;
 using Xunit;
 
 // The robot shop (job 11): in the garage the player uploads the slot's robot with the upload button and the
-// submission dialog, goes to the shop and finds it by its title. A player buys a robot another uploaded with the
-// list's robot-point button and the purchase dialog's confirm: the price goes from the wallet and the robot into a
-// new garage slot; its owner then collects the earnings in the shop. Selling the slot's robot pays its cubes.
+// submission dialog, goes to the shop and finds it by the title typed into its search. Another player buys it
+// with the list's robot-point button and the purchase dialog's confirm: the price goes from the wallet and the
+// robot into a new garage slot; its owner then collects the earnings in the shop. Selling the slot's robot pays
+// its cubes.
 namespace Tests.Garage
 {
 public class Garage11Tests : IDisposable
@@ -28,20 +28,6 @@ public class Garage11Tests : IDisposable
     static string Errors()
     {
         return string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception")));
-    }
-
-    /// <summary>
-    /// The player's first garage slot put in the shop under a new title, as the shop's upload presenter does.
-    /// </summary>
-    static string Upload()
-    {
-        string title = "robot-" + Guid.NewGuid().ToString("N");
-        bool? uploaded = null;
-        SaveLevelRequest upload = new SaveLevelRequest();
-        upload.Inject(new ItemRecord(0, title, "built in a test", new Texture2D(2, 2)));
-        upload.SetAnswer(new ServiceAnswer<bool>(ok => uploaded = ok, failure => Assert.Fail(failure.errorBody))).Execute();
-        Assert.True(Frames.RunUntil(() => uploaded.HasValue, 20));
-        return title;
     }
 
     /// <summary>
@@ -74,8 +60,8 @@ public class Garage11Tests : IDisposable
     static RobotShopCommunityListView Search(string title)
     {
         RobotShopCommunityListView list = Shop();
-        list.searchInput.value = title;
-        list.searchInput.Submit();
+        UIStandIn.Type(list.searchInput, title);
+        UIStandIn.Submit(list.searchInput);
         Func<bool> listed = () =>
         {
             foreach (RobotShopCommunityItemView entry in list.itemTemplate.transform.parent.GetComponentsInChildren<RobotShopCommunityItemView>())
@@ -86,6 +72,24 @@ public class Garage11Tests : IDisposable
         };
         Assert.True(Frames.RunUntil(listed, 20), "the robot is not listed\n" + Errors());
         return list;
+    }
+
+    /// <summary>
+    /// From the garage, the slot's robot put in the shop under a new title: the upload button, the title typed into
+    /// the submission dialog and its confirm; once the shop lists it.
+    /// </summary>
+    static string Upload()
+    {
+        GarageRoot.WaitUntilOpen();
+        RobotSubmissionView submission = SceneView<RobotSubmissionView>();
+        TriggerUploadView upload = SceneView<TriggerUploadView>();
+        UIStandIn.Click(upload.gameObject);
+        Assert.True(Frames.RunUntil(() => submission.gameObject.activeSelf, 20), "no submission dialog\n" + Errors() + upload.errorLabel.text);
+        string title = "robot-" + Guid.NewGuid().ToString("N");
+        UIStandIn.Type(submission.nameInput, title);
+        Press(submission, ButtonType.Confirm);
+        Search(title);
+        return title;
     }
 
     /// <summary>
@@ -184,24 +188,6 @@ public class Garage11Tests : IDisposable
         Assert.True(Frames.RunUntil(() => !dialog.gameObject.activeSelf, 20), "the robot was never sold\n" + Errors());
         Assert.Equal(250u, account.SoftCurrency);
         Assert.Empty(account.Slots[0].RobotData);
-    }
-
-    [Fact]
-    public void TheGaragesRobotIsUploadedToTheShopFromTheSubmissionDialog()
-    {
-        string user = "uploads-" + Guid.NewGuid().ToString("N");
-        GameServicesServer.State.AccountOf(user).Slots[0].RobotData = TwoLaserCubes();
-        GarageLogIn.LogIn(user);
-        GarageRoot.WaitUntilOpen();
-
-        RobotSubmissionView submission = SceneView<RobotSubmissionView>();
-        TriggerUploadView upload = SceneView<TriggerUploadView>();
-        UIStandIn.Click(upload.gameObject);
-        Assert.True(Frames.RunUntil(() => submission.gameObject.activeSelf, 20), "no submission dialog\n" + Errors() + upload.errorLabel.text);
-        string title = "robot-" + Guid.NewGuid().ToString("N");
-        submission.nameInput.value = title;
-        Press(submission, ButtonType.Confirm);
-        Search(title);
     }
 }
 }
