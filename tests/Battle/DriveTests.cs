@@ -7,7 +7,9 @@ using Xunit;
 // (a jet facing forward fires on the forward key) and pushes the robot along the jet's forward axis, up to
 // the jet's top speed. The other movement parts go their own ways from the controls: hover blades push
 // the robot themselves, rotors through the rotor driver the battle gives the player's robot, wheels,
-// tracks and skis through their managers, which drive or steer their wheel colliders, and wings flap
+// tracks and skis through their managers, which drive or steer their wheel colliders (a wheel's torque ramps up
+// while the key is held and it coasts against its free-wheel brake once let go; a track's torque, the mean of the
+// last eight asked of it, lets go smoothly), and wings flap
 // on the keys their place on the robot gives them; legs, mech or insect, stand the robot on the ground
 // and walk it through the controller the battle builds for them.
 namespace Tests.Battle
@@ -91,6 +93,14 @@ namespace Tests.Battle
             EngineHost.SetAxis(Forward, 1f);
 
             Assert.True(Frames.RunUntil(() => collider.motorTorque > 0f, 1), "the wheel was not driven");
+            // the torque ramps up while the key is held
+            float first = collider.motorTorque;
+            Assert.True(Frames.RunUntil(() => collider.motorTorque > first, 1), "the wheel's torque did not ramp up: " + collider.motorTorque);
+            Assert.Equal(0f, collider.brakeTorque);
+
+            // let go, the wheel coasts against its free-wheel brake
+            EngineHost.SetAxis(Forward, 0f);
+            Assert.True(Frames.RunUntil(() => collider.motorTorque == 0f && collider.brakeTorque == 5f, 1), "the wheel did not coast: " + collider.motorTorque + " " + collider.brakeTorque);
         }
 
         [Fact]
@@ -102,6 +112,14 @@ namespace Tests.Battle
             EngineHost.SetAxis(Forward, 1f);
 
             Assert.True(Frames.RunUntil(() => collider.motorTorque > 0f, 1), "the track was not driven");
+
+            // let go, the track's torque (the mean of the last eight asked of it) lets go smoothly
+            Frames.RunUntil(() => false, 0.2f);
+            float held = collider.motorTorque;
+            EngineHost.SetAxis(Forward, 0f);
+            Assert.True(Frames.RunUntil(() => collider.motorTorque < held, 1), "the track's torque did not fall");
+            Assert.True(collider.motorTorque > 0f, "the track's torque fell at once");
+            Assert.True(Frames.RunUntil(() => collider.motorTorque == 0f, 1), "the track's torque stayed: " + collider.motorTorque);
         }
 
         [Fact]
