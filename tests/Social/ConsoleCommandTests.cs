@@ -64,9 +64,11 @@ public class ConsoleCommandTests : IDisposable
         commands.ExecuteCommand(mute);
         Assert.True(Frames.RunUntil(() => GarageScene.Shown().Any(l => l.Contains(Text(-700096701))), 10), "the player was not refused");
 
+        // the caller's roles are a session's: the player, made a moderator, logs in again
         GameServicesServer.State.AccountOf(nameA).IsAdmin = true;
-        CachedGameData.lastState = null;
-        commands.ExecuteCommand(mute);
+        root = GarageScene.LogIn(nameA);
+        GarageScene.JoinedChat(root);
+        root.container.Build<ConsoleCommandRegistry>().ExecuteCommand(mute);
         Assert.True(Frames.RunUntil(() => notice != null, 10), "the mute never reached the muted player");
         Assert.Equal(MessageKind.Mute, notice.Value.Source);
         Assert.True(Frames.RunUntil(() => GarageScene.Shown().Any(l => l.Contains(ResourceStrings.Lookup(-700094611))), 10), "the moderator was not told the mute was sent");
@@ -76,20 +78,20 @@ public class ConsoleCommandTests : IDisposable
     public void SuspendNeedsAHigherStaffRoleThanMute()
     {
         string nameA = "console-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        GameServicesServer.State.AccountOf(nameA).IsAdmin = true;
         MainLevel root = GarageScene.Enter(nameA);
         GarageScene.JoinedChat(root);
         string separator = ResourceStrings.Lookup(-700094770);
         string suspend = ResourceStrings.Lookup(-700095186) + separator + "someone" + separator + "reason";
-        ConsoleCommandRegistry commands = root.container.Build<ConsoleCommandRegistry>();
 
-        GameServicesServer.State.AccountOf(nameA).IsAdmin = true;
-        CachedGameData.lastState = null;
-        commands.ExecuteCommand(suspend);
+        root.container.Build<ConsoleCommandRegistry>().ExecuteCommand(suspend);
         Assert.True(Frames.RunUntil(() => GarageScene.Shown().Any(l => l.Contains(Text(-700096701))), 10), "the first staff role was let suspend");
 
+        // given the higher role, the player logs in again (the caller's roles are a session's)
         GameServicesServer.State.AccountOf(nameA).IsModerator = true;
-        CachedGameData.lastState = null;
-        commands.ExecuteCommand(suspend);
+        root = GarageScene.LogIn(nameA);
+        GarageScene.JoinedChat(root);
+        root.container.Build<ConsoleCommandRegistry>().ExecuteCommand(suspend);
         Assert.True(Frames.RunUntil(() => GarageScene.Shown().Any(l => l.Contains(ResourceStrings.Lookup(-700094582))), 10), "the higher staff role could not suspend");
     }
 
@@ -97,6 +99,7 @@ public class ConsoleCommandTests : IDisposable
     public void PromoteLeavesAPlayersLinesOutOfTheChatAndDemoteBringsThemBack()
     {
         string nameA = "console-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        GameServicesServer.State.AccountOf(nameA).IsUser = true;
         MainLevel root = GarageScene.Enter(nameA);
         ChatPresenterBase chat = GarageScene.JoinedChat(root);
         string separator = ResourceStrings.Lookup(-700094770);
@@ -106,8 +109,6 @@ public class ConsoleCommandTests : IDisposable
         b.JoinChatChannel(ChatChannelBase.ChatChannelType.Mothership, ChatChannelBase.ChatChannelType.Mothership.ToString(), "first line", () => said = true, code => { }, e => { }, true);
         Assert.True(Frames.RunUntil(() => said && Lines(chat).Any(l => l.Contains("first line")), 10), "b's line never came up");
 
-        GameServicesServer.State.AccountOf(nameA).IsUser = true;
-        CachedGameData.lastState = null;
         ConsoleCommandRegistry commands = root.container.Build<ConsoleCommandRegistry>();
         commands.ExecuteCommand(ResourceStrings.Lookup(-700113526) + separator + typedName);
         Assert.True(Frames.RunUntil(() => Lines(chat).Any(l => l.Contains(ResourceStrings.Lookup(-700113561))), 10), "the promote was not answered");
