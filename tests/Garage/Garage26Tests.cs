@@ -29,12 +29,11 @@ public class Garage26Tests : IDisposable
         AudioVolumeSetter audio = Tests.Social.GarageScene.Find<AudioVolumeSetter>();
         GarageRoot.Get<AudioVolumeSettings>().SetVolumes(0.25f, 0.75f, 1f);
         Assert.Equal(0.25f, audio.musicGroupComp.Volume);
-        audio.gameObject.SetActive(false);
 
+        // the next log-in leaves the garage, whose audio saves the volumes as it goes
+        GarageLogIn.LogIn(user);
         string saved = File.ReadAllText(Path.Combine(EngineHost.DataDir, "PlayerPrefs.txt"));
         Assert.Contains("f\t" + ResourceStrings.Lookup(-700068327) + "\t0.25", saved);
-
-        GarageLogIn.LogIn(user);
         audio = Tests.Social.GarageScene.Find<AudioVolumeSetter>();
         Assert.Equal(0.25f, audio.musicGroupComp.Volume);
         Assert.Equal(0.75f, audio.afxGroupComp.Volume);
