@@ -17,10 +17,6 @@ namespace Tests.Battle
         // cubes of the stand-in's cube list
         public const uint Laser = 2, Chassis = GameScenes.Chassis, Jet = GameScenes.Jet;
 
-        readonly Dictionary<CubeTypeID, WeaponStats> _savedStats = CachedGameData.cubeStats;
-        readonly ColorPaletteData _savedPalette = CachedGameData.colorPalette;
-        readonly FloatValue _savedThreshold = CachedGameData.eventData;
-
         public PracticeBattle()
         {
             GameServicesServer.Start();
@@ -38,9 +34,6 @@ namespace Tests.Battle
             if (context != null) UnityEngine.Object.DestroyImmediate(context.gameObject);
             GameConnections.CloseAll();
             EngineHost.Reset();
-            CachedGameData.cubeStats = _savedStats;
-            CachedGameData.colorPalette = _savedPalette;
-            CachedGameData.eventData = _savedThreshold;
         }
 
         public string User { get; private set; }

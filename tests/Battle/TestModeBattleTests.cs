@@ -9,7 +9,7 @@ namespace Tests.Battle
 {
 public class TestModeBattleTests : IDisposable
 {
-    // The battle scenes' clean-up (servers, engine, the game's caches restored after).
+    // The battle scenes' clean-up (servers, engine).
     readonly PracticeBattle _battle = new PracticeBattle();
 
     public TestModeBattleTests()
