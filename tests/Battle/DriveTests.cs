@@ -11,7 +11,7 @@ using Xunit;
 // while the key is held and it coasts against its free-wheel brake once let go; a track's torque, the mean of the
 // last eight asked of it, lets go smoothly), and wings flap
 // on the keys their place on the robot gives them; legs, mech or insect, stand the robot on the ground
-// and walk it through the controller the battle builds for them.
+// and walk it through the controller the battle builds for them (the mech legs of a row lifted in turn).
 namespace Tests.Battle
 {
     public class DriveTests : IDisposable
@@ -159,6 +159,21 @@ namespace Tests.Battle
             Assert.True(Frames.RunUntil(() => robot.velocity.z > 6f, 3), "the mech leg did not walk the robot: " + robot.velocity);
             Frames.RunUntil(() => false, 1f);
             Assert.True(robot.velocity.z < 9f && robot.position.y > 0.5f, robot.position + " " + robot.velocity);
+        }
+
+        // two mech legs side by side, on either side of a chassis cube: a row, whose legs the gait controller gives
+        // alternate frames, so the first leg lifted is lifted alone and the other on a later tick
+        [Fact]
+        public void TheRobotsMechLegsInARowAreLiftedInTurn()
+        {
+            _battle.SignIn("drive-" + Guid.NewGuid().ToString("N"));
+            _battle.Start(PracticeBattle.Robot((GameScenes.MechLeg, 0, 1, 1), (PracticeBattle.Chassis, 1, 1, 1), (GameScenes.MechLeg, 2, 1, 1)));
+            Simulation.CubeMechLeg[] legs = _battle.Mine.moduleList[0].rigidBody.GetComponentsInChildren<Simulation.CubeMechLeg>();
+            Assert.Equal(2, legs.Length);
+
+            Assert.True(Frames.RunUntil(() => Array.Exists(legs, l => l.legGraphics.Up), 1), "no leg was lifted");
+            Assert.Single(legs, l => l.legGraphics.Up);
+            Assert.True(Frames.RunUntil(() => Array.TrueForAll(legs, l => l.legGraphics.Up), 1), "the other leg was not lifted");
         }
 
         [Fact]
