@@ -8,7 +8,9 @@ using Xunit;
 namespace Tests.PlayerEvriVex
 {
     /// <summary>
-    /// The back-end client library (003) against its stand-in server: connect, rooms, room messages, errors.
+    /// The back-end client library (003) against its stand-in server: the simple connect, a room's errors and
+    /// disconnect, database objects (the log-in's connect, the lobby's rooms and messages run in the log-in and
+    /// multiplayer tests).
     /// </summary>
     public class PlayerEvriVexTests
     {
@@ -57,19 +59,6 @@ namespace Tests.PlayerEvriVex
         }
 
         [Fact]
-        public void AuthenticateHandsBackTheUser()
-        {
-            string user = "auth-user-" + Guid.NewGuid().ToString("N");
-            Client client = null;
-            PlayerIOError error = null;
-            Dictionary<string, string> arguments = new Dictionary<string, string> { { "userId", user }, { "auth", "secret" } };
-            PlayerIO.Authenticate("game", "public", arguments, null, c => client = c, e => error = e);
-            Wait(() => (object)client ?? error);
-            Assert.Null(error);
-            Assert.Equal(user, client.ConnectUserId);
-        }
-
-        [Fact]
         public void AWrongPasswordReachesTheCallerAsPlayerIOError()
         {
             string user = "password-user-" + Guid.NewGuid().ToString("N");
@@ -80,37 +69,12 @@ namespace Tests.PlayerEvriVex
         }
 
         [Fact]
-        public void ListAndJoinARoom()
-        {
-            Client client = Connect("room-user-" + Guid.NewGuid().ToString("N"), "pw");
-            Connection connection = CreateAndJoin(client, "lobby-" + Guid.NewGuid().ToString("N"));
-            Assert.True(connection.Connected);
-        }
-
-        [Fact]
         public void JoiningAnUnknownRoomFails()
         {
             Client client = Connect("unknown-room-user-" + Guid.NewGuid().ToString("N"), "pw");
             PlayerIOError error = null;
             client.Multiplayer.JoinRoom("no-such-room", null, c => Assert.Fail("joined"), e => error = e);
             Assert.Contains("Unknown room", Wait(() => error).Message);
-        }
-
-        [Fact]
-        public void AMessageEachWay()
-        {
-            Client client = Connect("message-user-" + Guid.NewGuid().ToString("N"), "pw");
-            Connection connection = CreateAndJoin(client, "matchmaking-" + Guid.NewGuid().ToString("N"));
-            List<Message> received = new List<Message>();
-            connection.AddOnMessage((sender, message) => received.Add(message));
-            connection.Send("QueueForGame", 7u);
-            Wait(() => received.Find(m => m.Type == "GameModes"));
-            Message queuing = received.Find(m => m.Type == "Queuing");
-            Assert.Equal(1, queuing.GetInt(0));
-            Message join = received.Find(m => m.Type == "GameModes");
-            // after the match's one robot
-            Assert.Equal(client.ConnectUserId, join.GetString(10));
-            Assert.Equal(7u, join.GetUInt(6));
         }
 
         [Fact]
