@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Simulation;
 using Svelto.ES;
 using Svelto.ES.Legacy;
 using Svelto.Ticker;
@@ -11,8 +10,8 @@ namespace Tests.Svelto
 {
     /// <summary>
     /// The legacy engines root hands a component to the engines that accept it whichever comes
-    /// first, and the ticker drives a game engine on the frames until it is removed. The node root
-    /// builds an entity's nodes from the game's node holders.
+    /// first, and the ticker drives a game engine on the frames until it is removed. (The node root's
+    /// nodes, built from the game's node holders, run in the battle tests: the wheels' among them.)
     /// </summary>
     public class EnginesTests
     {
@@ -40,44 +39,6 @@ namespace Tests.Svelto
             ticker.Remove(inputEngine);
             EngineHost.RunFrames(2);
             Assert.Equal(1, sink.updates);
-        }
-
-        [Fact]
-        public void AnEntityGetsANodeForEachHolderFilledFromTheComponentsBesideIt()
-        {
-            var machine = new GameObject("Machine");
-            machine.SetActive(false);
-            var machineWheels = machine.AddComponent<WheelColliderCreator>();
-            machineWheels.wheelObj = new WheelColliderData[0];
-            machine.AddComponent<WheelColliderNodeHolder>();
-            var cube = new GameObject("WheelCube");
-            cube.transform.parent = machine.transform;
-            var cubeWheels = cube.AddComponent<WheelColliderCreator>();
-            cubeWheels.wheelObj = new WheelColliderData[0];
-            cube.AddComponent<WheelColliderNodeHolder>();
-            machine.SetActive(true);
-            var engine = new WheelNodes();
-            var root = new UnityEnginesRoot(new global::Svelto.ES.EnginesRoot());
-            root.AddEngine(engine);
-
-            root.BuildEntity(7, machine);
-            root.BuildEntity(cube.GetInstanceID(), cube);
-
-            // The node held on the entity's object carries the entity's ID; a child is its own
-            // entity, built under its instance ID, as ShipModuleBuilder builds weapon cubes.
-            Assert.Equal(2, engine.nodes.Count);
-            var machineNode = engine.nodes.Find(n => n.ID == 7);
-            var cubeNode = engine.nodes.Find(n => n.ID == cube.GetInstanceID());
-            Assert.Same(machineWheels, machineNode.wheelColliderComponent);
-            Assert.Same(cubeWheels, cubeNode.wheelColliderComponent);
-        }
-
-        sealed class WheelNodes : INodeEngine<INode>
-        {
-            public readonly List<WheelColliderNode> nodes = new List<WheelColliderNode>();
-            public Type[] AcceptedNodes() { return new[] { typeof(WheelColliderNode) }; }
-            public void Add(INode node) { nodes.Add((WheelColliderNode)node); }
-            public void Remove(INode node) { nodes.Remove((WheelColliderNode)node); }
         }
 
         sealed class KeySink : IKeyStateSink
