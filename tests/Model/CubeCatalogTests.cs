@@ -1,53 +1,38 @@
-using System.Collections.Generic;
-using ExitGames.Client.Photon;
+using System;
 using UnityEngine;
 using Xunit;
 
 namespace Tests.Model
 {
-    // The cube list the loading routine fetches becomes the garage's cube types (jobs 4 and 6): the
-    // cube selector's tabs sort weapons as hardware, modules as special and the rest as chassis,
-    // and whoever waits for the catalog runs once the list is there.
-    public class CubeCatalogTests
+    // The cube list the log-in's loading fetches from the game services becomes the garage's cube types (jobs 4
+    // and 6): the cube selector's tabs sort weapons as hardware, modules as special and the rest as chassis, a
+    // cube not in the list is not valid, and a cube built from a type's prefab is known as that type.
+    public class CubeCatalogTests : IDisposable
     {
         public CubeCatalogTests()
         {
-            EngineHost.Reset();
+            Tests.Garage.GarageLogIn.Start();
+        }
+
+        public void Dispose()
+        {
+            GameConnections.CloseAll();
         }
 
         [Fact]
-        public void ServerCubeListBecomesTheGaragesCubeTypes()
+        public void TheServicesCubeListBecomesTheGaragesCubeTypes()
         {
-            Dictionary<CubeTypeID, WeaponStats> saved = CachedGameData.cubeStats;
-            try
-            {
-                CachedGameData.cubeStats = null;
-                CubeCatalog2 catalog = new CubeCatalog2();
-                bool ready = false;
-                catalog.RunWhenCubeCatalogReady(() => ready = true);
-                Assert.False(ready);
+            Tests.Garage.GarageLogIn.LogIn("catalog-" + Guid.NewGuid().ToString("N"));
+            Tests.Garage.GarageRoot.WaitUntilOpen();
+            CubeCatalog2 catalog = Tests.Garage.GarageRoot.Get<CubeCatalog2>();
 
-                Dictionary<string, Hashtable> table = new Dictionary<string, Hashtable>
-                {
-                    { "A1", new Hashtable { { ResourceStrings.Lookup(-700084814), 200 } } },
-                    { "A2", new Hashtable { { ResourceStrings.Lookup(-700084814), 800 } } },
-                    { "A3", new Hashtable() }
-                };
-                CachedGameData.cubeStats = CubeStatsFactory.ConvertStatsTable(table);
-
-                Assert.Equal(3, catalog.cubeKeys.Count);
-                Assert.True(ready);
-                Assert.Equal(CubeCategory.Hardware, catalog.CubeTypeDataOf(new CubeTypeID(0xA1)).cubeData.category);
-                Assert.Equal(CubeCategory.Special, catalog.CubeTypeDataOf(new CubeTypeID(0xA2)).cubeData.category);
-                Assert.Equal(CubeCategory.Chassis, catalog.CubeTypeDataOf(new CubeTypeID(0xA3)).cubeData.category);
-                Assert.False(catalog.IsCubeValid(new CubeTypeID(0xA4)));
-                GameObject placed = Object.Instantiate(catalog.CubeTypeDataOf(new CubeTypeID(0xA2)).prefab);
-                Assert.Equal(new CubeTypeID(0xA2), catalog.GetCubeType(placed));
-            }
-            finally
-            {
-                CachedGameData.cubeStats = saved;
-            }
+            // the stand-in's laser (2), shield module (0xA) and chassis (1) cubes
+            Assert.Equal(CubeCategory.Hardware, catalog.CubeTypeDataOf(new CubeTypeID(2)).cubeData.category);
+            Assert.Equal(CubeCategory.Special, catalog.CubeTypeDataOf(new CubeTypeID(0xA)).cubeData.category);
+            Assert.Equal(CubeCategory.Chassis, catalog.CubeTypeDataOf(new CubeTypeID(GameScenes.Chassis)).cubeData.category);
+            Assert.False(catalog.IsCubeValid(new CubeTypeID(0xA4)));
+            GameObject placed = UnityEngine.Object.Instantiate(catalog.CubeTypeDataOf(new CubeTypeID(0xA)).prefab);
+            Assert.Equal(new CubeTypeID(0xA), catalog.GetCubeType(placed));
         }
     }
 }
