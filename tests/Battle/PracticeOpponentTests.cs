@@ -4,8 +4,8 @@ using Xunit;
 
 // Single-player battle (job 15): in the running practice battle the opponent the single-player service sends (the
 // player's selected garage robot) is driven by its AI mind along the level's path, sees the player's robot, turns
-// to it and shoots at it, and the player's shots that destroy its cubes kill it: the player is credited with the
-// kill and its machine leaves the battle.
+// to it and shoots at it. (The player's shots that kill it, the kill credited and its machine gone, are the weapon
+// tests', tests/Battle/Weapons, fired from the robot's control.)
 namespace Tests.Battle
 {
 public class PracticeOpponentTests : IDisposable
@@ -70,24 +70,6 @@ public class PracticeOpponentTests : IDisposable
             Frames.RunUntil(() => hold() || !shot.gameObject.activeSelf, 1);
             Assert.InRange(shot.transform.position.z - opponent.position.z, 29f, 31f);
             Assert.True(mind.moveMachine.GetAIInput().horizontalAxis > 0f, "the AI did not turn to the player");
-        }
-    }
-
-    [Fact]
-    public void ThePlayersShotsKillTheOpponentAndItsMachineLeavesTheBattle()
-    {
-        using (var battle = new PracticeBattle())
-        {
-            battle.Start(battle.SignIn("practice-" + Guid.NewGuid().ToString("N")));
-            Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>() != null, 10), "no AI opponent");
-            GameObject opponent = UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>().transform.root.gameObject;
-
-            // the player's machine 0 at the opponent's (player 1) machine 2, both its chassis cubes
-            battle.Shoot(2, 0, 300, 1);
-            battle.Shoot(2, 0, 300, 2);
-
-            Assert.Equal(1, battle.Root.container.Build<IntCounterMap>().Get(0));
-            Assert.True(Frames.RunUntil(() => opponent == null, 2), "the dead opponent's machine stayed");
         }
     }
 }
