@@ -7,9 +7,11 @@ using Xunit;
 // (a jet facing forward fires on the forward key) and pushes the robot along the jet's forward axis, up to
 // the jet's top speed. The other movement parts go their own ways from the controls: hover blades push
 // the robot themselves, rotors through the rotor driver the battle gives the player's robot, wheels,
-// tracks and skis through their managers, which drive or steer their wheel colliders, and wings flap
+// tracks and skis through their managers, which drive or steer their wheel colliders (a wheel's torque ramps up
+// while the key is held and it coasts against its free-wheel brake once let go; a track's torque, the mean of the
+// last eight asked of it, lets go smoothly), and wings flap
 // on the keys their place on the robot gives them; legs, mech or insect, stand the robot on the ground
-// and walk it through the controller the battle builds for them.
+// and walk it through the controller the battle builds for them (the mech legs of a row lifted in turn).
 namespace Tests.Battle
 {
     public class DriveTests : IDisposable
@@ -91,6 +93,14 @@ namespace Tests.Battle
             EngineHost.SetAxis(Forward, 1f);
 
             Assert.True(Frames.RunUntil(() => collider.motorTorque > 0f, 1), "the wheel was not driven");
+            // the torque ramps up while the key is held
+            float first = collider.motorTorque;
+            Assert.True(Frames.RunUntil(() => collider.motorTorque > first, 1), "the wheel's torque did not ramp up: " + collider.motorTorque);
+            Assert.Equal(0f, collider.brakeTorque);
+
+            // let go, the wheel coasts against its free-wheel brake
+            EngineHost.SetAxis(Forward, 0f);
+            Assert.True(Frames.RunUntil(() => collider.motorTorque == 0f && collider.brakeTorque == 5f, 1), "the wheel did not coast: " + collider.motorTorque + " " + collider.brakeTorque);
         }
 
         [Fact]
@@ -102,6 +112,14 @@ namespace Tests.Battle
             EngineHost.SetAxis(Forward, 1f);
 
             Assert.True(Frames.RunUntil(() => collider.motorTorque > 0f, 1), "the track was not driven");
+
+            // let go, the track's torque (the mean of the last eight asked of it) lets go smoothly
+            Frames.RunUntil(() => false, 0.2f);
+            float held = collider.motorTorque;
+            EngineHost.SetAxis(Forward, 0f);
+            Assert.True(Frames.RunUntil(() => collider.motorTorque < held, 1), "the track's torque did not fall");
+            Assert.True(collider.motorTorque > 0f, "the track's torque fell at once");
+            Assert.True(Frames.RunUntil(() => collider.motorTorque == 0f, 1), "the track's torque stayed: " + collider.motorTorque);
         }
 
         [Fact]
@@ -141,6 +159,21 @@ namespace Tests.Battle
             Assert.True(Frames.RunUntil(() => robot.velocity.z > 6f, 3), "the mech leg did not walk the robot: " + robot.velocity);
             Frames.RunUntil(() => false, 1f);
             Assert.True(robot.velocity.z < 9f && robot.position.y > 0.5f, robot.position + " " + robot.velocity);
+        }
+
+        // two mech legs side by side, on either side of a chassis cube: a row, whose legs the gait controller gives
+        // alternate frames, so the first leg lifted is lifted alone and the other on a later tick
+        [Fact]
+        public void TheRobotsMechLegsInARowAreLiftedInTurn()
+        {
+            _battle.SignIn("drive-" + Guid.NewGuid().ToString("N"));
+            _battle.Start(PracticeBattle.Robot((GameScenes.MechLeg, 0, 1, 1), (PracticeBattle.Chassis, 1, 1, 1), (GameScenes.MechLeg, 2, 1, 1)));
+            Simulation.CubeMechLeg[] legs = _battle.Mine.moduleList[0].rigidBody.GetComponentsInChildren<Simulation.CubeMechLeg>();
+            Assert.Equal(2, legs.Length);
+
+            Assert.True(Frames.RunUntil(() => Array.Exists(legs, l => l.legGraphics.Up), 1), "no leg was lifted");
+            Assert.Single(legs, l => l.legGraphics.Up);
+            Assert.True(Frames.RunUntil(() => Array.TrueForAll(legs, l => l.legGraphics.Up), 1), "the other leg was not lifted");
         }
 
         [Fact]
