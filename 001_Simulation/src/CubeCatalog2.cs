@@ -8,7 +8,8 @@ using UnityEngine;
 /// again. Each type's prefab is loaded by its id through the engine; its shared data comes from
 /// the stats: weapons are hardware, modules special, the rest chassis. A type occupies its own
 /// cell only, so it connects through its six faces, and every face selects, occludes and accepts
-/// placement. Listeners asked to wait for the catalog run once the list is there.
+/// placement. The list names no heal rate, so a type heals at the full rate (a point of healing
+/// mends a point of health). Listeners asked to wait for the catalog run once the list is there.
 /// </summary>
 internal sealed class CubeCatalog2 : ICubeCatalog
 {
@@ -113,6 +114,7 @@ internal sealed class CubeCatalog2 : ICubeCatalog
         cubeData.category = stats.GetCategory() == WeaponCategory.NotAWeapon ? CubeCategory.Chassis : (subCategory.IsModule() ? CubeCategory.Special : CubeCategory.Hardware);
         cubeData.canRotate = true;
         cubeData.health = (int)stats.GetDurability();
+        cubeData.healRate = 1f;
         cubeData.cpuRating = (int)stats.GetCost();
         cubeData.descriptionStrKey = stats.GetDisplayName();
         if (stats.GetProperties() != null)

@@ -46,8 +46,8 @@ namespace Tests.Battle.Weapons
         }
 
         // The practice has no allies: the opponent is taken into the player's team once its lower cube is
-        // damaged, the chassis heals at its full rate (no cube stat the game reads sets a heal rate) and, as the
-        // battle server would, the healing the player sends comes back as the healed robot's answer.
+        // damaged (its chassis heals at the catalog's rate) and, as the battle server would, the healing the player
+        // sends comes back as the healed robot's answer.
         [Fact]
         public void TheNanoShotHealsAnAllysDamagedCube()
         {
@@ -56,7 +56,6 @@ namespace Tests.Battle.Weapons
             _practice.Battle.Shoot(2, 0, 4, 1);
             Cube cube = root.container.Build<TargetViewRegistry>().GetView(TargetType.Player, 2).GetChunkData(new Byte3(1, 1, 1)).GetOwner();
             Assert.Equal(96, cube.health);
-            cube.GetPersistentCubeData().healRate = 1f;
             TargetRegistry teams = root.container.Build<TargetRegistry>();
             teams.MoveTarget(TargetType.Player, 1, teams.GetPlayerGroup());
             root.container.Build<NetworkEventDispatcher3>().RegisterCommand<TargetedSkillMessage>(NetworkEvents.NetworkEvent.HealAlly,
