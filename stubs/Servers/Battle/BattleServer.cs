@@ -10,9 +10,9 @@
 // is registered with the others by its user name and the lobby's team of its robot (and theirs with it); a respawn
 // request with the player's respawn point, to everyone. A player's input change is confirmed to everyone (the
 // player id and the game time); weapon effects and the module events are relayed to the others (the broadcast
-// requests under the event the others receive). A shot at a player or a base is applied as the shot's own data
-// says: the hit cubes go to every player as destroyed cubes (of the player or of the base). A destroyed machine
-// (but in the Pit) or a surrender ends the game: its player loses, the others win, and everyone gets the end of
+// requests under the event the others receive), and an ally's healing is answered to everyone, the healer too. A
+// shot at a player or a base is applied as the shot's own data says: the hit cubes go to every player as destroyed
+// cubes (of the player or of the base). A destroyed machine (but in the Pit) or a surrender ends the game: its player loses, the others win, and everyone gets the end of
 // the game, then the flush of the battle's awards (which lets the client leave); a winner's selected garage slot has its win of the
 // day kept by the game services. Leaving unregisters the player
 // with the others. The game mode's own events (team bases, the core, the Pit's scores) are BattleModes'.
@@ -39,14 +39,14 @@ public static class BattleServer
         GameGuidValidated = 128,
         SendPlayerBuffs = 131, LockOnNotification = 132, ShieldSpawned = 134, BroadcastOpenShield = 136,
         BroadcastInvisible = 138, BroadcastVisible = 140, BroadcastActivateTeleportEffect = 142,
-        BroadcastActivateReadyEffect = 144, WeaponSelect = 146, HealAlly = 149;
+        BroadcastActivateReadyEffect = 144, WeaponSelect = 146, HealAlly = 149, HealAllyResponse = 150;
 
     // requests the others receive under the next event code (LockOnNotification -> ...Broadcast, ShieldSpawned ->
     // SpawnShield, BroadcastOpenShield -> OpenShield, ...)
     static readonly uint[] relayedToNext =
     {
         LockOnNotification, ShieldSpawned, BroadcastOpenShield, BroadcastInvisible, BroadcastVisible,
-        BroadcastActivateTeleportEffect, BroadcastActivateReadyEffect, WeaponSelect, HealAlly
+        BroadcastActivateTeleportEffect, BroadcastActivateReadyEffect, WeaponSelect
     };
 
     static bool started;
@@ -175,6 +175,9 @@ public static class BattleServer
                 break;
             case HealSelf:
                 player.Send(HealSelfResponse, payload);
+                break;
+            case HealAlly:
+                ToAll(HealAllyResponse, payload);
                 break;
             case MachineDestroyed:
                 if (!BattleModes.Destroyed(player)) End(player);

@@ -8,7 +8,7 @@ using Xunit;
 // weapon's shot prefab, with the kind's stats) strikes it and the shot's damage goes to the practice
 // loopback, which destroys the struck cubes: the opponent dies and the player gets the kill. The rail and
 // nano shots are laser shots (the laser's pool) under their own nodes; the plasma's is its own projectile.
-// The nano shot heals an ally's cubes instead.
+// The practice has no ally for the nano to heal (tests/Multiplayer/NanoHealTests).
 namespace Tests.Battle.Weapons
 {
     public class WeaponHitTests : IDisposable
@@ -43,27 +43,6 @@ namespace Tests.Battle.Weapons
             Arm(WeaponCategory.NanoBeam);
 
             AssertKilled(FireAtTheOpponent());
-        }
-
-        // The practice has no allies: the opponent is taken into the player's team once its lower cube is
-        // damaged (its chassis heals at the catalog's rate) and, as the battle server would, the healing the player
-        // sends comes back as the healed robot's answer.
-        [Fact]
-        public void TheNanoShotHealsAnAllysDamagedCube()
-        {
-            Arm(WeaponCategory.NanoBeam);
-            MainSimulation root = _practice.Battle.Root;
-            _practice.Battle.Shoot(2, 0, 4, 1);
-            Cube cube = root.container.Build<TargetViewRegistry>().GetView(TargetType.Player, 2).GetChunkData(new Byte3(1, 1, 1)).GetOwner();
-            Assert.Equal(96, cube.health);
-            TargetRegistry teams = root.container.Build<TargetRegistry>();
-            teams.MoveTarget(TargetType.Player, 1, teams.GetPlayerGroup());
-            root.container.Build<NetworkEventDispatcher3>().RegisterCommand<TargetedSkillMessage>(NetworkEvents.NetworkEvent.HealAlly,
-                root.container.Build<CommandFactory2>().Build<PlayerSpawnCommand>());
-
-            FireAtTheOpponent();
-
-            Assert.True(Frames.RunUntil(() => cube.health == 100, 2), "the cube was not healed: " + cube.health);
         }
 
         [Fact]
