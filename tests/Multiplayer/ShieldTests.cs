@@ -4,9 +4,10 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The base fusion shields (job 20) in the two-player battle: the server's shield states (each team's flag), as the
-// battle's shield-state handler takes them, turn the player's team's shield (the scene's) off and on again, and the
-// shield's sound plays at the team's base.
+// The base fusion shields (job 20) in the two-player battle: the server's shield states (each team's flag), the
+// shield-state event the battle's handler takes, turn the player's team's shield (the scene's) off and on again, and
+// the shield's sound plays at the team's base. The battle server sends no such event of its own (nothing the client
+// sends or shows says when a team's shield goes down), so the test sends it through the server's connections.
 namespace Tests.Multiplayer
 {
 public class ShieldTests : IDisposable
@@ -31,17 +32,17 @@ public class ShieldTests : IDisposable
         {
             bool[] flags = { true, true };
             flags[team] = up;
-            battle.Root.container.Build<CommandFactory2>().Build<ShieldStateSetter>().Inject(new ShieldStatesEventArgs(flags)).Execute();
+            foreach (BattlePlayer player in BattleServer.Players()) player.Send((uint)NetworkEvents.NetworkEvent.SetShieldStates, new ShieldStatesEventArgs(flags).Serialize());
         };
 
         states(false);
-        Assert.False(shield.gameObject.activeSelf);
+        Assert.True(Frames.RunUntil(() => !shield.gameObject.activeSelf, 5), "the shield did not go down\n" + MultiplayerBattle.Errors());
         GameObject teamBase = battle.Root.container.Build<BoardService>().acop(TargetType.TeamBase, team);
         HashSet<KeyValuePair<string, GameObject>> playing = (HashSet<KeyValuePair<string, GameObject>>)typeof(Fabric.EventManager).GetField("_playing", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Fabric.EventManager.Instance);
         lock (playing) Assert.Contains(new KeyValuePair<string, GameObject>(AudioFabricEvent.Name(AudioFabricGameEvents.FusionShieldOff), teamBase), playing);
 
         states(true);
-        Assert.True(shield.gameObject.activeSelf);
+        Assert.True(Frames.RunUntil(() => shield.gameObject.activeSelf, 5), "the shield did not come up\n" + MultiplayerBattle.Errors());
     }
 }
 }
