@@ -42,7 +42,7 @@ public class NanoHealTests : IDisposable
         ApplicationEvents machines = battle.Root.container.Build<ApplicationEvents>();
         Assert.True(Frames.RunUntil(() => targets.IsReady() && machines.GetMachineView(battle.Opponent.User)?.activeIndex >= 0 && enemy.Id >= 0, 20), "the robots were not spawned\n" + MultiplayerBattle.Errors());
         MachineViewContext ally = machines.GetMachineView(battle.Opponent.User);
-        Assert.True(targets.IsSameGroupAsPlayer(TargetType.Player, ally.activeIndex), "the first opponent is not the player's ally");
+        Assert.True(targets.IsSameGroupAsPlayer(TargetType.Player, battle.Opponent.Id), "the first opponent is not the player's ally");
         Cube cube = ally.pendingEvents[0];
 
         DamageData shot = new DamageData();
