@@ -76,11 +76,12 @@ public sealed class GameServicesState
         {
             cubes[i.ToString("X")] = CubeStats(0, 0, false, parts[i - 0x10]);
         }
-        // The tiers (operation 7), in order: each one's robot ranking threshold, cost and name.
+        // The tiers (operation 7), in order: each one's robot ranking threshold, cost and name, and the healing a second
+        // its robots take in their team's fusion shield (the shield engine's own 1000).
         Dictionary<string, Hashtable> tiers = Table(7);
         for (int i = 0; i < 10; i++)
         {
-            tiers[i.ToString()] = new Hashtable { { "-700085550", (i + 1) * 1000f }, { "-700085556", i }, { "-700085711", "T" + (i + 1) } };
+            tiers[i.ToString()] = new Hashtable { { "-700085550", (i + 1) * 1000f }, { "-700085556", i }, { "-700085711", "T" + (i + 1) }, { "-700085726", 1000 } };
         }
         // The player levels (operation 3), by level number from 0: the points a level starts at and
         // the CPU it allows.
