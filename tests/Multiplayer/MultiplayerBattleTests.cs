@@ -142,7 +142,7 @@ public class MultiplayerBattleTests : IDisposable
         Assert.True(Frames.RunUntil(() => mine.machineObject.activeSelf, 3), "the dead robot did not respawn\n" + MultiplayerBattle.Errors());
         Assert.Equal(100, cube.health);
         Assert.Equal(100, above.health);
-        Assert.Equal(MultiplayerBattle.Position((short)(160 * (targets.GetPlayerId() + 1))), mine.moduleList[0].rigidBody.worldCenterOfMass.x, 1);
+        Assert.Equal(MultiplayerBattle.Position(Array.Find(BattleServer.Players(), p => p.Name == battle.User).SpawnPoint), mine.moduleList[0].rigidBody.worldCenterOfMass.x, 1);
     }
 
     // job 21: once the game is on, the pause key opens the battle's pause menu; its surrender button (the scene's)

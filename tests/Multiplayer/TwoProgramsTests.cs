@@ -36,10 +36,9 @@ public class TwoProgramsTests : IDisposable
 
     /// <summary>
     /// Each player's saved robot, then the two programs: each logs in and queues from the garage's battle button,
-    /// and is matched into one battle where it spawns the other's robot; returns, for each program, the other's
-    /// player id there.
+    /// and is matched into one battle where it spawns the other's robot.
     /// </summary>
-    int[] Matched(byte[] saved)
+    void Matched(byte[] saved)
     {
         for (int i = 0; i < 2; i++)
         {
@@ -73,7 +72,6 @@ public class TwoProgramsTests : IDisposable
             programs[i].Until("look " + robot, robot + ": shown", 10);
         }
         Assert.NotEqual(others[0], others[1]);
-        return others;
     }
 
     [Fact]
@@ -101,14 +99,14 @@ public class TwoProgramsTests : IDisposable
     public void ARobotWalkedIntoTheOtherTeamsBaseCapturesItAndWinsForItsTeam()
     {
         // each player's robot: a mech leg, which stands it on the ground and walks it
-        int[] others = Matched(Tests.Battle.PracticeBattle.Robot((GameScenes.MechLeg, 1, 1, 1)));
+        Matched(Tests.Battle.PracticeBattle.Robot((GameScenes.MechLeg, 1, 1, 1)));
 
         // the player of the first team walks: the other team's base is ahead on its right (+x), where its robot faces
         // once the game is on and it has held the other turn key a seventh of a second (the legs turn it three
-        // quarters to the left); it walks (8 m/s) from its spawn point (the battle server's, 10 m along x a player id
-        // past the first) to the base's centre and stands there, the capture's 15 s
+        // quarters to the left); it walks (8 m/s) from its spawn point (the battle server's, along x) to the base's
+        // centre and stands there, the capture's 15 s
         int walker = Lobby.Team(users[0]) == 0 ? 0 : 1, other = 1 - walker;
-        float distance = BattleModes.BaseX(1) / 16f - (others[other] + 1) * 10f;
+        float distance = (BattleModes.BaseX(1) - Array.Find(BattleServer.Players(), p => p.Name == users[walker]).SpawnPoint) / 16f;
         programs[walker].Say(FormattableString.Invariant($"wait 3\nhold {Right} -1\nwait 0.14\nrelease {Right}\nwait 1.5\nhold {Forward}\nwait {distance / 8f}\nrelease {Forward}"));
 
         // the base destroyed: the walker's game is won, the other's lost

@@ -192,7 +192,7 @@ public static class BattleServer
         }
     }
 
-    // The spawn points are spread along x by the player id, clear of the origin; the robot is registered with the others by name, and the
+    // The spawn points are spread along x by the player's place in the battle, clear of the origin; the robot is registered with the others by name, and the
     // robots already in the battle with the player.
     static void Spawn(BattlePlayer player)
     {
@@ -215,7 +215,8 @@ public static class BattleServer
     // the player's spawn point (compressed position and rotation, then the player id)
     static byte[] SpawnPoint(BattlePlayer player)
     {
-        short x = (short)((player.Id + 1) * 160);
+        short x;
+        lock (players) x = (short)((players.IndexOf(player) + 1) * 160);
         MemoryStream spawn = new MemoryStream();
         BinaryWriter w = new BinaryWriter(spawn);
         w.Write(x); w.Write((short)0); w.Write((short)0);
