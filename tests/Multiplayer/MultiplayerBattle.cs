@@ -88,15 +88,15 @@ namespace Tests.Multiplayer
         }
 
         // once the weapon's stats have loaded, the player's robot held still with its laser 3 m right of the
-        // crosshair's line (wherever the robot spawned), and the fire input handed to its control as the character
-        // input does (the fire key stops at the weapon switch's hidden axis name)
-        public void FireTheLaser()
+        // crosshair's line (wherever the robot spawned) or where given, and the fire input handed to its control as
+        // the character input does (the fire key stops at the weapon switch's hidden axis name)
+        public void FireTheLaser(Vector3? laserAt = null)
         {
             MachineViewContext mine = Root.container.Build<ApplicationEvents>().GetMachineView(User);
             Frames.RunUntil(() => false, 1.5f);
             Rigidbody body = mine.moduleList[0].rigidBody;
             body.isKinematic = true;
-            body.position += Camera.main.transform.position + Vector3.right * 3f - mine.machineObject.GetComponentInChildren<Simulation.LaserWeaponMonoBehaviour>().transform.position;
+            body.position += (laserAt ?? Camera.main.transform.position + Vector3.right * 3f) - mine.machineObject.GetComponentInChildren<Simulation.LaserWeaponMonoBehaviour>().transform.position;
             body.transform.position = body.position;
             InputCharacterData fire = new InputCharacterData();
             fire[CharacterInputAxis.FIRE_1] = 1f;

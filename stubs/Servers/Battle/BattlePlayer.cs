@@ -1,5 +1,6 @@
 // Stand-in battle server: one connected player of the battle and its connection.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Bolt;
 
@@ -13,6 +14,8 @@ public class BattlePlayer
     public bool Capturing;
     public DateTime CaptureStarted;
     public int Sections, Eliminations, Streak, LastShooter = -1;
+    // the events the battle server does not answer, as the player sent them (code, payload)
+    public readonly List<KeyValuePair<uint, byte[]>> Unanswered = new List<KeyValuePair<uint, byte[]>>();
     readonly Stream stream;
 
     public BattlePlayer(int id, Stream stream)

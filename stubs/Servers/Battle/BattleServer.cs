@@ -15,7 +15,7 @@
 // cubes (of the player or of the base). A destroyed machine (but in the Pit) or a surrender ends the game: its player loses, the others win, and everyone gets the end of
 // the game, then the flush of the battle's awards (which lets the client leave); a winner's selected garage slot has its win of the
 // day kept by the game services. Leaving unregisters the player
-// with the others. The game mode's own events (team bases, the core, the Pit's scores) are BattleModes'.
+// with the others. An event it does not answer is kept with the player who sent it. The game mode's own events (team bases, the core, the Pit's scores) are BattleModes'.
 // The fusion towers and the shots at them are BattleTowers'.
 using System;
 using System.Collections.Generic;
@@ -187,7 +187,11 @@ public static class BattleServer
                 break;
             default:
                 if (Array.IndexOf(relayedToNext, code) >= 0) ToOthers(player, code + 1, payload);
-                else Console.WriteLine("Battle: no answer to event " + code);
+                else
+                {
+                    lock (player.Unanswered) player.Unanswered.Add(new KeyValuePair<uint, byte[]>(code, payload));
+                    Console.WriteLine("Battle: no answer to event " + code);
+                }
                 break;
         }
     }
