@@ -46,22 +46,18 @@ public class PracticeOpponentTests : IDisposable
             battle.SignIn("practice-" + Guid.NewGuid().ToString("N"));
             // the opponent (the player's selected garage robot) carries a laser on its chassis, facing its path
             battle.Start(PracticeBattle.Robot((PracticeBattle.Chassis, 1, 1, 1), (PracticeBattle.Laser, 1, 2, 1)));
-            // a wall (on the ground's layer) between the opponent's start and the player's robot
-            GameObject wall = new GameObject("wall");
-            wall.layer = PhysicsLayers.LayerIndex4;
-            wall.transform.position = new Vector3(0f, 0f, 15f);
-            wall.AddComponent<BoxCollider>().size = new Vector3(200f, 200f, 1f);
             Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>() != null, 10), "no AI opponent");
             Simulation.SinglePlayer.AIMind mind = UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>();
-            // the player's robot held 30 ahead of the opponent (which sinks through the level's ground: the stand-in's
-            // bodies rest on no collider), a little to the right
+            // the player's robot held behind the level's wall (to the right of the opponent's path), then 30 ahead of the
+            // opponent (which sinks through the level's ground: the stand-in's bodies rest on no collider), a little to the right
             Rigidbody opponent = mind.GetComponent<Rigidbody>(), mine = battle.Mine.moduleList[0].rigidBody;
             mine.isKinematic = true;
-            Func<bool> hold = () => { mine.position = opponent.position + new Vector3(0.3f, 0f, 30f); return false; };
+            Vector3 place = new Vector3(30f, 0f, 30f);
+            Func<bool> hold = () => { mine.position = opponent.position + place; return false; };
             // (while the laser's pooled shots are made and switched off)
             Frames.RunUntil(hold, 1.5f);
             Assert.False(mind.IsPlayerFound(), "the AI saw the player through the wall");
-            UnityEngine.Object.DestroyImmediate(wall);
+            place = new Vector3(0.3f, 0f, 30f);
 
             Simulation.LaserProjectileMonoBehaviour shot = null;
             Assert.True(Frames.RunUntil(() => hold() || (shot = UnityEngine.Object.FindObjectOfType<Simulation.LaserProjectileMonoBehaviour>()) != null, 2), "the AI did not shoot");

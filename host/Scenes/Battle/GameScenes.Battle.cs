@@ -5,8 +5,9 @@ public static partial class GameScenes
 {
     // The practice and test-mode levels: the views (the minimap, the camera, the hints, the power bar, the
     // practice HUD's kills and high score, the pause menu with its panel per menu type, the test-mode panel with
-    // its leave button) and the level's content (the practice level's AI path, two nodes long; a spawn point; the
-    // dead-cube effects; the teleport's explosion; the ground, on the ground's layer, level with the spawn point).
+    // its leave button) and the level's content (the practice level's AI path, two nodes long, and a wall, on the
+    // ground's layer, between the path's start and the spawn point; a spawn point; the dead-cube effects; the
+    // teleport's explosion; the ground, on the ground's layer, level with the spawn point).
     // The context hands what is under its root when it wakes to its root.
     static partial void BuildBattle(string scene, GameObject root)
     {
@@ -39,6 +40,10 @@ public static partial class GameScenes
             next.transform.position = new Vector3(0f, 0f, 10f);
             start.NextNode = next.AddComponent<Simulation.SinglePlayer.PathNode>();
             level.AddComponent<Simulation.SinglePlayer.PathController>().StartingNode = start;
+            GameObject wall = new GameObject("wall") { layer = PhysicsLayers.LayerIndex4 };
+            wall.transform.SetParent(root.transform);
+            wall.transform.position = new Vector3(20f, 0f, 30f);
+            wall.AddComponent<BoxCollider>().size = new Vector3(1f, 100f, 20f);
         }
         GameObject spawn = new GameObject("spawn");
         spawn.transform.SetParent(root.transform);
