@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the engine's own part, driven by the host program or a test.
 // It keeps the scene table, loads scenes, runs frames on a deterministic clock (Awake/OnEnable/Start,
-// FixedUpdate and physics, Update, coroutines, LateUpdate, end of frame, destroys, level loads),
+// FixedUpdate and physics, Update, coroutines, LateUpdate, OnGUI, end of frame, destroys, level loads),
 // feeds input, and keeps the log.
 using System;
 using System.Collections.Generic;
@@ -161,6 +161,10 @@ namespace UnityEngine
             SendAll(MonoBehaviour.Update);
             Coroutine.Resume(Coroutine.Phase.Update);
             SendAll(MonoBehaviour.LateUpdate);
+            // the frame's GUI pass, with its event
+            Event.current = new Event();
+            SendAll(MonoBehaviour.OnGUI);
+            Event.current = null;
             Coroutine.Resume(Coroutine.Phase.EndOfFrame);
             Object.ProcessPendingDestroys(false);
             if (s_PendingScene != null)

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Event, the GUI event being handled (none outside OnGUI here).
+// Stand-in for the Unity engine: Event, the GUI event being handled (one a frame, during the OnGUI pass; none outside it).
 namespace UnityEngine
 {
     public sealed class Event

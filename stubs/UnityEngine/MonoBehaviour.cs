@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: MonoBehaviour, the game's scripts. The engine calls their messages
-// (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit)
+// (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit, OnGUI)
 // by name, and runs their coroutines. An exception from a message or a coroutine is logged as an error.
 using System;
 using System.Collections;
@@ -12,8 +12,8 @@ namespace UnityEngine
     {
         internal static readonly List<MonoBehaviour> s_All = new List<MonoBehaviour>();
         static readonly Dictionary<Type, MethodInfo[]> s_Messages = new Dictionary<Type, MethodInfo[]>();
-        internal static readonly string[] MessageNames = { "Awake", "OnEnable", "Start", "FixedUpdate", "Update", "LateUpdate", "OnDisable", "OnDestroy", "OnApplicationQuit" };
-        internal const int Awake = 0, OnEnable = 1, Start = 2, FixedUpdate = 3, Update = 4, LateUpdate = 5, OnDisable = 6, OnDestroy = 7, OnApplicationQuit = 8;
+        internal static readonly string[] MessageNames = { "Awake", "OnEnable", "Start", "FixedUpdate", "Update", "LateUpdate", "OnDisable", "OnDestroy", "OnApplicationQuit", "OnGUI" };
+        internal const int Awake = 0, OnEnable = 1, Start = 2, FixedUpdate = 3, Update = 4, LateUpdate = 5, OnDisable = 6, OnDestroy = 7, OnApplicationQuit = 8, OnGUI = 9;
 
         internal bool m_Awoken;
         internal bool m_Started;
