@@ -1,11 +1,12 @@
 using System;
-using ExitGames.Client.Photon;
+using System.Linq;
 using Mothership;
 using UnityEngine;
 using Xunit;
 
-// The tech tree (job 12): the garage's tech tree screen lays out a hex for each node of the tree the game
-// services hold, at the node's place, and a node the player's level reaches shows as unlocked.
+// The tech tree (job 12): the player clicks the garage's tech tree button, which shows the tech tree screen; its
+// layout lays out a hex for each node of the tree the game services hold (a node for each cube of the cube list),
+// and a node the player's level reaches shows as unlocked. Nothing in the code unlocks a node.
 namespace Tests.Garage
 {
 public class Garage12Tests : IDisposable
@@ -21,18 +22,17 @@ public class Garage12Tests : IDisposable
     }
 
     [Fact]
-    public void TheTechTreeShowsTheServicesNodesUnlockedAtThePlayersLevel()
+    public void TheTechTreeButtonShowsANodeForEachCubeUnlockedAtThePlayersLevel()
     {
-        // two nodes of the tree: the laser (3) and plasma (4) cubes, side by side
-        GameServicesServer.State.Table(0)["3"] = new Hashtable { { "-700110815", 1 }, { "-700107582", 1 } };
-        GameServicesServer.State.Table(0)["4"] = new Hashtable { { "-700110815", 2 }, { "-700107582", 1 } };
-        CachedGameData.cubeInfos = null;
         GarageLogIn.LogIn("techtree-" + Guid.NewGuid().ToString("N"));
 
+        UIStandIn.Click(GameObject.Find("TechTreeButton"));
         TechTree tree = Tests.Social.GarageScene.Find<TechTree>();
-        GarageRoot.Get<GuiScreenManager>().SetScreenState(GuiScreens.TechTree, GuiInputType.Show);
-        Func<TechTreeCubeButton[]> nodes = () => Array.FindAll(tree.GetComponentsInChildren<TechTreeCubeButton>(), b => b.gameObject.activeSelf && (b.type.ID == 3 || b.type.ID == 4));
-        Assert.True(Frames.RunUntil(() => nodes().Length == 2, 20), "the nodes were never laid out\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
+        Assert.True(tree.gameObject.activeSelf, "the tech tree button did not show the tech tree");
+        uint[] cubes = GameServicesServer.State.Table(2).Keys.Select(id => Convert.ToUInt32(id, 16)).OrderBy(id => id).ToArray();
+        Func<TechTreeCubeButton[]> nodes = () => Array.FindAll(tree.GetComponentsInChildren<TechTreeCubeButton>(), b => b.gameObject.activeSelf);
+        Assert.True(Frames.RunUntil(() => nodes().Length == cubes.Length, 20), "the nodes were never laid out\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
+        Assert.Equal(cubes, nodes().Select(node => node.type.ID).OrderBy(id => id));
         foreach (TechTreeCubeButton node in nodes())
         {
             // the state shown: a copy of the button's purchased state

@@ -117,10 +117,12 @@ public static partial class GameScenes
         }
 
         // the tech tree screen and, under it, its layout whose hex template is a cube button; the button's state
-        // visuals are templates kept inactive, so that a copy is shown once it knows its button
+        // visuals are templates kept inactive, so that a copy is shown once it knows its button; the garage's
+        // tech tree button shows the screen
         static void BuildTechTree(GameObject root)
         {
             TechTree tree = (TechTree)EngineHost.AddSceneObject(root, typeof(TechTree));
+            DialogButton(root, "TechTreeButton", tree.Show);
             TechTreeLayout layout = (TechTreeLayout)EngineHost.AddSceneObject(tree.gameObject, typeof(TechTreeLayout));
             TechTreeCubeButton button = layout.cubeWidget.AddComponent<TechTreeCubeButton>();
             foreach (GameObject state in new[] { button.unlockableState, button.lockedState, button.nonPremiumState, button.purchasedState, button.playerLevelLockedState })

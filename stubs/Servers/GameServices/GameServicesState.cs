@@ -76,6 +76,13 @@ public sealed class GameServicesState
         {
             cubes[i.ToString("X")] = CubeStats(0, 0, false, parts[i - 0x10]);
         }
+        // The tech tree (operation 0), by hex id: a node for each cube of the list at its column and row (the
+        // column its place in the list, the row below the start hex's), so the tree is one row of the cubes.
+        int column = 0;
+        foreach (string cube in new List<string>(cubes.Keys))
+        {
+            Table(0)[cube] = new Hashtable { { "-700110815", column++ }, { "-700107582", 1 } };
+        }
         // The tiers (operation 7), in order: each one's robot ranking threshold, cost and name, and the healing a second
         // its robots take in their team's fusion shield (the shield engine's own 1000).
         Dictionary<string, Hashtable> tiers = Table(7);
