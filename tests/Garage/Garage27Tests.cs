@@ -3,9 +3,8 @@ using Mothership;
 using UnityEngine;
 using Xunit;
 
-// Leagues (job 27): the player logs in and the garage's league screen, as the garage root binds it, shows the
-// player's league and stars as the game services hold them, once its league request has been answered. Nothing in
-// the code opens it by a button or key, so the test opens it through the garage's screen manager.
+// Leagues (job 27): the player logs in and clicks the garage's league button, which shows the league screen; once
+// its league request has been answered, it shows the player's league and stars as the game services hold them.
 namespace Tests.Garage
 {
 public class Garage27Tests : IDisposable
@@ -21,7 +20,7 @@ public class Garage27Tests : IDisposable
     }
 
     [Fact]
-    public void TheLeagueScreenShowsTheLeagueAndStarsTheServicesHold()
+    public void TheLeagueButtonShowsTheLeagueAndStarsTheServicesHold()
     {
         string user = "league-" + Guid.NewGuid().ToString("N");
         PlayerAccount account = GameServicesServer.State.AccountOf(user);
@@ -30,15 +29,13 @@ public class Garage27Tests : IDisposable
         account.LeagueExperience = 40;
         GarageLogIn.LogIn(user);
 
-        LeagueScreenPresenter presenter = GarageRoot.Get<LeagueScreenPresenter>();
-        Assert.True(Frames.RunUntil(() => presenter.IsDataLoaded(), 20), "no league standing ");
-        GarageRoot.Get<GuiScreenManager>().SetScreenState(GuiScreens.LeagueScreen, GuiInputType.Show);
-
-        Assert.True(presenter.IsActive());
+        UIStandIn.Click(GameObject.Find("LeagueButton"));
         LeagueScreen screen = Tests.Social.GarageScene.Find<LeagueScreen>();
+        Assert.True(screen.gameObject.activeSelf, "the league button did not show the league screen");
+        Assert.True(Frames.RunUntil(() => screen.panelLeague.activeSelf, 20), "no league standing");
         Assert.Equal(new[] { false, false, true, false, false }, Array.ConvertAll(screen.leagues, l => l.activeSelf));
         Assert.Equal(new[] { true, true, true, false, false }, Array.ConvertAll(screen.stars, s => s.activeSelf));
-        Assert.True(screen.panelLeague.activeSelf);
+        Assert.False(screen.panelWarningMessage.activeSelf);
     }
 }
 }

@@ -2,9 +2,10 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Redeeming a code (job 29): in the garage, the player types a promotion code into the enter-code screen and
-// clicks its confirm button; the room server takes the code, and once the garage has reloaded the player's
-// data the screen clears the field and shows its success panel. The same code is refused the second time.
+// Redeeming a code (job 29): in the garage, the player clicks the enter-code button, types a promotion code into
+// the enter-code screen's field and clicks its confirm button; the room server takes the code, and once the garage
+// has reloaded the player's data the screen clears the field and shows its success panel. A wrong code is refused
+// with an error window, the field keeping it.
 namespace Tests.Garage
 {
 public class Garage29Tests : IDisposable
@@ -19,17 +20,17 @@ public class Garage29Tests : IDisposable
         GameConnections.CloseAll();
     }
 
-    // the screen shown, the code typed and the screen's confirm button clicked
+    // the enter-code button clicked, the code typed and the screen's confirm button clicked
     static void Confirm(EnterCodeScreen screen, string code)
     {
-        screen.Show();
+        UIStandIn.Click(GameObject.Find("EnterCodeButton"));
         EngineHost.RunFrames(1);
         UIStandIn.Type(screen.codeInput, code);
-        UIStandIn.Click(screen.GetComponentInChildren<UIGenericButtonBroadcaster>().gameObject);
+        UIStandIn.Click(GameObject.Find("EnterCodeScreen/Confirm"));
     }
 
     [Fact]
-    public void ARedeemedCodeShowsTheSuccessPanelOnce()
+    public void ARedeemedCodeShowsTheSuccessPanelAndAWrongOneIsRefused()
     {
         string code = "PROMO" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
         Environment.SetEnvironmentVariable("STANDIN_PROMO_CODES", code + "=100:RP");
@@ -40,10 +41,10 @@ public class Garage29Tests : IDisposable
         Assert.True(Frames.RunUntil(() => screen.successPanel.activeSelf, 20), "the code was never redeemed\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
         Assert.Equal(string.Empty, screen.codeInput.value);
 
-        Confirm(screen, code);
-        Frames.RunUntil(() => false, 3);
+        Confirm(screen, "WRONG" + code);
+        Assert.True(Frames.RunUntil(() => GameObject.Find("GenericErrorDialogue(Clone)") != null, 20), "the wrong code was not refused");
         Assert.False(screen.successPanel.activeSelf);
-        Assert.Equal(code, screen.codeInput.value);
+        Assert.Equal("WRONG" + code, screen.codeInput.value);
     }
 }
 }

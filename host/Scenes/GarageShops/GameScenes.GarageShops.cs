@@ -138,12 +138,13 @@ public static partial class GameScenes
             EngineHost.AddSceneObject(dialogue.gameObject, typeof(EnterPlanetSinglePlayerButton));
         }
 
-        // the league screen's five league badges and five stars
+        // the league screen's five league badges and five stars, and the garage's league button, which shows it
         static void BuildLeagueScreen(GameObject root)
         {
             LeagueScreen screen = root.GetComponentInChildren<LeagueScreen>(true);
             screen.leagues = Children(screen.panelLeague, 5);
             screen.stars = Children(screen.panelStars, 5);
+            DialogButton(root, "LeagueButton", screen.Show);
         }
 
         static void BuildLevelUp(GameObject root)
@@ -153,11 +154,12 @@ public static partial class GameScenes
             widget.closingAnimationName = "close";
         }
 
-        // the enter-code screen and its confirm button
+        // the enter-code screen, its code field and confirm button, and the garage's enter-code button, which shows it
         static void BuildEnterCode(GameObject root)
         {
             EnterCodeScreen screen = (EnterCodeScreen)EngineHost.AddSceneObject(root, typeof(EnterCodeScreen));
             Button(Child(screen.gameObject, "Confirm"), screen, ButtonType.Confirm);
+            DialogButton(root, "EnterCodeButton", screen.Show);
         }
 
         // a button on the object that sends its type to the listener's object
