@@ -5,6 +5,7 @@ using Xunit;
 // Test-mode battle (job 16), from the garage, with a new account's robot: the garage's test mode button opens
 // the test mode screen, which saves the robot and switches to the test level (its token, as the host's scene
 // table maps it), whose root places the player's robot; the test-mode pause menu's leave goes back to the garage.
+// With the robot's one cube deleted in build mode, the test mode button shows the info dialog instead.
 namespace Tests.Battle
 {
 public class TestModeBattleTests : IDisposable
@@ -50,6 +51,25 @@ public class TestModeBattleTests : IDisposable
         Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<EditorContext>() != null, 40), "still in " + EngineHost.CurrentScene);
         // the garage's first frame: its root starts, so the clean-up ends a started garage as a switch would
         EngineHost.RunFrames(1);
+        lock (EngineHost.Log) Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error") || line.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void TheTestModeButtonShowsTheInfoDialogForAnEmptyRobot()
+    {
+        Tests.Garage.GarageLogIn.LogIn("testmode-" + Guid.NewGuid().ToString("N"));
+        Tests.Garage.GarageRoot.WaitUntilOpen();
+        // in build mode, the centre key brings the robot's one cube under the crosshair, and the right button deletes it
+        Tests.Garage.GarageRoot.Press(-700118362);
+        Tests.Garage.GarageRoot.Press(-700118394);
+        Tests.Garage.GarageRoot.Press(-700111318);
+        Tests.Garage.GarageRoot.Click(1);
+        Tests.Garage.GarageRoot.Press(-700118362);
+
+        UIStandIn.Click(GameObject.Find("TestModeButton"));
+        EngineHost.RunFrames(1);
+        Assert.NotNull(GameObject.Find("infoDialog/graphicHolder"));
+        Assert.Null(UnityEngine.Object.FindObjectOfType<SimulationContextTestMode>());
         lock (EngineHost.Log) Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error") || line.StartsWith("Exception"));
     }
 }
