@@ -117,10 +117,12 @@ public static partial class GameScenes
         }
 
         // the tech tree screen and, under it, its layout whose hex template is a cube button; the button's state
-        // visuals are templates kept inactive, so that a copy is shown once it knows its button
+        // visuals are templates kept inactive, so that a copy is shown once it knows its button; the garage's
+        // tech tree button shows the screen
         static void BuildTechTree(GameObject root)
         {
             TechTree tree = (TechTree)EngineHost.AddSceneObject(root, typeof(TechTree));
+            DialogButton(root, "TechTreeButton", tree.Show);
             TechTreeLayout layout = (TechTreeLayout)EngineHost.AddSceneObject(tree.gameObject, typeof(TechTreeLayout));
             TechTreeCubeButton button = layout.cubeWidget.AddComponent<TechTreeCubeButton>();
             foreach (GameObject state in new[] { button.unlockableState, button.lockedState, button.nonPremiumState, button.purchasedState, button.playerLevelLockedState })
@@ -136,12 +138,13 @@ public static partial class GameScenes
             EngineHost.AddSceneObject(dialogue.gameObject, typeof(EnterPlanetSinglePlayerButton));
         }
 
-        // the league screen's five league badges and five stars
+        // the league screen's five league badges and five stars, and the garage's league button, which shows it
         static void BuildLeagueScreen(GameObject root)
         {
             LeagueScreen screen = root.GetComponentInChildren<LeagueScreen>(true);
             screen.leagues = Children(screen.panelLeague, 5);
             screen.stars = Children(screen.panelStars, 5);
+            DialogButton(root, "LeagueButton", screen.Show);
         }
 
         static void BuildLevelUp(GameObject root)
@@ -151,11 +154,12 @@ public static partial class GameScenes
             widget.closingAnimationName = "close";
         }
 
-        // the enter-code screen and its confirm button
+        // the enter-code screen, its code field and confirm button, and the garage's enter-code button, which shows it
         static void BuildEnterCode(GameObject root)
         {
             EnterCodeScreen screen = (EnterCodeScreen)EngineHost.AddSceneObject(root, typeof(EnterCodeScreen));
             Button(Child(screen.gameObject, "Confirm"), screen, ButtonType.Confirm);
+            DialogButton(root, "EnterCodeButton", screen.Show);
         }
 
         // a button on the object that sends its type to the listener's object
