@@ -6,7 +6,8 @@ public static partial class GameScenes
     // The multiplayer map: the object of the shared network components (found by its tag), the level's ground (2 m
     // under the spawn points), the level's effects
     // (dead cubes, teleport), the minimap, the camera, the HUD's hints and power bar, the pause menu with its panel
-    // per menu type (the battle's with its surrender button), the modes' views: the protonium core with its
+    // per menu type (the battle's with its surrender and quit buttons) and the quit confirmation with its confirm and
+    // cancel buttons, the modes' views: the protonium core with its
     // particle systems, the player's team fusion shield (off the spawn line, where a carried core is delivered),
     // the normal battle's stats HUD with a hexagon per fusion tower, the Pit's HUD, the battle stats panel (hidden
     // until the game ends) with its confirm button. The spawn points are the battle server's.
@@ -19,9 +20,12 @@ public static partial class GameScenes
         }
         PauseMenuWidgetSimulation menu = (PauseMenuWidgetSimulation)EngineHost.AddSceneObject(root, typeof(PauseMenuWidgetSimulation));
         menu.menuTypePanels = MultiplayerChildren(menu.gameObject, Enum.GetValues(typeof(PauseMenuWidgetSimulation.MenuType)).Length, "panel");
-        UIGenericButtonBroadcaster surrender = MultiplayerChildren(menu.menuTypePanels[(int)PauseMenuWidgetSimulation.MenuType.BattleMode], 1, "surrender")[0].AddComponent<UIGenericButtonBroadcaster>();
-        surrender.listener = menu.transform;
-        surrender.buttonType = ButtonType.Surrender;
+        GameObject battlePanel = menu.menuTypePanels[(int)PauseMenuWidgetSimulation.MenuType.BattleMode];
+        MultiplayerButton(battlePanel, "surrender", menu.transform, ButtonType.Surrender);
+        MultiplayerButton(battlePanel, "quit", menu.transform, ButtonType.QuitGame);
+        menu.confirmQuitDialog = MultiplayerChildren(menu.gameObject, 1, "confirmQuitDialog")[0];
+        MultiplayerButton(menu.confirmQuitDialog, "quitConfirm", menu.transform, ButtonType.Confirm);
+        MultiplayerButton(menu.confirmQuitDialog, "quitCancel", menu.transform, ButtonType.Cancel);
         ProtoniumCoreController core = (ProtoniumCoreController)EngineHost.AddSceneObject(root, typeof(ProtoniumCoreController));
         core.particles = Array.ConvertAll(MultiplayerChildren(core.gameObject, 5, "particles"), p => p.AddComponent<ParticleSystem>());
         AlliesFusionShield shield = (AlliesFusionShield)EngineHost.AddSceneObject(root, typeof(AlliesFusionShield));
@@ -37,6 +41,14 @@ public static partial class GameScenes
         UIGenericButtonBroadcaster confirm = MultiplayerChildren(statsPanel.gameObject, 1, "ConfirmButton")[0].AddComponent<UIGenericButtonBroadcaster>();
         confirm.listener = statsPanel.transform;
         confirm.buttonType = ButtonType.Confirm;
+    }
+
+    // a button of the name under a multiplayer map's view, which tells the listener its type
+    static void MultiplayerButton(GameObject view, string name, Transform listener, ButtonType type)
+    {
+        UIGenericButtonBroadcaster button = MultiplayerChildren(view, 1, name)[0].AddComponent<UIGenericButtonBroadcaster>();
+        button.listener = listener;
+        button.buttonType = type;
     }
 
     // count objects under a multiplayer map's view
