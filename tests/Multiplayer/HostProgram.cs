@@ -15,6 +15,8 @@ namespace Tests.Multiplayer
         // the program's folder: its data folder, and the files the game's storage names beside it
         readonly string folder = Path.Combine(Path.GetTempPath(), "host-" + Guid.NewGuid().ToString("N"));
         readonly List<string> output = new List<string>();
+        // the first kept line that Printed and Output look at
+        int from;
 
         public HostProgram()
         {
@@ -50,10 +52,16 @@ namespace Tests.Multiplayer
             Stopwatch clock = Stopwatch.StartNew();
             do
             {
-                lock (output) if (output.Exists(l => l.Contains(text))) return true;
+                lock (output) if (output.FindIndex(from, l => l.Contains(text)) >= 0) return true;
                 Thread.Sleep(100);
             } while (clock.Elapsed.TotalSeconds < seconds && !process.HasExited);
-            lock (output) return output.Exists(l => l.Contains(text));
+            lock (output) return output.FindIndex(from, l => l.Contains(text)) >= 0;
+        }
+
+        // what the program printed so far is left out of Printed and Output from now on
+        public void Mark()
+        {
+            lock (output) from = output.Count;
         }
 
         // the player's lines, said again every so many seconds until the program prints the text
@@ -67,7 +75,7 @@ namespace Tests.Multiplayer
 
         public string Output()
         {
-            lock (output) return string.Join("\n", output);
+            lock (output) return string.Join("\n", output.GetRange(from, output.Count - from));
         }
     }
 }

@@ -5,8 +5,9 @@ using Xunit;
 // Two programs on the same stand-in servers (jobs 14, 20, 21 and 22): each player logs in from the player's lines,
 // opens the planet dialogue and presses its battle button; the lobby matches the two, both load the multiplayer
 // battle and each sees the other's robot spawn there. One surrenders from the battle's pause menu and loses, the
-// other wins; both confirm the battle stats screen and are back in the garage. Or one walks its robot into the
-// other team's base and stays there for the capture: its team wins by the base destroyed, the other loses.
+// other wins; both confirm the battle stats screen and are back in the garage, and play a second battle, which one
+// leaves from its pause menu's quit, confirmed, back to the garage. Or one walks its robot into the other team's base
+// and stays there for the capture: its team wins by the base destroyed, the other loses.
 namespace Tests.Multiplayer
 {
 public class TwoProgramsTests : IDisposable
@@ -40,6 +41,15 @@ public class TwoProgramsTests : IDisposable
     /// </summary>
     void Matched(byte[] saved)
     {
+        LoggedIn(saved);
+        foreach (HostProgram program in programs) Queue(program);
+        Spawned();
+    }
+
+    // each player's saved robot, then the two programs, each logged in to the garage (past the e-mail dialog a new
+    // account is asked)
+    void LoggedIn(byte[] saved)
+    {
         for (int i = 0; i < 2; i++)
         {
             PlayerAccount account = GameServicesServer.State.AccountOf(users[i]);
@@ -53,16 +63,19 @@ public class TwoProgramsTests : IDisposable
             program.Say("type password secret");
             program.Say("click LoginButton");
         }
-        // in the garage (past the e-mail dialog a new account is asked), the planet key opens the planet dialogue,
-        // whose battle button queues the player
-        foreach (HostProgram program in programs)
-        {
-            program.Until("click LaterButton", "Mothership", 60);
-            program.Until("press " + MultiplayerBattle.PlanetKey + "\nwait 0.5\nlook battleOnlineButton", "battleOnlineButton: shown", 30, 2);
-            program.Say("click battleOnlineButton");
-        }
+        foreach (HostProgram program in programs) program.Until("click LaterButton", "Mothership", 60);
+    }
 
-        // matched into one battle: each program spawns the other's robot, under the other's player id there
+    // in the garage, the planet key opens the planet dialogue, whose battle button queues the player
+    static void Queue(HostProgram program)
+    {
+        program.Until("press " + MultiplayerBattle.PlanetKey + "\nwait 0.5\nlook battleOnlineButton", "battleOnlineButton: shown", 30, 2);
+        program.Say("click battleOnlineButton");
+    }
+
+    // matched into one battle: each program spawns the other's robot, under the other's player id there
+    void Spawned()
+    {
         int[] others = new int[2];
         for (int i = 0; i < 2; i++)
         {
@@ -114,6 +127,35 @@ public class TwoProgramsTests : IDisposable
         programs[other].Until("look " + Lost, Lost + ": shown", 10);
         programs[walker].Until("look " + Lost, Lost + ": not shown", 5);
         programs[other].Until("look " + Won, Won + ": not shown", 5);
+    }
+
+    [Fact]
+    public void TwoProgramsPlayASecondBattleAfterTheFirstsStatsAndOneLeavesItFromThePauseMenu()
+    {
+        string pause = ResourceStrings.Lookup(-700111107);
+        Matched(Tests.Battle.PracticeBattle.Robot((GameScenes.Chassis, 1, 1, 1), (GameScenes.Chassis, 1, 2, 1)));
+
+        // the first battle ends by the first player's surrender; each confirms the battle stats screen, back in the
+        // garage
+        programs[0].Until("press " + pause + "\nwait 1\nclick surrender\nwait 2\nlook " + Lost, Lost + ": shown", 60, 5);
+        foreach (HostProgram program in programs)
+        {
+            program.Until("look BattleStatsView", "BattleStatsView: shown", 30);
+            program.Until("click ConfirmButton\nwait 2\nlook " + GameScenes.Garage, GameScenes.Garage + ": shown", 60, 5);
+        }
+
+        // both queue again and are matched into a second battle, where each spawns the other's robot
+        foreach (HostProgram program in programs)
+        {
+            program.Mark();
+            Queue(program);
+        }
+        Spawned();
+
+        // the second player leaves it from the pause menu: its quit, confirmed, goes back to the garage
+        programs[1].Until("press " + pause + "\nwait 1\nlook quit", "quit: shown", 30, 3);
+        programs[1].Say("click quit\nwait 0.5\nclick quitConfirm");
+        programs[1].Until("wait 1\nlook " + GameScenes.Garage, GameScenes.Garage + ": shown", 60, 2);
     }
 }
 }

@@ -3,6 +3,8 @@
 // text goes in the handshake. A server listens on the given port of this machine. Everything that
 // happens (start, connects, stream data, disconnects) is queued and handed to the enabled
 // GlobalEventListeners on the main thread by a hidden poll script, as Bolt does from its update.
+// A client whose connection to the server ends shuts down after its Disconnected callback, as Bolt
+// does, so that its next start is a new run.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -19,6 +21,9 @@ public static class BoltNetwork
     private static readonly Queue<Action<GlobalEventListener>> _pending = new Queue<Action<GlobalEventListener>>();
 
     private static readonly List<BoltConnection> _connections = new List<BoltConnection>();
+
+    // queued where a client's run ends: the poll shuts Bolt down there
+    private static readonly Action<GlobalEventListener> _shutdown = delegate { };
 
     private static bool _running;
 
@@ -194,18 +199,24 @@ public static class BoltNetwork
 
     internal static void Closed(BoltConnection connection)
     {
+        bool serverLost;
         lock (_connections)
         {
             if (!_connections.Remove(connection))
             {
                 return;
             }
-            if (server == connection)
+            serverLost = server == connection;
+            if (serverLost)
             {
                 server = null;
             }
         }
         Post(delegate (GlobalEventListener l) { l.Disconnected(connection); });
+        if (serverLost)
+        {
+            Post(_shutdown);
+        }
     }
 
     internal static void Post(Action<GlobalEventListener> callback)
@@ -249,6 +260,11 @@ public static class BoltNetwork
                     return;
                 }
                 next = _pending.Dequeue();
+            }
+            if (next == _shutdown)
+            {
+                Shutdown();
+                continue;
             }
             foreach (GlobalEventListener listener in Listeners())
             {
