@@ -984,7 +984,10 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
     private void OnConnected(PlayerIoConnection newConnection)
     {
         OnConnectionToServerSucceeded(newConnection);
-        StartRequestingMatch();
+        if (!deregistrationRequested)
+        {
+            StartRequestingMatch();
+        }
     }
 
     private void StartRetryWait()

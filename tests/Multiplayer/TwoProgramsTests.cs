@@ -7,7 +7,8 @@ using Xunit;
 // battle and each sees the other's robot spawn there. One surrenders from the battle's pause menu and loses, the
 // other wins; both confirm the battle stats screen and are back in the garage, and play a second battle, which one
 // leaves from its pause menu's quit, confirmed, back to the garage. Or one walks its robot into the other team's base
-// and stays there for the capture: its team wins by the base destroyed, the other loses.
+// and stays there for the capture: its team wins by the base destroyed, the other loses. A player who leaves the
+// queue with the pause key stays in the garage, and the other is not matched alone.
 namespace Tests.Multiplayer
 {
 public class TwoProgramsTests : IDisposable
@@ -127,6 +128,29 @@ public class TwoProgramsTests : IDisposable
         programs[other].Until("look " + Lost, Lost + ": shown", 10);
         programs[walker].Until("look " + Lost, Lost + ": not shown", 5);
         programs[other].Until("look " + Won, Won + ": not shown", 5);
+    }
+
+    [Fact]
+    public void AQueuedPlayerLeavesTheQueueAndTheOtherIsNotMatchedAlone()
+    {
+        LoggedIn(Tests.Battle.PracticeBattle.Robot((GameScenes.Chassis, 1, 1, 1), (GameScenes.Chassis, 1, 2, 1)));
+
+        // the first player queues, then leaves the queue with the pause key: it stays in the garage
+        Queue(programs[0]);
+        Assert.True(programs[0].Printed("Requesting to queue for a game", 30), "never queued:\n" + programs[0].Output());
+        programs[0].Say("press " + ResourceStrings.Lookup(-700111107));
+        Assert.True(programs[0].Printed("Sending Dequeue For All Games", 10), "never left the queue:\n" + programs[0].Output());
+
+        // the second queues alone: no battle loads for either
+        Queue(programs[1]);
+        Assert.True(programs[1].Printed("Requesting to queue for a game", 30), "never queued:\n" + programs[1].Output());
+        Assert.False(programs[1].Printed("Connecting to ", 15), "matched alone:\n" + programs[1].Output());
+        Assert.False(programs[0].Printed("Connecting to ", 0), "matched after leaving the queue:\n" + programs[0].Output());
+        programs[0].Until("look " + GameScenes.Garage, GameScenes.Garage + ": shown", 5);
+
+        // the first queues again: both are matched into one battle
+        Queue(programs[0]);
+        Spawned();
     }
 
     [Fact]

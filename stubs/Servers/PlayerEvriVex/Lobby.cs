@@ -6,7 +6,8 @@
 // it to the battle server (STANDIN_BOLT_PORT) with every member's robot (the robot in the player's selected
 // garage slot of the game services) and the fusion towers' model, and the battle server is told the match's game
 // mode; "DequeueForAllGames" takes the player out of
-// every queue and is answered with "DeregistrationCompleted".
+// every queue and is answered with "Queued", which the client takes as its deregistration done (its
+// "DeregistrationCompleted" queues it again).
 // Requests of the game's service layer are answered with a message of the same type. Redeeming a promotion code
 // ("RequestParts" for codes the client checks offline, "-700082021" for the others) hands out the code's amount
 // and currency once per user; codes come from the setting STANDIN_PROMO_CODES ("CODE=amount:currency,...").
@@ -79,7 +80,7 @@ public static class Lobby
         switch (message.Type)
         {
             case "QueueForGame": QueueForGame(player, message.GetUInt(0)); break;
-            case "DequeueForAllGames": Dequeue(player); player.Send("DeregistrationCompleted"); break;
+            case "DequeueForAllGames": Dequeue(player); player.Send("Queued"); break;
             case "RequestParts": RedeemOffline(player, message); break;
             case "-700082021": RedeemOnline(player, message); break;
             case "-700082914": Purchase(player, message); break;
