@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Svelto.ES.Legacy;
 using Svelto.IoC;
 
@@ -5,12 +6,22 @@ using Svelto.IoC;
 /// The battle stats screen, opened when the game ends: by the game-won and game-lost handlers once
 /// their animation is over, and by the server's end of the game; once the game has ended the battle
 /// chat's input is open over it. It shows and hides the scene's panel (BattleStatsView), whose
-/// confirm button leaves the battle for the garage, as the pause menu's leave button does.
+/// confirm button leaves the battle for the garage, as the pause menu's leave button does, and
+/// shows each player's name and stats (the award commands' record) on the player's row.
 /// </summary>
 internal sealed class BattleStatsScreen : IGuiScreen, IComponent
 {
 	[Inject]
 	public CommandFactory2 CommandFactory { private get; set; }
+
+	[Inject]
+	public CommandRouter Stats { private get; set; }
+
+	[Inject]
+	public NameIdRegistry PlayerNames { private get; set; }
+
+	[Inject]
+	public TargetRegistry Players { private get; set; }
 
 	public GuiScreens GetScreenType()
 	{
@@ -44,7 +55,26 @@ internal sealed class BattleStatsScreen : IGuiScreen, IComponent
 	public ScreenResult GetNavigationConfig()
 	{
 		View.Show();
+		foreach (int playerId in Stats.GetPlayerIds())
+		{
+			BattleStatsPlayerWidget row = View.Row(PlayerName(playerId));
+			foreach (KeyValuePair<InGameStatId, uint> stat in Stats.GetStats(playerId))
+			{
+				row.SetStatsLabel(stat.Key, stat.Value);
+			}
+		}
 		return ScreenResult.OpenScreen;
+	}
+
+	// the player's own name, another player's as its robot was registered (its id, once it has left)
+	string PlayerName(int playerId)
+	{
+		string playerName;
+		if (playerId == Players.GetPlayerId())
+		{
+			return ServiceLocator.GetInstance().GetUserName();
+		}
+		return PlayerNames.TryGetName(playerId, out playerName) ? playerName : playerId.ToString();
 	}
 
 	public bool Hide()

@@ -3,9 +3,10 @@ using Svelto.Factories;
 using Svelto.IoC;
 
 /// <summary>
-/// Keeps each player's battle stats by player id. Score and award updates add to a stat; the
-/// initial stats the server sends set it. Also the base of commands that build a prefab by name
-/// when they run.
+/// Keeps each player's battle stats by player id: the server's score, award and initial stats
+/// updates carry a stat's value so far, which replaces the one kept (as the player's experience
+/// so far replaces the last in the level advancement). Also the base of commands that build a
+/// prefab by name when they run.
 /// </summary>
 internal class CommandRouter : Svelto.Command.ICommand
 {
@@ -23,22 +24,32 @@ internal class CommandRouter : Svelto.Command.ICommand
     {
     }
 
-    public void UpdatePlayerScore(int playerId, InGameStatId statId, uint amount)
+    public void UpdatePlayerScore(int playerId, InGameStatId statId, uint value)
     {
-        RecordStat(playerId, statId, amount);
+        RecordStat(playerId, statId, value);
     }
 
-    public void RecordStat(int playerId, InGameStatId statId, uint amount)
+    public void RecordStat(int playerId, InGameStatId statId, uint value)
     {
-        Dictionary<InGameStatId, uint> stats = StatsOf(playerId);
-        uint current;
-        stats.TryGetValue(statId, out current);
-        stats[statId] = current + amount;
+        StatsOf(playerId)[statId] = value;
     }
 
     public void UpdateStat(int playerId, InGameStatId statId, uint value)
     {
         StatsOf(playerId)[statId] = value;
+    }
+
+    /// <summary>
+    /// The ids of the players with stats.
+    /// </summary>
+    public ICollection<int> GetPlayerIds()
+    {
+        return _stats.Keys;
+    }
+
+    public IDictionary<InGameStatId, uint> GetStats(int playerId)
+    {
+        return StatsOf(playerId);
     }
 
     Dictionary<InGameStatId, uint> StatsOf(int playerId)

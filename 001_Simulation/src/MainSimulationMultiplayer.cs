@@ -4,7 +4,8 @@
  * battle-mode pause menu (surrender, leave) and the stats screen, the game's web-service requests,
  * the aim reported to the server, the other players' robots driven by their input, the game mode's
  * services (team bases, the Pit, the core, the fusion shields' states, the protonivity of the towers
- * held), and the battle's award listener, which holds the switch back to the garage until the server
+ * held), the team's surrender vote, the players' battle stats the server's score and stats updates
+ * award, and the battle's award listener, which holds the switch back to the garage until the server
  * has flushed the awards or the player leaves from the pause menu.
  */
 using Svelto.Factories;
@@ -23,6 +24,11 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         container.Bind<IAnimatedPanel>().AsSingle<ApplicationLifecycle>();
         BattleContextBindings.Bind(container);
         container.BindSelf<ProgressTimer>();
+        // the team's surrender vote: the vote's timer, its view and the player's vote keys
+        container.BindSelf<SurrenderVoteEngine>();
+        // the players' battle stats and scores the award commands record
+        container.BindSelf<CommandRouter>();
+        container.BindSelf<ScoreTracker>();
         container.BindSelf<GameplayEventListener>();
         container.BindSelf<h>();
         container.BindSelf<ct>();
@@ -84,6 +90,10 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         enginesRoot.AddEngine(fusionShieldEngine);
         _tickEngine.Add(fusionShieldEngine);
         enginesRoot.AddEngine(container.Build<EnemyShieldController>());
+        // the surrender vote hears the vote keys and counts the vote's time down
+        SurrenderVoteEngine surrenderVoteEngine = container.Build<SurrenderVoteEngine>();
+        enginesRoot.AddComponent(surrenderVoteEngine);
+        _tickEngine.Add(surrenderVoteEngine);
     }
 
     public override void BuildClassesForContext()

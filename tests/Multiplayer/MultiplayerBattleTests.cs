@@ -145,40 +145,62 @@ public class MultiplayerBattleTests : IDisposable
         Assert.Equal(MultiplayerBattle.Position(Array.Find(BattleServer.Players(), p => p.Name == battle.User).SpawnPoint), mine.moduleList[0].rigidBody.worldCenterOfMass.x, 1);
     }
 
-    // job 21: once the game is on, the pause key opens the battle's pause menu; its surrender button (the scene's)
-    // asks the battle server to end the game, which the player loses (the game-lost handler opens the stats screen)
-    // and the opponent wins (the pause menu's leave is tested in the practice battle)
+    // job 21, a team's surrender: three players, the lobby's teams make the opponent who queued first the player's
+    // ally and the next the enemy. The ally surrenders: the battle server starts the team's vote, which shows on the
+    // player's vote view, and the game goes on until the player votes yes with its vote key: the team surrenders, the
+    // game is lost for the player and its ally and won for the enemy
     [Fact]
-    public void ThePauseMenuSurrenderLosesTheGame()
+    public void ATeamsSurrenderVoteLosesTheGameForTheTeamAndWinsItForTheOther()
     {
-        battle.Enter();
-        TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
-        Assert.True(Frames.RunUntil(() => targets.IsReady() && battle.Root.container.Build<LobbyStartCountdown>().IsStopped(), 20), "the game never started\n" + MultiplayerBattle.Errors());
-        PauseMenuWidgetSimulation menu = MultiplayerBattle.View<PauseMenuWidgetSimulation>();
-        string key = ResourceStrings.Lookup(-700111107);
-        EngineHost.SetAxis(key, 1f);
-        Assert.True(Frames.RunUntil(() => menu.IsActive(), 1), "the pause menu did not open");
-        EngineHost.SetAxis(key, 0f);
-        Assert.True(menu.menuTypePanels[(int)PauseMenuWidgetSimulation.MenuType.BattleMode].activeSelf);
-        // the player clicks the battle panel's surrender button (a frame on, once the button has started)
-        EngineHost.RunFrames(1);
-        UIStandIn.Click(Array.Find(menu.GetComponentsInChildren<UIGenericButtonBroadcaster>(), b => b.buttonType == ButtonType.Surrender).gameObject);
+        Environment.SetEnvironmentVariable("STANDIN_MATCH_PLAYERS", "3");
+        using (BattleOpponent enemy = new BattleOpponent("enemy-" + Guid.NewGuid().ToString("N")))
+        {
+            // the enemy queues after the opponent and before the player's battle button
+            battle.ChooseMode = () =>
+            {
+                enemy.Queue(battle.Mode);
+                Tests.Garage.GarageRoot.Press(MultiplayerBattle.PlanetKey);
+                UIStandIn.Click(UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<Mothership.EnterPlanetDialogue>(true).battleOnlineButton.gameObject);
+            };
+            battle.Enter();
+            TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
+            ApplicationEvents machines = battle.Root.container.Build<ApplicationEvents>();
+            Assert.True(Frames.RunUntil(() => targets.IsReady() && battle.Root.container.Build<LobbyStartCountdown>().IsStopped() && machines.GetMachineView(battle.Opponent.User)?.activeIndex >= 0 && enemy.Id >= 0, 20), "the game never started\n" + MultiplayerBattle.Errors());
+            Assert.True(targets.IsSameGroupAsPlayer(TargetType.Player, battle.Opponent.Id), "the first opponent is not the player's ally");
+            SurrenderVoteView vote = MultiplayerBattle.View<SurrenderVoteView>();
+            GameEndState end = battle.Root.container.Build<GameEndState>();
 
-        GameEndState end = battle.Root.container.Build<GameEndState>();
-        Assert.True(Frames.RunUntil(() => end.GetHasEnded(), 20), "the game did not end\n" + MultiplayerBattle.Errors());
-        Assert.Equal(Simulation.GameStateResult.Lost.ToString(), end.GetResultName());
-        lock (battle.Opponent.Events) Assert.Contains(BattleServer.GameWon, battle.Opponent.Events);
-        Assert.True(Frames.RunUntil(() => battle.Root._guiScreenManager.GetActiveScreen() == GuiScreens.BattleStatsScreen, 5), "no stats screen\n" + MultiplayerBattle.Errors());
+            battle.Opponent.Surrender();
+            Assert.True(Frames.RunUntil(() => vote.gameObject.activeSelf, 5), "no vote shown\n" + MultiplayerBattle.Errors());
+            Assert.Equal("1/1", vote.votesLabel.text);
+            Assert.False(Frames.RunUntil(() => end.GetHasEnded(), 1), "the game ended before the player voted");
+
+            // the key bound to the character input's accept-surrender axis (the engine's reset lets go of it)
+            EngineHost.SetAxis(ResourceStrings.Lookup(-700097125), 1f);
+            Assert.True(Frames.RunUntil(() => end.GetHasEnded(), 10), "the game did not end\n" + MultiplayerBattle.Errors());
+            Assert.Equal(Simulation.GameStateResult.Lost.ToString(), end.GetResultName());
+            lock (battle.Opponent.Events) Assert.Contains(BattleServer.GameLost, battle.Opponent.Events);
+            lock (enemy.Events) Assert.Contains(BattleServer.GameWon, enemy.Events);
+        }
     }
 
-    // job 22: the opponent surrenders; the battle server ends the game, the player's game-won handler records
-    // the win and opens the battle stats screen, whose confirm button goes back to the garage
+    // job 22: the player's laser, fired from the robot's control, hits the opponent's robot, and the battle server
+    // scores the hit cubes to the player (the stats update); the opponent surrenders: the battle server ends the game
+    // with each player's score (the result's award added), and the player's game-won handler opens the battle stats
+    // screen, where each player's row shows the player's score and the player's level progress the experience its
+    // score brought; the stats panel's confirm button goes back to the garage
     [Fact]
-    public void TheOpponentsSurrenderWinsTheGameAndTheStatsScreenGoesBackToTheGarage()
+    public void TheOpponentsSurrenderWinsTheGameAndTheStatsScreenShowsTheScores()
     {
+        battle.ArmWithLaser();
         battle.Enter();
-        // once the player's robot is registered with the opponent, both are in the battle
-        Assert.True(Frames.RunUntil(() => { lock (battle.Opponent.Events) return battle.Opponent.Events.Contains(BattleServer.RegisterNewMachine); }, 20), "the player never spawned\n" + MultiplayerBattle.Errors());
+        TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
+        ApplicationEvents machines = battle.Root.container.Build<ApplicationEvents>();
+        Assert.True(Frames.RunUntil(() => targets.IsReady() && machines.GetMachineView(battle.Opponent.User)?.activeIndex >= 0, 20), "the robots were not spawned\n" + MultiplayerBattle.Errors());
+        battle.HoldTheOpponentInTheCrosshair();
+        battle.FireTheLaser();
+        BattlePlayer mine = Array.Find(BattleServer.Players(), p => p.Name == battle.User), theirs = Array.Find(BattleServer.Players(), p => p.Name == battle.Opponent.User);
+        Assert.True(Frames.RunUntil(() => mine.HitCubes > 0, 5), "the laser hit nothing\n" + MultiplayerBattle.Errors());
 
         battle.Opponent.Surrender();
 
@@ -186,10 +208,14 @@ public class MultiplayerBattleTests : IDisposable
         Assert.True(Frames.RunUntil(() => end.GetHasEnded(), 20), "the game did not end\n" + MultiplayerBattle.Errors());
         Assert.Equal(Simulation.GameStateResult.Won.ToString(), end.GetResultName());
         Assert.True(Frames.RunUntil(() => battle.Root._guiScreenManager.GetActiveScreen() == GuiScreens.BattleStatsScreen, 5), "no stats screen\n" + MultiplayerBattle.Errors());
-
-        // the player clicks the stats panel's confirm button (a frame on, once the shown button has started); the
-        // garage scene loads and its root opens again
         EngineHost.RunFrames(1);
+        Assert.Equal(mine.HitCubes * BattleAwards.CubeScore + BattleAwards.WinScore, mine.Score);
+        Assert.Equal(mine.Score.ToString(), GameObject.Find(battle.User + "/scoreLabel").GetComponent<UILabel>().text);
+        Assert.Equal(BattleAwards.LossScore.ToString(), GameObject.Find(battle.Opponent.User + "/scoreLabel").GetComponent<UILabel>().text);
+        // a new account's level 0 runs from 0 to the levels table's 1000 points
+        Assert.Equal(mine.Score / 1000f, MultiplayerBattle.View<HUDPlayerLevelProgress>().playerLevelProgressBar.value, 3);
+
+        // the player clicks the stats panel's confirm button; the garage scene loads and its root opens again
         UIStandIn.Click(GameObject.Find("ConfirmButton"));
         Assert.True(Frames.RunUntil(() => EngineHost.CurrentScene == GameScenes.Garage, 5), "still in " + EngineHost.CurrentScene);
         Tests.Garage.GarageRoot.WaitUntilOpen();

@@ -8,8 +8,10 @@ public static partial class GameScenes
     // (dead cubes, teleport), the minimap, the camera, the HUD's hints and power bar, the pause menu with its panel
     // per menu type (the battle's with its surrender button), the modes' views: the protonium core with its
     // particle systems, the player's team fusion shield (off the spawn line, where a carried core is delivered),
-    // the normal battle's stats HUD with a hexagon per fusion tower, the Pit's HUD, the battle stats panel (hidden
-    // until the game ends) with its confirm button. The spawn points are the battle server's.
+    // the normal battle's stats HUD with a hexagon per fusion tower, the Pit's HUD, the team's surrender vote (it hides
+    // itself at its start), the battle stats panel (hidden until the game ends) with its confirm button, its player row
+    // template (hidden: each player's row is a copy) and the player's level and level progress. The spawn points are the
+    // battle server's.
     static partial void BuildMultiplayer(GameObject root)
     {
         new GameObject("network") { tag = ResourceStrings.Lookup(-700066266) }.transform.parent = root.transform;
@@ -33,10 +35,15 @@ public static partial class GameScenes
         ground.transform.parent = root.transform;
         ground.transform.position = new Vector3(0f, -2.5f, 0f);
         ground.AddComponent<BoxCollider>().size = new Vector3(2000f, 1f, 2000f);
+        EngineHost.AddSceneObject(root, typeof(SurrenderVoteView));
         BattleStatsView statsPanel = (BattleStatsView)EngineHost.AddSceneObject(root, typeof(BattleStatsView));
         UIGenericButtonBroadcaster confirm = MultiplayerChildren(statsPanel.gameObject, 1, "ConfirmButton")[0].AddComponent<UIGenericButtonBroadcaster>();
         confirm.listener = statsPanel.transform;
         confirm.buttonType = ButtonType.Confirm;
+        statsPanel.playerRow = (BattleStatsPlayerWidget)EngineHost.AddSceneObject(statsPanel.gameObject, typeof(BattleStatsPlayerWidget));
+        statsPanel.playerRow.gameObject.SetActive(false);
+        EngineHost.AddSceneObject(statsPanel.gameObject, typeof(HUDPlayerLevelUpdater));
+        EngineHost.AddSceneObject(statsPanel.gameObject, typeof(HUDPlayerLevelProgress));
     }
 
     // count objects under a multiplayer map's view

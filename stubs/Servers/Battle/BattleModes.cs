@@ -5,8 +5,8 @@
 // validated player where the bases stand (the team base event: both bases' compressed position and rotation, then
 // sequence, time, duration, active and intensity). A robot whose relayed position is inside the
 // other team's base captures it: the capture starts, a section is taken every SectionSeconds while the robot
-// stays, the last one completes the capture and the robot's team wins (won and lost by base destroyed, then the
-// end of the game and the awards' flush); a robot that leaves stops its capture, which starts over on its return.
+// stays, the last one completes the capture and the robot's team wins (the scores (BattleAwards), won and lost by base
+// destroyed, then the end of the game and the awards' flush); a robot that leaves stops its capture, which starts over on its return.
 // Each capture event goes to every player: the base's team, the capturing player, the sections taken, then two
 // unused ids.
 // The protonium core (normal and ranked battles) spawns at the centre once a robot of each team is in the battle;
@@ -145,6 +145,7 @@ public static class BattleModes
                 if (player.Sections == Sections)
                 {
                     player.Capturing = false;
+                    BattleAwards.GameEnded(BattleServer.Players(), enemy);
                     foreach (BattlePlayer p in BattleServer.Players())
                     {
                         p.Send(Team(p) == team ? GameWonBaseDestroyed : GameLostBaseDestroyed, new[] { (byte)team });

@@ -14,6 +14,9 @@ public class BattlePlayer
     public bool Capturing;
     public DateTime CaptureStarted;
     public int Sections, Eliminations, Streak, LastShooter = -1;
+    // the battle's awards (BattleAwards): the cubes its shots hit, its score, and whether the game's end is awarded
+    public int HitCubes, Score;
+    public bool Awarded;
     // the events the battle server does not answer, as the player sent them (code, payload)
     public readonly List<KeyValuePair<uint, byte[]>> Unanswered = new List<KeyValuePair<uint, byte[]>>();
     readonly Stream stream;

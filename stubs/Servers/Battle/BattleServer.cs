@@ -12,9 +12,10 @@
 // player id and the game time); weapon effects and the module events are relayed to the others (the broadcast
 // requests under the event the others receive), and an ally's healing is answered to everyone, the healer too. A
 // shot at a player or a base is applied as the shot's own data says: the hit cubes go to every player as destroyed
-// cubes (of the player or of the base). A destroyed machine (but in the Pit) or a surrender ends the game: its player loses, the others win, and everyone gets the end of
-// the game, then the flush of the battle's awards (which lets the client leave); a winner's selected garage slot has its win of the
-// day kept by the game services. Leaving unregisters the player
+// cubes (of the player or of the base), and the shot's hit cubes score its shooter (BattleAwards). A destroyed machine (but in the Pit)
+// or a team's surrender (BattleSurrender's vote) ends the game: the player's team loses, the others win; everyone gets the scores
+// (BattleAwards), the end of the game, then the flush of the battle's awards (which lets the client leave); a winner's selected garage
+// slot has its win of the day kept by the game services. Leaving unregisters the player
 // with the others. An event it does not answer is kept with the player who sent it. The game mode's own events (team bases, the core, the Pit's scores) are BattleModes'.
 // The fusion towers and the shots at them are BattleTowers'.
 using System;
@@ -154,6 +155,7 @@ public static class BattleServer
             case FireWeaponAtPlayer:
                 BattleModes.Shot(payload);
                 ToAll(DestroyCube, HitCubes(payload));
+                BattleAwards.Shot(player, payload);
                 break;
             case FireWeaponAtBase:
                 ToAll(DestroyBaseCube, HitCubes(payload));
@@ -180,10 +182,13 @@ public static class BattleServer
                 ToAll(HealAllyResponse, payload);
                 break;
             case MachineDestroyed:
-                if (!BattleModes.Destroyed(player)) End(player);
+                if (!BattleModes.Destroyed(player)) End(BattleModes.Team(player));
                 break;
             case SurrenderRequest:
-                End(player);
+                BattleSurrender.Requested(player);
+                break;
+            case BattleSurrender.SurrenderVoteCast:
+                BattleSurrender.Cast(player, payload);
                 break;
             default:
                 if (Array.IndexOf(relayedToNext, code) >= 0) ToOthers(player, code + 1, payload);
@@ -294,21 +299,30 @@ public static class BattleServer
         return (short)Math.Round(Math.Clamp(value / range, -1f, 1f) * short.MaxValue);
     }
 
-    static void End(BattlePlayer loser)
+    // the game's end, lost for the players of the losing team and won for the others
+    internal static void End(int losingTeam)
     {
         BattlePlayer[] all;
         lock (players) all = players.ToArray();
+        BattleAwards.GameEnded(all, losingTeam);
         foreach (BattlePlayer p in all)
         {
-            if (p != loser && p.Name != null && GameServicesServer.State.HasAccount(p.Name))
+            bool lost = BattleModes.Team(p) == losingTeam;
+            if (!lost && p.Name != null && GameServicesServer.State.HasAccount(p.Name))
             {
                 PlayerAccount account = GameServicesServer.State.AccountOf(p.Name);
                 lock (account.Slots) if (account.Slots.ContainsKey(account.SelectedSlot)) account.Slots[account.SelectedSlot].LastWin = DateTime.UtcNow;
             }
-            p.Send(p == loser ? GameLost : GameWon, new[] { (byte)loser.Id });
-            p.Send(EndGame, new[] { (byte)loser.Id });
-            p.Send(BonusesFlushDone, new[] { (byte)loser.Id });
+            p.Send(lost ? GameLost : GameWon, new[] { (byte)losingTeam });
+            p.Send(EndGame, new[] { (byte)losingTeam });
+            p.Send(BonusesFlushDone, new[] { (byte)losingTeam });
         }
+    }
+
+    // the game time: from the battle's first player's connection
+    internal static float GameTime
+    {
+        get { return (float)clock.Elapsed.TotalSeconds; }
     }
 
     static void Left(BattlePlayer player)

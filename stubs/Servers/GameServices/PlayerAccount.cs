@@ -31,6 +31,9 @@ public sealed class PlayerAccount
     public double LeagueRatio;
     public int AwardedBadge = -1;
     public bool BadgeSeen = true;
+    // the experience its battles awarded, and the last player level a level-up told (LevelUps)
+    public uint Experience;
+    public int Level;
     public bool IsAdmin;
     public bool IsUser;
     public bool IsModerator;
