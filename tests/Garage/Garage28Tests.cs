@@ -1,12 +1,13 @@
 using System;
 using Mothership;
+using Tests.Multiplayer;
 using UnityEngine;
 using Xunit;
 
-// Level-up (job 28): the player comes back to the garage with a level-up and a new league badge that the game
-// services hold. At the garage's start its badge controller takes in the badge's unlocks and tells the level-up
-// screen, which asks for the level-up; at the next change of screen (the player's garage key) it opens through the
-// screen manager on the level reached, and its CPU counter counts up to the new CPU maximum.
+// Level-up (job 28): the experience a battle awards the player (its score, which the game services keep) takes it past
+// a level of the levels table. Back in the garage, its badge controller hears that there are unlocks to show and tells
+// the level-up screen, which asks for the level-up; at the next change of screen (the player's garage key) it opens
+// through the screen manager on the level reached, and its CPU counter counts up to the level's CPU maximum.
 namespace Tests.Garage
 {
 public class Garage28Tests : IDisposable
@@ -22,12 +23,41 @@ public class Garage28Tests : IDisposable
         GameConnections.CloseAll();
     }
 
-    /// <summary>
-    /// The player, awarded a league badge not yet seen, in the garage, who presses the garage key once the
-    /// level-up screen has had its answer.
-    /// </summary>
-    static LevelUpScreenPresenter BackInTheGarage(string user)
+    [Fact]
+    public void ExperienceFromABattleBringsALevelUp()
     {
+        using (MultiplayerBattle battle = new MultiplayerBattle())
+        {
+            // the player's experience so far, short of the levels table's level 1 (1000 points): the win's award takes it past
+            PlayerAccount account = GameServicesServer.State.AccountOf(battle.User);
+            account.Experience = 950;
+            battle.Enter();
+            Assert.True(Frames.RunUntil(() => { lock (battle.Opponent.Events) return battle.Opponent.Events.Contains(BattleServer.RegisterNewMachine); }, 20), "the player never spawned\n" + MultiplayerBattle.Errors());
+
+            // the opponent surrenders: the battle is won; the player confirms the stats and is back in the garage
+            battle.Opponent.Surrender();
+            Assert.True(Frames.RunUntil(() => GameObject.Find("ConfirmButton") != null, 20), "no stats screen\n" + MultiplayerBattle.Errors());
+            EngineHost.RunFrames(1);
+            UIStandIn.Click(GameObject.Find("ConfirmButton"));
+            Assert.True(Frames.RunUntil(() => EngineHost.CurrentScene == GameScenes.Garage, 5), "still in " + EngineHost.CurrentScene);
+            GarageRoot.WaitUntilOpen();
+            LevelUpScreenPresenter presenter = GarageRoot.Get<LevelUpScreenPresenter>();
+            Assert.True(Frames.RunUntil(() => presenter.IsPopupDone(), 20), "the level-up was never asked for");
+            GarageRoot.Press(GarageKey);
+
+            Assert.True(presenter.IsActive());
+            LevelUpMothershipWidget widget = Tests.Social.GarageScene.Find<LevelUpMothershipWidget>();
+            Assert.Equal("1", widget.levelLabel.text);
+            Assert.True(widget.cpuPage.activeSelf);
+            Assert.True(Frames.RunUntil(() => widget.cpuLabel.text == "550", 5), "the CPU counter stopped at " + widget.cpuLabel.text);
+        }
+    }
+
+    [Fact]
+    public void WithNoLevelUpTheScreenStaysClosed()
+    {
+        // a new league badge the player has not seen: the level-up screen asks, but no level is reached
+        string user = "levelup-" + Guid.NewGuid().ToString("N");
         PlayerAccount account = GameServicesServer.State.AccountOf(user);
         account.AwardedBadge = 1;
         account.BadgeSeen = false;
@@ -35,26 +65,8 @@ public class Garage28Tests : IDisposable
         LevelUpScreenPresenter presenter = GarageRoot.Get<LevelUpScreenPresenter>();
         Assert.True(Frames.RunUntil(() => presenter.IsPopupDone(), 20), "the level-up was never asked for");
         GarageRoot.Press(GarageKey);
-        return presenter;
-    }
 
-    [Fact]
-    public void ALevelUpTheServicesHoldOpensTheLevelUpScreen()
-    {
-        string user = "levelup-" + Guid.NewGuid().ToString("N");
-        LevelUps.Grant(user, 5, 1200, 3);
-
-        Assert.True(BackInTheGarage(user).IsActive());
-        LevelUpMothershipWidget widget = Tests.Social.GarageScene.Find<LevelUpMothershipWidget>();
-        Assert.Equal("5", widget.levelLabel.text);
-        Assert.True(widget.cpuPage.activeSelf);
-        Assert.True(Frames.RunUntil(() => widget.cpuLabel.text == "1200", 5), "the CPU counter stopped at " + widget.cpuLabel.text);
-    }
-
-    [Fact]
-    public void WithNoLevelUpTheScreenStaysClosed()
-    {
-        Assert.False(BackInTheGarage("levelup-" + Guid.NewGuid().ToString("N")).IsActive());
+        Assert.False(presenter.IsActive());
     }
 }
 }

@@ -1,35 +1,47 @@
 // Stand-in for the game's Photon web services: operation 70, the player's level-up still to be shown
-// (parameter 80: whether there is one; 81 the level reached, 82 the new CPU maximum, 83 the rewards).
-// A level-up is told once: answering it clears it. Grant records one for a player, as the end of a
-// battle that levels the player up does.
+// (parameter 80: whether there is one; 81 the level reached, 82 its CPU maximum, 83 the rewards: none). The
+// player's level is the last of the levels table (operation 3) whose points the experience its battles
+// awarded (BattleAwards) has reached. A level-up is told once: a level above the one last told is answered
+// and becomes the one told.
+using System;
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
 
 public static class LevelUps
 {
-    sealed class LevelUp
+    // a level's keys in the levels table: the points it starts at and the CPU it allows
+    const string Points = "-700085861", Cpu = "-700085775";
+
+    // the level the experience has reached
+    public static int LevelOf(uint experience)
     {
-        public int Level;
-        public int CpuMaximum;
-        public int Rewards;
+        int level = 0;
+        foreach (KeyValuePair<string, Hashtable> entry in GameServicesServer.State.Table(3))
+        {
+            int number = int.Parse(entry.Key);
+            if (number > level && experience >= Convert.ToUInt32(entry.Value[Points])) level = number;
+        }
+        return level;
     }
 
-    static readonly Dictionary<string, LevelUp> pending = new Dictionary<string, LevelUp>();
-
-    public static void Grant(string userName, int level, int cpuMaximum, int rewards)
+    // whether the player has reached a level not yet told
+    public static bool Pending(PlayerAccount account)
     {
-        lock (pending) pending[userName] = new LevelUp { Level = level, CpuMaximum = cpuMaximum, Rewards = rewards };
+        lock (account) return LevelOf(account.Experience) > account.Level;
     }
 
     [GameOperation(GameServicesServer.WebServicesApp, 70)]
     public static OperationResponse Answer(GameSession session, OperationRequest request)
     {
-        LevelUp levelUp;
-        lock (pending)
+        PlayerAccount account = session.Account;
+        int level;
+        lock (account)
         {
-            if (!pending.TryGetValue(session.UserName, out levelUp)) return GameServicesServer.Answer(80, false);
-            pending.Remove(session.UserName);
+            level = LevelOf(account.Experience);
+            if (level <= account.Level) return GameServicesServer.Answer(80, false);
+            account.Level = level;
         }
-        return GameServicesServer.Answer(80, true, 81, levelUp.Level, 82, levelUp.CpuMaximum, 83, levelUp.Rewards);
+        Hashtable reached = GameServicesServer.State.Table(3)[level.ToString()];
+        return GameServicesServer.Answer(80, true, 81, level, 82, Convert.ToInt32(reached[Cpu]), 83, 0);
     }
 }

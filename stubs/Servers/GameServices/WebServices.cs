@@ -129,8 +129,9 @@ public static class WebServices
                 return GameServicesServer.Answer(1, (int)state.GarageSlotLimit);
             case 61:
             {
-                // The badge awarded last is told once: seeing it marks it seen.
-                bool shown = !account.BadgeSeen;
+                // The badge awarded last is told once: seeing it marks it seen. What it unlocks is shown (the unlocked
+                // items reloaded, then the level-up asked for) for a badge not yet seen or a level not yet told.
+                bool shown = !account.BadgeSeen || LevelUps.Pending(account);
                 account.BadgeSeen = true;
                 return GameServicesServer.Answer(1, account.AwardedBadge >= 0, 2, account.AwardedBadge, 3, shown);
             }

@@ -21,10 +21,11 @@
 // quick-match player
 // conditions ("PingRelationSource": a count, then id and count pairs) are kept for the user and answered true.
 // Keeping the client's state ("IUploadCurrentStateRequest") is answered true and counted for the user. The rank
-// model ("GetAgencyRankRequest") is answered with the user's rank points (a count, then the values); the serial
+// model ("GetAgencyRankRequest") is answered with the experience the user's battles awarded, kept on its account of
+// the game services (a count, then the values); the serial
 // pieces burnt ("ReadSerialBurnAnswerRequest") with the user's burnt pieces (a count, then id and count pairs),
-// and the repair price ("ReadRepairingPriceAnswerRequest") with an empty answer. The player level data
-// ("-700081327") is answered with the user's experience; the recent save records ("-700081914") with the records
+// and the repair price ("ReadRepairingPriceAnswerRequest") with an empty answer. The player level
+// ("-700081327") is answered with the level that experience has reached (LevelUps); the recent save records ("-700081914") with the records
 // kept for the user (a count, then each name and time in ticks). The robot rank groups ("-700083062") are the
 // game services' tiers (a count, then each tier's robot ranking threshold, its value multipliers 1, its fixes 0
 // and its minimum 0). The options a battle's spawn submits ("-700082840": updated, successful, local) are
@@ -56,9 +57,7 @@ public static class Lobby
     static readonly Dictionary<string, List<long>> purchases = new Dictionary<string, List<long>>();
     static readonly Dictionary<string, Dictionary<uint, uint>> playerConditions = new Dictionary<string, Dictionary<uint, uint>>();
     static readonly Dictionary<string, int> statesKept = new Dictionary<string, int>();
-    static readonly Dictionary<string, uint> rankPoints = new Dictionary<string, uint>();
     static readonly Dictionary<string, Dictionary<uint, uint>> burntPieces = new Dictionary<string, Dictionary<uint, uint>>();
-    static readonly Dictionary<string, uint> experience = new Dictionary<string, uint>();
     static readonly Dictionary<string, List<KeyValuePair<string, long>>> saveRecords = new Dictionary<string, List<KeyValuePair<string, long>>>();
 
     static Dictionary<string, KeyValuePair<float, string>> ReadPromoCodes()
@@ -99,15 +98,22 @@ public static class Lobby
             case "-700082576": RobotShop.Rate(player, message); break;
             case "PingRelationSource": KeepConditions(player, message); break;
             case "IUploadCurrentStateRequest": lock (statesKept) { statesKept.TryGetValue(player.UserId, out int kept); statesKept[player.UserId] = kept + 1; } player.Send(message.Type, true); break;
-            case "GetAgencyRankRequest": lock (rankPoints) { rankPoints.TryGetValue(player.UserId, out uint points); player.Send(message.Type, 1, points); } break;
+            case "GetAgencyRankRequest": player.Send(message.Type, 1, Experience(player)); break;
             case "ReadSerialBurnAnswerRequest": BurntPieces(player, message); break;
             case "ReadRepairingPriceAnswerRequest": player.Send(message.Type); break;
-            case "-700081327": lock (experience) { experience.TryGetValue(player.UserId, out uint points); player.Send(message.Type, points); } break;
+            case "-700081327": player.Send(message.Type, (uint)LevelUps.LevelOf(Experience(player))); break;
             case "-700081914": SaveRecords(player, message); break;
             case "-700083062": RankGroups(player, message); break;
             case "-700082840": player.Send(message.Type, true); break;
             default: Console.WriteLine("Lobby: no answer to " + message.Type); break;
         }
+    }
+
+    // the experience the user's battles awarded
+    static uint Experience(RoomPlayer player)
+    {
+        PlayerAccount account = GameServicesServer.State.AccountOf(player.UserId);
+        lock (account) return account.Experience;
     }
 
     public static void Left(RoomPlayer player)
