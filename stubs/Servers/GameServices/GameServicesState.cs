@@ -76,6 +76,15 @@ public sealed class GameServicesState
         {
             cubes[i.ToString("X")] = CubeStats(0, 0, false, parts[i - 0x10]);
         }
+        // The depot's price list (operation 4), cube id as 8 hex digits to its robot point and galaxy cash prices:
+        // every cube of the cube list, a chassis cube 10 robot points, a movement cube 100, a weapon or module 250.
+        foreach (KeyValuePair<string, Hashtable> cube in cubes)
+        {
+            uint id = Convert.ToUInt32(cube.Key, 16);
+            bool chassis = id == 1;
+            bool weapon = (int)cube.Value["-700084814"] != 0;
+            Table(4)[id.ToString("x8")] = new Hashtable { { "-700084720", chassis ? 10 : weapon ? 250 : 100 }, { "-700084711", chassis ? 1 : weapon ? 5 : 2 } };
+        }
         // The tiers (operation 7), in order: each one's robot ranking threshold, cost and name, and the healing a second
         // its robots take in their team's fusion shield (the shield engine's own 1000).
         Dictionary<string, Hashtable> tiers = Table(7);
@@ -150,10 +159,20 @@ public sealed class GameServicesState
             PlayerAccount account;
             if (!accounts.TryGetValue(userName, out account))
             {
-                accounts[userName] = account = new PlayerAccount(userName);
+                accounts[userName] = account = new PlayerAccount(userName, NewPlayerUnlocks());
             }
             return account;
         }
+    }
+
+    /// <summary>
+    /// The cubes a new player may buy: every cube of the depot's price list.
+    /// </summary>
+    List<uint> NewPlayerUnlocks()
+    {
+        List<uint> unlocked = new List<uint>();
+        foreach (string id in Table(4).Keys) unlocked.Add(Convert.ToUInt32(id, 16));
+        return unlocked;
     }
 
     /// <summary>

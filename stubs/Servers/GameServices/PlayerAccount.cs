@@ -1,7 +1,9 @@
 // Stand-in for the game's Photon services: one player's kept data. A new account starts with one garage
 // slot, selected, whose robot is one chassis cube (the cube list's cube 1, at the bay's cell (2, 0, 24): the
 // garage places a cube only against a face of a cube of the robot), and the cubes to build with: ten chassis
-// cubes and two jets (0x10), enough for an unarmed robot that drives; nothing else; its roles are none until set.
+// cubes and two jets (0x10), enough for an unarmed robot that drives; the cubes a new player may buy unlocked (the
+// depot lists only those) and 1000 robot points, which buy a few of them at the depot's prices, not all; no galaxy
+// cash; its roles are none until set.
 using System.Collections.Generic;
 
 public sealed class PlayerAccount
@@ -40,9 +42,11 @@ public sealed class PlayerAccount
     // the ids of the cubes, tech tree nodes and items unlocked for the player
     public readonly List<uint> Unlocked = new List<uint>();
 
-    public PlayerAccount(string name)
+    public PlayerAccount(string name, IEnumerable<uint> unlocked)
     {
         Name = name;
+        Unlocked.AddRange(unlocked);
+        SoftCurrency = 1000;
         GarageSlot first = AddSlot();
         // the robot's saved form: the cube count, then each cube's type, cell (x, y, z) and rotation
         first.RobotData = new byte[] { 1, 0, 0, 0, 1, 0, 0, 0, 2, 0, 24, 0 };
