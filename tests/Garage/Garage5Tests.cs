@@ -1,11 +1,12 @@
 using System;
+using System.Linq;
 using Mothership;
 using UnityEngine;
 using Xunit;
 
 // Adding and renaming a garage slot (job 5): in the garage screen, the player types a new name into the robot
 // name field and leaves it, then presses the add-slot button and confirms; the game services hold the slot
-// under its new name and the added slot.
+// under its new name and the added slot, which the garage shows as a new bay without an error.
 namespace Tests.Garage
 {
 public class Garage5Tests : IDisposable
@@ -47,6 +48,9 @@ public class Garage5Tests : IDisposable
         EngineHost.RunFrames(1);
         UIStandIn.Click(confirm);
         Assert.True(Frames.RunUntil(() => { lock (account.Slots) return account.Slots.Count == 2; }, 20), "no slot was added\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
+        // the garage shows the added slot as a new bay, with no error dialog
+        Assert.True(Frames.RunUntil(() => garage.GetComponentsInChildren<UIButtonBroadcasterUInt>().Any(b => b.sendValue == 1), 10), "no bay of the added slot");
+        Assert.Null(UnityEngine.Object.FindObjectOfType<GenericErrorDialogue>());
     }
 }
 }

@@ -79,7 +79,8 @@ public static class WebServices
                     if (account.Slots.Count >= state.GarageSlotLimit) return GameServicesServer.Error(9, "garage slot limit reached");
                 }
                 GarageSlot slot = account.AddSlot();
-                return GameServicesServer.Answer(45, slot.Id, 42, slot.Name, 40, string.Empty, 41, string.Empty);
+                // the slot's unique id as the slot list gives it (40 high, 41 low), in figures
+                return GameServicesServer.Answer(45, slot.Id, 42, slot.Name, 40, "0", 41, slot.Id.ToString());
             }
             case 39:
                 lock (account.Slots)
