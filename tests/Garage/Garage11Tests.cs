@@ -155,7 +155,8 @@ public class Garage11Tests : IDisposable
         Assert.True(Frames.RunUntil(() => list.collectedEarningsLabels[1].text != "", 20), "no earnings collected\n" + Errors());
         Assert.True(list.collectedEarningsPopup.activeSelf);
         Assert.Equal(new[] { "1", "500", "0", "0" }, Array.ConvertAll(list.collectedEarningsLabels, l => l.text));
-        Assert.Equal(500u, GameServicesServer.State.AccountOf(seller).SoftCurrency);
+        // on top of the new account's 1000
+        Assert.Equal(1500u, GameServicesServer.State.AccountOf(seller).SoftCurrency);
     }
 
     [Fact]
@@ -173,7 +174,7 @@ public class Garage11Tests : IDisposable
     [Fact]
     public void SellingTheRobotOfTheSlotPaysItsCubesAtTheSellScale()
     {
-        // cubes sell at half their robot-point price
+        // cubes sell at half their robot-point price, paid on top of the new account's 1000
         string user = "sells-" + Guid.NewGuid().ToString("N");
         PlayerAccount account = GameServicesServer.State.AccountOf(user);
         account.Slots[0].RobotData = TwoLaserCubes();
@@ -186,7 +187,7 @@ public class Garage11Tests : IDisposable
         Assert.True(dialog.gameObject.activeSelf);
         Press(dialog, ButtonType.Confirm);
         Assert.True(Frames.RunUntil(() => !dialog.gameObject.activeSelf, 20), "the robot was never sold\n" + Errors());
-        Assert.Equal(250u, account.SoftCurrency);
+        Assert.Equal(1250u, account.SoftCurrency);
         Assert.Empty(account.Slots[0].RobotData);
     }
 }
