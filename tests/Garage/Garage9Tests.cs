@@ -1,16 +1,18 @@
 using System;
-using ExitGames.Client.Photon;
+using Mothership;
 using UnityEngine;
 using Xunit;
 
-// The depot cart (job 9): in the garage, the player opens the depot with its key, picks the weapons' category,
-// adds a laser cube to the cart with its robot-point button and confirms the cart; the garage's cart inventory
-// buys it from the game services, which take the price from the player's wallet and hold the cube.
+// The depot cart (job 9): from a new account's garage, the player opens the depot with its key; each category
+// button lays out the cubes of that category, all unlocked for a new player. The player puts two weapon kinds,
+// two wheels and two mech legs in the cart with their robot-point buttons and confirms the cart: the game
+// services take their prices from the player's robot points and hold the cubes. A weapon past the robot points
+// left is refused by the cart, which tells the player so, and the confirm then buys nothing.
 namespace Tests.Garage
 {
 public class Garage9Tests : IDisposable
 {
-    const int DepotKey = -700118695;
+    const uint Laser = 2, Plasma = 3, Wheel = 0x13, MechLeg = 0x17;
 
     public Garage9Tests()
     {
@@ -23,34 +25,43 @@ public class Garage9Tests : IDisposable
     }
 
     [Fact]
-    public void ACubeAddedToTheCartIsBoughtWithRobotPoints()
+    public void CubesAreBoughtFromTheDepotUntilTheRobotPointsRunShort()
     {
-        // the laser cube (id 3), unlocked for the player, in the depot at 250 robot points; the player holds
-        // 1000, and the cube data, prices and unlocked items are loaded afresh, as by a new program
         string user = "depot-" + Guid.NewGuid().ToString("N");
-        GameServicesServer.State.Table(4)["00000003"] = new Hashtable { { "-700084720", 250 }, { "-700084711", 5 } };
         PlayerAccount account = GameServicesServer.State.AccountOf(user);
-        account.SoftCurrency = 1000;
-        account.Unlocked.Add(3);
-        CachedGameData.cubeStats = null;
-        CachedGameData.ownedIds = null;
         GarageLogIn.LogIn(user);
         GarageRoot.WaitUntilOpen();
 
-        CubeDepot depot = Tests.Social.GarageScene.Find<CubeDepot>();
-        GarageRoot.Press(DepotKey);
-        Assert.True(Frames.RunUntil(() => depot.IsActive(), 10), "the depot never opened");
-        UIStandIn.Click(Array.Find(depot.GetComponentsInChildren<UICubeCategoryButton>(), b => b.cubeCategory == CubeCategory.Hardware).gameObject);
-        Func<DepotCubeButton> laser = () => Array.Find(depot.GetComponentsInChildren<DepotCubeButton>(), b => b.type.ID == 3);
-        Assert.True(Frames.RunUntil(() => laser() != null, 20), "the depot never laid out the laser's button\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
-        EngineHost.RunFrames(1);
+        CubeDepot depot = GarageDepot.Open();
+        Assert.Equal(new uint[] { 0xA, 0xB, 0xC }, GarageDepot.ShowCategory(depot, CubeCategory.Special));
+        Assert.Equal(new uint[] { 2, 3, 4, 5, 6, 7, 8, 9 }, GarageDepot.ShowCategory(depot, CubeCategory.Hardware));
+        GarageDepot.AddToCart(depot, Laser);
+        GarageDepot.AddToCart(depot, Plasma);
+        Assert.Equal(new uint[] { 1, 0x10, 0x11, 0x12, 0x13, 0x14, 0x15, 0x16, 0x17, 0x18 }, GarageDepot.ShowCategory(depot, CubeCategory.Chassis));
+        GarageDepot.AddToCart(depot, Wheel);
+        GarageDepot.AddToCart(depot, Wheel);
+        GarageDepot.AddToCart(depot, MechLeg);
+        GarageDepot.AddToCart(depot, MechLeg);
+        GarageDepot.Confirm(depot);
 
-        UIStandIn.Click(laser().rpButton);
-        UIStandIn.Click(depot.GetComponentInChildren<UIProcessCartButton>().gameObject);
+        // 2 x 250 for the weapons and 4 x 100 for the wheels and legs, of the new account's 1000
+        Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return account.Cubes.ContainsKey(MechLeg); }, 20), "the cubes were never bought\n" + GarageDepot.Errors());
+        Assert.Equal(1u, account.Cubes[Laser]);
+        Assert.Equal(1u, account.Cubes[Plasma]);
+        Assert.Equal(2u, account.Cubes[Wheel]);
+        Assert.Equal(2u, account.Cubes[MechLeg]);
+        Assert.Equal(100u, account.SoftCurrency);
 
-        Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return account.Cubes.ContainsKey(3); }, 20), "the cube was never bought\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
-        Assert.Equal(1u, account.Cubes[3]);
-        Assert.Equal(750u, account.SoftCurrency);
+        // a third weapon, at 250, past the 100 left
+        GarageDepot.ShowCategory(depot, CubeCategory.Hardware);
+        NotEnoughMoneyDialog notEnough = depot.GetComponentInChildren<DepotCartLayout>().notEnoughGCDialog;
+        Assert.False(notEnough.gameObject.activeSelf);
+        GarageDepot.AddToCart(depot, Laser);
+        Assert.True(notEnough.gameObject.activeSelf, "the cart never said the robot points ran short");
+        GarageDepot.Confirm(depot);
+        Frames.RunUntil(() => false, 2);
+        Assert.Equal(1u, account.Cubes[Laser]);
+        Assert.Equal(100u, account.SoftCurrency);
     }
 }
 }
