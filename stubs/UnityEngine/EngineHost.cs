@@ -204,6 +204,9 @@ namespace UnityEngine
                 if (Object.IsAlive(go) && ReferenceEquals(go.transform.parent, null)) go.DestroyNow();
         }
 
+        // the nth (from 1) shown object of the name or path: the player tells apart shown objects of one name by
+        // their order (in which they were made, as the scene and the code made them)
+        public static GameObject Find(string name, int nth) { return GameObject.Find(name, nth); }
         public static void SetKey(KeyCode key, bool down) { Input.SetKey(key, down); }
         public static void SetMouseButton(int button, bool down) { Input.SetKey(KeyCode.Mouse0 + button, down); }
         public static void SetMousePosition(Vector3 position) { Input.s_MousePosition = position; }

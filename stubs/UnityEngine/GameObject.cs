@@ -214,10 +214,16 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
+            return Find(name, 1);
+        }
+
+        // the nth (from 1) active object of the name or path, in the order the objects were made
+        internal static GameObject Find(string name, int nth)
+        {
             foreach (GameObject go in s_All)
             {
                 if (!go.activeInHierarchy) continue;
-                if (name.IndexOf('/') < 0 ? go.name == name : go.HasPath(name)) return go;
+                if ((name.IndexOf('/') < 0 ? go.name == name : go.HasPath(name)) && --nth == 0) return go;
             }
             return null;
         }

@@ -1,12 +1,11 @@
 using System;
-using System.Linq;
 using Mothership;
 using UnityEngine;
 using Xunit;
 
-// Picking a robot slot (job 4): in the garage, the player clicks the bay button of another slot; the garage
-// selects it on the game services and loads that slot's robot into the bay, whose name and cube count the
-// garage shows.
+// Picking a robot slot (job 4): in the garage, the player clicks the second of the bays' buttons, which share a
+// name (picked by the name and their order, as the player console's click does); the garage selects that slot on
+// the game services and loads its robot into the bay, whose name and cube count the garage shows.
 namespace Tests.Garage
 {
 public class Garage4Tests : IDisposable
@@ -41,10 +40,10 @@ public class Garage4Tests : IDisposable
         GarageView garage = UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<GarageView>(true);
         GarageRoot.Press(GarageKey);
         Assert.True(garage.IsActive(), "the garage screen never opened");
-        // the second slot's bay button, once the garage has laid out its bays
-        UIButtonBroadcasterUInt bay = null;
-        Assert.True(Frames.RunUntil(() => (bay = garage.GetComponentsInChildren<UIButtonBroadcasterUInt>().FirstOrDefault(b => b.sendValue == 1)) != null, 10), "no bay of the second slot");
-        UIStandIn.Click(bay.gameObject);
+        // the second of the bays' buttons, which share their name, once the garage has laid out its bays
+        GameObject bay = null;
+        Assert.True(Frames.RunUntil(() => (bay = EngineHost.Find("garageSlotObject(Clone)/buttonBroadcaster", 2)) != null, 10), "no second bay");
+        UIStandIn.Click(bay);
 
         Assert.True(Frames.RunUntil(() => account.SelectedSlot == 1 && garage.currentNumberCubesLabel.text == "2", 40), "slot " + account.SelectedSlot + ", cubes " + garage.currentNumberCubesLabel.text + "\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
         Assert.Equal("second", garage.currentGarageNameLabel.text);

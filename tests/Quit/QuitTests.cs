@@ -10,8 +10,9 @@ using Notifier = Tests.Svelto.ContainerTests.Notifier;
 namespace Tests.Quit
 {
     /// <summary>
-    /// Job 32: in the garage, the escape key opens the pause menu, whose quit button, confirmed, ends the program
-    /// through the engine and runs the quit handlers; the idle ticker, wired as the battle root wires it, quits
+    /// Job 32: in the garage, the pause key opens the pause menu, whose quit button asks to confirm: cancelled, the
+    /// menu closes and the program runs on; confirmed, it ends the program through the engine and runs the quit handlers (the buttons
+    /// clicked by their names); the idle ticker, wired as the battle root wires it, quits
     /// after a minute with no ids when the flag file is there, and not while ids are registered.
     /// </summary>
     public class QuitTests : IDisposable
@@ -45,12 +46,22 @@ namespace Tests.Quit
             GarageRoot.Get<QuitNotifier>().SubscribeQuit(() => handled = true);
             PauseMenuWidgetSimulation menu = UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<PauseMenuWidgetSimulation>(true);
 
+            // quit, cancelled: the menu closes and the program runs on; opened again, quit and confirmed
             GarageRoot.Press(PauseKey);
             Assert.True(menu.IsActive(), "the pause menu never opened");
-            UIStandIn.Click(menu.GetComponentInChildren<UIGenericButtonBroadcaster>().gameObject);
+            UIStandIn.Click(GameObject.Find("QuitGame"));
             Assert.True(menu.confirmQuitDialog.activeSelf, "no quit confirmation asked");
             EngineHost.RunFrames(1);
-            UIStandIn.Click(Array.Find(menu.confirmQuitDialog.GetComponentsInChildren<UIGenericButtonBroadcaster>(), b => b.buttonType == ButtonType.Confirm).gameObject);
+            UIStandIn.Click(GameObject.Find("Cancel"));
+            EngineHost.RunFrames(1);
+            Assert.False(menu.IsActive(), "the cancel did not close the pause menu");
+            Assert.False(EngineHost.QuitRequested);
+            GarageRoot.Press(PauseKey);
+            Assert.True(menu.IsActive(), "the pause menu never opened again");
+            UIStandIn.Click(GameObject.Find("QuitGame"));
+            Assert.True(menu.confirmQuitDialog.activeSelf, "no quit confirmation asked again");
+            EngineHost.RunFrames(1);
+            UIStandIn.Click(GameObject.Find("Confirm"));
             EngineHost.RunFrames(1);
 
             Assert.True(EngineHost.HasQuit);

@@ -67,10 +67,11 @@ public static partial class GameScenes
         GarageButton(panel.gameObject, panel.transform, ButtonType.HideAPanel);
     }
 
-    // a button under the given object that tells the listener its type
+    // a button under the given object that tells the listener its type, named after it
     static void GarageButton(GameObject parent, Transform listener, ButtonType type)
     {
         UIGenericButtonBroadcaster button = (UIGenericButtonBroadcaster)EngineHost.AddSceneObject(parent, typeof(UIGenericButtonBroadcaster));
+        button.name = type.ToString();
         button.listener = listener;
         button.buttonType = type;
     }

@@ -1,7 +1,8 @@
 // Stand-in for the NGUI widget library: a text input field. Selecting it (the OnSelect message,
 // UICamera.selectedObject or isSelected) makes it the one UIInput.selection; typed text goes
 // through onValidate character by character (see UIStandIn.Type); Submit runs onSubmit with
-// UIInput.current set to it; a changed value runs onChange.
+// UIInput.current set to it, as the selected field does when the player presses Return (or the
+// keypad's Enter); a changed value runs onChange.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -87,6 +88,14 @@ public class UIInput : MonoBehaviour
     public void Submit()
     {
         Notify(onSubmit);
+    }
+
+    protected virtual void Update()
+    {
+        if (isSelected && (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter)))
+        {
+            Submit();
+        }
     }
 
     protected virtual void OnSelect(bool isSelected)

@@ -1,8 +1,8 @@
 // Stand-in for the NGUI widget library: what its event system does when the player acts on a
 // widget, for the host and the tests to call. Click, Select, Hover and Press send the message the
 // library sends (OnClick, OnSelect, OnHover, OnPress) to every script on the object, which is how
-// buttons, toggles, event listeners and the game's own OnClick handlers hear of it; Type and
-// Submit work an input field as typing and pressing Enter do.
+// buttons, toggles, event listeners and the game's own OnClick handlers hear of it; Type, Clear and
+// Submit work an input field as typing, deleting its text and pressing Enter do.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -30,13 +30,30 @@ public static class UIStandIn
     }
 
     /// <summary>
-    /// Selects the input and types the text into it, character by character through its
-    /// validator.
+    /// Types the text into the input, character by character through its validator; the keys go
+    /// to the selected input, so one that is not selected is selected first (as the player's click
+    /// into it does).
     /// </summary>
     public static void Type(UIInput input, string text)
     {
-        Select(input.gameObject);
+        if (!input.isSelected)
+        {
+            Select(input.gameObject);
+        }
         input.Insert(text);
+    }
+
+    /// <summary>
+    /// Deletes the input's text, as the player selecting all of it and pressing Delete does (an
+    /// input that is not selected is selected first).
+    /// </summary>
+    public static void Clear(UIInput input)
+    {
+        if (!input.isSelected)
+        {
+            Select(input.gameObject);
+        }
+        input.value = string.Empty;
     }
 
     public static void Submit(UIInput input)

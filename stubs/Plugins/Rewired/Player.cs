@@ -1,7 +1,9 @@
 // Stand-in for the Rewired input system: a player and the controllers and maps it owns. An
 // action's value is the strongest of its bindings in the player's maps and of the engine stand-in's
 // input axis named like the action (Input.GetAxis(action name)), so the host or a test can drive
-// an action directly. Down and up compare with the value seen on the previous frame.
+// an action directly. An action named after a key (the chat's Return, Escape, F, G, P, T) is that
+// key's by default, as the input configuration's keyboard map, which no source holds, would bind it.
+// Down and up compare with the value seen on the previous frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -120,6 +122,11 @@ namespace Rewired
         private float Read(InputAction action)
         {
             float value = Input.GetAxis(action.name);
+            KeyCode key;
+            if (value == 0f && Enum.TryParse(action.name, out key) && Enum.IsDefined(typeof(KeyCode), key) && Input.GetKey(key))
+            {
+                value = 1f;
+            }
             foreach (ControllerMap map in controllers.maps.all)
             {
                 foreach (ActionElementMap binding in map.AllMaps)

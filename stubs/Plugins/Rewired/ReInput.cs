@@ -1,7 +1,8 @@
 // Stand-in for the Rewired input system: its entry point. There is one player (id 0) with the
 // keyboard and the mouse. No input configuration ships with the code, so actions and map
 // categories are made as they are first named (ids in that order, in one default category and
-// layout); bindings come from remapping and from saved maps.
+// layout); bindings come from remapping and from saved maps, and an action named after a key reads
+// that key (see Player).
 using System;
 using System.Collections.Generic;
 
