@@ -1,17 +1,15 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 // Chat from the garage scene (job 23): once the garage starts, its chat joins the server channel; a line another
-// player says there comes up in the garage's chat widget, a line the player types into its line and sends with
-// Return reaches the other player and comes up too, and so does a whisper (one to a player not on line is
-// refused with the reason). With the player's chat filter on, a filtered word in another player's
-// line comes up masked, also when spelt with an alternative letter or with an ignored character inside. A
-// player a moderator mutes is shown the mute's notice, and the player's lines are refused with the reason and
-// reach no one.
+// player says there comes up in the garage's chat widget, with a word of the game's word lists masked (also when spelt
+// with an alternative letter or with an ignored character inside: the player's chat filter is on, as a new account
+// has it); a line the player types into its line and sends with the Return key reaches the other player and comes up
+// too, and a second line sent at once is held back with the flood warning. A whisper reaches its receiver (one to a
+// player not on line is refused with the reason). A player a moderator mutes is shown the mute's notice, and the
+// player's lines are refused with the reason and reach no one.
 namespace Tests.Social
 {
 public class GarageChatTests : IDisposable
@@ -32,12 +30,18 @@ public class GarageChatTests : IDisposable
         GarageScene.JoinedChat(root);
 
         string nameB = "garage-chat-b-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        Lines heardByB = JoinAsB(nameB, "hello from b");
-        Assert.True(Frames.RunUntil(() => GarageScene.Shown().Any(l => l.Contains(nameB) && l.Contains("hello from b")), 10), "b's line never came up in the garage");
+        Lines heardByB = JoinAsB(nameB, "hello from b: a grumbleweed, a grumb1eweed and a grumble.weed");
+        Assert.True(Frames.RunUntil(() => GarageScene.Shown().Any(l => l.Contains(nameB) && l.Contains("hello from b: a ~~~~~~~~~~~, a ~~~~~~~~~~~ and a ~~~~~~~~~~~~")), 10),
+            "b's line did not come up masked: " + string.Join(" | ", GarageScene.Shown()));
 
         GarageScene.Say("hello from the garage");
+        GarageScene.Say("and again at once");
         Assert.True(Frames.RunUntil(() => { lock (heardByB.Said) return heardByB.Said.Any(l => l.Contains(nameA) && l.Contains("hello from the garage")); }, 10), "b never heard the garage's line");
         Assert.True(Frames.RunUntil(() => GarageScene.Shown().Any(l => l.Contains("hello from the garage")), 10), "the garage's chat does not show its line: " + string.Join(" | ", GarageScene.Shown()));
+        string floodWarning = StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700099129));
+        Assert.Contains(GarageScene.Shown(), l => l.Contains(floodWarning));
+        Assert.DoesNotContain(GarageScene.Shown(), l => l.Contains("and again at once"));
+        lock (heardByB.Said) Assert.DoesNotContain(heardByB.Said, l => l.Contains("and again at once"));
     }
 
     [Fact]
@@ -85,34 +89,6 @@ public class GarageChatTests : IDisposable
     static bool IsOpen(GenericErrorDialogue dialogue, string header)
     {
         return dialogue != null && dialogue.isOpen && dialogue.title.text.Contains(header);
-    }
-
-    static void WriteResource(string name, string text)
-    {
-        Directory.CreateDirectory(Path.Combine(EngineHost.DataDir, "Resources"));
-        File.WriteAllText(Path.Combine(EngineHost.DataDir, "Resources", name + ".txt"), text);
-    }
-
-    [Fact]
-    public void AFilteredWordInAnotherPlayersLineComesUpMasked()
-    {
-        string nameA = "garage-chat-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        // The player's chat settings have the filter on; the game's word lists for the settings' language
-        // (a word, an alternative letter, an ignored character) are among its resources.
-        PlayerAccount account = GameServicesServer.State.AccountOf(nameA);
-        account.ChatHidden = true;
-        string language = account.ChatName;
-        GarageScene.Start();
-        WriteResource(ResourceStrings.Lookup(-700080075) + language + ResourceStrings.Lookup(-700080125) + language, "grumbleweed\n");
-        WriteResource(ResourceStrings.Lookup(-700080075) + language + ResourceStrings.Lookup(-700080083) + language, "1 l\n");
-        WriteResource(ResourceStrings.Lookup(-700080075) + language + ResourceStrings.Lookup(-700080098) + language, ".\n");
-        MainLevel root = GarageScene.LogIn(nameA);
-        GarageScene.JoinedChat(root);
-
-        string nameB = "garage-chat-b-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        JoinAsB(nameB, "a grumbleweed, a grumb1eweed and a grumble.weed");
-        Assert.True(Frames.RunUntil(() => GarageScene.Shown().Any(l => l.Contains(nameB) && l.Contains("a ~~~~~~~~~~~, a ~~~~~~~~~~~ and a ~~~~~~~~~~~~")), 10),
-            "b's line did not come up masked: " + string.Join(" | ", GarageScene.Shown()));
     }
 
     [Fact]

@@ -70,15 +70,19 @@ namespace Tests.Social
         }
 
         /// <summary>
-        /// The player clicks into the garage's chat line, types the text and presses Return.
+        /// The player clicks into the garage's chat line, types the text a moment later (as the player console does)
+        /// and presses the Return key.
         /// </summary>
         public static void Say(string text)
         {
             ChatInput line = Find<HUDChatWidget>().editText;
             UIStandIn.Select(line.gameObject);
-            EngineHost.RunFrames(2);
+            EngineHost.RunFrames(5);
             UIStandIn.Type(line, text);
-            Press("Return");
+            EngineHost.SetKey(KeyCode.Return, true);
+            EngineHost.RunFrames(1);
+            EngineHost.SetKey(KeyCode.Return, false);
+            EngineHost.RunFrames(1);
         }
 
         /// <summary>

@@ -21,7 +21,9 @@ public sealed class PlayerAccount
     public readonly Dictionary<string, string> ChatValues = new Dictionary<string, string>();
     public string ChatName = string.Empty;
     public bool ChatEnabled = true;
-    public bool ChatHidden;
+    // the chat settings' visible flag (the client's isVisible), which turns the client's profanity filter on: on, as the
+    // client's own defaults have it
+    public bool ChatVisible = true;
     public int LeagueBefore;
     public int League;
     public int LeagueExperience;

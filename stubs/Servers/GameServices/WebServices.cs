@@ -25,11 +25,11 @@ public static class WebServices
             case 15:
                 return GameServicesServer.Answer(1, account.PremiumSecondsLeft);
             case 18:
-                return GameServicesServer.Answer(1, new Dictionary<string, string>(account.ChatValues), 2, account.ChatName, 7, account.ChatEnabled, 18, account.ChatHidden);
+                return GameServicesServer.Answer(1, new Dictionary<string, string>(account.ChatValues), 2, account.ChatName, 7, account.ChatEnabled, 18, account.ChatVisible);
             case 19:
                 account.ChatName = (string)p[2];
                 account.ChatEnabled = Convert.ToBoolean(p[7]);
-                account.ChatHidden = Convert.ToBoolean(p[18]);
+                account.ChatVisible = Convert.ToBoolean(p[18]);
                 return GameServicesServer.Answer();
             case 20:
                 return GameServicesServer.Answer(20, state.Maintenance, 19, string.Empty);
