@@ -25,11 +25,11 @@ public static class WebServices
             case 15:
                 return GameServicesServer.Answer(1, account.PremiumSecondsLeft);
             case 18:
-                return GameServicesServer.Answer(1, new Dictionary<string, string>(account.ChatValues), 2, account.ChatName, 7, account.ChatEnabled, 18, account.ChatHidden);
+                return GameServicesServer.Answer(1, new Dictionary<string, string>(account.ChatValues), 2, account.ChatName, 7, account.ChatEnabled, 18, account.ChatVisible);
             case 19:
                 account.ChatName = (string)p[2];
                 account.ChatEnabled = Convert.ToBoolean(p[7]);
-                account.ChatHidden = Convert.ToBoolean(p[18]);
+                account.ChatVisible = Convert.ToBoolean(p[18]);
                 return GameServicesServer.Answer();
             case 20:
                 return GameServicesServer.Answer(20, state.Maintenance, 19, string.Empty);
@@ -79,7 +79,8 @@ public static class WebServices
                     if (account.Slots.Count >= state.GarageSlotLimit) return GameServicesServer.Error(9, "garage slot limit reached");
                 }
                 GarageSlot slot = account.AddSlot();
-                return GameServicesServer.Answer(45, slot.Id, 42, slot.Name, 40, string.Empty, 41, string.Empty);
+                // the slot's unique id as the slot list gives it (40 high, 41 low), in figures
+                return GameServicesServer.Answer(45, slot.Id, 42, slot.Name, 40, "0", 41, slot.Id.ToString());
             }
             case 39:
                 lock (account.Slots)
