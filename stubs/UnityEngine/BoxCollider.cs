@@ -35,6 +35,37 @@ namespace UnityEngine
             return c + r * local;
         }
 
+        // the box's eight corners in the world
+        internal Vector3[] Corners()
+        {
+            Vector3 c = transform.TransformPoint(center), h = HalfExtents;
+            Quaternion r = transform.rotation;
+            Vector3[] corners = new Vector3[8];
+            for (int i = 0; i < 8; i++)
+                corners[i] = c + r * new Vector3((i & 1) == 0 ? -h.x : h.x, (i & 2) == 0 ? -h.y : h.y, (i & 4) == 0 ? -h.z : h.z);
+            return corners;
+        }
+
+        // a point inside the box: how deep it lies under the nearest face, and that face's outward normal
+        internal bool Contains(Vector3 point, out Vector3 normal, out float depth)
+        {
+            Quaternion r = transform.rotation;
+            Vector3 h = HalfExtents, local = Quaternion.Inverse(r) * (point - transform.TransformPoint(center));
+            normal = Vector3.zero;
+            depth = float.PositiveInfinity;
+            for (int i = 0; i < 3; i++)
+            {
+                float d = h[i] - Mathf.Abs(local[i]);
+                if (d < 0f) return false;
+                if (d >= depth) continue;
+                depth = d;
+                normal = Vector3.zero;
+                normal[i] = local[i] < 0f ? -1f : 1f;
+            }
+            normal = r * normal;
+            return true;
+        }
+
         internal override bool Cast(Ray ray, float radius, float maxDistance, out RaycastHit hit)
         {
             Quaternion r = transform.rotation, inv = Quaternion.Inverse(r);

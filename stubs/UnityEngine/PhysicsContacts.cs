@@ -61,7 +61,7 @@ namespace UnityEngine
 
         internal static void Clear() { s_Previous.Clear(); }
 
-        static bool Intersects(Bounds a, Bounds b)
+        internal static bool Intersects(Bounds a, Bounds b)
         {
             Vector3 amin = a.min, amax = a.max, bmin = b.min, bmax = b.max;
             return amin.x <= bmax.x && amax.x >= bmin.x && amin.y <= bmax.y && amax.y >= bmin.y && amin.z <= bmax.z && amax.z >= bmin.z;

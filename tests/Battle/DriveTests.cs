@@ -80,15 +80,14 @@ namespace Tests.Battle
             Assert.True(Frames.RunUntil(() => robot.velocity.z > 0.5f, 3), "the rotor did not fly the robot forward: " + robot.velocity);
         }
 
-        // The robot is placed on the level's ground, where its wheel's suspension takes it (the stand-in's bodies
-        // rest on no collider: it sinks, tipping back, and its wheel soon turns backward, which brakes it), so
-        // the key is held from its placing.
+        // the wheel's collider is the wheel physics', which takes the robot's wheels on the battle's next tick
         [Fact]
         public void HoldingForwardPutsDriveTorqueOnTheRobotsWheel()
         {
             _battle.SignIn("drive-" + Guid.NewGuid().ToString("N"));
             _battle.Start(PracticeBattle.Robot((PracticeBattle.Chassis, 1, 2, 1), (GameScenes.Wheel, 1, 1, 1)));
-            WheelCollider collider = _battle.Mine.moduleList[0].rigidBody.GetComponentInChildren<WheelCollider>();
+            WheelCollider collider = null;
+            Assert.True(Frames.RunUntil(() => (collider = _battle.Mine.moduleList[0].rigidBody.GetComponentInChildren<WheelCollider>()) != null, 1), "the wheel has no collider");
 
             EngineHost.SetAxis(Forward, 1f);
 
@@ -122,11 +121,14 @@ namespace Tests.Battle
             Assert.True(Frames.RunUntil(() => collider.motorTorque == 0f, 1), "the track's torque stayed: " + collider.motorTorque);
         }
 
+        // (a robot on one ski tips over its ski's single point)
         [Fact]
         public void HoldingRightSteersTheRobotsSki()
         {
-            Rigidbody robot = StartWith(GameScenes.Ski);
-            WheelCollider collider = robot.GetComponentInChildren<WheelCollider>();
+            _battle.SignIn("drive-" + Guid.NewGuid().ToString("N"));
+            _battle.Start(PracticeBattle.Robot((PracticeBattle.Chassis, 1, 2, 1), (GameScenes.Ski, 1, 1, 1)));
+            WheelCollider collider = null;
+            Assert.True(Frames.RunUntil(() => (collider = _battle.Mine.moduleList[0].rigidBody.GetComponentInChildren<WheelCollider>()) != null, 1), "the ski has no collider");
 
             EngineHost.SetAxis(Right, 1f);
 

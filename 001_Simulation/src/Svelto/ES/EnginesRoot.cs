@@ -1,7 +1,8 @@
 /*
  * Holds the node engines. An engine is added under each node type it accepts; an entity's nodes
- * are handed to the engines that accept their types. BuildEntity returns that step as an Action,
- * so the caller decides when it runs. The ticker holds the root as a plain ITickableBase.
+ * are handed to the engines that accept their types. BuildEntity returns that step as an Action;
+ * a step submitted runs on the root's next tick, once what built the entity has put its objects in
+ * place (a machine's cubes under its body).
  */
 using System;
 using System.Collections.Generic;
@@ -9,7 +10,7 @@ using Svelto.Ticker;
 
 namespace Svelto.ES
 {
-    public class EnginesRoot : IEnginesRoot, IEntityFactory, ITickableBase
+    public class EnginesRoot : IEnginesRoot, IEntityFactory, ITickable
     {
         public void AddEngine(IEngine engine)
         {
@@ -41,6 +42,20 @@ namespace Svelto.ES
             };
         }
 
+        public void Submit(Action build)
+        {
+            _submitted.Add(build);
+        }
+
+        public void Tick(float deltaSec)
+        {
+            var submitted = _submitted.ToArray();
+            _submitted.Clear();
+            foreach (var build in submitted)
+                build();
+        }
+
+        readonly List<Action> _submitted = new List<Action>();
         readonly Dictionary<Type, List<INodeEngine<INode>>> _engines = new Dictionary<Type, List<INodeEngine<INode>>>();
     }
 }

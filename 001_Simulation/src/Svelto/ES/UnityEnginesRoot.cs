@@ -1,5 +1,5 @@
 /*
- * Builds the entities of GameObjects into an EnginesRoot at once. Every IEntityDescriptorHolder on
+ * Builds the entities of GameObjects into an EnginesRoot on its next tick. Every IEntityDescriptorHolder on
  * the object (a UnityNodeHolder too) gives the nodes to build, with the given entity ID; a child's
  * holders are its own entity, built by whoever builds the child (a machine's cubes, ShipModuleBuilder).
  */
@@ -27,7 +27,7 @@ namespace Svelto.ES
                 if (holder == null)
                     continue;
 
-                _enginesRoot.BuildEntity(entityID, holder.BuildDescriptorType())();
+                _enginesRoot.Submit(_enginesRoot.BuildEntity(entityID, holder.BuildDescriptorType()));
             }
         }
 
