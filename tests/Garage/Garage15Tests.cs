@@ -2,12 +2,12 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Practice from the garage (issue 10, jobs 6, 13, 15 and 17), from a new account's start (a robot of one chassis
-// cube, chassis and jet cubes to build with): in build mode the player picks the jet in the cube selector and
-// places it on the robot with the mouse; leaving build mode saves the robot. The planet dialogue's practice button
-// opens the practice screen, which saves the robot and switches to the practice battle's scene (the practice
-// mode's name, which the host maps to the practice root), whose root places the player's robot; holding the
-// forward key fires its jet and the robot moves.
+// Practice from the garage (issues 10 and 28, jobs 6, 9, 13, 15 and 17), from a new account's start (a robot of one
+// chassis cube, robot points to buy with): the player buys a wheel in the depot; in build mode picks it in the cube
+// selector and places it on the robot with the mouse; leaving build mode saves the robot. The planet dialogue's
+// practice button opens the practice screen, which saves the robot and switches to the practice battle's scene (the
+// practice mode's name, which the host maps to the practice root), whose root places the player's robot on the
+// level's ground; holding the forward key drives its wheel and the robot goes forward on the ground.
 namespace Tests.Garage
 {
 public class Garage15Tests : IDisposable
@@ -30,22 +30,27 @@ public class Garage15Tests : IDisposable
     }
 
     [Fact]
-    public void ARobotBuiltWithAJetDrivesInThePracticeBattle()
+    public void ARobotBuiltWithABoughtWheelDrivesOnThePracticeLevelsGround()
     {
         string user = "practice-" + Guid.NewGuid().ToString("N");
         PlayerAccount account = GameServicesServer.State.AccountOf(user);
         GarageLogIn.LogIn(user);
         GarageRoot.WaitUntilOpen();
+        CubeDepot depot = GarageDepot.Open();
+        GarageDepot.ShowCategory(depot, CubeCategory.Chassis);
+        GarageDepot.AddToCart(depot, GameScenes.Wheel);
+        GarageDepot.Confirm(depot);
+        Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return account.Cubes.ContainsKey(GameScenes.Wheel); }, 20), "the wheel was never bought\n" + GarageDepot.Errors());
         GarageRoot.Press(GarageKey);
         GarageRoot.Press(BuildModeKey);
         GarageRoot.Press(CubeSelectorKey);
-        // the selector's button of the jet, named as the stand-in's cube list names the cube
-        GameObject jet = null;
-        Assert.True(Frames.RunUntil(() => (jet = GameObject.Find("jet/buttonRoot")) != null, 5), "no button of the jet");
-        UIStandIn.Click(jet);
+        // the selector's button of the wheel, named as the stand-in's cube list names the cube
+        GameObject wheel = null;
+        Assert.True(Frames.RunUntil(() => (wheel = GameObject.Find("wheel/buttonRoot")) != null, 5), "no button of the wheel");
+        UIStandIn.Click(wheel);
         int saves = 0;
         GarageRoot.Get<RobotValidationController>().AddRobotSavedListener(plan => saves++);
-        // the centre key brings the robot's chassis cube under the crosshair; the click places the jet on its top
+        // the centre key brings the robot's chassis cube under the crosshair; the click places the wheel on its top
         GarageRoot.Press(CentreKey);
         GarageRoot.Click(0);
         GarageRoot.Press(PlanetKey);
@@ -61,7 +66,9 @@ public class Garage15Tests : IDisposable
         Frames.RunUntil(() => false, 0.5f);
         Vector3 start = robot.position;
         EngineHost.SetAxis(Forward, 1f);
-        Assert.True(Frames.RunUntil(() => robot.position.z - start.z > 2f, 3), "the robot's jet did not drive it: " + robot.velocity);
+        Assert.True(Frames.RunUntil(() => robot.position.z - start.z > 5f, 3), "the robot's wheel did not drive it: " + robot.position + " " + robot.velocity);
+        // on the ground (its top at 0), where it was placed
+        Assert.InRange(robot.position.y, start.y - 0.1f, start.y + 0.3f);
     }
 }
 }
