@@ -49,7 +49,7 @@ public class PracticeOpponentTests : IDisposable
             Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>() != null, 10), "no AI opponent");
             Simulation.SinglePlayer.AIMind mind = UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>();
             // the player's robot held behind the level's wall (to the right of the opponent's path), then 30 ahead of the
-            // opponent (which sinks through the level's ground: the stand-in's bodies rest on no collider), a little to the right
+            // opponent, a little to the right
             Rigidbody opponent = mind.GetComponent<Rigidbody>(), mine = battle.Mine.moduleList[0].rigidBody;
             mine.isKinematic = true;
             Vector3 place = new Vector3(30f, 0f, 30f);

@@ -48,8 +48,7 @@ namespace Tests.Battle.Modules
 
             SwitchTo(ModuleType.ShieldModule);
 
-            // Its aim meets no ground within its range (the robot has sunk through the level's ground, as the
-            // stand-in's bodies rest on no collider): it is placed at its range (20) beyond the screen's centre
+            // Its aim meets no ground within its range: it is placed at its range (20) beyond the screen's centre
             // (1 ahead of the camera) and opens there; its power (0.25) is paid.
             Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<ShieldEntity>() != null, 2), "no shield placed");
             IPlayerProfile shield = UnityEngine.Object.FindObjectOfType<ShieldEntity>();

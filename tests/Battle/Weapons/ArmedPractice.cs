@@ -68,7 +68,7 @@ namespace Tests.Battle.Weapons
         }
 
         /// <summary>
-        /// Holds the robot still (the stand-in's bodies sink through the level's ground) and moves the opponent's
+        /// Holds the robot still and moves the opponent's
         /// robot (kept still too) so that its lower cube stands in the crosshair (the screen's centre) at the
         /// given distance from the camera, or at the given point; returns its root.
         /// </summary>

@@ -48,8 +48,7 @@ namespace Tests.Battle.Weapons
         [Fact]
         public void ThePlasmasShotKillsTheOpponent()
         {
-            // The robot (sunk through the level's ground, as the stand-in's bodies rest on no collider) is far off
-            // the crosshair's camera: the shot's arc would fall short of the opponent's cube.
+            // The shot's arc would fall short of the opponent's cube in the crosshair.
             Physics.gravity = Vector3.zero;
             Arm(WeaponCategory.PlasmaCannon);
 
