@@ -5,7 +5,7 @@ using Xunit;
 
 // Adding and renaming a garage slot (job 5): in the garage screen, the player types a new name into the robot
 // name field and leaves it, then presses the add-slot button and confirms; the game services hold the slot
-// under its new name and the added slot.
+// under its new name and the added slot, whose bay the garage shows.
 namespace Tests.Garage
 {
 public class Garage5Tests : IDisposable
@@ -47,6 +47,7 @@ public class Garage5Tests : IDisposable
         EngineHost.RunFrames(1);
         UIStandIn.Click(confirm);
         Assert.True(Frames.RunUntil(() => { lock (account.Slots) return account.Slots.Count == 2; }, 20), "no slot was added\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
+        Assert.True(Frames.RunUntil(() => EngineHost.Find("garageSlotObject(Clone)/buttonBroadcaster", 2) != null, 10), "the added slot's bay is not shown");
     }
 }
 }

@@ -79,7 +79,8 @@ public static class WebServices
                     if (account.Slots.Count >= state.GarageSlotLimit) return GameServicesServer.Error(9, "garage slot limit reached");
                 }
                 GarageSlot slot = account.AddSlot();
-                return GameServicesServer.Answer(45, slot.Id, 42, slot.Name, 40, string.Empty, 41, string.Empty);
+                // its unique id as text, high and low as the slot list gives them
+                return GameServicesServer.Answer(45, slot.Id, 42, slot.Name, 40, "0", 41, slot.Id.ToString(System.Globalization.CultureInfo.InvariantCulture));
             }
             case 39:
                 lock (account.Slots)
