@@ -2,11 +2,13 @@
 // on the standard input, as the engine's input and the widget library's event system would hand them on:
 //   click NAME          click the active object of that name (or path): its buttons and OnClick handlers hear it
 //   type NAME TEXT      type the text into the input field of that name
+//   slide NAME VALUE    drag the slider of that name to the value (0 to 1)
 //   press KEY           a key (a KeyCode name) or an input axis (its name) pressed for one frame
 //   hold KEY [VALUE]    a key or an axis held (an axis at VALUE, 1 unless given: -1 is its other key)
 //   release KEY
 //   mouse N             mouse button N clicked for one frame
-//   look NAME           prints whether the object is shown, and its label's text (when it has a label)
+//   look NAME           prints whether the object is shown, and its label's text (when it has a label) or
+//                       its slider's value
 //   wait SECONDS        lets the game run before the next line (for lines given all at once)
 using System;
 using System.Collections.Concurrent;
@@ -47,7 +49,7 @@ public static class PlayerConsole
     {
         string what = words.Length > 1 ? words[1] : string.Empty;
         GameObject go = GameObject.Find(what);
-        if (go == null && (words[0] == "click" || words[0] == "type" || words[0] == "look"))
+        if (go == null && (words[0] == "click" || words[0] == "type" || words[0] == "slide" || words[0] == "look"))
         {
             Console.WriteLine(what + ": not shown");
             return;
@@ -56,14 +58,23 @@ public static class PlayerConsole
         {
             case "click": UIStandIn.Click(go); break;
             case "type": UIStandIn.Type(go.GetComponent<UIInput>(), words.Length > 2 ? words[2] : string.Empty); break;
+            case "slide": UIStandIn.Slide(go.GetComponent<UISlider>(), float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture)); break;
             case "press": Hold(what, true); s_Release = what; break;
             case "hold": Hold(what, true, words.Length > 2 ? float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) : 1f); break;
             case "release": Hold(what, false); break;
             case "mouse": Hold("Mouse" + what, true); s_Release = "Mouse" + what; break;
             case "wait": s_WaitUntil = Time.time + float.Parse(what, System.Globalization.CultureInfo.InvariantCulture); break;
-            case "look": Console.WriteLine(what + ": shown " + (go.GetComponent<UILabel>() == null ? string.Empty : go.GetComponent<UILabel>().text)); break;
+            case "look": Console.WriteLine(what + ": shown " + Shown(go)); break;
             default: Console.WriteLine("unknown: " + words[0]); break;
         }
+    }
+
+    // what the object shows: a slider's value, else its label's text
+    static string Shown(GameObject go)
+    {
+        UISlider[] sliders = go.GetComponents<UISlider>();
+        if (sliders.Length > 0) return sliders[0].value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        return go.GetComponent<UILabel>() == null ? string.Empty : go.GetComponent<UILabel>().text;
     }
 
     static void Hold(string key, bool down, float axis = 1f)

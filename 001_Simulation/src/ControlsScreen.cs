@@ -1,7 +1,8 @@
 /*
  * The controls screen's view: one row per rebindable entry, built from a row template, and the
  * press-any-key prompt shown while a new key is awaited. It registers with the controls remap
- * screen once injected. The restore-defaults button runs the handler given on Show.
+ * screen once injected. The restore-defaults button runs the handler given on Show. The controls
+ * button's click opens the screen through the screen manager.
  */
 using System;
 using System.Collections.Generic;
@@ -13,6 +14,9 @@ internal sealed class ControlsScreen : MonoBehaviour, IDependencyAware
 {
 	[Inject]
 	internal ControlsRemapScreen controller { private get; set; }
+
+	[Inject]
+	internal GuiScreenManager screenManager { private get; set; }
 
 	public InputAssignmentRow rowTemplate;
 	public GameObject pressAnyKeyDialog;
@@ -29,6 +33,11 @@ internal sealed class ControlsScreen : MonoBehaviour, IDependencyAware
 		EventDelegate.Add(restoreDefaultsButton.onClick, OnRestoreDefaults);
 		rowTemplate.gameObject.SetActive(false);
 		base.gameObject.SetActive(false);
+	}
+
+	public void Open()
+	{
+		screenManager.SetScreenState(GuiScreens.ControlsScreen, GuiInputType.Show);
 	}
 
 	public void Show(Action<int, int, InputAssignmentButton.InputType> onBindingPressed, Action<int, int, InputAssignmentButton.InputType, string> onElementChosen, Action onRestoreDefaults)

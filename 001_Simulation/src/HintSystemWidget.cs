@@ -3,7 +3,8 @@
  * sound events. ShowHint sets the label and starts a coroutine. The coroutine plays the primary
  * intro clips, then the secondary ones, waiting for each group. It then starts the glow pulse and
  * the hint's sound, and waits out the rest of HintDuration before calling HideHint. HideHint stops
- * the sounds and the coroutine, plays the outros in reverse order and deactivates the panel.
+ * the sounds and the coroutine, plays the outros in reverse order and deactivates the panel. At its
+ * start it gathers its clips and hands itself to the hint controller.
  */
 using System.Collections;
 using Holoville.HOTween;
@@ -68,6 +69,12 @@ public sealed class HintSystemWidget : MonoBehaviour
 		{
 			_hintSystem = value;
 		}
+	}
+
+	private void Start()
+	{
+		_animationComponents = GetComponentsInChildren<Animation>(true);
+		hintSystem.hintWidget = this;
 	}
 
 	public void ShowHint(Hint hint)

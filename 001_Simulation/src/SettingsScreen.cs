@@ -4,7 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// The settings panel. It hands itself to the settings screen at its start and starts hidden; its
-/// OK and Cancel buttons close the screen.
+/// OK and Cancel buttons close the screen. Its volume sliders set the volumes as they move and
+/// follow them; OK also saves the volumes and the frame rate: its limit and the target typed in (the
+/// current one when none is).
 /// </summary>
 public sealed class SettingsScreen : MonoBehaviour, IChainListener
 {
@@ -14,9 +16,28 @@ public sealed class SettingsScreen : MonoBehaviour, IChainListener
     [Inject]
     internal GuiScreenManager ScreenManager { private get; set; }
 
+    [Inject]
+    internal AudioVolumeSettings Volumes { private get; set; }
+
+    [Inject]
+    internal FrameRateSettings FrameRate { private get; set; }
+
+    public UISlider musicVolume;
+    public UISlider sfxVolume;
+    public UISlider masterVolume;
+    public UIToggle frameRateLimit;
+    public UIInput frameRate;
+
     void Start()
     {
         Screen.View = this;
+        FrameRate.Load();
+        frameRateLimit.value = FrameRate.IsFrameLimitEnabled();
+        ShowVolumes(Volumes.GetMusicVolume(), Volumes.GetSfxVolume(), Volumes.GetMasterVolume());
+        Volumes.AddVolumesListener(ShowVolumes);
+        EventDelegate.Add(musicVolume.onChange, () => Volumes.SetMusicVolume(musicVolume.value));
+        EventDelegate.Add(sfxVolume.onChange, () => Volumes.SetSfxVolume(sfxVolume.value));
+        EventDelegate.Add(masterVolume.onChange, () => Volumes.SetMasterVolume(masterVolume.value));
         Hide();
     }
 
@@ -26,6 +47,12 @@ public sealed class SettingsScreen : MonoBehaviour, IChainListener
             return;
 
         ButtonType buttonType = (ButtonType)message;
+        if (buttonType == ButtonType.SettingsOk)
+        {
+            int targetFPS;
+            FrameRate.Save(frameRateLimit.value, int.TryParse(frameRate.value, out targetFPS) ? targetFPS : FrameRate.GetFrameRate());
+            Volumes.SaveVolumes();
+        }
         if (buttonType == ButtonType.SettingsOk || buttonType == ButtonType.SettingsCancel)
             ScreenManager.SetScreenState(GuiScreens.SettingsScreen, GuiInputType.Hide);
     }
@@ -43,5 +70,12 @@ public sealed class SettingsScreen : MonoBehaviour, IChainListener
     public bool IsActive()
     {
         return gameObject.activeSelf;
+    }
+
+    void ShowVolumes(float music, float sfx, float master)
+    {
+        musicVolume.value = music;
+        sfxVolume.value = sfx;
+        masterVolume.value = master;
     }
 }

@@ -35,6 +35,7 @@ public static partial class GameScenes
             BuildGarage(root);
             BuildGarageShops(root);
             BuildGarageSocial(root);
+            BuildGarageSettings(root);
         }
         else if (scene == Practice || scene == TestMode) BuildBattle(scene, root);
         else if (scene == Multiplayer) BuildMultiplayer(root);
@@ -51,6 +52,7 @@ public static partial class GameScenes
     static partial void BuildGarage(GameObject root);
     static partial void BuildGarageShops(GameObject root);
     static partial void BuildGarageSocial(GameObject root);
+    static partial void BuildGarageSettings(GameObject root);
     static partial void BuildBattle(string scene, GameObject root);
     static partial void BuildMultiplayer(GameObject root);
     static partial void BuildCubeAsset(string name, GameObject asset);

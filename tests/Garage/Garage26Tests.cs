@@ -1,12 +1,12 @@
 using System;
-using System.IO;
 using Fabric;
 using UnityEngine;
 using Xunit;
 
-// Settings (job 26): the player logs in and sets the volumes in the garage; they are written to the player's
-// preferences file when the garage's audio goes away, and at the next log-in the garage applies them to its
-// sound groups.
+// Settings (job 26): the player logs in, opens the settings panel with the garage's settings button, drags the
+// music volume slider and confirms with OK; at the next log-in the garage applies the volume to its sound group
+// and the panel's slider shows it. The panel's controls button opens the controls remap screen, which lists the
+// input actions.
 namespace Tests.Garage
 {
 public class Garage26Tests : IDisposable
@@ -21,22 +21,31 @@ public class Garage26Tests : IDisposable
         GameConnections.CloseAll();
     }
 
+    static void Click(string name)
+    {
+        UIStandIn.Click(GameObject.Find(name));
+        EngineHost.RunFrames(1);
+    }
+
     [Fact]
-    public void VolumesSetInTheGarageAreSavedAndAppliedAtTheNextStart()
+    public void AVolumeSetOnTheSettingsPanelIsThereAtTheNextStartAndTheControlsScreenOpens()
     {
         string user = "volumes-" + Guid.NewGuid().ToString("N");
         GarageLogIn.LogIn(user);
-        AudioVolumeSetter audio = Tests.Social.GarageScene.Find<AudioVolumeSetter>();
-        GarageRoot.Get<AudioVolumeSettings>().SetVolumes(0.25f, 0.75f, 1f);
-        Assert.Equal(0.25f, audio.musicGroupComp.Volume);
+        Click("SettingsButton");
+        Assert.NotNull(GameObject.Find("SettingsScreen"));
+        UIStandIn.Slide(GameObject.Find("musicVolume").GetComponent<UISlider>(), 0.25f);
+        Assert.Equal(0.25f, Tests.Social.GarageScene.Find<AudioVolumeSetter>().musicGroupComp.Volume);
+        Click("SettingsOkButton");
+        Assert.Null(GameObject.Find("SettingsScreen"));
 
-        // the next log-in leaves the garage, whose audio saves the volumes as it goes
         GarageLogIn.LogIn(user);
-        string saved = File.ReadAllText(Path.Combine(EngineHost.DataDir, "PlayerPrefs.txt"));
-        Assert.Contains("f\t" + ResourceStrings.Lookup(-700068327) + "\t0.25", saved);
-        audio = Tests.Social.GarageScene.Find<AudioVolumeSetter>();
-        Assert.Equal(0.25f, audio.musicGroupComp.Volume);
-        Assert.Equal(0.75f, audio.afxGroupComp.Volume);
+        Assert.Equal(0.25f, Tests.Social.GarageScene.Find<AudioVolumeSetter>().musicGroupComp.Volume);
+        Click("SettingsButton");
+        Assert.Equal(0.25f, GameObject.Find("musicVolume").GetComponent<UISlider>().value);
+        Click("ControlsButton");
+        Assert.NotNull(GameObject.Find("ControlsScreen"));
+        Assert.NotNull(GameObject.Find("rowTemplate(Clone)"));
     }
 }
 }

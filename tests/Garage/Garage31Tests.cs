@@ -2,9 +2,9 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Tutorial and info screens (job 31): the player logs in and closes a one-time tutorial panel of the garage
-// with its button; it is closed for good: at the next log-in the garage's panel with the same save code starts
-// hidden.
+// Tutorial, hints and info screens (job 31): the player logs in and the garage's hint shows a few seconds on;
+// the player closes a one-time tutorial panel of the garage with its button; it is closed for good: at the next
+// log-in the garage's panel with the same save code starts hidden.
 namespace Tests.Garage
 {
 public class Garage31Tests : IDisposable
@@ -25,10 +25,12 @@ public class Garage31Tests : IDisposable
     }
 
     [Fact]
-    public void AClosedOneTimePanelStaysClosedAtTheNextStart()
+    public void AHintShowsAndAClosedOneTimePanelStaysClosedAtTheNextStart()
     {
         string user = "tutorial-" + Guid.NewGuid().ToString("N");
         GarageLogIn.LogIn(user);
+        Assert.True(Frames.RunUntil(() => GameObject.Find("HintLabel") != null, 15), "no hint shown");
+        Assert.Equal(HintType.PlaceAnyCube.ToString(), GameObject.Find("HintLabel").GetComponent<UILabel>().text);
         GameObject panel = Panel();
         Assert.True(panel.activeSelf);
 

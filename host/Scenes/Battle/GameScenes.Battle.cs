@@ -3,7 +3,7 @@ using UnityEngine;
 
 public static partial class GameScenes
 {
-    // The practice and test-mode levels: the views (the minimap, the camera, the hints, the power bar, the
+    // The practice and test-mode levels: the views (the minimap, the camera, the hints and their widget (its panel hidden), the power bar, the
     // practice HUD's kills and high score, the pause menu with its panel per menu type, the test-mode panel with
     // its leave button) and the level's content (the practice level's AI path, two nodes long, and a wall, on the
     // ground's layer, between the path's start and the spawn point; a spawn point; the dead-cube effects; the
@@ -11,10 +11,11 @@ public static partial class GameScenes
     // The context hands what is under its root when it wakes to its root.
     static partial void BuildBattle(string scene, GameObject root)
     {
-        foreach (Type view in new[] { typeof(MinimapView), typeof(SimulationCamera), typeof(HintSystemData), typeof(Simulation.PowerBarNodeHolder) })
+        foreach (Type view in new[] { typeof(MinimapView), typeof(SimulationCamera), typeof(HintSystemData), typeof(HintSystemWidget), typeof(Simulation.PowerBarNodeHolder) })
         {
             EngineHost.AddSceneObject(root, view);
         }
+        root.GetComponentInChildren<HintSystemWidget>().panelGameObject.SetActive(false);
         PauseMenuWidgetSimulation menu = (PauseMenuWidgetSimulation)EngineHost.AddSceneObject(root, typeof(PauseMenuWidgetSimulation));
         menu.menuTypePanels = new GameObject[5];
         for (int i = 0; i < menu.menuTypePanels.Length; i++)

@@ -5,7 +5,7 @@ public static partial class GameScenes
 {
     // The multiplayer map: the object of the shared network components (found by its tag), the level's ground (2 m
     // under the spawn points), the level's effects
-    // (dead cubes, teleport), the minimap, the camera, the HUD's hints and power bar, the pause menu with its panel
+    // (dead cubes, teleport), the minimap, the camera, the HUD's hints, their widget (its panel hidden) and power bar, the pause menu with its panel
     // per menu type (the battle's with its surrender button), the modes' views: the protonium core with its
     // particle systems, the player's team fusion shield (off the spawn line, where a carried core is delivered),
     // the normal battle's stats HUD with a hexagon per fusion tower, the Pit's HUD, the battle stats panel (hidden
@@ -13,10 +13,11 @@ public static partial class GameScenes
     static partial void BuildMultiplayer(GameObject root)
     {
         new GameObject("network") { tag = ResourceStrings.Lookup(-700066266) }.transform.parent = root.transform;
-        foreach (Type view in new[] { typeof(DeadCubeEffectData), typeof(MachineTeleportData), typeof(MinimapView), typeof(SimulationCamera), typeof(HintSystemData), typeof(Simulation.PowerBarNodeHolder), typeof(Simulation.Pit.PitModeHudView) })
+        foreach (Type view in new[] { typeof(DeadCubeEffectData), typeof(MachineTeleportData), typeof(MinimapView), typeof(SimulationCamera), typeof(HintSystemData), typeof(HintSystemWidget), typeof(Simulation.PowerBarNodeHolder), typeof(Simulation.Pit.PitModeHudView) })
         {
             EngineHost.AddSceneObject(root, view);
         }
+        root.GetComponentInChildren<HintSystemWidget>().panelGameObject.SetActive(false);
         PauseMenuWidgetSimulation menu = (PauseMenuWidgetSimulation)EngineHost.AddSceneObject(root, typeof(PauseMenuWidgetSimulation));
         menu.menuTypePanels = MultiplayerChildren(menu.gameObject, Enum.GetValues(typeof(PauseMenuWidgetSimulation.MenuType)).Length, "panel");
         UIGenericButtonBroadcaster surrender = MultiplayerChildren(menu.menuTypePanels[(int)PauseMenuWidgetSimulation.MenuType.BattleMode], 1, "surrender")[0].AddComponent<UIGenericButtonBroadcaster>();

@@ -2,7 +2,7 @@
 // widget, for the host and the tests to call. Click, Select, Hover and Press send the message the
 // library sends (OnClick, OnSelect, OnHover, OnPress) to every script on the object, which is how
 // buttons, toggles, event listeners and the game's own OnClick handlers hear of it; Type and
-// Submit work an input field as typing and pressing Enter do.
+// Submit work an input field as typing and pressing Enter do, Slide a slider as dragging its thumb.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -42,6 +42,14 @@ public static class UIStandIn
     public static void Submit(UIInput input)
     {
         input.Submit();
+    }
+
+    /// <summary>
+    /// Drags the slider's thumb to the value (0 to 1).
+    /// </summary>
+    public static void Slide(UISlider slider, float value)
+    {
+        slider.value = value;
     }
 
     /// <summary>
