@@ -114,6 +114,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
     ///-------------------------------------------------------------------------
     void ICompositionRoot.OnContextDestroyed()
     {
+        _servicesConnection.aduy(_onConnectionLost);
         _frameworkNotifier.NotifyFrameworkDeinitialized();
     }
 
@@ -433,6 +434,16 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
         _ticker.Add(container.Build<PlatoonInviteController>());
         container.Build<LogForwarder>();
         _ticker.Add(container.Build<RetryPrompt>());
+        // A lost web-services connection raises the error popup's connection-lost dialog.
+        ErrorPopupController errorPopup = container.Build<ErrorPopupController>();
+        _servicesConnection = ProfileServiceSingleton.Instance().GetClient();
+        _onConnectionLost = delegate
+        {
+            ErrorPopupController.SetConnectionLost(true);
+            if (errorPopup.CanShowError())
+                errorPopup.TryShowError();
+        };
+        _servicesConnection.adux(_onConnectionLost);
         _ticker.Add(container.Build<ControlsRemapScreen>());
         _ticker.Add(container.Build<CollisionRecoveryEngine>());
         _ticker.Add(container.Build<WeaponReorderScreen>());
@@ -524,4 +535,6 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
     private RobotShopPurchaseHandler _robotShopPurchaseHandler;
     private NoticeCommandHandler _noticeCommandHandler;
     private ErrorDialogueBootstrapper _errorDialogueBootstrapper;
+    private ConnectionProxy _servicesConnection;
+    private Action _onConnectionLost;
 }

@@ -7,8 +7,8 @@ public static partial class GameScenes
     // The garage scene's objects that its start needs: the garage view, the paint tool, the robot shop's views,
     // the league screen, the platoon and friend layouts, the props, the character motor, the thumbnail camera,
     // the camera preview limits and the upload trigger; and the garage's base: the build grid, build mode's cube
-    // selector, the display cube painter, the paint fill's progress, the loadout screen, the pause menu and a
-    // one-time first-screen panel, each with its buttons (the battle-mode picker, the screen that leaving build
+    // selector, the display cube painter, the paint fill's progress, the loadout screen, the pause menu, the info
+    // dialog and a one-time first-screen panel, each with its buttons (the battle-mode picker, the screen that leaving build
     // mode opens, is the shops' part). The screens start hidden (each view hides itself at its start).
     static partial void BuildGarage(GameObject root)
     {
@@ -60,6 +60,13 @@ public static partial class GameScenes
         GarageButton(pause.menuTypePanels[(int)PauseMenuWidgetSimulation.MenuType.BattleMode], pause.transform, ButtonType.QuitGame);
         GarageButton(pause.confirmQuitDialog, pause.transform, ButtonType.Confirm);
         GarageButton(pause.confirmQuitDialog, pause.transform, ButtonType.Cancel);
+
+        // the info dialog, its panel (with its OK and cancel buttons) hidden until a screen opens it
+        GenericInfoDialogue info = (GenericInfoDialogue)EngineHost.AddSceneObject(root, typeof(GenericInfoDialogue));
+        info.name = "infoDialog";
+        info.okButton.transform.parent = info.graphicHolder.transform;
+        info.cancelButton.transform.parent = info.graphicHolder.transform;
+        info.graphicHolder.SetActive(false);
 
         // the first-screen panel, which its button hides for good
         UIFirstScreenViewWidget panel = (UIFirstScreenViewWidget)EngineHost.AddSceneObject(root, typeof(UIFirstScreenViewWidget));
