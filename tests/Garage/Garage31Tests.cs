@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -12,6 +13,10 @@ public class Garage31Tests : IDisposable
     public Garage31Tests()
     {
         GarageLogIn.Start();
+        // as on a new machine: the hints done (a cube placed in an earlier test) are kept in a file where the program
+        // starts, which the program reads once
+        File.Delete(ResourceStrings.Lookup(-700075693));
+        FileCache.Data = null;
     }
 
     static GameObject Panel()
