@@ -3,13 +3,15 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Tutorial, hints and info screens (job 31): the player logs in and the garage's hint shows a few seconds on;
-// the player closes a one-time tutorial panel of the garage with its button; it is closed for good: at the next
-// log-in the garage's panel with the same save code starts hidden.
+// Tutorial, hints and info screens (job 31): the player logs in, enters build mode and the garage's hint shows a
+// few seconds on; the player closes a one-time tutorial panel of the garage with its button; it is closed for
+// good: at the next log-in the garage's panel with the same save code starts hidden.
 namespace Tests.Garage
 {
 public class Garage31Tests : IDisposable
 {
+    const int GarageKey = -700118362, BuildModeKey = -700118394;
+
     public Garage31Tests()
     {
         GarageLogIn.Start();
@@ -34,6 +36,10 @@ public class Garage31Tests : IDisposable
     {
         string user = "tutorial-" + Guid.NewGuid().ToString("N");
         GarageLogIn.LogIn(user);
+        GarageRoot.WaitUntilOpen();
+        // the hints count down while the game has the player's input (in build mode, not in the garage's menus)
+        GarageRoot.Press(GarageKey);
+        GarageRoot.Press(BuildModeKey);
         Assert.True(Frames.RunUntil(() => GameObject.Find("HintLabel") != null, 15), "no hint shown");
         Assert.Equal(HintType.PlaceAnyCube.ToString(), GameObject.Find("HintLabel").GetComponent<UILabel>().text);
         GameObject panel = Panel();
