@@ -5,9 +5,9 @@ public static partial class GameScenes
 {
     // The multiplayer map: the object of the shared network components (found by its tag), the level's ground (2 m
     // under the spawn points), the level's effects
-    // (dead cubes, teleport), the minimap, the camera, the HUD's hints and power bar, the pause menu with its panel
-    // per menu type (the battle's with its surrender and quit buttons) and the quit confirmation with its confirm and
-    // cancel buttons, the modes' views: the protonium core with its
+    // (dead cubes, teleport), the minimap, the camera, the HUD's hints, their widget (its panel hidden) and power bar,
+    // the pause menu with its panel per menu type (the battle's with its surrender and quit buttons) and the quit
+    // confirmation with its confirm and cancel buttons, the modes' views: the protonium core with its
     // particle systems, the player's team fusion shield (off the spawn line, where a carried core is delivered),
     // the normal battle's stats HUD with a hexagon per fusion tower, the Pit's HUD, the team's surrender vote (it hides
     // itself at its start), the battle stats panel (hidden until the game ends) with its confirm button, its player row
@@ -16,10 +16,11 @@ public static partial class GameScenes
     static partial void BuildMultiplayer(GameObject root)
     {
         new GameObject("network") { tag = ResourceStrings.Lookup(-700066266) }.transform.parent = root.transform;
-        foreach (Type view in new[] { typeof(DeadCubeEffectData), typeof(MachineTeleportData), typeof(MinimapView), typeof(SimulationCamera), typeof(HintSystemData), typeof(Simulation.PowerBarNodeHolder), typeof(Simulation.Pit.PitModeHudView) })
+        foreach (Type view in new[] { typeof(DeadCubeEffectData), typeof(MachineTeleportData), typeof(MinimapView), typeof(SimulationCamera), typeof(HintSystemData), typeof(HintSystemWidget), typeof(Simulation.PowerBarNodeHolder), typeof(Simulation.Pit.PitModeHudView) })
         {
             EngineHost.AddSceneObject(root, view);
         }
+        root.GetComponentInChildren<HintSystemWidget>().panelGameObject.SetActive(false);
         PauseMenuWidgetSimulation menu = (PauseMenuWidgetSimulation)EngineHost.AddSceneObject(root, typeof(PauseMenuWidgetSimulation));
         menu.menuTypePanels = MultiplayerChildren(menu.gameObject, Enum.GetValues(typeof(PauseMenuWidgetSimulation.MenuType)).Length, "panel");
         GameObject battlePanel = menu.menuTypePanels[(int)PauseMenuWidgetSimulation.MenuType.BattleMode];
