@@ -19,16 +19,16 @@ internal sealed class FrameTicker
         _robotSelected -= listener;
     }
 
-    /// <summary>Adds a listener for the shop being shown.</summary>
+    /// <summary>Adds a listener for a robot removed from the shop.</summary>
     public void acpi(Action listener)
     {
-        _shopShown += listener;
+        _itemRemoved += listener;
     }
 
-    /// <summary>Removes a shop-shown listener.</summary>
+    /// <summary>Removes a robot-removed listener.</summary>
     public void acpj(Action listener)
     {
-        _shopShown -= listener;
+        _itemRemoved -= listener;
     }
 
     /// <summary>Adds a listener for a cancelled load.</summary>
@@ -37,10 +37,9 @@ internal sealed class FrameTicker
         _loadCancelled += listener;
     }
 
-    /// <summary>The shop was shown.</summary>
+    /// <summary>The shop was shown: nothing in the code listens.</summary>
     public void acpr()
     {
-        _shopShown();
     }
 
     /// <summary>The shop was hidden: the items shown in it are dropped.</summary>
@@ -87,11 +86,11 @@ internal sealed class FrameTicker
 
     public void RobotShopItemRemoved()
     {
-        _previewRefreshRequested();
+        _itemRemoved();
     }
 
     Action<ColorPaletteBundle> _robotSelected = delegate { };
-    Action _shopShown = delegate { };
+    Action _itemRemoved = delegate { };
     Action _loadCancelled = delegate { };
     Action _successfulModification = delegate { };
     Action _itemModification = delegate { };

@@ -195,7 +195,7 @@ internal sealed class RobotUploadPresenter : IDependencyAware
 			this.OnColorPaletteReceived(answer);
 		}));
 		colorPaletteRequest.Execute();
-		// The scheduled callback lowers the upload count over time, so slots free up again without
+		// A robot removed from the shop lowers the upload count, so its slot frees up again without
 		// a new limits request.
 		this.TaskScheduler.acpi(new Action(this.DecrementUploadCount));
 	}

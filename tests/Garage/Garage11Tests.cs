@@ -1,19 +1,19 @@
 using System;
-using ExitGames.Client.Photon;
 using Mothership;
 using UnityEngine;
 using Xunit;
 
-// The robot shop (job 11): in the garage the player uploads the slot's robot with the upload button and the
-// submission dialog, goes to the shop and finds it by the title typed into its search. Another player buys it
-// with the list's robot-point button and the purchase dialog's confirm: the price goes from the wallet and the
-// robot into a new garage slot; its owner then collects the earnings in the shop. Selling the slot's robot pays
-// its cubes.
+// The robot shop (job 11): in the garage a player opens the shop and leaves it, then uploads the slot's robot with the
+// upload button and the submission dialog, and finds it in the shop by the title typed into its search. Another
+// player, with a new account's robot points, finds two such robots: buys the one it can pay for with the list's
+// robot-point button and the purchase dialog's confirm (the price goes from the wallet and the robot into a new
+// garage slot), and is refused the other; the first robot's owner then collects the earnings in the shop. Selling
+// the slot's robot pays its cubes.
 namespace Tests.Garage
 {
 public class Garage11Tests : IDisposable
 {
-    const int RobotShopKey = -700118281;
+    const int RobotShopKey = -700118281, GarageKey = -700118362;
 
     public Garage11Tests()
     {
@@ -55,96 +55,105 @@ public class Garage11Tests : IDisposable
     }
 
     /// <summary>
-    /// From the garage to the shop, its community list searched for the title until the robot is listed.
+    /// From the garage to the shop, the text typed into its search (none: the text the search holds) and the search
+    /// submitted, until the shop lists the robot of the title first.
     /// </summary>
-    static RobotShopCommunityListView Search(string title)
+    static RobotShopCommunityListView Search(string text, string title)
     {
         RobotShopCommunityListView list = Shop();
-        UIStandIn.Type(list.searchInput, title);
+        if (text != null) UIStandIn.Type(list.searchInput, text);
         UIStandIn.Submit(list.searchInput);
         Func<bool> listed = () =>
         {
-            foreach (RobotShopCommunityItemView entry in list.itemTemplate.transform.parent.GetComponentsInChildren<RobotShopCommunityItemView>())
-            {
-                if (entry != list.itemTemplate && entry.crfItemData != null && entry.crfItemData.GetItemData().GetName() == title) return true;
-            }
-            return false;
+            RobotShopCommunityItemView[] entries = list.itemTemplate.transform.parent.GetComponentsInChildren<RobotShopCommunityItemView>();
+            RobotShopCommunityItemView first = Array.Find(entries, entry => entry != list.itemTemplate);
+            return first != null && first.crfItemData != null && first.crfItemData.GetItemData().GetName() == title;
         };
-        Assert.True(Frames.RunUntil(listed, 20), "the robot is not listed\n" + Errors());
+        Assert.True(Frames.RunUntil(listed, 20), "the robot is not listed first\n" + Errors());
         return list;
     }
 
     /// <summary>
-    /// From the garage, the slot's robot put in the shop under a new title: the upload button, the title typed into
-    /// the submission dialog and its confirm; once the shop lists it.
+    /// A new player whose slot holds the robot logs in, opens the shop and goes back to the garage, then puts the
+    /// slot's robot in the shop under a new title: the upload button, the title typed into the submission dialog and
+    /// its confirm; once the shop lists it.
     /// </summary>
-    static string Upload()
+    static string Upload(byte[] robot, string title, out string seller)
     {
-        GarageRoot.WaitUntilOpen();
+        seller = "seller-" + Guid.NewGuid().ToString("N");
+        GameServicesServer.State.AccountOf(seller).Slots[0].RobotData = robot;
+        GarageLogIn.Start();
+        GarageLogIn.LogIn(seller);
+        Shop();
+        GarageRoot.Press(GarageKey);
         RobotSubmissionView submission = SceneView<RobotSubmissionView>();
         TriggerUploadView upload = SceneView<TriggerUploadView>();
         UIStandIn.Click(upload.gameObject);
         Assert.True(Frames.RunUntil(() => submission.gameObject.activeSelf, 20), "no submission dialog\n" + Errors() + upload.errorLabel.text);
-        string title = "robot-" + Guid.NewGuid().ToString("N");
         UIStandIn.Type(submission.nameInput, title);
         Press(submission, ButtonType.Confirm);
-        Search(title);
+        Search(title, title);
         return title;
     }
 
     /// <summary>
-    /// A robot of two laser cubes (id 3), the depot selling them at 250 robot points (5 galaxy cash) each.
+    /// A robot of laser cubes (id 3), which the depot sells at 250 robot points each.
     /// </summary>
-    static byte[] TwoLaserCubes()
+    static byte[] LaserCubes(int count)
     {
-        GameServicesServer.State.Table(4)["00000003"] = new Hashtable { { "-700084720", 250 }, { "-700084711", 5 } };
         System.IO.MemoryStream robot = new System.IO.MemoryStream();
         using (System.IO.BinaryWriter writer = new System.IO.BinaryWriter(robot))
         {
-            writer.Write(2);
-            writer.Write(3u); writer.Write(new byte[] { 0, 0, 0, 0 });
-            writer.Write(3u); writer.Write(new byte[] { 1, 0, 0, 0 });
+            writer.Write(count);
+            for (byte i = 0; i < count; i++)
+            {
+                writer.Write(3u); writer.Write(new byte[] { i, 0, 0, 0 });
+            }
         }
         return robot.ToArray();
     }
 
     /// <summary>
-    /// A seller's robot of two laser cubes (500 robot points) put in the shop from the seller's garage, and a
-    /// buyer holding the robot points given, from the garage, asking to buy it with robot points in the shop;
-    /// the purchase dialogs.
+    /// In the shop, the search (see Search) until the robot is listed first, and the list's robot-point button: the
+    /// purchase dialogs.
     /// </summary>
-    static RobotShopTransactionView OfferToBuy(uint robotPoints, out string seller, out PlayerAccount account, out string title)
+    static RobotShopTransactionView OfferToBuy(string text, string title, string price)
     {
-        seller = "seller-" + Guid.NewGuid().ToString("N");
-        string buyer = "buyer-" + Guid.NewGuid().ToString("N");
-        account = GameServicesServer.State.AccountOf(buyer);
-        account.SoftCurrency = robotPoints;
-        GameServicesServer.State.AccountOf(seller).Slots[0].RobotData = TwoLaserCubes();
-        GarageLogIn.LogIn(seller);
-        title = Upload();
-        GarageLogIn.Start();
-        GarageLogIn.LogIn(buyer);
-        RobotShopCommunityListView list = Search(title);
+        RobotShopCommunityListView list = Search(text, title);
         RobotShopTransactionView purchase = SceneView<RobotShopTransactionView>();
+        Assert.False(purchase.buyRPConfirmationDialog.activeSelf || purchase.notEnoughRPDialog.activeSelf);
         Press(list, ButtonType.BuyRP);
         Assert.True(Frames.RunUntil(() => purchase.buyRPConfirmationDialog.activeSelf || purchase.notEnoughRPDialog.activeSelf, 20), "no purchase dialog\n" + Errors());
-        Assert.Equal("500", purchase.priceLabel.text);
+        Assert.Equal(price, purchase.priceLabel.text);
         return purchase;
     }
 
     [Fact]
-    public void ABoughtRobotIsPaidForAndItsOwnerCollectsTheEarnings()
+    public void RobotsOthersUploadedAreFoundBoughtOrRefusedAndTheOwnerCollectsTheEarnings()
     {
-        string seller, title;
-        PlayerAccount account;
-        RobotShopTransactionView purchase = OfferToBuy(600, out seller, out account, out title);
+        // two players' robots in the shop, their titles holding one word: two laser cubes (500 robot points) and five (1250)
+        string word = Guid.NewGuid().ToString("N"), seller, other;
+        string cheap = Upload(LaserCubes(2), "two-" + word, out seller), dear = Upload(LaserCubes(5), "five-" + word, out other);
+
+        // a new player, with a new account's 1000 robot points, searches for the word: buys the robot listed first
+        // (the first uploaded); searches again, the bought robot no longer listed, and is refused the other
+        string buyer = "buyer-" + Guid.NewGuid().ToString("N");
+        GarageLogIn.Start();
+        GarageLogIn.LogIn(buyer);
+        PlayerAccount account = GameServicesServer.State.AccountOf(buyer);
+        RobotShopTransactionView purchase = OfferToBuy(word, cheap, "500");
         Assert.True(purchase.buyRPConfirmationDialog.activeSelf);
         Press(purchase, ButtonType.Confirm);
         Assert.True(Frames.RunUntil(() => account.Slots.Count == 2, 20), "the robot was never bought\n" + Errors());
-        Assert.Equal(100u, account.SoftCurrency);
-        Assert.Equal(title, account.Slots[1].Name);
+        Assert.Equal(500u, account.SoftCurrency);
+        Assert.Equal(cheap, account.Slots[1].Name);
         GarageController garage = GarageRoot.Get<GarageController>();
         Assert.True(Frames.RunUntil(() => garage.GetSlotCount() == 2, 20), "the garage never showed the robot\n" + Errors());
+        purchase = OfferToBuy(null, dear, "1,250");
+        Assert.True(purchase.notEnoughRPDialog.activeSelf);
+        Assert.False(purchase.buyRPConfirmationDialog.activeSelf);
+        Assert.Equal(2, account.Slots.Count);
+        Assert.Equal(500u, account.SoftCurrency);
 
         // the seller, in the shop, collects what the sale earned: 500 robot points for one robot
         GarageLogIn.Start();
@@ -155,28 +164,16 @@ public class Garage11Tests : IDisposable
         Assert.True(Frames.RunUntil(() => list.collectedEarningsLabels[1].text != "", 20), "no earnings collected\n" + Errors());
         Assert.True(list.collectedEarningsPopup.activeSelf);
         Assert.Equal(new[] { "1", "500", "0", "0" }, Array.ConvertAll(list.collectedEarningsLabels, l => l.text));
-        Assert.Equal(500u, GameServicesServer.State.AccountOf(seller).SoftCurrency);
-    }
-
-    [Fact]
-    public void ARobotCostingMoreThanTheWalletHoldsIsNotBought()
-    {
-        string seller, title;
-        PlayerAccount account;
-        RobotShopTransactionView purchase = OfferToBuy(499, out seller, out account, out title);
-        Assert.True(purchase.notEnoughRPDialog.activeSelf);
-        Assert.False(purchase.buyRPConfirmationDialog.activeSelf);
-        Assert.Single(account.Slots);
-        Assert.Equal(499u, account.SoftCurrency);
+        Assert.Equal(1500u, GameServicesServer.State.AccountOf(seller).SoftCurrency);
     }
 
     [Fact]
     public void SellingTheRobotOfTheSlotPaysItsCubesAtTheSellScale()
     {
-        // cubes sell at half their robot-point price
+        // cubes sell at half their robot-point price, to a new account's 1000 robot points
         string user = "sells-" + Guid.NewGuid().ToString("N");
         PlayerAccount account = GameServicesServer.State.AccountOf(user);
-        account.Slots[0].RobotData = TwoLaserCubes();
+        account.Slots[0].RobotData = LaserCubes(2);
         GameServicesServer.State.Table(5)["-700086172"]["-700086185"] = 0.5f;
         GarageLogIn.LogIn(user);
         GarageRoot.WaitUntilOpen();
@@ -186,7 +183,7 @@ public class Garage11Tests : IDisposable
         Assert.True(dialog.gameObject.activeSelf);
         Press(dialog, ButtonType.Confirm);
         Assert.True(Frames.RunUntil(() => !dialog.gameObject.activeSelf, 20), "the robot was never sold\n" + Errors());
-        Assert.Equal(250u, account.SoftCurrency);
+        Assert.Equal(1250u, account.SoftCurrency);
         Assert.Empty(account.Slots[0].RobotData);
     }
 }
