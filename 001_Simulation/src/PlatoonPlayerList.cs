@@ -1,45 +1,25 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
-/// The member rows of the squad panel. Each row holds the player, the player's queue status,
-/// whether the player leads the squad, and the popup buttons (id to string-table key) that hand
-/// the player and the button id to the row's callback.
+/// The member rows of the squad panel, drawn with their menus (PlayerPopupList). Each row holds the player and the
+/// popup buttons (id to string-table key, shown as the key's text) that hand the player and the button id to the
+/// row's callback.
 /// </summary>
-public sealed class PlatoonPlayerList : MonoBehaviour
+public sealed class PlatoonPlayerList : PlayerPopupList
 {
-	private readonly List<Row> rows = new List<Row>();
-
 	public void ClearList()
 	{
-		rows.Clear();
+		ClearRows();
 	}
 
 	internal void AddPlayer(string playerId, QueueSlot.QueueStatus status, bool isLeader, Dictionary<string, string> commands, Action<string, string> onItemClicked)
 	{
-		rows.Add(new Row(playerId, status, isLeader, commands, onItemClicked));
-	}
-
-	private sealed class Row
-	{
-		public Row(string playerId, QueueSlot.QueueStatus status, bool isLeader, Dictionary<string, string> commands, Action<string, string> onItemClicked)
+		Dictionary<string, string> texts = new Dictionary<string, string>();
+		foreach (KeyValuePair<string, string> command in commands)
 		{
-			this.playerId = playerId;
-			this.status = status;
-			this.isLeader = isLeader;
-			this.commands = commands;
-			this.onItemClicked = onItemClicked;
+			texts.Add(command.Key, StringTableBase<StringTable>.Instance.GetString(command.Value));
 		}
-
-		public readonly string playerId;
-
-		public readonly QueueSlot.QueueStatus status;
-
-		public readonly bool isLeader;
-
-		public readonly Dictionary<string, string> commands;
-
-		public readonly Action<string, string> onItemClicked;
+		DrawRow(playerId, () => texts, onItemClicked);
 	}
 }

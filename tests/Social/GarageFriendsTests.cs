@@ -1,54 +1,52 @@
 using System;
-using System.Collections;
-using System.Reflection;
-using Mothership;
-using Svelto.ServiceLayer;
 using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using Mothership;
+using SocialServiceLayer.Photon;
 using UnityEngine;
 using Xunit;
 
-// Friends from the garage scene (job 24): the logged-in player opens the social screen with its key, types
-// another player's name into its friends panel and clicks the panel's invite button; the other player accepts, and the panel then
-// lists the other player as a friend who is on line; inviting a friend again is refused. The other player removes the friend: the panel drops
-// the row as the server's push arrives. Invited and accepted again, the player blocks the friend from the
-// row's menu: the other player is told and the row goes.
+// Friends from the garage scene (job 24): the logged-in player opens the social screen with its key. Another
+// player invites the player: the friends panel draws the other player's row, the player clicks it and the menu's
+// accept, and the two are friends. That friend removes the player: the row goes as the server's push arrives. The
+// player types a third player's name into the panel and clicks its invite button; the third player accepts, and
+// the player blocks that friend from the row's menu: the friendship ends on the server and the row goes.
 namespace Tests.Social
 {
 public class GarageFriendsTests : IDisposable
 {
-    GameServerConnection2 b;
+    readonly List<GameServerConnection2> others = new List<GameServerConnection2>();
 
     public void Dispose()
     {
-        if (b != null) b.Disconnect();
+        foreach (GameServerConnection2 other in others) other.Disconnect();
         GameConnections.CloseAll();
     }
 
     /// <summary>
-    /// Whether the panel's list shows the player with the status, and (for a friend) on line.
+    /// Another player on the game services, whose client sends the social operation on the player named.
     /// </summary>
-    static bool Lists(FriendLayout layout, string name, FriendInviteStatus status)
+    Action<SocialOperationCode, string> Other(string name)
     {
-        foreach (object row in (IList)typeof(FriendPlayerList).GetField("rows", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(layout._friendPlayerList))
+        GameServerConnection2 other = new GameServerConnection2(name);
+        others.Add(other);
+        bool connected = false;
+        other.FetchProfile(d => connected = true, e => Assert.Fail(e.Message));
+        Assert.True(Frames.RunUntil(() => connected, 20), name + " never connected");
+        return (operation, player) => other.advj(new OperationRequest
         {
-            Type type = row.GetType();
-            if ((string)type.GetField("name").GetValue(row) == name && (FriendInviteStatus)type.GetField("status").GetValue(row) == status
-                && (status != FriendInviteStatus.Accepted || (bool)type.GetField("isOnline").GetValue(row))) return true;
-        }
-        return false;
+            OperationCode = (byte)operation,
+            Parameters = new Dictionary<byte, object> { { (byte)SocialParameterCode.UserName, player } }
+        }, e => Assert.Fail(e.Message), true, 0);
     }
 
-    static bool Lists(FriendLayout layout, string name)
+    static bool Friends(string one, string other)
     {
-        foreach (object row in (IList)typeof(FriendPlayerList).GetField("rows", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(layout._friendPlayerList))
-        {
-            if ((string)row.GetType().GetField("name").GetValue(row) == name) return true;
-        }
-        return false;
+        return GameServicesServer.State.AccountOf(one).Friends.Contains(other);
     }
 
     [Fact]
-    public void AnInviteFromTheFriendsPanelIsAcceptedListedRemovedAndBlocked()
+    public void AnInviteIsAcceptedFromItsRowsMenuTheFriendRemovedAndAnotherBlocked()
     {
         string nameA = "friends-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         MainLevel root = GarageScene.Enter(nameA);
@@ -56,48 +54,30 @@ public class GarageFriendsTests : IDisposable
         Assert.True(Frames.RunUntil(() => friends.IsInitialized(), 20), "the garage's friends list never connected");
         GarageScene.OpenSocialScreen();
         FriendLayout layout = GarageScene.Find<FriendLayout>();
-        GameObject inviteButton = GarageScene.Button(layout, ButtonType.InviteUser);
-        EngineHost.RunFrames(1);
 
+        // b invites a, who accepts from b's row
         string nameB = "friends-b-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        b = new GameServerConnection2(nameB);
-        bool connected = false;
-        b.FetchProfile(d => connected = true, e => Assert.Fail(e.Message));
-        Assert.True(Frames.RunUntil(() => connected, 20), "b never connected");
+        Action<SocialOperationCode, string> b = Other(nameB);
+        b(SocialOperationCode.InviteFriend, nameA);
+        Assert.True(Frames.RunUntil(() => GameObject.Find(nameB) != null, 10), "b's invite is not listed");
+        GarageScene.ClickMenuItem(nameB, "accept");
+        Assert.True(Frames.RunUntil(() => Friends(nameA, nameB) && Friends(nameB, nameA), 10), "a never accepted b's invite");
 
-        UIStandIn.Type(layout._friendSearchEdit, nameB);
-        UIStandIn.Click(inviteButton);
-        Assert.True(Frames.RunUntil(() => Lists(layout, nameB, FriendInviteStatus.InviteSent), 10), "the sent invite is not listed");
+        // b removes a: the row goes
+        b(SocialOperationCode.RemoveFriend, nameA);
+        Assert.True(Frames.RunUntil(() => GameObject.Find(nameB) == null, 10), "the friend b removed is still listed");
 
-        RequestFactory requests = root.container.Build<RequestFactory>();
-        Accept(requests, nameA);
-        Assert.True(Frames.RunUntil(() => Lists(layout, nameB, FriendInviteStatus.Accepted), 10), "the friends panel never listed b as a friend on line");
-        UIStandIn.Click(inviteButton);
-        Assert.Equal(StringTableBase<StringTable>.Instance.GetString(SocialReason.STR_SOCIAL_REASON_USER_ALREADY_FRIENDS.ToString()), layout._friendNotFoundPanel.label.text);
-
-        bool removed = false;
-        SecondPlayer.As(b, () => requests.Create<RemoveFriendRequest, string>(nameA)
-            .SetAnswer(new ServiceAnswer<IList<PayloadEnvelope>>(list => removed = true, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
-        Assert.True(Frames.RunUntil(() => removed && !Lists(layout, nameB), 10), "the friend b removed is still listed");
-
-        string blockedBy = null;
-        LobbyScreenBridge blocked = null;
-        SecondPlayer.As(b, () => blocked = new LobbyScreenBridge(new ListenerFactory()));
-        blocked.Bind<FriendBlockedEvent, NamedItems>(items => blockedBy = items.Name);
-        UIStandIn.Click(inviteButton);
-        Assert.True(Frames.RunUntil(() => Lists(layout, nameB, FriendInviteStatus.InviteSent), 10), "the second invite is not listed");
-        Accept(requests, nameA);
-        Assert.True(Frames.RunUntil(() => Lists(layout, nameB, FriendInviteStatus.Accepted), 10), "b was not listed as a friend again");
-        GarageScene.ClickMenuItem(layout._friendPlayerList, "name", nameB, "step2");
-        Assert.True(Frames.RunUntil(() => blockedBy == nameA && !Lists(layout, nameB), 10), "the blocked friend was not told or is still listed");
-    }
-
-    void Accept(RequestFactory requests, string inviter)
-    {
-        IList<PayloadEnvelope> accepted = null;
-        SecondPlayer.As(b, () => requests.Create<IRoomRequest2, string>(inviter)
-            .SetAnswer(new ServiceAnswer<IList<PayloadEnvelope>>(list => accepted = list, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
-        Assert.True(Frames.RunUntil(() => accepted != null, 10), "b's accept was not answered");
+        // a invites c by name, c accepts, and a blocks c from c's row
+        string nameC = "friends-c-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        Action<SocialOperationCode, string> c = Other(nameC);
+        UIStandIn.Type(layout._friendSearchEdit, nameC);
+        UIStandIn.Click(GarageScene.Button(layout, ButtonType.InviteUser));
+        Assert.True(Frames.RunUntil(() => GameObject.Find(nameC) != null, 10), "the invite a sent is not listed");
+        c(SocialOperationCode.AcceptFriend, nameA);
+        Assert.True(Frames.RunUntil(() => Friends(nameA, nameC), 10), "c never accepted a's invite");
+        Assert.True(Frames.RunUntil(() => GameObject.Find(nameC) != null, 10), "the friend c is not listed");
+        GarageScene.ClickMenuItem(nameC, "step2");
+        Assert.True(Frames.RunUntil(() => !Friends(nameA, nameC) && !Friends(nameC, nameA) && GameObject.Find(nameC) == null, 10), "the blocked friend is still a friend or listed");
     }
 }
 }

@@ -1,7 +1,5 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 using UnityEngine;
@@ -9,8 +7,8 @@ using Xunit;
 
 // Platoons from the garage scene (job 25): the logged-in player opens the social screen's squad tab, types
 // another player's name into its squad panel and clicks the panel's invite button; the invite reaches the other player, who accepts
-// it, and the squad panel then lists both players; inviting a member again is refused. The player kicks the other from the row's menu: the
-// other player is out and the panel lists the player alone. The other player then invites the player: the
+// it, and the squad panel then lists both players; inviting a member again is refused. The player clicks the other's row and the kick
+// in the menu it opens: the other player is out and the panel lists the player alone. The other player then invites the player: the
 // invite pop-up comes up, the player accepts it and the panel shows the member's view of both; the player
 // clicks its leave button and is out again, listed alone. Invited and accepted again, the other player
 // leaves: the server's push tells the player, whose panel lists the player alone.
@@ -26,9 +24,12 @@ public class GaragePlatoonTests : IDisposable
         GameConnections.CloseAll();
     }
 
-    static int ListedPlayers(PlatoonLayout layout)
+    /// <summary>
+    /// Whether the squad panel shows the player's row, and the other's row or not.
+    /// </summary>
+    static bool Lists(string player, string other, bool withOther)
     {
-        return ((IList)typeof(PlatoonPlayerList).GetField("rows", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(layout._platoonPlayerList)).Count;
+        return GameObject.Find(player) != null && (GameObject.Find(other) != null) == withOther;
     }
 
     [Fact]
@@ -68,13 +69,13 @@ public class GaragePlatoonTests : IDisposable
         ChannelInfo accepted = null;
         SecondPlayer.As(b, () => requests.Create<IChatAnswer, string>(invitedTo)
             .SetAnswer(new ServiceAnswer<ChannelInfo>(info => accepted = info, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
-        Assert.True(Frames.RunUntil(() => accepted != null && ListedPlayers(layout) == 2, 10), "the squad panel never listed both players");
+        Assert.True(Frames.RunUntil(() => accepted != null && Lists(nameA, nameB, true), 10), "the squad panel never listed both players");
         UIStandIn.Click(inviteButton);
         string again = StringTableBase<StringTable>.Instance.GetString(SocialReason.STR_SOCIAL_REASON_ALREADY_INVITED.ToString());
         Assert.True(Frames.RunUntil(() => layout._platoonOwnerSearchNotFoundPanel.label.text == again, 10), "inviting a member again was not refused");
 
-        GarageScene.ClickMenuItem(layout._platoonPlayerList, "playerId", nameB, "kick-button");
-        Assert.True(Frames.RunUntil(() => ListedPlayers(layout) == 1 && GameServicesServer.State.AccountOf(nameB).Platoon == null, 10), "the kicked player is still in the squad");
+        GarageScene.ClickMenuItem(nameB, "kick-button");
+        Assert.True(Frames.RunUntil(() => Lists(nameA, nameB, false) && GameServicesServer.State.AccountOf(nameB).Platoon == null, 10), "the kicked player is still in the squad");
 
         // b asks a in; a's invite pop-up comes up and a accepts it, then leaves by the member view's button.
         PlatoonInvitePopup popup = GarageScene.Find<PlatoonInvitePopup>();
@@ -86,10 +87,10 @@ public class GaragePlatoonTests : IDisposable
         Assert.True(Frames.RunUntil(() => invited != null && popup.gameObject.activeSelf, 10), "a's invite pop-up never came up");
         EngineHost.RunFrames(1);
         UIStandIn.Click(acceptButton);
-        Assert.True(Frames.RunUntil(() => ListedPlayers(layout) == 2 && layout._platoonMemberPanel.gameObject.activeSelf, 10), "a never joined b's squad");
+        Assert.True(Frames.RunUntil(() => Lists(nameA, nameB, true) && layout._platoonMemberPanel.gameObject.activeSelf, 10), "a never joined b's squad");
         EngineHost.RunFrames(1);
         UIStandIn.Click(leaveButton);
-        Assert.True(Frames.RunUntil(() => ListedPlayers(layout) == 1 && GameServicesServer.State.AccountOf(nameB).Platoon == null, 10), "a never left b's squad");
+        Assert.True(Frames.RunUntil(() => Lists(nameA, nameB, false) && GameServicesServer.State.AccountOf(nameB).Platoon == null, 10), "a never left b's squad");
 
         // a asks b in again and b accepts; b's client then sends the leave, and the server's push tells a.
         invitedTo = null;
@@ -98,9 +99,9 @@ public class GaragePlatoonTests : IDisposable
         accepted = null;
         SecondPlayer.As(b, () => requests.Create<IChatAnswer, string>(invitedTo)
             .SetAnswer(new ServiceAnswer<ChannelInfo>(info => accepted = info, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
-        Assert.True(Frames.RunUntil(() => accepted != null && ListedPlayers(layout) == 2, 10), "the squad panel never listed both players again");
+        Assert.True(Frames.RunUntil(() => accepted != null && Lists(nameA, nameB, true), 10), "the squad panel never listed both players again");
         b.advj(new OperationRequest { OperationCode = (byte)SocialServiceLayer.Photon.SocialOperationCode.LeavePlatoon }, e => Assert.Fail(e.Message), true, 0);
-        Assert.True(Frames.RunUntil(() => ListedPlayers(layout) == 1, 10), "a's panel never heard that b left");
+        Assert.True(Frames.RunUntil(() => Lists(nameA, nameB, false), 10), "a's panel never heard that b left");
     }
 }
 }

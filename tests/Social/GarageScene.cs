@@ -115,19 +115,18 @@ namespace Tests.Social
         }
 
         /// <summary>
-        /// Clicks the item of the menu of the list's row that the field names, which the menu must offer.
+        /// The player clicks the shown row of the player named until the menu it opens offers the item (the row's
+        /// menu follows the server's pushes), then the item.
         /// </summary>
-        public static void ClickMenuItem(Component list, string idField, string name, string item)
+        public static void ClickMenuItem(string player, string item)
         {
-            foreach (object row in (System.Collections.IList)list.GetType().GetField("rows", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list))
+            Assert.True(Frames.RunUntil(() =>
             {
-                Type type = row.GetType();
-                if ((string)type.GetField(idField).GetValue(row) != name) continue;
-                Assert.Contains(item, ((System.Collections.Generic.Dictionary<string, string>)type.GetField("commands").GetValue(row)).Keys);
-                ((Action<string, string>)type.GetField("onItemClicked").GetValue(row))(name, item);
-                return;
-            }
-            Assert.Fail(name + " is not listed");
+                UIStandIn.Click(GameObject.Find(player));
+                EngineHost.RunFrames(1);
+                return GameObject.Find("menu/" + item) != null;
+            }, 10), player + "'s menu never offered " + item);
+            UIStandIn.Click(GameObject.Find("menu/" + item));
         }
 
         /// <summary>

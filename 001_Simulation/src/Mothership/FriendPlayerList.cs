@@ -1,26 +1,27 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace Mothership
 {
 	/// <summary>
-	/// The rows of the friend list. Each row holds the friend's name, whether the friend is online,
-	/// the friend's invite status and the popup buttons (id to string-table key) that hand the name
-	/// and the button id to the row's callback.
+	/// The rows of the friend list, drawn with their menus (PlayerPopupList). Each row holds the friend's name and
+	/// the popup buttons (id to text) that hand the name and the button id to the row's callback.
 	/// </summary>
-	public sealed class FriendPlayerList : MonoBehaviour
+	public sealed class FriendPlayerList : PlayerPopupList
 	{
 		private readonly List<Row> rows = new List<Row>();
 
 		public void ClearList()
 		{
 			rows.Clear();
+			ClearRows();
 		}
 
 		internal void AddPlayer(string name, bool isOnline, FriendInviteStatus status, Dictionary<string, string> commands, Action<string, string> onItemClicked)
 		{
-			rows.Add(new Row(name, isOnline, status, commands, onItemClicked));
+			Row row = new Row(name, commands);
+			rows.Add(row);
+			DrawRow(name, () => row.commands, onItemClicked);
 		}
 
 		/// <summary>
@@ -38,7 +39,7 @@ namespace Mothership
 		}
 
 		/// <summary>
-		/// The rows are held, not drawn, so there is no scroll area to fit to them.
+		/// The scene's list has no scroll area to fit to its rows.
 		/// </summary>
 		public void UpdateMoverSize()
 		{
@@ -46,24 +47,15 @@ namespace Mothership
 
 		private sealed class Row
 		{
-			public Row(string name, bool isOnline, FriendInviteStatus status, Dictionary<string, string> commands, Action<string, string> onItemClicked)
+			public Row(string name, Dictionary<string, string> commands)
 			{
 				this.name = name;
-				this.isOnline = isOnline;
-				this.status = status;
 				this.commands = commands;
-				this.onItemClicked = onItemClicked;
 			}
 
 			public readonly string name;
 
-			public readonly bool isOnline;
-
-			public readonly FriendInviteStatus status;
-
 			public Dictionary<string, string> commands;
-
-			public readonly Action<string, string> onItemClicked;
 		}
 	}
 }

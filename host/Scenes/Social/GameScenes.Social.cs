@@ -6,7 +6,8 @@ public static partial class GameScenes
     // The garage's social screen (the social key opens it; it hides itself at its start) holds the friends and
     // squad panels (their layouts stand under the root, BuildGarage) and their tabs, one of which is on: a tab
     // shows its panel while on (the squad panel also hides itself once injected). The buttons under a panel send
-    // their signal to it. The squad invite pop-up stands beside the screen.
+    // their signal to it; each panel's player list has its row and menu. The squad invite pop-up stands beside
+    // the screen.
     static partial void BuildGarageSocial(GameObject root)
     {
         BuildChatWidget(root);
@@ -16,11 +17,13 @@ public static partial class GameScenes
         FriendLayout friends = root.GetComponentInChildren<FriendLayout>(true);
         SocialTab(social, friends.friendButton, friends.gameObject);
         SocialButton(friends, friends._platoonOwnerSearchButton.gameObject, ButtonType.InviteUser);
+        PlayerRows(friends._friendPlayerList);
 
         PlatoonLayout squad = root.GetComponentInChildren<PlatoonLayout>(true);
         SocialTab(social, squad.platoonButton, squad.gameObject);
         SocialButton(squad, squad._platoonOwnerSearchButton.gameObject, ButtonType.InviteUser);
         SocialButton(squad, squad._platoonMemberLeaveButton.gameObject, ButtonType.LeavePlatoon);
+        PlayerRows(squad._platoonPlayerList);
         friends.friendButton.value = true;
 
         Component popup = EngineHost.AddSceneObject(root, typeof(PlatoonInvitePopup));
@@ -59,6 +62,18 @@ public static partial class GameScenes
         tab.group = SocialTabs;
         panel.SetActive(false);
         EventDelegate.Add(tab.onChange, () => panel.SetActive(UIToggle.current.value));
+    }
+
+    // A player list's row and menu, as the list's prefab held them: the row (a button, the player's name on its
+    // label) and the menu that a row's click opens, with its item (a button, its text on its label); each hidden.
+    static void PlayerRows(PlayerPopupList list)
+    {
+        list.rowTemplate.gameObject.AddComponent<UILabel>();
+        list.rowTemplate.gameObject.SetActive(false);
+        list.menuItemTemplate.transform.SetParent(list.menu.transform, false);
+        list.menuItemTemplate.gameObject.AddComponent<UILabel>();
+        list.menuItemTemplate.gameObject.SetActive(false);
+        list.menu.SetActive(false);
     }
 
     // A button that sends the signal to the panel when clicked.
