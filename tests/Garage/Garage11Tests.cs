@@ -164,13 +164,14 @@ public class Garage11Tests : IDisposable
         Assert.True(Frames.RunUntil(() => list.collectedEarningsLabels[1].text != "", 20), "no earnings collected\n" + Errors());
         Assert.True(list.collectedEarningsPopup.activeSelf);
         Assert.Equal(new[] { "1", "500", "0", "0" }, Array.ConvertAll(list.collectedEarningsLabels, l => l.text));
+        // on top of the new account's 1000
         Assert.Equal(1500u, GameServicesServer.State.AccountOf(seller).SoftCurrency);
     }
 
     [Fact]
     public void SellingTheRobotOfTheSlotPaysItsCubesAtTheSellScale()
     {
-        // cubes sell at half their robot-point price, to a new account's 1000 robot points
+        // cubes sell at half their robot-point price, paid on top of the new account's 1000
         string user = "sells-" + Guid.NewGuid().ToString("N");
         PlayerAccount account = GameServicesServer.State.AccountOf(user);
         account.Slots[0].RobotData = LaserCubes(2);
