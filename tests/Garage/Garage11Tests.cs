@@ -55,14 +55,17 @@ public class Garage11Tests : IDisposable
     }
 
     /// <summary>
-    /// From the garage to the shop, the text typed into its search (none: the text the search holds) and the search
-    /// submitted, until the shop lists the robot of the title first.
+    /// From the garage to the shop, the text typed into its search field (none: the player clicks into the field, which
+    /// holds the text typed before) and the Return key, until the shop lists the robot of the title first.
     /// </summary>
     static RobotShopCommunityListView Search(string text, string title)
     {
         RobotShopCommunityListView list = Shop();
         if (text != null) UIStandIn.Type(list.searchInput, text);
-        UIStandIn.Submit(list.searchInput);
+        else UIStandIn.Select(list.searchInput.gameObject);
+        EngineHost.SetKey(KeyCode.Return, true);
+        EngineHost.RunFrames(1);
+        EngineHost.SetKey(KeyCode.Return, false);
         Func<bool> listed = () =>
         {
             RobotShopCommunityItemView[] entries = list.itemTemplate.transform.parent.GetComponentsInChildren<RobotShopCommunityItemView>();
