@@ -64,6 +64,7 @@ internal sealed class FrameTicker
         _itemModification += listener;
     }
 
+    /// <summary>Adds a listener for a refresh of the previewed robot: nothing in the code asks for one.</summary>
     public void OnPreviewRefreshRequested(Action listener)
     {
         _previewRefreshRequested += listener;
