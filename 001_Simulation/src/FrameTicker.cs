@@ -64,7 +64,6 @@ internal sealed class FrameTicker
         _itemModification += listener;
     }
 
-    /// <summary>Adds a listener for a refresh of the previewed robot: nothing in the code asks for one.</summary>
     public void OnPreviewRefreshRequested(Action listener)
     {
         _previewRefreshRequested += listener;
@@ -85,9 +84,11 @@ internal sealed class FrameTicker
         _robotSelected(new ColorPaletteBundle(robotData, colourData, robotName, isPremium, shopItemId));
     }
 
+    /// <summary>A robot was removed from the shop: its listeners hear it and the previewed robot is refreshed.</summary>
     public void RobotShopItemRemoved()
     {
         _itemRemoved();
+        _previewRefreshRequested();
     }
 
     Action<ColorPaletteBundle> _robotSelected = delegate { };
