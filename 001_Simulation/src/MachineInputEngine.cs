@@ -6,10 +6,11 @@ using Svelto.Ticker;
 
 /// <summary>
 /// Each late tick copies every machine's fire buttons from its control (player input or AI) onto its
-/// input component, and tells the weapons when the fire button goes down (the machine's fire-pressed
-/// dispatcher and the shared fire-pressed observable) and when the zoom button changes. Late, after
-/// the frame's ticks: a shot fired here is first moved by the projectile engines in the next frame,
-/// from its muzzle on, as their prediction (one frame back to one ahead) takes it.
+/// input component, and tells the weapons each tick the fire button is held (the machine's fire-pressed
+/// dispatcher and the shared fire-pressed observable, which the tesla's contact and the auto-aim also
+/// signal each tick; the weapons' cooldown lets a shot through once its timer has run down) and when the
+/// zoom button changes. Late, after the frame's ticks: a shot fired here is first moved by the projectile
+/// engines in the next frame, from its muzzle on, as their prediction (one frame back to one ahead) takes it.
 /// </summary>
 internal sealed class MachineInputEngine : INodeEngine<INode>, ILateTickable
 {
@@ -49,12 +50,11 @@ internal sealed class MachineInputEngine : INodeEngine<INode>, ILateTickable
             if (control == null) continue;
 
             int machineId = node.machineOwner.machineId;
-            bool wasFiring = input.fire1 > 0f;
             bool wasZooming = input.fire2 > 0f;
             input.fire1 = control.fire1;
             input.fire2 = control.fire2;
 
-            if (!wasFiring && input.fire1 > 0f)
+            if (input.fire1 > 0f)
             {
                 input.firePressed.Dispatch(ref machineId);
                 _firePressedObservable.Dispatch(ref machineId);
