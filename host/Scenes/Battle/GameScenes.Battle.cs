@@ -6,8 +6,9 @@ public static partial class GameScenes
     // The practice and test-mode levels: the views (the minimap, the camera, the hints, the power bar, the
     // practice HUD's kills and high score, the pause menu with its panel per menu type, the test-mode panel with
     // its leave button) and the level's content (the practice level's AI path, two nodes long, and a wall, on the
-    // ground's layer, between the path's start and the spawn point; a spawn point; the dead-cube effects; the
-    // teleport's explosion; the ground, on the ground's layer, level with the spawn point).
+    // ground's layer, off the path to its right, that hides the spawn point from the path's first stretch and
+    // ends short of the line from its last; a spawn point; the dead-cube effects; the teleport's explosion; the
+    // ground, on the ground's layer, level with the spawn point).
     // The context hands what is under its root when it wakes to its root.
     static partial void BuildBattle(string scene, GameObject root)
     {
@@ -42,8 +43,8 @@ public static partial class GameScenes
             level.AddComponent<Simulation.SinglePlayer.PathController>().StartingNode = start;
             GameObject wall = new GameObject("wall") { layer = PhysicsLayers.LayerIndex4 };
             wall.transform.SetParent(root.transform);
-            wall.transform.position = new Vector3(20f, 0f, 30f);
-            wall.AddComponent<BoxCollider>().size = new Vector3(1f, 100f, 20f);
+            wall.transform.position = new Vector3(20f, 0f, 26.5f);
+            wall.AddComponent<BoxCollider>().size = new Vector3(1f, 100f, 13f);
         }
         GameObject spawn = new GameObject("spawn");
         spawn.transform.SetParent(root.transform);
