@@ -9,7 +9,7 @@ using Xunit;
 // the robot themselves, rotors through the rotor driver the battle gives the player's robot, wheels,
 // tracks and skis through their managers, which drive or steer their wheel colliders (a wheel's torque ramps up
 // while the key is held and it coasts against its free-wheel brake once let go; a track's torque, the mean of the
-// last eight asked of it, lets go smoothly), and wings flap
+// last eight asked of it, lets go smoothly; a robot stands on its track's stiff suspension and drives on it), and wings flap
 // on the keys their place on the robot gives them; legs, mech or insect, stand the robot on the ground
 // and walk it through the controller the battle builds for them (the mech legs of a row lifted in turn).
 namespace Tests.Battle
@@ -102,15 +102,25 @@ namespace Tests.Battle
             Assert.True(Frames.RunUntil(() => collider.motorTorque == 0f && collider.brakeTorque == 5f, 1), "the wheel did not coast: " + collider.motorTorque + " " + collider.brakeTorque);
         }
 
+        // the track on the chassis's top, as the player's build places it: its wheel reaches the ground past the chassis
         [Fact]
-        public void HoldingForwardPutsDriveTorqueOnTheRobotsTrack()
+        public void HoldingForwardDrivesTheRobotOnItsTrack()
         {
-            Rigidbody robot = StartWith(GameScenes.Track);
+            _battle.SignIn("drive-" + Guid.NewGuid().ToString("N"));
+            _battle.Start(PracticeBattle.Robot((PracticeBattle.Chassis, 1, 1, 1), (GameScenes.Track, 1, 2, 1)));
+            Rigidbody robot = _battle.Mine.moduleList[0].rigidBody;
+            // it stands on the level's ground (its top at 0) on its track's suspension
+            Frames.RunUntil(() => false, 1f);
             WheelCollider collider = robot.GetComponentInChildren<WheelCollider>();
+            Vector3 start = robot.position;
+            Assert.True(start.y > 0f && start.y < 1f && robot.velocity.magnitude < 0.1f && Vector3.Angle(robot.transform.up, Vector3.up) < 5f, start + " " + robot.velocity + " " + robot.rotation.eulerAngles);
 
             EngineHost.SetAxis(Forward, 1f);
 
             Assert.True(Frames.RunUntil(() => collider.motorTorque > 0f, 1), "the track was not driven");
+            // forward on the ground, still on its track
+            Assert.True(Frames.RunUntil(() => robot.position.z - start.z > 1f, 4), "the track did not drive the robot: " + robot.position + " " + robot.velocity);
+            Assert.True(robot.position.y > 0f && robot.position.y < 1f && Vector3.Angle(robot.transform.up, Vector3.up) < 30f, robot.position + " " + robot.rotation.eulerAngles);
 
             // let go, the track's torque (the mean of the last eight asked of it) lets go smoothly
             Frames.RunUntil(() => false, 0.2f);
