@@ -6,9 +6,10 @@ using Xunit;
 // opens the planet dialogue and presses its battle button; the lobby matches the two, both load the multiplayer
 // battle and each sees the other's robot spawn there. One surrenders from the battle's pause menu and loses, the
 // other wins; both confirm the battle stats screen and are back in the garage, and play a second battle, which one
-// leaves from its pause menu's quit, confirmed, back to the garage. Or one walks its robot into the other team's base
-// and stays there for the capture: its team wins by the base destroyed, the other loses. A player who leaves the
-// queue with the pause key stays in the garage, and the other is not matched alone.
+// leaves from its pause menu's quit, confirmed, back to the garage. Or each builds its robot from a mech leg it buys in
+// the depot, and one walks its robot into the other team's base and stays there for the capture: its team wins by the
+// base destroyed, the other loses. A player who leaves the queue with the pause key stays in the garage, and the other
+// is not matched alone.
 namespace Tests.Multiplayer
 {
 public class TwoProgramsTests : IDisposable
@@ -47,14 +48,14 @@ public class TwoProgramsTests : IDisposable
         Spawned();
     }
 
-    // each player's saved robot, then the two programs, each logged in to the garage (past the e-mail dialog a new
-    // account is asked)
+    // each player's saved robot (a new account's, when none is given), then the two programs, each logged in to the
+    // garage (past the e-mail dialog a new account is asked)
     void LoggedIn(byte[] saved)
     {
         for (int i = 0; i < 2; i++)
         {
             PlayerAccount account = GameServicesServer.State.AccountOf(users[i]);
-            lock (account.Slots) account.Slots[account.SelectedSlot].RobotData = saved;
+            if (saved != null) lock (account.Slots) account.Slots[account.SelectedSlot].RobotData = saved;
             programs[i] = new HostProgram();
         }
         foreach (HostProgram program in programs)
@@ -65,6 +66,25 @@ public class TwoProgramsTests : IDisposable
             program.Say("click LoginButton");
         }
         foreach (HostProgram program in programs) program.Until("click LaterButton", "Mothership", 60);
+    }
+
+    // in the garage, from a new account's robot of one chassis cube: the player buys a mech leg in the depot (its
+    // chassis category); in build mode picks it in the cube selector, places it on the chassis's top (the centre key
+    // brings the robot under the crosshair), nudges the robot a cell up, which brings the chassis under the crosshair,
+    // and deletes it; the planet key leaves build mode, which saves the robot, the leg alone, and opens the planet
+    // dialogue
+    void BuildOnALeg(int player)
+    {
+        HostProgram program = programs[player];
+        program.Until("press -700118695\nwait 1\nclick Chassis\nwait 1\nlook mechleg/RP", "mechleg/RP: shown", 30, 3);
+        program.Say("click mechleg/RP\nwait 0.5\nclick UIProcessCartButton");
+        program.Until("wait 1\nlook mechleg/owned", "mechleg/owned: shown 1", 20);
+        program.Say("press -700118362\nwait 0.5\npress -700118394\nwait 0.5\npress -700118679");
+        program.Until("wait 0.5\nlook mechleg/buttonRoot", "mechleg/buttonRoot: shown", 10);
+        program.Say("click mechleg/buttonRoot\nwait 0.5\npress -700111318\nwait 0.5\nmouse 0\nwait 0.5\npress -700110959\nwait 0.5\nmouse 1\nwait 0.5\npress " + MultiplayerBattle.PlanetKey);
+        PlayerAccount account = GameServicesServer.State.AccountOf(users[player]);
+        Func<bool> saved = () => { lock (account.Slots) { CubeCollection cubes = new MachineModel(account.Slots[account.SelectedSlot].RobotData).GetCubes(); return cubes.GetCubeCount() == 1 && cubes[0].SessionId == GameScenes.MechLeg; } };
+        Assert.True(System.Threading.SpinWait.SpinUntil(saved, 20000), "the robot of one leg was not saved:\n" + program.Output());
     }
 
     // in the garage, the planet key opens the planet dialogue, whose battle button queues the player
@@ -112,8 +132,17 @@ public class TwoProgramsTests : IDisposable
     [Fact]
     public void ARobotWalkedIntoTheOtherTeamsBaseCapturesItAndWinsForItsTeam()
     {
-        // each player's robot: a mech leg, which stands it on the ground and walks it
-        Matched(Tests.Battle.PracticeBattle.Robot((GameScenes.MechLeg, 1, 1, 1)));
+        // each player's robot, built from the new account's: a mech leg bought and placed, the chassis deleted; the
+        // leg stands it on the ground and walks it. Once it is saved, the planet dialogue's battle button queues the
+        // player
+        LoggedIn(null);
+        for (int i = 0; i < 2; i++) BuildOnALeg(i);
+        foreach (HostProgram program in programs)
+        {
+            program.Until("look battleOnlineButton", "battleOnlineButton: shown", 10);
+            program.Say("click battleOnlineButton");
+        }
+        Spawned();
 
         // the player of the first team walks: the other team's base is ahead on its right (+x), where its robot faces
         // once the game is on and it has held the other turn key a seventh of a second (the legs turn it three
