@@ -25,9 +25,11 @@ namespace Tests.Garage
         public static uint[] ShowCategory(CubeDepot depot, CubeCategory category)
         {
             ICubeCatalog catalog = GarageRoot.Get<ICubeCatalog>();
+            // the buttons laid out before the click go at the frame's end, and the new ones come with the unlocked items
+            DepotCubeButton[] before = Buttons(depot);
             UIStandIn.Click(Array.Find(depot.GetComponentsInChildren<UICubeCategoryButton>(), b => b.cubeCategory == category).gameObject);
             Func<DepotCubeButton[]> buttons = () => Buttons(depot);
-            Assert.True(Frames.RunUntil(() => buttons().Length > 0 && Array.TrueForAll(buttons(), b => catalog.CubeTypeDataOf(b.type).cubeData.category == category), 20), "the depot never laid out the category's cubes\n" + Errors());
+            Assert.True(Frames.RunUntil(() => buttons().Length > 0 && Array.TrueForAll(buttons(), b => Array.IndexOf(before, b) < 0 && catalog.CubeTypeDataOf(b.type).cubeData.category == category), 20), "the depot never laid out the category's cubes\n" + Errors());
             // the buttons' add buttons start on the next frame
             EngineHost.RunFrames(1);
             uint[] ids = Array.ConvertAll(buttons(), b => b.type.ID);
