@@ -1,7 +1,9 @@
 /*
  * Steers an AI machine along its path: follows the current path node, moves on to the next node
  * once within the node's radius, and turns toward a seen threat until the shooting cooldown runs
- * out. Direction is in the machine's local space (x sideways, z forward), as the driver reads it.
+ * out. It steers the machine's centre of mass (where its cubes are) and hands the goal to the
+ * machine's steering model, which the driver asks for the angle and distance to it. Direction is
+ * in the machine's local space (x sideways, z forward), as the driver reads it.
  */
 using UnityEngine;
 
@@ -12,6 +14,7 @@ namespace Simulation.SinglePlayer
 		private readonly Transform _transform;
 		private readonly float _maxSpeed;
 		private readonly AiSteeringDriver _driver;
+		private readonly AiSteeringModel _model;
 		private PathNode _target;
 		private Vector3 _threatPosition;
 		private float _threatTimeLeft;
@@ -22,6 +25,7 @@ namespace Simulation.SinglePlayer
 			_transform = transform;
 			_maxSpeed = maxSpeed;
 			_driver = driver;
+			_model = AiSteeringModel.Of(transform);
 			HoverHeight = Terrain.activeTerrain != null ? transform.position.y - Terrain.activeTerrain.SampleHeight(transform.position) : 0f;
 		}
 
@@ -63,7 +67,8 @@ namespace Simulation.SinglePlayer
 
 		public void Update(float dT)
 		{
-			if (_target != null && (_target.position - _transform.position).sqrMagnitude <= _target.DestinationRadius * _target.DestinationRadius)
+			Vector3 centre = _model.Centre;
+			if (_target != null && (_target.position - centre).sqrMagnitude <= _target.DestinationRadius * _target.DestinationRadius)
 			{
 				_target = _target.NextNode;
 			}
@@ -84,7 +89,8 @@ namespace Simulation.SinglePlayer
 				return;
 			}
 
-			Vector3 local = _transform.InverseTransformDirection(goal - _transform.position);
+			_model.SetGoal(goal);
+			Vector3 local = _transform.InverseTransformDirection(goal - centre);
 			local.y = 0f;
 			Direction = local.sqrMagnitude > 0f ? local.normalized : Vector3.zero;
 		}
