@@ -4,9 +4,10 @@ public static class Program
 {
     public static void Main(string[] args)
     {
+        // the HTTP listener starts with the configuration and log-in routes in, so a program's first request finds them
+        AuthServer.Start();
         PlayerEvriVexServer.Start();
         GameServicesServer.Start();
-        AuthServer.Start();
         BattleServer.Start();
         System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
     }
