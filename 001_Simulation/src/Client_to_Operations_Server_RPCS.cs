@@ -1229,7 +1229,7 @@ internal sealed class TargetSelector
     public void ResetTargets(TargetType targetType, int targetId)
     {
         IWorldGrid grid = TargetRegistry.GetView(targetType, targetId);
-        System.Collections.Generic.HashSet<Cube> cubes = grid.GetDirtyEntities();
+        System.Collections.Generic.HashSet<Cube> cubes = grid.GetPendingEntities();
         System.Collections.Generic.HashSet<Cube>.Enumerator enumerator = cubes.GetEnumerator();
         while (enumerator.MoveNext())
         {

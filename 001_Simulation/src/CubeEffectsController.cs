@@ -218,7 +218,7 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
 
         // The count is taken before any cube is removed from the grid, so the removal checks below
         // compare against the grid as it was before this batch.
-        int cubeCount = targetGrid.GetDirtyEntities().Count;
+        int cubeCount = targetGrid.GetPendingEntities().Count;
         int targetIndex = TargetQuery.GetValue(targetType, targetId);
         Rigidbody targetRigidbody = TargetRigidbodyProvider.Get(targetType, targetId);
         if (targetRigidbody == null)
@@ -341,7 +341,7 @@ sealed class CubeEffectsController : IDependencyAware, IWaitForFrameworkDestruct
 
         // Whatever is still in the grid is treated as destroyed in one go. Both lists are cleared
         // first, so this final pass reports only those cubes.
-        HashSet<Cube> remainingCubes = destruction.WorldGrid.GetDirtyEntities();
+        HashSet<Cube> remainingCubes = destruction.WorldGrid.GetPendingEntities();
 
         if (remainingCubes.Count > 0)
         {

@@ -179,7 +179,7 @@ internal sealed class LockOnEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>, IDe
             if (lockedCube == null || lockedCube.IsDestroyed()) {
                 if (targetMachineId >= 0) {
                     grid = NodeLookup.GetView(TargetType.Player, targetMachineId);
-                    cubes = grid.GetDirtyEntities();
+                    cubes = grid.GetPendingEntities();
                     enumerator = cubes.GetEnumerator();
                     // Takes an arbitrary first cube from the set; an empty set means the machine
                     // has nothing left to lock onto.

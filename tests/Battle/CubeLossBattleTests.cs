@@ -12,9 +12,10 @@ using Xunit;
 // planet dialogue's practice button starts the practice battle, whose opponent is the same robot, armed. The player's
 // robot stays on the spawn point (with one weapon kind the weapon switch throws every frame); the opponent drives its
 // path on its wheel, sees the robot past the wall, steers to face it and holds its fire: its laser's shots go to the
-// practice loopback as the weapon sends them, which destroys the cubes they take: the robot whose last cube is lost
-// dies (its body hidden, the AI credited with the kill). Three seconds on, its respawn countdown asks for the respawn,
-// which brings the robot back whole, its centre of mass on the level's spawn point.
+// practice loopback as the weapon sends them, which destroys the cubes they take: the robot dies once the cubes its
+// count goes by (the laser alone: the chassis and wheel count for nothing) are lost, those still on it with it (its
+// body hidden, the AI credited with the kill). Three seconds on, its respawn countdown asks for the respawn,
+// which brings the robot back whole, its centre of mass on the level's spawn point, its body's mass back.
 namespace Tests.Battle
 {
     public class CubeLossBattleTests : IDisposable
@@ -83,6 +84,7 @@ namespace Tests.Battle
             FasterList<Cube> cubes = _battle.Mine.pendingEvents;
             Assert.Equal(3, cubes.Count);
             Vector3 spawn = GameObject.Find("spawn").transform.position;
+            float mass = body.mass;
 
             // the opponent drives its path, past the wall's end, and turns to the robot as it fires
             Assert.True(Frames.RunUntil(() => !robot.activeSelf, 60), "the opponent's shots never killed the robot");
@@ -96,6 +98,10 @@ namespace Tests.Battle
             // its centre of mass on the level's spawn point
             Assert.Equal(spawn.x, body.worldCenterOfMass.x, 0);
             Assert.Equal(spawn.z, body.worldCenterOfMass.z, 0);
+            // the cubes it lost come back to the body in waves from those it died with, their mass with them: past its
+            // settling second the robot stays on the level
+            Assert.False(Frames.RunUntil(() => float.IsNaN(body.position.x), 2), "the respawned robot's body broke down");
+            Assert.Equal(mass, body.mass);
         }
     }
 }
