@@ -21,7 +21,7 @@ namespace Tests.Battle
     public class CubeLossBattleTests : IDisposable
     {
         const int Opponent = 1;
-        const int GarageKey = -700118362, BuildModeKey = -700118394, CubeSelectorKey = -700118679, CentreKey = -700111318, PlanetKey = -700118661;
+        const int GarageKey = -700118362, BuildModeKey = -700118394, PlanetKey = -700118661;
 
         // the battle scene's clean-up
         readonly PracticeBattle _battle = new PracticeBattle();
@@ -36,18 +36,12 @@ namespace Tests.Battle
             _battle.Dispose();
         }
 
-        // build mode's cube selector: the cube's button, the centre key brings the robot under the crosshair, the click
-        // places the cube on the face there
+        // the cube placed from build mode's cube selector on the face under the crosshair
         static void Place(string cube)
         {
             GarageRoot.Press(GarageKey);
             GarageRoot.Press(BuildModeKey);
-            GarageRoot.Press(CubeSelectorKey);
-            GameObject button = null;
-            Assert.True(Frames.RunUntil(() => (button = GameObject.Find(cube + "/buttonRoot")) != null, 5), "no button of the " + cube);
-            UIStandIn.Click(button);
-            GarageRoot.Press(CentreKey);
-            GarageRoot.Click(0);
+            GarageRoot.PlaceOnTop(cube);
         }
 
         [Fact]

@@ -12,7 +12,7 @@ namespace Tests.Garage
 {
 public class Garage15Tests : IDisposable
 {
-    const int GarageKey = -700118362, BuildModeKey = -700118394, PlanetKey = -700118661, CubeSelectorKey = -700118679, CentreKey = -700111318;
+    const int GarageKey = -700118362, BuildModeKey = -700118394, PlanetKey = -700118661;
     static readonly string Forward = ResourceStrings.Lookup(-700097312);
 
     // The battle scenes' clean-up.
@@ -43,16 +43,10 @@ public class Garage15Tests : IDisposable
         Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return account.Cubes.ContainsKey(GameScenes.Wheel); }, 20), "the wheel was never bought\n" + GarageDepot.Errors());
         GarageRoot.Press(GarageKey);
         GarageRoot.Press(BuildModeKey);
-        GarageRoot.Press(CubeSelectorKey);
-        // the selector's button of the wheel, named as the stand-in's cube list names the cube
-        GameObject wheel = null;
-        Assert.True(Frames.RunUntil(() => (wheel = GameObject.Find("wheel/buttonRoot")) != null, 5), "no button of the wheel");
-        UIStandIn.Click(wheel);
         int saves = 0;
         GarageRoot.Get<RobotValidationController>().AddRobotSavedListener(plan => saves++);
-        // the centre key brings the robot's chassis cube under the crosshair; the click places the wheel on its top
-        GarageRoot.Press(CentreKey);
-        GarageRoot.Click(0);
+        // the wheel on the top of the robot's chassis cube
+        GarageRoot.PlaceOnTop("wheel");
         GarageRoot.Press(PlanetKey);
         Assert.True(Frames.RunUntil(() => saves == 1, 10), "the robot was never saved");
         Assert.Equal(2, new MachineModel(account.Slots[0].RobotData).GetCubes().GetCubeCount());

@@ -12,7 +12,7 @@ namespace Tests.Garage
 {
 public class Garage8Tests : IDisposable
 {
-    const int GarageKey = -700118362, BuildModeKey = -700118394, CubeSelectorKey = -700118679, CentreKey = -700111318;
+    const int GarageKey = -700118362, BuildModeKey = -700118394;
     const int LoadoutKey = -700114198;
     const int Laser = 100 * 100000 + 300, Plasma = 200 * 100000 + 300;
 
@@ -27,15 +27,10 @@ public class Garage8Tests : IDisposable
         return Array.Find(loadout.GetComponentsInChildren<UIGenericButtonBroadcaster>(true), b => b.buttonType == type).gameObject;
     }
 
-    // the cube selector's button of a cube the player owns, named as the stand-in's cube list names it
+    // the cube placed on the robot's top, put in the given slot on the loadout screen it opens
     static void PlaceOnTop(WeaponReorderView loadout, string cube, int slot)
     {
-        GarageRoot.Press(CubeSelectorKey);
-        GameObject button = null;
-        Assert.True(Frames.RunUntil(() => (button = GameObject.Find(cube + "/buttonRoot")) != null, 5), "no button of the " + cube);
-        UIStandIn.Click(button);
-        GarageRoot.Press(CentreKey);
-        GarageRoot.Click(0);
+        GarageRoot.PlaceOnTop(cube);
         Assert.True(Frames.RunUntil(() => loadout.IsActive(), 5), "the loadout screen never opened for the new " + cube);
         UIStandIn.Click(loadout.buttons[slot].gameObject);
         UIStandIn.Click(Button(loadout, ButtonType.Confirm));
