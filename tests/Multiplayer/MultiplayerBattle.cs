@@ -51,7 +51,7 @@ namespace Tests.Multiplayer
             world.SetValue(null, Activator.CreateInstance(world.FieldType, true));
         }
 
-        public void Enter()
+        public void Enter(BattleOpponent third = null)
         {
             SaveRobot(User, Robot);
             SaveRobot(Opponent.User, OpponentRobot);
@@ -59,6 +59,8 @@ namespace Tests.Multiplayer
             Opponent.Queue(Mode);
 
             Tests.Garage.GarageRoot.WaitUntilOpen();
+            // a third player queues after the opponent and before the player's battle button
+            if (third != null) third.Queue(Mode);
             if (ChooseMode == null)
             {
                 Tests.Garage.GarageRoot.Press(PlanetKey);

@@ -155,14 +155,7 @@ public class MultiplayerBattleTests : IDisposable
         Environment.SetEnvironmentVariable("STANDIN_MATCH_PLAYERS", "3");
         using (BattleOpponent enemy = new BattleOpponent("enemy-" + Guid.NewGuid().ToString("N")))
         {
-            // the enemy queues after the opponent and before the player's battle button
-            battle.ChooseMode = () =>
-            {
-                enemy.Queue(battle.Mode);
-                Tests.Garage.GarageRoot.Press(MultiplayerBattle.PlanetKey);
-                UIStandIn.Click(UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<Mothership.EnterPlanetDialogue>(true).battleOnlineButton.gameObject);
-            };
-            battle.Enter();
+            battle.Enter(enemy);
             TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
             ApplicationEvents machines = battle.Root.container.Build<ApplicationEvents>();
             Assert.True(Frames.RunUntil(() => targets.IsReady() && battle.Root.container.Build<LobbyStartCountdown>().IsStopped() && machines.GetMachineView(battle.Opponent.User)?.activeIndex >= 0 && enemy.Id >= 0, 20), "the game never started\n" + MultiplayerBattle.Errors());

@@ -30,14 +30,7 @@ public class NanoHealTests : IDisposable
         PlayerAccount account = GameServicesServer.State.AccountOf(battle.User), theirs = GameServicesServer.State.AccountOf(enemy.User);
         lock (account.Slots) account.Slots[account.SelectedSlot].WeaponOrder = new[] { (int)WeaponCategory.NanoBeam * WeaponOrder.WEAPON_ORDER_MULTIPLIER + (int)WeaponSize.Medium };
         lock (theirs.Slots) theirs.Slots[theirs.SelectedSlot].RobotData = Tests.Battle.PracticeBattle.Robot((GameScenes.Chassis, 1, 1, 1), (GameScenes.Chassis, 1, 2, 1));
-        // the enemy queues after the opponent and before the player's battle button
-        battle.ChooseMode = () =>
-        {
-            enemy.Queue(battle.Mode);
-            Tests.Garage.GarageRoot.Press(MultiplayerBattle.PlanetKey);
-            UIStandIn.Click(UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<Mothership.EnterPlanetDialogue>(true).battleOnlineButton.gameObject);
-        };
-        battle.Enter();
+        battle.Enter(enemy);
         TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
         ApplicationEvents machines = battle.Root.container.Build<ApplicationEvents>();
         Assert.True(Frames.RunUntil(() => targets.IsReady() && machines.GetMachineView(battle.Opponent.User)?.activeIndex >= 0 && enemy.Id >= 0, 20), "the robots were not spawned\n" + MultiplayerBattle.Errors());
