@@ -4,7 +4,7 @@ using Svelto.IoC;
 using UnityEngine;
 
 /// <summary>
-/// The build mode's mouse: a left click places the selected cube against the face of the cube
+/// The build mode's mouse with the cube tool: a left click places the selected cube against the face of the cube
 /// under the crosshair, a right click deletes that cube. A placement is refused, and its listeners
 /// told, when no cube of the type is left or the robot already has its most weapon categories.
 /// Placed cubes are taken from the inventory and deleted ones go back.
@@ -35,6 +35,9 @@ internal sealed class PlacementService : MouseInputListener, IInputComponent, IC
     [Inject]
     internal GuiScreenManager ScreenManager { private get; set; }
 
+    [Inject]
+    internal EditingToolState ToolState { private get; set; }
+
     public void AddOnCubePlaceAttemptFailed(Action<CubeTypeID> listener)
     {
         _onPlaceAttemptFailed += listener;
@@ -57,7 +60,7 @@ internal sealed class PlacementService : MouseInputListener, IInputComponent, IC
 
     public void HandleMouseInput(InputMouseData data)
     {
-        if (data.state != MouseButtonState.CLICK || ScreenManager.GetActiveScreen() != GuiScreens.BuildMode)
+        if (data.state != MouseButtonState.CLICK || ScreenManager.GetActiveScreen() != GuiScreens.BuildMode || ToolState.GetCurrentTool() != EditingToolState.EditingTool.CubeManipulator)
             return;
 
         Cube target = RaycastResult.GetHitTarget();

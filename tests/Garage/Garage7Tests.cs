@@ -8,15 +8,15 @@ using Xunit;
 // the build-mode handlers the garage binds: the centre key moves the robot to the middle of the bay, a nudge key
 // moves it one cell, the mirror key turns mirror mode on and the line key moves the mirror line half a cell, and
 // with the paint tool the rotate key steps the brush back a colour (a premium player's palette wraps round), a
-// click on the robot floods it with the brush's colour (saved when the player leaves build mode) and a click
-// while the fill spreads undoes it.
+// click on the robot floods it with the brush's colour (saved when the player leaves build mode) and places no
+// cube, and a click while the fill spreads undoes it.
 namespace Tests.Garage
 {
 public class Garage7Tests : IDisposable
 {
     const int GarageKey = -700118362, BuildModeKey = -700118394, CentreKey = -700111318, NudgeRightKey = -700111284;
     const int MirrorKey = -700111136, MirrorLineRightKey = -700111253, PaintToolKey = -700111309, RotateKey = -700111335;
-    const int PlanetKey = -700118661;
+    const int PlanetKey = -700118661, CubeSelectorKey = -700118679;
 
     readonly byte[] palette = GameServicesServer.State.ColorPalette;
     PlayerAccount account;
@@ -88,7 +88,12 @@ public class Garage7Tests : IDisposable
         IWorldGrid bay = BuildModeWithARowOf(4);
         PaintFillController fill = GarageRoot.Get<PaintFillController>();
         Func<int[]> colours = () => bay.GetDirtyEntities().Select(c => (int)c.PaletteIndex).Distinct().ToArray();
-        // the robot in the bay's middle, under the crosshair
+        // a cube picked in the cube selector (the paint tool's click places none), the robot in the bay's middle,
+        // under the crosshair
+        GarageRoot.Press(CubeSelectorKey);
+        GameObject chassis = null;
+        Assert.True(Frames.RunUntil(() => (chassis = GameObject.Find("chassis/buttonRoot")) != null, 5), "no button of the chassis");
+        UIStandIn.Click(chassis);
         GarageRoot.Press(CentreKey);
         GarageRoot.Press(PaintToolKey);
 
@@ -96,6 +101,7 @@ public class Garage7Tests : IDisposable
         GarageRoot.Click(0);
         Assert.True(Frames.RunUntil(() => !fill.IsBusy(), 5), "the fill never ended");
         Assert.Equal(new[] { 15 }, colours());
+        Assert.Equal(4, bay.GetDirtyEntities().Count());
         // leaving build mode saves the robot's colours: four cubes of colour 15
         GarageRoot.Press(PlanetKey);
         Assert.True(Frames.RunUntil(() => account.Slots[0].ColorData.SequenceEqual(new byte[] { 4, 0, 0, 0, 15, 15, 15, 15 }), 10), "the colours were never saved");

@@ -26,10 +26,11 @@ public static partial class GameScenes
         Camera.main.transform.SetParent(character.transform, false);
         EngineHost.AddSceneObject(root, typeof(CubeRaycaster));
         GarageView garage = root.GetComponentInChildren<GarageView>(true);
-        // the bay button template tells the garage view its bay; the add-bay button and the dialog's confirm
+        // the bay button template tells the garage view its bay; the add-bay button and the dialog's confirm and cancel
         garage.garageSlotObject.AddComponent<GarageSlot>().buttonBroadcaster.listener = garage.transform;
         GarageButton(garage.addNewGarageSlotObject, garage.transform, ButtonType.Purchase);
         GarageButton(garage.confirmDialog.gameObject, garage.transform, ButtonType.Confirm);
+        GarageButton(garage.confirmDialog.gameObject, garage.transform, ButtonType.Cancel);
 
         // build mode's cube selector, whose layout's button template makes a button for each owned cube of the category
         CubeSelector selector = (CubeSelector)EngineHost.AddSceneObject(root, typeof(CubeSelector));

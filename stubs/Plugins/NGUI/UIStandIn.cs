@@ -10,8 +10,13 @@ using UnityEngine;
 
 public static class UIStandIn
 {
+    /// <summary>
+    /// The press before the click takes the selection (the selected field hears OnSelect(false)
+    /// before the clicked object's click).
+    /// </summary>
     public static void Click(GameObject go)
     {
+        Select(go);
         Send(go, "OnClick", null);
     }
 
