@@ -817,7 +817,7 @@ sealed class MechLegController : LegControllerBase, ComponentBase, IComponent
 		MechLegTuning movement = leg.movement;
 		Vector3 upwardsVelocity = Vector3.zero;
 		Vector3 angularDir = Vector3.zero;
-		float angularMvt = Vector3.Dot(Body.angularVelocity, Vector3.up);
+		float angularMvt = Vector3.Dot(Body.angularVelocity, Vector3.up) * Mathf.Rad2Deg;
 
 		// going fast on the y axis, spin away from that direction
 		if (Mathf.Abs(angularMvt) > movement.GetMaxTurnRate())
@@ -834,7 +834,7 @@ sealed class MechLegController : LegControllerBase, ComponentBase, IComponent
 			angularDir = -(cubeRotation.up * movement.GetTurnAcceleration());
 		}
 
-		upwardsVelocity = angularDir * dt;
+		upwardsVelocity = angularDir * dt * Mathf.Deg2Rad;
 		upwardsVelocity *= cachedInvMassScale;
 		return upwardsVelocity;
 	}

@@ -11,7 +11,8 @@ using Xunit;
 // while the key is held and it coasts against its free-wheel brake once let go; a track's torque, the mean of the
 // last eight asked of it, lets go smoothly; a robot stands on its track's stiff suspension and drives on it), and wings flap
 // on the keys their place on the robot gives them; legs, mech or insect, stand the robot on the ground
-// and walk it through the controller the battle builds for them (the mech legs of a row lifted in turn).
+// and walk it through the controller the battle builds for them (the mech legs of a row lifted in turn; mech legs
+// turn the robot by the turn key's hold).
 namespace Tests.Battle
 {
     public class DriveTests : IDisposable
@@ -171,6 +172,27 @@ namespace Tests.Battle
             Assert.True(Frames.RunUntil(() => robot.velocity.z > 6f, 3), "the mech leg did not walk the robot: " + robot.velocity);
             Frames.RunUntil(() => false, 1f);
             Assert.True(robot.velocity.z < 9f && robot.position.y > 0.5f, robot.position + " " + robot.velocity);
+        }
+
+        // the turn key held on legs turns the robot by the hold: a tap a little, a longer hold more, and it settles
+        [Fact]
+        public void HoldingRightTurnsTheRobotOnItsMechLegByTheHold()
+        {
+            Rigidbody robot = StandOn(GameScenes.MechLeg);
+            float start = robot.rotation.eulerAngles.y;
+
+            EngineHost.SetAxis(Right, 1f);
+            Frames.RunUntil(() => false, 0.14f);
+            EngineHost.SetAxis(Right, 0f);
+            Frames.RunUntil(() => false, 2f);
+            float tapped = robot.rotation.eulerAngles.y - start;
+            Assert.InRange(tapped, 5f, 30f);
+
+            EngineHost.SetAxis(Right, 1f);
+            Frames.RunUntil(() => false, 0.7f);
+            EngineHost.SetAxis(Right, 0f);
+            Frames.RunUntil(() => false, 2f);
+            Assert.InRange(robot.rotation.eulerAngles.y - start - tapped, 70f, 110f);
         }
 
         // two mech legs side by side, on either side of a chassis cube: a row, whose legs the gait controller gives
