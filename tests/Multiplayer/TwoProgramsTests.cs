@@ -144,13 +144,12 @@ public class TwoProgramsTests : IDisposable
         }
         Spawned();
 
-        // the player of the first team walks: the other team's base is ahead on its right (+x), where its robot faces
-        // once the game is on and it has held the other turn key a seventh of a second (the legs turn it three
-        // quarters to the left); it walks (8 m/s) from its spawn point (the battle server's, along x) to the base's
-        // centre and stands there, the capture's 15 s
+        // the player of the first team walks, once the game is on: the other team's base is on its right (+x), where
+        // its robot faces once it has held the turn key 0.72 s (a quarter round) and the turn has settled; it walks
+        // 5.7 s (about 45 m at 8 m/s) from its spawn point (10 or 20 m along x) into the base (at 60 m, 10 m round)
+        // and stands there, the capture's 15 s
         int walker = Lobby.Team(users[0]) == 0 ? 0 : 1, other = 1 - walker;
-        float distance = (BattleModes.BaseX(1) - Array.Find(BattleServer.Players(), p => p.Name == users[walker]).SpawnPoint) / 16f;
-        programs[walker].Say(FormattableString.Invariant($"wait 3\nhold {Right} -1\nwait 0.14\nrelease {Right}\nwait 1.5\nhold {Forward}\nwait {distance / 8f}\nrelease {Forward}"));
+        programs[walker].Say($"wait 3\nhold {Right}\nwait 0.72\nrelease {Right}\nwait 2\nhold {Forward}\nwait 5.7\nrelease {Forward}");
 
         // the base destroyed: the walker's game is won, the other's lost
         programs[walker].Until("look " + Won, Won + ": shown", 50, 2);
