@@ -174,11 +174,11 @@ public class Garage11Tests : IDisposable
     [Fact]
     public void SellingTheRobotOfTheSlotPaysItsCubesAtTheSellScale()
     {
-        // cubes sell at half their robot-point price, paid on top of the new account's 1000
+        // cubes sell at half their robot-point price, paid to an account with no robot points left
         string user = "sells-" + Guid.NewGuid().ToString("N");
         PlayerAccount account = GameServicesServer.State.AccountOf(user);
         account.Slots[0].RobotData = LaserCubes(2);
-        GameServicesServer.State.Table(5)["-700086172"]["-700086185"] = 0.5f;
+        account.SoftCurrency = 0;
         GarageLogIn.LogIn(user);
         GarageRoot.WaitUntilOpen();
 
@@ -187,7 +187,7 @@ public class Garage11Tests : IDisposable
         Assert.True(dialog.gameObject.activeSelf);
         Press(dialog, ButtonType.Confirm);
         Assert.True(Frames.RunUntil(() => !dialog.gameObject.activeSelf, 20), "the robot was never sold\n" + Errors());
-        Assert.Equal(1250u, account.SoftCurrency);
+        Assert.Equal(250u, account.SoftCurrency);
         Assert.Empty(account.Slots[0].RobotData);
     }
 }

@@ -51,10 +51,11 @@ public sealed class GameServicesState
 
     public GameServicesState()
     {
-        // The configuration entries the loading reads by name: the player stats and shield setting
-        // (operation 5), the cube count threshold (34) and the overclocker stats (54), all zero.
+        // The configuration entries the loading reads by name: the player stats and the depot's sell
+        // settings (operation 5), the cube count threshold (34) and the overclocker stats (54), all zero
+        // but the sell scale: a cube or robot sold brings half its cubes' robot-point prices.
         Table(5)["-700086024"] = new Hashtable();
-        Table(5)["-700086172"] = new Hashtable();
+        Table(5)["-700086172"] = new Hashtable { { "-700086185", 0.5f } };
         Table(34)["-700084344"] = new Hashtable();
         Table(54)["-700169970"] = new Hashtable();
         // The cube list (operation 2), hex id to the stats the game reads: a chassis cube every player
