@@ -7,8 +7,8 @@ using Xunit;
 // upload button and the submission dialog, and finds it in the shop by the title typed into its search. Another
 // player, with a new account's robot points, finds two such robots: buys the one it can pay for with the list's
 // robot-point button and the purchase dialog's confirm (the price goes from the wallet and the robot into a new
-// garage slot), and is refused the other; the first robot's owner then collects the earnings in the shop. Selling
-// the slot's robot pays its cubes.
+// garage slot), and is refused the other, whose not-enough dialog its close button closes; the first robot's owner
+// then collects the earnings in the shop. Selling the slot's robot pays its cubes.
 namespace Tests.Garage
 {
 public class Garage11Tests : IDisposable
@@ -155,6 +155,8 @@ public class Garage11Tests : IDisposable
         purchase = OfferToBuy(null, dear, "1,250");
         Assert.True(purchase.notEnoughRPDialog.activeSelf);
         Assert.False(purchase.buyRPConfirmationDialog.activeSelf);
+        Press(purchase, ButtonType.Close);
+        Assert.False(purchase.notEnoughRPDialog.activeSelf);
         Assert.Equal(2, account.Slots.Count);
         Assert.Equal(500u, account.SoftCurrency);
 

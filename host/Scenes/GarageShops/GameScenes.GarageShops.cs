@@ -98,8 +98,8 @@ public static partial class GameScenes
 
         // the robot shop: the list's robot-point buy and earnings buttons and the earnings pop-up's labels (robots
         // sold for robot points, robot points, robots sold for galaxy cash, galaxy cash); the purchase dialogs
-        // with the confirmation's confirm button; the sell button and the sell dialog with its confirm button;
-        // the upload's submission dialog with its confirm button
+        // with the confirmation's confirm button and the not-enough dialog's close button; the sell button and the
+        // sell dialog with its confirm button; the upload's submission dialog with its confirm button
         static void BuildRobotShop(GameObject root)
         {
             RobotShopCommunityListView list = root.GetComponentInChildren<RobotShopCommunityListView>(true);
@@ -108,6 +108,7 @@ public static partial class GameScenes
             list.collectedEarningsLabels = Widgets<UILabel>(list.collectedEarningsPopup, 4);
             RobotShopTransactionView purchase = (RobotShopTransactionView)EngineHost.AddSceneObject(root, typeof(RobotShopTransactionView));
             Button(Child(purchase.buyRPConfirmationDialog, "Confirm"), purchase, ButtonType.Confirm);
+            Button(Child(purchase.notEnoughRPDialog, "Close"), purchase, ButtonType.Close);
             SellRobotListener sell = (SellRobotListener)EngineHost.AddSceneObject(root, typeof(SellRobotListener));
             Button(sell.startSellRobotButton.gameObject, sell, ButtonType.Confirm);
             SellRobotDialog dialog = (SellRobotDialog)Hidden(root, typeof(SellRobotDialog));
