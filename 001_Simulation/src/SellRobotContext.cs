@@ -146,6 +146,7 @@ class SellRobotPresenter : IDependencyAware, IWaitForFrameworkDestruction
 		HideLoadingBox();
 		sellRobotDialog.gameObject.SetActive(false);
 		Utility.Console.Log("REQUEST SUCCESS - Sold Robot ");
+		Wallet.RefreshBalance();
 
 		// The slot view and server sync run only after fresh garage data arrives, so they never
 		// show the sold robot.

@@ -8,7 +8,7 @@ using Xunit;
 // player, with a new account's robot points, finds two such robots: buys the one it can pay for with the list's
 // robot-point button and the purchase dialog's confirm (the price goes from the wallet and the robot into a new
 // garage slot), and is refused the other, whose not-enough dialog its close button closes; the first robot's owner
-// then collects the earnings in the shop. Selling the slot's robot pays its cubes.
+// then collects the earnings in the shop. Selling the slot's robot pays its cubes into the wallet.
 namespace Tests.Garage
 {
 public class Garage11Tests : IDisposable
@@ -176,7 +176,8 @@ public class Garage11Tests : IDisposable
     [Fact]
     public void SellingTheRobotOfTheSlotPaysItsCubesAtTheSellScale()
     {
-        // cubes sell at half their robot-point price, paid to an account with no robot points left
+        // cubes sell at half their robot-point price, paid to an account with no robot points left, which then buys
+        // a laser cube (250) from the depot with them
         string user = "sells-" + Guid.NewGuid().ToString("N");
         PlayerAccount account = GameServicesServer.State.AccountOf(user);
         account.Slots[0].RobotData = LaserCubes(2);
@@ -191,6 +192,13 @@ public class Garage11Tests : IDisposable
         Assert.True(Frames.RunUntil(() => !dialog.gameObject.activeSelf, 20), "the robot was never sold\n" + Errors());
         Assert.Equal(250u, account.SoftCurrency);
         Assert.Empty(account.Slots[0].RobotData);
+
+        CubeDepot depot = GarageDepot.Open();
+        GarageDepot.ShowCategory(depot, CubeCategory.Hardware);
+        GarageDepot.AddToCart(depot, 2);
+        GarageDepot.Confirm(depot);
+        Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return account.Cubes.ContainsKey(2); }, 20), "the sale's robot points never bought a cube\n" + Errors());
+        Assert.Equal(0u, account.SoftCurrency);
     }
 }
 }
