@@ -4,8 +4,8 @@ using Xunit;
 
 // Redeeming a code (job 29): in the garage, the player clicks the enter-code button, types a promotion code into
 // the enter-code screen's field and clicks its confirm button; the room server takes the code, and once the garage
-// has reloaded the player's data the screen clears the field and shows its success panel. A wrong code is refused
-// with an error window, the field keeping it.
+// has reloaded the player's data the screen clears the field and shows its success panel, and the code's robot
+// points buy a cube the depot refused before. A wrong code is refused with an error window, the field keeping it.
 namespace Tests.Garage
 {
 public class Garage29Tests : IDisposable
@@ -34,12 +34,28 @@ public class Garage29Tests : IDisposable
     {
         string code = "PROMO" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
         Environment.SetEnvironmentVariable("STANDIN_PROMO_CODES", code + "=100:RP");
-        GarageLogIn.LogIn("redeem-" + Guid.NewGuid().ToString("N"));
+        string user = "redeem-" + Guid.NewGuid().ToString("N");
+        PlayerAccount account = GameServicesServer.State.AccountOf(user);
+        account.SoftCurrency = 200;
+        GarageLogIn.LogIn(user);
+        GarageRoot.WaitUntilOpen();
         EnterCodeScreen screen = Tests.Social.GarageScene.Find<EnterCodeScreen>();
 
+        // a laser cube (250) past the 200 robot points is refused by the depot's cart
+        CubeDepot depot = GarageDepot.Open();
+        GarageDepot.ShowCategory(depot, CubeCategory.Hardware);
+        GarageDepot.AddToCart(depot, 2);
+        Assert.True(depot.GetComponentInChildren<DepotCartLayout>().notEnoughGCDialog.gameObject.activeSelf);
+
         Confirm(screen, code);
-        Assert.True(Frames.RunUntil(() => screen.successPanel.activeSelf, 20), "the code was never redeemed\n" + string.Join("\n", EngineHost.Log.FindAll(l => l.StartsWith("Error") || l.StartsWith("Exception"))));
+        Assert.True(Frames.RunUntil(() => screen.successPanel.activeSelf, 20), "the code was never redeemed\n" + GarageDepot.Errors());
         Assert.Equal(string.Empty, screen.codeInput.value);
+
+        // the code's 100 robot points buy it
+        GarageDepot.AddToCart(depot, 2);
+        GarageDepot.Confirm(depot);
+        Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return account.Cubes.ContainsKey(2); }, 20), "the code's robot points never bought the cube\n" + GarageDepot.Errors());
+        Assert.Equal(50u, account.SoftCurrency);
 
         Confirm(screen, "WRONG" + code);
         Assert.True(Frames.RunUntil(() => GameObject.Find("GenericErrorDialogue(Clone)") != null, 20), "the wrong code was not refused");

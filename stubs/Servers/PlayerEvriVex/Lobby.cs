@@ -10,7 +10,8 @@
 // "DeregistrationCompleted" queues it again).
 // Requests of the game's service layer are answered with a message of the same type. Redeeming a promotion code
 // ("RequestParts" for codes the client checks offline, "-700082021" for the others) hands out the code's amount
-// and currency once per user; codes come from the setting STANDIN_PROMO_CODES ("CODE=amount:currency,...").
+// and currency once per user and adds the amount to the user's wallet (robot points for "RP", galaxy cash for "GC");
+// codes come from the setting STANDIN_PROMO_CODES ("CODE=amount:currency,...").
 // A robot shop purchase ("-700082914": robot id, transaction type, build) is made in RobotShop, recorded for the
 // buyer and answered with the transaction type and the time the next purchase is allowed; a refused one with
 // nothing. "getAutoQualityProfiles" is answered with
@@ -216,7 +217,8 @@ public static class Lobby
     }
 
     /// <summary>
-    /// Takes the code for the user: its amount and currency, or null when the code is unknown or already used.
+    /// Takes the code for the user and adds its amount to the user's account of the game services, in robot points
+    /// (currency "RP") or galaxy cash ("GC"); the refusal's text when the code is unknown or already used, else null.
     /// </summary>
     static string Redeem(RoomPlayer player, string code, out KeyValuePair<float, string> grant)
     {
@@ -224,8 +226,14 @@ public static class Lobby
         {
             if (!ReadPromoCodes().TryGetValue(code ?? "", out grant)) return "Unknown code";
             if (!redeemed.Add(player.UserId + "\n" + code.ToUpperInvariant())) return "The code was already redeemed";
-            return null;
         }
+        PlayerAccount account = GameServicesServer.State.AccountOf(player.UserId);
+        lock (account.Cubes)
+        {
+            if (grant.Value == "RP") account.SoftCurrency += (uint)grant.Key;
+            else if (grant.Value == "GC") account.HardCurrency += (uint)grant.Key;
+        }
+        return null;
     }
 
     static void RedeemOffline(RoomPlayer player, RoomMessage message)
