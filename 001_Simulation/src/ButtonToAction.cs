@@ -59,6 +59,24 @@ public class ButtonReassignData
     }
 
     /// <summary>
+    /// The name of the element bound to the entry (on its pole for a split one); empty when none is.
+    /// </summary>
+    public string ElementName()
+    {
+        if (elementIdentifiers != null)
+        {
+            foreach (ActionElementMap elementMap in elementIdentifiers)
+            {
+                if (full || elementMap.axisContribution == pole)
+                {
+                    return elementMap.elementIdentifierName;
+                }
+            }
+        }
+        return string.Empty;
+    }
+
+    /// <summary>
     /// Both ReplaceOrCreateElementMap overloads dereference controllerMap, so this should be
     /// checked before rebinding.
     /// </summary>

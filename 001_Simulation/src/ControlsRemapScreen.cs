@@ -128,6 +128,7 @@ internal sealed class ControlsRemapScreen : IGuiScreen, IWaitForFrameworkInitial
 		this.mRecordingActionRef = -1;
 		this.mRecordingActionElementIdentifier = -1;
 		this.mShowingPressAnyKey = false;
+		this.Screen.SetPressAnyKeyDialogActive(false);
 		this.Bind();
 	}
 

@@ -83,6 +83,7 @@ internal sealed class ControlsScreen : MonoBehaviour, IDependencyAware
 				row.actionName.text = entry.Value.ActionName();
 				bool isAxis = entry.Value.IsAxis();
 				row.keyboard.Init(group.Key, entry.Key, InputAssignmentButton.InputType.Keyboard, _onBindingPressed);
+				row.keyboard.label.text = entry.Value.ElementName();
 				row.mouseAxis.Init(group.Key, entry.Key, InputAssignmentButton.InputType.Mouse, isAxis ? mouseAxes : mouseButtons, _onElementChosen);
 				row.joypadAxis.Init(group.Key, entry.Key, InputAssignmentButton.InputType.Joypad, isAxis ? joystickAxes : joystickButtons, _onElementChosen);
 				_rows.Add(row);
