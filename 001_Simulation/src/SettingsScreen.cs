@@ -5,8 +5,8 @@ using UnityEngine;
 /// <summary>
 /// The settings panel. It hands itself to the settings screen at its start and starts hidden; its
 /// OK and Cancel buttons close the screen. Its volume sliders set the volumes as they move and
-/// follow them; OK also saves the volumes and the frame rate: its limit and the target typed in (the
-/// current one when none is).
+/// follow them; Cancel puts back the volumes it showed when it opened, OK saves the volumes and the
+/// frame rate: its limit and the target typed in (the current one when none is).
 /// </summary>
 public sealed class SettingsScreen : MonoBehaviour, IChainListener
 {
@@ -28,17 +28,25 @@ public sealed class SettingsScreen : MonoBehaviour, IChainListener
     public UIToggle frameRateLimit;
     public UIInput frameRate;
 
+    float[] _volumesAtOpen;
+
     void Start()
     {
         Screen.View = this;
         FrameRate.Load();
         frameRateLimit.value = FrameRate.IsFrameLimitEnabled();
+        frameRate.value = FrameRate.GetFrameRate().ToString();
         ShowVolumes(Volumes.GetMusicVolume(), Volumes.GetSfxVolume(), Volumes.GetMasterVolume());
         Volumes.AddVolumesListener(ShowVolumes);
         EventDelegate.Add(musicVolume.onChange, () => Volumes.SetMusicVolume(musicVolume.value));
         EventDelegate.Add(sfxVolume.onChange, () => Volumes.SetSfxVolume(sfxVolume.value));
         EventDelegate.Add(masterVolume.onChange, () => Volumes.SetMasterVolume(masterVolume.value));
         Hide();
+    }
+
+    void OnEnable()
+    {
+        _volumesAtOpen = new float[] { musicVolume.value, sfxVolume.value, masterVolume.value };
     }
 
     public void Listen(object message)
@@ -53,6 +61,8 @@ public sealed class SettingsScreen : MonoBehaviour, IChainListener
             FrameRate.Save(frameRateLimit.value, int.TryParse(frameRate.value, out targetFPS) ? targetFPS : FrameRate.GetFrameRate());
             Volumes.SaveVolumes();
         }
+        if (buttonType == ButtonType.SettingsCancel)
+            Volumes.SetVolumes(_volumesAtOpen[0], _volumesAtOpen[1], _volumesAtOpen[2]);
         if (buttonType == ButtonType.SettingsOk || buttonType == ButtonType.SettingsCancel)
             ScreenManager.SetScreenState(GuiScreens.SettingsScreen, GuiInputType.Hide);
     }

@@ -4,9 +4,10 @@ using UnityEngine;
 using Xunit;
 
 // Settings (job 26): the player logs in, opens the settings panel with the garage's settings button, drags the
-// music volume slider and confirms with OK; at the next log-in the garage applies the volume to its sound group
-// and the panel's slider shows it. The panel's controls button opens the controls remap screen, which lists the
-// input actions.
+// master volume slider and cancels, then drags the music volume slider, types a frame rate and confirms with OK;
+// at the next log-in the garage applies the music volume to its sound group, the panel's sliders show the music
+// volume and the master volume as it was before the cancelled drag, and its field the frame rate. The panel's
+// controls button opens the controls remap screen, which lists the input actions, its press-any-key prompt hidden.
 namespace Tests.Garage
 {
 public class Garage26Tests : IDisposable
@@ -34,8 +35,13 @@ public class Garage26Tests : IDisposable
         GarageLogIn.LogIn(user);
         Click("SettingsButton");
         Assert.NotNull(GameObject.Find("SettingsScreen"));
+        UIStandIn.Slide(GameObject.Find("masterVolume").GetComponent<UISlider>(), 0.2f);
+        Click("SettingsCancelButton");
+        Click("SettingsButton");
         UIStandIn.Slide(GameObject.Find("musicVolume").GetComponent<UISlider>(), 0.25f);
         Assert.Equal(0.25f, Tests.Social.GarageScene.Find<AudioVolumeSetter>().musicGroupComp.Volume);
+        UIStandIn.Clear(GameObject.Find("frameRate").GetComponent<UIInput>());
+        UIStandIn.Type(GameObject.Find("frameRate").GetComponent<UIInput>(), "30");
         Click("SettingsOkButton");
         Assert.Null(GameObject.Find("SettingsScreen"));
 
@@ -43,9 +49,12 @@ public class Garage26Tests : IDisposable
         Assert.Equal(0.25f, Tests.Social.GarageScene.Find<AudioVolumeSetter>().musicGroupComp.Volume);
         Click("SettingsButton");
         Assert.Equal(0.25f, GameObject.Find("musicVolume").GetComponent<UISlider>().value);
+        Assert.Equal(1f, GameObject.Find("masterVolume").GetComponent<UISlider>().value);
+        Assert.Equal("30", GameObject.Find("frameRate").GetComponent<UIInput>().value);
         Click("ControlsButton");
         Assert.NotNull(GameObject.Find("ControlsScreen"));
         Assert.NotNull(GameObject.Find("rowTemplate(Clone)"));
+        Assert.Null(GameObject.Find("pressAnyKeyDialog"));
     }
 }
 }
