@@ -5,7 +5,7 @@ using Svelto.IoC;
 /// <summary>
 /// The practice battle's screen, opened by the planet dialogue's single-player button and its shortcut:
 /// opening it saves the robot and switches to the practice scene (SaveRobotCommand) with a match setup
-/// named after the practice mode.
+/// named after the practice mode, but only when the robot check allows it, as the test mode screen does.
 /// </summary>
 internal sealed class PracticeModeScreen : IGuiScreen, IComponent
 {
@@ -14,6 +14,9 @@ internal sealed class PracticeModeScreen : IGuiScreen, IComponent
 
 	[Inject]
 	public GuiScreenManager GuiScreenManager { private get; set; }
+
+	[Inject]
+	public ErrorDialogController RobotCheck { private get; set; }
 
 	public GuiScreens GetScreenType()
 	{
@@ -51,6 +54,10 @@ internal sealed class PracticeModeScreen : IGuiScreen, IComponent
 
 	public ScreenResult GetNavigationConfig()
 	{
+		if (!RobotCheck.CanProceed())
+		{
+			return ScreenResult.NotShown;
+		}
 		MatchSetupData matchSetupData = new MatchSetupData(GameModeType.PraticeMode.ToString(), false, GameModeType.PraticeMode, 0u, GuiScreenManager.GetDefaultScreenMode());
 		CommandFactory.Build<SaveRobotCommand>().Inject(matchSetupData).Execute();
 		return ScreenResult.OpenScreen;

@@ -270,7 +270,7 @@ internal static class ShotRaycaster
         bool hitSelf = false;
         RaycastHit hit;
 
-        if (Physics.Raycast(machineSpaceRay.origin, machineSpaceRay.direction, out hit, machineSpaceRay.distance, filter))
+        if (Physics.Raycast(machineSpaceRay.origin, machineSpaceRay.direction, out hit, machineSpaceRay.distance, filter) && TargetRules.IsMachine(TargetRules.LayerToTargetType(hit.collider.gameObject.layer)))
         {
             GameObject hitGameObject = GameObjectUtils.GetRootObject(hit.transform);
             int targetMachineId = shotContext.linking.GetTargetId(TargetType.Player, hitGameObject);
