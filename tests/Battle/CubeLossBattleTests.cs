@@ -96,6 +96,8 @@ namespace Tests.Battle
             // settling second the robot stays on the level
             Assert.False(Frames.RunUntil(() => float.IsNaN(body.position.x), 2), "the respawned robot's body broke down");
             Assert.Equal(mass, body.mass);
+            // the shots that met the level stopped there, no exception from looking them up as a machine's
+            lock (EngineHost.Log) Assert.DoesNotContain(EngineHost.Log, line => line.Contains("KeyNotFoundException"));
         }
     }
 }

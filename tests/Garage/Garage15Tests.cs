@@ -7,7 +7,9 @@ using Xunit;
 // selector and places it on the robot with the mouse; leaving build mode saves the robot. The planet dialogue's
 // practice button opens the practice screen, which saves the robot and switches to the practice battle's scene (the
 // practice mode's name, which the host maps to the practice root), whose root places the player's robot on the
-// level's ground; holding the forward key drives its wheel and the robot goes forward on the ground.
+// level's ground; holding the forward key drives its wheel and the robot goes forward on the ground. With the robot's
+// one cube deleted in build mode, the practice button shows the info dialog instead, and its OK leaves the player in
+// the garage.
 namespace Tests.Garage
 {
 public class Garage15Tests : IDisposable
@@ -63,6 +65,29 @@ public class Garage15Tests : IDisposable
         Assert.True(Frames.RunUntil(() => robot.position.z - start.z > 5f, 3), "the robot's wheel did not drive it: " + robot.position + " " + robot.velocity);
         // on the ground (its top at 0), where it was placed
         Assert.InRange(robot.position.y, start.y - 0.1f, start.y + 0.3f);
+    }
+
+    [Fact]
+    public void ThePracticeButtonShowsTheInfoDialogForAnEmptyRobot()
+    {
+        GarageLogIn.LogIn("practice-" + Guid.NewGuid().ToString("N"));
+        GarageRoot.WaitUntilOpen();
+        // in build mode, the centre key brings the robot's one cube under the crosshair, and the right button deletes it
+        GarageRoot.Press(GarageKey);
+        GarageRoot.Press(BuildModeKey);
+        GarageRoot.Press(-700111318);
+        GarageRoot.Click(1);
+        GarageRoot.Press(PlanetKey);
+
+        UIStandIn.Click(Tests.Social.GarageScene.Find<EnterPlanetSinglePlayerButton>().gameObject);
+        EngineHost.RunFrames(1);
+        Assert.NotNull(GameObject.Find("infoDialog/graphicHolder"));
+        UIStandIn.Click(GameObject.Find("infoDialog/graphicHolder/okButton"));
+        Frames.RunUntil(() => false, 2);
+        Assert.Null(GameObject.Find("infoDialog/graphicHolder"));
+        Assert.Null(UnityEngine.Object.FindObjectOfType<SimulationContextSinglePlayerAI>());
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<EditorContext>());
+        lock (EngineHost.Log) Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error") || line.StartsWith("Exception"));
     }
 }
 }
