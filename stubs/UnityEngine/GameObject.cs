@@ -75,7 +75,10 @@ namespace UnityEngine
         {
             bool active = activeInHierarchy;
             foreach (Component c in m_Components.ToArray())
+            {
                 if (c is MonoBehaviour mb && Object.IsAlive(mb)) mb.UpdateActiveState(active);
+                if (c is Rigidbody body) body.Reactivate();
+            }
             foreach (Transform child in transform.m_Children.ToArray())
                 if (child.gameObject.m_ActiveSelf) child.gameObject.PropagateActivation();
         }

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: Rigidbody. Keeps its values; each fixed step adds the forces, torques and
 // gravity to the velocities (with drag) and moves the transform, rotating about the centre of mass. Its box
 // colliders rest on the static box colliders (those of no body): a corner that went into one is put back on
-// its nearest face, and the body loses its velocity into that face at the corner (no bounce, no friction).
+// its nearest face, and the body loses its velocity into that face at the corner (no bounce, no friction). A body
+// whose object is deactivated or activated is out of the simulation in between and comes back at rest.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -70,6 +71,13 @@ namespace UnityEngine
         {
             AddForce(force, mode);
             AddTorque(Vector3.Cross(position - worldCenterOfMass, force), mode);
+        }
+
+        // the object's activation changed: the body leaves or re-enters the simulation at rest
+        internal void Reactivate()
+        {
+            m_DeltaVelocity = m_DeltaAngularVelocity = Vector3.zero;
+            velocity = angularVelocity = Vector3.zero;
         }
 
         public Vector3 GetPointVelocity(Vector3 worldPoint) { return velocity + Vector3.Cross(angularVelocity, worldPoint - worldCenterOfMass); }

@@ -15,7 +15,7 @@ using Xunit;
 // practice loopback as the weapon sends them, which destroys the cubes they take: the robot dies once the cubes its
 // count goes by (the laser alone: the chassis and wheel count for nothing) are lost, those still on it with it (its
 // body hidden, the AI credited with the kill). Three seconds on, its respawn countdown asks for the respawn,
-// which brings the robot back whole, its centre of mass on the level's spawn point, its body's mass back.
+// which brings the robot back whole, its centre of mass on the level's spawn point, its body's mass back, standing still.
 namespace Tests.Battle
 {
     public class CubeLossBattleTests : IDisposable
@@ -96,6 +96,10 @@ namespace Tests.Battle
             // settling second the robot stays on the level
             Assert.False(Frames.RunUntil(() => float.IsNaN(body.position.x), 2), "the respawned robot's body broke down");
             Assert.Equal(mass, body.mass);
+            // it came back at rest (its body out of the simulation while it was dead) and stands still on the spawn point
+            Assert.True(body.velocity.magnitude < 0.1f && body.angularVelocity.magnitude < 0.1f, body.velocity + " " + body.angularVelocity);
+            Assert.Equal(spawn.x, body.worldCenterOfMass.x, 0);
+            Assert.Equal(spawn.z, body.worldCenterOfMass.z, 0);
         }
     }
 }
