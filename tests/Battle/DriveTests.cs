@@ -1,4 +1,5 @@
 using System;
+using Tests.Garage;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +42,69 @@ namespace Tests.Battle
             Frames.RunUntil(() => false, 0.5f);
             Assert.Equal(0f, robot.velocity.z, 1);
             return robot;
+        }
+
+        /// <summary>
+        /// From a new account's garage, as the player builds: the movement parts bought in the depot (under the chassis
+        /// category; the account owns its jets), each placed on the robot's top in build mode, the robot saved as build
+        /// mode is left and the planet dialogue's practice button clicked; returns the robot's body once it has stood a
+        /// second on the spawn point with no key held.
+        /// </summary>
+        Rigidbody BuiltAndPractised(params (uint type, string name)[] parts)
+        {
+            GarageLogIn.Start();
+            string user = "drive-" + Guid.NewGuid().ToString("N");
+            PlayerAccount account = GameServicesServer.State.AccountOf(user);
+            GarageLogIn.LogIn(user);
+            GarageRoot.WaitUntilOpen();
+            CubeDepot depot = GarageDepot.Open();
+            GarageDepot.ShowCategory(depot, CubeCategory.Chassis);
+            foreach (var part in parts)
+            {
+                if (part.type != GameScenes.Jet) GarageDepot.AddToCart(depot, part.type);
+            }
+            GarageDepot.Confirm(depot);
+            Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return Array.TrueForAll(parts, p => account.Cubes.ContainsKey(p.type)); }, 20), "the parts were never bought\n" + GarageDepot.Errors());
+            GarageRoot.Press(-700118362);
+            GarageRoot.Press(-700118394);
+            foreach (var part in parts)
+            {
+                GarageRoot.PlaceOnTop(part.name);
+            }
+            GarageRoot.Press(-700118661);
+            Assert.True(Frames.RunUntil(() => new MachineModel(account.Slots[0].RobotData).GetCubes().GetCubeCount() == 1 + parts.Length, 20), "the robot was never saved with its parts");
+            UIStandIn.Click(Tests.Social.GarageScene.Find<EnterPlanetSinglePlayerButton>().gameObject);
+            Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<SimulationContextSinglePlayerAI>() != null, 40), "no practice battle: " + EngineHost.CurrentScene);
+            _battle.Enter(user);
+            Rigidbody robot = _battle.Mine.moduleList[0].rigidBody;
+            Frames.RunUntil(() => false, 1f);
+            return robot;
+        }
+
+        // the robot's heading about the vertical, in degrees from the level's forward
+        static float Heading(Rigidbody robot)
+        {
+            Vector3 forward = robot.transform.forward;
+            return Mathf.Atan2(forward.x, forward.z) * Mathf.Rad2Deg;
+        }
+
+        // the blade's ground ray meets the level's ground: it lifts the robot to its hover height (2, half its highest) and
+        // holds it there as it drives forward, and the turn key turns it
+        [Fact]
+        public void AHoverBladeOnTheChassisHoldsTheRobotOverTheGroundAndDrivesAndTurnsIt()
+        {
+            Rigidbody robot = BuiltAndPractised((GameScenes.HoverBlade, "hoverblade"));
+            Assert.InRange(robot.worldCenterOfMass.y, 1f, 3f);
+            Vector3 start = robot.position;
+
+            EngineHost.SetAxis(Forward, 1f);
+            Assert.True(Frames.RunUntil(() => robot.position.z - start.z > 2f, 3), "the hover blade did not drive the robot: " + robot.position);
+            Assert.InRange(robot.worldCenterOfMass.y, 1f, 3f);
+
+            EngineHost.SetAxis(Forward, 0f);
+            EngineHost.SetAxis(Right, 1f);
+            Assert.True(Frames.RunUntil(() => Heading(robot) > 45f, 2), "the hover blade did not turn the robot: " + robot.rotation.eulerAngles);
+            Assert.InRange(robot.worldCenterOfMass.y, 1f, 3f);
         }
 
         [Fact]
