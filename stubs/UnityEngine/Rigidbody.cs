@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Rigidbody. Keeps its values; each fixed step adds the forces, torques and
-// gravity to the velocities (with drag) and moves the transform, rotating about the centre of mass. Its box
+// gravity to the velocities (with drag) and moves the transform, rotating about the centre of mass (the centre of
+// its colliders, weighted by their volume, until one is set). Its box
 // colliders rest on the static box colliders (those of no body): a corner that went into one is put back on
 // its nearest face, and the body loses its velocity into that face at the corner (no bounce, no friction). A body
 // whose object is deactivated or activated is out of the simulation in between and comes back at rest.
@@ -20,13 +21,36 @@ namespace UnityEngine
         public float maxAngularVelocity { get; set; } = 7f;
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
-        public Vector3 centerOfMass { get; set; }
+        Vector3 m_CenterOfMass;
+        bool m_CenterOfMassSet;
+
+        // until one is set, the centre of the body's colliders (each weighted by its volume), as the engine has it
+        public Vector3 centerOfMass
+        {
+            get { return m_CenterOfMassSet ? m_CenterOfMass : CollidersCenter(); }
+            set { m_CenterOfMass = value; m_CenterOfMassSet = true; }
+        }
         public Vector3 inertiaTensor { get; set; } = Vector3.one;
         public Quaternion inertiaTensorRotation { get; set; } = Quaternion.identity;
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
         public Vector3 worldCenterOfMass { get { return position + rotation * centerOfMass; } }
+
+        Vector3 CollidersCenter()
+        {
+            Vector3 sum = Vector3.zero;
+            float volume = 0f;
+            foreach (Collider c in GetComponentsInChildren<Collider>())
+            {
+                if (!c.enabled || c.isTrigger || c is WheelCollider || c.attachedRigidbody != this) continue;
+                Bounds bounds = c.bounds;
+                float v = bounds.size.x * bounds.size.y * bounds.size.z;
+                sum += transform.InverseTransformPoint(bounds.center) * v;
+                volume += v;
+            }
+            return volume > 0f ? sum / volume : Vector3.zero;
+        }
 
         public void MovePosition(Vector3 position) { this.position = position; }
         public void MoveRotation(Quaternion rot) { rotation = rot; }

@@ -107,6 +107,20 @@ namespace Tests.Battle
             Assert.InRange(robot.worldCenterOfMass.y, 1f, 3f);
         }
 
+        // the rotor's levelling takes the body's centre of mass from its start: the robot stands level, and the up key lifts it
+        [Fact]
+        public void ARotorOnTheChassisLiftsTheRobotOffTheGround()
+        {
+            Rigidbody robot = BuiltAndPractised((GameScenes.Rotor, "rotor"));
+            float start = robot.worldCenterOfMass.y;
+            Assert.True(Vector3.Angle(robot.transform.up, Vector3.up) < 5f, "the rotor tipped the robot: " + robot.rotation.eulerAngles);
+
+            EngineHost.SetAxis(Up, 1f);
+
+            Assert.True(Frames.RunUntil(() => robot.worldCenterOfMass.y - start > 1f, 3), "the rotor did not lift the robot: " + robot.worldCenterOfMass);
+            Assert.True(Vector3.Angle(robot.transform.up, Vector3.up) < 5f, "the rotor tipped the robot: " + robot.rotation.eulerAngles);
+        }
+
         [Fact]
         public void HoldingForwardFiresTheRobotsJetAndPushesTheRobot()
         {
