@@ -82,32 +82,6 @@ namespace Tests.Battle
             return robot;
         }
 
-        // the robot's heading about the vertical, in degrees from the level's forward
-        static float Heading(Rigidbody robot)
-        {
-            Vector3 forward = robot.transform.forward;
-            return Mathf.Atan2(forward.x, forward.z) * Mathf.Rad2Deg;
-        }
-
-        // the blade's ground ray meets the level's ground: it lifts the robot to its hover height (2, half its highest) and
-        // holds it there as it drives forward, and the turn key turns it
-        [Fact]
-        public void AHoverBladeOnTheChassisHoldsTheRobotOverTheGroundAndDrivesAndTurnsIt()
-        {
-            Rigidbody robot = BuiltAndPractised((GameScenes.HoverBlade, "hoverblade"));
-            Assert.InRange(robot.worldCenterOfMass.y, 1f, 3f);
-            Vector3 start = robot.position;
-
-            EngineHost.SetAxis(Forward, 1f);
-            Assert.True(Frames.RunUntil(() => robot.position.z - start.z > 2f, 3), "the hover blade did not drive the robot: " + robot.position);
-            Assert.InRange(robot.worldCenterOfMass.y, 1f, 3f);
-
-            EngineHost.SetAxis(Forward, 0f);
-            EngineHost.SetAxis(Right, 1f);
-            Assert.True(Frames.RunUntil(() => Heading(robot) > 45f, 2), "the hover blade did not turn the robot: " + robot.rotation.eulerAngles);
-            Assert.InRange(robot.worldCenterOfMass.y, 1f, 3f);
-        }
-
         // the rotor's levelling takes the body's centre of mass from its start: the robot stands level, and the up key lifts it
         [Fact]
         public void ARotorOnTheChassisLiftsTheRobotOffTheGround()

@@ -8,8 +8,7 @@ public static partial class GameScenes
     // its leave button) and the level's content (the practice level's AI path, two nodes long, and a wall, on the
     // ground's layer, off the path to its right, that hides the spawn point from the path's first stretch and
     // ends short of the line from its last; a spawn point; the dead-cube effects; the teleport's explosion; the
-    // ground, on the ground's layer (the spawn's and legs' rays, GroundMask) and on a layer of the hover blades', skis' and
-    // rotors' ground rays (MovingMask), level with the spawn point).
+    // ground, on the ground's layer, level with the spawn point).
     // The context hands what is under its root when it wakes to its root.
     static partial void BuildBattle(string scene, GameObject root)
     {
@@ -63,8 +62,5 @@ public static partial class GameScenes
         ground.transform.parent = root.transform;
         ground.transform.position = new Vector3(0f, -0.5f, 0f);
         ground.AddComponent<BoxCollider>().size = new Vector3(2000f, 1f, 2000f);
-        GameObject terrain = new GameObject("terrain") { layer = PhysicsLayers.LayerIndex14 };
-        terrain.transform.SetParent(ground.transform, false);
-        terrain.AddComponent<BoxCollider>().size = new Vector3(2000f, 1f, 2000f);
     }
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 public static partial class GameScenes
 {
     // The multiplayer map: the object of the shared network components (found by its tag), the level's ground (2 m
-    // under the spawn points, on the ground's layer and a layer of the moving parts' ground rays, as the practice's), the level's effects
+    // under the spawn points), the level's effects
     // (dead cubes, teleport), the minimap, the camera, the HUD's hints, their widget (its panel hidden) and power bar,
     // the pause menu with its panel per menu type (the battle's with its surrender and quit buttons) and the quit
     // confirmation with its confirm and cancel buttons, the modes' views: the protonium core with its
@@ -40,9 +40,6 @@ public static partial class GameScenes
         ground.transform.parent = root.transform;
         ground.transform.position = new Vector3(0f, -2.5f, 0f);
         ground.AddComponent<BoxCollider>().size = new Vector3(2000f, 1f, 2000f);
-        GameObject terrain = new GameObject("terrain") { layer = PhysicsLayers.LayerIndex14 };
-        terrain.transform.SetParent(ground.transform, false);
-        terrain.AddComponent<BoxCollider>().size = new Vector3(2000f, 1f, 2000f);
         EngineHost.AddSceneObject(root, typeof(SurrenderVoteView));
         BattleStatsView statsPanel = (BattleStatsView)EngineHost.AddSceneObject(root, typeof(BattleStatsView));
         UIGenericButtonBroadcaster confirm = MultiplayerChildren(statsPanel.gameObject, 1, "ConfirmButton")[0].AddComponent<UIGenericButtonBroadcaster>();
