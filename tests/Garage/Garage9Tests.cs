@@ -52,8 +52,9 @@ public class Garage9Tests : IDisposable
         Assert.Equal(2u, account.Cubes[MechLeg]);
         Assert.Equal(100u, account.SoftCurrency);
 
-        // a third weapon, at 250, past the 100 left, once the depot shows the laser bought
+        // a third weapon, at 250, past the 100 left, once the depot shows the laser bought and the wallet the 100
         Assert.True(Frames.RunUntil(() => { GarageDepot.ShowCategory(depot, CubeCategory.Hardware); return Array.Find(depot.GetComponentsInChildren<DepotCubeButton>(), b => b.type.ID == Laser).numberOwnesLabel.text == "1"; }, 20), "the depot never showed the laser bought");
+        Assert.True(Frames.RunUntil(() => GarageRoot.Get<IWallet>().GetCurrentBalance().softCurrency == 100, 20), "the wallet never showed the robot points left");
         NotEnoughMoneyDialog notEnough = depot.GetComponentInChildren<DepotCartLayout>().notEnoughGCDialog;
         Assert.False(notEnough.gameObject.activeSelf);
         GarageDepot.AddToCart(depot, Laser);
