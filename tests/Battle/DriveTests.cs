@@ -47,11 +47,11 @@ namespace Tests.Battle
 
         /// <summary>
         /// From a new account's garage, as the player builds: the movement parts bought in the depot (under the chassis
-        /// category; the account owns its jets), each placed on the robot's top in build mode, the robot saved as build
-        /// mode is left and the planet dialogue's practice button clicked; returns the robot's body once it has stood a
-        /// second on the spawn point with no key held.
+        /// category; the account owns its jets), each placed in build mode on the face the centre key and the part's keys
+        /// bring under the crosshair, the robot saved as build mode is left and the planet dialogue's practice button
+        /// clicked; returns the robot's body once it has stood a second on the spawn point with no key held.
         /// </summary>
-        Rigidbody BuiltAndPractised(params (uint type, string name)[] parts)
+        Rigidbody BuiltAndPractised(params (uint type, string name, int[] keys)[] parts)
         {
             GarageLogIn.Start();
             string user = "drive-" + Guid.NewGuid().ToString("N");
@@ -70,7 +70,7 @@ namespace Tests.Battle
             GarageRoot.Press(-700118394);
             foreach (var part in parts)
             {
-                GarageRoot.PlaceOnTop(part.name);
+                GarageRoot.PlaceOnTop(part.name, part.keys);
             }
             GarageRoot.Press(-700118661);
             Assert.True(Frames.RunUntil(() => new MachineModel(account.Slots[0].RobotData).GetCubes().GetCubeCount() == 1 + parts.Length, 20), "the robot was never saved with its parts");
@@ -86,7 +86,7 @@ namespace Tests.Battle
         [Fact]
         public void ARotorOnTheChassisLiftsTheRobotOffTheGround()
         {
-            Rigidbody robot = BuiltAndPractised((GameScenes.Rotor, "rotor"));
+            Rigidbody robot = BuiltAndPractised((GameScenes.Rotor, "rotor", new int[0]));
             float start = robot.worldCenterOfMass.y;
             Assert.True(Vector3.Angle(robot.transform.up, Vector3.up) < 5f, "the rotor tipped the robot: " + robot.rotation.eulerAngles);
 
@@ -96,19 +96,20 @@ namespace Tests.Battle
             Assert.True(Vector3.Angle(robot.transform.up, Vector3.up) < 5f, "the rotor tipped the robot: " + robot.rotation.eulerAngles);
         }
 
+        // the account's two jets on the robot's centre line: the first on the chassis's top, the second on the first's
+        // front, which a nudge right (the crosshair's ray, along the bay's diagonal, meets the robot's column on its edge)
+        // brings under the crosshair; their thrust pushes the robot straight on
         [Fact]
-        public void HoldingForwardFiresTheRobotsJetAndPushesTheRobot()
+        public void HoldingForwardFiresTheRobotsTwoJetsAndPushesItStraightOn()
         {
-            _battle.SignIn("drive-" + Guid.NewGuid().ToString("N"));
-            _battle.Start(PracticeBattle.Robot((PracticeBattle.Jet, 1, 1, 1)));
-            Rigidbody robot = _battle.Mine.moduleList[0].rigidBody;
-            Frames.RunUntil(() => false, 0.5f);
-            Assert.Equal(0f, robot.velocity.z, 2);
+            Rigidbody robot = BuiltAndPractised((GameScenes.Jet, "jet", new int[0]), (GameScenes.Jet, "jet", new[] { -700111284 }));
+            float spin = 0f;
 
             EngineHost.SetAxis(Forward, 1f);
 
-            Assert.True(Frames.RunUntil(() => robot.velocity.z > 9f, 3), "the jet did not push the robot: " + robot.velocity);
-            Assert.True(robot.velocity.z < 10.5f);
+            // (the robot rocks a degree or two on the chassis's front edge, which the jets' thrust above it presses down)
+            Assert.True(Frames.RunUntil(() => (spin = Mathf.Max(spin, Mathf.Abs(robot.angularVelocity.y))) >= 0f && robot.velocity.z > 9f, 3), "the jets did not push the robot: " + robot.velocity + " " + robot.angularVelocity);
+            Assert.True(spin < 0.5f && robot.velocity.z < 10.5f, "the jets turned the robot: " + spin + " " + robot.velocity);
         }
 
         [Fact]
