@@ -51,24 +51,28 @@ internal sealed class PhysicsLayers
     public static int LocalCubes = LayerIndex11;
     public static int zxg = LayerIndex22;
     /// <summary>
-    /// Target colliders: the two machine layers of MovingMask (the local machine, other machines),
-    /// the selectable but unshootable layer of machines waiting for a world switch (in TurretMask,
-    /// not in ShotMask), and the team base and fusion tower layers that ShotMask adds.
+    /// Target colliders. The first commit's ground rays (hover blade, skis, rotor, tracks, wheels:
+    /// MovingMask, TurretMask) look on LayerIndex12 and LayerIndex14, its culling gives those two the
+    /// terrain's distance and its AI probes LayerIndex14 for the slope ahead, so they are the level's;
+    /// the machines stand on the two layers that ShotMask and CharacterCollisionMask both add to them
+    /// (the local machine, other machines), which CameraBlockMask leaves out. Machines waiting for a world switch
+    /// are on the selectable but unshootable layer (in TurretMask, not in ShotMask); the team base and
+    /// fusion tower on the two solid layers that ProjectileHitMask adds to the shield's.
     /// </summary>
-    public static int LocalPlayerLayer = LayerIndex12;
-    public static int ActiveTargetLayer = LayerIndex12;
-    public static int RemotePlayerLayer = LayerIndex14;
+    public static int LocalPlayerLayer = LayerIndex19;
+    public static int ActiveTargetLayer = LayerIndex19;
+    public static int RemotePlayerLayer = LayerIndex21;
     /// <summary>
     /// The AI machines' colliders (built by the game itself) stand on the other machines' layer,
     /// where their rebuilds after a hit put them.
     /// </summary>
-    public static int LocalColliders = LayerIndex14;
-    public static int TargetLayer = LayerIndex14;
+    public static int LocalColliders = LayerIndex21;
+    public static int TargetLayer = LayerIndex21;
     public static int SwitchingPlayerLayer = LayerIndex15;
     public static int PendingSwitchTargetLayer = LayerIndex15;
     public static int ExcludedLockLayer = LayerIndex15;
-    public static int TeamBaseLayer = LayerIndex19;
-    public static int FusionTowerLayer = LayerIndex21;
+    public static int TeamBaseLayer = LayerIndex4;
+    public static int FusionTowerLayer = LayerIndex6;
     /// <summary>
     /// Stops projectiles and shots (ProjectileHitMask, ShotMask) but not machines.
     /// </summary>
@@ -103,7 +107,10 @@ internal sealed class PhysicsLayers
     public static int ShotMask = (1 << LayerIndex2 | 1 << LayerIndex12 | 1 << LayerIndex14 | 1 << LayerIndex19 | 1 << LayerIndex21);
     public static int HeadLayerMask = (1 << LayerIndex2);
     public static int ZoneLayerMask = (1 << LayerIndex6);
-    public static int ZoneAndGroundMask = (1 << LayerIndex4 | 1 << LayerIndex6);
+    /// <summary>
+    /// The level's two layers, which its ground and walls stand on.
+    /// </summary>
+    public static int ZoneAndGroundMask = (1 << LayerIndex12 | 1 << LayerIndex14);
     /// <summary>
     /// CharacterCollisionMask plus LayerIndex15.
     /// </summary>
@@ -118,24 +125,27 @@ internal sealed class PhysicsLayers
     public static int CameraBlockMask = (1 << LayerIndex6 | 1 << LayerIndex4 | 1 << LayerIndex3 | 1 << LayerIndex12 | 1 << LayerIndex14);
     public static int SelectionMask = (1 << LayerIndex14 | 1 << LayerIndex12 | 1 << LayerIndex15);
     /// <summary>
-    /// The ground is the layer ZoneAndGroundMask adds to the zone layer.
+    /// The ground is the level's two layers, the ones the movement parts' ground rays look on.
     /// </summary>
-    public static int GroundMask = (1 << LayerIndex4);
+    public static int GroundMask = (1 << LayerIndex12 | 1 << LayerIndex14);
     public static int zye = ZoneAndGroundMask;
     public static int zyk = MovingMask;
     public static int ObstacleMask = ZoneAndGroundMask;
     public static int PingMask = (ZoneAndGroundMask | MovingMask);
     public static int CAST_PLAYER_MASK = CharacterCollisionMask;
     public static int LockOnMask = ShotMask;
-    public static int ShieldAndRigidbodyMask = ShotMask;
-    public static int LAYER_FILTER_DAMAGE = ShotMask;
-    public static int LAYER_FILTER_DAMAGE_PLAYER = MovingMask;
+    public static int ShieldAndRigidbodyMask = (1 << LayerIndex2 | 1 << LayerIndex19 | 1 << LayerIndex21);
+    /// <summary>
+    /// What the player's shots and crosshair meet: ShotMask, the team base and the fusion tower.
+    /// </summary>
+    public static int LAYER_FILTER_DAMAGE = (ShotMask | 1 << LayerIndex4 | 1 << LayerIndex6);
+    public static int LAYER_FILTER_DAMAGE_PLAYER = (1 << LayerIndex19 | 1 << LayerIndex21);
     /// <summary>
     /// What an AI's shots (and a non-player's ion cannon) hit: the local player's machine and the
     /// other machines.
     /// </summary>
-    public static int LAYER_FILTER_DAMAGE_ENEMY = (1 << LayerIndex12 | 1 << LayerIndex14);
-    public static int LAYER_FILTER_DAMAGE_OTHERS = (1 << LayerIndex14 | 1 << LayerIndex19 | 1 << LayerIndex21 | 1 << LayerIndex2);
+    public static int LAYER_FILTER_DAMAGE_ENEMY = (1 << LayerIndex19 | 1 << LayerIndex21);
+    public static int LAYER_FILTER_DAMAGE_OTHERS = (1 << LayerIndex21 | 1 << LayerIndex4 | 1 << LayerIndex6 | 1 << LayerIndex2);
     public static int LAYER_FILTER_ENVIRONMENT = ZoneAndGroundMask;
     public static int LAYER_FILTER_SHIELD = (1 << LayerIndex2);
     public static int LAYER_FILTER_DAMAGE_PLAYERS_AND_ENVIRONMENT = (LAYER_FILTER_DAMAGE_PLAYER | LAYER_FILTER_ENVIRONMENT);

@@ -36,7 +36,7 @@ internal sealed class TargetingEngine : INodeEngine<INode>, ITickable
             return;
 
         Ray ray = camera.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0f));
-        RaycastHit[] hits = Physics.RaycastAll(ray, camera.farClipPlane, PhysicsLayers.ShotMask);
+        RaycastHit[] hits = Physics.RaycastAll(ray, camera.farClipPlane, PhysicsLayers.LAYER_FILTER_DAMAGE);
 
         for (int i = 0; i < _localWeapons.Count; i++)
         {

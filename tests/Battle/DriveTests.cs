@@ -118,9 +118,18 @@ namespace Tests.Battle
 
             EngineHost.SetAxis(Forward, 1f);
 
-            // up to the blade's top speed (2) and a quarter more before its brake holds it back
+            // up to the blade's top speed (2) and a quarter more before its brake holds it back, held over the level's
+            // ground at its hover height; the turn key turns it
             Assert.True(Frames.RunUntil(() => robot.velocity.z > 1.5f, 3), "the hover blade did not drive the robot: " + robot.velocity);
-            Assert.True(robot.velocity.z < 2.5f);
+            Frames.RunUntil(() => false, 2f);
+            Assert.InRange(robot.velocity.z, 1.5f, 2.5f);
+            Assert.InRange(robot.position.y, 1.4f, 2f);
+
+            EngineHost.SetAxis(Forward, 0f);
+            EngineHost.SetAxis(Right, 1f);
+
+            Assert.True(Frames.RunUntil(() => robot.transform.forward.x > 0.7f, 2), "the hover blade did not turn the robot: " + robot.rotation.eulerAngles);
+            Assert.InRange(robot.position.y, 1.4f, 2f);
         }
 
         [Fact]

@@ -42,7 +42,7 @@ public static partial class GameScenes
             next.transform.position = new Vector3(0f, 0f, 10f);
             start.NextNode = next.AddComponent<Simulation.SinglePlayer.PathNode>();
             level.AddComponent<Simulation.SinglePlayer.PathController>().StartingNode = start;
-            GameObject wall = new GameObject("wall") { layer = PhysicsLayers.LayerIndex4 };
+            GameObject wall = new GameObject("wall") { layer = PhysicsLayers.LayerIndex14 };
             wall.transform.SetParent(root.transform);
             wall.transform.position = new Vector3(20f, 0f, 26.5f);
             wall.AddComponent<BoxCollider>().size = new Vector3(1f, 100f, 13f);
@@ -58,7 +58,7 @@ public static partial class GameScenes
         deadCubes.protoniumDestroy_N = new GameObject("protoniumN");
         deadCubes.protoniumDestroy_E = new GameObject("protoniumE");
         spawn.AddComponent<MachineTeleportData>().ExplosionPrefab = new GameObject("explosion");
-        GameObject ground = new GameObject("ground") { layer = PhysicsLayers.LayerIndex4 };
+        GameObject ground = new GameObject("ground") { layer = PhysicsLayers.LayerIndex14 };
         ground.transform.parent = root.transform;
         ground.transform.position = new Vector3(0f, -0.5f, 0f);
         ground.AddComponent<BoxCollider>().size = new Vector3(2000f, 1f, 2000f);

@@ -36,7 +36,7 @@ public static partial class GameScenes
         shield.capsuleCollider.radius = 5f;
         Simulation.NormalModeBattleStatsView stats = (Simulation.NormalModeBattleStatsView)EngineHost.AddSceneObject(root, typeof(Simulation.NormalModeBattleStatsView));
         stats.TowerHexagons = Array.ConvertAll(MultiplayerChildren(stats.gameObject, (int)LayerPosition.count, "hexagon"), h => h.AddComponent<UISprite>());
-        GameObject ground = new GameObject("ground") { layer = PhysicsLayers.LayerIndex4 };
+        GameObject ground = new GameObject("ground") { layer = PhysicsLayers.LayerIndex14 };
         ground.transform.parent = root.transform;
         ground.transform.position = new Vector3(0f, -2.5f, 0f);
         ground.AddComponent<BoxCollider>().size = new Vector3(2000f, 1f, 2000f);
