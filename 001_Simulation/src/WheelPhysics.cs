@@ -2,9 +2,10 @@
  * The wheel forces of one machine. Each physics step, every grounded wheel collider of the
  * machine pushes the body up by its suspension spring and damper, drives it along the wheel's
  * heading by motor torque over radius, brakes against the rolling speed, and grips sideways by
- * its sideways friction stiffness, all at the ground contact. The damper, the brake and the
- * sideways grip stop at most the contact's speed within the step, as the engine's solver holds a
- * stiff vehicle (a track's damper of 4500 on a robot of 11 mass would throw it up in one step).
+ * its sideways friction stiffness, all at the ground contact. The spring puts back at most the
+ * compression, and the damper, the brake and the sideways grip stop at most the contact's speed,
+ * within the step, as the engine's solver holds a stiff vehicle (a track's spring of 35000 and
+ * damper of 4500 on a robot of 11 mass would throw it up in one step).
  * A wheel handed over takes the collider on its wheel object (one is added if it has none), sized
  * from its data, and its wheel parts are told it is active.
  */
@@ -99,7 +100,8 @@ internal sealed class WheelPhysics
 		float compression = Mathf.Clamp(wheel.suspensionDistance + wheel.radius - Vector3.Distance(origin, hit.point), 0f, wheel.suspensionDistance);
 		Vector3 pointVelocity = _body.GetPointVelocity(hit.point);
 		JointSpring spring = wheel.suspensionSpring;
-		float suspension = Mathf.Max(0f, spring.spring * compression - Mathf.Min(spring.damper, PointMass(hit.point, up) / deltaTime) * Vector3.Dot(pointVelocity, up));
+		float pointMass = PointMass(hit.point, up);
+		float suspension = Mathf.Max(0f, Mathf.Min(spring.spring, pointMass / (deltaTime * deltaTime)) * compression - Mathf.Min(spring.damper, pointMass / deltaTime) * Vector3.Dot(pointVelocity, up));
 		Vector3 force = up * suspension;
 
 		float load = Mathf.Max(suspension, _body.mass * Physics.gravity.magnitude / Mathf.Max(1, _wheels.Count));

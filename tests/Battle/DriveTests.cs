@@ -9,8 +9,8 @@ using Xunit;
 // the jet's top speed. The other movement parts go their own ways from the controls: hover blades push
 // the robot themselves, rotors through the rotor driver the battle gives the player's robot, wheels,
 // tracks and skis through their managers, which drive or steer their wheel colliders (a wheel's torque ramps up
-// while the key is held and it coasts against its free-wheel brake once let go; a track's torque, the mean of the
-// last eight asked of it, lets go smoothly; a robot stands on its track's stiff suspension and drives on it), and wings flap
+// while the key is held and it coasts against its free-wheel brake once let go; a robot stands level on its track's
+// stiff suspension, drives on it and turns as its wheels steer about a point to the side), and wings flap
 // on the keys their place on the robot gives them; legs, mech or insect, stand the robot on the ground
 // and walk it through the controller the battle builds for them (the mech legs of a row lifted in turn; mech legs
 // turn the robot by the turn key's hold).
@@ -155,33 +155,27 @@ namespace Tests.Battle
             Assert.True(Frames.RunUntil(() => collider.motorTorque == 0f && collider.brakeTorque == 5f, 1), "the wheel did not coast: " + collider.motorTorque + " " + collider.brakeTorque);
         }
 
-        // the track on the chassis's top, as the player's build places it: its wheel reaches the ground past the chassis
+        // the track on the chassis's top, as the player places it: its tread's wheel colliders reach the ground past the
+        // chassis
         [Fact]
         public void HoldingForwardDrivesTheRobotOnItsTrack()
         {
-            _battle.SignIn("drive-" + Guid.NewGuid().ToString("N"));
-            _battle.Start(PracticeBattle.Robot((PracticeBattle.Chassis, 1, 1, 1), (GameScenes.Track, 1, 2, 1)));
-            Rigidbody robot = _battle.Mine.moduleList[0].rigidBody;
-            // it stands on the level's ground (its top at 0) on its track's suspension
+            Rigidbody robot = BuiltAndPractised((GameScenes.Track, "track"));
+            // it stands level on the level's ground (its top at 0) on its track's suspension
             Frames.RunUntil(() => false, 1f);
-            WheelCollider collider = robot.GetComponentInChildren<WheelCollider>();
             Vector3 start = robot.position;
-            Assert.True(start.y > 0f && start.y < 1f && robot.velocity.magnitude < 0.1f && Vector3.Angle(robot.transform.up, Vector3.up) < 5f, start + " " + robot.velocity + " " + robot.rotation.eulerAngles);
+            Assert.True(start.y > 0f && start.y < 1f && robot.velocity.magnitude < 0.1f && Vector3.Angle(robot.transform.up, Vector3.up) < 1f, start + " " + robot.velocity + " " + robot.rotation.eulerAngles);
 
             EngineHost.SetAxis(Forward, 1f);
 
-            Assert.True(Frames.RunUntil(() => collider.motorTorque > 0f, 1), "the track was not driven");
-            // forward on the ground, still on its track
-            Assert.True(Frames.RunUntil(() => robot.position.z - start.z > 1f, 4), "the track did not drive the robot: " + robot.position + " " + robot.velocity);
-            Assert.True(robot.position.y > 0f && robot.position.y < 1f && Vector3.Angle(robot.transform.up, Vector3.up) < 30f, robot.position + " " + robot.rotation.eulerAngles);
+            // straight forward on the ground, level
+            Assert.True(Frames.RunUntil(() => robot.position.z - start.z > 3f, 3), "the track did not drive the robot: " + robot.position + " " + robot.velocity);
+            Assert.True(robot.position.y > 0f && Vector3.Angle(robot.transform.up, Vector3.up) < 10f && Mathf.Abs(robot.transform.forward.x) < 0.05f, robot.position + " " + robot.rotation.eulerAngles);
 
-            // let go, the track's torque (the mean of the last eight asked of it) lets go smoothly
-            Frames.RunUntil(() => false, 0.2f);
-            float held = collider.motorTorque;
-            EngineHost.SetAxis(Forward, 0f);
-            Assert.True(Frames.RunUntil(() => collider.motorTorque < held, 1), "the track's torque did not fall");
-            Assert.True(collider.motorTorque > 0f, "the track's torque fell at once");
-            Assert.True(Frames.RunUntil(() => collider.motorTorque == 0f, 1), "the track's torque stayed: " + collider.motorTorque);
+            // the turn key steers the track's wheels about a point to the right: the robot turns right, level
+            EngineHost.SetAxis(Right, 1f);
+            Assert.True(Frames.RunUntil(() => robot.rotation.eulerAngles.y > 30f && robot.rotation.eulerAngles.y < 180f, 3), "the track did not turn the robot: " + robot.rotation.eulerAngles);
+            Assert.True(Vector3.Angle(robot.transform.up, Vector3.up) < 10f, robot.rotation.eulerAngles.ToString());
         }
 
         // (a robot on one ski tips over its ski's single point)

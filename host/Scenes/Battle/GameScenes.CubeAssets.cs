@@ -45,7 +45,7 @@ public static partial class GameScenes
             } },
         { Track, cube =>
             {
-                AddWheelColliders(cube);
+                AddTrackWheelColliders(cube);
                 Simulation.CubeTankTrack track = cube.AddComponent<Simulation.CubeTankTrack>();
                 track.friction = new TankTrackFriction();
                 cube.AddComponent<Simulation.TankTrackGraphics>().trackScroll = new Simulation.TrackScrollItem { scrollingMaterial = new Material((Shader)null) };
@@ -119,6 +119,24 @@ public static partial class GameScenes
         GameObject wheel = new GameObject("wheel");
         wheel.transform.SetParent(cube.transform);
         cube.AddComponent<Simulation.WheelColliderCreator>().wheelObj = new[] { new Simulation.WheelColliderData { wheelObj = wheel.transform, radius = 0.5f, suspensionDistance = 0.3f } };
+        cube.AddComponent<Simulation.WheelColliderNodeHolder>();
+    }
+
+    // A track's wheel colliders, made when the robot is built: one under each corner of its collider, the tread's
+    // width and length, of the wheel's size.
+    static void AddTrackWheelColliders(GameObject cube)
+    {
+        Vector3 half = cube.GetComponent<BoxCollider>().size * 0.5f;
+        List<Simulation.WheelColliderData> wheels = new List<Simulation.WheelColliderData>();
+        foreach (float x in new[] { -half.x, half.x })
+            foreach (float z in new[] { -half.z, half.z })
+            {
+                GameObject wheel = new GameObject("wheel");
+                wheel.transform.SetParent(cube.transform);
+                wheel.transform.localPosition = new Vector3(x, 0f, z);
+                wheels.Add(new Simulation.WheelColliderData { wheelObj = wheel.transform, radius = 0.5f, suspensionDistance = 0.3f });
+            }
+        cube.AddComponent<Simulation.WheelColliderCreator>().wheelObj = wheels.ToArray();
         cube.AddComponent<Simulation.WheelColliderNodeHolder>();
     }
 
