@@ -115,7 +115,7 @@ namespace Tests.Battle
         [Fact]
         public void HoldingForwardDrivesTheRobotOnItsHoverBlade()
         {
-            Rigidbody robot = StartWith(GameScenes.HoverBlade);
+            Rigidbody robot = BuiltAndPractised((GameScenes.HoverBlade, "hoverblade", new int[0]));
 
             EngineHost.SetAxis(Forward, 1f);
 
@@ -170,7 +170,7 @@ namespace Tests.Battle
         [Fact]
         public void HoldingForwardDrivesTheRobotOnItsTrack()
         {
-            Rigidbody robot = BuiltAndPractised((GameScenes.Track, "track"));
+            Rigidbody robot = BuiltAndPractised((GameScenes.Track, "track", new int[0]));
             // it stands level on the level's ground (its top at 0) on its track's suspension
             Frames.RunUntil(() => false, 1f);
             Vector3 start = robot.position;
