@@ -29,6 +29,7 @@ public class TestModeBattleTests : IDisposable
     {
         string user = "testmode-" + Guid.NewGuid().ToString("N");
         Tests.Garage.GarageLogIn.LogIn(user);
+        Tests.Garage.GarageRoot.WaitUntilOpen();
 
         UIStandIn.Click(UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<Mothership.TestModeButton>(true).gameObject);
 

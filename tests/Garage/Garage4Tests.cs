@@ -35,6 +35,7 @@ public class Garage4Tests : IDisposable
         robot.GetCubes().AddCube(new OrientationCodec { SessionId = 1, Position = new Byte3(10, 1, 10) });
         second.RobotData = robot.GetCompressedRobotData();
         GarageLogIn.LogIn(user);
+        GarageRoot.WaitUntilOpen();
 
         // the garage key opens the garage screen
         GarageView garage = UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<GarageView>(true);

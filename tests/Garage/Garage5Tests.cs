@@ -30,6 +30,7 @@ public class Garage5Tests : IDisposable
         string user = "bays-" + Guid.NewGuid().ToString("N");
         PlayerAccount account = GameServicesServer.State.AccountOf(user);
         GarageLogIn.LogIn(user);
+        GarageRoot.WaitUntilOpen();
         GarageView garage = UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<GarageView>(true);
         GarageRoot.Press(GarageKey);
         Assert.True(garage.IsActive(), "the garage screen never opened");

@@ -102,10 +102,12 @@ namespace Tests.Social
         }
 
         /// <summary>
-        /// The player presses the social key, which opens the garage's social screen (its friends tab on).
+        /// The player presses the social key, which opens the garage's social screen (its friends tab on), once the
+        /// garage has opened and let the keys in.
         /// </summary>
         public static void OpenSocialScreen()
         {
+            Tests.Garage.GarageRoot.WaitUntilOpen();
             Press(ResourceStrings.Lookup(-700118379));
             Assert.True(Find<global::Social>().gameObject.activeInHierarchy, "the social key did not open the social screen");
         }
