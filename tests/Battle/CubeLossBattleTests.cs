@@ -58,6 +58,8 @@ namespace Tests.Battle
             GarageDepot.AddToCart(depot, GameScenes.Wheel);
             GarageDepot.Confirm(depot);
             Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return account.Cubes.ContainsKey(PracticeBattle.Laser) && account.Cubes.ContainsKey(GameScenes.Wheel); }, 20), "the wheel and laser were never bought\n" + GarageDepot.Errors());
+            // the cube selector lays out the cubes the garage holds as it opens: once the garage holds the bought ones
+            Assert.True(Frames.RunUntil(() => GarageRoot.Get<CubeInventory>().HasCube(new CubeTypeID(PracticeBattle.Laser)) && GarageRoot.Get<CubeInventory>().HasCube(new CubeTypeID(GameScenes.Wheel)), 20), "the garage never held the bought wheel and laser");
 
             WeaponReorderView loadout = UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<WeaponReorderView>(true);
             Place("wheel");

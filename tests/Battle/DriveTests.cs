@@ -66,6 +66,8 @@ namespace Tests.Battle
             }
             GarageDepot.Confirm(depot);
             Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return Array.TrueForAll(parts, p => account.Cubes.ContainsKey(p.type)); }, 20), "the parts were never bought\n" + GarageDepot.Errors());
+            // the cube selector lays out the cubes the garage holds as it opens: once the garage holds the bought ones
+            Assert.True(Frames.RunUntil(() => Array.TrueForAll(parts, p => GarageRoot.Get<CubeInventory>().HasCube(new CubeTypeID(p.type))), 20), "the garage never held the bought parts");
             GarageRoot.Press(-700118362);
             GarageRoot.Press(-700118394);
             foreach (var part in parts)

@@ -43,6 +43,8 @@ public class Garage15Tests : IDisposable
         GarageDepot.AddToCart(depot, GameScenes.Wheel);
         GarageDepot.Confirm(depot);
         Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return account.Cubes.ContainsKey(GameScenes.Wheel); }, 20), "the wheel was never bought\n" + GarageDepot.Errors());
+        // the cube selector lays out the cubes the garage holds as it opens: once the garage holds the bought one
+        Assert.True(Frames.RunUntil(() => GarageRoot.Get<CubeInventory>().HasCube(new CubeTypeID(GameScenes.Wheel)), 20), "the garage never held the bought wheel");
         GarageRoot.Press(GarageKey);
         GarageRoot.Press(BuildModeKey);
         int saves = 0;

@@ -56,6 +56,8 @@ public class Garage8Tests : IDisposable
         GarageDepot.AddToCart(depot, 3);
         GarageDepot.Confirm(depot);
         Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return account.Cubes.ContainsKey(3); }, 20), "the weapons were never bought\n" + GarageDepot.Errors());
+        // the cube selector lays out the cubes the garage holds as it opens: once the garage holds the bought ones
+        Assert.True(Frames.RunUntil(() => GarageRoot.Get<CubeInventory>().HasCube(new CubeTypeID(3)), 20), "the garage never held the bought weapons");
 
         WeaponReorderView loadout = UnityEngine.Object.FindObjectOfType<EditorContext>().GetComponentInChildren<WeaponReorderView>(true);
         GarageRoot.Press(GarageKey);
