@@ -192,6 +192,9 @@ public class Garage11Tests : IDisposable
         Assert.True(Frames.RunUntil(() => !dialog.gameObject.activeSelf, 20), "the robot was never sold\n" + Errors());
         Assert.Equal(250u, account.SoftCurrency);
         Assert.Empty(account.Slots[0].RobotData);
+        // the sale reloads the garage, its keys held back meanwhile, and refreshes the wallet the cart reads
+        GarageRoot.WaitUntilOpen();
+        Assert.True(Frames.RunUntil(() => GarageRoot.Get<IWallet>().GetCurrentBalance().softCurrency == 250, 20), "the wallet never showed the sale's robot points");
 
         CubeDepot depot = GarageDepot.Open();
         GarageDepot.ShowCategory(depot, CubeCategory.Hardware);

@@ -51,7 +51,8 @@ public class Garage29Tests : IDisposable
         Assert.True(Frames.RunUntil(() => screen.successPanel.activeSelf, 20), "the code was never redeemed\n" + GarageDepot.Errors());
         Assert.Equal(string.Empty, screen.codeInput.value);
 
-        // the code's 100 robot points buy it
+        // the code's 100 robot points buy it, once the wallet the cart reads shows them
+        Assert.True(Frames.RunUntil(() => GarageRoot.Get<Mothership.IWallet>().GetCurrentBalance().softCurrency == 300, 20), "the wallet never showed the code's robot points");
         GarageDepot.AddToCart(depot, 2);
         GarageDepot.Confirm(depot);
         Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return account.Cubes.ContainsKey(2); }, 20), "the code's robot points never bought the cube\n" + GarageDepot.Errors());
