@@ -2,7 +2,9 @@
 // gravity to the velocities (with drag) and moves the transform, rotating about the centre of mass (the centre of
 // its colliders, weighted by their volume, until one is set). Its box
 // colliders rest on the static box colliders (those of no body): a corner that went into one is put back on
-// its nearest face, and the body loses its velocity into that face at the corner (no bounce, no friction). A body
+// its nearest face, and the body loses its velocity into that face at the corner (no bounce) and its sliding along
+// it up to the friction (the two colliders' materials' dynamic friction averaged, 0.6 without one) times the
+// impulse the face pushed back with. A body
 // whose object is deactivated or activated is out of the simulation in between and comes back at rest.
 using System.Collections.Generic;
 
@@ -131,7 +133,7 @@ namespace UnityEngine
         {
             if (isKinematic) return;
             List<Vector3> points = new List<Vector3>(), normals = new List<Vector3>();
-            List<float> depths = new List<float>();
+            List<float> depths = new List<float>(), frictions = new List<float>();
             foreach (BoxCollider box in GetComponentsInChildren<BoxCollider>())
             {
                 if (!box.enabled || box.isTrigger || box.attachedRigidbody != this) continue;
@@ -149,6 +151,7 @@ namespace UnityEngine
                         points.Add(corner);
                         normals.Add(normal);
                         depths.Add(depth);
+                        frictions.Add((Friction(box) + Friction(other)) / 2f);
                     }
                 }
             }
@@ -161,20 +164,38 @@ namespace UnityEngine
                 if (left > 0f) move += normals[i] * left;
             }
             position += move;
-            // the velocity into the faces taken away at the corners, a few passes over them
+            // the velocity into the faces taken away at the corners by what each face pushes back with (never a
+            // pull), and the sliding along them up to the friction times that, a few passes over them
+            float[] pushed = new float[points.Count];
+            Vector3[] rubbed = new Vector3[points.Count];
             for (int pass = 0; pass < 4; pass++)
             {
                 for (int i = 0; i < points.Count; i++)
                 {
-                    Vector3 r = points[i] + move - worldCenterOfMass, n = normals[i];
-                    float into = Vector3.Dot(GetPointVelocity(points[i] + move), n);
-                    if (into >= 0f) continue;
-                    float k = 1f / mass + Vector3.Dot(n, Vector3.Cross(InverseInertia(Vector3.Cross(r, n)), r));
-                    Vector3 impulse = n * (-into / k);
-                    velocity += impulse / mass;
-                    angularVelocity += InverseInertia(Vector3.Cross(r, impulse));
+                    Vector3 p = points[i] + move, r = p - worldCenterOfMass, n = normals[i];
+                    float into = Vector3.Dot(GetPointVelocity(p), n);
+                    float j = Mathf.Max(pushed[i] - into / Reach(r, n), 0f) - pushed[i];
+                    pushed[i] += j;
+                    Push(r, n * j);
+                    Vector3 slip = Vector3.ProjectOnPlane(GetPointVelocity(p), n);
+                    if (pushed[i] <= 0f || slip == Vector3.zero) continue;
+                    Vector3 rub = rubbed[i] - slip / Reach(r, slip.normalized);
+                    if (rub.magnitude > frictions[i] * pushed[i]) rub = rub.normalized * frictions[i] * pushed[i];
+                    Push(r, rub - rubbed[i]);
+                    rubbed[i] = rub;
                 }
             }
+        }
+
+        static float Friction(Collider c) { return c.sharedMaterial != null ? c.sharedMaterial.dynamicFriction : 0.6f; }
+
+        // the change of the velocity along d at r from the centre of mass that an impulse of one along d makes
+        float Reach(Vector3 r, Vector3 d) { return 1f / mass + Vector3.Dot(d, Vector3.Cross(InverseInertia(Vector3.Cross(r, d)), r)); }
+
+        void Push(Vector3 r, Vector3 impulse)
+        {
+            velocity += impulse / mass;
+            angularVelocity += InverseInertia(Vector3.Cross(r, impulse));
         }
     }
 }

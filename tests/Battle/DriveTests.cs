@@ -48,8 +48,9 @@ namespace Tests.Battle
         /// <summary>
         /// From a new account's garage, as the player builds: the movement parts bought in the depot (under the chassis
         /// category; the account owns its jets), each placed in build mode on the face the centre key and the part's keys
-        /// bring under the crosshair, the robot saved as build mode is left and the planet dialogue's practice button
-        /// clicked; returns the robot's body once it has stood a second on the spawn point with no key held.
+        /// bring under the crosshair (a part of no name: the cube there deleted), the robot saved as build mode is left and
+        /// the planet dialogue's practice button clicked; returns the robot's body once it has stood a second on the spawn
+        /// point with no key held.
         /// </summary>
         Rigidbody BuiltAndPractised(params (uint type, string name, int[] keys)[] parts)
         {
@@ -62,7 +63,7 @@ namespace Tests.Battle
             GarageDepot.ShowCategory(depot, CubeCategory.Chassis);
             foreach (var part in parts)
             {
-                if (part.type != GameScenes.Jet) GarageDepot.AddToCart(depot, part.type);
+                if (part.type != GameScenes.Jet && part.name != null) GarageDepot.AddToCart(depot, part.type);
             }
             GarageDepot.Confirm(depot);
             Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return Array.TrueForAll(parts, p => account.Cubes.ContainsKey(p.type)); }, 20), "the parts were never bought\n" + GarageDepot.Errors());
@@ -70,12 +71,20 @@ namespace Tests.Battle
             Assert.True(Frames.RunUntil(() => Array.TrueForAll(parts, p => GarageRoot.Get<CubeInventory>().HasCube(new CubeTypeID(p.type))), 20), "the garage never held the bought parts");
             GarageRoot.Press(-700118362);
             GarageRoot.Press(-700118394);
+            int cubes = 1;
             foreach (var part in parts)
             {
-                GarageRoot.PlaceOnTop(part.name, part.keys);
+                if (part.name != null) GarageRoot.PlaceOnTop(part.name, part.keys);
+                else
+                {
+                    Array.ForEach(part.keys, GarageRoot.Press);
+                    Frames.RunUntil(() => false, 0.5f);
+                    GarageRoot.Click(1);
+                }
+                cubes += part.name != null ? 1 : -1;
             }
             GarageRoot.Press(-700118661);
-            Assert.True(Frames.RunUntil(() => new MachineModel(account.Slots[0].RobotData).GetCubes().GetCubeCount() == 1 + parts.Length, 20), "the robot was never saved with its parts");
+            Assert.True(Frames.RunUntil(() => new MachineModel(account.Slots[0].RobotData).GetCubes().GetCubeCount() == cubes, 20), "the robot was never saved with its parts");
             UIStandIn.Click(Tests.Social.GarageScene.Find<EnterPlanetSinglePlayerButton>().gameObject);
             Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<SimulationContextSinglePlayerAI>() != null, 40), "no practice battle: " + EngineHost.CurrentScene);
             _battle.Enter(user);
@@ -100,16 +109,17 @@ namespace Tests.Battle
 
         // the account's two jets on the robot's centre line: the first on the chassis's top, the second on the first's
         // front, which a nudge right (the crosshair's ray, along the bay's diagonal, meets the robot's column on its edge)
-        // brings under the crosshair; their thrust pushes the robot straight on
+        // brings under the crosshair, then the chassis deleted (the centre key and a nudge up bring its side): their thrust
+        // at their centre of mass pushes the robot straight on (above the chassis, the ground's friction under it tips
+        // the robot onto its nose)
         [Fact]
         public void HoldingForwardFiresTheRobotsTwoJetsAndPushesItStraightOn()
         {
-            Rigidbody robot = BuiltAndPractised((GameScenes.Jet, "jet", new int[0]), (GameScenes.Jet, "jet", new[] { -700111284 }));
+            Rigidbody robot = BuiltAndPractised((GameScenes.Jet, "jet", new int[0]), (GameScenes.Jet, "jet", new[] { -700111284 }), (GameScenes.Chassis, null, new[] { -700111318, -700110959 }));
             float spin = 0f;
 
             EngineHost.SetAxis(Forward, 1f);
 
-            // (the robot rocks a degree or two on the chassis's front edge, which the jets' thrust above it presses down)
             Assert.True(Frames.RunUntil(() => (spin = Mathf.Max(spin, Mathf.Abs(robot.angularVelocity.y))) >= 0f && robot.velocity.z > 9f, 3), "the jets did not push the robot: " + robot.velocity + " " + robot.angularVelocity);
             Assert.True(spin < 0.5f && robot.velocity.z < 10.5f, "the jets turned the robot: " + spin + " " + robot.velocity);
         }

@@ -3,11 +3,12 @@ using UnityEngine;
 using Xunit;
 
 // Practice from the garage (issues 10 and 28, jobs 6, 9, 13, 15 and 17), from a new account's start (a robot of one
-// chassis cube, robot points to buy with): the player buys a wheel in the depot; in build mode picks it in the cube
+// chassis cube, robot points to buy with): the player buys a track in the depot; in build mode picks it in the cube
 // selector and places it on the robot with the mouse; leaving build mode saves the robot. The planet dialogue's
 // practice button opens the practice screen, which saves the robot and switches to the practice battle's scene (the
 // practice mode's name, which the host maps to the practice root), whose root places the player's robot on the
-// level's ground; holding the forward key drives its wheel and the robot goes forward on the ground. With the robot's
+// level's ground; holding the forward key drives its track and the robot goes forward on the ground (a wheel's spring,
+// CubeWheel.springPerMass, holds up at most 15% of its robot: the chassis's box drags on the ground). With the robot's
 // one cube deleted in build mode, the practice button shows the info dialog instead, and its OK leaves the player in
 // the garage.
 namespace Tests.Garage
@@ -32,7 +33,7 @@ public class Garage15Tests : IDisposable
     }
 
     [Fact]
-    public void ARobotBuiltWithABoughtWheelDrivesOnThePracticeLevelsGround()
+    public void ARobotBuiltWithABoughtTrackDrivesOnThePracticeLevelsGround()
     {
         string user = "practice-" + Guid.NewGuid().ToString("N");
         PlayerAccount account = GameServicesServer.State.AccountOf(user);
@@ -40,17 +41,17 @@ public class Garage15Tests : IDisposable
         GarageRoot.WaitUntilOpen();
         CubeDepot depot = GarageDepot.Open();
         GarageDepot.ShowCategory(depot, CubeCategory.Chassis);
-        GarageDepot.AddToCart(depot, GameScenes.Wheel);
+        GarageDepot.AddToCart(depot, GameScenes.Track);
         GarageDepot.Confirm(depot);
-        Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return account.Cubes.ContainsKey(GameScenes.Wheel); }, 20), "the wheel was never bought\n" + GarageDepot.Errors());
+        Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return account.Cubes.ContainsKey(GameScenes.Track); }, 20), "the track was never bought\n" + GarageDepot.Errors());
         // the cube selector lays out the cubes the garage holds as it opens: once the garage holds the bought one
-        Assert.True(Frames.RunUntil(() => GarageRoot.Get<CubeInventory>().HasCube(new CubeTypeID(GameScenes.Wheel)), 20), "the garage never held the bought wheel");
+        Assert.True(Frames.RunUntil(() => GarageRoot.Get<CubeInventory>().HasCube(new CubeTypeID(GameScenes.Track)), 20), "the garage never held the bought track");
         GarageRoot.Press(GarageKey);
         GarageRoot.Press(BuildModeKey);
         int saves = 0;
         GarageRoot.Get<RobotValidationController>().AddRobotSavedListener(plan => saves++);
-        // the wheel on the top of the robot's chassis cube
-        GarageRoot.PlaceOnTop("wheel");
+        // the track on the top of the robot's chassis cube
+        GarageRoot.PlaceOnTop("track");
         GarageRoot.Press(PlanetKey);
         Assert.True(Frames.RunUntil(() => saves == 1, 10), "the robot was never saved");
         Assert.Equal(2, new MachineModel(account.Slots[0].RobotData).GetCubes().GetCubeCount());
@@ -62,11 +63,11 @@ public class Garage15Tests : IDisposable
         _battle.Enter(user, true);
         Rigidbody robot = _battle.Mine.moduleList[0].rigidBody;
         Frames.RunUntil(() => false, 0.5f);
-        Vector3 start = robot.position;
+        Vector3 start = robot.worldCenterOfMass;
         EngineHost.SetAxis(Forward, 1f);
-        Assert.True(Frames.RunUntil(() => robot.position.z - start.z > 5f, 3), "the robot's wheel did not drive it: " + robot.position + " " + robot.velocity);
+        Assert.True(Frames.RunUntil(() => robot.worldCenterOfMass.z - start.z > 5f, 3), "the robot's track did not drive it: " + robot.worldCenterOfMass + " " + robot.velocity);
         // on the ground (its top at 0), where it was placed
-        Assert.InRange(robot.position.y, start.y - 0.1f, start.y + 0.3f);
+        Assert.InRange(robot.worldCenterOfMass.y, start.y - 0.1f, start.y + 0.3f);
     }
 
     [Fact]

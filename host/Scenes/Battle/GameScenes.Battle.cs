@@ -39,7 +39,7 @@ public static partial class GameScenes
             Simulation.SinglePlayer.PathNode start = level.AddComponent<Simulation.SinglePlayer.PathNode>();
             GameObject next = new GameObject("node");
             next.transform.SetParent(level.transform);
-            next.transform.position = new Vector3(0f, 0f, 10f);
+            next.transform.position = new Vector3(0f, 0f, 25f);
             start.NextNode = next.AddComponent<Simulation.SinglePlayer.PathNode>();
             level.AddComponent<Simulation.SinglePlayer.PathController>().StartingNode = start;
             GameObject wall = new GameObject("wall") { layer = PhysicsLayers.LayerIndex14 };
