@@ -70,10 +70,13 @@ namespace Tests.Battle.Weapons
         /// <summary>
         /// Holds the robot still and moves the opponent's
         /// robot (kept still too) so that its lower cube stands in the crosshair (the screen's centre) at the
-        /// given distance from the camera, or at the given point; returns its root.
+        /// given distance from the camera, or at the given point; returns its root. The scene's camera stands
+        /// on the ground's top: it is raised half a metre, so that the crosshair meets the cube's middle, not
+        /// the ground's line, where a shot aimed at the cube meets the ground as soon as the cube.
         /// </summary>
         public GameObject PlaceOpponentInCrosshair(float distance)
         {
+            Camera.main.transform.position += Vector3.up * 0.5f;
             return PlaceOpponentAt(Camera.main.ScreenPointToRay(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f)).GetPoint(distance));
         }
 
