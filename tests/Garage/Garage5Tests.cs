@@ -61,10 +61,12 @@ public class Garage5Tests : IDisposable
         Assert.Null(UnityEngine.Object.FindObjectOfType<GenericErrorDialogue>());
 
         // a name typed for the first bay, then a click on the second: the first bay is renamed, the second keeps its name
+        // and opens (its load done, not cut off by the scene's end, where it would reach the ended garage's view)
         EngineHost.RunFrames(1);
         UIStandIn.Type(garage.robotNameInput, "Big|Bot");
         UIStandIn.Click(secondBay.gameObject);
-        Assert.True(Frames.RunUntil(() => account.Slots[0].Name == "BigBot", 20), "the slot was never renamed: " + account.Slots[0].Name);
+        GarageController controller = GarageRoot.Get<GarageController>();
+        Assert.True(Frames.RunUntil(() => account.Slots[0].Name == "BigBot" && !controller.HasOpenRequests(), 20), "the slot was never renamed: " + account.Slots[0].Name);
         Assert.Equal(string.Empty, account.Slots[1].Name);
     }
 }
