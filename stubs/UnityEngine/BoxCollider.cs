@@ -46,33 +46,24 @@ namespace UnityEngine
             return corners;
         }
 
-        // the face the other box's corners are pushed out of the least way (the axis of this box along which the
-        // two overlap least, as the engine's box contact takes it), its outward normal
-        internal Vector3 LeastFace(Vector3[] corners)
-        {
-            Quaternion r = transform.rotation, inv = Quaternion.Inverse(r);
-            Vector3 c = transform.TransformPoint(center), h = HalfExtents, min = inv * (corners[0] - c), max = min, normal = Vector3.zero;
-            foreach (Vector3 corner in corners)
-            {
-                min = Vector3.Min(min, inv * (corner - c));
-                max = Vector3.Max(max, inv * (corner - c));
-            }
-            float least = float.PositiveInfinity;
-            for (int i = 0; i < 3; i++)
-            {
-                if (h[i] - min[i] < least) { least = h[i] - min[i]; normal = Vector3.zero; normal[i] = 1f; }
-                if (max[i] + h[i] < least) { least = max[i] + h[i]; normal = Vector3.zero; normal[i] = -1f; }
-            }
-            return r * normal;
-        }
-
-        // a point inside the box: how deep it lies under the face of the given outward normal
-        internal bool Contains(Vector3 point, Vector3 normal, out float depth)
+        // a point inside the box: how deep it lies under the nearest face, and that face's outward normal
+        internal bool Contains(Vector3 point, out Vector3 normal, out float depth)
         {
             Quaternion r = transform.rotation;
-            Vector3 h = HalfExtents, local = Quaternion.Inverse(r) * (point - transform.TransformPoint(center)), n = Quaternion.Inverse(r) * normal;
-            depth = Mathf.Abs(n.x) * h.x + Mathf.Abs(n.y) * h.y + Mathf.Abs(n.z) * h.z - Vector3.Dot(local, n);
-            return Mathf.Abs(local.x) <= h.x && Mathf.Abs(local.y) <= h.y && Mathf.Abs(local.z) <= h.z;
+            Vector3 h = HalfExtents, local = Quaternion.Inverse(r) * (point - transform.TransformPoint(center));
+            normal = Vector3.zero;
+            depth = float.PositiveInfinity;
+            for (int i = 0; i < 3; i++)
+            {
+                float d = h[i] - Mathf.Abs(local[i]);
+                if (d < 0f) return false;
+                if (d >= depth) continue;
+                depth = d;
+                normal = Vector3.zero;
+                normal[i] = local[i] < 0f ? -1f : 1f;
+            }
+            normal = r * normal;
+            return true;
         }
 
         internal override bool Cast(Ray ray, float radius, float maxDistance, out RaycastHit hit)

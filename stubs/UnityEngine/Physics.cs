@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: Physics. Queries (raycasts, sphere casts, overlaps) run against the box,
 // sphere and capsule colliders of the live objects, filtered by layer mask, nearest hit first. The step
-// integrates the rigidbodies' forces and gravity, then rests their box colliders on the other box colliders.
+// integrates the rigidbodies' forces and gravity and rests their box colliders on the static ones.
 using System;
 using System.Collections.Generic;
 
@@ -98,26 +98,25 @@ namespace UnityEngine
         public static bool CheckSphere(Vector3 position, float radius) { return CheckSphere(position, radius, DefaultRaycastLayers); }
         public static bool CheckSphere(Vector3 position, float radius, int layerMask) { return OverlapSphere(position, radius, layerMask).Length > 0; }
 
-        // one fixed step of the rigidbodies, their rest on the boxes (static or of another body), then their contacts
+        // one fixed step of the rigidbodies, their rest on the static boxes, then their contacts
         internal static void Simulate(float dt)
         {
-            List<Rigidbody> bodies = new List<Rigidbody>(), owners = new List<Rigidbody>();
-            List<BoxCollider> boxes = new List<BoxCollider>();
+            List<Rigidbody> bodies = new List<Rigidbody>();
+            List<BoxCollider> statics = new List<BoxCollider>();
             foreach (GameObject go in GameObject.s_All.ToArray())
             {
                 if (!go.activeInHierarchy) continue;
                 foreach (Component c in go.m_Components.ToArray())
                 {
                     if (c is Rigidbody body && Object.IsAlive(body)) bodies.Add(body);
-                    if (c is BoxCollider box && box.enabled && !box.isTrigger && Object.IsAlive(box))
-                    {
-                        boxes.Add(box);
-                        owners.Add(box.attachedRigidbody);
-                    }
+                    if (c is BoxCollider box && box.enabled && !box.isTrigger && Object.IsAlive(box) && box.attachedRigidbody == null) statics.Add(box);
                 }
             }
-            foreach (Rigidbody body in bodies) body.Step(dt);
-            foreach (Rigidbody body in bodies) body.Rest(boxes, owners);
+            foreach (Rigidbody body in bodies)
+            {
+                body.Step(dt);
+                body.Rest(statics);
+            }
             PhysicsContacts.Step();
         }
     }

@@ -1,12 +1,10 @@
 // Stand-in for the Unity engine: Rigidbody. Keeps its values; each fixed step adds the forces, torques and
 // gravity to the velocities (with drag) and moves the transform, rotating about the centre of mass (the centre of
 // its colliders, weighted by their volume, until one is set). Its box
-// colliders rest on the other box colliders (static, of another body, or of a kinematic one as static): its corners
-// that went into one are put back out of its face along whose axis the two overlap least (another body is pushed
-// back by its share, the other's mass of the two), and at each corner the velocity into that face (relative to the
-// other body's) is taken away (no bounce) and the sliding along it up to the friction (the two colliders' materials'
-// dynamic friction averaged, 0.6 without one) times the impulse the face pushed back with; another body takes the
-// opposite impulses. A body
+// colliders rest on the static box colliders (those of no body): a corner that went into one is put back on
+// its nearest face, and the body loses its velocity into that face at the corner (no bounce) and its sliding along
+// it up to the friction (the two colliders' materials' dynamic friction averaged, 0.6 without one) times the
+// impulse the face pushed back with. A body
 // whose object is deactivated or activated is out of the simulation in between and comes back at rest.
 using System.Collections.Generic;
 
@@ -130,75 +128,60 @@ namespace UnityEngine
             position = com - rot * centerOfMass;
         }
 
-        // the contacts of the body's box colliders with the others (static or of another body; a kinematic body's as
-        // static ones), after the bodies' steps
-        internal void Rest(List<BoxCollider> boxes, List<Rigidbody> owners)
+        // the contacts of the body's box colliders with the static ones, after its step
+        internal void Rest(List<BoxCollider> statics)
         {
             if (isKinematic) return;
             List<Vector3> points = new List<Vector3>(), normals = new List<Vector3>();
             List<float> depths = new List<float>(), frictions = new List<float>();
-            List<Rigidbody> others = new List<Rigidbody>();
             foreach (BoxCollider box in GetComponentsInChildren<BoxCollider>())
             {
                 if (!box.enabled || box.isTrigger || box.attachedRigidbody != this) continue;
                 Bounds bounds = box.bounds;
                 Vector3[] corners = null;
-                for (int k = 0; k < boxes.Count; k++)
+                foreach (BoxCollider other in statics)
                 {
-                    BoxCollider other = boxes[k];
-                    if (owners[k] == this || !PhysicsContacts.Intersects(bounds, other.bounds)) continue;
+                    if (!PhysicsContacts.Intersects(bounds, other.bounds)) continue;
                     if (corners == null) corners = box.Corners();
-                    Vector3 normal = other.LeastFace(corners);
                     foreach (Vector3 corner in corners)
                     {
+                        Vector3 normal;
                         float depth;
-                        if (!other.Contains(corner, normal, out depth)) continue;
+                        if (!other.Contains(corner, out normal, out depth)) continue;
                         points.Add(corner);
                         normals.Add(normal);
                         depths.Add(depth);
                         frictions.Add((Friction(box) + Friction(other)) / 2f);
-                        others.Add(owners[k] != null && !owners[k].isKinematic ? owners[k] : null);
                     }
                 }
             }
             if (points.Count == 0) return;
-            // out of each face, by what the moves before left of its depth; from another body's, both by their
-            // share (the other's mass of the two)
+            // out of each face, by what the moves before left of its depth
             Vector3 move = Vector3.zero;
-            Dictionary<Rigidbody, Vector3> moves = new Dictionary<Rigidbody, Vector3>();
             for (int i = 0; i < points.Count; i++)
             {
-                Rigidbody o = others[i];
-                float share = o == null ? 1f : o.mass / (mass + o.mass), left = depths[i] * share - Vector3.Dot(move, normals[i]);
+                float left = depths[i] - Vector3.Dot(move, normals[i]);
                 if (left > 0f) move += normals[i] * left;
-                if (o == null) continue;
-                Vector3 back;
-                moves.TryGetValue(o, out back);
-                left = depths[i] * (1f - share) + Vector3.Dot(back, normals[i]);
-                if (left > 0f) moves[o] = back - normals[i] * left;
             }
             position += move;
-            foreach (KeyValuePair<Rigidbody, Vector3> m in moves) m.Key.position += m.Value;
             // the velocity into the faces taken away at the corners by what each face pushes back with (never a
-            // pull), and the sliding along them up to the friction times that, a few passes over them; another
-            // body takes the opposite impulses
+            // pull), and the sliding along them up to the friction times that, a few passes over them
             float[] pushed = new float[points.Count];
             Vector3[] rubbed = new Vector3[points.Count];
             for (int pass = 0; pass < 4; pass++)
             {
                 for (int i = 0; i < points.Count; i++)
                 {
-                    Rigidbody o = others[i];
-                    Vector3 p = points[i] + move, r = p - worldCenterOfMass, ro = o == null ? r : p - o.worldCenterOfMass, n = normals[i];
-                    float into = Vector3.Dot(Relative(o, r, ro), n);
-                    float j = Mathf.Max(pushed[i] - into / Reach(o, r, ro, n), 0f) - pushed[i];
+                    Vector3 p = points[i] + move, r = p - worldCenterOfMass, n = normals[i];
+                    float into = Vector3.Dot(GetPointVelocity(p), n);
+                    float j = Mathf.Max(pushed[i] - into / Reach(r, n), 0f) - pushed[i];
                     pushed[i] += j;
-                    Push(o, r, ro, n * j);
-                    Vector3 slip = Vector3.ProjectOnPlane(Relative(o, r, ro), n);
+                    Push(r, n * j);
+                    Vector3 slip = Vector3.ProjectOnPlane(GetPointVelocity(p), n);
                     if (pushed[i] <= 0f || slip == Vector3.zero) continue;
-                    Vector3 rub = rubbed[i] - slip / Reach(o, r, ro, slip.normalized);
+                    Vector3 rub = rubbed[i] - slip / Reach(r, slip.normalized);
                     if (rub.magnitude > frictions[i] * pushed[i]) rub = rub.normalized * frictions[i] * pushed[i];
-                    Push(o, r, ro, rub - rubbed[i]);
+                    Push(r, rub - rubbed[i]);
                     rubbed[i] = rub;
                 }
             }
@@ -206,18 +189,13 @@ namespace UnityEngine
 
         static float Friction(Collider c) { return c.sharedMaterial != null ? c.sharedMaterial.dynamicFriction : 0.6f; }
 
-        // at r from the centre of mass (ro from the other body's): the velocity relative to the other body's, and the
-        // change of it along d that an impulse of one along d makes
-        Vector3 Relative(Rigidbody o, Vector3 r, Vector3 ro) { return velocity + Vector3.Cross(angularVelocity, r) - (o == null ? Vector3.zero : o.Relative(null, ro, ro)); }
-        float Reach(Rigidbody o, Vector3 r, Vector3 ro, Vector3 d) { return Reach(r, d) + (o == null ? 0f : o.Reach(ro, d)); }
+        // the change of the velocity along d at r from the centre of mass that an impulse of one along d makes
         float Reach(Vector3 r, Vector3 d) { return 1f / mass + Vector3.Dot(d, Vector3.Cross(InverseInertia(Vector3.Cross(r, d)), r)); }
 
-        // the impulse at r, its opposite on the other body at ro
-        void Push(Rigidbody o, Vector3 r, Vector3 ro, Vector3 impulse)
+        void Push(Vector3 r, Vector3 impulse)
         {
             velocity += impulse / mass;
             angularVelocity += InverseInertia(Vector3.Cross(r, impulse));
-            if (o != null) o.Push(null, ro, ro, -impulse);
         }
     }
 }
