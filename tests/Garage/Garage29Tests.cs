@@ -4,8 +4,9 @@ using Xunit;
 
 // Redeeming a code (job 29): in the garage, the player clicks the enter-code button, types a promotion code into
 // the enter-code screen's field and clicks its confirm button; the room server takes the code, and once the garage
-// has reloaded the player's data the screen clears the field and shows its success panel, and the code's robot
-// points buy a cube the depot refused before. A wrong code is refused with an error window, the field keeping it.
+// has reloaded the player's data the screen clears the field and shows its success panel, the garage's wallet shows
+// the code's robot points, and they buy a cube the depot refused before. A wrong code is refused with an error
+// window, the field keeping it.
 namespace Tests.Garage
 {
 public class Garage29Tests : IDisposable
@@ -40,6 +41,8 @@ public class Garage29Tests : IDisposable
         GarageLogIn.LogIn(user);
         GarageRoot.WaitUntilOpen();
         EnterCodeScreen screen = Tests.Social.GarageScene.Find<EnterCodeScreen>();
+        WalletWidget wallet = Tests.Social.GarageScene.Find<WalletWidget>();
+        Assert.True(Frames.RunUntil(() => wallet.rpTotalLabel.text == "200", 5), "the wallet never showed the robot points");
 
         // a laser cube (250) past the 200 robot points is refused by the depot's cart
         CubeDepot depot = GarageDepot.Open();
@@ -51,12 +54,13 @@ public class Garage29Tests : IDisposable
         Assert.True(Frames.RunUntil(() => screen.successPanel.activeSelf, 20), "the code was never redeemed\n" + GarageDepot.Errors());
         Assert.Equal(string.Empty, screen.codeInput.value);
 
-        // the code's 100 robot points buy it, once the wallet the cart reads shows them
-        Assert.True(Frames.RunUntil(() => GarageRoot.Get<Mothership.IWallet>().GetCurrentBalance().softCurrency == 300, 20), "the wallet never showed the code's robot points");
+        // the code's 100 robot points buy it, once the wallet shows them
+        Assert.True(Frames.RunUntil(() => wallet.rpTotalLabel.text == "300", 20), "the wallet never showed the code's robot points");
         GarageDepot.AddToCart(depot, 2);
         GarageDepot.Confirm(depot);
         Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return account.Cubes.ContainsKey(2); }, 20), "the code's robot points never bought the cube\n" + GarageDepot.Errors());
         Assert.Equal(50u, account.SoftCurrency);
+        Assert.True(Frames.RunUntil(() => wallet.rpTotalLabel.text == "50", 20), "the wallet never showed the robot points left");
 
         Confirm(screen, "WRONG" + code);
         Assert.True(Frames.RunUntil(() => GameObject.Find("GenericErrorDialogue(Clone)") != null, 20), "the wrong code was not refused");

@@ -5,7 +5,8 @@ public static partial class GameScenes
 {
     // The garage scene's shop, battle-mode and settings screens: the depot with its cart, the premium screen, the robot
     // shop's dialogs, the tech tree, the planet dialogue with its practice button, the audio volume setter, the
-    // league screen's badges, the level-up widget, the enter-code screen and the first-victory bonus panel.
+    // league screen's badges, the level-up widget, the enter-code screen, the first-victory bonus panel and the wallet's
+    // views.
     // A screen that hides itself at its start or on injection is left shown; the others start hidden.
     static partial void BuildGarageShops(GameObject root)
     {
@@ -28,6 +29,9 @@ public static partial class GameScenes
             BuildLevelUp(root);
             BuildEnterCode(root);
             Hidden(root, typeof(FirstVictoryBonusView));
+            // the wallet's views: the counted robot points and galaxy cash, and the balance's two labels
+            EngineHost.AddSceneObject(root, typeof(WalletWidget));
+            EngineHost.AddSceneObject(root, typeof(UIBalanceUpdater));
         }
 
         // the depot panel (it hides itself at its start; its key opens it) and its layout, whose cube-button
@@ -74,8 +78,9 @@ public static partial class GameScenes
             return button;
         }
 
-        // the cart panel: its layout and its listener on one object, its row template holding an add button, and
-        // its confirm button, which has the cart's layout lay the cart out again after a purchase
+        // the cart panel: its layout and its listener on one object, its row template holding an add button, its
+        // confirm button, which has the cart's layout lay the cart out again after a purchase, and the not-enough
+        // dialog's close button
         static DepotCartLayout BuildDepotCart(GameObject depot)
         {
             DepotCartLayout cart = (DepotCartLayout)EngineHost.AddSceneObject(depot, typeof(DepotCartLayout));
@@ -83,6 +88,7 @@ public static partial class GameScenes
             EngineHost.AddSceneObject(cart.cartWidget, typeof(UIAddToCartButton));
             UIProcessCartButton confirm = (UIProcessCartButton)EngineHost.AddSceneObject(cart.gameObject, typeof(UIProcessCartButton));
             confirm.cartLayoutListener = cart.transform;
+            DialogButton(cart.notEnoughGCDialog.gameObject, "Close", cart.HideNotEnoughGCDialog);
             return cart;
         }
 
