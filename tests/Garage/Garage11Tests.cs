@@ -8,7 +8,8 @@ using Xunit;
 // player, with a new account's robot points, finds two such robots: buys the one it can pay for with the list's
 // robot-point button and the purchase dialog's confirm (the price goes from the wallet and the robot into a new
 // garage slot), and is refused the other, whose not-enough dialog its close button closes; the first robot's owner
-// then collects the earnings in the shop. Selling the slot's robot pays its cubes into the wallet.
+// then collects the earnings in the shop. Selling the slot's robot takes its cubes from the account and pays them
+// into the wallet, which the garage shows.
 namespace Tests.Garage
 {
 public class Garage11Tests : IDisposable
@@ -177,10 +178,11 @@ public class Garage11Tests : IDisposable
     public void SellingTheRobotOfTheSlotPaysItsCubesAtTheSellScale()
     {
         // cubes sell at half their robot-point price, paid to an account with no robot points left, which then buys
-        // a laser cube (250) from the depot with them
+        // a laser cube (250) from the depot with them; the account holds the robot's two cubes and one more
         string user = "sells-" + Guid.NewGuid().ToString("N");
         PlayerAccount account = GameServicesServer.State.AccountOf(user);
         account.Slots[0].RobotData = LaserCubes(2);
+        account.Cubes[3] = 3;
         account.SoftCurrency = 0;
         GarageLogIn.LogIn(user);
         GarageRoot.WaitUntilOpen();
@@ -192,9 +194,10 @@ public class Garage11Tests : IDisposable
         Assert.True(Frames.RunUntil(() => !dialog.gameObject.activeSelf, 20), "the robot was never sold\n" + Errors());
         Assert.Equal(250u, account.SoftCurrency);
         Assert.Empty(account.Slots[0].RobotData);
+        Assert.Equal(1u, account.Cubes[3]);
         // the sale reloads the garage, its keys held back meanwhile, and refreshes the wallet the cart reads
         GarageRoot.WaitUntilOpen();
-        Assert.True(Frames.RunUntil(() => GarageRoot.Get<IWallet>().GetCurrentBalance().softCurrency == 250, 20), "the wallet never showed the sale's robot points");
+        Assert.True(Frames.RunUntil(() => SceneView<WalletWidget>().rpTotalLabel.text == "250", 20), "the wallet never showed the sale's robot points");
 
         CubeDepot depot = GarageDepot.Open();
         GarageDepot.ShowCategory(depot, CubeCategory.Hardware);

@@ -12,11 +12,11 @@
 // the buyer that names the shop robot; the owner earns the price. The owner's earnings ("-700083182") are the
 // robot points and galaxy cash not yet collected and the number of robots sold for each; collecting them
 // ("KingOfTheHillScoreQ") puts the money in the owner's wallet and answers what was collected. Selling the robot
-// of a garage slot ("SellRobotRequest": slot) empties the slot and pays its cubes' robot-point prices at the
-// depot's sell scale (operation 5's table), rounded up. Rating the shop robot of a garage slot ("-700082576":
-// slot, rating, reaction) keeps the rating once a slot and counts it in the robot's average. A player has
-// MaxUploads robots in the shop at most: the upload limits ("-700082964") are the robots the player has in the
-// shop and that maximum, and an upload past it is refused.
+// of a garage slot ("SellRobotRequest": slot) empties the slot, takes its cubes from the player's cubes and pays
+// their robot-point prices at the depot's sell scale (operation 5's table), rounded up. Rating the shop robot of a
+// garage slot ("-700082576": slot, rating, reaction) keeps the rating once a slot and counts it in the robot's
+// average. A player has MaxUploads robots in the shop at most: the upload limits ("-700082964") are the robots the
+// player has in the shop and that maximum, and an upload past it is refused.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -62,24 +62,35 @@ public static class RobotShop
     static uint lastId;
 
     /// <summary>
-    /// The depot's price table entry of each cube of the robot data (a count, then each cube's id, place and
-    /// orientation); a cube not in the depot has none.
+    /// The id of each cube of the robot data (a count, then each cube's id, place and orientation).
     /// </summary>
-    static List<Hashtable> CubePrices(byte[] robotData)
+    static List<uint> CubeIds(byte[] robotData)
     {
-        List<Hashtable> prices = new List<Hashtable>();
-        if (robotData == null || robotData.Length == 0) return prices;
-        Dictionary<string, Hashtable> depot = GameServicesServer.State.Table(4);
+        List<uint> ids = new List<uint>();
+        if (robotData == null || robotData.Length == 0) return ids;
         using (BinaryReader reader = new BinaryReader(new MemoryStream(robotData)))
         {
             int count = reader.ReadInt32();
             for (int i = 0; i < count; i++)
             {
-                uint id = reader.ReadUInt32();
+                ids.Add(reader.ReadUInt32());
                 reader.ReadBytes(4);
-                Hashtable price;
-                if (depot.TryGetValue(id.ToString("x8"), out price)) prices.Add(price);
             }
+        }
+        return ids;
+    }
+
+    /// <summary>
+    /// The depot's price table entry of each cube of the robot data; a cube not in the depot has none.
+    /// </summary>
+    static List<Hashtable> CubePrices(byte[] robotData)
+    {
+        List<Hashtable> prices = new List<Hashtable>();
+        Dictionary<string, Hashtable> depot = GameServicesServer.State.Table(4);
+        foreach (uint id in CubeIds(robotData))
+        {
+            Hashtable price;
+            if (depot.TryGetValue(id.ToString("x8"), out price)) prices.Add(price);
         }
         return prices;
     }
@@ -256,10 +267,20 @@ public static class RobotShop
         float sellScale = GameServicesServer.State.Table(5).TryGetValue(SellSettings, out sellSettings) ? Convert.ToSingle(sellSettings[SellScale]) : 0f;
         uint paid = 0;
         foreach (Hashtable cube in CubePrices(slot.RobotData)) paid += (uint)Math.Ceiling(Convert.ToUInt32(cube[SoftPrice]) * sellScale);
+        List<uint> sold = CubeIds(slot.RobotData);
         slot.RobotData = new byte[0];
         slot.ColorData = new byte[0];
         slot.CrfId = 0;
-        lock (account.Cubes) account.SoftCurrency += paid;
+        lock (account.Cubes)
+        {
+            account.SoftCurrency += paid;
+            // the robot's cubes leave the account, as the depot's sold cubes do (those the account holds)
+            foreach (uint id in sold)
+            {
+                uint held;
+                if (account.Cubes.TryGetValue(id, out held) && held > 0) account.Cubes[id] = held - 1;
+            }
+        }
         player.Send(message.Type, paid);
     }
 
