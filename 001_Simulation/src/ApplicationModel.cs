@@ -1,8 +1,9 @@
 using System;
+using Svelto.IoC;
 
 /// <summary>
 /// The chat's three friend slots: which friend each private chat tab holds. Asking for a friend's
-/// chat takes the first free slot, or answers why it cannot.
+/// chat takes the first free slot and opens the friend's chat channel, or answers why it cannot.
 /// </summary>
 internal sealed class ApplicationModel
 {
@@ -30,6 +31,7 @@ internal sealed class ApplicationModel
         }
 
         _friends[slot] = friendName;
+        Chat.CreateChannel(ChatChannelBase.ChatChannelType.Friend, friendName, -1);
         onAnswer(ClientState.Ok);
     }
 
@@ -37,7 +39,10 @@ internal sealed class ApplicationModel
     {
         int slot = cvn(friendName);
         if (slot >= 0)
+        {
             _friends[slot] = null;
+            Chat.LeaveChannelByName(friendName);
+        }
     }
 
     public string GetName(int slot)
@@ -71,6 +76,9 @@ internal sealed class ApplicationModel
     {
         return _friends[slot] != null;
     }
+
+    [Inject]
+    internal ChatPresenterBase Chat { private get; set; }
 
     const int FriendSlots = 3;
     readonly string[] _friends = new string[FriendSlots];

@@ -93,7 +93,10 @@ namespace Tests.Social
             return Find<HUDChatWidget>().serverText.Select(l => l.text).Where(t => !string.IsNullOrEmpty(t)).ToArray();
         }
 
-        static void Press(string key)
+        /// <summary>
+        /// The player presses the key (an input axis by its name) for a frame.
+        /// </summary>
+        public static void Press(string key)
         {
             EngineHost.SetAxis(key, 1);
             EngineHost.RunFrames(1);

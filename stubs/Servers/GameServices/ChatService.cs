@@ -1,7 +1,8 @@
 // Stand-in for the game's Photon chat service: channels and their members, channel messages
 // pushed to the other members (event 1), private messages pushed to the receiver (event 2). Operations:
 // 1 join a channel (1 type, 3 or 4 name), 2 say in a channel (1 type, 3 channel, 2 text; the sayer shows
-// its own line), 3 tell a
+// its own line; a friend's channel, type 3, is named after the friend and its line goes to that friend
+// alone, on the friend's channel named after the sayer), 3 tell a
 // player (8 receiver, 2 text), 5 leave (3 channel), 7 put a sanction or note on a player (8 the
 // player, 10 its kind, 2 its text, 11 true to lift a mute or suspension; a warning, mute or
 // suspension put is pushed to the player as event 3 with its date under 9; a muted player's lines
@@ -21,6 +22,7 @@ public static class ChatService
     const short SanctionAlreadyExists = 9;
     const short NoSanctionExists = 11;
     const int MothershipChannel = 0;
+    const int FriendChannel = 3;
     const int Mute = 1;
     const int Suspension = 2;
     const int Note = 3;
@@ -47,6 +49,12 @@ public static class ChatService
                 if (!members.Contains(session)) return GameServicesServer.Error(DoesNotExist, channel);
                 if (IsMuted(session.UserName)) return GameServicesServer.Error(Muted, session.UserName);
                 int channelType = p.ContainsKey(1) ? System.Convert.ToInt32(p[1]) : MothershipChannel;
+                // The friend's sessions that have joined their own chat with the sayer.
+                if (channelType == FriendChannel)
+                {
+                    members = state.Members(session.UserName).FindAll(m => string.Equals(m.UserName, channel, System.StringComparison.OrdinalIgnoreCase));
+                    channel = session.UserName;
+                }
                 EventData message = new EventData
                 {
                     Code = 1,
