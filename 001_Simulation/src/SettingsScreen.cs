@@ -5,8 +5,9 @@ using UnityEngine;
 /// <summary>
 /// The settings panel. It hands itself to the settings screen at its start and starts hidden; its
 /// OK and Cancel buttons close the screen. Its volume sliders set the volumes as they move and
-/// follow them; Cancel puts back the volumes it showed when it opened, OK saves the volumes and the
-/// frame rate: its limit and the target typed in (the current one when none is).
+/// follow them; Cancel puts back the volumes it showed when it opened and the frame rate saved, OK
+/// saves the volumes and the frame rate: its limit and the target typed in (the current one when
+/// none is).
 /// </summary>
 public sealed class SettingsScreen : MonoBehaviour, IChainListener
 {
@@ -62,7 +63,11 @@ public sealed class SettingsScreen : MonoBehaviour, IChainListener
             Volumes.SaveVolumes();
         }
         if (buttonType == ButtonType.SettingsCancel)
+        {
             Volumes.SetVolumes(_volumesAtOpen[0], _volumesAtOpen[1], _volumesAtOpen[2]);
+            frameRateLimit.value = FrameRate.IsFrameLimitEnabled();
+            frameRate.value = FrameRate.GetFrameRate().ToString();
+        }
         if (buttonType == ButtonType.SettingsOk || buttonType == ButtonType.SettingsCancel)
             ScreenManager.SetScreenState(GuiScreens.SettingsScreen, GuiInputType.Hide);
     }

@@ -4,10 +4,12 @@ using UnityEngine;
 using Xunit;
 
 // Settings (job 26): the player logs in, opens the settings panel with the garage's settings button, drags the
-// master volume slider and cancels, then drags the music volume slider, types a frame rate and confirms with OK;
-// at the next log-in the garage applies the music volume to its sound group, the panel's sliders show the music
-// volume and the master volume as it was before the cancelled drag, and its field the frame rate. The panel's
-// controls button opens the controls remap screen, which lists the input actions, its press-any-key prompt hidden.
+// music volume slider, types a frame rate and confirms with OK; opens it again, drags the master volume slider,
+// types another frame rate, turns the frame-rate limit off and cancels; the panel opened once more shows the frame
+// rate and limit saved, and is confirmed with OK; at the next log-in the garage applies the music volume to its
+// sound group, the panel's sliders show the music volume and the master volume as it was before the cancelled
+// drag, and its field and toggle the frame rate and limit confirmed. The panel's controls button opens the
+// controls remap screen, which lists the input actions, its press-any-key prompt hidden.
 namespace Tests.Garage
 {
 public class Garage26Tests : IDisposable
@@ -35,15 +37,22 @@ public class Garage26Tests : IDisposable
         GarageLogIn.LogIn(user);
         Click("SettingsButton");
         Assert.NotNull(GameObject.Find("SettingsScreen"));
-        UIStandIn.Slide(GameObject.Find("masterVolume").GetComponent<UISlider>(), 0.2f);
-        Click("SettingsCancelButton");
-        Click("SettingsButton");
         UIStandIn.Slide(GameObject.Find("musicVolume").GetComponent<UISlider>(), 0.25f);
         Assert.Equal(0.25f, Tests.Social.GarageScene.Find<AudioVolumeSetter>().musicGroupComp.Volume);
         UIStandIn.Clear(GameObject.Find("frameRate").GetComponent<UIInput>());
         UIStandIn.Type(GameObject.Find("frameRate").GetComponent<UIInput>(), "30");
         Click("SettingsOkButton");
         Assert.Null(GameObject.Find("SettingsScreen"));
+        Click("SettingsButton");
+        UIStandIn.Slide(GameObject.Find("masterVolume").GetComponent<UISlider>(), 0.2f);
+        UIStandIn.Clear(GameObject.Find("frameRate").GetComponent<UIInput>());
+        UIStandIn.Type(GameObject.Find("frameRate").GetComponent<UIInput>(), "45");
+        Click("frameRateLimit");
+        Click("SettingsCancelButton");
+        Click("SettingsButton");
+        Assert.Equal("30", GameObject.Find("frameRate").GetComponent<UIInput>().value);
+        Assert.True(GameObject.Find("frameRateLimit").GetComponent<UIToggle>().value);
+        Click("SettingsOkButton");
 
         GarageLogIn.LogIn(user);
         Assert.Equal(0.25f, Tests.Social.GarageScene.Find<AudioVolumeSetter>().musicGroupComp.Volume);
@@ -51,6 +60,7 @@ public class Garage26Tests : IDisposable
         Assert.Equal(0.25f, GameObject.Find("musicVolume").GetComponent<UISlider>().value);
         Assert.Equal(1f, GameObject.Find("masterVolume").GetComponent<UISlider>().value);
         Assert.Equal("30", GameObject.Find("frameRate").GetComponent<UIInput>().value);
+        Assert.True(GameObject.Find("frameRateLimit").GetComponent<UIToggle>().value);
         Click("ControlsButton");
         Assert.NotNull(GameObject.Find("ControlsScreen"));
         Assert.NotNull(GameObject.Find("rowTemplate(Clone)"));
