@@ -18,13 +18,13 @@ internal sealed class CharacterInputPlugin : IInputPlugin, IComponent
         this.mapMode = MMode.HideMap;
         this.battleStatsMode = BSMode.HideBattleStats;
         this.onCharacterInput = IgnoreInput;
-        // Cursor switches use the same rule as SetMode. A non-free, non-locked cursor clears all
+        // Cursor switches use the same rule as SetMode. A free cursor (a screen open) clears all
         // bindings unless the map or the battle stats are pinned open. In that case the pinned
         // table stays active.
         cursorModeSource.OnSwitch += delegate(Mode mode)
         {
             this.cursorMode = mode;
-            if (mode == Mode.Free)
+            if (mode == Mode.Lock)
             {
                 this.activeBindings = this.freeBindings;
             }
@@ -43,8 +43,8 @@ internal sealed class CharacterInputPlugin : IInputPlugin, IComponent
         BuildLockedBindings();
         BuildMapBindings();
         BuildBattleStatsBindings();
-        // The plugin starts in free mode with the full table, even though cursorMode still holds
-        // its default value.
+        // The plugin starts with the full table, as for the locked cursor that cursorMode's default
+        // value is.
         this.activeBindings = this.freeBindings;
     }
 
@@ -95,7 +95,7 @@ internal sealed class CharacterInputPlugin : IInputPlugin, IComponent
     }
 
     /// <summary>
-    /// A locked cursor still passes the two axes that map to 4 and 5.
+    /// A locked cursor with no key input still passes the two axes that map to 4 and 5.
     /// </summary>
     private void BuildLockedBindings()
     {
@@ -175,7 +175,7 @@ internal sealed class CharacterInputPlugin : IInputPlugin, IComponent
     public void SetMode(Mode mode)
     {
         this.cursorMode = mode;
-        if (mode == Mode.Free)
+        if (mode == Mode.Lock)
         {
             this.activeBindings = this.freeBindings;
         }

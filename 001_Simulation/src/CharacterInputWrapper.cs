@@ -1,6 +1,6 @@
 /*
- * Holds the latest character input of the machine it sits on: the move axes, and jump and crouch
- * as held while their axis is non-zero.
+ * Holds the latest character input of the machine it sits on: the move axes, jump and crouch
+ * as held while their axis is non-zero, and the mouse axes.
  */
 using UnityEngine;
 
@@ -14,11 +14,17 @@ public sealed class CharacterInputWrapper : MonoBehaviour, InputComponentBase
 
 	public bool crouch { get; private set; }
 
+	public float mouseX { get; private set; }
+
+	public float mouseY { get; private set; }
+
 	void InputComponentBase.HandleCharacterInput(InputCharacterData data)
 	{
 		horizontalAxis = data[CharacterInputAxis.HORIZONTAL];
 		verticalAxis = data[CharacterInputAxis.VERTICAL];
 		jump = data[CharacterInputAxis.JUMP] != 0f;
 		crouch = data[CharacterInputAxis.CROUCH] != 0f;
+		mouseX = data[CharacterInputAxis.MOUSE_X];
+		mouseY = data[CharacterInputAxis.MOUSE_Y];
 	}
 }

@@ -2,8 +2,10 @@ using UnityEngine;
 
 /// <summary>
 /// Walks the player's character about the mothership: each physics step it moves the character
-/// controller along the input direction turned to where the character looks. A world switch
-/// stores and restores its position and look angles.
+/// controller along the input direction turned to where the character looks. Each frame the mouse
+/// axes of its input wrapper turn its look angles, a degree a unit, and it turns to their yaw and
+/// its eyes (the main camera under it) to their pitch. A world switch stores and restores its
+/// position and look angles.
 /// </summary>
 [RequireComponent(typeof(CharacterControllerEx))]
 public sealed class CharacterMotorEx : MonoBehaviour
@@ -29,6 +31,14 @@ public sealed class CharacterMotorEx : MonoBehaviour
     private void Awake()
     {
         _controller = GetComponent<CharacterControllerEx>();
+        _input = GetComponent<CharacterInputWrapper>();
+    }
+
+    private void Update()
+    {
+        LookEulerian += new Vector3(-_input.mouseY, _input.mouseX, 0f);
+        transform.rotation = Quaternion.Euler(0f, LookEulerian.y, 0f);
+        Camera.main.transform.localRotation = Quaternion.Euler(LookEulerian.x, 0f, 0f);
     }
 
     private void FixedUpdate()
@@ -37,4 +47,6 @@ public sealed class CharacterMotorEx : MonoBehaviour
     }
 
     private CharacterControllerEx _controller;
+
+    private CharacterInputWrapper _input;
 }

@@ -8,12 +8,14 @@ using Xunit;
 // with), in build mode the player picks the chassis cube in the cube selector; with the crosshair on a cube of
 // the robot (the centre key brings it under the camera), the player left-clicks to place it on its top face
 // and right-clicks the new cube to delete it; leaving build mode saves the robot to the game services, whose
-// copy grows by the cube and shrinks back.
+// copy grows by the cube and shrinks back. Then the player walks the character past the robot, turns its view
+// back with the mouse and places a cube on the chassis's -x side, turns a little and places one on its -z side.
 namespace Tests.Garage
 {
 public class Garage6Tests : IDisposable
 {
     const int GarageKey = -700118362, BuildModeKey = -700118394, PlanetKey = -700118661, CubeSelectorKey = -700118679, CentreKey = -700111318;
+    const int ForwardKey = -700097312, MouseX = -700097379;
 
     public Garage6Tests()
     {
@@ -61,6 +63,19 @@ public class Garage6Tests : IDisposable
         GarageRoot.Press(PlanetKey);
         Assert.True(Frames.RunUntil(() => saves == 2, 10), "the deleted cube was never saved");
         Assert.Equal(1, savedCubes());
+
+        // the character walks forward past the robot in the bay's middle (cell 24, 0, 24), its view turned back
+        // with the mouse on the chassis's -x side, then a little to the right on its -z side
+        GarageRoot.Press(BuildModeKey);
+        GarageRoot.Hold(ForwardKey, 1f, 0.9f);
+        GarageRoot.Hold(MouseX, -0.5f, 7.28f);
+        GarageRoot.Click(0);
+        GarageRoot.Hold(MouseX, 0.5f, 0.16f);
+        GarageRoot.Click(0);
+        Assert.Equal(new[] { "23 0 24", "24 0 23", "24 0 24" }, bay.GetDirtyEntities().Select(c => c.gridPosition.x + " " + c.gridPosition.y + " " + c.gridPosition.z).OrderBy(p => p));
+        GarageRoot.Press(PlanetKey);
+        Assert.True(Frames.RunUntil(() => saves == 3, 10), "the cubes on the sides were never saved");
+        Assert.Equal(3, savedCubes());
     }
 }
 }

@@ -36,6 +36,19 @@ namespace Tests.Garage
         }
 
         /// <summary>
+        /// A key or axis held at the value for the seconds given (a frame each deltaTime), let go and 0.1 s waited
+        /// (the input reaches a move a frame or two later), as the player's hold, wait, release and wait lines.
+        /// </summary>
+        public static void Hold(int action, float value, float seconds)
+        {
+            string name = ResourceStrings.Lookup(action);
+            EngineHost.SetAxis(name, value);
+            EngineHost.RunFrames((int)System.Math.Round(seconds / Time.deltaTime));
+            EngineHost.SetAxis(name, 0f);
+            EngineHost.RunFrames((int)System.Math.Round(0.1f / Time.deltaTime));
+        }
+
+        /// <summary>
         /// In build mode: the cube selector's button of a cube the player owns (named as the stand-in's cube list names
         /// it) picked, the centre key bringing the robot under the crosshair (and the keys given, a nudge another face) and
         /// the left button placing the cube on the face there.

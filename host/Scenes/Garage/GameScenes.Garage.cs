@@ -17,12 +17,18 @@ public static partial class GameScenes
             EngineHost.AddSceneObject(root, view);
         }
         // the crosshair's raycast; the main camera is the eyes of the player's character, which stands 3 units from
-        // the bay's middle at the garage screen's orbit angle, so that the view the orbit leaves in build mode falls
-        // on the middle cell's top (the floor it stood on is art, so its body takes no gravity)
+        // the bay's middle at the garage screen's orbit angle and looks at it (its look angles the orbit's pitch and
+        // its yaw turned back), so that the view in build mode falls on the middle cell's top (the floor it stood on
+        // is art, so its body takes no gravity); its input wrapper takes the character input, which its FPS input
+        // controller hands to its motor
         GameObject character = new GameObject(nameof(CharacterMotorEx));
         character.transform.SetParent(root.transform, false);
         character.transform.position = new Vector3(6.74f, 1.7f, 6.74f);
-        character.AddComponent<CharacterMotorEx>().GetComponent<Rigidbody>().useGravity = false;
+        character.AddComponent<CharacterInputWrapper>();
+        CharacterMotorEx motor = character.AddComponent<CharacterMotorEx>();
+        motor.GetComponent<Rigidbody>().useGravity = false;
+        motor.LookEulerian = new Vector3(30f, 225f, 0f);
+        character.AddComponent<FPSInputControllerEx>();
         Camera.main.transform.SetParent(character.transform, false);
         EngineHost.AddSceneObject(root, typeof(CubeRaycaster));
         GarageView garage = root.GetComponentInChildren<GarageView>(true);
