@@ -147,6 +147,7 @@ class SellRobotPresenter : IDependencyAware, IWaitForFrameworkDestruction
 		sellRobotDialog.gameObject.SetActive(false);
 		Utility.Console.Log("REQUEST SUCCESS - Sold Robot ");
 		Wallet.RefreshBalance();
+		Profile.Refresh(null);
 
 		// The slot view and server sync run only after fresh garage data arrives, so they never
 		// show the sold robot.

@@ -195,12 +195,14 @@ public class Garage11Tests : IDisposable
         Assert.Equal(250u, account.SoftCurrency);
         Assert.Empty(account.Slots[0].RobotData);
         Assert.Equal(1u, account.Cubes[3]);
-        // the sale reloads the garage, its keys held back meanwhile, and refreshes the wallet the cart reads
+        // the sale reloads the garage, its keys held back meanwhile, and refreshes the wallet the cart reads and the cubes
+        // the depot shows owned
         GarageRoot.WaitUntilOpen();
         Assert.True(Frames.RunUntil(() => SceneView<WalletWidget>().rpTotalLabel.text == "250", 20), "the wallet never showed the sale's robot points");
 
         CubeDepot depot = GarageDepot.Open();
         GarageDepot.ShowCategory(depot, CubeCategory.Hardware);
+        Assert.Equal("1", Array.Find(depot.GetComponentsInChildren<DepotCubeButton>(), b => b.type.ID == 3).numberOwnesLabel.text);
         GarageDepot.AddToCart(depot, 2);
         GarageDepot.Confirm(depot);
         Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return account.Cubes.ContainsKey(2); }, 20), "the sale's robot points never bought a cube\n" + Errors());
