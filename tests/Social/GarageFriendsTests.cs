@@ -50,6 +50,23 @@ public class GarageFriendsTests : IDisposable
     }
 
     [Fact]
+    public void AFriendWhoComesOnlineIsOfferedTheChat()
+    {
+        // a's friends list, loaded with its friend b offline, follows b coming online: b's row offers the chat
+        string nameA = "friends-a-" + Guid.NewGuid().ToString("N").Substring(0, 8), nameB = "friends-b-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        GameServicesServer.State.AccountOf(nameA).Friends.Add(nameB);
+        GameServicesServer.State.AccountOf(nameB).Friends.Add(nameA);
+        MainLevel root = GarageScene.Enter(nameA);
+        FriendsManager friends = root.container.Build<FriendsManager>();
+        Assert.True(Frames.RunUntil(() => friends.IsInitialized(), 20), "the garage's friends list never connected");
+        GarageScene.OpenSocialScreen();
+        Other(nameB);
+        ChatPresenterBase chat = GarageScene.JoinedChat(root);
+        GarageScene.ClickMenuItem(nameB, "remove");
+        Assert.True(Frames.RunUntil(() => chat.HasChannelOfType(ChatChannelBase.ChatChannelType.Friend), 10), "a's chat never opened b's channel");
+    }
+
+    [Fact]
     public void AnInviteIsAcceptedFromItsRowsMenuTheFriendRemovedAndAnotherBlocked()
     {
         string nameA = "friends-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);

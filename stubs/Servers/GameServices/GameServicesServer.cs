@@ -103,6 +103,7 @@ public static class GameServicesServer
                 {
                     session.UserName = (string)request.Parameters[225];
                     State.SignIn(session);
+                    SocialService.StatusChanged(session);
                     response = new OperationResponse { Parameters = new Dictionary<byte, object>() };
                 }
                 else if (request.OperationCode == 226)
@@ -131,7 +132,11 @@ public static class GameServicesServer
         }
         finally
         {
-            if (session != null) State.SignOut(session);
+            if (session != null)
+            {
+                State.SignOut(session);
+                SocialService.StatusChanged(session);
+            }
             client.Close();
         }
     }

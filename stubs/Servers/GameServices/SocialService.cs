@@ -4,7 +4,7 @@
 // platoon is named under 17), the player's settings (24 get, 25 set under parameter 30) and a
 // friend chat started (30). Each change is pushed as a social event to the other players it
 // touches: friend events carry the player under 1, platoon events the member under 1, the platoon
-// under 16 or 17.
+// under 16 or 17; a player's coming and going is pushed to its friends (6, 2 whether online).
 using System.Collections.Generic;
 using System.Text;
 using ExitGames.Client.Photon;
@@ -154,6 +154,18 @@ public static class SocialService
                 default:
                     return GameServicesServer.Answer();
             }
+        }
+    }
+
+    /// <summary>
+    /// A player's social peer signed in or out: its friends are told whether it is online.
+    /// </summary>
+    public static void StatusChanged(GameSession session)
+    {
+        if (session.Service != GameServicesServer.SocialApp || session.UserName == null) return;
+        lock (typeof(SocialService))
+        {
+            foreach (string name in session.Account.Friends) Push(session, name, 6, 1, session.UserName, 2, IsOnline(session, session.UserName));
         }
     }
 
