@@ -9,7 +9,7 @@ using UnityEngine;
 /// told, when no cube of the type is left or the robot already has its most weapon categories.
 /// Placed cubes are taken from the inventory and deleted ones go back.
 /// </summary>
-internal sealed class PlacementService : MouseInputListener, IInputComponent, IComponent
+internal sealed class PlacementService : MouseInputListener, BaseCubeComponent, IInputComponent, IComponent
 {
     [Inject]
     internal ICubeWorldInteractions CubeWorld { private get; set; }
@@ -71,6 +71,13 @@ internal sealed class PlacementService : MouseInputListener, IInputComponent, IC
             Place(target, RaycastResult.GetHitInfo());
         else if (data.button == MouseButton.RIGHT)
             Remove(target);
+    }
+
+    // The rotate key turns the cube to place to the next of the orientations.
+    public void HandleEditingInput(InputEditingData input)
+    {
+        if (input[EditingInputAxis.ROTATE_CUBE] != 0 && ScreenManager.GetActiveScreen() == GuiScreens.BuildMode && ToolState.GetCurrentTool() == EditingToolState.EditingTool.CubeManipulator)
+            CubeHolder.currentRotation = (CubeHolder.currentRotation + 1) % 24;
     }
 
     void Place(Cube target, RaycastHit hit)

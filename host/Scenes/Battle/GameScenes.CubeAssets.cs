@@ -88,14 +88,14 @@ public static partial class GameScenes
     };
 
     // The cube assets (Resources.Load of a cube type's id, as the cube catalog loads them): each one's
-    // CubeInstance names its simulation cube (a collider to build with) and gives its mass, 10 for the
+    // CubeInstance names its simulation cube (a cell-sized collider to build with) and gives its mass, 10 for the
     // chassis and the legs, 1 for the others; a movement cube's simulation cube carries its part.
     static partial void BuildCubeAsset(string name, GameObject asset)
     {
         uint type;
         if (!uint.TryParse(name, NumberStyles.None, CultureInfo.InvariantCulture, out type)) return;
         GameObject simulationCube = new GameObject(name);
-        simulationCube.AddComponent<BoxCollider>();
+        simulationCube.AddComponent<BoxCollider>().size = Vector3.one * GameSettings.gridScales[TargetType.Player].cellSize;
         simulationCube.SetActive(false);
         UnityEngine.Object.DontDestroyOnLoad(simulationCube);
         // the cube as the garage builds it: a cell-sized box on the cube layer, with a still body the crosshair's
