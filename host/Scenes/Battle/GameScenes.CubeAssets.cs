@@ -118,7 +118,7 @@ public static partial class GameScenes
     {
         GameObject wheel = new GameObject("wheel");
         wheel.transform.SetParent(cube.transform);
-        cube.AddComponent<Simulation.WheelColliderCreator>().wheelObj = new[] { new Simulation.WheelColliderData { wheelObj = wheel.transform, radius = 0.5f, suspensionDistance = 0.3f } };
+        cube.AddComponent<Simulation.WheelColliderCreator>().wheelObj = new[] { WheelData(cube, wheel.transform) };
         cube.AddComponent<Simulation.WheelColliderNodeHolder>();
     }
 
@@ -134,10 +134,17 @@ public static partial class GameScenes
                 GameObject wheel = new GameObject("wheel");
                 wheel.transform.SetParent(cube.transform);
                 wheel.transform.localPosition = new Vector3(x, 0f, z);
-                wheels.Add(new Simulation.WheelColliderData { wheelObj = wheel.transform, radius = 0.5f, suspensionDistance = 0.3f });
+                wheels.Add(WheelData(cube, wheel.transform));
             }
         cube.AddComponent<Simulation.WheelColliderCreator>().wheelObj = wheels.ToArray();
         cube.AddComponent<Simulation.WheelColliderNodeHolder>();
+    }
+
+    // The engine's default wheel (0.5 radius, 0.3 travel, for a 1 m cube) scaled to the cube's size.
+    static Simulation.WheelColliderData WheelData(GameObject cube, Transform wheel)
+    {
+        float size = cube.GetComponent<BoxCollider>().size.x;
+        return new Simulation.WheelColliderData { wheelObj = wheel, radius = 0.5f * size, suspensionDistance = 0.3f * size };
     }
 
     static T AddLeg<T>(GameObject cube) where T : Simulation.CubeLegBase
