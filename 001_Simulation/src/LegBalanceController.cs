@@ -351,7 +351,7 @@ internal sealed class LegBalanceController : LegFootPlacer, ComponentBase, IComp
 
     /// <summary>
     /// A leg settles when flat input is near zero (squared length under 0.1) and its target is
-    /// pinned to the pivot; any input above that frees it again.
+    /// pinned where its foot is; any input above that frees it again.
     /// </summary>
     private void SetLimitedHead(Simulation.CubeLeg a)
     {
@@ -362,7 +362,7 @@ internal sealed class LegBalanceController : LegFootPlacer, ComponentBase, IComp
             if (relativeInput.sqrMagnitude < 0.1f)
             {
                 a.legData.isGrounded = true;
-                a.legData.targetPosition = a.legData.pivotPoint;
+                a.legData.targetPosition = a.exactFootPosition;
             }
         }
         else if (relativeInput.sqrMagnitude >= 0.1f)

@@ -13,7 +13,7 @@ using Xunit;
 // stiff suspension, drives on it and turns as its wheels steer about a point to the side), and wings flap
 // on the keys their place on the robot gives them; legs, mech or insect, stand the robot on the ground
 // and walk it through the controller the battle builds for them (the mech legs of a row lifted in turn; mech legs
-// turn the robot by the turn key's hold).
+// turn the robot by the turn key's hold; an insect leg let go stops the robot where it is).
 namespace Tests.Battle
 {
     public class DriveTests : IDisposable
@@ -216,7 +216,8 @@ namespace Tests.Battle
 
         /// <summary>
         /// The player's robot in the running battle on the level's ground: one leg cube (of 10 mass); returns its
-        /// body once the leg has stood it up for a second with no key held.
+        /// body once the leg has stood it up for a second with no key held, the cube over a cell above the ground and
+        /// within the leg's reach (0.6 m).
         /// </summary>
         Rigidbody StandOn(uint leg)
         {
@@ -224,7 +225,7 @@ namespace Tests.Battle
             _battle.Start(PracticeBattle.Robot((leg, 1, 1, 1)));
             Rigidbody robot = _battle.Mine.moduleList[0].rigidBody;
             Frames.RunUntil(() => false, 1f);
-            Assert.InRange(robot.position.y, 0.5f, 3f);
+            Assert.InRange(robot.worldCenterOfMass.y, 0.2f, 0.6f);
             Assert.Equal(0f, robot.velocity.z, 0);
             return robot;
         }
@@ -239,7 +240,7 @@ namespace Tests.Battle
             // forward (the leg faces the robot's front), up to the leg's top lateral speed (8), still standing
             Assert.True(Frames.RunUntil(() => robot.velocity.z > 6f, 3), "the mech leg did not walk the robot: " + robot.velocity);
             Frames.RunUntil(() => false, 1f);
-            Assert.True(robot.velocity.z < 9f && robot.position.y > 0.5f, robot.position + " " + robot.velocity);
+            Assert.True(robot.velocity.z < 9f && robot.worldCenterOfMass.y > 0.2f, robot.worldCenterOfMass + " " + robot.velocity);
         }
 
         // the turn key held on legs turns the robot by the hold: a tap a little, a longer hold more, and it settles
@@ -288,7 +289,13 @@ namespace Tests.Battle
             // forward (the leg faces the robot's front), up to the leg's top lateral speed (8), still standing
             Assert.True(Frames.RunUntil(() => robot.velocity.z > 6f, 3), "the leg did not walk the robot: " + robot.velocity);
             Frames.RunUntil(() => false, 1f);
-            Assert.True(robot.velocity.z < 9f && robot.position.y > 0.5f, robot.position + " " + robot.velocity);
+            Assert.True(robot.velocity.z < 9f && robot.worldCenterOfMass.y > 0.2f, robot.worldCenterOfMass + " " + robot.velocity);
+
+            // let go, it stops where it is: the leg holds its foot where it stands
+            EngineHost.SetAxis(Forward, 0f);
+            Vector3 walked = robot.position;
+            Frames.RunUntil(() => false, 1f);
+            Assert.True(Vector3.Distance(robot.position, walked) < 2f && robot.velocity.magnitude < 0.5f, walked + " " + robot.position + " " + robot.velocity);
         }
 
         [Fact]

@@ -78,12 +78,26 @@ public static partial class GameScenes
             {
                 Simulation.CubeMechLeg leg = AddLeg<Simulation.CubeMechLeg>(cube);
                 leg.actualFootTransform = leg.footIKTransform;
+                float size = cube.GetComponent<BoxCollider>().size.x;
+                leg.supportRadius *= size;
+                leg.jumpingRetractedOffset *= size;
+                leg.fallingRetractedOffset *= size;
+                // the movement, stopped and rectifier spheres
+                leg.colliders = new SphereCollider[3];
+                for (int i = 0; i < leg.colliders.Length; i++)
+                {
+                    leg.colliders[i] = cube.AddComponent<SphereCollider>();
+                    leg.colliders[i].radius *= size;
+                }
             } },
         { InsectLeg, cube =>
             {
                 Simulation.CubeLeg leg = AddLeg<Simulation.CubeLeg>(cube);
                 leg.diminishingReturns = new DiminishingReturnsScalar();
                 leg.tier = 7;
+                float size = cube.GetComponent<BoxCollider>().size.x;
+                leg.footOffsetToLegBase *= size;
+                leg.retractedOffset *= size;
             } },
     };
 
@@ -147,11 +161,24 @@ public static partial class GameScenes
         return new Simulation.WheelColliderData { wheelObj = wheel, radius = 0.5f * size, suspensionDistance = 0.3f * size };
     }
 
+    // A leg with its foot, the engine's default leg (its lengths for a 1 m cube) scaled to the cube's size; each
+    // kind scales its own lengths beside it.
     static T AddLeg<T>(GameObject cube) where T : Simulation.CubeLegBase
     {
         T leg = cube.AddComponent<T>();
         leg.footIKTransform = new GameObject("foot").transform;
         leg.footIKTransform.SetParent(cube.transform);
+        float size = cube.GetComponent<BoxCollider>().size.x;
+        leg.maxLegLength *= size;
+        leg.validLegRadius *= size;
+        leg.animationHeight *= size;
+        Simulation.MechLegMovementData movement = leg.legMovement;
+        movement.idealHeight *= size;
+        movement.idealCrouchingHeight *= size;
+        movement.idealHeightRange *= size;
+        movement.idealSlideHeight *= size;
+        movement.jumpHeight *= size;
+        movement.maxBobHeight *= size;
         return leg;
     }
 }
