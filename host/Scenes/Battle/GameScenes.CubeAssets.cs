@@ -78,24 +78,38 @@ public static partial class GameScenes
             {
                 Simulation.CubeMechLeg leg = AddLeg<Simulation.CubeMechLeg>(cube);
                 leg.actualFootTransform = leg.footIKTransform;
+                float size = cube.GetComponent<BoxCollider>().size.x;
+                leg.supportRadius *= size;
+                leg.jumpingRetractedOffset *= size;
+                leg.fallingRetractedOffset *= size;
+                // the movement, stopped and rectifier spheres
+                leg.colliders = new SphereCollider[3];
+                for (int i = 0; i < leg.colliders.Length; i++)
+                {
+                    leg.colliders[i] = cube.AddComponent<SphereCollider>();
+                    leg.colliders[i].radius *= size;
+                }
             } },
         { InsectLeg, cube =>
             {
                 Simulation.CubeLeg leg = AddLeg<Simulation.CubeLeg>(cube);
                 leg.diminishingReturns = new DiminishingReturnsScalar();
                 leg.tier = 7;
+                float size = cube.GetComponent<BoxCollider>().size.x;
+                leg.footOffsetToLegBase *= size;
+                leg.retractedOffset *= size;
             } },
     };
 
     // The cube assets (Resources.Load of a cube type's id, as the cube catalog loads them): each one's
-    // CubeInstance names its simulation cube (a collider to build with) and gives its mass, 10 for the
+    // CubeInstance names its simulation cube (a cell-sized collider to build with) and gives its mass, 10 for the
     // chassis and the legs, 1 for the others; a movement cube's simulation cube carries its part.
     static partial void BuildCubeAsset(string name, GameObject asset)
     {
         uint type;
         if (!uint.TryParse(name, NumberStyles.None, CultureInfo.InvariantCulture, out type)) return;
         GameObject simulationCube = new GameObject(name);
-        simulationCube.AddComponent<BoxCollider>();
+        simulationCube.AddComponent<BoxCollider>().size = Vector3.one * GameSettings.gridScales[TargetType.Player].cellSize;
         simulationCube.SetActive(false);
         UnityEngine.Object.DontDestroyOnLoad(simulationCube);
         // the cube as the garage builds it: a cell-sized box on the cube layer, with a still body the crosshair's
@@ -118,7 +132,7 @@ public static partial class GameScenes
     {
         GameObject wheel = new GameObject("wheel");
         wheel.transform.SetParent(cube.transform);
-        cube.AddComponent<Simulation.WheelColliderCreator>().wheelObj = new[] { new Simulation.WheelColliderData { wheelObj = wheel.transform, radius = 0.5f, suspensionDistance = 0.3f } };
+        cube.AddComponent<Simulation.WheelColliderCreator>().wheelObj = new[] { WheelData(cube, wheel.transform) };
         cube.AddComponent<Simulation.WheelColliderNodeHolder>();
     }
 
@@ -134,17 +148,37 @@ public static partial class GameScenes
                 GameObject wheel = new GameObject("wheel");
                 wheel.transform.SetParent(cube.transform);
                 wheel.transform.localPosition = new Vector3(x, 0f, z);
-                wheels.Add(new Simulation.WheelColliderData { wheelObj = wheel.transform, radius = 0.5f, suspensionDistance = 0.3f });
+                wheels.Add(WheelData(cube, wheel.transform));
             }
         cube.AddComponent<Simulation.WheelColliderCreator>().wheelObj = wheels.ToArray();
         cube.AddComponent<Simulation.WheelColliderNodeHolder>();
     }
 
+    // The engine's default wheel (0.5 radius, 0.3 travel, for a 1 m cube) scaled to the cube's size.
+    static Simulation.WheelColliderData WheelData(GameObject cube, Transform wheel)
+    {
+        float size = cube.GetComponent<BoxCollider>().size.x;
+        return new Simulation.WheelColliderData { wheelObj = wheel, radius = 0.5f * size, suspensionDistance = 0.3f * size };
+    }
+
+    // A leg with its foot, the engine's default leg (its lengths for a 1 m cube) scaled to the cube's size; each
+    // kind scales its own lengths beside it.
     static T AddLeg<T>(GameObject cube) where T : Simulation.CubeLegBase
     {
         T leg = cube.AddComponent<T>();
         leg.footIKTransform = new GameObject("foot").transform;
         leg.footIKTransform.SetParent(cube.transform);
+        float size = cube.GetComponent<BoxCollider>().size.x;
+        leg.maxLegLength *= size;
+        leg.validLegRadius *= size;
+        leg.animationHeight *= size;
+        Simulation.MechLegMovementData movement = leg.legMovement;
+        movement.idealHeight *= size;
+        movement.idealCrouchingHeight *= size;
+        movement.idealHeightRange *= size;
+        movement.idealSlideHeight *= size;
+        movement.jumpHeight *= size;
+        movement.maxBobHeight *= size;
         return leg;
     }
 }
