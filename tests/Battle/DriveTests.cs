@@ -10,10 +10,10 @@ using Xunit;
 // the robot themselves, rotors through the rotor driver the battle gives the player's robot, wheels,
 // tracks and skis through their managers, which drive or steer their wheel colliders (a wheel's torque ramps up
 // while the key is held and it coasts against its free-wheel brake once let go; a robot stands level on its track's
-// stiff suspension, drives on it and turns as its wheels steer about a point to the side), and wings flap
-// on the keys their place on the robot gives them; legs, mech or insect, stand the robot on the ground
-// and walk it through the controller the battle builds for them (the mech legs of a row lifted in turn; mech legs
-// turn the robot by the turn key's hold).
+// stiff suspension, drives on it and turns as its wheels steer about a point to the side; it rests level on skis on
+// the chassis's four sides and slides on them), and wings flap on the keys their place on the robot gives them; legs, mech or insect, stand the robot on the ground and walk it through the
+// controller the battle builds for them (the mech legs of a row lifted in turn; mech legs turn the robot by the turn
+// key's hold).
 namespace Tests.Battle
 {
     public class DriveTests : IDisposable
@@ -54,6 +54,30 @@ namespace Tests.Battle
         /// </summary>
         Rigidbody BuiltAndPractised(params (uint type, string name, int[] keys)[] parts)
         {
+            int cubes = 1;
+            Array.ForEach(parts, p => cubes += p.name != null ? 1 : -1);
+            return BuiltAndPractised(Array.ConvertAll(Array.FindAll(parts, p => p.type != GameScenes.Jet && p.name != null), p => p.type), cubes, () =>
+            {
+                foreach (var part in parts)
+                {
+                    if (part.name != null) GarageRoot.PlaceOnTop(part.name, part.keys);
+                    else
+                    {
+                        Array.ForEach(part.keys, GarageRoot.Press);
+                        Frames.RunUntil(() => false, 0.5f);
+                        GarageRoot.Click(1);
+                    }
+                }
+            });
+        }
+
+        /// <summary>
+        /// From a new account's garage: the cubes bought in the depot (under the chassis category), the robot built in build
+        /// mode as the player's lines do and saved with its cubes as build mode is left, and the planet dialogue's practice
+        /// button clicked; returns the robot's body once it has stood a second on the spawn point with no key held.
+        /// </summary>
+        Rigidbody BuiltAndPractised(uint[] bought, int cubes, Action build)
+        {
             GarageLogIn.Start();
             string user = "drive-" + Guid.NewGuid().ToString("N");
             PlayerAccount account = GameServicesServer.State.AccountOf(user);
@@ -61,28 +85,14 @@ namespace Tests.Battle
             GarageRoot.WaitUntilOpen();
             CubeDepot depot = GarageDepot.Open();
             GarageDepot.ShowCategory(depot, CubeCategory.Chassis);
-            foreach (var part in parts)
-            {
-                if (part.type != GameScenes.Jet && part.name != null) GarageDepot.AddToCart(depot, part.type);
-            }
+            foreach (uint type in bought) GarageDepot.AddToCart(depot, type);
             GarageDepot.Confirm(depot);
-            Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return Array.TrueForAll(parts, p => account.Cubes.ContainsKey(p.type)); }, 20), "the parts were never bought\n" + GarageDepot.Errors());
+            Assert.True(Frames.RunUntil(() => { lock (account.Cubes) return Array.TrueForAll(bought, t => account.Cubes.ContainsKey(t)); }, 20), "the parts were never bought\n" + GarageDepot.Errors());
             // the cube selector lays out the cubes the garage holds as it opens: once the garage holds the bought ones
-            Assert.True(Frames.RunUntil(() => Array.TrueForAll(parts, p => GarageRoot.Get<CubeInventory>().HasCube(new CubeTypeID(p.type))), 20), "the garage never held the bought parts");
+            Assert.True(Frames.RunUntil(() => Array.TrueForAll(bought, t => GarageRoot.Get<CubeInventory>().HasCube(new CubeTypeID(t))), 20), "the garage never held the bought parts");
             GarageRoot.Press(-700118362);
             GarageRoot.Press(-700118394);
-            int cubes = 1;
-            foreach (var part in parts)
-            {
-                if (part.name != null) GarageRoot.PlaceOnTop(part.name, part.keys);
-                else
-                {
-                    Array.ForEach(part.keys, GarageRoot.Press);
-                    Frames.RunUntil(() => false, 0.5f);
-                    GarageRoot.Click(1);
-                }
-                cubes += part.name != null ? 1 : -1;
-            }
+            build();
             GarageRoot.Press(-700118661);
             Assert.True(Frames.RunUntil(() => new MachineModel(account.Slots[0].RobotData).GetCubes().GetCubeCount() == cubes, 20), "the robot was never saved with its parts");
             UIStandIn.Click(Tests.Social.GarageScene.Find<EnterPlanetSinglePlayerButton>().gameObject);
@@ -200,18 +210,53 @@ namespace Tests.Battle
             Assert.True(Vector3.Angle(robot.transform.up, Vector3.up) < 10f, robot.rotation.eulerAngles.ToString());
         }
 
-        // (a robot on one ski tips over its ski's single point)
-        [Fact]
-        public void HoldingRightSteersTheRobotsSki()
+        // build mode's centre and rotate keys, the character's walk forward and the mouse's axes (degrees a frame right, up)
+        const int CentreKey = -700111318, RotateKey = -700111335, ForwardKey = -700097312, MouseX = -700097379, MouseY = -700097394;
+
+        /// <summary>
+        /// In build mode: the cube picked in the cube selector, the keys and mouse axes held (each at its value for its
+        /// seconds) and the left button placing the cube on the face under the crosshair.
+        /// </summary>
+        static void Place(string cube, params (int key, float value, float seconds)[] holds)
         {
-            _battle.SignIn("drive-" + Guid.NewGuid().ToString("N"));
-            _battle.Start(PracticeBattle.Robot((PracticeBattle.Chassis, 1, 2, 1), (GameScenes.Ski, 1, 1, 1)));
-            WheelCollider collider = null;
-            Assert.True(Frames.RunUntil(() => (collider = _battle.Mine.moduleList[0].rigidBody.GetComponentInChildren<WheelCollider>()) != null, 1), "the ski has no collider");
+            GarageRoot.Select(cube);
+            foreach (var hold in holds) GarageRoot.Hold(hold.key, hold.value, hold.seconds);
+            GarageRoot.Click(0);
+        }
+
+        // four skis on the chassis's sides and the account's jets on the front and back skis' ends (on the robot's centre line,
+        // level with its centre of mass): from the view of the chassis's top after the centre key, the view lowered and turned
+        // left onto the +x side, right onto the +z side and further right onto the +z ski's front, then turned back, the
+        // character walked past the robot and its view turned back onto the -x side, right onto the -z side, and further right
+        // and lower onto the -z ski's back. The robot rests level on its skis' springs, the jets slide it straight on and the
+        // turn key steers its skis (the front ones right, the back one left)
+        [Fact]
+        public void TheRobotRestsLevelOnItsSkisSlidesOnThemAndTheTurnKeySteersThem()
+        {
+            Rigidbody robot = BuiltAndPractised(new[] { GameScenes.Ski, GameScenes.Ski, GameScenes.Ski, GameScenes.Ski }, 7, () =>
+            {
+                GarageRoot.Press(CentreKey);
+                Place("ski", (MouseY, -0.5f, 0.12f), (MouseX, -0.5f, 0.06f));
+                Place("ski", (MouseX, 0.5f, 0.12f));
+                Place("jet", (MouseX, 0.5f, 0.14f));
+                Place("ski", (MouseX, -0.5f, 0.2f), (MouseY, 0.5f, 0.12f), (ForwardKey, 1f, 0.9f), (MouseX, -0.5f, 7.28f));
+                Place("ski", (MouseX, 0.5f, 0.16f));
+                Place("jet", (MouseX, 0.5f, 0.1f), (MouseY, -0.5f, 0.08f));
+            });
+            // the chassis (its middle a cell's half over its bottom) held off the ground
+            Vector3 start = robot.worldCenterOfMass;
+            Assert.True(start.y > 0.11f && robot.velocity.magnitude < 0.1f && Vector3.Angle(robot.transform.up, Vector3.up) < 1f, start + " " + robot.velocity + " " + robot.rotation.eulerAngles);
+
+            EngineHost.SetAxis(Forward, 1f);
+
+            Assert.True(Frames.RunUntil(() => robot.worldCenterOfMass.z - start.z > 3f, 3), "the jets did not slide the robot: " + robot.worldCenterOfMass + " " + robot.velocity);
+            Assert.True(Vector3.Angle(robot.transform.up, Vector3.up) < 5f && Mathf.Abs(robot.transform.forward.x) < 0.05f, robot.rotation.eulerAngles.ToString());
 
             EngineHost.SetAxis(Right, 1f);
-
-            Assert.True(Frames.RunUntil(() => collider.steerAngle >= 30f, 1), "the ski was not steered: " + collider.steerAngle);
+            Assert.True(Frames.RunUntil(() => robot.rotation.eulerAngles.y > 30f && robot.rotation.eulerAngles.y < 180f, 2), "the skis did not turn the robot: " + robot.rotation.eulerAngles);
+            Assert.True(Vector3.Angle(robot.transform.up, Vector3.up) < 10f, robot.rotation.eulerAngles.ToString());
+            // the ski manager's steps ran through, their drag read from the skis' forces
+            lock (EngineHost.Log) Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error") || line.StartsWith("Exception"));
         }
 
         /// <summary>

@@ -55,13 +55,22 @@ namespace Tests.Garage
         /// </summary>
         public static void PlaceOnTop(string cube, params int[] keys)
         {
+            Select(cube);
+            Press(-700111318);
+            foreach (int key in keys) Press(key);
+            Click(0);
+        }
+
+        /// <summary>
+        /// In build mode: the cube selector's button of a cube the player owns (named as the stand-in's cube list names
+        /// it) picked as the cube to place.
+        /// </summary>
+        public static void Select(string cube)
+        {
             Press(-700118679);
             GameObject button = null;
             Xunit.Assert.True(Frames.RunUntil(() => (button = GameObject.Find(cube + "/buttonRoot")) != null, 5), "no button of the " + cube);
             UIStandIn.Click(button);
-            Press(-700111318);
-            foreach (int key in keys) Press(key);
-            Click(0);
         }
 
         public static void Click(int button)

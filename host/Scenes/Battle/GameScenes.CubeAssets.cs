@@ -57,8 +57,8 @@ public static partial class GameScenes
                 ski.maxSteerAngle = 30f;
                 ski.steerDegreesPerSec = 90f;
                 ski.friction = new WheelFriction();
-                ski.lightForces = new Simulation.SkiForces();
-                ski.heavyForces = new Simulation.SkiForces();
+                ski.lightForces = SkiForces();
+                ski.heavyForces = SkiForces();
             } },
         { Wing, cube =>
             {
@@ -145,6 +145,13 @@ public static partial class GameScenes
     {
         float size = cube.GetComponent<BoxCollider>().size.x;
         return new Simulation.WheelColliderData { wheelObj = wheel, radius = 0.5f * size, suspensionDistance = 0.3f * size };
+    }
+
+    // A ski's drag (a force against the robot's motion) by the robot's speed, from the values the ski manager's drag
+    // starts from: none at rest, 1 at the ski's intended speed and past it.
+    static Simulation.SkiForces SkiForces()
+    {
+        return new Simulation.SkiForces { stopped = new Simulation.Speed(), intended = new Simulation.Speed { drag = 1f }, full = new Simulation.Speed { drag = 1f } };
     }
 
     static T AddLeg<T>(GameObject cube) where T : Simulation.CubeLegBase
