@@ -11,7 +11,8 @@ using Xunit;
 // tracks and skis through their managers, which drive or steer their wheel colliders (a wheel's torque ramps up
 // while the key is held and it coasts against its free-wheel brake once let go; a robot stands level on its track's
 // stiff suspension, drives on it and turns as its wheels steer about a point to the side; it rests level on skis on
-// the chassis's four sides and slides on them), and wings flap on the keys their place on the robot gives them; legs, mech or insect, stand the robot on the ground and walk it through the
+// the chassis's four sides and slides on them), and wings flap on the keys their place on the robot gives them and,
+// on their edges, lift it at speed; legs, mech or insect, stand the robot on the ground and walk it through the
 // controller the battle builds for them (the mech legs of a row lifted in turn; mech legs turn the robot by the turn
 // key's hold).
 namespace Tests.Battle
@@ -351,6 +352,30 @@ namespace Tests.Battle
 
             // (the wings carry the robot once their controller has counted them, within a second)
             Assert.True(Frames.RunUntil(() => robot.velocity.x > 0.1f, 2), "the wings did not push the robot right: " + robot.velocity);
+        }
+
+        // a wing on each of the chassis's sides, turned by the rotate key onto its edge (the robot's forward along it, its
+        // face to the side), and the account's jets on the chassis's front and back, placed as the skis and jets above: held
+        // forward, the jets push the robot, and past half the wings' optimum speed their lift raises it off the ground
+        [Fact]
+        public void TheJetsSpeedLiftsTheRobotOnItsWings()
+        {
+            Rigidbody robot = BuiltAndPractised(new[] { GameScenes.Wing, GameScenes.Wing }, 5, () =>
+            {
+                GarageRoot.Press(RotateKey);
+                GarageRoot.Press(CentreKey);
+                Place("wing", (MouseY, -0.5f, 0.12f), (MouseX, -0.5f, 0.06f));
+                Place("jet", (MouseX, 0.5f, 0.12f));
+                Place("wing", (MouseX, -0.5f, 0.06f), (MouseY, 0.5f, 0.12f), (ForwardKey, 1f, 0.9f), (MouseX, -0.5f, 7.28f));
+                Place("jet", (MouseX, 0.5f, 0.16f));
+            });
+            float ground = robot.worldCenterOfMass.y;
+
+            EngineHost.SetAxis(Forward, 1f);
+
+            Assert.True(Frames.RunUntil(() => robot.worldCenterOfMass.y - ground > 0.1f, 3), "the wings did not lift the robot: " + robot.worldCenterOfMass + " " + robot.velocity);
+            Assert.True(robot.velocity.z > 5f, "the robot rose before its speed: " + robot.velocity);
+            Assert.True(Frames.RunUntil(() => robot.worldCenterOfMass.y - ground > 2f, 2), "the wings did not raise the robot: " + robot.worldCenterOfMass + " " + robot.velocity);
         }
     }
 }

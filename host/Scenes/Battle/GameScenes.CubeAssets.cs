@@ -67,6 +67,10 @@ public static partial class GameScenes
                 wing.flapSpeed = 5f;
                 wing.flapForceScalar = 10f;
                 wing.optimumVelocity = 10f;
+                // at its optimum speed the wing lifts (or, rolled, banks) the robot at twice gravity, and its lift fades
+                // out as the robot climbs at that speed
+                wing.liftAccel = wing.bankingForce = 2f * 9.81f;
+                wing.maxLiftVelocity = wing.optimumVelocity;
                 wing.maxCarryingMass = 100f;
                 wing.dragMinVelocity = 100f;
                 wing.dragMaxVelocity = 120f;
