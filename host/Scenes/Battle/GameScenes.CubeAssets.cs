@@ -57,8 +57,8 @@ public static partial class GameScenes
                 ski.maxSteerAngle = 30f;
                 ski.steerDegreesPerSec = 90f;
                 ski.friction = new WheelFriction();
-                ski.lightForces = new Simulation.SkiForces();
-                ski.heavyForces = new Simulation.SkiForces();
+                ski.lightForces = SkiForces();
+                ski.heavyForces = SkiForces();
             } },
         { Wing, cube =>
             {
@@ -67,6 +67,10 @@ public static partial class GameScenes
                 wing.flapSpeed = 5f;
                 wing.flapForceScalar = 10f;
                 wing.optimumVelocity = 10f;
+                // at its optimum speed the wing lifts (or, rolled, banks) the robot at twice gravity, and its lift fades
+                // out as the robot climbs at that speed
+                wing.liftAccel = wing.bankingForce = 2f * 9.81f;
+                wing.maxLiftVelocity = wing.optimumVelocity;
                 wing.maxCarryingMass = 100f;
                 wing.dragMinVelocity = 100f;
                 wing.dragMaxVelocity = 120f;
@@ -159,6 +163,13 @@ public static partial class GameScenes
     {
         float size = cube.GetComponent<BoxCollider>().size.x;
         return new Simulation.WheelColliderData { wheelObj = wheel, radius = 0.5f * size, suspensionDistance = 0.3f * size };
+    }
+
+    // A ski's drag (a force against the robot's motion) by the robot's speed, from the values the ski manager's drag
+    // starts from: none at rest, 1 at the ski's intended speed and past it.
+    static Simulation.SkiForces SkiForces()
+    {
+        return new Simulation.SkiForces { stopped = new Simulation.Speed(), intended = new Simulation.Speed { drag = 1f }, full = new Simulation.Speed { drag = 1f } };
     }
 
     // A leg with its foot, the engine's default leg (its lengths for a 1 m cube) scaled to the cube's size; each
