@@ -38,10 +38,14 @@ public static partial class GameScenes
             } },
         { Wheel, cube =>
             {
-                AddWheelColliders(cube);
+                // the wheel turns about the cube's up axis (its axle; the drive's button assignment and the wheel's
+                // graphics take it so) and rolls along the cube's right; it steers, with the wheel handling's values
+                AddWheelColliders(cube, Quaternion.LookRotation(Vector3.right, Vector3.forward));
                 CubeWheel wheel = cube.AddComponent<CubeWheel>();
                 wheel.diminishingReturns = new DiminishingReturnsScalar();
                 wheel.friction = new WheelFriction();
+                wheel.steerable = true;
+                cube.AddComponent<WheelManagerData>();
             } },
         { Track, cube =>
             {
@@ -52,7 +56,7 @@ public static partial class GameScenes
             } },
         { Ski, cube =>
             {
-                AddWheelColliders(cube);
+                AddWheelColliders(cube, Quaternion.identity);
                 Simulation.CubeSki ski = cube.AddComponent<Simulation.CubeSki>();
                 ski.maxSteerAngle = 30f;
                 ski.steerDegreesPerSec = 90f;
@@ -113,11 +117,12 @@ public static partial class GameScenes
         if (MovementParts.TryGetValue(type, out part)) part(simulationCube);
     }
 
-    // A wheel's collider under the cube, made when the robot is built.
-    static void AddWheelColliders(GameObject cube)
+    // A wheel's collider at the cube's centre, turned in the cube as given, made when the robot is built.
+    static void AddWheelColliders(GameObject cube, Quaternion rotation)
     {
         GameObject wheel = new GameObject("wheel");
         wheel.transform.SetParent(cube.transform);
+        wheel.transform.localRotation = rotation;
         cube.AddComponent<Simulation.WheelColliderCreator>().wheelObj = new[] { WheelData(cube, wheel.transform) };
         cube.AddComponent<Simulation.WheelColliderNodeHolder>();
     }
