@@ -1,5 +1,5 @@
 // Stand-in battle server: the battle's three fusion towers (top, middle and bottom lane), a lane apart along z, their
-// bodies level with the spawn points.
+// bodies on the lanes' line (x 0) level with the spawn points.
 // Plain: the rules are only what the client's events carry. The towers' request is answered with each tower's
 // compressed position and rotation and its owner (-1: none; else the team, as the lobby deals them), then their
 // level and the unowned and owned health scales, from which the client gives each cube of a tower its health.
@@ -16,9 +16,9 @@ public static class BattleTowers
     public const uint DestroyTowerCube = 42, FusionTowerRespawn = 93;
     public const int Level = 10;
     public const float UnownedScale = 0.5f, OwnedScale = 1f;
-    // a tower's height (compressed, a sixteenth of a metre) that puts its body (its cube in cell (1, 1, 1), 0.3 above
-    // the tower's point) level with the spawn points
-    const short TowerHeight = -5;
+    // a tower's offset across and up (compressed, a sixteenth of a metre) that puts its body (its cube in cell (1, 1, 1),
+    // 0.3 off the tower's point along each axis) on the lanes' line level with the spawn points
+    const short TowerOffset = -5;
 
     static readonly int[] owners = { -1, -1, -1 };
     // each tower's damage taken by its cubes' grid positions
@@ -44,7 +44,7 @@ public static class BattleTowers
         {
             for (int lane = 0; lane < owners.Length; lane++)
             {
-                w.Write((short)0); w.Write(TowerHeight); w.Write((short)((lane - 1) * 320));
+                w.Write(TowerOffset); w.Write(TowerOffset); w.Write((short)((lane - 1) * 320));
                 w.Write((short)0); w.Write((short)0); w.Write((short)0);
                 w.Write((sbyte)owners[lane]);
             }
