@@ -47,12 +47,12 @@ namespace Tests.Battle
 
         /// <summary>
         /// From a new account's garage, as the player builds: the movement parts bought in the depot (under the chassis
-        /// category; the account owns its jets), each placed in build mode on the face the centre key and the part's keys
+        /// category; the account owns its jets), each placed in build mode on the face the centre key and the part's aim
         /// bring under the crosshair (a part of no name: the cube there deleted), the robot saved as build mode is left and
         /// the planet dialogue's practice button clicked; returns the robot's body once it has stood a second on the spawn
         /// point with no key held.
         /// </summary>
-        Rigidbody BuiltAndPractised(params (uint type, string name, int[] keys)[] parts)
+        Rigidbody BuiltAndPractised(params (uint type, string name, Action aim)[] parts)
         {
             GarageLogIn.Start();
             string user = "drive-" + Guid.NewGuid().ToString("N");
@@ -74,10 +74,10 @@ namespace Tests.Battle
             int cubes = 1;
             foreach (var part in parts)
             {
-                if (part.name != null) GarageRoot.PlaceOnTop(part.name, part.keys);
+                if (part.name != null) GarageRoot.PlaceOnTop(part.name, part.aim);
                 else
                 {
-                    Array.ForEach(part.keys, GarageRoot.Press);
+                    part.aim();
                     Frames.RunUntil(() => false, 0.5f);
                     GarageRoot.Click(1);
                 }
@@ -97,7 +97,7 @@ namespace Tests.Battle
         [Fact]
         public void ARotorOnTheChassisLiftsTheRobotOffTheGround()
         {
-            Rigidbody robot = BuiltAndPractised((GameScenes.Rotor, "rotor", new int[0]));
+            Rigidbody robot = BuiltAndPractised((GameScenes.Rotor, "rotor", null));
             float start = robot.worldCenterOfMass.y;
             Assert.True(Vector3.Angle(robot.transform.up, Vector3.up) < 5f, "the rotor tipped the robot: " + robot.rotation.eulerAngles);
 
@@ -115,7 +115,7 @@ namespace Tests.Battle
         [Fact]
         public void HoldingForwardFiresTheRobotsTwoJetsAndPushesItStraightOn()
         {
-            Rigidbody robot = BuiltAndPractised((GameScenes.Jet, "jet", new int[0]), (GameScenes.Jet, "jet", new[] { -700111284 }), (GameScenes.Chassis, null, new[] { -700111318, -700110959 }));
+            Rigidbody robot = BuiltAndPractised((GameScenes.Jet, "jet", null), (GameScenes.Jet, "jet", () => GarageRoot.Press(-700111284)), (GameScenes.Chassis, null, () => { GarageRoot.Press(-700111318); GarageRoot.Press(-700110959); }));
             float spin = 0f;
 
             EngineHost.SetAxis(Forward, 1f);
@@ -127,7 +127,7 @@ namespace Tests.Battle
         [Fact]
         public void HoldingForwardDrivesTheRobotOnItsHoverBlade()
         {
-            Rigidbody robot = BuiltAndPractised((GameScenes.HoverBlade, "hoverblade", new int[0]));
+            Rigidbody robot = BuiltAndPractised((GameScenes.HoverBlade, "hoverblade", null));
 
             EngineHost.SetAxis(Forward, 1f);
 
@@ -182,7 +182,7 @@ namespace Tests.Battle
         [Fact]
         public void HoldingForwardDrivesTheRobotOnItsTrack()
         {
-            Rigidbody robot = BuiltAndPractised((GameScenes.Track, "track", new int[0]));
+            Rigidbody robot = BuiltAndPractised((GameScenes.Track, "track", null));
             // it stands level on the level's ground (its top at 0) on its track's suspension
             Frames.RunUntil(() => false, 1f);
             Vector3 start = robot.position;
@@ -197,6 +197,34 @@ namespace Tests.Battle
             // the turn key steers the track's wheels about a point to the right: the robot turns right, level
             EngineHost.SetAxis(Right, 1f);
             Assert.True(Frames.RunUntil(() => robot.rotation.eulerAngles.y > 30f && robot.rotation.eulerAngles.y < 180f, 3), "the track did not turn the robot: " + robot.rotation.eulerAngles);
+            Assert.True(Vector3.Angle(robot.transform.up, Vector3.up) < 10f, robot.rotation.eulerAngles.ToString());
+        }
+
+        // a wheel on each side of the chassis, the rotate key turning each to the orientation whose up axis, the wheel's
+        // axle, is across the robot and whose forward is up: the +x side under the crosshair by a nudge up, the +z side by
+        // a turn of the view a degree right, the -x and -z sides, with the robot nudged back down and the view turned
+        // back, from past the robot, the view turned back onto it
+        [Fact]
+        public void HoldingForwardDrivesTheRobotOnItsWheelsStraightOnAndTheTurnKeyTurnsItEachWay()
+        {
+            const int Rotate = -700111335, NudgeUp = -700110959, NudgeDown = -700110963, Walk = -700097312, Look = -700097379;
+            Rigidbody robot = BuiltAndPractised(
+                (GameScenes.Wheel, "wheel", () => { for (int i = 0; i < 6; i++) GarageRoot.Press(Rotate); GarageRoot.Press(NudgeUp); }),
+                (GameScenes.Wheel, "wheel", () => GarageRoot.Hold(Look, 0.5f, 0.04f)),
+                (GameScenes.Wheel, "wheel", () => { GarageRoot.Hold(Look, -0.5f, 0.04f); GarageRoot.Press(NudgeDown); GarageRoot.Hold(Walk, 1f, 0.9f); GarageRoot.Hold(Look, -0.5f, 7.28f); }),
+                (GameScenes.Wheel, "wheel", () => GarageRoot.Hold(Look, 0.5f, 0.16f)));
+
+            EngineHost.SetAxis(Forward, 1f);
+
+            // up to several m/s, its heading kept
+            Assert.True(Frames.RunUntil(() => robot.velocity.z > 5f, 3), "the wheels did not drive the robot: " + robot.velocity);
+            Assert.True(Mathf.Abs(robot.transform.forward.x) < 0.05f && Vector3.Angle(robot.transform.up, Vector3.up) < 10f, robot.rotation.eulerAngles.ToString());
+
+            // the wheels steer: right, then left past the start's heading
+            EngineHost.SetAxis(Right, 1f);
+            Assert.True(Frames.RunUntil(() => robot.transform.forward.x > 0.5f, 3), "the wheels did not turn the robot right: " + robot.rotation.eulerAngles);
+            EngineHost.SetAxis(Right, -1f);
+            Assert.True(Frames.RunUntil(() => robot.transform.forward.x < -0.5f, 3), "the wheels did not turn the robot left: " + robot.rotation.eulerAngles);
             Assert.True(Vector3.Angle(robot.transform.up, Vector3.up) < 10f, robot.rotation.eulerAngles.ToString());
         }
 

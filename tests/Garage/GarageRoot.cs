@@ -50,17 +50,17 @@ namespace Tests.Garage
 
         /// <summary>
         /// In build mode: the cube selector's button of a cube the player owns (named as the stand-in's cube list names
-        /// it) picked, the centre key bringing the robot under the crosshair (and the keys given, a nudge another face) and
-        /// the left button placing the cube on the face there.
+        /// it) picked, the centre key bringing the robot under the crosshair (and the player's aim given, a nudge or a
+        /// turn of the view another face) and the left button placing the cube on the face there.
         /// </summary>
-        public static void PlaceOnTop(string cube, params int[] keys)
+        public static void PlaceOnTop(string cube, System.Action aim = null)
         {
             Press(-700118679);
             GameObject button = null;
             Xunit.Assert.True(Frames.RunUntil(() => (button = GameObject.Find(cube + "/buttonRoot")) != null, 5), "no button of the " + cube);
             UIStandIn.Click(button);
             Press(-700111318);
-            foreach (int key in keys) Press(key);
+            aim?.Invoke();
             Click(0);
         }
 
