@@ -4,7 +4,8 @@
 // colliders rest on the static box colliders (those of no body): a corner that went into one is put back on
 // its nearest face, and the body loses its velocity into that face at the corner (no bounce) and its sliding along
 // it up to the friction (the two colliders' materials' dynamic friction averaged, 0.6 without one) times the
-// impulse the face pushed back with. A body
+// impulse the face pushed back with; a wheel collider at the end of its travel stands on a static collider under it
+// the same way, with no friction (the wheel's own forces grip). A body
 // whose object is deactivated or activated is out of the simulation in between and comes back at rest.
 using System.Collections.Generic;
 
@@ -155,6 +156,19 @@ namespace UnityEngine
                     }
                 }
             }
+            // a wheel at the end of its travel (the ground within its radius) stands on the ground at its hit, with no
+            // friction: the wheel's own forces grip
+            foreach (WheelCollider wheel in GetComponentsInChildren<WheelCollider>())
+            {
+                WheelHit hit;
+                if (!wheel.enabled || wheel.attachedRigidbody != this || !wheel.GetGroundHit(out hit) || hit.collider.attachedRigidbody != null) continue;
+                float depth = wheel.radius - Vector3.Distance(wheel.transform.TransformPoint(wheel.center), hit.point);
+                if (depth <= 0f) continue;
+                points.Add(hit.point);
+                normals.Add(hit.normal);
+                depths.Add(depth);
+                frictions.Add(0f);
+            }
             if (points.Count == 0) return;
             // out of each face, by what the moves before left of its depth
             Vector3 move = Vector3.zero;
@@ -165,25 +179,28 @@ namespace UnityEngine
             }
             position += move;
             // the velocity into the faces taken away at the corners by what each face pushes back with (never a
-            // pull), and the sliding along them up to the friction times that, a few passes over them
+            // pull), and the sliding along them up to the friction times that, a few passes over them; in each pass
+            // every contact's impulse is taken from the same velocities and their mean is applied, so that no
+            // contact goes first
             float[] pushed = new float[points.Count];
-            Vector3[] rubbed = new Vector3[points.Count];
+            Vector3[] rubbed = new Vector3[points.Count], impulses = new Vector3[points.Count];
             for (int pass = 0; pass < 4; pass++)
             {
                 for (int i = 0; i < points.Count; i++)
                 {
                     Vector3 p = points[i] + move, r = p - worldCenterOfMass, n = normals[i];
                     float into = Vector3.Dot(GetPointVelocity(p), n);
-                    float j = Mathf.Max(pushed[i] - into / Reach(r, n), 0f) - pushed[i];
+                    float j = Mathf.Max(pushed[i] - into / Reach(r, n) / points.Count, 0f) - pushed[i];
                     pushed[i] += j;
-                    Push(r, n * j);
+                    impulses[i] = n * j;
                     Vector3 slip = Vector3.ProjectOnPlane(GetPointVelocity(p), n);
                     if (pushed[i] <= 0f || slip == Vector3.zero) continue;
-                    Vector3 rub = rubbed[i] - slip / Reach(r, slip.normalized);
+                    Vector3 rub = rubbed[i] - slip / Reach(r, slip.normalized) / points.Count;
                     if (rub.magnitude > frictions[i] * pushed[i]) rub = rub.normalized * frictions[i] * pushed[i];
-                    Push(r, rub - rubbed[i]);
+                    impulses[i] += rub - rubbed[i];
                     rubbed[i] = rub;
                 }
+                for (int i = 0; i < points.Count; i++) Push(points[i] + move - worldCenterOfMass, impulses[i]);
             }
         }
 

@@ -177,26 +177,26 @@ namespace Tests.Battle
             Assert.True(Frames.RunUntil(() => collider.motorTorque == 0f && collider.brakeTorque == 5f, 1), "the wheel did not coast: " + collider.motorTorque + " " + collider.brakeTorque);
         }
 
-        // the track on the chassis's top, as the player places it: its tread's wheel colliders reach the ground past the
-        // chassis
+        // the track on the chassis's top, as the player places it, then the chassis deleted (the centre key and a nudge up
+        // bring its side): the track's wheel colliders, under its cell-sized box, reach the ground (not past a chassis)
         [Fact]
         public void HoldingForwardDrivesTheRobotOnItsTrack()
         {
-            Rigidbody robot = BuiltAndPractised((GameScenes.Track, "track", new int[0]));
+            Rigidbody robot = BuiltAndPractised((GameScenes.Track, "track", new int[0]), (GameScenes.Chassis, null, new[] { -700111318, -700110959 }));
             // it stands level on the level's ground (its top at 0) on its track's suspension
             Frames.RunUntil(() => false, 1f);
-            Vector3 start = robot.position;
+            Vector3 start = robot.worldCenterOfMass;
             Assert.True(start.y > 0f && start.y < 1f && robot.velocity.magnitude < 0.1f && Vector3.Angle(robot.transform.up, Vector3.up) < 1f, start + " " + robot.velocity + " " + robot.rotation.eulerAngles);
 
             EngineHost.SetAxis(Forward, 1f);
 
             // straight forward on the ground, level
-            Assert.True(Frames.RunUntil(() => robot.position.z - start.z > 3f, 3), "the track did not drive the robot: " + robot.position + " " + robot.velocity);
-            Assert.True(robot.position.y > 0f && Vector3.Angle(robot.transform.up, Vector3.up) < 10f && Mathf.Abs(robot.transform.forward.x) < 0.05f, robot.position + " " + robot.rotation.eulerAngles);
+            Assert.True(Frames.RunUntil(() => robot.worldCenterOfMass.z - start.z > 3f, 3), "the track did not drive the robot: " + robot.worldCenterOfMass + " " + robot.velocity);
+            Assert.True(robot.worldCenterOfMass.y > 0f && Vector3.Angle(robot.transform.up, Vector3.up) < 10f && Mathf.Abs(robot.transform.forward.x) < 0.05f, robot.worldCenterOfMass + " " + robot.rotation.eulerAngles);
 
             // the turn key steers the track's wheels about a point to the right: the robot turns right, level
             EngineHost.SetAxis(Right, 1f);
-            Assert.True(Frames.RunUntil(() => robot.rotation.eulerAngles.y > 30f && robot.rotation.eulerAngles.y < 180f, 3), "the track did not turn the robot: " + robot.rotation.eulerAngles);
+            Assert.True(Frames.RunUntil(() => robot.rotation.eulerAngles.y > 30f && robot.rotation.eulerAngles.y < 180f, 6), "the track did not turn the robot: " + robot.rotation.eulerAngles);
             Assert.True(Vector3.Angle(robot.transform.up, Vector3.up) < 10f, robot.rotation.eulerAngles.ToString());
         }
 

@@ -48,6 +48,8 @@ public static partial class GameScenes
                 AddTrackWheelColliders(cube);
                 Simulation.CubeTankTrack track = cube.AddComponent<Simulation.CubeTankTrack>();
                 track.friction = new TankTrackFriction();
+                // the default 100 rpm of a 1 m cube's wheel, for the cube's smaller wheels: the same top speed
+                track.maxRPM = 100f / cube.GetComponent<BoxCollider>().size.x;
                 cube.AddComponent<Simulation.TankTrackGraphics>().trackScroll = new Simulation.TrackScrollItem { scrollingMaterial = new Material((Shader)null) };
             } },
         { Ski, cube =>
