@@ -4,11 +4,11 @@ using Xunit;
 
 // Practice from the garage (issues 10 and 28, jobs 6, 9, 13, 15 and 17), from a new account's start (a robot of one
 // chassis cube, robot points to buy with): the player buys a track in the depot; in build mode picks it in the cube
-// selector and places it on the robot with the mouse; leaving build mode saves the robot. The planet dialogue's
+// selector and places it on the robot with the mouse, and deletes the chassis (under the track's cell-sized box its
+// wheels don't reach the ground past it); leaving build mode saves the robot. The planet dialogue's
 // practice button opens the practice screen, which saves the robot and switches to the practice battle's scene (the
 // practice mode's name, which the host maps to the practice root), whose root places the player's robot on the
-// level's ground; holding the forward key drives its track and the robot goes forward on the ground (a wheel's spring,
-// CubeWheel.springPerMass, holds up at most 15% of its robot: the chassis's box drags on the ground). With the robot's
+// level's ground; holding the forward key drives its track and the robot goes forward on the ground. With the robot's
 // one cube deleted in build mode, the practice button shows the info dialog instead, and its OK leaves the player in
 // the garage.
 namespace Tests.Garage
@@ -52,9 +52,14 @@ public class Garage15Tests : IDisposable
         GarageRoot.Get<RobotValidationController>().AddRobotSavedListener(plan => saves++);
         // the track on the top of the robot's chassis cube
         GarageRoot.PlaceOnTop("track");
+        // the centre key and a nudge up bring the chassis's side under the crosshair, the right button deletes it
+        GarageRoot.Press(-700111318);
+        GarageRoot.Press(-700110959);
+        Frames.RunUntil(() => false, 0.5f);
+        GarageRoot.Click(1);
         GarageRoot.Press(PlanetKey);
         Assert.True(Frames.RunUntil(() => saves == 1, 10), "the robot was never saved");
-        Assert.Equal(2, new MachineModel(account.Slots[0].RobotData).GetCubes().GetCubeCount());
+        Assert.Equal(1, new MachineModel(account.Slots[0].RobotData).GetCubes().GetCubeCount());
 
         UIStandIn.Click(Tests.Social.GarageScene.Find<EnterPlanetSinglePlayerButton>().gameObject);
 
