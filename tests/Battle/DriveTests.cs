@@ -9,7 +9,8 @@ using Xunit;
 // the jet's top speed. The other movement parts go their own ways from the controls: hover blades push
 // the robot themselves, rotors through the rotor driver the battle gives the player's robot, wheels,
 // tracks and skis through their managers, which drive or steer their wheel colliders (a wheel's torque ramps up
-// while the key is held and it coasts against its free-wheel brake once let go; a robot stands level on its track's
+// while the key is held and it coasts against its free-wheel brake once let go; wheels on the chassis's sides drive the
+// robot straight on and steer it; a robot stands level on its track's
 // stiff suspension, drives on it and turns as its wheels steer about a point to the side), and wings flap
 // on the keys their place on the robot gives them; legs, mech or insect, stand the robot on the ground
 // and walk it through the controller the battle builds for them (the mech legs of a row lifted in turn; mech legs
@@ -216,8 +217,9 @@ namespace Tests.Battle
 
             EngineHost.SetAxis(Forward, 1f);
 
-            // up to several m/s, its heading kept
-            Assert.True(Frames.RunUntil(() => robot.velocity.z > 5f, 3), "the wheels did not drive the robot: " + robot.velocity);
+            // up to several m/s (slowly: at the end of their travel the wheels stand level with the boxes, which drag on
+            // the ground), its heading kept
+            Assert.True(Frames.RunUntil(() => robot.velocity.z > 5f, 10), "the wheels did not drive the robot: " + robot.velocity);
             Assert.True(Mathf.Abs(robot.transform.forward.x) < 0.05f && Vector3.Angle(robot.transform.up, Vector3.up) < 10f, robot.rotation.eulerAngles.ToString());
 
             // the wheels steer: right, then left past the start's heading
