@@ -43,8 +43,10 @@ public static class PlayerConsole
     {
         if (s_Release != null)
         {
+            // a frame with the key up, so that the next line's press of it is a press of its own
             Hold(s_Release, false);
             s_Release = null;
+            return;
         }
         string line;
         while (Time.time >= s_WaitUntil && s_Release == null)
