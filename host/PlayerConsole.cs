@@ -6,7 +6,7 @@
 //                       first, and the text typed a moment later)
 //   clear NAME          delete the text of the input field of that name (as selecting all of it and deleting)
 //   slide NAME VALUE    drag the slider of that name to the value (0 to 1)
-//   press KEY           a key (a KeyCode name) or an input axis (its name) pressed for one frame
+//   press KEY           a key (a KeyCode name) or an input axis (its name) pressed for one frame, then let up for one
 //   hold KEY [VALUE]    a key or an axis held (an axis at VALUE, 1 unless given: -1 is its other key)
 //   release KEY
 //   mouse N             mouse button N clicked for one frame
