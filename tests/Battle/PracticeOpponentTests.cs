@@ -29,8 +29,8 @@ public class PracticeOpponentTests : IDisposable
         using (var battle = new PracticeBattle())
         {
             battle.SignIn("practice-" + Guid.NewGuid().ToString("N"));
-            // the opponent's robot (the player's selected garage robot) stands on a jet
-            battle.Start(PracticeBattle.Robot((PracticeBattle.Chassis, 1, 2, 1), (PracticeBattle.Jet, 1, 1, 1)));
+            // the opponent's robot (the player's selected garage robot) is two jets, one before the other
+            battle.Start(PracticeBattle.Robot((PracticeBattle.Jet, 1, 1, 1), (PracticeBattle.Jet, 1, 1, 2)));
             Assert.True(Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>() != null, 10), "no AI opponent");
             Simulation.SinglePlayer.AIMind mind = UnityEngine.Object.FindObjectOfType<Simulation.SinglePlayer.AIMind>();
             Transform opponent = mind.transform;
