@@ -3,7 +3,8 @@
  * once within the node's radius, and turns toward a seen threat until the shooting cooldown runs
  * out. It steers the machine's centre of mass (where its cubes are) and hands the goal to the
  * machine's steering model, which the driver asks for the angle and distance to it. Direction is
- * in the machine's local space (x sideways, z forward), as the driver reads it.
+ * in the machine's local space (x sideways, z forward), as the driver reads it: the side the goal
+ * lies on and whether it lies ahead, each a whole 1 or -1, as the player's keys give them.
  */
 using UnityEngine;
 
@@ -92,7 +93,9 @@ namespace Simulation.SinglePlayer
 			_model.SetGoal(goal);
 			Vector3 local = _transform.InverseTransformDirection(goal - centre);
 			local.y = 0f;
-			Direction = local.sqrMagnitude > 0f ? local.normalized : Vector3.zero;
+			// The driver hands x to the machine's turn axis, which a track takes as the share of its
+			// widest turn (MoveTracker.UpdateSteerPoint): a fraction would spin it about its centre.
+			Direction = local.sqrMagnitude > 0f ? new Vector3(Mathf.Sign(local.x), 0f, Mathf.Sign(local.z)) : Vector3.zero;
 		}
 	}
 }
