@@ -92,7 +92,8 @@ public static partial class GameScenes
             return cart;
         }
 
-        // the premium screen with its six packs' price and time labels, their boxes and the purchase button
+        // the premium screen with its six packs' price and time labels, their boxes and the purchase button; the
+        // confirm dialog's confirm and cancel buttons and the not-enough dialog's cancel button
         static void BuildPremium(GameObject root)
         {
             BuyPremiumView premium = (BuyPremiumView)EngineHost.AddSceneObject(root, typeof(BuyPremiumView));
@@ -100,6 +101,9 @@ public static partial class GameScenes
             premium.timeLabels = Widgets<UILabel>(premium.gameObject, 6);
             premium.checkboxGroup.checkboxes = Widgets<UIToggle>(premium.checkboxGroup.gameObject, 6);
             Button(Child(premium.gameObject, "Purchase"), premium, ButtonType.Purchase);
+            Button(Child(premium.confirmDialog.gameObject, "Confirm"), premium, ButtonType.Confirm);
+            Button(Child(premium.confirmDialog.gameObject, "Cancel"), premium, ButtonType.Cancel);
+            Button(Child(premium.notEnoughMoneyDialog.gameObject, "Cancel"), premium, ButtonType.Cancel);
         }
 
         // the robot shop: the list's robot-point buy and earnings buttons and the earnings pop-up's labels (robots
