@@ -15,6 +15,8 @@ public static partial class GameScenes
 
     static class GarageShops
     {
+        const int PremiumPacks = 16;
+
         public static void Build(GameObject root)
         {
             BuildDepot(root);
@@ -92,14 +94,15 @@ public static partial class GameScenes
             return cart;
         }
 
-        // the premium screen with its six packs' price and time labels, their boxes and the purchase button; the
-        // confirm dialog's confirm and cancel buttons and the not-enough dialog's cancel button
+        // the premium screen with its six packs' price and time labels, their boxes (one at most ticked) and the purchase
+        // button; the confirm dialog's confirm and cancel buttons and the not-enough dialog's cancel button
         static void BuildPremium(GameObject root)
         {
             BuyPremiumView premium = (BuyPremiumView)EngineHost.AddSceneObject(root, typeof(BuyPremiumView));
             premium.priceLabels = Widgets<UILabel>(premium.gameObject, 6);
             premium.timeLabels = Widgets<UILabel>(premium.gameObject, 6);
             premium.checkboxGroup.checkboxes = Widgets<UIToggle>(premium.checkboxGroup.gameObject, 6);
+            foreach (UIToggle box in premium.checkboxGroup.checkboxes) box.group = PremiumPacks;
             Button(Child(premium.gameObject, "Purchase"), premium, ButtonType.Purchase);
             Button(Child(premium.confirmDialog.gameObject, "Confirm"), premium, ButtonType.Confirm);
             Button(Child(premium.confirmDialog.gameObject, "Cancel"), premium, ButtonType.Cancel);
