@@ -134,11 +134,14 @@ public sealed class GameServicesState
                 }
             }
         }
-        // The premium packs the loading reads: six of them, each with its order, version and name.
+        // The premium packs the loading reads: six of them, each with its order, its price in galaxy cash and its
+        // name, the days of premium time it gives (operation 65 buys one).
         Dictionary<string, Hashtable> packs = Table(67);
+        int[] days = { 1, 3, 7, 14, 30, 90 };
+        int[] prices = { 100, 250, 450, 800, 1500, 4000 };
         for (int i = 0; i < 6; i++)
         {
-            packs[i.ToString()] = new Hashtable { { "-700162675", i }, { "-700162576", 1 }, { "-700162591", "pack" + i } };
+            packs[i.ToString()] = new Hashtable { { "-700162675", i }, { "-700162576", prices[i] }, { "-700162591", days[i].ToString() } };
         }
     }
 
