@@ -34,11 +34,12 @@ public class Garage10Tests : IDisposable
         return view;
     }
 
-    // the screen's Purchase button clicked until one of its dialogs shows
+    // the screen's Purchase button clicked until one of its dialogs shows (its buttons start a frame on)
     static void Purchase(BuyPremiumView view)
     {
         UIStandIn.Click(Array.Find(view.GetComponentsInChildren<UIGenericButtonBroadcaster>(), b => b.buttonType == ButtonType.Purchase).gameObject);
         Assert.True(Frames.RunUntil(() => view.confirmDialog.gameObject.activeSelf || view.notEnoughMoneyDialog.gameObject.activeSelf, 20), "no dialog\n" + GarageDepot.Errors());
+        EngineHost.RunFrames(1);
     }
 
     // the premium time the screen shows, in whole hours
