@@ -4,9 +4,6 @@
 // and configuration operations hand out the state's table for the operation under parameter 1.
 // Operation 14 answers the player's roles (10 admin, 11 user, 12 moderator) as the account holds them; operation
 // 36 the colour maps of the robots named under 38 (their players' selected slots) under 39.
-// Operation 65 buys the premium pack of order 76 (table 67) with galaxy cash, adding its days to the premium time,
-// and answers under 77 the premium time left (8 days, 13 hours, 14 minutes, 15 seconds) and the galaxy cash left, or
-// refuses a pack the wallet can't pay.
 using System;
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
@@ -138,20 +135,6 @@ public static class WebServices
                 bool shown = !account.BadgeSeen || LevelUps.Pending(account);
                 account.BadgeSeen = true;
                 return GameServicesServer.Answer(1, account.AwardedBadge >= 0, 2, account.AwardedBadge, 3, shown);
-            }
-            case 65:
-            {
-                Hashtable pack = state.Table(67)[p[76].ToString()];
-                uint price = Convert.ToUInt32(pack["-700162576"]);
-                lock (account.Cubes)
-                {
-                    if (account.HardCurrency < price) return GameServicesServer.Error(9, "not enough galaxy cash");
-                    account.HardCurrency -= price;
-                    account.PremiumSecondsLeft += int.Parse((string)pack["-700162591"]) * 86400;
-                    TimeSpan left = TimeSpan.FromSeconds(account.PremiumSecondsLeft);
-                    return GameServicesServer.Answer(77, new Hashtable { { (byte)8, left.Days }, { (byte)13, left.Hours }, { (byte)14, left.Minutes },
-                        { (byte)15, left.Seconds }, { "-700082120", (int)account.HardCurrency } });
-                }
             }
             case 57:
                 return GameServicesServer.Answer(1, new Dictionary<string, object> { { "-700081181", state.LeagueLevel }, { "-700081191", state.RankedTier } });
