@@ -42,6 +42,17 @@ public class Garage10Tests : IDisposable
         EngineHost.RunFrames(1);
     }
 
+    // Purchase and the confirm dialog's Confirm clicked: the wallet shows the cash left and the screen the premium
+    // time bought, counting down from its hours
+    static void Confirm(BuyPremiumView view, WalletWidget wallet, string cashLeft, int hours)
+    {
+        Purchase(view);
+        UIStandIn.Click(view.confirmDialog.transform.Find("Confirm").gameObject);
+        Assert.True(Frames.RunUntil(() => wallet.gcTotalLabel.text == cashLeft, 20), "the galaxy cash never went to " + cashLeft + "\n" + GarageDepot.Errors());
+        Assert.True(Frames.RunUntil(() => Hours(view) >= hours - 1, 5), "the premium time bought is not shown: " + Hours(view));
+        Assert.InRange(Hours(view), hours - 1, hours);
+    }
+
     // the premium time the screen shows, in whole hours
     static int Hours(BuyPremiumView view)
     {
@@ -67,19 +78,11 @@ public class Garage10Tests : IDisposable
         Assert.False(view.confirmDialog.gameObject.activeSelf);
         Frames.RunUntil(() => false, 1);
         Assert.Equal("1000", wallet.gcTotalLabel.text);
-        Purchase(view);
-        UIStandIn.Click(view.confirmDialog.transform.Find("Confirm").gameObject);
-        Assert.True(Frames.RunUntil(() => wallet.gcTotalLabel.text == "750", 20), "the galaxy cash never went to 750\n" + GarageDepot.Errors());
-        Assert.True(Frames.RunUntil(() => Hours(view) >= 71, 5), "no premium time shown: " + Hours(view));
-        Assert.InRange(Hours(view), 71, 72);
+        Confirm(view, wallet, "750", 72);
 
         // pack 0 (1 day, 100) adds to it
         UIStandIn.Click(view.checkboxGroup.checkboxes[0].gameObject);
-        Purchase(view);
-        UIStandIn.Click(view.confirmDialog.transform.Find("Confirm").gameObject);
-        Assert.True(Frames.RunUntil(() => wallet.gcTotalLabel.text == "650", 20), "the galaxy cash never went to 650\n" + GarageDepot.Errors());
-        Assert.True(Frames.RunUntil(() => Hours(view) >= 95, 5), "the day was not added: " + Hours(view));
-        Assert.InRange(Hours(view), 95, 96);
+        Confirm(view, wallet, "650", 96);
 
         // pack 4 (1500) is past the 650 left
         UIStandIn.Click(view.checkboxGroup.checkboxes[4].gameObject);
