@@ -102,12 +102,12 @@ class ActiveCubeTracker : ITickable
 	}
 
 	/// <summary>
-	/// Dereferences maxLevelCube unguarded; active mode can exist without it, because ActivateCubes
+	/// Does nothing without maxLevelCube; active mode can exist without it, because ActivateCubes
 	/// sets the flag even when it is null.
 	/// </summary>
 	public void ApplyForces(bool hasExploded)
 	{
-		if (!isActiveMode)
+		if (!isActiveMode || maxLevelCube == null)
 		{
 			return;
 		}
@@ -127,7 +127,7 @@ class ActiveCubeTracker : ITickable
 
 	public void StartCharge()
 	{
-		if (!isActiveMode)
+		if (!isActiveMode || maxLevelCube == null)
 		{
 			return;
 		}
