@@ -183,16 +183,16 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
         var projectileMovementStatsComponent = node.projectileMovementStats;
         var projectileTimeComponent = node.projectileTimeComponent;
 
-        // Both T0 and T1 end up as duration minus one frame, so the two positions built from them
-        // are equal; the next-frame position uses the time plus one frame.
+        // The previous position uses the duration minus one frame and the current position the
+        // duration itself; the next-frame position uses the time plus one frame.
         var projectileDurationT0 = currentProjectileDuration;
 
         var projectileDurationT1 = projectileDurationT0;
         projectileDurationT1 -= Time.deltaTime;
         projectileDurationT0 -= Time.deltaTime;
 
-        Vector3 projectilePositionT0 = GetProjectilePosition(projectileDurationT1, projectileMovementStatsComponent);
-        Vector3 projectilePositionT1 = GetProjectilePosition(projectileDurationT0, projectileMovementStatsComponent);
+        Vector3 projectilePositionT0 = GetProjectilePosition(projectileDurationT0, projectileMovementStatsComponent);
+        Vector3 projectilePositionT1 = GetProjectilePosition(currentProjectileDuration, projectileMovementStatsComponent);
         Vector3 projectileNextFramePosition = GetProjectilePosition(Time.time - projectileTimeComponent.startTime + Time.deltaTime, projectileMovementStatsComponent);
 
         if (ProcessFireRaycast(projectilePositionT0, projectilePositionT1, projectileNextFramePosition, node, ref projectileAdd))
@@ -344,7 +344,7 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
     }
     bool ProcessSphereCastRigidbodyFilter(Rigidbody body, TargetType target, int targetTypeId, AeroflakProjectileNode projectileNode)
     {
-        if (hitTargets.Contains(body))
+        if (body == null || hitTargets.Contains(body))
         {
             return false;
         }
@@ -545,9 +545,9 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
 
         PerformHitNotification(hitPoint, normal, false, hitTeamMate, targetType, node);
 
-        // The rotation is built from the zero vector, and the HitInfo is given Vector3.up as its
-        // normal.
-        Quaternion rotation = Quaternion.FromToRotation(Vector3.zero, normal);
+        // The rotation turns the up vector onto the normal, and the HitInfo is given Vector3.up as
+        // its normal.
+        Quaternion rotation = Quaternion.FromToRotation(Vector3.up, normal);
         HitInfo hitInfo = new HitInfo(targetType, node.weaponSubcategory.weaponSubCategory, node.projectileOwnerComponent.isEnemy, false, hitTeamMate, hitPoint, rotation, Vector3.up, false, false, false, false, null);
 
         if (hitTeamMate)
