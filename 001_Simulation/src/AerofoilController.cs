@@ -129,7 +129,7 @@ class AerofoilController : ComponentBase, IComponent, IPhysicallyTickable
 		float invTotalInvCOMRatio = 1f / totalInvCOMRatio;
 		foreach (CubeAerofoil current3 in aerofoils)
 		{
-			current3.invCOMRatio *= invTotalInvCOMRatio;
+			current3.invCOMRatio = totalInvCOMRatio > 0f ? current3.invCOMRatio * invTotalInvCOMRatio : 1f;
 		}
 		// The averages are only divided when the set is non-empty. Otherwise the sums stay at 0,
 		// and so does invOptimumVelocity.
