@@ -137,6 +137,7 @@ internal sealed class AlignmentRectifierEffectController : IDependencyAware, Sve
         private float _size;
         private UnityEngine.Vector3 _center;
         private bool _isPlaying;
+        private int _playCount;
         public ActiveEffect (UnityEngine.GameObject machine, MachineInfo machineInfo, GameObjectPool pool)
         {
             // The effect is anchored to the first child rigidbody. A machine without one throws
@@ -169,9 +170,10 @@ internal sealed class AlignmentRectifierEffectController : IDependencyAware, Sve
             _view.SetSize(_size);
             _view.Play(_pool, data);
             SetPlaying(true);
+            int playIndex = ++_playCount;
             // The playing flag clears after 10000 time units whatever the view is doing. A second
-            // Play starts another timer, and the first one can clear the flag early.
-            TaskRunner.Instance.Run(new Svelto.Tasks.TimingOutTask(10000f, new System.Action(() => SetPlaying(false))).GetEnumerator(), true);
+            // Play starts another timer, and only the timer of the latest Play clears the flag.
+            TaskRunner.Instance.Run(new Svelto.Tasks.TimingOutTask(10000f, new System.Action(() => { if (playIndex == _playCount) SetPlaying(false); })).GetEnumerator(), true);
         }
         public void Stop ()
         {
