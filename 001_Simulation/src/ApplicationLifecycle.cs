@@ -145,7 +145,7 @@ internal sealed class ApplicationLifecycle : IDependencyAware, IAnimatedPanel, I
 
 	public void AddIdleCallback(Action callback)
 	{
-		this.idleCallbacks = callback;
+		this.idleCallbacks += callback;
 	}
 
 	private void OnApplicationReady()
