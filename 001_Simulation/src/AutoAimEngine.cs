@@ -187,9 +187,9 @@ sealed class AutoAimEngine : INodeEngine<INode>, IDependencyAware, IWaitForFrame
         for (i = 0; i < machineIds.Count; i++)
         {
             machineId = machineIds[i];
-            // The owner itself is skipped; only players in the same group as the local player
+            // The owner itself is skipped; only players outside the local player's group
             // count as candidates.
-            if (machineId != ownerId && TeamService.IsSameGroupAsPlayer(TargetType.Player, machineId))
+            if (machineId != ownerId && !TeamService.IsSameGroupAsPlayer(TargetType.Player, machineId))
             {
                 id = PlayerIdResolver.GetStored(TargetType.Player, machineId);
                 if (PlayerStateService.HasTargets(TargetType.Player, id))
