@@ -48,6 +48,7 @@ internal sealed class BalanceRefreshTicker : IDependencyAware, ITickable
 	public void UnregisterCallbacks()
 	{
 		newFreeCashCB = null;
+		onFailureCB = null;
 	}
 	
 	void OnWalletChanged(uint currency, uint newFreeCash)
