@@ -19,6 +19,8 @@ internal sealed class BoosterStatsProvider : IDependencyAware, IWaitForFramework
 
     private bool _isInitialized;
 
+    private bool _frameworkInitialized;
+
     private static Action OnLoadingFinished;
 
     public BoosterStatsProvider()
@@ -57,6 +59,7 @@ internal sealed class BoosterStatsProvider : IDependencyAware, IWaitForFramework
     /// </summary>
     void IWaitForFrameworkInitialization.OnFrameworkInitialized()
     {
+        _frameworkInitialized = true;
         if (_exceptionThrown != null)
         {
             if (_exceptionThrown.exceptionThrown != null)
@@ -138,5 +141,9 @@ internal sealed class BoosterStatsProvider : IDependencyAware, IWaitForFramework
     private void OnExceptionThrown(ServiceBehaviour exceptionThrown)
     {
         _exceptionThrown = exceptionThrown;
+        if (_frameworkInitialized)
+        {
+            ((IWaitForFrameworkInitialization)this).OnFrameworkInitialized();
+        }
     }
 }
