@@ -100,9 +100,8 @@ internal sealed class BoxedValue : TypedValueBase
 
   public override TypedValueBase Clone ()
   {
-    // Copying a boxed reference shares the box, and Combine's field writes land in it, so a clone
-    // and its source can affect each other.
-    BoxedValue copy = new BoxedValue(this.value);
+    // The clone gets its own box, so Combine's field writes on a clone do not reach its source.
+    BoxedValue copy = new BoxedValue(System.Runtime.CompilerServices.RuntimeHelpers.GetObjectValue(this.value));
     copy.SetValueType(this.GetValueType());
     return copy;
   }
