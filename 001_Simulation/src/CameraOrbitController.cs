@@ -89,6 +89,7 @@ internal sealed class CameraOrbitController : IDependencyAware, IWaitForFramewor
 		{
 			if(GuiModel.GetActiveScreen() == GuiScreens.Garage || GuiModel.GetActiveScreen() == GuiScreens.RobotShop)
 			{
+				_shouldRepeat = true;
 				mRepeatInterDraw = TaskRunner.Instance.AllocateNewTask()
 					.SetEnumeratorProvider(InterpRepeatDraw)
 						;
