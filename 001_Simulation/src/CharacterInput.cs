@@ -23,8 +23,12 @@ internal sealed class CharacterInput : InputComponentBase, IInputCharacterRelay,
 
 	public void HandleCharacterInput(InputCharacterData data)
 	{
-		// Throws NullReferenceException when no listener is registered, since the delegate is then
+		// Does nothing when no listener is registered, since the delegate is then
 		// null.
-		this.characterInputListeners(data);
+		Action<InputCharacterData> listeners = this.characterInputListeners;
+		if (listeners != null)
+		{
+			listeners(data);
+		}
 	}
 }
