@@ -76,7 +76,10 @@ internal abstract class ChatChannelBase : IMessageHandler
     public void RemoveChild(IMessageHandler a)
     {
         children.Remove(a);
-        roomCache.ClearListener(this);
+        if (children.Count == 0)
+        {
+            roomCache.ClearListener(this);
+        }
     }
 
     /// <summary>
