@@ -129,8 +129,8 @@ public abstract class ChatWidget : MonoBehaviour
         floodWarningMessage = StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700099129));
         SetChatEnabled (chatSettings.IsEnabled ());
 
-        // _labelStartY is read only when there are at least two labels; otherwise it stays 0.
-        if (serverText.Length > 1)
+        // _labelStartY is read only when there is at least one label; otherwise it stays 0.
+        if (serverText.Length > 0)
         {
             _labelStartY = serverText[0].transform.localPosition.y;
         }
