@@ -75,8 +75,10 @@ internal class ChunkData
 
 
         int cubeIndex = 0;
-        // Byte count: 256 or more groups overflow. Group sizes are ushort, so more than 65535
+        // Byte count: 256 or more groups cannot be stored and throw. Group sizes are ushort, so more than 65535
         // cubes in one group overflow.
+        if (oneByteArrayForAll.Count > byte.MaxValue)
+            throw new InvalidOperationException("Too many block groups to write: " + oneByteArrayForAll.Count);
         bw.Write((byte)oneByteArrayForAll.Count);
         for (int j = 0; j < oneByteArrayForAll.Count; j++)
         {
