@@ -58,7 +58,7 @@ internal sealed class ChunkMeshBuilder
         FasterList<RobotShopEntryBinding> cubesInside, TargetType target)
     {
         var renderersInfo = new Dictionary<int, ChunkRendererInfo>();
-        List<Object> unityObjectsToDestroyInAppClose = new List<Object>();
+        List<Object> unityObjectsToDestroyInAppClose = chunkMeshUpdate.ResourcesToRelease ?? new List<Object>();
 
         extractDataFromRendererGOs(cubesInside, renderersInfo, _VertexCounts);
 
@@ -66,6 +66,7 @@ internal sealed class ChunkMeshBuilder
 
         chunkMeshUpdate.CubeVertices = _VertexCounts;
         chunkMeshUpdate.CombinedMeshesData = _CombinedMeshesData;
+        chunkMeshUpdate.ResourcesToRelease = unityObjectsToDestroyInAppClose;
         setupRenderMeshes(cubesInside, _VertexCounts, _CombinedMeshesData, true);
     }
 
