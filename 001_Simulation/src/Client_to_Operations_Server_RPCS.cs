@@ -768,9 +768,10 @@ internal sealed class CubeLegAudio
         snapped = false;
         held = false;
         tierSum = 0f;
+        int legCount = 0;
         closestDistance = float.MaxValue;
         closestLeg = null;
-        // Legs without a transform are skipped, yet they still count in the average below.
+        // Legs without a transform are skipped and left out of the average below.
         for (i = 0; i < legs.Count; i++)
         {
             leg = legs[i];
@@ -787,6 +788,7 @@ internal sealed class CubeLegAudio
             snapped |= legData.isSnapped;
             held |= legData.IsHeld();
             tierSum += leg.tier;
+            legCount++;
             distance = (leg.T.position - cameraPosition).sqrMagnitude;
             if (distance < closestDistance)
             {
@@ -797,7 +799,7 @@ internal sealed class CubeLegAudio
 
         // Rounded average tier: tiers 7 and 8 give 7.5, which rounds to 8. An empty list gives
         // NaN, which rounds to an int.MinValue-like value, not -1.
-        tier = UnityEngine.Mathf.RoundToInt(tierSum / (float)legs.Count);
+        tier = UnityEngine.Mathf.RoundToInt(tierSum / (float)legCount);
         // Snap wins over hold, and hold wins over movement, so the loop is not started or stopped
         // in a frame where either plays.
         if (snapped)
