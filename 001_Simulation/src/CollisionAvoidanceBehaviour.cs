@@ -123,6 +123,9 @@ public sealed class CollisionAvoidanceBehaviour
         if (slopeNormal.y > 0.01f && slopeNormal.y < 0.7f) // sloped surface ahead
         {
             _collisionDirection = -slopeNormal;
+            movementResponse = -_collisionDirection;
+            secondaryResponse = Vector3.zero;
+            return true;
         }
 
         movementResponse = Vector3.zero;
