@@ -72,6 +72,7 @@ internal sealed class CountdownTimer2 : IWaitForFrameworkDestruction
         {
             _task.Stop();
             _task = null;
+            _lastSeconds = 0;
             _onCountDown(0);
         }
     }
@@ -86,16 +87,19 @@ internal sealed class CountdownTimer2 : IWaitForFrameworkDestruction
         {
             // Get remaining time and if it has changed update the last known value and notify any listeners
             leftSeconds = (float)(endTime - DateTime.UtcNow).TotalSeconds;
-            floorSeconds = Mathf.FloorToInt(leftSeconds);
+            floorSeconds = Math.Max(0, Mathf.FloorToInt(leftSeconds));
 
             // Because _lastSeconds starts at 0, the first frame always notifies, and while the
-            // value is 0 it notifies every frame. After the end time it keeps reporting -1, -2 and
-            // so on until the task is stopped.
+            // value is 0 it notifies every frame. Once the end time passes the task ends after
+            // reporting 0.
             if(floorSeconds != _lastSeconds || 0 == _lastSeconds)
             {
                 _onCountDown(floorSeconds);
                 _lastSeconds = floorSeconds;
             }
+
+            if(leftSeconds <= 0)
+                yield break;
 
             yield return null;
         }
