@@ -20,6 +20,9 @@ internal partial class CrosshairController
 
 	internal CrosshairController(GameObject defaultObject, GameObject hitObject, CrosshairController2 crosshairRegistry, CrosshairWidget widget, float scale)
 	{
+		defaultCrosshair = defaultObject;
+		hitCrosshair = hitObject;
+		hitDuration = widget.HitDuration;
 		spreadScale = scale;
 		registry = crosshairRegistry;
 	}
