@@ -121,7 +121,7 @@ public sealed class CubeAerofoil : MonoBehaviour, IFunctionalsToggle, ILevelUpRe
 		}
 		
 		//check if we are a wing or a body based on orientation
-		if( Mathf.Abs( Vector3.Dot( _cacheRBT.forward, T.forward) ) > 0.1f  && Mathf.Abs( Vector3.Dot( _cacheRBT.up, T.up) ) < 0.9f )
+		if( _cacheRBT != null && Mathf.Abs( Vector3.Dot( _cacheRBT.forward, T.forward) ) > 0.1f  && Mathf.Abs( Vector3.Dot( _cacheRBT.up, T.up) ) < 0.9f )
 		{
 			iAmAWing = true;
 		}
