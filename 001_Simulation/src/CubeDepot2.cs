@@ -20,8 +20,7 @@ internal sealed class CubeDepot2 : IDependencyAware, ICubeDepotData
 	// Token: 0x06008A8A RID: 35466 RVA: 0x006FBE60 File Offset: 0x006FA260
 	void IDependencyAware.OnDependenciesInjected()
 	{
-		// Empty catalog until the balance answer arrives; mCatalog is never null after injection,
-		// so the sell-scale handler's null check is always true.
+		// Empty catalog until the balance answer arrives; mCatalog is never null after injection.
 		this.mCatalog = new Dictionary<CubeTypeID, Balance>();
 		// Two independent requests; either may finish first, and each completion handler checks
 		// whether the other has already landed.
@@ -41,6 +40,7 @@ internal sealed class CubeDepot2 : IDependencyAware, ICubeDepotData
 	{
 		// Replaces the empty placeholder dictionary with the loaded balances.
 		this.mCatalog = items.balances;
+		this.mBalancesLoaded = true;
 		if (this.mSellScale.HasValue)
 		{
 			this.ReadyToAnswerCubeLoaded();
@@ -51,9 +51,8 @@ internal sealed class CubeDepot2 : IDependencyAware, ICubeDepotData
 	private void HandleSellScaleRatioCatalog_Completed(ShieldData settings)
 	{
 		this.mSellScale = new float?(settings.shieldValue);
-		// Because mCatalog is non-null from injection on, readiness can fire here before the
-		// balance catalog has arrived.
-		if (this.mCatalog != null)
+		// Readiness fires here only once the balance catalog has arrived.
+		if (this.mBalancesLoaded)
 		{
 			this.ReadyToAnswerCubeLoaded();
 		}
@@ -130,6 +129,8 @@ internal sealed class CubeDepot2 : IDependencyAware, ICubeDepotData
 
 	// Token: 0x040086BD RID: 34493
 	private bool mCatalogLoaded;
+
+	private bool mBalancesLoaded;
 
 	// Token: 0x040086BF RID: 34495
 	private Action mRunWhenCatalogLoaded;
