@@ -118,18 +118,22 @@ public sealed partial class CubeDepotLayout : MonoBehaviour, IWaitForFrameworkDe
     {
         ClearCubeButtons();
 
-        // This assigns rather than adds, so a later call replaces a callback that has not run yet.
+        // The depot queues every callback set before its catalog loads; removing before adding keeps
+        // one handler subscribed.
         cubeDepotData.RunWhenCatalogLoaded = () =>
         {
+            unlockedItemsData.onUnlockedItemsLoaded -= OnUnlockedItemsLoaded;
             unlockedItemsData.onUnlockedItemsLoaded += OnUnlockedItemsLoaded;
         };
     }
 
     private void OnUnlockedItemsLoaded()
     {
-        // Unsubscribes first so one load event builds the grid once, even if several rebuilds
-        // subscribed.
+        // Unsubscribes so a later reload of the unlocked items does not lay the grid out again.
         unlockedItemsData.onUnlockedItemsLoaded -= OnUnlockedItemsLoaded;
+        // Layouts queued before the catalog loaded all run when it does; clearing first leaves only
+        // the last one's buttons.
+        ClearCubeButtons();
 
         float offsetX;
 
@@ -317,6 +321,8 @@ public sealed partial class CubeDepotLayout : MonoBehaviour, IWaitForFrameworkDe
         // on orientation change? refresh
         if (_lastResolution.x != Screen.width || _lastResolution.y != Screen.height)
         {
+            _lastResolution.x = Screen.width;
+            _lastResolution.y = Screen.height;
             UpdateCubeButtons();
         }
 	}
