@@ -17,6 +17,15 @@ public sealed class CubeFusionTower : MonoBehaviour
 		_renderer = GetComponentInChildren<MeshRenderer>();
 	}
 
+	private void OnDestroy()
+	{
+		for (int i = 0; i < friendlyMaterials.Length; i++)
+		{
+			Destroy(friendlyMaterials[i]);
+			Destroy(enemyMaterials[i]);
+		}
+	}
+
 	/// <summary>
 	/// Each material is copied so changes on one tower do not affect the shared assets;
 	/// enemyMaterials must be at least as long as friendlyMaterials.
