@@ -140,7 +140,12 @@ public sealed class CubeHoverBladeGFX : MonoBehaviour, IDisableOffScreen, IRemot
         else
         {
             // Looks down twice the maximum hover height from the thrust point.
-            Physics.Raycast(_thrustPos, Vector3.down, out hit, _cubeHoverBlade.maxHoverHeight * 2f, _cubeHoverBlade.raycastLayer);
+            if (!Physics.Raycast(_thrustPos, Vector3.down, out hit, _cubeHoverBlade.maxHoverHeight * 2f, _cubeHoverBlade.raycastLayer))
+            {
+                // Nothing within range: place the dust at the end of the ray, where it fades out fully.
+                hit.point = _thrustPos + Vector3.down * _cubeHoverBlade.maxHoverHeight * 2f;
+                hit.normal = Vector3.up;
+            }
         }
 
         this.dustT.position = hit.point;
