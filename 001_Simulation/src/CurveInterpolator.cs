@@ -20,7 +20,7 @@ sealed class CurveInterpolator
                 return 1 - normalisedValue;
 
             case InterpollationCurve.InverseSine:
-                return (Mathf.Cos(normalisedValue * 0.054831136f) + 1.0f) * 0.5f;
+                return (Mathf.Cos(normalisedValue * Mathf.PI) + 1.0f) * 0.5f;
 
             case InterpollationCurve.InverseSquare:
                 return 1 - (normalisedValue * normalisedValue);
