@@ -1,9 +1,9 @@
 /*
  * Batches Unity log messages by a hash of text plus stack trace, so repeats only raise a count. A
  * below-normal-priority background thread flushes every five seconds: it writes each non-empty
- * entry with its count to the console, reports errors and exceptions remotely, then zeroes the
- * count. The component survives scene loads and flushes and clears on enable. On quit it stops the
- * loop, flushes once more and closes the writer.
+ * entry with its count to the console, reports errors and exceptions remotely, then subtracts the
+ * flushed count. The component survives scene loads, and on enable flushes and drops the entries
+ * left at zero. On quit it stops the loop, flushes once more and closes the writer.
  */
 using UnityEngine;
 using System;
@@ -19,8 +19,8 @@ public class CustomLoggerThread : MonoBehaviour
     private static volatile bool _quitThread;
 
     /// <summary>
-    /// Maps the message hash to its entry; after flushing, entries are reset to a zero count rather
-    /// than removed.
+    /// Maps the message hash to its entry; flushing lowers the count by what it wrote rather than
+    /// removing the entry.
     /// </summary>
     private static ConcurrentDictionary<uint, ErrorEntry> _batchedErrorLogs = new ConcurrentDictionary<uint, ErrorEntry>();
 
@@ -35,6 +35,10 @@ public class CustomLoggerThread : MonoBehaviour
     private static string _logString;
     
     private static volatile bool _isFlushing;
+
+    private static readonly object _flushLock = new object();
+
+    private static readonly object _logLock = new object();
     
     /// <summary>
     /// Runs once before the class is first used, so the log hook and flush thread exist before any
@@ -54,6 +58,8 @@ public class CustomLoggerThread : MonoBehaviour
 
     private static void OnLog(string logString, string stackTrace, LogType logType, Thread thread)
     {
+        lock (_logLock)
+        {
         _stringBuilder.Length = 0;
         
         _stringBuilder.Append(logString);
@@ -76,6 +82,7 @@ public class CustomLoggerThread : MonoBehaviour
             oldValue.Count++;
             return oldValue;
         });
+        }
     }
 
     private static void StartQueue(object state)
@@ -85,9 +92,14 @@ public class CustomLoggerThread : MonoBehaviour
 
         while (!_quitThread)
         {
-            FlushRemoteLogger();
+            lock (_flushLock)
+            {
+                if (_quitThread) break;
+
+                FlushRemoteLogger();
             
-            ConsoleLogWriter.Flush();
+                ConsoleLogWriter.Flush();
+            }
             
             //This 5 second batch should be a sweet spot
             Thread.Sleep(5000);
@@ -100,9 +112,12 @@ public class CustomLoggerThread : MonoBehaviour
         Thread.MemoryBarrier();
         
         // Skips the pass when another caller has set the flag and not yet cleared it.
-        if (_isFlushing) return;
+        lock (_flushLock)
+        {
+            if (_isFlushing) return;
 
-        _isFlushing = true;
+            _isFlushing = true;
+        }
 
         Thread.MemoryBarrier();
 
@@ -138,11 +153,11 @@ public class CustomLoggerThread : MonoBehaviour
                 LoggerUtilities.LogErrorRemotely(batch.GetMessage(), stackTrace, _details);
             }
 
-            // Zeroing keeps the key, so the entry is skipped until that message logs again; if the
-            // key is gone, a default entry with a zero count is added.
+            // Subtracting the flushed count keeps the key, so the entry is skipped until that
+            // message logs again; if the key is gone, a default entry with a zero count is added.
             _batchedErrorLogs.AddOrUpdate(keypair.Key, new ErrorEntry(), (key, old) =>
             {
-                old.Count = 0;
+                old.Count = (ushort) (old.Count - count);
                 return old;
             });
         }
@@ -161,19 +176,26 @@ public class CustomLoggerThread : MonoBehaviour
     {
         FlushRemoteLogger();
         
-        _batchedErrorLogs.Clear();
+        foreach (var keypair in _batchedErrorLogs)
+        {
+            if (keypair.Value.Count == 0)
+                ((System.Collections.Generic.ICollection<System.Collections.Generic.KeyValuePair<uint, ErrorEntry>>) _batchedErrorLogs).Remove(keypair);
+        }
     }
 
     private void OnApplicationQuit()
     {
         // Ends the background loop at its next check, and the flush below covers anything logged
         // since its last pass.
+        lock (_flushLock)
+        {
         _quitThread = true;
         Thread.MemoryBarrier();
         
         FlushRemoteLogger();
 
         ConsoleLogWriter.Close();
+        }
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 4)]
