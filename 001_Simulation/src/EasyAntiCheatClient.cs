@@ -122,7 +122,7 @@ public class EasyAntiCheatClient : UnityEngine.MonoBehaviour
                 Utility.Console.Log(ResourceStrings.Lookup(-700111415) + args.Message);
                 break;
             default:
-                Utility.Console.Log(string.Format(ResourceStrings.Lookup(-700111582) + args.Message, new System.Object[0]));
+                Utility.Console.Log(ResourceStrings.Lookup(-700111582) + args.Message);
                 break;
         }
 
