@@ -52,9 +52,11 @@ public sealed class EventRouterClientBolt : Bolt.GlobalEventListener
     {
 
         // Reads the code from the last four bytes, matching the layout SendRemoteEvent builds; the
-        // whole buffer, code included, is forwarded.
+        // payload before the code is forwarded.
         NetworkEvents.NetworkEvent networkEvent = (NetworkEvents.NetworkEvent)System.BitConverter.ToUInt32(udpData.Data, udpData.Data.Length - 4);
-        this.networkEventManager.SendData<BoltConnection>(networkEvent, sender, udpData.Data);
+        byte[] payload = new byte[udpData.Data.Length - 4];
+        System.Buffer.BlockCopy(udpData.Data, 0, payload, 0, payload.Length);
+        this.networkEventManager.SendData<BoltConnection>(networkEvent, sender, payload);
         return;
     }
 }
