@@ -39,7 +39,7 @@ internal sealed class EventSequencer : IDependencyAware, IWaitForFrameworkDestru
 	void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
 		this.UnsubscribeFromEvents();
-		this.Lifecycle.AddListener(new Action<bool>(this.OnComplete));
+		this.Lifecycle.RemoveListener(new Action<bool>(this.OnComplete));
 	}
 
 	[Inject]
