@@ -257,9 +257,11 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
     public void SetPlatoon(Party party)
     {
         this.platoon = party;
-        // This assumes a view is attached; if it was detached, friendLayout is null and this call
-        // throws.
-        this.friendLayout.PlatoonUpdate();
+        // With no view attached, the platoon is only stored.
+        if (this.friendLayout != null)
+        {
+            this.friendLayout.PlatoonUpdate();
+        }
     }
 
     public Party GetPlatoon()
