@@ -419,8 +419,8 @@ internal sealed partial class GameEventsBridge : Svelto.Context.IWaitForFramewor
         OWGameEvents.OwGameEventsDllWrapper.owgame_events_begin_info_transaction(eventsHandle);
         SetInfoKey(ResourceStrings.Lookup(-700066274), ResourceStrings.Lookup(-700076401), progress.ToString());
         OWGameEvents.OwGameEventsDllWrapper.owgame_events_commit_info_transaction(eventsHandle);
-        // Unregisters through a different remove method from the one used at destruction.
-        LevelAdvancement.RemovePlayerLevelProgressChanged(new System.Action<float>(OnLevelProgressLoaded));
+        // Unregisters through the same remove method used at destruction.
+        LevelAdvancement.RemovePlayerLevelProgressLoaded(new System.Action<float>(OnLevelProgressLoaded));
     }
     /// <summary>
     /// The two balances go to separate player keys in a single transaction.
