@@ -77,7 +77,7 @@ internal sealed class GameModeTracker : IDependencyAware, ITickable
         {
             SetBuildingTime(0f);
         }
-        else
+        else if (_gameMode == GameMode.Multiplayer)
         {
             SetMultiplayerTime(0f);
         }
