@@ -98,9 +98,16 @@ abstract class GameStatusReporter : IWaitForFrameworkDestruction
     {
         // WriteStatus reads this flag to report GameScreen.Loading instead of the subclass's
         // screen name.
-        _isLoading = true;
-        UpdateStatus(null);
-        _isLoading = false;
+        if (_isEnabled == false)
+        {
+            return;
+        }
+        RequestServiceStatus(delegate(Party party)
+        {
+            _isLoading = true;
+            WriteStatus(party);
+            _isLoading = false;
+        });
     }
 
     protected virtual void OnStatusInitialized()
@@ -163,6 +170,7 @@ abstract class GameStatusReporter : IWaitForFrameworkDestruction
         if (forceUpdate == true)
         {
             loadConfig[ResourceStrings.Lookup(-700110172)] = true;
+            forceUpdate = false;
         }
 
         // The extra block, holding the party or extra id and the member count, is written only
