@@ -522,8 +522,7 @@ sealed class GarageController : IWaitForFrameworkInitialization, IWaitForFramewo
    #region State machine
 
    /// <summary>
-   /// _isBusy stays true until the success callback runs. On error only ShowError runs, so the flag
-   /// is not cleared there.
+   /// _isBusy stays true until the success or error callback runs.
    /// </summary>
    public void SaveSlot()
    {
@@ -536,7 +535,11 @@ sealed class GarageController : IWaitForFrameworkInitialization, IWaitForFramewo
                                                             UpdateCurrentSlotData();
                                                             _onGarageSlotUpdated(_garageDependencies[(int)GetCurrentSlot()]);
                                                             _onSlotSelected(GetCurrentSlot());
-                                                         }, ShowError);
+                                                         }, err =>
+                                                         {
+                                                            _isBusy = false;
+                                                            ShowError(err);
+                                                         });
    }
 
    public void SyncSlotToServer()
@@ -692,6 +695,7 @@ sealed class GarageController : IWaitForFrameworkInitialization, IWaitForFramewo
       // Forces the open-request count to zero. A PopOpenRequest right after this returns without
       // effect.
       _openRequestCount = 0;
+      UpdateShortcutMode();
       if (_loadingScreenGameObject != null)
       {
          _loadingScreenGameObject.SetActive(false);
