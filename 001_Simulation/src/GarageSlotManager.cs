@@ -113,7 +113,7 @@ internal sealed class GarageSlotManager : IDependencyAware
 		getRemoteVersionSlotVersionNumberServiceRequest.SetAnswer(new ServiceAnswer<uint>(delegate (uint remoteVersionNumber)
 		{
 			// True only when the server holds an older version than the one kept here; the failure
-			// callback never calls back.
+			// callback reports "not newer".
 			if (remoteVersionNumber < localVersionNumber)
 			{
 				completionCallback(playerSlotID, true);
@@ -124,6 +124,7 @@ internal sealed class GarageSlotManager : IDependencyAware
 			}
 		}, delegate (ServiceBehaviour behaviour)
 		{
+			completionCallback(playerSlotID, false);
 		}));
 		getRemoteVersionSlotVersionNumberServiceRequest.Execute();
 	}
@@ -171,9 +172,8 @@ internal sealed class GarageSlotManager : IDependencyAware
 
 	private void OnRobotSaved(uint garageSlot)
 	{
-		// The local version is looked up under the current slot id, while the request uses the
-		// saved slot's id.
-		UniqueSlotIdentifier currentSlotId = GarageSlotService.GetUniqueSlotId();
+		// The local version is looked up under the saved slot's id, as the request uses.
+		UniqueSlotIdentifier currentSlotId = slotNumberToUniqueSlotIdentifier[garageSlot];
 
 		LoadSlotRequestInput request = new LoadSlotRequestInput();
 		request.vhl = slotNumberToUniqueSlotIdentifier[garageSlot];
