@@ -115,10 +115,12 @@ internal sealed class GarageThumbnailController : IDependencyAware, IWaitForFram
             SlotUpdateRequest slotUpdateRequest = this.ServiceRequests.Create<SlotUpdateRequest, SlotUpdate>(arg2);
             slotUpdateRequest.SetAnswer(new ServiceAnswer(delegate (ServiceBehaviour b)
                 {
+                    Debug.LogWarning("Garage slot update request failed for slot " + slotIdentifier);
                 }));
             slotUpdateRequest.Execute();
         }, delegate (ServiceBehaviour b)
         {
+            Debug.LogWarning("Garage slot index request failed for slot " + slotIdentifier);
         }));
         slotIndexRequest.Execute();
     }
