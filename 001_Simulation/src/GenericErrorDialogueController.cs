@@ -24,6 +24,7 @@ public sealed class GenericErrorDialogueController
         
         boxCollider = dialogue.okButton.GetComponent<BoxCollider>();
         originalBoxColliderSize = boxCollider.size;
+        originalBoxColliderCenter = boxCollider.center;
     }
 
     private void SetIsOpen(bool state)
@@ -54,7 +55,7 @@ public sealed class GenericErrorDialogueController
             // compounding: a 100x40x1 collider always opens at 200x80x2.
             boxCollider.size = originalBoxColliderSize * 2.0f;
             dialogue.okButton.transform.position = newButtonPosition;
-            boxCollider.center = newButtonPosition;
+            boxCollider.center = originalBoxColliderCenter;
             dialogue.okButtonHighlight.rightAnchor.Set(1.0f, 0.0f);
             hasCancelButton = false;
         }
@@ -83,6 +84,7 @@ public sealed class GenericErrorDialogueController
     Vector3 originalButtonPosition;
     Vector3 newButtonPosition;
     Vector3 originalBoxColliderSize;
+    Vector3 originalBoxColliderCenter;
     float originalButtonHighlightRightAnchorAbsolute;
     GenericErrorDialogue dialogue;
     BoxCollider boxCollider;
