@@ -391,9 +391,12 @@ internal sealed class GuiScreenManager
             this.HideAllScreens();
             if (this.screens[screen].IsModal())
             {
-                // Modal screens turn off the default screen's background; unlike the non-modal
-                // branch, this one does not check that the default is registered.
-                this.screens[this.defaultScreen].EnableBackground(false);
+                // Modal screens turn off the default screen's background when the default is
+                // registered.
+                if (this.screens.ContainsKey(this.defaultScreen))
+                {
+                    this.screens[this.defaultScreen].EnableBackground(false);
+                }
             }
             else
             {
