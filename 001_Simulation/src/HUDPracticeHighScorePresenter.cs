@@ -104,7 +104,10 @@ public sealed class HUDPracticeHighScorePresenter : IDependencyAware, IWaitForFr
                 // Player has a new personal best!
                 _practiceHighScorePrefs.SetValue(currentPlayerKills);
                 _practiceHighScorePrefs.Save();
-                _hudPracticeHighScoreUpdater.UpdateHighScore(currentPlayerKills);
+                if (_hudPracticeHighScoreUpdater != null)
+                {
+                    _hudPracticeHighScoreUpdater.UpdateHighScore(currentPlayerKills);
+                }
             }
         }
     }
