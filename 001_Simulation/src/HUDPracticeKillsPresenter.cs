@@ -87,7 +87,10 @@ public sealed class HUDPracticeKillsPresenter : IDependencyAware, IWaitForFramew
         {
             // Case for: When killed, respawned, and then killed again, without enemies scoring kills in between
             currentPlayerKills = 0;
-            _hudPracticeKillsUpdater.UpdateKillsValue(currentPlayerKills);
+            if (_hudPracticeKillsUpdater != null)
+            {
+                _hudPracticeKillsUpdater.UpdateKillsValue(currentPlayerKills);
+            }
         }
     }
 
@@ -99,13 +102,19 @@ public sealed class HUDPracticeKillsPresenter : IDependencyAware, IWaitForFramew
         {
             // Player has died
             currentPlayerKills = 0;
-            _hudPracticeKillsUpdater.UpdateKillsValue(currentPlayerKills);
+            if (_hudPracticeKillsUpdater != null)
+            {
+                _hudPracticeKillsUpdater.UpdateKillsValue(currentPlayerKills);
+            }
         }
         else
         {
             // Enemy player has been killed
             currentPlayerKills++;
-            _hudPracticeKillsUpdater.UpdateKillsValue(currentPlayerKills);
+            if (_hudPracticeKillsUpdater != null)
+            {
+                _hudPracticeKillsUpdater.UpdateKillsValue(currentPlayerKills);
+            }
         }
     }
 }
