@@ -39,7 +39,10 @@ public sealed class HUDPracticeHighScoreUpdater : MonoBehaviour
 
 	public void OnDestroy()
 	{
-        highScorePresenter.UnregisterView();
+        if (highScorePresenter != null)
+        {
+            highScorePresenter.UnregisterView();
+        }
     }
 
 	public void Show()

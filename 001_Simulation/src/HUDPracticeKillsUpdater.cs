@@ -38,7 +38,10 @@ public sealed class HUDPracticeKillsUpdater : MonoBehaviour
 
 	public void OnDestroy()
 	{
-        killsPresenter.UnregisterView();
+        if (killsPresenter != null)
+        {
+            killsPresenter.UnregisterView();
+        }
     }
 
 	public void Show()
