@@ -105,6 +105,7 @@ public class HeroBonusesRewardsWidget : MonoBehaviour, IDependencyAware
 
     public void Show()
     {
+        _hideFlag = false;
         gameObject.SetActive(true);
         // _animation is only fetched here, so Show must run before Hide or ShowNextValues.
         _animation = GetComponent<Animation>();
