@@ -181,8 +181,9 @@ internal sealed class HintRecorder : BaseCubeComponent, InputComponentBase, IDep
         }
 
         // After raising events, the component keeps itself only while some hint of a
-        // character-input type is still in the list, active or not; RotateCube is among them, so
-        // rotation hints raised from editing or wheel input also keep this handler alive.
+        // character-input or editing-input type is still in the list, active or not; RotateCube and
+        // ShowCursorInBuildMode are among them, so hints raised from editing or wheel input also keep
+        // this handler alive.
         if (HintController.hints == null) { return; }
         for (int i = 0; i < HintController.hints.Count; ++i)
         {
@@ -207,14 +208,14 @@ internal sealed class HintRecorder : BaseCubeComponent, InputComponentBase, IDep
             {
                 return;
             }
-            if (hint.IsOfType(HintType.RotateCube))
+            if (hint.IsOfType(HintType.RotateCube) || hint.IsOfType(HintType.ShowCursorInBuildMode))
             {
                 return;
             }
         }
         // With none left, this component is removed from the context target; HandleEditingInput
-        // does the same under its own check, so whichever handler first finds its types gone
-        // removes it.
+        // does the same under a check of the same types, so neither handler removes it while the
+        // other's hints remain.
         EntitySystemContext.Target.RemoveComponent(this);
     }
 
@@ -230,12 +231,15 @@ internal sealed class HintRecorder : BaseCubeComponent, InputComponentBase, IDep
             HintController.HandleEvent(HintType.RotateCube);
         }
 
-        // Only ShowCursorInBuildMode keeps the component here, a much shorter list than in
-        // HandleCharacterInput.
+        // The same types as in HandleCharacterInput keep the component here, so neither handler
+        // removes it while the other's hints remain.
         for (int i = 0; i < HintController.hints.Count; i++)
         {
             Hint hint = HintController.hints[i];
-            if (hint.IsOfType(HintType.ShowCursorInBuildMode))
+            if (hint.IsOfType(HintType.ShowCursorInBuildMode) || hint.IsOfType(HintType.RotateCube)
+                || hint.IsOfType(HintType.CharacterMove) || hint.IsOfType(HintType.MachineMove)
+                || hint.IsOfType(HintType.CharacterJump) || hint.IsOfType(HintType.CharacterCrouch)
+                || hint.IsOfType(HintType.MoveMouseToLook))
             {
                 return;
             }
