@@ -186,6 +186,10 @@ internal sealed class HoverController : MachineDriver, ComponentBase, ILevelUpRe
 			{
 				CalculateAccelerationsFromRotors(dt);
 			}
+			else
+			{
+				UpdateRotorVelocities(dt);
+			}
 			if (OtherRotors.Count > 0)
 			{
 				ApplyThrusterForces(dt);
@@ -341,9 +345,9 @@ internal sealed class HoverController : MachineDriver, ComponentBase, ILevelUpRe
 	}
 
 	/// <summary>
-	/// Lift ratio is 1 up to the full-hover angle. Between the two angles it rises linearly from 0,
-	/// and past the minimum angle it is the minimum ratio. For example, with angles 0.2 and 0.6
-	/// rad, a tilt of 0.4 gives a ratio of 0.5.
+	/// Lift ratio is 1 up to the full-hover angle. Between the two angles it falls linearly from 1
+	/// to the minimum ratio, and past the minimum angle it is the minimum ratio. For example, with
+	/// angles 0.2 and 0.6 rad and a minimum ratio of 0, a tilt of 0.4 gives a ratio of 0.5.
 	/// </summary>
 	private void CalculateHoverForce()
 	{
@@ -361,7 +365,7 @@ internal sealed class HoverController : MachineDriver, ComponentBase, ILevelUpRe
 			ratio = _minHoverRatio;
 			if (angle > _fullHoverAngle && angle < _minHoverAngle)
 			{
-				ratio = (angle - _fullHoverAngle) / (_minHoverAngle - _fullHoverAngle);
+				ratio = Mathf.Lerp(1f, _minHoverRatio, (angle - _fullHoverAngle) / (_minHoverAngle - _fullHoverAngle));
 			}
 		}
 		// Lift is capped by the carrying capacity, so a body heavier than the rotors can hold gets
@@ -643,9 +647,9 @@ internal sealed class HoverController : MachineDriver, ComponentBase, ILevelUpRe
 			num2 = 1f;
 		}
 		float num7 = VehicleBody.velocity.y;
-		// The ceiling modifier is applied again on top of the value already scaled in
+		// The ceiling modifier is already applied to this value in
 		// CalculateAccelerationsFromRotors.
-		float height = _currentHeight * _ceilingHeightModifier;
+		float height = _currentHeight;
 		float num9 = _swayController.ApplyHeightOffset(_heightMaxChangeSpeed, height);
 		float num8 = _swayController.GetSwayAtHeight(height);
 		// When a vertical key is held, the target is the current vertical speed plus the max
