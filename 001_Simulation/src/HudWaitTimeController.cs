@@ -35,6 +35,10 @@ sealed class HudWaitTimeController : IDependencyAware, IWaitForFrameworkDestruct
         EventBus.UnregisterWaitTimeStarted(OnWaitTimeStarted);
         EventBus.UnregisterPlayerSpawned(OnPlayerSpawned);
         EventBus.UnregisterWaitTimeStopped(OnWaitTimeStopped);
+        if (_countdownTask != null)
+        {
+            _countdownTask.Stop();
+        }
     }
 
     void OnPlayerSpawned(PlayerInfo playerInfo)
