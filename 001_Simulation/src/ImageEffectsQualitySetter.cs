@@ -76,7 +76,7 @@ public sealed class ImageEffectsQualitySetter : MonoBehaviour
 			else
 			{
 				Utility.Console.LogWarning(ResourceStrings.Lookup(-700113183));
-				component2.enabled = false;
+				component2.enabled = true;
 			}
 		}
 		SMAA component3 = GetComponent<SMAA>();
