@@ -33,6 +33,8 @@ internal sealed class KeyInputPlugin : IInputPlugin, Svelto.ES.Legacy.IComponent
 
     public void Execute()
     {
+        pressedKeys.Clear();
+
         if (Input.anyKeyDown)
         {
             for (int i = 0; i < keyCodes.Length; i++)
@@ -40,8 +42,8 @@ internal sealed class KeyInputPlugin : IInputPlugin, Svelto.ES.Legacy.IComponent
                 var currentKeyCode = (KeyCode)keyCodes.GetValue(i);
                 if (Input.GetKeyDown(currentKeyCode))
                 {
-                    // Entries are set to true and never cleared here, so the dictionary piles up
-                    // every key pressed so far.
+                    // Entries are set to true for keys that went down this frame; the dictionary
+                    // is cleared at the start of every frame.
                     pressedKeys[currentKeyCode] = true;
                 }
             }
