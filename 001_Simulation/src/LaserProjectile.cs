@@ -182,7 +182,7 @@ public sealed class LaserProjectile :
 
 						bool onOwnersTeam = IsOnOwnersTeam(playerId, targetType);
 
-						if(!onOwnersTeam)
+						if(onOwnersTeam)
 						{
 							getDamage = false;
 							if (_reportDamage)
