@@ -432,10 +432,10 @@ internal sealed class LegGaitController
     {
         var legGraphics = leg.legGraphics;
         float percentage = leg.footMovementCurve.Evaluate(legGraphics.GetScaledValue());
-        Vector3 currentFootPosition = leg.footPosition;
+        Vector3 currentFootPosition = leg.position + leg.T.rotation * legGraphics.LocalVelocity;
         Vector3 from = currentFootPosition;
-        // This is the offset toward the target scaled by the curve, added to the current position,
-        // so the foot eases toward the target each frame.
+        // This is the offset toward the target scaled by the curve, added to the step's start
+        // position, so the foot eases toward the target each frame.
         Vector3 to = (legGraphics.LocalPosition - currentFootPosition) * percentage;
 
         Vector3 heightDirection = Vector3.zero;
