@@ -122,6 +122,7 @@ internal sealed class LevelUpScreenPresenter : IDependencyAware, IGuiScreen, IWa
         // Pages are walked from the last entry back to index 0; with no pages, only the CPU screen
         // is shown.
         _pageIndex = _pages.Count - 1;
+        _cpuTickingDone = false;
         if (_pages.Count > 0)
         {
             _widget.ShowCubeUnlockedScreen(_pages[_pages.Count - 1].spriteName, _pages[_pages.Count - 1].title, OnFirstPageRequested);
