@@ -15,8 +15,6 @@ public sealed class LevelUpWidget : MonoBehaviour, IDependencyAware
     public string closeAnimName = "CloseAnimation";
     void IDependencyAware.OnDependenciesInjected()
     {
-        playerLevel.OnPlayerLevelChangedAfterLoading(OnPlayerLevelChange);
-
         _rendererAnim = GetComponentInChildren<Animation>();
 
         // An empty name acts as a flag that PlayLevelUpAnimation checks with IsNullOrEmpty, so it
