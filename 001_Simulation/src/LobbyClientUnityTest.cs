@@ -85,6 +85,7 @@ public sealed class LobbyClientUnityTest : MonoBehaviour, IDependencyAware
 			{
 				if((Time.realtimeSinceStartup - _timeSinceLastConnectionAttempt) > _connectionRetryDelay)
 				{
+					_timeSinceLastConnectionAttempt = Time.realtimeSinceStartup;
 					Connect();
 				}
 			}
