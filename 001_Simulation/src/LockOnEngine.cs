@@ -101,7 +101,7 @@ internal sealed class LockOnEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>, IDe
     private void OnWeaponDestroyed(WeaponSubCategory subCategory) {
         // Only a loss of the same launcher family as the current selection stops targeting; losing
         // another weapon type leaves the lock alone.
-        if (subCategory.weaponCategory == WeaponCategory.RocketLauncher && currentSubCategory.weaponCategory == WeaponCategory.RocketLauncher || subCategory.weaponCategory == WeaponCategory.Seeker && currentSubCategory.weaponCategory == WeaponCategory.Seeker) {
+        if (currentSubCategory != null && (subCategory.weaponCategory == WeaponCategory.RocketLauncher && currentSubCategory.weaponCategory == WeaponCategory.RocketLauncher || subCategory.weaponCategory == WeaponCategory.Seeker && currentSubCategory.weaponCategory == WeaponCategory.Seeker)) {
             isTargeting = false;
             hasTarget = isChangingTarget = false;
             if (lockStage > 0) {
@@ -360,6 +360,7 @@ internal sealed class LockOnEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>, IDe
             targetRigidbody = hit.collider.attachedRigidbody;
             // The first stage step happens half a lock time after acquisition.
             nextStageTime = UnityEngine.Time.time + lockTime / 2f;
+            releaseTime = 0f;
             hasTarget = true;
             lockStage = 1;
             NotifyLockState();
