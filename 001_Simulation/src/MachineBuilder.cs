@@ -215,7 +215,7 @@ internal sealed class MachineBuilder
 			component.colliderInfos[i] = info;
 			if (!info.isVisible && !info.isLocked && !info.isSelected && !isGoReused)
 			{
-				if (collider.gameObject.GetComponentsInChildren<Component>(true).Length == 0)
+				if (collider.gameObject.GetComponentsInChildren<Component>(true).Length == 2)
 				{
 					UnityEngine.Object.Destroy(collider.gameObject);
 				}
