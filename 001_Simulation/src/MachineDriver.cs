@@ -36,8 +36,8 @@ class MachineDriver : IPhysicallyTickable, ITickable
 		this.UpdateInputIntensity();
 		rotorForces.SetTargetRate(inputIntensity);
 		rotorAudio.SetVolume(inputIntensity);
-		rotorAudio.SetMovingForward(this.MoveUp);
-		rotorAudio.SetMovingBackward(this.MoveDown);
+		rotorAudio.SetMovingForward(this.MoveForward);
+		rotorAudio.SetMovingBackward(this.MoveBackward);
 		rotorForces.Tick(deltaTime);
 		rotorAudio.Tick(deltaTime);
 	}
