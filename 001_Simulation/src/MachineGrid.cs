@@ -149,6 +149,12 @@ internal sealed class MachineGrid : IWorldGrid {
         if (placement.IsActive()) {
             onCellRemoved(cell, placement);
         }
+        else {
+            PlacementInfo active;
+            if (cells.TryGetValue(placement.GetPosition().GridKey(), out active) && active.IsActive()) {
+                onCellRemoved(placement.GetPosition(), active);
+            }
+        }
 
         RemovePlacement(placement);
     }
