@@ -181,7 +181,7 @@ public sealed class MachineMotorAudio : MonoBehaviour
 				EventManager.Instance.SetParameter(_motorSound[levelIndex], "BladesOn", 0f, _audioWheelGO);
 				_lastMotorState[levelIndex] = false;
 			}
-			else if (_lastMotorState[levelIndex])
+			else if (higherLevelActive && !_lastMotorState[levelIndex])
 			{
 				EventManager.Instance.SetParameter(_motorSound[levelIndex], "BladesOn", 1f, _audioWheelGO);
 				_lastMotorState[levelIndex] = true;
