@@ -69,7 +69,7 @@ class MaterialTinter
         {
             // Particle systems tagged to opt out keep their authored start colour.
             if (!systems[i].CompareTag("IgnoreTeamColorization"))
-                systems[i].startColor = IsBlue ? blue : redde;
+                systems[i].startColor = IsBlue ? redde : blue;
         }
     }
 
