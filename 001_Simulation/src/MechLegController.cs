@@ -119,7 +119,10 @@ sealed class MechLegController : LegControllerBase, ComponentBase, IComponent
 		{
 			UpdateLegPhysics(Legs[i], actualDelta);
 		}
-		UpdateLegEnableDisable();
+		if (enableAlignmentRectifier)
+		{
+			UpdateLegEnableDisable();
+		}
 	}
 
 	public override void OnReset()
@@ -462,7 +465,7 @@ sealed class MechLegController : LegControllerBase, ComponentBase, IComponent
 
 		// Prevent wobble by projecting rigidbody position onto leg's up vector
 		var deltaCoord = worldCoord - Body.worldCenterOfMass;
-		worldCoord += leg.up * Vector3.Dot(deltaCoord, leg.up);
+		worldCoord -= leg.up * Vector3.Dot(deltaCoord, leg.up);
 		leg.updatedForcePoint = worldCoord;
 
 		return worldCoord;
@@ -791,13 +794,13 @@ sealed class MechLegController : LegControllerBase, ComponentBase, IComponent
 						// The damped rate is compared against the remaining angle to choose
 						// between braking the spin and driving toward level. Yaw, at index 1, is
 						// skipped.
-						if (Mathf.Abs(rotationScalar[i]) > rotationBuffer[i])
+						if (Mathf.Abs(rotationScalar[i]) > Mathf.Abs(rotationBuffer[i]))
 						{
 							torqueForce[i] = -autoRotateBoost * dt * Mathf.Sign(currentAngularMvt[i]);
 						}
 						else
 						{
-							torqueForce[i] = -autoRotateBoost * dt * Mathf.Sign(Mathf.Abs(currentAngularMvt[i]) - autoRotateBoost);
+							torqueForce[i] = -autoRotateBoost * dt * Mathf.Sign(Mathf.Abs(currentAngularMvt[i]) - autoRotateBoost) * Mathf.Sign(rotationBuffer[i]);
 						}
 					}
 				}
