@@ -71,8 +71,7 @@ sealed class MiniMapPingEngine2 : IDependencyAware, IEngine, Svelto.Ticker.ITick
                          miniMapView.SetCanPing(false);
                          mapModeSource.SwitchMode(MMode.HideMap);
                          FreeModeCursor.PopFreeMode();
-                         // Cursor restore mirrors the release branch of HandleInput;
-                         // OnEntityRemoved skips it.
+                         // Cursor restore mirrors the release branch of HandleInput.
                          Cursor.SetCursor(miniMapView.GetDefaultMouseCursor(), Vector2.zero, UnityEngine.CursorMode.Auto);
                          isPingModeActive = false;
                      }
@@ -228,6 +227,7 @@ sealed class MiniMapPingEngine2 : IDependencyAware, IEngine, Svelto.Ticker.ITick
                 miniMapView.SetCanPing(false);
                 mapModeSource.SwitchMode(MMode.HideMap);
                 FreeModeCursor.PopFreeMode();
+                Cursor.SetCursor(miniMapView.GetDefaultMouseCursor(), Vector2.zero, UnityEngine.CursorMode.Auto);
                 isPingModeActive = false;
             }
         }
