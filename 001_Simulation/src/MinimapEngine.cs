@@ -215,7 +215,8 @@ sealed class MinimapEngine : IDependencyAware
         {
             // The id is polled by the update loop, which looks up _pingedPlayerInfo and throws if
             // AddNewPlayer has not run for it.
-            _pingedPlayers.Add(participatingPlayerId);
+            if (!_pingedPlayers.Contains(participatingPlayerId))
+                _pingedPlayers.Add(participatingPlayerId);
         }
     }
 
