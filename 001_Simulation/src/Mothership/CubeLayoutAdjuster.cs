@@ -76,10 +76,13 @@ namespace Mothership
         {
             // The offset arrives asynchronously, so in build mode it is only cached here and is
             // applied later, when a screen closes back to the garage.
-            CalculateMachineOffsetDontApply(mid);
-            if (! guiInputController.IsBuildModeDefault())
+            if (guiInputController.IsBuildModeDefault())
             {
-                ApplyOffset();
+                CalculateMachineOffsetDontApply(mid);
+            }
+            else
+            {
+                CalculateMachineOffsetAndApply(mid);
             }
         }
 
