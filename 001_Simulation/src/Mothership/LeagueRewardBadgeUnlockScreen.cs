@@ -95,8 +95,11 @@ namespace Mothership
         {
             this._animation = base.GetComponent<Animation>();
             // Deactivating here means the first Start runs only once the object has been
-            // activated, after which it hides itself again.
-            base.gameObject.SetActive(false);
+            // activated, after which it hides itself again unless Show has already run.
+            if (!this._isActive)
+            {
+                base.gameObject.SetActive(false);
+            }
         }
 
         /// <summary>
