@@ -172,7 +172,10 @@ internal sealed class NoticeCommandHandler : IDependencyAware, IWaitForFramework
 
     bool OnUnsuspendCommand(string userName)
     {
-        // Unlike unmute, there is no blank check here, so a null userName would throw.
+        // As with unmute, a blank userName is rejected before the separator check.
+        if (StringExtensions.IsBlank(userName))
+            return false;
+
         if (userName.Contains(ResourceStrings.Lookup(-700094770)))
             return false;
 
