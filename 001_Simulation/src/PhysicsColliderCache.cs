@@ -124,8 +124,13 @@ internal sealed class PhysicsColliderCache
 		{
 			int key = cubes[i].gridPosition.GetHashCode();
 			int stamp = this.updateStamp;
-			// The indexer throws if the key is missing. The first loop only logs in that case.
-			for (BoundsNode node = this.groupsByCube[key].GetStateMachine(); node != null && node.IsReady() && node.depth != stamp; node = node.GetStateMachine())
+			ColliderBoundsGroup group;
+			if (!this.groupsByCube.TryGetValue(key, out group))
+			{
+				continue;
+			}
+			// A missing key is skipped here. The first loop already logs that case.
+			for (BoundsNode node = group.GetStateMachine(); node != null && node.IsReady() && node.depth != stamp; node = node.GetStateMachine())
 			{
 				UpdateNode(node);
 				node.depth = stamp;
