@@ -389,7 +389,8 @@ sealed class PlasmaProjectileEngine : INodeEngine<INode>, IDependencyAware, ITic
     }
 
     /// <summary>
-    /// An up normal would make the cross product zero, so it uses the identity rotation instead.
+    /// An up normal would make the cross product zero, so it uses the identity rotation instead. A
+    /// down normal uses the forward axis instead of the zero cross product.
     /// </summary>
     Quaternion GetRotationFromNormal(Vector3 normal)
     {
@@ -398,6 +399,10 @@ sealed class PlasmaProjectileEngine : INodeEngine<INode>, IDependencyAware, ITic
         if (normal != Vector3.up)
         {
             Vector3 axis = Vector3.Cross(normal, Vector3.up);
+            if (axis == Vector3.zero)
+            {
+                axis = Vector3.forward;
+            }
             rotation = Quaternion.LookRotation(axis, normal);
         }
 
@@ -420,7 +425,7 @@ sealed class PlasmaProjectileEngine : INodeEngine<INode>, IDependencyAware, ITic
             IWorldGrid map      = TargetResolver.GetView(targetType, result.MachineId);
             Rigidbody shipRigidbody  = MachineBodies.Get(targetType, result.MachineId);
 
-            Dictionary<Cube, int> applyDamageToCubes = DamageCalculator.ApplyDamageToCubes(result.Damageable, projectileStats.damage, projectileStats, map, shipRigidbody, targetType);
+            Dictionary<Cube, int> applyDamageToCubes = DamageCalculator.ApplyDamageToCubes(result.Damageable, result.Damage, projectileStats, map, shipRigidbody, targetType);
 
             if (applyDamageToCubes.Count > 0)
             {
@@ -608,9 +613,9 @@ sealed class PlasmaProjectileEngine : INodeEngine<INode>, IDependencyAware, ITic
             Vector3   targetPosition = VoxelMath.GetWorldPosition(firstCube.Position, shipRigidbody, targetType);
             Vector3   finalHitPoint  = hitPoint - targetPosition;
 
-            // The normal and offset arguments here are in the opposite order from the call in
+            // The normal and offset arguments here are in the same order as the call in
             // SpawnSplash.
-            _damageData.Fill(position, hitPoint, normal, finalHitPoint, node.ownerComponent.machineId, node.weaponSubcategory.weaponSubCategory, damagedCubes, MachineRegistry.GetElapsedSeconds());
+            _damageData.Fill(position, hitPoint, finalHitPoint, normal, node.ownerComponent.machineId, node.weaponSubcategory.weaponSubCategory, damagedCubes, MachineRegistry.GetElapsedSeconds());
 
             ExecuteDamageCommand(targetType, _damageData);
         }
