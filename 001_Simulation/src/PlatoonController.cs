@@ -273,9 +273,12 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 	{
 		this.RequestFactory.Create<IRoomCacheRequest, string>(roomId).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<LabeledStrings>(delegate(LabeledStrings result)
 		{
-			// Unlike the notification handlers, this calls inviteListeners without a null check,
-			// so it throws if no invite listener is registered.
-			this.inviteListeners(result.label);
+			// Like the notification handlers, this calls inviteListeners only when one is
+			// registered.
+			if (this.inviteListeners != null)
+			{
+				this.inviteListeners(result.label);
+			}
 			this.platoonLayout.SetInvites(result.values);
 		}, this.OnRequestFailed)).Execute();
 	}
@@ -360,8 +363,11 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 	private void OnJoinRequestAnswered(ChannelInfo info)
 	{
 		Party platoon = info.wcf;
-		// Also calls inviteListeners without a null check.
-		this.inviteListeners(platoon.GetTitle());
+		// Also calls inviteListeners only when one is registered.
+		if (this.inviteListeners != null)
+		{
+			this.inviteListeners(platoon.GetTitle());
+		}
 		this.UpdatePlatoon(platoon);
 		this.platoonLayout.SetInvites(info.wcg);
 		this.SyncRoom(info.wcf.GetCode());
