@@ -115,8 +115,7 @@ sealed class PlayerBuffService : IPlayerBuffs, IWaitForFrameworkDestruction, IWa
     }
 
     /// <summary>
-    /// Pending entries are never removed, so each tick re-applies the buff to already-buffed cubes
-    /// and the multipliers compound.
+    /// Pending entries are removed once buffed, so each cube receives the buff a single time.
     /// </summary>
     void ApplyPendingBuffs()
     {
@@ -127,6 +126,8 @@ sealed class PlayerBuffService : IPlayerBuffs, IWaitForFrameworkDestruction, IWa
             {
                 PlayerBuffsData data = _buffs[playerId];
                 ApplyBuff(_pendingCubes[i].cube, ref data);
+                _pendingCubes.RemoveAt(i);
+                i--;
             }
         }
     }
