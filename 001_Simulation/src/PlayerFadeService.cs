@@ -385,7 +385,7 @@ internal sealed class PlayerFadeService : IDependencyAware, IWaitForFrameworkDes
             {
                 holdTime = 0;
                 fadeTime -= _pulseCTimer[playerID];
-                _shaderState[playerID] = EShaderState.FadeInEnd;
+                _shaderState[playerID] = EShaderState.FadeInStart;
             }
 
             TaskRunner.Instance.Run(FadeInRoutine(holdTime, fadeTime, maxTimeContribute * 0.5f, playerID), true);
