@@ -121,11 +121,14 @@ public sealed class PremiumAccountIndicator : MonoBehaviour
     /// <returns>The timer</returns>
     private IEnumerator UpdateTimer()
     {
-        // The loop has no exit condition. The first refresh comes 1 second after start, and later
-        // ones every 30 seconds (1 + 29).
+        // The loop ends once this indicator has been destroyed. The first refresh comes 1 second
+        // after start, and later ones every 30 seconds (1 + 29).
         while (true)
         {
             yield return new WaitForSeconds(1f);
+
+            if (this == null)
+                yield break;
 
             UpdateUI();
 
