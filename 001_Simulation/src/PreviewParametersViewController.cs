@@ -318,7 +318,7 @@ internal sealed class RobotShopCommunityPresenter : BaseCubeComponent, IDependen
 			// gets its new position in m_items. m_selectedIndex then matches the rebuilt list.
 			if (m_previewRobot != null && item.GetItemData().GetId() == m_previewRobot.GetItemData().GetId())
 			{
-				m_selectedIndex = (uint)m_items.IndexOf(item);
+				m_selectedIndex = (uint)m_items.FindIndex(x => x.GetItemData().GetId() == item.GetItemData().GetId());
 			}
 		}
 
