@@ -277,10 +277,10 @@ public class ProtoniumCoreController : MonoBehaviour, IComponent
 			mcSpawnEffect.DoneCharging();
 		}
 
-		StartCoroutine(LevitateCore());
-
 		//set the trigger back on
 		corePickedUp = false;
+
+		StartCoroutine(LevitateCore());
 
 		// Re-enabling the trigger only after growth means OnTriggerStay finds robots only once the
 		// core is full size.
@@ -422,6 +422,11 @@ public class ProtoniumCoreController : MonoBehaviour, IComponent
 				//target point
 				var nd = Vector3.zero;
 
+				if (_electricityTargets.Count == 0)
+				{
+					break;
+				}
+
 				//closest point, random selected target
 				var targetId = UnityEngine.Random.Range(0, _electricityTargets.Count);
 
@@ -490,6 +495,7 @@ public class ProtoniumCoreController : MonoBehaviour, IComponent
 					// Removing at the same index in both lists keeps each rigidbody paired with
 					// its bounds.
 					_targetBounds.UnorderredRemoveAt(i);
+					--i;
 				}
 			}
 
