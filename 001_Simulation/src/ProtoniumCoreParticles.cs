@@ -320,9 +320,9 @@ public class ProtoniumCoreParticles : MonoBehaviour {
                 points[a].color = Color.Lerp(newColor, particleColor, time * 4);
             }
             // fade-out
-            else if ((fadeOut && time > fadeInOut.y))
+            else if ((fadeOut && time > fadeInOut.y - fadeInOut.x))
             {
-				points[a].color = Color.Lerp(particleColor, newColor, (time - 0.25f) * 4);
+				points[a].color = Color.Lerp(particleColor, newColor, (time - (fadeInOut.y - fadeInOut.x)) / fadeInOut.x);
             }
 			
 			// size between start and finish
