@@ -94,7 +94,7 @@ public class ProtoniumCoreSpawnEffect : MonoBehaviour {
         int vertexCount = Random.Range(3, detail);
         electricity.SetVertexCount(vertexCount);
 
-        Vector3 startPosition = crystalTransforms[Random.Range(0, crystalTransforms.Count - 1)].position;
+        Vector3 startPosition = crystalTransforms[Random.Range(0, crystalTransforms.Count)].position;
 
         for (int i = 0; i < vertexCount; i++)
         {
@@ -135,7 +135,7 @@ public class ProtoniumCoreSpawnEffect : MonoBehaviour {
             electricity.SetVertexCount(vertexCount);
 
             //pick any random crystal to start chain
-            int startCrystal = Random.Range(0, crystalTransforms.Count - 1);
+            int startCrystal = Random.Range(0, crystalTransforms.Count);
 
             //get crystalIndexes
             List<int> crystalIndexes = new List<int>();
