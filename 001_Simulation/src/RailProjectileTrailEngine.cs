@@ -151,6 +151,7 @@ internal sealed class RailProjectileTrailEngine : INodeEngine<INode>, IEngine, I
 		node.transformComponent.Transform.gameObject.SetActive(false);
 		node.trailEffects.projectileMesh.SetActive(true);
 		node.trailEffects.projectileGlow.SetActive(true);
+		node.trailEffects.allowFadeSmoke = false;
 		node.trailEffects.currentSmokeFadeAmount = 0f;
 		node.trailEffects.smokeMaterial.SetFloat("_TintColor", 0f);
 		node.trailEffects.smokeMaterial.SetFloat("_TriplanarCoords", 0f);
