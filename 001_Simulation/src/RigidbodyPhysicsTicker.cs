@@ -97,6 +97,8 @@ internal sealed class RigidbodyPhysicsTicker : IPhysicallyTickable
         // same list.
         cubes.Clear();
         cubes.AddRange(items);
+        isCalculating = true;
+        System.Threading.Thread.MemoryBarrier();
         System.Threading.ThreadPool.QueueUserWorkItem(recalculateCallback);
     }
 
