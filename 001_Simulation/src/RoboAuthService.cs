@@ -260,7 +260,7 @@ public static class RoboAuthService
 
 	public static void IsPlayerNameAvailable(string playerName, Action<string, bool> success, Action failed)
 	{
-		TaskRunner.Instance.Run(WaitForWebService(string.Format("player/query_player_name?name={0}", playerName), null, www =>
+		TaskRunner.Instance.Run(WaitForWebService(string.Format("player/query_player_name?name={0}", Uri.EscapeDataString(playerName)), null, www =>
 		{
 			if (www.responseHeaders.ContainsKey("STATUS"))
 			{
@@ -269,6 +269,10 @@ public static class RoboAuthService
 					var result = Json.Deserialize(Encoding.UTF8.GetString(www.bytes)) as Dictionary<string, object>;
 					var playerNameIsAvailable = result != null && (bool) result[ResourceStrings.Lookup(-700072074)];
 					success(playerName, playerNameIsAvailable);
+				}
+				else
+				{
+					failed();
 				}
 			}
 			else
@@ -369,6 +373,13 @@ public static class RoboAuthService
 		}
 
 		yield return www;
-		onComplete(www);
+		try
+		{
+			onComplete(www);
+		}
+		finally
+		{
+			www.Dispose();
+		}
 	}
 }
