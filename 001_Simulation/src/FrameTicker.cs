@@ -37,6 +37,12 @@ internal sealed class FrameTicker
         _loadCancelled += listener;
     }
 
+    /// <summary>Removes a cancelled-load listener.</summary>
+    public void acpl(Action listener)
+    {
+        _loadCancelled -= listener;
+    }
+
     /// <summary>The shop was shown: nothing in the code listens.</summary>
     public void acpr()
     {

@@ -124,6 +124,7 @@ internal sealed partial class RobotShopController : ControllerBase, IDependencyA
 	{
 		ShopEventBus.acpb(new Action<ColorPaletteBundle>(OnRobotSelected));
 		ShopEventBus.acpj(new Action(OnShowShowroom));
+		ShopEventBus.acpl(new Action(OnShowShowroom));
 	}
 
 	[Inject]
