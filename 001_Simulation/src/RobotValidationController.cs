@@ -419,13 +419,13 @@
 
      private void ServiceLayourErrorAction(ServiceBehaviour e)
      {
-         mIsError = false;
+         mIsError = true;
          ErrorWindow.ShowStandardErrorWindow(e);
      }
 
      private void ServiceLayourErrorSilentAction(ServiceBehaviour e)
      {
-         mIsError = false;
+         mIsError = true;
      }
 
      void PlanOnlyFinished()
