@@ -328,7 +328,7 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 				}
 				// The angular rate is in radians per second, and Rotate takes degrees, hence
 				// 57.29578 (180/pi).
-				pT.Rotate(normalized2, rocketLauncherProjectileStats.angularVelocity.magnitude * deltaTime * 57.29578f, Space.Self);
+				pT.Rotate(normalized2, rocketLauncherProjectileStats.angularVelocity.magnitude * deltaTime * 57.29578f, Space.World);
 			}
 			else
 			{
@@ -464,9 +464,9 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 			}
 			bool ownerIsPlayer = this.TeamRelation.IsPlayer(TargetType.Player, node.projectileOwnerComponent.ownerId);
 			bool flag = this.TeamRelation.IsSameGroupAsPlayer(TargetType.Player, node.projectileOwnerComponent.ownerId);
-			// The enemy flag comes from the owner's group, not the target's, so the local player's
-			// own rockets are not marked as enemy.
-			HitInfo hitInfo = new HitInfo(type, node.weaponSubcategory.weaponSubCategory, !flag, true, false, hitPoint, Quaternion.identity, hitNormal, hitElectroplate, false, ownerIsPlayer, false, null);
+			// Every collected target is outside the player's group, so it is an enemy of the owner
+			// exactly when the owner shares the player's group.
+			HitInfo hitInfo = new HitInfo(type, node.weaponSubcategory.weaponSubCategory, !flag, true, false, hitPoint, Quaternion.identity, hitNormal, hitElectroplate, false, ownerIsPlayer, flag, null);
 			this.DispatchHit(node, ref hitInfo);
 			this.SendDamage(this.hitChunks, hitPoint, type, origin, hitNormal, node);
 		}
@@ -533,7 +533,7 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 		// are enemies.
 		case TargetType.TeamBase:
 		case TargetType.FusionTower:
-			if (hit.isEnemy)
+			if (hit.targetIsEnemy)
 			{
 				hitSomethingComponent.hitProtonium.Dispatch(ref hit);
 			}
