@@ -267,7 +267,11 @@ internal sealed class RoomJoinService : ILobbyService
                 _isRequestingServiceToJoinARoomOrCreateOne = false;
                 onPartyStatusReceived(party);
             },
-            ErrorWindow.ShowStandardErrorWindow
+            error =>
+            {
+                _isRequestingServiceToJoinARoomOrCreateOne = false;
+                ErrorWindow.ShowStandardErrorWindow(error);
+            }
         );
         serviceRequest.SetAnswer(answer).Execute();
     }
@@ -282,9 +286,12 @@ internal sealed class RoomJoinService : ILobbyService
                 {
                     RoomInfo roomInfo = _findSpecificRoom(rooms, GameModeProvider.GetGameMode());
 
-                    // A party joins by its own code, but still needs a matching room for the mode.
-                    // A null roomInfo throws here.
-                    OnRoomFound(party.GetCode(), _convertStringToGameMode(roomInfo));
+                    // A party joins by its own code and takes the mode from a matching room when one is listed.
+                    // Without a matching room the selected mode is used.
+                    OnRoomFound(party.GetCode(), roomInfo != null ? _convertStringToGameMode(roomInfo) : GameModeProvider.GetGameMode());
+                }, delegate (PlayerIOError error)
+                {
+                    OnRoomFound(party.GetCode(), GameModeProvider.GetGameMode());
                 });
             });
         }
@@ -297,11 +304,17 @@ internal sealed class RoomJoinService : ILobbyService
                 {
                     RoomInfo roomInfo = _findSpecificRoom(rooms, gameMode);
 
+                    if (roomInfo == null)
+                    {
+                        OnRoomFound(null, gameMode);
+                        return;
+                    }
+
                     GameModeType roomGameMode = _convertStringToGameMode(roomInfo);
                     OnRoomFound(roomInfo.Id, roomGameMode);
                 }, delegate (PlayerIOError error)
                 {
-
+                    OnRoomFound(null, gameMode);
                 });
             });
         }
