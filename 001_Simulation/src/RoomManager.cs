@@ -66,7 +66,7 @@ internal sealed class RoomManager
 	{
 		ServiceLocator.GetInstance().RequestClient(delegate (Client client)
 		{
-			client.Multiplayer.ListRooms(ResourceStrings.Lookup(-700116297), null, 0, 0, new Callback<RoomInfo[]>(delegate (RoomInfo[] rooms){ callback(rooms); }), delegate (PlayerIOError error) {   });
+			client.Multiplayer.ListRooms(ResourceStrings.Lookup(-700116297), null, 0, 0, new Callback<RoomInfo[]>(delegate (RoomInfo[] rooms){ callback(rooms); }), delegate (PlayerIOError error) { callback(new RoomInfo[0]); });
 		}, null);
 	}
 
