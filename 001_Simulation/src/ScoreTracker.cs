@@ -68,7 +68,7 @@ internal sealed class ScoreTracker : Svelto.Context.IWaitForFrameworkInitializat
             int t_ConfirmedSpotInList = t_ConfirmedIndex + 1;
             // Example: five ids with the player at index 2 give 1 - 2/4 = 0.5 here and 3/5 = 0.6
             // below, hence 60 percent, remainder 0 and 6 cubes.
-            float t_TimeFromServerToClient = 1.0f - t_ConfirmedIndex / (float)(_startedMovingServices.Count - 1);
+            float t_TimeFromServerToClient = 1.0f - t_ConfirmedIndex / (float)(_startedMovingServices.Count == 1 ? 1 : _startedMovingServices.Count - 1);
 
             float t_TimeFromClientToClose = t_ConfirmedSpotInList / (float)_startedMovingServices.Count;
 
