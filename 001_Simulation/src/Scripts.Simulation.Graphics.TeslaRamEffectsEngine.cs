@@ -179,6 +179,7 @@ internal sealed class TeslaRamEffectsEngine : INodeEngine<INode>, IWaitForFramew
 			return;
 		}
 		TeslaRamEffectsNode teslaRamEffectsNode = (TeslaRamEffectsNode)node;
+		OnContactExit(teslaRamEffectsNode.effectComponent, teslaRamEffectsNode.ID);
 		nodesById.Remove(teslaRamEffectsNode.ID);
 		IHitSomethingComponent hitComponent = teslaRamEffectsNode.hitComponent;
 		hitComponent.hitEnemy.observers -= OnHitEnemy;
