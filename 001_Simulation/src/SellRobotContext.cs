@@ -146,6 +146,7 @@ class SellRobotPresenter : IDependencyAware, IWaitForFrameworkDestruction
 		HideLoadingBox();
 		sellRobotDialog.gameObject.SetActive(false);
 		Utility.Console.Log("REQUEST SUCCESS - Sold Robot ");
+		onRobotSold(reward);
 		Wallet.RefreshBalance();
 		Profile.Refresh(null);
 
@@ -178,7 +179,6 @@ class SellRobotPresenter : IDependencyAware, IWaitForFrameworkDestruction
 		var request = ServiceRequestFactory.Create<SellRobotRequest, uint>(Flow.GetCurrentSlot());
 		request.SetAnswer(new ServiceAnswer<uint>(GarageSlotRobotSoldSuccessHandler, (error) =>
 		{
-			Flow.PopOpenRequest();
 			HideLoadingBox();
 			sellRobotDialog.gameObject.SetActive(false);
 			ErrorWindow.ShowStandardErrorWindow(error);
