@@ -187,18 +187,23 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
   }
 
   /// <summary>
-  /// Runs before a world switch: the remaining parts are repaired at once from the current node on,
-  /// so nothing is left mid-animation in the next world.
+  /// Runs before a world switch: every listed part is repaired at once, so nothing is left
+  /// darkened or mid-animation in the next world.
   /// </summary>
   private void OnDestructiblesChanged()
   {
     WorldSwitcher.beforeSwitchCallback -= new Action(OnDestructiblesChanged);
     GetMothershipHealthBarView().InstantRepair();
     SetPurchaseFinished();
-    // Starts from the next part that has not yet begun its animation; a null node means the
-    // coroutine has already reached the end.
+    // Walks every entry, detaching its destroyed callback and repairing the part; the cursor ends
+    // at null so the coroutine stops.
+    _lastListNode = _machinePartIntegrityDatasList.First;
     while (_lastListNode != null)
     {
+      _lastListNode.Value.Piece.OnMachinePartDarkenerDestroyed = (Action) (() =>
+      {
+
+      });
       _lastListNode.Value.Piece.InstantRepair();
       _lastListNode = _lastListNode.Next;
     }
