@@ -107,7 +107,7 @@ public class SerializableDictionary<TKey,TVal> : Dictionary<TKey,TVal>, ISeriali
     void IXmlSerializable.ReadXml(XmlReader reader)
     {
         // An empty wrapper element means there are no pairs.
-        if (reader.IsEmptyElement) { return; }
+        if (reader.IsEmptyElement) { reader.Read(); return; }
         // Moves past the wrapper's start tag to its first child.
         if (!reader.Read()) { throw new XmlException("Unexpected end of document while reading start element."); }
 
