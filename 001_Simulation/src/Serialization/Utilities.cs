@@ -151,7 +151,8 @@ namespace Serialization
 
         public static void WriteObjectToFile<T>(T o, string path, SerializationType stype, CompressionType cmptype) where T : ISerializable
         {
-            WriteObjectToFile(o, File.Open(path, FileMode.Create), stype, cmptype);
+            using (var fs = File.Open(path, FileMode.Create))
+                WriteObjectToFile(o, fs, stype, cmptype);
         }
 
         public static void WriteObjectToFile<T>(T o, Stream f, SerializationType stype, CompressionType cmptype) where T : ISerializable
@@ -185,7 +186,8 @@ namespace Serialization
         public static T ReadObjectFromFile<T>(string path, SerializationType stype, CompressionType cmptype) where T : class
         {
             if (File.Exists(path))
-                return ReadObjectFromStream<T>(File.OpenRead(path), stype, cmptype);
+                using (var fs = File.OpenRead(path))
+                    return ReadObjectFromStream<T>(fs, stype, cmptype);
             return null;
         }
 
