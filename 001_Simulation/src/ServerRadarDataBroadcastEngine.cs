@@ -109,7 +109,7 @@ internal sealed class PingIndicatorEngine : IDependencyAware, IEngine, ITickable
                                  {
                                      // Pings from the local player are ignored, so the player
                                      // never gets an indicator for their own ping.
-                                     if (ownerID != targetRegistry.GetPlayerId())
+                                     if (_broadcaster != null && ownerID != targetRegistry.GetPlayerId())
                                      {
                                          GameObject indicator = goFactory.Build(ResourceStrings.Lookup(-700083391));            
 
@@ -281,7 +281,9 @@ internal sealed class CharacterInputComponent2 : InputComponentBase, IInputChara
 
     public void HandleCharacterInput(InputCharacterData data)
     {
-        _onCharacterInput(data);
+        Action<InputCharacterData> handler = _onCharacterInput;
+        if (handler != null)
+            handler(data);
     }
 }
 /// <summary>
