@@ -5,7 +5,7 @@ internal abstract class ServerRequest : OperationHandler<ResponseData>
 {
 	protected Action onCompleted;
 
-	public ServerRequest(string label, string name, int code) : base(name, name, code)
+	public ServerRequest(string label, string name, int code) : base(label, name, code)
 	{
 	}
 
