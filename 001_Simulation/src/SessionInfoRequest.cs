@@ -27,7 +27,10 @@ internal sealed class SessionInfoRequest : MessageServiceRequest, IServiceAnswer
         {
             IServiceAnswer<SemanticVersion> answer = failureAnswer as IServiceAnswer<SemanticVersion>;
             // Each caller gets a new SemanticVersion built from the cached value.
-            answer.succeed(new SemanticVersion(CachedGameData.skinData));
+            if (answer != null && answer.succeed != null)
+            {
+                answer.succeed(new SemanticVersion(CachedGameData.skinData));
+            }
         }
     }
 
