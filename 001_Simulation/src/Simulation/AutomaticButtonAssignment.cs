@@ -789,13 +789,14 @@ namespace Simulation
         }
 
         /// <summary>
-        /// rotorIsOpposite is only ever set to true here, never cleared, so a rotor moved from
-        /// front to back keeps the value set by an earlier call.
+        /// dirOfSpinCCW is cleared at the start of each call and only set to true here, so it
+        /// reflects the rotor's current position and facing.
         /// </summary>
         private void RotorDirectionCalculations(CubeRotor currentRotor, int gradientZ)
         {
             controlLocation = currentRotor.GetComponent<CubeGridLocation>();
             gridLocation = controlLocation.gridLocation;
+            currentRotor.rotorData.dirOfSpinCCW = false;
 
             float forwardFacing = Vector3.Dot(currentRotor.CachedTransform.up, Vector3.forward);
             float rightFacing = Vector3.Dot(currentRotor.CachedTransform.up, Vector3.right);
