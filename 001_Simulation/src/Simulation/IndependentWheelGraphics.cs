@@ -121,9 +121,14 @@ namespace Simulation
 
 			_inputWrapper = _rbTransform.GetComponent<IMachineControl>();
 
+			_prevPos = T.position;
+
 			_cubeWheel = GetComponent<CubeWheel>();
-			_maxSteeringAngle = _cubeWheel.maxSteeringAngle;
-			_maxRPM = _cubeWheel.maxRPM;
+			if(_cubeWheel != null)
+			{
+				_maxSteeringAngle = _cubeWheel.maxSteeringAngle;
+				_maxRPM = _cubeWheel.maxRPM;
+			}
 
 			// Set for wheels whose up points against the body's right; their speed is negated so
 			// they spin the same way as the wheels on the other side.
