@@ -42,7 +42,7 @@ namespace Simulation
 			var scale = t.localScale;
 			// Length is distance times beamScaleFactor; for example 10 units at 2.5 gives a z
 			// scale of 25.
-			var untrimmedBeamLength = distance * beamScaleFactor;
+			var untrimmedBeamLength = (_maxRange > 0f ? Mathf.Min(distance, _maxRange) : distance) * beamScaleFactor;
 
 			scale.z = untrimmedBeamLength;
 			t.localScale = scale;
@@ -59,7 +59,7 @@ namespace Simulation
 			var t = transform;
 
 			_hitPosition = hitPosition;
-			var untrimmedBeamLength = distance * beamScaleFactor;
+			var untrimmedBeamLength = (_maxRange > 0f ? Mathf.Min(distance, _maxRange) : distance) * beamScaleFactor;
 			var scale = t.localScale;
 			scale.z = untrimmedBeamLength;
 			t.localScale = scale;
