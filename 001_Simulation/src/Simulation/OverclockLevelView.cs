@@ -276,7 +276,7 @@ namespace Simulation
 		{
 			UnityEngine.AnimationState animationState = this._overclockerAnimation[this.autoRegenHealthAnimationNamePt2];
 			animationState.wrapMode = UnityEngine.WrapMode.Default;
-			animationState.time = 0f;
+			animationState.time = animationState.length;
 			// A negative speed plays the same clip backwards, and Default wrap stops it from
 			// looping.
 			animationState.speed = -1f;
