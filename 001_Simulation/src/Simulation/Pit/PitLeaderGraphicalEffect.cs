@@ -92,7 +92,7 @@ namespace Simulation.Pit
                 currentLeader = newLeaderPlayerID;
 
                 // Set FXs for new leader
-                if (leaderFXs[newLeaderPlayerID] != null)
+                if (leaderFXs.ContainsKey(newLeaderPlayerID) && leaderFXs[newLeaderPlayerID] != null)
                 {
                     leaderFXs[newLeaderPlayerID].SetLeader(true);
                 }
@@ -108,7 +108,7 @@ namespace Simulation.Pit
         {
             // Only the first id of the owner change is checked, and the effect stops only if that
             // id is the current leader.
-            if (currentLeader == playerViewId && leaderFXs[currentLeader] != null)
+            if (currentLeader == playerViewId && leaderFXs.ContainsKey(currentLeader) && leaderFXs[currentLeader] != null)
             {
                 leaderFXs[currentLeader].StopLeaderFX();
             }
