@@ -124,7 +124,7 @@ namespace Simulation
 						continue;
 					}
 
-					var angle = ski.data.steerAngle;
+					var angle = graphics.steerAngle;
 					var angleChange = deltaTime * ski.steerDegreesPerSec;
 					if (Mathf.Abs(angle) > angleChange)
 					{
