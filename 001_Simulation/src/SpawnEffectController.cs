@@ -101,7 +101,7 @@ public class SpawnEffectController : MonoBehaviour
 			}
 			else
 			{
-				distance1 = 1f;
+				distScale = 1f;
 			}
 			spawnLensFlare.transform.position = Vector3.Lerp(beamStart, position, pos);
 			spawnLensFlare.brightness = lensFlareMaxSize * distScale * 0.5f;
@@ -155,7 +155,7 @@ public class SpawnEffectController : MonoBehaviour
 			}
 			else
 			{
-				distance1 = 1f;
+				distScale = 1f;
 			}
 
 			// This is for the spawn circle, which should match the object (player) scale quite well
