@@ -15,7 +15,7 @@ internal sealed class SurrenderCooldownPresenter : IDependencyAware, IWaitForFra
 	{
 		CooldownService.SubscribeTick(ValueChanged);
 		CooldownService.SubscribeCompleted(VoteInProgress);
-		CooldownService.UnsubscribeCompleted(Reset);
+		CooldownService.SubscribeCompleted(Reset);
 		CooldownService.AddTickListener(WonElectionByPercentage);
 	}
 
@@ -23,7 +23,7 @@ internal sealed class SurrenderCooldownPresenter : IDependencyAware, IWaitForFra
 	{
 		CooldownService.SubscribeFinish(ValueChanged);
 		CooldownService.SubscribeStart(VoteInProgress);
-		CooldownService.SubscribeStop(Reset);
+		CooldownService.UnsubscribeCompleted(Reset);
 		CooldownService.RemoveTickListener(WonElectionByPercentage);
 	}
 
