@@ -29,8 +29,14 @@ internal sealed class TargetHierarchyMap
 
         boltEntityKeys = childrenByParent[type];
 
-        // Registering a child again under a new parent overwrites the lookup, but the id stays in
-        // the old parent's list, and a repeated pair is listed twice.
+        // Registering a child again under a new parent overwrites the lookup and takes the id out
+        // of the old parent's list.
+        int oldParent;
+        List<int> oldList;
+        if (player.TryGetValue(childId, out oldParent) && boltEntityKeys.TryGetValue(oldParent, out oldList))
+        {
+            oldList.Remove(childId);
+        }
         player[childId] = parentId;
         knownParents[type][childId] = parentId;
 
