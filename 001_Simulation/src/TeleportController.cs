@@ -167,13 +167,13 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
     }
 
     /// <summary>
-    /// This only acts while the local machine is teleporting, even when the id refers to another
-    /// player. It stops the move, starts the shared end sequence for that machine and broadcasts
+    /// This only acts while the local machine is teleporting, and only when the id refers to the
+    /// local player. It stops the move, starts the shared end sequence for that machine and broadcasts
     /// the stop state.
     /// </summary>
     private void ClearChain(Int32 curPlayerID)
     {
-        if (!isTeleporting)
+        if (!isTeleporting || curPlayerID != TargetSelector.GetPlayerId())
         {
             return;
         }
@@ -188,8 +188,9 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
         Rigidbody rigidBody = PlayerBodies.Get(TargetType.Player, machineTimerID);
 
         // The running Teleport routine is stopped mid-step, so its own restore code after the move
-        // never runs. EndTeleport restores visibility and layers instead.
+        // never runs. Physics is resumed here and EndTeleport restores visibility and layers.
         teleportTask.Stop();
+        rigidBody.isKinematic = false;
         teleportEndTask.Start(EndTeleport(teleportEffects[machineTimerID], machineTimerID, rigidBody), true);
 
         SendTeleportEffect(false, TargetSelector.GetPlayerId(), 0);
@@ -370,7 +371,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
             }
 
             // Remote teleports end only when the network stop state arrives.
-            teleportEndTask.Start(EndTeleport(teleportEffect, playerClientTimerID, rigidBody), true);
+            TaskRunner.Instance.AllocateNewTask().Start(EndTeleport(teleportEffect, playerClientTimerID, rigidBody), true);
         }
     }
 
@@ -403,6 +404,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
     private IEnumerator Teleport(Int32 playerId, Camera camera, Rigidbody body, MachineViewContext moduleView, Int32 machineId)
     {
         MachineInfo machineInfo = moduleView.machineInfo;
+        floatingTarget = false;
 
         Single moveDistance = weaponStats.moduleRange;
         Single machineRadius = machineInfo.MachineSize.x;
