@@ -122,6 +122,7 @@ sealed class TeslaRamEngine : INodeEngine<INode>, IDependencyAware, IWaitForFram
         {
             TeslaRamNode teslaRamNode = node as TeslaRamNode;
             _nodes.Remove(teslaRamNode.ID);
+            _collidedUnitCount.Remove(teslaRamNode.ID);
 
             ICollisionComponent collisionComponent = teslaRamNode.collisionComponent;
             collisionComponent.onCollisionEnter.observers -= OnCollisionEnter;
