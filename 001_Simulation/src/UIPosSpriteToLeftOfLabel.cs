@@ -13,7 +13,7 @@ public sealed class UIPosSpriteToLeftOfLabel : MonoBehaviour
 	
 	UISprite _sprite;
 	
-	int _lastLength;
+	int _lastLength = -1;
 	// Use this for initialization
 	void Start () 
 	{
@@ -31,6 +31,7 @@ public sealed class UIPosSpriteToLeftOfLabel : MonoBehaviour
 				// Example: label at x=100, fontSize 8, a 5-character text and a zero offset place
 				// the sprite at x=60.
 				_sprite.transform.localPosition = label.transform.localPosition - new Vector3(fontSize * length, 0.0f, 0.0f) - offset;
+				_lastLength = length;
 			}
 		}
 	}
