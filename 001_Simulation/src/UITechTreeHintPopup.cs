@@ -159,7 +159,7 @@ public sealed class UITechTreeHintPopup : HintPopup
 		}
 		if (!string.IsNullOrEmpty(currentLanguageStringTable.GetTextValue(specialBlock.Name + "_stat6")))
 		{
-			this.AddStat(currentLanguageStringTable.GetTextValue(specialBlock.Name + "_stat6"), currentLanguageStringTable.GetTextValue(specialBlock.Name + "_stat6"), ref stringBuilder, ref stringBuilder2, null);
+			this.AddStat(currentLanguageStringTable.GetTextValue(specialBlock.Name + "_stat6"), currentLanguageStringTable.GetTextValue(specialBlock.Name + "_value6"), ref stringBuilder, ref stringBuilder2, null);
 		}
 		this.statValues.text = stringBuilder2.ToString();
 		this.statTitles.text = stringBuilder.ToString();
