@@ -25,7 +25,7 @@ public class UniqueSlotIdentifier : IEquatable<UniqueSlotIdentifier>, UniqueSlot
 		// 2147483650 hashes to -3, and 2147483647 hashes to 0.
 		if (this.blueprintInstanceId >= 2147483647u)
 		{
-			return -Convert.ToInt32(this.blueprintInstanceId - 2147483647u);
+			return unchecked(-(int)(this.blueprintInstanceId - 2147483647u));
 		}
 		return Convert.ToInt32(this.blueprintInstanceId);
 	}
