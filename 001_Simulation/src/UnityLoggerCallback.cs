@@ -51,9 +51,18 @@ public static class UnityLoggerCallback
 			}
 			// Off the main thread, the call is queued through MainThreadCaller instead of being
 			// made on the logging thread.
+			Thread logThread = Thread.CurrentThread;
 			MainThreadCaller.Instance.PushAction(delegate
 			{
-				UnityLoggerCallback.OnLogMessage(condition, stackTrace, type, Thread.CurrentThread);
+				Action<string, string, LogType, Thread> handler;
+				lock (UnityLoggerCallback.callbackLock)
+				{
+					handler = UnityLoggerCallback.OnLogMessage;
+				}
+				if (handler != null)
+				{
+					handler(condition, stackTrace, type, logThread);
+				}
 			});
 		}
 	}
