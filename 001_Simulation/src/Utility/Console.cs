@@ -75,7 +75,11 @@ namespace Utility
 				// The line holds the UTC time of day and the process age, computed as the current
 				// local time minus the process start time.
 				string text = DateTime.UtcNow.ToLongTimeString();
-				string text2 = TimeSpan.FromTicks(DateTime.Now.Ticks - Process.GetCurrentProcess().StartTime.Ticks).ToString();
+				string text2;
+				using (Process process = Process.GetCurrentProcess())
+				{
+					text2 = TimeSpan.FromTicks(DateTime.Now.Ticks - process.StartTime.Ticks).ToString();
+				}
 				Console.stringBuilder.Length = 0;
 				Console.stringBuilder.Append('[').Append(text).Append("|Age: ").Append(text2);
 				// When the age has a fractional part, TimeSpan prints seven digits, so
