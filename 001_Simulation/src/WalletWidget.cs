@@ -90,7 +90,7 @@ public sealed class WalletWidget : MonoBehaviour, IChainListener
     {
         // Stops any counts still running so two coroutines never write the same label at once.
         StopAllCoroutines();
-        if (rpTotalLabel != null)
+        if (rpTotalLabel != null || gcTotalLabel != null)
         {
             if (rpTotalLabel != null)
                 StartCoroutine(AnimateNumber(true, newRP));
