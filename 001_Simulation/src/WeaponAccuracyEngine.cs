@@ -103,6 +103,10 @@ internal sealed class WeaponAccuracyEngine : INodeEngine<INode>, IDependencyAwar
 				{
 					this.nodesBySubCategory.Remove(weaponSubCategory);
 				}
+				if (this.activeSubCategory == weaponSubCategory)
+				{
+					this.SelectSubCategory(this.activeSubCategory);
+				}
 			}
 		}
 		else if (node is MachineInputNode)
