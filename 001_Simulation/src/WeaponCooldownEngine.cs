@@ -31,6 +31,10 @@ sealed class WeaponCooldownEngine : INodeEngine<INode>, IDependencyAware, IWaitF
     /// Only the first node added for a subcategory is kept and supplies its timing and fire cost.
     /// </summary>
     readonly Dictionary<WeaponSubCategory, WeaponFireTimingNode> _subCategoryFireTimingData = new Dictionary<WeaponSubCategory, WeaponFireTimingNode>(5);
+    /// <summary>
+    /// Weapons whose count was already taken off by OnWeaponDestroyed.
+    /// </summary>
+    readonly HashSet<int> _destroyedWeaponIds = new HashSet<int>();
 
     float _timeToDelayAnimation;
     bool _shouldPlayDelayAnimation = true;
@@ -160,20 +164,24 @@ sealed class WeaponCooldownEngine : INodeEngine<INode>, IDependencyAware, IWaitF
             var remoteId = node.weaponOwner.machineId;
         
             _weaponFireTimings.Remove(node.ID);
+            var wasDestroyed = _destroyedWeaponIds.Remove(node.ID);
             
             MachineWeaponGroup groupFireComponent = null;
             if (_weaponGroupFireTimingData.TryGetValue(remoteId, out groupFireComponent))
             {
                 // Removing a whole machine's group once any subcategory reaches zero also drops
                 // its other subcategories' data.
-                groupFireComponent.subcategoriesAmounts[subCategory]--;
+                if (!wasDestroyed)
+                {
+                    groupFireComponent.subcategoriesAmounts[subCategory]--;
+                }
                 groupFireComponent.subWeaponFireTimingNode[subCategory].UnorderredRemove(node);
 
                 if (groupFireComponent.subcategoriesAmounts[subCategory] == 0)
                 {
                     groupFireComponent.subcategoriesAmounts.Remove(subCategory);
                     _weaponGroupFireTimingData.Remove(remoteId);
-                    _subCategoryFireTimingData.Remove(subCategory);
+                    ReplaceSubCategoryTimingNode(subCategory, remoteId);
                 }
             }
         }
@@ -185,10 +193,24 @@ sealed class WeaponCooldownEngine : INodeEngine<INode>, IDependencyAware, IWaitF
         
     }
 
+    void ReplaceSubCategoryTimingNode(WeaponSubCategory subCategory, int removedOwnerId)
+    {
+        _subCategoryFireTimingData.Remove(subCategory);
+        foreach (var timingNode in _weaponFireTimings.Values)
+        {
+            if (timingNode.weaponOwner.machineId != removedOwnerId && timingNode.weaponSubcategory.weaponSubCategory.Equals(subCategory))
+            {
+                _subCategoryFireTimingData.Add(subCategory, timingNode);
+                return;
+            }
+        }
+    }
+
     void OnWeaponEnabled(IWeaponHealthStatusComponent component, int weaponId)
     {
         // Throws when the weapon id was never added or has already been removed.
         var node = _weaponFireTimings[weaponId];
+        _destroyedWeaponIds.Remove(weaponId);
         var subCategory = node.weaponSubcategory.weaponSubCategory;
         var ownerId = node.weaponOwner.machineId;
 
@@ -215,6 +237,7 @@ sealed class WeaponCooldownEngine : INodeEngine<INode>, IDependencyAware, IWaitF
         var groupFireComponent = _weaponGroupFireTimingData[ownerId];
         // Counts may fall to zero here without removal, so OnWeaponFire checks for <= 0.
         groupFireComponent.subcategoriesAmounts[subCategory]--;
+        _destroyedWeaponIds.Add(weaponId);
 
         OnWeaponTimingsUpdated(groupFireComponent);
     }
