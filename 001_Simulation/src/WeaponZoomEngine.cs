@@ -241,9 +241,21 @@ internal sealed class WeaponZoomEngine : INodeEngine<INode>, IDependencyAware, S
 				
 				WeaponSubCategory subCategory = zoomNode.subcategoryComponent.weaponSubCategory;
 				
-				// Removes the subcategory entry even if another owned weapon of the same
-				// subcategory is still registered.
-				this.__dictZoomNodesFromSubcategory.Remove(subCategory);
+				// Removes the subcategory entry only if it belongs to this node. Another owned weapon
+				// of the same subcategory then takes its place.
+				ZoomNode registeredNode;
+				if (this.__dictZoomNodesFromSubcategory.TryGetValue(subCategory, out registeredNode) && registeredNode == zoomNode)
+				{
+					this.__dictZoomNodesFromSubcategory.Remove(subCategory);
+					foreach (ZoomNode otherNode in this.__dictZoomNodesFromMachineID.Values)
+					{
+						if (otherNode.subcategoryComponent.weaponSubCategory == subCategory)
+						{
+							this.__dictZoomNodesFromSubcategory.Add(subCategory, otherNode);
+							break;
+						}
+					}
+				}
 			}
 		}
 		else
