@@ -18,7 +18,11 @@ internal sealed class WebRequestService
 
     private static void handleResponse(Action<Dictionary<string, object>> del, Action<Exception> errorDel, WWW request, Exception error)
     {
-        if (request.responseHeaders.ContainsKey(ResourceStrings.Lookup(-700091201)))
+        if (request == null)
+        {
+            errorDel.Invoke(error);
+        }
+        else if (request.responseHeaders.ContainsKey(ResourceStrings.Lookup(-700091201)))
         {
             if (request.responseHeaders[ResourceStrings.Lookup(-700091201)].Contains(ResourceStrings.Lookup(-700091232)))
             {
@@ -67,6 +71,7 @@ internal sealed class WebRequestService
         else
         {
             RemoteLogger.LogErrorWithDefaults(ResourceStrings.Lookup(-700091302), ResourceStrings.Lookup(-700090957), null, null);
+            onComplete.Invoke(null);
         }
     }
 }
