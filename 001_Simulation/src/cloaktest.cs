@@ -62,6 +62,7 @@ public class cloaktest : MonoBehaviour
         if (rend.material == currentMat)
         {
             rend.material = cloakMat;
+            cloakMat = rend.material;
             dissolve = speed;
             cloaking = true;
         }
