@@ -61,7 +61,7 @@ sealed class RpEarnedTracker : IDependencyAware, ITotalRPEarned
 			totalRPEarnedLoaded += onLoaded;
 	}
 	public void OnTotalRPEarnedChanged(Action<uint> totalRPEarnedChanged) { dispatchOnTotalRPEarned += totalRPEarnedChanged; }
-	public void UpdateTotalRPEarned(uint totalRPEarned) { rankModel = new uint[1]{totalRPEarned}; dispatchOnTotalRPEarned(rankModel[0]); }
+	public void UpdateTotalRPEarned(uint totalRPEarned) { var wasLoaded = rankModel != null; rankModel = new uint[1]{totalRPEarned}; if (!wasLoaded) totalRPEarnedLoaded(rankModel[0]); dispatchOnTotalRPEarned(rankModel[0]); }
 	public void ChangeTotalRPEarned(int rpReward) 
 	{
 		if (rankModel != null)
