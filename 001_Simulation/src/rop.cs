@@ -453,9 +453,11 @@ internal sealed class RobotUploadPresenter : IDependencyAware
 
 	private void DecrementUploadCount()
 	{
-		// The count is a uint, so decrementing from zero wraps to uint.MaxValue and blocks every
-		// upload until the limits are fetched again.
-		this.m_uploadCount -= 1u;
+		// The count is a uint, so it is only decremented while it is above zero.
+		if (this.m_uploadCount > 0u)
+		{
+			this.m_uploadCount -= 1u;
+		}
 	}
 
 	private void OnGarageSlotUpdated(GarageSlotDependency garageSlot)
