@@ -36,6 +36,11 @@ public class rotateObject : MonoBehaviour
         StartCoroutine(RotateObject());
     }
 
+    void OnDisable()
+    {
+        StopAllCoroutines();
+    }
+
     IEnumerator RotateObject()
     {
         while (true)
