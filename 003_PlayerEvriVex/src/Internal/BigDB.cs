@@ -268,7 +268,8 @@ namespace PlayerEvriVex.Internal {
 		private void startSaves() {
 			List<SaveObjectsStep> toSave = null;
 			lock (queuedSaves) {
-				for (var node = queuedSaves.First; node != null; node = node.Next) {
+				LinkedListNode<SaveObjectsStep> nextNode = null;
+				for (var node = queuedSaves.First; node != null; node = nextNode) {
 					var step = node.Value;
 
 					// Breaking, not skipping, keeps queue order: nothing behind a blocked step
@@ -314,9 +315,9 @@ namespace PlayerEvriVex.Internal {
 						}
 					}
 
-					// Removing the node while iterating is fine here, because the loop reads
-					// node.Next before any later node could be touched; merged nodes were removed
-					// behind it.
+					// The following node is taken before removing this one, because removal
+					// clears node.Next; merged nodes were already removed by this point.
+					nextNode = node.Next;
 					queuedSaves.Remove(node);
 					// Marks the objects as in flight before leaving the lock, so a concurrent
 					// startSaves cannot pick up the same objects.
