@@ -69,6 +69,7 @@ namespace PlayerEvriVex.Internal
 			{
 				WWW www=getRequest<A>(method,args);
 				yield return www;
+				bool delivered=www.error!=null;
 				try
 				{
 					if(www.error==null)
@@ -77,9 +78,16 @@ namespace PlayerEvriVex.Internal
 						{
 							if(readHeader(responseStream))
 							{
-								if(success!=null)success(identifier1071.Deserialize<O>(responseStream));
+								O result=identifier1071.Deserialize<O>(responseStream);
+								delivered=true;
+								if(success!=null)success(result);
 							}
-							else if(error!=null)error(identifier114.GetError<E>(responseStream));
+							else
+							{
+								E err=identifier114.GetError<E>(responseStream);
+								delivered=true;
+								if(error!=null)error(err);
+							}
 						}	
 					}
 					else if(error!=null)error(new PlayerIOError(ErrorCode.NetworkIssue,www.error)as E);
@@ -88,6 +96,17 @@ namespace PlayerEvriVex.Internal
 				catch(System.Exception e)
 				{
 					Debug.LogError(e.ToString());
+					if(!delivered&&error!=null)
+					{
+						try
+						{
+							error(new PlayerIOError(ErrorCode.GeneralError,e.Message)as E);
+						}
+						catch(System.Exception inner)
+						{
+							Debug.LogError(inner.ToString());
+						}
+					}
 				}
 			}
 			/// <summary>
