@@ -14,6 +14,7 @@ namespace PlayerEvriVex.Internal {
 	class PlayerIOThreadPool {
 		
 		static void logWarn(string message, Exception e){
+			Debug.LogWarning(message + e);
 		}
 		
 		
@@ -119,12 +120,12 @@ namespace PlayerEvriVex.Internal
 							// The page reports its height in CSS pixels, so it is multiplied by
 							// devicePixelRatio to get screen pixels. For example, 300 at ratio 2
 							// gives 600.
-							animations.Animate(__PlayerIO_DialogBox_Animations.Anchor.Center, dialogWidth, (int)(int.Parse(parameters["height"]) * float.Parse(parameters["devicePixelRatio"])), false, 0.25f, null);
+							animations.Animate(__PlayerIO_DialogBox_Animations.Anchor.Center, dialogWidth, (int)(int.Parse(parameters["height"]) * float.Parse(parameters["devicePixelRatio"], System.Globalization.CultureInfo.InvariantCulture)), false, 0.25f, null);
 							animations.WebViewLoaded = true;
 							break;
 						case "resize":
 							// A duration of 0 makes Animate set the size at once, with no slide.
-							animations.Animate(__PlayerIO_DialogBox_Animations.Anchor.Center, dialogWidth, (int)(int.Parse(parameters["height"]) * float.Parse(parameters["devicePixelRatio"])), false, 0, null);
+							animations.Animate(__PlayerIO_DialogBox_Animations.Anchor.Center, dialogWidth, (int)(int.Parse(parameters["height"]) * float.Parse(parameters["devicePixelRatio"], System.Globalization.CultureInfo.InvariantCulture)), false, 0, null);
 							break;
 						case "complete":
 							// Closing happens in two steps: the panel first collapses to zero
@@ -132,7 +133,7 @@ namespace PlayerEvriVex.Internal
 							// the dialog torn down and the result handed back.
 							animations.Animate(__PlayerIO_DialogBox_Animations.Anchor.Center, dialogWidth, 0, false, 0.25f, delegate() {
 								animations.Animate(__PlayerIO_DialogBox_Animations.Anchor.Top, dialogWidth, 0, false, 0.25f, delegate() {
-									UnityEngine.Object.Destroy(animations); // last thing to do
+									UnityEngine.Object.Destroy(animations.gameObject); // last thing to do
 									// This is cleared before the callback runs, so the callback
 									// can open a new dialog.
 									currentDialog = null;
@@ -165,11 +166,15 @@ public class __PlayerIO_DialogBox_Animations : MonoBehaviour {
 	internal class Location {
 		public int Width, Height;
 		public Anchor Anchor;
+		public Rect? Drawn;
 		/// <summary>
 		/// The size is clamped to the screen minus the margins and both bars. The Top anchor puts
 		/// the whole panel, bars included, just above the visible area.
 		/// </summary>
 		public Rect GetScreenRect() {
+			if(Drawn.HasValue) {
+				return Drawn.Value;
+			}
 			// make sure dialog does not display outside the visible screen
 			int dlghwidth = (int)Mathf.Min(Width, Screen.width - Margin * 2);
 			int dlghheight = (int)Mathf.Min(Height, Screen.height - Margin * 2 - BarHeight * 2);
@@ -208,6 +213,12 @@ public class __PlayerIO_DialogBox_Animations : MonoBehaviour {
 		bottomBar = createTexture("bottombar", new Color(0.078f, 0.569f, 0.824f, 255f));
 	}
 
+	public void OnDestroy() {
+		Destroy(topBar);
+		Destroy(content);
+		Destroy(bottomBar);
+	}
+
 	Texture2D createTexture(string name, Color color) {
 		var texture = new Texture2D(10, 10);
 		for(int x=0; x!=texture.width; x++) {
@@ -231,7 +242,8 @@ public class __PlayerIO_DialogBox_Animations : MonoBehaviour {
 				this.current = new Location() {
 					Anchor = anchor,
 					Height = (int)lastDraw.height,
-					Width = (int)lastDraw.width
+					Width = (int)lastDraw.width,
+					Drawn = lastDraw
 				};
 			}
 			this.animationTarget = new Location() {
