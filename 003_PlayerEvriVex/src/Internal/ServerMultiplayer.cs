@@ -165,7 +165,7 @@ namespace PlayerEvriVex.Internal
 
 				foreach (identifier114.RoomEndpoint endpoint in endpoints)
 				{
-					if (endpoint.Port < 1024)
+					if (endpoint.Port >= 1024)
 					{
 						filteredList.Add(endpoint);
 					}
