@@ -33,15 +33,19 @@ namespace PlayerEvriVex.Internal {
 		public static void CallStatic(string classname, string method, params object[] args) {
 			Type AndroidJavaObjectType = getUnityType("UnityEngine.AndroidJavaClass");
 			var obj = Activator.CreateInstance(AndroidJavaObjectType, new object[] { classname });
-			MethodInfo m = getMethod(AndroidJavaObjectType, "CallStatic", false);
-			m.Invoke(obj, new object[] { method, args });
+			using (obj as IDisposable) {
+				MethodInfo m = getMethod(AndroidJavaObjectType, "CallStatic", false);
+				m.Invoke(obj, new object[] { method, args });
+			}
 		}
 
 		public static ReturnType CallStatic<ReturnType>(string classname, string method, params object[] args) {
 			Type AndroidJavaObjectType = getUnityType("UnityEngine.AndroidJavaClass");
 			var obj = Activator.CreateInstance(AndroidJavaObjectType, new object[] { classname });
-			MethodInfo m = getMethod(AndroidJavaObjectType, "CallStatic", true).MakeGenericMethod(new Type[] { typeof(ReturnType) });
-			return (ReturnType)m.Invoke(obj, new object[] { method, args });
+			using (obj as IDisposable) {
+				MethodInfo m = getMethod(AndroidJavaObjectType, "CallStatic", true).MakeGenericMethod(new Type[] { typeof(ReturnType) });
+				return (ReturnType)m.Invoke(obj, new object[] { method, args });
+			}
 		}
 
 		/// <summary>
