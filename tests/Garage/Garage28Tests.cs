@@ -54,6 +54,52 @@ public class Garage28Tests : IDisposable
     }
 
     [Fact]
+    public void ASecondLevelUpInTheSameGarageTicksItsCpuBeforeClosing()
+    {
+        // the player's experience has reached level 1 (1000 points), not yet told: the garage's start asks for it
+        string code = "PROMO" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+        Environment.SetEnvironmentVariable("STANDIN_PROMO_CODES", code + "=100:RP");
+        string user = "levelup-" + Guid.NewGuid().ToString("N");
+        PlayerAccount account = GameServicesServer.State.AccountOf(user);
+        account.Experience = 1000;
+        GarageLogIn.LogIn(user);
+        LevelUpScreenPresenter presenter = GarageRoot.Get<LevelUpScreenPresenter>();
+        LevelUpMothershipWidget widget = Tests.Social.GarageScene.Find<LevelUpMothershipWidget>();
+        Assert.True(Frames.RunUntil(() => presenter.IsPopupDone(), 20), "the level-up was never asked for");
+        GarageRoot.Press(GarageKey);
+        Assert.True(Frames.RunUntil(() => widget.cpuLabel.text == "550", 5), "the CPU counter stopped at " + widget.cpuLabel.text);
+        // once it has counted up, a key closes the screen
+        PressAnyKey();
+        Assert.True(Frames.RunUntil(() => !presenter.IsActive(), 5), "the first level-up never closed");
+
+        // the experience has meanwhile reached level 2 (2000 points); the player redeems a code, after which the
+        // garage asks for a level-up again, and at the next change of screen the level-up screen opens on level 2
+        account.Experience = 2000;
+        UIStandIn.Click(GameObject.Find("EnterCodeButton"));
+        EngineHost.RunFrames(1);
+        UIStandIn.Type(Tests.Social.GarageScene.Find<EnterCodeScreen>().codeInput, code);
+        UIStandIn.Click(GameObject.Find("EnterCodeScreen/Confirm"));
+        Assert.True(Frames.RunUntil(() => { lock (account) return account.Level == 2; }, 20), "the second level-up was never asked for");
+        Assert.True(Frames.RunUntil(() => presenter.IsPopupDone(), 20), "the second level-up never arrived");
+        GarageRoot.Press(GarageKey);
+        Assert.True(Frames.RunUntil(() => presenter.IsActive(), 5), "the second level-up never opened");
+        Assert.Equal("2", widget.levelLabel.text);
+
+        // a key pressed at once does not close it before its CPU counter has counted up to level 2's maximum
+        PressAnyKey();
+        Assert.True(Frames.RunUntil(() => widget.cpuLabel.text == "600", 5), "the CPU counter stopped at " + widget.cpuLabel.text);
+        Assert.True(presenter.IsActive(), "the level-up screen closed before its CPU counter had counted up");
+    }
+
+    static void PressAnyKey()
+    {
+        EngineHost.SetKey(KeyCode.Space, true);
+        EngineHost.RunFrames(1);
+        EngineHost.SetKey(KeyCode.Space, false);
+        EngineHost.RunFrames(1);
+    }
+
+    [Fact]
     public void WithNoLevelUpTheScreenStaysClosed()
     {
         // a new league badge the player has not seen: the level-up screen asks, but no level is reached
