@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Multiplayer battles (jobs 14, 17, 19, 20, 21 and 22): in the garage the player presses the battle button; the
+// Multiplayer battles (jobs 14, 17, 18, 19, 20, 21 and 22): in the garage the player presses the battle button; the
 // battle countdown screen queues the player in the lobby, the match with the other player is made, and both are sent
 // on to the battle server: the multiplayer battle's scene starts its root, both robots are built from their saved models
 // and spawned where the battle server places them, and the battle's fusion towers stand where it puts them.
@@ -143,6 +143,38 @@ public class MultiplayerBattleTests : IDisposable
         Assert.Equal(100, cube.health);
         Assert.Equal(100, above.health);
         Assert.Equal(MultiplayerBattle.Position(Array.Find(BattleServer.Players(), p => p.Name == battle.User).SpawnPoint), mine.moduleList[0].rigidBody.worldCenterOfMass.x, 1);
+    }
+
+    // jobs 18 and 19: the player's robot (the game services' teleport module cube, in its weapon order) teleports, and
+    // on its way the opponent (its robot a teleport module cube too) shoots it dead; the robot that respawns is shown
+    // again, off the teleport's transit layer, and moves under physics
+    [Fact]
+    public void ARobotKilledWhileItTeleportsRespawnsShown()
+    {
+        uint teleport = Tests.Battle.Weapons.ArmedPractice.CubeOf(WeaponCategory.TeleportModule);
+        battle.Robot = battle.OpponentRobot = Tests.Battle.PracticeBattle.Robot((teleport, 1, 1, 1));
+        PlayerAccount account = GameServicesServer.State.AccountOf(battle.User);
+        lock (account.Slots) account.Slots[account.SelectedSlot].WeaponOrder = new[] { (int)WeaponCategory.TeleportModule * WeaponOrder.WEAPON_ORDER_MULTIPLIER + (int)WeaponSize.Medium };
+        battle.Enter();
+        TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
+        ApplicationEvents machines = battle.Root.container.Build<ApplicationEvents>();
+        Assert.True(Frames.RunUntil(() => targets.IsReady() && machines.GetMachineView(battle.Opponent.User)?.activeIndex >= 0 && battle.Opponent.Id >= 0, 20), "the robots were not spawned\n" + MultiplayerBattle.Errors());
+        MachineViewContext mine = machines.GetMachineView(battle.User);
+        Rigidbody robot = mine.moduleList[0].rigidBody;
+        // once the module's stats have loaded, what the weapon switch does when the module's key is pressed
+        Frames.RunUntil(() => false, 1.5f);
+        battle.Root.container.Build<ModuleEvents>().SwitchToModule(ModuleType.TeleportModule);
+        Assert.True(Frames.RunUntil(() => robot.isKinematic, 1), "the robot did not teleport\n" + MultiplayerBattle.Errors());
+
+        DamageData shot = new DamageData();
+        List<ChunkInfo> hits = new List<ChunkInfo> { new ChunkInfo { Id = mine.activeIndex, Position = new Byte3(1, 1, 1), Level = mine.pendingEvents[0].health } };
+        shot.Fill(Vector3.zero, Vector3.zero, Vector3.zero, Vector3.up, battle.Root.container.Build<TargetHierarchyMap>().GetStored(TargetType.Player, battle.Opponent.Id), new WeaponSubCategory(WeaponCategory.LaserCannon, WeaponSize.Small), hits, 1f);
+        battle.Opponent.Fire(shot);
+        Assert.True(Frames.RunUntil(() => !mine.machineObject.activeSelf, 5), "the robot did not die\n" + MultiplayerBattle.Errors());
+        Assert.True(Frames.RunUntil(() => mine.machineObject.activeSelf, 6), "the dead robot did not respawn\n" + MultiplayerBattle.Errors());
+
+        Assert.True(Frames.RunUntil(() => Array.TrueForAll(mine.renderers.ToArray(), r => r.enabled) && !robot.isKinematic, 3), "the respawned robot stayed hidden or held: " + robot.isKinematic + "\n" + MultiplayerBattle.Errors());
+        Assert.NotEqual(PhysicsLayers.ExcludedColliders, robot.gameObject.layer);
     }
 
     // job 21, a team's surrender: three players, the lobby's teams make the opponent who queued first the player's
