@@ -1,5 +1,5 @@
 // Stand-in servers for the game's back-ends (HTTP auth and configuration, the back-end API and room
-// socket of 003_PlayerEvriVex, the Photon game services, the battle server): one program on loopback.
+// socket of PlayerEvriVex, the Photon game services, the battle server): one program on loopback.
 public static class Program
 {
     public static void Main(string[] args)

@@ -1,4 +1,4 @@
-// Stand-in back-end of 003_PlayerEvriVex: the database (BigDB) it keeps in memory. An object is its table, key,
+// Stand-in back-end of PlayerEvriVex: the database (BigDB) it keeps in memory. An object is its table, key,
 // version and its properties as the client sends them (name and value messages); a save applies the client's
 // property changes: a property without a value is removed, an object or array value is merged property by
 // property into an object or array value already there, any other value replaces the old one.

@@ -1,4 +1,4 @@
-// Stand-in room server of 003_PlayerEvriVex: the lobby's answers to the room messages the game sends. Message
+// Stand-in room server of PlayerEvriVex: the lobby's answers to the room messages the game sends. Message
 // types are the game's tokens as the client sends them. The lobby has a room for each game mode (the mode's
 // number as the room data "GameModeType"), of the room type the game lists for matchmaking. Matchmaking:
 // "QueueForGame" (game mode) is answered with "Queuing" (players queued for the mode, players a match needs);

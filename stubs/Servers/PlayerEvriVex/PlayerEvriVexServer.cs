@@ -1,4 +1,4 @@
-// Stand-in back-end of 003_PlayerEvriVex: its API on the shared HTTP listener (POST /api/<method id>, protobuf
+// Stand-in back-end of PlayerEvriVex: its API on the shared HTTP listener (POST /api/<method id>, protobuf
 // bodies; the reply starts with the player token header and a status byte) and its room server. It keeps in
 // memory the users, sessions, rooms, database objects and error reports it is sent.
 using System;

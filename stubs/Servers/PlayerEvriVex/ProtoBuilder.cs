@@ -1,4 +1,4 @@
-// Stand-in back-end of 003_PlayerEvriVex: writes a protobuf message field by field.
+// Stand-in back-end of PlayerEvriVex: writes a protobuf message field by field.
 using System.Collections.Generic;
 using System.IO;
 using System.Text;

@@ -1,4 +1,4 @@
-// Stand-in back-end of 003_PlayerEvriVex: a protobuf message read into its fields, by field number.
+// Stand-in back-end of PlayerEvriVex: a protobuf message read into its fields, by field number.
 using System;
 using System.Collections.Generic;
 using System.Text;

@@ -1,4 +1,4 @@
-// Stand-in room server of 003_PlayerEvriVex: the robot shop the lobby keeps. A player uploads the robot of one of
+// Stand-in room server of PlayerEvriVex: the robot shop the lobby keeps. A player uploads the robot of one of
 // the garage slots the game services keep for them ("GetHighDefImagesAsMarketPlacePicture": slot, title,
 // description, PNG icon, build), and it becomes a shop robot with its own id. A search ("-700081645") answers the
 // page asked for (page from 1, page size) of the robots whose name holds the search text, leaving out hidden

@@ -1,4 +1,4 @@
-// Stand-in room server of 003_PlayerEvriVex: a room with its type, room data and the players joined to it.
+// Stand-in room server of PlayerEvriVex: a room with its type, room data and the players joined to it.
 using System.Collections.Generic;
 
 public class Room

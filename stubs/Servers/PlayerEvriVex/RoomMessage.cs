@@ -1,4 +1,4 @@
-// Stand-in room server of 003_PlayerEvriVex: a room message (a type and a list of values) in the framing the
+// Stand-in room server of PlayerEvriVex: a room message (a type and a list of values) in the framing the
 // client's Connection uses: type as a 4-byte big-endian length plus UTF-8, a 4-byte value count, then each value
 // as a kind byte (0 string, 1 int, 2 uint, 3 long, 5 bool, 6 float, 7 double, 8 bytes) and its big-endian bytes.
 using System;

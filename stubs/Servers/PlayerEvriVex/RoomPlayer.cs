@@ -1,4 +1,4 @@
-// Stand-in room server of 003_PlayerEvriVex: one joined user's connection to a room.
+// Stand-in room server of PlayerEvriVex: one joined user's connection to a room.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Stand-in room server of 003_PlayerEvriVex on STANDIN_HOST:STANDIN_ROOM_PORT (default 18090). A client joins
+// Stand-in room server of PlayerEvriVex on STANDIN_HOST:STANDIN_ROOM_PORT (default 18090). A client joins
 // with the join key the back-end API handed out ("join" frame), gets "playerio.joinresult", then exchanges room
 // messages; the lobby answers them.
 using System;
