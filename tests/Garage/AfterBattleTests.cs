@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Back in the garage (job 22, the garage side): the player's selected robot has not won today, so the game
+// Back in the garage: the player's selected robot has not won today, so the game
 // services answer its slot as one that can be rewarded; in build mode the first-victory bonus panel shows.
 namespace Tests.Garage
 {

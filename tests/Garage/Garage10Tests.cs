@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Premium (job 10): in the garage the player opens the premium screen with its shortcut key, picks a pack and
+// Premium: in the garage the player opens the premium screen with its shortcut key, picks a pack and
 // buys it with Galaxy Cash. Galaxy Cash is bought with real money; the payment stand-in never takes a payment, so
 // the player has only what the servers' state gives them. With too little the screen answers with its
 // not-enough-money dialog, which its cancel button closes; with enough it asks in its confirm dialog, whose cancel

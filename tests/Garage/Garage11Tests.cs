@@ -3,7 +3,7 @@ using Mothership;
 using UnityEngine;
 using Xunit;
 
-// The robot shop (job 11): in the garage a player opens the shop and leaves it, then uploads the slot's robot with the
+// The robot shop: in the garage a player opens the shop and leaves it, then uploads the slot's robot with the
 // upload button and the submission dialog, and finds it in the shop by the title typed into its search. Another
 // player, with a new account's robot points, finds two such robots: buys the one it can pay for with the list's
 // robot-point button and the purchase dialog's confirm (the price goes from the wallet and the robot into a new

@@ -4,7 +4,7 @@ using Mothership;
 using UnityEngine;
 using Xunit;
 
-// The tech tree (job 12): the player clicks the garage's tech tree button, which shows the tech tree screen; its
+// The tech tree: the player clicks the garage's tech tree button, which shows the tech tree screen; its
 // layout lays out a hex for each node of the tree the game services hold (a node for each cube of the cube list),
 // and a node the player's level reaches shows as unlocked. Nothing in the code unlocks a node.
 namespace Tests.Garage

@@ -3,7 +3,7 @@ using Mothership;
 using UnityEngine;
 using Xunit;
 
-// Choosing a battle mode (job 13): in the garage, the player opens the planet dialogue with its key and clicks a
+// Choosing a battle mode: in the garage, the player opens the planet dialogue with its key and clicks a
 // mode's button (or presses the mode's key); the mode is picked and the battle countdown screen opens, which
 // queues for that mode.
 namespace Tests.Garage

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Practice from the garage (issues 10 and 28, jobs 6, 9, 13, 15 and 17), from a new account's start (a robot of one
+// Practice from the garage, from a new account's start (a robot of one
 // chassis cube, robot points to buy with): the player buys a track in the depot; in build mode picks it in the cube
 // selector and places it on the robot with the mouse, and deletes the chassis (under the track's cell-sized box its
 // wheels don't reach the ground past it); leaving build mode saves the robot. The planet dialogue's

@@ -3,7 +3,7 @@ using Fabric;
 using UnityEngine;
 using Xunit;
 
-// Settings (job 26): the player logs in, opens the settings panel with the garage's settings button, drags the
+// Settings: the player logs in, opens the settings panel with the garage's settings button, drags the
 // music volume slider, types a frame rate and confirms with OK; opens it again, drags the master volume slider,
 // types another frame rate, turns the frame-rate limit off and cancels; the panel opened once more shows the frame
 // rate and limit saved, and is confirmed with OK; at the next log-in the garage applies the music volume to its

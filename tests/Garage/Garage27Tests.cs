@@ -3,7 +3,7 @@ using Mothership;
 using UnityEngine;
 using Xunit;
 
-// Leagues (job 27): the player logs in and clicks the garage's league button, which shows the league screen; once
+// Leagues: the player logs in and clicks the garage's league button, which shows the league screen; once
 // its league request has been answered, it shows the player's league and stars as the game services hold them.
 namespace Tests.Garage
 {

@@ -4,7 +4,7 @@ using Tests.Multiplayer;
 using UnityEngine;
 using Xunit;
 
-// Level-up (job 28): the experience a battle awards the player (its score, which the game services keep) takes it past
+// Level-up: the experience a battle awards the player (its score, which the game services keep) takes it past
 // a level of the levels table. Back in the garage, its badge controller hears that there are unlocks to show and tells
 // the level-up screen, which asks for the level-up; at the next change of screen (the player's garage key) it opens
 // through the screen manager on the level reached, and its CPU counter counts up to the level's CPU maximum.

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Redeeming a code (job 29): in the garage, the player clicks the enter-code button, types a promotion code into
+// Redeeming a code: in the garage, the player clicks the enter-code button, types a promotion code into
 // the enter-code screen's field and clicks its confirm button; the room server takes the code, and once the garage
 // has reloaded the player's data the screen clears the field and shows its success panel, the garage's wallet shows
 // the code's robot points, and they buy a cube the depot refused before. A wrong code is refused with an error

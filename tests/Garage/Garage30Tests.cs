@@ -5,7 +5,7 @@ using System.Net.Sockets;
 using Tests.Multiplayer;
 using Xunit;
 
-// Lost connection (job 30): the stand-in servers run as a program of their own, and the game as another; the
+// Lost connection: the stand-in servers run as a program of their own, and the game as another; the
 // player logs in to the garage, then the servers stop: the garage shows the error popup's connection-lost dialog.
 namespace Tests.Garage
 {

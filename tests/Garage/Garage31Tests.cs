@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Tutorial, hints and info screens (job 31): the player logs in, enters build mode and the garage's hint shows a
+// Tutorial, hints and info screens: the player logs in, enters build mode and the garage's hint shows a
 // few seconds on; the player closes a one-time tutorial panel of the garage with its button; it is closed for
 // good: at the next log-in the garage's panel with the same save code starts hidden.
 namespace Tests.Garage

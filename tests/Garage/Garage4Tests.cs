@@ -3,7 +3,7 @@ using Mothership;
 using UnityEngine;
 using Xunit;
 
-// Picking a robot slot (job 4): in the garage, the player clicks the second of the bays' buttons, which share a
+// Picking a robot slot: in the garage, the player clicks the second of the bays' buttons, which share a
 // name (picked by the name and their order, as the player console's click does); the garage selects that slot on
 // the game services and loads its robot into the bay, whose name and cube count the garage shows.
 namespace Tests.Garage

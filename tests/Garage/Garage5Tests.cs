@@ -4,7 +4,7 @@ using Mothership;
 using UnityEngine;
 using Xunit;
 
-// Adding and renaming a garage slot (job 5): in the garage screen, the player presses the add-slot button and
+// Adding and renaming a garage slot: in the garage screen, the player presses the add-slot button and
 // cancels, then presses it again and confirms, then types a new name into the robot name field and clicks the
 // other bay; the game services hold the added slot, which the garage shows as a new bay without an error, and
 // the first slot under its new name.

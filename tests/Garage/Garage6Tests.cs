@@ -4,7 +4,7 @@ using Mothership;
 using UnityEngine;
 using Xunit;
 
-// Building a robot (job 6): from a new account's start (a robot of one chassis cube, and chassis cubes to build
+// Building a robot: from a new account's start (a robot of one chassis cube, and chassis cubes to build
 // with), in build mode the player picks the chassis cube in the cube selector; with the crosshair on a cube of
 // the robot (the centre key brings it under the camera), the player left-clicks to place it on its top face
 // and right-clicks the new cube to delete it; leaving build mode saves the robot to the game services, whose

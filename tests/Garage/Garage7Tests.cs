@@ -4,7 +4,7 @@ using Mothership;
 using UnityEngine;
 using Xunit;
 
-// Editing the robot (job 7): in the garage the player goes to build mode with the keys, and the editing keys reach
+// Editing the robot: in the garage the player goes to build mode with the keys, and the editing keys reach
 // the build-mode handlers the garage binds: the centre key moves the robot to the middle of the bay, a nudge key
 // moves it one cell, the mirror key turns mirror mode on and the line key moves the mirror line half a cell, and
 // with the paint tool the rotate key steps the brush back a colour (a premium player's palette wraps round), a

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Reordering weapons (job 8): from a new account's garage, the player buys a laser and a plasma cannon in the
+// Reordering weapons: from a new account's garage, the player buys a laser and a plasma cannon in the
 // depot, then in build mode places each on the robot from the cube selector (the centre key brings the robot
 // under the crosshair, the left button places the cube on the top face of the cube under it); each new weapon
 // kind opens the loadout screen, where the player puts it in a slot and confirms. The loadout key then shows

@@ -3,7 +3,7 @@ using Mothership;
 using UnityEngine;
 using Xunit;
 
-// The depot cart (job 9): from a new account's garage, the player opens the depot with its key; each category
+// The depot cart: from a new account's garage, the player opens the depot with its key; each category
 // button lays out the cubes of that category, all unlocked for a new player. The player puts two weapon kinds,
 // two wheels and two mech legs in the cart with their robot-point buttons and confirms the cart: the game
 // services take their prices from the player's robot points and hold the cubes, and the garage's wallet shows the

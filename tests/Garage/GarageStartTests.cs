@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Entering the garage (issue 10, job 4): a log-in ends in the garage scene, whose start (EditorContext)
+// Entering the garage: a log-in ends in the garage scene, whose start (EditorContext)
 // builds the garage root and runs its frames without an error logged (a root that can't be built logs one).
 namespace Tests.Garage
 {
