@@ -5,7 +5,7 @@ using Tests.Garage;
 using UnityEngine;
 using Xunit;
 
-// Take damage, lose cubes, die and respawn (issue 28, job 19), from a new account's garage: the player buys four tracks
+// Take damage, lose cubes, die and respawn, from a new account's garage: the player buys four tracks
 // and a laser in the depot and builds a tank in build mode (a track's cell-sized wheels reach the ground beside a
 // chassis cube, not from its top): three chassis cubes in a column, a track on each side of its back and front ones and
 // the laser on its front (the cube selector shows the category the depot last showed: the laser after the depot's

@@ -3,7 +3,7 @@ using Tests.Garage;
 using UnityEngine;
 using Xunit;
 
-// Drive the robot (job 17), in the running practice battle: the player holds a movement key; the battle's
+// Drive the robot, in the running practice battle: the player holds a movement key; the battle's
 // input engine hands it to the robot's machine controls, the robot's jet reads the direction it fires on
 // (a jet facing forward fires on the forward key) and pushes the robot along the jet's forward axis, up to
 // the jet's top speed. The other movement parts go their own ways from the controls: hover blades push

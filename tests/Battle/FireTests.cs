@@ -4,7 +4,7 @@ using Simulation;
 using UnityEngine;
 using Xunit;
 
-// Fire the laser (job 18), in the running practice battle: the player's robot is a laser cube, saved
+// Fire the laser, in the running practice battle: the player's robot is a laser cube, saved
 // with the laser in its weapon order, and the HUD shows the power bar. The fire input reaches the
 // machine's control; the machine's input engine reports the press, the cooldown engine finds the
 // selected laser group ready and the ready engine fires the laser, whose shot the pool hands out.

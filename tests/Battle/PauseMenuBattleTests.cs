@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Pause menu, leave the battle (job 21), in the running practice battle: the player presses the pause key;
+// Pause menu, leave the battle, in the running practice battle: the player presses the pause key;
 // the battle's pause menu opens (the practice battle's menu, with the test-mode buttons); its leave button
 // goes back to the garage.
 namespace Tests.Battle

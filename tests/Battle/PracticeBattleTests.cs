@@ -3,7 +3,7 @@ using Simulation.SinglePlayer;
 using UnityEngine;
 using Xunit;
 
-// Practice battle against the AI (job 15): the practice scene's root starts, builds the player's own robot
+// Practice battle against the AI: the practice scene's root starts, builds the player's own robot
 // (saved and registered for practice) and, over the practice loopback, places it on the level's spawn point;
 // it asks the single-player service for an opponent, and the robot the service sends is built into the level
 // at the start of one of the level's paths, driven by an AI mind and registered under its name.

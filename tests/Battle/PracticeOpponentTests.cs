@@ -2,10 +2,10 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Single-player battle (job 15): in the running practice battle the opponent the single-player service sends (the
+// Single-player battle: in the running practice battle the opponent the single-player service sends (the
 // player's selected garage robot) is driven by its AI mind along the level's path, sees the player's robot on the
 // spawn point once the level's wall no longer hides it, and turns to it. (Its shots at the player, which take the
-// robot's cubes, are the job-19 test's, tests/Battle/CubeLossBattleTests; the player's shots that kill it, the kill
+// robot's cubes, are the cube-loss test's, tests/Battle/CubeLossBattleTests; the player's shots that kill it, the kill
 // credited and its machine gone, are the weapon tests', tests/Battle/Weapons, fired from the robot's control.)
 namespace Tests.Battle
 {

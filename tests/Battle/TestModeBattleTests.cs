@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Test-mode battle (job 16), from the garage, with a new account's robot: the garage's test mode button opens
+// Test-mode battle, from the garage, with a new account's robot: the garage's test mode button opens
 // the test mode screen, which saves the robot and switches to the test level (its token, as the host's scene
 // table maps it), whose root places the player's robot; the test-mode pause menu's leave goes back to the garage.
 // With the robot's one cube deleted in build mode, the test mode button shows the info dialog instead.

@@ -2,7 +2,7 @@ using System;
 using Svelto.DataStructures;
 using Xunit;
 
-// Cubes destroyed in battle earn a bonus (job 22): the ticker that batches them for the server sums the CPU cost of
+// Cubes destroyed in battle earn a bonus: the ticker that batches them for the server sums the CPU cost of
 // each cube's type from the cube list the log-in's loading fetched from the game services, once per cube.
 namespace Tests.Catalog
 {

@@ -3,7 +3,7 @@ using Simulation;
 using UnityEngine;
 using Xunit;
 
-// The modules (job 18): shield, cloak and teleport, in the running practice battle. The player's robot
+// The modules: shield, cloak and teleport, in the running practice battle. The player's robot
 // is the stand-in's cube of the module, saved with the module in its weapon order, and the HUD shows the power bar. The
 // weapon key of a module switches to it (WeaponSwitchEngine hands the module's type to ModuleEvents;
 // the key's axis name is a hidden string, see FireTests): the cooldown engine finds the module ready,

@@ -5,7 +5,7 @@ using Tests.Multiplayer;
 using UnityEngine;
 using Xunit;
 
-// The other player's modules (job 18) in the two-player battle: the opponent's robot is a module cube, and what
+// The other player's modules in the two-player battle: the opponent's robot is a module cube, and what
 // its game sends as the module's engine broadcasts it comes back from the battle server to the player's game:
 // the cloak fades the opponent's robot out with its module's fade material, and the teleport hides the robot
 // while it flies and shows it where it lands, and the shield it places opens when its module is pressed again.

@@ -3,7 +3,7 @@ using Simulation;
 using UnityEngine;
 using Xunit;
 
-// Fire the aeroflak (job 18), in the running practice battle from the robot's control on: the selected
+// Fire the aeroflak, in the running practice battle from the robot's control on: the selected
 // flak group fires at the opponent's robot in the crosshair, its shell (from the pool of the weapon's
 // shell prefab, with the flak's stats) strikes it and its damage goes to the practice loopback, which
 // destroys the struck cubes: the opponent dies and the player gets the kill.

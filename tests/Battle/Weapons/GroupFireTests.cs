@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests.Battle.Weapons
 {
-    // Firing a weapon kind (job 18): a machine's weapons of one kind fire as a group, the group's
+    // Firing a weapon kind: a machine's weapons of one kind fire as a group, the group's
     // cooldown shrinks along the weapon's group fire period as weapons are added, and a shot is
     // let through only once the group's timer has run down.
     public class GroupFireTests

@@ -4,7 +4,7 @@ using Simulation.Hardware.Weapons.RocketLauncher;
 using UnityEngine;
 using Xunit;
 
-// Fire the rocket launcher (job 18), in the running practice battle from the robot's control on: the
+// Fire the rocket launcher, in the running practice battle from the robot's control on: the
 // launcher locks on to the opponent's robot in the crosshair, the selected rocket group fires, its rocket
 // (from the pool of the launcher's rocket prefab) homes on the locked robot, which has moved off the line
 // of fire, strikes it and its explosion's damage goes to the practice loopback, which destroys the struck

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests.Battle.Weapons
 {
-    // Taking damage and losing cubes (job 19) rests on which cubes a shot reaches: the shot walks on
+    // Taking damage and losing cubes rests on which cubes a shot reaches: the shot walks on
     // through the machine's grid from where it struck, passes cells whose cube is already
     // destroyed, and skips the one cell a caller excludes (a leg's own cube).
     public class ShotPenetrationTests

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests.Battle.Weapons
 {
-    // Firing at other machines (jobs 18, 19): a shot traced through the world reports the machine
+    // Firing at other machines: a shot traced through the world reports the machine
     // and cube it struck, and whether that machine is on the shooter's side.
     public class ShotRaycasterTests
     {

@@ -3,7 +3,7 @@ using Simulation;
 using UnityEngine;
 using Xunit;
 
-// Fire the tesla ram (job 18), in the running practice battle: the ram's blade (a trigger whose collision
+// Fire the tesla ram, in the running practice battle: the ram's blade (a trigger whose collision
 // observer relays to the ram) touches the opponent's robot, which makes it the ram's target, and while it
 // touches the robot's control keeps firing the selected ram group: the ram's shot finds the touched cube
 // and its damage goes to the practice loopback, which destroys the struck cubes: the opponent dies and

@@ -3,7 +3,7 @@ using Simulation;
 using UnityEngine;
 using Xunit;
 
-// Fire the laser, rail gun, nano healer and plasma (job 18), in the running practice battle from the robot's
+// Fire the laser, rail gun, nano healer and plasma, in the running practice battle from the robot's
 // control on: the weapon fires at the opponent's robot in the crosshair, its shot (from the pool of the
 // weapon's shot prefab, with the kind's stats) strikes it and the shot's damage goes to the practice
 // loopback, which destroys the struck cubes: the opponent dies and the player gets the kill. The rail and
