@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The battle modes' server events (job 20) in the two-player battle: the lobby tells the battle server the match's
+// The battle modes' server events in the two-player battle: the lobby tells the battle server the match's
 // mode. In a normal battle the opponent's robot drives into the player's team base and out again, and the battle
 // server's capture start and stop reach the player's team base service; the player's robot that stays in the
 // opponent's base for the full capture wins by the base destroyed; the protonium core spawns at the centre, the

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Multiplayer battles (jobs 14, 17, 18, 19, 20, 21 and 22): in the garage the player presses the battle button; the
+// Multiplayer battles: in the garage the player presses the battle button; the
 // battle countdown screen queues the player in the lobby, the match with the other player is made, and both are sent
 // on to the battle server: the multiplayer battle's scene starts its root, both robots are built from their saved models
 // and spawned where the battle server places them, and the battle's fusion towers stand where it puts them.
@@ -47,7 +47,7 @@ public class MultiplayerBattleTests : IDisposable
         Assert.Equal(MultiplayerBattle.Position(320), tower("bot").transform.position.z, 1);
     }
 
-    // job 17: the game is on once the player's robot spawns (the battle server sends the game time); the player holds
+    // the game is on once the player's robot spawns (the battle server sends the game time); the player holds
     // the key the jets of the robot (two jet cubes) fire on and they push the robot, the server takes the input
     // change and tells the opponent, and the robot's motion reaches the opponent under the player's id
     [Fact]
@@ -69,7 +69,7 @@ public class MultiplayerBattleTests : IDisposable
         lock (battle.Opponent.Motion) Assert.Contains(battle.Opponent.Motion, m => m[0] == targets.GetPlayerId());
     }
 
-    // job 17, the other way: the opponent's robot moves in the player's battle as the motion the opponent's game
+    // the other way: the opponent's robot moves in the player's battle as the motion the opponent's game
     // streams says (its position, played back once the battle holds 20 states of it)
     [Fact]
     public void TheOpponentsRobotMovesAsItsStreamedMotionSays()
@@ -92,7 +92,7 @@ public class MultiplayerBattleTests : IDisposable
         Assert.Equal(x, theirs.position.x, 1);
     }
 
-    // job 17, legs: the opponent's robot (two insect leg cubes), moved from the network, has its legs put their feet
+    // legs: the opponent's robot (two insect leg cubes), moved from the network, has its legs put their feet
     // on the ground under it
     [Fact]
     public void TheOpponentsRobotPutsItsLegsFeetOnTheGround()
@@ -107,7 +107,7 @@ public class MultiplayerBattleTests : IDisposable
         Assert.True(Frames.RunUntil(() => Array.TrueForAll(legs, l => Math.Abs(l.footPosition.y + 2f) < 0.1f), 3), "the legs did not reach the ground: " + theirs.position + " " + string.Join(" ", Array.ConvertAll(legs, l => l.footPosition)));
     }
 
-    // job 19: the opponent's shots at the player's robot go to the battle server as its weapon sends them, which
+    // the opponent's shots at the player's robot go to the battle server as its weapon sends them, which
     // hands the hit cubes to the player as destroyed cubes: a hit short of a cube's health leaves it damaged, the
     // robot whose last cube is lost dies (its body hidden), and three seconds on its respawn countdown asks for the
     // respawn, which brings it back whole, its centre of mass on the server's respawn point
@@ -145,7 +145,7 @@ public class MultiplayerBattleTests : IDisposable
         Assert.Equal(MultiplayerBattle.Position(Array.Find(BattleServer.Players(), p => p.Name == battle.User).SpawnPoint), mine.moduleList[0].rigidBody.worldCenterOfMass.x, 1);
     }
 
-    // jobs 18 and 19: the player's robot (the game services' teleport module cube, in its weapon order) teleports, and
+    // the player's robot (the game services' teleport module cube, in its weapon order) teleports, and
     // on its way the opponent (its robot a teleport module cube too) shoots it dead; the robot that respawns is shown
     // again, off the teleport's transit layer, and moves under physics
     [Fact]
@@ -177,7 +177,7 @@ public class MultiplayerBattleTests : IDisposable
         Assert.NotEqual(PhysicsLayers.ExcludedColliders, robot.gameObject.layer);
     }
 
-    // job 21, a team's surrender: three players, the lobby's teams make the opponent who queued first the player's
+    // a team's surrender: three players, the lobby's teams make the opponent who queued first the player's
     // ally and the next the enemy. The ally surrenders: the battle server starts the team's vote, which shows on the
     // player's vote view, and the game goes on until the player votes yes with its vote key: the team surrenders, the
     // game is lost for the player and its ally and won for the enemy
@@ -209,7 +209,7 @@ public class MultiplayerBattleTests : IDisposable
         }
     }
 
-    // job 22: the player's laser, fired from the robot's control, hits the opponent's robot, and the battle server
+    // the player's laser, fired from the robot's control, hits the opponent's robot, and the battle server
     // scores the hit cubes to the player (the stats update); the opponent surrenders: the battle server ends the game
     // with each player's score (the result's award added), and the player's game-won handler opens the battle stats
     // screen, where each player's row shows the player's score and the player's level progress the experience its

@@ -4,7 +4,7 @@ using Simulation;
 using UnityEngine;
 using Xunit;
 
-// The nano's ally heal (job 18) in a three-player battle: the lobby hands the robots out under alternating teams, so
+// The nano's ally heal in a three-player battle: the lobby hands the robots out under alternating teams, so
 // the opponent who queued first is the player's ally and the one who queued next the enemy. The enemy's shot damages
 // the ally's lower cube; the player's nano, fired from the robot's control at the ally, sends the healing of its
 // cubes (at the catalog's heal rate) to the battle server, whose answer heals them.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The other player leaving a running multiplayer battle (job 14): the battle server unregisters it with the player,
+// The other player leaving a running multiplayer battle: the battle server unregisters it with the player,
 // whose battle takes its robot out and runs on.
 namespace Tests.Multiplayer
 {

@@ -3,7 +3,7 @@ using Simulation;
 using UnityEngine;
 using Xunit;
 
-// Jobs 18/19 in the multiplayer battle: the player's robot carries the game services' laser cube (type 2, a
+// In the multiplayer battle: the player's robot carries the game services' laser cube (type 2, a
 // medium laser, as the program's cube assets arm it) on its chassis, in its weapon order; its laser, fired from
 // the robot's control, strikes the opponent's robot, the shot's damage goes to the battle server, which sends the
 // struck cubes to everyone as destroyed: the opponent's robot on the player's client loses its cubes and dies, and

@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The base fusion shields (job 20) in the two-player battle: the server's shield states (each team's flag), the
+// The base fusion shields in the two-player battle: the server's shield states (each team's flag), the
 // shield-state event the battle's handler takes, turn the player's team's shield (the scene's) off and on again, and
 // the shield's sound plays at the team's base. The battle server sends no such event of its own (nothing the client
 // sends or shows says when a team's shield goes down), so the test sends it through the server's connections. The

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// A team base's cubes shot by the player (job 20) in the two-player battle: the player's laser, fired from the robot's
+// A team base's cubes shot by the player in the two-player battle: the player's laser, fired from the robot's
 // control (the robot placed with the other team's base between its laser and the crosshair's aim, out of the base's
 // capture radius), sends the shot at the base to the battle server, whose destroy-base-cube event to everyone reaches
 // the team-base command, which strikes the base's hit cube (its health as the client keeps it), and the base cube the

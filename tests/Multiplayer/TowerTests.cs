@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The fusion towers (job 20) in the two-player battle: a shot at a tower goes to the battle server (the player's laser,
+// The fusion towers in the two-player battle: a shot at a tower goes to the battle server (the player's laser,
 // fired from the robot's control at the tower on the crosshair's line, as its hit sends it; the opponent's as its game
 // would), and the server hands the hit cubes
 // to every player as destroyed tower cubes: the hit takes the unowned tower cube's health (the level times the

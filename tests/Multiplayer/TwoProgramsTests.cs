@@ -2,7 +2,7 @@ using System;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Two programs on the same stand-in servers (jobs 14, 20, 21 and 22): each player logs in from the player's lines,
+// Two programs on the same stand-in servers: each player logs in from the player's lines,
 // opens the planet dialogue and presses its battle button; the lobby matches the two, both load the multiplayer
 // battle and each sees the other's robot spawn there. One surrenders from the battle's pause menu and loses, the
 // other wins; both confirm the battle stats screen and are back in the garage, and play a second battle, which one
