@@ -4,8 +4,8 @@ using Xunit;
 
 namespace Tests.Model
 {
-    // The cube list the log-in's loading fetches from the game services becomes the garage's cube types (jobs 4
-    // and 6): the cube selector's tabs sort weapons as hardware, modules as special and the rest as chassis, a
+    // The cube list the log-in's loading fetches from the game services becomes the garage's cube types:
+    // the cube selector's tabs sort weapons as hardware, modules as special and the rest as chassis, a
     // cube not in the list is not valid, and a cube built from a type's prefab is known as that type.
     public class CubeCatalogTests : IDisposable
     {

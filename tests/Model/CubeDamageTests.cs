@@ -2,7 +2,7 @@ using Simulation;
 using UnityEngine;
 using Xunit;
 
-// A hit on a robot (jobs 18 and 19: weapons damage cubes, cubes are lost): the struck cube takes
+// A hit on a robot (weapons damage cubes, cubes are lost): the struck cube takes
 // the damage up to its health and the weapon's conducted share of the rest spreads over its
 // neighbours; a listener such as an electroplate shield absorbs part of a hit before the cube's
 // health drops.

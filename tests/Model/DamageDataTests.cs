@@ -4,8 +4,8 @@ using Xunit;
 
 namespace Tests.Model
 {
-    // A shot's damage as it goes to the battle server and comes back as destroyed cubes (jobs 18
-    // and 19): the cubes hit, the shooter, the weapon and the time of the shot survive the trip.
+    // A shot's damage as it goes to the battle server and comes back as destroyed cubes:
+    // the cubes hit, the shooter, the weapon and the time of the shot survive the trip.
     public class DamageDataTests
     {
         [Fact]

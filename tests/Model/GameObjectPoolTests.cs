@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests.Model
 {
-    // The effect pools of battle (jobs 18 and 19: muzzle flashes, impacts and debris are taken from a
+    // The effect pools of battle (muzzle flashes, impacts and debris are taken from a
     // pool and go back when they switch off): an object switched off returns to its pool and is
     // handed out again instead of a new one.
     public class GameObjectPoolTests

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The robot model's grid rules (jobs 6, 7, 14, 15: a robot is built, saved and spawned through
+// The robot model's grid rules (a robot is built, saved and spawned through
 // them): a placed cube covers the cells its connection points reach, and the grid gives back the
 // blueprint of what stands on it.
 namespace Tests.Model

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests.Model
 {
-    // The robot's stored form (jobs 6 and 4: saved after each edit, loaded with the garage slot): the
+    // The robot's stored form (saved after each edit, loaded with the garage slot): the
     // robot data and the colour data of a robot built on the grid read back into the same blueprint.
     public class MachineModelTests
     {

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests.Model
 {
-    // Robot poses go to the battle server packed into 16-bit values (jobs 14 and 17): what comes
+    // Robot poses go to the battle server packed into 16-bit values: what comes
     // back is the same pose to within the packing's step, rotations included.
     public class SnapshotCompressionTests
     {

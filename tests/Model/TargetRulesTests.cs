@@ -1,6 +1,6 @@
 using Xunit;
 
-// What a shot or lock-on ray hit (jobs 18 and 20): the collider's layer names the kind of target,
+// What a shot or lock-on ray hit: the collider's layer names the kind of target,
 // and only players, team bases and fusion towers are machines that take cube damage.
 namespace Tests.Model
 {

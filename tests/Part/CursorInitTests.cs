@@ -3,7 +3,7 @@ using Xunit;
 
 public class CursorInitTests
 {
-    // job 34: the cursor set-up that the log-in scene holds takes effect when the scene starts
+    // the cursor set-up that the log-in scene holds takes effect when the scene starts
     [Fact]
     public void TheSceneStartSetsTheCursorFromTheComponentsValues()
     {

@@ -10,7 +10,7 @@ using Notifier = Tests.Svelto.ContainerTests.Notifier;
 namespace Tests.Quit
 {
     /// <summary>
-    /// Job 32: in the garage, the pause key opens the pause menu, whose quit button asks to confirm: cancelled, the
+    /// In the garage, the pause key opens the pause menu, whose quit button asks to confirm: cancelled, the
     /// menu closes and the program runs on; confirmed, it ends the program through the engine and runs the quit handlers (the buttons
     /// clicked by their names); the idle ticker, wired as the battle root wires it, quits
     /// after a minute with no ids when the flag file is there, and not while ids are registered.

@@ -2,7 +2,7 @@ using System.IO;
 using Svelto.ServiceLayer;
 using Xunit;
 
-// Garage thumbnails (jobs 4-5): the revision saved for a slot is kept in the slot-state file, so the
+// Garage thumbnails: the revision saved for a slot is kept in the slot-state file, so the
 // next session's slot-state read (the cache empty again) finds it.
 namespace Tests.Services
 {

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Xunit;
 
-// Chat (job 23) beyond the garage's lines and whispers (GarageChatTests): a line the garage's chat is handed
+// Chat beyond the garage's lines and whispers (GarageChatTests): a line the garage's chat is handed
 // while it still connects (what its widget hands on when the player presses enter) is sent once it connects.
 namespace Tests.Social
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Chat console commands (job 33), run by the garage's command registry: a command runs only after the server
+// Chat console commands, run by the garage's command registry: a command runs only after the server
 // tells the caller's roles; a player
 // without a staff role is refused, a moderator's mute reaches the muted player as a notice. The registry's
 // permission levels widen from the callers' Admin (suspend) to Moderator (mute) to Everyone, so the first staff

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Chat from the garage scene (job 23): once the garage starts, its chat joins the server channel; a line another
+// Chat from the garage scene: once the garage starts, its chat joins the server channel; a line another
 // player says there comes up in the garage's chat widget, with a word of the game's word lists masked (also when spelt
 // with an alternative letter or with an ignored character inside: the player's chat filter is on, as a new account
 // has it); a line the player types into its line and sends with the Return key reaches the other player and comes up

@@ -7,12 +7,12 @@ using SocialServiceLayer.Photon;
 using UnityEngine;
 using Xunit;
 
-// Friends from the garage scene (job 24): the logged-in player opens the social screen with its key. Another
+// Friends from the garage scene: the logged-in player opens the social screen with its key. Another
 // player invites the player: the friends panel draws the other player's row, the player clicks it and the menu's
 // accept, and the two are friends. The friend opens a chat with the player, and the player opens the friend's chat
 // from the row's menu (its remove item), presses its tab's key and says two lines there: they reach the friend on
 // the friend's chat with the player and not another player in the server channel; the friend's reply comes up in
-// the player's chat on that tab (job 23). That friend removes the player: the row and the chat go as the server's
+// the player's chat on that tab. That friend removes the player: the row and the chat go as the server's
 // push arrives. The player types a third player's name into the panel and clicks its invite button; the third player
 // accepts, and the player blocks that friend from the row's menu: the friendship ends on the server and the row goes.
 namespace Tests.Social

@@ -5,7 +5,7 @@ using Svelto.ServiceLayer;
 using UnityEngine;
 using Xunit;
 
-// Platoons from the garage scene (job 25): the logged-in player opens the social screen's squad tab, types
+// Platoons from the garage scene: the logged-in player opens the social screen's squad tab, types
 // another player's name into its squad panel and clicks the panel's invite button; the invite reaches the other player, who accepts
 // it, and the squad panel then lists both players; inviting a member again is refused. The player clicks the other's row and the kick
 // in the menu it opens: the other player is out and the panel lists the player alone. The other player then invites the player: the
