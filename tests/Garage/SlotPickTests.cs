@@ -8,11 +8,11 @@ using Xunit;
 // the game services and loads its robot into the bay, whose name and cube count the garage shows.
 namespace Tests.Garage
 {
-public class Garage4Tests : IDisposable
+public class SlotPickTests : IDisposable
 {
     const int GarageKey = -700118362;
 
-    public Garage4Tests()
+    public SlotPickTests()
     {
         GarageLogIn.Start();
     }
