@@ -10,11 +10,11 @@ using Xunit;
 // the first slot under its new name.
 namespace Tests.Garage
 {
-public class Garage5Tests : IDisposable
+public class SlotAddAndRenameTests : IDisposable
 {
     const int GarageKey = -700118362;
 
-    public Garage5Tests()
+    public SlotAddAndRenameTests()
     {
         GarageLogIn.Start();
     }
