@@ -12,12 +12,12 @@ using Xunit;
 // back with the mouse and places a cube on the chassis's -x side, turns a little and places one on its -z side.
 namespace Tests.Garage
 {
-public class Garage6Tests : IDisposable
+public class RobotBuildTests : IDisposable
 {
     const int GarageKey = -700118362, BuildModeKey = -700118394, PlanetKey = -700118661, CubeSelectorKey = -700118679, CentreKey = -700111318;
     const int ForwardKey = -700097312, MouseX = -700097379;
 
-    public Garage6Tests()
+    public RobotBuildTests()
     {
         GarageLogIn.Start();
     }
