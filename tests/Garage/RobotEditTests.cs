@@ -12,7 +12,7 @@ using Xunit;
 // cube, and a click while the fill spreads undoes it.
 namespace Tests.Garage
 {
-public class Garage7Tests : IDisposable
+public class RobotEditTests : IDisposable
 {
     const int GarageKey = -700118362, BuildModeKey = -700118394, CentreKey = -700111318, NudgeRightKey = -700111284;
     const int MirrorKey = -700111136, MirrorLineRightKey = -700111253, PaintToolKey = -700111309, RotateKey = -700111335;
@@ -21,7 +21,7 @@ public class Garage7Tests : IDisposable
     readonly byte[] palette = GameServicesServer.State.ColorPalette;
     PlayerAccount account;
 
-    public Garage7Tests()
+    public RobotEditTests()
     {
         GarageLogIn.Start();
     }
