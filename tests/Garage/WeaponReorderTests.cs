@@ -10,13 +10,13 @@ using Xunit;
 // new order, which the game services keep for the slot.
 namespace Tests.Garage
 {
-public class Garage8Tests : IDisposable
+public class WeaponReorderTests : IDisposable
 {
     const int GarageKey = -700118362, BuildModeKey = -700118394;
     const int LoadoutKey = -700114198;
     const int Laser = 100 * 100000 + 300, Plasma = 200 * 100000 + 300;
 
-    public Garage8Tests()
+    public WeaponReorderTests()
     {
         GarageLogIn.Start();
     }
