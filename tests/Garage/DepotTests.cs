@@ -12,11 +12,11 @@ using Xunit;
 // the dialog stays closed.
 namespace Tests.Garage
 {
-public class Garage9Tests : IDisposable
+public class DepotTests : IDisposable
 {
     const uint Chassis = 1, Laser = 2, Plasma = 3, Wheel = 0x13, MechLeg = 0x17;
 
-    public Garage9Tests()
+    public DepotTests()
     {
         GarageLogIn.Start();
     }
