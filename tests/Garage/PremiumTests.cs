@@ -12,9 +12,9 @@ using Xunit;
 // answers unpaid, so the window shows its shop-down dialog, and the pause key closes the window.
 namespace Tests.Garage
 {
-public class Garage10Tests : IDisposable
+public class PremiumTests : IDisposable
 {
-    public Garage10Tests()
+    public PremiumTests()
     {
         GarageLogIn.Start();
     }
