@@ -12,11 +12,11 @@ using Xunit;
 // into the wallet, which the garage shows.
 namespace Tests.Garage
 {
-public class Garage11Tests : IDisposable
+public class RobotShopTests : IDisposable
 {
     const int RobotShopKey = -700118281, GarageKey = -700118362;
 
-    public Garage11Tests()
+    public RobotShopTests()
     {
         GarageLogIn.Start();
     }
