@@ -9,9 +9,9 @@ using Xunit;
 // and a node the player's level reaches shows as unlocked. Nothing in the code unlocks a node.
 namespace Tests.Garage
 {
-public class Garage12Tests : IDisposable
+public class TechTreeTests : IDisposable
 {
-    public Garage12Tests()
+    public TechTreeTests()
     {
         GarageLogIn.Start();
     }
