@@ -8,13 +8,13 @@ using Xunit;
 // queues for that mode.
 namespace Tests.Garage
 {
-public class Garage13Tests : IDisposable
+public class BattleModeChoiceTests : IDisposable
 {
     const int PlanetKey = -700118661, NormalBattleKey = -700114595, RankedKey = -700114266;
 
     readonly int rankedTier = GameServicesServer.State.RankedTier;
 
-    public Garage13Tests()
+    public BattleModeChoiceTests()
     {
         GarageLogIn.Start();
     }
