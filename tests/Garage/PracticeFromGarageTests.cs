@@ -13,7 +13,7 @@ using Xunit;
 // the garage.
 namespace Tests.Garage
 {
-public class Garage15Tests : IDisposable
+public class PracticeFromGarageTests : IDisposable
 {
     const int GarageKey = -700118362, BuildModeKey = -700118394, PlanetKey = -700118661;
     static readonly string Forward = ResourceStrings.Lookup(-700097312);
@@ -21,7 +21,7 @@ public class Garage15Tests : IDisposable
     // The battle scenes' clean-up.
     readonly Tests.Battle.PracticeBattle _battle = new Tests.Battle.PracticeBattle();
 
-    public Garage15Tests()
+    public PracticeFromGarageTests()
     {
         GarageLogIn.Start();
     }
