@@ -12,9 +12,9 @@ using Xunit;
 // controls remap screen, which lists the input actions, its press-any-key prompt hidden.
 namespace Tests.Garage
 {
-public class Garage26Tests : IDisposable
+public class SettingsTests : IDisposable
 {
-    public Garage26Tests()
+    public SettingsTests()
     {
         GarageLogIn.Start();
     }
