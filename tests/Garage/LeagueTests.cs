@@ -7,9 +7,9 @@ using Xunit;
 // its league request has been answered, it shows the player's league and stars as the game services hold them.
 namespace Tests.Garage
 {
-public class Garage27Tests : IDisposable
+public class LeagueTests : IDisposable
 {
-    public Garage27Tests()
+    public LeagueTests()
     {
         GarageLogIn.Start();
     }
