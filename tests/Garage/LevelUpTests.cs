@@ -10,10 +10,10 @@ using Xunit;
 // through the screen manager on the level reached, and its CPU counter counts up to the level's CPU maximum.
 namespace Tests.Garage
 {
-public class Garage28Tests : IDisposable
+public class LevelUpTests : IDisposable
 {
     const int GarageKey = -700118362;
-    public Garage28Tests()
+    public LevelUpTests()
     {
         GarageLogIn.Start();
     }
