@@ -9,9 +9,9 @@ using Xunit;
 // window, the field keeping it.
 namespace Tests.Garage
 {
-public class Garage29Tests : IDisposable
+public class RedeemCodeTests : IDisposable
 {
-    public Garage29Tests()
+    public RedeemCodeTests()
     {
         GarageLogIn.Start();
     }
