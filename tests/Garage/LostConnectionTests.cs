@@ -9,14 +9,14 @@ using Xunit;
 // player logs in to the garage, then the servers stop: the garage shows the error popup's connection-lost dialog.
 namespace Tests.Garage
 {
-public class Garage30Tests : IDisposable
+public class LostConnectionTests : IDisposable
 {
     static readonly string[] Ports = { "STANDIN_HTTP_PORT", "STANDIN_PHOTON_PORT", "STANDIN_ROOM_PORT", "STANDIN_BOLT_PORT" };
     readonly string[] testPorts = new string[Ports.Length];
     Process servers;
     HostProgram program;
 
-    public Garage30Tests()
+    public LostConnectionTests()
     {
         // the two programs take free ports of their own, not those of the test's servers
         for (int i = 0; i < Ports.Length; i++)
