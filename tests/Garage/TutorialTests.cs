@@ -8,11 +8,11 @@ using Xunit;
 // good: at the next log-in the garage's panel with the same save code starts hidden.
 namespace Tests.Garage
 {
-public class Garage31Tests : IDisposable
+public class TutorialTests : IDisposable
 {
     const int GarageKey = -700118362, BuildModeKey = -700118394;
 
-    public Garage31Tests()
+    public TutorialTests()
     {
         GarageLogIn.Start();
         // as on a new machine: the hints done (a cube placed in an earlier test) are kept in a file where the program
