@@ -5,7 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The running practice battle the battle jobs are tested in, reached as the player goes: the player's robot
+// The running practice battle the battle tests run in, reached as the player goes: the player's robot
 // saved in the stand-in's account, the log-in (whose loading fetches the cube data from the stand-in), the
 // garage's practice button, and the practice scene as the program holds it. Start returns once the player's
 // robot is placed on the level's spawn point. Its set-up and clean-up also serve the test-mode scene's test.

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests.Garage
 {
-    // A garage job test's start: the servers up, a fresh engine, and the player logged in on the log-in scene
+    // A garage test's start: the servers up, a fresh engine, and the player logged in on the log-in scene
     // until the garage scene's context has woken (the scenes as the program holds them: GameScenes). As in
     // a new program, the game's service connections are made again under this player's name (they are made
     // once a program).

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Tests.Garage
 {
-    // The running garage as a job test sees it: the objects its root built (the screens' state that no view
+    // The running garage as a test sees it: the objects its root built (the screens' state that no view
     // shows), and the player's keys and mouse buttons, each pressed for a frame and let go.
     static class GarageRoot
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.Multiplayer
 {
-    // The running two-player battle the multiplayer jobs are tested in: the player logged in to the garage and
+    // The running two-player battle the multiplayer tests run in: the player logged in to the garage and
     // an opponent (BattleOpponent), each with a saved robot (of two chassis cubes unless a test says); the player
     // presses the battle button of the garage's planet dialogue and both are matched and sent to the battle server,
     // whose map is the program's (GameScenes), with the cubes of the game services' cube list as the program's cube

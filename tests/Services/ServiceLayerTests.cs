@@ -6,7 +6,7 @@ using Svelto.ServiceLayer;
 using UnityEngine;
 using Xunit;
 
-// The service layer (every job that loads or saves through the game's services): a
+// The service layer (everything that loads or saves through the game's services): a
 // request made by its factory goes over its service's connection to the game-services stand-in and
 // its answer comes back to the caller, on the main thread, through the engine's frames.
 namespace Tests.Services
