@@ -4,7 +4,7 @@ using Mothership;
 using UnityEngine;
 using Xunit;
 
-// Editing the robot (job 7): in the garage the player goes to build mode with the keys, and the editing keys reach
+// Editing the robot: in the garage the player goes to build mode with the keys, and the editing keys reach
 // the build-mode handlers the garage binds: the centre key moves the robot to the middle of the bay, a nudge key
 // moves it one cell, the mirror key turns mirror mode on and the line key moves the mirror line half a cell, and
 // with the paint tool the rotate key steps the brush back a colour (a premium player's palette wraps round), a
@@ -12,7 +12,7 @@ using Xunit;
 // cube, and a click while the fill spreads undoes it.
 namespace Tests.Garage
 {
-public class Garage7Tests : IDisposable
+public class RobotEditTests : IDisposable
 {
     const int GarageKey = -700118362, BuildModeKey = -700118394, CentreKey = -700111318, NudgeRightKey = -700111284;
     const int MirrorKey = -700111136, MirrorLineRightKey = -700111253, PaintToolKey = -700111309, RotateKey = -700111335;
@@ -21,7 +21,7 @@ public class Garage7Tests : IDisposable
     readonly byte[] palette = GameServicesServer.State.ColorPalette;
     PlayerAccount account;
 
-    public Garage7Tests()
+    public RobotEditTests()
     {
         GarageLogIn.Start();
     }

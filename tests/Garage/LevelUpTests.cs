@@ -4,16 +4,16 @@ using Tests.Multiplayer;
 using UnityEngine;
 using Xunit;
 
-// Level-up (job 28): the experience a battle awards the player (its score, which the game services keep) takes it past
+// Level-up: the experience a battle awards the player (its score, which the game services keep) takes it past
 // a level of the levels table. Back in the garage, its badge controller hears that there are unlocks to show and tells
 // the level-up screen, which asks for the level-up; at the next change of screen (the player's garage key) it opens
 // through the screen manager on the level reached, and its CPU counter counts up to the level's CPU maximum.
 namespace Tests.Garage
 {
-public class Garage28Tests : IDisposable
+public class LevelUpTests : IDisposable
 {
     const int GarageKey = -700118362;
-    public Garage28Tests()
+    public LevelUpTests()
     {
         GarageLogIn.Start();
     }

@@ -4,7 +4,7 @@ using Mothership;
 using UnityEngine;
 using Xunit;
 
-// Building a robot (job 6): from a new account's start (a robot of one chassis cube, and chassis cubes to build
+// Building a robot: from a new account's start (a robot of one chassis cube, and chassis cubes to build
 // with), in build mode the player picks the chassis cube in the cube selector; with the crosshair on a cube of
 // the robot (the centre key brings it under the camera), the player left-clicks to place it on its top face
 // and right-clicks the new cube to delete it; leaving build mode saves the robot to the game services, whose
@@ -12,12 +12,12 @@ using Xunit;
 // back with the mouse and places a cube on the chassis's -x side, turns a little and places one on its -z side.
 namespace Tests.Garage
 {
-public class Garage6Tests : IDisposable
+public class RobotBuildTests : IDisposable
 {
     const int GarageKey = -700118362, BuildModeKey = -700118394, PlanetKey = -700118661, CubeSelectorKey = -700118679, CentreKey = -700111318;
     const int ForwardKey = -700097312, MouseX = -700097379;
 
-    public Garage6Tests()
+    public RobotBuildTests()
     {
         GarageLogIn.Start();
     }

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Reordering weapons (job 8): from a new account's garage, the player buys a laser and a plasma cannon in the
+// Reordering weapons: from a new account's garage, the player buys a laser and a plasma cannon in the
 // depot, then in build mode places each on the robot from the cube selector (the centre key brings the robot
 // under the crosshair, the left button places the cube on the top face of the cube under it); each new weapon
 // kind opens the loadout screen, where the player puts it in a slot and confirms. The loadout key then shows
@@ -10,13 +10,13 @@ using Xunit;
 // new order, which the game services keep for the slot.
 namespace Tests.Garage
 {
-public class Garage8Tests : IDisposable
+public class WeaponReorderTests : IDisposable
 {
     const int GarageKey = -700118362, BuildModeKey = -700118394;
     const int LoadoutKey = -700114198;
     const int Laser = 100 * 100000 + 300, Plasma = 200 * 100000 + 300;
 
-    public Garage8Tests()
+    public WeaponReorderTests()
     {
         GarageLogIn.Start();
     }

@@ -3,18 +3,18 @@ using Mothership;
 using UnityEngine;
 using Xunit;
 
-// Choosing a battle mode (job 13): in the garage, the player opens the planet dialogue with its key and clicks a
+// Choosing a battle mode: in the garage, the player opens the planet dialogue with its key and clicks a
 // mode's button (or presses the mode's key); the mode is picked and the battle countdown screen opens, which
 // queues for that mode.
 namespace Tests.Garage
 {
-public class Garage13Tests : IDisposable
+public class BattleModeChoiceTests : IDisposable
 {
     const int PlanetKey = -700118661, NormalBattleKey = -700114595, RankedKey = -700114266;
 
     readonly int rankedTier = GameServicesServer.State.RankedTier;
 
-    public Garage13Tests()
+    public BattleModeChoiceTests()
     {
         GarageLogIn.Start();
     }

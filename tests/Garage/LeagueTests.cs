@@ -3,13 +3,13 @@ using Mothership;
 using UnityEngine;
 using Xunit;
 
-// Leagues (job 27): the player logs in and clicks the garage's league button, which shows the league screen; once
+// Leagues: the player logs in and clicks the garage's league button, which shows the league screen; once
 // its league request has been answered, it shows the player's league and stars as the game services hold them.
 namespace Tests.Garage
 {
-public class Garage27Tests : IDisposable
+public class LeagueTests : IDisposable
 {
-    public Garage27Tests()
+    public LeagueTests()
     {
         GarageLogIn.Start();
     }
