@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The other half of the Pit leaderboard presenter (in _DeltaDNA.cs): its table of the players in
+/// The other half of the Pit leaderboard presenter (in CubeTypeCounter.cs): its table of the players in
 /// the match, one entry in the base style per player the registry holds.
 /// </summary>
 sealed partial class LeaderboardPresenter
