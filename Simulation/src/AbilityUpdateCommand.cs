@@ -22,7 +22,7 @@ internal sealed class AbilityUpdateCommand : IInjectableCommand<object>, Svelto.
     {
         if (playerService.IsPlayer(TargetType.Player, abilityData.Value))
         {
-            abilityService.abzt(abilityData.Value);
+            abilityService.RaiseAbilityUpdated(abilityData.Value);
         }
     }
 }

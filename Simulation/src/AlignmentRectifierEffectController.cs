@@ -16,15 +16,15 @@ internal sealed class AlignmentRectifierEffectController : IDependencyAware, Sve
     }
     void IDependencyAware.OnDependenciesInjected ()
     {
-        EventBus.abyt(new System.Action<PlayerInfo>(OnPlayerRegistered));
+        EventBus.RegisterOnPlayerRegistered(new System.Action<PlayerInfo>(OnPlayerRegistered));
         FrameTicker.SubscribeEntityRemoved(new System.Action<int>(OnEntityRemoved));
-        EventBus.abyv(new System.Action<BaseEventArgs>(OnPlayerRemoved));
+        EventBus.AddPlayerRemovedListener(new System.Action<BaseEventArgs>(OnPlayerRemoved));
     }
     void Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed ()
     {
-        EventBus.abyu(new System.Action<PlayerInfo>(OnPlayerRegistered));
+        EventBus.UnregisterOnPlayerRegistered(new System.Action<PlayerInfo>(OnPlayerRegistered));
         FrameTicker.UnsubscribeEntityRemoved(new System.Action<int>(OnEntityRemoved));
-        EventBus.abyw(new System.Action<BaseEventArgs>(OnPlayerRemoved));
+        EventBus.RemovePlayerRemovedListener(new System.Action<BaseEventArgs>(OnPlayerRemoved));
         // The effects are dropped after unsubscribing, so no handler can add entries once the
         // framework is torn down.
         _effects.Clear();

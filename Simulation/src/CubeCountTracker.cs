@@ -63,21 +63,21 @@ internal sealed class CubeCountTracker : IDependencyAware, IWaitForFrameworkDest
 
 	void IDependencyAware.OnDependenciesInjected()
 	{
-		EventBus.abyt(new Action<PlayerInfo>(OnPlayerRegistered));
-		EventBus.abyv(new Action<BaseEventArgs>(delegate(BaseEventArgs args)
+		EventBus.RegisterOnPlayerRegistered(new Action<PlayerInfo>(OnPlayerRegistered));
+		EventBus.AddPlayerRemovedListener(new Action<BaseEventArgs>(delegate(BaseEventArgs args)
 		{
 			int playerId = args.playerId;
 			_cubeCounts.Remove(playerId);
 			_initialCubeCounts.Remove(playerId);
 		}));
-		EventBus.abyx(new Action<PlayerInfo>(OnPlayerReset));
+		EventBus.AddPlayerResetListener(new Action<PlayerInfo>(OnPlayerReset));
 		RequestProgressThreshold();
 	}
 
 	void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
-		EventBus.abyu(new Action<PlayerInfo>(OnPlayerRegistered));
-		EventBus.abyy(new Action<PlayerInfo>(OnPlayerReset));
+		EventBus.UnregisterOnPlayerRegistered(new Action<PlayerInfo>(OnPlayerRegistered));
+		EventBus.RemovePlayerResetListener(new Action<PlayerInfo>(OnPlayerReset));
 	}
 
 	[Inject]

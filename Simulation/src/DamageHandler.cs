@@ -16,12 +16,12 @@ internal sealed class DamageHandler : IDependencyAware, IWaitForFrameworkDestruc
 {
     void IDependencyAware.OnDependenciesInjected()
     {
-        this.EventBus.abyv(this.OnPlayerRemoved);
+        this.EventBus.AddPlayerRemovedListener(this.OnPlayerRemoved);
     }
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
     {
-        this.EventBus.abyw(this.OnPlayerRemoved);
+        this.EventBus.RemovePlayerRemovedListener(this.OnPlayerRemoved);
     }
 
     [Inject]

@@ -6,8 +6,8 @@ using System.Collections.Generic;
 /// have listeners of several forms (a player's info, the leaving player's id and name). The
 /// add and remove methods stand under the names their callers use. Publish hands a message to the
 /// Subscribe listeners of its type (the target-changed and fusion-tower listeners are those of a target's
-/// change, which a tower's spawn publishes); abzn (a machine spawned and registered) raises the
-/// player-registered listeners and publishes the player's info, abzo (a player leaving) the player-removed ones with the player's
+/// change, which a tower's spawn publishes); RaisePlayerRegistered (a machine spawned and registered) raises the
+/// player-registered listeners and publishes the player's info, RaisePlayerRemoved (a player leaving) the player-removed ones with the player's
 /// id and name, then the player-disconnected ones (the minimap's, which clear what the removal left); events no caller listens
 /// to find no listener.
 /// </summary>
@@ -63,20 +63,20 @@ internal sealed class EventBus
         Raise(CountdownEnded, machineId);
     }
 
-    public void abzn(PlayerInfo playerInfo)
+    public void RaisePlayerRegistered(PlayerInfo playerInfo)
     {
         Raise(PlayerRegistered, playerInfo);
         Publish(playerInfo);
     }
 
-    public void abzo(int playerId, string playerName)
+    public void RaisePlayerRemoved(int playerId, string playerName)
     {
         BaseEventArgs args = new BaseEventArgs(playerId, playerName);
         Raise(PlayerRemoved, args);
         Raise(PlayerDisconnected, args);
     }
 
-    public void abzq(int rotation, int level)
+    public void RaiseCubeInfo(int rotation, int level)
     {
         Action<int, int> listeners = Find(CubeInfo, typeof(Action<int, int>)) as Action<int, int>;
         if (listeners != null)
@@ -85,7 +85,7 @@ internal sealed class EventBus
         }
     }
 
-    public void abzt(int playerId)
+    public void RaiseAbilityUpdated(int playerId)
     {
         Raise(AbilityUpdated, playerId);
     }
@@ -330,37 +330,37 @@ internal sealed class EventBus
         Add(PlayerUnregistered, listener);
     }
 
-    public void abyt(Action<PlayerInfo> listener)
+    public void RegisterOnPlayerRegistered(Action<PlayerInfo> listener)
     {
         Add(PlayerRegistered, listener);
     }
 
-    public void abyu(Action<PlayerInfo> listener)
+    public void UnregisterOnPlayerRegistered(Action<PlayerInfo> listener)
     {
         Remove(PlayerRegistered, listener);
     }
 
-    public void abyv(Action<BaseEventArgs> listener)
+    public void AddPlayerRemovedListener(Action<BaseEventArgs> listener)
     {
         Add(PlayerRemoved, listener);
     }
 
-    public void abyw(Action<BaseEventArgs> listener)
+    public void RemovePlayerRemovedListener(Action<BaseEventArgs> listener)
     {
         Remove(PlayerRemoved, listener);
     }
 
-    public void abyx(Action<PlayerInfo> listener)
+    public void AddPlayerResetListener(Action<PlayerInfo> listener)
     {
         Add(PlayerReset, listener);
     }
 
-    public void abyy(Action<PlayerInfo> listener)
+    public void RemovePlayerResetListener(Action<PlayerInfo> listener)
     {
         Remove(PlayerReset, listener);
     }
 
-    public void abzb(Action<int> listener)
+    public void AddRespawnReadyListener(Action<int> listener)
     {
         Add(RespawnReady, listener);
     }

@@ -36,6 +36,6 @@ internal sealed class ForwardMessageCommand :
 
     public void Execute()
     {
-        MessageBus.abzq(messageData.rotation, messageData.level);
+        MessageBus.RaiseCubeInfo(messageData.rotation, messageData.level);
     }
 }

@@ -42,7 +42,7 @@ internal sealed class GameSessionState : GameStatusReporter, IWaitForFrameworkIn
     protected override void OnStatusInitialized()
     {
         this.forceUpdate = false;
-        this.ScoreService.abyt(new Action<PlayerInfo>(this.onPlayerInfoReceived));
+        this.ScoreService.RegisterOnPlayerRegistered(new Action<PlayerInfo>(this.onPlayerInfoReceived));
         string hash = StringUtil.CalculateMD5Hash(string.Concat(new object[] { MachineRegistry.DefaultName, ResourceStrings.Lookup(-700094061), MachineRegistry.InvalidId, ResourceStrings.Lookup(-700094061), MachineRegistry.DefaultKey }));
         this.extraText = hash + ResourceStrings.Lookup(-700094061) + MachineRegistry.GetCurrentMachineId().ToString();
         this.payloadNames = new List<string>();
@@ -50,7 +50,7 @@ internal sealed class GameSessionState : GameStatusReporter, IWaitForFrameworkIn
 
     protected override void OnStatusDestroyed()
     {
-        this.ScoreService.abyu(new Action<PlayerInfo>(this.onPlayerInfoReceived));
+        this.ScoreService.UnregisterOnPlayerRegistered(new Action<PlayerInfo>(this.onPlayerInfoReceived));
         this.RequestServiceStatus(new Action<Party>(this.onPartyReceived));
     }
 

@@ -241,7 +241,7 @@ internal class GameplayEventListener : IDependencyAware, IWaitForFrameworkDestru
         WorldSwitching.OnWorldIsSwitching.Add(WaitUntilReady());
         EntityGroups.SubscribeEntitiesAddedFlagged(OnCubesDestroyed);
         ActionDispatcher.AddRemovedHandler(OnCubesCollected);
-        ClientEvents.abyx(OnPlayerEvent);
+        ClientEvents.AddPlayerResetListener(OnPlayerEvent);
         EntityGroups.SubscribeTeamBaseAddedFlagged(OnTeamBaseCubesDestroyed);
         EntityGroups.SubscribeFusionTowerAddedFlagged(OnFusionTowerCubesDestroyed);
     }
@@ -253,7 +253,7 @@ internal class GameplayEventListener : IDependencyAware, IWaitForFrameworkDestru
         awardCommand = null;
         EntityGroups.UnsubscribeEntitiesAddedFlagged(OnCubesDestroyed);
         ActionDispatcher.RemoveRemovedHandler(OnCubesCollected);
-        ClientEvents.abyy(OnPlayerEvent);
+        ClientEvents.RemovePlayerResetListener(OnPlayerEvent);
         EntityGroups.UnsubscribeTeamBaseAddedFlagged(OnTeamBaseCubesDestroyed);
         EntityGroups.UnsubscribeFusionTowerAddedFlagged(OnFusionTowerCubesDestroyed);
     }

@@ -35,14 +35,14 @@ internal sealed class LobbyPlayerListManager : IDependencyAware, IWaitForFramewo
     {
         // Each subscribe here is paired with an unsubscribe on framework teardown, so the bus
         // keeps no handler after that.
-        EventBus.abyt(OnPlayerJoined);
-        EventBus.abyv(OnPlayerLeft);
+        EventBus.RegisterOnPlayerRegistered(OnPlayerJoined);
+        EventBus.AddPlayerRemovedListener(OnPlayerLeft);
     }
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
     {
-        EventBus.abyu(OnPlayerJoined);
-        EventBus.abyw(OnPlayerLeft);
+        EventBus.UnregisterOnPlayerRegistered(OnPlayerJoined);
+        EventBus.RemovePlayerRemovedListener(OnPlayerLeft);
     }
 
     void SetVisible(bool value)

@@ -96,7 +96,7 @@ internal sealed class DestroyMachineCommand : Svelto.Command.IInjectableCommand<
 		// The name is read before Unregister so that it can still go into the removal event and
 		// the name registry.
 		string playerName = ItemRegistryRef.GetName(playerID);
-		MachineEventBusRef.abzo(playerID, playerName);
+		MachineEventBusRef.RaisePlayerRemoved(playerID, playerName);
 		IList<int> attachedMachines = PlayerServiceRef.GetChildren(TargetType.Player, playerID);
 		for (int i = 0; i < attachedMachines.Count; i++)
 		{

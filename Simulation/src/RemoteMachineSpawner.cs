@@ -104,7 +104,7 @@ internal class RemoteMachineSpawner
 		ActivationController.ApplyTeamColors(!flag, machine.machineObject);
 		MachineSetSpawnPosition(playerID, machine, spawnPosition, spawnRotation);
 		PlayerInfo playerInfo = new PlayerInfo(playerID, name, ownerID, flag, machine, false);
-		MachineEventBus.abzn(playerInfo);
+		MachineEventBus.RaisePlayerRegistered(playerInfo);
 		MachineCounter.Notify(name, playerID);
 		Utility.Console.Log("building movement component done");
 	}

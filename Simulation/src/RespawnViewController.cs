@@ -41,7 +41,7 @@ internal sealed class RespawnViewController
     internal void SubscribeRespawn(ReadyToRespawnView view)
     {
         respawnView = view;
-        EventBus.abzb(ShowView);
+        EventBus.AddRespawnReadyListener(ShowView);
     }
 
     internal void RespawnPlayer()

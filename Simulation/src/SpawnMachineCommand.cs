@@ -332,7 +332,7 @@ internal sealed class SpawnMachineCommand : IInjectableCommand<object>, IInjecta
         this.SetSpawnPose(machine.moduleList[0].rigidBody, machine.machineInfo);
         this.VisibilityController.ApplyTeamColors(false, machine.machineObject);
         PlayerInfo message = new PlayerInfo(ctId, ServiceLocator.GetInstance().GetUserName(), ctRef, true, machine, false);
-        this.EventDispatcher.abzn(message);
+        this.EventDispatcher.RaisePlayerRegistered(message);
         this.OnAssemblyCompleted(ctId, machine);
     }
 

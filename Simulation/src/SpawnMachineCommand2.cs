@@ -80,6 +80,6 @@ internal sealed class SpawnMachineCommand2 : ICommand
         _machine.machineObject.AddComponent<Simulation.MachineInputNodeHolder>();
         EngineRoot.BuildEntity(machineId, _machine.machineObject);
 
-        EventDispatcher.abzn(new PlayerInfo(_playerId, _playerName, _teamId, false, _machine, true));
+        EventDispatcher.RaisePlayerRegistered(new PlayerInfo(_playerId, _playerName, _teamId, false, _machine, true));
     }
 }

@@ -63,7 +63,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
         MachineRegistry.SubscribeEntitiesAddedFlagged(OnCubesChanged);
         MachineRegistry.SubscribeAllCleared(OnMatchRestarted);
         MachineEvents.AddMachineCreatedListener(OnMachineCreated);
-        TargetEvents.abyx(OnPlayerEvent);
+        TargetEvents.AddPlayerResetListener(OnPlayerEvent);
         WeaponData.WhenInitialized(OnWeaponEquipped);
         ActionDispatcher.AddAction(new Action<HoverController>(OnHoverControllerSet));
     }
@@ -74,7 +74,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
         MachineRegistry.UnsubscribeEntitiesAddedFlagged(OnCubesChanged);
         MachineRegistry.UnsubscribeAllCleared(OnMatchRestarted);
         MachineEvents.RemoveMachineCreatedListener(OnMachineCreated);
-        TargetEvents.abyy(OnPlayerEvent);
+        TargetEvents.RemovePlayerResetListener(OnPlayerEvent);
         WeaponData.RemoveWhenInitialized(OnWeaponEquipped);
         ActionDispatcher.RemoveAction(new Action<HoverController>(OnHoverControllerSet));
     }

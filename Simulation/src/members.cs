@@ -76,7 +76,7 @@ internal sealed class MachineBuilder2 : IDependencyAware, IWaitForFrameworkIniti
     /// </summary>
     void IDependencyAware.OnDependenciesInjected()
     {
-        EventBus.abyt(new Action<PlayerInfo>(HandleMachineRemoved));
+        EventBus.RegisterOnPlayerRegistered(new Action<PlayerInfo>(HandleMachineRemoved));
         ColorPaletteRequest2 request = ServiceRequestFactory.Create<ColorPaletteRequest2>();
         request.SetAnswer(new ServiceAnswer<ColorPaletteData>(new Action<ColorPaletteData>(OnPaletteLoaded), new Action<ServiceBehaviour>(OnPaletteFailed)));
         request.Execute();
