@@ -45,7 +45,7 @@ static class GameConnections
         PlayerEvriVex.Connection lobby = (PlayerEvriVex.Connection)typeof(RoomManager).GetField("_connection", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(RoomManager.Instance());
         if (lobby != null) lobby.Disconnect();
         typeof(RoomManager).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        Frames.RunUntil(() => Array.TrueForAll(connections, c => !c.adug), 2);
+        Frames.RunUntil(() => Array.TrueForAll(connections, c => !c.ConnectStarted), 2);
     }
 
     /// <summary>

@@ -45,14 +45,14 @@ internal abstract class ConnectionProxy : IPhotonPeerListener
     /// </summary>
     protected abstract void HandleReady();
 
-    public event Action adui;
+    public event Action ReadyOnce;
 
     /// <summary>
     /// True from the start of connecting until the connection is lost.
     /// </summary>
-    public bool adug;
+    public bool ConnectStarted;
 
-    public bool aduz()
+    public bool IsReady()
     {
         return ready;
     }
@@ -65,53 +65,53 @@ internal abstract class ConnectionProxy : IPhotonPeerListener
             return;
         }
         pendingConnects.Add(new KeyValuePair<Action<RequestDispatcher>, Action<Exception>>(onConnected, onError));
-        if (!adug)
+        if (!ConnectStarted)
         {
-            advo();
+            StartConnecting();
         }
     }
 
-    public void advk(Action onReady)
+    public void CallWhenReady(Action onReady)
     {
-        adui += onReady;
-        if (!adug)
+        ReadyOnce += onReady;
+        if (!ConnectStarted)
         {
-            advo();
+            StartConnecting();
         }
     }
 
-    public void advo()
+    public void StartConnecting()
     {
-        adug = true;
+        ConnectStarted = true;
         HandleReady();
     }
 
-    public void aduv(Action callback)
+    public void AddReadyListener(Action callback)
     {
         onReadyListeners += callback;
     }
 
-    public void aduw(Action callback)
+    public void RemoveReadyListener(Action callback)
     {
         onReadyListeners -= callback;
     }
 
-    public void adux(Action callback)
+    public void AddFailedListener(Action callback)
     {
         onFailedListeners += callback;
     }
 
-    public void aduy(Action callback)
+    public void RemoveFailedListener(Action callback)
     {
         onFailedListeners -= callback;
     }
 
-    public void adve(IListenerFactory handler)
+    public void AddEventHandler(IListenerFactory handler)
     {
         eventHandlers.Add(handler);
     }
 
-    public void advg(IListenerFactory handler)
+    public void RemoveEventHandler(IListenerFactory handler)
     {
         eventHandlers.Remove(handler);
     }
@@ -119,7 +119,7 @@ internal abstract class ConnectionProxy : IPhotonPeerListener
     /// <summary>
     /// The dispatcher leaves; the next one is made when the connection is ready again.
     /// </summary>
-    public void advh(RequestDispatcher requestDispatcher)
+    public void ReleaseDispatcher(RequestDispatcher requestDispatcher)
     {
         if (dispatcher == requestDispatcher)
         {
@@ -127,7 +127,7 @@ internal abstract class ConnectionProxy : IPhotonPeerListener
         }
     }
 
-    public void advj(OperationRequest request, Action<Exception> onError, bool sendReliable, byte channelId)
+    public void SendRequest(OperationRequest request, Action<Exception> onError, bool sendReliable, byte channelId)
     {
         if (peer == null || !peer.OpCustom(request, sendReliable, channelId, false))
         {
@@ -249,8 +249,8 @@ internal abstract class ConnectionProxy : IPhotonPeerListener
         {
             connects[i].Key(dispatcher);
         }
-        Action readyCallbacks = adui;
-        adui = null;
+        Action readyCallbacks = ReadyOnce;
+        ReadyOnce = null;
         if (readyCallbacks != null)
         {
             readyCallbacks();
@@ -268,7 +268,7 @@ internal abstract class ConnectionProxy : IPhotonPeerListener
     void ConnectionLost(Exception exception)
     {
         ready = false;
-        adug = false;
+        ConnectStarted = false;
         roomName = null;
         peer = null;
         List<KeyValuePair<Action<RequestDispatcher>, Action<Exception>>> connects = new List<KeyValuePair<Action<RequestDispatcher>, Action<Exception>>>(pendingConnects);

@@ -21,6 +21,6 @@ internal sealed class LobbyScreenBridge : NetworkEventHandler, FriendEventRegist
 
 	public void SetReconnectHandler(Action handler)
 	{
-		this.connection.aduv(handler);
+		this.connection.AddReadyListener(handler);
 	}
 }

@@ -114,7 +114,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
     ///-------------------------------------------------------------------------
     void ICompositionRoot.OnContextDestroyed()
     {
-        _servicesConnection.aduy(_onConnectionLost);
+        _servicesConnection.RemoveFailedListener(_onConnectionLost);
         _frameworkNotifier.NotifyFrameworkDeinitialized();
     }
 
@@ -443,7 +443,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
             if (errorPopup.CanShowError())
                 errorPopup.TryShowError();
         };
-        _servicesConnection.adux(_onConnectionLost);
+        _servicesConnection.AddFailedListener(_onConnectionLost);
         _ticker.Add(container.Build<ControlsRemapScreen>());
         _ticker.Add(container.Build<CollisionRecoveryEngine>());
         _ticker.Add(container.Build<WeaponReorderScreen>());

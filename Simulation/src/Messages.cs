@@ -43,7 +43,7 @@ internal sealed class ChatClient : ConnectionProxy, IServiceClient
             OperationCode = 7,
             Parameters = dictionary
         };
-        advj(request, onError, false, 0);
+        SendRequest(request, onError, false, 0);
     }
 
     /// <summary>
@@ -52,7 +52,7 @@ internal sealed class ChatClient : ConnectionProxy, IServiceClient
     /// </summary>
     public void Disconnect(Action onSignedIn)
     {
-        if (aduz())
+        if (IsReady())
         {
             throw new Exception(ResourceStrings.Lookup(-700098204));
         }
@@ -79,12 +79,12 @@ internal sealed class ChatClient : ConnectionProxy, IServiceClient
 
     public bool IsConnectedToChat()
     {
-        return aduz();
+        return IsReady();
     }
 
     public bool IsLoggedIn()
     {
-        return adug;
+        return ConnectStarted;
     }
 
     public void JoinRoom(ChatChannelBase.ChatChannelType channelType, string roomName, Action<Exception> onError, int slot = -1)
@@ -106,7 +106,7 @@ internal sealed class ChatClient : ConnectionProxy, IServiceClient
         {
             dictionary[13] = slot;
         }
-        advj(new ExitGames.Client.Photon.OperationRequest
+        SendRequest(new ExitGames.Client.Photon.OperationRequest
         {
             OperationCode = 1,
             Parameters = dictionary
@@ -127,7 +127,7 @@ internal sealed class ChatClient : ConnectionProxy, IServiceClient
                 name
             }
         };
-        advj(new ExitGames.Client.Photon.OperationRequest
+        SendRequest(new ExitGames.Client.Photon.OperationRequest
         {
             OperationCode = 1,
             Parameters = dictionary
@@ -135,20 +135,20 @@ internal sealed class ChatClient : ConnectionProxy, IServiceClient
     }
 
     /// <summary>
-    /// The second aduz check repeats the guard above, so the warning at the end is reached only if
+    /// The second IsReady check repeats the guard above, so the warning at the end is reached only if
     /// the state changes between the two calls.
     /// </summary>
     public void RequestChannelInfo(string channelName, Action<Exception> onError)
     {
-        if (!aduz())
+        if (!IsReady())
         {
             Utility.Console.LogWarning(ResourceStrings.Lookup(-700097836));
             return;
         }
         Utility.Console.Log(ResourceStrings.Lookup(-700096651) + channelName);
-        if (aduz())
+        if (IsReady())
         {
-            advj(new ExitGames.Client.Photon.OperationRequest
+            SendRequest(new ExitGames.Client.Photon.OperationRequest
             {
                 OperationCode = 5,
                 Parameters = new Dictionary<byte, object>
@@ -166,13 +166,13 @@ internal sealed class ChatClient : ConnectionProxy, IServiceClient
 
     public void RequestMothershipInfo(Action<Exception> onError)
     {
-        if (!aduz())
+        if (!IsReady())
         {
             Utility.Console.LogWarning(ResourceStrings.Lookup(-700097836));
             return;
         }
         Utility.Console.Log(ResourceStrings.Lookup(-700097938));
-        advj(new ExitGames.Client.Photon.OperationRequest
+        SendRequest(new ExitGames.Client.Photon.OperationRequest
         {
             OperationCode = 5,
             Parameters = new Dictionary<byte, object>
@@ -284,7 +284,7 @@ internal sealed class ChatClient : ConnectionProxy, IServiceClient
                 g.ToString()
             }
         };
-        advj(new ExitGames.Client.Photon.OperationRequest
+        SendRequest(new ExitGames.Client.Photon.OperationRequest
         {
             OperationCode = 2,
             Parameters = dictionary
@@ -311,7 +311,7 @@ internal sealed class ChatClient : ConnectionProxy, IServiceClient
                 password
             }
         };
-        advj(new ExitGames.Client.Photon.OperationRequest
+        SendRequest(new ExitGames.Client.Photon.OperationRequest
         {
             OperationCode = 3,
             Parameters = dictionary
@@ -457,22 +457,22 @@ internal sealed class ChatClient : ConnectionProxy, IServiceClient
 
     public void AddConnectListener(Action callback)
     {
-        adux(callback);
+        AddFailedListener(callback);
     }
 
     public void RemoveConnectListener(Action callback)
     {
-        aduy(callback);
+        RemoveFailedListener(callback);
     }
 
     public void AddDisconnectListener(Action callback)
     {
-        aduv(callback);
+        AddReadyListener(callback);
     }
 
     public void RemoveDisconnectListener(Action callback)
     {
-        aduw(callback);
+        RemoveReadyListener(callback);
     }
 
     private readonly Dictionary<string, Svelto.DataStructures.WeakReference<IMessageHandler>> handlers = new Dictionary<string, Svelto.DataStructures.WeakReference<IMessageHandler>>();

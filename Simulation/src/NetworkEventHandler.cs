@@ -21,7 +21,7 @@ internal abstract class NetworkEventHandler : FriendEventRegistry, IListenerFact
         connection = proxy;
         // The handler registers itself with the proxy when it is constructed. UnregisterAll is the
         // matching detach call.
-        proxy.adve(this);
+        proxy.AddEventHandler(this);
     }
 
     /// <summary>
@@ -54,7 +54,7 @@ internal abstract class NetworkEventHandler : FriendEventRegistry, IListenerFact
 
     public bool IsConnected()
     {
-        return connection.aduz();
+        return connection.IsReady();
     }
 
     public TListener CreateListener<TListener>(Action callback) where TListener : IVoidListener
@@ -85,7 +85,7 @@ internal abstract class NetworkEventHandler : FriendEventRegistry, IListenerFact
     public void UnbindAll()
     {
         _eventHandlers.Clear();
-        connection.advg(this);
+        connection.RemoveEventHandler(this);
     }
 
     public void Unbind(IEventHandler2 handler)

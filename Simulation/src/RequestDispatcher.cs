@@ -34,7 +34,7 @@ internal sealed class RequestDispatcher
     public void ReleaseAndUnregister()
     {
         this.AbortAll();
-        this.connection.advh(this);
+        this.connection.ReleaseDispatcher(this);
     }
 
     /// <summary>
@@ -65,7 +65,7 @@ internal sealed class RequestDispatcher
         // The operation is registered before sending, so a reply that arrives very fast still
         // finds its entry.
         this.AddDirectOperationCall(key, operation);
-        this.connection.advj(request, new Action<Exception>(operation.OnOperationError), sendReliable, channelId);
+        this.connection.SendRequest(request, new Action<Exception>(operation.OnOperationError), sendReliable, channelId);
     }
 
     public void HandleResponse(OperationResponse operationResponse)

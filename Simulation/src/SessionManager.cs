@@ -52,13 +52,13 @@ internal sealed class SessionManager : ConnectionBase
 		{
 			client = new ChatClient(ServiceLocator.GetInstance().GetUserName());
 		}
-		if (client.aduz())
+		if (client.IsReady())
 		{
 			callback(client as ChatClient);
 		}
 		else
 		{
-			client.advk(delegate
+			client.CallWhenReady(delegate
 			{
 				callback(client as ChatClient);
 			});

@@ -37,7 +37,7 @@ public class GarageFriendsTests : IDisposable
         bool connected = false;
         other.FetchProfile(d => connected = true, e => Assert.Fail(e.Message));
         Assert.True(Frames.RunUntil(() => connected, 20), name + " never connected");
-        return (operation, player) => other.advj(new OperationRequest
+        return (operation, player) => other.SendRequest(new OperationRequest
         {
             OperationCode = (byte)operation,
             Parameters = new Dictionary<byte, object> { { (byte)SocialParameterCode.UserName, player } }

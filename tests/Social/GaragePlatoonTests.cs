@@ -100,7 +100,7 @@ public class GaragePlatoonTests : IDisposable
         SecondPlayer.As(b, () => requests.Create<IChatAnswer, string>(invitedTo)
             .SetAnswer(new ServiceAnswer<ChannelInfo>(info => accepted = info, behaviour => Assert.Fail(behaviour.errorBody))).Execute());
         Assert.True(Frames.RunUntil(() => accepted != null && Lists(nameA, nameB, true), 10), "the squad panel never listed both players again");
-        b.advj(new OperationRequest { OperationCode = (byte)SocialServiceLayer.Photon.SocialOperationCode.LeavePlatoon }, e => Assert.Fail(e.Message), true, 0);
+        b.SendRequest(new OperationRequest { OperationCode = (byte)SocialServiceLayer.Photon.SocialOperationCode.LeavePlatoon }, e => Assert.Fail(e.Message), true, 0);
         Assert.True(Frames.RunUntil(() => Lists(nameA, nameB, false), 10), "a's panel never heard that b left");
     }
 }
