@@ -173,17 +173,17 @@ internal sealed class ProgressTimer : IDependencyAware, Svelto.Context.IWaitForF
 
 	public void SubscribeCompleted(Action listener)
 	{
-		this.countdown.cmg(listener);
+		this.countdown.AddCompleted(listener);
 	}
 
 	public void UnsubscribeCompleted(Action listener)
 	{
-		this.countdown.cmi(listener);
+		this.countdown.RemoveCompleted(listener);
 	}
 
 	public void SubscribeTick(Action<int> listener)
 	{
-		this.countdown.cme(listener);
+		this.countdown.AddTick(listener);
 	}
 
 	public void SubscribeFrame(Action listener)
@@ -198,17 +198,17 @@ internal sealed class ProgressTimer : IDependencyAware, Svelto.Context.IWaitForF
 
 	public void SubscribeStart(Action listener)
 	{
-		this.countdown.cmh(listener);
+		this.countdown.AddStart(listener);
 	}
 
 	public void SubscribeStop(Action listener)
 	{
-		this.countdown.cmj(listener);
+		this.countdown.AddStop(listener);
 	}
 
 	public void SubscribeFinish(Action<int> listener)
 	{
-		this.countdown.cmf(listener);
+		this.countdown.AddFinish(listener);
 	}
 
 	public void UnsubscribeFrame(Action listener)
@@ -223,7 +223,7 @@ internal sealed class ProgressTimer : IDependencyAware, Svelto.Context.IWaitForF
 
 	public void SetRemaining(float seconds)
 	{
-		this.countdown.cmk(seconds);
+		this.countdown.Start(seconds);
 	}
 
 	public void ResetFrame()
@@ -233,7 +233,7 @@ internal sealed class ProgressTimer : IDependencyAware, Svelto.Context.IWaitForF
 
 	public int GetElapsed()
 	{
-		return this.countdown.cmo();
+		return this.countdown.GetSecondsLeft();
 	}
 
 	public void Configure(int delayOne, int delayTwo, int delayThree, int delayFour)
@@ -261,7 +261,7 @@ internal sealed class ProgressTimer : IDependencyAware, Svelto.Context.IWaitForF
 	public void Tick(int tick)
 	{
 		this.onTick(tick);
-		this.countdown.cml();
+		this.countdown.Tick();
 		if (this.finishRequested)
 		{
 			this.isReady = true;
@@ -317,7 +317,7 @@ internal sealed class ProgressTimer : IDependencyAware, Svelto.Context.IWaitForF
 
 	public void SetProgress(float value)
 	{
-		this.countdown.cmn(value);
+		this.countdown.SetRemaining(value);
 	}
 
 	public void SetRate(float value)

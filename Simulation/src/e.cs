@@ -33,32 +33,32 @@ internal sealed class e
 	{
 	};
 
-	public void cme(Action<int> listener)
+	public void AddTick(Action<int> listener)
 	{
 		onTick += listener;
 	}
 
-	public void cmf(Action<int> listener)
+	public void AddFinish(Action<int> listener)
 	{
 		onFinish += listener;
 	}
 
-	public void cmg(Action listener)
+	public void AddCompleted(Action listener)
 	{
 		onCompleted += listener;
 	}
 
-	public void cmh(Action listener)
+	public void AddStart(Action listener)
 	{
 		onStart += listener;
 	}
 
-	public void cmi(Action listener)
+	public void RemoveCompleted(Action listener)
 	{
 		onCompleted -= listener;
 	}
 
-	public void cmj(Action listener)
+	public void AddStop(Action listener)
 	{
 		onStop += listener;
 	}
@@ -66,7 +66,7 @@ internal sealed class e
 	/// <summary>
 	/// Starts the countdown from the given seconds; zero or less stops it.
 	/// </summary>
-	public void cmk(float seconds)
+	public void Start(float seconds)
 	{
 		remaining = Math.Max(0f, seconds);
 		total = remaining;
@@ -84,14 +84,14 @@ internal sealed class e
 	/// <summary>
 	/// One second passes.
 	/// </summary>
-	public void cml()
+	public void Tick()
 	{
 		if (!running)
 		{
 			return;
 		}
 		remaining = Math.Max(0f, remaining - 1f);
-		onTick(cmo());
+		onTick(GetSecondsLeft());
 		if (remaining <= 0f)
 		{
 			running = false;
@@ -103,7 +103,7 @@ internal sealed class e
 	/// <summary>
 	/// Sets the seconds left without starting or reporting.
 	/// </summary>
-	public void cmn(float seconds)
+	public void SetRemaining(float seconds)
 	{
 		remaining = Math.Max(0f, seconds);
 	}
@@ -111,7 +111,7 @@ internal sealed class e
 	/// <summary>
 	/// The whole seconds left, rounded up.
 	/// </summary>
-	public int cmo()
+	public int GetSecondsLeft()
 	{
 		return (int)Math.Ceiling(remaining);
 	}
