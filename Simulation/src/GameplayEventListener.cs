@@ -298,7 +298,7 @@ internal class GameplayEventListener : IDependencyAware, IWaitForFrameworkDestru
                 Snapshots.ResetAll();
             }
             ResourceAccumulator.Initialize();
-            Boosts.cnl();
+            Boosts.Clear();
             Upgrades.Prepare();
         }
         Gatherer.OnEntityRemoved(player.playerId);
@@ -354,7 +354,7 @@ internal class GameplayEventListener : IDependencyAware, IWaitForFrameworkDestru
             awardCommand.Execute();
         }
 
-        num = Boosts.cnm(playerNumber, cubes, force);
+        num = Boosts.AccumulateCost(playerNumber, cubes, force);
         if (num > 0u)
         {
             awardCommand.SetParameters(playerNumber, TargetFilter.GetPlayerId(), num, CellKind.CubesWithCashCaseCallbackWhereOwnerDestroyed);

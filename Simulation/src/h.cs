@@ -5,7 +5,7 @@ using Svelto.IoC;
 /// <summary>
 /// The award source for cubes whose owner is destroyed (CellKind
 /// CubesWithCashCaseCallbackWhereOwnerDestroyed): the cost of the cubes each shooter destroys is
-/// kept until a forced event (the robot destroyed) returns that shooter's total once; cnl drops
+/// kept until a forced event (the robot destroyed) returns that shooter's total once; Clear drops
 /// what is kept when the local player is reset.
 /// </summary>
 internal sealed class h
@@ -14,12 +14,12 @@ internal sealed class h
 
     [Inject] public CubeCatalog CubeCostTable { private get; set; }
 
-    public void cnl()
+    public void Clear()
     {
         pending.Clear();
     }
 
-    public uint cnm(int shooterId, FasterList<Cube> cubes, bool force)
+    public uint AccumulateCost(int shooterId, FasterList<Cube> cubes, bool force)
     {
         uint cost;
         pending.TryGetValue(shooterId, out cost);
