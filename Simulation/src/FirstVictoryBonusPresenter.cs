@@ -92,7 +92,7 @@ internal sealed class FirstVictoryBonusPresenter : IDependencyAware, Svelto.Cont
 		this.ResourceEvents.AddOnNotRewardable(this.HideView);
 		this.ResourceEvents.AddOnRewardable(this.RefreshVisibility);
 		this.ScreenManager.AddCloseListener(this.RefreshVisibility);
-		this.PlayerEvents.acpa(this.OnPaletteChanged);
+		this.PlayerEvents.AddRobotSelectedListener(this.OnPaletteChanged);
 	}
 
 	void Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed()
@@ -103,7 +103,7 @@ internal sealed class FirstVictoryBonusPresenter : IDependencyAware, Svelto.Cont
 		this.ResourceEvents.RemoveOnNotRewardable(this.HideView);
 		this.ResourceEvents.RemoveOnRewardable(this.RefreshVisibility);
 		this.ScreenManager.RemoveCloseListener(this.RefreshVisibility);
-		this.PlayerEvents.acpb(this.OnPaletteChanged);
+		this.PlayerEvents.RemoveRobotSelectedListener(this.OnPaletteChanged);
 	}
 
 	public void SetView(FirstVictoryBonusView view)

@@ -8,54 +8,54 @@ using System;
 internal sealed class FrameTicker
 {
     /// <summary>Adds a listener for the robot picked for the showroom.</summary>
-    public void acpa(Action<ColorPaletteBundle> listener)
+    public void AddRobotSelectedListener(Action<ColorPaletteBundle> listener)
     {
         _robotSelected += listener;
     }
 
     /// <summary>Removes a showroom robot listener.</summary>
-    public void acpb(Action<ColorPaletteBundle> listener)
+    public void RemoveRobotSelectedListener(Action<ColorPaletteBundle> listener)
     {
         _robotSelected -= listener;
     }
 
     /// <summary>Adds a listener for a robot removed from the shop.</summary>
-    public void acpi(Action listener)
+    public void AddRobotRemovedListener(Action listener)
     {
         _itemRemoved += listener;
     }
 
     /// <summary>Removes a robot-removed listener.</summary>
-    public void acpj(Action listener)
+    public void RemoveRobotRemovedListener(Action listener)
     {
         _itemRemoved -= listener;
     }
 
     /// <summary>Adds a listener for a cancelled load.</summary>
-    public void acpk(Action listener)
+    public void AddLoadCancelledListener(Action listener)
     {
         _loadCancelled += listener;
     }
 
     /// <summary>Removes a cancelled-load listener.</summary>
-    public void acpl(Action listener)
+    public void RemoveLoadCancelledListener(Action listener)
     {
         _loadCancelled -= listener;
     }
 
     /// <summary>The shop was shown: nothing in the code listens.</summary>
-    public void acpr()
+    public void NotifyShopShown()
     {
     }
 
     /// <summary>The shop was hidden: the items shown in it are dropped.</summary>
-    public void acps()
+    public void NotifyShopHidden()
     {
         _itemModification();
     }
 
     /// <summary>A load was cancelled.</summary>
-    public void acpv()
+    public void NotifyLoadCancelled()
     {
         _loadCancelled();
     }

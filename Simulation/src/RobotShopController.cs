@@ -78,9 +78,9 @@ internal sealed partial class RobotShopController : ControllerBase, IDependencyA
 
 	void IDependencyAware.OnDependenciesInjected()
 	{
-		ShopEventBus.acpa(new Action<ColorPaletteBundle>(OnRobotSelected));
-		ShopEventBus.acpi(new Action(OnShowShowroom));
-		ShopEventBus.acpk(new Action(OnShowShowroom));
+		ShopEventBus.AddRobotSelectedListener(new Action<ColorPaletteBundle>(OnRobotSelected));
+		ShopEventBus.AddRobotRemovedListener(new Action(OnShowShowroom));
+		ShopEventBus.AddLoadCancelledListener(new Action(OnShowShowroom));
 		GameLoopEvents.RegisterOnPremiumMembershipStart(delegate(TimeSpan elapsed)
 		{
 			_roboshopFeatureActive = true;
@@ -122,9 +122,9 @@ internal sealed partial class RobotShopController : ControllerBase, IDependencyA
 
 	void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
-		ShopEventBus.acpb(new Action<ColorPaletteBundle>(OnRobotSelected));
-		ShopEventBus.acpj(new Action(OnShowShowroom));
-		ShopEventBus.acpl(new Action(OnShowShowroom));
+		ShopEventBus.RemoveRobotSelectedListener(new Action<ColorPaletteBundle>(OnRobotSelected));
+		ShopEventBus.RemoveRobotRemovedListener(new Action(OnShowShowroom));
+		ShopEventBus.RemoveLoadCancelledListener(new Action(OnShowShowroom));
 	}
 
 	[Inject]
@@ -347,13 +347,13 @@ internal sealed partial class RobotShopController : ControllerBase, IDependencyA
 	public ScreenResult ShowScreen()
 	{
 		_mainHolder.Show();
-		ShopEventBus.acpr();
+		ShopEventBus.NotifyShopShown();
 		return default(ScreenResult);
 	}
 
 	public bool HideScreen()
 	{
-		ShopEventBus.acps();
+		ShopEventBus.NotifyShopHidden();
 		ClearMachines();
 		_mainHolder.Hide();
 		HudController.ApplyCurrentName();
@@ -564,7 +564,7 @@ internal sealed partial class RobotShopController : ControllerBase, IDependencyA
 
 		internal void OnLoadCancelled(bool cancelled)
 		{
-			owner.ShopEventBus.acpv();
+			owner.ShopEventBus.NotifyLoadCancelled();
 			owner.LoadingPresenter.NotifyLoadingDone();
 		}
 

@@ -197,7 +197,7 @@ internal sealed class RobotUploadPresenter : IDependencyAware
 		colorPaletteRequest.Execute();
 		// A robot removed from the shop lowers the upload count, so its slot frees up again without
 		// a new limits request.
-		this.TaskScheduler.acpi(new Action(this.DecrementUploadCount));
+		this.TaskScheduler.AddRobotRemovedListener(new Action(this.DecrementUploadCount));
 	}
 
 	public void BindTriggerUploadView(Mothership.TriggerUploadView view)
