@@ -20,8 +20,8 @@ internal sealed class BaseEventReporter : OWRunTimeDataCollector
         battleLeftObserver.AddAction(OnLeftBattle);
         DamageEvents.SubscribeTeamBaseAddedPlain(OnEntitiesAdded);
         DamageEvents.SubscribeTeamBaseAddedFlagged(OnEntitiesRemoved);
-        PlayerHealth.zfo(OnDamageableInfoChanged);
-        PlayerHealth.zfm(OnDamageableChanged);
+        PlayerHealth.AddTargetAddedListener(OnDamageableInfoChanged);
+        PlayerHealth.AddHealthDeltaListener(OnDamageableChanged);
     }
 
     protected override void UnregisterFromEvents()
@@ -31,8 +31,8 @@ internal sealed class BaseEventReporter : OWRunTimeDataCollector
         battleLeftObserver.RemoveAction(OnLeftBattle);
         DamageEvents.UnsubscribeTeamBaseAddedPlain(OnEntitiesAdded);
         DamageEvents.UnsubscribeTeamBaseAddedFlagged(OnEntitiesRemoved);
-        PlayerHealth.zfp(OnDamageableInfoChanged);
-        PlayerHealth.zfn(OnDamageableChanged);
+        PlayerHealth.RemoveTargetAddedListener(OnDamageableInfoChanged);
+        PlayerHealth.RemoveHealthDeltaListener(OnDamageableChanged);
     }
 
     void OnDamageableInfoChanged(TargetChangedEvent target, int health)

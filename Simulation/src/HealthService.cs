@@ -2,9 +2,9 @@
  * The health of every machine and building in the battle. Entities are added with their full
  * health; damage taken lowers it (never below 0). Listeners hear when an entity is added (with its
  * owner), when one's health is first known, when damage is about to be dealt (with the damage
- * beyond the health left, the overkill) and when health changes. zfk/zfl add and remove a
- * health-added listener, zfo/zfp one that hears the added entity as a target with its health (the
- * service knows no ownership or spawn context, so the target carries neither), zfm/zfn one that
+ * beyond the health left, the overkill) and when health changes. AddHealthAddedListener/RemoveHealthAddedListener add and remove a
+ * health-added listener, AddTargetAddedListener/RemoveTargetAddedListener one that hears the added entity as a target with its health (the
+ * service knows no ownership or spawn context, so the target carries neither), AddHealthDeltaListener/RemoveHealthDeltaListener one that
  * hears each change as the health lost (negative) and the game time.
  */
 using System;
@@ -15,32 +15,32 @@ internal sealed class HealthService
     public event Action<int, int> OnEntityAdded;
     public event Action<int, int, int, TargetType> OnBeginTryDealDamageToEntity;
 
-    public void zfk(Action<int, int> listener)
+    public void AddHealthAddedListener(Action<int, int> listener)
     {
         _healthAdded += listener;
     }
 
-    public void zfl(Action<int, int> listener)
+    public void RemoveHealthAddedListener(Action<int, int> listener)
     {
         _healthAdded -= listener;
     }
 
-    public void zfm(Action<TargetType, int, int, float> listener)
+    public void AddHealthDeltaListener(Action<TargetType, int, int, float> listener)
     {
         _healthDelta += listener;
     }
 
-    public void zfn(Action<TargetType, int, int, float> listener)
+    public void RemoveHealthDeltaListener(Action<TargetType, int, int, float> listener)
     {
         _healthDelta -= listener;
     }
 
-    public void zfo(Action<TargetChangedEvent, int> listener)
+    public void AddTargetAddedListener(Action<TargetChangedEvent, int> listener)
     {
         _targetAdded += listener;
     }
 
-    public void zfp(Action<TargetChangedEvent, int> listener)
+    public void RemoveTargetAddedListener(Action<TargetChangedEvent, int> listener)
     {
         _targetAdded -= listener;
     }

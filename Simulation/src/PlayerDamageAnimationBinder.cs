@@ -21,7 +21,7 @@ internal sealed class PlayerDamageAnimationBinder : IDependencyAware
     /// </summary>
     void IDependencyAware.OnDependenciesInjected()
     {
-        healthService.zfk(OnPlayerHealthAdded);
+        healthService.AddHealthAddedListener(OnPlayerHealthAdded);
         healthService.RegisterToHealthComponentForChanges(OnPlayerHealthChanged);
     }
 
@@ -49,7 +49,7 @@ internal sealed class PlayerDamageAnimationBinder : IDependencyAware
     /// </summary>
     public void Unregister()
     {
-        healthService.zfl(OnPlayerHealthAdded);
+        healthService.RemoveHealthAddedListener(OnPlayerHealthAdded);
         healthService.UnregisterToHealthComponentForChanges(OnPlayerHealthChanged);
     }
 }
