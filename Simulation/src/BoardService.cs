@@ -27,12 +27,12 @@ internal sealed class BoardService
         idByObject[type][gameObject] = id;
     }
 
-    public void acom(TargetType type, int id, GameObject gameObject)
+    public void Register(TargetType type, int id, GameObject gameObject)
     {
         RegisterObject(type, id, gameObject);
     }
 
-    public void acon(TargetType type, int id)
+    public void Unregister(TargetType type, int id)
     {
         Dictionary<int, GameObject> objects;
         GameObject gameObject;
@@ -49,8 +49,8 @@ internal sealed class BoardService
         return gameObject != null && idByObject.TryGetValue(type, out ids) && ids.ContainsKey(gameObject);
     }
 
-    public bool acoo(TargetType type, GameObject gameObject) { return HasTarget(type, gameObject); }
-    public bool acor(TargetType type, GameObject gameObject) { return HasTarget(type, gameObject); }
+    public bool IsRegistered(TargetType type, GameObject gameObject) { return HasTarget(type, gameObject); }
+    public bool ContainsObject(TargetType type, GameObject gameObject) { return HasTarget(type, gameObject); }
     public bool IsExisting(TargetType type, GameObject gameObject) { return HasTarget(type, gameObject); }
     public bool IsEntityReferenceRegistered(TargetType type, GameObject gameObject) { return HasTarget(type, gameObject); }
 
@@ -67,7 +67,7 @@ internal sealed class BoardService
         return HasTarget(type, gameObject) ? idByObject[type][gameObject] : -1;
     }
 
-    public int acoq(TargetType type, GameObject gameObject) { return GetTargetId(type, gameObject); }
+    public int GetObjectId(TargetType type, GameObject gameObject) { return GetTargetId(type, gameObject); }
     public int GetID(TargetType type, GameObject gameObject) { return GetTargetId(type, gameObject); }
     public int GetMachineId(TargetType type, GameObject gameObject) { return GetTargetId(type, gameObject); }
     public int GetMachineIdForRootObject(TargetType type, GameObject gameObject) { return GetTargetId(type, gameObject); }
@@ -82,7 +82,7 @@ internal sealed class BoardService
         return objectById[type][id];
     }
 
-    public GameObject acop(TargetType type, int id) { return GetTargetObject(type, id); }
+    public GameObject GetRegisteredObject(TargetType type, int id) { return GetTargetObject(type, id); }
     public GameObject GetGroupRoot(TargetType type, int id) { return GetTargetObject(type, id); }
     public GameObject GetMachineObject(TargetType type, int id) { return GetTargetObject(type, id); }
     public GameObject GetPlayerObject(TargetType type, int id) { return GetTargetObject(type, id); }

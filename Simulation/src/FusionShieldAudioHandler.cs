@@ -95,7 +95,7 @@ internal sealed class FusionShieldAudioHandler : IDependencyAware, IWaitForFrame
     private void onShieldStateChanged(int id, bool isActive)
     {
         int num = this.UiService.GetStored(TargetType.TeamBase, id);
-        GameObject teamBaseObject = this.TeamObjects.acop(TargetType.TeamBase, num);
+        GameObject teamBaseObject = this.TeamObjects.GetRegisteredObject(TargetType.TeamBase, num);
         EventManager instance = EventManager.Instance;
         string str2;
         if (isActive)

@@ -23,7 +23,7 @@ internal sealed class GridRaycaster
 
 		var moveDir = direction.normalized;
 		var robotObject = GameObjectUtils.GetRootObject(rigidbody.transform);
-		username = memberDataProvider.acoq(TargetType.Player, robotObject);
+		username = memberDataProvider.GetObjectId(TargetType.Player, robotObject);
 
 		//Quaternion inverse uses less instructions than Matrix
 		Quaternion matrix = Quaternion.Inverse(rigidbody.rotation);

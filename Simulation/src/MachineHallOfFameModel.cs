@@ -286,7 +286,7 @@ internal sealed class EffectPlacer
 		SupernovaEffect component = gameObject.GetComponent<SupernovaEffect>();
 		ResetLayers(gameObject.transform);
 		int baseId = LocatorService.GetStored(TargetType.TeamBase, otherTeam);
-		Transform transform = BaseService.acop(TargetType.TeamBase, baseId).transform;
+		Transform transform = BaseService.GetRegisteredObject(TargetType.TeamBase, baseId).transform;
 		// The effect is parented to the base only to take its offset in the base's local space. It
 		// is then moved to the base's parent, so it still exists after the base root is hidden.
 		gameObject.transform.parent = transform;

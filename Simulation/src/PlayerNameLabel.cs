@@ -82,7 +82,7 @@ internal sealed class PlayerNameLabel : IUiLabelAnimator
     /// </summary>
     public IEnumerator AnimateLabel(GameObject playerObject, UILabel label)
     {
-        while (!this.PlayerQuery.acoo(TargetType.Player, playerObject))
+        while (!this.PlayerQuery.IsRegistered(TargetType.Player, playerObject))
         {
             yield return null;
         }
@@ -90,7 +90,7 @@ internal sealed class PlayerNameLabel : IUiLabelAnimator
         {
             yield return null;
         }
-        int playerIndex = this.PlayerQuery.acoq(TargetType.Player, playerObject);
+        int playerIndex = this.PlayerQuery.GetObjectId(TargetType.Player, playerObject);
         int itemIndex = this.ItemCatalog.GetValue(TargetType.Player, playerIndex);
         string rawText = this.TextService.GetName(itemIndex);
         string displayText = MachineRegistry.GetDisplayName(rawText);

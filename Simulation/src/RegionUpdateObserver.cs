@@ -123,7 +123,7 @@ internal sealed class DestroyMachineCommand : Svelto.Command.IInjectableCommand<
 
 	private void DisposeAllInstanceRelatedComponents(int instanceID)
 	{
-		EntityIdRecorderRef.acon(TargetType.Player, instanceID);
+		EntityIdRecorderRef.Unregister(TargetType.Player, instanceID);
 		ComponentAssignerRef.aebl(TargetType.Player, instanceID);
 		CollisionSetterRef.Unregister(TargetType.Player, instanceID);
 		MachineIdProviderRef.UnregisterView(TargetType.Player, instanceID);

@@ -234,7 +234,7 @@ internal class RemoteMachineSpawner
 		machine.activeIndex = entityId;
 		PlayerService.Register(TargetType.Player, playerId, entityId);
 		ComponentAssigner.aebk(TargetType.Player, entityId, machine.graphRoot);
-		EntityIdRecorder.acom(TargetType.Player, entityId, machineGameObject);
+		EntityIdRecorder.Register(TargetType.Player, entityId, machineGameObject);
 		CollisionSetter.Register(TargetType.Player, entityId, machine.moduleList[0].rigidBody);
 		MachineIdProvider.RegisterView(TargetType.Player, entityId, machine.modelSource);
 		WeaponRaycasts.RegisterWeaponRaycast(entityId, machine.weaponRaycast);

@@ -158,7 +158,7 @@ internal sealed class ApplyLayoutCommand : IInjectableCommand<int>, ICommand
 	{
 		int machineId = TargetLocator.GetStored(TargetType.Player, player);
 		Rigidbody vehicleRigidbody = TargetPhysics.Get(TargetType.Player, machineId);
-		Transform transform = TargetRegistry.acop(TargetType.Player, machineId).transform;
+		Transform transform = TargetRegistry.GetRegisteredObject(TargetType.Player, machineId).transform;
 		Transform transform2 = GameObjectUtils.GetRootObject(transform).transform;
 		IWorldGrid worldGrid = TargetHitboxes.GetView(TargetType.Player, machineId);
 		HashSet<Cube> hashSet = worldGrid.GetDirtyEntities();

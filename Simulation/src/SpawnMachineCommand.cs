@@ -317,7 +317,7 @@ internal sealed class SpawnMachineCommand : IInjectableCommand<object>, IInjecta
         machineStats.activeIndex = ctRef;
         this.SlotRegistry.Register(TargetType.Player, ctId, ctRef);
         this.ModuleRegistry.aebk(TargetType.Player, ctRef, machineStats.graphRoot);
-        this.TransformRegistry.acom(TargetType.Player, ctRef, machineObject);
+        this.TransformRegistry.Register(TargetType.Player, ctRef, machineObject);
         this.MachineStatsRegistry.RegisterView(TargetType.Player, ctRef, machineStats.modelSource);
         this.WeaponSlotRegistry.Register(TargetType.Player, ctRef, machineStats.moduleList[0].rigidBody);
         WeaponRaycast componentInChildren = machineEquipmentPart.GetComponentInChildren<WeaponRaycast>();

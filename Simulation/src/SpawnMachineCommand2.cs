@@ -73,7 +73,7 @@ internal sealed class SpawnMachineCommand2 : ICommand
         SlotRegistry.SetStored(TargetType.Player, _playerId, machineId);
         MachineStatsRegistry.RegisterView(TargetType.Player, machineId, _machine.modelSource);
         RigidbodyRegistry.Register(TargetType.Player, machineId, _machine.moduleList[0].rigidBody);
-        RootRegistry.acom(TargetType.Player, machineId, _machine.machineObject);
+        RootRegistry.Register(TargetType.Player, machineId, _machine.machineObject);
         ColliderCaches.Assign(TargetType.Player, machineId, _machine.graphRoot);
         WeaponRaycasts.RegisterWeaponRaycast(machineId, _machine.machineObject.GetComponentInChildren<WeaponRaycast>());
         _machine.machineObject.AddComponent<Simulation.MachineInputMonoBehaviour>();

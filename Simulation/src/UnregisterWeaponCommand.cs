@@ -187,7 +187,7 @@ internal sealed partial class UnregisterWeaponCommand : IInjectableCommand<int>,
     private void unregisterWeaponRaycast(int a)
     {
         this.RaycastContainer.UnregisterWeaponRaycast(a);
-        this.ActivationService.acon(TargetType.Player, a);
+        this.ActivationService.Unregister(TargetType.Player, a);
         this.AmmoService.Unregister(TargetType.Player, a);
         this.HitTracker.aebl(TargetType.Player, a);
         this.DamageService.UnregisterView(TargetType.Player, a);

@@ -118,9 +118,9 @@ internal sealed class WheelPhysicsEngine : INodeEngine<INode>, IEngine, IPhysica
 	private int getPlayerIdFromWheel(Transform wheelCollider)
 	{
 		GameObject gameObject = GameObjectUtils.GetRootObject(wheelCollider);
-		if (this.Wheels.acor(TargetType.Player, gameObject))
+		if (this.Wheels.ContainsObject(TargetType.Player, gameObject))
 		{
-			int result = this.Wheels.acoq(TargetType.Player, gameObject);
+			int result = this.Wheels.GetObjectId(TargetType.Player, gameObject);
 			return result;
 		}
 		// -1 marks a root that is not registered. isWheelColliderOwnedByLocalPlayer rejects it.

@@ -32,7 +32,7 @@ public class ShieldTests : IDisposable
 
         States(team, false);
         Assert.True(Frames.RunUntil(() => !shield.gameObject.activeSelf, 5), "the shield did not go down\n" + MultiplayerBattle.Errors());
-        GameObject teamBase = battle.Root.container.Build<BoardService>().acop(TargetType.TeamBase, team);
+        GameObject teamBase = battle.Root.container.Build<BoardService>().GetRegisteredObject(TargetType.TeamBase, team);
         HashSet<KeyValuePair<string, GameObject>> playing = (HashSet<KeyValuePair<string, GameObject>>)typeof(Fabric.EventManager).GetField("_playing", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Fabric.EventManager.Instance);
         lock (playing) Assert.Contains(new KeyValuePair<string, GameObject>(AudioFabricEvent.Name(AudioFabricGameEvents.FusionShieldOff), teamBase), playing);
 

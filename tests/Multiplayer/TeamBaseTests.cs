@@ -34,7 +34,7 @@ public class TeamBaseTests : IDisposable
         // the laser 15 m behind the base's cube on the line from the crosshair's aim through it
         Simulation.IAimingVariablesComponent aim = machines.GetMachineView(battle.User).machineObject.GetComponentInChildren<Simulation.WeaponMonoBehaviour>();
         Assert.True(Frames.RunUntil(() => aim.targetPoint != Vector3.zero, 5), "the laser takes no aim");
-        Vector3 hit = battle.Root.container.Build<BoardService>().acop(TargetType.TeamBase, enemy).transform.position + VoxelMath.ToWorldPosition(new Byte3(1, 1, 1), TargetType.TeamBase);
+        Vector3 hit = battle.Root.container.Build<BoardService>().GetRegisteredObject(TargetType.TeamBase, enemy).transform.position + VoxelMath.ToWorldPosition(new Byte3(1, 1, 1), TargetType.TeamBase);
         battle.FireTheLaser(hit + (hit - aim.targetPoint).normalized * 15f);
         Assert.True(Frames.RunUntil(() => cube.health == 0, 5), "the laser did not strike the base: " + cube.health + "\n" + MultiplayerBattle.Errors());
 
