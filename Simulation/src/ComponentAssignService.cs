@@ -18,9 +18,9 @@ internal sealed class ComponentAssignService
         caches[id] = colliderCache;
     }
 
-    public void aebk(TargetType type, int id, PhysicsColliderCache colliderCache) { Assign(type, id, colliderCache); }
+    public void AssignColliderCache(TargetType type, int id, PhysicsColliderCache colliderCache) { Assign(type, id, colliderCache); }
 
-    public void aebl(TargetType type, int id)
+    public void Unassign(TargetType type, int id)
     {
         Dictionary<int, PhysicsColliderCache> caches;
         if (assigned.TryGetValue(type, out caches))
@@ -34,7 +34,7 @@ internal sealed class ComponentAssignService
         return assigned[type][id];
     }
 
-    public PhysicsColliderCache aebm(TargetType type, int id) { return GetAssigned(type, id); }
+    public PhysicsColliderCache GetAssignedCache(TargetType type, int id) { return GetAssigned(type, id); }
     public PhysicsColliderCache GetColliderCache(TargetType type, int id) { return GetAssigned(type, id); }
     public PhysicsColliderCache GetAssignedComponent(TargetType type, int id) { return GetAssigned(type, id); }
 }

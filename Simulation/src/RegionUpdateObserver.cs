@@ -124,7 +124,7 @@ internal sealed class DestroyMachineCommand : Svelto.Command.IInjectableCommand<
 	private void DisposeAllInstanceRelatedComponents(int instanceID)
 	{
 		EntityIdRecorderRef.Unregister(TargetType.Player, instanceID);
-		ComponentAssignerRef.aebl(TargetType.Player, instanceID);
+		ComponentAssignerRef.Unassign(TargetType.Player, instanceID);
 		CollisionSetterRef.Unregister(TargetType.Player, instanceID);
 		MachineIdProviderRef.UnregisterView(TargetType.Player, instanceID);
 		WeaponRaycastsRef.UnregisterWeaponRaycast(instanceID);

@@ -233,7 +233,7 @@ internal class RemoteMachineSpawner
 		// id to pick the channel queue.
 		machine.activeIndex = entityId;
 		PlayerService.Register(TargetType.Player, playerId, entityId);
-		ComponentAssigner.aebk(TargetType.Player, entityId, machine.graphRoot);
+		ComponentAssigner.AssignColliderCache(TargetType.Player, entityId, machine.graphRoot);
 		EntityIdRecorder.Register(TargetType.Player, entityId, machineGameObject);
 		CollisionSetter.Register(TargetType.Player, entityId, machine.moduleList[0].rigidBody);
 		MachineIdProvider.RegisterView(TargetType.Player, entityId, machine.modelSource);

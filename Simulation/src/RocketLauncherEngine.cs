@@ -124,7 +124,7 @@ internal sealed class RocketLauncherEngine : INodeEngine<INode>, IEngine, INodeE
         Transform lockTarget = null;
         if (lockOnData.hasAcquiredLock)
         {
-            FasterList<ColliderBinding> list = TargetFinder.aebm(TargetType.Player, lockOnData.targetMachineId).GetColliders();
+            FasterList<ColliderBinding> list = TargetFinder.GetAssignedCache(TargetType.Player, lockOnData.targetMachineId).GetColliders();
             if (list.Count <= 0)
             {
                 // The target has no colliders left, so this shot is fired without a lock; only the

@@ -316,7 +316,7 @@ internal sealed class SpawnMachineCommand : IInjectableCommand<object>, IInjecta
         GameObject machineObject = machineStats.machineObject;
         machineStats.activeIndex = ctRef;
         this.SlotRegistry.Register(TargetType.Player, ctId, ctRef);
-        this.ModuleRegistry.aebk(TargetType.Player, ctRef, machineStats.graphRoot);
+        this.ModuleRegistry.AssignColliderCache(TargetType.Player, ctRef, machineStats.graphRoot);
         this.TransformRegistry.Register(TargetType.Player, ctRef, machineObject);
         this.MachineStatsRegistry.RegisterView(TargetType.Player, ctRef, machineStats.modelSource);
         this.WeaponSlotRegistry.Register(TargetType.Player, ctRef, machineStats.moduleList[0].rigidBody);

@@ -189,7 +189,7 @@ internal sealed partial class UnregisterWeaponCommand : IInjectableCommand<int>,
         this.RaycastContainer.UnregisterWeaponRaycast(a);
         this.ActivationService.Unregister(TargetType.Player, a);
         this.AmmoService.Unregister(TargetType.Player, a);
-        this.HitTracker.aebl(TargetType.Player, a);
+        this.HitTracker.Unassign(TargetType.Player, a);
         this.DamageService.UnregisterView(TargetType.Player, a);
     }
 }
