@@ -180,7 +180,7 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
 
     void IDependencyAware.OnDependenciesInjected()
     {
-        Flow.altk = this;
+        Flow.Registration = this;
     }
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
@@ -329,7 +329,7 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
     /// </summary>
     public void RetryRegistration()
     {
-        Flow.aagf(LobbyFlow.bre.RegistrationRequestSent);
+        Flow.SetState(LobbyFlow.bre.RegistrationRequestSent);
         Console.Log("Beginning server connection process for " + StatusSource.GetGameMode());
         deregistrationRequested = false;
         if (IsRegisteringOrRegistered())
@@ -438,7 +438,7 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
         else if (type == "Kicked")
         {
             Console.Log("Got a Kicked Notification");
-            Flow.aagg();
+            Flow.OnKicked();
             // A Kicked notice puts the state back to Registered and restarts the watchdog. A
             // deregistration request made meanwhile is honoured by dequeuing right away.
             state = RegistrationState.Registered;
@@ -456,7 +456,7 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
         {
             Console.Log("Got a DeregistrationCompleted");
             RetryRegistration();
-            Flow.aagf(LobbyFlow.bre.RegistrationRequestSent);
+            Flow.SetState(LobbyFlow.bre.RegistrationRequestSent);
         }
         else if (type == "Afk")
         {
@@ -470,11 +470,11 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
                 // server asks for one.
                 PlayerPrefs.SetInt("queuingMode", 0);
                 ShowAfkWarning();
-                Flow.aagf(LobbyFlow.bre.ShowingAFKWarning);
+                Flow.SetState(LobbyFlow.bre.ShowingAFKWarning);
             }
             else
             {
-                Flow.aagf(LobbyFlow.bre.RegistrationRequestSent);
+                Flow.SetState(LobbyFlow.bre.RegistrationRequestSent);
                 RetryRegistration();
             }
         }
@@ -482,7 +482,7 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
         {
             Console.Log("Got an Kicked Notification");
             long blockTime = message.GetLong(0u);
-            Flow.aagf(LobbyFlow.bre.WaitingForBlockTimeCompletionDueToAFK);
+            Flow.SetState(LobbyFlow.bre.WaitingForBlockTimeCompletionDueToAFK);
             // Blocked is not Registered or Deregistered, so a disconnect while blocked schedules
             // no automatic retry.
             state = RegistrationState.Blocked;
@@ -511,7 +511,7 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
             StopWatchdog();
             RegistrationChanged(false);
             onDeregistered();
-            Flow.aagt(ResourceStrings.Lookup(-700060224), ResourceStrings.Lookup(-700060356), message.GetString(0u), delegate
+            Flow.LeaveQueueWithError(ResourceStrings.Lookup(-700060224), ResourceStrings.Lookup(-700060356), message.GetString(0u), delegate
             {
                 Navigator.SetScreenState(GuiScreens.BattleCountdown, GuiInputType.Show);
             });
@@ -527,7 +527,7 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
             // GetFailureReason throw before the state is reset below.
             PlayerAddResult result = (PlayerAddResult)message.GetUInt(0u);
             string reason = GetFailureReason(result);
-            Flow.aagt(ResourceStrings.Lookup(-700060224), ResourceStrings.Lookup(-700060356), reason, ShowBattleCountdown);
+            Flow.LeaveQueueWithError(ResourceStrings.Lookup(-700060224), ResourceStrings.Lookup(-700060356), reason, ShowBattleCountdown);
             state = RegistrationState.Deregistered;
             ResetSession();
         }
@@ -537,8 +537,8 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
         }
         else if (type == "GameModes")
         {
-            // The join reply is processed only when Flow.aagk() allows it.
-            if (Flow.aagk())
+            // The join reply is processed only when Flow.IsWaitingForJoinReply() allows it.
+            if (Flow.IsWaitingForJoinReply())
             {
                 HandleJoinResponse(message);
             }
@@ -700,7 +700,7 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
         int first = message.GetInt(0u);
         int second = message.GetInt(1u);
         int third = message.GetInt(2u);
-        Flow.aags(first, second, third);
+        Flow.OnMatchFound(first, second, third);
     }
 
     /// <summary>

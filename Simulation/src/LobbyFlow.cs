@@ -17,34 +17,34 @@ internal sealed class LobbyFlow : IGuiScreen, IComponent
     }
 
     /// <summary>The registration that queues the player; it hands itself over once injected.</summary>
-    internal GameRegistration altk;
+    internal GameRegistration Registration;
 
     /// <summary>Sets the queue state.</summary>
-    public void aagf(bre state)
+    public void SetState(bre state)
     {
         _state = state;
     }
 
     /// <summary>Kicked from a match: the player waits in the queue again.</summary>
-    public void aagg()
+    public void OnKicked()
     {
         _state = bre.RegistrationRequestSent;
     }
 
     /// <summary>Whether a join reply is wanted: only while the screen waits in the queue.</summary>
-    public bool aagk()
+    public bool IsWaitingForJoinReply()
     {
         return _active && _state == bre.RegistrationRequestSent;
     }
 
     /// <summary>A match was found.</summary>
-    public void aags(int first, int second, int third)
+    public void OnMatchFound(int first, int second, int third)
     {
         _state = bre.MatchFound;
     }
 
     /// <summary>Leaves the queue and shows why in an error dialogue; OK runs onOk.</summary>
-    public void aagt(string titleKey, string okKey, string reason, Action onOk)
+    public void LeaveQueueWithError(string titleKey, string okKey, string reason, Action onOk)
     {
         _state = bre.NotQueued;
         ErrorWindow.ShowErrorWindow(new GenericErrorData(StringTableBase<StringTable>.Instance.GetString(titleKey), reason,
@@ -79,16 +79,16 @@ internal sealed class LobbyFlow : IGuiScreen, IComponent
     public ScreenResult GetNavigationConfig()
     {
         _active = true;
-        if (!altk.IsRegisteringOrRegistered())
-            altk.RetryRegistration();
+        if (!Registration.IsRegisteringOrRegistered())
+            Registration.RetryRegistration();
         return ScreenResult.OpenScreen;
     }
 
     public bool Hide()
     {
         _active = false;
-        if (altk.IsRegisteringOrRegistered())
-            altk.RequestDeregistration();
+        if (Registration.IsRegisteringOrRegistered())
+            Registration.RequestDeregistration();
         _state = bre.NotQueued;
         return true;
     }
