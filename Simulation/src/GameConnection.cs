@@ -15,12 +15,12 @@ internal sealed class GameConnection
         connection.OnMessage += onMessage;
     }
 
-    public Client acmt()
+    public Client GetClient()
     {
         return client;
     }
 
-    public void acmv(string[] types, MessageReceivedEventHandler handler)
+    public void AddHandler(string[] types, MessageReceivedEventHandler handler)
     {
         for (int i = 0; i < types.Length; i++)
         {
@@ -30,7 +30,7 @@ internal sealed class GameConnection
         }
     }
 
-    public void acmw(Message message, Action<Exception> onError)
+    public void Send(Message message, Action<Exception> onError)
     {
         try
         {

@@ -13,7 +13,7 @@ internal sealed class LoadingScreenHelper
         /// </summary>
         public static void LoadAndShowScreen(GameConnection connection, GenericLoadingScreen genericLoadingScreen, Action action)
     {
-        connection.acmt().BigDB.Load(ResourceStrings.Lookup(-700056215), ResourceStrings.Lookup(-700056250), delegate (DatabaseObject databaseObject)
+        connection.GetClient().BigDB.Load(ResourceStrings.Lookup(-700056215), ResourceStrings.Lookup(-700056250), delegate (DatabaseObject databaseObject)
         {
             if (databaseObject == null)
             {
@@ -43,7 +43,7 @@ internal sealed class LoadingScreenHelper
         /// </summary>
         private static void LoadCooldown(int num, float countMultiplier, GameConnection connection, GenericLoadingScreen genericLoadingScreen, Action action)
     {
-        connection.acmt().BigDB.Load(ResourceStrings.Lookup(-700056242), connection.acmt().ConnectUserId, delegate (DatabaseObject databaseObject)
+        connection.GetClient().BigDB.Load(ResourceStrings.Lookup(-700056242), connection.GetClient().ConnectUserId, delegate (DatabaseObject databaseObject)
         {
             try
             {

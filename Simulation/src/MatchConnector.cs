@@ -27,7 +27,7 @@ internal sealed class MatchConnector
 			Utility.Console.Log(ResourceStrings.Lookup(-700075779));
 			Message message = Message.Create(ResourceStrings.Lookup(-700075833), new object[0]);
 			// The reply handler is registered before sending, so a fast reply is not missed.
-			connection.acmv(new string[]
+			connection.AddHandler(new string[]
 			{
 				message.Type
 			}, delegate(object sender, Message reply)
@@ -35,7 +35,7 @@ internal sealed class MatchConnector
 				MatchConnector.OnMessage(sender, reply, onDone);
 			});
 			// A send failure is logged only, and onDone is never called.
-			connection.acmw(message, delegate(Exception error)
+			connection.Send(message, delegate(Exception error)
 			{
 				Utility.Console.LogError(ResourceStrings.Lookup(-700075922));
 				Utility.Console.LogException(new ValidateEACException(ResourceStrings.Lookup(-700098854)));

@@ -40,8 +40,8 @@ internal abstract class MessageServiceRequest : IServiceRequest
         {
             Message request = BuildRequest();
             answered = false;
-            connection.acmv(new string[] { request.Type }, new MessageReceivedEventHandler(OnReply));
-            connection.acmw(request, OnError);
+            connection.AddHandler(new string[] { request.Type }, new MessageReceivedEventHandler(OnReply));
+            connection.Send(request, OnError);
         }, delegate(Exception exception, bool flag)
         {
             OnError(exception);
