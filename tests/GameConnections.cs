@@ -26,7 +26,7 @@ static class GameConnections
             UnityEngine.Object.DestroyImmediate(ticker);
         }
         // The chat rooms kept for the next scene go with the program (a root that never ended leaves its own).
-        foreach (var room in ChatRoomCache.zdk())
+        foreach (var room in ChatRoomCache.GetRooms())
         {
             ChatRoomCache.Remove(room.Key);
         }

@@ -129,9 +129,9 @@ internal abstract class ChatChannelBase : IMessageHandler
     protected MessageHistory GetOrCreateRoom()
     {
         MessageHistory a;
-        if (!ChatRoomCache.zdj(channelId, out a))
+        if (!ChatRoomCache.TryGetRoom(channelId, out a))
         {
-            a = ChatRoomCache.zdh(channelId, GetChannelType());
+            a = ChatRoomCache.CreateRoom(channelId, GetChannelType());
         }
         return a;
     }

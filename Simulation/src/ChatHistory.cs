@@ -9,7 +9,7 @@ internal sealed class ChatHistory
     /// <summary>
     /// A line that is not to be notified leaves the count as it is.
     /// </summary>
-    internal void addi(bool notifiable)
+    internal void AddLine(bool notifiable)
     {
         if (notifiable)
         {
@@ -17,7 +17,7 @@ internal sealed class ChatHistory
         }
     }
 
-    internal void addh()
+    internal void ClearUnread()
     {
         unreadCount = 0;
     }

@@ -106,7 +106,7 @@ internal sealed class ChatPresenter : Svelto.Context.IWaitForFrameworkDestructio
         this.chatWidget.AddMessage(message, canChat);
         if (message.CanStop())
         {
-            this.Notifier.addi(this.IsNotifiable(message));
+            this.Notifier.AddLine(this.IsNotifiable(message));
         }
     }
 
@@ -157,7 +157,7 @@ internal sealed class ChatPresenter : Svelto.Context.IWaitForFrameworkDestructio
         }
         if (message.CanStop())
         {
-            this.Notifier.addi(this.IsNotifiable(message));
+            this.Notifier.AddLine(this.IsNotifiable(message));
         }
     }
 
@@ -283,7 +283,7 @@ internal sealed class ChatPresenter : Svelto.Context.IWaitForFrameworkDestructio
 
     internal void ClearNotifications()
     {
-        this.Notifier.addh();
+        this.Notifier.ClearUnread();
     }
 
     internal void SelectNextChannel()

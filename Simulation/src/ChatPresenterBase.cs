@@ -282,7 +282,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
     {
         ChatView.SetToggles(HasPlatoonChannel(), FriendChannels.cvh());
         serviceClient = ReadinessSource.ResolveRuntime();
-        ChatRoomCache.zdg(serviceClient);
+        ChatRoomCache.SetClient(serviceClient);
         if (!serviceClient.IsConnectedToChat())
         {
             serviceClient.AddDisconnectListener(OnConnected);

@@ -13,24 +13,24 @@ internal static class ChatRoomCache
     /// <summary>
     /// The chat client that new rooms register with.
     /// </summary>
-    internal static void zdg(IServiceClient serviceClient)
+    internal static void SetClient(IServiceClient serviceClient)
     {
         client = serviceClient;
     }
 
-    internal static MessageHistory zdh(string channelId, ChatChannelBase.ChatChannelType channelType)
+    internal static MessageHistory CreateRoom(string channelId, ChatChannelBase.ChatChannelType channelType)
     {
         MessageHistory history = new MessageHistory(client, channelId, channelType);
         rooms[channelId] = history;
         return history;
     }
 
-    internal static bool zdj(string channelId, out MessageHistory history)
+    internal static bool TryGetRoom(string channelId, out MessageHistory history)
     {
         return rooms.TryGetValue(channelId, out history);
     }
 
-    internal static IEnumerable<KeyValuePair<string, MessageHistory>> zdk()
+    internal static IEnumerable<KeyValuePair<string, MessageHistory>> GetRooms()
     {
         return new List<KeyValuePair<string, MessageHistory>>(rooms);
     }

@@ -15,7 +15,7 @@ internal sealed class UnitCollection : IEnumerable, IEnumerable<ChatChannelBase>
         this.serviceClient = this.ConfigProvider.ResolveRuntime();
         // Only platoon and friend rooms from the cache are recreated, each attached to the
         // presenter. Any other type in the cache throws and aborts injection.
-        foreach (KeyValuePair<string, MessageHistory> keyValuePair in ChatRoomCache.zdk())
+        foreach (KeyValuePair<string, MessageHistory> keyValuePair in ChatRoomCache.GetRooms())
         {
             switch (keyValuePair.Value.GetConfig())
             {
