@@ -27,8 +27,8 @@ internal sealed class AudioService
     public void RegisterOnAddToGridOperation(Action<int, WeaponSubCategory> listener) { onWeaponSelected += listener; }
     public void UnregisterOnAddToGridOperation(Action<int, WeaponSubCategory> listener) { onWeaponSelected -= listener; }
 
-    public void wgm(Action<int, WeaponSubCategory> listener) { onLocalWeaponSelected += listener; }
-    public void wgn(Action<int, WeaponSubCategory> listener) { onLocalWeaponSelected -= listener; }
+    public void AddLocalWeaponSelectedListener(Action<int, WeaponSubCategory> listener) { onLocalWeaponSelected += listener; }
+    public void RemoveLocalWeaponSelectedListener(Action<int, WeaponSubCategory> listener) { onLocalWeaponSelected -= listener; }
     public void __RegisterLocalPlayerWeaponListner(Action<int, WeaponSubCategory> listener) { onLocalWeaponSelected += listener; }
     public void __UnRegisterLocalPlayerWeaponListner(Action<int, WeaponSubCategory> listener) { onLocalWeaponSelected -= listener; }
 
@@ -49,7 +49,7 @@ internal sealed class AudioService
         if (onLocalWeaponSelected != null) onLocalWeaponSelected(id, subCategory);
     }
 
-    public void wgt(int id, WeaponSubCategory subCategory)
+    public void SelectLocalWeapon(int id, WeaponSubCategory subCategory)
     {
         SetSelectedWeapon(id, subCategory);
     }

@@ -30,7 +30,7 @@ internal sealed class ForwardCommand2 : Svelto.Command.IInjectableCommand<object
 
 	public void Execute()
 	{
-		Target.wgt(_selection.index, _selection.subCategory);
+		Target.SelectLocalWeapon(_selection.index, _selection.subCategory);
 	}
 
 	private WeaponSelectionData _selection;

@@ -13,12 +13,12 @@ internal sealed class WeaponSwitchAudioHandler : IDependencyAware, IWaitForFrame
 
     void IDependencyAware.OnDependenciesInjected()
     {
-        audioService.wgm(OnWeaponHeatChange);
+        audioService.AddLocalWeaponSelectedListener(OnWeaponHeatChange);
     }
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
     {
-        audioService.wgn(OnWeaponHeatChange);
+        audioService.RemoveLocalWeaponSelectedListener(OnWeaponHeatChange);
     }
 
     void OnWeaponHeatChange(int id, WeaponSubCategory subCategory)
