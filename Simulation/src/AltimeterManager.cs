@@ -17,8 +17,8 @@ internal sealed class AltimeterManager
     public void RemoveReadyListener(Action listener) { onReset -= listener; }
     public void AddStartListener(Action listener) { onReset += listener; }
     public void RegisterTick(Action listener) { onReset += listener; }
-    public void zhu(Action listener) { onReset += listener; }
-    public void zhv(Action listener) { onReset -= listener; }
+    public void AddResetListener(Action listener) { onReset += listener; }
+    public void RemoveResetListener(Action listener) { onReset -= listener; }
 
     public void Reset()
     {

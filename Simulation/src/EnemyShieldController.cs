@@ -40,12 +40,12 @@ class EnemyShieldController : IDependencyAware, IWaitForFrameworkDestruction, IE
 
 	void IDependencyAware.OnDependenciesInjected()
 	{
-		ShieldEvents.vgx(OnShieldToggled);
+		ShieldEvents.AddListener(OnShieldToggled);
 	}
 
 	void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
-		ShieldEvents.vgy(OnShieldToggled);
+		ShieldEvents.RemoveListener(OnShieldToggled);
 	}
 
 	[Inject]

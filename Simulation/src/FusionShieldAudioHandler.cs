@@ -19,12 +19,12 @@ internal sealed class FusionShieldAudioHandler : IDependencyAware, IWaitForFrame
 
     void IDependencyAware.OnDependenciesInjected()
     {
-        this.ShieldEvents.vgx(new Action<int, bool>(this.onShieldStateChanged));
+        this.ShieldEvents.AddListener(new Action<int, bool>(this.onShieldStateChanged));
     }
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
     {
-        this.ShieldEvents.vgy(new Action<int, bool>(this.onShieldStateChanged));
+        this.ShieldEvents.RemoveListener(new Action<int, bool>(this.onShieldStateChanged));
     }
 
     [Inject]

@@ -119,7 +119,7 @@ internal sealed class ProgressTimer : IDependencyAware, Svelto.Context.IWaitForF
 	{
 		// The scheduler calls RecalculateRemaining from now on; destruction removes the same
 		// method.
-		this.Scheduler.zhu(new System.Action(this.RecalculateRemaining));
+		this.Scheduler.AddResetListener(new System.Action(this.RecalculateRemaining));
 		this.SetDelayOne(300);
 		this.SetDelayTwo(30);
 		this.SetDelayThree(20);
@@ -128,7 +128,7 @@ internal sealed class ProgressTimer : IDependencyAware, Svelto.Context.IWaitForF
 
 	void Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
-		this.Scheduler.zhv(new System.Action(this.RecalculateRemaining));
+		this.Scheduler.RemoveResetListener(new System.Action(this.RecalculateRemaining));
 	}
 
 	public int GetDelayOne()

@@ -1,6 +1,6 @@
 /*
  * Tells its listeners when a team's fusion shield goes up or down: the team's id and whether the
- * shield is now active. vgx adds a listener and vgy removes it; SetShieldState is what the
+ * shield is now active. AddListener adds a listener and RemoveListener removes it; SetShieldState is what the
  * battle's shield handlers call when the server reports a shield change.
  */
 using System;
@@ -9,12 +9,12 @@ internal sealed class ShieldEventSource
 {
     Action<int, bool> _listeners;
 
-    public void vgx(Action<int, bool> listener)
+    public void AddListener(Action<int, bool> listener)
     {
         _listeners += listener;
     }
 
-    public void vgy(Action<int, bool> listener)
+    public void RemoveListener(Action<int, bool> listener)
     {
         _listeners -= listener;
     }
