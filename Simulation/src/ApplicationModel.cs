@@ -17,7 +17,7 @@ internal sealed class ApplicationModel
 
     public void RequestFriendList(string friendName, Action<ClientState> onAnswer)
     {
-        if (cvn(friendName) >= 0)
+        if (FindSlot(friendName) >= 0)
         {
             onAnswer(ClientState.AlreadyExists);
             return;
@@ -37,7 +37,7 @@ internal sealed class ApplicationModel
 
     public void RemoveFriendList(string friendName)
     {
-        int slot = cvn(friendName);
+        int slot = FindSlot(friendName);
         if (slot >= 0)
         {
             _friends[slot] = null;
@@ -51,7 +51,7 @@ internal sealed class ApplicationModel
     }
 
     /// <summary>Which slots hold a friend.</summary>
-    public bool[] cvh()
+    public bool[] GetUsedSlots()
     {
         bool[] used = new bool[FriendSlots];
         for (int i = 0; i < FriendSlots; i++)
@@ -60,19 +60,19 @@ internal sealed class ApplicationModel
     }
 
     /// <summary>The slot of the friend's chat, or -1.</summary>
-    public int cvn(string friendName)
+    public int FindSlot(string friendName)
     {
         return Array.IndexOf(_friends, friendName);
     }
 
     /// <summary>The chat channel id of the slot: its friend's name.</summary>
-    public string cvl(int slot)
+    public string GetChannelId(int slot)
     {
         return _friends[slot];
     }
 
     /// <summary>Whether the slot holds a friend.</summary>
-    public bool cvm(int slot)
+    public bool IsSlotUsed(int slot)
     {
         return _friends[slot] != null;
     }

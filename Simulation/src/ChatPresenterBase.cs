@@ -280,7 +280,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
     /// </summary>
     protected void SetupChat()
     {
-        ChatView.SetToggles(HasPlatoonChannel(), FriendChannels.cvh());
+        ChatView.SetToggles(HasPlatoonChannel(), FriendChannels.GetUsedSlots());
         serviceClient = ReadinessSource.ResolveRuntime();
         ChatRoomCache.SetClient(serviceClient);
         if (!serviceClient.IsConnectedToChat())
@@ -368,7 +368,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
             }
             else if (channel.GetChannelType() == ChatChannelBase.ChatChannelType.Friend)
             {
-                int friendIndex = FriendChannels.cvn(((LevelRecord)message).suj.acii);
+                int friendIndex = FriendChannels.FindSlot(((LevelRecord)message).suj.acii);
                 ChatView.ShowChannelFlash(channel.GetChannelType(), message, friendIndex);
             }
             else
@@ -462,7 +462,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
         currentChannel = channel;
         ChatMessage2[] messages = GetChannelMessages(channel);
         ChatView.ShowMessages(messages);
-        ChatView.SetToggles(HasPlatoonChannel(), FriendChannels.cvh());
+        ChatView.SetToggles(HasPlatoonChannel(), FriendChannels.GetUsedSlots());
     }
 
     internal void LeaveChannelByName(string name)
@@ -483,7 +483,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
         else
         {
             currentChannel = ChannelList.GetNext(currentChannel);
-            ChatView.SetToggles(HasPlatoonChannel(), FriendChannels.cvh());
+            ChatView.SetToggles(HasPlatoonChannel(), FriendChannels.GetUsedSlots());
         }
     }
 
@@ -491,7 +491,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
     {
         ChatChannelBase channel = ChannelList.AddEntity(channelType, channelId, capacity);
         channel.AddChild(this);
-        ChatView.SetToggles(HasPlatoonChannel(), FriendChannels.cvh());
+        ChatView.SetToggles(HasPlatoonChannel(), FriendChannels.GetUsedSlots());
         return channel;
     }
 
@@ -680,7 +680,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
     {
         pendingActions = null;
         ShowMessage(StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700098173)));
-        ChatView.SetToggles(HasPlatoonChannel(), FriendChannels.cvh());
+        ChatView.SetToggles(HasPlatoonChannel(), FriendChannels.GetUsedSlots());
     }
 
     /// <summary>
@@ -719,7 +719,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
     protected virtual void OnChatDisconnected()
     {
         currentChannel = null;
-        ChatView.SetToggles(HasPlatoonChannel(), FriendChannels.cvh());
+        ChatView.SetToggles(HasPlatoonChannel(), FriendChannels.GetUsedSlots());
         serviceClient.RemoveConnectListener(OnChatDisconnected);
         serviceClient.AddDisconnectListener(__ne16153b5d52abc3106248b0f);
     }
@@ -791,7 +791,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
 
     private void SelectFriend(int index)
     {
-        string channelId = FriendChannels.cvl(index);
+        string channelId = FriendChannels.GetChannelId(index);
         ChatChannelBase channel = ChannelList.FirstOrDefault(candidate => candidate.GetChannelId() == channelId);
         if (channel != null)
         {
@@ -801,7 +801,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
 
     private bool IsFriendSlotAvailable(int index)
     {
-        return FriendChannels.cvm(index);
+        return FriendChannels.IsSlotUsed(index);
     }
 
     private bool HandleWhisperCommand(string commandLine)

@@ -75,7 +75,7 @@ internal sealed class SimulationRoomState : ChatPresenterBase, IDependencyAware
 			this.SelectChannel(this.channel);
 			return;
 		}
-		this.ChatView.SetToggles(this.HasPlatoonChannel(), this.FriendChannels.cvh());
+		this.ChatView.SetToggles(this.HasPlatoonChannel(), this.FriendChannels.GetUsedSlots());
 	}
 
 	protected override void SendTeam()
@@ -91,7 +91,7 @@ internal sealed class SimulationRoomState : ChatPresenterBase, IDependencyAware
 			this.SelectChannel(this.channel);
 			return;
 		}
-		this.ChatView.SetToggles(this.HasPlatoonChannel(), this.FriendChannels.cvh());
+		this.ChatView.SetToggles(this.HasPlatoonChannel(), this.FriendChannels.GetUsedSlots());
 	}
 
 	protected override bool IsGlobalEnabled()
