@@ -19,12 +19,12 @@ internal sealed class ClockCyclesAwardPayload : BinaryPayload2
     {
     }
 
-    public int pig()
+    public int GetLevel()
     {
         return level;
     }
 
-    public float pii()
+    public float GetClockCycles()
     {
         return clockCycles;
     }

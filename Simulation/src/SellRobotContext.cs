@@ -268,7 +268,7 @@ class SellRobotCommand : IInjectableCommand<object>, Svelto.Command.Dispatcher.I
 
 	public void Execute()
 	{
-		GarageService.SetSlotValue(m_payload.pig(), m_payload.pii(), false);
+		GarageService.SetSlotValue(m_payload.GetLevel(), m_payload.GetClockCycles(), false);
 	}
 
 	private ClockCyclesAwardPayload m_payload;

@@ -27,7 +27,7 @@ internal sealed class WheelPhysics
 	/// <summary>
 	/// Adds the wheels; a wheel already held is not added twice.
 	/// </summary>
-	public void cli(WheelColliderData[] wheels)
+	public void AddWheels(WheelColliderData[] wheels)
 	{
 		for (int i = 0; i < wheels.Length; i++)
 		{
@@ -62,7 +62,7 @@ internal sealed class WheelPhysics
 	/// <summary>
 	/// Removes the wheels and returns how many are left.
 	/// </summary>
-	public int clj(WheelColliderData[] wheels)
+	public int RemoveWheels(WheelColliderData[] wheels)
 	{
 		for (int i = 0; i < wheels.Length; i++)
 		{

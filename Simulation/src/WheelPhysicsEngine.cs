@@ -89,7 +89,7 @@ internal sealed class WheelPhysicsEngine : INodeEngine<INode>, IEngine, IPhysica
 						WheelPhysics cs = new WheelPhysics(shipRigidBody);
 						this.wheelPhysicsByMachine.Add(gameObject, cs);
 					}
-					this.wheelPhysicsByMachine[gameObject].cli(wheelData);
+					this.wheelPhysicsByMachine[gameObject].AddWheels(wheelData);
 				}
 			}
 		}
@@ -107,7 +107,7 @@ internal sealed class WheelPhysicsEngine : INodeEngine<INode>, IEngine, IPhysica
 				GameObject gameObject = GameObjectUtils.GetRootObject(wheelData[0].cubeRoot);
 				// The entry is dropped once the call returns 0, which is read here as no wheels
 				// left. Checking ContainsKey first covers machines that were never added.
-				if (this.wheelPhysicsByMachine.ContainsKey(gameObject) && (this.wheelPhysicsByMachine[gameObject].clj(wheelData)) == 0)
+				if (this.wheelPhysicsByMachine.ContainsKey(gameObject) && (this.wheelPhysicsByMachine[gameObject].RemoveWheels(wheelData)) == 0)
 				{
 					this.wheelPhysicsByMachine.Remove(gameObject);
 				}
