@@ -26,7 +26,7 @@ static class GameConnections
             UnityEngine.Object.DestroyImmediate(ticker);
         }
         // The chat rooms kept for the next scene go with the program (a root that never ended leaves its own).
-        foreach (var room in ChatRoomCache.zdk())
+        foreach (var room in ChatRoomCache.GetRooms())
         {
             ChatRoomCache.Remove(room.Key);
         }
@@ -45,7 +45,7 @@ static class GameConnections
         PlayerEvriVex.Connection lobby = (PlayerEvriVex.Connection)typeof(RoomManager).GetField("_connection", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(RoomManager.Instance());
         if (lobby != null) lobby.Disconnect();
         typeof(RoomManager).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        Frames.RunUntil(() => Array.TrueForAll(connections, c => !c.adug), 2);
+        Frames.RunUntil(() => Array.TrueForAll(connections, c => !c.ConnectStarted), 2);
     }
 
     /// <summary>

@@ -104,7 +104,7 @@ internal class RemoteMachineSpawner
 		ActivationController.ApplyTeamColors(!flag, machine.machineObject);
 		MachineSetSpawnPosition(playerID, machine, spawnPosition, spawnRotation);
 		PlayerInfo playerInfo = new PlayerInfo(playerID, name, ownerID, flag, machine, false);
-		MachineEventBus.abzn(playerInfo);
+		MachineEventBus.RaisePlayerRegistered(playerInfo);
 		MachineCounter.Notify(name, playerID);
 		Utility.Console.Log("building movement component done");
 	}
@@ -233,8 +233,8 @@ internal class RemoteMachineSpawner
 		// id to pick the channel queue.
 		machine.activeIndex = entityId;
 		PlayerService.Register(TargetType.Player, playerId, entityId);
-		ComponentAssigner.aebk(TargetType.Player, entityId, machine.graphRoot);
-		EntityIdRecorder.acom(TargetType.Player, entityId, machineGameObject);
+		ComponentAssigner.AssignColliderCache(TargetType.Player, entityId, machine.graphRoot);
+		EntityIdRecorder.Register(TargetType.Player, entityId, machineGameObject);
 		CollisionSetter.Register(TargetType.Player, entityId, machine.moduleList[0].rigidBody);
 		MachineIdProvider.RegisterView(TargetType.Player, entityId, machine.modelSource);
 		WeaponRaycasts.RegisterWeaponRaycast(entityId, machine.weaponRaycast);

@@ -316,8 +316,8 @@ internal sealed class SpawnMachineCommand : IInjectableCommand<object>, IInjecta
         GameObject machineObject = machineStats.machineObject;
         machineStats.activeIndex = ctRef;
         this.SlotRegistry.Register(TargetType.Player, ctId, ctRef);
-        this.ModuleRegistry.aebk(TargetType.Player, ctRef, machineStats.graphRoot);
-        this.TransformRegistry.acom(TargetType.Player, ctRef, machineObject);
+        this.ModuleRegistry.AssignColliderCache(TargetType.Player, ctRef, machineStats.graphRoot);
+        this.TransformRegistry.Register(TargetType.Player, ctRef, machineObject);
         this.MachineStatsRegistry.RegisterView(TargetType.Player, ctRef, machineStats.modelSource);
         this.WeaponSlotRegistry.Register(TargetType.Player, ctRef, machineStats.moduleList[0].rigidBody);
         WeaponRaycast componentInChildren = machineEquipmentPart.GetComponentInChildren<WeaponRaycast>();
@@ -332,7 +332,7 @@ internal sealed class SpawnMachineCommand : IInjectableCommand<object>, IInjecta
         this.SetSpawnPose(machine.moduleList[0].rigidBody, machine.machineInfo);
         this.VisibilityController.ApplyTeamColors(false, machine.machineObject);
         PlayerInfo message = new PlayerInfo(ctId, ServiceLocator.GetInstance().GetUserName(), ctRef, true, machine, false);
-        this.EventDispatcher.abzn(message);
+        this.EventDispatcher.RaisePlayerRegistered(message);
         this.OnAssemblyCompleted(ctId, machine);
     }
 

@@ -73,13 +73,13 @@ internal sealed class SpawnMachineCommand2 : ICommand
         SlotRegistry.SetStored(TargetType.Player, _playerId, machineId);
         MachineStatsRegistry.RegisterView(TargetType.Player, machineId, _machine.modelSource);
         RigidbodyRegistry.Register(TargetType.Player, machineId, _machine.moduleList[0].rigidBody);
-        RootRegistry.acom(TargetType.Player, machineId, _machine.machineObject);
+        RootRegistry.Register(TargetType.Player, machineId, _machine.machineObject);
         ColliderCaches.Assign(TargetType.Player, machineId, _machine.graphRoot);
         WeaponRaycasts.RegisterWeaponRaycast(machineId, _machine.machineObject.GetComponentInChildren<WeaponRaycast>());
         _machine.machineObject.AddComponent<Simulation.MachineInputMonoBehaviour>();
         _machine.machineObject.AddComponent<Simulation.MachineInputNodeHolder>();
         EngineRoot.BuildEntity(machineId, _machine.machineObject);
 
-        EventDispatcher.abzn(new PlayerInfo(_playerId, _playerName, _teamId, false, _machine, true));
+        EventDispatcher.RaisePlayerRegistered(new PlayerInfo(_playerId, _playerName, _teamId, false, _machine, true));
     }
 }

@@ -96,7 +96,7 @@ internal sealed class DestroyMachineCommand : Svelto.Command.IInjectableCommand<
 		// The name is read before Unregister so that it can still go into the removal event and
 		// the name registry.
 		string playerName = ItemRegistryRef.GetName(playerID);
-		MachineEventBusRef.abzo(playerID, playerName);
+		MachineEventBusRef.RaisePlayerRemoved(playerID, playerName);
 		IList<int> attachedMachines = PlayerServiceRef.GetChildren(TargetType.Player, playerID);
 		for (int i = 0; i < attachedMachines.Count; i++)
 		{
@@ -123,8 +123,8 @@ internal sealed class DestroyMachineCommand : Svelto.Command.IInjectableCommand<
 
 	private void DisposeAllInstanceRelatedComponents(int instanceID)
 	{
-		EntityIdRecorderRef.acon(TargetType.Player, instanceID);
-		ComponentAssignerRef.aebl(TargetType.Player, instanceID);
+		EntityIdRecorderRef.Unregister(TargetType.Player, instanceID);
+		ComponentAssignerRef.Unassign(TargetType.Player, instanceID);
 		CollisionSetterRef.Unregister(TargetType.Player, instanceID);
 		MachineIdProviderRef.UnregisterView(TargetType.Player, instanceID);
 		WeaponRaycastsRef.UnregisterWeaponRaycast(instanceID);
