@@ -11,7 +11,7 @@ internal sealed class MatchConnector
 	public static void Connect(Client client, Action onDone)
 	{
 		Utility.Console.Log(ResourceStrings.Lookup(-700075874));
-		ServiceLocator.GetInstance().adeo(delegate(GameConnection connection)
+		ServiceLocator.GetInstance().RequestGameConnection(delegate(GameConnection connection)
 		{
 			MatchConnector.SendValidation(connection, onDone);
 		}, delegate(Exception exception, bool flag)

@@ -36,7 +36,7 @@ internal abstract class MessageServiceRequest : IServiceRequest
 
     public virtual void Execute()
     {
-        ServiceLocator.GetInstance().adeo(delegate(GameConnection connection)
+        ServiceLocator.GetInstance().RequestGameConnection(delegate(GameConnection connection)
         {
             Message request = BuildRequest();
             answered = false;

@@ -2,7 +2,7 @@
  * Holds the one back-end client of the session. BasicConnect signs in with the game credentials
  * that the auth service handed out, SimpleConnect with the name and password the player typed.
  * Either way the connected client is kept, and later callers get it through RequestClient or read
- * the signed-in user from it. adeo hands out the player's game-services room connection, joining
+ * the signed-in user from it. RequestGameConnection hands out the player's game-services room connection, joining
  * the room on first use; callers that ask while it is being joined wait for the same join.
  */
 using System;
@@ -82,7 +82,7 @@ internal sealed class ServiceLocator
 		}
 	}
 
-	public void adeo(Action<GameConnection> onConnection, Action<Exception, bool> onError)
+	public void RequestGameConnection(Action<GameConnection> onConnection, Action<Exception, bool> onError)
 	{
 		if (_gameConnection != null)
 		{
