@@ -194,13 +194,13 @@ internal sealed class BattleEventCollector : OWRunTimeDataCollector
         // The same handlers must be removed in UnregisterFromEvents. A new delegate over the same
         // method compares equal, so the removal works.
         battleLeftObserver.AddAction(new System.Action(OnBattleLeft));
-        EventSource.sss += new System.Action<int>(OnPlayerEvent);
+        EventSource.NewLeader += new System.Action<int>(OnPlayerEvent);
     }
     protected override void UnregisterFromEvents ()
     {
         base.UnregisterFromEvents();
         battleLeftObserver.RemoveAction(new System.Action(OnBattleLeft));
-        EventSource.sss -= new System.Action<int>(OnPlayerEvent);
+        EventSource.NewLeader -= new System.Action<int>(OnPlayerEvent);
     }
     private void OnPlayerEvent (int playerId)
     {

@@ -7,10 +7,10 @@ internal interface ISaveService
 {
 	event Action<int> LeaderChanged;
 
-	event Action<int> sss;
+	event Action<int> NewLeader;
 
 	/// <summary>
 	/// Reports the player id the latest stats name as leader.
 	/// </summary>
-	void ssu(int leaderId);
+	void ReportLeader(int leaderId);
 }

@@ -18,11 +18,11 @@ internal sealed class SaveStateService : ISaveService, IEngine, IComponent, ITic
 	{
 	};
 
-	public event Action<int> sss = delegate(int id)
+	public event Action<int> NewLeader = delegate(int id)
 	{
 	};
 
-	public void ssu(int leaderId)
+	public void ReportLeader(int leaderId)
 	{
 		reportedLeaderId = leaderId;
 	}
@@ -41,7 +41,7 @@ internal sealed class SaveStateService : ISaveService, IEngine, IComponent, ITic
 		}
 		leaderId = reportedLeaderId;
 		LeaderChanged(leaderId);
-		sss(leaderId);
+		NewLeader(leaderId);
 	}
 
 	public Type[] AcceptedComponents()

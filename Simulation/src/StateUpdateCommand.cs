@@ -44,7 +44,7 @@ internal sealed class StateUpdateCommand : IInjectableCommand<object>, Svelto.Co
     /// </summary>
     public void Execute()
     {
-        this.SaveService.ssu(this.message.GetShield());
+        this.SaveService.ReportLeader(this.message.GetShield());
         this.GameState.OnScoreChanged(this.message.GetCategory(), this.message.GetTargetId(), this.message.GetTimestamp(), this.message.GetHealth(), this.message.GetShield());
     }
 
