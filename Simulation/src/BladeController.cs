@@ -1,7 +1,7 @@
 using Svelto.Ticker;
 
 /// <summary>
-/// Ticked with the battle; the teleport tells it (acmo) when the local machine arrived in open air
+/// Ticked with the battle; the teleport tells it (OnArrivedInAir) when the local machine arrived in open air
 /// with no ground below, and it counts the time the machine has hovered since.
 /// </summary>
 internal sealed class BladeController : ITickable
@@ -9,7 +9,7 @@ internal sealed class BladeController : ITickable
     bool _arrivedInAir;
     float _timeInAir;
 
-    public void acmo()
+    public void OnArrivedInAir()
     {
         _arrivedInAir = true;
         _timeInAir = 0f;

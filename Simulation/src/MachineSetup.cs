@@ -1,14 +1,14 @@
 using Svelto.Ticker;
 
 /// <summary>
-/// Ticked with the battle; the teleport tells it (zep) when the local machine arrived in open air,
+/// Ticked with the battle; the teleport tells it (OnArrivedInAir) when the local machine arrived in open air,
 /// and it counts the arrivals.
 /// </summary>
 internal sealed class MachineSetup : ITickable
 {
     int _airArrivals;
 
-    public void zep()
+    public void OnArrivedInAir()
     {
         _airArrivals++;
     }

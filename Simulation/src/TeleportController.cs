@@ -719,8 +719,8 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
 
             if (floatingTarget)
             {
-                BladeController.acmo();
-                MachineSetup.zep();
+                BladeController.OnArrivedInAir();
+                MachineSetup.OnArrivedInAir();
                 floatingTarget = false;
             }
 
