@@ -72,7 +72,7 @@ internal sealed class BaseEventReporter : OWRunTimeDataCollector
                     OWTrigger(ResourceStrings.Lookup(-700076920), new[]
                         {
                         ResourceStrings.Lookup(-700067415), ResourceStrings.Lookup(-700067349),
-                                MatchClock.fxj().ToString(), ResourceStrings.Lookup(-700067367)
+                                MatchClock.GetMatchTimeSec().ToString(), ResourceStrings.Lookup(-700067367)
                         });
 
                     // The timer is reset only when an event is sent, so the 5 s gap is counted
@@ -88,7 +88,7 @@ internal sealed class BaseEventReporter : OWRunTimeDataCollector
                     OWTrigger(ResourceStrings.Lookup(-700076817), new[]
                         {
                         ResourceStrings.Lookup(-700067415), ResourceStrings.Lookup(-700067349),
-                                MatchClock.fxj().ToString(), ResourceStrings.Lookup(-700067367)
+                                MatchClock.GetMatchTimeSec().ToString(), ResourceStrings.Lookup(-700067367)
                         });
 
                     _enemyBaseEventsTimer = 0.0f;
@@ -109,7 +109,7 @@ internal sealed class BaseEventReporter : OWRunTimeDataCollector
                     ResourceStrings.Lookup(-700067415), ResourceStrings.Lookup(-700067547),
                     ResourceStrings.Lookup(-700117507), PlayerNames.GetCachedName(playerId), ResourceStrings.Lookup(-700117507),
                     ResourceStrings.Lookup(-700067338), ResourceStrings.Lookup(-700067349),
-                          MatchClock.fxj().ToString(), ResourceStrings.Lookup(-700067367)
+                          MatchClock.GetMatchTimeSec().ToString(), ResourceStrings.Lookup(-700067367)
                 });
             }
             else
@@ -118,7 +118,7 @@ internal sealed class BaseEventReporter : OWRunTimeDataCollector
                     ResourceStrings.Lookup(-700067415), ResourceStrings.Lookup(-700067547),
                     ResourceStrings.Lookup(-700117507), PlayerNames.GetCachedName(playerId), ResourceStrings.Lookup(-700117507),
                     ResourceStrings.Lookup(-700067338), ResourceStrings.Lookup(-700067349),
-                          MatchClock.fxj().ToString(), ResourceStrings.Lookup(-700067367)
+                          MatchClock.GetMatchTimeSec().ToString(), ResourceStrings.Lookup(-700067367)
                 });
             }
         }
@@ -134,7 +134,7 @@ internal sealed class BaseEventReporter : OWRunTimeDataCollector
                 ResourceStrings.Lookup(-700067415), ResourceStrings.Lookup(-700067547),
                 ResourceStrings.Lookup(-700117507), PlayerNames.GetCachedName(playerId), ResourceStrings.Lookup(-700117507),
                 ResourceStrings.Lookup(-700067338), ResourceStrings.Lookup(-700067349),
-                      MatchClock.fxj().ToString(), ResourceStrings.Lookup(-700067367)
+                      MatchClock.GetMatchTimeSec().ToString(), ResourceStrings.Lookup(-700067367)
             });
 
             _myBaseEventsTimer = 0.0f;
@@ -145,7 +145,7 @@ internal sealed class BaseEventReporter : OWRunTimeDataCollector
                 ResourceStrings.Lookup(-700067415), ResourceStrings.Lookup(-700067547),
                 ResourceStrings.Lookup(-700117507), PlayerNames.GetCachedName(playerId), ResourceStrings.Lookup(-700117507),
                 ResourceStrings.Lookup(-700067338), ResourceStrings.Lookup(-700067349),
-                      MatchClock.fxj().ToString(), ResourceStrings.Lookup(-700067367)
+                      MatchClock.GetMatchTimeSec().ToString(), ResourceStrings.Lookup(-700067367)
             });
 
             _enemyBaseEventsTimer = 0.0f;
@@ -156,7 +156,7 @@ internal sealed class BaseEventReporter : OWRunTimeDataCollector
     {
         OWTrigger(ResourceStrings.Lookup(-700076971), new[] {
                 ResourceStrings.Lookup(-700067415), ResourceStrings.Lookup(-700067349),
-                MatchClock.fxj().ToString(), ResourceStrings.Lookup(-700067367)
+                MatchClock.GetMatchTimeSec().ToString(), ResourceStrings.Lookup(-700067367)
         });
     }
     public override void Tick(float dt)

@@ -50,7 +50,7 @@ internal sealed class GameTimeProvider : Svelto.Ticker.ITickable
         return _running ? _timeAtStart + (Time.time - _startedAt) : _timeAtStart;
     }
 
-    public float fxj() { return GetMatchTime(); }
+    public float GetMatchTimeSec() { return GetMatchTime(); }
     public float GetElapsedTime() { return GetMatchTime(); }
     public float GetElapsedGameTimeSec() { return GetMatchTime(); }
 

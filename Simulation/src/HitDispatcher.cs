@@ -209,12 +209,12 @@ internal sealed class BattleEventCollector : OWRunTimeDataCollector
         if (!PlayerRegistry.IsPlayer(TargetType.Player, playerId))
         {
             eventName = ResourceStrings.Lookup(-700076989);
-            parts = new string[]{ResourceStrings.Lookup(-700067415), ResourceStrings.Lookup(-700076633), ResourceStrings.Lookup(-700117507), PlayerNames.GetName(playerId), ResourceStrings.Lookup(-700117507), ResourceStrings.Lookup(-700067338), ResourceStrings.Lookup(-700067349), MatchClock.fxj().ToString(), ResourceStrings.Lookup(-700067367)};
+            parts = new string[]{ResourceStrings.Lookup(-700067415), ResourceStrings.Lookup(-700076633), ResourceStrings.Lookup(-700117507), PlayerNames.GetName(playerId), ResourceStrings.Lookup(-700117507), ResourceStrings.Lookup(-700067338), ResourceStrings.Lookup(-700067349), MatchClock.GetMatchTimeSec().ToString(), ResourceStrings.Lookup(-700067367)};
         }
         else
         {
             eventName = ResourceStrings.Lookup(-700076656);
-            parts = new string[]{ResourceStrings.Lookup(-700067415), ResourceStrings.Lookup(-700067349), MatchClock.fxj().ToString(), ResourceStrings.Lookup(-700067367)};
+            parts = new string[]{ResourceStrings.Lookup(-700067415), ResourceStrings.Lookup(-700067349), MatchClock.GetMatchTimeSec().ToString(), ResourceStrings.Lookup(-700067367)};
         }
         if (_databaseOpened)
         {
@@ -236,7 +236,7 @@ internal sealed class BattleEventCollector : OWRunTimeDataCollector
     private void OnBattleLeft ()
     {
         string eventName = ResourceStrings.Lookup(-700076971);
-        string[] parts = new string[]{ResourceStrings.Lookup(-700067415), ResourceStrings.Lookup(-700067349), MatchClock.fxj().ToString(), ResourceStrings.Lookup(-700067367)};
+        string[] parts = new string[]{ResourceStrings.Lookup(-700067415), ResourceStrings.Lookup(-700067349), MatchClock.GetMatchTimeSec().ToString(), ResourceStrings.Lookup(-700067367)};
         if (_databaseOpened)
         {
             OWRunTimeDataCollector._builder.Length = 0;

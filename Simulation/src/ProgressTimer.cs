@@ -243,7 +243,7 @@ internal sealed class ProgressTimer : IDependencyAware, Svelto.Context.IWaitForF
 		this.SetDelayThree(delayThree);
 		this.SetDelayFour(delayFour);
 		// Recomputes remaining time only once game time has started (greater than zero).
-		if (this.TimeSource.fxj() > 0f)
+		if (this.TimeSource.GetMatchTimeSec() > 0f)
 		{
 			this.RecalculateRemaining();
 		}
@@ -280,7 +280,7 @@ internal sealed class ProgressTimer : IDependencyAware, Svelto.Context.IWaitForF
 		this.processedCount = 0;
 		this.frameTimer.Pause();
 		// Example: a duration of 60 started at time 10 with the current time 25 leaves 45.
-		float remaining = (float)duration - (this.TimeSource.fxj() - startTime);
+		float remaining = (float)duration - (this.TimeSource.GetMatchTimeSec() - startTime);
 		// If the duration is not more than the elapsed count, the elapsed value is used as
 		// remaining instead.
 		if (duration > this.GetElapsed())
@@ -329,7 +329,7 @@ internal sealed class ProgressTimer : IDependencyAware, Svelto.Context.IWaitForF
 	{
 		// Example: delay four of 300 at game time 12.3 leaves 300 - 13 = 287. When the result is
 		// zero or less, 1 is used, so the countdown never gets zero or a negative value.
-		int remaining = this.GetDelayFour() - (int)Math.Ceiling((double)this.TimeSource.fxj());
+		int remaining = this.GetDelayFour() - (int)Math.Ceiling((double)this.TimeSource.GetMatchTimeSec());
 		if (remaining > 0)
 		{
 			this.SetRemaining((float)remaining);
