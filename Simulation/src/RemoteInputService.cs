@@ -8,7 +8,7 @@ internal sealed class RemoteInputService
 {
     readonly Dictionary<int, List<MachineInputWrapperRemoteClient>> _wrappers = new Dictionary<int, List<MachineInputWrapperRemoteClient>>();
 
-    public void iwg(int playerId, MachineInputWrapperRemoteClient wrapper)
+    public void AddInputWrapper(int playerId, MachineInputWrapperRemoteClient wrapper)
     {
         List<MachineInputWrapperRemoteClient> wrappers;
         if (!_wrappers.TryGetValue(playerId, out wrappers))

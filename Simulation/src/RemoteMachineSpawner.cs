@@ -192,7 +192,7 @@ internal class RemoteMachineSpawner
 		{
 			MachineInputWrapperRemoteClient machineInputWrapperRemoteClient = MonoBehaviourFactory.Build(() => machineView.rigidBody.gameObject.AddComponent<MachineInputWrapperRemoteClient>());
 			list.Add(machineInputWrapperRemoteClient);
-			RemoteInputRouter.iwg(playerId, machineInputWrapperRemoteClient);
+			RemoteInputRouter.AddInputWrapper(playerId, machineInputWrapperRemoteClient);
 		}
 		return list;
 	}
