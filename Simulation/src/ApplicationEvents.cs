@@ -67,7 +67,7 @@ internal sealed class ApplicationEvents
 	/// <summary>
 	/// The player's defender machine; null when it has none.
 	/// </summary>
-	public MachineViewContext acub(string playerName)
+	public MachineViewContext GetDefenderMachineView(string playerName)
 	{
 		MachineViewContext defender;
 		defendersByName.TryGetValue(playerName, out defender);

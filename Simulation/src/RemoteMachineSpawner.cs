@@ -91,7 +91,7 @@ internal class RemoteMachineSpawner
 	{
 		Utility.Console.Log("layout changed : PlayerId = " + playerID);
 		MachineViewContext machine = MachineViewProvider.GetMachineView(name);
-		MachineViewContext defenderMachine = MachineViewProvider.acub(name);
+		MachineViewContext defenderMachine = MachineViewProvider.GetDefenderMachineView(name);
 		PrepareMachine(playerID, machine);
 		RegisterMachineEntities(playerID, ownerID, machine, defenderMachine, name, level);
 		// True when this machine belongs to the machine id returned by GetCurrentMachineId. The

@@ -262,7 +262,7 @@ internal sealed class SpawnMachineCommand : IInjectableCommand<object>, IInjecta
         this.MachineIdProvider.SetPlayerId(slotIndex);
         string macId = ServiceLocator.GetInstance().GetUserName();
         MachineViewContext machineStats = this.MachineSpawner.GetMachineView(macId);
-        MachineViewContext machineStats2 = this.MachineSpawner.acub(macId);
+        MachineViewContext machineStats2 = this.MachineSpawner.GetDefenderMachineView(macId);
         int num = MachineRegistry.GetCurrentMachineId();
         // The player is registered before the machines, which are registered under the same slot.
         this.RegisterPlayer(slotIndex, num, macId);
