@@ -115,7 +115,7 @@ internal sealed class AbilityService : IDependencyAware
     /// <summary>
     /// The clock cycles an event of a kind earns for its amount: false when the kind has no weight.
     /// </summary>
-    public bool abqj(int teamId, int cubeTypeId, CellKind kind, uint amount, out float clockCycles)
+    public bool TryCalculateClockCycles(int teamId, int cubeTypeId, CellKind kind, uint amount, out float clockCycles)
     {
         float weight;
         if (_weights.TryGetValue((int)kind, out weight) == false)

@@ -520,7 +520,7 @@ internal sealed class AwardClockCyclesCommand2 : IInjectableCommandWithStruct<Ce
 		float clockCycles;
 		// Nothing is sent unless the calculator accepts the request and produces a positive
 		// amount.
-		bool shouldAward = this.ClockCycleCalculator.abqj(this.m_teamId, this.m_cubeTypeId, this.m_cubeCategory, this.m_amount, out clockCycles) && clockCycles > 0f;
+		bool shouldAward = this.ClockCycleCalculator.TryCalculateClockCycles(this.m_teamId, this.m_cubeTypeId, this.m_cubeCategory, this.m_amount, out clockCycles) && clockCycles > 0f;
 		if (shouldAward)
 		{
 			// One request object is reused for every execution, so each send overwrites the
