@@ -72,7 +72,7 @@ internal sealed class ChatMessageSender
 
 		internal void OnSent()
 		{
-			owner.ChatWindow.nlq(message);
+			owner.ChatWindow.AddSentWhisper(message);
 		}
 
 		internal void OnFailed(ServiceBehaviour behaviour)

@@ -24,7 +24,7 @@ internal abstract partial class ChatPresenterBase
     /// <summary>
     /// A whisper the server accepted is added to the current channel like any line said there.
     /// </summary>
-    internal void nlq(LocalizedTextItem whisper)
+    internal void AddSentWhisper(LocalizedTextItem whisper)
     {
         if (currentChannel != null)
         {
@@ -48,9 +48,9 @@ internal abstract partial class ChatPresenterBase
     /// Chat is connected again after a disconnect: the disconnect handler goes back in place of
     /// this one and the presenter picks its channel again.
     /// </summary>
-    private void __ne16153b5d52abc3106248b0f()
+    private void OnChatReconnected()
     {
-        serviceClient.RemoveDisconnectListener(__ne16153b5d52abc3106248b0f);
+        serviceClient.RemoveDisconnectListener(OnChatReconnected);
         serviceClient.AddConnectListener(OnChatDisconnected);
         OnReady();
     }

@@ -319,7 +319,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
         ChatInput.UnregisterCommand(ResourceStrings.Lookup(-700098492));
         serviceClient.RemoveDisconnectListener(OnConnected);
         serviceClient.RemoveConnectListener(OnChatDisconnected);
-        serviceClient.RemoveDisconnectListener(__ne16153b5d52abc3106248b0f);
+        serviceClient.RemoveDisconnectListener(OnChatReconnected);
     }
 
     /// <summary>
@@ -721,7 +721,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
         currentChannel = null;
         ChatView.SetToggles(HasPlatoonChannel(), FriendChannels.GetUsedSlots());
         serviceClient.RemoveConnectListener(OnChatDisconnected);
-        serviceClient.AddDisconnectListener(__ne16153b5d52abc3106248b0f);
+        serviceClient.AddDisconnectListener(OnChatReconnected);
     }
 
     /// <summary>
