@@ -20,7 +20,7 @@ internal sealed partial class ConsoleCommandRegistry
     {
         RegisterCommand(ResourceStrings.Lookup(-700098373), RegisteredCommand.CommandPermission.Hidden, StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700098386)), delegate (string s)
         {
-            RequestCallerRoles(xot);
+            RequestCallerRoles(ShowCallerRoles);
             return true;
         });
     }
