@@ -45,7 +45,7 @@ internal sealed class CubeVisibilityService : IDependencyAware
     /// <summary>
     /// Paints each cube's object with the colour of the cube's palette slot.
     /// </summary>
-    public void qkg(FasterList<Cube> cubes)
+    public void PaintCubes(FasterList<Cube> cubes)
     {
         if (_palette == null)
             return;

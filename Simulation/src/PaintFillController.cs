@@ -139,7 +139,7 @@ internal sealed class PaintFillController
         startCube.paletteColor = color;
         startCube.PaletteIndex = colorIndex;
         currentFront.Add(startCube);
-        ColorApplier.qkg(currentFront);
+        ColorApplier.PaintCubes(currentFront);
         startCube.GetNode().vsk = true;
         visited.Add(startCube);
         // The whole fill takes about 1.5 s, e.g. 10 steps gives one step every 0.15 s.
@@ -183,7 +183,7 @@ internal sealed class PaintFillController
                 this.history[index][cellIndex].PaletteIndex = this.history[index][cellIndex].previousPaletteIndex;
                 this.history[index][cellIndex].paletteColor = this.history[index][cellIndex].previousPaletteColor;
             }
-            this.ColorApplier.qkg(this.history[index]);
+            this.ColorApplier.PaintCubes(this.history[index]);
             this.progressView.StepBackward();
             yield return new WaitForSeconds(delay);
         }
@@ -233,7 +233,7 @@ internal sealed class PaintFillController
             this.CollectNeighbours(front[i].gridPosition, this.nextFront);
         }
         this.RecolorNextFront();
-        this.ColorApplier.qkg(this.recoloredBatch);
+        this.ColorApplier.PaintCubes(this.recoloredBatch);
         for (int j = 0; j < this.nextFront.Count; j++)
         {
             this.nextFront[j].GetNode().vsk = true;
@@ -280,7 +280,7 @@ internal sealed class PaintFillController
                 current.paletteColor = this.fillColor;
                 current.PaletteIndex = this.fillColorIndex;
             }
-            this.ColorApplier.qkg(this.remainingBatch);
+            this.ColorApplier.PaintCubes(this.remainingBatch);
             this.visited.UnionWith(this.targetCubes);
             this.targetCubes.UnionWith(this.visited);
         }
