@@ -18,7 +18,7 @@ internal sealed class HudNotifier : ITickable
         _messages.Enqueue(audioEvent);
     }
 
-    public void ssy(string audioEvent)
+    public void QueueAnnouncement(string audioEvent)
     {
         AddMessage(audioEvent);
     }

@@ -24,7 +24,7 @@ internal sealed class ServerStringCommand : IInjectableCommand<string>, ICommand
 
 	public void Execute()
 	{
-		ServerConnection.ssy(message);
+		ServerConnection.QueueAnnouncement(message);
 	}
 
 	/// <summary>
