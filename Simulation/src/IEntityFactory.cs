@@ -4,7 +4,7 @@ using Svelto.IoC;
 
 /// <summary>
 /// Builds the battle's objects by type: Create makes a new one from the constructor that takes
-/// the given arguments, giu hands out the one object of a type, built on the first ask. Each is
+/// the given arguments, GetShared hands out the one object of a type, built on the first ask. Each is
 /// filled from the container that built this factory.
 /// </summary>
 internal sealed class IEntityFactory
@@ -23,7 +23,7 @@ internal sealed class IEntityFactory
 		return this.Container.Inject(Activator.CreateInstance(type, args));
 	}
 
-	public object giu(Type type)
+	public object GetShared(Type type)
 	{
 		object instance;
 		if (!this.shared.TryGetValue(type, out instance))

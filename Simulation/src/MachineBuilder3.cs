@@ -142,26 +142,26 @@ internal sealed class MachineBuilder3
 
 		// Each manager is fetched by type and cast with "as", so a missing one gives null and the
 		// next call throws.
-		WheelDriveController wheelDrive = ComponentLocator.giu(typeof(WheelDriveController)) as WheelDriveController;
+		WheelDriveController wheelDrive = ComponentLocator.GetShared(typeof(WheelDriveController)) as WheelDriveController;
 		// The wheel, move and ski setups take the input wrapper, so it has to be built first.
 		wheelDrive.Initialize(rb, machineWrapper, Ticker);
 
-		MoveTracker moveTracker = ComponentLocator.giu(typeof(MoveTracker)) as MoveTracker;
+		MoveTracker moveTracker = ComponentLocator.GetShared(typeof(MoveTracker)) as MoveTracker;
 		moveTracker.Initialize(rb, machineWrapper, Ticker);
 
-		BladeManager bladeManager = ComponentLocator.giu(typeof(BladeManager)) as BladeManager;
+		BladeManager bladeManager = ComponentLocator.GetShared(typeof(BladeManager)) as BladeManager;
 		bladeManager.Initialize(machineObject, Ticker);
 
-		AntiGravCubeManager antiGravCubeManager = ComponentLocator.giu(typeof(AntiGravCubeManager)) as AntiGravCubeManager;
+		AntiGravCubeManager antiGravCubeManager = ComponentLocator.GetShared(typeof(AntiGravCubeManager)) as AntiGravCubeManager;
 		antiGravCubeManager.InitialiseMachineAntiGravCubes(machineObject, Ticker);
 
-		CubeJetGroup jetGroup = ComponentLocator.giu(typeof(CubeJetGroup)) as CubeJetGroup;
+		CubeJetGroup jetGroup = ComponentLocator.GetShared(typeof(CubeJetGroup)) as CubeJetGroup;
 		jetGroup.Setup(machineObject, Ticker);
 
-		Simulation.SkiManager skiManager = ComponentLocator.giu(typeof(Simulation.SkiManager)) as Simulation.SkiManager;
+		Simulation.SkiManager skiManager = ComponentLocator.GetShared(typeof(Simulation.SkiManager)) as Simulation.SkiManager;
 		skiManager.InitialiseMachineSkis(rb, machineWrapper, Ticker);
 
-		LegManager legManager = ComponentLocator.giu(typeof(LegManager)) as LegManager;
+		LegManager legManager = ComponentLocator.GetShared(typeof(LegManager)) as LegManager;
 		legManager.Initialize(rb, machineWrapper, Ticker);
 
 		SpeedometerSetup speedometer = new SpeedometerSetup();
