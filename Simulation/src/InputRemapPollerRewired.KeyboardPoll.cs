@@ -5,7 +5,7 @@ public partial class InputRemapPollerRewired
 	/// <summary>
 	/// Polls the keyboard for the first key pressed; a key that can't be bound doesn't count.
 	/// </summary>
-	private bool aftm()
+	private bool PollKeyboardForAssignment()
 	{
 		Player player = ReInput.players.GetPlayer(_playerId);
 		if (player == null)

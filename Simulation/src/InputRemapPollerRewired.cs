@@ -49,7 +49,7 @@ public partial class InputRemapPollerRewired
 		switch (_controllerType)
 		{
 		case ControllerType.Keyboard:
-			result = aftm();
+			result = PollKeyboardForAssignment();
 			break;
 		case ControllerType.Joystick:
 			result = PollJoystickForAssignment();
