@@ -294,7 +294,7 @@ internal class GameplayEventListener : IDependencyAware, IWaitForFrameworkDestru
         {
             if (GameModeChecks.IsRankedOrDefault(WorldSwitcher.GetGameMode()))
             {
-                Shelter.djr();
+                Shelter.Reset();
                 Snapshots.ResetAll();
             }
             ResourceAccumulator.Initialize();
