@@ -12,7 +12,7 @@ internal abstract class ActionSourceBase<Ta> : IEventRegistrant, IEventHandler<T
 
     public abstract int GetEventCode();
 
-    protected abstract void __n0b1b25ca3090aa04eacaf903(EventData eventData);
+    protected abstract void HandleEventData(EventData eventData);
 
     public override int GetByteCode()
     {
@@ -21,7 +21,7 @@ internal abstract class ActionSourceBase<Ta> : IEventRegistrant, IEventHandler<T
 
     public override void HandleEvent(object eventObject)
     {
-        __n0b1b25ca3090aa04eacaf903(eventObject as EventData);
+        HandleEventData(eventObject as EventData);
     }
 
     protected void InvokeCallback(Ta result)

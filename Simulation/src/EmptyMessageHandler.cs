@@ -11,7 +11,7 @@ internal sealed class EmptyMessageHandler : ActionSourceBase<string>, IEventHand
 		return 4;
 	}
 
-	protected override void __n0b1b25ca3090aa04eacaf903(EventData eventData)
+	protected override void HandleEventData(EventData eventData)
 	{
 		string value = string.Empty;
 		this.InvokeCallback(value);

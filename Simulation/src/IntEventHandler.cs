@@ -8,7 +8,7 @@ internal sealed class IntEventHandler : ActionSourceBase<int>, IEventHandler<int
 		return 5;
 	}
 
-	protected override void __n0b1b25ca3090aa04eacaf903(ExitGames.Client.Photon.EventData photonEvent)
+	protected override void HandleEventData(ExitGames.Client.Photon.EventData photonEvent)
 	{
 		// The cast throws if parameter 8 is missing or is not a boxed int.
 		var message = (int)((System.Collections.Generic.Dictionary<byte, object>)photonEvent.Parameters)[(byte)8];

@@ -11,7 +11,7 @@ internal sealed class MaintenanceModeEventHandler : ActionSourceBase<string>, IE
         return (int)Services.Web.Photon.WebServicesEventCode.MaintenanceMode;
     }
 
-    protected override void __n0b1b25ca3090aa04eacaf903(EventData eventData)
+    protected override void HandleEventData(EventData eventData)
     {
         InvokeCallback((string)eventData.Parameters[19]);
     }

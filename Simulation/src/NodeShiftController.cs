@@ -635,7 +635,7 @@ internal sealed class StringEventListener : ActionSourceBase<string>, IEventHand
 	/// <summary>
 	/// The event payload is ignored and listeners always receive an empty string.
 	/// </summary>
-	protected override void __n0b1b25ca3090aa04eacaf903(EventData eventData)
+	protected override void HandleEventData(EventData eventData)
 	{
 		string value = string.Empty;
 		InvokeCallback(value);

@@ -8,11 +8,11 @@ internal abstract class ObjectEventRelay : IEventHandler2, IVoidListener
 {
     public abstract int GetSubscriptionId();
 
-    protected abstract void __n0b1b25ca3090aa04eacaf903(object payload);
+    protected abstract void HandlePayload(object payload);
 
     public void Dispatch(object payload)
     {
-        this.__n0b1b25ca3090aa04eacaf903(payload);
+        this.HandlePayload(payload);
     }
 
     public abstract void AddCompletedListener(Action listener);

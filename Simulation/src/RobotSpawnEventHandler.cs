@@ -12,7 +12,7 @@ internal sealed class RobotSpawnEventHandler : ActionSourceBase<RobotSpawnData>,
         return 3;
     }
 
-    protected override void __n0b1b25ca3090aa04eacaf903(EventData eventData)
+    protected override void HandleEventData(EventData eventData)
     {
         Dictionary<byte, object> parameters = eventData.Parameters;
         RobotSpawnData data = new RobotSpawnData();
