@@ -258,12 +258,12 @@ internal class GameplayEventListener : IDependencyAware, IWaitForFrameworkDestru
         EntityGroups.UnsubscribeFusionTowerAddedFlagged(OnFusionTowerCubesDestroyed);
     }
 
-    public virtual void __nd38801c5da3c101db751a5ca()
+    public virtual void MarkReadyOnDisconnect()
     {
         isReady = true;
     }
 
-    public virtual void __n4e17434dddc02ffc0893cba9()
+    public virtual void MarkReady()
     {
         isReady = true;
     }

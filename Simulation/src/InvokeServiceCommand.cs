@@ -11,6 +11,6 @@ internal sealed class InvokeServiceCommand : ICommand
 
     public void Execute()
     {
-        Service.__nd38801c5da3c101db751a5ca();
+        Service.MarkReadyOnDisconnect();
     }
 }

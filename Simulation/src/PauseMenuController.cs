@@ -183,7 +183,7 @@ internal sealed class PauseMenuController: IGuiScreen, IPauseMenuController, ICo
 	private void Button2Pressed()
 	{
 		EventManager.Instance.PostEvent(AudioFabricEvent.Name(AudioFabricGameEvents.UIButtonSelect));
-		SurrenderState.__n4e17434dddc02ffc0893cba9();
+		SurrenderState.MarkReady();
 		CommandBuilder.Build<ConfirmCommand>().Inject(true).Execute();
 		_battleRoyaleContext.Dispatch();
 		ScreenController.SetScreenState(GuiScreens.None, GuiInputType.Toggle);

@@ -147,7 +147,7 @@ internal sealed class PauseMenuPresenter : IGuiScreen, IPauseMenuController, Sve
     private void Restart()
     {
         Fabric.EventManager.Instance.PostEvent(AudioFabricEvent.Name(AudioFabricGameEvents.UIButtonSelect));
-        Session.__n4e17434dddc02ffc0893cba9();
+        Session.MarkReady();
         Container.Build<ConfirmCommand>().Inject(true).Execute();
         GuiScreens.SetScreenState(global::GuiScreens.None, GuiInputType.Toggle);
         restartObservable.Dispatch();

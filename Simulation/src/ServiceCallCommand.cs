@@ -18,7 +18,7 @@ internal sealed class ServiceCallCommand : ICommand
 
 	public void Execute()
 	{
-		this.Handler.__n4e17434dddc02ffc0893cba9();
+		this.Handler.MarkReady();
 	}
 
 	private GameplayEventListener handler;
