@@ -18,7 +18,7 @@ using Utility;
     /// Runs the subclass handler. If it throws, the client is flagged with a data-corrupted reason
     /// and set to quit, and the success answer is skipped.
     /// </summary>
-    protected override void __n4da0e9466f018df2c24fd677(OperationResponse response)
+    protected override void OnSuccessResponse(OperationResponse response)
     {
         try
         {

@@ -27,7 +27,7 @@ internal abstract class pr<T> : PendingOperation, IServiceRequest where T : Resp
     /// <summary>
     /// Called with a response whose return code is 0.
     /// </summary>
-    protected abstract void __n4da0e9466f018df2c24fd677(OperationResponse response);
+    protected abstract void OnSuccessResponse(OperationResponse response);
 
     protected virtual byte GetChannelId()
     {
@@ -55,7 +55,7 @@ internal abstract class pr<T> : PendingOperation, IServiceRequest where T : Resp
             Fail();
             return;
         }
-        __n4da0e9466f018df2c24fd677(response);
+        OnSuccessResponse(response);
     }
 
     public virtual void OnOperationError(Exception exception)
