@@ -21,17 +21,17 @@ internal sealed class AssetHandle
 
     public uint piy;
 
-    public int pix;
+    public int level;
 
-    public byte[] pjd;
+    public byte[] robotData;
 
     public byte[] pjf;
 
-    public WeaponOrder pjc;
+    public WeaponOrder weaponOrder;
 
-    public FasterList<MovementCategory> piz;
+    public FasterList<MovementCategory> movementCategories;
 
-    public byte[] pje;
+    public byte[] colorMapData;
 
     public float rank;
 
@@ -41,9 +41,9 @@ internal sealed class AssetHandle
     /// The practice handle's robot data, the colour data and the second robot's data: the same
     /// fields the registry reads as the robot data, the colour resource and the other model.
     /// </summary>
-    public byte[] startData { get { return pjd; } set { pjd = value; } }
+    public byte[] startData { get { return robotData; } set { robotData = value; } }
 
-    public byte[] weaponboardData { get { return pje; } set { pje = value; } }
+    public byte[] weaponboardData { get { return colorMapData; } set { colorMapData = value; } }
 
     public byte[] finalData { get { return pjf; } set { pjf = value; } }
 
@@ -62,7 +62,7 @@ internal sealed class AssetHandle
         displayName = robotName;
         piu = tier;
         rank = robotRank;
-        piz = new FasterList<MovementCategory>();
+        movementCategories = new FasterList<MovementCategory>();
     }
 
     /// <summary>
@@ -72,8 +72,8 @@ internal sealed class AssetHandle
     {
         _key = key;
         displayName = key;
-        pix = (int)level;
-        piz = movementCategories;
+        this.level = (int)level;
+        this.movementCategories = movementCategories;
     }
 
     public AssetHandle(byte[] data)
@@ -85,15 +85,15 @@ internal sealed class AssetHandle
             piw = reader.ReadInt32();
             piu = reader.ReadUInt32();
             piy = reader.ReadUInt32();
-            pix = reader.ReadInt32();
-            pjd = ReadBytes(reader);
+            level = reader.ReadInt32();
+            robotData = ReadBytes(reader);
             pjf = ReadBytes(reader);
-            pjc = new WeaponOrder(ReadInts(reader));
+            weaponOrder = new WeaponOrder(ReadInts(reader));
             int[] categories = ReadInts(reader);
-            piz = new FasterList<MovementCategory>();
+            movementCategories = new FasterList<MovementCategory>();
             for (int i = 0; i < categories.Length; i++)
             {
-                piz.Add((MovementCategory)categories[i]);
+                movementCategories.Add((MovementCategory)categories[i]);
             }
         }
     }

@@ -328,6 +328,6 @@ sealed partial class FusionShieldEngine : IDependencyAware, IEngine, ITickable, 
     {
         // The record's tier level is used as an index into the tier list, so it must be lower than
         // tierData.Count.
-        healAmount = tierData[(int)records[ServiceLocator.GetInstance().GetUserName().ToUpper()].pix];
+        healAmount = tierData[(int)records[ServiceLocator.GetInstance().GetUserName().ToUpper()].level];
     }
 }

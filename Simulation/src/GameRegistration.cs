@@ -641,7 +641,7 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
             while (enumerator.MoveNext())
             {
                 KeyValuePair<string, AssetHandle> current = enumerator.Current;
-                dictionary[current.Key].pje = holder.ResourcesByName[current.Value.GetKey()];
+                dictionary[current.Key].colorMapData = holder.ResourcesByName[current.Value.GetKey()];
             }
             action();
         }, onError));

@@ -84,7 +84,7 @@ internal sealed class MachineRegistry
     {
         try 
         {
-            return new MachineModel(machinesByName[characterName.ToUpper()].pjd);
+            return new MachineModel(machinesByName[characterName.ToUpper()].robotData);
         }
         catch { throw new Exception(ResourceStrings.Lookup(-700061200)); }
     }
@@ -158,7 +158,7 @@ internal sealed class MachineRegistry
         string characterName = ServiceLocator.GetInstance().GetUserName();
         try
         {
-            return machinesByName[characterName.ToUpper()].pix;
+            return machinesByName[characterName.ToUpper()].level;
         }
         catch { return 0; }
     }
@@ -167,7 +167,7 @@ internal sealed class MachineRegistry
     {
         try
         {
-            return machinesByName[characterName.ToUpper()].pix;
+            return machinesByName[characterName.ToUpper()].level;
         }
         catch { return 0; }
     }
@@ -183,7 +183,7 @@ internal sealed class MachineRegistry
         {
             string characterName = ServiceLocator.GetInstance().GetUserName();
 
-            return machinesByName[characterName.ToUpper()].pjc;
+            return machinesByName[characterName.ToUpper()].weaponOrder;
         }
         catch { return null; }
     }
@@ -201,7 +201,7 @@ internal sealed class MachineRegistry
     {
         try
         {
-            return machinesByName[characterName.ToUpper()].piz;
+            return machinesByName[characterName.ToUpper()].movementCategories;
         }
         catch { return null; }
     }

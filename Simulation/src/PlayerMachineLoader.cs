@@ -42,7 +42,7 @@ internal sealed class PlayerMachineLoader : IWaitForFrameworkInitialization
             string name = handle.GetKey();
             MachineViewContext machine = new MachineViewContext();
             machine.machineModel = MachineRegistry.CreateModel(name);
-            machine.weaponOrder = handle.pjc;
+            machine.weaponOrder = handle.weaponOrder;
             MachineWeaponSet weapons;
             CharacterView view;
             if (name.ToUpper() == localName) MachineBuilder.SpawnPlayerMachine(ref machine, Vector3.zero, Quaternion.identity, true, out weapons, out view);

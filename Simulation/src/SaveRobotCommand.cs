@@ -155,7 +155,7 @@ internal class SaveRobotCommand : IInjectableCommand<MatchSetupData>, ICommand
 		currentData.startData = garageSlot.RobotData.GetCompressedRobotData();
 		currentData.weaponboardData = compressedRobot;
 		currentData.bonusConfiguration = garageSlot.bonusConfiguration;
-		currentData.pjc = garageSlot.weaponOrder;
+		currentData.weaponOrder = garageSlot.weaponOrder;
 		currentData.finalData =oppGarageSlot.RobotData.GetCompressedRobotData();
 
 		MachineRegistry.DefaultName = string.Empty;
