@@ -3,13 +3,13 @@
 /// </summary>
 internal sealed class ChannelInfo
 {
-    public readonly Party wcf;
+    public readonly Party platoon;
 
-    public readonly string[] wcg;
+    public readonly string[] pendingInvites;
 
     public ChannelInfo(Party party, string[] pendingInvites)
     {
-        wcf = party;
-        wcg = pendingInvites;
+        platoon = party;
+        this.pendingInvites = pendingInvites;
     }
 }

@@ -362,15 +362,15 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 
 	private void OnJoinRequestAnswered(ChannelInfo info)
 	{
-		Party platoon = info.wcf;
+		Party platoon = info.platoon;
 		// Also calls inviteListeners only when one is registered.
 		if (this.inviteListeners != null)
 		{
 			this.inviteListeners(platoon.GetTitle());
 		}
 		this.UpdatePlatoon(platoon);
-		this.platoonLayout.SetInvites(info.wcg);
-		this.SyncRoom(info.wcf.GetCode());
+		this.platoonLayout.SetInvites(info.pendingInvites);
+		this.SyncRoom(info.platoon.GetCode());
 	}
 
 	private void OnPlatoonFetched(Party platoon)
