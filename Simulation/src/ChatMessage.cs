@@ -4,25 +4,25 @@
 internal abstract class ChatMessage : ChatMessage2
 {
     /// <summary>
-    /// The sender: acii is the name, acik the first flag given with it.
+    /// The sender: its name, and acik the first flag given with it.
     /// </summary>
     internal struct Sender
     {
-        public string acii;
+        public string name;
         public bool acik;
     }
 
-    public readonly Sender suj;
+    public readonly Sender sender;
 
     protected ChatMessage(string senderName, int senderId, bool flagA, bool flagB, bool flagC, bool flagD, string text, bool flagE, ChatChannelKind channelKind, int count, bool flagF)
         : base(text)
     {
-        suj.acii = senderName;
-        suj.acik = flagA;
+        sender.name = senderName;
+        sender.acik = flagA;
     }
 
     public override string ToString()
     {
-        return suj.acii + ": " + GetLabel();
+        return sender.name + ": " + GetLabel();
     }
 }

@@ -171,7 +171,7 @@ internal sealed class ChatPresenter : Svelto.Context.IWaitForFrameworkDestructio
         {
             return true;
         }
-        return !record.suj.acik;
+        return !record.sender.acik;
     }
 
     internal void SendChatMessage(string text)

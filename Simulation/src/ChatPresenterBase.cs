@@ -368,7 +368,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
             }
             else if (channel.GetChannelType() == ChatChannelBase.ChatChannelType.Friend)
             {
-                int friendIndex = FriendChannels.FindSlot(((LevelRecord)message).suj.acii);
+                int friendIndex = FriendChannels.FindSlot(((LevelRecord)message).sender.name);
                 ChatView.ShowChannelFlash(channel.GetChannelType(), message, friendIndex);
             }
             else
@@ -861,7 +861,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
     private bool IsFromBlockedUser(ChatMessage2 message)
     {
         LevelRecord record = message as LevelRecord;
-        return record != null && BlockList.ContainsUser(record.suj.acii);
+        return record != null && BlockList.ContainsUser(record.sender.name);
     }
 
     private static bool IsPlatoon(ChatChannelBase channel)

@@ -9,6 +9,6 @@ internal sealed class LevelRecord : ChatMessage, INameProvider
 
   public string GetName ()
   {
-    return this.suj.acii;
+    return this.sender.name;
   }
 }
