@@ -5,8 +5,8 @@ using System.IO;
 /// </summary>
 internal sealed class IntFloatPayload : BinaryPayload2
 {
-    public int adiy;
-    public float adiz;
+    public int playerId;
+    public float startTime;
 
     public IntFloatPayload(byte[] data) : base(data)
     {
@@ -18,8 +18,8 @@ internal sealed class IntFloatPayload : BinaryPayload2
         {
             using (BinaryWriter writer = new BinaryWriter(stream))
             {
-                writer.Write(adiy);
-                writer.Write(adiz);
+                writer.Write(playerId);
+                writer.Write(startTime);
             }
             return stream.ToArray();
         }
@@ -29,8 +29,8 @@ internal sealed class IntFloatPayload : BinaryPayload2
     {
         using (BinaryReader reader = new BinaryReader(new MemoryStream(data)))
         {
-            adiy = reader.ReadInt32();
-            adiz = reader.ReadSingle();
+            playerId = reader.ReadInt32();
+            startTime = reader.ReadSingle();
         }
     }
 }

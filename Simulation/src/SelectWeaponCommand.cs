@@ -22,13 +22,13 @@ internal sealed class SelectWeaponCommand : IInjectableCommand<object>, Svelto.C
 
     public void Execute()
     {
-        if (playerService.IsPlayer(TargetType.Player, payload.adiy))
+        if (playerService.IsPlayer(TargetType.Player, payload.playerId))
         {
-            weaponService.Begin(payload.adiz, weaponService.GetDelayOne());
+            weaponService.Begin(payload.startTime, weaponService.GetDelayOne());
         }
         else
         {
-            weaponService.Begin(payload.adiz, weaponService.GetDelayTwo());
+            weaponService.Begin(payload.startTime, weaponService.GetDelayTwo());
         }
     }
 }
