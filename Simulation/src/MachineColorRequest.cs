@@ -44,8 +44,8 @@ internal sealed class MachineColorRequest : ServiceRequestBase, IServiceRequest<
 
 	public void Inject(MachineColorResponse request)
 	{
-		this.garageSlot = request.qkr;
-		this.colorMap = request.qks;
+		this.garageSlot = request.garageSlot;
+		this.colorMap = request.colorMap;
 	}
 
 	public MachineColorRequest() : base("SetColorRequest", "SetColorRequest", 0)

@@ -5,13 +5,13 @@ internal sealed class MachineColorResponse
 {
     public MachineColorResponse(uint garageSlot, byte[] colorMap)
     {
-        qkr = garageSlot;
-        qks = colorMap;
+        this.garageSlot = garageSlot;
+        this.colorMap = colorMap;
     }
 
     /// <summary>The garage slot.</summary>
-    public uint qkr;
+    public uint garageSlot;
 
     /// <summary>The compressed colour map.</summary>
-    public byte[] qks;
+    public byte[] colorMap;
 }
