@@ -35,6 +35,6 @@ internal sealed class ForwardCommand3 : Svelto.Command.IInjectableCommand<object
 	public void Execute()
 	{
 		// Hands the four event values straight to the injected timer in the order given.
-		CommandExecutor.Configure(eventArgs.coo, eventArgs.cop, eventArgs.coq, eventArgs.cor);
+		CommandExecutor.Configure(eventArgs.delayOne, eventArgs.delayTwo, eventArgs.delayThree, eventArgs.delayFour);
 	}
 }

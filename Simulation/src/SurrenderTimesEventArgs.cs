@@ -6,10 +6,10 @@ using System.IO;
 /// </summary>
 internal sealed class SurrenderTimesEventArgs : BinaryPayload2
 {
-    public int coo;
-    public int cop;
-    public int coq;
-    public int cor;
+    public int delayOne;
+    public int delayTwo;
+    public int delayThree;
+    public int delayFour;
 
     public SurrenderTimesEventArgs(byte[] data) : base(data)
     {
@@ -17,10 +17,10 @@ internal sealed class SurrenderTimesEventArgs : BinaryPayload2
 
     public SurrenderTimesEventArgs(int first, int second, int third, int fourth)
     {
-        coo = first;
-        cop = second;
-        coq = third;
-        cor = fourth;
+        delayOne = first;
+        delayTwo = second;
+        delayThree = third;
+        delayFour = fourth;
     }
 
     public override byte[] Serialize()
@@ -29,10 +29,10 @@ internal sealed class SurrenderTimesEventArgs : BinaryPayload2
         {
             using (BinaryWriter writer = new BinaryWriter(stream))
             {
-                writer.Write(coo);
-                writer.Write(cop);
-                writer.Write(coq);
-                writer.Write(cor);
+                writer.Write(delayOne);
+                writer.Write(delayTwo);
+                writer.Write(delayThree);
+                writer.Write(delayFour);
                 return stream.ToArray();
             }
         }
@@ -42,10 +42,10 @@ internal sealed class SurrenderTimesEventArgs : BinaryPayload2
     {
         using (BinaryReader reader = new BinaryReader(new MemoryStream(data)))
         {
-            coo = reader.ReadInt32();
-            cop = reader.ReadInt32();
-            coq = reader.ReadInt32();
-            cor = reader.ReadInt32();
+            delayOne = reader.ReadInt32();
+            delayTwo = reader.ReadInt32();
+            delayThree = reader.ReadInt32();
+            delayFour = reader.ReadInt32();
         }
     }
 }
