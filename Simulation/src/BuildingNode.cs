@@ -9,7 +9,7 @@ internal sealed class BuildingNode
 	/// <summary>
 	/// Marks the node as already reached by the paint fill under way.
 	/// </summary>
-	public bool vsk;
+	public bool isVisited;
 
 	public BuildingNode()
 	{

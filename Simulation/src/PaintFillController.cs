@@ -140,7 +140,7 @@ internal sealed class PaintFillController
         startCube.PaletteIndex = colorIndex;
         currentFront.Add(startCube);
         ColorApplier.PaintCubes(currentFront);
-        startCube.GetNode().vsk = true;
+        startCube.GetNode().isVisited = true;
         visited.Add(startCube);
         // The whole fill takes about 1.5 s, e.g. 10 steps gives one step every 0.15 s.
         stepInterval = 1.5f / (float)steps;
@@ -190,7 +190,7 @@ internal sealed class PaintFillController
         HashSet<Cube>.Enumerator enumerator = this.visited.GetEnumerator();
         while (enumerator.MoveNext())
         {
-            enumerator.Current.GetNode().vsk = false;
+            enumerator.Current.GetNode().isVisited = false;
         }
         this.history.Clear();
         this.progressView.ClearProgressBar();
@@ -213,7 +213,7 @@ internal sealed class PaintFillController
             HashSet<Cube>.Enumerator enumerator = this.visited.GetEnumerator();
             while (enumerator.MoveNext())
             {
-                enumerator.Current.GetNode().vsk = false;
+                enumerator.Current.GetNode().isVisited = false;
             }
             this.visited.Clear();
             this.currentFront.Clear();
@@ -236,7 +236,7 @@ internal sealed class PaintFillController
         this.ColorApplier.PaintCubes(this.recoloredBatch);
         for (int j = 0; j < this.nextFront.Count; j++)
         {
-            this.nextFront[j].GetNode().vsk = true;
+            this.nextFront[j].GetNode().isVisited = true;
             this.visited.Add(this.nextFront[j]);
         }
         // A copy is returned because nextFront is reused on the next expansion.
@@ -273,7 +273,7 @@ internal sealed class PaintFillController
             while (enumerator.MoveNext())
             {
                 Cube current = enumerator.Current;
-                current.GetNode().vsk = true;
+                current.GetNode().isVisited = true;
                 this.remainingBatch.Add(current);
                 current.previousPaletteColor = current.paletteColor;
                 current.previousPaletteIndex = current.PaletteIndex;
@@ -294,7 +294,7 @@ internal sealed class PaintFillController
             PlacementInfo placement = this.CellGrid.GetChunkData(neighbourPosition);
             // The marker flag prevents revisiting, and the Contains check removes duplicates
             // reached from two front cubes in the same layer.
-            if (placement != null && !result.Contains(placement.GetOwner()) && !placement.GetOwner().GetNode().vsk)
+            if (placement != null && !result.Contains(placement.GetOwner()) && !placement.GetOwner().GetNode().isVisited)
             {
                 result.Add(placement.GetOwner());
             }
@@ -310,7 +310,7 @@ internal sealed class PaintFillController
         this.nextFront.Clear();
         this.currentFront.Clear();
         this.currentFront.Add(startCube);
-        startCube.GetNode().vsk = true;
+        startCube.GetNode().isVisited = true;
         this.visited.Add(startCube);
         int steps = 1;
         while (this.visited.Count < this.targetCubes.Count)
@@ -321,7 +321,7 @@ internal sealed class PaintFillController
             }
             for (int j = 0; j < this.nextFront.Count; j++)
             {
-                this.nextFront[j].GetNode().vsk = true;
+                this.nextFront[j].GetNode().isVisited = true;
                 this.visited.Add(this.nextFront[j]);
             }
             this.currentFront.Clear();
@@ -337,7 +337,7 @@ internal sealed class PaintFillController
         HashSet<Cube>.Enumerator enumerator = this.visited.GetEnumerator();
         while (enumerator.MoveNext())
         {
-            enumerator.Current.GetNode().vsk = false;
+            enumerator.Current.GetNode().isVisited = false;
         }
         this.visited.Clear();
         this.currentFront.Clear();
