@@ -94,7 +94,7 @@ internal sealed class GarageSlotManager : IDependencyAware
 	public void CheckSlotIsNewer(UniqueSlotIdentifier playerSlotID, Action<UniqueSlotIdentifier, bool> completionCallback)
 	{
 		LoadSlotRequestInput request = new LoadSlotRequestInput();
-		request.vhl = playerSlotID;
+		request.slotId = playerSlotID;
 
 		ILoadSlotRequest getRemoteVersionSlotVersionNumberServiceRequest = ServiceRequestFactory.Create<ILoadSlotRequest, LoadSlotRequestInput>(request);
 
@@ -146,7 +146,7 @@ internal sealed class GarageSlotManager : IDependencyAware
 		UniqueSlotIdentifier uniqueSlot = slotNumberToUniqueSlotIdentifier[garageSlot];
 
 		LoadSlotRequestInput request = new LoadSlotRequestInput();
-		request.vhl = new UniqueSlotIdentifier(uniqueSlot);
+		request.slotId = new UniqueSlotIdentifier(uniqueSlot);
 		ILoadSlotRequest getNumberOfCubes = ServiceRequestFactory.Create<ILoadSlotRequest, LoadSlotRequestInput>(request);
 		uint localVersionNumber = slotNumberToVersionNbrMap[uniqueSlot];
 
@@ -155,12 +155,12 @@ internal sealed class GarageSlotManager : IDependencyAware
 			// A remote version of 0 also counts as out of date.
 			if (remoteVersionNumber == 0 || remoteVersionNumber < localVersionNumber)
 			{
-				onSlotChanged(request.vhl, garageSlot, localVersionNumber);
+				onSlotChanged(request.slotId, garageSlot, localVersionNumber);
 			}
 		}, delegate (ServiceBehaviour behaviour)
 		{
 			// On failure the version number falls back to 1.
-			onSlotChanged(request.vhl, garageSlot, 1);
+			onSlotChanged(request.slotId, garageSlot, 1);
 		}));
 
 		getNumberOfCubes.Execute();
@@ -176,7 +176,7 @@ internal sealed class GarageSlotManager : IDependencyAware
 		UniqueSlotIdentifier currentSlotId = slotNumberToUniqueSlotIdentifier[garageSlot];
 
 		LoadSlotRequestInput request = new LoadSlotRequestInput();
-		request.vhl = slotNumberToUniqueSlotIdentifier[garageSlot];
+		request.slotId = slotNumberToUniqueSlotIdentifier[garageSlot];
 		ILoadSlotRequest versionRequest = ServiceRequestFactory.Create<ILoadSlotRequest, LoadSlotRequestInput>(request);
 
 		uint currentVersionNumber = 0;
@@ -190,10 +190,10 @@ internal sealed class GarageSlotManager : IDependencyAware
 			uint newestVersionNumber = currentVersionNumber > remoteVersionNumber ? currentVersionNumber : remoteVersionNumber;
 			// The new version is one past the newer of local and remote. Local 3 and remote 5
 			// gives 6.
-			onSlotChanged(request.vhl, garageSlot, newestVersionNumber + 1);
+			onSlotChanged(request.slotId, garageSlot, newestVersionNumber + 1);
 		}, delegate (ServiceBehaviour behaviour)
 		{
-			onSlotChanged(request.vhl, garageSlot, 1);
+			onSlotChanged(request.slotId, garageSlot, 1);
 		}));
 
 		versionRequest.Execute();

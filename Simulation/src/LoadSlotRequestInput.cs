@@ -4,5 +4,5 @@
 internal sealed class LoadSlotRequestInput
 {
     /// <summary>The slot's unique id.</summary>
-    public UniqueSlotIdentifier vhl;
+    public UniqueSlotIdentifier slotId;
 }

@@ -72,7 +72,7 @@ internal sealed class LoadSlotStatesRequest : IAnswerOnComplete<uint>, IServiceR
 		if (_answerOnCompleteListner != null && _answerOnCompleteListner.succeed != null)
 		{
 			uint value2;
-			if (FileCache.uniqueSlotIdentifiersAndRevisionsInformations.TryGetValue(_requestInput.vhl, out value2))
+			if (FileCache.uniqueSlotIdentifiersAndRevisionsInformations.TryGetValue(_requestInput.slotId, out value2))
 			{
 				_answerOnCompleteListner.succeed(value2);
 			}

@@ -27,7 +27,7 @@ internal sealed class SaveSlotRequest : IAnswerOnComplete<uint>, IServiceRequest
     public void Execute()
     {
         LoadSlotStatesRequest load = new LoadSlotStatesRequest();
-        load.Inject(new LoadSlotRequestInput { vhl = _entry.slotId });
+        load.Inject(new LoadSlotRequestInput { slotId = _entry.slotId });
         load.Execute();
 
         Dictionary<UniqueSlotIdentifier, uint> revisions = FileCache.uniqueSlotIdentifiersAndRevisionsInformations;

@@ -25,7 +25,7 @@ public class SlotStateTests
             FileCache.uniqueSlotIdentifiersAndRevisionsInformations.Clear();
             uint read = 0;
             LoadSlotStatesRequest load = new LoadSlotStatesRequest();
-            load.Inject(new LoadSlotRequestInput { vhl = new UniqueSlotIdentifier(3, 4) });
+            load.Inject(new LoadSlotRequestInput { slotId = new UniqueSlotIdentifier(3, 4) });
             load.SetAnswer(new ServiceAnswer<uint>(value => read = value)).Execute();
             Assert.Equal(7u, read);
         }
