@@ -56,10 +56,10 @@ internal sealed class Cube
     /// Wheel physics: the weight of the cube's mass in the machine's centre of mass (whole unless
     /// set), its own mass and inertia, and the local offset of its centre of mass.
     /// </summary>
-    public float eor = 1f;
+    public float centerOfMassWeight = 1f;
     public float eos;
     public float eot;
-    public Vector3 epf;
+    public Vector3 centerOfMassOffset;
 
     private readonly BuildingNode _node;
     private readonly PersistentCubeData _data;

@@ -62,7 +62,7 @@ internal sealed class InertiaAligner
 
 	private void CalculateCenterOfMassAndMomentsOfInertia(out Vector3 centerOfMass, out float mass, out float inertia)
 	{
-		// Positions are weighted by eoq*eor, while mass and inertia are plain averages of eos and
+		// Positions are weighted by mass*centerOfMassWeight, while mass and inertia are plain averages of eos and
 		// eot over the cubes. An empty list divides by zero and gives NaN.
 		centerOfMass = Vector3.zero;
 		mass = 0f;
@@ -74,7 +74,7 @@ internal sealed class InertiaAligner
 		for (int i = 0; i < this.cubes.Count; i++)
 		{
 			Cube cube = array[i];
-			float num2 = cube.mass * cube.eor;
+			float num2 = cube.mass * cube.centerOfMassWeight;
 			num += num2;
 			centerOfMass += num2 * this.CalculateWheelMassPosition(cube);
 			mass += cube.eos;
@@ -87,7 +87,7 @@ internal sealed class InertiaAligner
 
 	private Vector3 CalculateWheelMassPosition(Cube cube)
 	{
-		return VoxelMath.ToWorldPosition(cube.gridPosition, TargetType.Player) + VoxelMath.ToWorldScale(OrientationCodec.GetOrientation(cube.rotationIndex) * cube.epf, TargetType.Player);
+		return VoxelMath.ToWorldPosition(cube.gridPosition, TargetType.Player) + VoxelMath.ToWorldScale(OrientationCodec.GetOrientation(cube.rotationIndex) * cube.centerOfMassOffset, TargetType.Player);
 	}
 
 	/// <summary>
