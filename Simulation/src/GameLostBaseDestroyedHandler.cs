@@ -7,9 +7,9 @@ internal sealed class GameLostBaseDestroyedHandler: Svelto.Command.IInjectableCo
 {
     public Svelto.Command.ICommand Inject(object value)
     {
-        // The as cast leaves os null for any value that is not a ValueSerializer, and Execute then
-        // needs os to read ChecksumResultInfo.
-        os = value as ValueSerializer;
+        // The as cast leaves payload null for any value that is not a ValueSerializer, and Execute then
+        // needs payload to read ChecksumResultInfo.
+        payload = value as ValueSerializer;
 
         return this;
     }
@@ -19,7 +19,7 @@ internal sealed class GameLostBaseDestroyedHandler: Svelto.Command.IInjectableCo
         GameStateManager.SetResult(Simulation.GameStateResult.Lost);
         GameStateHost.Resume();
 
-        PromptService.PlaceEffect(os.Value, () =>
+        PromptService.PlaceEffect(payload.Value, () =>
             {
                 var cmd = CommandBuilder.Build<DefeatCommand>();
 
@@ -39,5 +39,5 @@ internal sealed class GameLostBaseDestroyedHandler: Svelto.Command.IInjectableCo
     [Svelto.IoC.Inject]
     public GameEndState GameStateManager { private get; set; }
 
-    private ValueSerializer os;
+    private ValueSerializer payload;
 }
