@@ -7,19 +7,19 @@ using System;
 /// </summary>
 internal abstract class AnalyticsKeys
 {
-	public static readonly string wdz = nameof(wdz);
+	public static readonly string PlayerCategory = "wdz";
 
-	public static readonly string wea = nameof(wea);
+	public static readonly string PlayerNameKey = "wea";
 
-	public static readonly string web = nameof(web);
+	public static readonly string PlayerLevelKey = "web";
 
-	public static readonly string wec = nameof(wec);
+	public static readonly string PlayerProgressKey = "wec";
 
-	public static readonly string wer = nameof(wer);
+	public static readonly string SessionCategory = "wer";
 
-	public static readonly string wes = nameof(wes);
+	public static readonly string GameModeKey = "wes";
 
-	public static readonly string wet = nameof(wet);
+	public static readonly string SessionLevelKey = "wet";
 
 	public abstract IntPtr NativeHandle();
 

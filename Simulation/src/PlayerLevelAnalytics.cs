@@ -53,9 +53,9 @@ internal partial class PlayerLevelAnalytics : IDependencyAware
         // Keys set between begin and commit are sent as one transaction; a SetInfoKey outside this
         // pair would not be grouped with the others.
         OWGameEvents.OwGameEventsDllWrapper.owgame_events_begin_info_transaction(Channel.GetNativeHandle());
-        SetInfoKey(AnalyticsKeys.wdz, AnalyticsKeys.wea, ServiceLocator.GetInstance().GetUserName());
-        SetInfoKey(AnalyticsKeys.wer, AnalyticsKeys.wes, gameMode.ToString());
-        SetInfoKey(AnalyticsKeys.wer, AnalyticsKeys.wet, Application.loadedLevelName);
+        SetInfoKey(AnalyticsKeys.PlayerCategory, AnalyticsKeys.PlayerNameKey, ServiceLocator.GetInstance().GetUserName());
+        SetInfoKey(AnalyticsKeys.SessionCategory, AnalyticsKeys.GameModeKey, gameMode.ToString());
+        SetInfoKey(AnalyticsKeys.SessionCategory, AnalyticsKeys.SessionLevelKey, Application.loadedLevelName);
         OWGameEvents.OwGameEventsDllWrapper.owgame_events_commit_info_transaction(Channel.GetNativeHandle());
     }
 
@@ -71,7 +71,7 @@ internal partial class PlayerLevelAnalytics : IDependencyAware
     void HandlePlayerLevelChanged(uint level)
     {
         OWGameEvents.OwGameEventsDllWrapper.owgame_events_begin_info_transaction(Channel.GetNativeHandle());
-        SetInfoKey(AnalyticsKeys.wdz, AnalyticsKeys.web, level.ToString());
+        SetInfoKey(AnalyticsKeys.PlayerCategory, AnalyticsKeys.PlayerLevelKey, level.ToString());
         OWGameEvents.OwGameEventsDllWrapper.owgame_events_commit_info_transaction(Channel.GetNativeHandle());
         // Unregistering here makes this a one-shot report; later level changes go unreported until
         // SendPlayerInfo registers again.
@@ -83,7 +83,7 @@ internal partial class PlayerLevelAnalytics : IDependencyAware
         OWGameEvents.OwGameEventsDllWrapper.owgame_events_begin_info_transaction(Channel.GetNativeHandle());
         // float.ToString uses the current culture, so the decimal separator in the sent value can
         // differ between machines.
-        SetInfoKey(AnalyticsKeys.wdz, AnalyticsKeys.wec, progress.ToString());
+        SetInfoKey(AnalyticsKeys.PlayerCategory, AnalyticsKeys.PlayerProgressKey, progress.ToString());
         OWGameEvents.OwGameEventsDllWrapper.owgame_events_commit_info_transaction(Channel.GetNativeHandle());
         LevelAdvancement.RemovePlayerLevelProgressChanged(HandleLevelProgressChanged);
     }
