@@ -319,7 +319,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
         ChatInput.UnregisterCommand(ResourceStrings.Lookup(-700098492));
         serviceClient.RemoveDisconnectListener(OnConnected);
         serviceClient.RemoveConnectListener(OnChatDisconnected);
-        serviceClient.RemoveDisconnectListener(__ne16153b5d52abc3106248b0f);
+        serviceClient.RemoveDisconnectListener(OnChatReconnected);
     }
 
     /// <summary>
@@ -368,7 +368,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
             }
             else if (channel.GetChannelType() == ChatChannelBase.ChatChannelType.Friend)
             {
-                int friendIndex = FriendChannels.FindSlot(((LevelRecord)message).suj.acii);
+                int friendIndex = FriendChannels.FindSlot(((LevelRecord)message).sender.name);
                 ChatView.ShowChannelFlash(channel.GetChannelType(), message, friendIndex);
             }
             else
@@ -721,7 +721,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
         currentChannel = null;
         ChatView.SetToggles(HasPlatoonChannel(), FriendChannels.GetUsedSlots());
         serviceClient.RemoveConnectListener(OnChatDisconnected);
-        serviceClient.AddDisconnectListener(__ne16153b5d52abc3106248b0f);
+        serviceClient.AddDisconnectListener(OnChatReconnected);
     }
 
     /// <summary>
@@ -861,7 +861,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
     private bool IsFromBlockedUser(ChatMessage2 message)
     {
         LevelRecord record = message as LevelRecord;
-        return record != null && BlockList.ContainsUser(record.suj.acii);
+        return record != null && BlockList.ContainsUser(record.sender.name);
     }
 
     private static bool IsPlatoon(ChatChannelBase channel)
