@@ -329,7 +329,7 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
     /// </summary>
     public void RetryRegistration()
     {
-        Flow.aagf(LobbyFlow.bre.RegistrationRequestSent);
+        Flow.aagf(LobbyFlow.QueueState.RegistrationRequestSent);
         Console.Log("Beginning server connection process for " + StatusSource.GetGameMode());
         deregistrationRequested = false;
         if (IsRegisteringOrRegistered())
@@ -456,7 +456,7 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
         {
             Console.Log("Got a DeregistrationCompleted");
             RetryRegistration();
-            Flow.aagf(LobbyFlow.bre.RegistrationRequestSent);
+            Flow.aagf(LobbyFlow.QueueState.RegistrationRequestSent);
         }
         else if (type == "Afk")
         {
@@ -470,11 +470,11 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
                 // server asks for one.
                 PlayerPrefs.SetInt("queuingMode", 0);
                 ShowAfkWarning();
-                Flow.aagf(LobbyFlow.bre.ShowingAFKWarning);
+                Flow.aagf(LobbyFlow.QueueState.ShowingAFKWarning);
             }
             else
             {
-                Flow.aagf(LobbyFlow.bre.RegistrationRequestSent);
+                Flow.aagf(LobbyFlow.QueueState.RegistrationRequestSent);
                 RetryRegistration();
             }
         }
@@ -482,7 +482,7 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
         {
             Console.Log("Got an Kicked Notification");
             long blockTime = message.GetLong(0u);
-            Flow.aagf(LobbyFlow.bre.WaitingForBlockTimeCompletionDueToAFK);
+            Flow.aagf(LobbyFlow.QueueState.WaitingForBlockTimeCompletionDueToAFK);
             // Blocked is not Registered or Deregistered, so a disconnect while blocked schedules
             // no automatic retry.
             state = RegistrationState.Blocked;

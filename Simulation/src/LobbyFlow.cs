@@ -7,7 +7,7 @@ using Svelto.ES.Legacy;
 /// </summary>
 internal sealed class LobbyFlow : IGuiScreen, IComponent
 {
-    internal enum bre
+    internal enum QueueState
     {
         NotQueued,
         RegistrationRequestSent,
@@ -20,7 +20,7 @@ internal sealed class LobbyFlow : IGuiScreen, IComponent
     internal GameRegistration altk;
 
     /// <summary>Sets the queue state.</summary>
-    public void aagf(bre state)
+    public void aagf(QueueState state)
     {
         _state = state;
     }
@@ -28,25 +28,25 @@ internal sealed class LobbyFlow : IGuiScreen, IComponent
     /// <summary>Kicked from a match: the player waits in the queue again.</summary>
     public void aagg()
     {
-        _state = bre.RegistrationRequestSent;
+        _state = QueueState.RegistrationRequestSent;
     }
 
     /// <summary>Whether a join reply is wanted: only while the screen waits in the queue.</summary>
     public bool aagk()
     {
-        return _active && _state == bre.RegistrationRequestSent;
+        return _active && _state == QueueState.RegistrationRequestSent;
     }
 
     /// <summary>A match was found.</summary>
     public void aags(int first, int second, int third)
     {
-        _state = bre.MatchFound;
+        _state = QueueState.MatchFound;
     }
 
     /// <summary>Leaves the queue and shows why in an error dialogue; OK runs onOk.</summary>
     public void aagt(string titleKey, string okKey, string reason, Action onOk)
     {
-        _state = bre.NotQueued;
+        _state = QueueState.NotQueued;
         ErrorWindow.ShowErrorWindow(new GenericErrorData(StringTableBase<StringTable>.Instance.GetString(titleKey), reason,
                                                          StringTableBase<StringTable>.Instance.GetString(okKey), onOk), null, false);
     }
@@ -89,7 +89,7 @@ internal sealed class LobbyFlow : IGuiScreen, IComponent
         _active = false;
         if (altk.IsRegisteringOrRegistered())
             altk.RequestDeregistration();
-        _state = bre.NotQueued;
+        _state = QueueState.NotQueued;
         return true;
     }
 
@@ -102,6 +102,6 @@ internal sealed class LobbyFlow : IGuiScreen, IComponent
         return _active;
     }
 
-    bre _state;
+    QueueState _state;
     bool _active;
 }

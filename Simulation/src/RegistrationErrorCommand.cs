@@ -102,7 +102,7 @@ internal sealed class RegistrationErrorCommand : Svelto.Command.ICommand
         isShowing = false;
         dialogue.Close();
         Object.Destroy(dialogue.gameObject);
-        RegistrationStatus.aagf(LobbyFlow.bre.RegistrationRequestSent);
+        RegistrationStatus.aagf(LobbyFlow.QueueState.RegistrationRequestSent);
         RegistrationService.RetryRegistration();
         PlayerPrefs.SetInt(ResourceStrings.Lookup(-700095266), 1);
     }
