@@ -26,12 +26,12 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<GarageSelectRequest, cd, IdHolder>();
         this.AddRelation<IPhotonOperation2, GarageSlotsRequest, GarageSlotRequestData>();
         this.AddRelation<GarageGetRequest, GarageSlotsAndDependenciesRequest>();
-        this.AddRelation<SellRobotRequest, bfh, uint>();
+        this.AddRelation<SellRobotRequest, SellRobotServiceRequest, uint>();
         this.AddRelation<SaveRobotRequest, RobotModelUploadTask, SaveRobotArgs>();
         this.AddRelation<GarageSlotLimitRequest, vy>();
         this.AddRelation<RenameSlotRequest, SetPlayerNameRequest, VersionedLabel>();
         this.AddRelation<DeleteSlotRequest, AssignMachineModelCommand, uint>();
-        this.AddRelation<GetAgencyRankRequest, an>();
+        this.AddRelation<GetAgencyRankRequest, GetAgencyRankServiceRequest>();
         this.AddRelation<uc, ServerLoginRequest>();
         this.AddRelation<ExposureRequest, ConfirmRequest, float>();
         this.AddRelation<SlotUpdateRequest, CreateRoomRequest, SlotUpdate>();
@@ -54,7 +54,7 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<IRequestBinding, ReadyRequest, uint>();
         this.AddRelation<IRequestAnswerHandler, SaveSettingsRequest, NamedValue>();
         this.AddRelation<IRequestOwner, GetRecentEventsRequest>();
-        this.AddRelation<SetFeaturedRequest, bs, uint>();
+        this.AddRelation<SetFeaturedRequest, SetFeaturedServiceRequest, uint>();
         this.AddRelation<HideFeaturedRequest, ProgressTrackedRequest, uint>();
         this.AddRelation<RestoreFeaturedRequest, StatusRequest, uint>();
         this.AddRelation<ILoadSlotRequest, LoadSlotStatesRequest, LoadSlotRequestInput>();

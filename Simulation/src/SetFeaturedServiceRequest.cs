@@ -4,11 +4,11 @@ using Svelto.ServiceLayer;
 /// <summary>
 /// Asks the game services to feature a robot of the shop; the reply holds whether it was, at index 0.
 /// </summary>
-internal sealed class bs : MessageServiceRequest, IAnswerOnComplete<bool>, IServiceRequest<uint>, SetFeaturedRequest, IServiceRequest
+internal sealed class SetFeaturedServiceRequest : MessageServiceRequest, IAnswerOnComplete<bool>, IServiceRequest<uint>, SetFeaturedRequest, IServiceRequest
 {
     uint _robotId;
 
-    public bs() : base(ResourceStrings.Lookup(-700104367), ResourceStrings.Lookup(-700075640))
+    public SetFeaturedServiceRequest() : base(ResourceStrings.Lookup(-700104367), ResourceStrings.Lookup(-700075640))
     {
     }
 

@@ -5,11 +5,11 @@ using Svelto.ServiceLayer;
 /// Sells the robot in a garage slot to the game services; the reply holds what the sale paid, at
 /// index 0.
 /// </summary>
-internal sealed class bfh : MessageServiceRequest, IAnswerOnComplete<uint>, IServiceRequest<uint>, SellRobotRequest, IServiceRequest
+internal sealed class SellRobotServiceRequest : MessageServiceRequest, IAnswerOnComplete<uint>, IServiceRequest<uint>, SellRobotRequest, IServiceRequest
 {
     uint _slot;
 
-    public bfh() : base(ResourceStrings.Lookup(-700098106), string.Empty)
+    public SellRobotServiceRequest() : base(ResourceStrings.Lookup(-700098106), string.Empty)
     {
     }
 

@@ -5,9 +5,9 @@ using Svelto.ServiceLayer;
 /// Asks the game services for the player's rank model: the reply holds the number of values at
 /// index 0, then the values, the first of them the rank points earned in all.
 /// </summary>
-internal sealed class an : MessageServiceRequest, IAnswerOnComplete<uint[]>, GetAgencyRankRequest, IServiceRequest
+internal sealed class GetAgencyRankServiceRequest : MessageServiceRequest, IAnswerOnComplete<uint[]>, GetAgencyRankRequest, IServiceRequest
 {
-    public an() : base(ResourceStrings.Lookup(-700098106), string.Empty)
+    public GetAgencyRankServiceRequest() : base(ResourceStrings.Lookup(-700098106), string.Empty)
     {
     }
 
