@@ -58,7 +58,7 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<HideFeaturedRequest, ProgressTrackedRequest, uint>();
         this.AddRelation<RestoreFeaturedRequest, StatusRequest, uint>();
         this.AddRelation<ILoadSlotRequest, LoadSlotStatesRequest, LoadSlotRequestInput>();
-        this.AddRelation<IUploadCurrentStateRequest, cav>();
+        this.AddRelation<IUploadCurrentStateRequest, UploadCurrentStateRequest>();
         this.AddRelation<SlotIndexRequest, SaveSlotRequest, SlotEntry>();
         this.AddRelation<ShopThumbnailLoadRequest, byb, string>();
         this.AddRelation<GarageThumbnailRequest, awr, ThumbnailDescriptor>();
@@ -72,8 +72,8 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<ConfigRequest, EmptyAnswerRequest>();
         this.AddRelation<zt, ItemCountsRequest, Dictionary<uint, uint>>();
         this.AddRelation<PingRelationSource, SnapshotDictionaryRequest, ProgressState>();
-        this.AddRelation<ReadSerialBurnAnswerRequest, qi>();
-        this.AddRelation<ReadRepairingPriceAnswerRequest, cm>();
+        this.AddRelation<ReadSerialBurnAnswerRequest, ReadSerialBurnServiceRequest>();
+        this.AddRelation<ReadRepairingPriceAnswerRequest, ReadRepairingPriceServiceRequest>();
         this.AddRelation<bwq, buu>();
         this.AddRelation<IGetGarageSlotRequest, GetGarageSlotRequest>();
         this.AddRelation<IRequestTag, PhotonStringArrayRequest, string>();

@@ -5,9 +5,9 @@ using Svelto.ServiceLayer;
 /// Asks the game services which serial pieces of the robot are burnt and how many: the reply holds
 /// the number of pieces at index 0, then each piece's id and count.
 /// </summary>
-internal sealed class qi : MessageServiceRequest, IAnswerOnComplete<ItemCountTable>, ReadSerialBurnAnswerRequest, IServiceRequest
+internal sealed class ReadSerialBurnServiceRequest : MessageServiceRequest, IAnswerOnComplete<ItemCountTable>, ReadSerialBurnAnswerRequest, IServiceRequest
 {
-    public qi() : base(ResourceStrings.Lookup(-700098106), string.Empty)
+    public ReadSerialBurnServiceRequest() : base(ResourceStrings.Lookup(-700098106), string.Empty)
     {
     }
 

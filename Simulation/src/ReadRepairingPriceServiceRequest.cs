@@ -5,9 +5,9 @@ using Svelto.ServiceLayer;
 /// Asks the game services for the price of repairing the burnt serial pieces; the request is done
 /// when the reply comes.
 /// </summary>
-internal sealed class cm : MessageServiceRequest, IAnswerOnComplete, ReadRepairingPriceAnswerRequest, IServiceRequest
+internal sealed class ReadRepairingPriceServiceRequest : MessageServiceRequest, IAnswerOnComplete, ReadRepairingPriceAnswerRequest, IServiceRequest
 {
-    public cm() : base(ResourceStrings.Lookup(-700098106), string.Empty)
+    public ReadRepairingPriceServiceRequest() : base(ResourceStrings.Lookup(-700098106), string.Empty)
     {
     }
 

@@ -5,9 +5,9 @@ using Svelto.ServiceLayer;
 /// Tells the game services the client's state is to be kept; the reply holds whether it was, at
 /// index 0.
 /// </summary>
-internal sealed class cav : MessageServiceRequest, IAnswerOnComplete<bool>, IUploadCurrentStateRequest, IServiceRequest
+internal sealed class UploadCurrentStateRequest : MessageServiceRequest, IAnswerOnComplete<bool>, IUploadCurrentStateRequest, IServiceRequest
 {
-    public cav() : base(ResourceStrings.Lookup(-700098106), string.Empty)
+    public UploadCurrentStateRequest() : base(ResourceStrings.Lookup(-700098106), string.Empty)
     {
     }
 
