@@ -56,7 +56,7 @@ internal sealed class RemoteSettings
 
 	public void FetchSettings(IServiceRequestFactory factory)
 	{
-		IServiceRequest request = factory.Create<axx>()
+		IServiceRequest request = factory.Create<IGetChatSettingsRequest>()
 			.SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<RequestOptions>(
 				delegate(RequestOptions options)
 				{

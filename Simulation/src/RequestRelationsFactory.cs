@@ -13,11 +13,11 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<IPhotonRequest2, FloatSettingRequest>();
         this.AddRelation<IInventoryAnswer, GetInventoryRequest>();
         this.AddRelation<IRequestTask, ResultListRequest>();
-        this.AddRelation<ITimeSpanRequest, cbs>();
+        this.AddRelation<ITimeSpanRequest, GetPremiumTimespanRequest>();
         this.AddRelation<GetCooldownsRequest, FetchIdMapRequest>();
-        this.AddRelation<axx, tw>();
+        this.AddRelation<IGetChatSettingsRequest, GetChatSettingsRequest>();
         this.AddRelation<ColorPaletteRequest2, ColorPaletteRequest>();
-        this.AddRelation<CompressRobotRequest, bbw, AssetVersion>();
+        this.AddRelation<CompressRobotRequest, GetRobotColorDataRequest, AssetVersion>();
         this.AddRelation<IAnswerableRequest, MachineColorRequest, MachineColorResponse>();
         this.AddRelation<CubeCountStateRequest, ProfileFetchRequest>();
         this.AddRelation<IAutoRegenHealthRequest, AutoRegenHealthSettingsRequest>();

@@ -7,11 +7,11 @@ using Svelto.ServiceLayer;
 /// under parameter 38 and the garage slot under 31, as the colour operations send them; the answer
 /// holds the data under 33.
 /// </summary>
-internal sealed class bbw : ServiceRequestBase2<byte[]>, IAnswerOnComplete<byte[]>, IServiceRequest<AssetVersion>, CompressRobotRequest, IServiceRequest
+internal sealed class GetRobotColorDataRequest : ServiceRequestBase2<byte[]>, IAnswerOnComplete<byte[]>, IServiceRequest<AssetVersion>, CompressRobotRequest, IServiceRequest
 {
     AssetVersion _asset;
 
-    public bbw() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
+    public GetRobotColorDataRequest() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
     {
     }
 

@@ -9,9 +9,9 @@ using Svelto.ServiceLayer;
 /// answers from there. The answer carries the name under parameter 2, the enabled flag under 7, the
 /// visible flag under 18 (the keys the save sends) and the settings' values under 1.
 /// </summary>
-internal sealed class tw : ServiceRequestBase2<RequestOptions>, IAnswerOnComplete<RequestOptions>, axx, IServiceRequest
+internal sealed class GetChatSettingsRequest : ServiceRequestBase2<RequestOptions>, IAnswerOnComplete<RequestOptions>, IGetChatSettingsRequest, IServiceRequest
 {
-    public tw() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
+    public GetChatSettingsRequest() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
     {
     }
 

@@ -8,13 +8,13 @@ using Svelto.Tasks;
 /// Asks the web services for the premium time the player has left (operation 15); parameter 1 of
 /// the answer holds it in seconds. Runs as a task of the loading batches.
 /// </summary>
-internal sealed class cbs : ServiceRequestBase2<TimeSpan>, IAnswerOnComplete<TimeSpan>, ITimeSpanRequest, IServiceRequest, IAbstractTask, ITask
+internal sealed class GetPremiumTimespanRequest : ServiceRequestBase2<TimeSpan>, IAnswerOnComplete<TimeSpan>, ITimeSpanRequest, IServiceRequest, IAbstractTask, ITask
 {
     Action<bool> onComplete;
 
     bool destroyOnComplete;
 
-    public cbs() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
+    public GetPremiumTimespanRequest() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
     {
     }
 
