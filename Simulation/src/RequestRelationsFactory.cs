@@ -22,8 +22,8 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<CubeCountStateRequest, ProfileFetchRequest>();
         this.AddRelation<IAutoRegenHealthRequest, AutoRegenHealthSettingsRequest>();
         this.AddRelation<IOperationRequest2, SyncColorMapRequest, RobotMap>();
-        this.AddRelation<GarageSlotGet, bmq>();
-        this.AddRelation<GarageSelectRequest, cd, IdHolder>();
+        this.AddRelation<GarageSlotGet, LoadCurrentMachineRequest>();
+        this.AddRelation<GarageSelectRequest, SetSelectedRobotRequest, IdHolder>();
         this.AddRelation<IPhotonOperation2, GarageSlotsRequest, GarageSlotRequestData>();
         this.AddRelation<GarageGetRequest, GarageSlotsAndDependenciesRequest>();
         this.AddRelation<SellRobotRequest, SellRobotServiceRequest, uint>();
@@ -44,7 +44,7 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<IUintServiceRequest, CachedRoomRequest, uint>();
         this.AddRelation<IPurchaseRequest, RobotShopPurchaseTask, RobotShopTransaction2>();
         this.AddRelation<PlacementSlot, ServerJoinRequest, FrameCounters>();
-        this.AddRelation<cck, bxl, uint>();
+        this.AddRelation<IDeleteGarageSlotRequest, DeleteGarageSlotRequest, uint>();
         this.AddRelation<ILevelDataReceiver, SaveLevelRequest, ItemRecord>();
         this.AddRelation<IStatsListener, GetPlayerStatsRequest>();
         this.AddRelation<CollectEarningsRequest, GetPlayerStatsRequest2>();

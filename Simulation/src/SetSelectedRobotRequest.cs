@@ -7,11 +7,11 @@ using Svelto.ServiceLayer;
 /// Tells the web services which garage slot is selected (operation 44, slot under parameter 45);
 /// the answer names the slot the server now has selected.
 /// </summary>
-internal sealed class cd : ServiceRequestBase2<IdHolder>, IAnswerOnComplete<IdHolder>, IServiceRequest<IdHolder>, GarageSelectRequest, IServiceRequest
+internal sealed class SetSelectedRobotRequest : ServiceRequestBase2<IdHolder>, IAnswerOnComplete<IdHolder>, IServiceRequest<IdHolder>, GarageSelectRequest, IServiceRequest
 {
     uint slotId;
 
-    public cd() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
+    public SetSelectedRobotRequest() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
     {
     }
 

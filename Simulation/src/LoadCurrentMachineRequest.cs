@@ -9,7 +9,7 @@ using Svelto.ServiceLayer;
 /// 56, robot data 49, tier 50, cube count 51, weapon order 52. The slot is cached in
 /// CachedGameData.garageSlots and answered as a snapshot.
 /// </summary>
-internal sealed class bmq : ServiceRequestBase2<GarageSlotSnapshot>, IAnswerOnComplete<GarageSlotSnapshot>, GarageSlotGet, IServiceRequest
+internal sealed class LoadCurrentMachineRequest : ServiceRequestBase2<GarageSlotSnapshot>, IAnswerOnComplete<GarageSlotSnapshot>, GarageSlotGet, IServiceRequest
 {
     event Action<bool> onComplete;
 
@@ -17,7 +17,7 @@ internal sealed class bmq : ServiceRequestBase2<GarageSlotSnapshot>, IAnswerOnCo
 
     public float progress { get; private set; }
 
-    public bmq() : base(ResourceStrings.Lookup(-700098106), ResourceStrings.Lookup(-700085281), 3)
+    public LoadCurrentMachineRequest() : base(ResourceStrings.Lookup(-700098106), ResourceStrings.Lookup(-700085281), 3)
     {
     }
 

@@ -7,11 +7,11 @@ using Svelto.ServiceLayer;
 /// Deletes a garage slot on the web services (operation 39), the slot under parameter 45 as the
 /// garage operations send it. The slot leaves CachedGameData.garageSlots once the server agrees.
 /// </summary>
-internal sealed class bxl : ServiceRequestBase, IAnswerOnComplete, IServiceRequest<uint>, cck, IServiceRequest
+internal sealed class DeleteGarageSlotRequest : ServiceRequestBase, IAnswerOnComplete, IServiceRequest<uint>, IDeleteGarageSlotRequest, IServiceRequest
 {
     uint _slotId;
 
-    public bxl() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
+    public DeleteGarageSlotRequest() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
     {
     }
 
