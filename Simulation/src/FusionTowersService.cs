@@ -41,7 +41,7 @@ internal sealed class FusionTowersService : IDependencyAware
 
   private void LoadTowersData ()
   {
-    cdo request = this.ServiceRequestFactory.Create<cdo>();
+    ILoadFusionTowerUpgradeDataRequest request = this.ServiceRequestFactory.Create<ILoadFusionTowerUpgradeDataRequest>();
     // The answer has no error callback, so a failure leaves towersData null.
     ServiceAnswer<FusionTowersData> answer = new ServiceAnswer<FusionTowersData>(delegate(FusionTowersData data)
     {

@@ -28,7 +28,7 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<GarageGetRequest, GarageSlotsAndDependenciesRequest>();
         this.AddRelation<SellRobotRequest, SellRobotServiceRequest, uint>();
         this.AddRelation<SaveRobotRequest, RobotModelUploadTask, SaveRobotArgs>();
-        this.AddRelation<GarageSlotLimitRequest, vy>();
+        this.AddRelation<GarageSlotLimitRequest, LoadGarageSlotLimitRequest>();
         this.AddRelation<RenameSlotRequest, SetPlayerNameRequest, VersionedLabel>();
         this.AddRelation<DeleteSlotRequest, AssignMachineModelCommand, uint>();
         this.AddRelation<GetAgencyRankRequest, GetAgencyRankServiceRequest>();
@@ -95,7 +95,7 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<bpl, FetchShipStatsRequest>();
         this.AddRelation<IRobotDragRequest, FindRobotDragDataRequest>();
         this.AddRelation<GetPlayerNameRequest, GameStartRequest>();
-        this.AddRelation<cdo, bxg>();
+        this.AddRelation<ILoadFusionTowerUpgradeDataRequest, LoadFusionTowerUpgradeDataRequest>();
         this.AddRelation<ILeagueStateRequest, LeagueStateRequest>();
         this.AddRelation<CubeSummaryRequest, ServerTimeRequest>();
         this.AddRelation<IStatusRequest, HealingSpaceAssistRequest>();
@@ -104,7 +104,7 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<ILoadLevelUpRequest, ProfileSyncRequest>();
         this.AddRelation<GetLeagueParametersRequest, UintPairRequest>();
         this.AddRelation<IPhotonRequest, GameStateRequest>();
-        this.AddRelation<LeagueRewardsRequest, bms>();
+        this.AddRelation<LeagueRewardsRequest, LoadLastGameLeagueChangeRequest>();
         this.AddRelation<RewardDataRequest, az>();
         this.AddRelation<DeathInfoRequest, CounterRequest>();
     }

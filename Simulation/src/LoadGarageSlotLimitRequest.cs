@@ -7,9 +7,9 @@ using Svelto.ServiceLayer;
 /// Asks the web services how many garage slots the player may have (operation 60); the answer holds
 /// the limit under parameter 1.
 /// </summary>
-internal sealed class vy : ServiceRequestBase2<uint>, IAnswerOnComplete<uint>, GarageSlotLimitRequest, IServiceRequest
+internal sealed class LoadGarageSlotLimitRequest : ServiceRequestBase2<uint>, IAnswerOnComplete<uint>, GarageSlotLimitRequest, IServiceRequest
 {
-    public vy() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
+    public LoadGarageSlotLimitRequest() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
     {
     }
 

@@ -7,9 +7,9 @@ using Svelto.ServiceLayer;
 /// Asks the web services for the fusion towers' upgrade data (operation 55). Parameter 1 maps each
 /// tower count to its upgrade, parameters 2 and 3 hold the minutes between which the bonus grows.
 /// </summary>
-internal sealed class bxg : ServiceRequestBase2<FusionTowersData>, IAnswerOnComplete<FusionTowersData>, cdo, IServiceRequest
+internal sealed class LoadFusionTowerUpgradeDataRequest : ServiceRequestBase2<FusionTowersData>, IAnswerOnComplete<FusionTowersData>, ILoadFusionTowerUpgradeDataRequest, IServiceRequest
 {
-    public bxg() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
+    public LoadFusionTowerUpgradeDataRequest() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
     {
     }
 

@@ -8,9 +8,9 @@ using Svelto.ServiceLayer;
 /// holds, under parameters 1 to 7, the league before, the experience, the league now, the score,
 /// whether the season is active, whether rewards wait to be collected, and the ratio.
 /// </summary>
-internal sealed class bms : ServiceRequestBase2<PlayerStats>, IAnswerOnComplete<PlayerStats>, LeagueRewardsRequest, IServiceRequest
+internal sealed class LoadLastGameLeagueChangeRequest : ServiceRequestBase2<PlayerStats>, IAnswerOnComplete<PlayerStats>, LeagueRewardsRequest, IServiceRequest
 {
-    public bms() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
+    public LoadLastGameLeagueChangeRequest() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
     {
     }
 
