@@ -38,7 +38,7 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<IRoomRequest, RoomRequest>();
         this.AddRelation<WeaponStatsRequest2, WeaponStatsRequest>();
         this.AddRelation<IPowerBarSettingsRequest, PowerBarSettingsRequest>();
-        this.AddRelation<GetBoosterStatsDataRequest, btz>();
+        this.AddRelation<GetBoosterStatsDataRequest, LoadBoosterStatsDataRequest>();
         this.AddRelation<ConsoleCommandRequest, FetchFlagsRequest>();
         this.AddRelation<MachineServiceRequest, WorldDataRequest, MachineRequestData>();
         this.AddRelation<IUintServiceRequest, CachedRoomRequest, uint>();
@@ -105,7 +105,7 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<GetLeagueParametersRequest, UintPairRequest>();
         this.AddRelation<IPhotonRequest, GameStateRequest>();
         this.AddRelation<LeagueRewardsRequest, LoadLastGameLeagueChangeRequest>();
-        this.AddRelation<RewardDataRequest, az>();
+        this.AddRelation<RewardDataRequest, UpdateLeagueBadgesAwardedRequest>();
         this.AddRelation<DeathInfoRequest, CounterRequest>();
     }
 }

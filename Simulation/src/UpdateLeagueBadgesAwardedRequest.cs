@@ -8,9 +8,9 @@ using Svelto.ServiceLayer;
 /// says whether a new badge is awarded (parameter 1), its index (2) and whether its screen is shown
 /// (3).
 /// </summary>
-internal sealed class az : ServiceRequestBase2<StateFlags>, IAnswerOnComplete<StateFlags>, RewardDataRequest, IServiceRequest
+internal sealed class UpdateLeagueBadgesAwardedRequest : ServiceRequestBase2<StateFlags>, IAnswerOnComplete<StateFlags>, RewardDataRequest, IServiceRequest
 {
-    public az() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
+    public UpdateLeagueBadgesAwardedRequest() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
     {
     }
 

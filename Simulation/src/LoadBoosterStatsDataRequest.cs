@@ -7,9 +7,9 @@ using Svelto.ServiceLayer;
 /// Asks the web services for the boosters' stats (operation 73). Parameter 1 maps each booster id
 /// to its properties; a booster refills by its refill bonus per second.
 /// </summary>
-internal sealed class btz : ServiceRequestBase2<Dictionary<uint, BoosterStatsData>>, IAnswerOnComplete<Dictionary<uint, BoosterStatsData>>, GetBoosterStatsDataRequest, IServiceRequest
+internal sealed class LoadBoosterStatsDataRequest : ServiceRequestBase2<Dictionary<uint, BoosterStatsData>>, IAnswerOnComplete<Dictionary<uint, BoosterStatsData>>, GetBoosterStatsDataRequest, IServiceRequest
 {
-    public btz() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
+    public LoadBoosterStatsDataRequest() : base(ResourceStrings.Lookup(-700098106), string.Empty, 0)
     {
     }
 
