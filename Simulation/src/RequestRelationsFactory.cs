@@ -60,15 +60,15 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<ILoadSlotRequest, LoadSlotStatesRequest, LoadSlotRequestInput>();
         this.AddRelation<IUploadCurrentStateRequest, UploadCurrentStateRequest>();
         this.AddRelation<SlotIndexRequest, SaveSlotRequest, SlotEntry>();
-        this.AddRelation<ShopThumbnailLoadRequest, byb, string>();
-        this.AddRelation<GarageThumbnailRequest, awr, ThumbnailDescriptor>();
+        this.AddRelation<ShopThumbnailLoadRequest, ShopThumbnailLoadServiceRequest, string>();
+        this.AddRelation<GarageThumbnailRequest, GarageThumbnailServiceRequest, ThumbnailDescriptor>();
         this.AddRelation<IDataRequest, SaveImageRequest, ImageSaveData>();
         this.AddRelation<IProgressObservable, ServerRangeRequest, bool>();
         this.AddRelation<HintFlagsLoadRequest, ReadSaveFileRequest>();
         this.AddRelation<HintFlagsRequest, SaveFileRequest, byte[]>();
         this.AddRelation<PlayerLevelRequest, GetUintArrayRequest>();
         this.AddRelation<IListRequest, UintListServiceRequest>();
-        this.AddRelation<ConfigUpdateRequest, cb, FiringStub>();
+        this.AddRelation<ConfigUpdateRequest, ConfigUpdateServiceRequest, FiringStub>();
         this.AddRelation<ConfigRequest, EmptyAnswerRequest>();
         this.AddRelation<zt, ItemCountsRequest, Dictionary<uint, uint>>();
         this.AddRelation<PingRelationSource, SnapshotDictionaryRequest, ProgressState>();

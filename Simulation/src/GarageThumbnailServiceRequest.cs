@@ -6,7 +6,7 @@ using UnityEngine;
 /// Loads a garage thumbnail saved on this machine: the one saved this session by its key, else the
 /// PNG file SaveImageRequest wrote. With neither, the request fails, so the caller can fall back.
 /// </summary>
-internal sealed class awr : IAnswerOnComplete<Texture2D>, IServiceRequest<ThumbnailDescriptor>, GarageThumbnailRequest, IServiceRequest
+internal sealed class GarageThumbnailServiceRequest : IAnswerOnComplete<Texture2D>, IServiceRequest<ThumbnailDescriptor>, GarageThumbnailRequest, IServiceRequest
 {
     ThumbnailDescriptor _descriptor;
 

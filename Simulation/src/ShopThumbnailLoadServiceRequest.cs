@@ -7,7 +7,7 @@ using UnityEngine;
 /// Downloads a robot shop thumbnail by its key and answers it as a texture; a download that fails
 /// reaches the failed callback.
 /// </summary>
-internal sealed class byb : IAnswerOnComplete<Texture2D>, IServiceRequest<string>, ShopThumbnailLoadRequest, IServiceRequest
+internal sealed class ShopThumbnailLoadServiceRequest : IAnswerOnComplete<Texture2D>, IServiceRequest<string>, ShopThumbnailLoadRequest, IServiceRequest
 {
     string _key;
 

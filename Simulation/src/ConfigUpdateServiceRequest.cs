@@ -2,7 +2,7 @@
 /// The request RequestRelationsFactory relates to ConfigUpdateRequest. Nothing creates a
 /// ConfigUpdateRequest, and the FiringStub it takes holds nothing, so running it does nothing.
 /// </summary>
-internal sealed class cb : ConfigUpdateRequest, Svelto.ServiceLayer.IServiceRequest<FiringStub>, Svelto.ServiceLayer.IServiceRequest
+internal sealed class ConfigUpdateServiceRequest : ConfigUpdateRequest, Svelto.ServiceLayer.IServiceRequest<FiringStub>, Svelto.ServiceLayer.IServiceRequest
 {
     public void Inject(FiringStub stub)
     {
