@@ -356,7 +356,7 @@ internal sealed class CubeCartInventory : IDependencyAware
 		loadingScreen.name = ResourceStrings.Lookup(-700109029);
 		loadingScreen.SetActive(true);
 		loadingScreen.GetComponent<GenericLoadingScreen>().text = StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700104686));
-		zt request = ServiceRequests.Create<zt, Dictionary<uint, uint>>(packedItems);
+		IItemCountsRequest request = ServiceRequests.Create<IItemCountsRequest, Dictionary<uint, uint>>(packedItems);
 		request.SetAnswer(new ServiceAnswer<IndexMap>(new Action<IndexMap>(context.HandleResponse), new Action<ServiceBehaviour>((ServiceBehaviour behaviour) =>
 		{
 			OnPurchaseFailed(behaviour, StringTableBase<StringTable>.Instance.GetString(ResourceStrings.Lookup(-700103726)));

@@ -11,7 +11,7 @@ using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 using Svelto.Tasks;
 
-internal sealed class CubeDataRequest : ServerRequest, IAnswerOnComplete<Dictionary<CubeTypeID, WeaponStats>>, es
+internal sealed class CubeDataRequest : ServerRequest, IAnswerOnComplete<Dictionary<CubeTypeID, WeaponStats>>, ICubeDataRequest
 {
   public CubeDataRequest() : base(ResourceStrings.Lookup(-700098106), ResourceStrings.Lookup(-700084650), 3)
   {

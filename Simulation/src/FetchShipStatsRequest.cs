@@ -15,7 +15,7 @@ using UnityEngine;
 /// Service request for the ship stat block (operation code 54). Results are cached in
 /// CachedGameData.gameConfig, and later executions can be answered from that cache.
 /// </summary>
-internal sealed class FetchShipStatsRequest : ServerRequest, IAnswerOnComplete<StatsSnapshot>, bpl, IServiceRequest, IAbstractTask, ITask
+internal sealed class FetchShipStatsRequest : ServerRequest, IAnswerOnComplete<StatsSnapshot>, IFetchShipStatsRequest, IServiceRequest, IAbstractTask, ITask
 {
     Action<bool> onComplete;
     bool _isDone;

@@ -7,7 +7,7 @@ using Svelto.ServiceLayer;
 /// Sends item counts and parses the returned counts and currency balances, caching both in
 /// CachedGameData.
 /// </summary>
-internal sealed class ItemCountsRequest : ServiceRequestBase2<IndexMap>, IAnswerOnComplete<IndexMap>, IServiceRequest<Dictionary<uint, uint>>, zt
+internal sealed class ItemCountsRequest : ServiceRequestBase2<IndexMap>, IAnswerOnComplete<IndexMap>, IServiceRequest<Dictionary<uint, uint>>, IItemCountsRequest
 {
     private Dictionary<uint, uint> _counts;
 

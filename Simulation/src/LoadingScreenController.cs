@@ -26,7 +26,7 @@ internal sealed class LoadingScreenController
     // The answers carry no success callback, so only the error path is handled here; the results
     // are not used in this method.
     parallelTaskCollection.Add(requestFactory.Create<BalanceItemCatalog>().SetAnswer(new ServiceAnswer<BalanceSnapshot>(null, onError)) as ITask);
-    parallelTaskCollection.Add(requestFactory.Create<es>().SetAnswer(new ServiceAnswer<Dictionary<CubeTypeID, WeaponStats>>(null, onError)) as ITask);
+    parallelTaskCollection.Add(requestFactory.Create<ICubeDataRequest>().SetAnswer(new ServiceAnswer<Dictionary<CubeTypeID, WeaponStats>>(null, onError)) as ITask);
     parallelTaskCollection.Add(requestFactory.Create<IInventoryAnswer>().SetAnswer(new ServiceAnswer<Dictionary<uint, VersionedName2>>(null, onError)) as ITask);
     parallelTaskCollection.Add(requestFactory.Create<ICubeTypesRequest>().SetAnswer(new ServiceAnswer<Dictionary<CubeTypeID, CubeInfo>>(null, onError)) as ITask);
     parallelTaskCollection.Add(requestFactory.Create<IOperationSource>().SetAnswer(new ServiceAnswer<ComponentListHolder>(null, onError)) as ITask);
@@ -50,7 +50,7 @@ internal sealed class LoadingScreenController
 
     ParallelTaskCollection parallelTask = new ParallelTaskCollection();
     parallelTask.Add(requestFactory.Create<IOverclockerLevelsRequest>().SetAnswer(new ServiceAnswer<Dictionary<uint, OverclockerLevelData>>(null, onError)) as ITask);
-    parallelTask.Add(requestFactory.Create<bpl>().SetAnswer(new ServiceAnswer<StatsSnapshot>(null, onError)) as ITask);
+    parallelTask.Add(requestFactory.Create<IFetchShipStatsRequest>().SetAnswer(new ServiceAnswer<StatsSnapshot>(null, onError)) as ITask);
     parallelTask.Add(requestFactory.Create<LevelUpRequest>().SetAnswer(new ServiceAnswer<List<LevelUpData>>(null, onError)) as ITask);
     parallelTask.Add(requestFactory.Create<IProgressObservable>().SetAnswer(new ServiceAnswer<uint[]>(null, onError)) as ITask);
     parallelTask.Add(requestFactory.Create<ITimeSpanRequest>().SetAnswer(new ServiceAnswer<TimeSpan>(null, onError)) as ITask);

@@ -6,7 +6,7 @@ internal class RequestRelationsFactory : ServiceRequestFactory
     public RequestRelationsFactory()
     {
         this.AddRelation<ICubeTypesRequest, CubeTypesRequest>();
-        this.AddRelation<es, CubeDataRequest>();
+        this.AddRelation<ICubeDataRequest, CubeDataRequest>();
         this.AddRelation<LevelUpRequest, LevelUpRequest2>();
         this.AddRelation<BalanceItemCatalog, BalanceRequest>();
         this.AddRelation<IPhotonRequest3, FetchPlayerStatsRequest>();
@@ -32,7 +32,7 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<RenameSlotRequest, SetPlayerNameRequest, VersionedLabel>();
         this.AddRelation<DeleteSlotRequest, AssignMachineModelCommand, uint>();
         this.AddRelation<GetAgencyRankRequest, GetAgencyRankServiceRequest>();
-        this.AddRelation<uc, ServerLoginRequest>();
+        this.AddRelation<IClaimPlayerRewardRequest, ServerLoginRequest>();
         this.AddRelation<ExposureRequest, ConfirmRequest, float>();
         this.AddRelation<SlotUpdateRequest, CreateRoomRequest, SlotUpdate>();
         this.AddRelation<IRoomRequest, RoomRequest>();
@@ -70,7 +70,7 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<IListRequest, UintListServiceRequest>();
         this.AddRelation<ConfigUpdateRequest, ConfigUpdateServiceRequest, FiringStub>();
         this.AddRelation<ConfigRequest, EmptyAnswerRequest>();
-        this.AddRelation<zt, ItemCountsRequest, Dictionary<uint, uint>>();
+        this.AddRelation<IItemCountsRequest, ItemCountsRequest, Dictionary<uint, uint>>();
         this.AddRelation<PingRelationSource, SnapshotDictionaryRequest, ProgressState>();
         this.AddRelation<ReadSerialBurnAnswerRequest, ReadSerialBurnServiceRequest>();
         this.AddRelation<ReadRepairingPriceAnswerRequest, ReadRepairingPriceServiceRequest>();
@@ -92,7 +92,7 @@ internal class RequestRelationsFactory : ServiceRequestFactory
         this.AddRelation<PurchaseRequest, PlayerIOMessageRequest, string>();
         this.AddRelation<zu, aws>();
         this.AddRelation<IOverclockerLevelsRequest, OverclockerLevelsRequest>();
-        this.AddRelation<bpl, FetchShipStatsRequest>();
+        this.AddRelation<IFetchShipStatsRequest, FetchShipStatsRequest>();
         this.AddRelation<IRobotDragRequest, FindRobotDragDataRequest>();
         this.AddRelation<GetPlayerNameRequest, GameStartRequest>();
         this.AddRelation<ILoadFusionTowerUpgradeDataRequest, LoadFusionTowerUpgradeDataRequest>();

@@ -4,7 +4,7 @@ using Svelto.ServiceLayer;
 /// Sends "claim_player_reward" and reports the first boolean of the reply through the answer given
 /// to SetAnswer.
 /// </summary>
-internal sealed class ServerLoginRequest : MessageServiceRequest, IAnswerOnComplete<bool>, uc
+internal sealed class ServerLoginRequest : MessageServiceRequest, IAnswerOnComplete<bool>, IClaimPlayerRewardRequest
 {
     bool _claimed;
 

@@ -1,0 +1,6 @@
+/// <summary>
+/// Service request that answers with StatsSnapshot.
+/// </summary>
+internal interface IFetchShipStatsRequest : Svelto.ServiceLayer.IAnswerOnComplete<StatsSnapshot>, Svelto.ServiceLayer.IServiceRequest
+{
+}
