@@ -2,7 +2,7 @@ using SocialServiceLayer;
 /// <summary>
 /// Passes the text of an incoming start-friend-chat event on to the registered callback.
 /// </summary>
-internal sealed class FriendChatHandler : EventHandlerBase<string>, adg
+internal sealed class FriendChatHandler : EventHandlerBase<string>, StartFriendChatEvent
 {
 
     public FriendChatHandler()

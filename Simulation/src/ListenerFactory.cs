@@ -11,19 +11,19 @@ internal sealed class ListenerFactory : ModuleBase, IHandlerFactory2
     public ListenerFactory()
     {
         // Each interface may be registered only once; Dictionary.Add throws on a duplicate key.
-        RegisterListener<FriendsListChangedEvent, tj>();
+        RegisterListener<FriendsListChangedEvent, FriendStatusChangedHandler>();
         RegisterListener<FriendInviteEvent, FriendInviteAcceptedHandler>();
         RegisterListener<FriendUnfriendedEvent, FriendInviteCancelledHandler>();
-        RegisterListener<adg, FriendChatHandler>();
+        RegisterListener<StartFriendChatEvent, FriendChatHandler>();
         RegisterListener<FriendsUpdatedEvent, FriendInviteReceivedHandler>();
         RegisterListener<FriendBlockedEvent, FriendRemovedEventHandler>();
-        RegisterListener<FriendsRefreshedEvent, apb>();
+        RegisterListener<FriendsRefreshedEvent, FriendListRefreshedHandler>();
         RegisterListener<FriendAddedEvent, PersonalInvitationDeclinedService>();
         RegisterListener<IEventReceiver2, PhotonCloneEventHandler>();
         RegisterListener<IEventSubscriber, PlatoonDisbandedHandler>();
         RegisterListener<IEventMarker, PlatoonIdealLobbyChangedHandler>();
         RegisterListener<ISocialEventHandler, PlatoonInviteCancelledHandler>();
-        RegisterListener<aoe, bvp>();
+        RegisterListener<PlatoonRefreshedEvent, PlatoonRefreshedHandler>();
         RegisterListener<ISocialHandler, PlatoonInviteHandler>();
         RegisterListener<IPhotonEventHandler, PlatoonMemberLeftHandler>();
         RegisterListener<ISocialEventListener, PlatoonMemberStatusHandler>();

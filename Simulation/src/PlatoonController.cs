@@ -402,7 +402,7 @@ internal sealed class PlatoonController : Svelto.Context.IWaitForFrameworkDestru
 		this.friendsFacade.Bind<IEventReceiver2, Party>(this.OnPlatoonChangedNotification);
 		this.friendsFacade.Bind<IEventSubscriber, Party>(this.OnSubscriberNotification);
 		this.friendsFacade.Bind<IEventMarker, Party>(this.ApplyPlatoonWithRoom);
-		this.friendsFacade.Bind<aoe, Party>(delegate(Party platoon)
+		this.friendsFacade.Bind<PlatoonRefreshedEvent, Party>(delegate(Party platoon)
 		{
 			this.platoonLayout.UpdatePlatoon(PlatoonController.GetLocalUserName(), platoon);
 		});

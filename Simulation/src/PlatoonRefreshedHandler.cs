@@ -5,7 +5,7 @@ using SocialServiceLayer.Photon;
 /// The server sent the player's platoon anew (16 its id, 17 its leader, 14 its lobby, 7 the
 /// members, 18 their statuses): it replaces the session's platoon and listeners get a copy.
 /// </summary>
-internal sealed class bvp : EventHandlerBase<Party>, aoe
+internal sealed class PlatoonRefreshedHandler : EventHandlerBase<Party>, PlatoonRefreshedEvent
 {
     public override SocialEventCode GetEventCode()
     {

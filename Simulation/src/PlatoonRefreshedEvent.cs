@@ -1,6 +1,6 @@
 /// <summary>
 /// Handler of the platoon sent anew by the server: the platoon.
 /// </summary>
-internal interface aoe : IEventHandler<Party>, IEventHandler2
+internal interface PlatoonRefreshedEvent : IEventHandler<Party>, IEventHandler2
 {
 }

@@ -6,7 +6,7 @@ using SocialServiceLayer.Photon;
 /// A friend went on- or offline (parameter 1 the friend, 2 whether online): the friend's entry
 /// follows and listeners get the friend list.
 /// </summary>
-internal sealed class tj : EventHandlerBase<IList<PayloadEnvelope>>, FriendsListChangedEvent
+internal sealed class FriendStatusChangedHandler : EventHandlerBase<IList<PayloadEnvelope>>, FriendsListChangedEvent
 {
     public override SocialEventCode GetEventCode()
     {

@@ -1,6 +1,6 @@
 /// <summary>
 /// Handler of a friend starting a chat: the friend.
 /// </summary>
-internal interface adg : IEventHandler<string>, IEventHandler2
+internal interface StartFriendChatEvent : IEventHandler<string>, IEventHandler2
 {
 }

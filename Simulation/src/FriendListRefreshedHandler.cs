@@ -6,7 +6,7 @@ using SocialServiceLayer.Photon;
 /// The server sent the friend list anew (parameter 5): it replaces the session's list and
 /// listeners get it.
 /// </summary>
-internal sealed class apb : EventHandlerBase<IList<PayloadEnvelope>>, FriendsRefreshedEvent
+internal sealed class FriendListRefreshedHandler : EventHandlerBase<IList<PayloadEnvelope>>, FriendsRefreshedEvent
 {
     public override SocialEventCode GetEventCode()
     {
