@@ -27,7 +27,7 @@ internal class GameplayEventListener : IDependencyAware, IWaitForFrameworkDestru
     private EntityDispatcher actionDispatcher;
     private CommandFactory2 commandFactory;
     private TargetRegistry targetFilter;
-    private h boosts;
+    private OwnerDestroyedCubeCostTracker boosts;
     private BaseBonusTracker upgrades;
     private HealCubesBonusTracker assignments;
     private EventBus clientEvents;
@@ -116,7 +116,7 @@ internal class GameplayEventListener : IDependencyAware, IWaitForFrameworkDestru
     }
 
 	[Svelto.IoC.Inject]
-    public h Boosts
+    public OwnerDestroyedCubeCostTracker Boosts
     {
         private get
         {

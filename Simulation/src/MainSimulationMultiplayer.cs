@@ -30,7 +30,7 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         container.BindSelf<CommandRouter>();
         container.BindSelf<ScoreTracker>();
         container.BindSelf<GameplayEventListener>();
-        container.BindSelf<h>();
+        container.BindSelf<OwnerDestroyedCubeCostTracker>();
         container.BindSelf<ct>();
         container.BindSelf<BaseBonusTracker>();
         container.BindSelf<HealCubesBonusTracker>();

@@ -41,7 +41,7 @@ internal sealed class ProgressTimer : IDependencyAware, Svelto.Context.IWaitForF
 	/// </summary>
 	public ProgressTimer()
 	{
-		this.countdown = new e();
+		this.countdown = new SecondsCountdown();
 		this.frameTimer = new CountdownTimer4();
 		this.isReady = true;
 		this.onTick = new System.Action<int>(IgnoreTick);
@@ -352,7 +352,7 @@ internal sealed class ProgressTimer : IDependencyAware, Svelto.Context.IWaitForF
 	{
 	}
 
-	private e countdown;
+	private SecondsCountdown countdown;
 
 	private CountdownTimer4 frameTimer;
 

@@ -8,7 +8,7 @@ using Svelto.IoC;
 /// kept until a forced event (the robot destroyed) returns that shooter's total once; cnl drops
 /// what is kept when the local player is reset.
 /// </summary>
-internal sealed class h
+internal sealed class OwnerDestroyedCubeCostTracker
 {
     private Dictionary<int, uint> pending = new Dictionary<int, uint>();
 

@@ -5,7 +5,7 @@ using System;
 /// starts; each tick takes one second off and reports what is left; at zero it completes and
 /// reports the seconds it ran.
 /// </summary>
-internal sealed class e
+internal sealed class SecondsCountdown
 {
 	private float remaining;
 
