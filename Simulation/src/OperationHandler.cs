@@ -4,7 +4,7 @@ using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 using Utility;
 
-	internal abstract class OperationHandler<T> : pr<T> where T : ResponseData
+	internal abstract class OperationHandler<T> : PhotonRequestBase<T> where T : ResponseData
 {
     public OperationHandler(string name, string key, int code) : base(name, key, code)
     {

@@ -7,13 +7,13 @@ using Svelto.ServiceLayer;
 /// behaviour (a T, AlertController) that the failed callback receives: its level is the return
 /// code of an error response, its exception the one that stopped the request.
 /// </summary>
-internal abstract class pr<T> : PendingOperation, IServiceRequest where T : ResponseData
+internal abstract class PhotonRequestBase<T> : PendingOperation, IServiceRequest where T : ResponseData
 {
     protected IServiceFailedAnswer serviceAnswer;
 
     protected T AlertController;
 
-    protected pr(string name, string key, int code)
+    protected PhotonRequestBase(string name, string key, int code)
     {
         AlertController = (T)Activator.CreateInstance(typeof(T), name, key, code);
     }
