@@ -1,4 +1,4 @@
-internal sealed class MothershipToggle : vs
+internal sealed class MothershipToggle : IScreenToggle
 {
 	private Mothership.MothershipPropActivator propActivator;
 

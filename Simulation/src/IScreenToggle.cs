@@ -1,7 +1,7 @@
 /// <summary>
 /// A part of the garage that is switched on and off with the screen showing it.
 /// </summary>
-internal interface vs
+internal interface IScreenToggle
 {
     bool IsActive();
 
