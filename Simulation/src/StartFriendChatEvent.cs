@@ -1,0 +1,6 @@
+/// <summary>
+/// Handler of a friend starting a chat: the friend.
+/// </summary>
+internal interface StartFriendChatEvent : IEventHandler<string>, IEventHandler2
+{
+}
