@@ -881,13 +881,13 @@ internal sealed class GameRegistration : IDependencyAware, IWaitForFrameworkDest
     }
 
     /// <summary>
-    /// If the last room and mode are still available, the UDP session is only reset. Otherwise a
-    /// new match is requested.
+    /// If the last room is wrong for the party or mode, the connection is dropped through
+    /// ResetSession instead of reused. Otherwise a match is requested at once.
     /// </summary>
     private void ReconnectToGame()
     {
         Console.Log("Reconnect to game");
-        if (TimeParser.IsModeAvailable(RoomManager.Instance().GetCurrentRoomId(), RoomManager.Instance().GetCurrentGameMode()))
+        if (TimeParser.IsWrongRoom(RoomManager.Instance().GetCurrentRoomId(), RoomManager.Instance().GetCurrentGameMode()))
         {
             Console.Log(string.Format("Last destination: {0} - {1} - causing not reconnecting but requesting new match", RoomManager.Instance().GetCurrentRoomId(), RoomManager.Instance().GetCurrentGameMode()));
             ResetSession();

@@ -10,8 +10,7 @@ internal interface ILobbyService
 	void ConnectToLobby(PlayerEvriVex.Client client, string roomId, System.Action<string, GameModeType> onConnected);
 	void JoinGameMode(PlayerEvriVex.Client client, GameModeType gameMode, string roomId, System.Action<string> onJoined);
 	/// <summary>
-	/// Ask this before JoinGameMode, so that a mode that cannot be entered for that room is not
-	/// requested.
+	/// True when the room is wrong: a party room id mismatch, an empty id, or a mode mismatch.
 	/// </summary>
-	bool IsModeAvailable(string roomId, GameModeType gameMode);
+	bool IsWrongRoom(string roomId, GameModeType gameMode);
 }

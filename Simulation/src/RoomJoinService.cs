@@ -63,7 +63,7 @@ internal sealed class RoomJoinService : ILobbyService
     /// Returns true when the caller should treat the room as wrong: either a party room id
     /// mismatch, or an empty id, or a mode mismatch.
     /// </summary>
-    public bool IsModeAvailable(string actualRoomId, GameModeType gameMode)
+    public bool IsWrongRoom(string actualRoomId, GameModeType gameMode)
     {
         if (_hasFriends)
         {

@@ -164,7 +164,7 @@ internal sealed class RoomManager
 			// Even after logging and requesting a disconnect, the join still proceeds to Connected
 			// below. ForceDisconnect waits for _connecting to clear, so it closes this new
 			// connection after Success has fired.
-			if (lobbyService.IsModeAvailable(roomID, gameModeType))
+			if (lobbyService.IsWrongRoom(roomID, gameModeType))
 			{
 				Utility.Console.LogError(ResourceStrings.Lookup(-700060871));
 				this.Disconnect();
