@@ -38,7 +38,7 @@ sealed class CubeCullingController : IDependencyAware
   {
     // Runs only when the cap actually changes; a pending cap above the new cap triggers a purge,
     // otherwise every hidden cube is shown again.
-    BudgetEvents.AddScoreListener(
+    BudgetEvents.AddCPUPowerListener(
       cap =>
       {
         if (cap != clockCyclesCap)
@@ -56,8 +56,8 @@ sealed class CubeCullingController : IDependencyAware
         }
       });
 
-    // Only records the pending cap, so the next score event or refresh compares against it.
-    BudgetEvents.RemoveScoreListener(
+    // Only records the pending cap, so the next CPU power event or refresh compares against it.
+    BudgetEvents.AddCPULoadListener(
       cap =>
       {
         if (cap != pendingClockCyclesCap)

@@ -1,13 +1,14 @@
 /// <summary>
-/// uint events for score and time.
+/// uint events for the player's CPU power (the allowance) and CPU load (the total the placed parts
+/// use).
 /// </summary>
 internal interface IUintEventSource
 {
 	/// <summary>
 	/// Remove a listener with the same delegate instance that was added.
 	/// </summary>
-	void AddScoreListener(System.Action<uint> listener);
-	void RemoveScoreListener(System.Action<uint> listener);
-	void AddTimeListener(System.Action<uint> listener);
-	void RemoveTimeListener(System.Action<uint> listener);
+	void AddCPUPowerListener(System.Action<uint> listener);
+	void AddCPULoadListener(System.Action<uint> listener);
+	void RemoveCPUPowerListener(System.Action<uint> listener);
+	void RemoveCPULoadListener(System.Action<uint> listener);
 }

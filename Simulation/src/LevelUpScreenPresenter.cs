@@ -39,7 +39,7 @@ internal sealed class LevelUpScreenPresenter : IDependencyAware, IGuiScreen, IWa
         UnlockedItemsData.onNodesUnlocked += OnNodesUnlocked;
         PopupService.Subscribe(OnPopupsDone);
         // The most recent CPU gain is stored for whenever the CPU page is shown later.
-        TaskTimer.AddScoreListener(delegate(uint cpuGain)
+        TaskTimer.AddCPUPowerListener(delegate(uint cpuGain)
         {
             _cpuGain = cpuGain;
         });

@@ -117,7 +117,7 @@ internal sealed class PlayerLevelProgress : IUintEventSource, Svelto.Context.IWa
 		}
 	}
 	
-	public void AddScoreListener(System.Action<uint> listener)
+	public void AddCPUPowerListener(System.Action<uint> listener)
 	{
 		this.__NotifyCPUChanged += listener;
 		// A listener added after the allowance is known gets the current value at once. Otherwise
@@ -128,17 +128,17 @@ internal sealed class PlayerLevelProgress : IUintEventSource, Svelto.Context.IWa
 		}
 	}
 	
-	public void RemoveScoreListener(System.Action<uint> listener)
+	public void AddCPULoadListener(System.Action<uint> listener)
 	{
 		this.__NotifyRealCPUChanged += listener;
 	}
 	
-	public void AddTimeListener(System.Action<uint> listener)
+	public void RemoveCPUPowerListener(System.Action<uint> listener)
 	{
 		this.__NotifyCPUChanged -= listener;
 	}
 	
-	public void RemoveTimeListener(System.Action<uint> listener)
+	public void RemoveCPULoadListener(System.Action<uint> listener)
 	{
 		this.__NotifyRealCPUChanged -= listener;
 	}

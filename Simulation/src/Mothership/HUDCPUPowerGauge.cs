@@ -58,8 +58,8 @@ namespace Mothership
             // A zero X scale collapses the minimum slider horizontally.
             cpuMinSlider.transform.localScale = new Vector3(0, 1, 1);
 
-            cpuPower.AddScoreListener(OnCPUPowerChange);
-            cpuPower.RemoveScoreListener(OnCPULoadChange);
+            cpuPower.AddCPUPowerListener(OnCPUPowerChange);
+            cpuPower.AddCPULoadListener(OnCPULoadChange);
         }
 
         private void OnCPUPowerChange(uint a)
