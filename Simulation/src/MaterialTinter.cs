@@ -6,11 +6,11 @@ using System.Collections.Generic;
 /// </summary>
 class MaterialTinter
 {
-    static private Color etftRed = new Color(0f, 0.431f, 1f);
+    static private Color etftBlue = new Color(0f, 0.431f, 1f);
     static private Color palettedRed = new Color(0.612f, 0f, 0.035f);
-    static private Color etftRedLight = new Color(0f, 0.431f, 1f, 0.274f);
+    static private Color etftBlueLight = new Color(0f, 0.431f, 1f, 0.274f);
     static private Color palettedRedLight = new Color(1f, 0f, 0f, 0.274f);
-    static private Color etftRedHit = new Color(0f, 0.376f, 1f, 0.49f);
+    static private Color etftBlueHit = new Color(0f, 0.376f, 1f, 0.49f);
     static private Color palettedRedHit = new Color(0.506f, 0f, 0f, 0.435f);
 
     static private Color terroristTankHullColour = new Color(0.45f, 0.75f, 0.905f, 1.0f);
@@ -21,8 +21,8 @@ class MaterialTinter
     static private Color etftMgCarrierHullColour = new Color(0.0f, 0.38f, 0.99f, 1.0f);
     static private Color etftMgCarrierTurretColour = new Color(1.0f, 0.0f, 0.0f, 1.0f);
 
-    static private Color blue = new Color(1, 0.01f, 0.05f);
-    static private Color redde = new Color(0f, 0.431f, 1f);
+    static private Color red = new Color(1, 0.01f, 0.05f);
+    static private Color blue = new Color(0f, 0.431f, 1f);
 
     /// <summary>
     /// Caches are keyed by the source material's instance ID, one per team, so every renderer
@@ -35,22 +35,22 @@ class MaterialTinter
     /// </summary>
     static private Dictionary<string, MaterialColorPreset> shaders = new Dictionary<string, MaterialColorPreset>()
     {
-        { ResourceStrings.Lookup(-700059455), new MaterialColorPreset(ResourceStrings.Lookup(-700059623), etftRed, palettedRed, true)},
-        { ResourceStrings.Lookup(-700059640), new MaterialColorPreset(ResourceStrings.Lookup(-700059623), etftRed, palettedRed, true)},
-        { ResourceStrings.Lookup(-700059569), new MaterialColorPreset(ResourceStrings.Lookup(-700059623), etftRed, palettedRed, true)},
+        { ResourceStrings.Lookup(-700059455), new MaterialColorPreset(ResourceStrings.Lookup(-700059623), etftBlue, palettedRed, true)},
+        { ResourceStrings.Lookup(-700059640), new MaterialColorPreset(ResourceStrings.Lookup(-700059623), etftBlue, palettedRed, true)},
+        { ResourceStrings.Lookup(-700059569), new MaterialColorPreset(ResourceStrings.Lookup(-700059623), etftBlue, palettedRed, true)},
         { ResourceStrings.Lookup(-700059222), new MaterialColorPreset(ResourceStrings.Lookup(-700059623), etftMgCarrierHullColour, etftMgCarrierTurretColour, true)},
         { ResourceStrings.Lookup(-700059139), new MaterialColorPreset(ResourceStrings.Lookup(-700059193), terroristTankHullColour, terroristTurretColour)},
 
-        { ResourceStrings.Lookup(-700059339), new MaterialColorPreset(ResourceStrings.Lookup(-700111648), etftRedLight, palettedRedLight)},
-        { ResourceStrings.Lookup(-700059365), new MaterialColorPreset(ResourceStrings.Lookup(-700111648), etftRedLight, palettedRedLight)},
+        { ResourceStrings.Lookup(-700059339), new MaterialColorPreset(ResourceStrings.Lookup(-700111648), etftBlueLight, palettedRedLight)},
+        { ResourceStrings.Lookup(-700059365), new MaterialColorPreset(ResourceStrings.Lookup(-700111648), etftBlueLight, palettedRedLight)},
 
-        { ResourceStrings.Lookup(-700059295), new MaterialColorPreset(ResourceStrings.Lookup(-700111648), etftRedHit, palettedRedHit)},
+        { ResourceStrings.Lookup(-700059295), new MaterialColorPreset(ResourceStrings.Lookup(-700111648), etftBlueHit, palettedRedHit)},
 
         { ResourceStrings.Lookup(-700058946), new MaterialColorPreset(ResourceStrings.Lookup(-700111648), etftApcHullColour, etftApcTurretColour)},
 
         { ResourceStrings.Lookup(-700059008), new MaterialColorPreset(ResourceStrings.Lookup(-700059623), etftMgCarrierHullColour, etftMgCarrierTurretColour)},
 
-        { ResourceStrings.Lookup(-700058904), new MaterialColorPreset(ResourceStrings.Lookup(-700111648), etftRed, palettedRed)},
+        { ResourceStrings.Lookup(-700058904), new MaterialColorPreset(ResourceStrings.Lookup(-700111648), etftBlue, palettedRed)},
     };
 
     /// <summary>
@@ -69,7 +69,7 @@ class MaterialTinter
         {
             // Particle systems tagged to opt out keep their authored start colour.
             if (!systems[i].CompareTag("IgnoreTeamColorization"))
-                systems[i].startColor = IsBlue ? redde : blue;
+                systems[i].startColor = IsBlue ? blue : red;
         }
     }
 
@@ -101,7 +101,7 @@ class MaterialTinter
                 {
                     continue;
                 }
-                var dictionary = IsBlue ? palettedMaterials : etftMaterials;
+                var dictionary = IsBlue ? etftMaterials : palettedMaterials;
                 Material material;
                 if (!dictionary.TryGetValue(meshMaterial.GetInstanceID(), out material))
                 {
