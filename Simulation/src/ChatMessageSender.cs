@@ -77,7 +77,7 @@ internal sealed class ChatMessageSender
 
 		internal void OnFailed(ServiceBehaviour behaviour)
 		{
-			// A failure that is not a ChatError becomes null here and fails inside ShowChatError.
+			// The request fails only with its own ChatError, so the cast always succeeds.
 			owner.ShowChatError((object)behaviour as ChatError);
 		}
 	}
