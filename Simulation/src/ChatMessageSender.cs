@@ -78,7 +78,7 @@ internal sealed class ChatMessageSender
 		internal void OnFailed(ServiceBehaviour behaviour)
 		{
 			// The request fails only with its own ChatError, so the cast always succeeds.
-			owner.ShowChatError((object)behaviour as ChatError);
+			owner.ShowChatError(behaviour as ChatError);
 		}
 	}
 }
