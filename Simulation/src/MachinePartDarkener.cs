@@ -142,7 +142,7 @@ public class MachinePartDarkener : MonoBehaviour
 		_timeAlive = _fadeColorDuration;
 	}
 
-	public bool HasAnimationStarted()
+	public bool HasRepairTask()
 	{
 		return _task != null;
 	}

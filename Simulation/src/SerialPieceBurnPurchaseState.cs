@@ -358,9 +358,10 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
 
     });
     machineHealthData.Piece.InstantRepair();
-    // Health is added here only if the animation has not started; otherwise the coroutine has
-    // already added it.
-    if (!machineHealthData.Piece.HasAnimationStarted())
+    // Health is added here only if the part holds no repair task. Initialize always allocates one,
+    // and OnDestroy clears it only after calling back here, so only an earlier InstantDamage lets
+    // the health be added.
+    if (!machineHealthData.Piece.HasRepairTask())
       GetMothershipHealthBarView().AddHealth(machineHealthData.MaxIntegrityDiff);
     // Move the cursor past this node before removing it, so the coroutine does not walk from a
     // detached node.
