@@ -31,7 +31,7 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
         // ref argument, and every later step uses that rewritten value.
         if (!NameValidator.IsValidName(ref value))
         {
-            this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(((Enum)SocialReason.STR_SOCIAL_REASON_INVALID_USERNAME).ToString()), false);
+            this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(SocialReason.STR_SOCIAL_REASON_INVALID_USERNAME.ToString()), false);
             return;
         }
 
@@ -41,11 +41,11 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
         {
             if (FriendsManager.IsLocalUser(value))
             {
-                this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(((Enum)SocialReason.STR_SOCIAL_REASON_USER_IS_SELF).ToString()), false);
+                this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(SocialReason.STR_SOCIAL_REASON_USER_IS_SELF.ToString()), false);
             }
             else if (this.friends.Count >= 200)
             {
-                this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(((Enum)SocialReason.STR_SOCIAL_REASON_MAX_FRIENDS).ToString()), false);
+                this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(SocialReason.STR_SOCIAL_REASON_MAX_FRIENDS.ToString()), false);
             }
             else
             {
@@ -68,11 +68,11 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
                     {
                         reason = SocialReason.STR_SOCIAL_REASON_INVITE_ALREADY_SENT;
                     }
-                    this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(((Enum)reason).ToString()), false);
+                    this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(reason.ToString()), false);
                 }
                 else
                 {
-                    Svelto.ServiceLayer.IServiceRequest request = ((Svelto.ServiceLayer.IServiceRequestFactory)this.RequestFactoryProperty).Create<AddFriendRequest, string>(value).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>(this.OnFriendRequestSent), new Action<Svelto.ServiceLayer.ServiceBehaviour>(OnFriendRequestFailed)));
+                    Svelto.ServiceLayer.IServiceRequest request = this.RequestFactoryProperty.Create<AddFriendRequest, string>(value).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>(this.OnFriendRequestSent), new Action<Svelto.ServiceLayer.ServiceBehaviour>(OnFriendRequestFailed)));
                     request.Execute();
                     // The flag is set after Execute; if the answer arrived synchronously inside
                     // Execute, the callback would clear it first and this line would set it again,
@@ -88,7 +88,7 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
     {
         if (FriendsManager.IsLocalUser(friendName))
         {
-            this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(((Enum)SocialReason.STR_SOCIAL_REASON_USER_IS_SELF).ToString()), false);
+            this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(SocialReason.STR_SOCIAL_REASON_USER_IS_SELF.ToString()), false);
         }
         else
         {
@@ -100,11 +100,11 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
             // any other status gets the generic unexpected-error message.
             if (friend == null || friend.GetSender() != FriendInviteStatus.InvitePending)
             {
-                this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(((Enum)SocialReason.STR_SOCIAL_REASON_UNEXPECTED_ERROR).ToString()), false);
+                this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(SocialReason.STR_SOCIAL_REASON_UNEXPECTED_ERROR.ToString()), false);
             }
             else
             {
-                Svelto.ServiceLayer.IServiceRequest request = ((Svelto.ServiceLayer.IServiceRequestFactory)this.RequestFactoryProperty).Create<IRoomRequest2, string>(friendName).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>((System.Collections.Generic.IList<PayloadEnvelope> list) =>
+                Svelto.ServiceLayer.IServiceRequest request = this.RequestFactoryProperty.Create<IRoomRequest2, string>(friendName).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>((System.Collections.Generic.IList<PayloadEnvelope> list) =>
                 {
                     this.ApplyFriendChange(friendName, list);
                 }), new Action<Svelto.ServiceLayer.ServiceBehaviour>(OnFriendActionFailed)));
@@ -121,7 +121,7 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
     {
         if (FriendsManager.IsLocalUser(friendName))
         {
-            this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(((Enum)SocialReason.STR_SOCIAL_REASON_USER_IS_SELF).ToString()), false);
+            this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(SocialReason.STR_SOCIAL_REASON_USER_IS_SELF.ToString()), false);
         }
         else
         {
@@ -131,11 +131,11 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
             })).FirstOrDefault<PayloadEnvelope>();
             if (friend == null || friend.GetSender() != FriendInviteStatus.InvitePending)
             {
-                this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(((Enum)SocialReason.STR_SOCIAL_REASON_UNEXPECTED_ERROR).ToString()), false);
+                this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(SocialReason.STR_SOCIAL_REASON_UNEXPECTED_ERROR.ToString()), false);
             }
             else
             {
-                Svelto.ServiceLayer.IServiceRequest request = ((Svelto.ServiceLayer.IServiceRequestFactory)this.RequestFactoryProperty).Create<CancelInviteRequest, string>(friendName).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>((System.Collections.Generic.IList<PayloadEnvelope> list) =>
+                Svelto.ServiceLayer.IServiceRequest request = this.RequestFactoryProperty.Create<CancelInviteRequest, string>(friendName).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>((System.Collections.Generic.IList<PayloadEnvelope> list) =>
                 {
                     // A successful cancel goes through OnFriendAdded, which performs removal
                     // handling, including dropping the friend's list from the friendship service.
@@ -152,7 +152,7 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
     {
         if (FriendsManager.IsLocalUser(friendName))
         {
-            this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(((Enum)SocialReason.STR_SOCIAL_REASON_USER_IS_SELF).ToString()), false);
+            this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(SocialReason.STR_SOCIAL_REASON_USER_IS_SELF.ToString()), false);
         }
         else
         {
@@ -163,11 +163,11 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
             // Remove and block only apply to friends whose invite was accepted.
             if (friend == null || friend.GetSender() != FriendInviteStatus.Accepted)
             {
-                this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(((Enum)SocialReason.STR_SOCIAL_REASON_UNEXPECTED_ERROR).ToString()), false);
+                this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(SocialReason.STR_SOCIAL_REASON_UNEXPECTED_ERROR.ToString()), false);
             }
             else
             {
-                Svelto.ServiceLayer.IServiceRequest request = ((Svelto.ServiceLayer.IServiceRequestFactory)this.RequestFactoryProperty).Create<RemoveFriendRequest, string>(friendName).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>((System.Collections.Generic.IList<PayloadEnvelope> list) =>
+                Svelto.ServiceLayer.IServiceRequest request = this.RequestFactoryProperty.Create<RemoveFriendRequest, string>(friendName).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>((System.Collections.Generic.IList<PayloadEnvelope> list) =>
                 {
                     this.OnFriendRemoved(friendName, list);
                 }), new Action<Svelto.ServiceLayer.ServiceBehaviour>(OnFriendActionFailed)));
@@ -181,7 +181,7 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
     {
         if (FriendsManager.IsLocalUser(friendName))
         {
-            this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(((Enum)SocialReason.STR_SOCIAL_REASON_USER_IS_SELF).ToString()), false);
+            this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(SocialReason.STR_SOCIAL_REASON_USER_IS_SELF.ToString()), false);
         }
         else
         {
@@ -191,11 +191,11 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
             })).FirstOrDefault<PayloadEnvelope>();
             if (friend == null || friend.GetSender() != FriendInviteStatus.Accepted)
             {
-                this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(((Enum)SocialReason.STR_SOCIAL_REASON_UNEXPECTED_ERROR).ToString()), false);
+                this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(SocialReason.STR_SOCIAL_REASON_UNEXPECTED_ERROR.ToString()), false);
             }
             else
             {
-                Svelto.ServiceLayer.IServiceRequest request = ((Svelto.ServiceLayer.IServiceRequestFactory)this.RequestFactoryProperty).Create<BlockFriendRequest, string>(friendName).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>((System.Collections.Generic.IList<PayloadEnvelope> list) =>
+                Svelto.ServiceLayer.IServiceRequest request = this.RequestFactoryProperty.Create<BlockFriendRequest, string>(friendName).SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>((System.Collections.Generic.IList<PayloadEnvelope> list) =>
                 {
                     this.ApplyFriendRemoval(friendName, list);
                 }), new Action<Svelto.ServiceLayer.ServiceBehaviour>(OnFriendActionFailed)));
@@ -271,7 +271,7 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
 
     private void RefreshFriends()
     {
-        GetFriendsRequest request = ((Svelto.ServiceLayer.IServiceRequestFactory)this.RequestFactoryProperty).Create<GetFriendsRequest>();
+        GetFriendsRequest request = this.RequestFactoryProperty.Create<GetFriendsRequest>();
         // Order matters on success: the list is stored first so the view refresh, the loaded hook
         // and the listeners all see the new data.
         request.SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>((System.Collections.Generic.IList<PayloadEnvelope> list) =>
@@ -299,22 +299,22 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
     /// </summary>
     private void RegisterListeners()
     {
-        ((FriendEventRegistry)this.friendsFacade).Bind<FriendsUpdatedEvent, NamedItems>(new System.Action<NamedItems>(this.HandleFriendsUpdated));
-        ((FriendEventRegistry)this.friendsFacade).Bind<FriendAddedEvent, NamedItems>(new System.Action<NamedItems>(delegate(NamedItems data)
+        this.friendsFacade.Bind<FriendsUpdatedEvent, NamedItems>(new System.Action<NamedItems>(this.HandleFriendsUpdated));
+        this.friendsFacade.Bind<FriendAddedEvent, NamedItems>(new System.Action<NamedItems>(delegate(NamedItems data)
         {
             this.OnFriendAdded(data.Name, data.Items);
         }));
-        ((FriendEventRegistry)this.friendsFacade).Bind<FriendBlockedEvent, NamedItems>(new System.Action<NamedItems>(delegate(NamedItems data)
+        this.friendsFacade.Bind<FriendBlockedEvent, NamedItems>(new System.Action<NamedItems>(delegate(NamedItems data)
         {
             this.ApplyFriendRemoval(data.Name, data.Items);
         }));
-        ((FriendEventRegistry)this.friendsFacade).Bind<FriendUnfriendedEvent, NamedItems>(new System.Action<NamedItems>(this.HandleFriendUnfriended));
-        ((FriendEventRegistry)this.friendsFacade).Bind<FriendInviteEvent, NamedItems>(new System.Action<NamedItems>(delegate(NamedItems data)
+        this.friendsFacade.Bind<FriendUnfriendedEvent, NamedItems>(new System.Action<NamedItems>(this.HandleFriendUnfriended));
+        this.friendsFacade.Bind<FriendInviteEvent, NamedItems>(new System.Action<NamedItems>(delegate(NamedItems data)
         {
             this.OnFriendInvited(data.Name, data.Items);
         }));
-        ((FriendEventRegistry)this.friendsFacade).Bind<FriendsRefreshedEvent, System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>(this.OnFriendsRefreshed));
-        ((FriendEventRegistry)this.friendsFacade).Bind<FriendsListChangedEvent, System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>(this.OnFriendsListChanged));
+        this.friendsFacade.Bind<FriendsRefreshedEvent, System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>(this.OnFriendsRefreshed));
+        this.friendsFacade.Bind<FriendsListChangedEvent, System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>(this.OnFriendsListChanged));
     }
 
     private void OnFriendRequestSent(System.Collections.Generic.IList<PayloadEnvelope> list)
@@ -410,7 +410,7 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
             RemoteLogger.LogErrorWithDefaults(behaviour.errorTitle, behaviour.errorBody, null, null);
         }
         // Unlike action failures, this error is shown with the second flag set to true.
-        this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(((Enum)reason).ToString()), true);
+        this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(reason.ToString()), true);
     }
 
     private void OnFriendActionFailed(Svelto.ServiceLayer.ServiceBehaviour behaviour)
@@ -426,7 +426,7 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
         }
         else
         {
-            this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(((Enum)reason).ToString()), false);
+            this.friendLayout.ShowError(StringTableBase<StringTable>.Instance.GetString(reason.ToString()), false);
         }
     }
 

@@ -263,12 +263,12 @@ internal sealed partial class GameEventsBridge : Svelto.Context.IWaitForFramewor
         IListRequest unlockedRequest;
         CubeSummaryRequest summaryRequest;
         CubeDataRequest2 cubeDataRequest;
-        Svelto.ServiceLayer.IServiceRequest cubeListRequest = ((Svelto.ServiceLayer.IServiceRequestFactory)RequestFactory).Create<CubeListRequest>().SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<System.Collections.Generic.IList<string>>(new System.Action<System.Collections.Generic.IList<string>>(OnCubeListLoaded), new System.Action<Svelto.ServiceLayer.ServiceBehaviour>((Svelto.ServiceLayer.ServiceBehaviour behaviour) => {
+        Svelto.ServiceLayer.IServiceRequest cubeListRequest = RequestFactory.Create<CubeListRequest>().SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<System.Collections.Generic.IList<string>>(new System.Action<System.Collections.Generic.IList<string>>(OnCubeListLoaded), new System.Action<Svelto.ServiceLayer.ServiceBehaviour>((Svelto.ServiceLayer.ServiceBehaviour behaviour) => {
             RemoteLogger.LogErrorWithDefaults(behaviour.errorTitle, behaviour.errorBody, null, null);
             Utility.Console.LogError(behaviour.errorTitle + ResourceStrings.Lookup(-700094770) + behaviour.errorBody);
         })));
         cubeListRequest.Execute();
-        friendsRequest = ((Svelto.ServiceLayer.IServiceRequestFactory)ShopRequestFactory).Create<GetFriendsRequest>();
+        friendsRequest = ShopRequestFactory.Create<GetFriendsRequest>();
         friendsRequest.SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<System.Collections.Generic.IList<PayloadEnvelope>>(new System.Action<System.Collections.Generic.IList<PayloadEnvelope>>(OnFriendsLoaded), new System.Action<Svelto.ServiceLayer.ServiceBehaviour>(OnFriendsRequestFailed)));
         // The cache is cleared so the answer reflects the server state rather than an earlier
         // cached list.

@@ -33,7 +33,7 @@ internal sealed class NoticeCommandHandler : IDependencyAware, IWaitForFramework
         ConsoleCommands.RegisterCommand(ResourceStrings.Lookup(-700094727), ConsoleCommandRegistry.RegisteredCommand.CommandPermission.Moderator, ResourceStrings.Lookup(-700094740), OnNoteCommand);
 
         _subscription = NotificationSourceFactory.Create();
-        ((FriendEventRegistry)_subscription).Bind<NotificationEvent, StampedMessage>(OnNoticeReceived);
+        _subscription.Bind<NotificationEvent, StampedMessage>(OnNoticeReceived);
     }
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
@@ -218,7 +218,7 @@ internal sealed class NoticeCommandHandler : IDependencyAware, IWaitForFramework
         info.Level = duration;
         info.IsActive = isActive;
 
-        ((IServiceRequestFactory)ServiceRequestFactory).Create<NoticeServiceRequest, ClientInfo>(info)
+        ServiceRequestFactory.Create<NoticeServiceRequest, ClientInfo>(info)
             .SetAnswer(new ServiceAnswer(() => OnNoticeSent(userName, message), OnNoticeFailed))
             .Execute();
     }
@@ -291,7 +291,7 @@ internal sealed class NoticeCommandHandler : IDependencyAware, IWaitForFramework
 
     void AcknowledgeNotice(StampedMessage notice)
     {
-        ((IServiceRequestFactory)ServiceRequestFactory).Create<IPhotonOperation, StampedMessage>(notice).Execute();
+        ServiceRequestFactory.Create<IPhotonOperation, StampedMessage>(notice).Execute();
     }
 
     NotificationSubscription _subscription;

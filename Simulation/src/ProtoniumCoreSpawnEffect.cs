@@ -182,7 +182,7 @@ public class ProtoniumCoreSpawnEffect : MonoBehaviour {
             {
                 spawnedCore = true;
 
-                currentCore = Instantiate(megaCore, coreSpawnLocation.position, Quaternion.identity) as GameObject;
+                currentCore = Instantiate(megaCore, coreSpawnLocation.position, Quaternion.identity);
                 currentCore.transform.localScale.Set(0f, 0f, 0f);
 
                 ProtoniumCoreController coreController = currentCore.GetComponent<ProtoniumCoreController>();

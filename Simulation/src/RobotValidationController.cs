@@ -399,7 +399,7 @@
              ServiceLayourErrorSilentAction));
          }
 
-         return innerCompiledSwarmServiceRequest as ITask;
+         return innerCompiledSwarmServiceRequest;
      }
 
      /// <summary>

@@ -239,7 +239,7 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
   /// </summary>
   private void OnCurrentSerialBurnReceived(ItemCountTable result)
   {
-    _serialIntegrityModifiers = new Dictionary<uint, uint>((IDictionary<uint, uint>) result.ItemCounts);
+    _serialIntegrityModifiers = new Dictionary<uint, uint>(result.ItemCounts);
     if (_serialIntegrityModifiers.Count <= 0)
       return;
     ReadRepairingPriceAnswerRequest pricingAnswerRequest = ServiceRequestFactory.Create<ReadRepairingPriceAnswerRequest>();

@@ -206,7 +206,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
 
         // Dictionary.Add throws if the same machine id arrives twice.
         machineRenderers.Add(playerTimerId, assets.renderers);
-        var trails = ((Component)rb).gameObject.GetComponentsInChildren<XWeaponTrail>();
+        var trails = rb.gameObject.GetComponentsInChildren<XWeaponTrail>();
         machineTrails.Add(playerTimerId, new FasterList<XWeaponTrail>(trails));
     }
 
