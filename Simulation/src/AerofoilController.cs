@@ -133,12 +133,12 @@ class AerofoilController : ComponentBase, IComponent, IPhysicallyTickable
 		}
 		// The averages are only divided when the set is non-empty. Otherwise the sums stay at 0,
 		// and so does invOptimumVelocity.
-		if ((float)aerofoils.Count > 0f)
+		if (aerofoils.Count > 0f)
 		{
-			averageAngularDragMax /= (float)aerofoils.Count;
-			averageOptimumVelocity /= (float)aerofoils.Count;
+			averageAngularDragMax /= aerofoils.Count;
+			averageOptimumVelocity /= aerofoils.Count;
 			this.invOptimumVelocity = 1f / averageOptimumVelocity;
-			this.aerofoilsForMaxAngularDrag /= (float)aerofoils.Count;
+			this.aerofoilsForMaxAngularDrag /= aerofoils.Count;
 		}
 	}
 	public void PhysicsTick(float deltaTime)
@@ -151,7 +151,7 @@ class AerofoilController : ComponentBase, IComponent, IPhysicallyTickable
 			{
 				// Example: 3 aerofoils against a requirement of 6 gives a ratio of 0.5. The ratio
 				// is clamped so extra aerofoils add nothing beyond full effect.
-				ratio = Mathf.Clamp01((float)aerofoils.Count / aerofoilsForMaxAngularDrag);
+				ratio = Mathf.Clamp01(aerofoils.Count / aerofoilsForMaxAngularDrag);
 			}
 			else
 			{

@@ -799,7 +799,7 @@ internal sealed class CubeLegAudio
 
         // Rounded average tier: tiers 7 and 8 give 7.5, which rounds to 8. An empty list gives
         // NaN, which rounds to an int.MinValue-like value, not -1.
-        tier = UnityEngine.Mathf.RoundToInt(tierSum / (float)legCount);
+        tier = UnityEngine.Mathf.RoundToInt(tierSum / legCount);
         // Snap wins over hold, and hold wins over movement, so the loop is not started or stopped
         // in a frame where either plays.
         if (snapped)

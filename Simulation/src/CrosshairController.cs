@@ -90,7 +90,7 @@ internal partial class CrosshairController
 				total += sample;
 			}
 		}
-		total /= (float)spreadHistory.Count;
+		total /= spreadHistory.Count;
 		return total;
 	}
 

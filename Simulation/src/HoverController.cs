@@ -518,7 +518,7 @@ internal sealed class HoverController : MachineDriver, ComponentBase, ILevelUpRe
 		{
 			// Averages are taken over down-facing rotors only, and degree stats become radians.
 			// For example, two rotors with turn rates 90 and 30 give 60 degrees, about 1.047 rad.
-			float num = 1f / (float)count;
+			float num = 1f / count;
 			_heightMaxChangeSpeed *= num;
 			_heightAcceleration *= num;
 			_strafeAcceleration *= num;
@@ -545,7 +545,7 @@ internal sealed class HoverController : MachineDriver, ComponentBase, ILevelUpRe
 		// The ceiling modifier is averaged over thrusters too, unlike the other stats.
 		if (count + count2 > 0)
 		{
-			float num2 = 1f / (float)(count + count2);
+			float num2 = 1f / (count + count2);
 			_ceilingHeightModifier *= num2;
 		}
 	}
@@ -567,7 +567,7 @@ internal sealed class HoverController : MachineDriver, ComponentBase, ILevelUpRe
 		}
 		if (count > 0)
 		{
-			float num = 1f / (float)count;
+			float num = 1f / count;
 			_rotorDistanceSqScale *= num;
 			_radialCenter *= num;
 			_radialCenter += _centerOfMass;

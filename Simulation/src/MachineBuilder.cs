@@ -94,7 +94,7 @@ internal sealed class MachineBuilder
 			if (this.mCubeCatalog.CubeTypeDataOf((CubeTypeID)iD) != null)
 			{
 				BuildingNode node = new BuildingNode();
-				Cube cube = new Cube(node, this.mCubeCatalog.CubeTypeDataOf((CubeTypeID)iD).cubeData, blueprintCube.Position, (int)blueprintCube.Kind);
+				Cube cube = new Cube(node, this.mCubeCatalog.CubeTypeDataOf((CubeTypeID)iD).cubeData, blueprintCube.Position, blueprintCube.Kind);
 				cube.baseValue = this.cubeCatalogData.GetCubeValue((CubeTypeID)iD);
 				cube.currentValue = this.cubeCatalogData.GetCubeValue((CubeTypeID)iD);
 				cube.PaletteIndex = blueprintCube.Subkind;
@@ -115,7 +115,7 @@ internal sealed class MachineBuilder
 				}
 			}
 		}
-		this.gridBoundsCenter /= (float)blueprint.GetCubeCount();
+		this.gridBoundsCenter /= blueprint.GetCubeCount();
 	}
 
 	private void CreateMachineFromBlueprint(CubeCollection blueprint, IWorldGrid worldGrid, TargetType pivotType)
@@ -237,7 +237,7 @@ internal sealed class MachineBuilder
 		{
 			if (componentsInChildren.Length > 0)
 			{
-				b /= (float)componentsInChildren.Length;
+				b /= componentsInChildren.Length;
 			}
 			component.massDistAngle = b;
 		}

@@ -116,7 +116,7 @@ public sealed class MachineMotorAudio : MonoBehaviour
 			}
 			level /= _wheels.Length;
 			// Average level feeds "BladeCount"; for example, levels 1, 1 and 4 give 6/3 = 2.
-			float averageLevel = (float)levelSum / (float)_wheels.Length;
+			float averageLevel = (float)levelSum / _wheels.Length;
 			EventManager.Instance.SetParameter(_wheelSound, "BladeCount", averageLevel, _audioWheelGO);
 		}
 		_initialized = true;
@@ -165,10 +165,10 @@ public sealed class MachineMotorAudio : MonoBehaviour
 		}
 		// Sums are divided by the total wheel count, including inactive wheels, so lost wheels
 		// lower the averages.
-		totalRpmScale = Mathf.Clamp(totalRpmScale / (float)_wheels.Length, _clampMin, _clampMax);
+		totalRpmScale = Mathf.Clamp(totalRpmScale / _wheels.Length, _clampMin, _clampMax);
 		clampedLoad = Mathf.Clamp(clampedLoad, _clampMin, _clampMax);
-		forwardSkid = Mathf.Clamp(forwardSkid / (float)_wheels.Length, _clampMin, _clampMax);
-		sidewaysSkid = Mathf.Clamp(sidewaysSkid / (float)_wheels.Length, _clampMin, _clampMax);
+		forwardSkid = Mathf.Clamp(forwardSkid / _wheels.Length, _clampMin, _clampMax);
+		sidewaysSkid = Mathf.Clamp(sidewaysSkid / _wheels.Length, _clampMin, _clampMax);
 		forwardSkid = GetAverage(_forwardSkidHistory, forwardSkid);
 		sidewaysSkid = GetAverage(_sidewaysSkidHistory, sidewaysSkid);
 		bool higherLevelActive = false;
@@ -189,7 +189,7 @@ public sealed class MachineMotorAudio : MonoBehaviour
 			if (_numMotorisedWheelsPerLevel[levelIndex] > 0)
 			{
 				// Example: two level-1 wheels with rpmScale 0.2 each give 0.4 * 2 / 2 = 0.4.
-				float levelRpm = Mathf.Clamp(rpmPerLevel[levelIndex] * 2f / (float)_numMotorisedWheelsPerLevel[levelIndex], _clampMin, _clampMax);
+				float levelRpm = Mathf.Clamp(rpmPerLevel[levelIndex] * 2f / _numMotorisedWheelsPerLevel[levelIndex], _clampMin, _clampMax);
 				if (lastRpmScale[levelIndex] != levelRpm)
 				{
 					EventManager.Instance.SetParameter(_motorSound[levelIndex], "RPMScale", levelRpm, _audioWheelGO);
@@ -205,7 +205,7 @@ public sealed class MachineMotorAudio : MonoBehaviour
 					}
 					lastRpmScale[levelIndex] = levelRpm;
 				}
-				float levelLoad = Mathf.Clamp(loadPerLevel[levelIndex] / (float)_numMotorisedWheelsPerLevel[levelIndex], _clampMin, _clampMax);
+				float levelLoad = Mathf.Clamp(loadPerLevel[levelIndex] / _numMotorisedWheelsPerLevel[levelIndex], _clampMin, _clampMax);
 				if (lastLoad[levelIndex] != levelLoad)
 				{
 					EventManager.Instance.SetParameter(_motorSound[levelIndex], "LoadScale", levelLoad, _audioWheelGO);
@@ -225,7 +225,7 @@ public sealed class MachineMotorAudio : MonoBehaviour
 				{
 					// Example: 2 more wheels touching down on a 1500 mass body gives 0.5 * 0.5 =
 					// 0.25.
-					float impactScale = 0.25f * Mathf.Clamp((float)(_numWheelsOnGround - _lastNumWheelsOnGround), 1f, 4f);
+					float impactScale = 0.25f * Mathf.Clamp(_numWheelsOnGround - _lastNumWheelsOnGround, 1f, 4f);
 					impact = Mathf.Clamp(1f / 3000f * _wheels[0].GetRB().mass, 0.1f, 0.95f) * impactScale;
 					EventManager.Instance.SetParameter(_impactSound, "RPMScale", Mathf.Clamp(totalRpmScale, 0f, 0.95f), _audioWheelGO);
 					EventManager.Instance.SetParameter(_impactSound, "Impact", impact, _audioWheelGO);
@@ -330,6 +330,6 @@ public sealed class MachineMotorAudio : MonoBehaviour
 		{
 			sum += sample;
 		}
-		return sum / (float)samples.Count;
+		return sum / samples.Count;
 	}
 }

@@ -318,7 +318,7 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
       if ((double) _repairDelayMin * (double) _machinePartIntegrityDatasList.Count < (double) _repairDelayMax)
         _repairInterval = _repairDelayMin;
       else if (_machinePartIntegrityDatasList.Count > 1)
-        _repairInterval = (_repairDelayMax - _repairDelayMin) / (float) (_machinePartIntegrityDatasList.Count - 1);
+        _repairInterval = (_repairDelayMax - _repairDelayMin) / (_machinePartIntegrityDatasList.Count - 1);
       InitializeRepairDisplay(serialIntegrityModifiers);
     }
   }
@@ -426,7 +426,7 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
         _lastListNode = _lastListNode.Next;
       }
       if (repairsDue > 0)
-        timer -= (float) repairsDue * _repairInterval;
+        timer -= repairsDue * _repairInterval;
       yield return null;
     }
   }

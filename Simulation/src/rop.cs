@@ -401,7 +401,7 @@ internal sealed class RobotUploadPresenter : IDependencyAware
 			// baseCost is at least 1 here because the caller clamps zero to one, so the division
 			// is always defined.
 			uint total = premiumCost + baseCost;
-			float multiplier = (float)total / (float)baseCost;
+			float multiplier = (float)total / baseCost;
 			result = multiplier;
 		}
 		return result;

@@ -176,8 +176,8 @@ public class __PlayerIO_DialogBox_Animations : MonoBehaviour {
 				return Drawn.Value;
 			}
 			// make sure dialog does not display outside the visible screen
-			int dlghwidth = (int)Mathf.Min(Width, Screen.width - Margin * 2);
-			int dlghheight = (int)Mathf.Min(Height, Screen.height - Margin * 2 - BarHeight * 2);
+			int dlghwidth = Mathf.Min(Width, Screen.width - Margin * 2);
+			int dlghheight = Mathf.Min(Height, Screen.height - Margin * 2 - BarHeight * 2);
 			switch(this.Anchor) {
 				case Anchor.Center:
 					return new Rect(Screen.width / 2 - dlghwidth / 2, Screen.height / 2 - dlghheight / 2, dlghwidth, dlghheight);

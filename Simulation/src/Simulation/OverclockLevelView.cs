@@ -140,7 +140,7 @@ namespace Simulation
 		public void UpdateClockCycles(int clockCycles, float advancementPercentage)
 		{
 			this._overclockerAdvancementDesiredPercentage = advancementPercentage;
-			int d = UnityEngine.Mathf.RoundToInt((float)clockCycles / 100f);
+			int d = UnityEngine.Mathf.RoundToInt(clockCycles / 100f);
 			if (this._awardedClockCyclesEvent < 0)
 			{
 				this._awardedClockCyclesEvent = 0;
