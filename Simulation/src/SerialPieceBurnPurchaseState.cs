@@ -35,14 +35,14 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
   /// <summary>
   /// Empty delegates so the events can be invoked without a null check even with no listeners.
   /// </summary>
-  private Action OnRepairFinished = (Action) (() =>
+  private Action OnRepairFinished = () =>
   {
 
-  });
-  private Action OnRepairStarted = (Action) (() =>
+  };
+  private Action OnRepairStarted = () =>
   {
 
-  });
+  };
 
   [Inject]
   internal IWorldGrid Grid
@@ -200,10 +200,10 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
     _lastListNode = _machinePartIntegrityDatasList.First;
     while (_lastListNode != null)
     {
-      _lastListNode.Value.Piece.OnMachinePartDarkenerDestroyed = (Action) (() =>
+      _lastListNode.Value.Piece.OnMachinePartDarkenerDestroyed = () =>
       {
 
-      });
+      };
       _lastListNode.Value.Piece.InstantRepair();
       _lastListNode = _lastListNode.Next;
     }
@@ -307,7 +307,7 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
         healthData.LinkedListNode = _machinePartIntegrityDatasList.Last;
         // If the darkener is destroyed early, its entry is repaired and dropped so the coroutine
         // never reaches a dead part.
-        darkener.OnMachinePartDarkenerDestroyed = (Action) (() => RemoveDarkenerFromQueue(healthData));
+        darkener.OnMachinePartDarkenerDestroyed = () => RemoveDarkenerFromQueue(healthData);
       }
     }
     if (_machinePartIntegrityDatasList.Count > 0)
@@ -353,10 +353,10 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
   {
     // The callback is cleared first so InstantRepair cannot enter this method again through
     // destruction.
-    machineHealthData.Piece.OnMachinePartDarkenerDestroyed = (Action) (() =>
+    machineHealthData.Piece.OnMachinePartDarkenerDestroyed = () =>
     {
 
-    });
+    };
     machineHealthData.Piece.InstantRepair();
     // Health is added here only if the part holds no repair task. Initialize always allocates one,
     // and OnDestroy clears it only after calling back here, so only an earlier InstantDamage lets
@@ -386,11 +386,11 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
 
   private void StartPurchaseItemEffect()
   {
-    TaskRunner.Instance.Run(AuxTimerCoroutine(_repairDelayMax, (Action) (() =>
+    TaskRunner.Instance.Run(AuxTimerCoroutine(_repairDelayMax, () =>
     {
       GetRepairTimerDisplay().gameObject.SetActive(true);
       OnRepairStarted();
-    })), true);
+    }), true);
   }
 
   private void SetPurchaseFinished()
