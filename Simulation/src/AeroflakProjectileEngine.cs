@@ -187,8 +187,6 @@ internal sealed class AeroflakProjectileEngine : INodeEngine<INode>, IDependency
         // duration itself; the next-frame position uses the time plus one frame.
         var projectileDurationT0 = currentProjectileDuration;
 
-        var projectileDurationT1 = projectileDurationT0;
-        projectileDurationT1 -= Time.deltaTime;
         projectileDurationT0 -= Time.deltaTime;
 
         Vector3 projectilePositionT0 = GetProjectilePosition(projectileDurationT0, projectileMovementStatsComponent);

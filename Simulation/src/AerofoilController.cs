@@ -157,8 +157,7 @@ class AerofoilController : ComponentBase, IComponent, IPhysicallyTickable
 			{
 				ratio = 0f;
 			}
-			float aerofoilRatio = ratio;
-			float extraDrag = (Mathf.Max(averageAngularDragMax, baseAngularDrag) - baseAngularDrag) * aerofoilRatio;
+			float extraDrag = (Mathf.Max(averageAngularDragMax, baseAngularDrag) - baseAngularDrag) * ratio;
 			// Extra drag grows linearly with speed up to the average optimum velocity, then stays
 			// flat. It is never below the body's base drag.
 			rigidBody.angularDrag = baseAngularDrag + invOptimumVelocity * Mathf.Min(rigidBody.velocity.magnitude, averageOptimumVelocity) * extraDrag;

@@ -215,8 +215,7 @@ sealed partial class FriendsManager : IWaitForFrameworkDestruction, IWaitForFram
         // without a message.
         this.FriendshipServiceProperty.RequestFriendList(friendName, new Action<ApplicationModel.ClientState>((ApplicationModel.ClientState state) =>
         {
-            ApplicationModel.ClientState result = state;
-            switch (result)
+            switch (state)
             {
                 case ApplicationModel.ClientState.Ok:
                     this.GuiControllerProperty.SetScreenState(GuiScreens.None, GuiInputType.Hide);

@@ -80,14 +80,10 @@ internal sealed class GarageThumbnailController : IDependencyAware, IWaitForFram
 
     private void OnThumbnailChanged(UniqueSlotIdentifier slotIdentifier, uint cubes, uint gold)
     {
-        // Copies are captured for the render callback, which runs later through TaskRunner.
-        UniqueSlotIdentifier slot = slotIdentifier;
-        uint num = cubes;
-        uint gold2 = gold;
         Texture2D tex = this._thumbnailProcessing.AllocateNewThumbnail();
         TaskRunner.Instance.Run(this._thumbnailProcessing.RenderGarageThumbnail(true, delegate
         {
-            this.UploadToSDC(slot, num, gold2, tex);
+            this.UploadToSDC(slotIdentifier, cubes, gold, tex);
         }), true);
     }
 

@@ -131,8 +131,7 @@ internal sealed class GuiScreenManager
             return;
         }
         bool flag = false;
-        GuiInputType guiInputType = inputType;
-        switch (guiInputType)
+        switch (inputType)
         {
             case GuiInputType.Show:
                 {
@@ -304,9 +303,7 @@ internal sealed class GuiScreenManager
 
     public InputSnapshot GetDefaultScreenMode()
     {
-        GuiScreens guiScreens = this.defaultScreen;
-
-        if (guiScreens != GuiScreens.Garage)
+        if (this.defaultScreen != GuiScreens.Garage)
         {
             return InputSnapshot.Geometry;
         }

@@ -691,7 +691,6 @@ sealed class PlasmaProjectileEngine : INodeEngine<INode>, IDependencyAware, ITic
 
     internal void SortHits(ref System.Collections.Generic.List<ChunkInfo> validCubeResults)
     {
-        System.Collections.Generic.List<ChunkInfo> list = validCubeResults;
         // The comparison delegate is made once and cached, so sorting does not allocate a new one
         // each time.
         if (_sortCuboidClosest== null)
@@ -699,7 +698,7 @@ sealed class PlasmaProjectileEngine : INodeEngine<INode>, IDependencyAware, ITic
             _sortCuboidClosest= new System.Comparison<ChunkInfo>(_cuboidSortComparison);
         }
                     
-        list.Sort(_sortCuboidClosest);
+        validCubeResults.Sort(_sortCuboidClosest);
     }
 
     static int _cuboidSortComparison(ChunkInfo a, ChunkInfo b)

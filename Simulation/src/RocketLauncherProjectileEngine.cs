@@ -166,7 +166,6 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 		{
 			RocketLauncherProjectileNode rocketLauncherProjectileNode = obj as RocketLauncherProjectileNode;
 			this.projectiles.Add(rocketLauncherProjectileNode.ID, rocketLauncherProjectileNode);
-			IProjectileOwnerComponent projectileOwnerComponent = rocketLauncherProjectileNode.projectileOwnerComponent;
 		}
 	}
 
@@ -197,13 +196,12 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 		this.areaContext.viewRegistry = this.MachineLocator;
 		this.areaContext.boardService = this.TargetLookup;
 		this.areaContext.rigidbodies = this.RigidbodyLookup;
-		RocketLauncherProjectileEngine engine = this;
 		ShotRaycaster.ShotContext shotContext = new ShotRaycaster.ShotContext();
 		shotContext.linking = this.TargetLookup;
 		shotContext.players = this.TeamRelation;
 		shotContext.playerMachineIdProvider = this.PlayerIdResolver;
 		shotContext.machineIdLookup = this.MachineLocator;
-		engine.shotContext = shotContext;
+		this.shotContext = shotContext;
 	}
 
 	void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
@@ -580,12 +578,11 @@ internal sealed class RocketLauncherProjectileEngine : INodeEngine<INode>, INode
 
 	internal void SortCandidates(ref List<ChunkInfo> targets)
 	{
-		List<ChunkInfo> list = targets;
 		if (RocketLauncherProjectileEngine.idComparison == null)
 		{
 			RocketLauncherProjectileEngine.idComparison = new Comparison<ChunkInfo>(RocketLauncherProjectileEngine.CompareById);
 		}
-		list.Sort(RocketLauncherProjectileEngine.idComparison);
+		targets.Sort(RocketLauncherProjectileEngine.idComparison);
 	}
 
 	private void SendDamage(List<ChunkInfo> targets, Vector3 hitPoint, TargetType targetType, Vector3 origin, Vector3 hitNormal, RocketLauncherProjectileNode node)

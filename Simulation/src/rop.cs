@@ -563,23 +563,20 @@ internal static class TypeSignatureHelper
 	/// </summary>
 	public static Type GetUnderlyingType(Type type)
 	{
-		bool isByRef = type.IsByRef;
 		Type result;
-		if (isByRef)
+		if (type.IsByRef)
 		{
 			result = TypeSignatureHelper.GetUnderlyingType(type.GetElementType());
 		}
 		else
 		{
-			bool isArray = type.IsArray;
-			if (isArray)
+			if (type.IsArray)
 			{
 				result = TypeSignatureHelper.GetUnderlyingType(type.GetElementType());
 			}
 			else
 			{
-				bool isPointer = type.IsPointer;
-				if (isPointer)
+				if (type.IsPointer)
 				{
 					result = TypeSignatureHelper.GetUnderlyingType(type.GetElementType());
 				}
@@ -979,10 +976,9 @@ internal sealed class ContextNotifier : IContextNotifer
 			try
 			{
 				Svelto.DataStructures.WeakReference<IWaitForFrameworkDestruction> weakReference = this.m_destructionListeners[i];
-				bool isAlive = weakReference.IsAlive;
 				// Listeners that have already been collected are skipped because only weak
 				// references are held.
-				if (isAlive)
+				if (weakReference.IsAlive)
 				{
 					weakReference.Target.OnFrameworkDestroyed();
 				}
@@ -1002,8 +998,7 @@ internal sealed class ContextNotifier : IContextNotifer
 			try
 			{
 				Svelto.DataStructures.WeakReference<IWaitForFrameworkInitialization> weakReference = this.m_initializationListeners[i];
-				bool isAlive = weakReference.IsAlive;
-				if (isAlive)
+				if (weakReference.IsAlive)
 				{
 					weakReference.Target.OnFrameworkInitialized();
 				}
