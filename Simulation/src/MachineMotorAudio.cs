@@ -30,19 +30,19 @@ public sealed class MachineMotorAudio : MonoBehaviour
 	/// Indexed by wheel level minus one, so only levels 1 to 6 get a motor sound; it is counted
 	/// once in Start and never updated.
 	/// </summary>
-	private int[] _numMotorisedWheelsPerLevel = new int[6];
+	private int[] _numMotorisedWheelsPerLevel = new int[NUM_WHEEL_LEVELS];
 
 	private string _wheelSound = string.Empty;
 
 	private string _impactSound = string.Empty;
 
-	private string[] _motorSound = new string[6];
+	private string[] _motorSound = new string[NUM_WHEEL_LEVELS];
 
-	private float[] lastRpmScale = new float[6];
+	private float[] lastRpmScale = new float[NUM_WHEEL_LEVELS];
 
-	private float[] lastLoad = new float[6];
+	private float[] lastLoad = new float[NUM_WHEEL_LEVELS];
 
-	private bool[] _lastMotorState = new bool[6];
+	private bool[] _lastMotorState = new bool[NUM_WHEEL_LEVELS];
 
 	private float lastTotalRPMScale;
 
@@ -102,14 +102,14 @@ public sealed class MachineMotorAudio : MonoBehaviour
 				_wheelInstances[i] = _wheels[i].GetComponent<CubeInstance>();
 				level = _wheels[i].Level;
 				levelSum += level;
-				if (level > 0 && level <= 6)
+				if (level > 0 && level <= NUM_WHEEL_LEVELS)
 				{
 					// Each motor sound starts only once per level, however many wheels share that
 					// level.
 					if (_numMotorisedWheelsPerLevel[level - 1] == 0)
 					{
 						EventManager.Instance.PostEvent(_motorSound[level - 1], EventAction.PlaySound, null, _audioWheelGO);
-						EventManager.Instance.SetParameter(_motorSound[level - 1], "LoadScale", _wheels[i].load * 2f, _audioWheelGO);
+						EventManager.Instance.SetParameter(_motorSound[level - 1], "LoadScale", _wheels[i].load * WHEEL_LOAD_SCALER, _audioWheelGO);
 					}
 					_numMotorisedWheelsPerLevel[level - 1]++;
 				}
@@ -131,14 +131,14 @@ public sealed class MachineMotorAudio : MonoBehaviour
 			_timeToUpdate -= Time.deltaTime;
 			return;
 		}
-		_timeToUpdate = 0.25f;
+		_timeToUpdate = UPDATE_INTERVAL;
 		float forwardSkid = 0f;
 		float sidewaysSkid = 0f;
 		float totalRpmScale = 0f;
 		float clampedLoad = 0f;
 		_numWheelsOnGround = 0;
-		float[] rpmPerLevel = new float[6];
-		float[] loadPerLevel = new float[6];
+		float[] rpmPerLevel = new float[NUM_WHEEL_LEVELS];
+		float[] loadPerLevel = new float[NUM_WHEEL_LEVELS];
 		for (int i = 0; i < _wheels.Length; i++)
 		{
 			CubeWheel cubeWheel = _wheels[i];
@@ -148,9 +148,9 @@ public sealed class MachineMotorAudio : MonoBehaviour
 			}
 			// Example: rpm 50 with maxRPM 100 gives 50/250 = 0.2, doubled to 0.4.
 			float rpmScale = cubeWheel.rpm / (cubeWheel.maxRPM * 2.5f);
-			rpmScale = Mathf.Abs(rpmScale) * 2f;
+			rpmScale = Mathf.Abs(rpmScale) * WHEEL_RPM_SCALER;
 			totalRpmScale += rpmScale;
-			float wheelLoad = cubeWheel.load * 2f;
+			float wheelLoad = cubeWheel.load * WHEEL_LOAD_SCALER;
 			clampedLoad += wheelLoad;
 			cubeWheel.AddSlipValues(ref forwardSkid, ref sidewaysSkid);
 			int level = cubeWheel.Level;
@@ -189,7 +189,7 @@ public sealed class MachineMotorAudio : MonoBehaviour
 			if (_numMotorisedWheelsPerLevel[levelIndex] > 0)
 			{
 				// Example: two level-1 wheels with rpmScale 0.2 each give 0.4 * 2 / 2 = 0.4.
-				float levelRpm = Mathf.Clamp(rpmPerLevel[levelIndex] * 2f / _numMotorisedWheelsPerLevel[levelIndex], _clampMin, _clampMax);
+				float levelRpm = Mathf.Clamp(rpmPerLevel[levelIndex] * WHEEL_RPM_SCALER / _numMotorisedWheelsPerLevel[levelIndex], _clampMin, _clampMax);
 				if (lastRpmScale[levelIndex] != levelRpm)
 				{
 					EventManager.Instance.SetParameter(_motorSound[levelIndex], "RPMScale", levelRpm, _audioWheelGO);
@@ -226,7 +226,7 @@ public sealed class MachineMotorAudio : MonoBehaviour
 					// Example: 2 more wheels touching down on a 1500 mass body gives 0.5 * 0.5 =
 					// 0.25.
 					float impactScale = 0.25f * Mathf.Clamp(_numWheelsOnGround - _lastNumWheelsOnGround, 1f, 4f);
-					impact = Mathf.Clamp(1f / 3000f * _wheels[0].GetRB().mass, 0.1f, 0.95f) * impactScale;
+					impact = Mathf.Clamp(1f / MAX_MASS * _wheels[0].GetRB().mass, 0.1f, 0.95f) * impactScale;
 					EventManager.Instance.SetParameter(_impactSound, "RPMScale", Mathf.Clamp(totalRpmScale, 0f, 0.95f), _audioWheelGO);
 					EventManager.Instance.SetParameter(_impactSound, "Impact", impact, _audioWheelGO);
 					EventManager.Instance.PostEvent(_impactSound, EventAction.PlaySound, null, _audioWheelGO);
@@ -321,7 +321,7 @@ public sealed class MachineMotorAudio : MonoBehaviour
 	private float GetAverage(Queue<float> samples, float newSample)
 	{
 		samples.Enqueue(newSample);
-		if (samples.Count > 8)
+		if (samples.Count > MAX_SKID_HISTORY)
 		{
 			samples.Dequeue();
 		}
