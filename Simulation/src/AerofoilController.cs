@@ -133,12 +133,12 @@ class AerofoilController : ComponentBase, IComponent, IPhysicallyTickable
 		}
 		// The averages are only divided when the set is non-empty. Otherwise the sums stay at 0,
 		// and so does invOptimumVelocity.
-		if ((float)aerofoils.Count > 0f)
+		if (aerofoils.Count > 0f)
 		{
-			averageAngularDragMax /= (float)aerofoils.Count;
-			averageOptimumVelocity /= (float)aerofoils.Count;
+			averageAngularDragMax /= aerofoils.Count;
+			averageOptimumVelocity /= aerofoils.Count;
 			this.invOptimumVelocity = 1f / averageOptimumVelocity;
-			this.aerofoilsForMaxAngularDrag /= (float)aerofoils.Count;
+			this.aerofoilsForMaxAngularDrag /= aerofoils.Count;
 		}
 	}
 	public void PhysicsTick(float deltaTime)
@@ -151,14 +151,13 @@ class AerofoilController : ComponentBase, IComponent, IPhysicallyTickable
 			{
 				// Example: 3 aerofoils against a requirement of 6 gives a ratio of 0.5. The ratio
 				// is clamped so extra aerofoils add nothing beyond full effect.
-				ratio = Mathf.Clamp01((float)aerofoils.Count / aerofoilsForMaxAngularDrag);
+				ratio = Mathf.Clamp01(aerofoils.Count / aerofoilsForMaxAngularDrag);
 			}
 			else
 			{
 				ratio = 0f;
 			}
-			float aerofoilRatio = ratio;
-			float extraDrag = (Mathf.Max(averageAngularDragMax, baseAngularDrag) - baseAngularDrag) * aerofoilRatio;
+			float extraDrag = (Mathf.Max(averageAngularDragMax, baseAngularDrag) - baseAngularDrag) * ratio;
 			// Extra drag grows linearly with speed up to the average optimum velocity, then stays
 			// flat. It is never below the body's base drag.
 			rigidBody.angularDrag = baseAngularDrag + invOptimumVelocity * Mathf.Min(rigidBody.velocity.magnitude, averageOptimumVelocity) * extraDrag;

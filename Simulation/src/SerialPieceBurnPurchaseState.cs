@@ -35,14 +35,14 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
   /// <summary>
   /// Empty delegates so the events can be invoked without a null check even with no listeners.
   /// </summary>
-  private Action OnRepairFinished = (Action) (() =>
+  private Action OnRepairFinished = () =>
   {
 
-  });
-  private Action OnRepairStarted = (Action) (() =>
+  };
+  private Action OnRepairStarted = () =>
   {
 
-  });
+  };
 
   [Inject]
   internal IWorldGrid Grid
@@ -200,10 +200,10 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
     _lastListNode = _machinePartIntegrityDatasList.First;
     while (_lastListNode != null)
     {
-      _lastListNode.Value.Piece.OnMachinePartDarkenerDestroyed = (Action) (() =>
+      _lastListNode.Value.Piece.OnMachinePartDarkenerDestroyed = () =>
       {
 
-      });
+      };
       _lastListNode.Value.Piece.InstantRepair();
       _lastListNode = _lastListNode.Next;
     }
@@ -239,7 +239,7 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
   /// </summary>
   private void OnCurrentSerialBurnReceived(ItemCountTable result)
   {
-    _serialIntegrityModifiers = new Dictionary<uint, uint>((IDictionary<uint, uint>) result.ItemCounts);
+    _serialIntegrityModifiers = new Dictionary<uint, uint>(result.ItemCounts);
     if (_serialIntegrityModifiers.Count <= 0)
       return;
     ReadRepairingPriceAnswerRequest pricingAnswerRequest = ServiceRequestFactory.Create<ReadRepairingPriceAnswerRequest>();
@@ -307,7 +307,7 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
         healthData.LinkedListNode = _machinePartIntegrityDatasList.Last;
         // If the darkener is destroyed early, its entry is repaired and dropped so the coroutine
         // never reaches a dead part.
-        darkener.OnMachinePartDarkenerDestroyed = (Action) (() => RemoveDarkenerFromQueue(healthData));
+        darkener.OnMachinePartDarkenerDestroyed = () => RemoveDarkenerFromQueue(healthData);
       }
     }
     if (_machinePartIntegrityDatasList.Count > 0)
@@ -318,7 +318,7 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
       if ((double) _repairDelayMin * (double) _machinePartIntegrityDatasList.Count < (double) _repairDelayMax)
         _repairInterval = _repairDelayMin;
       else if (_machinePartIntegrityDatasList.Count > 1)
-        _repairInterval = (_repairDelayMax - _repairDelayMin) / (float) (_machinePartIntegrityDatasList.Count - 1);
+        _repairInterval = (_repairDelayMax - _repairDelayMin) / (_machinePartIntegrityDatasList.Count - 1);
       InitializeRepairDisplay(serialIntegrityModifiers);
     }
   }
@@ -353,14 +353,15 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
   {
     // The callback is cleared first so InstantRepair cannot enter this method again through
     // destruction.
-    machineHealthData.Piece.OnMachinePartDarkenerDestroyed = (Action) (() =>
+    machineHealthData.Piece.OnMachinePartDarkenerDestroyed = () =>
     {
 
-    });
+    };
     machineHealthData.Piece.InstantRepair();
-    // Health is added here only if the animation has not started; otherwise the coroutine has
-    // already added it.
-    if (!machineHealthData.Piece.HasAnimationStarted())
+    // Health is added here only if the part holds no repair task. Initialize always allocates one,
+    // and OnDestroy clears it only after calling back here, so only an earlier InstantDamage lets
+    // the health be added.
+    if (!machineHealthData.Piece.HasRepairTask())
       GetMothershipHealthBarView().AddHealth(machineHealthData.MaxIntegrityDiff);
     // Move the cursor past this node before removing it, so the coroutine does not walk from a
     // detached node.
@@ -385,11 +386,11 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
 
   private void StartPurchaseItemEffect()
   {
-    TaskRunner.Instance.Run(AuxTimerCoroutine(_repairDelayMax, (Action) (() =>
+    TaskRunner.Instance.Run(AuxTimerCoroutine(_repairDelayMax, () =>
     {
       GetRepairTimerDisplay().gameObject.SetActive(true);
       OnRepairStarted();
-    })), true);
+    }), true);
   }
 
   private void SetPurchaseFinished()
@@ -425,7 +426,7 @@ internal sealed class SerialPieceBurnPurchaseState : IDependencyAware, IWaitForF
         _lastListNode = _lastListNode.Next;
       }
       if (repairsDue > 0)
-        timer -= (float) repairsDue * _repairInterval;
+        timer -= repairsDue * _repairInterval;
       yield return null;
     }
   }
