@@ -455,22 +455,22 @@ internal sealed class ChatClient : ConnectionProxy, IServiceClient
         }
     }
 
-    public void AddConnectListener(Action callback)
+    public void AddDisconnectListener(Action callback)
     {
         AddFailedListener(callback);
     }
 
-    public void RemoveConnectListener(Action callback)
+    public void RemoveDisconnectListener(Action callback)
     {
         RemoveFailedListener(callback);
     }
 
-    public void AddDisconnectListener(Action callback)
+    public void AddConnectListener(Action callback)
     {
         AddReadyListener(callback);
     }
 
-    public void RemoveDisconnectListener(Action callback)
+    public void RemoveConnectListener(Action callback)
     {
         RemoveReadyListener(callback);
     }

@@ -50,8 +50,8 @@ internal abstract partial class ChatPresenterBase
     /// </summary>
     private void OnChatReconnected()
     {
-        serviceClient.RemoveDisconnectListener(OnChatReconnected);
-        serviceClient.AddConnectListener(OnChatDisconnected);
+        serviceClient.RemoveConnectListener(OnChatReconnected);
+        serviceClient.AddDisconnectListener(OnChatDisconnected);
         OnReady();
     }
 }

@@ -285,7 +285,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
         ChatRoomCache.SetClient(serviceClient);
         if (!serviceClient.IsConnectedToChat())
         {
-            serviceClient.AddDisconnectListener(OnConnected);
+            serviceClient.AddConnectListener(OnConnected);
         }
         else
         {
@@ -317,9 +317,9 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
 
         ChatInput.UnregisterCommand(ResourceStrings.Lookup(-700098438));
         ChatInput.UnregisterCommand(ResourceStrings.Lookup(-700098492));
-        serviceClient.RemoveDisconnectListener(OnConnected);
-        serviceClient.RemoveConnectListener(OnChatDisconnected);
-        serviceClient.RemoveDisconnectListener(OnChatReconnected);
+        serviceClient.RemoveConnectListener(OnConnected);
+        serviceClient.RemoveDisconnectListener(OnChatDisconnected);
+        serviceClient.RemoveConnectListener(OnChatReconnected);
     }
 
     /// <summary>
@@ -720,8 +720,8 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
     {
         currentChannel = null;
         ChatView.SetToggles(HasPlatoonChannel(), FriendChannels.GetUsedSlots());
-        serviceClient.RemoveConnectListener(OnChatDisconnected);
-        serviceClient.AddDisconnectListener(OnChatReconnected);
+        serviceClient.RemoveDisconnectListener(OnChatDisconnected);
+        serviceClient.AddConnectListener(OnChatReconnected);
     }
 
     /// <summary>
@@ -730,7 +730,7 @@ internal abstract partial class ChatPresenterBase : IMessageHandler, IWaitForFra
     /// </summary>
     private void OnConnected()
     {
-        serviceClient.AddConnectListener(OnChatDisconnected);
+        serviceClient.AddDisconnectListener(OnChatDisconnected);
         SetLoaded(true);
         OnReady();
         if (pendingActions != null)

@@ -8,10 +8,10 @@ internal interface IServiceClient
 	/// Each remove call must be passed the same delegate instance that was added, or nothing is
 	/// removed.
 	/// </summary>
-	void AddConnectListener(System.Action listener);
-	void RemoveConnectListener(System.Action listener);
 	void AddDisconnectListener(System.Action listener);
 	void RemoveDisconnectListener(System.Action listener);
+	void AddConnectListener(System.Action listener);
+	void RemoveConnectListener(System.Action listener);
 	void LoginWithName(string name, System.Action<System.Exception> onError);
 	/// <summary>
 	/// attempts is the number of tries the caller allows for joining the room.
