@@ -3,16 +3,16 @@ namespace PlayerEvriVex.Internal {
         /// <summary>
         /// The list item of GetAchievementsMessagesOutput.Messages; nothing sets or reads a field of it, so it has none.
         /// </summary>
-        public class AchievementsMessage : identifier1044 {
+        public class AchievementsMessage : IProtobufMessage {
             private object cachedSizeId;
             private int cachedSize;
 
-            public void Serialize(identifier1070 writer, object sizeCacheId) {
+            public void Serialize(ProtobufWriter writer, object sizeCacheId) {
             }
 
-            public void Deserialize(identifier1068 reader) {
+            public void Deserialize(ProtobufReader reader) {
                 int fieldNumber;
-                identifier1048 descriptor;
+                WireType descriptor;
                 while (reader.ReadHeader(out fieldNumber, out descriptor)) {
                     switch (fieldNumber) {
                         default:

@@ -3,12 +3,11 @@ using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal
 {
-	using IMessage = identifier1044;
-	using CodedOutputStream = identifier1070;
-	using CodedInputStream = identifier1068;
-	using WireType = identifier1048;
-	using WireSize = identifier1069;
-	using MessageErrors = identifier1063;
+	using IMessage = IProtobufMessage;
+	using CodedOutputStream = ProtobufWriter;
+	using CodedInputStream = ProtobufReader;
+	using WireSize = ProtobufSizeCalculator;
+	using MessageErrors = ProtobufException;
 	public abstract partial class identifier114
 	{
 		/// <summary> Gets an url based on a present playcode</summary>

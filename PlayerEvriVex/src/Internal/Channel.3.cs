@@ -1,11 +1,10 @@
 using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal {
-	using ProtocolBuffer = identifier1044;
-	using ProtocolBufferWriter = identifier1070;
-	using ProtocolBufferReader = identifier1068;
-	using WireType = identifier1048;
-	using ProtocolBufferException = identifier1063;
+	using ProtocolBuffer = IProtobufMessage;
+	using ProtocolBufferWriter = ProtobufWriter;
+	using ProtocolBufferReader = ProtobufReader;
+	using ProtocolBufferException = ProtobufException;
 	using DatabaseObject = identifier114.identifier126;
 	using Converter = identifier29;
 

@@ -4,12 +4,11 @@ using PlayerEvriVex;
 
 namespace PlayerEvriVex.Internal
 {
-	using IMessage = identifier1044;
-	using WriteBuffer = identifier1070;
-	using ReadBuffer = identifier1068;
-	using WireType = identifier1048;
-	using WireSize = identifier1069;
-	using InvalidProtocolBufferException = identifier1063;
+	using IMessage = IProtobufMessage;
+	using WriteBuffer = ProtobufWriter;
+	using ReadBuffer = ProtobufReader;
+	using WireSize = ProtobufSizeCalculator;
+	using InvalidProtocolBufferException = ProtobufException;
     public abstract partial class identifier114 {
 		public partial class identifier702 : IMessage {
 			/// <summary>

@@ -2,29 +2,29 @@ namespace PlayerEvriVex.Internal
 {
 	public abstract partial class identifier114
 	{
-		public partial class identifier776 : identifier1044
+		public partial class identifier776 : IProtobufMessage
 		{
 			/// <summary>
 			/// Reads fields until the reader reports no more headers. Field 1 and field 2 must
 			/// arrive as length-delimited strings, and any other wire type on those numbers throws.
 			/// Unknown field numbers are skipped, so newer server fields are tolerated.
 			/// </summary>
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 tag;
+				WireType tag;
 				while(reader.ReadHeader(out fieldNumber, out tag))
 				{
 					int field=fieldNumber;
 					switch(field)
 					{
 						case 1:
-							if(tag==identifier1048.LengthDelimited)identifier777=reader.ReadString();
-							else throw new identifier1063.identifier1064(1,"ClusterAccessKey");
+							if(tag==WireType.LengthDelimited)identifier777=reader.ReadString();
+							else throw new ProtobufException.InvalidProtobufStream(1,"ClusterAccessKey");
 							break;
 						case 2:
-							if(tag==identifier1048.LengthDelimited)identifier778=reader.ReadString();
-							else throw new identifier1063.identifier1064(2,"Username");
+							if(tag==WireType.LengthDelimited)identifier778=reader.ReadString();
+							else throw new ProtobufException.InvalidProtobufStream(2,"Username");
 							break;
 						default:
 							reader.Skip(fieldNumber,tag);
@@ -43,8 +43,8 @@ namespace PlayerEvriVex.Internal
 				int size=0;
 				// A null string adds nothing and is left off the wire. An empty string still costs
 				// a tag plus a zero length.
-				if(identifier777!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetStringSize(identifier777);
-				if(identifier778!=null)size+=identifier1069.GetTagSize(2)+identifier1069.GetStringSize(identifier778);
+				if(identifier777!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetStringSize(identifier777);
+				if(identifier778!=null)size+=ProtobufSizeCalculator.GetTagSize(2)+ProtobufSizeCalculator.GetStringSize(identifier778);
 				this.cachedSizeId=sizeCacheId;
 				this.cachedSize=size;
 				return size;
@@ -95,17 +95,17 @@ namespace PlayerEvriVex.Internal
 		/// Request body with no fields. Serialize writes nothing and CalculateSize is always 0.
 		/// Deserialize still consumes and skips any fields the peer sends.
 		/// </summary>
-		public class identifier780 : identifier1044
+		public class identifier780 : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 			}
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 tag;
+				WireType tag;
 				while(reader.ReadHeader(out fieldNumber, out tag))
 				{
 					reader.Skip(fieldNumber, tag);
@@ -122,7 +122,7 @@ namespace PlayerEvriVex.Internal
 				return size;
 			}
 		}
-		public class identifier781 : identifier1044
+		public class identifier781 : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -138,26 +138,26 @@ namespace PlayerEvriVex.Internal
 					message=value;
 				}
 			}
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if(identifier782!=null)
 				{
-					writer.WriteTag(1, identifier1048.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier782);
 				}
 			}
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 tag;
+				WireType tag;
 				while(reader.ReadHeader(out fieldNumber, out tag))
 				{
 					int field=fieldNumber;
 					switch(field)
 					{
 						case 1:
-							if(tag==identifier1048.LengthDelimited)identifier782=reader.ReadString();
-							else throw new identifier1063.identifier1064(1,"Message");
+							if(tag==WireType.LengthDelimited)identifier782=reader.ReadString();
+							else throw new ProtobufException.InvalidProtobufStream(1,"Message");
 							break;
 						default:
 							reader.Skip(fieldNumber,tag);
@@ -169,7 +169,7 @@ namespace PlayerEvriVex.Internal
 			{
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier782!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetStringSize(identifier782);
+				if(identifier782!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetStringSize(identifier782);
 				this.cachedSizeId=sizeCacheId;
 				this.cachedSize=size;
 				return size;
@@ -206,7 +206,7 @@ namespace PlayerEvriVex.Internal
 				if(onSuccess!=null)onSuccess.Invoke(returnValue);
 			}
 		}
-		public class identifier784 : identifier1044
+		public class identifier784 : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -222,26 +222,26 @@ namespace PlayerEvriVex.Internal
 					machineId=value;
 				}
 			}
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if(identifier785!=null)
 				{
-					writer.WriteTag(1, identifier1048.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier785);
 				}
 			}
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 tag;
+				WireType tag;
 				while(reader.ReadHeader(out fieldNumber, out tag))
 				{
 					int field=fieldNumber;
 					switch(field)
 					{
 						case 1:
-							if(tag==identifier1048.LengthDelimited)identifier785=reader.ReadString();
-							else throw new identifier1063.identifier1064(1,"MachineId");
+							if(tag==WireType.LengthDelimited)identifier785=reader.ReadString();
+							else throw new ProtobufException.InvalidProtobufStream(1,"MachineId");
 							break;
 						default:
 							reader.Skip(fieldNumber,tag);
@@ -253,7 +253,7 @@ namespace PlayerEvriVex.Internal
 			{
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier785!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetStringSize(identifier785);
+				if(identifier785!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetStringSize(identifier785);
 				this.cachedSizeId=sizeCacheId;
 				this.cachedSize=size;
 				return size;
@@ -263,7 +263,7 @@ namespace PlayerEvriVex.Internal
 		/// Repeated int field 1 is written unpacked, with one tag per element. Three ports produce
 		/// three tag+varint pairs.
 		/// </summary>
-		public class identifier786 : identifier1044
+		public class identifier786 : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -279,7 +279,7 @@ namespace PlayerEvriVex.Internal
 					listenPorts=value;
 				}
 			}
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				// A null list and an empty list both serialize to nothing. After a round trip they
 				// come back as null, not as an empty list.
@@ -287,22 +287,22 @@ namespace PlayerEvriVex.Internal
 				{
 					foreach(int element in identifier787)
 					{
-						writer.WriteTag(1, identifier1048.Varint);
+						writer.WriteTag(1, WireType.Varint);
 						writer.WriteInt32(element);
 					}
 				}
 			}
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 tag;
+				WireType tag;
 				while(reader.ReadHeader(out fieldNumber, out tag))
 				{
 					int field=fieldNumber;
 					switch(field)
 					{
 						case 1:
-							if(tag==identifier1048.Varint)
+							if(tag==WireType.Varint)
 							{
 								// The list is created lazily on the first element, so a reply with
 								// no ports leaves this property null.
@@ -311,7 +311,7 @@ namespace PlayerEvriVex.Internal
 								// them.
 								identifier787.Add(reader.ReadInt32());
 							}
-							else throw new identifier1063.identifier1064(1,"ListenPorts");
+							else throw new ProtobufException.InvalidProtobufStream(1,"ListenPorts");
 							break;
 						default:
 							reader.Skip(fieldNumber,tag);
@@ -326,7 +326,7 @@ namespace PlayerEvriVex.Internal
 				if(identifier787!=null&&identifier787.Count>0)
 				{
 					foreach(int val in identifier787)
-						size+=identifier1069.GetTagSize(1)+identifier1069.GetInt32Size(val);
+						size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetInt32Size(val);
 				}
 				this.cachedSizeId=sizeCacheId;
 				this.cachedSize=size;
@@ -364,17 +364,17 @@ namespace PlayerEvriVex.Internal
 				if(onSuccess!=null)onSuccess.Invoke(returnValue);
 			}
 		}
-		public class identifier789 : identifier1044
+		public class identifier789 : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 			}
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 tag;
+				WireType tag;
 				while(reader.ReadHeader(out fieldNumber, out tag))
 				{
 					reader.Skip(fieldNumber, tag);
@@ -395,7 +395,7 @@ namespace PlayerEvriVex.Internal
 		/// Reply for method 601: one profile in field 1, repeated profiles in field 2 and repeated
 		/// blocked strings in field 3.
 		/// </summary>
-		public class identifier790 : identifier1044
+		public class identifier790 : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -435,11 +435,11 @@ namespace PlayerEvriVex.Internal
 					blocked=value;
 				}
 			}
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if(identifier791!=null)
 				{
-					writer.WriteTag(1, identifier1048.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					// Nested messages get the same sizeCacheId as the parent. This lets the writer
 					// reuse the child sizes computed by CalculateSize in the same pass.
 					writer.WriteMessage(identifier791,sizeCacheId);
@@ -453,7 +453,7 @@ namespace PlayerEvriVex.Internal
 						// bytes written.
 						if(element!=null)
 						{
-							writer.WriteTag(2, identifier1048.LengthDelimited);
+							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(element,sizeCacheId);
 						}
 					}
@@ -464,16 +464,16 @@ namespace PlayerEvriVex.Internal
 					{
 						if(element!=null)
 						{
-							writer.WriteTag(3, identifier1048.LengthDelimited);
+							writer.WriteTag(3, WireType.LengthDelimited);
 							writer.WriteString(element);
 						}
 					}
 				}
 			}
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 tag;
+				WireType tag;
 				while(reader.ReadHeader(out fieldNumber, out tag))
 				{
 					int field=fieldNumber;
@@ -482,24 +482,24 @@ namespace PlayerEvriVex.Internal
 						case 1:
 							// If field 1 appears more than once, the last occurrence replaces the
 							// earlier one rather than merging with it.
-							if(tag==identifier1048.LengthDelimited)identifier791=(identifier794)reader.ReadMessage(new identifier794());
-							else throw new identifier1063.identifier1064(1,"MyProfile");
+							if(tag==WireType.LengthDelimited)identifier791=(identifier794)reader.ReadMessage(new identifier794());
+							else throw new ProtobufException.InvalidProtobufStream(1,"MyProfile");
 							break;
 						case 2:
-							if(tag==identifier1048.LengthDelimited)
+							if(tag==WireType.LengthDelimited)
 							{
 								if(identifier792==null)identifier792=new System.Collections.Generic.List<identifier794>();
 								identifier792.Add((identifier794)reader.ReadMessage(new identifier794()));
 							}
-							else throw new identifier1063.identifier1064(2,"Friends");
+							else throw new ProtobufException.InvalidProtobufStream(2,"Friends");
 							break;
 						case 3:
-							if(tag==identifier1048.LengthDelimited)
+							if(tag==WireType.LengthDelimited)
 							{
 								if(identifier793==null)identifier793=new System.Collections.Generic.List<string>();
 								identifier793.Add(reader.ReadString());
 							}
-							else throw new identifier1063.identifier1064(3,"Blocked");
+							else throw new ProtobufException.InvalidProtobufStream(3,"Blocked");
 							break;
 						default:
 							reader.Skip(fieldNumber,tag);
@@ -513,19 +513,19 @@ namespace PlayerEvriVex.Internal
 				int size=0;
 				// Child sizes are computed with the same cache id, which fills each child's cache
 				// for the later Serialize call.
-				if(identifier791!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetMessageSize(identifier791,sizeCacheId);
+				if(identifier791!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetMessageSize(identifier791,sizeCacheId);
 				if(identifier792!=null&&identifier792.Count>0)
 				{
 					foreach(identifier794 element in identifier792)
 					{
-						if(element!=null)size+=identifier1069.GetTagSize(2)+identifier1069.GetMessageSize(element,sizeCacheId);
+						if(element!=null)size+=ProtobufSizeCalculator.GetTagSize(2)+ProtobufSizeCalculator.GetMessageSize(element,sizeCacheId);
 					}
 				}
 				if(identifier793!=null&&identifier793.Count>0)
 				{
 					foreach(string element in identifier793)
 					{
-						if(element!=null)size+=identifier1069.GetTagSize(3)+identifier1069.GetStringSize(element);
+						if(element!=null)size+=ProtobufSizeCalculator.GetTagSize(3)+ProtobufSizeCalculator.GetStringSize(element);
 					}
 				}
 				this.cachedSizeId=sizeCacheId;
@@ -536,7 +536,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// Profile message with five optional fields. Strings are sent only when non-null.
 		/// </summary>
-		public class identifier794 : identifier1044
+		public class identifier794 : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -600,66 +600,66 @@ namespace PlayerEvriVex.Internal
 					countryCode=value;
 				}
 			}
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if(identifier795!=null)
 				{
-					writer.WriteTag(1, identifier1048.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier795);
 				}
 				if(identifier796!=null)
 				{
-					writer.WriteTag(2, identifier1048.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(identifier796);
 				}
 				if(identifier797!=null)
 				{
-					writer.WriteTag(3, identifier1048.LengthDelimited);
+					writer.WriteTag(3, WireType.LengthDelimited);
 					writer.WriteString(identifier797);
 				}
 				// A lastOnline of 0 is treated as absent and not sent. A received value of 0 and a
 				// missing field therefore read back the same.
 				if(identifier798!=0)
 				{
-					writer.WriteTag(4, identifier1048.Varint);
+					writer.WriteTag(4, WireType.Varint);
 					// Written as a plain varint with no zigzag encoding. Negative values take the
 					// full 10-byte varint length.
 					writer.WriteInt64(identifier798);
 				}
 				if(identifier799!=null)
 				{
-					writer.WriteTag(5, identifier1048.LengthDelimited);
+					writer.WriteTag(5, WireType.LengthDelimited);
 					writer.WriteString(identifier799);
 				}
 			}
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 tag;
+				WireType tag;
 				while(reader.ReadHeader(out fieldNumber, out tag))
 				{
 					int field=fieldNumber;
 					switch(field)
 					{
 						case 1:
-							if(tag==identifier1048.LengthDelimited)identifier795=reader.ReadString();
-							else throw new identifier1063.identifier1064(1,"UserId");
+							if(tag==WireType.LengthDelimited)identifier795=reader.ReadString();
+							else throw new ProtobufException.InvalidProtobufStream(1,"UserId");
 							break;
 						case 2:
-							if(tag==identifier1048.LengthDelimited)identifier796=reader.ReadString();
-							else throw new identifier1063.identifier1064(2,"DisplayName");
+							if(tag==WireType.LengthDelimited)identifier796=reader.ReadString();
+							else throw new ProtobufException.InvalidProtobufStream(2,"DisplayName");
 							break;
 						case 3:
-							if(tag==identifier1048.LengthDelimited)identifier797=reader.ReadString();
-							else throw new identifier1063.identifier1064(3,"AvatarUrl");
+							if(tag==WireType.LengthDelimited)identifier797=reader.ReadString();
+							else throw new ProtobufException.InvalidProtobufStream(3,"AvatarUrl");
 							break;
 						case 4:
-							if(tag==identifier1048.Varint)identifier798=reader.ReadInt64();
-							else throw new identifier1063.identifier1064(4,"LastOnline");
+							if(tag==WireType.Varint)identifier798=reader.ReadInt64();
+							else throw new ProtobufException.InvalidProtobufStream(4,"LastOnline");
 							break;
 						case 5:
-							if(tag==identifier1048.LengthDelimited)identifier799=reader.ReadString();
-							else throw new identifier1063.identifier1064(5,"CountryCode");
+							if(tag==WireType.LengthDelimited)identifier799=reader.ReadString();
+							else throw new ProtobufException.InvalidProtobufStream(5,"CountryCode");
 							break;
 						default:
 							reader.Skip(fieldNumber,tag);
@@ -671,11 +671,11 @@ namespace PlayerEvriVex.Internal
 			{
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier795!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetStringSize(identifier795);
-				if(identifier796!=null)size+=identifier1069.GetTagSize(2)+identifier1069.GetStringSize(identifier796);
-				if(identifier797!=null)size+=identifier1069.GetTagSize(3)+identifier1069.GetStringSize(identifier797);
-				if(identifier798!=0)size+=identifier1069.GetTagSize(4)+identifier1069.GetInt64Size(identifier798);
-				if(identifier799!=null)size+=identifier1069.GetTagSize(5)+identifier1069.GetStringSize(identifier799);
+				if(identifier795!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetStringSize(identifier795);
+				if(identifier796!=null)size+=ProtobufSizeCalculator.GetTagSize(2)+ProtobufSizeCalculator.GetStringSize(identifier796);
+				if(identifier797!=null)size+=ProtobufSizeCalculator.GetTagSize(3)+ProtobufSizeCalculator.GetStringSize(identifier797);
+				if(identifier798!=0)size+=ProtobufSizeCalculator.GetTagSize(4)+ProtobufSizeCalculator.GetInt64Size(identifier798);
+				if(identifier799!=null)size+=ProtobufSizeCalculator.GetTagSize(5)+ProtobufSizeCalculator.GetStringSize(identifier799);
 				this.cachedSizeId=sizeCacheId;
 				this.cachedSize=size;
 				return size;
@@ -711,7 +711,7 @@ namespace PlayerEvriVex.Internal
 				if(onSuccess!=null)onSuccess.Invoke(returnValue);
 			}
 		}
-		public class identifier801 : identifier1044
+		public class identifier801 : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -727,7 +727,7 @@ namespace PlayerEvriVex.Internal
 					userIds=value;
 				}
 			}
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				// Null ids are skipped. An empty or null list sends an empty body, which the Unity
 				// channel pads to a single byte.
@@ -737,28 +737,28 @@ namespace PlayerEvriVex.Internal
 					{
 						if(element!=null)
 						{
-							writer.WriteTag(1, identifier1048.LengthDelimited);
+							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteString(element);
 						}
 					}
 				}
 			}
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 tag;
+				WireType tag;
 				while(reader.ReadHeader(out fieldNumber, out tag))
 				{
 					int field=fieldNumber;
 					switch(field)
 					{
 						case 1:
-							if(tag==identifier1048.LengthDelimited)
+							if(tag==WireType.LengthDelimited)
 							{
 								if(identifier802==null)identifier802=new System.Collections.Generic.List<string>();
 								identifier802.Add(reader.ReadString());
 							}
-							else throw new identifier1063.identifier1064(1,"UserIds");
+							else throw new ProtobufException.InvalidProtobufStream(1,"UserIds");
 							break;
 						default:
 							reader.Skip(fieldNumber,tag);
@@ -774,7 +774,7 @@ namespace PlayerEvriVex.Internal
 				{
 					foreach(string element in identifier802)
 					{
-						if(element!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetStringSize(element);
+						if(element!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetStringSize(element);
 					}
 				}
 				this.cachedSizeId=sizeCacheId;
@@ -782,7 +782,7 @@ namespace PlayerEvriVex.Internal
 				return size;
 			}
 		}
-		public class identifier803 : identifier1044
+		public class identifier803 : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -798,7 +798,7 @@ namespace PlayerEvriVex.Internal
 					profiles=value;
 				}
 			}
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if(identifier804!=null&&identifier804.Count>0)
 				{
@@ -806,28 +806,28 @@ namespace PlayerEvriVex.Internal
 					{
 						if(element!=null)
 						{
-							writer.WriteTag(1, identifier1048.LengthDelimited);
+							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteMessage(element,sizeCacheId);
 						}
 					}
 				}
 			}
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 tag;
+				WireType tag;
 				while(reader.ReadHeader(out fieldNumber, out tag))
 				{
 					int field=fieldNumber;
 					switch(field)
 					{
 						case 1:
-							if(tag==identifier1048.LengthDelimited)
+							if(tag==WireType.LengthDelimited)
 							{
 								if(identifier804==null)identifier804=new System.Collections.Generic.List<identifier794>();
 								identifier804.Add((identifier794)reader.ReadMessage(new identifier794()));
 							}
-							else throw new identifier1063.identifier1064(1,"Profiles");
+							else throw new ProtobufException.InvalidProtobufStream(1,"Profiles");
 							break;
 						default:
 							reader.Skip(fieldNumber,tag);
@@ -843,7 +843,7 @@ namespace PlayerEvriVex.Internal
 				{
 					foreach(identifier794 element in identifier804)
 					{
-						if(element!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetMessageSize(element,sizeCacheId);
+						if(element!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetMessageSize(element,sizeCacheId);
 					}
 				}
 				this.cachedSizeId=sizeCacheId;

@@ -35,11 +35,11 @@ namespace PlayerEvriVex.Internal
 					headers["playertoken"]=value;
 				}
 			}
-			WWW getRequest<A>(int method,identifier1044 args)
+			WWW getRequest<A>(int method,IProtobufMessage args)
 			{
 				try
 				{
-					byte[] bytes=identifier1071.Serialize(args);
+					byte[] bytes=ProtobufSerializer.Serialize(args);
 					// An empty body is replaced by one zero byte. This likely forces WWW to issue
 					// a POST instead of a GET; an empty array would not.
 					return new WWW(identifier116+"/"+method,bytes.Length>0?bytes:new byte[1],headers);
@@ -65,7 +65,7 @@ namespace PlayerEvriVex.Internal
 			/// they are only logged. An exception thrown inside success or error is caught and
 			/// logged here, not rethrown.
 			/// </summary>
-			IEnumerator call<A,O,E>(int method,A args,Callback<O> success,Callback<E> error)where O:identifier1044,new()where A:identifier1044,new()where E:System.Exception
+			IEnumerator call<A,O,E>(int method,A args,Callback<O> success,Callback<E> error)where O:IProtobufMessage,new()where A:IProtobufMessage,new()where E:System.Exception
 			{
 				WWW www=getRequest<A>(method,args);
 				yield return www;
@@ -78,7 +78,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if(readHeader(responseStream))
 							{
-								O result=identifier1071.Deserialize<O>(responseStream);
+								O result=ProtobufSerializer.Deserialize<O>(responseStream);
 								delivered=true;
 								if(success!=null)success(result);
 							}

@@ -4,12 +4,12 @@ using PlayerEvriVex.Internal;
 namespace PlayerEvriVex.Internal {
 	using Value = identifier114.identifier126;
 	using ServerEndpoint = identifier114.Endpoint;
-	using Serializable = identifier1044;
-	using Writer = identifier1070;
-	using Reader = identifier1068;
-	using Wire = identifier1048;
-	using SizeCalculator = identifier1069;
-	using ProtocolException = identifier1063;
+	using Serializable = IProtobufMessage;
+	using Writer = ProtobufWriter;
+	using Reader = ProtobufReader;
+	using Wire = WireType;
+	using SizeCalculator = ProtobufSizeCalculator;
+	using ProtocolException = ProtobufException;
 	public abstract partial class identifier114 {
 		public abstract class CheckForUpdateBase<T> {
 			public identifier114 Channel;

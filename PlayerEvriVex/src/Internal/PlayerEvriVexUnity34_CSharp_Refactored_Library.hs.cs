@@ -1,11 +1,10 @@
 namespace PlayerEvriVex.Internal
 {
-	using IMessage = identifier1044;
-	using MessageWriter = identifier1070;
-	using MessageReader = identifier1068;
-	using WireType = identifier1048;
-	using SizeCalculator = identifier1069;
-	using MessageSerializer = identifier1063;
+	using IMessage = IProtobufMessage;
+	using MessageWriter = ProtobufWriter;
+	using MessageReader = ProtobufReader;
+	using SizeCalculator = ProtobufSizeCalculator;
+	using MessageSerializer = ProtobufException;
     using System;
     using System.Collections.Generic;
 

@@ -5,12 +5,11 @@ using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal
 {
-	using IMessage = identifier1044;
-	using ProtocolWriter = identifier1070;
-	using ProtocolReader = identifier1068;
-	using WireType = identifier1048;
-	using ProtocolBuffer = identifier1069;
-	using ProtocolBufferException = identifier1063;
+	using IMessage = IProtobufMessage;
+	using ProtocolWriter = ProtobufWriter;
+	using ProtocolReader = ProtobufReader;
+	using ProtocolBuffer = ProtobufSizeCalculator;
+	using ProtocolBufferException = ProtobufException;
 	public abstract partial class identifier114
 	{
 		/// <summary>

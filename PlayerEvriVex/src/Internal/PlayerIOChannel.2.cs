@@ -4,12 +4,11 @@ using System.Linq;
 using PlayerEvriVex.Internal;
 
 namespace PlayerEvriVex.Internal {
-	using IMessage = identifier1044;
-	using CodedOutputStream = identifier1070;
-	using ProtocolBuffer = identifier1068;
-	using WireType = identifier1048;
-	using Serializer = identifier1069;
-	using InvalidProtocolBufferException = identifier1063;
+	using IMessage = IProtobufMessage;
+	using CodedOutputStream = ProtobufWriter;
+	using ProtocolBuffer = ProtobufReader;
+	using Serializer = ProtobufSizeCalculator;
+	using InvalidProtocolBufferException = ProtobufException;
 	public abstract partial class identifier114 {
 		public partial class AchievementProgressAddOutput : IMessage {
 			public int CalculateSize(object sizeCacheId) {

@@ -3,12 +3,12 @@ using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal
 {
-	using IMessage = identifier1044;
-	using MessageWriter = identifier1070;
-	using MessageReader = identifier1068;
-	using WireTypes = identifier1048;
-	using CodedOutputStream = identifier1069;
-	using MessageErrors = identifier1063;
+	using IMessage = IProtobufMessage;
+	using MessageWriter = ProtobufWriter;
+	using MessageReader = ProtobufReader;
+	using WireTypes = WireType;
+	using CodedOutputStream = ProtobufSizeCalculator;
+	using MessageErrors = ProtobufException;
 	using DatabaseObject = identifier114.identifier264;
 	using ObjectProperty = identifier114.identifier243;
 	using ValueObject = identifier114.identifier246;

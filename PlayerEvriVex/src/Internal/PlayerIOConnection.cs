@@ -1,11 +1,10 @@
 namespace PlayerEvriVex.Internal
 {
-	using IMessage = identifier1044;
-	using IOutputStream = identifier1070;
-	using IInputStream = identifier1068;
-	using WireType = identifier1048;
-	using WireFormat = identifier1069;
-	using InvalidProtocolBufferException = identifier1063;
+	using IMessage = IProtobufMessage;
+	using IOutputStream = ProtobufWriter;
+	using IInputStream = ProtobufReader;
+	using WireFormat = ProtobufSizeCalculator;
+	using InvalidProtocolBufferException = ProtobufException;
 	public abstract partial class identifier114
 	{
         

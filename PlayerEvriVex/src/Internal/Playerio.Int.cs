@@ -5,11 +5,10 @@ using PlayerEvriVex.Internal;
 
 namespace PlayerEvriVex.Internal
 {
-	using MessageWriter = identifier1070;
-	using MessageReader = identifier1068;
-	using WireType = identifier1048;
-	using FieldSize = identifier1069;
-	using MessageFormat = identifier1063;
+	using MessageWriter = ProtobufWriter;
+	using MessageReader = ProtobufReader;
+	using FieldSize = ProtobufSizeCalculator;
+	using MessageFormat = ProtobufException;
 	public abstract partial class identifier114
 	{
 		public abstract partial class identifier338<T> {
@@ -53,7 +52,7 @@ namespace PlayerEvriVex.Internal
 		/// Request body for the vault read. A null LastVersion leaves field 1 out entirely, so the
 		/// request encodes to zero bytes.
 		/// </summary>
-		public class GetVaultInput : identifier1044 {
+		public class GetVaultInput : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private string lastVersion = null;
@@ -110,7 +109,7 @@ namespace PlayerEvriVex.Internal
 		/// Response of the vault read; it holds at most one nested VaultContents, and it stays null
 		/// when the response omits field 1.
 		/// </summary>
-		public class VaultItems : identifier1044 {
+		public class VaultItems : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private VaultContents vaultContents = null;
@@ -160,7 +159,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// Snapshot of a vault: a version string, the coin balance and the items held.
 		/// </summary>
-		public class VaultContents : identifier1044 {
+		public class VaultContents : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private string version = null;
@@ -263,7 +262,7 @@ namespace PlayerEvriVex.Internal
 		/// One vault item, carrying an id, an item key, a purchase date held as a 64-bit value, and
 		/// a list of properties.
 		/// </summary>
-		public class Item : identifier1044 {
+		public class Item : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private string id = null;
@@ -411,7 +410,7 @@ namespace PlayerEvriVex.Internal
 		/// Request listing vault item ids. Each non-null id becomes its own repeated field 1, and a
 		/// null or empty list sends nothing.
 		/// </summary>
-		public class GetVaultItemsInput : identifier1044 {
+		public class GetVaultItemsInput : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private List<string> ids = null;
@@ -468,7 +467,7 @@ namespace PlayerEvriVex.Internal
 		/// Response of the item-by-id fetch. Its shape matches VaultItems, but it is a separate
 		/// type so that each call has its own Convert signature.
 		/// </summary>
-		public class VaultItemsOutput : identifier1044 {
+		public class VaultItemsOutput : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private VaultContents vaultContents = null;
@@ -546,7 +545,7 @@ namespace PlayerEvriVex.Internal
 		/// Credit request. Amount is unsigned, so negative credits cannot be expressed. An Amount
 		/// of 0 is not written at all, and the receiver sees it as 0.
 		/// </summary>
-		public class AddCoinsInput : identifier1044 {
+		public class AddCoinsInput : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private uint amount = 0;
@@ -609,7 +608,7 @@ namespace PlayerEvriVex.Internal
 				return cachedSize;
 			}
 		}
-		public class AddCoinsOutput : identifier1044 {
+		public class AddCoinsOutput : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private VaultContents vaultContents = null;
@@ -690,7 +689,7 @@ namespace PlayerEvriVex.Internal
 		/// Its layout is identical to AddCoinsInput, field for field. It only carries an amount and
 		/// a reason; no item key is encoded.
 		/// </summary>
-		public class AddItemInput : identifier1044 {
+		public class AddItemInput : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private uint amount = 0;
@@ -751,7 +750,7 @@ namespace PlayerEvriVex.Internal
 				return cachedSize;
 			}
 		}
-		public class AddItemOutput : identifier1044 {
+		public class AddItemOutput : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private VaultContents vaultContents = null;
@@ -832,7 +831,7 @@ namespace PlayerEvriVex.Internal
 		/// The items are written before the StoreItems flag, but field numbers, not order, decide
 		/// how each value is read. StoreItems is only sent when it is true.
 		/// </summary>
-		public class VaultShopListInput : identifier1044 {
+		public class VaultShopListInput : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private bool storeItems = false;

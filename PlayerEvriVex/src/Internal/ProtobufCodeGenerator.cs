@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 
 namespace PlayerEvriVex.Internal {
-	using ProtobufWireType = identifier1048;
+	using ProtobufWireType = WireType;
 	class ProtobufCodeGenerator {
 		public string GetStart(string @namespace) {
 			var sb = new StringBuilder();

@@ -19,9 +19,9 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public abstract string identifier115 { get; set; }
 
-		public abstract O Call<A, O, E>(int method, A args) where A : identifier1044, new() where O : identifier1044, new() where E : Exception;
+		public abstract O Call<A, O, E>(int method, A args) where A : IProtobufMessage, new() where O : IProtobufMessage, new() where E : Exception;
 
-		public abstract void Call<A, O, E>(int method, A args, Callback<O> success, Callback<E> error) where A : identifier1044, new() where O : identifier1044, new() where E : Exception;
+		public abstract void Call<A, O, E>(int method, A args, Callback<O> success, Callback<E> error) where A : IProtobufMessage, new() where O : IProtobufMessage, new() where E : Exception;
 
 		/// <summary>
 		/// Reads the error body of a failed call as the error type E.
@@ -30,12 +30,12 @@ namespace PlayerEvriVex.Internal
 		{
 			if (typeof(E) == typeof(PlayerIOError))
 			{
-				identifier139 data = identifier1071.Deserialize<identifier139>(errorStream);
+				identifier139 data = ProtobufSerializer.Deserialize<identifier139>(errorStream);
 				return new PlayerIOError((ErrorCode)data.identifier140, data.identifier141) as E;
 			}
 			if (typeof(E) == typeof(PlayerIORegistrationError))
 			{
-				identifier616 data = identifier1071.Deserialize<identifier616>(errorStream);
+				identifier616 data = ProtobufSerializer.Deserialize<identifier616>(errorStream);
 				return new PlayerIORegistrationError((ErrorCode)data.identifier617, data.identifier618, data.identifier619, data.identifier620, data.identifier621, data.identifier622) as E;
 			}
 			return new Exception("Unexpected error type: " + typeof(E)) as E;

@@ -13,16 +13,16 @@ namespace PlayerEvriVex.Internal {
         /// Reading and sizing half of the message whose fields and writing half are in identifier115.identifier169.cs.
         /// </summary>
         public partial class identifier271 {
-            public void Deserialize(identifier1068 reader) {
+            public void Deserialize(ProtobufReader reader) {
                 int fieldNumber;
-                identifier1048 descriptor;
+                WireType descriptor;
                 while (reader.ReadHeader(out fieldNumber, out descriptor)) {
                     switch (fieldNumber) {
                         case 1:
-                            if (descriptor == identifier1048.LengthDelimited) {
+                            if (descriptor == WireType.LengthDelimited) {
                                 if (identifier272 == null) identifier272 = new System.Collections.Generic.List<identifier264>();
                                 identifier272.Add(reader.ReadMessage(new identifier264()));
-                            } else throw new identifier1063.identifier1064(1, "Objects");
+                            } else throw new ProtobufException.InvalidProtobufStream(1, "Objects");
                             break;
                         default:
                             reader.Skip(fieldNumber, descriptor);
@@ -34,7 +34,7 @@ namespace PlayerEvriVex.Internal {
             public int CalculateSize(object sizeCacheId) {
                 if (cachedSizeId == sizeCacheId) return cachedSize;
                 var size = 0;
-                if (identifier272 != null) foreach (var item in identifier272) if (item != null) size += identifier1069.GetTagSize(1) + identifier1069.GetMessageSize(item, sizeCacheId);
+                if (identifier272 != null) foreach (var item in identifier272) if (item != null) size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
                 cachedSizeId = sizeCacheId;
                 cachedSize = size;
                 return size;
@@ -49,8 +49,8 @@ namespace PlayerEvriVex.Internal {
             private int cachedSize;
             public System.Collections.Generic.List<DatabaseObjectId> ObjectIds { get; set; }
 
-            public void Serialize(identifier1070 writer, object sizeCacheId) {
-                if (ObjectIds != null) foreach (var item in ObjectIds) if (item != null) { writer.WriteTag(1, identifier1048.LengthDelimited); writer.WriteMessage(item, sizeCacheId); }
+            public void Serialize(ProtobufWriter writer, object sizeCacheId) {
+                if (ObjectIds != null) foreach (var item in ObjectIds) if (item != null) { writer.WriteTag(1, WireType.LengthDelimited); writer.WriteMessage(item, sizeCacheId); }
             }
         }
         /// <summary>
@@ -63,9 +63,9 @@ namespace PlayerEvriVex.Internal {
             public string identifier777 { get; set; }
             public string identifier778 { get; set; }
 
-            public void Serialize(identifier1070 writer, object sizeCacheId) {
-                if (identifier777 != null) { writer.WriteTag(1, identifier1048.LengthDelimited); writer.WriteString(identifier777); }
-                if (identifier778 != null) { writer.WriteTag(2, identifier1048.LengthDelimited); writer.WriteString(identifier778); }
+            public void Serialize(ProtobufWriter writer, object sizeCacheId) {
+                if (identifier777 != null) { writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(identifier777); }
+                if (identifier778 != null) { writer.WriteTag(2, WireType.LengthDelimited); writer.WriteString(identifier778); }
             }
         }
 
@@ -83,17 +83,17 @@ namespace PlayerEvriVex.Internal {
         /// Writing, reading and sizing half of the message whose field is in PlayerIOChannel.2.cs.
         /// </summary>
         public partial class GetAchievementsMessagesOutput {
-            public void Serialize(identifier1070 writer, object sizeCacheId) {
-                if (Messages != null) foreach (var val in Messages) if (val != null) { writer.WriteTag(1, identifier1048.LengthDelimited); writer.WriteMessage(val, sizeCacheId); }
+            public void Serialize(ProtobufWriter writer, object sizeCacheId) {
+                if (Messages != null) foreach (var val in Messages) if (val != null) { writer.WriteTag(1, WireType.LengthDelimited); writer.WriteMessage(val, sizeCacheId); }
             }
 
-            public void Deserialize(identifier1068 reader) {
+            public void Deserialize(ProtobufReader reader) {
                 int fieldNumber;
-                identifier1048 descriptor;
+                WireType descriptor;
                 while (reader.ReadHeader(out fieldNumber, out descriptor)) {
                     switch (fieldNumber) {
                         case 1:
-                            if (descriptor == identifier1048.LengthDelimited) { if (Messages == null) Messages = new System.Collections.Generic.List<AchievementsMessage>(); Messages.Add(reader.ReadMessage(new AchievementsMessage())); } else throw new identifier1063.identifier1064(1, "Messages");
+                            if (descriptor == WireType.LengthDelimited) { if (Messages == null) Messages = new System.Collections.Generic.List<AchievementsMessage>(); Messages.Add(reader.ReadMessage(new AchievementsMessage())); } else throw new ProtobufException.InvalidProtobufStream(1, "Messages");
                             break;
                         default:
                             reader.Skip(fieldNumber, descriptor);
@@ -105,7 +105,7 @@ namespace PlayerEvriVex.Internal {
             public int CalculateSize(object sizeCacheId) {
                 if (cachedSizeId == sizeCacheId) return cachedSize;
                 var size = 0;
-                if (Messages != null) foreach (var val in Messages) if (val != null) size += identifier1069.GetTagSize(1) + identifier1069.GetMessageSize(val, sizeCacheId);
+                if (Messages != null) foreach (var val in Messages) if (val != null) size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(val, sizeCacheId);
                 cachedSizeId = sizeCacheId;
                 cachedSize = size;
                 return size;
@@ -116,16 +116,16 @@ namespace PlayerEvriVex.Internal {
         /// Reading and sizing half of the message whose fields and writing half are in PlayerEvriVexUnity34_CSharp_Refactored_Library.hs.cs.
         /// </summary>
         public partial class TextPair {
-            public void Deserialize(identifier1068 reader) {
+            public void Deserialize(ProtobufReader reader) {
                 int fieldNumber;
-                identifier1048 descriptor;
+                WireType descriptor;
                 while (reader.ReadHeader(out fieldNumber, out descriptor)) {
                     switch (fieldNumber) {
                         case 1:
-                            if (descriptor == identifier1048.LengthDelimited) { First = reader.ReadString(); } else throw new identifier1063.identifier1064(1, "First");
+                            if (descriptor == WireType.LengthDelimited) { First = reader.ReadString(); } else throw new ProtobufException.InvalidProtobufStream(1, "First");
                             break;
                         case 2:
-                            if (descriptor == identifier1048.LengthDelimited) { Second = reader.ReadString(); } else throw new identifier1063.identifier1064(2, "Second");
+                            if (descriptor == WireType.LengthDelimited) { Second = reader.ReadString(); } else throw new ProtobufException.InvalidProtobufStream(2, "Second");
                             break;
                         default:
                             reader.Skip(fieldNumber, descriptor);
@@ -137,8 +137,8 @@ namespace PlayerEvriVex.Internal {
             public int CalculateSize(object sizeCacheId) {
                 if (cachedSizeId == sizeCacheId) return cachedSize;
                 var size = 0;
-                if (First != null) size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(First);
-                if (Second != null) size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(Second);
+                if (First != null) size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(First);
+                if (Second != null) size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(Second);
                 cachedSizeId = sizeCacheId;
                 cachedSize = size;
                 return size;
@@ -149,12 +149,12 @@ namespace PlayerEvriVex.Internal {
         /// Writing, reading and sizing half of the empty reply whose declaration is in PlayerIO.GamePlayConnectLib.cs; nothing sets or reads a field of it, so it has none.
         /// </summary>
         public partial class VaultEmpty {
-            public void Serialize(identifier1070 writer, object sizeCacheId) {
+            public void Serialize(ProtobufWriter writer, object sizeCacheId) {
             }
 
-            public void Deserialize(identifier1068 reader) {
+            public void Deserialize(ProtobufReader reader) {
                 int fieldNumber;
-                identifier1048 descriptor;
+                WireType descriptor;
                 while (reader.ReadHeader(out fieldNumber, out descriptor)) {
                     switch (fieldNumber) {
                         default:

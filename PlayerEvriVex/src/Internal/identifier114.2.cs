@@ -4,7 +4,7 @@ namespace PlayerEvriVex.Internal
 {
     public abstract partial class identifier114
     {
-        public partial class identifier202 : identifier1044
+        public partial class identifier202 : IProtobufMessage
         {
             public bool identifier207
             {
@@ -18,11 +18,11 @@ namespace PlayerEvriVex.Internal
             /// other side. Field numbers and wire types here must stay in step with Deserialize and
             /// CalculateSize, or the receiver will misread the stream.
             /// </summary>
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (identifier203 != null)
                 {
-                    writer.WriteTag(1, identifier1048.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(identifier203);
                 }
                 // Each non-null entry goes out as its own repeated field 2. Null entries are
@@ -33,26 +33,26 @@ namespace PlayerEvriVex.Internal
                     {
                         if (item != null)
                         {
-                            writer.WriteTag(2, identifier1048.LengthDelimited);
+                            writer.WriteTag(2, WireType.LengthDelimited);
                             writer.WriteMessage(item, sizeCacheId);
                         }
                     }
                 }
                 if (identifier205 != default(int))
                 {
-                    writer.WriteTag(3, identifier1048.Varint);
+                    writer.WriteTag(3, WireType.Varint);
                     writer.WriteInt32(identifier205);
                 }
                 if (identifier206 != default(int))
                 {
-                    writer.WriteTag(4, identifier1048.Varint);
+                    writer.WriteTag(4, WireType.Varint);
                     writer.WriteInt32(identifier206);
                 }
                 // A false flag is omitted entirely. Writing it would still decode as false, but it
                 // would make the output larger than CalculateSize reports.
                 if (identifier207)
                 {
-                    writer.WriteTag(5, identifier1048.Varint);
+                    writer.WriteTag(5, WireType.Varint);
                     writer.WriteBool(identifier207);
                 }
             }
@@ -62,16 +62,16 @@ namespace PlayerEvriVex.Internal
             /// with the wrong wire type is treated as corrupt and throws, while an unknown field
             /// number is skipped so newer senders can add fields.
             /// </summary>
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wireType;
+                WireType wireType;
                 while (reader.ReadHeader(out fieldNumber, out wireType))
                 {
                     switch (fieldNumber)
                     {
                         case 1:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 identifier203 = reader.ReadString();
                                 // Continue returns straight to the next header read. A field that
@@ -79,9 +79,9 @@ namespace PlayerEvriVex.Internal
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(1, "RoomType");
+                                throw new ProtobufException.InvalidProtobufStream(1, "RoomType");
                         case 2:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 // The list is created lazily, so a message with no entries leaves
                                 // it null rather than empty. Callers must handle null.
@@ -91,31 +91,31 @@ namespace PlayerEvriVex.Internal
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(2, "SearchCriteria");
+                                throw new ProtobufException.InvalidProtobufStream(2, "SearchCriteria");
                         case 3:
-                            if (wireType == identifier1048.Varint)
+                            if (wireType == WireType.Varint)
                             {
                                 identifier205 = reader.ReadInt32();
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(3, "ResultLimit");
+                                throw new ProtobufException.InvalidProtobufStream(3, "ResultLimit");
                         case 4:
-                            if (wireType == identifier1048.Varint)
+                            if (wireType == WireType.Varint)
                             {
                                 identifier206 = reader.ReadInt32();
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(4, "ResultOffset");
+                                throw new ProtobufException.InvalidProtobufStream(4, "ResultOffset");
                         case 5:
-                            if (wireType == identifier1048.Varint)
+                            if (wireType == WireType.Varint)
                             {
                                 identifier207 = reader.ReadBool();
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(5, "OnlyDevRooms");
+                                throw new ProtobufException.InvalidProtobufStream(5, "OnlyDevRooms");
                         default:
                             reader.Skip(fieldNumber, wireType);
                             break;
@@ -135,7 +135,7 @@ namespace PlayerEvriVex.Internal
                     return cachedSize;
                 int size = 0;
                 if (identifier203 != null)
-                    size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier203);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier203);
                 if (identifier204 != null && identifier204.Count > 0)
                 {
                     foreach (var item in identifier204)
@@ -143,20 +143,20 @@ namespace PlayerEvriVex.Internal
                         // Skips null items just as Serialize does. If these two ever disagree, the
                         // length prefix will not match the bytes written.
                         if (item != null)
-                            size += identifier1069.GetTagSize(2) + identifier1069.GetMessageSize(item, sizeCacheId);
+                            size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
                     }
                 }
                 if (identifier205 != default(int))
                 {
-                    size += identifier1069.GetTagSize(3) + identifier1069.GetInt32Size(identifier205);
+                    size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetInt32Size(identifier205);
                 }
                 if (identifier206 != default(int))
                 {
-                    size += identifier1069.GetTagSize(4) + identifier1069.GetInt32Size(identifier206);
+                    size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetInt32Size(identifier206);
                 }
                 if (identifier207)
                 {
-                    size += identifier1069.GetTagSize(5) + identifier1069.GetBoolSize(identifier207);
+                    size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetBoolSize(identifier207);
                 }
                 this.cachedSizeId = sizeCacheId;
                 this.cachedSize = size;
@@ -167,7 +167,7 @@ namespace PlayerEvriVex.Internal
         /// The reply message holding the list of rooms. Field 1 repeats, and each occurrence holds
         /// one nested room message.
         /// </summary>
-        public class identifier208 : identifier1044
+        public class identifier208 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -186,7 +186,7 @@ namespace PlayerEvriVex.Internal
             /// An empty or null list writes nothing, and Deserialize then leaves the list null
             /// rather than empty.
             /// </summary>
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (identifier209 != null && identifier209.Count > 0)
                 {
@@ -194,23 +194,23 @@ namespace PlayerEvriVex.Internal
                     {
                         if (item != null)
                         {
-                            writer.WriteTag(1, identifier1048.LengthDelimited);
+                            writer.WriteTag(1, WireType.LengthDelimited);
                             writer.WriteMessage(item, sizeCacheId);
                         }
                     }
                 }
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wireType;
+                WireType wireType;
                 while (reader.ReadHeader(out fieldNumber, out wireType))
                 {
                     switch (fieldNumber)
                     {
                         case 1:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 // Entries are appended in wire order, so the room order the sender
                                 // chose is kept.
@@ -220,7 +220,7 @@ namespace PlayerEvriVex.Internal
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(1, "Rooms");
+                                throw new ProtobufException.InvalidProtobufStream(1, "Rooms");
                         default:
                             reader.Skip(fieldNumber, wireType);
                             break;
@@ -238,7 +238,7 @@ namespace PlayerEvriVex.Internal
                     foreach (var item in identifier209)
                     {
                         if (item != null)
-                            size += identifier1069.GetTagSize(1) + identifier1069.GetMessageSize(item, sizeCacheId);
+                            size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
                     }
                 }
                 this.cachedSizeId = sizeCacheId;
@@ -251,7 +251,7 @@ namespace PlayerEvriVex.Internal
         /// One room entry: fields 1 and 2 are strings, field 3 is the user count, and field 4 is a
         /// repeated list of key/value messages.
         /// </summary>
-        public class identifier210 : identifier1044
+        public class identifier210 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -284,23 +284,23 @@ namespace PlayerEvriVex.Internal
                 set { roomData = value; }
             }
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (identifier211 != null)
                 {
-                    writer.WriteTag(1, identifier1048.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(identifier211);
                 }
                 if (identifier212 != null)
                 {
-                    writer.WriteTag(2, identifier1048.LengthDelimited);
+                    writer.WriteTag(2, WireType.LengthDelimited);
                     writer.WriteString(identifier212);
                 }
                 // A count of zero is not written, so a room with no users and a room whose count
                 // was never set look the same on the wire.
                 if (identifier213 != default(int))
                 {
-                    writer.WriteTag(3, identifier1048.Varint);
+                    writer.WriteTag(3, WireType.Varint);
                     writer.WriteInt32(identifier213);
                 }
                 if (identifier214 != null && identifier214.Count > 0)
@@ -309,47 +309,47 @@ namespace PlayerEvriVex.Internal
                     {
                         if (item != null)
                         {
-                            writer.WriteTag(4, identifier1048.LengthDelimited);
+                            writer.WriteTag(4, WireType.LengthDelimited);
                             writer.WriteMessage(item, sizeCacheId);
                         }
                     }
                 }
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wireType;
+                WireType wireType;
                 while (reader.ReadHeader(out fieldNumber, out wireType))
                 {
                     switch (fieldNumber)
                     {
                         case 1:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 identifier211 = reader.ReadString();
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(1, "Id");
+                                throw new ProtobufException.InvalidProtobufStream(1, "Id");
                         case 2:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 identifier212 = reader.ReadString();
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(2, "RoomType");
+                                throw new ProtobufException.InvalidProtobufStream(2, "RoomType");
                         case 3:
-                            if (wireType == identifier1048.Varint)
+                            if (wireType == WireType.Varint)
                             {
                                 identifier213 = reader.ReadInt32();
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(3, "OnlineUsers");
+                                throw new ProtobufException.InvalidProtobufStream(3, "OnlineUsers");
                         case 4:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 if (identifier214 == null)
                                     identifier214 = new System.Collections.Generic.List<identifier114.identifier126>();
@@ -357,7 +357,7 @@ namespace PlayerEvriVex.Internal
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(4, "RoomData");
+                                throw new ProtobufException.InvalidProtobufStream(4, "RoomData");
                         default:
                             reader.Skip(fieldNumber, wireType);
                             break;
@@ -376,19 +376,19 @@ namespace PlayerEvriVex.Internal
                     return cachedSize;
                 int size = 0;
                 if (identifier211 != null)
-                    size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier211);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier211);
                 if (identifier212 != null)
-                    size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier212);
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier212);
                 if (identifier213 != default(int))
                 {
-                    size += identifier1069.GetTagSize(3) + identifier1069.GetInt32Size(identifier213);
+                    size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetInt32Size(identifier213);
                 }
                 if (identifier214 != null && identifier214.Count > 0)
                 {
                     foreach (var item in identifier214)
                     {
                         if (item != null)
-                            size += identifier1069.GetTagSize(4) + identifier1069.GetMessageSize(item, sizeCacheId);
+                            size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
                     }
                 }
                 this.cachedSizeId = sizeCacheId;
@@ -479,7 +479,7 @@ namespace PlayerEvriVex.Internal
         /// Request to update a room: field 1 is the room id string, field 2 the new player count,
         /// field 3 the closed flag. Zero and false are left off the wire.
         /// </summary>
-        public class identifier216 : identifier1044
+        public class identifier216 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -505,59 +505,59 @@ namespace PlayerEvriVex.Internal
                 set { closed = value; }
             }
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (identifier217 != null)
                 {
-                    writer.WriteTag(1, identifier1048.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(identifier217);
                 }
                 // Setting the count to zero sends no field 2, so the receiver cannot tell "set to
                 // zero" from "not given" unless it treats a missing field as zero.
                 if (identifier218 != default(int))
                 {
-                    writer.WriteTag(2, identifier1048.Varint);
+                    writer.WriteTag(2, WireType.Varint);
                     writer.WriteInt32(identifier218);
                 }
                 if (identifier219)
                 {
-                    writer.WriteTag(3, identifier1048.Varint);
+                    writer.WriteTag(3, WireType.Varint);
                     writer.WriteBool(identifier219);
                 }
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wireType;
+                WireType wireType;
                 while (reader.ReadHeader(out fieldNumber, out wireType))
                 {
                     switch (fieldNumber)
                     {
                         case 1:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 identifier217 = reader.ReadString();
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(1, "ExtendedRoomId");
+                                throw new ProtobufException.InvalidProtobufStream(1, "ExtendedRoomId");
                         case 2:
-                            if (wireType == identifier1048.Varint)
+                            if (wireType == WireType.Varint)
                             {
                                 identifier218 = reader.ReadInt32();
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(2, "NewPlayerCount");
+                                throw new ProtobufException.InvalidProtobufStream(2, "NewPlayerCount");
                         case 3:
-                            if (wireType == identifier1048.Varint)
+                            if (wireType == WireType.Varint)
                             {
                                 identifier219 = reader.ReadBool();
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(3, "Closed");
+                                throw new ProtobufException.InvalidProtobufStream(3, "Closed");
                         default:
                             reader.Skip(fieldNumber, wireType);
                             break;
@@ -571,14 +571,14 @@ namespace PlayerEvriVex.Internal
                     return cachedSize;
                 int size = 0;
                 if (identifier217 != null)
-                    size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier217);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier217);
                 if (identifier218 != default(int))
                 {
-                    size += identifier1069.GetTagSize(2) + identifier1069.GetInt32Size(identifier218);
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(identifier218);
                 }
                 if (identifier219)
                 {
-                    size += identifier1069.GetTagSize(3) + identifier1069.GetBoolSize(identifier219);
+                    size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetBoolSize(identifier219);
                 }
                 this.cachedSizeId = sizeCacheId;
                 this.cachedSize = size;
@@ -589,19 +589,19 @@ namespace PlayerEvriVex.Internal
         /// The empty reply to the update call. It has no fields, and Deserialize skips whatever
         /// arrives, so any extra fields from the server are ignored.
         /// </summary>
-        public class identifier220 : identifier1044
+        public class identifier220 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wireType;
+                WireType wireType;
                 while (reader.ReadHeader(out fieldNumber, out wireType))
                 {
                     switch (fieldNumber)
@@ -686,7 +686,7 @@ namespace PlayerEvriVex.Internal
         /// Error report message. Four optional strings go in fields 1 to 4, and extra key/value
         /// data goes in repeated field 5. Null strings are omitted rather than sent empty.
         /// </summary>
-        public class identifier222 : identifier1044
+        public class identifier222 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -726,28 +726,28 @@ namespace PlayerEvriVex.Internal
                 set { extraData = value; }
             }
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (identifier223 != null)
                 {
-                    writer.WriteTag(1, identifier1048.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(identifier223);
                 }
                 // An empty string is not null, so it is still written: a tag plus a zero length
                 // prefix, two bytes in total for these small field numbers.
                 if (identifier224 != null)
                 {
-                    writer.WriteTag(2, identifier1048.LengthDelimited);
+                    writer.WriteTag(2, WireType.LengthDelimited);
                     writer.WriteString(identifier224);
                 }
                 if (identifier225 != null)
                 {
-                    writer.WriteTag(3, identifier1048.LengthDelimited);
+                    writer.WriteTag(3, WireType.LengthDelimited);
                     writer.WriteString(identifier225);
                 }
                 if (identifier226 != null)
                 {
-                    writer.WriteTag(4, identifier1048.LengthDelimited);
+                    writer.WriteTag(4, WireType.LengthDelimited);
                     writer.WriteString(identifier226);
                 }
                 if (identifier227 != null && identifier227.Count > 0)
@@ -756,55 +756,55 @@ namespace PlayerEvriVex.Internal
                     {
                         if (item != null)
                         {
-                            writer.WriteTag(5, identifier1048.LengthDelimited);
+                            writer.WriteTag(5, WireType.LengthDelimited);
                             writer.WriteMessage(item, sizeCacheId);
                         }
                     }
                 }
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wireType;
+                WireType wireType;
                 while (reader.ReadHeader(out fieldNumber, out wireType))
                 {
                     switch (fieldNumber)
                     {
                         case 1:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 identifier223 = reader.ReadString();
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(1, "Source");
+                                throw new ProtobufException.InvalidProtobufStream(1, "Source");
                         case 2:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 identifier224 = reader.ReadString();
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(2, "Error");
+                                throw new ProtobufException.InvalidProtobufStream(2, "Error");
                         case 3:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 identifier225 = reader.ReadString();
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(3, "Details");
+                                throw new ProtobufException.InvalidProtobufStream(3, "Details");
                         case 4:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 identifier226 = reader.ReadString();
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(4, "Stacktrace");
+                                throw new ProtobufException.InvalidProtobufStream(4, "Stacktrace");
                         case 5:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 if (identifier227 == null)
                                     identifier227 = new System.Collections.Generic.List<identifier114.identifier126>();
@@ -812,7 +812,7 @@ namespace PlayerEvriVex.Internal
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(5, "ExtraData");
+                                throw new ProtobufException.InvalidProtobufStream(5, "ExtraData");
                         default:
                             reader.Skip(fieldNumber, wireType);
                             break;
@@ -826,19 +826,19 @@ namespace PlayerEvriVex.Internal
                     return cachedSize;
                 int size = 0;
                 if (identifier223 != null)
-                    size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier223);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier223);
                 if (identifier224 != null)
-                    size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier224);
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier224);
                 if (identifier225 != null)
-                    size += identifier1069.GetTagSize(3) + identifier1069.GetStringSize(identifier225);
+                    size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetStringSize(identifier225);
                 if (identifier226 != null)
-                    size += identifier1069.GetTagSize(4) + identifier1069.GetStringSize(identifier226);
+                    size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(identifier226);
                 if (identifier227 != null && identifier227.Count > 0)
                 {
                     foreach (var item in identifier227)
                     {
                         if (item != null)
-                            size += identifier1069.GetTagSize(5) + identifier1069.GetMessageSize(item, sizeCacheId);
+                            size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
                     }
                 }
                 this.cachedSizeId = sizeCacheId;
@@ -849,19 +849,19 @@ namespace PlayerEvriVex.Internal
         /// <summary>
         /// The empty reply to the error report.
         /// </summary>
-        public class identifier228 : identifier1044
+        public class identifier228 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wireType;
+                WireType wireType;
                 while (reader.ReadHeader(out fieldNumber, out wireType))
                 {
                     switch (fieldNumber)
@@ -944,7 +944,7 @@ namespace PlayerEvriVex.Internal
         /// Request to change a room's visibility and data. Field 2 is an int, not a bool, so the
         /// whole int range travels on the wire and zero is omitted like any other int.
         /// </summary>
-        public class identifier230 : identifier1044
+        public class identifier230 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -970,17 +970,17 @@ namespace PlayerEvriVex.Internal
                 set { roomData = value; }
             }
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (identifier231 != null)
                 {
-                    writer.WriteTag(1, identifier1048.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(identifier231);
                 }
                 // A visibility of zero is not sent. The receiver sees it only as the default.
                 if (identifier232 != default(int))
                 {
-                    writer.WriteTag(2, identifier1048.Varint);
+                    writer.WriteTag(2, WireType.Varint);
                     writer.WriteInt32(identifier232);
                 }
                 // Each key/value entry is its own field 3 occurrence, and null entries are
@@ -991,39 +991,39 @@ namespace PlayerEvriVex.Internal
                     {
                         if (item != null)
                         {
-                            writer.WriteTag(3, identifier1048.LengthDelimited);
+                            writer.WriteTag(3, WireType.LengthDelimited);
                             writer.WriteMessage(item, sizeCacheId);
                         }
                     }
                 }
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wireType;
+                WireType wireType;
                 while (reader.ReadHeader(out fieldNumber, out wireType))
                 {
                     switch (fieldNumber)
                     {
                         case 1:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 identifier231 = reader.ReadString();
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(1, "ExtendedRoomId");
+                                throw new ProtobufException.InvalidProtobufStream(1, "ExtendedRoomId");
                         case 2:
-                            if (wireType == identifier1048.Varint)
+                            if (wireType == WireType.Varint)
                             {
                                 identifier232 = reader.ReadInt32();
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(2, "Visible");
+                                throw new ProtobufException.InvalidProtobufStream(2, "Visible");
                         case 3:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 if (identifier233 == null)
                                     identifier233 = new System.Collections.Generic.List<identifier114.identifier126>();
@@ -1031,7 +1031,7 @@ namespace PlayerEvriVex.Internal
                                 continue;
                             }
                             else
-                                throw new identifier1063.identifier1064(3, "RoomData");
+                                throw new ProtobufException.InvalidProtobufStream(3, "RoomData");
                         default:
                             reader.Skip(fieldNumber, wireType);
                             break;
@@ -1045,17 +1045,17 @@ namespace PlayerEvriVex.Internal
                     return cachedSize;
                 int size = 0;
                 if (identifier231 != null)
-                    size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier231);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier231);
                 if (identifier232 != default(int))
                 {
-                    size += identifier1069.GetTagSize(2) + identifier1069.GetInt32Size(identifier232);
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(identifier232);
                 }
                 if (identifier233 != null && identifier233.Count > 0)
                 {
                     foreach (var item in identifier233)
                     {
                         if (item != null)
-                            size += identifier1069.GetTagSize(3) + identifier1069.GetMessageSize(item, sizeCacheId);
+                            size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
                     }
                 }
                 this.cachedSizeId = sizeCacheId;
@@ -1066,19 +1066,19 @@ namespace PlayerEvriVex.Internal
         /// <summary>
         /// The empty reply to the visibility/data change.
         /// </summary>
-        public class identifier234 : identifier1044
+        public class identifier234 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wireType;
+                WireType wireType;
                 while (reader.ReadHeader(out fieldNumber, out wireType))
                 {
                     switch (fieldNumber)
@@ -1150,7 +1150,7 @@ namespace PlayerEvriVex.Internal
                     onSuccess();
             }
         }
-        public partial class identifier236 : identifier1044
+        public partial class identifier236 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;

@@ -10,7 +10,7 @@ namespace PlayerEvriVex.Internal
         /// key, with an optional result limit. Fields are numbered 1 to 5 and that numbering must
         /// match on both ends.
         /// </summary>
-        public class identifier305 : identifier1044 {
+        public class identifier305 : IProtobufMessage {
             private object cachedSizeId;
             private int cachedSize;
 
@@ -48,13 +48,13 @@ namespace PlayerEvriVex.Internal
                 }
             }
 
-            public void Serialize(identifier1070 writer, object sizeCacheId) {
+            public void Serialize(ProtobufWriter writer, object sizeCacheId) {
                 if (this.identifier306 != null) {
-                    writer.WriteTag(1, identifier1048.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(this.identifier306);
                 }
                 if (this.identifier307 != null) {
-                    writer.WriteTag(2, identifier1048.LengthDelimited);
+                    writer.WriteTag(2, WireType.LengthDelimited);
                     writer.WriteString(this.identifier307);
                 }
                 // Each start value is written as its own field-3 entry rather than as one packed
@@ -66,7 +66,7 @@ namespace PlayerEvriVex.Internal
                     while (e.MoveNext()) {
                         startValue = ((identifier114.identifier246)e.Current);
                         if ((startValue != null)) {
-                            writer.WriteTag(3, identifier1048.LengthDelimited);
+                            writer.WriteTag(3, WireType.LengthDelimited);
                             writer.WriteMessage(startValue, sizeCacheId);
                         }
                     }
@@ -77,7 +77,7 @@ namespace PlayerEvriVex.Internal
                     while (e2.MoveNext()) {
                         stopValue = ((identifier114.identifier246)e2.Current);
                         if ((stopValue != null)) {
-                            writer.WriteTag(4, identifier1048.LengthDelimited);
+                            writer.WriteTag(4, WireType.LengthDelimited);
                             writer.WriteMessage(stopValue, sizeCacheId);
                         }
                     }
@@ -85,14 +85,14 @@ namespace PlayerEvriVex.Internal
                 // A zero limit is never written, so zero and "unset" look the same on the wire and
                 // both read back as 0.
                 if (0 != this.identifier310) {
-                    writer.WriteTag(5, identifier1048.Varint);
+                    writer.WriteTag(5, WireType.Varint);
                     writer.WriteInt32(this.identifier310);
                 }
             }
 
-            public void Deserialize(identifier1068 reader) {
+            public void Deserialize(ProtobufReader reader) {
                 int num;
-                identifier1048 wireType;
+                WireType wireType;
                 // Fields may arrive in any order and repeated fields append, so Deserialize on an
                 // instance that already holds lists adds to them rather than replacing them.
                 while (reader.ReadHeader(out num, out wireType)) {
@@ -102,20 +102,20 @@ namespace PlayerEvriVex.Internal
                         // A known field number with the wrong wire type is rejected outright
                         // instead of being skipped, because reading it with the expected reader
                         // would misparse everything after it.
-                        if ((identifier1048.LengthDelimited != wireType)) {
-                            throw new identifier1063.identifier1064(1, "Table");
+                        if ((WireType.LengthDelimited != wireType)) {
+                            throw new ProtobufException.InvalidProtobufStream(1, "Table");
                         }
                         this.identifier306 = reader.ReadString();
                         break;
                     case 2:
-                        if ((identifier1048.LengthDelimited != wireType)) {
-                            throw new identifier1063.identifier1064(2, "Index");
+                        if ((WireType.LengthDelimited != wireType)) {
+                            throw new ProtobufException.InvalidProtobufStream(2, "Index");
                         }
                         this.identifier307 = reader.ReadString();
                         break;
                     case 3:
-                        if ((identifier1048.LengthDelimited != wireType)) {
-                            throw new identifier1063.identifier1064(3, "StartIndexValue");
+                        if ((WireType.LengthDelimited != wireType)) {
+                            throw new ProtobufException.InvalidProtobufStream(3, "StartIndexValue");
                         }
                         if ((null == this.identifier308)) {
                             this.identifier308 = new System.Collections.Generic.List<identifier114.identifier246>();
@@ -123,8 +123,8 @@ namespace PlayerEvriVex.Internal
                         this.identifier308.Add(reader.ReadMessage<identifier114.identifier246>(new identifier114.identifier246()));
                         break;
                     case 4:
-                        if ((identifier1048.LengthDelimited != wireType)) {
-                            throw new identifier1063.identifier1064(4, "StopIndexValue");
+                        if ((WireType.LengthDelimited != wireType)) {
+                            throw new ProtobufException.InvalidProtobufStream(4, "StopIndexValue");
                         }
                         if ((null == this.identifier309)) {
                             this.identifier309 = new System.Collections.Generic.List<identifier114.identifier246>();
@@ -132,8 +132,8 @@ namespace PlayerEvriVex.Internal
                         this.identifier309.Add(reader.ReadMessage<identifier114.identifier246>(new identifier114.identifier246()));
                         break;
                     case 5:
-                        if ((identifier1048.Varint != wireType)) {
-                            throw new identifier1063.identifier1064(5, "Limit");
+                        if ((WireType.Varint != wireType)) {
+                            throw new ProtobufException.InvalidProtobufStream(5, "Limit");
                         }
                         this.identifier310 = reader.ReadInt32();
                         break;
@@ -155,27 +155,27 @@ namespace PlayerEvriVex.Internal
                 }
                 int size = 0;
                 if (this.identifier306 != null) {
-                    size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(this.identifier306)));
+                    size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.identifier306)));
                 }
                 if (this.identifier307 != null) {
-                    size = (size + (identifier1069.GetTagSize(2) + identifier1069.GetStringSize(this.identifier307)));
+                    size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(this.identifier307)));
                 }
                 if (this.identifier308 != null && this.identifier308.Count > 0) {
                     foreach (identifier114.identifier246 startValue in this.identifier308) {
                         if ((null != startValue)) {
-                            size = (size + (identifier1069.GetTagSize(3) + identifier1069.GetMessageSize(startValue, sizeCacheId)));
+                            size = (size + (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(startValue, sizeCacheId)));
                         }
                     }
                 }
                 if (this.identifier309 != null && this.identifier309.Count > 0) {
                     foreach (identifier114.identifier246 stopValue in this.identifier309) {
                         if ((null != stopValue)) {
-                            size = (size + (identifier1069.GetTagSize(4) + identifier1069.GetMessageSize(stopValue, sizeCacheId)));
+                            size = (size + (ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetMessageSize(stopValue, sizeCacheId)));
                         }
                     }
                 }
                 if (0 != this.identifier310) {
-                    size = (size + (identifier1069.GetTagSize(5) + identifier1069.GetInt32Size(this.identifier310)));
+                    size = (size + (ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetInt32Size(this.identifier310)));
                 }
                 // Nested message sizes were computed with the same sizeCacheId, so Serialize must
                 // be called with that same id for the length prefixes it writes to match the bytes
@@ -190,7 +190,7 @@ namespace PlayerEvriVex.Internal
         /// Reply carrying the records found by the range read; an empty reply leaves the list null
         /// rather than empty.
         /// </summary>
-        public class identifier311 : identifier1044 {
+        public class identifier311 : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
             private System.Collections.Generic.List<identifier114.identifier264> objects;
@@ -199,7 +199,7 @@ namespace PlayerEvriVex.Internal
                 set { objects = value; }
             }
 
-		    public void Serialize(identifier1070 writer, object sizeCacheId) {
+		    public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 		if ((this.identifier312 != null)) {
 			if ((0 < this.identifier312.Count)) {
 				System.Collections.Generic.IEnumerator<identifier114.identifier264> e = this.identifier312.GetEnumerator();
@@ -207,7 +207,7 @@ namespace PlayerEvriVex.Internal
 				while (e.MoveNext()) {
 					obj = ((identifier114.identifier264)(e.Current));
 					if ((null != obj)) {
-						writer.WriteTag(1, identifier1048.LengthDelimited);
+						writer.WriteTag(1, WireType.LengthDelimited);
 						writer.WriteMessage(obj, sizeCacheId);
 					}
 				}
@@ -216,14 +216,14 @@ namespace PlayerEvriVex.Internal
 	}
 
 
-		    public void Deserialize(identifier1068 reader) {
+		    public void Deserialize(ProtobufReader reader) {
 		int num;
-		identifier1048 wireType;
+		WireType wireType;
 		while (reader.ReadHeader(out num, out wireType)) {
 			int fieldNumber = num;
 			if ((1 == fieldNumber)) {
-				if ((identifier1048.LengthDelimited != wireType)) {
-					throw new identifier1063.identifier1064(1, "Objects");
+				if ((WireType.LengthDelimited != wireType)) {
+					throw new ProtobufException.InvalidProtobufStream(1, "Objects");
 				}
 				if ((null == this.identifier312)) {
 					this.identifier312 = new System.Collections.Generic.List<identifier114.identifier264>();
@@ -250,7 +250,7 @@ namespace PlayerEvriVex.Internal
                     while (e.MoveNext()) {
                         obj = ((identifier114.identifier264)(e.Current));
                         if ((null != obj)) {
-                            size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetMessageSize(obj, sizeCacheId)));
+                            size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(obj, sizeCacheId)));
                         }
                     }
                 }
@@ -330,7 +330,7 @@ namespace PlayerEvriVex.Internal
         /// Request for deleting the records in an index range. It has the same fields 1 to 4 as the
         /// range read but no limit, so the whole range is affected.
         /// </summary>
-        public class identifier314 : identifier1044 {
+        public class identifier314 : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private string table;
@@ -357,13 +357,13 @@ namespace PlayerEvriVex.Internal
                 set { stopIndexValue = value; }
             }
 
-		    public void Serialize(identifier1070 writer, object sizeCacheId) {
+		    public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 		if ((this.identifier315 != null)) {
-			writer.WriteTag(1, identifier1048.LengthDelimited);
+			writer.WriteTag(1, WireType.LengthDelimited);
 			writer.WriteString(this.identifier315);
 		}
 		if ((this.identifier316 != null)) {
-			writer.WriteTag(2, identifier1048.LengthDelimited);
+			writer.WriteTag(2, WireType.LengthDelimited);
 			writer.WriteString(this.identifier316);
 		}
 		if ((this.identifier317 != null)) {
@@ -373,7 +373,7 @@ namespace PlayerEvriVex.Internal
 				while (e1.MoveNext()) {
 					startValue = ((identifier114.identifier246)e1.Current);
 					if ((null != startValue)) {
-						writer.WriteTag(3, identifier1048.LengthDelimited);
+						writer.WriteTag(3, WireType.LengthDelimited);
 						writer.WriteMessage(startValue, sizeCacheId);
 					}
 				}
@@ -386,7 +386,7 @@ namespace PlayerEvriVex.Internal
 				while (e2.MoveNext()) {
 					stopValue = ((identifier114.identifier246)e2.Current);
 					if ((null != stopValue)) {
-						writer.WriteTag(4, identifier1048.LengthDelimited);
+						writer.WriteTag(4, WireType.LengthDelimited);
 						writer.WriteMessage(stopValue, sizeCacheId);
 					}
 				}
@@ -395,27 +395,27 @@ namespace PlayerEvriVex.Internal
 	}
 
 
-		    public void Deserialize(identifier1068 reader) {
+		    public void Deserialize(ProtobufReader reader) {
 		int num;
-		identifier1048 wireType;
+		WireType wireType;
 		while (reader.ReadHeader(out num, out wireType)) {
 			int num2 = num;
 			switch (num2) {
 			case 1:
-				if ((identifier1048.LengthDelimited != wireType)) {
-					throw new identifier1063.identifier1064(1, "Table");
+				if ((WireType.LengthDelimited != wireType)) {
+					throw new ProtobufException.InvalidProtobufStream(1, "Table");
 				}
 				this.identifier315 = reader.ReadString();
 				break;
 			case 2:
-				if ((identifier1048.LengthDelimited != wireType)) {
-					throw new identifier1063.identifier1064(2, "Index");
+				if ((WireType.LengthDelimited != wireType)) {
+					throw new ProtobufException.InvalidProtobufStream(2, "Index");
 				}
 				this.identifier316 = reader.ReadString();
 				break;
 			case 3:
-				if ((identifier1048.LengthDelimited != wireType)) {
-					throw new identifier1063.identifier1064(3, "StartIndexValue");
+				if ((WireType.LengthDelimited != wireType)) {
+					throw new ProtobufException.InvalidProtobufStream(3, "StartIndexValue");
 				}
 				if ((null == this.identifier317)) {
 					this.identifier317 = new System.Collections.Generic.List<identifier114.identifier246>();
@@ -423,8 +423,8 @@ namespace PlayerEvriVex.Internal
 				this.identifier317.Add(reader.ReadMessage<identifier114.identifier246>(new identifier114.identifier246()));
 				break;
 			case 4:
-				if ((identifier1048.LengthDelimited != wireType)) {
-					throw new identifier1063.identifier1064(4, "StopIndexValue");
+				if ((WireType.LengthDelimited != wireType)) {
+					throw new ProtobufException.InvalidProtobufStream(4, "StopIndexValue");
 				}
 				if ((null == this.identifier318)) {
 					this.identifier318 = new System.Collections.Generic.List<identifier114.identifier246>();
@@ -445,10 +445,10 @@ namespace PlayerEvriVex.Internal
             }
             int size = 0;
             if ((this.identifier315 != null)) {
-                size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(this.identifier315)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.identifier315)));
             }
             if ((this.identifier316 != null)) {
-                size = (size + (identifier1069.GetTagSize(2) + identifier1069.GetStringSize(this.identifier316)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(this.identifier316)));
             }
             if ((this.identifier317 != null)) {
                 if ((0 < this.identifier317.Count)) {
@@ -457,7 +457,7 @@ namespace PlayerEvriVex.Internal
                     while (e.MoveNext()) {
                         startValue = ((identifier114.identifier246)e.Current);
                         if ((null != startValue)) {
-                            size = (size + (identifier1069.GetTagSize(3) + identifier1069.GetMessageSize(startValue, sizeCacheId)));
+                            size = (size + (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(startValue, sizeCacheId)));
                         }
                     }
                 }
@@ -469,7 +469,7 @@ namespace PlayerEvriVex.Internal
                     while (e2.MoveNext()) {
                         stopValue = ((identifier114.identifier246)e2.Current);
                         if ((null != stopValue)) {
-                            size = (size + (identifier1069.GetTagSize(4) + identifier1069.GetMessageSize(stopValue, sizeCacheId)));
+                            size = (size + (ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetMessageSize(stopValue, sizeCacheId)));
                         }
                     }
                 }
@@ -485,17 +485,17 @@ namespace PlayerEvriVex.Internal
         /// Empty reply to the range delete; any fields it carries are skipped, and its size is
         /// always 0.
         /// </summary>
-        public class identifier319 : identifier1044 {
+        public class identifier319 : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 
-		    public void Serialize(identifier1070 writer, object sizeCacheId) {
+		    public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 	}
 
 
-		    public void Deserialize(identifier1068 reader) {
+		    public void Deserialize(ProtobufReader reader) {
 		int num;
-		identifier1048 wireType;
+		WireType wireType;
 		while (reader.ReadHeader(out num, out wireType)) {
 			reader.Skip(num, wireType);
 		}
@@ -564,17 +564,17 @@ namespace PlayerEvriVex.Internal
         /// Empty request for fetching the signed-in player's object; it writes no bytes, since the
         /// server identifies the player without any field.
         /// </summary>
-        public class identifier321 : identifier1044 {
+        public class identifier321 : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 
-		    public void Serialize(identifier1070 writer, object sizeCacheId) {
+		    public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 	}
 
 
-		    public void Deserialize(identifier1068 reader) {
+		    public void Deserialize(ProtobufReader reader) {
 		int num;
-		identifier1048 wireType;
+		WireType wireType;
 		while (reader.ReadHeader(out num, out wireType)) {
 			reader.Skip(num, wireType);
 		}
@@ -596,7 +596,7 @@ namespace PlayerEvriVex.Internal
         /// <summary>
         /// Reply holding the player's object, or null when the field is absent.
         /// </summary>
-        public class identifier322 : identifier1044 {
+        public class identifier322 : IProtobufMessage {
             private object cachedSizeId;
             private int cachedSize;
 
@@ -606,22 +606,22 @@ namespace PlayerEvriVex.Internal
                 set { playerObject = value; }
             }
 
-		    public void Serialize(identifier1070 writer, object sizeCacheId) {
+		    public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 		if ((this.identifier323 != null)) {
-			writer.WriteTag(1, identifier1048.LengthDelimited);
+			writer.WriteTag(1, WireType.LengthDelimited);
 			writer.WriteMessage(this.identifier323, sizeCacheId);
 		}
 	}
 
 
-		    public void Deserialize(identifier1068 reader) {
+		    public void Deserialize(ProtobufReader reader) {
 		int num;
-		identifier1048 wireType;
+		WireType wireType;
 		while (reader.ReadHeader(out num, out wireType)) {
 			int fieldNumber = num;
 			if ((1 == fieldNumber)) {
-				if ((identifier1048.LengthDelimited != wireType)) {
-					throw new identifier1063.identifier1064(1, "PlayerObject");
+				if ((WireType.LengthDelimited != wireType)) {
+					throw new ProtobufException.InvalidProtobufStream(1, "PlayerObject");
 				}
 				// If field 1 appears more than once, the last copy replaces the earlier ones
 				// instead of being merged into them.
@@ -639,7 +639,7 @@ namespace PlayerEvriVex.Internal
             }
             int size = 0;
             if ((this.identifier323 != null)) {
-                size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetMessageSize(this.identifier323, sizeCacheId)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(this.identifier323, sizeCacheId)));
             }
             this.cachedSizeId = sizeCacheId;
             this.cachedSize = size;
@@ -679,7 +679,7 @@ namespace PlayerEvriVex.Internal
         /// are unsigned, and a value of 0 is not written, so the server sees an unset field and
         /// applies its own default.
         /// </summary>
-        public class identifier325 : identifier1044 {
+        public class identifier325 : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private uint page = 0;
@@ -702,33 +702,33 @@ namespace PlayerEvriVex.Internal
                 }
             }
 
-		    public void Serialize(identifier1070 writer, object sizeCacheId) {
+		    public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 		if ((0 != this.identifier326)) {
-			writer.WriteTag(1, identifier1048.Varint);
+			writer.WriteTag(1, WireType.Varint);
 			writer.WriteUInt32(this.identifier326);
 		}
 		if ((0 != this.identifier327)) {
-			writer.WriteTag(2, identifier1048.Varint);
+			writer.WriteTag(2, WireType.Varint);
 			writer.WriteUInt32(this.identifier327);
 		}
 	}
 
 
-		    public void Deserialize(identifier1068 reader) {
+		    public void Deserialize(ProtobufReader reader) {
 		int num;
-		identifier1048 wireType;
+		WireType wireType;
 		while (reader.ReadHeader(out num, out wireType)) {
 			int num2 = num;
 			switch (num2) {
 			case 1:
-				if ((identifier1048.Varint != wireType)) {
-					throw new identifier1063.identifier1064(1, "Page");
+				if ((WireType.Varint != wireType)) {
+					throw new ProtobufException.InvalidProtobufStream(1, "Page");
 				}
 				this.identifier326 = reader.ReadUInt32();
 				break;
 			case 2:
-				if ((identifier1048.Varint != wireType)) {
-					throw new identifier1063.identifier1064(2, "PageSize");
+				if ((WireType.Varint != wireType)) {
+					throw new ProtobufException.InvalidProtobufStream(2, "PageSize");
 				}
 				this.identifier327 = reader.ReadUInt32();
 				break;
@@ -746,10 +746,10 @@ namespace PlayerEvriVex.Internal
             }
             int size = 0;
             if ((0 != this.identifier326)) {
-                size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetUInt32Size(this.identifier326)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetUInt32Size(this.identifier326)));
             }
             if ((0 != this.identifier327)) {
-                size = (size + (identifier1069.GetTagSize(2) + identifier1069.GetUInt32Size(this.identifier327)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetUInt32Size(this.identifier327)));
             }
             this.cachedSizeId = sizeCacheId;
             this.cachedSize = size;
@@ -761,7 +761,7 @@ namespace PlayerEvriVex.Internal
         /// <summary>
         /// Reply holding one page of history entries; an empty page leaves the list null.
         /// </summary>
-        public class identifier328 : identifier1044 {
+        public class identifier328 : IProtobufMessage {
             private object cachedSizeId;
             private int cachedSize;
 
@@ -771,7 +771,7 @@ namespace PlayerEvriVex.Internal
                 set { entries = value; }
             }
 
-		    public void Serialize(identifier1070 writer, object sizeCacheId) {
+		    public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 		if ((this.identifier329 != null)) {
 			if ((0 < this.identifier329.Count)) {
 				System.Collections.Generic.IEnumerator<identifier114.identifier330> e = this.identifier329.GetEnumerator();
@@ -779,7 +779,7 @@ namespace PlayerEvriVex.Internal
 				while (e.MoveNext()) {
 					entry = ((identifier114.identifier330)e.Current);
 					if ((null != entry)) {
-						writer.WriteTag(1, identifier1048.LengthDelimited);
+						writer.WriteTag(1, WireType.LengthDelimited);
 						writer.WriteMessage(entry, sizeCacheId);
 					}
 				}
@@ -788,14 +788,14 @@ namespace PlayerEvriVex.Internal
 	}
 
 
-		    public void Deserialize(identifier1068 reader) {
+		    public void Deserialize(ProtobufReader reader) {
 		int num;
-		identifier1048 wireType;
+		WireType wireType;
 		while (reader.ReadHeader(out num, out wireType)) {
 			int fieldNumber = num;
 			if ((1 == fieldNumber)) {
-				if ((identifier1048.LengthDelimited != wireType)) {
-					throw new identifier1063.identifier1064(1, "Entries");
+				if ((WireType.LengthDelimited != wireType)) {
+					throw new ProtobufException.InvalidProtobufStream(1, "Entries");
 				}
 				if ((null == this.identifier329)) {
 					this.identifier329 = new System.Collections.Generic.List<identifier114.identifier330>();
@@ -820,7 +820,7 @@ namespace PlayerEvriVex.Internal
                     while (e.MoveNext()) {
                         entry = ((identifier114.identifier330)e.Current);
                         if ((null != entry)) {
-                            size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetMessageSize(entry, sizeCacheId)));
+                            size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(entry, sizeCacheId)));
                         }
                     }
                 }
@@ -836,7 +836,7 @@ namespace PlayerEvriVex.Internal
         /// One history entry. Amount is a signed 32-bit value and timestamp a signed 64-bit value;
         /// zero in either is not written and reads back as 0.
         /// </summary>
-        public class identifier330 : identifier1044 {
+        public class identifier330 : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private int amount = 0;
@@ -889,19 +889,19 @@ namespace PlayerEvriVex.Internal
                 set { providerPrice = value; }
             }
 
-		    public void Serialize(identifier1070 writer, object sizeCacheId) {
+		    public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 		if ((0 != this.identifier331)) {
-			writer.WriteTag(1, identifier1048.Varint);
+			writer.WriteTag(1, WireType.Varint);
 			writer.WriteInt32(this.identifier331);
 		}
 		if ((this.identifier332 != null)) {
-			writer.WriteTag(2, identifier1048.LengthDelimited);
+			writer.WriteTag(2, WireType.LengthDelimited);
 			writer.WriteString(this.identifier332);
 		}
 		// The timestamp is written as a plain varint, not zigzag encoded, so a negative value
 		// takes the full 10 bytes.
 		if ((0L != this.identifier333)) {
-			writer.WriteTag(3, identifier1048.Varint);
+			writer.WriteTag(3, WireType.Varint);
 			writer.WriteInt64(this.identifier333);
 		}
 		// Each item key is its own field-4 entry and null keys are dropped, so the count read back
@@ -912,54 +912,54 @@ namespace PlayerEvriVex.Internal
 				while (e.MoveNext()) {
 					string itemKey = ((string)(e.Current));
 					if ((null != itemKey)) {
-						writer.WriteTag(4, identifier1048.LengthDelimited);
+						writer.WriteTag(4, WireType.LengthDelimited);
 						writer.WriteString(itemKey);
 					}
 				}
 			}
 		}
 		if ((this.identifier335 != null)) {
-			writer.WriteTag(5, identifier1048.LengthDelimited);
+			writer.WriteTag(5, WireType.LengthDelimited);
 			writer.WriteString(this.identifier335);
 		}
 		if ((this.identifier336 != null)) {
-			writer.WriteTag(6, identifier1048.LengthDelimited);
+			writer.WriteTag(6, WireType.LengthDelimited);
 			writer.WriteString(this.identifier336);
 		}
 		if ((this.identifier337 != null)) {
-			writer.WriteTag(7, identifier1048.LengthDelimited);
+			writer.WriteTag(7, WireType.LengthDelimited);
 			writer.WriteString(this.identifier337);
 		}
 	}
 
 
-		    public void Deserialize(identifier1068 reader) {
+		    public void Deserialize(ProtobufReader reader) {
 		int num;
-		identifier1048 wireType;
+		WireType wireType;
 		while (reader.ReadHeader(out num, out wireType)) {
 			int num2 = num;
 			switch (num2) {
 			case 1:
-				if ((identifier1048.Varint != wireType)) {
-					throw new identifier1063.identifier1064(1, "Amount");
+				if ((WireType.Varint != wireType)) {
+					throw new ProtobufException.InvalidProtobufStream(1, "Amount");
 				}
 				this.identifier331 = reader.ReadInt32();
 				break;
 			case 2:
-				if ((identifier1048.LengthDelimited != wireType)) {
-					throw new identifier1063.identifier1064(2, "Type");
+				if ((WireType.LengthDelimited != wireType)) {
+					throw new ProtobufException.InvalidProtobufStream(2, "Type");
 				}
 				this.identifier332 = reader.ReadString();
 				break;
 			case 3:
-				if ((identifier1048.Varint != wireType)) {
-					throw new identifier1063.identifier1064(3, "Timestamp");
+				if ((WireType.Varint != wireType)) {
+					throw new ProtobufException.InvalidProtobufStream(3, "Timestamp");
 				}
 				this.identifier333 = reader.ReadInt64();
 				break;
 			case 4:
-				if ((identifier1048.LengthDelimited != wireType)) {
-					throw new identifier1063.identifier1064(4, "ItemKeys");
+				if ((WireType.LengthDelimited != wireType)) {
+					throw new ProtobufException.InvalidProtobufStream(4, "ItemKeys");
 				}
 				if ((null == this.identifier334)) {
 					this.identifier334 = new System.Collections.Generic.List<string>();
@@ -967,20 +967,20 @@ namespace PlayerEvriVex.Internal
 				this.identifier334.Add(reader.ReadString());
 				break;
 			case 5:
-				if ((identifier1048.LengthDelimited != wireType)) {
-					throw new identifier1063.identifier1064(5, "Reason");
+				if ((WireType.LengthDelimited != wireType)) {
+					throw new ProtobufException.InvalidProtobufStream(5, "Reason");
 				}
 				this.identifier335 = reader.ReadString();
 				break;
 			case 6:
-				if ((identifier1048.LengthDelimited != wireType)) {
-					throw new identifier1063.identifier1064(6, "ProviderTransactionId");
+				if ((WireType.LengthDelimited != wireType)) {
+					throw new ProtobufException.InvalidProtobufStream(6, "ProviderTransactionId");
 				}
 				this.identifier336 = reader.ReadString();
 				break;
 			case 7:
-				if ((identifier1048.LengthDelimited != wireType)) {
-					throw new identifier1063.identifier1064(7, "ProviderPrice");
+				if ((WireType.LengthDelimited != wireType)) {
+					throw new ProtobufException.InvalidProtobufStream(7, "ProviderPrice");
 				}
 				this.identifier337 = reader.ReadString();
 				break;
@@ -998,13 +998,13 @@ namespace PlayerEvriVex.Internal
             }
             int size = 0;
             if ((0 != this.identifier331)) {
-                size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetInt32Size(this.identifier331)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size(this.identifier331)));
             }
             if ((this.identifier332 != null)) {
-                size = (size + (identifier1069.GetTagSize(2) + identifier1069.GetStringSize(this.identifier332)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(this.identifier332)));
             }
             if ((0L != this.identifier333)) {
-                size = (size + (identifier1069.GetTagSize(3) + identifier1069.GetInt64Size(this.identifier333)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetInt64Size(this.identifier333)));
             }
             if ((this.identifier334 != null)) {
                 if ((0 < this.identifier334.Count)) {
@@ -1012,19 +1012,19 @@ namespace PlayerEvriVex.Internal
                     while (e.MoveNext()) {
                         string itemKey = ((string)(e.Current));
                         if ((null != itemKey)) {
-                            size = (size + (identifier1069.GetTagSize(4) + identifier1069.GetStringSize(itemKey)));
+                            size = (size + (ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(itemKey)));
                         }
                     }
                 }
             }
             if ((this.identifier335 != null)) {
-                size = (size + (identifier1069.GetTagSize(5) + identifier1069.GetStringSize(this.identifier335)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(this.identifier335)));
             }
             if ((this.identifier336 != null)) {
-                size = (size + (identifier1069.GetTagSize(6) + identifier1069.GetStringSize(this.identifier336)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetStringSize(this.identifier336)));
             }
             if ((this.identifier337 != null)) {
-                size = (size + (identifier1069.GetTagSize(7) + identifier1069.GetStringSize(this.identifier337)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(7) + ProtobufSizeCalculator.GetStringSize(this.identifier337)));
             }
             this.cachedSizeId = sizeCacheId;
             this.cachedSize = size;

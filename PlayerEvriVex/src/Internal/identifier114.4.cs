@@ -8,21 +8,21 @@ using UnityEngine;
 
 namespace PlayerEvriVex.Internal {
 public abstract partial class identifier114 {
-    public partial class identifier405 : identifier1044 {
+    public partial class identifier405 : IProtobufMessage {
         
         /// <summary>
         /// This response carries no fields, so nothing is written and the encoded body is empty.
         /// </summary>
-        public void Serialize(identifier1070 writer, object sizeCacheId) {
+        public void Serialize(ProtobufWriter writer, object sizeCacheId) {
         }
         
         /// <summary>
         /// Every incoming field is skipped, so a reply that carries fields still decodes without
         /// error and those values are dropped.
         /// </summary>
-        public void Deserialize(identifier1068 reader) {
+        public void Deserialize(ProtobufReader reader) {
             int fieldNumber;
-            identifier1048 wireType;
+            WireType wireType;
             while ((reader.ReadHeader(out fieldNumber, out wireType) == true)) {
                 reader.Skip(fieldNumber, wireType);
             }
@@ -98,7 +98,7 @@ public abstract partial class identifier114 {
     /// <summary>
     /// Request for request 213. It carries only an optional version string as field 1.
     /// </summary>
-    public class identifier407 : identifier1044 {
+    public class identifier407 : IProtobufMessage {
         private object cachedSizeId;
         private int cachedSize;
         private System.String lastVersion;
@@ -116,12 +116,12 @@ public abstract partial class identifier114 {
         /// The field is written only when it is non-null. A null value and an absent field look the
         /// same on the wire, but an empty string is still sent.
         /// </summary>
-        public void Serialize(identifier1070 writer, object sizeCacheId) {
+        public void Serialize(ProtobufWriter writer, object sizeCacheId) {
             if ((this.identifier408 != null)) {
                 // Serialize and CalculateSize must test the same conditions in the same order.
                 // Otherwise the length prefix written for an enclosing message will not match the
                 // bytes that follow.
-                writer.WriteTag(1, identifier1048.LengthDelimited);
+                writer.WriteTag(1, WireType.LengthDelimited);
                 writer.WriteString(this.identifier408);
             }
         }
@@ -130,9 +130,9 @@ public abstract partial class identifier114 {
         /// Deserialize assigns into the existing instance and never clears it first. Reading into a
         /// reused object keeps any fields the new data does not contain.
         /// </summary>
-        public void Deserialize(identifier1068 reader) {
+        public void Deserialize(ProtobufReader reader) {
             int fieldNumber;
-            identifier1048 wireType;
+            WireType wireType;
             while ((reader.ReadHeader(out fieldNumber, out wireType) == true)) {
                 int num;
                 num = fieldNumber;
@@ -140,11 +140,11 @@ public abstract partial class identifier114 {
                     // A known field number with the wrong wire type is treated as corrupt input
                     // and throws with the field number and name. Unknown field numbers are skipped
                     // instead.
-                    if ((wireType == identifier1048.LengthDelimited)) {
+                    if ((wireType == WireType.LengthDelimited)) {
                         this.identifier408 = reader.ReadString();
                     }
                     else {
-                        throw new identifier1063.identifier1064(1, "LastVersion");
+                        throw new ProtobufException.InvalidProtobufStream(1, "LastVersion");
                     }
                 }
                 else {
@@ -163,7 +163,7 @@ public abstract partial class identifier114 {
             }
             int size = 0;
             if ((this.identifier408 != null)) {
-                size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(this.identifier408)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.identifier408)));
             }
             this.cachedSizeId = sizeCacheId;
             this.cachedSize = size;
@@ -175,7 +175,7 @@ public abstract partial class identifier114 {
     /// Reply to request 213. Field 1 is a version string and field 2 repeats once per endpoint
     /// entry.
     /// </summary>
-    public class identifier409 : identifier1044 {
+    public class identifier409 : IProtobufMessage {
         private object cachedSizeId;
         private int cachedSize;
         private System.String version;
@@ -199,9 +199,9 @@ public abstract partial class identifier114 {
             }
         }
         
-        public void Serialize(identifier1070 writer, object sizeCacheId) {
+        public void Serialize(ProtobufWriter writer, object sizeCacheId) {
             if ((this.identifier410 != null)) {
-                writer.WriteTag(1, identifier1048.LengthDelimited);
+                writer.WriteTag(1, WireType.LengthDelimited);
                 writer.WriteString(this.identifier410);
             }
             // A null list and an empty list both produce no bytes. After decoding, that property
@@ -221,7 +221,7 @@ public abstract partial class identifier114 {
                     // the wire, so a decoded list can be shorter than the list that was sent, and
                     // later indices shift.
                     if ((elem != null)) {
-                        writer.WriteTag(2, identifier1048.LengthDelimited);
+                        writer.WriteTag(2, WireType.LengthDelimited);
                         // Each element is written as its own tagged, length-delimited record, not
                         // as one packed block. The reader therefore appends one element per
                         // occurrence of tag 2.
@@ -235,23 +235,23 @@ public abstract partial class identifier114 {
         /// <summary>
         /// A string field seen more than once keeps the last value read.
         /// </summary>
-        public void Deserialize(identifier1068 reader) {
+        public void Deserialize(ProtobufReader reader) {
             int fieldNumber;
-            identifier1048 wireType;
+            WireType wireType;
             while ((reader.ReadHeader(out fieldNumber, out wireType) == true)) {
                 int num;
                 num = fieldNumber;
                 if ((num == 1)) {
-                    if ((wireType == identifier1048.LengthDelimited)) {
+                    if ((wireType == WireType.LengthDelimited)) {
                         this.identifier410 = reader.ReadString();
                     }
                     else {
-                        throw new identifier1063.identifier1064(1, "Version");
+                        throw new ProtobufException.InvalidProtobufStream(1, "Version");
                     }
                 }
                 else {
                     if ((num == 2)) {
-                        if ((wireType == identifier1048.LengthDelimited)) {
+                        if ((wireType == WireType.LengthDelimited)) {
                             // The list is created only when the first element arrives. A reply
                             // with no endpoints leaves this property null.
                             if ((this.identifier411 == null)) {
@@ -262,7 +262,7 @@ public abstract partial class identifier114 {
                             this.identifier411.Add(reader.ReadMessage<identifier114.identifier412>(new identifier114.identifier412()));
                         }
                         else {
-                            throw new identifier1063.identifier1064(2, "Endpoints");
+                            throw new ProtobufException.InvalidProtobufStream(2, "Endpoints");
                         }
                     }
                     else {
@@ -283,7 +283,7 @@ public abstract partial class identifier114 {
             int size;
             size = 0;
             if ((this.identifier410 != null)) {
-                size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(this.identifier410)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.identifier410)));
             }
             if (((this.identifier411 != null) 
                         && (0 < this.identifier411.Count))) {
@@ -297,7 +297,7 @@ public abstract partial class identifier114 {
                     identifier114.identifier412 elem;
                     elem = list[i];
                     if ((elem != null)) {
-                        size = (size + (identifier1069.GetTagSize(2) + identifier1069.GetMessageSize(elem, sizeCacheId)));
+                        size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
                     }
                     i = (i + 1);
                 }
@@ -312,7 +312,7 @@ public abstract partial class identifier114 {
     /// One endpoint entry with two strings, a repeated configuration list and a flag. It is used in
     /// the 213 reply, the 216 request and the 216 reply.
     /// </summary>
-    public class identifier412 : identifier1044 {
+    public class identifier412 : IProtobufMessage {
         private object cachedSizeId;
         private int cachedSize;
         private System.String type;
@@ -360,13 +360,13 @@ public abstract partial class identifier114 {
         /// Fields are written in ascending field-number order. The reader accepts them in any
         /// order.
         /// </summary>
-        public void Serialize(identifier1070 writer, object sizeCacheId) {
+        public void Serialize(ProtobufWriter writer, object sizeCacheId) {
             if ((this.identifier413 != null)) {
-                writer.WriteTag(1, identifier1048.LengthDelimited);
+                writer.WriteTag(1, WireType.LengthDelimited);
                 writer.WriteString(this.identifier413);
             }
             if ((this.identifier414 != null)) {
-                writer.WriteTag(2, identifier1048.LengthDelimited);
+                writer.WriteTag(2, WireType.LengthDelimited);
                 writer.WriteString(this.identifier414);
             }
             if (((this.identifier415 != null) 
@@ -381,7 +381,7 @@ public abstract partial class identifier114 {
                     identifier114.identifier126 elem;
                     elem = list[i];
                     if ((elem != null)) {
-                        writer.WriteTag(3, identifier1048.LengthDelimited);
+                        writer.WriteTag(3, WireType.LengthDelimited);
                         writer.WriteMessage(elem, sizeCacheId);
                     }
                     i = (i + 1);
@@ -390,7 +390,7 @@ public abstract partial class identifier114 {
             // The flag is written only when true. false is the default on both sides, so leaving
             // it out decodes to false.
             if ((this.identifier416 == true)) {
-                writer.WriteTag(4, identifier1048.Varint);
+                writer.WriteTag(4, WireType.Varint);
                 // For field 4 as a varint, the tag normally fits in one byte and a bool in one
                 // more, so a true flag adds 2 bytes.
                 writer.WriteBool(this.identifier416);
@@ -401,50 +401,50 @@ public abstract partial class identifier114 {
         /// enabled is assigned only when field 4 is present. On a reused instance, an earlier true
         /// survives a message that leaves the field out.
         /// </summary>
-        public void Deserialize(identifier1068 reader) {
+        public void Deserialize(ProtobufReader reader) {
             int fieldNumber;
-            identifier1048 wireType;
+            WireType wireType;
             while ((reader.ReadHeader(out fieldNumber, out wireType) == true)) {
                 int num;
                 num = fieldNumber;
                 if ((num == 1)) {
-                    if ((wireType == identifier1048.LengthDelimited)) {
+                    if ((wireType == WireType.LengthDelimited)) {
                         this.identifier413 = reader.ReadString();
                     }
                     else {
-                        throw new identifier1063.identifier1064(1, "Type");
+                        throw new ProtobufException.InvalidProtobufStream(1, "Type");
                     }
                 }
                 else {
                     if ((num == 2)) {
-                        if ((wireType == identifier1048.LengthDelimited)) {
+                        if ((wireType == WireType.LengthDelimited)) {
                             this.identifier414 = reader.ReadString();
                         }
                         else {
-                            throw new identifier1063.identifier1064(2, "Identifier");
+                            throw new ProtobufException.InvalidProtobufStream(2, "Identifier");
                         }
                     }
                     else {
                         // Configuration entries repeat under tag 3, one length-delimited record
                         // each, and are appended in arrival order.
                         if ((num == 3)) {
-                            if ((wireType == identifier1048.LengthDelimited)) {
+                            if ((wireType == WireType.LengthDelimited)) {
                                 if ((this.identifier415 == null)) {
                                     this.identifier415 = new System.Collections.Generic.List<identifier114.identifier126>();
                                 }
                                 this.identifier415.Add(reader.ReadMessage<identifier114.identifier126>(new identifier114.identifier126()));
                             }
                             else {
-                                throw new identifier1063.identifier1064(3, "Configuration");
+                                throw new ProtobufException.InvalidProtobufStream(3, "Configuration");
                             }
                         }
                         else {
                             if ((num == 4)) {
-                                if ((wireType == identifier1048.Varint)) {
+                                if ((wireType == WireType.Varint)) {
                                     this.identifier416 = reader.ReadBool();
                                 }
                                 else {
-                                    throw new identifier1063.identifier1064(4, "Enabled");
+                                    throw new ProtobufException.InvalidProtobufStream(4, "Enabled");
                                 }
                             }
                             else {
@@ -467,10 +467,10 @@ public abstract partial class identifier114 {
             int size;
             size = 0;
             if ((this.identifier413 != null)) {
-                size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(this.identifier413)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.identifier413)));
             }
             if ((this.identifier414 != null)) {
-                size = (size + (identifier1069.GetTagSize(2) + identifier1069.GetStringSize(this.identifier414)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(this.identifier414)));
             }
             if (((this.identifier415 != null) 
                         && (0 < this.identifier415.Count))) {
@@ -484,7 +484,7 @@ public abstract partial class identifier114 {
                     identifier114.identifier126 elem;
                     elem = list[i];
                     if ((elem != null)) {
-                        size = (size + (identifier1069.GetTagSize(3) + identifier1069.GetMessageSize(elem, sizeCacheId)));
+                        size = (size + (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
                     }
                     i = (i + 1);
                 }
@@ -492,7 +492,7 @@ public abstract partial class identifier114 {
             // A false flag contributes 0 bytes, matching the fact that Serialize writes nothing
             // for it.
             if ((this.identifier416 == true)) {
-                size = (size + (identifier1069.GetTagSize(4) + identifier1069.GetBoolSize(this.identifier416)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetBoolSize(this.identifier416)));
             }
             this.cachedSizeId = sizeCacheId;
             this.cachedSize = size;
@@ -556,7 +556,7 @@ public abstract partial class identifier114 {
     /// Request for request 216. It has an optional version string and a repeated list of endpoint
     /// entries.
     /// </summary>
-    public class identifier418 : identifier1044 {
+    public class identifier418 : IProtobufMessage {
         private object cachedSizeId;
         private int cachedSize;
         private System.String lastVersion;
@@ -580,9 +580,9 @@ public abstract partial class identifier114 {
             }
         }
         
-        public void Serialize(identifier1070 writer, object sizeCacheId) {
+        public void Serialize(ProtobufWriter writer, object sizeCacheId) {
             if ((this.identifier419 != null)) {
-                writer.WriteTag(1, identifier1048.LengthDelimited);
+                writer.WriteTag(1, WireType.LengthDelimited);
                 writer.WriteString(this.identifier419);
             }
             // Null entries in the caller's list are dropped silently. Empty or null lists send
@@ -599,7 +599,7 @@ public abstract partial class identifier114 {
                     identifier114.identifier412 elem;
                     elem = list[i];
                     if ((elem != null)) {
-                        writer.WriteTag(2, identifier1048.LengthDelimited);
+                        writer.WriteTag(2, WireType.LengthDelimited);
                         writer.WriteMessage(elem, sizeCacheId);
                     }
                     i = (i + 1);
@@ -610,30 +610,30 @@ public abstract partial class identifier114 {
         /// <summary>
         /// As with the other messages, repeated entries append to whatever list is already present.
         /// </summary>
-        public void Deserialize(identifier1068 reader) {
+        public void Deserialize(ProtobufReader reader) {
             int fieldNumber;
-            identifier1048 wireType;
+            WireType wireType;
             while ((reader.ReadHeader(out fieldNumber, out wireType) == true)) {
                 int num;
                 num = fieldNumber;
                 if ((num == 1)) {
-                    if ((wireType == identifier1048.LengthDelimited)) {
+                    if ((wireType == WireType.LengthDelimited)) {
                         this.identifier419 = reader.ReadString();
                     }
                     else {
-                        throw new identifier1063.identifier1064(1, "LastVersion");
+                        throw new ProtobufException.InvalidProtobufStream(1, "LastVersion");
                     }
                 }
                 else {
                     if ((num == 2)) {
-                        if ((wireType == identifier1048.LengthDelimited)) {
+                        if ((wireType == WireType.LengthDelimited)) {
                             if ((this.identifier420 == null)) {
                                 this.identifier420 = new System.Collections.Generic.List<identifier114.identifier412>();
                             }
                             this.identifier420.Add(reader.ReadMessage<identifier114.identifier412>(new identifier114.identifier412()));
                         }
                         else {
-                            throw new identifier1063.identifier1064(2, "Endpoints");
+                            throw new ProtobufException.InvalidProtobufStream(2, "Endpoints");
                         }
                     }
                     else {
@@ -654,7 +654,7 @@ public abstract partial class identifier114 {
             int size;
             size = 0;
             if ((this.identifier419 != null)) {
-                size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(this.identifier419)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.identifier419)));
             }
             if (((this.identifier420 != null) 
                         && (0 < this.identifier420.Count))) {
@@ -668,7 +668,7 @@ public abstract partial class identifier114 {
                     identifier114.identifier412 elem;
                     elem = list[i];
                     if ((elem != null)) {
-                        size = (size + (identifier1069.GetTagSize(2) + identifier1069.GetMessageSize(elem, sizeCacheId)));
+                        size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
                     }
                     i = (i + 1);
                 }
@@ -683,7 +683,7 @@ public abstract partial class identifier114 {
     /// Reply to request 216. It has the same layout and field numbers as the 213 reply, but it is a
     /// separate type.
     /// </summary>
-    public class identifier421 : identifier1044 {
+    public class identifier421 : IProtobufMessage {
         private object cachedSizeId;
         private int cachedSize;
         private System.String version;
@@ -707,9 +707,9 @@ public abstract partial class identifier114 {
             }
         }
         
-        public void Serialize(identifier1070 writer, object sizeCacheId) {
+        public void Serialize(ProtobufWriter writer, object sizeCacheId) {
             if ((this.identifier422 != null)) {
-                writer.WriteTag(1, identifier1048.LengthDelimited);
+                writer.WriteTag(1, WireType.LengthDelimited);
                 writer.WriteString(this.identifier422);
             }
             // Element handling matches the other endpoint lists: tag 2 per entry, nulls skipped,
@@ -726,7 +726,7 @@ public abstract partial class identifier114 {
                     identifier114.identifier412 elem;
                     elem = list[i];
                     if ((elem != null)) {
-                        writer.WriteTag(2, identifier1048.LengthDelimited);
+                        writer.WriteTag(2, WireType.LengthDelimited);
                         writer.WriteMessage(elem, sizeCacheId);
                     }
                     i = (i + 1);
@@ -737,30 +737,30 @@ public abstract partial class identifier114 {
         /// <summary>
         /// Unknown fields are skipped, so extra fields added by the sender do not break decoding.
         /// </summary>
-        public void Deserialize(identifier1068 reader) {
+        public void Deserialize(ProtobufReader reader) {
             int fieldNumber;
-            identifier1048 wireType;
+            WireType wireType;
             while ((reader.ReadHeader(out fieldNumber, out wireType) == true)) {
                 int num;
                 num = fieldNumber;
                 if ((num == 1)) {
-                    if ((wireType == identifier1048.LengthDelimited)) {
+                    if ((wireType == WireType.LengthDelimited)) {
                         this.identifier422 = reader.ReadString();
                     }
                     else {
-                        throw new identifier1063.identifier1064(1, "Version");
+                        throw new ProtobufException.InvalidProtobufStream(1, "Version");
                     }
                 }
                 else {
                     if ((num == 2)) {
-                        if ((wireType == identifier1048.LengthDelimited)) {
+                        if ((wireType == WireType.LengthDelimited)) {
                             if ((this.identifier423 == null)) {
                                 this.identifier423 = new System.Collections.Generic.List<identifier114.identifier412>();
                             }
                             this.identifier423.Add(reader.ReadMessage<identifier114.identifier412>(new identifier114.identifier412()));
                         }
                         else {
-                            throw new identifier1063.identifier1064(2, "Endpoints");
+                            throw new ProtobufException.InvalidProtobufStream(2, "Endpoints");
                         }
                     }
                     else {
@@ -777,7 +777,7 @@ public abstract partial class identifier114 {
             int size;
             size = 0;
             if ((this.identifier422 != null)) {
-                size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(this.identifier422)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.identifier422)));
             }
             if (((this.identifier423 != null) 
                         && (0 < this.identifier423.Count))) {
@@ -791,7 +791,7 @@ public abstract partial class identifier114 {
                     identifier114.identifier412 elem;
                     elem = list[i];
                     if ((elem != null)) {
-                        size = (size + (identifier1069.GetTagSize(2) + identifier1069.GetMessageSize(elem, sizeCacheId)));
+                        size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
                     }
                     i = (i + 1);
                 }
@@ -858,7 +858,7 @@ public abstract partial class identifier114 {
     /// <summary>
     /// Request for request 219. It carries only a repeated list of notifications under tag 1.
     /// </summary>
-    public class identifier425 : identifier1044 {
+    public class identifier425 : IProtobufMessage {
         private object cachedSizeId;
         private int cachedSize;
         private System.Collections.Generic.List<identifier114.identifier427> notifications;
@@ -875,7 +875,7 @@ public abstract partial class identifier114 {
         /// <summary>
         /// An empty or null list encodes to zero bytes, and the request is still sent.
         /// </summary>
-        public void Serialize(identifier1070 writer, object sizeCacheId) {
+        public void Serialize(ProtobufWriter writer, object sizeCacheId) {
             if (((this.identifier426 != null) 
                         && (0 < this.identifier426.Count))) {
                 System.Collections.Generic.List<identifier114.identifier427> list;
@@ -889,7 +889,7 @@ public abstract partial class identifier114 {
                     elem = list[i];
                     // Null notifications are skipped, so the number sent can be lower than Count.
                     if ((elem != null)) {
-                        writer.WriteTag(1, identifier1048.LengthDelimited);
+                        writer.WriteTag(1, WireType.LengthDelimited);
                         writer.WriteMessage(elem, sizeCacheId);
                     }
                     i = (i + 1);
@@ -900,21 +900,21 @@ public abstract partial class identifier114 {
         /// <summary>
         /// Each tag-1 record adds one notification, in arrival order.
         /// </summary>
-        public void Deserialize(identifier1068 reader) {
+        public void Deserialize(ProtobufReader reader) {
             int fieldNumber;
-            identifier1048 wireType;
+            WireType wireType;
             while ((reader.ReadHeader(out fieldNumber, out wireType) == true)) {
                 int num;
                 num = fieldNumber;
                 if ((num == 1)) {
-                    if ((wireType == identifier1048.LengthDelimited)) {
+                    if ((wireType == WireType.LengthDelimited)) {
                         if ((this.identifier426 == null)) {
                             this.identifier426 = new System.Collections.Generic.List<identifier114.identifier427>();
                         }
                         this.identifier426.Add(reader.ReadMessage<identifier114.identifier427>(new identifier114.identifier427()));
                     }
                     else {
-                        throw new identifier1063.identifier1064(1, "Notifications");
+                        throw new ProtobufException.InvalidProtobufStream(1, "Notifications");
                     }
                 }
                 else {
@@ -941,7 +941,7 @@ public abstract partial class identifier114 {
                     identifier114.identifier427 elem;
                     elem = list[i];
                     if ((elem != null)) {
-                        size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetMessageSize(elem, sizeCacheId)));
+                        size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
                     }
                     i = (i + 1);
                 }
@@ -956,7 +956,7 @@ public abstract partial class identifier114 {
     /// One notification with two strings and two repeated data lists. Fields 3 and 4 hold different
     /// element types and are kept as separate lists.
     /// </summary>
-    public class identifier427 : identifier1044 {
+    public class identifier427 : IProtobufMessage {
         private object cachedSizeId;
         private int cachedSize;
         private System.String recipient;
@@ -1003,13 +1003,13 @@ public abstract partial class identifier114 {
         /// <summary>
         /// Strings are sent only when non-null. An empty string is still sent.
         /// </summary>
-        public void Serialize(identifier1070 writer, object sizeCacheId) {
+        public void Serialize(ProtobufWriter writer, object sizeCacheId) {
             if ((this.identifier428 != null)) {
-                writer.WriteTag(1, identifier1048.LengthDelimited);
+                writer.WriteTag(1, WireType.LengthDelimited);
                 writer.WriteString(this.identifier428);
             }
             if ((this.identifier429 != null)) {
-                writer.WriteTag(2, identifier1048.LengthDelimited);
+                writer.WriteTag(2, WireType.LengthDelimited);
                 writer.WriteString(this.identifier429);
             }
             // Field 3 and field 4 are encoded separately. Filling one does not affect the other,
@@ -1026,7 +1026,7 @@ public abstract partial class identifier114 {
                     identifier114.identifier126 elem;
                     elem = list[i];
                     if ((elem != null)) {
-                        writer.WriteTag(3, identifier1048.LengthDelimited);
+                        writer.WriteTag(3, WireType.LengthDelimited);
                         writer.WriteMessage(elem, sizeCacheId);
                     }
                     i = (i + 1);
@@ -1044,7 +1044,7 @@ public abstract partial class identifier114 {
                     identifier114.identifier243 elem;
                     elem = list[i];
                     if ((elem != null)) {
-                        writer.WriteTag(4, identifier1048.LengthDelimited);
+                        writer.WriteTag(4, WireType.LengthDelimited);
                         writer.WriteMessage(elem, sizeCacheId);
                     }
                     i = (i + 1);
@@ -1056,53 +1056,53 @@ public abstract partial class identifier114 {
         /// Each field number maps to exactly one wire type. A mismatch throws instead of being
         /// skipped.
         /// </summary>
-        public void Deserialize(identifier1068 reader) {
+        public void Deserialize(ProtobufReader reader) {
             int fieldNumber;
-            identifier1048 wireType;
+            WireType wireType;
             while ((reader.ReadHeader(out fieldNumber, out wireType) == true)) {
                 int num;
                 num = fieldNumber;
                 if ((num == 1)) {
-                    if ((wireType == identifier1048.LengthDelimited)) {
+                    if ((wireType == WireType.LengthDelimited)) {
                         this.identifier428 = reader.ReadString();
                     }
                     else {
-                        throw new identifier1063.identifier1064(1, "Recipient");
+                        throw new ProtobufException.InvalidProtobufStream(1, "Recipient");
                     }
                 }
                 else {
                     if ((num == 2)) {
-                        if ((wireType == identifier1048.LengthDelimited)) {
+                        if ((wireType == WireType.LengthDelimited)) {
                             this.identifier429 = reader.ReadString();
                         }
                         else {
-                            throw new identifier1063.identifier1064(2, "EndpointType");
+                            throw new ProtobufException.InvalidProtobufStream(2, "EndpointType");
                         }
                     }
                     else {
                         // Both repeated fields create their lists lazily, so a message without
                         // them decodes with both properties null.
                         if ((num == 3)) {
-                            if ((wireType == identifier1048.LengthDelimited)) {
+                            if ((wireType == WireType.LengthDelimited)) {
                                 if ((this.identifier430 == null)) {
                                     this.identifier430 = new System.Collections.Generic.List<identifier114.identifier126>();
                                 }
                                 this.identifier430.Add(reader.ReadMessage<identifier114.identifier126>(new identifier114.identifier126()));
                             }
                             else {
-                                throw new identifier1063.identifier1064(3, "OldKeyValueData");
+                                throw new ProtobufException.InvalidProtobufStream(3, "OldKeyValueData");
                             }
                         }
                         else {
                             if ((num == 4)) {
-                                if ((wireType == identifier1048.LengthDelimited)) {
+                                if ((wireType == WireType.LengthDelimited)) {
                                     if ((this.identifier431 == null)) {
                                         this.identifier431 = new System.Collections.Generic.List<identifier114.identifier243>();
                                     }
                                     this.identifier431.Add(reader.ReadMessage<identifier114.identifier243>(new identifier114.identifier243()));
                                 }
                                 else {
-                                    throw new identifier1063.identifier1064(4, "Data");
+                                    throw new ProtobufException.InvalidProtobufStream(4, "Data");
                                 }
                             }
                             else {
@@ -1125,10 +1125,10 @@ public abstract partial class identifier114 {
             int size;
             size = 0;
             if ((this.identifier428 != null)) {
-                size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(this.identifier428)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.identifier428)));
             }
             if ((this.identifier429 != null)) {
-                size = (size + (identifier1069.GetTagSize(2) + identifier1069.GetStringSize(this.identifier429)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(this.identifier429)));
             }
             if (((this.identifier430 != null) 
                         && (0 < this.identifier430.Count))) {
@@ -1142,7 +1142,7 @@ public abstract partial class identifier114 {
                     identifier114.identifier126 elem;
                     elem = list[i];
                     if ((elem != null)) {
-                        size = (size + (identifier1069.GetTagSize(3) + identifier1069.GetMessageSize(elem, sizeCacheId)));
+                        size = (size + (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
                     }
                     i = (i + 1);
                 }
@@ -1159,7 +1159,7 @@ public abstract partial class identifier114 {
                     identifier114.identifier243 elem;
                     elem = list[i];
                     if ((elem != null)) {
-                        size = (size + (identifier1069.GetTagSize(4) + identifier1069.GetMessageSize(elem, sizeCacheId)));
+                        size = (size + (ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
                     }
                     i = (i + 1);
                 }
@@ -1173,19 +1173,19 @@ public abstract partial class identifier114 {
     /// <summary>
     /// Reply to request 219. It has no fields, so it serves only as a completion signal.
     /// </summary>
-    public class identifier432 : identifier1044 {
+    public class identifier432 : IProtobufMessage {
         private object cachedSizeId;
         private int cachedSize;
         
-        public void Serialize(identifier1070 writer, object sizeCacheId) {
+        public void Serialize(ProtobufWriter writer, object sizeCacheId) {
         }
         
         /// <summary>
         /// Any fields the sender includes are skipped without error.
         /// </summary>
-        public void Deserialize(identifier1068 reader) {
+        public void Deserialize(ProtobufReader reader) {
             int fieldNumber;
-            identifier1048 wireType;
+            WireType wireType;
             while ((reader.ReadHeader(out fieldNumber, out wireType) == true)) {
                 reader.Skip(fieldNumber, wireType);
             }
@@ -1252,7 +1252,7 @@ public abstract partial class identifier114 {
     /// A message with an optional version string, a repeated list of entries of another type under
     /// tag 2, and a flag under tag 3.
     /// </summary>
-    public class identifier434 : identifier1044 {
+    public class identifier434 : IProtobufMessage {
         private object cachedSizeId;
         private int cachedSize;
         private System.String lastVersion;
@@ -1289,9 +1289,9 @@ public abstract partial class identifier114 {
         /// <summary>
         /// Fields are written in number order. The flag is written only when true.
         /// </summary>
-        public void Serialize(identifier1070 writer, object sizeCacheId) {
+        public void Serialize(ProtobufWriter writer, object sizeCacheId) {
             if ((this.identifier435 != null)) {
-                writer.WriteTag(1, identifier1048.LengthDelimited);
+                writer.WriteTag(1, WireType.LengthDelimited);
                 writer.WriteString(this.identifier435);
             }
             if (((this.identifier436 != null) 
@@ -1306,7 +1306,7 @@ public abstract partial class identifier114 {
                     identifier114.Endpoint elem;
                     elem = list[i];
                     if ((elem != null)) {
-                        writer.WriteTag(2, identifier1048.LengthDelimited);
+                        writer.WriteTag(2, WireType.LengthDelimited);
                         writer.WriteMessage(elem, sizeCacheId);
                     }
                     i = (i + 1);
@@ -1315,7 +1315,7 @@ public abstract partial class identifier114 {
             // false is the default and is not sent. A receiver that does not see tag 3 keeps its
             // default of false.
             if ((this.identifier437 == true)) {
-                writer.WriteTag(3, identifier1048.Varint);
+                writer.WriteTag(3, WireType.Varint);
                 writer.WriteBool(this.identifier437);
             }
         }
@@ -1324,41 +1324,41 @@ public abstract partial class identifier114 {
         /// Wire types are checked per field as in the other messages. The flag must arrive as a
         /// varint or decoding throws.
         /// </summary>
-        public void Deserialize(identifier1068 reader) {
+        public void Deserialize(ProtobufReader reader) {
             int fieldNumber;
-            identifier1048 wireType;
+            WireType wireType;
             while ((reader.ReadHeader(out fieldNumber, out wireType) == true)) {
                 int num;
                 num = fieldNumber;
                 if ((num == 1)) {
-                    if ((wireType == identifier1048.LengthDelimited)) {
+                    if ((wireType == WireType.LengthDelimited)) {
                         this.identifier435 = reader.ReadString();
                     }
                     else {
-                        throw new identifier1063.identifier1064(1, "LastVersion");
+                        throw new ProtobufException.InvalidProtobufStream(1, "LastVersion");
                     }
                 }
                 else {
                     if ((num == 2)) {
-                        if ((wireType == identifier1048.LengthDelimited)) {
+                        if ((wireType == WireType.LengthDelimited)) {
                             if ((this.identifier436 == null)) {
                                 this.identifier436 = new System.Collections.Generic.List<identifier114.Endpoint>();
                             }
                             this.identifier436.Add(reader.ReadMessage<identifier114.Endpoint>(new identifier114.Endpoint()));
                         }
                         else {
-                            throw new identifier1063.identifier1064(2, "Endpoints");
+                            throw new ProtobufException.InvalidProtobufStream(2, "Endpoints");
                         }
                     }
                     else {
                         // Reading a false value from the wire is still accepted and assigned, even
                         // though this class never writes false.
                         if ((num == 3)) {
-                            if ((wireType == identifier1048.Varint)) {
+                            if ((wireType == WireType.Varint)) {
                                 this.identifier437 = reader.ReadBool();
                             }
                             else {
-                                throw new identifier1063.identifier1064(3, "Enabled");
+                                throw new ProtobufException.InvalidProtobufStream(3, "Enabled");
                             }
                         }
                         else {
@@ -1380,7 +1380,7 @@ public abstract partial class identifier114 {
             int size;
             size = 0;
             if ((this.identifier435 != null)) {
-                size = (size + (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(this.identifier435)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.identifier435)));
             }
             if (((this.identifier436 != null) 
                         && (0 < this.identifier436.Count))) {
@@ -1394,13 +1394,13 @@ public abstract partial class identifier114 {
                     identifier114.Endpoint elem;
                     elem = list[i];
                     if ((elem != null)) {
-                        size = (size + (identifier1069.GetTagSize(2) + identifier1069.GetMessageSize(elem, sizeCacheId)));
+                        size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
                     }
                     i = (i + 1);
                 }
             }
             if ((this.identifier437 == true)) {
-                size = (size + (identifier1069.GetTagSize(3) + identifier1069.GetBoolSize(this.identifier437)));
+                size = (size + (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetBoolSize(this.identifier437)));
             }
             this.cachedSizeId = sizeCacheId;
             this.cachedSize = size;

@@ -5,13 +5,13 @@ namespace PlayerEvriVex.Internal
 {
     public abstract partial class identifier114
     {
-        public partial class identifier540 : identifier1044
+        public partial class identifier540 : IProtobufMessage
         {
             /// <summary>
             /// Writes only field 1; CalculateSize must have been run with the same sizeCacheId
             /// first if WriteMessage relies on the cached nested sizes.
             /// </summary>
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 // Each event is written as its own field-1 entry rather than as one packed block,
                 // so the count on the wire equals the number of non-null elements.
@@ -23,8 +23,8 @@ namespace PlayerEvriVex.Internal
                         // stay in agreement; a list of only nulls writes an empty message.
                         if (element != null)
                         {
-                            writer.WriteTag(1, identifier1048.LengthDelimited);
-                            writer.WriteMessage((identifier1044)element, sizeCacheId);
+                            writer.WriteTag(1, WireType.LengthDelimited);
+                            writer.WriteMessage((IProtobufMessage)element, sizeCacheId);
                         }
                     }
                 }
@@ -34,17 +34,17 @@ namespace PlayerEvriVex.Internal
             /// Repeated field 1 entries append in wire order; the list is created lazily, so a
             /// message with no events leaves it null rather than empty.
             /// </summary>
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wire;
+                WireType wire;
 
                 while (reader.ReadHeader(out fieldNumber, out wire))
                 {
                     switch (fieldNumber)
                     {
                         case 1:
-                            if (wire == identifier1048.LengthDelimited)
+                            if (wire == WireType.LengthDelimited)
                             {
                                 if (identifier541 == null)
                                 {
@@ -58,7 +58,7 @@ namespace PlayerEvriVex.Internal
                                 // A field 1 with any other wire type is treated as malformed input
                                 // and aborts the whole read, instead of being skipped like an
                                 // unknown field.
-                                throw new identifier1063.identifier1064(fieldNumber, "Events");
+                                throw new ProtobufException.InvalidProtobufStream(fieldNumber, "Events");
                             }
                         
                             break;
@@ -92,7 +92,7 @@ namespace PlayerEvriVex.Internal
                         {
                             // Nested message size includes the element's own cached size under the
                             // same id, which is why that id is passed down.
-                            size += identifier1069.GetTagSize(1) + identifier1069.GetMessageSize((identifier1044)element, sizeCacheId);
+                            size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize((IProtobufMessage)element, sizeCacheId);
                         }
                     }
                 }
@@ -109,7 +109,7 @@ namespace PlayerEvriVex.Internal
         /// One event entry: field 1 is the event type string, field 2 the integer value; both are
         /// optional on the wire.
         /// </summary>
-        public class identifier542 : identifier1044
+        public class identifier542 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -128,13 +128,13 @@ namespace PlayerEvriVex.Internal
                 set { eventValue = value; }
             }
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 // A null type writes nothing, while an empty string is still written as field 1
                 // with zero length.
                 if (identifier543 != null)
                 {
-                    writer.WriteTag(1, identifier1048.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(identifier543);
                 }
 
@@ -142,39 +142,39 @@ namespace PlayerEvriVex.Internal
                 // both deserialize as 0.
                 if (identifier544 != 0)
                 {
-                    writer.WriteTag(2, identifier1048.Varint);
+                    writer.WriteTag(2, WireType.Varint);
                     writer.WriteInt32(identifier544);
                 }
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wire;
+                WireType wire;
 
                 while (reader.ReadHeader(out fieldNumber, out wire))
                 {
                     switch (fieldNumber)
                     {
                         case 1:
-                            if (wire == identifier1048.LengthDelimited)
+                            if (wire == WireType.LengthDelimited)
                             {
                                 identifier543 = reader.ReadString();
                             }
                             else
                             {
-                                throw new identifier1063.identifier1064(fieldNumber, "EventType");
+                                throw new ProtobufException.InvalidProtobufStream(fieldNumber, "EventType");
                             }
                         
                             break;
                         case 2:
-                            if (wire == identifier1048.Varint)
+                            if (wire == WireType.Varint)
                             {
                                 identifier544 = reader.ReadInt32();
                             }
                             else
                             {
-                                throw new identifier1063.identifier1064(fieldNumber, "Value");
+                                throw new ProtobufException.InvalidProtobufStream(fieldNumber, "Value");
                             }
                         
                             break;
@@ -195,12 +195,12 @@ namespace PlayerEvriVex.Internal
                 int size = 0;
                 if (identifier543 != null)
                 {
-                    size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier543);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier543);
                 }
 
                 if (identifier544 != 0)
                 {
-                    size += identifier1069.GetTagSize(2) + identifier1069.GetInt32Size(identifier544);
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(identifier544);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -212,19 +212,19 @@ namespace PlayerEvriVex.Internal
         /// <summary>
         /// Empty reply message: serializes to nothing and skips every field it reads.
         /// </summary>
-        public class identifier545 : identifier1044
+        public class identifier545 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wire;
+                WireType wire;
 
                 while (reader.ReadHeader(out fieldNumber, out wire))
                 {
@@ -310,7 +310,7 @@ namespace PlayerEvriVex.Internal
         /// Request with a currency string in field 1 and an integer amount in field 2; an amount of
         /// 0 is not written and reads back as 0.
         /// </summary>
-        public class identifier547 : identifier1044
+        public class identifier547 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -329,49 +329,49 @@ namespace PlayerEvriVex.Internal
                 set { amount = value; }
             }
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (identifier548 != null)
                 {
-                    writer.WriteTag(1, identifier1048.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(identifier548);
                 }
 
                 if (identifier549 != 0)
                 {
-                    writer.WriteTag(2, identifier1048.Varint);
+                    writer.WriteTag(2, WireType.Varint);
                     writer.WriteInt32(identifier549);
                 }
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wire;
+                WireType wire;
 
                 while (reader.ReadHeader(out fieldNumber, out wire))
                 {
                     switch (fieldNumber)
                     {
                         case 1:
-                            if (wire == identifier1048.LengthDelimited)
+                            if (wire == WireType.LengthDelimited)
                             {
                                 identifier548 = reader.ReadString();
                             }
                             else
                             {
-                                throw new identifier1063.identifier1064(fieldNumber, "Currency");
+                                throw new ProtobufException.InvalidProtobufStream(fieldNumber, "Currency");
                             }
                         
                             break;
                         case 2:
-                            if (wire == identifier1048.Varint)
+                            if (wire == WireType.Varint)
                             {
                                 identifier549 = reader.ReadInt32();
                             }
                             else
                             {
-                                throw new identifier1063.identifier1064(fieldNumber, "Amount");
+                                throw new ProtobufException.InvalidProtobufStream(fieldNumber, "Amount");
                             }
                         
                             break;
@@ -392,12 +392,12 @@ namespace PlayerEvriVex.Internal
                 int size = 0;
                 if (identifier548 != null)
                 {
-                    size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier548);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier548);
                 }
 
                 if (identifier549 != 0)
                 {
-                    size += identifier1069.GetTagSize(2) + identifier1069.GetInt32Size(identifier549);
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(identifier549);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -406,19 +406,19 @@ namespace PlayerEvriVex.Internal
             }
         }
 
-        public class identifier550 : identifier1044
+        public class identifier550 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wire;
+                WireType wire;
 
                 while (reader.ReadHeader(out fieldNumber, out wire))
                 {
@@ -490,19 +490,19 @@ namespace PlayerEvriVex.Internal
             }
         }
 
-        public class identifier552 : identifier1044
+        public class identifier552 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wire;
+                WireType wire;
 
                 while (reader.ReadHeader(out fieldNumber, out wire))
                 {
@@ -524,19 +524,19 @@ namespace PlayerEvriVex.Internal
             }
         }
 
-        public class identifier553 : identifier1044
+        public class identifier553 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wire;
+                WireType wire;
 
                 while (reader.ReadHeader(out fieldNumber, out wire))
                 {
@@ -600,19 +600,19 @@ namespace PlayerEvriVex.Internal
             }
         }
 
-        public class identifier555 : identifier1044
+        public class identifier555 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wire;
+                WireType wire;
 
                 while (reader.ReadHeader(out fieldNumber, out wire))
                 {
@@ -634,19 +634,19 @@ namespace PlayerEvriVex.Internal
             }
         }
 
-        public class identifier556 : identifier1044
+        public class identifier556 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wire;
+                WireType wire;
 
                 while (reader.ReadHeader(out fieldNumber, out wire))
                 {
@@ -714,7 +714,7 @@ namespace PlayerEvriVex.Internal
         /// Request listing user ids as repeated field 1 strings; null ids are left out, and an
         /// empty or null list sends an empty message.
         /// </summary>
-        public class identifier558 : identifier1044
+        public class identifier558 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -726,7 +726,7 @@ namespace PlayerEvriVex.Internal
                 set { userIds = value; }
             }
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (identifier559 != null && identifier559.Count > 0)
                 {
@@ -734,24 +734,24 @@ namespace PlayerEvriVex.Internal
                     {
                         if (element != null)
                         {
-                            writer.WriteTag(1, identifier1048.LengthDelimited);
+                            writer.WriteTag(1, WireType.LengthDelimited);
                             writer.WriteString(element);
                         }
                     }
                 }
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wire;
+                WireType wire;
 
                 while (reader.ReadHeader(out fieldNumber, out wire))
                 {
                     switch (fieldNumber)
                     {
                         case 1:
-                            if (wire == identifier1048.LengthDelimited)
+                            if (wire == WireType.LengthDelimited)
                             {
                                 if (identifier559 == null)
                                 {
@@ -764,7 +764,7 @@ namespace PlayerEvriVex.Internal
                             }
                             else
                             {
-                                throw new identifier1063.identifier1064(fieldNumber, "UserIds");
+                                throw new ProtobufException.InvalidProtobufStream(fieldNumber, "UserIds");
                             }
                         
                             break;
@@ -789,7 +789,7 @@ namespace PlayerEvriVex.Internal
                     {
                         if (element != null)
                         {
-                            size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(element);
+                            size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(element);
                         }
                     }
                 }
@@ -804,7 +804,7 @@ namespace PlayerEvriVex.Internal
         /// Reply holding a repeated list of score entries in field 1, in the order the server wrote
         /// them.
         /// </summary>
-        public class identifier560 : identifier1044
+        public class identifier560 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -816,7 +816,7 @@ namespace PlayerEvriVex.Internal
                 set { oneScores = value; }
             }
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (identifier561 != null && identifier561.Count > 0)
                 {
@@ -824,24 +824,24 @@ namespace PlayerEvriVex.Internal
                     {
                         if (element != null)
                         {
-                            writer.WriteTag(1, identifier1048.LengthDelimited);
-                            writer.WriteMessage((identifier1044)element, sizeCacheId);
+                            writer.WriteTag(1, WireType.LengthDelimited);
+                            writer.WriteMessage((IProtobufMessage)element, sizeCacheId);
                         }
                     }
                 }
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wire;
+                WireType wire;
 
                 while (reader.ReadHeader(out fieldNumber, out wire))
                 {
                     switch (fieldNumber)
                     {
                         case 1:
-                            if (wire == identifier1048.LengthDelimited)
+                            if (wire == WireType.LengthDelimited)
                             {
                                 if (identifier561 == null)
                                 {
@@ -852,7 +852,7 @@ namespace PlayerEvriVex.Internal
                             }
                             else
                             {
-                                throw new identifier1063.identifier1064(fieldNumber, "OneScores");
+                                throw new ProtobufException.InvalidProtobufStream(fieldNumber, "OneScores");
                             }
                         
                             break;
@@ -877,7 +877,7 @@ namespace PlayerEvriVex.Internal
                     {
                         if (element != null)
                         {
-                            size += identifier1069.GetTagSize(1) + identifier1069.GetMessageSize((identifier1044)element, sizeCacheId);
+                            size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize((IProtobufMessage)element, sizeCacheId);
                         }
                     }
                 }
@@ -892,7 +892,7 @@ namespace PlayerEvriVex.Internal
         /// Score entry: user id (1, string), score (2, varint), percentile (3, 32-bit float) and
         /// top rank (4, varint). Any zero numeric value is omitted when written.
         /// </summary>
-        public class identifier562 : identifier1044
+        public class identifier562 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -925,17 +925,17 @@ namespace PlayerEvriVex.Internal
                 set { topRank = value; }
             }
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (identifier563 != null)
                 {
-                    writer.WriteTag(1, identifier1048.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(identifier563);
                 }
 
                 if (identifier564 != 0)
                 {
-                    writer.WriteTag(2, identifier1048.Varint);
+                    writer.WriteTag(2, WireType.Varint);
                     writer.WriteInt32(identifier564);
                 }
 
@@ -945,69 +945,69 @@ namespace PlayerEvriVex.Internal
                 {
                     // Fixed32 always takes 4 bytes after the tag, so a written percentile adds 5
                     // bytes in all for field 3.
-                    writer.WriteTag(3, identifier1048.Fixed32);
+                    writer.WriteTag(3, WireType.Fixed32);
                     writer.WriteFloat(identifier565);
                 }
 
                 if (identifier566 != 0)
                 {
-                    writer.WriteTag(4, identifier1048.Varint);
+                    writer.WriteTag(4, WireType.Varint);
                     writer.WriteInt32(identifier566);
                 }
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wire;
+                WireType wire;
 
                 while (reader.ReadHeader(out fieldNumber, out wire))
                 {
                     switch (fieldNumber)
                     {
                         case 1:
-                            if (wire == identifier1048.LengthDelimited)
+                            if (wire == WireType.LengthDelimited)
                             {
                                 identifier563 = reader.ReadString();
                             }
                             else
                             {
-                                throw new identifier1063.identifier1064(fieldNumber, "UserId");
+                                throw new ProtobufException.InvalidProtobufStream(fieldNumber, "UserId");
                             }
                         
                             break;
                         case 2:
-                            if (wire == identifier1048.Varint)
+                            if (wire == WireType.Varint)
                             {
                                 identifier564 = reader.ReadInt32();
                             }
                             else
                             {
-                                throw new identifier1063.identifier1064(fieldNumber, "Score");
+                                throw new ProtobufException.InvalidProtobufStream(fieldNumber, "Score");
                             }
                         
                             break;
                         case 3:
                             // Percentile must arrive as Fixed32; a varint-encoded percentile fails
                             // the read rather than being converted.
-                            if (wire == identifier1048.Fixed32)
+                            if (wire == WireType.Fixed32)
                             {
                                 identifier565 = reader.ReadFloat();
                             }
                             else
                             {
-                                throw new identifier1063.identifier1064(fieldNumber, "Percentile");
+                                throw new ProtobufException.InvalidProtobufStream(fieldNumber, "Percentile");
                             }
                         
                             break;
                         case 4:
-                            if (wire == identifier1048.Varint)
+                            if (wire == WireType.Varint)
                             {
                                 identifier566 = reader.ReadInt32();
                             }
                             else
                             {
-                                throw new identifier1063.identifier1064(fieldNumber, "TopRank");
+                                throw new ProtobufException.InvalidProtobufStream(fieldNumber, "TopRank");
                             }
                         
                             break;
@@ -1028,22 +1028,22 @@ namespace PlayerEvriVex.Internal
                 int size = 0;
                 if (identifier563 != null)
                 {
-                    size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier563);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier563);
                 }
 
                 if (identifier564 != 0)
                 {
-                    size += identifier1069.GetTagSize(2) + identifier1069.GetInt32Size(identifier564);
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(identifier564);
                 }
 
                 if (identifier565 != 0F)
                 {
-                    size += identifier1069.GetTagSize(3) + identifier1069.GetFloatSize(identifier565);
+                    size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetFloatSize(identifier565);
                 }
 
                 if (identifier566 != 0)
                 {
-                    size += identifier1069.GetTagSize(4) + identifier1069.GetInt32Size(identifier566);
+                    size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetInt32Size(identifier566);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -1112,7 +1112,7 @@ namespace PlayerEvriVex.Internal
         /// Request with a single score in field 1; a score of 0 is not written, so the server sees
         /// it as absent.
         /// </summary>
-        public class identifier568 : identifier1044
+        public class identifier568 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -1124,32 +1124,32 @@ namespace PlayerEvriVex.Internal
                 set { score = value; }
             }
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (identifier569 != 0)
                 {
-                    writer.WriteTag(1, identifier1048.Varint);
+                    writer.WriteTag(1, WireType.Varint);
                     writer.WriteInt32(identifier569);
                 }
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wire;
+                WireType wire;
 
                 while (reader.ReadHeader(out fieldNumber, out wire))
                 {
                     switch (fieldNumber)
                     {
                         case 1:
-                            if (wire == identifier1048.Varint)
+                            if (wire == WireType.Varint)
                             {
                                 identifier569 = reader.ReadInt32();
                             }
                             else
                             {
-                                throw new identifier1063.identifier1064(fieldNumber, "Score");
+                                throw new ProtobufException.InvalidProtobufStream(fieldNumber, "Score");
                             }
                         
                             break;
@@ -1170,7 +1170,7 @@ namespace PlayerEvriVex.Internal
                 int size = 0;
                 if (identifier569 != 0)
                 {
-                    size += identifier1069.GetTagSize(1) + identifier1069.GetInt32Size(identifier569);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size(identifier569);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -1182,7 +1182,7 @@ namespace PlayerEvriVex.Internal
         /// <summary>
         /// Reply holding one score entry in field 1; it stays null if the server sends none.
         /// </summary>
-        public class identifier570 : identifier1044
+        public class identifier570 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -1194,26 +1194,26 @@ namespace PlayerEvriVex.Internal
                 set { oneScore = value; }
             }
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (identifier571 != null)
                 {
-                    writer.WriteTag(1, identifier1048.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteMessage(identifier571, sizeCacheId);
                 }
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wire;
+                WireType wire;
 
                 while (reader.ReadHeader(out fieldNumber, out wire))
                 {
                     switch (fieldNumber)
                     {
                         case 1:
-                            if (wire == identifier1048.LengthDelimited)
+                            if (wire == WireType.LengthDelimited)
                             {
                                 // If field 1 appears more than once, the last entry replaces
                                 // earlier ones instead of merging with them.
@@ -1223,7 +1223,7 @@ namespace PlayerEvriVex.Internal
                             }
                             else
                             {
-                                throw new identifier1063.identifier1064(fieldNumber, "OneScore");
+                                throw new ProtobufException.InvalidProtobufStream(fieldNumber, "OneScore");
                             }
                         
                             break;
@@ -1244,7 +1244,7 @@ namespace PlayerEvriVex.Internal
                 int size = 0;
                 if (identifier571 != null)
                 {
-                    size += identifier1069.GetTagSize(1) + identifier1069.GetMessageSize(identifier571, sizeCacheId);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(identifier571, sizeCacheId);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -1305,7 +1305,7 @@ namespace PlayerEvriVex.Internal
         /// Request with a single score in field 1, shaped like the request for method 354 but sent
         /// to method 357.
         /// </summary>
-        public class identifier573 : identifier1044
+        public class identifier573 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -1317,32 +1317,32 @@ namespace PlayerEvriVex.Internal
                 set { score = value; }
             }
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (identifier574 != 0)
                 {
-                    writer.WriteTag(1, identifier1048.Varint);
+                    writer.WriteTag(1, WireType.Varint);
                     writer.WriteInt32(identifier574);
                 }
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wire;
+                WireType wire;
 
                 while (reader.ReadHeader(out fieldNumber, out wire))
                 {
                     switch (fieldNumber)
                     {
                         case 1:
-                            if (wire == identifier1048.Varint)
+                            if (wire == WireType.Varint)
                             {
                                 identifier574 = reader.ReadInt32();
                             }
                             else
                             {
-                                throw new identifier1063.identifier1064(fieldNumber, "Score");
+                                throw new ProtobufException.InvalidProtobufStream(fieldNumber, "Score");
                             }
                         
                             break;
@@ -1363,7 +1363,7 @@ namespace PlayerEvriVex.Internal
                 int size = 0;
                 if (identifier574 != 0)
                 {
-                    size += identifier1069.GetTagSize(1) + identifier1069.GetInt32Size(identifier574);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size(identifier574);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -1376,7 +1376,7 @@ namespace PlayerEvriVex.Internal
         /// Reply for method 357 with one score entry in field 1; a repeated field 1 keeps only the
         /// last entry.
         /// </summary>
-        public class identifier575 : identifier1044
+        public class identifier575 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -1388,26 +1388,26 @@ namespace PlayerEvriVex.Internal
                 set { oneScore = value; }
             }
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (identifier576 != null)
                 {
-                    writer.WriteTag(1, identifier1048.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteMessage(identifier576, sizeCacheId);
                 }
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
-                identifier1048 wire;
+                WireType wire;
 
                 while (reader.ReadHeader(out fieldNumber, out wire))
                 {
                     switch (fieldNumber)
                     {
                         case 1:
-                            if (wire == identifier1048.LengthDelimited)
+                            if (wire == WireType.LengthDelimited)
                             {
                                 identifier576 = reader.ReadMessage<identifier562>(new identifier562
                                 {
@@ -1415,7 +1415,7 @@ namespace PlayerEvriVex.Internal
                             }
                             else
                             {
-                                throw new identifier1063.identifier1064(fieldNumber, "OneScore");
+                                throw new ProtobufException.InvalidProtobufStream(fieldNumber, "OneScore");
                             }
                         
                             break;
@@ -1436,7 +1436,7 @@ namespace PlayerEvriVex.Internal
                 int size = 0;
                 if (identifier576 != null)
                 {
-                    size += identifier1069.GetTagSize(1) + identifier1069.GetMessageSize(identifier576, sizeCacheId);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(identifier576, sizeCacheId);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -1493,12 +1493,12 @@ namespace PlayerEvriVex.Internal
             }
         }
 
-        public partial class identifier578 : identifier1044
+        public partial class identifier578 : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
 
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
             }
         }

@@ -6,15 +6,15 @@ namespace PlayerEvriVex.Internal
 {
     public abstract partial class identifier114
     {
-        public partial class identifier578 : identifier1044
+        public partial class identifier578 : IProtobufMessage
         {
             /// <summary>
             /// The request has no fields of its own. Every header read is skipped, so an input with
             /// any fields still decodes to an empty message instead of failing.
             /// </summary>
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
-                identifier1048 wireType;
+                WireType wireType;
                 int fieldNumber;
                 while (reader.ReadHeader(out fieldNumber, out wireType))
                 {
@@ -46,25 +46,25 @@ namespace PlayerEvriVex.Internal
             }
         }
 
-        public class identifier579 : identifier1044
+        public class identifier579 : IProtobufMessage
         {
             /// <summary>
             /// Field 1 is left out entirely when OneScore is null, so a reply with no score decodes
             /// back to null rather than to an empty message. sizeCacheId is passed down so the
             /// nested length prefix comes from the same sizing pass as the outer one.
             /// </summary>
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (_OneScore != null)
                 {
-                    writer.WriteTag(1, identifier1048.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteMessage(_OneScore, sizeCacheId);
                 }
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
-                identifier1048 wireType;
+                WireType wireType;
                 int fieldNumber;
                 while (reader.ReadHeader(out fieldNumber, out wireType))
                 {
@@ -74,14 +74,14 @@ namespace PlayerEvriVex.Internal
                         // treated as corrupt and throws instead of being skipped. Unknown field
                         // numbers, by contrast, are skipped by the default case.
                         case 1:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 // Each occurrence of field 1 replaces the previous value, so if
                                 // the field repeats in the input, the last one wins.
                                 _OneScore = reader.ReadMessage(new identifier114.identifier562());
                                 break;
                             }
-                            throw new identifier1063.identifier1064(1, "OneScore");
+                            throw new ProtobufException.InvalidProtobufStream(1, "OneScore");
                         default:
                             reader.Skip(fieldNumber, wireType);
                             break;
@@ -101,8 +101,8 @@ namespace PlayerEvriVex.Internal
                 int size = 0;
                 if (_OneScore != null)
                 {
-                    size += identifier1069.GetTagSize(1);
-                    size += identifier1069.GetMessageSize(_OneScore, sizeCacheId);
+                    size += ProtobufSizeCalculator.GetTagSize(1);
+                    size += ProtobufSizeCalculator.GetMessageSize(_OneScore, sizeCacheId);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -178,25 +178,25 @@ namespace PlayerEvriVex.Internal
         /// This is the login request. Every string field is optional on the wire and is written
         /// only when non-null. An empty string is still written, as a zero-length field.
         /// </summary>
-        public class identifier582 : identifier1044
+        public class identifier582 : IProtobufMessage
         {
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (_GameId != null)
                 {
-                    writer.WriteTag(1, identifier1048.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(_GameId);
                 }
 
                 if (_UsernameOrEmail != null)
                 {
-                    writer.WriteTag(2, identifier1048.LengthDelimited);
+                    writer.WriteTag(2, WireType.LengthDelimited);
                     writer.WriteString(_UsernameOrEmail);
                 }
 
                 if (_Password != null)
                 {
-                    writer.WriteTag(3, identifier1048.LengthDelimited);
+                    writer.WriteTag(3, WireType.LengthDelimited);
                     writer.WriteString(_Password);
                 }
 
@@ -209,7 +209,7 @@ namespace PlayerEvriVex.Internal
                     {
                         if (element != null)
                         {
-                            writer.WriteTag(4, identifier1048.LengthDelimited);
+                            writer.WriteTag(4, WireType.LengthDelimited);
                             writer.WriteString(element);
                         }
                     }
@@ -217,7 +217,7 @@ namespace PlayerEvriVex.Internal
 
                 if (_ClientAPI != null)
                 {
-                    writer.WriteTag(5, identifier1048.LengthDelimited);
+                    writer.WriteTag(5, WireType.LengthDelimited);
                     writer.WriteString(_ClientAPI);
                 }
 
@@ -229,47 +229,47 @@ namespace PlayerEvriVex.Internal
                     {
                         if (element != null)
                         {
-                            writer.WriteTag(6, identifier1048.LengthDelimited);
+                            writer.WriteTag(6, WireType.LengthDelimited);
                             writer.WriteMessage(element, sizeCacheId);
                         }
                     }
                 }
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
-                identifier1048 wireType;
+                WireType wireType;
                 int fieldNumber;
                 while (reader.ReadHeader(out fieldNumber, out wireType))
                 {
                     switch (fieldNumber)
                     {
                         case 1:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 _GameId = reader.ReadString();
                                 break;
                             }
-                            throw new identifier1063.identifier1064(1, "GameId");
+                            throw new ProtobufException.InvalidProtobufStream(1, "GameId");
                         case 2:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 _UsernameOrEmail = reader.ReadString();
                                 break;
                             }
-                            throw new identifier1063.identifier1064(2, "UsernameOrEmail");
+                            throw new ProtobufException.InvalidProtobufStream(2, "UsernameOrEmail");
                         case 3:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 _Password = reader.ReadString();
                                 break;
                             }
-                            throw new identifier1063.identifier1064(3, "Password");
+                            throw new ProtobufException.InvalidProtobufStream(3, "Password");
                         // Repeated fields are appended, not replaced. Deserializing into an
                         // instance that already holds segments adds to the old ones instead of
                         // clearing them.
                         case 4:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 // The list is created lazily, so a message with no tag 4 entries
                                 // leaves PlayerInsightSegments null rather than empty.
@@ -277,25 +277,25 @@ namespace PlayerEvriVex.Internal
                                     _PlayerInsightSegments = new System.Collections.Generic.List<string>();
                                 _PlayerInsightSegments.Add(reader.ReadString());
                             }
-                            else throw new identifier1063.identifier1064(4, "PlayerInsightSegments");
+                            else throw new ProtobufException.InvalidProtobufStream(4, "PlayerInsightSegments");
                             break;
                         case 5:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 _ClientAPI = reader.ReadString();
                                 break;
                             }
-                            throw new identifier1063.identifier1064(5, "ClientAPI");
+                            throw new ProtobufException.InvalidProtobufStream(5, "ClientAPI");
                         // For example, two tag 6 entries in the input give a ClientInfo list with
                         // two elements, in wire order.
                         case 6:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 if (_ClientInfo == null)
                                     _ClientInfo = new System.Collections.Generic.List<identifier126>();
                                 _ClientInfo.Add(reader.ReadMessage(new identifier114.identifier126()));
                             }
-                            else throw new identifier1063.identifier1064(6, "ClientInfo");
+                            else throw new ProtobufException.InvalidProtobufStream(6, "ClientInfo");
                             break;
                         default:
                             reader.Skip(fieldNumber, wireType);
@@ -316,20 +316,20 @@ namespace PlayerEvriVex.Internal
                 int size = 0;
                 if (_GameId != null)
                 {
-                    size += identifier1069.GetTagSize(1);
-                    size += identifier1069.GetStringSize(_GameId);
+                    size += ProtobufSizeCalculator.GetTagSize(1);
+                    size += ProtobufSizeCalculator.GetStringSize(_GameId);
                 }
 
                 if (_UsernameOrEmail != null)
                 {
-                    size += identifier1069.GetTagSize(2);
-                    size += identifier1069.GetStringSize(_UsernameOrEmail);
+                    size += ProtobufSizeCalculator.GetTagSize(2);
+                    size += ProtobufSizeCalculator.GetStringSize(_UsernameOrEmail);
                 }
 
                 if (_Password != null)
                 {
-                    size += identifier1069.GetTagSize(3);
-                    size += identifier1069.GetStringSize(_Password);
+                    size += ProtobufSizeCalculator.GetTagSize(3);
+                    size += ProtobufSizeCalculator.GetStringSize(_Password);
                 }
 
                 if (_PlayerInsightSegments != null && _PlayerInsightSegments.Count > 0)
@@ -338,16 +338,16 @@ namespace PlayerEvriVex.Internal
                     {
                         if (element != null)
                         {
-                            size += identifier1069.GetTagSize(4);
-                            size += identifier1069.GetStringSize(element);
+                            size += ProtobufSizeCalculator.GetTagSize(4);
+                            size += ProtobufSizeCalculator.GetStringSize(element);
                         }
                     }
                 }
 
                 if (_ClientAPI != null)
                 {
-                    size += identifier1069.GetTagSize(5);
-                    size += identifier1069.GetStringSize(_ClientAPI);
+                    size += ProtobufSizeCalculator.GetTagSize(5);
+                    size += ProtobufSizeCalculator.GetStringSize(_ClientAPI);
                 }
 
                 if (_ClientInfo != null && _ClientInfo.Count > 0)
@@ -356,8 +356,8 @@ namespace PlayerEvriVex.Internal
                     {
                         if (element != null)
                         {
-                            size += identifier1069.GetTagSize(6);
-                            size += identifier1069.GetMessageSize(element, sizeCacheId);
+                            size += ProtobufSizeCalculator.GetTagSize(6);
+                            size += ProtobufSizeCalculator.GetMessageSize(element, sizeCacheId);
                         }
                     }
                 }
@@ -419,19 +419,19 @@ namespace PlayerEvriVex.Internal
         /// This is the token reply for login. Its layout of fields 1 to 6 is the same as in
         /// identifier609.
         /// </summary>
-        public class identifier589 : identifier1044
+        public class identifier589 : IProtobufMessage
         {
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (_Token != null)
                 {
-                    writer.WriteTag(1, identifier1048.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(_Token);
                 }
 
                 if (_UserId != null)
                 {
-                    writer.WriteTag(2, identifier1048.LengthDelimited);
+                    writer.WriteTag(2, WireType.LengthDelimited);
                     writer.WriteString(_UserId);
                 }
 
@@ -439,82 +439,82 @@ namespace PlayerEvriVex.Internal
                 // false and absent are indistinguishable on the wire.
                 if (_ShowBranding)
                 {
-                    writer.WriteTag(3, identifier1048.Varint);
+                    writer.WriteTag(3, WireType.Varint);
                     writer.WriteBool(_ShowBranding);
                 }
 
                 if (_GameFSRedirectMap != null)
                 {
-                    writer.WriteTag(4, identifier1048.LengthDelimited);
+                    writer.WriteTag(4, WireType.LengthDelimited);
                     writer.WriteString(_GameFSRedirectMap);
                 }
 
                 if (_PartnerId != null)
                 {
-                    writer.WriteTag(5, identifier1048.LengthDelimited);
+                    writer.WriteTag(5, WireType.LengthDelimited);
                     writer.WriteString(_PartnerId);
                 }
 
                 // The insight state is a nested message. Leaving it null omits field 6 completely.
                 if (_PlayerInsightState != null)
                 {
-                    writer.WriteTag(6, identifier1048.LengthDelimited);
+                    writer.WriteTag(6, WireType.LengthDelimited);
                     writer.WriteMessage(_PlayerInsightState, sizeCacheId);
                 }
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
-                identifier1048 wireType;
+                WireType wireType;
                 int fieldNumber;
                 while (reader.ReadHeader(out fieldNumber, out wireType))
                 {
                     switch (fieldNumber)
                     {
                         case 1:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 _Token = reader.ReadString();
                                 break;
                             }
-                            throw new identifier1063.identifier1064(1, "Token");
+                            throw new ProtobufException.InvalidProtobufStream(1, "Token");
                         case 2:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 _UserId = reader.ReadString();
                                 break;
                             }
-                            throw new identifier1063.identifier1064(2, "UserId");
+                            throw new ProtobufException.InvalidProtobufStream(2, "UserId");
                         // Field 3 is the only varint field in this message. A length-delimited
                         // field 3 throws instead of being coerced.
                         case 3:
-                            if (wireType == identifier1048.Varint)
+                            if (wireType == WireType.Varint)
                             {
                                 _ShowBranding = reader.ReadBool();
                                 break;
                             }
-                            throw new identifier1063.identifier1064(3, "ShowBranding");
+                            throw new ProtobufException.InvalidProtobufStream(3, "ShowBranding");
                         case 4:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 _GameFSRedirectMap = reader.ReadString();
                                 break;
                             }
-                            throw new identifier1063.identifier1064(4, "GameFSRedirectMap");
+                            throw new ProtobufException.InvalidProtobufStream(4, "GameFSRedirectMap");
                         case 5:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 _PartnerId = reader.ReadString();
                                 break;
                             }
-                            throw new identifier1063.identifier1064(5, "PartnerId");
+                            throw new ProtobufException.InvalidProtobufStream(5, "PartnerId");
                         case 6:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 _PlayerInsightState = reader.ReadMessage(new identifier114.identifier136());
                                 break;
                             }
-                            throw new identifier1063.identifier1064(6, "PlayerInsightState");
+                            throw new ProtobufException.InvalidProtobufStream(6, "PlayerInsightState");
                         default:
                             reader.Skip(fieldNumber, wireType);
                             break;
@@ -529,40 +529,40 @@ namespace PlayerEvriVex.Internal
                 int size = 0;
                 if (_Token != null)
                 {
-                    size += identifier1069.GetTagSize(1);
-                    size += identifier1069.GetStringSize(_Token);
+                    size += ProtobufSizeCalculator.GetTagSize(1);
+                    size += ProtobufSizeCalculator.GetStringSize(_Token);
                 }
 
                 if (_UserId != null)
                 {
-                    size += identifier1069.GetTagSize(2);
-                    size += identifier1069.GetStringSize(_UserId);
+                    size += ProtobufSizeCalculator.GetTagSize(2);
+                    size += ProtobufSizeCalculator.GetStringSize(_UserId);
                 }
 
                 // This matches the write side: false adds no bytes, so a reply holding only
                 // ShowBranding = false sizes to 0 for this field.
                 if (_ShowBranding)
                 {
-                    size += identifier1069.GetTagSize(3);
-                    size += identifier1069.GetBoolSize(_ShowBranding);
+                    size += ProtobufSizeCalculator.GetTagSize(3);
+                    size += ProtobufSizeCalculator.GetBoolSize(_ShowBranding);
                 }
 
                 if (_GameFSRedirectMap != null)
                 {
-                    size += identifier1069.GetTagSize(4);
-                    size += identifier1069.GetStringSize(_GameFSRedirectMap);
+                    size += ProtobufSizeCalculator.GetTagSize(4);
+                    size += ProtobufSizeCalculator.GetStringSize(_GameFSRedirectMap);
                 }
 
                 if (_PartnerId != null)
                 {
-                    size += identifier1069.GetTagSize(5);
-                    size += identifier1069.GetStringSize(_PartnerId);
+                    size += ProtobufSizeCalculator.GetTagSize(5);
+                    size += ProtobufSizeCalculator.GetStringSize(_PartnerId);
                 }
 
                 if (_PlayerInsightState != null)
                 {
-                    size += identifier1069.GetTagSize(6);
-                    size += identifier1069.GetMessageSize(_PlayerInsightState, sizeCacheId);
+                    size += ProtobufSizeCalculator.GetTagSize(6);
+                    size += ProtobufSizeCalculator.GetMessageSize(_PlayerInsightState, sizeCacheId);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -703,31 +703,31 @@ namespace PlayerEvriVex.Internal
         /// ExtraData and is written after 6 and 7. Readers dispatch on number, so the order of
         /// writing does not affect decoding.
         /// </summary>
-        public class identifier597 : identifier1044
+        public class identifier597 : IProtobufMessage
         {
-            public void Serialize(identifier1070 writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (_GameId != null)
                 {
-                    writer.WriteTag(1, identifier1048.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(_GameId);
                 }
 
                 if (_Username != null)
                 {
-                    writer.WriteTag(2, identifier1048.LengthDelimited);
+                    writer.WriteTag(2, WireType.LengthDelimited);
                     writer.WriteString(_Username);
                 }
 
                 if (_Password != null)
                 {
-                    writer.WriteTag(3, identifier1048.LengthDelimited);
+                    writer.WriteTag(3, WireType.LengthDelimited);
                     writer.WriteString(_Password);
                 }
 
                 if (_Email != null)
                 {
-                    writer.WriteTag(4, identifier1048.LengthDelimited);
+                    writer.WriteTag(4, WireType.LengthDelimited);
                     writer.WriteString(_Email);
                 }
 
@@ -735,13 +735,13 @@ namespace PlayerEvriVex.Internal
                 // sent without the other, since the checks are independent.
                 if (_CaptchaKey != null)
                 {
-                    writer.WriteTag(6, identifier1048.LengthDelimited);
+                    writer.WriteTag(6, WireType.LengthDelimited);
                     writer.WriteString(_CaptchaKey);
                 }
 
                 if (_CaptchaValue != null)
                 {
-                    writer.WriteTag(7, identifier1048.LengthDelimited);
+                    writer.WriteTag(7, WireType.LengthDelimited);
                     writer.WriteString(_CaptchaValue);
                 }
 
@@ -754,7 +754,7 @@ namespace PlayerEvriVex.Internal
                     {
                         if (element != null)
                         {
-                            writer.WriteTag(5, identifier1048.LengthDelimited);
+                            writer.WriteTag(5, WireType.LengthDelimited);
                             writer.WriteMessage(element, sizeCacheId);
                         }
                     }
@@ -762,7 +762,7 @@ namespace PlayerEvriVex.Internal
 
                 if (_PartnerId != null)
                 {
-                    writer.WriteTag(8, identifier1048.LengthDelimited);
+                    writer.WriteTag(8, WireType.LengthDelimited);
                     writer.WriteString(_PartnerId);
                 }
 
@@ -772,7 +772,7 @@ namespace PlayerEvriVex.Internal
                     {
                         if (element != null)
                         {
-                            writer.WriteTag(9, identifier1048.LengthDelimited);
+                            writer.WriteTag(9, WireType.LengthDelimited);
                             writer.WriteString(element);
                         }
                     }
@@ -780,7 +780,7 @@ namespace PlayerEvriVex.Internal
 
                 if (_ClientAPI != null)
                 {
-                    writer.WriteTag(10, identifier1048.LengthDelimited);
+                    writer.WriteTag(10, WireType.LengthDelimited);
                     writer.WriteString(_ClientAPI);
                 }
 
@@ -790,68 +790,68 @@ namespace PlayerEvriVex.Internal
                     {
                         if (element != null)
                         {
-                            writer.WriteTag(11, identifier1048.LengthDelimited);
+                            writer.WriteTag(11, WireType.LengthDelimited);
                             writer.WriteMessage(element, sizeCacheId);
                         }
                     }
                 }
             }
 
-            public void Deserialize(identifier1068 reader)
+            public void Deserialize(ProtobufReader reader)
             {
-                identifier1048 wireType;
+                WireType wireType;
                 int fieldNumber;
                 while (reader.ReadHeader(out fieldNumber, out wireType))
                 {
                     switch (fieldNumber)
                     {
                         case 1:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 _GameId = reader.ReadString();
                                 break;
                             }
-                            throw new identifier1063.identifier1064(1, "GameId");
+                            throw new ProtobufException.InvalidProtobufStream(1, "GameId");
                         case 2:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 _Username = reader.ReadString();
                                 break;
                             }
-                            throw new identifier1063.identifier1064(2, "Username");
+                            throw new ProtobufException.InvalidProtobufStream(2, "Username");
                         case 3:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 _Password = reader.ReadString();
                                 break;
                             }
-                            throw new identifier1063.identifier1064(3, "Password");
+                            throw new ProtobufException.InvalidProtobufStream(3, "Password");
                         case 4:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 _Email = reader.ReadString();
                                 break;
                             }
-                            throw new identifier1063.identifier1064(4, "Email");
+                            throw new ProtobufException.InvalidProtobufStream(4, "Email");
                         case 6:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 _CaptchaKey = reader.ReadString();
                                 break;
                             }
-                            throw new identifier1063.identifier1064(6, "CaptchaKey");
+                            throw new ProtobufException.InvalidProtobufStream(6, "CaptchaKey");
                         case 7:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 _CaptchaValue = reader.ReadString();
                                 break;
                             }
-                            throw new identifier1063.identifier1064(7, "CaptchaValue");
+                            throw new ProtobufException.InvalidProtobufStream(7, "CaptchaValue");
                         // The case order in the switch has no effect. Only the field number
                         // chooses the branch, so tag 5 is handled correctly even though it is
                         // listed after 7.
                         case 5:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 // The list is created on the first tag 5, and later ones append to
                                 // it. With no tag 5 in the input, ExtraData stays null.
@@ -859,39 +859,39 @@ namespace PlayerEvriVex.Internal
                                     _ExtraData = new System.Collections.Generic.List<identifier126>();
                                 _ExtraData.Add(reader.ReadMessage(new identifier114.identifier126()));
                             }
-                            else throw new identifier1063.identifier1064(5, "ExtraData");
+                            else throw new ProtobufException.InvalidProtobufStream(5, "ExtraData");
                             break;
                         case 8:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 _PartnerId = reader.ReadString();
                                 break;
                             }
-                            throw new identifier1063.identifier1064(8, "PartnerId");
+                            throw new ProtobufException.InvalidProtobufStream(8, "PartnerId");
                         case 9:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 if (_PlayerInsightSegments == null)
                                     _PlayerInsightSegments = new System.Collections.Generic.List<string>();
                                 _PlayerInsightSegments.Add(reader.ReadString());
                             }
-                            else throw new identifier1063.identifier1064(9, "PlayerInsightSegments");
+                            else throw new ProtobufException.InvalidProtobufStream(9, "PlayerInsightSegments");
                             break;
                         case 10:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 _ClientAPI = reader.ReadString();
                                 break;
                             }
-                            throw new identifier1063.identifier1064(10, "ClientAPI");
+                            throw new ProtobufException.InvalidProtobufStream(10, "ClientAPI");
                         case 11:
-                            if (wireType == identifier1048.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
                             {
                                 if (_ClientInfo == null)
                                     _ClientInfo = new System.Collections.Generic.List<identifier126>();
                                 _ClientInfo.Add(reader.ReadMessage(new identifier114.identifier126()));
                             }
-                            else throw new identifier1063.identifier1064(11, "ClientInfo");
+                            else throw new ProtobufException.InvalidProtobufStream(11, "ClientInfo");
                             break;
                         default:
                             reader.Skip(fieldNumber, wireType);
@@ -911,38 +911,38 @@ namespace PlayerEvriVex.Internal
                 int size = 0;
                 if (_GameId != null)
                 {
-                    size += identifier1069.GetTagSize(1);
-                    size += identifier1069.GetStringSize(_GameId);
+                    size += ProtobufSizeCalculator.GetTagSize(1);
+                    size += ProtobufSizeCalculator.GetStringSize(_GameId);
                 }
 
                 if (_Username != null)
                 {
-                    size += identifier1069.GetTagSize(2);
-                    size += identifier1069.GetStringSize(_Username);
+                    size += ProtobufSizeCalculator.GetTagSize(2);
+                    size += ProtobufSizeCalculator.GetStringSize(_Username);
                 }
 
                 if (_Password != null)
                 {
-                    size += identifier1069.GetTagSize(3);
-                    size += identifier1069.GetStringSize(_Password);
+                    size += ProtobufSizeCalculator.GetTagSize(3);
+                    size += ProtobufSizeCalculator.GetStringSize(_Password);
                 }
 
                 if (_Email != null)
                 {
-                    size += identifier1069.GetTagSize(4);
-                    size += identifier1069.GetStringSize(_Email);
+                    size += ProtobufSizeCalculator.GetTagSize(4);
+                    size += ProtobufSizeCalculator.GetStringSize(_Email);
                 }
 
                 if (_CaptchaKey != null)
                 {
-                    size += identifier1069.GetTagSize(6);
-                    size += identifier1069.GetStringSize(_CaptchaKey);
+                    size += ProtobufSizeCalculator.GetTagSize(6);
+                    size += ProtobufSizeCalculator.GetStringSize(_CaptchaKey);
                 }
 
                 if (_CaptchaValue != null)
                 {
-                    size += identifier1069.GetTagSize(7);
-                    size += identifier1069.GetStringSize(_CaptchaValue);
+                    size += ProtobufSizeCalculator.GetTagSize(7);
+                    size += ProtobufSizeCalculator.GetStringSize(_CaptchaValue);
                 }
 
                 // A list containing only nulls adds 0 bytes, exactly as Serialize writes nothing
@@ -953,16 +953,16 @@ namespace PlayerEvriVex.Internal
                     {
                         if (element != null)
                         {
-                            size += identifier1069.GetTagSize(5);
-                            size += identifier1069.GetMessageSize(element, sizeCacheId);
+                            size += ProtobufSizeCalculator.GetTagSize(5);
+                            size += ProtobufSizeCalculator.GetMessageSize(element, sizeCacheId);
                         }
                     }
                 }
 
                 if (_PartnerId != null)
                 {
-                    size += identifier1069.GetTagSize(8);
-                    size += identifier1069.GetStringSize(_PartnerId);
+                    size += ProtobufSizeCalculator.GetTagSize(8);
+                    size += ProtobufSizeCalculator.GetStringSize(_PartnerId);
                 }
 
                 if (_PlayerInsightSegments != null && _PlayerInsightSegments.Count > 0)
@@ -971,16 +971,16 @@ namespace PlayerEvriVex.Internal
                     {
                         if (element != null)
                         {
-                            size += identifier1069.GetTagSize(9);
-                            size += identifier1069.GetStringSize(element);
+                            size += ProtobufSizeCalculator.GetTagSize(9);
+                            size += ProtobufSizeCalculator.GetStringSize(element);
                         }
                     }
                 }
 
                 if (_ClientAPI != null)
                 {
-                    size += identifier1069.GetTagSize(10);
-                    size += identifier1069.GetStringSize(_ClientAPI);
+                    size += ProtobufSizeCalculator.GetTagSize(10);
+                    size += ProtobufSizeCalculator.GetStringSize(_ClientAPI);
                 }
 
                 // The tag for 11 still fits in a single byte along with the wire type.
@@ -991,8 +991,8 @@ namespace PlayerEvriVex.Internal
                     {
                         if (element != null)
                         {
-                            size += identifier1069.GetTagSize(11);
-                            size += identifier1069.GetMessageSize(element, sizeCacheId);
+                            size += ProtobufSizeCalculator.GetTagSize(11);
+                            size += ProtobufSizeCalculator.GetMessageSize(element, sizeCacheId);
                         }
                     }
                 }
@@ -1085,7 +1085,7 @@ namespace PlayerEvriVex.Internal
             private int cachedSize;
         }
 
-        public partial class identifier609 : identifier1044
+        public partial class identifier609 : IProtobufMessage
         {
             private string _Token;
             private string _UserId;

@@ -8,23 +8,23 @@ namespace PlayerEvriVex.Internal
 
     public abstract partial class identifier114
     {
-        public partial class identifier609 : identifier1044
+        public partial class identifier609 : IProtobufMessage
         {
           #region Serializing
       
-          public void Serialize(identifier1070 writer, object sizeCacheId)
+          public void Serialize(ProtobufWriter writer, object sizeCacheId)
           {
             // Absent fields are omitted entirely; a null string is never written, while an empty
             // string is written as a tag plus a zero length.
             if (identifier610 != null)
             {
-              writer.WriteTag(1, identifier1048.LengthDelimited);
+              writer.WriteTag(1, WireType.LengthDelimited);
               writer.WriteString(identifier610);
             }
       
             if (identifier611 != null)
             {
-              writer.WriteTag(2, identifier1048.LengthDelimited);
+              writer.WriteTag(2, WireType.LengthDelimited);
               writer.WriteString(identifier611);
             }
       
@@ -32,25 +32,25 @@ namespace PlayerEvriVex.Internal
             // leaves the field at its default of false.
             if (identifier612)
             {
-              writer.WriteTag(3, identifier1048.Varint);
+              writer.WriteTag(3, WireType.Varint);
               writer.WriteBool(identifier612);
             }
       
             if (identifier613 != null)
             {
-              writer.WriteTag(4, identifier1048.LengthDelimited);
+              writer.WriteTag(4, WireType.LengthDelimited);
               writer.WriteString(identifier613);
             }
       
             if (identifier614 != null)
             {
-              writer.WriteTag(5, identifier1048.LengthDelimited);
+              writer.WriteTag(5, WireType.LengthDelimited);
               writer.WriteString(identifier614);
             }
       
             if (identifier615 != null)
             {
-              writer.WriteTag(6, identifier1048.LengthDelimited);
+              writer.WriteTag(6, WireType.LengthDelimited);
               // The nested message is written with its length prefix, which the writer takes from
               // the size computed under the same sizeCacheId.
               writer.WriteMessage(identifier615, sizeCacheId);
@@ -64,10 +64,10 @@ namespace PlayerEvriVex.Internal
           /// Reads fields until the reader reports no more headers; fields may arrive in any order,
           /// and a repeated single field keeps the last value read.
           /// </summary>
-          public void Deserialize(identifier1068 reader)
+          public void Deserialize(ProtobufReader reader)
           {
             int fieldNumber;
-            identifier1048 wireType;
+            WireType wireType;
       
             while (reader.ReadHeader(out fieldNumber, out wireType))
             {
@@ -76,40 +76,40 @@ namespace PlayerEvriVex.Internal
                 case 1:
                   // A known field number with the wrong wire type is treated as a corrupt message
                   // and aborts decoding, rather than being skipped.
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                       identifier610 = reader.ReadString();
                   else
-                      throw new identifier1063.identifier1064(1, "Token");
+                      throw new ProtobufException.InvalidProtobufStream(1, "Token");
                 break;
                 case 2:
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                       identifier611 = reader.ReadString();
                   else
-                      throw new identifier1063.identifier1064(2, "UserId");
+                      throw new ProtobufException.InvalidProtobufStream(2, "UserId");
                 break;
                 case 3:
-                  if (wireType == identifier1048.Varint)
+                  if (wireType == WireType.Varint)
                       identifier612 = reader.ReadBool();
                   else
-                      throw new identifier1063.identifier1064(3, "ShowBranding");
+                      throw new ProtobufException.InvalidProtobufStream(3, "ShowBranding");
                 break;
                 case 4:
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                       identifier613 = reader.ReadString();
                   else
-                      throw new identifier1063.identifier1064(4, "GameFSRedirectMap");
+                      throw new ProtobufException.InvalidProtobufStream(4, "GameFSRedirectMap");
                 break;
                 case 5:
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                       identifier614 = reader.ReadString();
                   else
-                      throw new identifier1063.identifier1064(5, "PartnerId");
+                      throw new ProtobufException.InvalidProtobufStream(5, "PartnerId");
                 break;
                 case 6:
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                       identifier615 = reader.ReadMessage(new identifier114.identifier136());
                   else
-                      throw new identifier1063.identifier1064(6, "PlayerInsightState");
+                      throw new ProtobufException.InvalidProtobufStream(6, "PlayerInsightState");
                 break;
                 // Unknown field numbers are skipped so that replies carrying newer fields still
                 // decode.
@@ -138,22 +138,22 @@ namespace PlayerEvriVex.Internal
             int size = 0;
       
             if (identifier610 != null)
-              size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier610);
+              size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier610);
       
             if (identifier611 != null)
-              size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier611);
+              size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier611);
       
             if (identifier612)
-              size += identifier1069.GetTagSize(3) + identifier1069.GetBoolSize(identifier612);
+              size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetBoolSize(identifier612);
       
             if (identifier613 != null)
-              size += identifier1069.GetTagSize(4) + identifier1069.GetStringSize(identifier613);
+              size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(identifier613);
       
             if (identifier614 != null)
-              size += identifier1069.GetTagSize(5) + identifier1069.GetStringSize(identifier614);
+              size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(identifier614);
       
             if (identifier615 != null)
-              size += identifier1069.GetTagSize(6) + identifier1069.GetMessageSize(identifier615, sizeCacheId);
+              size += ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetMessageSize(identifier615, sizeCacheId);
       
             cachedSizeId = sizeCacheId;
             cachedSize = size;
@@ -166,7 +166,7 @@ namespace PlayerEvriVex.Internal
         /// Error details returned by registration; each string names the problem with one input,
         /// and null means that input raised no error.
         /// </summary>
-        public class identifier616 : identifier1044
+        public class identifier616 : IProtobufMessage
         {
           #region Fields
       
@@ -203,12 +203,12 @@ namespace PlayerEvriVex.Internal
           object cachedSizeId;
           int cachedSize;
       
-          public void Serialize(identifier1070 writer, object sizeCacheId)
+          public void Serialize(ProtobufWriter writer, object sizeCacheId)
           {
             // An error code of zero is not written, so zero reads back the same as absent.
             if (identifier617 != 0)
             {
-              writer.WriteTag(1, identifier1048.Varint);
+              writer.WriteTag(1, WireType.Varint);
               // WriteInt32 takes a varint; with the usual encoding a negative code costs ten
               // bytes, while a code of 5 costs one byte plus a one-byte tag.
               writer.WriteInt32(identifier617);
@@ -216,31 +216,31 @@ namespace PlayerEvriVex.Internal
       
             if (identifier618 != null)
             {
-              writer.WriteTag(2, identifier1048.LengthDelimited);
+              writer.WriteTag(2, WireType.LengthDelimited);
               writer.WriteString(identifier618);
             }
       
             if (identifier619 != null)
             {
-              writer.WriteTag(3, identifier1048.LengthDelimited);
+              writer.WriteTag(3, WireType.LengthDelimited);
               writer.WriteString(identifier619);
             }
       
             if (identifier620 != null)
             {
-              writer.WriteTag(4, identifier1048.LengthDelimited);
+              writer.WriteTag(4, WireType.LengthDelimited);
               writer.WriteString(identifier620);
             }
       
             if (identifier621 != null)
             {
-              writer.WriteTag(5, identifier1048.LengthDelimited);
+              writer.WriteTag(5, WireType.LengthDelimited);
               writer.WriteString(identifier621);
             }
       
             if (identifier622 != null)
             {
-              writer.WriteTag(6, identifier1048.LengthDelimited);
+              writer.WriteTag(6, WireType.LengthDelimited);
               writer.WriteString(identifier622);
             }
           }
@@ -248,50 +248,50 @@ namespace PlayerEvriVex.Internal
           #endregion
           #region Deserializing
           
-          public void Deserialize(identifier1068 reader)
+          public void Deserialize(ProtobufReader reader)
           {
             int fieldNumber;
-            identifier1048 wireType;
+            WireType wireType;
       
             while (reader.ReadHeader(out fieldNumber, out wireType))
             {
               switch (fieldNumber)
               {
                 case 1:
-                  if (wireType == identifier1048.Varint)
+                  if (wireType == WireType.Varint)
                       identifier617 = reader.ReadInt32();
                   else
-                      throw new identifier1063.identifier1064(1, "ErrorCode");
+                      throw new ProtobufException.InvalidProtobufStream(1, "ErrorCode");
                 break;
                 case 2:
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                       identifier618 = reader.ReadString();
                   else
-                      throw new identifier1063.identifier1064(2, "Message");
+                      throw new ProtobufException.InvalidProtobufStream(2, "Message");
                 break;
                 case 3:
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                       identifier619 = reader.ReadString();
                   else
-                      throw new identifier1063.identifier1064(3, "UsernameError");
+                      throw new ProtobufException.InvalidProtobufStream(3, "UsernameError");
                 break;
                 case 4:
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                       identifier620 = reader.ReadString();
                   else
-                      throw new identifier1063.identifier1064(4, "PasswordError");
+                      throw new ProtobufException.InvalidProtobufStream(4, "PasswordError");
                 break;
                 case 5:
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                       identifier621 = reader.ReadString();
                   else
-                      throw new identifier1063.identifier1064(5, "EmailError");
+                      throw new ProtobufException.InvalidProtobufStream(5, "EmailError");
                 break;
                 case 6:
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                       identifier622 = reader.ReadString();
                   else
-                      throw new identifier1063.identifier1064(6, "CaptchaError");
+                      throw new ProtobufException.InvalidProtobufStream(6, "CaptchaError");
                 break;
                 default:
                   reader.Skip(fieldNumber, wireType);
@@ -313,22 +313,22 @@ namespace PlayerEvriVex.Internal
             // Must mirror Serialize field for field, including the skip-on-default rules, or the
             // length prefix written for this message will not match its bytes.
             if (identifier617 != 0)
-              size += identifier1069.GetTagSize(1) + identifier1069.GetInt32Size(identifier617);
+              size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size(identifier617);
       
             if (identifier618 != null)
-              size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier618);
+              size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier618);
       
             if (identifier619 != null)
-              size += identifier1069.GetTagSize(3) + identifier1069.GetStringSize(identifier619);
+              size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetStringSize(identifier619);
       
             if (identifier620 != null)
-              size += identifier1069.GetTagSize(4) + identifier1069.GetStringSize(identifier620);
+              size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(identifier620);
       
             if (identifier621 != null)
-              size += identifier1069.GetTagSize(5) + identifier1069.GetStringSize(identifier621);
+              size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(identifier621);
       
             if (identifier622 != null)
-              size += identifier1069.GetTagSize(6) + identifier1069.GetStringSize(identifier622);
+              size += ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetStringSize(identifier622);
       
             cachedSizeId = sizeCacheId;
             cachedSize = size;
@@ -441,7 +441,7 @@ namespace PlayerEvriVex.Internal
         /// Request for password recovery, identifying the account by a single value that may be
         /// either a username or an email address.
         /// </summary>
-        public class identifier624 : identifier1044
+        public class identifier624 : IProtobufMessage
         {
           #region Fields
           
@@ -462,17 +462,17 @@ namespace PlayerEvriVex.Internal
           object cachedSizeId;
           int cachedSize;
       
-          public void Serialize(identifier1070 writer, object sizeCacheId)
+          public void Serialize(ProtobufWriter writer, object sizeCacheId)
           {
             if (identifier625 != null)
             {
-              writer.WriteTag(1, identifier1048.LengthDelimited);
+              writer.WriteTag(1, WireType.LengthDelimited);
               writer.WriteString(identifier625);
             }
       
             if (identifier626 != null)
             {
-              writer.WriteTag(2, identifier1048.LengthDelimited);
+              writer.WriteTag(2, WireType.LengthDelimited);
               writer.WriteString(identifier626);
             }
           }
@@ -480,26 +480,26 @@ namespace PlayerEvriVex.Internal
           #endregion
           #region Deserializing
           
-          public void Deserialize(identifier1068 reader)
+          public void Deserialize(ProtobufReader reader)
           {
             int fieldNumber;
-            identifier1048 wireType;
+            WireType wireType;
       
             while (reader.ReadHeader(out fieldNumber, out wireType))
             {
               switch (fieldNumber)
               {
                 case 1:
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                       identifier625 = reader.ReadString();
                   else
-                      throw new identifier1063.identifier1064(1, "GameId");
+                      throw new ProtobufException.InvalidProtobufStream(1, "GameId");
                 break;
                 case 2:
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                       identifier626 = reader.ReadString();
                   else
-                      throw new identifier1063.identifier1064(2, "UsernameOrEmail");
+                      throw new ProtobufException.InvalidProtobufStream(2, "UsernameOrEmail");
                 break;
                 default:
                   reader.Skip(fieldNumber, wireType);
@@ -519,10 +519,10 @@ namespace PlayerEvriVex.Internal
             int size = 0;
       
             if (identifier625 != null)
-              size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier625);
+              size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier625);
       
             if (identifier626 != null)
-              size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier626);
+              size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier626);
       
             cachedSizeId = sizeCacheId;
             cachedSize = size;
@@ -535,24 +535,24 @@ namespace PlayerEvriVex.Internal
         /// Empty reply: it carries no fields, so its size is always zero and decoding skips
         /// whatever the stream contains.
         /// </summary>
-        public class identifier627 : identifier1044
+        public class identifier627 : IProtobufMessage
         {
           #region Serializing
       
           object cachedSizeId;
           int cachedSize;
       
-          public void Serialize(identifier1070 writer, object sizeCacheId)
+          public void Serialize(ProtobufWriter writer, object sizeCacheId)
           {
           }
       
           #endregion
           #region Deserializing
           
-          public void Deserialize(identifier1068 reader)
+          public void Deserialize(ProtobufReader reader)
           {
             int fieldNumber;
-            identifier1048 wireType;
+            WireType wireType;
       
             // Every field is skipped, so extra fields added to this reply later do not break
             // decoding.
@@ -628,7 +628,7 @@ namespace PlayerEvriVex.Internal
         /// Request for authenticating an already-known user in a game with a token, rather than
         /// with a username and password.
         /// </summary>
-        public class identifier629 : identifier1044
+        public class identifier629 : IProtobufMessage
         {
           #region Fields
           
@@ -665,23 +665,23 @@ namespace PlayerEvriVex.Internal
           object cachedSizeId;
           int cachedSize;
       
-          public void Serialize(identifier1070 writer, object sizeCacheId)
+          public void Serialize(ProtobufWriter writer, object sizeCacheId)
           {
             if (identifier630 != null)
             {
-              writer.WriteTag(1, identifier1048.LengthDelimited);
+              writer.WriteTag(1, WireType.LengthDelimited);
               writer.WriteString(identifier630);
             }
       
             if (identifier631 != null)
             {
-              writer.WriteTag(2, identifier1048.LengthDelimited);
+              writer.WriteTag(2, WireType.LengthDelimited);
               writer.WriteString(identifier631);
             }
       
             if (identifier632 != null)
             {
-              writer.WriteTag(3, identifier1048.LengthDelimited);
+              writer.WriteTag(3, WireType.LengthDelimited);
               writer.WriteString(identifier632);
             }
       
@@ -694,7 +694,7 @@ namespace PlayerEvriVex.Internal
               {
                 if (segment != null)
                 {
-                  writer.WriteTag(4, identifier1048.LengthDelimited);
+                  writer.WriteTag(4, WireType.LengthDelimited);
                   writer.WriteString(segment);
                 }
               }
@@ -702,7 +702,7 @@ namespace PlayerEvriVex.Internal
       
             if (identifier634 != null)
             {
-              writer.WriteTag(5, identifier1048.LengthDelimited);
+              writer.WriteTag(5, WireType.LengthDelimited);
               writer.WriteString(identifier634);
             }
       
@@ -713,7 +713,7 @@ namespace PlayerEvriVex.Internal
               {
                 if (info != null)
                 {
-                  writer.WriteTag(6, identifier1048.LengthDelimited);
+                  writer.WriteTag(6, WireType.LengthDelimited);
                   writer.WriteMessage(info, sizeCacheId);
                 }
               }
@@ -723,61 +723,61 @@ namespace PlayerEvriVex.Internal
           #endregion
           #region Deserializing
           
-          public void Deserialize(identifier1068 reader)
+          public void Deserialize(ProtobufReader reader)
           {
             int fieldNumber;
-            identifier1048 wireType;
+            WireType wireType;
       
             while (reader.ReadHeader(out fieldNumber, out wireType))
             {
               switch (fieldNumber)
               {
                 case 1:
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                       identifier630 = reader.ReadString();
                   else
-                      throw new identifier1063.identifier1064(1, "GameId");
+                      throw new ProtobufException.InvalidProtobufStream(1, "GameId");
                 break;
                 case 2:
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                       identifier631 = reader.ReadString();
                   else
-                      throw new identifier1063.identifier1064(2, "UserId");
+                      throw new ProtobufException.InvalidProtobufStream(2, "UserId");
                 break;
                 case 3:
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                       identifier632 = reader.ReadString();
                   else
-                      throw new identifier1063.identifier1064(3, "GameAuthToken");
+                      throw new ProtobufException.InvalidProtobufStream(3, "GameAuthToken");
                 break;
                 case 4:
                   // Each occurrence appends to the list, which is created on the first one. A
                   // message with no segments leaves the property null rather than holding an empty
                   // list.
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                   {
                     if (identifier633 == null)
                         identifier633 = new List<string>();
                     identifier633.Add(reader.ReadString());
                   }
                   else
-                      throw new identifier1063.identifier1064(4, "PlayerInsightSegments");
+                      throw new ProtobufException.InvalidProtobufStream(4, "PlayerInsightSegments");
                 break;
                 case 5:
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                       identifier634 = reader.ReadString();
                   else
-                      throw new identifier1063.identifier1064(5, "ClientAPI");
+                      throw new ProtobufException.InvalidProtobufStream(5, "ClientAPI");
                 break;
                 case 6:
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                   {
                     if (identifier635 == null)
                         identifier635 = new List<identifier114.identifier126>();
                     identifier635.Add(reader.ReadMessage(new identifier114.identifier126()));
                   }
                   else
-                      throw new identifier1063.identifier1064(6, "ClientInfo");
+                      throw new ProtobufException.InvalidProtobufStream(6, "ClientInfo");
                 break;
                 default:
                   reader.Skip(fieldNumber, wireType);
@@ -797,13 +797,13 @@ namespace PlayerEvriVex.Internal
             int size = 0;
       
             if (identifier630 != null)
-              size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier630);
+              size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier630);
       
             if (identifier631 != null)
-              size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier631);
+              size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier631);
       
             if (identifier632 != null)
-              size += identifier1069.GetTagSize(3) + identifier1069.GetStringSize(identifier632);
+              size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetStringSize(identifier632);
       
             // The count check only spares an empty loop; an empty list and null both add zero
             // bytes.
@@ -812,19 +812,19 @@ namespace PlayerEvriVex.Internal
               foreach (string segment in identifier633)
               {
                 if (segment != null)
-                  size += identifier1069.GetTagSize(4) + identifier1069.GetStringSize(segment);
+                  size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(segment);
               }
             }
       
             if (identifier634 != null)
-              size += identifier1069.GetTagSize(5) + identifier1069.GetStringSize(identifier634);
+              size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(identifier634);
       
             if (identifier635 != null && identifier635.Count > 0)
             {
               foreach (identifier114.identifier126 info in identifier635)
               {
                 if (info != null)
-                  size += identifier1069.GetTagSize(6) + identifier1069.GetMessageSize(info, sizeCacheId);
+                  size += ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetMessageSize(info, sizeCacheId);
               }
             }
       
@@ -839,7 +839,7 @@ namespace PlayerEvriVex.Internal
         /// Reply to game authentication: the session token and user id, plus optional settings for
         /// the client.
         /// </summary>
-        public class identifier636 : identifier1044
+        public class identifier636 : IProtobufMessage
         {
           #region Fields
       
@@ -872,17 +872,17 @@ namespace PlayerEvriVex.Internal
           object cachedSizeId;
           int cachedSize;
       
-          public void Serialize(identifier1070 writer, object sizeCacheId)
+          public void Serialize(ProtobufWriter writer, object sizeCacheId)
           {
             if (identifier637 != null)
             {
-              writer.WriteTag(1, identifier1048.LengthDelimited);
+              writer.WriteTag(1, WireType.LengthDelimited);
               writer.WriteString(identifier637);
             }
       
             if (identifier638 != null)
             {
-              writer.WriteTag(2, identifier1048.LengthDelimited);
+              writer.WriteTag(2, WireType.LengthDelimited);
               writer.WriteString(identifier638);
             }
       
@@ -890,19 +890,19 @@ namespace PlayerEvriVex.Internal
             // false.
             if (identifier639)
             {
-              writer.WriteTag(3, identifier1048.Varint);
+              writer.WriteTag(3, WireType.Varint);
               writer.WriteBool(identifier639);
             }
       
             if (identifier640 != null)
             {
-              writer.WriteTag(4, identifier1048.LengthDelimited);
+              writer.WriteTag(4, WireType.LengthDelimited);
               writer.WriteString(identifier640);
             }
       
             if (identifier641 != null)
             {
-              writer.WriteTag(5, identifier1048.LengthDelimited);
+              writer.WriteTag(5, WireType.LengthDelimited);
               writer.WriteMessage(identifier641, sizeCacheId);
             }
           }
@@ -910,44 +910,44 @@ namespace PlayerEvriVex.Internal
           #endregion
           #region Deserializing
           
-          public void Deserialize(identifier1068 reader)
+          public void Deserialize(ProtobufReader reader)
           {
             int fieldNumber;
-            identifier1048 wireType;
+            WireType wireType;
       
             while (reader.ReadHeader(out fieldNumber, out wireType))
             {
               switch (fieldNumber)
               {
                 case 1:
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                       identifier637 = reader.ReadString();
                   else
-                      throw new identifier1063.identifier1064(1, "Token");
+                      throw new ProtobufException.InvalidProtobufStream(1, "Token");
                 break;
                 case 2:
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                       identifier638 = reader.ReadString();
                   else
-                      throw new identifier1063.identifier1064(2, "UserId");
+                      throw new ProtobufException.InvalidProtobufStream(2, "UserId");
                 break;
                 case 3:
-                  if (wireType == identifier1048.Varint)
+                  if (wireType == WireType.Varint)
                       identifier639 = reader.ReadBool();
                   else
-                      throw new identifier1063.identifier1064(3, "ShowBranding");
+                      throw new ProtobufException.InvalidProtobufStream(3, "ShowBranding");
                 break;
                 case 4:
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                       identifier640 = reader.ReadString();
                   else
-                      throw new identifier1063.identifier1064(4, "GameFSRedirectMap");
+                      throw new ProtobufException.InvalidProtobufStream(4, "GameFSRedirectMap");
                 break;
                 case 5:
-                  if (wireType == identifier1048.LengthDelimited)
+                  if (wireType == WireType.LengthDelimited)
                       identifier641 = reader.ReadMessage(new identifier114.identifier136());
                   else
-                      throw new identifier1063.identifier1064(5, "PlayerInsightState");
+                      throw new ProtobufException.InvalidProtobufStream(5, "PlayerInsightState");
                 break;
                 default:
                   reader.Skip(fieldNumber, wireType);
@@ -967,19 +967,19 @@ namespace PlayerEvriVex.Internal
             int size = 0;
       
             if (identifier637 != null)
-              size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier637);
+              size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier637);
       
             if (identifier638 != null)
-              size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier638);
+              size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier638);
       
             if (identifier639)
-              size += identifier1069.GetTagSize(3) + identifier1069.GetBoolSize(identifier639);
+              size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetBoolSize(identifier639);
       
             if (identifier640 != null)
-              size += identifier1069.GetTagSize(4) + identifier1069.GetStringSize(identifier640);
+              size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(identifier640);
       
             if (identifier641 != null)
-              size += identifier1069.GetTagSize(5) + identifier1069.GetMessageSize(identifier641, sizeCacheId);
+              size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetMessageSize(identifier641, sizeCacheId);
       
             cachedSizeId = sizeCacheId;
             cachedSize = size;
@@ -1057,7 +1057,7 @@ namespace PlayerEvriVex.Internal
               onSuccess(result);
           }
         }
-        public partial class identifier643 : identifier1044
+        public partial class identifier643 : IProtobufMessage
         {
           #region Fields
       
@@ -1082,11 +1082,11 @@ namespace PlayerEvriVex.Internal
           object cachedSizeId;
           int cachedSize;
       
-          public void Serialize(identifier1070 writer, object sizeCacheId)
+          public void Serialize(ProtobufWriter writer, object sizeCacheId)
           {
             if (identifier644 != null)
             {
-              writer.WriteTag(1, identifier1048.LengthDelimited);
+              writer.WriteTag(1, WireType.LengthDelimited);
               writer.WriteString(identifier644);
             }
       
@@ -1094,13 +1094,13 @@ namespace PlayerEvriVex.Internal
             // the receiving side.
             if (identifier645 != 0)
             {
-              writer.WriteTag(2, identifier1048.Varint);
+              writer.WriteTag(2, WireType.Varint);
               writer.WriteInt32(identifier645);
             }
       
             if (identifier646 != 0)
             {
-              writer.WriteTag(3, identifier1048.Varint);
+              writer.WriteTag(3, WireType.Varint);
               writer.WriteInt32(identifier646);
             }
           }

@@ -6,7 +6,7 @@ namespace PlayerEvriVex.Internal
 {
 	public abstract partial class identifier114
 	{
-		public partial class ExchangeSteamSessionTicketResult : identifier1044
+		public partial class ExchangeSteamSessionTicketResult : IProtobufMessage
 		{
 			/// <summary>
 			/// Reads fields in whatever order they arrive until the reader runs out of headers. A
@@ -14,73 +14,73 @@ namespace PlayerEvriVex.Internal
 			/// skipped so newer senders stay readable, and a known number with the wrong wire type
 			/// throws, naming the field.
 			/// </summary>
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1:
 						{
-							if (wireType == identifier1048.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								Token = reader.ReadString();
 								break;
 							}
 
-							throw new identifier1063.identifier1064(1, "Token");
+							throw new ProtobufException.InvalidProtobufStream(1, "Token");
 						}
 						case 2:
 						{
-							if (wireType == identifier1048.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								UserId = reader.ReadString();
 								break;
 							}
 
-							throw new identifier1063.identifier1064(2, "UserId");
+							throw new ProtobufException.InvalidProtobufStream(2, "UserId");
 						}
 						case 3:
 						{
-							if (wireType == identifier1048.Varint)
+							if (wireType == WireType.Varint)
 							{
 								ShowBranding = reader.ReadBool();
 								break;
 							}
 
-							throw new identifier1063.identifier1064(3, "ShowBranding");
+							throw new ProtobufException.InvalidProtobufStream(3, "ShowBranding");
 						}
 						case 4:
 						{
-							if (wireType == identifier1048.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								GameFSRedirectMap = reader.ReadString();
 								break;
 							}
 
-							throw new identifier1063.identifier1064(4, "GameFSRedirectMap");
+							throw new ProtobufException.InvalidProtobufStream(4, "GameFSRedirectMap");
 						}
 						case 5:
 						{
-							if (wireType == identifier1048.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								PartnerId = reader.ReadString();
 								break;
 							}
 
-							throw new identifier1063.identifier1064(5, "PartnerId");
+							throw new ProtobufException.InvalidProtobufStream(5, "PartnerId");
 						}
 						case 6:
 						{
-							if (wireType == identifier1048.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								PlayerInsightState = reader.ReadMessage<identifier114.identifier136>(new identifier114.identifier136());
 								break;
 							}
 
-							throw new identifier1063.identifier1064(6, "PlayerInsightState");
+							throw new ProtobufException.InvalidProtobufStream(6, "PlayerInsightState");
 						}
 						default:
 						{
@@ -108,36 +108,36 @@ namespace PlayerEvriVex.Internal
 				int size = 0;
 				if ((null != Token))
 				{
-					size += (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(Token));
+					size += (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Token));
 				}
 
 				if ((null != UserId))
 				{
-					size += (identifier1069.GetTagSize(2) + identifier1069.GetStringSize(UserId));
+					size += (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(UserId));
 				}
 
 				// A false bool costs nothing on the wire, because the reader leaves the default of
 				// false in place when the field is absent.
 				if (ShowBranding)
 				{
-					size += (identifier1069.GetTagSize(3) + identifier1069.GetBoolSize(ShowBranding));
+					size += (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetBoolSize(ShowBranding));
 				}
 
 				if ((null != GameFSRedirectMap))
 				{
-					size += (identifier1069.GetTagSize(4) + identifier1069.GetStringSize(GameFSRedirectMap));
+					size += (ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(GameFSRedirectMap));
 				}
 
 				if ((null != PartnerId))
 				{
-					size += (identifier1069.GetTagSize(5) + identifier1069.GetStringSize(PartnerId));
+					size += (ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(PartnerId));
 				}
 
 				if (null != PlayerInsightState)
 				{
 					// The same sizeCacheId goes down to the nested message so that its own cache
 					// belongs to the same pass.
-					size += (identifier1069.GetTagSize(6) + identifier1069.GetMessageSize(PlayerInsightState, sizeCacheId));
+					size += (ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetMessageSize(PlayerInsightState, sizeCacheId));
 				}
 
 				cachedSizeId = sizeCacheId;
@@ -226,19 +226,19 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// Request with no fields. It writes zero bytes and skips whatever fields it is sent.
 		/// </summary>
-		public class identifier682 : identifier1044
+		public class identifier682 : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
 
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 			}
 
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					reader.Skip(fieldNumber, wireType);
@@ -263,7 +263,7 @@ namespace PlayerEvriVex.Internal
 		/// Reply to method 424. Both fields are optional, and a null field is left out of the
 		/// output entirely rather than written as empty.
 		/// </summary>
-		public class identifier683 : identifier1044
+		public class identifier683 : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -294,50 +294,50 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				// A zero-length array is not null, so it is still written as a tag followed by a
 				// zero length. The reader then gets an empty array back, not null.
 				if ((null != identifier684))
 				{
-					writer.WriteTag(1, identifier1048.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteBytes(identifier684);
 				}
 
 				if ((null != identifier685))
 				{
-					writer.WriteTag(2, identifier1048.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(identifier685);
 				}
 			}
 
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1:
 						{
-							if (wireType == identifier1048.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier684 = reader.ReadBytes();
 								break;
 							}
 
-							throw new identifier1063.identifier1064(1, "PublicKey");
+							throw new ProtobufException.InvalidProtobufStream(1, "PublicKey");
 						}
 						case 2:
 						{
-							if (wireType == identifier1048.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier685 = reader.ReadString();
 								break;
 							}
 
-							throw new identifier1063.identifier1064(2, "Nonce");
+							throw new ProtobufException.InvalidProtobufStream(2, "Nonce");
 						}
 						default:
 						{
@@ -358,12 +358,12 @@ namespace PlayerEvriVex.Internal
 				int size = 0;
 				if ((null != identifier684))
 				{
-					size += (identifier1069.GetTagSize(1) + identifier1069.GetBytesSize(identifier684));
+					size += (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetBytesSize(identifier684));
 				}
 
 				if ((null != identifier685))
 				{
-					size += (identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier685));
+					size += (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier685));
 				}
 
 				cachedSizeId = sizeCacheId;
@@ -417,7 +417,7 @@ namespace PlayerEvriVex.Internal
 			}
 		}
 
-		public class identifier687 : identifier1044
+		public class identifier687 : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -609,17 +609,17 @@ namespace PlayerEvriVex.Internal
 			/// reader's field defaults are the same, so a round trip keeps the values, although it
 			/// cannot tell "unset" from "zero".
 			/// </summary>
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if ((null != identifier688))
 				{
-					writer.WriteTag(1, identifier1048.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier688);
 				}
 
 				if (identifier689)
 				{
-					writer.WriteTag(2, identifier1048.Varint);
+					writer.WriteTag(2, WireType.Varint);
 					writer.WriteBool(identifier689);
 				}
 
@@ -629,20 +629,20 @@ namespace PlayerEvriVex.Internal
 				{
 					foreach (int item in identifier690)
 					{
-						writer.WriteTag(3, identifier1048.Varint);
+						writer.WriteTag(3, WireType.Varint);
 						writer.WriteInt32(item);
 					}
 				}
 
 				if ((null != identifier691))
 				{
-					writer.WriteTag(4, identifier1048.LengthDelimited);
+					writer.WriteTag(4, WireType.LengthDelimited);
 					writer.WriteString(identifier691);
 				}
 
 				if ((null != identifier692))
 				{
-					writer.WriteTag(5, identifier1048.LengthDelimited);
+					writer.WriteTag(5, WireType.LengthDelimited);
 					writer.WriteString(identifier692);
 				}
 
@@ -650,37 +650,37 @@ namespace PlayerEvriVex.Internal
 				{
 					// Field numbers jump from 5 to 10. The numbers are part of the wire contract
 					// with the server and must not be renumbered to close the gap.
-					writer.WriteTag(10, identifier1048.LengthDelimited);
+					writer.WriteTag(10, WireType.LengthDelimited);
 					writer.WriteString(identifier693);
 				}
 
 				if ((null != identifier694))
 				{
-					writer.WriteTag(11, identifier1048.LengthDelimited);
+					writer.WriteTag(11, WireType.LengthDelimited);
 					writer.WriteString(identifier694);
 				}
 
 				if ((null != identifier695))
 				{
-					writer.WriteTag(12, identifier1048.LengthDelimited);
+					writer.WriteTag(12, WireType.LengthDelimited);
 					writer.WriteString(identifier695);
 				}
 
 				if (0u != identifier696)
 				{
-					writer.WriteTag(13, identifier1048.Varint);
+					writer.WriteTag(13, WireType.Varint);
 					writer.WriteUInt32(identifier696);
 				}
 
 				if (0u != identifier697)
 				{
-					writer.WriteTag(14, identifier1048.Varint);
+					writer.WriteTag(14, WireType.Varint);
 					writer.WriteUInt32(identifier697);
 				}
 
 				if (0u != identifier698)
 				{
-					writer.WriteTag(15, identifier1048.Varint);
+					writer.WriteTag(15, WireType.Varint);
 					writer.WriteUInt32(identifier698);
 				}
 
@@ -688,56 +688,56 @@ namespace PlayerEvriVex.Internal
 				// 0 = 128, which no longer fits in seven bits. Fields 1 to 15 need only one byte.
 				if (0u != identifier699)
 				{
-					writer.WriteTag(16, identifier1048.Varint);
+					writer.WriteTag(16, WireType.Varint);
 					writer.WriteUInt32(identifier699);
 				}
 
 				if (0u != identifier700)
 				{
-					writer.WriteTag(17, identifier1048.Varint);
+					writer.WriteTag(17, WireType.Varint);
 					writer.WriteUInt32(identifier700);
 				}
 
 				if (0u != identifier701)
 				{
-					writer.WriteTag(18, identifier1048.Varint);
+					writer.WriteTag(18, WireType.Varint);
 					writer.WriteUInt32(identifier701);
 				}
 			}
 
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1:
 						{
-							if (wireType == identifier1048.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier688 = reader.ReadString();
 								break;
 							}
 
-							throw new identifier1063.identifier1064(1, "ClusterAccessKey");
+							throw new ProtobufException.InvalidProtobufStream(1, "ClusterAccessKey");
 						}
 						case 2:
 						{
-							if (wireType == identifier1048.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier689 = reader.ReadBool();
 								break;
 							}
 
-							throw new identifier1063.identifier1064(2, "IsDevelopmentServer");
+							throw new ProtobufException.InvalidProtobufStream(2, "IsDevelopmentServer");
 						}
 						// Each occurrence of field 3 adds one port, so the list is created on the
 						// first one and a repeated field builds up instead of replacing.
 						case 3:
 						{
-							if (wireType == identifier1048.Varint)
+							if (wireType == WireType.Varint)
 							{
 								if (null == identifier690)
 								{
@@ -748,117 +748,117 @@ namespace PlayerEvriVex.Internal
 							break;
 							}
 
-							throw new identifier1063.identifier1064(3, "Ports");
+							throw new ProtobufException.InvalidProtobufStream(3, "Ports");
 						}
 						case 4:
 						{
-							if (wireType == identifier1048.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier691 = reader.ReadString();
 								break;
 							}
 
-							throw new identifier1063.identifier1064(4, "MachineName");
+							throw new ProtobufException.InvalidProtobufStream(4, "MachineName");
 						}
 						case 5:
 						{
-							if (wireType == identifier1048.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier692 = reader.ReadString();
 								break;
 							}
 
-							throw new identifier1063.identifier1064(5, "Version");
+							throw new ProtobufException.InvalidProtobufStream(5, "Version");
 						}
 						case 10:
 						{
-							if (wireType == identifier1048.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier693 = reader.ReadString();
 								break;
 							}
 
-							throw new identifier1063.identifier1064(10, "MachineId");
+							throw new ProtobufException.InvalidProtobufStream(10, "MachineId");
 						}
 						case 11:
 						{
-							if (wireType == identifier1048.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier694 = reader.ReadString();
 								break;
 							}
 
-							throw new identifier1063.identifier1064(11, "os");
+							throw new ProtobufException.InvalidProtobufStream(11, "os");
 						}
 						case 12:
 						{
-							if (wireType == identifier1048.LengthDelimited)
+							if (wireType == WireType.LengthDelimited)
 							{
 								identifier695 = reader.ReadString();
 								break;
 							}
 
-							throw new identifier1063.identifier1064(12, "cpu");
+							throw new ProtobufException.InvalidProtobufStream(12, "cpu");
 						}
 						case 13:
 						{
-							if (wireType == identifier1048.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier696 = reader.ReadUInt32();
 								break;
 							}
 
-							throw new identifier1063.identifier1064(13, "cpuCores");
+							throw new ProtobufException.InvalidProtobufStream(13, "cpuCores");
 						}
 						case 14:
 						{
-							if (wireType == identifier1048.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier697 = reader.ReadUInt32();
 								break;
 							}
 
-							throw new identifier1063.identifier1064(14, "cpuLogicalCores");
+							throw new ProtobufException.InvalidProtobufStream(14, "cpuLogicalCores");
 						}
 						case 15:
 						{
-							if (wireType == identifier1048.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier698 = reader.ReadUInt32();
 								break;
 							}
 
-							throw new identifier1063.identifier1064(15, "cpuAddressWidth");
+							throw new ProtobufException.InvalidProtobufStream(15, "cpuAddressWidth");
 						}
 						case 16:
 						{
-							if (wireType == identifier1048.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier699 = reader.ReadUInt32();
 								break;
 							}
 
-							throw new identifier1063.identifier1064(16, "cpuMaxClockSpeed");
+							throw new ProtobufException.InvalidProtobufStream(16, "cpuMaxClockSpeed");
 						}
 						case 17:
 						{
-							if (wireType == identifier1048.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier700 = reader.ReadUInt32();
 								break;
 							}
 
-							throw new identifier1063.identifier1064(17, "ramMegabytes");
+							throw new ProtobufException.InvalidProtobufStream(17, "ramMegabytes");
 						}
 						case 18:
 						{
-							if (wireType == identifier1048.Varint)
+							if (wireType == WireType.Varint)
 							{
 								identifier701 = reader.ReadUInt32();
 								break;
 							}
 
-							throw new identifier1063.identifier1064(18, "ramSpeed");
+							throw new ProtobufException.InvalidProtobufStream(18, "ramSpeed");
 						}
 						default:
 						{
@@ -884,75 +884,75 @@ namespace PlayerEvriVex.Internal
 				int size = 0;
 				if ((null != identifier688))
 				{
-					size += (identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier688));
+					size += (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier688));
 				}
 
 				if (identifier689)
 				{
-					size += (identifier1069.GetTagSize(2) + identifier1069.GetBoolSize(identifier689));
+					size += (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetBoolSize(identifier689));
 				}
 
 				if ((null != identifier690) && identifier690.Count > 0)
 				{
 					foreach (var element in identifier690)
 					{
-						size += (identifier1069.GetTagSize(3) + identifier1069.GetInt32Size(element));
+						size += (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetInt32Size(element));
 					}
 				}
 
 				if ((null != identifier691))
 				{
-					size += (identifier1069.GetTagSize(4) + identifier1069.GetStringSize(identifier691));
+					size += (ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(identifier691));
 				}
 
 				if ((null != identifier692))
 				{
-					size += (identifier1069.GetTagSize(5) + identifier1069.GetStringSize(identifier692));
+					size += (ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(identifier692));
 				}
 
 				if ((null != identifier693))
 				{
-					size += (identifier1069.GetTagSize(10) + identifier1069.GetStringSize(identifier693));
+					size += (ProtobufSizeCalculator.GetTagSize(10) + ProtobufSizeCalculator.GetStringSize(identifier693));
 				}
 
 				if ((null != identifier694))
 				{
-					size += (identifier1069.GetTagSize(11) + identifier1069.GetStringSize(identifier694));
+					size += (ProtobufSizeCalculator.GetTagSize(11) + ProtobufSizeCalculator.GetStringSize(identifier694));
 				}
 
 				if ((null != identifier695))
 				{
-					size += (identifier1069.GetTagSize(12) + identifier1069.GetStringSize(identifier695));
+					size += (ProtobufSizeCalculator.GetTagSize(12) + ProtobufSizeCalculator.GetStringSize(identifier695));
 				}
 
 				if (0u != identifier696)
 				{
-					size += (identifier1069.GetTagSize(13) + identifier1069.GetUInt32Size(identifier696));
+					size += (ProtobufSizeCalculator.GetTagSize(13) + ProtobufSizeCalculator.GetUInt32Size(identifier696));
 				}
 
 				if (0u != identifier697)
 				{
-					size += (identifier1069.GetTagSize(14) + identifier1069.GetUInt32Size(identifier697));
+					size += (ProtobufSizeCalculator.GetTagSize(14) + ProtobufSizeCalculator.GetUInt32Size(identifier697));
 				}
 
 				if (0u != identifier698)
 				{
-					size += (identifier1069.GetTagSize(15) + identifier1069.GetUInt32Size(identifier698));
+					size += (ProtobufSizeCalculator.GetTagSize(15) + ProtobufSizeCalculator.GetUInt32Size(identifier698));
 				}
 
 				if (0u != identifier699)
 				{
-					size += (identifier1069.GetTagSize(16) + identifier1069.GetUInt32Size(identifier699));
+					size += (ProtobufSizeCalculator.GetTagSize(16) + ProtobufSizeCalculator.GetUInt32Size(identifier699));
 				}
 
 				if (0u != identifier700)
 				{
-					size += (identifier1069.GetTagSize(17) + identifier1069.GetUInt32Size(identifier700));
+					size += (ProtobufSizeCalculator.GetTagSize(17) + ProtobufSizeCalculator.GetUInt32Size(identifier700));
 				}
 
 				if (0u != identifier701)
 				{
-					size += (identifier1069.GetTagSize(18) + identifier1069.GetUInt32Size(identifier701));
+					size += (ProtobufSizeCalculator.GetTagSize(18) + ProtobufSizeCalculator.GetUInt32Size(identifier701));
 				}
 
 				cachedSizeId = sizeCacheId;
@@ -961,7 +961,7 @@ namespace PlayerEvriVex.Internal
 			}
 		}
 
-		public partial class identifier702 : identifier1044
+		public partial class identifier702 : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -1191,47 +1191,47 @@ namespace PlayerEvriVex.Internal
 			/// Same omission rules as the other messages: null references, false and zero are not
 			/// written.
 			/// </summary>
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if ((null != identifier703))
 				{
-					writer.WriteTag(1, identifier1048.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier703);
 				}
 
 				if ((null != identifier704))
 				{
-					writer.WriteTag(2, identifier1048.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(identifier704);
 				}
 
 				if (0u != identifier705)
 				{
-					writer.WriteTag(3, identifier1048.Varint);
+					writer.WriteTag(3, WireType.Varint);
 					writer.WriteUInt32(identifier705);
 				}
 
 				if (0u != identifier706)
 				{
-					writer.WriteTag(4, identifier1048.Varint);
+					writer.WriteTag(4, WireType.Varint);
 					writer.WriteUInt32(identifier706);
 				}
 
 				if (0u != identifier707)
 				{
-					writer.WriteTag(5, identifier1048.Varint);
+					writer.WriteTag(5, WireType.Varint);
 					writer.WriteUInt32(identifier707);
 				}
 
 				if (identifier708)
 				{
-					writer.WriteTag(6, identifier1048.Varint);
+					writer.WriteTag(6, WireType.Varint);
 					writer.WriteBool(identifier708);
 				}
 
 				if ((null != identifier709))
 				{
-					writer.WriteTag(7, identifier1048.LengthDelimited);
+					writer.WriteTag(7, WireType.LengthDelimited);
 					writer.WriteBytes(identifier709);
 				}
 
@@ -1244,7 +1244,7 @@ namespace PlayerEvriVex.Internal
 					{
 						if (null != element)
 						{
-							writer.WriteTag(8, identifier1048.LengthDelimited);
+							writer.WriteTag(8, WireType.LengthDelimited);
 							writer.WriteMessage(element, sizeCacheId);
 						}
 					}
@@ -1252,25 +1252,25 @@ namespace PlayerEvriVex.Internal
 
 				if ((null != identifier711))
 				{
-					writer.WriteTag(9, identifier1048.LengthDelimited);
+					writer.WriteTag(9, WireType.LengthDelimited);
 					writer.WriteString(identifier711);
 				}
 
 				if ((null != identifier712))
 				{
-					writer.WriteTag(10, identifier1048.LengthDelimited);
+					writer.WriteTag(10, WireType.LengthDelimited);
 					writer.WriteString(identifier712);
 				}
 
 				if ((null != identifier713))
 				{
-					writer.WriteTag(11, identifier1048.LengthDelimited);
+					writer.WriteTag(11, WireType.LengthDelimited);
 					writer.WriteString(identifier713);
 				}
 
 				if ((null != identifier714))
 				{
-					writer.WriteTag(12, identifier1048.LengthDelimited);
+					writer.WriteTag(12, WireType.LengthDelimited);
 					writer.WriteString(identifier714);
 				}
 
@@ -1282,7 +1282,7 @@ namespace PlayerEvriVex.Internal
 					{
 						if (null != element)
 						{
-							writer.WriteTag(13, identifier1048.LengthDelimited);
+							writer.WriteTag(13, WireType.LengthDelimited);
 							writer.WriteString(element);
 						}
 					}
@@ -1290,25 +1290,25 @@ namespace PlayerEvriVex.Internal
 
 				if (0u != identifier716)
 				{
-					writer.WriteTag(14, identifier1048.Varint);
+					writer.WriteTag(14, WireType.Varint);
 					writer.WriteUInt32(identifier716);
 				}
 
 				if ((null != identifier717))
 				{
-					writer.WriteTag(15, identifier1048.LengthDelimited);
+					writer.WriteTag(15, WireType.LengthDelimited);
 					writer.WriteString(identifier717);
 				}
 
 				if ((null != identifier718))
 				{
-					writer.WriteTag(16, identifier1048.LengthDelimited);
+					writer.WriteTag(16, WireType.LengthDelimited);
 					writer.WriteString(identifier718);
 				}
 
 				if ((null != identifier719))
 				{
-					writer.WriteTag(17, identifier1048.LengthDelimited);
+					writer.WriteTag(17, WireType.LengthDelimited);
 					writer.WriteString(identifier719);
 				}
 			}

@@ -1,15 +1,15 @@
 namespace PlayerEvriVex.Internal {
 public abstract partial class identifier114 {
-public partial class identifier236 : identifier1044 {
+public partial class identifier236 : IProtobufMessage {
 /// <summary>
 /// Every non-null entry of the list is written as its own field 1 record, so the list order is the
 /// order on the wire. Null entries are skipped silently, and an empty or null list writes nothing.
 /// </summary>
-public void Serialize(identifier1070 writer, object sizeCacheId) {
+public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 if (identifier237 != null && identifier237.Count > 0) {
 foreach (identifier114.identifier239 item in identifier237) {
 if (item != null) {
-writer.WriteTag(1, identifier1048.LengthDelimited);
+writer.WriteTag(1, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
 }
 }
@@ -17,20 +17,20 @@ writer.WriteMessage(item, sizeCacheId);
 // LoadExisting is written only when true. A false value and an absent field decode to the same
 // thing.
 if (identifier238 != false) {
-writer.WriteTag(2, identifier1048.Varint);
+writer.WriteTag(2, WireType.Varint);
 writer.WriteBool(identifier238);
 }
 }
-public void Deserialize(identifier1068 reader) {
+public void Deserialize(ProtobufReader reader) {
 int field;
-identifier1048 wireType;
+WireType wireType;
 // The loop reads field headers until the reader reports no more, so fields can arrive in any
 // order. A scalar field that is repeated keeps its last value.
 while (reader.ReadHeader(out field, out wireType)) {
 var fieldNumber = field;
 switch(fieldNumber) {
 case 1:
-if (wireType == identifier1048.LengthDelimited) {
+if (wireType == WireType.LengthDelimited) {
 // The list is created lazily. A message with no field 1 records leaves it null rather than empty,
 // so callers must accept both.
 if (identifier237 == null) {
@@ -38,14 +38,14 @@ identifier237 = new System.Collections.Generic.List<identifier114.identifier239>
 }
 identifier237.Add(reader.ReadMessage<identifier114.identifier239>(new identifier114.identifier239()));
 } else {
-throw new identifier1063.identifier1064(1, "Objects");
+throw new ProtobufException.InvalidProtobufStream(1, "Objects");
 }
 break;
 case 2:
-if (wireType == identifier1048.Varint) {
+if (wireType == WireType.Varint) {
 identifier238 = reader.ReadBool();
 } else {
-throw new identifier1063.identifier1064(2, "LoadExisting");
+throw new ProtobufException.InvalidProtobufStream(2, "LoadExisting");
 }
 break;
 // Unknown field numbers are skipped instead of rejected. This lets newer senders add fields
@@ -72,12 +72,12 @@ if (item != null) {
 // Each entry adds its own tag plus the nested message size, and the nested size is computed with
 // the same cache id. This must match Serialize exactly, including skipping null items, or the
 // length prefixes will be wrong.
-size += identifier1069.GetTagSize(1) + identifier1069.GetMessageSize(item, sizeCacheId);
+size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
 }
 }
 if (identifier238 != false) {
-size += identifier1069.GetTagSize(2) + identifier1069.GetBoolSize(identifier238);
+size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetBoolSize(identifier238);
 }
 // The id is stored only after the full sum is computed. An exception from a nested size therefore
 // never leaves a stale cached size behind.
@@ -90,7 +90,7 @@ return size;
 /// One object to load or create, made of a table name, a key and a list of named properties. Null
 /// strings are omitted from the wire entirely, while an empty string is still written.
 /// </summary>
-public class identifier239 : identifier1044 {
+public class identifier239 : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
 private string table;
@@ -114,52 +114,52 @@ properties = value;
 /// <summary>
 /// The order of writes here follows the field numbers 1, 2, 3 that Deserialize switches on.
 /// </summary>
-public void Serialize(identifier1070 writer, object sizeCacheId) {
+public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 if (identifier240 != null) {
-writer.WriteTag(1, identifier1048.LengthDelimited);
+writer.WriteTag(1, WireType.LengthDelimited);
 writer.WriteString(identifier240);
 }
 if (identifier241 != null) {
-writer.WriteTag(2, identifier1048.LengthDelimited);
+writer.WriteTag(2, WireType.LengthDelimited);
 writer.WriteString(identifier241);
 }
 if (identifier242 != null && identifier242.Count > 0) {
 foreach (identifier114.identifier243 item in identifier242) {
 if (item != null) {
-writer.WriteTag(3, identifier1048.LengthDelimited);
+writer.WriteTag(3, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
 }
 }
 }
 }
-public void Deserialize(identifier1068 reader) {
+public void Deserialize(ProtobufReader reader) {
 int field;
-identifier1048 wireType;
+WireType wireType;
 while (reader.ReadHeader(out field, out wireType)) {
 var fieldNumber = field;
 switch(fieldNumber) {
 case 1:
-if (wireType == identifier1048.LengthDelimited) {
+if (wireType == WireType.LengthDelimited) {
 identifier240 = reader.ReadString();
 } else {
-throw new identifier1063.identifier1064(1, "Table");
+throw new ProtobufException.InvalidProtobufStream(1, "Table");
 }
 break;
 case 2:
-if (wireType == identifier1048.LengthDelimited) {
+if (wireType == WireType.LengthDelimited) {
 identifier241 = reader.ReadString();
 } else {
-throw new identifier1063.identifier1064(2, "Key");
+throw new ProtobufException.InvalidProtobufStream(2, "Key");
 }
 break;
 case 3:
-if (wireType == identifier1048.LengthDelimited) {
+if (wireType == WireType.LengthDelimited) {
 if (identifier242 == null) {
 identifier242 = new System.Collections.Generic.List<identifier114.identifier243>();
 }
 identifier242.Add(reader.ReadMessage<identifier114.identifier243>(new identifier114.identifier243()));
 } else {
-throw new identifier1063.identifier1064(3, "Properties");
+throw new ProtobufException.InvalidProtobufStream(3, "Properties");
 }
 break;
 default:
@@ -174,15 +174,15 @@ return cachedSize;
 }
 int size = 0;
 if (identifier240 != null) {
-size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier240);
+size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier240);
 }
 if (identifier241 != null) {
-size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier241);
+size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier241);
 }
 if (identifier242 != null && identifier242.Count > 0) {
 foreach (identifier114.identifier243 item in identifier242) {
 if (item != null) {
-size += identifier1069.GetTagSize(3) + identifier1069.GetMessageSize(item, sizeCacheId);
+size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
 }
 }
@@ -195,7 +195,7 @@ return size;
 /// A single named property. Name and value are both optional on the wire, so a decoded instance may
 /// have either one still null.
 /// </summary>
-public class identifier243 : identifier1044 {
+public class identifier243 : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
 private string name;
@@ -210,36 +210,36 @@ return propertyValue;
 } set {
 propertyValue = value;
 }}
-public void Serialize(identifier1070 writer, object sizeCacheId) {
+public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 if (identifier244 != null) {
-writer.WriteTag(1, identifier1048.LengthDelimited);
+writer.WriteTag(1, WireType.LengthDelimited);
 writer.WriteString(identifier244);
 }
 // The value is a nested message, length-prefixed with the size from CalculateSize. That size must
 // therefore be computed with this same sizeCacheId before or during writing.
 if (identifier245 != null) {
-writer.WriteTag(2, identifier1048.LengthDelimited);
+writer.WriteTag(2, WireType.LengthDelimited);
 writer.WriteMessage(identifier245, sizeCacheId);
 }
 }
-public void Deserialize(identifier1068 reader) {
+public void Deserialize(ProtobufReader reader) {
 int field;
-identifier1048 wireType;
+WireType wireType;
 while (reader.ReadHeader(out field, out wireType)) {
 var fieldNumber = field;
 switch(fieldNumber) {
 case 1:
-if (wireType == identifier1048.LengthDelimited) {
+if (wireType == WireType.LengthDelimited) {
 identifier244 = reader.ReadString();
 } else {
-throw new identifier1063.identifier1064(1, "Name");
+throw new ProtobufException.InvalidProtobufStream(1, "Name");
 }
 break;
 case 2:
-if (wireType == identifier1048.LengthDelimited) {
+if (wireType == WireType.LengthDelimited) {
 identifier245 = reader.ReadMessage<identifier114.identifier246>(new identifier114.identifier246());
 } else {
-throw new identifier1063.identifier1064(2, "Value");
+throw new ProtobufException.InvalidProtobufStream(2, "Value");
 }
 break;
 default:
@@ -254,10 +254,10 @@ return cachedSize;
 }
 int size = 0;
 if (identifier244 != null) {
-size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier244);
+size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier244);
 }
 if (identifier245 != null) {
-size += identifier1069.GetTagSize(2) + identifier1069.GetMessageSize(identifier245, sizeCacheId);
+size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(identifier245, sizeCacheId);
 }
 cachedSizeId = sizeCacheId;
 cachedSize = size;
@@ -269,7 +269,7 @@ return size;
 /// written only when it differs from the default. A value of 0, false or 0.0 is therefore
 /// indistinguishable from absent, and the type field is what tells a reader which payload to use.
 /// </summary>
-public class identifier246 : identifier1044 {
+public class identifier246 : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
 private identifier114.identifier269 valueType;
@@ -344,51 +344,51 @@ return objectProperties;
 } set {
 objectProperties = value;
 }}
-public void Serialize(identifier1070 writer, object sizeCacheId) {
+public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 // The Null type is the default and is not written. A decoded value with no field 1 therefore reads
 // back as Null.
 if (identifier247 != identifier114.identifier269.Null) {
-writer.WriteTag(1, identifier1048.Varint);
+writer.WriteTag(1, WireType.Varint);
 writer.WriteInt32((int)(identifier247));
 }
 if (identifier248 != null) {
-writer.WriteTag(2, identifier1048.LengthDelimited);
+writer.WriteTag(2, WireType.LengthDelimited);
 writer.WriteString(identifier248);
 }
 if (identifier249 != 0) {
-writer.WriteTag(3, identifier1048.Varint);
+writer.WriteTag(3, WireType.Varint);
 writer.WriteInt32(identifier249);
 }
 if (identifier250 != 0) {
-writer.WriteTag(4, identifier1048.Varint);
+writer.WriteTag(4, WireType.Varint);
 writer.WriteUInt32(identifier250);
 }
 if (identifier251 != 0) {
-writer.WriteTag(5, identifier1048.Varint);
+writer.WriteTag(5, WireType.Varint);
 writer.WriteInt64(identifier251);
 }
 if (identifier252 != false) {
-writer.WriteTag(6, identifier1048.Varint);
+writer.WriteTag(6, WireType.Varint);
 writer.WriteBool(identifier252);
 }
 // The comparison uses float equality. Negative zero compares equal to 0, so it is omitted and
 // decodes as positive zero. NaN is not equal to 0, so it is always written.
 if (identifier253 != 0) {
-writer.WriteTag(7, identifier1048.Fixed32);
+writer.WriteTag(7, WireType.Fixed32);
 writer.WriteFloat(identifier253);
 }
 if (identifier254 != 0) {
-writer.WriteTag(8, identifier1048.Fixed64);
+writer.WriteTag(8, WireType.Fixed64);
 writer.WriteDouble(identifier254);
 }
 if (identifier255 != null) {
-writer.WriteTag(9, identifier1048.LengthDelimited);
+writer.WriteTag(9, WireType.LengthDelimited);
 writer.WriteBytes(identifier255);
 }
 // The DateTime payload is a plain int64 varint, stored the same way as Long in field 5. Only the
 // field number distinguishes the two.
 if (identifier256 != 0) {
-writer.WriteTag(10, identifier1048.Varint);
+writer.WriteTag(10, WireType.Varint);
 writer.WriteInt64(identifier256);
 }
 // Array properties and object properties may both be present at once. Nothing here enforces that
@@ -396,7 +396,7 @@ writer.WriteInt64(identifier256);
 if (identifier257 != null && identifier257.Count > 0) {
 foreach (identifier114.identifier259 item in identifier257) {
 if (item != null) {
-writer.WriteTag(11, identifier1048.LengthDelimited);
+writer.WriteTag(11, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
 }
 }
@@ -404,108 +404,108 @@ writer.WriteMessage(item, sizeCacheId);
 if (identifier258 != null && identifier258.Count > 0) {
 foreach (identifier114.identifier243 item in identifier258) {
 if (item != null) {
-writer.WriteTag(12, identifier1048.LengthDelimited);
+writer.WriteTag(12, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
 }
 }
 }
 }
-public void Deserialize(identifier1068 reader) {
+public void Deserialize(ProtobufReader reader) {
 int field;
-identifier1048 wireType;
+WireType wireType;
 while (reader.ReadHeader(out field, out wireType)) {
 var fieldNumber = field;
 switch(fieldNumber) {
 case 1:
-if (wireType == identifier1048.Varint) {
+if (wireType == WireType.Varint) {
 // The int is cast straight to the enum without range checking. An unknown numeric type from the
 // wire is kept as an undefined enum value.
 identifier247 = ((identifier114.identifier269)(reader.ReadInt32()));
 } else {
-throw new identifier1063.identifier1064(1, "ValueType");
+throw new ProtobufException.InvalidProtobufStream(1, "ValueType");
 }
 break;
 case 2:
-if (wireType == identifier1048.LengthDelimited) {
+if (wireType == WireType.LengthDelimited) {
 identifier248 = reader.ReadString();
 } else {
-throw new identifier1063.identifier1064(2, "String");
+throw new ProtobufException.InvalidProtobufStream(2, "String");
 }
 break;
 case 3:
-if (wireType == identifier1048.Varint) {
+if (wireType == WireType.Varint) {
 identifier249 = reader.ReadInt32();
 } else {
-throw new identifier1063.identifier1064(3, "Int");
+throw new ProtobufException.InvalidProtobufStream(3, "Int");
 }
 break;
 case 4:
-if (wireType == identifier1048.Varint) {
+if (wireType == WireType.Varint) {
 identifier250 = reader.ReadUInt32();
 } else {
-throw new identifier1063.identifier1064(4, "UInt");
+throw new ProtobufException.InvalidProtobufStream(4, "UInt");
 }
 break;
 case 5:
-if (wireType == identifier1048.Varint) {
+if (wireType == WireType.Varint) {
 identifier251 = reader.ReadInt64();
 } else {
-throw new identifier1063.identifier1064(5, "Long");
+throw new ProtobufException.InvalidProtobufStream(5, "Long");
 }
 break;
 case 6:
-if (wireType == identifier1048.Varint) {
+if (wireType == WireType.Varint) {
 identifier252 = reader.ReadBool();
 } else {
-throw new identifier1063.identifier1064(6, "Bool");
+throw new ProtobufException.InvalidProtobufStream(6, "Bool");
 }
 break;
 case 7:
-if (wireType == identifier1048.Fixed32) {
+if (wireType == WireType.Fixed32) {
 identifier253 = reader.ReadFloat();
 } else {
-throw new identifier1063.identifier1064(7, "Float");
+throw new ProtobufException.InvalidProtobufStream(7, "Float");
 }
 break;
 case 8:
-if (wireType == identifier1048.Fixed64) {
+if (wireType == WireType.Fixed64) {
 identifier254 = reader.ReadDouble();
 } else {
-throw new identifier1063.identifier1064(8, "Double");
+throw new ProtobufException.InvalidProtobufStream(8, "Double");
 }
 break;
 case 9:
-if (wireType == identifier1048.LengthDelimited) {
+if (wireType == WireType.LengthDelimited) {
 identifier255 = reader.ReadBytes();
 } else {
-throw new identifier1063.identifier1064(9, "ByteArray");
+throw new ProtobufException.InvalidProtobufStream(9, "ByteArray");
 }
 break;
 case 10:
-if (wireType == identifier1048.Varint) {
+if (wireType == WireType.Varint) {
 identifier256 = reader.ReadInt64();
 } else {
-throw new identifier1063.identifier1064(10, "DateTime");
+throw new ProtobufException.InvalidProtobufStream(10, "DateTime");
 }
 break;
 case 11:
-if (wireType == identifier1048.LengthDelimited) {
+if (wireType == WireType.LengthDelimited) {
 if (identifier257 == null) {
 identifier257 = new System.Collections.Generic.List<identifier114.identifier259>();
 }
 identifier257.Add(reader.ReadMessage<identifier114.identifier259>(new identifier114.identifier259()));
 } else {
-throw new identifier1063.identifier1064(11, "ArrayProperties");
+throw new ProtobufException.InvalidProtobufStream(11, "ArrayProperties");
 }
 break;
 case 12:
-if (wireType == identifier1048.LengthDelimited) {
+if (wireType == WireType.LengthDelimited) {
 if (identifier258 == null) {
 identifier258 = new System.Collections.Generic.List<identifier114.identifier243>();
 }
 identifier258.Add(reader.ReadMessage<identifier114.identifier243>(new identifier114.identifier243()));
 } else {
-throw new identifier1063.identifier1064(12, "ObjectProperties");
+throw new ProtobufException.InvalidProtobufStream(12, "ObjectProperties");
 }
 break;
 default:
@@ -520,46 +520,46 @@ return cachedSize;
 }
 int size = 0;
 if (identifier247 != identifier114.identifier269.Null) {
-size += identifier1069.GetTagSize(1) + identifier1069.GetInt32Size((int)(identifier247));
+size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size((int)(identifier247));
 }
 if (identifier248 != null) {
-size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier248);
+size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier248);
 }
 if (identifier249 != 0) {
-size += identifier1069.GetTagSize(3) + identifier1069.GetInt32Size(identifier249);
+size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetInt32Size(identifier249);
 }
 if (identifier250 != 0) {
-size += identifier1069.GetTagSize(4) + identifier1069.GetUInt32Size(identifier250);
+size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetUInt32Size(identifier250);
 }
 if (identifier251 != 0) {
-size += identifier1069.GetTagSize(5) + identifier1069.GetInt64Size(identifier251);
+size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetInt64Size(identifier251);
 }
 if (identifier252 != false) {
-size += identifier1069.GetTagSize(6) + identifier1069.GetBoolSize(identifier252);
+size += ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetBoolSize(identifier252);
 }
 if (identifier253 != 0) {
-size += identifier1069.GetTagSize(7) + identifier1069.GetFloatSize(identifier253);
+size += ProtobufSizeCalculator.GetTagSize(7) + ProtobufSizeCalculator.GetFloatSize(identifier253);
 }
 if (identifier254 != 0) {
-size += identifier1069.GetTagSize(8) + identifier1069.GetDoubleSize(identifier254);
+size += ProtobufSizeCalculator.GetTagSize(8) + ProtobufSizeCalculator.GetDoubleSize(identifier254);
 }
 if (identifier255 != null) {
-size += identifier1069.GetTagSize(9) + identifier1069.GetBytesSize(identifier255);
+size += ProtobufSizeCalculator.GetTagSize(9) + ProtobufSizeCalculator.GetBytesSize(identifier255);
 }
 if (identifier256 != 0) {
-size += identifier1069.GetTagSize(10) + identifier1069.GetInt64Size(identifier256);
+size += ProtobufSizeCalculator.GetTagSize(10) + ProtobufSizeCalculator.GetInt64Size(identifier256);
 }
 if (identifier257 != null && identifier257.Count > 0) {
 foreach (identifier114.identifier259 item in identifier257) {
 if (item != null) {
-size += identifier1069.GetTagSize(11) + identifier1069.GetMessageSize(item, sizeCacheId);
+size += ProtobufSizeCalculator.GetTagSize(11) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
 }
 }
 if (identifier258 != null && identifier258.Count > 0) {
 foreach (identifier114.identifier243 item in identifier258) {
 if (item != null) {
-size += identifier1069.GetTagSize(12) + identifier1069.GetMessageSize(item, sizeCacheId);
+size += ProtobufSizeCalculator.GetTagSize(12) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
 }
 }
@@ -572,7 +572,7 @@ return size;
 /// One element of an array property: a position and a nested value. Index 0 is not written, so a
 /// missing index decodes as 0.
 /// </summary>
-public class identifier259 : identifier1044 {
+public class identifier259 : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
 private int index;
@@ -587,34 +587,34 @@ return itemValue;
 } set {
 itemValue = value;
 }}
-public void Serialize(identifier1070 writer, object sizeCacheId) {
+public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 if (identifier260 != 0) {
-writer.WriteTag(1, identifier1048.Varint);
+writer.WriteTag(1, WireType.Varint);
 writer.WriteInt32(identifier260);
 }
 if (identifier261 != null) {
-writer.WriteTag(2, identifier1048.LengthDelimited);
+writer.WriteTag(2, WireType.LengthDelimited);
 writer.WriteMessage(identifier261, sizeCacheId);
 }
 }
-public void Deserialize(identifier1068 reader) {
+public void Deserialize(ProtobufReader reader) {
 int field;
-identifier1048 wireType;
+WireType wireType;
 while (reader.ReadHeader(out field, out wireType)) {
 var fieldNumber = field;
 switch(fieldNumber) {
 case 1:
-if (wireType == identifier1048.Varint) {
+if (wireType == WireType.Varint) {
 identifier260 = reader.ReadInt32();
 } else {
-throw new identifier1063.identifier1064(1, "Index");
+throw new ProtobufException.InvalidProtobufStream(1, "Index");
 }
 break;
 case 2:
-if (wireType == identifier1048.LengthDelimited) {
+if (wireType == WireType.LengthDelimited) {
 identifier261 = reader.ReadMessage<identifier114.identifier246>(new identifier114.identifier246());
 } else {
-throw new identifier1063.identifier1064(2, "Value");
+throw new ProtobufException.InvalidProtobufStream(2, "Value");
 }
 break;
 default:
@@ -629,10 +629,10 @@ return cachedSize;
 }
 int size = 0;
 if (identifier260 != 0) {
-size += identifier1069.GetTagSize(1) + identifier1069.GetInt32Size(identifier260);
+size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size(identifier260);
 }
 if (identifier261 != null) {
-size += identifier1069.GetTagSize(2) + identifier1069.GetMessageSize(identifier261, sizeCacheId);
+size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(identifier261, sizeCacheId);
 }
 cachedSizeId = sizeCacheId;
 cachedSize = size;
@@ -643,7 +643,7 @@ return size;
 /// The response list of objects. It has a single field, so an if/else replaces the switch, with the
 /// same rules for skipping unknown fields and lazily creating the list.
 /// </summary>
-public class identifier262 : identifier1044 {
+public class identifier262 : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
 private System.Collections.Generic.List<identifier114.identifier264> objects;
@@ -652,29 +652,29 @@ return objects;
 } set {
 objects = value;
 }}
-public void Serialize(identifier1070 writer, object sizeCacheId) {
+public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 if (identifier263 != null && identifier263.Count > 0) {
 foreach (identifier114.identifier264 item in identifier263) {
 if (item != null) {
-writer.WriteTag(1, identifier1048.LengthDelimited);
+writer.WriteTag(1, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
 }
 }
 }
 }
-public void Deserialize(identifier1068 reader) {
+public void Deserialize(ProtobufReader reader) {
 int field;
-identifier1048 wireType;
+WireType wireType;
 while (reader.ReadHeader(out field, out wireType)) {
 var fieldNumber = field;
 if (fieldNumber == 1) {
-if (wireType == identifier1048.LengthDelimited) {
+if (wireType == WireType.LengthDelimited) {
 if (identifier263 == null) {
 identifier263 = new System.Collections.Generic.List<identifier114.identifier264>();
 }
 identifier263.Add(reader.ReadMessage<identifier114.identifier264>(new identifier114.identifier264()));
 } else {
-throw new identifier1063.identifier1064(1, "Objects");
+throw new ProtobufException.InvalidProtobufStream(1, "Objects");
 }
 } else {
 reader.Skip(field, wireType);
@@ -689,7 +689,7 @@ int size = 0;
 if (identifier263 != null && identifier263.Count > 0) {
 foreach (identifier114.identifier264 item in identifier263) {
 if (item != null) {
-size += identifier1069.GetTagSize(1) + identifier1069.GetMessageSize(item, sizeCacheId);
+size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
 }
 }
@@ -702,7 +702,7 @@ return size;
 /// A returned object: key, version string, properties and a creator number. A creator of 0 is
 /// omitted and reads back as 0.
 /// </summary>
-public class identifier264 : identifier1044 {
+public class identifier264 : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
 private string key;
@@ -729,63 +729,63 @@ return creator;
 } set {
 creator = value;
 }}
-public void Serialize(identifier1070 writer, object sizeCacheId) {
+public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 if (identifier265 != null) {
-writer.WriteTag(1, identifier1048.LengthDelimited);
+writer.WriteTag(1, WireType.LengthDelimited);
 writer.WriteString(identifier265);
 }
 if (identifier266 != null) {
-writer.WriteTag(2, identifier1048.LengthDelimited);
+writer.WriteTag(2, WireType.LengthDelimited);
 writer.WriteString(identifier266);
 }
 if (identifier267 != null && identifier267.Count > 0) {
 foreach (identifier114.identifier243 item in identifier267) {
 if (item != null) {
-writer.WriteTag(3, identifier1048.LengthDelimited);
+writer.WriteTag(3, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
 }
 }
 }
 if (identifier268 != 0) {
-writer.WriteTag(4, identifier1048.Varint);
+writer.WriteTag(4, WireType.Varint);
 writer.WriteUInt32(identifier268);
 }
 }
-public void Deserialize(identifier1068 reader) {
+public void Deserialize(ProtobufReader reader) {
 int field;
-identifier1048 wireType;
+WireType wireType;
 while (reader.ReadHeader(out field, out wireType)) {
 var fieldNumber = field;
 switch(fieldNumber) {
 case 1:
-if (wireType == identifier1048.LengthDelimited) {
+if (wireType == WireType.LengthDelimited) {
 identifier265 = reader.ReadString();
 } else {
-throw new identifier1063.identifier1064(1, "Key");
+throw new ProtobufException.InvalidProtobufStream(1, "Key");
 }
 break;
 case 2:
-if (wireType == identifier1048.LengthDelimited) {
+if (wireType == WireType.LengthDelimited) {
 identifier266 = reader.ReadString();
 } else {
-throw new identifier1063.identifier1064(2, "Version");
+throw new ProtobufException.InvalidProtobufStream(2, "Version");
 }
 break;
 case 3:
-if (wireType == identifier1048.LengthDelimited) {
+if (wireType == WireType.LengthDelimited) {
 if (identifier267 == null) {
 identifier267 = new System.Collections.Generic.List<identifier114.identifier243>();
 }
 identifier267.Add(reader.ReadMessage<identifier114.identifier243>(new identifier114.identifier243()));
 } else {
-throw new identifier1063.identifier1064(3, "Properties");
+throw new ProtobufException.InvalidProtobufStream(3, "Properties");
 }
 break;
 case 4:
-if (wireType == identifier1048.Varint) {
+if (wireType == WireType.Varint) {
 identifier268 = reader.ReadUInt32();
 } else {
-throw new identifier1063.identifier1064(4, "Creator");
+throw new ProtobufException.InvalidProtobufStream(4, "Creator");
 }
 break;
 default:
@@ -800,20 +800,20 @@ return cachedSize;
 }
 int size = 0;
 if (identifier265 != null) {
-size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier265);
+size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier265);
 }
 if (identifier266 != null) {
-size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier266);
+size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier266);
 }
 if (identifier267 != null && identifier267.Count > 0) {
 foreach (identifier114.identifier243 item in identifier267) {
 if (item != null) {
-size += identifier1069.GetTagSize(3) + identifier1069.GetMessageSize(item, sizeCacheId);
+size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
 }
 }
 if (identifier268 != 0) {
-size += identifier1069.GetTagSize(4) + identifier1069.GetUInt32Size(identifier268);
+size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetUInt32Size(identifier268);
 }
 cachedSizeId = sizeCacheId;
 cachedSize = size;
@@ -865,7 +865,7 @@ onSuccess(convertedOutput);
 }
 }
 }
-public partial class identifier271 : identifier1044 {
+public partial class identifier271 : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
 private System.Collections.Generic.List<identifier114.identifier264> objects;
@@ -874,11 +874,11 @@ return objects;
 } set {
 objects = value;
 }}
-public void Serialize(identifier1070 writer, object sizeCacheId) {
+public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 if (identifier272 != null && identifier272.Count > 0) {
 foreach (identifier114.identifier264 item in identifier272) {
 if (item != null) {
-writer.WriteTag(1, identifier1048.LengthDelimited);
+writer.WriteTag(1, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
 }
 }

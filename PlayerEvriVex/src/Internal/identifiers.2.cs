@@ -10,12 +10,12 @@ namespace PlayerEvriVex.Internal {
             public int identifier140 { get; set; }
             public string identifier141 { get; set; }
 
-            public void Serialize(identifier1070 writer, object sizeCacheId) {
+            public void Serialize(ProtobufWriter writer, object sizeCacheId) {
                 if (identifier140 != 0) {
-                    writer.WriteTag(1, identifier1048.Varint); writer.WriteInt32(identifier140);
+                    writer.WriteTag(1, WireType.Varint); writer.WriteInt32(identifier140);
                 }
                 if (identifier141 != null) {
-                    writer.WriteTag(2, identifier1048.LengthDelimited); writer.WriteString(identifier141);
+                    writer.WriteTag(2, WireType.LengthDelimited); writer.WriteString(identifier141);
                 }
             }
         }
@@ -23,33 +23,33 @@ namespace PlayerEvriVex.Internal {
         /// <summary>
         /// A key/value pair of strings (Key = 1, Value = 2); dictionaries travel as lists of these.
         /// </summary>
-        public class identifier126 : identifier1044 {
+        public class identifier126 : IProtobufMessage {
             private object cachedSizeId;
             private int cachedSize;
             public string identifier127 { get; set; }
             public string identifier128 { get; set; }
 
-            public void Serialize(identifier1070 writer, object sizeCacheId) {
+            public void Serialize(ProtobufWriter writer, object sizeCacheId) {
                 if (identifier127 != null) {
-                    writer.WriteTag(1, identifier1048.LengthDelimited); writer.WriteString(identifier127);
+                    writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(identifier127);
                 }
                 if (identifier128 != null) {
-                    writer.WriteTag(2, identifier1048.LengthDelimited); writer.WriteString(identifier128);
+                    writer.WriteTag(2, WireType.LengthDelimited); writer.WriteString(identifier128);
                 }
             }
 
-            public void Deserialize(identifier1068 reader) {
+            public void Deserialize(ProtobufReader reader) {
                 int fieldNumber;
-                identifier1048 descriptor;
+                WireType descriptor;
                 while (reader.ReadHeader(out fieldNumber, out descriptor)) {
                     switch (fieldNumber) {
                         case 1:
-                            if (descriptor == identifier1048.LengthDelimited) identifier127 = reader.ReadString();
-                            else throw new identifier1063.identifier1064(1, "Key");
+                            if (descriptor == WireType.LengthDelimited) identifier127 = reader.ReadString();
+                            else throw new ProtobufException.InvalidProtobufStream(1, "Key");
                             break;
                         case 2:
-                            if (descriptor == identifier1048.LengthDelimited) identifier128 = reader.ReadString();
-                            else throw new identifier1063.identifier1064(2, "Value");
+                            if (descriptor == WireType.LengthDelimited) identifier128 = reader.ReadString();
+                            else throw new ProtobufException.InvalidProtobufStream(2, "Value");
                             break;
                         default:
                             reader.Skip(fieldNumber, descriptor);
@@ -61,8 +61,8 @@ namespace PlayerEvriVex.Internal {
             public int CalculateSize(object sizeCacheId) {
                 if (cachedSizeId == sizeCacheId) return cachedSize;
                 var size = 0;
-                if (identifier127 != null) size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier127);
-                if (identifier128 != null) size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier128);
+                if (identifier127 != null) size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier127);
+                if (identifier128 != null) size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier128);
                 cachedSizeId = sizeCacheId;
                 cachedSize = size;
                 return size;

@@ -1,29 +1,29 @@
 namespace PlayerEvriVex.Internal {
     public abstract partial class identifier114 {
-        public partial class identifier139 : identifier1044 {
-            public void Deserialize(identifier1068 reader) {
+        public partial class identifier139 : IProtobufMessage {
+            public void Deserialize(ProtobufReader reader) {
                 int fieldNumber;
-                identifier1048 descriptor;
+                WireType descriptor;
 
                 // This loop runs until the reader has no more headers. Fields may arrive in any
                 // order, and a scalar field seen twice keeps the last value read.
                 while (reader.ReadHeader(out fieldNumber, out descriptor)) {
                     switch (fieldNumber) {
                         case 1:
-                            if (descriptor == identifier1048.Varint) {
+                            if (descriptor == WireType.Varint) {
                                 identifier140 = reader.ReadInt32();
                             } else {
                                 // A known field number with the wrong wire type is treated as a
                                 // malformed message and aborts the whole read. Nothing after this
                                 // point is read.
-                                throw new identifier1063.identifier1064(1, "ErrorCode");
+                                throw new ProtobufException.InvalidProtobufStream(1, "ErrorCode");
                             }
                             break;
                         case 2:
-                            if (descriptor == identifier1048.LengthDelimited) {
+                            if (descriptor == WireType.LengthDelimited) {
                                 identifier141 = reader.ReadString();
                             } else {
-                                throw new identifier1063.identifier1064(2, "Message");
+                                throw new ProtobufException.InvalidProtobufStream(2, "Message");
                             }
                             break;
                         default:
@@ -49,14 +49,14 @@ namespace PlayerEvriVex.Internal {
                 // non-negative, and 10 bytes when negative. For example, code 300 costs 1 tag byte
                 // plus 2 value bytes, 3 in all.
                 if (identifier140 != 0) {
-                    size += identifier1069.GetTagSize(1) + identifier1069.GetInt32Size(identifier140);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size(identifier140);
                 }
 
                 // An empty string is still written, as a tag plus a zero length, which is 2 bytes.
                 // Only null is omitted. For example, "abc" costs 1 tag, 1 length and 3 bytes, 5 in
                 // all.
                 if (identifier141 != null) {
-                    size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier141);
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier141);
                 }
 
                 // The cache is filled only after the full sum is computed, so an exception above
@@ -121,7 +121,7 @@ if (onSuccess != null) onSuccess(converted);
 /// This is the request message for call 13. Field numbers 1 to 7 are the wire contract, and
 /// renumbering any of them breaks compatibility with the other end.
 /// </summary>
-public class     identifier143 : identifier1044 {
+public class     identifier143 : IProtobufMessage {
             private object cachedSizeId;
             private int cachedSize;
 private string  gameId     ;
@@ -150,13 +150,13 @@ public System.Collections.Generic.List<string> identifier150 { get { return     
             /// sizeCacheId, so their lengths come from the cache that CalculateSize filled for the
             /// same id.
             /// </summary>
-            public void Serialize(identifier1070 writer, object sizeCacheId) {
+            public void Serialize(ProtobufWriter writer, object sizeCacheId) {
                          if (identifier144 != null) {
-                    writer.WriteTag(1, identifier1048.LengthDelimited); writer.WriteString(identifier144);
+                    writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(identifier144);
                 }
             
                          if (identifier145 != null) {
-                    writer.WriteTag(2, identifier1048.LengthDelimited); writer.WriteString(identifier145);
+                    writer.WriteTag(2, WireType.LengthDelimited); writer.WriteString(identifier145);
                 }
             
                  // A null list and an empty list both write nothing, so a receiver gets null back,
@@ -164,83 +164,83 @@ public System.Collections.Generic.List<string> identifier150 { get { return     
                  if (        identifier146 != null &&         identifier146.Count > 0) {
                     // Null entries are dropped silently. A list of three with one null arrives as
                     // two items.
-                    foreach (var val in         identifier146) {                         if (val != null) {                      writer.WriteTag(3, identifier1048.LengthDelimited);
+                    foreach (var val in         identifier146) {                         if (val != null) {                      writer.WriteTag(3, WireType.LengthDelimited);
                         writer.WriteMessage(val, sizeCacheId);                   } } }
                  if (        identifier147 != null &&         identifier147.Count > 0) {
                     // Each string in a repeated string field is written as its own tag and value.
                     // A list of n strings costs n tags.
-                    foreach (var val in         identifier147) {                         if (val != null) {     writer.WriteTag(4, identifier1048.LengthDelimited); writer.WriteString(val);
+                    foreach (var val in         identifier147) {                         if (val != null) {     writer.WriteTag(4, WireType.LengthDelimited); writer.WriteString(val);
                      } } }
                          if (identifier148 != null) {
-                    writer.WriteTag(5, identifier1048.LengthDelimited); writer.WriteString(identifier148);
+                    writer.WriteTag(5, WireType.LengthDelimited); writer.WriteString(identifier148);
                 }
             
                  if (        identifier149 != null &&         identifier149.Count > 0) {
-                    foreach (var val in         identifier149) {                         if (val != null) {                      writer.WriteTag(6, identifier1048.LengthDelimited);
+                    foreach (var val in         identifier149) {                         if (val != null) {                      writer.WriteTag(6, WireType.LengthDelimited);
                         writer.WriteMessage(val, sizeCacheId);                   } } }
                  if (        identifier150 != null &&         identifier150.Count > 0) {
-                    foreach (var val in         identifier150) {                         if (val != null) {     writer.WriteTag(7, identifier1048.LengthDelimited); writer.WriteString(val);
+                    foreach (var val in         identifier150) {                         if (val != null) {     writer.WriteTag(7, WireType.LengthDelimited); writer.WriteString(val);
                      } } }
 }
 /// <summary>
 /// Repeated fields append to any list that is already present. Deserializing into an instance that
 /// already holds data therefore adds to it instead of replacing it.
 /// </summary>
-public void Deserialize(identifier1068 reader) {
+public void Deserialize(ProtobufReader reader) {
                 int fieldNumber;
-                identifier1048 descriptor;
+                WireType descriptor;
 
                 while (reader.ReadHeader(out fieldNumber, out descriptor)) {
                     switch (fieldNumber) {
                         case 1:
-                            if (descriptor == identifier1048.LengthDelimited) {
+                            if (descriptor == WireType.LengthDelimited) {
                                 identifier144 = reader.ReadString();
                             } else {
-                                throw new identifier1063.identifier1064(1, "GameId");
+                                throw new ProtobufException.InvalidProtobufStream(1, "GameId");
                             }
                             break;
                         case 2:
-                            if (descriptor == identifier1048.LengthDelimited) {
+                            if (descriptor == WireType.LengthDelimited) {
                                 identifier145 = reader.ReadString();
                             } else {
-                                throw new identifier1063.identifier1064(2, "ConnectionId");
+                                throw new ProtobufException.InvalidProtobufStream(2, "ConnectionId");
                             }
                             break;
                         case 3:
-                            if (descriptor == identifier1048.LengthDelimited) {
+                            if (descriptor == WireType.LengthDelimited) {
                                 // The list is created lazily, so it stays null when the field
                                 // never appears. Readers must check for null as well as for empty.
                                 if (        identifier146 == null) { identifier146 = new System.Collections.Generic.List<                   identifier126 >(); }
                                 identifier146.Add(              reader.ReadMessage<                 identifier126 >(              new                 identifier126 ()));                            } else {
-                                throw new identifier1063.identifier1064(3, "AuthenticationArguments");
+                                throw new ProtobufException.InvalidProtobufStream(3, "AuthenticationArguments");
                             }
                             break;
                         case 4:
-                            if (descriptor == identifier1048.LengthDelimited) {
+                            if (descriptor == WireType.LengthDelimited) {
                                 if (        identifier147 == null) { identifier147 = new System.Collections.Generic.List<string>(); }
                                 identifier147.Add(              reader.ReadString());                            } else {
-                                throw new identifier1063.identifier1064(4, "PlayerInsightSegments");
+                                throw new ProtobufException.InvalidProtobufStream(4, "PlayerInsightSegments");
                             }
                             break;
                         case 5:
-                            if (descriptor == identifier1048.LengthDelimited) {
+                            if (descriptor == WireType.LengthDelimited) {
                                 identifier148 = reader.ReadString();
                             } else {
-                                throw new identifier1063.identifier1064(5, "ClientAPI");
+                                throw new ProtobufException.InvalidProtobufStream(5, "ClientAPI");
                             }
                             break;
                         case 6:
-                            if (descriptor == identifier1048.LengthDelimited) {
+                            if (descriptor == WireType.LengthDelimited) {
                                 if (        identifier149 == null) { identifier149 = new System.Collections.Generic.List<                   identifier126 >(); }
                                 identifier149.Add(              reader.ReadMessage<                 identifier126 >(              new                 identifier126 ()));                            } else {
-                                throw new identifier1063.identifier1064(6, "ClientInfo");
+                                throw new ProtobufException.InvalidProtobufStream(6, "ClientInfo");
                             }
                             break;
                         case 7:
-                            if (descriptor == identifier1048.LengthDelimited) {
+                            if (descriptor == WireType.LengthDelimited) {
                                 if (        identifier150 == null) { identifier150 = new System.Collections.Generic.List<string>(); }
                                 identifier150.Add(              reader.ReadString());                            } else {
-                                throw new identifier1063.identifier1064(7, "PlayCodes");
+                                throw new ProtobufException.InvalidProtobufStream(7, "PlayCodes");
                             }
                             break;
                         default:
@@ -261,9 +261,9 @@ public void Deserialize(identifier1068 reader) {
                 // Each term must match the condition in Serialize exactly. If a field is written
                 // but not counted, or counted but not written, the length prefix of any enclosing
                 // message is wrong.
-                if (identifier144 != null) { size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier144); }
+                if (identifier144 != null) { size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier144); }
 
-                if (identifier145 != null) { size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier145); }
+                if (identifier145 != null) { size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier145); }
 
                 if (identifier146 != null && identifier146.Count > 0) {
                     foreach (var val in identifier146) {
@@ -271,27 +271,27 @@ public void Deserialize(identifier1068 reader) {
                             // The nested size comes from the same cache id, so each argument is
                             // sized once per pass. The term includes its own length prefix as the
                             // wire format requires.
-                            size += identifier1069.GetTagSize(3) + identifier1069.GetMessageSize(val, sizeCacheId);
+                            size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(val, sizeCacheId);
                         }
                     }
                 }
                 if (identifier147 != null && identifier147.Count > 0) {
                     foreach (var val in identifier147) {
-                        if (val != null) { size += identifier1069.GetTagSize(4) + identifier1069.GetStringSize(val); }
+                        if (val != null) { size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(val); }
                     }
                 }
-                if (identifier148 != null) { size += identifier1069.GetTagSize(5) + identifier1069.GetStringSize(identifier148); }
+                if (identifier148 != null) { size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(identifier148); }
 
                 if (identifier149 != null && identifier149.Count > 0) {
                     foreach (var val in identifier149) {
                         if (val != null) {
-                            size += identifier1069.GetTagSize(6) + identifier1069.GetMessageSize(val, sizeCacheId);
+                            size += ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetMessageSize(val, sizeCacheId);
                         }
                     }
                 }
                 if (identifier150 != null && identifier150.Count > 0) {
                     foreach (var val in identifier150) {
-                        if (val != null) { size += identifier1069.GetTagSize(7) + identifier1069.GetStringSize(val); }
+                        if (val != null) { size += ProtobufSizeCalculator.GetTagSize(7) + ProtobufSizeCalculator.GetStringSize(val); }
                     }
                 }
 
@@ -356,7 +356,7 @@ if (onSuccess != null) onSuccess(converted);
                  /// enum follow the rule that defaults are omitted: false and 0 are never written
                  /// and read back the same as absent.
                  /// </summary>
-                 public class     identifier151 : identifier1044 {
+                 public class     identifier151 : IProtobufMessage {
             private object cachedSizeId;
             private int cachedSize;
 private string  token     ;
@@ -398,163 +398,163 @@ public identifier168  identifier163 { get { return         apiSecurity     ; }  
 private System.Collections.Generic.List<string>               apiServerHosts     ;
 public System.Collections.Generic.List<string> identifier164 { get { return         apiServerHosts     ; }                   set { this.               apiServerHosts     = value; } }
 
-            public void Serialize(identifier1070 writer, object sizeCacheId) {
+            public void Serialize(ProtobufWriter writer, object sizeCacheId) {
                          if (identifier152 != null) {
-                    writer.WriteTag(1, identifier1048.LengthDelimited); writer.WriteString(identifier152);
+                    writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(identifier152);
                 }
             
                          if (identifier153 != null) {
-                    writer.WriteTag(2, identifier1048.LengthDelimited); writer.WriteString(identifier153);
+                    writer.WriteTag(2, WireType.LengthDelimited); writer.WriteString(identifier153);
                 }
             
                  // A false value is not written. Only true costs 2 bytes, 1 for the tag and 1 for
                  // the value.
                  if (        identifier154 != false) {
-                    writer.WriteTag(3, identifier1048.Varint); writer.WriteBool(identifier154);
+                    writer.WriteTag(3, WireType.Varint); writer.WriteBool(identifier154);
                 }
             
                          if (identifier155 != null) {
-                    writer.WriteTag(4, identifier1048.LengthDelimited); writer.WriteString(identifier155);
+                    writer.WriteTag(4, WireType.LengthDelimited); writer.WriteString(identifier155);
                 }
             
                          if (        identifier156 != null) {
                     // The nested message goes with the same cache id. A null instance is omitted,
                     // and the reader then leaves the property null.
-                    writer.WriteTag(5, identifier1048.LengthDelimited); writer.WriteMessage(        identifier156, sizeCacheId);
+                    writer.WriteTag(5, WireType.LengthDelimited); writer.WriteMessage(        identifier156, sizeCacheId);
                 }
             
                  if (        identifier157 != null &&         identifier157.Count > 0) {
-                    foreach (var val in         identifier157) {                         if (val != null) {                      writer.WriteTag(6, identifier1048.LengthDelimited);
+                    foreach (var val in         identifier157) {                         if (val != null) {                      writer.WriteTag(6, WireType.LengthDelimited);
                         writer.WriteMessage(val, sizeCacheId);                   } } }
                  if (        identifier158 != false) {
-                    writer.WriteTag(7, identifier1048.Varint); writer.WriteBool(identifier158);
+                    writer.WriteTag(7, WireType.Varint); writer.WriteBool(identifier158);
                 }
             
                  if (        identifier159 != null &&         identifier159.Count > 0) {
-                    foreach (var val in         identifier159) {                         if (val != null) {     writer.WriteTag(8, identifier1048.LengthDelimited); writer.WriteString(val);
+                    foreach (var val in         identifier159) {                         if (val != null) {     writer.WriteTag(8, WireType.LengthDelimited); writer.WriteString(val);
                      } } }
                          if (identifier160 != null) {
-                    writer.WriteTag(9, identifier1048.LengthDelimited); writer.WriteString(identifier160);
+                    writer.WriteTag(9, WireType.LengthDelimited); writer.WriteString(identifier160);
                 }
             
                  if (        identifier161 != false) {
-                    writer.WriteTag(10, identifier1048.Varint); writer.WriteBool(identifier161);
+                    writer.WriteTag(10, WireType.Varint); writer.WriteBool(identifier161);
                 }
             
                  if (        identifier162 != null &&         identifier162.Count > 0) {
-                    foreach (var val in         identifier162) {                         if (val != null) {     writer.WriteTag(11, identifier1048.LengthDelimited); writer.WriteString(val);
+                    foreach (var val in         identifier162) {                         if (val != null) {     writer.WriteTag(11, WireType.LengthDelimited); writer.WriteString(val);
                      } } }
                  // The enum is written as its int value. A value of 0 is omitted, so whatever 0
                  // means is the default after a round trip.
                  if (        identifier163 != 0) {
-                    writer.WriteTag(12, identifier1048.Varint); writer.WriteInt32((int)identifier163);
+                    writer.WriteTag(12, WireType.Varint); writer.WriteInt32((int)identifier163);
                 }
             
                  if (        identifier164 != null &&         identifier164.Count > 0) {
-                    foreach (var val in         identifier164) {                         if (val != null) {     writer.WriteTag(13, identifier1048.LengthDelimited); writer.WriteString(val);
+                    foreach (var val in         identifier164) {                         if (val != null) {     writer.WriteTag(13, WireType.LengthDelimited); writer.WriteString(val);
                      } } }
 }
-public void Deserialize(identifier1068 reader) {
+public void Deserialize(ProtobufReader reader) {
                 int fieldNumber;
-                identifier1048 descriptor;
+                WireType descriptor;
 
                 while (reader.ReadHeader(out fieldNumber, out descriptor)) {
                     switch (fieldNumber) {
                         case 1:
-                            if (descriptor == identifier1048.LengthDelimited) {
+                            if (descriptor == WireType.LengthDelimited) {
                                 identifier152 = reader.ReadString();
                             } else {
-                                throw new identifier1063.identifier1064(1, "Token");
+                                throw new ProtobufException.InvalidProtobufStream(1, "Token");
                             }
                             break;
                         case 2:
-                            if (descriptor == identifier1048.LengthDelimited) {
+                            if (descriptor == WireType.LengthDelimited) {
                                 identifier153 = reader.ReadString();
                             } else {
-                                throw new identifier1063.identifier1064(2, "UserId");
+                                throw new ProtobufException.InvalidProtobufStream(2, "UserId");
                             }
                             break;
                         case 3:
-                            if (descriptor == identifier1048.Varint) {
+                            if (descriptor == WireType.Varint) {
                                 identifier154 = reader.ReadBool();
                             } else {
-                                throw new identifier1063.identifier1064(3, "ShowBranding");
+                                throw new ProtobufException.InvalidProtobufStream(3, "ShowBranding");
                             }
                             break;
                         case 4:
-                            if (descriptor == identifier1048.LengthDelimited) {
+                            if (descriptor == WireType.LengthDelimited) {
                                 identifier155 = reader.ReadString();
                             } else {
-                                throw new identifier1063.identifier1064(4, "GameFSRedirectMap");
+                                throw new ProtobufException.InvalidProtobufStream(4, "GameFSRedirectMap");
                             }
                             break;
                         case 5:
-                            if (descriptor == identifier1048.LengthDelimited) {
+                            if (descriptor == WireType.LengthDelimited) {
                                 // Each occurrence replaces the previous nested instance rather
                                 // than merging into it, because every read starts from a new
                                 // identifier136.
                                 identifier156 = reader.ReadMessage<                 identifier136 >(              new                 identifier136 ());                            } else {
-                                throw new identifier1063.identifier1064(5, "PlayerInsightState");
+                                throw new ProtobufException.InvalidProtobufStream(5, "PlayerInsightState");
                             }
                             break;
                         case 6:
-                            if (descriptor == identifier1048.LengthDelimited) {
+                            if (descriptor == WireType.LengthDelimited) {
                                 if (        identifier157 == null) { identifier157 = new System.Collections.Generic.List<                   identifier165 >(); }
                                 // Each occurrence of field 6 is one complete nested message,
                                 // appended in the order received.
                                 identifier157.Add(              reader.ReadMessage<                 identifier165 >(              new                 identifier165 ()));                            } else {
-                                throw new identifier1063.identifier1064(6, "StartDialogs");
+                                throw new ProtobufException.InvalidProtobufStream(6, "StartDialogs");
                             }
                             break;
                         case 7:
-                            if (descriptor == identifier1048.Varint) {
+                            if (descriptor == WireType.Varint) {
                                 identifier158 = reader.ReadBool();
                             } else {
-                                throw new identifier1063.identifier1064(7, "IsSocialNetworkUser");
+                                throw new ProtobufException.InvalidProtobufStream(7, "IsSocialNetworkUser");
                             }
                             break;
                         case 8:
-                            if (descriptor == identifier1048.LengthDelimited) {
+                            if (descriptor == WireType.LengthDelimited) {
                                 if (        identifier159 == null) { identifier159 = new System.Collections.Generic.List<string>(); }
                                 identifier159.Add(              reader.ReadString());                            } else {
-                                throw new identifier1063.identifier1064(8, "NewPlayCodes");
+                                throw new ProtobufException.InvalidProtobufStream(8, "NewPlayCodes");
                             }
                             break;
                         case 9:
-                            if (descriptor == identifier1048.LengthDelimited) {
+                            if (descriptor == WireType.LengthDelimited) {
                                 identifier160 = reader.ReadString();
                             } else {
-                                throw new identifier1063.identifier1064(9, "NotificationClickPayload");
+                                throw new ProtobufException.InvalidProtobufStream(9, "NotificationClickPayload");
                             }
                             break;
                         case 10:
-                            if (descriptor == identifier1048.Varint) {
+                            if (descriptor == WireType.Varint) {
                                 identifier161 = reader.ReadBool();
                             } else {
-                                throw new identifier1063.identifier1064(10, "IsInstalledByYahoo");
+                                throw new ProtobufException.InvalidProtobufStream(10, "IsInstalledByYahoo");
                             }
                             break;
                         case 11:
-                            if (descriptor == identifier1048.LengthDelimited) {
+                            if (descriptor == WireType.LengthDelimited) {
                                 if (        identifier162 == null) { identifier162 = new System.Collections.Generic.List<string>(); }
                                 identifier162.Add(              reader.ReadString());                            } else {
-                                throw new identifier1063.identifier1064(11, "Deprecated1");
+                                throw new ProtobufException.InvalidProtobufStream(11, "Deprecated1");
                             }
                             break;
                         case 12:
-                            if (descriptor == identifier1048.Varint) {
+                            if (descriptor == WireType.Varint) {
                                 // The int is cast to the enum without a range check. Values this
                                 // build does not know are kept as raw numbers instead of failing.
                                 identifier163 = (identifier168)reader.ReadInt32();
                             } else {
-                                throw new identifier1063.identifier1064(12, "ApiSecurity");
+                                throw new ProtobufException.InvalidProtobufStream(12, "ApiSecurity");
                             }
                             break;
                         case 13:
-                            if (descriptor == identifier1048.LengthDelimited) {
+                            if (descriptor == WireType.LengthDelimited) {
                                 if (        identifier164 == null) { identifier164 = new System.Collections.Generic.List<string>(); }
                                 identifier164.Add(              reader.ReadString());                            } else {
-                                throw new identifier1063.identifier1064(13, "ApiServerHosts");
+                                throw new ProtobufException.InvalidProtobufStream(13, "ApiServerHosts");
                             }
                             break;
                         default:
@@ -572,48 +572,48 @@ public void Deserialize(identifier1068 reader) {
 
                 var size = 0;
 
-                if (identifier152 != null) { size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier152); }
+                if (identifier152 != null) { size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier152); }
 
-                if (identifier153 != null) { size += identifier1069.GetTagSize(2) + identifier1069.GetStringSize(identifier153); }
+                if (identifier153 != null) { size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier153); }
 
                 // The bool size applies only when the value is true, matching the false check in
                 // Serialize.
-                if (identifier154 != false) { size += identifier1069.GetTagSize(3) + identifier1069.GetBoolSize(identifier154); }
+                if (identifier154 != false) { size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetBoolSize(identifier154); }
 
-                if (identifier155 != null) { size += identifier1069.GetTagSize(4) + identifier1069.GetStringSize(identifier155); }
+                if (identifier155 != null) { size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(identifier155); }
 
-                if (identifier156 != null) { size += identifier1069.GetTagSize(5) + identifier1069.GetMessageSize(identifier156, sizeCacheId); }
+                if (identifier156 != null) { size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetMessageSize(identifier156, sizeCacheId); }
 
                 if (identifier157 != null && identifier157.Count > 0) {
                     foreach (var val in identifier157) {
                         if (val != null) {
-                            size += identifier1069.GetTagSize(6) + identifier1069.GetMessageSize(val, sizeCacheId);
+                            size += ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetMessageSize(val, sizeCacheId);
                         }
                     }
                 }
-                if (identifier158 != false) { size += identifier1069.GetTagSize(7) + identifier1069.GetBoolSize(identifier158); }
+                if (identifier158 != false) { size += ProtobufSizeCalculator.GetTagSize(7) + ProtobufSizeCalculator.GetBoolSize(identifier158); }
 
                 if (identifier159 != null && identifier159.Count > 0) {
                     foreach (var val in identifier159) {
-                        if (val != null) { size += identifier1069.GetTagSize(8) + identifier1069.GetStringSize(val); }
+                        if (val != null) { size += ProtobufSizeCalculator.GetTagSize(8) + ProtobufSizeCalculator.GetStringSize(val); }
                     }
                 }
-                if (identifier160 != null) { size += identifier1069.GetTagSize(9) + identifier1069.GetStringSize(identifier160); }
+                if (identifier160 != null) { size += ProtobufSizeCalculator.GetTagSize(9) + ProtobufSizeCalculator.GetStringSize(identifier160); }
 
-                if (identifier161 != false) { size += identifier1069.GetTagSize(10) + identifier1069.GetBoolSize(identifier161); }
+                if (identifier161 != false) { size += ProtobufSizeCalculator.GetTagSize(10) + ProtobufSizeCalculator.GetBoolSize(identifier161); }
 
                 if (identifier162 != null && identifier162.Count > 0) {
                     foreach (var val in identifier162) {
-                        if (val != null) { size += identifier1069.GetTagSize(11) + identifier1069.GetStringSize(val); }
+                        if (val != null) { size += ProtobufSizeCalculator.GetTagSize(11) + ProtobufSizeCalculator.GetStringSize(val); }
                     }
                 }
                 // The cast must match the one in Serialize, so that size and bytes agree for
                 // negative enum values, which take 10 bytes.
-                if (identifier163 != 0) { size += identifier1069.GetTagSize(12) + identifier1069.GetInt32Size((int)identifier163); }
+                if (identifier163 != 0) { size += ProtobufSizeCalculator.GetTagSize(12) + ProtobufSizeCalculator.GetInt32Size((int)identifier163); }
 
                 if (identifier164 != null && identifier164.Count > 0) {
                     foreach (var val in identifier164) {
-                        if (val != null) { size += identifier1069.GetTagSize(13) + identifier1069.GetStringSize(val); }
+                        if (val != null) { size += ProtobufSizeCalculator.GetTagSize(13) + ProtobufSizeCalculator.GetStringSize(val); }
                     }
                 }
 
@@ -627,7 +627,7 @@ public void Deserialize(identifier1068 reader) {
                  /// This nested message pairs a name with a list of argument messages. It is used
                  /// for the repeated field 6 of the reply.
                  /// </summary>
-                 public class     identifier165 : identifier1044 {
+                 public class     identifier165 : IProtobufMessage {
             private object cachedSizeId;
             private int cachedSize;
 private string  name     ;
@@ -636,37 +636,37 @@ public string identifier166 { get { return         name     ; }                 
 private System.Collections.Generic.List<                   identifier126  >               arguments     ;
 public System.Collections.Generic.List<                   identifier126  > identifier167 { get { return         arguments     ; }                   set { this.               arguments     = value; } }
 
-            public void Serialize(identifier1070 writer, object sizeCacheId) {
+            public void Serialize(ProtobufWriter writer, object sizeCacheId) {
                          if (identifier166 != null) {
-                    writer.WriteTag(1, identifier1048.LengthDelimited); writer.WriteString(identifier166);
+                    writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(identifier166);
                 }
             
                  // Empty and null argument lists both vanish on the wire. Null entries are
                  // skipped, the same way as in the other repeated fields.
                  if (        identifier167 != null &&         identifier167.Count > 0) {
-                    foreach (var val in         identifier167) {                         if (val != null) {                      writer.WriteTag(2, identifier1048.LengthDelimited);
+                    foreach (var val in         identifier167) {                         if (val != null) {                      writer.WriteTag(2, WireType.LengthDelimited);
                         writer.WriteMessage(val, sizeCacheId);                   } } }
 }
-public void Deserialize(identifier1068 reader) {
+public void Deserialize(ProtobufReader reader) {
                 int fieldNumber;
-                identifier1048 descriptor;
+                WireType descriptor;
 
                 while (reader.ReadHeader(out fieldNumber, out descriptor)) {
                     switch (fieldNumber) {
                         case 1:
-                            if (descriptor == identifier1048.LengthDelimited) {
+                            if (descriptor == WireType.LengthDelimited) {
                                 identifier166 = reader.ReadString();
                             } else {
-                                throw new identifier1063.identifier1064(1, "Name");
+                                throw new ProtobufException.InvalidProtobufStream(1, "Name");
                             }
                             break;
                         case 2:
-                            if (descriptor == identifier1048.LengthDelimited) {
+                            if (descriptor == WireType.LengthDelimited) {
                                 // The list stays null until the first argument arrives. A message
                                 // with a name and no arguments reads back with a null list.
                                 if (        identifier167 == null) { identifier167 = new System.Collections.Generic.List<                   identifier126 >(); }
                                 identifier167.Add(              reader.ReadMessage<                 identifier126 >(              new                 identifier126 ()));                            } else {
-                                throw new identifier1063.identifier1064(2, "Arguments");
+                                throw new ProtobufException.InvalidProtobufStream(2, "Arguments");
                             }
                             break;
                         default:
@@ -683,12 +683,12 @@ public void Deserialize(identifier1068 reader) {
 
                 var size = 0;
 
-                if (identifier166 != null) { size += identifier1069.GetTagSize(1) + identifier1069.GetStringSize(identifier166); }
+                if (identifier166 != null) { size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier166); }
 
                 if (identifier167 != null && identifier167.Count > 0) {
                     foreach (var val in identifier167) {
                         if (val != null) {
-                            size += identifier1069.GetTagSize(2) + identifier1069.GetMessageSize(val, sizeCacheId);
+                            size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(val, sizeCacheId);
                         }
                     }
                 }
@@ -699,7 +699,7 @@ public void Deserialize(identifier1068 reader) {
             }
         }
 
-        public partial class CreateRoomInput : identifier1044 {
+        public partial class CreateRoomInput : IProtobufMessage {
             /// <summary>
             /// This has the same cache pair as the other messages. Sizing and writing for this type
             /// must use it the same way.

@@ -5,12 +5,12 @@ namespace PlayerEvriVex.Internal
 	/// <summary>
 	/// Protobuf reader over a stream. A nested message is read within a limit set from its length prefix.
 	/// </summary>
-	public class identifier1068
+	public class ProtobufReader
 	{
 		readonly Stream stream;
 		long limit = long.MaxValue;
 
-		public identifier1068(Stream stream)
+		public ProtobufReader(Stream stream)
 		{
 			this.stream = stream;
 		}
@@ -18,16 +18,16 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// Reads the next field's number and wire type; false at the end of the stream or of the current message.
 		/// </summary>
-		public bool ReadHeader(out int fieldNumber, out identifier1048 wireType)
+		public bool ReadHeader(out int fieldNumber, out WireType wireType)
 		{
 			fieldNumber = 0;
-			wireType = identifier1048.Varint;
+			wireType = WireType.Varint;
 			if (stream.Position >= limit) return false;
 			int first = stream.ReadByte();
 			if (first < 0) return false;
 			ulong tag = first < 0x80 ? (ulong)first : ReadVarintRest((ulong)first);
 			fieldNumber = (int)(tag >> 3);
-			wireType = (identifier1048)(int)(tag & 7);
+			wireType = (WireType)(int)(tag & 7);
 			return true;
 		}
 
@@ -43,7 +43,7 @@ namespace PlayerEvriVex.Internal
 			ulong b = first;
 			while ((b & 0x80) != 0)
 			{
-				if (shift > 63) throw new identifier1063.identifier1064("Malformed varint");
+				if (shift > 63) throw new ProtobufException.InvalidProtobufStream("Malformed varint");
 				b = (ulong)ReadByte();
 				result |= (b & 0x7F) << shift;
 				shift += 7;
@@ -54,7 +54,7 @@ namespace PlayerEvriVex.Internal
 		int ReadByte()
 		{
 			int b = stream.ReadByte();
-			if (b < 0) throw new identifier1063.identifier1064("Unexpected end of message");
+			if (b < 0) throw new ProtobufException.InvalidProtobufStream("Unexpected end of message");
 			return b;
 		}
 
@@ -65,7 +65,7 @@ namespace PlayerEvriVex.Internal
 			while (read < count)
 			{
 				int n = stream.Read(buffer, read, count - read);
-				if (n <= 0) throw new identifier1063.identifier1064("Unexpected end of message");
+				if (n <= 0) throw new ProtobufException.InvalidProtobufStream("Unexpected end of message");
 				read += n;
 			}
 			return buffer;
@@ -118,7 +118,7 @@ namespace PlayerEvriVex.Internal
 			return System.Text.Encoding.UTF8.GetString(ReadBytes());
 		}
 
-		public T ReadMessage<T>(T message) where T : identifier1044
+		public T ReadMessage<T>(T message) where T : IProtobufMessage
 		{
 			long length = (long)ReadVarint();
 			long outer = limit;
@@ -132,15 +132,15 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// Skips a field of an unknown number.
 		/// </summary>
-		public void Skip(int fieldNumber, identifier1048 wireType)
+		public void Skip(int fieldNumber, WireType wireType)
 		{
 			switch (wireType)
 			{
-				case identifier1048.Varint: ReadVarint(); break;
-				case identifier1048.Fixed64: ReadRaw(8); break;
-				case identifier1048.LengthDelimited: ReadRaw((int)ReadVarint()); break;
-				case identifier1048.Fixed32: ReadRaw(4); break;
-				default: throw new identifier1063.identifier1064(fieldNumber, "wire type " + (int)wireType);
+				case WireType.Varint: ReadVarint(); break;
+				case WireType.Fixed64: ReadRaw(8); break;
+				case WireType.LengthDelimited: ReadRaw((int)ReadVarint()); break;
+				case WireType.Fixed32: ReadRaw(4); break;
+				default: throw new ProtobufException.InvalidProtobufStream(fieldNumber, "wire type " + (int)wireType);
 			}
 		}
 	}

@@ -3,7 +3,7 @@ namespace PlayerEvriVex.Internal
 	/// <summary>
 	/// Protobuf wire types.
 	/// </summary>
-	public enum identifier1048
+	public enum WireType
 	{
 		Varint = 0,
 		Fixed64 = 1,

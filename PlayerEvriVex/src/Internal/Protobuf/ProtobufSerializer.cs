@@ -5,22 +5,22 @@ namespace PlayerEvriVex.Internal
 	/// <summary>
 	/// Whole-message protobuf serializer of the channel.
 	/// </summary>
-	public static class identifier1071
+	public static class ProtobufSerializer
 	{
-		public static byte[] Serialize(identifier1044 message)
+		public static byte[] Serialize(IProtobufMessage message)
 		{
 			using (MemoryStream stream = new MemoryStream())
 			{
 				message.CalculateSize(stream);
-				message.Serialize(new identifier1070(stream), stream);
+				message.Serialize(new ProtobufWriter(stream), stream);
 				return stream.ToArray();
 			}
 		}
 
-		public static T Deserialize<T>(Stream stream) where T : identifier1044, new()
+		public static T Deserialize<T>(Stream stream) where T : IProtobufMessage, new()
 		{
 			T message = new T();
-			message.Deserialize(new identifier1068(stream));
+			message.Deserialize(new ProtobufReader(stream));
 			return message;
 		}
 	}

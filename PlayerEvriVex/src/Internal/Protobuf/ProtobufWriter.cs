@@ -5,16 +5,16 @@ namespace PlayerEvriVex.Internal
 	/// <summary>
 	/// Protobuf writer over a stream. It derives from the size helper, so its pieces may ask it for sizes too.
 	/// </summary>
-	public class identifier1070 : identifier1069
+	public class ProtobufWriter : ProtobufSizeCalculator
 	{
 		readonly Stream stream;
 
-		public identifier1070(Stream stream)
+		public ProtobufWriter(Stream stream)
 		{
 			this.stream = stream;
 		}
 
-		public void WriteTag(int fieldNumber, identifier1048 wireType)
+		public void WriteTag(int fieldNumber, WireType wireType)
 		{
 			WriteVarint((ulong)(uint)(fieldNumber << 3 | (int)wireType));
 		}
@@ -76,7 +76,7 @@ namespace PlayerEvriVex.Internal
 			stream.Write(value, 0, value.Length);
 		}
 
-		public void WriteMessage(identifier1044 message, object sizeCacheId)
+		public void WriteMessage(IProtobufMessage message, object sizeCacheId)
 		{
 			WriteVarint((ulong)message.CalculateSize(sizeCacheId));
 			message.Serialize(this, sizeCacheId);

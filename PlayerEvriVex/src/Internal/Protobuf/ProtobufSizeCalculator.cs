@@ -4,7 +4,7 @@ namespace PlayerEvriVex.Internal
 	/// Encoded sizes of protobuf fields: varints take 7 bits a byte, negative int32 is sign-extended to 10 bytes,
 	/// floats are 4 bytes and doubles 8, strings and messages carry a varint length.
 	/// </summary>
-	public class identifier1069
+	public class ProtobufSizeCalculator
 	{
 		public static int GetTagSize(int fieldNumber)
 		{
@@ -63,7 +63,7 @@ namespace PlayerEvriVex.Internal
 			return GetVarintSize((ulong)value.Length) + value.Length;
 		}
 
-		public static int GetMessageSize(identifier1044 message, object sizeCacheId)
+		public static int GetMessageSize(IProtobufMessage message, object sizeCacheId)
 		{
 			int length = message.CalculateSize(sizeCacheId);
 			return GetVarintSize((ulong)length) + length;
