@@ -13,7 +13,7 @@ namespace PlayerEvriVex
 
 		public BigDB BigDB { get; private set; }
 
-		internal Client(identifier114 channel, string connectUserId)
+		internal Client(Channel channel, string connectUserId)
 		{
 			ConnectUserId = connectUserId;
 			Multiplayer = new ServerMultiplayer(channel);

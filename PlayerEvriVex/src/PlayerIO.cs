@@ -22,11 +22,11 @@ namespace PlayerEvriVex
 			get { return quickConnect; }
 		}
 
-		internal static identifier114 CreateChannel()
+		internal static Channel CreateChannel()
 		{
 			string host = Environment.GetEnvironmentVariable("STANDIN_HOST") ?? "127.0.0.1";
 			string port = Environment.GetEnvironmentVariable("STANDIN_HTTP_PORT") ?? "18080";
-			return new identifier114.identifier806("http://" + host + ":" + port + "/api");
+			return new Channel.UnityChannel("http://" + host + ":" + port + "/api");
 		}
 
 		/// <summary>
@@ -44,9 +44,9 @@ namespace PlayerEvriVex
 			}.CallAsync(successCallback, errorCallback);
 		}
 
-		class AuthenticateCall : identifier114.identifier169<Client>
+		class AuthenticateCall : Channel.identifier169<Client>
 		{
-			public override Client Convert(identifier114.identifier151 output)
+			public override Client Convert(Channel.identifier151 output)
 			{
 				return new Client(Channel, output.identifier153);
 			}

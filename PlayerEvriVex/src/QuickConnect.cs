@@ -27,9 +27,9 @@ namespace PlayerEvriVex
 			}.CallAsync(successCallback, errorCallback);
 		}
 
-		class SimpleConnectCall : identifier114.identifier596<Client>
+		class SimpleConnectCall : Channel.identifier596<Client>
 		{
-			public override Client Convert(identifier114.identifier589 output)
+			public override Client Convert(Channel.identifier589 output)
 			{
 				return new Client(Channel, output.UserId);
 			}

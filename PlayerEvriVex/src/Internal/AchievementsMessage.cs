@@ -1,5 +1,5 @@
 namespace PlayerEvriVex.Internal {
-    public abstract partial class identifier114 {
+    public abstract partial class Channel {
         /// <summary>
         /// The list item of GetAchievementsMessagesOutput.Messages; nothing sets or reads a field of it, so it has none.
         /// </summary>

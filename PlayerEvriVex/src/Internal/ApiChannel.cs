@@ -8,12 +8,12 @@ namespace PlayerEvriVex.Internal
 	using CodedInputStream = ProtobufReader;
 	using WireSize = ProtobufSizeCalculator;
 	using MessageErrors = ProtobufException;
-	public abstract partial class identifier114
+	public abstract partial class Channel
 	{
 		/// <summary> Gets an url based on a present playcode</summary>
 		public abstract class GetUrlCall<T>
 		{
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 
@@ -311,7 +311,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary> Get the current player's progress for the requested achievements</summary>
 		public abstract class GetAchievementProgressCall<T>
 		{
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 
@@ -827,7 +827,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary> Get the game's achievements passing a special parameter to only get achievements newer than that</summary>
 		public abstract class GetAchievementsCall<T>
 		{
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 
@@ -1190,7 +1190,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary> Get the achievements of a list of users</summary>
 		public abstract class GetUsersAchievementsCall<T>
 		{
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace PlayerEvriVex.Internal {
 	internal class BigDB : PlayerEvriVex.BigDB {
 		#region Private Members
-		identifier114 connection;
+		Channel connection;
         /// <summary>
         /// Pending save steps in request order. Access is guarded by locking this list itself.
         /// </summary>
@@ -13,7 +13,7 @@ namespace PlayerEvriVex.Internal {
 		#endregion
 
 		#region Constructor
-		public BigDB(identifier114 channel) {
+		public BigDB(Channel channel) {
 			this.connection = channel;
 		}
 		#endregion
@@ -30,8 +30,8 @@ namespace PlayerEvriVex.Internal {
 				Owner = this,
 				Table = table,
 				Properties = mprops,
-				Objects = new List<identifier114.identifier239>(1) {
-					new identifier114.identifier239 {
+				Objects = new List<Channel.identifier239>(1) {
+					new Channel.identifier239 {
 						identifier240 = table,
 						identifier241 = key,
 						identifier242 = mprops
@@ -40,12 +40,12 @@ namespace PlayerEvriVex.Internal {
 			};
 		}
 
-		public class CreateObjectMessage : identifier114.identifier270<DatabaseObject> {
+		public class CreateObjectMessage : Channel.identifier270<DatabaseObject> {
 			public PlayerEvriVex.BigDB Owner;
 			public string Table;
-			public List<identifier114.identifier243> Properties;
+			public List<Channel.identifier243> Properties;
 
-			public override DatabaseObject Convert(identifier114.identifier262 output) {
+			public override DatabaseObject Convert(Channel.identifier262 output) {
 				// The new object takes the properties that were sent as its known server state, so
 				// its first save sends only later changes.
 				return new identifier916(Owner, Table, output.identifier263[0].identifier265, output.identifier263[0].identifier266, Properties, false);
@@ -61,10 +61,10 @@ namespace PlayerEvriVex.Internal {
 			}.CallAsync(successCallback, errorCallback);
 		}
 
-		public class LoadMyPlayerObjectMessage : identifier114.identifier324<DatabaseObject> {
+		public class LoadMyPlayerObjectMessage : Channel.identifier324<DatabaseObject> {
 			public PlayerEvriVex.BigDB Owner;
 
-			public override DatabaseObject Convert(identifier114.identifier322 output) {
+			public override DatabaseObject Convert(Channel.identifier322 output) {
 				// The player object is always read from the PlayerObjects table.
 				return new identifier916(Owner, "PlayerObjects", output.identifier323.identifier265, output.identifier323.identifier266, output.identifier323.identifier267, true);
 			}
@@ -85,7 +85,7 @@ namespace PlayerEvriVex.Internal {
 			new LoadKeysMessage(this, table, keys).CallAsync(successCallback, errorCallback);
 		}
 
-		public class LoadKeysMessage : identifier114.LoadObjects<DatabaseObject[]> {
+		public class LoadKeysMessage : Channel.LoadObjects<DatabaseObject[]> {
 			public PlayerEvriVex.BigDB Owner;
 			public string Table;
 			public string[] Keys;
@@ -102,7 +102,7 @@ namespace PlayerEvriVex.Internal {
 				Owner = owner;
 				Table = table;
 				Keys = keys;
-				ObjectIds = new List<identifier114.DatabaseObjectId>(1){ new identifier114.DatabaseObjectId { Table = table, Keys = new List<string>(keys) }};
+				ObjectIds = new List<Channel.DatabaseObjectId>(1){ new Channel.DatabaseObjectId { Table = table, Keys = new List<string>(keys) }};
 			}
 			
 			/// <summary>
@@ -110,7 +110,7 @@ namespace PlayerEvriVex.Internal {
 			/// object yields null at its position, and a duplicate key yields a separate object for
 			/// each occurrence.
 			/// </summary>
-			public override DatabaseObject[] Convert(identifier114.LoadObjectsResponse output) {
+			public override DatabaseObject[] Convert(Channel.LoadObjectsResponse output) {
 				var result = new DatabaseObject[Keys.Length];
 				for (int i = 0; i != Keys.Length; ++i) {
 					var key = Keys[i];
@@ -141,15 +141,15 @@ namespace PlayerEvriVex.Internal {
 				Channel = connection,
 				LoadExisting = true,
 				Table = table,
-				Objects = CollectionUtil.ConvertAll(keys, k => new identifier114.identifier239 { identifier241 = k, identifier240 = table })
+				Objects = CollectionUtil.ConvertAll(keys, k => new Channel.identifier239 { identifier241 = k, identifier240 = table })
 			};
 		}
 
-		private class LoadKeysOrCreateMessage : identifier114.identifier270<DatabaseObject[]> {
+		private class LoadKeysOrCreateMessage : Channel.identifier270<DatabaseObject[]> {
 			public PlayerEvriVex.BigDB Owner;
 			public string Table;
 
-			public override DatabaseObject[] Convert(identifier114.identifier262 output) {
+			public override DatabaseObject[] Convert(Channel.identifier262 output) {
 				// A missing object list from the server becomes an empty array, not null.
 				if (output.identifier263 == null) {
 					return new DatabaseObject[0];
@@ -171,10 +171,10 @@ namespace PlayerEvriVex.Internal {
 			}.CallAsync(successCallback, errorCallback);
 		}
 
-		public class LoadSingleMessage : identifier114.GetIndexRange<DatabaseObject> {
+		public class LoadSingleMessage : Channel.GetIndexRange<DatabaseObject> {
 			public PlayerEvriVex.BigDB Owner;
 
-			public override DatabaseObject Convert(identifier114.GetIndexRangeOutput output) {
+			public override DatabaseObject Convert(Channel.GetIndexRangeOutput output) {
                 // No match gives null; otherwise only the first object is used, matching the limit
                 // of one.
                 if (output.Objects == null) {
@@ -199,10 +199,10 @@ namespace PlayerEvriVex.Internal {
 			}.CallAsync(successCallback, errorCallback);
 		}
 
-		public class LoadRangeMessage : identifier114.identifier313<DatabaseObject[]>{
+		public class LoadRangeMessage : Channel.identifier313<DatabaseObject[]>{
 			public PlayerEvriVex.BigDB Owner;
 
-			public override DatabaseObject[] Convert(identifier114.identifier311 output) {
+			public override DatabaseObject[] Convert(Channel.identifier311 output) {
 				return CollectionUtil.ConvertToArray(output.identifier312, o => new identifier916(Owner, Table, o.identifier265, o.identifier266, o.identifier267, false));
 			}
 		}
@@ -222,7 +222,7 @@ namespace PlayerEvriVex.Internal {
 			var step = new SaveObjectsStep {
 				Owner = this,
 				Objects = new List<DatabaseObject>(objects.Length),
-				TargetState = new List<identifier114.Changeset>(objects.Length),
+				TargetState = new List<Channel.Changeset>(objects.Length),
 				FullOverwrite = fullOverwrite,
 				UseOptimisticLocks = useOptimisticLocks,
 				CreateIfMissing = createIfMissing,
@@ -238,7 +238,7 @@ namespace PlayerEvriVex.Internal {
 				}
 
 				step.Objects.Add(obj);
-				step.TargetState.Add(new identifier114.Changeset {
+				step.TargetState.Add(new Channel.Changeset {
 					Table = obj.Table,
 					Key = obj.Key,
 					OnlyIfVersion = useOptimisticLocks ? getVersion(obj) : null,
@@ -339,7 +339,7 @@ namespace PlayerEvriVex.Internal {
 		class SaveObjectsStep {
 			public BigDB Owner;
                         public List<DatabaseObject> Objects;
-                        public List<identifier114.Changeset> TargetState;
+                        public List<Channel.Changeset> TargetState;
 			public bool FullOverwrite;
 			public bool UseOptimisticLocks;
 			public bool CreateIfMissing;
@@ -393,17 +393,17 @@ namespace PlayerEvriVex.Internal {
 			/// changes and no overwrite is left out of the request.
 			/// </summary>
 			public void Execute() {
-				var changesToSave = new List<identifier114.Changeset>();
+				var changesToSave = new List<Channel.Changeset>();
 				var hasChanged = new bool[TargetState.Count];
 				for (int i = 0; i != TargetState.Count; ++i) {
 					object oldState = getCore(Objects[i]).ServerState;
-					var changes = (oldState is List<identifier114.identifier243>) && !TargetState[i].FullOverwrite ?
-						BigDB.getChanges((List<identifier114.identifier243>)oldState, TargetState[i].Changes)
+					var changes = (oldState is List<Channel.identifier243>) && !TargetState[i].FullOverwrite ?
+						BigDB.getChanges((List<Channel.identifier243>)oldState, TargetState[i].Changes)
 						: TargetState[i].Changes;
 					// An overwrite is sent even with zero properties, since it must still clear
 					// the stored object.
 					if (changes.Count > 0 || TargetState[i].FullOverwrite) {
-						changesToSave.Add(new identifier114.Changeset {
+						changesToSave.Add(new Channel.Changeset {
 							Changes = changes,
 							FullOverwrite = TargetState[i].FullOverwrite,
 							Key = TargetState[i].Key,
@@ -418,7 +418,7 @@ namespace PlayerEvriVex.Internal {
 					// newVersions is indexed only over the objects actually sent, so the separate
 					// index counter skips unchanged objects. With three objects where only the
 					// first and third changed, they get newVersions[0] and newVersions[1].
-					Owner.connection.SaveObjectChanges(identifier114.identifier291.LockAll, changesToSave, CreateIfMissing, newVersions => {
+					Owner.connection.SaveObjectChanges(Channel.identifier291.LockAll, changesToSave, CreateIfMissing, newVersions => {
 						int index = 0;
 						for (int i = 0; i != Objects.Count; ++i) {
 							if (hasChanged[i]) {
@@ -442,16 +442,16 @@ namespace PlayerEvriVex.Internal {
 
 		#region DeleteKeys
 		public override void DeleteKeys(string table, string[] keys, Callback successCallback, Callback<PlayerIOError> errorCallback) {
-			new identifier114.TruncateData { 
+			new Channel.TruncateData { 
 				Channel = connection,
-				ObjectIds = new List<identifier114.DatabaseObjectId>(1){ new identifier114.DatabaseObjectId { Table = table, Keys = new List<string>(keys) }}
+				ObjectIds = new List<Channel.DatabaseObjectId>(1){ new Channel.DatabaseObjectId { Table = table, Keys = new List<string>(keys) }}
 			}.CallAsync(successCallback, errorCallback);
 		}
 		#endregion
 
 		#region DeleteRange
 		public override void DeleteRange(string table, string index, object[] indexPath, object start, object stop, Callback successCallback, Callback<PlayerIOError> errorCallback) {
-			new identifier114.identifier320 {
+			new Channel.identifier320 {
 				Channel = connection, Table = table, Index = index,
 				StartIndexValue = makeRange(indexPath, start),
 				StopIndexValue = makeRange(indexPath, stop)
@@ -465,7 +465,7 @@ namespace PlayerEvriVex.Internal {
 		/// 5} and tail 7 it gives {"a", 5, 7}; a null tail gives just the path, which leaves that
 		/// end of the range open at the last level.
 		/// </summary>
-		private List<identifier114.identifier246> makeRange(object[] indexPath, object tail) {
+		private List<Channel.identifier246> makeRange(object[] indexPath, object tail) {
             var values = new object[(indexPath == null ? 0 : indexPath.Length) + (tail == null ? 0 : 1)];
             if (indexPath != null) {
                 Array.Copy(indexPath, values, indexPath.Length);
@@ -480,17 +480,17 @@ namespace PlayerEvriVex.Internal {
 		/// Only the listed CLR types are accepted; a null value throws on GetType, and any other
 		/// type throws a PlayerIOError.
 		/// </summary>
-		private List<identifier114.identifier246> convertIndexValue(params object[] values) {
+		private List<Channel.identifier246> convertIndexValue(params object[] values) {
 			return CollectionUtil.ConvertAll(values, value => {
 				Type t = value.GetType();
-				if (t == typeof(string)) return new identifier114.identifier246 { identifier247 = identifier114.identifier269.String, identifier248 = (string)value };
-				else if (t == typeof(int)) return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Int, identifier249 = (int)value };
-				else if (t == typeof(uint)) return new identifier114.identifier246 { identifier247 = identifier114.identifier269.UInt, identifier250 = (uint)value };
-				else if (t == typeof(long)) return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Long, identifier251 = (long)value };
-				else if (t == typeof(float)) return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Float, identifier253 = (float)value };
-				else if (t == typeof(bool)) return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Bool, identifier252 = (bool)value };
-				else if (t == typeof(double)) return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Double, identifier254 = (double)value };
-				else if (t == typeof(DateTime)) return new identifier114.identifier246 { identifier247 = identifier114.identifier269.DateTime, identifier256 = (long)((DateTime)value - new DateTime(1970, 1, 1)).TotalMilliseconds };
+				if (t == typeof(string)) return new Channel.identifier246 { identifier247 = Channel.identifier269.String, identifier248 = (string)value };
+				else if (t == typeof(int)) return new Channel.identifier246 { identifier247 = Channel.identifier269.Int, identifier249 = (int)value };
+				else if (t == typeof(uint)) return new Channel.identifier246 { identifier247 = Channel.identifier269.UInt, identifier250 = (uint)value };
+				else if (t == typeof(long)) return new Channel.identifier246 { identifier247 = Channel.identifier269.Long, identifier251 = (long)value };
+				else if (t == typeof(float)) return new Channel.identifier246 { identifier247 = Channel.identifier269.Float, identifier253 = (float)value };
+				else if (t == typeof(bool)) return new Channel.identifier246 { identifier247 = Channel.identifier269.Bool, identifier252 = (bool)value };
+				else if (t == typeof(double)) return new Channel.identifier246 { identifier247 = Channel.identifier269.Double, identifier254 = (double)value };
+				else if (t == typeof(DateTime)) return new Channel.identifier246 { identifier247 = Channel.identifier269.DateTime, identifier256 = (long)((DateTime)value - new DateTime(1970, 1, 1)).TotalMilliseconds };
 				else throw new PlayerIOError(ErrorCode.InternalError, "You cannot use the type " + t.Name + " in an index value");
 			});
 		}
@@ -511,17 +511,17 @@ namespace PlayerEvriVex.Internal {
 			return IDatabaseObject<int>.GetCore(arr);
 		}
 
-		internal static List<identifier114.identifier243> GetProperties(BuyItemInfo item) { return getAllProperties(IDatabaseObject<string>.GetCore(item)); }
+		internal static List<Channel.identifier243> GetProperties(BuyItemInfo item) { return getAllProperties(IDatabaseObject<string>.GetCore(item)); }
 
 		/// <summary>
 		/// Computes the property-level diff from current to target. New or retyped properties are
 		/// sent whole, nested objects and arrays are diffed recursively, equal scalars are omitted,
 		/// and properties missing from target are sent with a null value to mark them for removal.
 		/// </summary>
-		private static List<identifier114.identifier243> getChanges(List<identifier114.identifier243> current, List<identifier114.identifier243> target) {
-			var changesPublic = new List<identifier114.identifier243>();
+		private static List<Channel.identifier243> getChanges(List<Channel.identifier243> current, List<Channel.identifier243> target) {
+			var changesPublic = new List<Channel.identifier243>();
 			foreach (var prop in target) {
-				identifier114.identifier246 curProp = null;
+				Channel.identifier246 curProp = null;
 				if (current != null) {
 					foreach (var cur2 in current) {
                         if (cur2.identifier244 == prop.identifier244) {
@@ -538,39 +538,39 @@ namespace PlayerEvriVex.Internal {
 				}
 
 				switch (prop.identifier245.identifier247) {
-					case identifier114.identifier269.Obj: {
+					case Channel.identifier269.Obj: {
 						// The checks on curProp here always pass, since the null and type mismatch
 						// cases already continued above.
-						var innerChanges = curProp != null && curProp.identifier247 == identifier114.identifier269.Obj ? getChanges(curProp.identifier258, prop.identifier245.identifier258) : prop.identifier245.identifier258;
-						changesPublic.Add(new identifier114.identifier243 {
+						var innerChanges = curProp != null && curProp.identifier247 == Channel.identifier269.Obj ? getChanges(curProp.identifier258, prop.identifier245.identifier258) : prop.identifier245.identifier258;
+						changesPublic.Add(new Channel.identifier243 {
 							identifier244 = prop.identifier244,
-							identifier245 = new identifier114.identifier246 {
-								identifier247 = identifier114.identifier269.Obj,
+							identifier245 = new Channel.identifier246 {
+								identifier247 = Channel.identifier269.Obj,
 								identifier258 = innerChanges
 							}
 						});
 						break;
 					}
-					case identifier114.identifier269.Array: {
-						var innerChanges = curProp != null && curProp.identifier247 == identifier114.identifier269.Array ? getChanges(curProp.identifier257, prop.identifier245.identifier257) : prop.identifier245.identifier257;
-						changesPublic.Add(new identifier114.identifier243 {
+					case Channel.identifier269.Array: {
+						var innerChanges = curProp != null && curProp.identifier247 == Channel.identifier269.Array ? getChanges(curProp.identifier257, prop.identifier245.identifier257) : prop.identifier245.identifier257;
+						changesPublic.Add(new Channel.identifier243 {
 							identifier244 = prop.identifier244,
-							identifier245 = new identifier114.identifier246 {
-								identifier247 = identifier114.identifier269.Array,
+							identifier245 = new Channel.identifier246 {
+								identifier247 = Channel.identifier269.Array,
 								identifier257 = innerChanges
 							}
 						});
 						break;
 					}
-					case identifier114.identifier269.String: if (curProp.identifier248 != prop.identifier245.identifier248) { changesPublic.Add(prop); } break;
-					case identifier114.identifier269.Int: if (curProp.identifier249 != prop.identifier245.identifier249) { changesPublic.Add(prop); } break;
-					case identifier114.identifier269.UInt: if (curProp.identifier250 != prop.identifier245.identifier250) { changesPublic.Add(prop); } break;
-					case identifier114.identifier269.Long: if (curProp.identifier251 != prop.identifier245.identifier251) { changesPublic.Add(prop); } break;
-					case identifier114.identifier269.Bool: if (curProp.identifier252 != prop.identifier245.identifier252) { changesPublic.Add(prop); } break;
-					case identifier114.identifier269.Float: if (curProp.identifier253 != prop.identifier245.identifier253) { changesPublic.Add(prop); } break;
-					case identifier114.identifier269.Double: if (curProp.identifier254 != prop.identifier245.identifier254) { changesPublic.Add(prop); } break;
-					case identifier114.identifier269.ByteArray: if (!equal(curProp.identifier255, prop.identifier245.identifier255)) { changesPublic.Add(prop); } break;
-					case identifier114.identifier269.DateTime: if (curProp.identifier256 != prop.identifier245.identifier256) { changesPublic.Add(prop); } break;
+					case Channel.identifier269.String: if (curProp.identifier248 != prop.identifier245.identifier248) { changesPublic.Add(prop); } break;
+					case Channel.identifier269.Int: if (curProp.identifier249 != prop.identifier245.identifier249) { changesPublic.Add(prop); } break;
+					case Channel.identifier269.UInt: if (curProp.identifier250 != prop.identifier245.identifier250) { changesPublic.Add(prop); } break;
+					case Channel.identifier269.Long: if (curProp.identifier251 != prop.identifier245.identifier251) { changesPublic.Add(prop); } break;
+					case Channel.identifier269.Bool: if (curProp.identifier252 != prop.identifier245.identifier252) { changesPublic.Add(prop); } break;
+					case Channel.identifier269.Float: if (curProp.identifier253 != prop.identifier245.identifier253) { changesPublic.Add(prop); } break;
+					case Channel.identifier269.Double: if (curProp.identifier254 != prop.identifier245.identifier254) { changesPublic.Add(prop); } break;
+					case Channel.identifier269.ByteArray: if (!equal(curProp.identifier255, prop.identifier245.identifier255)) { changesPublic.Add(prop); } break;
+					case Channel.identifier269.DateTime: if (curProp.identifier256 != prop.identifier245.identifier256) { changesPublic.Add(prop); } break;
 				}
 			}
 
@@ -584,7 +584,7 @@ namespace PlayerEvriVex.Internal {
 						}
 					}
 					if (!found) {
-						changesPublic.Add(new identifier114.identifier243 { identifier244 = prop.identifier244, identifier245 = null });
+						changesPublic.Add(new Channel.identifier243 { identifier244 = prop.identifier244, identifier245 = null });
 					}
 				}
 			}
@@ -595,10 +595,10 @@ namespace PlayerEvriVex.Internal {
 		/// <summary>
 		/// The same diff as for object properties, keyed by array index instead of name.
 		/// </summary>
-		private static List<identifier114.identifier259> getChanges(List<identifier114.identifier259> current, List<identifier114.identifier259> target) {
-			var changesPublic = new List<identifier114.identifier259>();
+		private static List<Channel.identifier259> getChanges(List<Channel.identifier259> current, List<Channel.identifier259> target) {
+			var changesPublic = new List<Channel.identifier259>();
 			foreach (var prop in target) {
-				identifier114.identifier246 curProp = null;
+				Channel.identifier246 curProp = null;
 				if (current != null) {
 					foreach (var cur2 in current) {
 						if (cur2.identifier260 == prop.identifier260) {
@@ -613,37 +613,37 @@ namespace PlayerEvriVex.Internal {
 				}
 
 				switch (prop.identifier261.identifier247) {
-					case identifier114.identifier269.Obj: {
-						var innerChanges = curProp != null && curProp.identifier247 == identifier114.identifier269.Obj ? getChanges(curProp.identifier258, prop.identifier261.identifier258) : prop.identifier261.identifier258;
-						changesPublic.Add(new identifier114.identifier259 {
+					case Channel.identifier269.Obj: {
+						var innerChanges = curProp != null && curProp.identifier247 == Channel.identifier269.Obj ? getChanges(curProp.identifier258, prop.identifier261.identifier258) : prop.identifier261.identifier258;
+						changesPublic.Add(new Channel.identifier259 {
 							identifier260 = prop.identifier260,
-							identifier261 = new identifier114.identifier246 {
-								identifier247 = identifier114.identifier269.Obj,
+							identifier261 = new Channel.identifier246 {
+								identifier247 = Channel.identifier269.Obj,
 								identifier258 = innerChanges
 							}
 						});
 						break;
 					}
-					case identifier114.identifier269.Array: {
-						var innerChanges = curProp != null && curProp.identifier247 == identifier114.identifier269.Array ? getChanges(curProp.identifier257, prop.identifier261.identifier257) : prop.identifier261.identifier257;
-						changesPublic.Add(new identifier114.identifier259 {
+					case Channel.identifier269.Array: {
+						var innerChanges = curProp != null && curProp.identifier247 == Channel.identifier269.Array ? getChanges(curProp.identifier257, prop.identifier261.identifier257) : prop.identifier261.identifier257;
+						changesPublic.Add(new Channel.identifier259 {
 							identifier260 = prop.identifier260,
-							identifier261 = new identifier114.identifier246 {
-								identifier247 = identifier114.identifier269.Array,
+							identifier261 = new Channel.identifier246 {
+								identifier247 = Channel.identifier269.Array,
 								identifier257 = innerChanges
 							}
 						});
 						break;
 					}
-                    case identifier114.identifier269.String: if (curProp.identifier248 != prop.identifier261.identifier248) { changesPublic.Add(prop); } break;
-                    case identifier114.identifier269.Int: if (curProp.identifier249 != prop.identifier261.identifier249) { changesPublic.Add(prop); } break;
-                    case identifier114.identifier269.UInt: if (curProp.identifier250 != prop.identifier261.identifier250) { changesPublic.Add(prop); } break;
-                    case identifier114.identifier269.Long: if (curProp.identifier251 != prop.identifier261.identifier251) { changesPublic.Add(prop); } break;
-                    case identifier114.identifier269.Bool: if (curProp.identifier252 != prop.identifier261.identifier252) { changesPublic.Add(prop); } break;
-                    case identifier114.identifier269.Float: if (curProp.identifier253 != prop.identifier261.identifier253) { changesPublic.Add(prop); } break;
-                    case identifier114.identifier269.Double: if (curProp.identifier254 != prop.identifier261.identifier254) { changesPublic.Add(prop); } break;
-                    case identifier114.identifier269.ByteArray: if (!equal(curProp.identifier255, prop.identifier261.identifier255)) { changesPublic.Add(prop); } break;
-					case identifier114.identifier269.DateTime: if (curProp.identifier256 != prop.identifier261.identifier256) { changesPublic.Add(prop); } break;
+                    case Channel.identifier269.String: if (curProp.identifier248 != prop.identifier261.identifier248) { changesPublic.Add(prop); } break;
+                    case Channel.identifier269.Int: if (curProp.identifier249 != prop.identifier261.identifier249) { changesPublic.Add(prop); } break;
+                    case Channel.identifier269.UInt: if (curProp.identifier250 != prop.identifier261.identifier250) { changesPublic.Add(prop); } break;
+                    case Channel.identifier269.Long: if (curProp.identifier251 != prop.identifier261.identifier251) { changesPublic.Add(prop); } break;
+                    case Channel.identifier269.Bool: if (curProp.identifier252 != prop.identifier261.identifier252) { changesPublic.Add(prop); } break;
+                    case Channel.identifier269.Float: if (curProp.identifier253 != prop.identifier261.identifier253) { changesPublic.Add(prop); } break;
+                    case Channel.identifier269.Double: if (curProp.identifier254 != prop.identifier261.identifier254) { changesPublic.Add(prop); } break;
+                    case Channel.identifier269.ByteArray: if (!equal(curProp.identifier255, prop.identifier261.identifier255)) { changesPublic.Add(prop); } break;
+					case Channel.identifier269.DateTime: if (curProp.identifier256 != prop.identifier261.identifier256) { changesPublic.Add(prop); } break;
 				}
 			}
 
@@ -657,7 +657,7 @@ namespace PlayerEvriVex.Internal {
 						}
 					}
 					if (!found) {
-						changesPublic.Add(new identifier114.identifier259 { identifier260 = prop.identifier260, identifier261 = null });
+						changesPublic.Add(new Channel.identifier259 { identifier260 = prop.identifier260, identifier261 = null });
 					}
 				}
 			}
@@ -678,7 +678,7 @@ namespace PlayerEvriVex.Internal {
 			}
 		}
         
-        private static List<identifier114.identifier243> getAllProperties(DatabaseObject obj) {
+        private static List<Channel.identifier243> getAllProperties(DatabaseObject obj) {
             return getAllProperties(IDatabaseObject<string>.GetCore(obj));
         }
 
@@ -686,31 +686,31 @@ namespace PlayerEvriVex.Internal {
 		/// Snapshots the object's whole current property tree into wire form. This snapshot is both
 		/// what gets sent on overwrite and what becomes the server state after a save.
 		/// </summary>
-		private static List<identifier114.identifier243> getAllProperties(IDatabaseObject<string> core) {
-			var list = new List<identifier114.identifier243>();
+		private static List<Channel.identifier243> getAllProperties(IDatabaseObject<string> core) {
+			var list = new List<Channel.identifier243>();
 
 			foreach (var pair in core.Values) {
 				switch (pair.Value.Type) {
 					case DbValueType.Obj:
-                        list.Add(new identifier114.identifier243 {
+                        list.Add(new Channel.identifier243 {
                             identifier244 = pair.Key,
-							identifier245 = new identifier114.identifier246 {
-								identifier247 = identifier114.identifier269.Obj,
+							identifier245 = new Channel.identifier246 {
+								identifier247 = Channel.identifier269.Obj,
 								identifier258 = getAllProperties(getCore(pair.Value.GetObject()))
 							}
 						});
 						break;
 					case DbValueType.Array:
-                        list.Add(new identifier114.identifier243 {
+                        list.Add(new Channel.identifier243 {
 							identifier244 = pair.Key,
-							identifier245 = new identifier114.identifier246{
-								identifier247 = identifier114.identifier269.Array,
+							identifier245 = new Channel.identifier246{
+								identifier247 = Channel.identifier269.Array,
 								identifier257 = getAllProperties(getCore(pair.Value.GetArray()))
 							}
 						});
 						break;
 					default:
-                        list.Add(new identifier114.identifier243 { identifier244 = pair.Key, identifier245 = getValue(pair.Value) });
+                        list.Add(new Channel.identifier243 { identifier244 = pair.Key, identifier245 = getValue(pair.Value) });
 						break;
 				}
 			}
@@ -718,31 +718,31 @@ namespace PlayerEvriVex.Internal {
 			return list;
 		}
 
-		private static List<identifier114.identifier259> getAllProperties(IDatabaseObject<int> core) {
-			var list = new List<identifier114.identifier259>();
+		private static List<Channel.identifier259> getAllProperties(IDatabaseObject<int> core) {
+			var list = new List<Channel.identifier259>();
 
 			foreach (var pair in core.Values) {
 				switch (pair.Value.Type) {
 					case DbValueType.Obj:
-						list.Add(new identifier114.identifier259 {
+						list.Add(new Channel.identifier259 {
 							identifier260 = pair.Key,
-							identifier261 = new identifier114.identifier246 {
-								identifier247 = identifier114.identifier269.Obj,
+							identifier261 = new Channel.identifier246 {
+								identifier247 = Channel.identifier269.Obj,
 								identifier258 = getAllProperties(getCore(pair.Value.GetObject()))
 							}
 						});
 						break;
 					case DbValueType.Array:
-						list.Add(new identifier114.identifier259 {
+						list.Add(new Channel.identifier259 {
 							identifier260 = pair.Key,
-							identifier261 = new identifier114.identifier246 {
-								identifier247 = identifier114.identifier269.Array,
+							identifier261 = new Channel.identifier246 {
+								identifier247 = Channel.identifier269.Array,
 								identifier257 = getAllProperties(getCore(pair.Value.GetArray()))
 							}
 						});
 						break;
 					default:
-						list.Add(new identifier114.identifier259 { identifier260 = pair.Key, identifier261 = getValue(pair.Value) });
+						list.Add(new Channel.identifier259 { identifier260 = pair.Key, identifier261 = getValue(pair.Value) });
 						break;
 				}
 			}
@@ -750,40 +750,40 @@ namespace PlayerEvriVex.Internal {
 			return list;
 		}
 
-        private static identifier114.identifier246 getValue(DbValue value) {
+        private static Channel.identifier246 getValue(DbValue value) {
 			switch (value.Type) {
-				case DbValueType.String: return new identifier114.identifier246 { identifier247 = identifier114.identifier269.String, identifier248 = value.GetString() };
-				case DbValueType.Int: return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Int, identifier249 = value.GetInt() };
-				case DbValueType.UInt: return new identifier114.identifier246 { identifier247 = identifier114.identifier269.UInt, identifier250 = value.GetUInt() };
-				case DbValueType.Long: return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Long, identifier251 = value.GetLong() };
-				case DbValueType.Bool: return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Bool, identifier252 = value.GetBool() };
-				case DbValueType.Float: return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Float, identifier253 = value.GetFloat() };
-				case DbValueType.Double: return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Double, identifier254 = value.GetDouble() };
+				case DbValueType.String: return new Channel.identifier246 { identifier247 = Channel.identifier269.String, identifier248 = value.GetString() };
+				case DbValueType.Int: return new Channel.identifier246 { identifier247 = Channel.identifier269.Int, identifier249 = value.GetInt() };
+				case DbValueType.UInt: return new Channel.identifier246 { identifier247 = Channel.identifier269.UInt, identifier250 = value.GetUInt() };
+				case DbValueType.Long: return new Channel.identifier246 { identifier247 = Channel.identifier269.Long, identifier251 = value.GetLong() };
+				case DbValueType.Bool: return new Channel.identifier246 { identifier247 = Channel.identifier269.Bool, identifier252 = value.GetBool() };
+				case DbValueType.Float: return new Channel.identifier246 { identifier247 = Channel.identifier269.Float, identifier253 = value.GetFloat() };
+				case DbValueType.Double: return new Channel.identifier246 { identifier247 = Channel.identifier269.Double, identifier254 = value.GetDouble() };
 				case DbValueType.ByteArray: 
 					// Copy the array as we don't hand over our internal one to external code
 					var bytes = value.GetBytes(); // Copy the array as we don't hand over our internal one to external code
 					var byteArray = new byte[bytes.Length];
 					Array.Copy(bytes, byteArray, bytes.Length);
-                    return new identifier114.identifier246 { identifier247 = identifier114.identifier269.ByteArray, identifier255 = byteArray };
+                    return new Channel.identifier246 { identifier247 = Channel.identifier269.ByteArray, identifier255 = byteArray };
                 // Uses the same millisecond encoding as index values, so stored dates and index
                 // lookups compare alike.
-                case DbValueType.DateTime: return new identifier114.identifier246 { identifier247 = identifier114.identifier269.DateTime, identifier256 = (long)(value.GetDateTime() - new DateTime(1970, 1, 1)).TotalMilliseconds };
+                case DbValueType.DateTime: return new Channel.identifier246 { identifier247 = Channel.identifier269.DateTime, identifier256 = (long)(value.GetDateTime() - new DateTime(1970, 1, 1)).TotalMilliseconds };
 				case DbValueType.Obj: 
 					// This branch expands nested values in full, without the separate Obj and
 					// Array handling that getAllProperties does.
 					var oProps = getCore(value.GetObject()).Values;
-					var oList = new List<identifier114.identifier243>(oProps.Count);
+					var oList = new List<Channel.identifier243>(oProps.Count);
 					foreach (var pair in oProps) {
-						oList.Add(new identifier114.identifier243 { identifier244 = pair.Key, identifier245 = getValue(pair.Value) });
+						oList.Add(new Channel.identifier243 { identifier244 = pair.Key, identifier245 = getValue(pair.Value) });
 					}
-                    return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Obj, identifier258 = oList };
+                    return new Channel.identifier246 { identifier247 = Channel.identifier269.Obj, identifier258 = oList };
 				case DbValueType.Array:
 					var aProps = getCore(value.GetArray()).Values;
-					var aList = new List<identifier114.identifier259>(aProps.Count);
+					var aList = new List<Channel.identifier259>(aProps.Count);
 					foreach (var pair in aProps) {
-                        aList.Add(new identifier114.identifier259 { identifier260 = pair.Key, identifier261 = getValue(pair.Value) });
+                        aList.Add(new Channel.identifier259 { identifier260 = pair.Key, identifier261 = getValue(pair.Value) });
 					}
-                    return new identifier114.identifier246 { identifier247 = identifier114.identifier269.Array, identifier257 = aList };
+                    return new Channel.identifier246 { identifier247 = Channel.identifier269.Array, identifier257 = aList };
 				default:
 					throw new Exception("Unexpected DbValueType:" + value.Type);
 			}

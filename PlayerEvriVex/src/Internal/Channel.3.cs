@@ -5,10 +5,10 @@ namespace PlayerEvriVex.Internal {
 	using ProtocolBufferWriter = ProtobufWriter;
 	using ProtocolBufferReader = ProtobufReader;
 	using ProtocolBufferException = ProtobufException;
-	using DatabaseObject = identifier114.identifier126;
-	using Converter = identifier29;
+	using DatabaseObject = Channel.identifier126;
+	using Converter = DictionaryConverter;
 
-	public abstract partial class identifier114 {
+	public abstract partial class Channel {
 
 		/// <summary>
 		/// This is the input for call 27, which creates and joins in one request. It carries both
@@ -309,7 +309,7 @@ namespace PlayerEvriVex.Internal {
 		/// to them between calls are picked up.
 		/// </summary>
 		public abstract class CreateJoin<T> {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public string RoomId;

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal {
-	using DatabaseObject = identifier114.identifier126;
+	using DatabaseObject = Channel.identifier126;
 
-	public abstract partial class identifier114 {
+	public abstract partial class Channel {
 
 		public partial class identifier202 {
 			private object cachedSizeId;

@@ -9,7 +9,7 @@ namespace PlayerEvriVex.Internal
 	using ReadBuffer = ProtobufReader;
 	using WireSize = ProtobufSizeCalculator;
 	using InvalidProtocolBufferException = ProtobufException;
-    public abstract partial class identifier114 {
+    public abstract partial class Channel {
 		public partial class identifier702 : IMessage {
 			/// <summary>
 			/// Reads fields until the buffer runs out. Fields may arrive in any order, and a field
@@ -274,7 +274,7 @@ namespace PlayerEvriVex.Internal
 		/// the same list reference.
 		/// </summary>
 		public abstract class GetClusterInfoHandler<T> {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool _using;
 			private Callback<T> onSuccess;
 

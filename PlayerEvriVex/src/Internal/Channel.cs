@@ -5,10 +5,10 @@ namespace PlayerEvriVex.Internal {
 	using ProtocolBufferWriter = ProtobufWriter;
 	using ProtocolBufferReader = ProtobufReader;
 	using ProtocolBufferException = ProtobufException;
-	using DatabaseObject = identifier114.identifier126;
-	using Converter = identifier29;
+	using DatabaseObject = Channel.identifier126;
+	using Converter = DictionaryConverter;
 
-	public abstract partial class identifier114 {
+	public abstract partial class Channel {
 
 		public partial class CreateRoomInput {
 			public List<DatabaseObject> RoomData {
@@ -201,7 +201,7 @@ namespace PlayerEvriVex.Internal {
 		/// only one CallAsync in its lifetime.
 		/// </summary>
 		public abstract class CreateRoomCall<T> {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public string RoomId;

@@ -1,6 +1,6 @@
 namespace PlayerEvriVex.Internal
 {
-	public abstract partial class identifier114
+	public abstract partial class Channel
 	{
 		public partial class identifier776 : IProtobufMessage
 		{
@@ -57,7 +57,7 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public abstract class identifier779<T>
 		{
-			public identifier114 Channel;
+			public Channel Channel;
 			bool inUse;
 			Callback<T> onSuccess;
 			public string Username;
@@ -182,7 +182,7 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public abstract class identifier783<T>
 		{
-			public identifier114 Channel;
+			public Channel Channel;
 			bool inUse;
 			Callback<T> onSuccess;
 			public abstract T Convert(identifier781 output);
@@ -339,7 +339,7 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public abstract class identifier788<T>
 		{
-			public identifier114 Channel;
+			public Channel Channel;
 			bool inUse;
 			Callback<T> onSuccess;
 			public string MachineId;
@@ -687,7 +687,7 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public abstract class identifier800<T>
 		{
-			public identifier114 Channel;
+			public Channel Channel;
 			bool inUse;
 			Callback<T> onSuccess;
 			public abstract T Convert(identifier790 output);
@@ -858,7 +858,7 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public abstract class identifier805<T>
 		{
-			public identifier114 Channel;
+			public Channel Channel;
 			bool inUse;
 			Callback<T> onSuccess;
 			public System.Collections.Generic.List<string> UserIds;

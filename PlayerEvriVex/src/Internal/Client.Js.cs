@@ -7,22 +7,22 @@ using PlayerEvriVex;
 namespace PlayerEvriVex.Internal
 {
 
- 	public abstract partial class identifier114
+ 	public abstract partial class Channel
 	{
 		/// <summary>
-		/// Unity channel. Each request is a coroutine queued onto identifier49. The player token
+		/// Unity channel. Each request is a coroutine queued onto RequestRunner. The player token
 		/// travels in the headers dictionary and is refreshed from every response header that
 		/// carries one.
 		/// </summary>
-		public class identifier806 : identifier114
+		public class UnityChannel : Channel
 		{
 			private Dictionary<string,string> headers=new Dictionary<string,string>();
-			public identifier806(string endpointUrl)
+			public UnityChannel(string endpointUrl)
 			{
-				this.identifier116=endpointUrl;
+				this.endpointUrl=endpointUrl;
 				headers["host"]="api.playerio.com";
 			}
-			public override string identifier115
+			public override string PlayerToken
 			{
 				get
 				{
@@ -42,7 +42,7 @@ namespace PlayerEvriVex.Internal
 					byte[] bytes=ProtobufSerializer.Serialize(args);
 					// An empty body is replaced by one zero byte. This likely forces WWW to issue
 					// a POST instead of a GET; an empty array would not.
-					return new WWW(identifier116+"/"+method,bytes.Length>0?bytes:new byte[1],headers);
+					return new WWW(endpointUrl+"/"+method,bytes.Length>0?bytes:new byte[1],headers);
 				}
 				catch(System.Exception e)
 				{
@@ -58,7 +58,7 @@ namespace PlayerEvriVex.Internal
 			}
 			public override void Call<A,O,E>(int method,A args,Callback<O> success,Callback<E> error)
 			{
-				identifier49.Enqueue(call<A,O,E>(method,args,success,error));
+				RequestRunner.Enqueue(call<A,O,E>(method,args,success,error));
 			}
 			/// <summary>
 			/// Failures are reported through the error callback. If no error callback is given,
@@ -84,7 +84,7 @@ namespace PlayerEvriVex.Internal
 							}
 							else
 							{
-								E err=identifier114.GetError<E>(responseStream);
+								E err=Channel.GetError<E>(responseStream);
 								delivered=true;
 								if(error!=null)error(err);
 							}
@@ -124,7 +124,7 @@ namespace PlayerEvriVex.Internal
 					// A single Read may return fewer bytes than requested. The return value is not
 					// checked, so a short read leaves trailing zero bytes in the token.
 					responseStream.Read(buffer, 0, buffer.Length);
-					identifier115=System.Text.Encoding.UTF8.GetString(buffer, 0, buffer.Length);
+					PlayerToken=System.Text.Encoding.UTF8.GetString(buffer, 0, buffer.Length);
 				}
 				
 				return responseStream.ReadByte()==1;

@@ -2,17 +2,17 @@ using System;
 using System.Collections.Generic;
 using PlayerEvriVex.Internal;
 namespace PlayerEvriVex.Internal {
-	using Value = identifier114.identifier126;
-	using ServerEndpoint = identifier114.Endpoint;
+	using Value = Channel.identifier126;
+	using ServerEndpoint = Channel.Endpoint;
 	using Serializable = IProtobufMessage;
 	using Writer = ProtobufWriter;
 	using Reader = ProtobufReader;
 	using Wire = WireType;
 	using SizeCalculator = ProtobufSizeCalculator;
 	using ProtocolException = ProtobufException;
-	public abstract partial class identifier114 {
+	public abstract partial class Channel {
 		public abstract class CheckForUpdateBase<T> {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public string LastVersion;
@@ -278,7 +278,7 @@ namespace PlayerEvriVex.Internal {
 			}
 		}
 		public abstract class GetRequestsBase<T> {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public string LastVersion;
@@ -485,7 +485,7 @@ namespace PlayerEvriVex.Internal {
 		/// completion.
 		/// </summary>
 		public class NotifyCaller {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse;
 			private Callback onSuccess;
 			public string RequestType;

@@ -10,8 +10,8 @@ namespace PlayerEvriVex.Internal
     /// </summary>
     class DatabaseArrayCore : IDatabaseObject<int>
     {
-        List<identifier114.identifier259> properties;
-        public DatabaseArrayCore(List<identifier114.identifier259> properties)
+        List<Channel.identifier259> properties;
+        public DatabaseArrayCore(List<Channel.identifier259> properties)
         {
 			// Starts out attached, so it cannot be placed under another parent.
 			InObjectGraph = true;
@@ -22,7 +22,7 @@ namespace PlayerEvriVex.Internal
         {
             if (properties != null)
             {
-                foreach (identifier114.identifier259 p in properties)
+                foreach (Channel.identifier259 p in properties)
                 {
                     dict[p.identifier260] = new DbValueBackedByDbValue(p.identifier261);
                 }

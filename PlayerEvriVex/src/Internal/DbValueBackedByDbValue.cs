@@ -8,7 +8,7 @@ namespace PlayerEvriVex.Internal
     /// </summary>
     class DbValueBackedByDbValue : DbValue
     {
-        identifier114.identifier246 value;
+        Channel.identifier246 value;
         /// <summary>
         /// The byte array is copied once, on first read, and the same copy is returned after that.
         /// Changing the returned array does not affect the channel value.
@@ -17,7 +17,7 @@ namespace PlayerEvriVex.Internal
         DatabaseObject obj;
         DatabaseArray array;
 
-        public DbValueBackedByDbValue(identifier114.identifier246 value)
+        public DbValueBackedByDbValue(Channel.identifier246 value)
         {
             this.value = value;
         }
@@ -28,39 +28,39 @@ namespace PlayerEvriVex.Internal
             {
                 switch (value.identifier247)
                 {
-					case identifier114.identifier269.String:
+					case Channel.identifier269.String:
                         return DbValueType.String;
-					case identifier114.identifier269.Int:
+					case Channel.identifier269.Int:
                         return DbValueType.Int;
-					case identifier114.identifier269.UInt:
+					case Channel.identifier269.UInt:
                         return DbValueType.UInt;
-					case identifier114.identifier269.Long:
+					case Channel.identifier269.Long:
                         return DbValueType.Long;
-					case identifier114.identifier269.Bool:
+					case Channel.identifier269.Bool:
                         return DbValueType.Bool;
-					case identifier114.identifier269.Float:
+					case Channel.identifier269.Float:
                         return DbValueType.Float;
-					case identifier114.identifier269.Double:
+					case Channel.identifier269.Double:
                         return DbValueType.Double;
-					case identifier114.identifier269.ByteArray:
+					case Channel.identifier269.ByteArray:
                         return DbValueType.ByteArray;
-					case identifier114.identifier269.DateTime:
+					case Channel.identifier269.DateTime:
                         return DbValueType.DateTime;
-					case identifier114.identifier269.Obj:
+					case Channel.identifier269.Obj:
                         return DbValueType.Obj;
-					case identifier114.identifier269.Array:
+					case Channel.identifier269.Array:
                         return DbValueType.Array;
                     default:
                         // Channel types with no match here make Type throw, so GetAsObject and
                         // ToString fail for them.
-                        throw new Exception("Unexpected PlayerIOidentifier114.identifier269:" + value.identifier247);
+                        throw new Exception("Unexpected PlayerIOChannel.identifier269:" + value.identifier247);
                 }
             }
         }
 
         public override string GetString()
         {
-			if (value.identifier247 == identifier114.identifier269.String)
+			if (value.identifier247 == Channel.identifier269.String)
             {
                 return value.identifier248;
             }
@@ -72,7 +72,7 @@ namespace PlayerEvriVex.Internal
 
         public override int GetInt()
         {
-			if (value.identifier247 == identifier114.identifier269.Int)
+			if (value.identifier247 == Channel.identifier269.Int)
             {
                 return value.identifier249;
             }
@@ -84,7 +84,7 @@ namespace PlayerEvriVex.Internal
 
         public override uint GetUInt()
         {
-			if (value.identifier247 == identifier114.identifier269.UInt)
+			if (value.identifier247 == Channel.identifier269.UInt)
             {
                 return value.identifier250;
             }
@@ -96,7 +96,7 @@ namespace PlayerEvriVex.Internal
 
         public override long GetLong()
         {
-			if (value.identifier247 == identifier114.identifier269.Long)
+			if (value.identifier247 == Channel.identifier269.Long)
             {
                 return value.identifier251;
             }
@@ -108,7 +108,7 @@ namespace PlayerEvriVex.Internal
 
         public override bool GetBool()
         {
-			if (value.identifier247 == identifier114.identifier269.Bool)
+			if (value.identifier247 == Channel.identifier269.Bool)
             {
                 return value.identifier252;
             }
@@ -120,7 +120,7 @@ namespace PlayerEvriVex.Internal
 
         public override float GetFloat()
         {
-			if (value.identifier247 == identifier114.identifier269.Float)
+			if (value.identifier247 == Channel.identifier269.Float)
             {
                 return value.identifier253;
             }
@@ -132,7 +132,7 @@ namespace PlayerEvriVex.Internal
 
         public override double GetDouble()
         {
-			if (value.identifier247 == identifier114.identifier269.Double)
+			if (value.identifier247 == Channel.identifier269.Double)
             {
                 return value.identifier254;
             }
@@ -144,7 +144,7 @@ namespace PlayerEvriVex.Internal
 
         public override byte[] GetBytes()
         {
-			if (value.identifier247 == identifier114.identifier269.ByteArray)
+			if (value.identifier247 == Channel.identifier269.ByteArray)
             {
                 if (clone == null)
                 {
@@ -162,7 +162,7 @@ namespace PlayerEvriVex.Internal
 
         public override DateTime GetDateTime()
         {
-			if (value.identifier247 == identifier114.identifier269.DateTime)
+			if (value.identifier247 == Channel.identifier269.DateTime)
             {
 				// The channel stores dates as milliseconds since 1970-01-01. For example, 86400000
 				// becomes 1970-01-02.
@@ -176,7 +176,7 @@ namespace PlayerEvriVex.Internal
 
         public override DatabaseObject GetObject()
         {
-			if (value.identifier247 == identifier114.identifier269.Obj)
+			if (value.identifier247 == Channel.identifier269.Obj)
 			{
 				// Wrapped once and cached, so repeated reads return the same object and changes
 				// made to it are kept.
@@ -190,7 +190,7 @@ namespace PlayerEvriVex.Internal
 
         public override DatabaseArray GetArray()
         {
-			if (value.identifier247 == identifier114.identifier269.Array)
+			if (value.identifier247 == Channel.identifier269.Array)
 			{
 				// Wrapped once and cached, so repeated reads return the same array and changes
 				// made to it are kept.

@@ -5,7 +5,7 @@ namespace PlayerEvriVex.Internal
 	/// </summary>
 	internal static class EndpointConverter
 	{
-		public static ServerEndpoint Convert(identifier114.RoomEndpoint endpoint)
+		public static ServerEndpoint Convert(Channel.RoomEndpoint endpoint)
 		{
 			return new ServerEndpoint(endpoint.Address, endpoint.Port);
 		}

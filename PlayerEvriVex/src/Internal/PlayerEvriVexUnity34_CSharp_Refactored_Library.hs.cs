@@ -8,7 +8,7 @@ namespace PlayerEvriVex.Internal
     using System;
     using System.Collections.Generic;
 
-    public abstract partial class identifier114
+    public abstract partial class Channel
     {
         public partial class RunningRoomsMax : IMessage
         {
@@ -395,7 +395,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public abstract class RegisterServer<T>
         {
-            public identifier114 Channel;
+            public Channel Channel;
             private bool inUse;
             private Callback<T> onSuccess;
             public String ServerId;
@@ -687,7 +687,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public abstract class GetHosts<T>
         {
-            public identifier114 Channel;
+            public Channel Channel;
             private bool inUse;
             private Callback<T> onSuccess;
             public String ClusterAccessKey;

@@ -10,7 +10,7 @@ namespace PlayerEvriVex.Internal
 	using ProtocolReader = ProtobufReader;
 	using ProtocolBuffer = ProtobufSizeCalculator;
 	using ProtocolBufferException = ProtobufException;
-	public abstract partial class identifier114
+	public abstract partial class Channel
 	{
 		/// <summary>
 		/// One vault entry on the wire: field 1 is the key string, and field 2 repeats once per
@@ -173,7 +173,7 @@ namespace PlayerEvriVex.Internal
 		public abstract class VaultAddContentsCaller<T> {
 			private bool inUse;
 			
-			public identifier114 Channel;
+			public Channel Channel;
 			private Callback<T> onSuccess;
 			
 			public List<VaultAddContent> Items;
@@ -337,7 +337,7 @@ namespace PlayerEvriVex.Internal
 		public abstract class VaultGetContentsCaller<T> {
 			private bool inUse;
 			
-			public identifier114 Channel;
+			public Channel Channel;
 			private Callback<T> onSuccess;
 			
 			public List<VaultAddContent> Items;
@@ -403,7 +403,7 @@ namespace PlayerEvriVex.Internal
 					writer.WriteString(Provider);
 				}
 				// Pairs are written in the list's order. When they come from a Dictionary, that
-				// order is whatever identifier29 produced.
+				// order is whatever DictionaryConverter produced.
 				if (PurchaseArguments != null && PurchaseArguments.Count > 0) {
 					foreach(identifier126 e in PurchaseArguments) {
 						if (e != null) {
@@ -553,7 +553,7 @@ namespace PlayerEvriVex.Internal
 		public abstract class VaultArgumentsCaller<T> {
 			private bool inUse;
 			
-			public identifier114 Channel;
+			public Channel Channel;
 			private Callback<T> onSuccess;
 			
 			public string Provider;
@@ -567,7 +567,7 @@ namespace PlayerEvriVex.Internal
 				// each send the dictionary's current state.
 				return Convert(Channel.Call<VaultArguments, VaultArgumentsResult, PlayerIOError>(181, new VaultArguments{
 					Provider = Provider,
-					PurchaseArguments = identifier29.Convert(PurchaseArguments),
+					PurchaseArguments = DictionaryConverter.Convert(PurchaseArguments),
 					Items = Items,
 				}));
 			}
@@ -581,7 +581,7 @@ namespace PlayerEvriVex.Internal
 					this.onSuccess = onSuccess;
 					Channel.Call<VaultArguments, VaultArgumentsResult, PlayerIOError>(181, new VaultArguments{
 						Provider = Provider,
-						PurchaseArguments = identifier29.Convert(PurchaseArguments),
+						PurchaseArguments = DictionaryConverter.Convert(PurchaseArguments),
 						Items = Items,
 					}, success, onError);
 				}
@@ -768,7 +768,7 @@ namespace PlayerEvriVex.Internal
 		public abstract class VaultPurchaseResultCaller<T> {
 			private bool inUse;
 			
-			public identifier114 Channel;
+			public Channel Channel;
 			private Callback<T> onSuccess;
 			
 			public string Provider;
@@ -779,7 +779,7 @@ namespace PlayerEvriVex.Internal
 			public T Call() {
 				return Convert(Channel.Call<VaultPurchaseArguments, VaultPurchaseResult, PlayerIOError>(184, new VaultPurchaseArguments{
 					Provider = Provider,
-					ProviderArguments = identifier29.Convert(ProviderArguments),
+					ProviderArguments = DictionaryConverter.Convert(ProviderArguments),
 				}));
 			}
 			
@@ -792,7 +792,7 @@ namespace PlayerEvriVex.Internal
 					this.onSuccess = onSuccess;
 					Channel.Call<VaultPurchaseArguments, VaultPurchaseResult, PlayerIOError>(184, new VaultPurchaseArguments{
 						Provider = Provider,
-						ProviderArguments = identifier29.Convert(ProviderArguments),
+						ProviderArguments = DictionaryConverter.Convert(ProviderArguments),
 					}, success, onError);
 				}
 			}
@@ -919,7 +919,7 @@ namespace PlayerEvriVex.Internal
 		public class VaultIncreaseCaller {
 			private bool inUse;
 			
-			public identifier114 Channel;
+			public Channel Channel;
 			private Callback onSuccess;
 			
 			public string Key;

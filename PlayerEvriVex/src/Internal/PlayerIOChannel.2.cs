@@ -9,7 +9,7 @@ namespace PlayerEvriVex.Internal {
 	using ProtocolBuffer = ProtobufReader;
 	using Serializer = ProtobufSizeCalculator;
 	using InvalidProtocolBufferException = ProtobufException;
-	public abstract partial class identifier114 {
+	public abstract partial class Channel {
 		public partial class AchievementProgressAddOutput : IMessage {
 			public int CalculateSize(object sizeCacheId) {
 				// This is a reference comparison. Passing a new object forces a fresh calculation,
@@ -30,7 +30,7 @@ namespace PlayerEvriVex.Internal {
 		/// class only carries the achievement id and target progress and dispatches the request.
 		/// </summary>
 		public abstract class AwardProgressionProtoCaller<T> {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public string AchievementId;
@@ -209,7 +209,7 @@ namespace PlayerEvriVex.Internal {
 			}
 		}
 		public abstract class ProgressAchievementProtoCaller<T> {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public string AchievementId;
@@ -358,7 +358,7 @@ namespace PlayerEvriVex.Internal {
 			}
 		}
 		public abstract class SetProgressionProtoCaller<T> {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public string AchievementId;
@@ -488,7 +488,7 @@ namespace PlayerEvriVex.Internal {
 			}
 		}
 		public abstract class StartAchievementProtoCaller<T> {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public string AchievementId;
@@ -585,7 +585,7 @@ namespace PlayerEvriVex.Internal {
 			}
 		}
 		public abstract class GetAchievementsProtoCaller<T> {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public abstract T Convert(identifier527 output);
@@ -713,7 +713,7 @@ namespace PlayerEvriVex.Internal {
 			}
 		}
 		public abstract class GetStateForSegmentsProtoCaller<T> {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
 			public List<string> Segments;
@@ -827,7 +827,7 @@ namespace PlayerEvriVex.Internal {
 		/// only through the callback.
 		/// </summary>
 		public class TrackEnteredForSegmentsProtoCaller {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse;
 			/// <summary>
 			/// Here the callback takes no argument, because there is no converted result to pass

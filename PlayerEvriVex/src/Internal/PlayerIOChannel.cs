@@ -9,11 +9,11 @@ namespace PlayerEvriVex.Internal
 	using WireTypes = WireType;
 	using CodedOutputStream = ProtobufSizeCalculator;
 	using MessageErrors = ProtobufException;
-	using DatabaseObject = identifier114.identifier264;
-	using ObjectProperty = identifier114.identifier243;
-	using ValueObject = identifier114.identifier246;
-	using LockType = identifier114.identifier291;
-	public abstract partial class identifier114
+	using DatabaseObject = Channel.identifier264;
+	using ObjectProperty = Channel.identifier243;
+	using ValueObject = Channel.identifier246;
+	using LockType = Channel.identifier291;
+	public abstract partial class Channel
 	{
 		public partial class LoadObjectsRequest : IMessage
 		{
@@ -208,7 +208,7 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public abstract class LoadObjects<T>
 		{
-			public identifier114 Channel;
+			public Channel Channel;
 			
 			/// <summary>
 			/// inUse is set once and never cleared, even after success or error, so each instance
@@ -519,7 +519,7 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public abstract class UpdateObjects<T>
 		{
-			public identifier114 Channel;
+			public Channel Channel;
 			
 			private bool inUse = false;
 			private Callback<T> onSuccess;
@@ -671,7 +671,7 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public class TruncateData
 		{
-			public identifier114 Channel;
+			public Channel Channel;
 			
 			private bool inUse = false;
 			private Callback onSuccess;
@@ -876,7 +876,7 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public abstract class GetIndexRange<T>
 		{
-			public identifier114 Channel;
+			public Channel Channel;
 			
 			private bool inUse = false;
 			private Callback<T> onSuccess;

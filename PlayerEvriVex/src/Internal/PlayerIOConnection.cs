@@ -5,7 +5,7 @@ namespace PlayerEvriVex.Internal
 	using IInputStream = ProtobufReader;
 	using WireFormat = ProtobufSizeCalculator;
 	using InvalidProtocolBufferException = ProtobufException;
-	public abstract partial class identifier114
+	public abstract partial class Channel
 	{
         
         public partial class identifier643 : IMessage
@@ -233,7 +233,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public abstract class API_GetCaptchaImage<t_GetCaptchaImageResult>
         {
-            public identifier114 Channel;
+            public Channel Channel;
 
             private bool inUse = false;
             private Callback<t_GetCaptchaImageResult> onSuccess = null;
@@ -670,7 +670,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public abstract class API_RandomAccessToken<t_RandomAccessTokenResult>
 		{
-			public identifier114 Channel;
+			public Channel Channel;
 			
 			private bool inUse = false;
 			private Callback<t_RandomAccessTokenResult> onSuccess = null;
@@ -697,7 +697,7 @@ namespace PlayerEvriVex.Internal
                     PartnerId = PartnerId,
                     PlayerInsightSegments = PlayerInsightSegments,
                     ClientAPI = ClientAPI,
-                    ClientInfo = identifier29.Convert(ClientInfo)
+                    ClientInfo = DictionaryConverter.Convert(ClientInfo)
 				}));
 			}
 			
@@ -716,7 +716,7 @@ namespace PlayerEvriVex.Internal
                         PartnerId = PartnerId,
                         PlayerInsightSegments = PlayerInsightSegments,
                         ClientAPI = ClientAPI,
-                        ClientInfo = identifier29.Convert(ClientInfo)
+                        ClientInfo = DictionaryConverter.Convert(ClientInfo)
                     }, success, onError);
 				} else {
 					throw new System.Exception("Caller already in use");

@@ -9,7 +9,7 @@ namespace PlayerEvriVex.Internal
 	using MessageReader = ProtobufReader;
 	using FieldSize = ProtobufSizeCalculator;
 	using MessageFormat = ProtobufException;
-	public abstract partial class identifier114
+	public abstract partial class Channel
 	{
 		public abstract partial class identifier338<T> {
 			/// <summary>
@@ -376,7 +376,7 @@ namespace PlayerEvriVex.Internal
 		/// into T. Channel must be set before either Call or CallAsync runs.
 		/// </summary>
 		public abstract class GetVault<T> {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse = false;
 			private Callback<T> onSuccess;
 			public string LastVersion;
@@ -515,7 +515,7 @@ namespace PlayerEvriVex.Internal
 		/// so changing it before serialisation changes what is sent.
 		/// </summary>
 		public abstract class GetVaultItems<T> {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse = false;
 			private Callback<T> onSuccess;
 			public List<string> Ids;
@@ -656,7 +656,7 @@ namespace PlayerEvriVex.Internal
 		/// The output carries the resulting VaultContents.
 		/// </summary>
 		public abstract class AddCoins<T> {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse = false;
 			private Callback<T> onSuccess;
 			public uint Amount;
@@ -798,7 +798,7 @@ namespace PlayerEvriVex.Internal
 		/// other callers.
 		/// </summary>
 		public abstract class AddItem<T> {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse = false;
 			private Callback<T> onSuccess;
 			public uint Amount;

@@ -8,8 +8,8 @@ namespace PlayerEvriVex.Internal
     class RemoteErrorLog : ErrorLog
     {
         string source;
-        identifier114 channel;
-        public RemoteErrorLog(identifier114 channel, string source)
+        Channel channel;
+        public RemoteErrorLog(Channel channel, string source)
         {
 			this.channel = channel;
             this.source = source;

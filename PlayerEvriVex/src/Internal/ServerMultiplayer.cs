@@ -11,10 +11,10 @@ namespace PlayerEvriVex.Internal
     /// </summary>
     class ServerMultiplayer : Multiplayer
     {
-        identifier114 channel;
+        Channel channel;
         Action<string> debugChannel = null;
 
-        public ServerMultiplayer(identifier114 channel)
+        public ServerMultiplayer(Channel channel)
         {
             this.channel = channel;
         }
@@ -67,7 +67,7 @@ namespace PlayerEvriVex.Internal
 		/// Blocks until connect reports back. The callbacks go through QueueRunner, so calling this
 		/// on the thread that runs that queue would wait forever.
 		/// </summary>
-		private Connection syncConnect(List<identifier114.RoomEndpoint> endpoints, string joinKey, Dictionary<string, string> joinData)
+		private Connection syncConnect(List<Channel.RoomEndpoint> endpoints, string joinKey, Dictionary<string, string> joinData)
         {
 			ManualResetEvent evt = new ManualResetEvent(false);
 			PlayerIOError resultError = null;
@@ -101,7 +101,7 @@ namespace PlayerEvriVex.Internal
         /// Tries each endpoint in turn, starting at index 0. An empty list throws on the first
         /// access.
         /// </summary>
-        private void connect(List<identifier114.RoomEndpoint> endpoints, string joinKey, Dictionary<string, string> joinData, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback)
+        private void connect(List<Channel.RoomEndpoint> endpoints, string joinKey, Dictionary<string, string> joinData, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback)
         {
             if (this.debugChannel != null)
             {
@@ -150,20 +150,20 @@ namespace PlayerEvriVex.Internal
 			QueueRunner.Enqueue(new QueueRunner.CallbackItem<T> { Callback = callback, Value = value }, true);
 		}
 
-        private List<identifier114.RoomEndpoint> filterEndpoints(List<identifier114.RoomEndpoint> endpoints)
+        private List<Channel.RoomEndpoint> filterEndpoints(List<Channel.RoomEndpoint> endpoints)
         {
 			// A development server replaces every endpoint the server gave.
 			if (DevelopmentServer != null)
             {
-				endpoints = new List<identifier114.RoomEndpoint>();
-				endpoints.Add(new identifier114.RoomEndpoint{ Address = DevelopmentServer.Address, Port = DevelopmentServer.Port});
+				endpoints = new List<Channel.RoomEndpoint>();
+				endpoints.Add(new Channel.RoomEndpoint{ Address = DevelopmentServer.Address, Port = DevelopmentServer.Port});
             }
 			else if (Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork)
 			{
 
-				List<identifier114.RoomEndpoint> filteredList = new List<identifier114.RoomEndpoint>();
+				List<Channel.RoomEndpoint> filteredList = new List<Channel.RoomEndpoint>();
 
-				foreach (identifier114.RoomEndpoint endpoint in endpoints)
+				foreach (Channel.RoomEndpoint endpoint in endpoints)
 				{
 					if (endpoint.Port >= 1024)
 					{

@@ -5,13 +5,13 @@ namespace PlayerEvriVex.Internal
 {
 	internal class identifier105 : YahooRelations
 	{
-		internal identifier114 Channel;
+		internal Channel Channel;
 		private identifier96 yahoo;
 		private YahooProfile[] friends;
 		private Dictionary<string, bool> friendLookup;
 		private Dictionary<string, bool> blockedLookup;
 
-		public identifier105(identifier114 channel, identifier96 yahoo)
+		public identifier105(Channel channel, identifier96 yahoo)
 		{
 			Channel = channel;
 			this.yahoo = yahoo;
@@ -21,9 +21,9 @@ namespace PlayerEvriVex.Internal
 		/// Replaces friends and both lookups with the contents of one refresh. Until this first
 		/// runs, the members below throw YahooNotLoaded.
 		/// </summary>
-		internal void Refreshed(identifier114.identifier790 content)
+		internal void Refreshed(Channel.identifier790 content)
 		{
-			friends = identifier111.ConvertToArray(content.identifier792, delegate(identifier114.identifier794 f) {
+			friends = identifier111.ConvertToArray(content.identifier792, delegate(Channel.identifier794 f) {
 				return new identifier959(f);
 			});
 

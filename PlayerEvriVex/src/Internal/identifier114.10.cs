@@ -5,19 +5,19 @@ namespace PlayerEvriVex.Internal
 {
 	/// <summary>
 	/// The channel's transport members: each remote method is called by its number with a request message and
-	/// answered with a response message or an error. A transport subclass (identifier806) carries the calls.
+	/// answered with a response message or an error. A transport subclass (UnityChannel) carries the calls.
 	/// </summary>
-	public abstract partial class identifier114
+	public abstract partial class Channel
 	{
 		/// <summary>
 		/// The endpoint URL the method numbers are appended to.
 		/// </summary>
-		protected string identifier116;
+		protected string endpointUrl;
 
 		/// <summary>
 		/// The player token, sent with every call once known.
 		/// </summary>
-		public abstract string identifier115 { get; set; }
+		public abstract string PlayerToken { get; set; }
 
 		public abstract O Call<A, O, E>(int method, A args) where A : IProtobufMessage, new() where O : IProtobufMessage, new() where E : Exception;
 

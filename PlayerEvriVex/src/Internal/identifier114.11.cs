@@ -1,5 +1,5 @@
 namespace PlayerEvriVex.Internal {
-    public abstract partial class identifier114 {
+    public abstract partial class Channel {
         /// <summary>
         /// Fields of the request of call 311: the events it sends.
         /// </summary>
@@ -10,7 +10,7 @@ namespace PlayerEvriVex.Internal {
         }
 
         /// <summary>
-        /// Reading and sizing half of the message whose fields and writing half are in identifier115.identifier169.cs.
+        /// Reading and sizing half of the message whose fields and writing half are in PlayerToken.identifier169.cs.
         /// </summary>
         public partial class identifier271 {
             public void Deserialize(ProtobufReader reader) {
@@ -70,7 +70,7 @@ namespace PlayerEvriVex.Internal {
         }
 
         /// <summary>
-        /// Size cache of the (empty) reply of call 203, whose methods are in identifier114.4.cs.
+        /// Size cache of the (empty) reply of call 203, whose methods are in Channel.4.cs.
         /// </summary>
         public partial class identifier405 {
             private object cachedSizeId;

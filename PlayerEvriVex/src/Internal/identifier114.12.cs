@@ -6,26 +6,26 @@ namespace PlayerEvriVex.Internal
 	/// The room, error-log and save calls in the form the Multiplayer, ErrorLog and BigDB implementations call
 	/// them: each builds the request of its method number from the arguments and unwraps the reply.
 	/// </summary>
-	public abstract partial class identifier114
+	public abstract partial class Channel
 	{
 		public void CreateRoom(string roomId, string roomType, bool visible, Dictionary<string, string> roomData, bool isDevRoom, Callback<string> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<CreateRoomInput, CreateRoomOutput, PlayerIOError>(21, new CreateRoomInput { RoomId = roomId, RoomType = roomType, Visible = visible, RoomData = identifier29.Convert(roomData), IsDevRoom = isDevRoom }, onSuccess == null ? (Callback<CreateRoomOutput>)null : output => onSuccess(output.RoomId), onError);
+			Call<CreateRoomInput, CreateRoomOutput, PlayerIOError>(21, new CreateRoomInput { RoomId = roomId, RoomType = roomType, Visible = visible, RoomData = DictionaryConverter.Convert(roomData), IsDevRoom = isDevRoom }, onSuccess == null ? (Callback<CreateRoomOutput>)null : output => onSuccess(output.RoomId), onError);
 		}
 
 		public void JoinRoom(string roomId, Dictionary<string, string> joinData, bool isDevRoom, Callback<JoinRoomOutput> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<JoinRoomInput, JoinRoomOutput, PlayerIOError>(24, new JoinRoomInput { RoomId = roomId, JoinData = identifier29.Convert(joinData), IsDevRoom = isDevRoom }, onSuccess, onError);
+			Call<JoinRoomInput, JoinRoomOutput, PlayerIOError>(24, new JoinRoomInput { RoomId = roomId, JoinData = DictionaryConverter.Convert(joinData), IsDevRoom = isDevRoom }, onSuccess, onError);
 		}
 
 		public void CreateJoinRoom(string roomId, string roomType, bool visible, Dictionary<string, string> roomData, Dictionary<string, string> joinData, bool isDevRoom, Callback<CreateJoinOutput> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<CreateJoinInput, CreateJoinOutput, PlayerIOError>(27, new CreateJoinInput { RoomId = roomId, RoomType = roomType, Visible = visible, RoomData = identifier29.Convert(roomData), JoinData = identifier29.Convert(joinData), IsDevRoom = isDevRoom }, onSuccess, onError);
+			Call<CreateJoinInput, CreateJoinOutput, PlayerIOError>(27, new CreateJoinInput { RoomId = roomId, RoomType = roomType, Visible = visible, RoomData = DictionaryConverter.Convert(roomData), JoinData = DictionaryConverter.Convert(joinData), IsDevRoom = isDevRoom }, onSuccess, onError);
 		}
 
 		public void ListRooms(string roomType, Dictionary<string, string> searchCriteria, int resultLimit, int resultOffset, bool onlyDevRooms, Callback<RoomInfo[]> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier202, identifier208, PlayerIOError>(30, new identifier202 { identifier203 = roomType, identifier204 = identifier29.Convert(searchCriteria), identifier205 = resultLimit, identifier206 = resultOffset, identifier207 = onlyDevRooms }, onSuccess == null ? (Callback<identifier208>)null : output => onSuccess(toRoomInfos(output.identifier209)), onError);
+			Call<identifier202, identifier208, PlayerIOError>(30, new identifier202 { identifier203 = roomType, identifier204 = DictionaryConverter.Convert(searchCriteria), identifier205 = resultLimit, identifier206 = resultOffset, identifier207 = onlyDevRooms }, onSuccess == null ? (Callback<identifier208>)null : output => onSuccess(toRoomInfos(output.identifier209)), onError);
 		}
 
 		static RoomInfo[] toRoomInfos(List<identifier210> rooms)
@@ -34,14 +34,14 @@ namespace PlayerEvriVex.Internal
 			RoomInfo[] infos = new RoomInfo[rooms.Count];
 			for (int i = 0; i < rooms.Count; i++)
 			{
-				infos[i] = new RoomInfo(rooms[i].identifier211, rooms[i].identifier212, rooms[i].identifier213, identifier29.Convert(rooms[i].identifier214));
+				infos[i] = new RoomInfo(rooms[i].identifier211, rooms[i].identifier212, rooms[i].identifier213, DictionaryConverter.Convert(rooms[i].identifier214));
 			}
 			return infos;
 		}
 
 		public void WriteError(string source, string error, string details, string stacktrace, Dictionary<string, string> extraData, Callback onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier222, identifier228, PlayerIOError>(50, new identifier222 { identifier223 = source, identifier224 = error, identifier225 = details, identifier226 = stacktrace, identifier227 = identifier29.Convert(extraData) }, onSuccess == null ? (Callback<identifier228>)null : output => onSuccess(), onError);
+			Call<identifier222, identifier228, PlayerIOError>(50, new identifier222 { identifier223 = source, identifier224 = error, identifier225 = details, identifier226 = stacktrace, identifier227 = DictionaryConverter.Convert(extraData) }, onSuccess == null ? (Callback<identifier228>)null : output => onSuccess(), onError);
 		}
 		public void SaveObjectChanges(identifier291 lockType, List<Changeset> changesets, bool createIfMissing, Callback<List<string>> onSuccess, Callback<PlayerIOError> onError)
 		{

@@ -2,7 +2,7 @@ using PlayerEvriVex.Internal;
 
 namespace PlayerEvriVex.Internal
 {
-    public abstract partial class identifier114
+    public abstract partial class Channel
     {
         public partial class identifier202 : IProtobufMessage
         {
@@ -86,8 +86,8 @@ namespace PlayerEvriVex.Internal
                                 // The list is created lazily, so a message with no entries leaves
                                 // it null rather than empty. Callers must handle null.
                                 if (identifier204 == null)
-                                    identifier204 = new System.Collections.Generic.List<identifier114.identifier126>();
-                                identifier204.Add(reader.ReadMessage<identifier114.identifier126>(new identifier114.identifier126()));
+                                    identifier204 = new System.Collections.Generic.List<Channel.identifier126>();
+                                identifier204.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
                                 continue;
                             }
                             else
@@ -171,9 +171,9 @@ namespace PlayerEvriVex.Internal
         {
             private object cachedSizeId;
             private int cachedSize;
-            private System.Collections.Generic.List<identifier114.identifier210> rooms;
+            private System.Collections.Generic.List<Channel.identifier210> rooms;
 
-            public System.Collections.Generic.List<identifier114.identifier210> identifier209
+            public System.Collections.Generic.List<Channel.identifier210> identifier209
             {
                 get {
                     return rooms;
@@ -215,8 +215,8 @@ namespace PlayerEvriVex.Internal
                                 // Entries are appended in wire order, so the room order the sender
                                 // chose is kept.
                                 if (identifier209 == null)
-                                    identifier209 = new System.Collections.Generic.List<identifier114.identifier210>();
-                                identifier209.Add(reader.ReadMessage<identifier114.identifier210>(new identifier114.identifier210()));
+                                    identifier209 = new System.Collections.Generic.List<Channel.identifier210>();
+                                identifier209.Add(reader.ReadMessage<Channel.identifier210>(new Channel.identifier210()));
                                 continue;
                             }
                             else
@@ -258,7 +258,7 @@ namespace PlayerEvriVex.Internal
             private string id;
             private string roomType;
             private int onlineUsers;
-            private System.Collections.Generic.List<identifier114.identifier126> roomData;
+            private System.Collections.Generic.List<Channel.identifier126> roomData;
 
             public string identifier211
             {
@@ -278,7 +278,7 @@ namespace PlayerEvriVex.Internal
                 set { onlineUsers = value; }
             }
 
-            public System.Collections.Generic.List<identifier114.identifier126> identifier214
+            public System.Collections.Generic.List<Channel.identifier126> identifier214
             {
                 get { return roomData; }
                 set { roomData = value; }
@@ -352,8 +352,8 @@ namespace PlayerEvriVex.Internal
                             if (wireType == WireType.LengthDelimited)
                             {
                                 if (identifier214 == null)
-                                    identifier214 = new System.Collections.Generic.List<identifier114.identifier126>();
-                                identifier214.Add(reader.ReadMessage<identifier114.identifier126>(new identifier114.identifier126()));
+                                    identifier214 = new System.Collections.Generic.List<Channel.identifier126>();
+                                identifier214.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
                                 continue;
                             }
                             else
@@ -402,7 +402,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public abstract class identifier215<T>
         {
-            public Internal.identifier114 Channel;
+            public Internal.Channel Channel;
             bool inUse;
             Callback<T> onSuccess;
 
@@ -416,7 +416,7 @@ namespace PlayerEvriVex.Internal
             {
             }
 
-            public abstract T Convert(Internal.identifier114.identifier208 output);
+            public abstract T Convert(Internal.Channel.identifier208 output);
 
             /// <summary>
             /// Blocking form. The request is built fresh from the public fields, so later changes
@@ -425,17 +425,17 @@ namespace PlayerEvriVex.Internal
             /// </summary>
             public T Call()
             {
-                identifier114.identifier202 input = new identifier114.identifier202();
+                Channel.identifier202 input = new Channel.identifier202();
                 input.identifier203 = RoomType;
-                input.identifier204 = identifier29.Convert(SearchCriteria);
+                input.identifier204 = DictionaryConverter.Convert(SearchCriteria);
                 input.identifier205 = ResultLimit;
                 input.identifier206 = ResultOffset;
                 input.identifier207 = OnlyDevRooms;
-                identifier114.identifier208 output;
+                Channel.identifier208 output;
                 // Operation code 30 must match what the server expects for this request and reply
                 // pair. Sending a different code with these types would lead the server to decode
                 // the wrong message.
-                output = Channel.Call<identifier114.identifier202, identifier114.identifier208, PlayerIOError>(30, input);
+                output = Channel.Call<Channel.identifier202, Channel.identifier208, PlayerIOError>(30, input);
                 T output_;
                 output_ = Convert(output);
                 return output_;
@@ -454,21 +454,21 @@ namespace PlayerEvriVex.Internal
                 // receives the reply message. That is another reason an instance cannot serve two
                 // async calls.
                 this.onSuccess = onSuccess;
-                Channel.Call<identifier114.identifier202, identifier114.identifier208, PlayerIOError>(30, new identifier114.identifier202
+                Channel.Call<Channel.identifier202, Channel.identifier208, PlayerIOError>(30, new Channel.identifier202
                 {
                     identifier203 = RoomType,
-                    identifier204 = identifier29.Convert(SearchCriteria),
+                    identifier204 = DictionaryConverter.Convert(SearchCriteria),
                     identifier205 = ResultLimit,
                     identifier206 = ResultOffset,
                     identifier207 = OnlyDevRooms
-                }, new Callback<identifier114.identifier208>(success), onError);
+                }, new Callback<Channel.identifier208>(success), onError);
             }
 
             /// <summary>
             /// Converts before calling back. If Convert throws, onSuccess is never reached. A null
             /// onSuccess still runs Convert and then discards the result.
             /// </summary>
-            void success(identifier114.identifier208 output)
+            void success(Channel.identifier208 output)
             {
                 T output_ = Convert(output);
                 if (onSuccess != null)
@@ -633,7 +633,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public class identifier221
         {
-            public Internal.identifier114 Channel;
+            public Internal.Channel Channel;
             bool inUse;
             Callback onSuccess;
 
@@ -646,13 +646,13 @@ namespace PlayerEvriVex.Internal
             }
             public void Call()
             {
-                identifier114.identifier216 input = new identifier114.identifier216();
+                Channel.identifier216 input = new Channel.identifier216();
                 input.identifier217 = ExtendedRoomId;
                 input.identifier218 = NewPlayerCount;
                 input.identifier219 = Closed;
                 // The empty reply is discarded. Failures surface through the channel as
                 // PlayerIOError, not through a return value.
-                Channel.Call<identifier114.identifier216, identifier114.identifier220, PlayerIOError>(40, input);
+                Channel.Call<Channel.identifier216, Channel.identifier220, PlayerIOError>(40, input);
             }
             /// <summary>
             /// Same rule as the listing caller: one async call per instance, because inUse is never
@@ -664,19 +664,19 @@ namespace PlayerEvriVex.Internal
                     throw new System.Exception("Caller already in use");
                 inUse = true;
                 this.onSuccess = onSuccess;
-                Channel.Call<identifier114.identifier216, identifier114.identifier220, PlayerIOError>(40, new identifier114.identifier216
+                Channel.Call<Channel.identifier216, Channel.identifier220, PlayerIOError>(40, new Channel.identifier216
                 {
                     identifier217 = ExtendedRoomId,
                     identifier218 = NewPlayerCount,
                     identifier219 = Closed
-                }, new Callback<identifier114.identifier220>(success), onError);
+                }, new Callback<Channel.identifier220>(success), onError);
             }
 
             /// <summary>
             /// The reply carries no data, so success only signals completion and ignores its
             /// argument.
             /// </summary>
-            void success(identifier114.identifier220 output)
+            void success(Channel.identifier220 output)
             {
                 if (onSuccess != null)
                     onSuccess();
@@ -694,7 +694,7 @@ namespace PlayerEvriVex.Internal
             private string error;
             private string details;
             private string stacktrace;
-            private System.Collections.Generic.List<identifier114.identifier126> extraData;
+            private System.Collections.Generic.List<Channel.identifier126> extraData;
 
             public string identifier223
             {
@@ -720,7 +720,7 @@ namespace PlayerEvriVex.Internal
                 set { stacktrace = value; }
             }
 
-            public System.Collections.Generic.List<identifier114.identifier126> identifier227
+            public System.Collections.Generic.List<Channel.identifier126> identifier227
             {
                 get { return extraData; }
                 set { extraData = value; }
@@ -807,8 +807,8 @@ namespace PlayerEvriVex.Internal
                             if (wireType == WireType.LengthDelimited)
                             {
                                 if (identifier227 == null)
-                                    identifier227 = new System.Collections.Generic.List<identifier114.identifier126>();
-                                identifier227.Add(reader.ReadMessage<identifier114.identifier126>(new identifier114.identifier126()));
+                                    identifier227 = new System.Collections.Generic.List<Channel.identifier126>();
+                                identifier227.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
                                 continue;
                             }
                             else
@@ -890,7 +890,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public class identifier229
         {
-            public identifier114 Channel;
+            public Channel Channel;
             bool inUse;
             Callback onSuccess;
 
@@ -905,15 +905,15 @@ namespace PlayerEvriVex.Internal
             }
             public void Call()
             {
-                identifier114.identifier222 input = new identifier114.identifier222();
+                Channel.identifier222 input = new Channel.identifier222();
                 input.identifier223 = Source;
                 input.identifier224 = Error;
                 input.identifier225 = Details;
                 input.identifier226 = Stacktrace;
-                input.identifier227 = identifier29.Convert(ExtraData);
+                input.identifier227 = DictionaryConverter.Convert(ExtraData);
                 // Blocking. Any error the channel raises comes through here, so a failure to
                 // report an error must not be fed back into another report without some guard.
-                Channel.Call<identifier114.identifier222, identifier114.identifier228, PlayerIOError>(50, input);
+                Channel.Call<Channel.identifier222, Channel.identifier228, PlayerIOError>(50, input);
             }
             /// <summary>
             /// One async call per instance, as with the other callers.
@@ -924,17 +924,17 @@ namespace PlayerEvriVex.Internal
                     throw new System.Exception("Caller already in use");
                 inUse = true;
                 this.onSuccess = onSuccess;
-                Channel.Call<identifier114.identifier222, identifier114.identifier228, PlayerIOError>(50, new identifier114.identifier222
+                Channel.Call<Channel.identifier222, Channel.identifier228, PlayerIOError>(50, new Channel.identifier222
                 {
                     identifier223 = Source,
                     identifier224 = Error,
                     identifier225 = Details,
                     identifier226 = Stacktrace,
-                    identifier227 = identifier29.Convert(ExtraData)
-                }, new Callback<identifier114.identifier228>(success), onError);
+                    identifier227 = DictionaryConverter.Convert(ExtraData)
+                }, new Callback<Channel.identifier228>(success), onError);
             }
 
-            void success(identifier114.identifier228 output)
+            void success(Channel.identifier228 output)
             {
                 if (onSuccess != null)
                     onSuccess();
@@ -950,7 +950,7 @@ namespace PlayerEvriVex.Internal
             private int cachedSize;
             private string extendedRoomId;
             private int visible;
-            private System.Collections.Generic.List<identifier114.identifier126> roomData;
+            private System.Collections.Generic.List<Channel.identifier126> roomData;
 
             public string identifier231
             {
@@ -964,7 +964,7 @@ namespace PlayerEvriVex.Internal
                 set { visible = value; }
             }
 
-            public System.Collections.Generic.List<identifier114.identifier126> identifier233
+            public System.Collections.Generic.List<Channel.identifier126> identifier233
             {
                 get { return roomData; }
                 set { roomData = value; }
@@ -1026,8 +1026,8 @@ namespace PlayerEvriVex.Internal
                             if (wireType == WireType.LengthDelimited)
                             {
                                 if (identifier233 == null)
-                                    identifier233 = new System.Collections.Generic.List<identifier114.identifier126>();
-                                identifier233.Add(reader.ReadMessage<identifier114.identifier126>(new identifier114.identifier126()));
+                                    identifier233 = new System.Collections.Generic.List<Channel.identifier126>();
+                                identifier233.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
                                 continue;
                             }
                             else
@@ -1106,7 +1106,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public class identifier235
         {
-            public identifier114 Channel;
+            public Channel Channel;
             bool inUse;
             Callback onSuccess;
 
@@ -1119,13 +1119,13 @@ namespace PlayerEvriVex.Internal
             }
             public void Call()
             {
-                identifier114.identifier230 input = new identifier114.identifier230();
+                Channel.identifier230 input = new Channel.identifier230();
                 input.identifier231 = ExtendedRoomId;
                 input.identifier232 = Visible;
-                input.identifier233 = identifier29.Convert(RoomData);
+                input.identifier233 = DictionaryConverter.Convert(RoomData);
                 // Code 53 pairs this request type with the empty reply type. Both must change
                 // together with the server.
-                Channel.Call<identifier114.identifier230, identifier114.identifier234, PlayerIOError>(53, input);
+                Channel.Call<Channel.identifier230, Channel.identifier234, PlayerIOError>(53, input);
             }
             /// <summary>
             /// One async call per instance, because inUse is never cleared.
@@ -1136,15 +1136,15 @@ namespace PlayerEvriVex.Internal
                     throw new System.Exception("Caller already in use");
                 inUse = true;
                 this.onSuccess = onSuccess;
-                Channel.Call<identifier114.identifier230, identifier114.identifier234, PlayerIOError>(53, new identifier114.identifier230
+                Channel.Call<Channel.identifier230, Channel.identifier234, PlayerIOError>(53, new Channel.identifier230
                 {
                     identifier231 = ExtendedRoomId,
                     identifier232 = Visible,
-                    identifier233 = identifier29.Convert(RoomData)
-                }, new Callback<identifier114.identifier234>(success), onError);
+                    identifier233 = DictionaryConverter.Convert(RoomData)
+                }, new Callback<Channel.identifier234>(success), onError);
             }
 
-            void success(identifier114.identifier234 output)
+            void success(Channel.identifier234 output)
             {
                 if (onSuccess != null)
                     onSuccess();
@@ -1154,10 +1154,10 @@ namespace PlayerEvriVex.Internal
         {
             private object cachedSizeId;
             private int cachedSize;
-            private System.Collections.Generic.List<identifier114.identifier239> entries;
+            private System.Collections.Generic.List<Channel.identifier239> entries;
             private bool flag;
 
-            public System.Collections.Generic.List<identifier114.identifier239> identifier237
+            public System.Collections.Generic.List<Channel.identifier239> identifier237
             {
                 get { return entries; }
                 set { entries = value; }

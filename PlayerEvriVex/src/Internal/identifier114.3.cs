@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal
 {
-    public abstract partial class identifier114
+    public abstract partial class Channel
     {
         /// <summary>
         /// Request for reading records from a table through an index between a start and a stop
@@ -26,14 +26,14 @@ namespace PlayerEvriVex.Internal
                 set { index = value; }
             }
 
-            private System.Collections.Generic.List<identifier114.identifier246> startIndexValue;
-            public System.Collections.Generic.List<identifier114.identifier246> identifier308 {
+            private System.Collections.Generic.List<Channel.identifier246> startIndexValue;
+            public System.Collections.Generic.List<Channel.identifier246> identifier308 {
                 get { return startIndexValue; }
                 set { startIndexValue = value; }
             }
 
-            private System.Collections.Generic.List<identifier114.identifier246> stopIndexValue;
-            public System.Collections.Generic.List<identifier114.identifier246> identifier309 {
+            private System.Collections.Generic.List<Channel.identifier246> stopIndexValue;
+            public System.Collections.Generic.List<Channel.identifier246> identifier309 {
                 get { return stopIndexValue; }
                 set { stopIndexValue = value; }
             }
@@ -61,10 +61,10 @@ namespace PlayerEvriVex.Internal
                 // block; null elements are dropped, so a list holding only nulls writes nothing
                 // and reads back as a null list.
                 if (this.identifier308 != null && this.identifier308.Count > 0) {
-                    System.Collections.Generic.IEnumerator<identifier114.identifier246> e = this.identifier308.GetEnumerator();
-                    identifier114.identifier246 startValue;
+                    System.Collections.Generic.IEnumerator<Channel.identifier246> e = this.identifier308.GetEnumerator();
+                    Channel.identifier246 startValue;
                     while (e.MoveNext()) {
-                        startValue = ((identifier114.identifier246)e.Current);
+                        startValue = ((Channel.identifier246)e.Current);
                         if ((startValue != null)) {
                             writer.WriteTag(3, WireType.LengthDelimited);
                             writer.WriteMessage(startValue, sizeCacheId);
@@ -72,10 +72,10 @@ namespace PlayerEvriVex.Internal
                     }
                 }
                 if (this.identifier309 != null && this.identifier309.Count > 0) {
-                    System.Collections.Generic.IEnumerator<identifier114.identifier246> e2 = this.identifier309.GetEnumerator();
-                    identifier114.identifier246 stopValue;
+                    System.Collections.Generic.IEnumerator<Channel.identifier246> e2 = this.identifier309.GetEnumerator();
+                    Channel.identifier246 stopValue;
                     while (e2.MoveNext()) {
-                        stopValue = ((identifier114.identifier246)e2.Current);
+                        stopValue = ((Channel.identifier246)e2.Current);
                         if ((stopValue != null)) {
                             writer.WriteTag(4, WireType.LengthDelimited);
                             writer.WriteMessage(stopValue, sizeCacheId);
@@ -118,18 +118,18 @@ namespace PlayerEvriVex.Internal
                             throw new ProtobufException.InvalidProtobufStream(3, "StartIndexValue");
                         }
                         if ((null == this.identifier308)) {
-                            this.identifier308 = new System.Collections.Generic.List<identifier114.identifier246>();
+                            this.identifier308 = new System.Collections.Generic.List<Channel.identifier246>();
                         }
-                        this.identifier308.Add(reader.ReadMessage<identifier114.identifier246>(new identifier114.identifier246()));
+                        this.identifier308.Add(reader.ReadMessage<Channel.identifier246>(new Channel.identifier246()));
                         break;
                     case 4:
                         if ((WireType.LengthDelimited != wireType)) {
                             throw new ProtobufException.InvalidProtobufStream(4, "StopIndexValue");
                         }
                         if ((null == this.identifier309)) {
-                            this.identifier309 = new System.Collections.Generic.List<identifier114.identifier246>();
+                            this.identifier309 = new System.Collections.Generic.List<Channel.identifier246>();
                         }
-                        this.identifier309.Add(reader.ReadMessage<identifier114.identifier246>(new identifier114.identifier246()));
+                        this.identifier309.Add(reader.ReadMessage<Channel.identifier246>(new Channel.identifier246()));
                         break;
                     case 5:
                         if ((WireType.Varint != wireType)) {
@@ -161,14 +161,14 @@ namespace PlayerEvriVex.Internal
                     size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(this.identifier307)));
                 }
                 if (this.identifier308 != null && this.identifier308.Count > 0) {
-                    foreach (identifier114.identifier246 startValue in this.identifier308) {
+                    foreach (Channel.identifier246 startValue in this.identifier308) {
                         if ((null != startValue)) {
                             size = (size + (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(startValue, sizeCacheId)));
                         }
                     }
                 }
                 if (this.identifier309 != null && this.identifier309.Count > 0) {
-                    foreach (identifier114.identifier246 stopValue in this.identifier309) {
+                    foreach (Channel.identifier246 stopValue in this.identifier309) {
                         if ((null != stopValue)) {
                             size = (size + (ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetMessageSize(stopValue, sizeCacheId)));
                         }
@@ -193,8 +193,8 @@ namespace PlayerEvriVex.Internal
         public class identifier311 : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
-            private System.Collections.Generic.List<identifier114.identifier264> objects;
-            public System.Collections.Generic.List<identifier114.identifier264> identifier312 {
+            private System.Collections.Generic.List<Channel.identifier264> objects;
+            public System.Collections.Generic.List<Channel.identifier264> identifier312 {
                 get { return objects; }
                 set { objects = value; }
             }
@@ -202,10 +202,10 @@ namespace PlayerEvriVex.Internal
 		    public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 		if ((this.identifier312 != null)) {
 			if ((0 < this.identifier312.Count)) {
-				System.Collections.Generic.IEnumerator<identifier114.identifier264> e = this.identifier312.GetEnumerator();
-				identifier114.identifier264 obj;
+				System.Collections.Generic.IEnumerator<Channel.identifier264> e = this.identifier312.GetEnumerator();
+				Channel.identifier264 obj;
 				while (e.MoveNext()) {
-					obj = ((identifier114.identifier264)(e.Current));
+					obj = ((Channel.identifier264)(e.Current));
 					if ((null != obj)) {
 						writer.WriteTag(1, WireType.LengthDelimited);
 						writer.WriteMessage(obj, sizeCacheId);
@@ -226,11 +226,11 @@ namespace PlayerEvriVex.Internal
 					throw new ProtobufException.InvalidProtobufStream(1, "Objects");
 				}
 				if ((null == this.identifier312)) {
-					this.identifier312 = new System.Collections.Generic.List<identifier114.identifier264>();
+					this.identifier312 = new System.Collections.Generic.List<Channel.identifier264>();
 				}
 				// A fresh element is created for every entry, so entries never share state with
 				// each other.
-				this.identifier312.Add(reader.ReadMessage<identifier114.identifier264>(new identifier114.identifier264()));
+				this.identifier312.Add(reader.ReadMessage<Channel.identifier264>(new Channel.identifier264()));
 			} else {
 				reader.Skip(num, wireType);
 			}
@@ -245,10 +245,10 @@ namespace PlayerEvriVex.Internal
             int size = 0;
             if ((this.identifier312 != null)) {
                 if ((0 < this.identifier312.Count)) {
-                    System.Collections.Generic.IEnumerator<identifier114.identifier264> e = this.identifier312.GetEnumerator();
-                    identifier114.identifier264 obj;
+                    System.Collections.Generic.IEnumerator<Channel.identifier264> e = this.identifier312.GetEnumerator();
+                    Channel.identifier264 obj;
                     while (e.MoveNext()) {
-                        obj = ((identifier114.identifier264)(e.Current));
+                        obj = ((Channel.identifier264)(e.Current));
                         if ((null != obj)) {
                             size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(obj, sizeCacheId)));
                         }
@@ -267,27 +267,27 @@ namespace PlayerEvriVex.Internal
 		/// raw reply into the result type.
 		/// </summary>
 		public abstract class identifier313<T> {
-            public identifier114 Channel;
+            public Channel Channel;
             bool inUse;
             Callback<T> onSuccess;
             public string Table;
 
             public string Index;
 
-            public System.Collections.Generic.List<identifier114.identifier246> StartIndexValue;
+            public System.Collections.Generic.List<Channel.identifier246> StartIndexValue;
 
-            public System.Collections.Generic.List<identifier114.identifier246> StopIndexValue;
+            public System.Collections.Generic.List<Channel.identifier246> StopIndexValue;
 
             public int Limit;
 
-            public abstract T Convert(identifier114.identifier311 output);
+            public abstract T Convert(Channel.identifier311 output);
 
             /// <summary>
             /// Blocks until the reply arrives; the inUse guard is not checked here, so this form
             /// may be called repeatedly.
             /// </summary>
             public T Call() {
-                return Convert(Channel.Call<identifier114.identifier305, identifier114.identifier311, PlayerIOError>(97, new identifier114.identifier305() {
+                return Convert(Channel.Call<Channel.identifier305, Channel.identifier311, PlayerIOError>(97, new Channel.identifier305() {
                     identifier306 = Table,
                     identifier307 = Index,
                     identifier308 = StartIndexValue,
@@ -306,7 +306,7 @@ namespace PlayerEvriVex.Internal
 
                 // The request is built from the public fields at the moment of the call, so
                 // changes made to them afterwards do not affect the call in flight.
-                Channel.Call<identifier114.identifier305, identifier114.identifier311, PlayerIOError>(97, new identifier114.identifier305() {
+                Channel.Call<Channel.identifier305, Channel.identifier311, PlayerIOError>(97, new Channel.identifier305() {
                         identifier306 = Table,
                         identifier307 = Index,
                         identifier308 = StartIndexValue,
@@ -319,7 +319,7 @@ namespace PlayerEvriVex.Internal
             /// Convert runs even when no success callback was given, so any work it does happens
             /// regardless.
             /// </summary>
-            void success(identifier114.identifier311 output) {
+            void success(Channel.identifier311 output) {
                 T rv = Convert(output);
                 if (onSuccess != null)
                     onSuccess(rv);
@@ -345,14 +345,14 @@ namespace PlayerEvriVex.Internal
                 set { index = value; }
             }
 
-            private System.Collections.Generic.List<identifier114.identifier246> startIndexValue;
-            public System.Collections.Generic.List<identifier114.identifier246> identifier317 {
+            private System.Collections.Generic.List<Channel.identifier246> startIndexValue;
+            public System.Collections.Generic.List<Channel.identifier246> identifier317 {
                 get { return startIndexValue; }
                 set { startIndexValue = value; }
             }
 
-            private System.Collections.Generic.List<identifier114.identifier246> stopIndexValue;
-            public System.Collections.Generic.List<identifier114.identifier246> identifier318 {
+            private System.Collections.Generic.List<Channel.identifier246> stopIndexValue;
+            public System.Collections.Generic.List<Channel.identifier246> identifier318 {
                 get { return stopIndexValue; }
                 set { stopIndexValue = value; }
             }
@@ -368,10 +368,10 @@ namespace PlayerEvriVex.Internal
 		}
 		if ((this.identifier317 != null)) {
 			if ((0 < this.identifier317.Count)) {
-				System.Collections.Generic.IEnumerator<identifier114.identifier246> e1 = this.identifier317.GetEnumerator();
-				identifier114.identifier246 startValue;
+				System.Collections.Generic.IEnumerator<Channel.identifier246> e1 = this.identifier317.GetEnumerator();
+				Channel.identifier246 startValue;
 				while (e1.MoveNext()) {
-					startValue = ((identifier114.identifier246)e1.Current);
+					startValue = ((Channel.identifier246)e1.Current);
 					if ((null != startValue)) {
 						writer.WriteTag(3, WireType.LengthDelimited);
 						writer.WriteMessage(startValue, sizeCacheId);
@@ -381,10 +381,10 @@ namespace PlayerEvriVex.Internal
 		}
 		if ((this.identifier318 != null)) {
 			if ((0 < this.identifier318.Count)) {
-				System.Collections.Generic.IEnumerator<identifier114.identifier246> e2 = this.identifier318.GetEnumerator();
-				identifier114.identifier246 stopValue;
+				System.Collections.Generic.IEnumerator<Channel.identifier246> e2 = this.identifier318.GetEnumerator();
+				Channel.identifier246 stopValue;
 				while (e2.MoveNext()) {
-					stopValue = ((identifier114.identifier246)e2.Current);
+					stopValue = ((Channel.identifier246)e2.Current);
 					if ((null != stopValue)) {
 						writer.WriteTag(4, WireType.LengthDelimited);
 						writer.WriteMessage(stopValue, sizeCacheId);
@@ -418,18 +418,18 @@ namespace PlayerEvriVex.Internal
 					throw new ProtobufException.InvalidProtobufStream(3, "StartIndexValue");
 				}
 				if ((null == this.identifier317)) {
-					this.identifier317 = new System.Collections.Generic.List<identifier114.identifier246>();
+					this.identifier317 = new System.Collections.Generic.List<Channel.identifier246>();
 				}
-				this.identifier317.Add(reader.ReadMessage<identifier114.identifier246>(new identifier114.identifier246()));
+				this.identifier317.Add(reader.ReadMessage<Channel.identifier246>(new Channel.identifier246()));
 				break;
 			case 4:
 				if ((WireType.LengthDelimited != wireType)) {
 					throw new ProtobufException.InvalidProtobufStream(4, "StopIndexValue");
 				}
 				if ((null == this.identifier318)) {
-					this.identifier318 = new System.Collections.Generic.List<identifier114.identifier246>();
+					this.identifier318 = new System.Collections.Generic.List<Channel.identifier246>();
 				}
-				this.identifier318.Add(reader.ReadMessage<identifier114.identifier246>(new identifier114.identifier246()));
+				this.identifier318.Add(reader.ReadMessage<Channel.identifier246>(new Channel.identifier246()));
 				break;
 			default:
 				reader.Skip(num, wireType);
@@ -452,10 +452,10 @@ namespace PlayerEvriVex.Internal
             }
             if ((this.identifier317 != null)) {
                 if ((0 < this.identifier317.Count)) {
-                    System.Collections.Generic.IEnumerator<identifier114.identifier246> e = this.identifier317.GetEnumerator();
-                    identifier114.identifier246 startValue;
+                    System.Collections.Generic.IEnumerator<Channel.identifier246> e = this.identifier317.GetEnumerator();
+                    Channel.identifier246 startValue;
                     while (e.MoveNext()) {
-                        startValue = ((identifier114.identifier246)e.Current);
+                        startValue = ((Channel.identifier246)e.Current);
                         if ((null != startValue)) {
                             size = (size + (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(startValue, sizeCacheId)));
                         }
@@ -464,10 +464,10 @@ namespace PlayerEvriVex.Internal
             }
             if ((this.identifier318 != null)) {
                 if ((0 < this.identifier318.Count)) {
-                    System.Collections.Generic.IEnumerator<identifier114.identifier246> e2 = this.identifier318.GetEnumerator();
-                    identifier114.identifier246 stopValue;
+                    System.Collections.Generic.IEnumerator<Channel.identifier246> e2 = this.identifier318.GetEnumerator();
+                    Channel.identifier246 stopValue;
                     while (e2.MoveNext()) {
-                        stopValue = ((identifier114.identifier246)e2.Current);
+                        stopValue = ((Channel.identifier246)e2.Current);
                         if ((null != stopValue)) {
                             size = (size + (ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetMessageSize(stopValue, sizeCacheId)));
                         }
@@ -519,19 +519,19 @@ namespace PlayerEvriVex.Internal
 		/// and the async form reports success with no value.
 		/// </summary>
 		public class identifier320 {
-            public identifier114 Channel;
+            public Channel Channel;
             bool inUse;
             Callback onSuccess;
             public string Table;
 
             public string Index;
 
-            public System.Collections.Generic.List<identifier114.identifier246> StartIndexValue;
+            public System.Collections.Generic.List<Channel.identifier246> StartIndexValue;
 
-            public System.Collections.Generic.List<identifier114.identifier246> StopIndexValue;
+            public System.Collections.Generic.List<Channel.identifier246> StopIndexValue;
 
             public void Call() {
-                Channel.Call<identifier114.identifier314, identifier114.identifier319, PlayerIOError>(100, new identifier114.identifier314() {
+                Channel.Call<Channel.identifier314, Channel.identifier319, PlayerIOError>(100, new Channel.identifier314() {
                     identifier315 = Table,
                     identifier316 = Index,
                     identifier317 = StartIndexValue,
@@ -546,7 +546,7 @@ namespace PlayerEvriVex.Internal
                 inUse = true;
                 this.onSuccess = onSuccess;
 
-                Channel.Call<identifier114.identifier314, identifier114.identifier319, PlayerIOError>(100, new identifier114.identifier314() {
+                Channel.Call<Channel.identifier314, Channel.identifier319, PlayerIOError>(100, new Channel.identifier314() {
                         identifier315 = Table,
                         identifier316 = Index,
                         identifier317 = StartIndexValue,
@@ -554,7 +554,7 @@ namespace PlayerEvriVex.Internal
                     }, success, onError);
             }
 
-            void success(identifier114.identifier319 output) {
+            void success(Channel.identifier319 output) {
                 if (onSuccess != null)
                     onSuccess();
             }
@@ -600,8 +600,8 @@ namespace PlayerEvriVex.Internal
             private object cachedSizeId;
             private int cachedSize;
 
-            private identifier114.identifier264 playerObject = null;
-            public identifier114.identifier264 identifier323 {
+            private Channel.identifier264 playerObject = null;
+            public Channel.identifier264 identifier323 {
                 get { return playerObject; }
                 set { playerObject = value; }
             }
@@ -625,7 +625,7 @@ namespace PlayerEvriVex.Internal
 				}
 				// If field 1 appears more than once, the last copy replaces the earlier ones
 				// instead of being merged into them.
-				this.identifier323 = reader.ReadMessage<identifier114.identifier264>(new identifier114.identifier264());
+				this.identifier323 = reader.ReadMessage<Channel.identifier264>(new Channel.identifier264());
 			} else {
 				reader.Skip(num, wireType);
 			}
@@ -650,24 +650,24 @@ namespace PlayerEvriVex.Internal
 		/// Caller for the player-object fetch (method id 103); a subclass supplies Convert.
 		/// </summary>
 		public abstract class identifier324<T> {
-            public identifier114 Channel;
+            public Channel Channel;
             bool inUse;
             Callback<T> onSuccess;
 
-            public abstract T Convert(identifier114.identifier322 output);
+            public abstract T Convert(Channel.identifier322 output);
 
             public T Call() {
-                return Convert(Channel.Call<identifier114.identifier321, identifier114.identifier322, PlayerIOError>(103, new identifier114.identifier321()));
+                return Convert(Channel.Call<Channel.identifier321, Channel.identifier322, PlayerIOError>(103, new Channel.identifier321()));
             }
 
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
                 if (inUse) throw new System.Exception("Caller already in use");
                 inUse = true;
                 this.onSuccess = onSuccess;
-                Channel.Call<identifier114.identifier321, identifier114.identifier322, PlayerIOError>(103, new identifier114.identifier321(), success, onError);
+                Channel.Call<Channel.identifier321, Channel.identifier322, PlayerIOError>(103, new Channel.identifier321(), success, onError);
             }
 
-            void success(identifier114.identifier322 output) {
+            void success(Channel.identifier322 output) {
                 T rv = Convert(output);
                 if (onSuccess != null)
                     onSuccess(rv);
@@ -765,8 +765,8 @@ namespace PlayerEvriVex.Internal
             private object cachedSizeId;
             private int cachedSize;
 
-            private System.Collections.Generic.List<identifier114.identifier330> entries;
-            public System.Collections.Generic.List<identifier114.identifier330> identifier329 {
+            private System.Collections.Generic.List<Channel.identifier330> entries;
+            public System.Collections.Generic.List<Channel.identifier330> identifier329 {
                 get { return entries; }
                 set { entries = value; }
             }
@@ -774,10 +774,10 @@ namespace PlayerEvriVex.Internal
 		    public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 		if ((this.identifier329 != null)) {
 			if ((0 < this.identifier329.Count)) {
-				System.Collections.Generic.IEnumerator<identifier114.identifier330> e = this.identifier329.GetEnumerator();
-				identifier114.identifier330 entry;
+				System.Collections.Generic.IEnumerator<Channel.identifier330> e = this.identifier329.GetEnumerator();
+				Channel.identifier330 entry;
 				while (e.MoveNext()) {
-					entry = ((identifier114.identifier330)e.Current);
+					entry = ((Channel.identifier330)e.Current);
 					if ((null != entry)) {
 						writer.WriteTag(1, WireType.LengthDelimited);
 						writer.WriteMessage(entry, sizeCacheId);
@@ -798,9 +798,9 @@ namespace PlayerEvriVex.Internal
 					throw new ProtobufException.InvalidProtobufStream(1, "Entries");
 				}
 				if ((null == this.identifier329)) {
-					this.identifier329 = new System.Collections.Generic.List<identifier114.identifier330>();
+					this.identifier329 = new System.Collections.Generic.List<Channel.identifier330>();
 				}
-				this.identifier329.Add(reader.ReadMessage<identifier114.identifier330>(new identifier114.identifier330()));
+				this.identifier329.Add(reader.ReadMessage<Channel.identifier330>(new Channel.identifier330()));
 			} else {
 				reader.Skip(num, wireType);
 			}
@@ -815,10 +815,10 @@ namespace PlayerEvriVex.Internal
             int size = 0;
             if ((this.identifier329 != null)) {
                 if ((0 < this.identifier329.Count)) {
-                    System.Collections.Generic.IEnumerator<identifier114.identifier330> e = this.identifier329.GetEnumerator();
-                    identifier114.identifier330 entry;
+                    System.Collections.Generic.IEnumerator<Channel.identifier330> e = this.identifier329.GetEnumerator();
+                    Channel.identifier330 entry;
                     while (e.MoveNext()) {
-                        entry = ((identifier114.identifier330)e.Current);
+                        entry = ((Channel.identifier330)e.Current);
                         if ((null != entry)) {
                             size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(entry, sizeCacheId)));
                         }
@@ -1034,7 +1034,7 @@ namespace PlayerEvriVex.Internal
 
 
 		public abstract partial class identifier338<T> {
-            public identifier114 Channel;
+            public Channel Channel;
             bool inUse;
             Callback<T> onSuccess;
 
@@ -1042,7 +1042,7 @@ namespace PlayerEvriVex.Internal
 
             public uint PageSize = 0;
 
-            public abstract T Convert(identifier114.identifier328 output);
+            public abstract T Convert(Channel.identifier328 output);
         }
     }
 }

@@ -7,7 +7,7 @@ using PlayerEvriVex.Internal;
 using UnityEngine;
 
 namespace PlayerEvriVex.Internal {
-public abstract partial class identifier114 {
+public abstract partial class Channel {
     public partial class identifier405 : IProtobufMessage {
         
         /// <summary>
@@ -51,7 +51,7 @@ public abstract partial class identifier114 {
     /// signals completion.
     /// </summary>
     public class identifier406 {
-        public identifier114 Channel;
+        public Channel Channel;
         private bool inUse;
         private Callback onSuccess;
         public string PartnerId;
@@ -63,7 +63,7 @@ public abstract partial class identifier114 {
         public void Call() {
             // PartnerId is read when the call is made. A null value leaves field 1 out of the
             // request entirely.
-            this.Channel.Call<identifier114.VaultLoadArguments, identifier114.identifier405, PlayerIOError>(203, new identifier114.VaultLoadArguments {
+            this.Channel.Call<Channel.VaultLoadArguments, Channel.identifier405, PlayerIOError>(203, new Channel.VaultLoadArguments {
                         PartnerId = this.PartnerId});
         }
         
@@ -78,8 +78,8 @@ public abstract partial class identifier114 {
                 // The callback is stored before the request goes out, because success may run as
                 // soon as the channel answers.
                 this.onSuccess = onSuccess;
-                this.Channel.Call<identifier114.VaultLoadArguments, identifier114.identifier405, PlayerIOError>(203, new identifier114.VaultLoadArguments {
-                            PartnerId = this.PartnerId}, new Callback<identifier114.identifier405>(this.success), onError);
+                this.Channel.Call<Channel.VaultLoadArguments, Channel.identifier405, PlayerIOError>(203, new Channel.VaultLoadArguments {
+                            PartnerId = this.PartnerId}, new Callback<Channel.identifier405>(this.success), onError);
                 return;
             }
             throw new System.Exception("Caller already in use");
@@ -88,7 +88,7 @@ public abstract partial class identifier114 {
         /// <summary>
         /// A null onSuccess is allowed. The reply is still consumed and nothing is reported.
         /// </summary>
-        private void success(identifier114.identifier405 output) {
+        private void success(Channel.identifier405 output) {
             if ((this.onSuccess != null)) {
                 this.onSuccess();
             }
@@ -179,7 +179,7 @@ public abstract partial class identifier114 {
         private object cachedSizeId;
         private int cachedSize;
         private System.String version;
-        private System.Collections.Generic.List<identifier114.identifier412> endpoints;
+        private System.Collections.Generic.List<Channel.identifier412> endpoints;
         
         public System.String identifier410 {
             get {
@@ -190,7 +190,7 @@ public abstract partial class identifier114 {
             }
         }
         
-        public System.Collections.Generic.List<identifier114.identifier412> identifier411 {
+        public System.Collections.Generic.List<Channel.identifier412> identifier411 {
             get {
                 return this.endpoints;
             }
@@ -208,14 +208,14 @@ public abstract partial class identifier114 {
             // is therefore null, not an empty list.
             if (((this.identifier411 != null) 
                         && (0 < this.identifier411.Count))) {
-                System.Collections.Generic.List<identifier114.identifier412> list;
+                System.Collections.Generic.List<Channel.identifier412> list;
                 list = this.identifier411;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    identifier114.identifier412 elem;
+                    Channel.identifier412 elem;
                     elem = list[i];
                     // Null elements are skipped here and in CalculateSize alike. They never reach
                     // the wire, so a decoded list can be shorter than the list that was sent, and
@@ -255,11 +255,11 @@ public abstract partial class identifier114 {
                             // The list is created only when the first element arrives. A reply
                             // with no endpoints leaves this property null.
                             if ((this.identifier411 == null)) {
-                                this.identifier411 = new System.Collections.Generic.List<identifier114.identifier412>();
+                                this.identifier411 = new System.Collections.Generic.List<Channel.identifier412>();
                             }
                             // Occurrences are appended in wire order, so element order matches the
                             // order the sender wrote them.
-                            this.identifier411.Add(reader.ReadMessage<identifier114.identifier412>(new identifier114.identifier412()));
+                            this.identifier411.Add(reader.ReadMessage<Channel.identifier412>(new Channel.identifier412()));
                         }
                         else {
                             throw new ProtobufException.InvalidProtobufStream(2, "Endpoints");
@@ -287,14 +287,14 @@ public abstract partial class identifier114 {
             }
             if (((this.identifier411 != null) 
                         && (0 < this.identifier411.Count))) {
-                System.Collections.Generic.List<identifier114.identifier412> list;
+                System.Collections.Generic.List<Channel.identifier412> list;
                 list = this.identifier411;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    identifier114.identifier412 elem;
+                    Channel.identifier412 elem;
                     elem = list[i];
                     if ((elem != null)) {
                         size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
@@ -317,7 +317,7 @@ public abstract partial class identifier114 {
         private int cachedSize;
         private System.String type;
         private System.String identifier;
-        private System.Collections.Generic.List<identifier114.identifier126> configuration;
+        private System.Collections.Generic.List<Channel.identifier126> configuration;
         private bool enabled;
         
         public System.String identifier413 {
@@ -338,7 +338,7 @@ public abstract partial class identifier114 {
             }
         }
         
-        public System.Collections.Generic.List<identifier114.identifier126> identifier415 {
+        public System.Collections.Generic.List<Channel.identifier126> identifier415 {
             get {
                 return this.configuration;
             }
@@ -371,14 +371,14 @@ public abstract partial class identifier114 {
             }
             if (((this.identifier415 != null) 
                         && (0 < this.identifier415.Count))) {
-                System.Collections.Generic.List<identifier114.identifier126> list;
+                System.Collections.Generic.List<Channel.identifier126> list;
                 list = this.identifier415;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    identifier114.identifier126 elem;
+                    Channel.identifier126 elem;
                     elem = list[i];
                     if ((elem != null)) {
                         writer.WriteTag(3, WireType.LengthDelimited);
@@ -430,9 +430,9 @@ public abstract partial class identifier114 {
                         if ((num == 3)) {
                             if ((wireType == WireType.LengthDelimited)) {
                                 if ((this.identifier415 == null)) {
-                                    this.identifier415 = new System.Collections.Generic.List<identifier114.identifier126>();
+                                    this.identifier415 = new System.Collections.Generic.List<Channel.identifier126>();
                                 }
-                                this.identifier415.Add(reader.ReadMessage<identifier114.identifier126>(new identifier114.identifier126()));
+                                this.identifier415.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
                             }
                             else {
                                 throw new ProtobufException.InvalidProtobufStream(3, "Configuration");
@@ -474,14 +474,14 @@ public abstract partial class identifier114 {
             }
             if (((this.identifier415 != null) 
                         && (0 < this.identifier415.Count))) {
-                System.Collections.Generic.List<identifier114.identifier126> list;
+                System.Collections.Generic.List<Channel.identifier126> list;
                 list = this.identifier415;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    identifier114.identifier126 elem;
+                    Channel.identifier126 elem;
                     elem = list[i];
                     if ((elem != null)) {
                         size = (size + (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
@@ -504,7 +504,7 @@ public abstract partial class identifier114 {
     /// Base for callers of request 213. A subclass supplies Convert to turn the raw reply into T.
     /// </summary>
     public abstract class identifier417<T> {
-        public identifier114 Channel;
+        public Channel Channel;
         private bool inUse;
         private Callback<T> onSuccess;
         public string LastVersion;
@@ -513,14 +513,14 @@ public abstract partial class identifier114 {
         /// Convert runs on the reply in both the blocking and the asynchronous path. Any exception
         /// it throws reaches the caller or escapes the success handler.
         /// </summary>
-        public abstract T Convert(identifier114.identifier409 output);
+        public abstract T Convert(Channel.identifier409 output);
         
         /// <summary>
         /// The request is built from LastVersion when Call runs. A null version sends an empty
         /// request body.
         /// </summary>
         public T Call() {
-            return this.Convert(this.Channel.Call<identifier114.identifier407, identifier114.identifier409, PlayerIOError>(213, new identifier114.identifier407 {
+            return this.Convert(this.Channel.Call<Channel.identifier407, Channel.identifier409, PlayerIOError>(213, new Channel.identifier407 {
                             identifier408 = this.LastVersion}));
         }
         
@@ -532,8 +532,8 @@ public abstract partial class identifier114 {
             if ((this.inUse == false)) {
                 this.inUse = true;
                 this.onSuccess = onSuccess;
-                this.Channel.Call<identifier114.identifier407, identifier114.identifier409, PlayerIOError>(213, new identifier114.identifier407 {
-                            identifier408 = this.LastVersion}, new Callback<identifier114.identifier409>(this.success), onError);
+                this.Channel.Call<Channel.identifier407, Channel.identifier409, PlayerIOError>(213, new Channel.identifier407 {
+                            identifier408 = this.LastVersion}, new Callback<Channel.identifier409>(this.success), onError);
                 return;
             }
             throw new System.Exception("Caller already in use");
@@ -543,7 +543,7 @@ public abstract partial class identifier114 {
         /// Convert runs before the null check on onSuccess, so it executes even when no callback
         /// was given.
         /// </summary>
-        private void success(identifier114.identifier409 output) {
+        private void success(Channel.identifier409 output) {
             T convertedOutput;
             convertedOutput = this.Convert(output);
             if ((this.onSuccess != null)) {
@@ -560,7 +560,7 @@ public abstract partial class identifier114 {
         private object cachedSizeId;
         private int cachedSize;
         private System.String lastVersion;
-        private System.Collections.Generic.List<identifier114.identifier412> endpoints;
+        private System.Collections.Generic.List<Channel.identifier412> endpoints;
         
         public System.String identifier419 {
             get {
@@ -571,7 +571,7 @@ public abstract partial class identifier114 {
             }
         }
         
-        public System.Collections.Generic.List<identifier114.identifier412> identifier420 {
+        public System.Collections.Generic.List<Channel.identifier412> identifier420 {
             get {
                 return this.endpoints;
             }
@@ -589,14 +589,14 @@ public abstract partial class identifier114 {
             // nothing for field 2.
             if (((this.identifier420 != null) 
                         && (0 < this.identifier420.Count))) {
-                System.Collections.Generic.List<identifier114.identifier412> list;
+                System.Collections.Generic.List<Channel.identifier412> list;
                 list = this.identifier420;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    identifier114.identifier412 elem;
+                    Channel.identifier412 elem;
                     elem = list[i];
                     if ((elem != null)) {
                         writer.WriteTag(2, WireType.LengthDelimited);
@@ -628,9 +628,9 @@ public abstract partial class identifier114 {
                     if ((num == 2)) {
                         if ((wireType == WireType.LengthDelimited)) {
                             if ((this.identifier420 == null)) {
-                                this.identifier420 = new System.Collections.Generic.List<identifier114.identifier412>();
+                                this.identifier420 = new System.Collections.Generic.List<Channel.identifier412>();
                             }
-                            this.identifier420.Add(reader.ReadMessage<identifier114.identifier412>(new identifier114.identifier412()));
+                            this.identifier420.Add(reader.ReadMessage<Channel.identifier412>(new Channel.identifier412()));
                         }
                         else {
                             throw new ProtobufException.InvalidProtobufStream(2, "Endpoints");
@@ -658,14 +658,14 @@ public abstract partial class identifier114 {
             }
             if (((this.identifier420 != null) 
                         && (0 < this.identifier420.Count))) {
-                System.Collections.Generic.List<identifier114.identifier412> list;
+                System.Collections.Generic.List<Channel.identifier412> list;
                 list = this.identifier420;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    identifier114.identifier412 elem;
+                    Channel.identifier412 elem;
                     elem = list[i];
                     if ((elem != null)) {
                         size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
@@ -687,7 +687,7 @@ public abstract partial class identifier114 {
         private object cachedSizeId;
         private int cachedSize;
         private System.String version;
-        private System.Collections.Generic.List<identifier114.identifier412> endpoints;
+        private System.Collections.Generic.List<Channel.identifier412> endpoints;
         
         public System.String identifier422 {
             get {
@@ -698,7 +698,7 @@ public abstract partial class identifier114 {
             }
         }
         
-        public System.Collections.Generic.List<identifier114.identifier412> identifier423 {
+        public System.Collections.Generic.List<Channel.identifier412> identifier423 {
             get {
                 return this.endpoints;
             }
@@ -716,14 +716,14 @@ public abstract partial class identifier114 {
             // nothing written for an empty list.
             if (((this.identifier423 != null) 
                         && (0 < this.identifier423.Count))) {
-                System.Collections.Generic.List<identifier114.identifier412> list;
+                System.Collections.Generic.List<Channel.identifier412> list;
                 list = this.identifier423;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    identifier114.identifier412 elem;
+                    Channel.identifier412 elem;
                     elem = list[i];
                     if ((elem != null)) {
                         writer.WriteTag(2, WireType.LengthDelimited);
@@ -755,9 +755,9 @@ public abstract partial class identifier114 {
                     if ((num == 2)) {
                         if ((wireType == WireType.LengthDelimited)) {
                             if ((this.identifier423 == null)) {
-                                this.identifier423 = new System.Collections.Generic.List<identifier114.identifier412>();
+                                this.identifier423 = new System.Collections.Generic.List<Channel.identifier412>();
                             }
-                            this.identifier423.Add(reader.ReadMessage<identifier114.identifier412>(new identifier114.identifier412()));
+                            this.identifier423.Add(reader.ReadMessage<Channel.identifier412>(new Channel.identifier412()));
                         }
                         else {
                             throw new ProtobufException.InvalidProtobufStream(2, "Endpoints");
@@ -781,14 +781,14 @@ public abstract partial class identifier114 {
             }
             if (((this.identifier423 != null) 
                         && (0 < this.identifier423.Count))) {
-                System.Collections.Generic.List<identifier114.identifier412> list;
+                System.Collections.Generic.List<Channel.identifier412> list;
                 list = this.identifier423;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    identifier114.identifier412 elem;
+                    Channel.identifier412 elem;
                     elem = list[i];
                     if ((elem != null)) {
                         size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
@@ -807,7 +807,7 @@ public abstract partial class identifier114 {
     /// Convert.
     /// </summary>
     public abstract class identifier424<T> {
-        public identifier114 Channel;
+        public Channel Channel;
         private bool inUse;
         private Callback<T> onSuccess;
         public string LastVersion;
@@ -815,15 +815,15 @@ public abstract partial class identifier114 {
         /// This list is assigned into the request by reference, not copied. Its contents are read
         /// only when the request is encoded.
         /// </summary>
-        public System.Collections.Generic.List<identifier114.identifier412> Endpoints;
+        public System.Collections.Generic.List<Channel.identifier412> Endpoints;
         
-        public abstract T Convert(identifier114.identifier421 output);
+        public abstract T Convert(Channel.identifier421 output);
         
         /// <summary>
         /// LastVersion and Endpoints are both read at call time. Set them before calling.
         /// </summary>
         public T Call() {
-            return this.Convert(this.Channel.Call<identifier114.identifier418, identifier114.identifier421, PlayerIOError>(216, new identifier114.identifier418 {
+            return this.Convert(this.Channel.Call<Channel.identifier418, Channel.identifier421, PlayerIOError>(216, new Channel.identifier418 {
                             identifier419 = this.LastVersion, 
                             identifier420 = this.Endpoints}));
         }
@@ -835,9 +835,9 @@ public abstract partial class identifier114 {
             if ((this.inUse == false)) {
                 this.inUse = true;
                 this.onSuccess = onSuccess;
-                this.Channel.Call<identifier114.identifier418, identifier114.identifier421, PlayerIOError>(216, new identifier114.identifier418 {
+                this.Channel.Call<Channel.identifier418, Channel.identifier421, PlayerIOError>(216, new Channel.identifier418 {
                             identifier419 = this.LastVersion, 
-                            identifier420 = this.Endpoints}, new Callback<identifier114.identifier421>(this.success), onError);
+                            identifier420 = this.Endpoints}, new Callback<Channel.identifier421>(this.success), onError);
                 return;
             }
             throw new System.Exception("Caller already in use");
@@ -846,7 +846,7 @@ public abstract partial class identifier114 {
         /// <summary>
         /// Convert runs first, then the optional callback receives its result.
         /// </summary>
-        private void success(identifier114.identifier421 output) {
+        private void success(Channel.identifier421 output) {
             T convertedOutput;
             convertedOutput = this.Convert(output);
             if ((this.onSuccess != null)) {
@@ -861,9 +861,9 @@ public abstract partial class identifier114 {
     public class identifier425 : IProtobufMessage {
         private object cachedSizeId;
         private int cachedSize;
-        private System.Collections.Generic.List<identifier114.identifier427> notifications;
+        private System.Collections.Generic.List<Channel.identifier427> notifications;
         
-        public System.Collections.Generic.List<identifier114.identifier427> identifier426 {
+        public System.Collections.Generic.List<Channel.identifier427> identifier426 {
             get {
                 return this.notifications;
             }
@@ -878,14 +878,14 @@ public abstract partial class identifier114 {
         public void Serialize(ProtobufWriter writer, object sizeCacheId) {
             if (((this.identifier426 != null) 
                         && (0 < this.identifier426.Count))) {
-                System.Collections.Generic.List<identifier114.identifier427> list;
+                System.Collections.Generic.List<Channel.identifier427> list;
                 list = this.identifier426;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    identifier114.identifier427 elem;
+                    Channel.identifier427 elem;
                     elem = list[i];
                     // Null notifications are skipped, so the number sent can be lower than Count.
                     if ((elem != null)) {
@@ -909,9 +909,9 @@ public abstract partial class identifier114 {
                 if ((num == 1)) {
                     if ((wireType == WireType.LengthDelimited)) {
                         if ((this.identifier426 == null)) {
-                            this.identifier426 = new System.Collections.Generic.List<identifier114.identifier427>();
+                            this.identifier426 = new System.Collections.Generic.List<Channel.identifier427>();
                         }
-                        this.identifier426.Add(reader.ReadMessage<identifier114.identifier427>(new identifier114.identifier427()));
+                        this.identifier426.Add(reader.ReadMessage<Channel.identifier427>(new Channel.identifier427()));
                     }
                     else {
                         throw new ProtobufException.InvalidProtobufStream(1, "Notifications");
@@ -931,14 +931,14 @@ public abstract partial class identifier114 {
             size = 0;
             if (((this.identifier426 != null) 
                         && (0 < this.identifier426.Count))) {
-                System.Collections.Generic.List<identifier114.identifier427> list;
+                System.Collections.Generic.List<Channel.identifier427> list;
                 list = this.identifier426;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    identifier114.identifier427 elem;
+                    Channel.identifier427 elem;
                     elem = list[i];
                     if ((elem != null)) {
                         size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
@@ -961,8 +961,8 @@ public abstract partial class identifier114 {
         private int cachedSize;
         private System.String recipient;
         private System.String endpointType;
-        private System.Collections.Generic.List<identifier114.identifier126> oldKeyValueData;
-        private System.Collections.Generic.List<identifier114.identifier243> data;
+        private System.Collections.Generic.List<Channel.identifier126> oldKeyValueData;
+        private System.Collections.Generic.List<Channel.identifier243> data;
         
         public System.String identifier428 {
             get {
@@ -982,7 +982,7 @@ public abstract partial class identifier114 {
             }
         }
         
-        public System.Collections.Generic.List<identifier114.identifier126> identifier430 {
+        public System.Collections.Generic.List<Channel.identifier126> identifier430 {
             get {
                 return this.oldKeyValueData;
             }
@@ -991,7 +991,7 @@ public abstract partial class identifier114 {
             }
         }
         
-        public System.Collections.Generic.List<identifier114.identifier243> identifier431 {
+        public System.Collections.Generic.List<Channel.identifier243> identifier431 {
             get {
                 return this.data;
             }
@@ -1016,14 +1016,14 @@ public abstract partial class identifier114 {
             // and either may be absent.
             if (((this.identifier430 != null) 
                         && (0 < this.identifier430.Count))) {
-                System.Collections.Generic.List<identifier114.identifier126> list;
+                System.Collections.Generic.List<Channel.identifier126> list;
                 list = this.identifier430;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    identifier114.identifier126 elem;
+                    Channel.identifier126 elem;
                     elem = list[i];
                     if ((elem != null)) {
                         writer.WriteTag(3, WireType.LengthDelimited);
@@ -1034,14 +1034,14 @@ public abstract partial class identifier114 {
             }
             if (((this.identifier431 != null) 
                         && (0 < this.identifier431.Count))) {
-                System.Collections.Generic.List<identifier114.identifier243> list;
+                System.Collections.Generic.List<Channel.identifier243> list;
                 list = this.identifier431;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    identifier114.identifier243 elem;
+                    Channel.identifier243 elem;
                     elem = list[i];
                     if ((elem != null)) {
                         writer.WriteTag(4, WireType.LengthDelimited);
@@ -1085,9 +1085,9 @@ public abstract partial class identifier114 {
                         if ((num == 3)) {
                             if ((wireType == WireType.LengthDelimited)) {
                                 if ((this.identifier430 == null)) {
-                                    this.identifier430 = new System.Collections.Generic.List<identifier114.identifier126>();
+                                    this.identifier430 = new System.Collections.Generic.List<Channel.identifier126>();
                                 }
-                                this.identifier430.Add(reader.ReadMessage<identifier114.identifier126>(new identifier114.identifier126()));
+                                this.identifier430.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
                             }
                             else {
                                 throw new ProtobufException.InvalidProtobufStream(3, "OldKeyValueData");
@@ -1097,9 +1097,9 @@ public abstract partial class identifier114 {
                             if ((num == 4)) {
                                 if ((wireType == WireType.LengthDelimited)) {
                                     if ((this.identifier431 == null)) {
-                                        this.identifier431 = new System.Collections.Generic.List<identifier114.identifier243>();
+                                        this.identifier431 = new System.Collections.Generic.List<Channel.identifier243>();
                                     }
-                                    this.identifier431.Add(reader.ReadMessage<identifier114.identifier243>(new identifier114.identifier243()));
+                                    this.identifier431.Add(reader.ReadMessage<Channel.identifier243>(new Channel.identifier243()));
                                 }
                                 else {
                                     throw new ProtobufException.InvalidProtobufStream(4, "Data");
@@ -1132,14 +1132,14 @@ public abstract partial class identifier114 {
             }
             if (((this.identifier430 != null) 
                         && (0 < this.identifier430.Count))) {
-                System.Collections.Generic.List<identifier114.identifier126> list;
+                System.Collections.Generic.List<Channel.identifier126> list;
                 list = this.identifier430;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    identifier114.identifier126 elem;
+                    Channel.identifier126 elem;
                     elem = list[i];
                     if ((elem != null)) {
                         size = (size + (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
@@ -1149,14 +1149,14 @@ public abstract partial class identifier114 {
             }
             if (((this.identifier431 != null) 
                         && (0 < this.identifier431.Count))) {
-                System.Collections.Generic.List<identifier114.identifier243> list;
+                System.Collections.Generic.List<Channel.identifier243> list;
                 list = this.identifier431;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    identifier114.identifier243 elem;
+                    Channel.identifier243 elem;
                     elem = list[i];
                     if ((elem != null)) {
                         size = (size + (ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
@@ -1210,16 +1210,16 @@ public abstract partial class identifier114 {
     /// argument.
     /// </summary>
     public class identifier433 {
-        public identifier114 Channel;
+        public Channel Channel;
         private bool inUse;
         private Callback onSuccess;
         /// <summary>
         /// The list is passed into the request by reference. Changes made before encoding are sent.
         /// </summary>
-        public System.Collections.Generic.List<identifier114.identifier427> Notifications;
+        public System.Collections.Generic.List<Channel.identifier427> Notifications;
         
         public void Call() {
-            this.Channel.Call<identifier114.identifier425, identifier114.identifier432, PlayerIOError>(219, new identifier114.identifier425 {
+            this.Channel.Call<Channel.identifier425, Channel.identifier432, PlayerIOError>(219, new Channel.identifier425 {
                         identifier426 = this.Notifications});
         }
         
@@ -1231,8 +1231,8 @@ public abstract partial class identifier114 {
             if ((this.inUse == false)) {
                 this.inUse = true;
                 this.onSuccess = onSuccess;
-                this.Channel.Call<identifier114.identifier425, identifier114.identifier432, PlayerIOError>(219, new identifier114.identifier425 {
-                            identifier426 = this.Notifications}, new Callback<identifier114.identifier432>(this.success), onError);
+                this.Channel.Call<Channel.identifier425, Channel.identifier432, PlayerIOError>(219, new Channel.identifier425 {
+                            identifier426 = this.Notifications}, new Callback<Channel.identifier432>(this.success), onError);
                 return;
             }
             throw new System.Exception("Caller already in use");
@@ -1241,7 +1241,7 @@ public abstract partial class identifier114 {
         /// <summary>
         /// A null callback is allowed, and the reply is then ignored.
         /// </summary>
-        private void success(identifier114.identifier432 output) {
+        private void success(Channel.identifier432 output) {
             if ((this.onSuccess != null)) {
                 this.onSuccess();
             }
@@ -1256,7 +1256,7 @@ public abstract partial class identifier114 {
         private object cachedSizeId;
         private int cachedSize;
         private System.String lastVersion;
-        private System.Collections.Generic.List<identifier114.Endpoint> endpoints;
+        private System.Collections.Generic.List<Channel.Endpoint> endpoints;
         private bool enabled;
         
         public System.String identifier435 {
@@ -1268,7 +1268,7 @@ public abstract partial class identifier114 {
             }
         }
         
-        public System.Collections.Generic.List<identifier114.Endpoint> identifier436 {
+        public System.Collections.Generic.List<Channel.Endpoint> identifier436 {
             get {
                 return this.endpoints;
             }
@@ -1296,14 +1296,14 @@ public abstract partial class identifier114 {
             }
             if (((this.identifier436 != null) 
                         && (0 < this.identifier436.Count))) {
-                System.Collections.Generic.List<identifier114.Endpoint> list;
+                System.Collections.Generic.List<Channel.Endpoint> list;
                 list = this.identifier436;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    identifier114.Endpoint elem;
+                    Channel.Endpoint elem;
                     elem = list[i];
                     if ((elem != null)) {
                         writer.WriteTag(2, WireType.LengthDelimited);
@@ -1342,9 +1342,9 @@ public abstract partial class identifier114 {
                     if ((num == 2)) {
                         if ((wireType == WireType.LengthDelimited)) {
                             if ((this.identifier436 == null)) {
-                                this.identifier436 = new System.Collections.Generic.List<identifier114.Endpoint>();
+                                this.identifier436 = new System.Collections.Generic.List<Channel.Endpoint>();
                             }
-                            this.identifier436.Add(reader.ReadMessage<identifier114.Endpoint>(new identifier114.Endpoint()));
+                            this.identifier436.Add(reader.ReadMessage<Channel.Endpoint>(new Channel.Endpoint()));
                         }
                         else {
                             throw new ProtobufException.InvalidProtobufStream(2, "Endpoints");
@@ -1384,14 +1384,14 @@ public abstract partial class identifier114 {
             }
             if (((this.identifier436 != null) 
                         && (0 < this.identifier436.Count))) {
-                System.Collections.Generic.List<identifier114.Endpoint> list;
+                System.Collections.Generic.List<Channel.Endpoint> list;
                 list = this.identifier436;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    identifier114.Endpoint elem;
+                    Channel.Endpoint elem;
                     elem = list[i];
                     if ((elem != null)) {
                         size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));

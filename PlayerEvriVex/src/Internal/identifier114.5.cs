@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal
 {
-    public abstract partial class identifier114
+    public abstract partial class Channel
     {
         public partial class identifier540 : IProtobufMessage
         {
@@ -253,7 +253,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public class identifier546
         {
-            public identifier114 Channel;
+            public Channel Channel;
             private bool inUse;
             private Callback onSuccess;
             public List<identifier542> Events;
@@ -446,7 +446,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public class identifier551
         {
-            public identifier114 Channel;
+            public Channel Channel;
             private bool inUse;
             private Callback onSuccess;
             public string Currency;
@@ -564,7 +564,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public class identifier554
         {
-            public identifier114 Channel;
+            public Channel Channel;
             private bool inUse;
             private Callback onSuccess;
 
@@ -674,7 +674,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public class identifier557
         {
-            public identifier114 Channel;
+            public Channel Channel;
             private bool inUse;
             private Callback onSuccess;
 
@@ -1058,7 +1058,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public abstract class identifier567<T>
         {
-            public identifier114 Channel;
+            public Channel Channel;
             private bool inUse;
             private Callback<T> onSuccess;
             public List<string> UserIds;
@@ -1259,7 +1259,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public abstract class identifier572<T>
         {
-            public identifier114 Channel;
+            public Channel Channel;
             private bool inUse;
             private Callback<T> onSuccess;
             public int Score;
@@ -1451,7 +1451,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public abstract class identifier577<T>
         {
-            public identifier114 Channel;
+            public Channel Channel;
             private bool inUse;
             private Callback<T> onSuccess;
             public int Score;

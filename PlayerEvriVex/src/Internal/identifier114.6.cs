@@ -4,7 +4,7 @@ using PlayerEvriVex.Internal;
 
 namespace PlayerEvriVex.Internal
 {
-    public abstract partial class identifier114
+    public abstract partial class Channel
     {
         public partial class identifier578 : IProtobufMessage
         {
@@ -78,7 +78,7 @@ namespace PlayerEvriVex.Internal
                             {
                                 // Each occurrence of field 1 replaces the previous value, so if
                                 // the field repeats in the input, the last one wins.
-                                _OneScore = reader.ReadMessage(new identifier114.identifier562());
+                                _OneScore = reader.ReadMessage(new Channel.identifier562());
                                 break;
                             }
                             throw new ProtobufException.InvalidProtobufStream(1, "OneScore");
@@ -168,7 +168,7 @@ namespace PlayerEvriVex.Internal
                 if (onSuccess != null) onSuccess(value);
             }
 
-            public identifier114 Channel;
+            public Channel Channel;
 
             private bool inUse = false;
             private Callback<T> onSuccess;
@@ -293,7 +293,7 @@ namespace PlayerEvriVex.Internal
                             {
                                 if (_ClientInfo == null)
                                     _ClientInfo = new System.Collections.Generic.List<identifier126>();
-                                _ClientInfo.Add(reader.ReadMessage(new identifier114.identifier126()));
+                                _ClientInfo.Add(reader.ReadMessage(new Channel.identifier126()));
                             }
                             else throw new ProtobufException.InvalidProtobufStream(6, "ClientInfo");
                             break;
@@ -511,7 +511,7 @@ namespace PlayerEvriVex.Internal
                         case 6:
                             if (wireType == WireType.LengthDelimited)
                             {
-                                _PlayerInsightState = reader.ReadMessage(new identifier114.identifier136());
+                                _PlayerInsightState = reader.ReadMessage(new Channel.identifier136());
                                 break;
                             }
                             throw new ProtobufException.InvalidProtobufStream(6, "PlayerInsightState");
@@ -630,7 +630,7 @@ namespace PlayerEvriVex.Internal
             public T Call()
             {
                 // The list reference for PlayerInsightSegments is handed to the request as is.
-                // ClientInfo, a Dictionary here, is passed through identifier29.Convert to get the
+                // ClientInfo, a Dictionary here, is passed through DictionaryConverter.Convert to get the
                 // List of identifier126 that the request field holds.
                 return
                     Convert(
@@ -642,7 +642,7 @@ namespace PlayerEvriVex.Internal
                                                                                                Password = Password,
                                                                                                PlayerInsightSegments = PlayerInsightSegments,
                                                                                                ClientAPI = ClientAPI,
-                                                                                               ClientInfo = identifier29.Convert(ClientInfo)
+                                                                                               ClientInfo = DictionaryConverter.Convert(ClientInfo)
                                                                                            }));
             }
 
@@ -664,7 +664,7 @@ namespace PlayerEvriVex.Internal
                                                                                                PlayerInsightSegments,
                                                                                            ClientAPI = ClientAPI,
                                                                                            ClientInfo =
-                                                                                               identifier29.Convert(
+                                                                                               DictionaryConverter.Convert(
                                                                                                    ClientInfo)
                                                                                        },
                                                                                    new Callback<identifier589>(success), onError);
@@ -682,7 +682,7 @@ namespace PlayerEvriVex.Internal
                 if (onSuccess != null) onSuccess(value);
             }
 
-            public identifier114 Channel;
+            public Channel Channel;
 
             private bool inUse = false;
             private Callback<T> onSuccess;
@@ -693,7 +693,7 @@ namespace PlayerEvriVex.Internal
             public string ClientAPI;
             /// <summary>
             /// This is a dictionary on the caller side but a list of nested messages on the wire,
-            /// so key order depends on what identifier29.Convert produces.
+            /// so key order depends on what DictionaryConverter.Convert produces.
             /// </summary>
             public Dictionary<string, string> ClientInfo;
         }
@@ -857,7 +857,7 @@ namespace PlayerEvriVex.Internal
                                 // it. With no tag 5 in the input, ExtraData stays null.
                                 if (_ExtraData == null)
                                     _ExtraData = new System.Collections.Generic.List<identifier126>();
-                                _ExtraData.Add(reader.ReadMessage(new identifier114.identifier126()));
+                                _ExtraData.Add(reader.ReadMessage(new Channel.identifier126()));
                             }
                             else throw new ProtobufException.InvalidProtobufStream(5, "ExtraData");
                             break;
@@ -889,7 +889,7 @@ namespace PlayerEvriVex.Internal
                             {
                                 if (_ClientInfo == null)
                                     _ClientInfo = new System.Collections.Generic.List<identifier126>();
-                                _ClientInfo.Add(reader.ReadMessage(new identifier114.identifier126()));
+                                _ClientInfo.Add(reader.ReadMessage(new Channel.identifier126()));
                             }
                             else throw new ProtobufException.InvalidProtobufStream(11, "ClientInfo");
                             break;

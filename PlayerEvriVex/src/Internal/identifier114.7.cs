@@ -6,7 +6,7 @@ namespace PlayerEvriVex.Internal
 {
   #region Messages
 
-    public abstract partial class identifier114
+    public abstract partial class Channel
     {
         public partial class identifier609 : IProtobufMessage
         {
@@ -107,7 +107,7 @@ namespace PlayerEvriVex.Internal
                 break;
                 case 6:
                   if (wireType == WireType.LengthDelimited)
-                      identifier615 = reader.ReadMessage(new identifier114.identifier136());
+                      identifier615 = reader.ReadMessage(new Channel.identifier136());
                   else
                       throw new ProtobufException.InvalidProtobufStream(6, "PlayerInsightState");
                 break;
@@ -343,7 +343,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public abstract class identifier623<T>
         {
-          public identifier114 Channel;
+          public Channel Channel;
       
           bool inUse;
           Callback<T> onSuccess;
@@ -370,7 +370,7 @@ namespace PlayerEvriVex.Internal
       
           public Dictionary<string, string> ClientInfo;
       
-          public abstract T Convert(identifier114.identifier609 output);
+          public abstract T Convert(Channel.identifier609 output);
       
           /// <summary>
           /// Blocking variant: it does not touch inUse, so it can be used any number of times, and
@@ -388,11 +388,11 @@ namespace PlayerEvriVex.Internal
                 identifier601 = Email,
                 identifier602 = CaptchaKey,
                 identifier603 = CaptchaValue,
-                identifier604 = identifier29.Convert(ExtraData),
+                identifier604 = DictionaryConverter.Convert(ExtraData),
                 identifier605 = PartnerId,
                 identifier606 = PlayerInsightSegments,
                 identifier607 = ClientAPI,
-                identifier608 = identifier29.Convert(ClientInfo)
+                identifier608 = DictionaryConverter.Convert(ClientInfo)
               }));
           }
       
@@ -417,11 +417,11 @@ namespace PlayerEvriVex.Internal
               identifier601 = Email,
               identifier602 = CaptchaKey,
               identifier603 = CaptchaValue,
-              identifier604 = identifier29.Convert(ExtraData),
+              identifier604 = DictionaryConverter.Convert(ExtraData),
               identifier605 = PartnerId,
               identifier606 = PlayerInsightSegments,
               identifier607 = ClientAPI,
-              identifier608 = identifier29.Convert(ClientInfo)
+              identifier608 = DictionaryConverter.Convert(ClientInfo)
             }, new Callback<identifier609>(success), onError);
           }
       
@@ -585,7 +585,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public class identifier628
         {
-          public identifier114 Channel;
+          public Channel Channel;
       
           bool inUse;
           Callback onSuccess;
@@ -642,7 +642,7 @@ namespace PlayerEvriVex.Internal
       
           string clientAPI;
       
-          List<identifier114.identifier126> clientInfo;
+          List<Channel.identifier126> clientInfo;
       
           #endregion
           #region Properties
@@ -657,7 +657,7 @@ namespace PlayerEvriVex.Internal
       
           public string identifier634 { get { return clientAPI; } set { clientAPI = value; } }
       
-          public List<identifier114.identifier126> identifier635 { get { return clientInfo; } set { clientInfo = value; } }
+          public List<Channel.identifier126> identifier635 { get { return clientInfo; } set { clientInfo = value; } }
       
           #endregion
           #region Serializing
@@ -709,7 +709,7 @@ namespace PlayerEvriVex.Internal
             // Null entries are dropped here and in CalculateSize alike, keeping the two in step.
             if (identifier635 != null && identifier635.Count > 0)
             {
-              foreach (identifier114.identifier126 info in identifier635)
+              foreach (Channel.identifier126 info in identifier635)
               {
                 if (info != null)
                 {
@@ -773,8 +773,8 @@ namespace PlayerEvriVex.Internal
                   if (wireType == WireType.LengthDelimited)
                   {
                     if (identifier635 == null)
-                        identifier635 = new List<identifier114.identifier126>();
-                    identifier635.Add(reader.ReadMessage(new identifier114.identifier126()));
+                        identifier635 = new List<Channel.identifier126>();
+                    identifier635.Add(reader.ReadMessage(new Channel.identifier126()));
                   }
                   else
                       throw new ProtobufException.InvalidProtobufStream(6, "ClientInfo");
@@ -821,7 +821,7 @@ namespace PlayerEvriVex.Internal
       
             if (identifier635 != null && identifier635.Count > 0)
             {
-              foreach (identifier114.identifier126 info in identifier635)
+              foreach (Channel.identifier126 info in identifier635)
               {
                 if (info != null)
                   size += ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetMessageSize(info, sizeCacheId);
@@ -851,7 +851,7 @@ namespace PlayerEvriVex.Internal
       
           string gameFSRedirectMap;
       
-          identifier114.identifier136 playerInsightState;
+          Channel.identifier136 playerInsightState;
       
           #endregion
           #region Properties
@@ -864,7 +864,7 @@ namespace PlayerEvriVex.Internal
       
           public string identifier640 { get { return gameFSRedirectMap; } set { gameFSRedirectMap = value; } }
       
-          public identifier114.identifier136 identifier641 { get { return playerInsightState; } set { playerInsightState = value; } }
+          public Channel.identifier136 identifier641 { get { return playerInsightState; } set { playerInsightState = value; } }
       
           #endregion
           #region Serializing
@@ -945,7 +945,7 @@ namespace PlayerEvriVex.Internal
                 break;
                 case 5:
                   if (wireType == WireType.LengthDelimited)
-                      identifier641 = reader.ReadMessage(new identifier114.identifier136());
+                      identifier641 = reader.ReadMessage(new Channel.identifier136());
                   else
                       throw new ProtobufException.InvalidProtobufStream(5, "PlayerInsightState");
                 break;
@@ -994,7 +994,7 @@ namespace PlayerEvriVex.Internal
         /// </summary>
         public abstract class identifier642<T>
         {
-          public identifier114 Channel;
+          public Channel Channel;
       
           bool inUse;
           Callback<T> onSuccess;
@@ -1011,7 +1011,7 @@ namespace PlayerEvriVex.Internal
       
           public Dictionary<string, string> ClientInfo;
       
-          public abstract T Convert(identifier114.identifier636 output);
+          public abstract T Convert(Channel.identifier636 output);
       
           public T Call()
           {
@@ -1023,7 +1023,7 @@ namespace PlayerEvriVex.Internal
                 identifier632 = GameAuthToken,
                 identifier633 = PlayerInsightSegments,
                 identifier634 = ClientAPI,
-                identifier635 = identifier29.Convert(ClientInfo)
+                identifier635 = DictionaryConverter.Convert(ClientInfo)
               }));
           }
       
@@ -1045,7 +1045,7 @@ namespace PlayerEvriVex.Internal
               identifier632 = GameAuthToken,
               identifier633 = PlayerInsightSegments,
               identifier634 = ClientAPI,
-              identifier635 = identifier29.Convert(ClientInfo)
+              identifier635 = DictionaryConverter.Convert(ClientInfo)
             }, new Callback<identifier636>(success), onError);
           }
       

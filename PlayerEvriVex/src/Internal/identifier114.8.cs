@@ -4,7 +4,7 @@ using System.Text;
 
 namespace PlayerEvriVex.Internal
 {
-	public abstract partial class identifier114
+	public abstract partial class Channel
 	{
 		public partial class ExchangeSteamSessionTicketResult : IProtobufMessage
 		{
@@ -76,7 +76,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == WireType.LengthDelimited)
 							{
-								PlayerInsightState = reader.ReadMessage<identifier114.identifier136>(new identifier114.identifier136());
+								PlayerInsightState = reader.ReadMessage<Channel.identifier136>(new Channel.identifier136());
 								break;
 							}
 
@@ -152,7 +152,7 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public abstract class identifier681<T>
 		{
-			public identifier114 Channel = null;
+			public Channel Channel = null;
 			private bool inUse = false;
 			private Callback<T> onSuccess = null;
 			public string GameId;
@@ -178,7 +178,7 @@ namespace PlayerEvriVex.Internal
 						SteamSessionTicket = SteamSessionTicket,
 						PlayerInsightSegments = PlayerInsightSegments,
 						ClientAPI = ClientAPI,
-						ClientInfo = identifier29.Convert(ClientInfo),
+						ClientInfo = DictionaryConverter.Convert(ClientInfo),
 					}));
 			}
 
@@ -200,7 +200,7 @@ namespace PlayerEvriVex.Internal
 							SteamSessionTicket = SteamSessionTicket,
 							PlayerInsightSegments = PlayerInsightSegments,
 							ClientAPI = ClientAPI,
-							ClientInfo = identifier29.Convert(ClientInfo),
+							ClientInfo = DictionaryConverter.Convert(ClientInfo),
 						}, success, onError);
 				}
 				else
@@ -378,16 +378,16 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public abstract class identifier686<T>
 		{
-			public identifier114 Channel = null;
+			public Channel Channel = null;
 			private bool inUse = false;
 			private Callback<T> onSuccess = null;
 
-			public abstract T Convert(identifier114.identifier683 output);
+			public abstract T Convert(Channel.identifier683 output);
 
 			public T Call()
 			{
-				return Convert(Channel.Call<identifier114.identifier682, identifier114.identifier683, PlayerIOError>(424,
-					new identifier114.identifier682()));
+				return Convert(Channel.Call<Channel.identifier682, Channel.identifier683, PlayerIOError>(424,
+					new Channel.identifier682()));
 			}
 
 			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
@@ -396,8 +396,8 @@ namespace PlayerEvriVex.Internal
 				{
 					inUse = true;
 					this.onSuccess = onSuccess;
-					Channel.Call<identifier114.identifier682, identifier114.identifier683, PlayerIOError>(424,
-						new identifier114.identifier682()
+					Channel.Call<Channel.identifier682, Channel.identifier683, PlayerIOError>(424,
+						new Channel.identifier682()
 						{
 						}, success, onError);
 				}
@@ -407,7 +407,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 
-			void success(identifier114.identifier683 output)
+			void success(Channel.identifier683 output)
 			{
 				T value = Convert(output);
 				if (null != onSuccess)

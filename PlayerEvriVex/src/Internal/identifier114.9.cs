@@ -1,7 +1,7 @@
 using System;
 
 namespace PlayerEvriVex.Internal {
-	public abstract partial class identifier114 {
+	public abstract partial class Channel {
 		/// <summary>
 		/// Options for which transport a request uses; the first defers to the client's own
 		/// setting.

@@ -1,6 +1,6 @@
 namespace PlayerEvriVex.Internal
 {
-	public abstract partial class identifier114
+	public abstract partial class Channel
 	{
 		public identifier421 NotificationsRegisterEndpoints(string lastVersion, System.Collections.Generic.List<identifier412> endpoints)
 		{
@@ -63,15 +63,15 @@ namespace PlayerEvriVex.Internal
 		}
 		public void GameRequestsSend(string requestType, System.Collections.Generic.Dictionary<string, string> requestData, System.Collections.Generic.List<string> requestRecipients)
 		{
-			// requestData goes through identifier29.Convert before sending, as do the other
+			// requestData goes through DictionaryConverter.Convert before sending, as do the other
 			// dictionaries in this file. Keep that step when adding dictionary parameters, because
 			// the request field is not typed as the dictionary.
-			Call<NotifyRequest, NotifyResponse, PlayerIOError>(241, new NotifyRequest { RequestType = requestType, RequestData = identifier29.Convert(requestData), RequestRecipients = requestRecipients });
+			Call<NotifyRequest, NotifyResponse, PlayerIOError>(241, new NotifyRequest { RequestType = requestType, RequestData = DictionaryConverter.Convert(requestData), RequestRecipients = requestRecipients });
 		}
 		public void GameRequestsSend(string requestType, System.Collections.Generic.Dictionary<string, string> requestData, System.Collections.Generic.List<string> requestRecipients, Callback onSuccess, Callback<PlayerIOError> onError)
 		{
 			// The wrapper discards the reply, the same as the blocking overload that returns void.
-			Call<NotifyRequest, NotifyResponse, PlayerIOError>(241, new NotifyRequest { RequestType = requestType, RequestData = identifier29.Convert(requestData), RequestRecipients = requestRecipients }, onSuccess != null ? (Callback<NotifyResponse>)(result => onSuccess()) : null, onError);
+			Call<NotifyRequest, NotifyResponse, PlayerIOError>(241, new NotifyRequest { RequestType = requestType, RequestData = DictionaryConverter.Convert(requestData), RequestRecipients = requestRecipients }, onSuccess != null ? (Callback<NotifyResponse>)(result => onSuccess()) : null, onError);
 		}
 		public UpdateBroadcastsResponse GameRequestsRefresh(System.Collections.Generic.List<string> playCodes)
 		{
@@ -296,17 +296,17 @@ namespace PlayerEvriVex.Internal
 			Call<identifier578, identifier579, PlayerIOError>(360, new identifier578 { }, onSuccess != null ? (Callback<identifier579>)(result => onSuccess(result.OneScore)) : null, onError);
 		}
 		/// <summary>
-		/// Login overloads pass clientInfo through identifier29.Convert, and pass
+		/// Login overloads pass clientInfo through DictionaryConverter.Convert, and pass
 		/// playerInsightSegments as the raw list.
 		/// </summary>
 		public identifier589 SimpleConnect(string gameId, string usernameOrEmail, string password, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
 		{
-			var res = Call<identifier582, identifier589, PlayerIOError>(400, new identifier582 { GameId = gameId, UsernameOrEmail = usernameOrEmail, Password = password, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier29.Convert(clientInfo) });
+			var res = Call<identifier582, identifier589, PlayerIOError>(400, new identifier582 { GameId = gameId, UsernameOrEmail = usernameOrEmail, Password = password, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) });
 			return res;
 		}
 		public void SimpleConnect(string gameId, string usernameOrEmail, string password, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<identifier589> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier582, identifier589, PlayerIOError>(400, new identifier582 { GameId = gameId, UsernameOrEmail = usernameOrEmail, Password = password, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier29.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier589>)null, onError);
+			Call<identifier582, identifier589, PlayerIOError>(400, new identifier582 { GameId = gameId, UsernameOrEmail = usernameOrEmail, Password = password, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier589>)null, onError);
 		}
 		/// <summary>
 		/// Registration is the only call here whose error type is PlayerIORegistrationError. Its
@@ -318,12 +318,12 @@ namespace PlayerEvriVex.Internal
 			// The captcha key and value go in the same request as the account details. A captcha
 			// from SimpleGetCaptcha must be fetched before this call, because this call gets no
 			// captcha of its own.
-			var res = Call<identifier597, identifier609, PlayerIORegistrationError>(403, new identifier597 { identifier598 = gameId, identifier599 = username, identifier600 = password, identifier601 = email, identifier602 = captchaKey, identifier603 = captchaValue, identifier604 = identifier29.Convert(extraData), identifier605 = partnerId, identifier606 = playerInsightSegments, identifier607 = clientAPI, identifier608 = identifier29.Convert(clientInfo) });
+			var res = Call<identifier597, identifier609, PlayerIORegistrationError>(403, new identifier597 { identifier598 = gameId, identifier599 = username, identifier600 = password, identifier601 = email, identifier602 = captchaKey, identifier603 = captchaValue, identifier604 = DictionaryConverter.Convert(extraData), identifier605 = partnerId, identifier606 = playerInsightSegments, identifier607 = clientAPI, identifier608 = DictionaryConverter.Convert(clientInfo) });
 			return res;
 		}
 		public void SimpleRegister(string gameId, string username, string password, string email, string captchaKey, string captchaValue, System.Collections.Generic.Dictionary<string, string> extraData, string partnerId, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<identifier609> onSuccess, Callback<PlayerIORegistrationError> onError)
 		{
-			Call<identifier597, identifier609, PlayerIORegistrationError>(403, new identifier597 { identifier598 = gameId, identifier599 = username, identifier600 = password, identifier601 = email, identifier602 = captchaKey, identifier603 = captchaValue, identifier604 = identifier29.Convert(extraData), identifier605 = partnerId, identifier606 = playerInsightSegments, identifier607 = clientAPI, identifier608 = identifier29.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier609>)null, onError);
+			Call<identifier597, identifier609, PlayerIORegistrationError>(403, new identifier597 { identifier598 = gameId, identifier599 = username, identifier600 = password, identifier601 = email, identifier602 = captchaKey, identifier603 = captchaValue, identifier604 = DictionaryConverter.Convert(extraData), identifier605 = partnerId, identifier606 = playerInsightSegments, identifier607 = clientAPI, identifier608 = DictionaryConverter.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier609>)null, onError);
 		}
 		/// <summary>
 		/// Both recovery overloads ignore the reply, so success says only that the request was
@@ -343,12 +343,12 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public identifier636 KongregateConnect(string gameId, string userId, string gameAuthToken, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
 		{
-			var res = Call<identifier629, identifier636, PlayerIOError>(412, new identifier629 { identifier630 = gameId, identifier631 = userId, identifier632 = gameAuthToken, identifier633 = playerInsightSegments, identifier634 = clientAPI, identifier635 = identifier29.Convert(clientInfo) });
+			var res = Call<identifier629, identifier636, PlayerIOError>(412, new identifier629 { identifier630 = gameId, identifier631 = userId, identifier632 = gameAuthToken, identifier633 = playerInsightSegments, identifier634 = clientAPI, identifier635 = DictionaryConverter.Convert(clientInfo) });
 			return res;
 		}
 		public void KongregateConnect(string gameId, string userId, string gameAuthToken, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<identifier636> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier629, identifier636, PlayerIOError>(412, new identifier629 { identifier630 = gameId, identifier631 = userId, identifier632 = gameAuthToken, identifier633 = playerInsightSegments, identifier634 = clientAPI, identifier635 = identifier29.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier636>)null, onError);
+			Call<identifier629, identifier636, PlayerIOError>(412, new identifier629 { identifier630 = gameId, identifier631 = userId, identifier632 = gameAuthToken, identifier633 = playerInsightSegments, identifier634 = clientAPI, identifier635 = DictionaryConverter.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier636>)null, onError);
 		}
 		/// <summary>
 		/// Width and height are sent as given, with no range check on the client.
@@ -367,24 +367,24 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public RandomAccessTokenResult FacebookOAuthConnect(string gameId, string accessToken, string partnerId, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
 		{
-			var res = Call<RandomAccessTokenRequest, RandomAccessTokenResult, PlayerIOError>(418, new RandomAccessTokenRequest { GameId = gameId, AccessToken = accessToken, PartnerId = partnerId, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier29.Convert(clientInfo) });
+			var res = Call<RandomAccessTokenRequest, RandomAccessTokenResult, PlayerIOError>(418, new RandomAccessTokenRequest { GameId = gameId, AccessToken = accessToken, PartnerId = partnerId, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) });
 			return res;
 		}
 		public void FacebookOAuthConnect(string gameId, string accessToken, string partnerId, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<RandomAccessTokenResult> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<RandomAccessTokenRequest, RandomAccessTokenResult, PlayerIOError>(418, new RandomAccessTokenRequest { GameId = gameId, AccessToken = accessToken, PartnerId = partnerId, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier29.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<RandomAccessTokenResult>)null, onError);
+			Call<RandomAccessTokenRequest, RandomAccessTokenResult, PlayerIOError>(418, new RandomAccessTokenRequest { GameId = gameId, AccessToken = accessToken, PartnerId = partnerId, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<RandomAccessTokenResult>)null, onError);
 		}
 		/// <summary>
 		/// The Steam app id and session ticket are both strings and are passed through unchanged.
 		/// </summary>
 		public ExchangeSteamSessionTicketResult SteamConnect(string gameId, string steamAppId, string steamSessionTicket, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
 		{
-			var res = Call<ExchangeSteamSessionTicketRequest, ExchangeSteamSessionTicketResult, PlayerIOError>(421, new ExchangeSteamSessionTicketRequest { GameId = gameId, SteamAppId = steamAppId, SteamSessionTicket = steamSessionTicket, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier29.Convert(clientInfo) });
+			var res = Call<ExchangeSteamSessionTicketRequest, ExchangeSteamSessionTicketResult, PlayerIOError>(421, new ExchangeSteamSessionTicketRequest { GameId = gameId, SteamAppId = steamAppId, SteamSessionTicket = steamSessionTicket, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) });
 			return res;
 		}
 		public void SteamConnect(string gameId, string steamAppId, string steamSessionTicket, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<ExchangeSteamSessionTicketResult> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<ExchangeSteamSessionTicketRequest, ExchangeSteamSessionTicketResult, PlayerIOError>(421, new ExchangeSteamSessionTicketRequest { GameId = gameId, SteamAppId = steamAppId, SteamSessionTicket = steamSessionTicket, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = identifier29.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<ExchangeSteamSessionTicketResult>)null, onError);
+			Call<ExchangeSteamSessionTicketRequest, ExchangeSteamSessionTicketResult, PlayerIOError>(421, new ExchangeSteamSessionTicketRequest { GameId = gameId, SteamAppId = steamAppId, SteamSessionTicket = steamSessionTicket, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<ExchangeSteamSessionTicketResult>)null, onError);
 		}
 		/// <summary>
 		/// The request has no fields, so the reply depends only on state the server holds for this

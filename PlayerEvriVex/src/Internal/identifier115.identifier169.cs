@@ -1,5 +1,5 @@
 namespace PlayerEvriVex.Internal {
-public abstract partial class identifier114 {
+public abstract partial class Channel {
 public partial class identifier236 : IProtobufMessage {
 /// <summary>
 /// Every non-null entry of the list is written as its own field 1 record, so the list order is the
@@ -7,7 +7,7 @@ public partial class identifier236 : IProtobufMessage {
 /// </summary>
 public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 if (identifier237 != null && identifier237.Count > 0) {
-foreach (identifier114.identifier239 item in identifier237) {
+foreach (Channel.identifier239 item in identifier237) {
 if (item != null) {
 writer.WriteTag(1, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
@@ -34,9 +34,9 @@ if (wireType == WireType.LengthDelimited) {
 // The list is created lazily. A message with no field 1 records leaves it null rather than empty,
 // so callers must accept both.
 if (identifier237 == null) {
-identifier237 = new System.Collections.Generic.List<identifier114.identifier239>();
+identifier237 = new System.Collections.Generic.List<Channel.identifier239>();
 }
-identifier237.Add(reader.ReadMessage<identifier114.identifier239>(new identifier114.identifier239()));
+identifier237.Add(reader.ReadMessage<Channel.identifier239>(new Channel.identifier239()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(1, "Objects");
 }
@@ -67,7 +67,7 @@ return cachedSize;
 }
 int size = 0;
 if (identifier237 != null && identifier237.Count > 0) {
-foreach (identifier114.identifier239 item in identifier237) {
+foreach (Channel.identifier239 item in identifier237) {
 if (item != null) {
 // Each entry adds its own tag plus the nested message size, and the nested size is computed with
 // the same cache id. This must match Serialize exactly, including skipping null items, or the
@@ -95,7 +95,7 @@ private object cachedSizeId;
 private int cachedSize;
 private string table;
 private string key;
-private System.Collections.Generic.List<identifier114.identifier243> properties;
+private System.Collections.Generic.List<Channel.identifier243> properties;
 public string identifier240 { get {
 return table;
 } set {
@@ -106,7 +106,7 @@ return key;
 } set {
 key = value;
 }}
-public System.Collections.Generic.List<identifier114.identifier243> identifier242 { get {
+public System.Collections.Generic.List<Channel.identifier243> identifier242 { get {
 return properties;
 } set {
 properties = value;
@@ -124,7 +124,7 @@ writer.WriteTag(2, WireType.LengthDelimited);
 writer.WriteString(identifier241);
 }
 if (identifier242 != null && identifier242.Count > 0) {
-foreach (identifier114.identifier243 item in identifier242) {
+foreach (Channel.identifier243 item in identifier242) {
 if (item != null) {
 writer.WriteTag(3, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
@@ -155,9 +155,9 @@ break;
 case 3:
 if (wireType == WireType.LengthDelimited) {
 if (identifier242 == null) {
-identifier242 = new System.Collections.Generic.List<identifier114.identifier243>();
+identifier242 = new System.Collections.Generic.List<Channel.identifier243>();
 }
-identifier242.Add(reader.ReadMessage<identifier114.identifier243>(new identifier114.identifier243()));
+identifier242.Add(reader.ReadMessage<Channel.identifier243>(new Channel.identifier243()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(3, "Properties");
 }
@@ -180,7 +180,7 @@ if (identifier241 != null) {
 size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier241);
 }
 if (identifier242 != null && identifier242.Count > 0) {
-foreach (identifier114.identifier243 item in identifier242) {
+foreach (Channel.identifier243 item in identifier242) {
 if (item != null) {
 size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
@@ -199,13 +199,13 @@ public class identifier243 : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
 private string name;
-private identifier114.identifier246 propertyValue;
+private Channel.identifier246 propertyValue;
 public string identifier244 { get {
 return name;
 } set {
 name = value;
 }}
-public identifier114.identifier246 identifier245 { get {
+public Channel.identifier246 identifier245 { get {
 return propertyValue;
 } set {
 propertyValue = value;
@@ -237,7 +237,7 @@ throw new ProtobufException.InvalidProtobufStream(1, "Name");
 break;
 case 2:
 if (wireType == WireType.LengthDelimited) {
-identifier245 = reader.ReadMessage<identifier114.identifier246>(new identifier114.identifier246());
+identifier245 = reader.ReadMessage<Channel.identifier246>(new Channel.identifier246());
 } else {
 throw new ProtobufException.InvalidProtobufStream(2, "Value");
 }
@@ -272,7 +272,7 @@ return size;
 public class identifier246 : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
-private identifier114.identifier269 valueType;
+private Channel.identifier269 valueType;
 private string stringValue;
 private int intValue;
 private uint uintValue;
@@ -282,9 +282,9 @@ private float floatValue;
 private double doubleValue;
 private byte[] byteArrayValue;
 private long dateTimeValue;
-private System.Collections.Generic.List<identifier114.identifier259> arrayProperties;
-private System.Collections.Generic.List<identifier114.identifier243> objectProperties;
-public identifier114.identifier269 identifier247 { get {
+private System.Collections.Generic.List<Channel.identifier259> arrayProperties;
+private System.Collections.Generic.List<Channel.identifier243> objectProperties;
+public Channel.identifier269 identifier247 { get {
 return valueType;
 } set {
 valueType = value;
@@ -334,12 +334,12 @@ return dateTimeValue;
 } set {
 dateTimeValue = value;
 }}
-public System.Collections.Generic.List<identifier114.identifier259> identifier257 { get {
+public System.Collections.Generic.List<Channel.identifier259> identifier257 { get {
 return arrayProperties;
 } set {
 arrayProperties = value;
 }}
-public System.Collections.Generic.List<identifier114.identifier243> identifier258 { get {
+public System.Collections.Generic.List<Channel.identifier243> identifier258 { get {
 return objectProperties;
 } set {
 objectProperties = value;
@@ -347,7 +347,7 @@ objectProperties = value;
 public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 // The Null type is the default and is not written. A decoded value with no field 1 therefore reads
 // back as Null.
-if (identifier247 != identifier114.identifier269.Null) {
+if (identifier247 != Channel.identifier269.Null) {
 writer.WriteTag(1, WireType.Varint);
 writer.WriteInt32((int)(identifier247));
 }
@@ -394,7 +394,7 @@ writer.WriteInt64(identifier256);
 // Array properties and object properties may both be present at once. Nothing here enforces that
 // only the payload matching the type is set.
 if (identifier257 != null && identifier257.Count > 0) {
-foreach (identifier114.identifier259 item in identifier257) {
+foreach (Channel.identifier259 item in identifier257) {
 if (item != null) {
 writer.WriteTag(11, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
@@ -402,7 +402,7 @@ writer.WriteMessage(item, sizeCacheId);
 }
 }
 if (identifier258 != null && identifier258.Count > 0) {
-foreach (identifier114.identifier243 item in identifier258) {
+foreach (Channel.identifier243 item in identifier258) {
 if (item != null) {
 writer.WriteTag(12, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
@@ -420,7 +420,7 @@ case 1:
 if (wireType == WireType.Varint) {
 // The int is cast straight to the enum without range checking. An unknown numeric type from the
 // wire is kept as an undefined enum value.
-identifier247 = ((identifier114.identifier269)(reader.ReadInt32()));
+identifier247 = ((Channel.identifier269)(reader.ReadInt32()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(1, "ValueType");
 }
@@ -491,9 +491,9 @@ break;
 case 11:
 if (wireType == WireType.LengthDelimited) {
 if (identifier257 == null) {
-identifier257 = new System.Collections.Generic.List<identifier114.identifier259>();
+identifier257 = new System.Collections.Generic.List<Channel.identifier259>();
 }
-identifier257.Add(reader.ReadMessage<identifier114.identifier259>(new identifier114.identifier259()));
+identifier257.Add(reader.ReadMessage<Channel.identifier259>(new Channel.identifier259()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(11, "ArrayProperties");
 }
@@ -501,9 +501,9 @@ break;
 case 12:
 if (wireType == WireType.LengthDelimited) {
 if (identifier258 == null) {
-identifier258 = new System.Collections.Generic.List<identifier114.identifier243>();
+identifier258 = new System.Collections.Generic.List<Channel.identifier243>();
 }
-identifier258.Add(reader.ReadMessage<identifier114.identifier243>(new identifier114.identifier243()));
+identifier258.Add(reader.ReadMessage<Channel.identifier243>(new Channel.identifier243()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(12, "ObjectProperties");
 }
@@ -519,7 +519,7 @@ if (cachedSizeId == sizeCacheId) {
 return cachedSize;
 }
 int size = 0;
-if (identifier247 != identifier114.identifier269.Null) {
+if (identifier247 != Channel.identifier269.Null) {
 size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size((int)(identifier247));
 }
 if (identifier248 != null) {
@@ -550,14 +550,14 @@ if (identifier256 != 0) {
 size += ProtobufSizeCalculator.GetTagSize(10) + ProtobufSizeCalculator.GetInt64Size(identifier256);
 }
 if (identifier257 != null && identifier257.Count > 0) {
-foreach (identifier114.identifier259 item in identifier257) {
+foreach (Channel.identifier259 item in identifier257) {
 if (item != null) {
 size += ProtobufSizeCalculator.GetTagSize(11) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
 }
 }
 if (identifier258 != null && identifier258.Count > 0) {
-foreach (identifier114.identifier243 item in identifier258) {
+foreach (Channel.identifier243 item in identifier258) {
 if (item != null) {
 size += ProtobufSizeCalculator.GetTagSize(12) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
@@ -576,13 +576,13 @@ public class identifier259 : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
 private int index;
-private identifier114.identifier246 itemValue;
+private Channel.identifier246 itemValue;
 public int identifier260 { get {
 return index;
 } set {
 index = value;
 }}
-public identifier114.identifier246 identifier261 { get {
+public Channel.identifier246 identifier261 { get {
 return itemValue;
 } set {
 itemValue = value;
@@ -612,7 +612,7 @@ throw new ProtobufException.InvalidProtobufStream(1, "Index");
 break;
 case 2:
 if (wireType == WireType.LengthDelimited) {
-identifier261 = reader.ReadMessage<identifier114.identifier246>(new identifier114.identifier246());
+identifier261 = reader.ReadMessage<Channel.identifier246>(new Channel.identifier246());
 } else {
 throw new ProtobufException.InvalidProtobufStream(2, "Value");
 }
@@ -646,15 +646,15 @@ return size;
 public class identifier262 : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
-private System.Collections.Generic.List<identifier114.identifier264> objects;
-public System.Collections.Generic.List<identifier114.identifier264> identifier263 { get {
+private System.Collections.Generic.List<Channel.identifier264> objects;
+public System.Collections.Generic.List<Channel.identifier264> identifier263 { get {
 return objects;
 } set {
 objects = value;
 }}
 public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 if (identifier263 != null && identifier263.Count > 0) {
-foreach (identifier114.identifier264 item in identifier263) {
+foreach (Channel.identifier264 item in identifier263) {
 if (item != null) {
 writer.WriteTag(1, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
@@ -670,9 +670,9 @@ var fieldNumber = field;
 if (fieldNumber == 1) {
 if (wireType == WireType.LengthDelimited) {
 if (identifier263 == null) {
-identifier263 = new System.Collections.Generic.List<identifier114.identifier264>();
+identifier263 = new System.Collections.Generic.List<Channel.identifier264>();
 }
-identifier263.Add(reader.ReadMessage<identifier114.identifier264>(new identifier114.identifier264()));
+identifier263.Add(reader.ReadMessage<Channel.identifier264>(new Channel.identifier264()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(1, "Objects");
 }
@@ -687,7 +687,7 @@ return cachedSize;
 }
 int size = 0;
 if (identifier263 != null && identifier263.Count > 0) {
-foreach (identifier114.identifier264 item in identifier263) {
+foreach (Channel.identifier264 item in identifier263) {
 if (item != null) {
 size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
@@ -707,7 +707,7 @@ private object cachedSizeId;
 private int cachedSize;
 private string key;
 private string version;
-private System.Collections.Generic.List<identifier114.identifier243> properties;
+private System.Collections.Generic.List<Channel.identifier243> properties;
 private uint creator;
 public string identifier265 { get {
 return key;
@@ -719,7 +719,7 @@ return version;
 } set {
 version = value;
 }}
-public System.Collections.Generic.List<identifier114.identifier243> identifier267 { get {
+public System.Collections.Generic.List<Channel.identifier243> identifier267 { get {
 return properties;
 } set {
 properties = value;
@@ -739,7 +739,7 @@ writer.WriteTag(2, WireType.LengthDelimited);
 writer.WriteString(identifier266);
 }
 if (identifier267 != null && identifier267.Count > 0) {
-foreach (identifier114.identifier243 item in identifier267) {
+foreach (Channel.identifier243 item in identifier267) {
 if (item != null) {
 writer.WriteTag(3, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
@@ -774,9 +774,9 @@ break;
 case 3:
 if (wireType == WireType.LengthDelimited) {
 if (identifier267 == null) {
-identifier267 = new System.Collections.Generic.List<identifier114.identifier243>();
+identifier267 = new System.Collections.Generic.List<Channel.identifier243>();
 }
-identifier267.Add(reader.ReadMessage<identifier114.identifier243>(new identifier114.identifier243()));
+identifier267.Add(reader.ReadMessage<Channel.identifier243>(new Channel.identifier243()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(3, "Properties");
 }
@@ -806,7 +806,7 @@ if (identifier266 != null) {
 size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier266);
 }
 if (identifier267 != null && identifier267.Count > 0) {
-foreach (identifier114.identifier243 item in identifier267) {
+foreach (Channel.identifier243 item in identifier267) {
 if (item != null) {
 size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
@@ -825,18 +825,18 @@ return size;
 /// changing them between calls changes the next request.
 /// </summary>
 public abstract class identifier270<T> {
-public identifier114 Channel;
+public Channel Channel;
 private bool inUse;
 private Callback<T> onSuccess;
-public System.Collections.Generic.List<identifier114.identifier239> Objects;
+public System.Collections.Generic.List<Channel.identifier239> Objects;
 public bool LoadExisting;
 public T Call() {
-return Convert(Channel.Call<identifier114.identifier236, identifier114.identifier262, PlayerIOError>(82, new identifier114.identifier236 {
+return Convert(Channel.Call<Channel.identifier236, Channel.identifier262, PlayerIOError>(82, new Channel.identifier236 {
 identifier237 = Objects,
 identifier238 = LoadExisting
 }));
 }
-public abstract T Convert(identifier114.identifier262 output);
+public abstract T Convert(Channel.identifier262 output);
 /// <summary>
 /// Only one asynchronous call per instance is allowed. The inUse flag is set before sending and is
 /// never cleared in the code here, so a second CallAsync on the same instance throws even after the
@@ -846,10 +846,10 @@ public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
 if (!inUse) {
 inUse = true;
 this.onSuccess = onSuccess;
-Channel.Call<identifier114.identifier236, identifier114.identifier262, PlayerIOError>(82, new identifier114.identifier236 {
+Channel.Call<Channel.identifier236, Channel.identifier262, PlayerIOError>(82, new Channel.identifier236 {
 identifier237 = Objects,
 identifier238 = LoadExisting
-}, new Callback<identifier114.identifier262>(success), onError);
+}, new Callback<Channel.identifier262>(success), onError);
 } else {
 throw new System.Exception("Caller already in use");
 }
@@ -858,7 +858,7 @@ throw new System.Exception("Caller already in use");
 /// The conversion runs before the null check, so Convert is always invoked even when no success
 /// callback was given.
 /// </summary>
-private void success(identifier114.identifier262 output) {
+private void success(Channel.identifier262 output) {
 T convertedOutput = Convert(output);
 if (onSuccess != null) {
 onSuccess(convertedOutput);
@@ -868,15 +868,15 @@ onSuccess(convertedOutput);
 public partial class identifier271 : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
-private System.Collections.Generic.List<identifier114.identifier264> objects;
-public System.Collections.Generic.List<identifier114.identifier264> identifier272 { get {
+private System.Collections.Generic.List<Channel.identifier264> objects;
+public System.Collections.Generic.List<Channel.identifier264> identifier272 { get {
 return objects;
 } set {
 objects = value;
 }}
 public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 if (identifier272 != null && identifier272.Count > 0) {
-foreach (identifier114.identifier264 item in identifier272) {
+foreach (Channel.identifier264 item in identifier272) {
 if (item != null) {
 writer.WriteTag(1, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);

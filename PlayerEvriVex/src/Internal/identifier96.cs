@@ -10,9 +10,9 @@ namespace PlayerEvriVex.Internal
 	{
 		public abstract void Refresh(Callback successCallback, Callback<PlayerIOError> errorCallback);
 
-		public static void ShowDialog(string dialog, Dictionary<string, string> options, identifier114 channel, Callback<Dictionary<string, string>> closedCallback)
+		public static void ShowDialog(string dialog, Dictionary<string, string> options, Channel channel, Callback<Dictionary<string, string>> closedCallback)
 		{
-			DialogUnity.ShowDialog(dialog, options, channel.identifier115, result => closedCallback(result));
+			DialogUnity.ShowDialog(dialog, options, channel.PlayerToken, result => closedCallback(result));
 		}
 	}
 }

@@ -1,5 +1,5 @@
 namespace PlayerEvriVex.Internal {
-    public abstract partial class identifier114 {
+    public abstract partial class Channel {
         /// <summary>
         /// The error body of a failed call (ErrorCode = 1, Message = 2): the fields and writing half of the message
         /// whose reading half is in identifiers.cs.

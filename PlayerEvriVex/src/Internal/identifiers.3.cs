@@ -1,5 +1,5 @@
 namespace PlayerEvriVex.Internal {
-    public abstract partial class identifier114 {
+    public abstract partial class Channel {
         /// <summary>
         /// Request of call 10 (Connect): GameId 1, ConnectionId 2, UserId 3, Auth 4, PartnerId 5, PlayerInsightSegments 6, ClientAPI 7, ClientInfo 8.
         /// </summary>

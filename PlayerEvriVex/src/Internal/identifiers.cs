@@ -1,5 +1,5 @@
 namespace PlayerEvriVex.Internal {
-    public abstract partial class identifier114 {
+    public abstract partial class Channel {
         public partial class identifier139 : IProtobufMessage {
             public void Deserialize(ProtobufReader reader) {
                 int fieldNumber;
@@ -71,7 +71,7 @@ namespace PlayerEvriVex.Internal {
         /// message on every call. Subclasses decide how the reply message becomes T.
         /// </summary>
         public abstract class identifier142<T> {
-            public identifier114 Channel;
+            public Channel Channel;
             bool inUse;
             Callback<T> onSuccess;
 
@@ -90,11 +90,11 @@ namespace PlayerEvriVex.Internal {
             /// of the call, and errors come from Channel.Call rather than from this class.
             /// </summary>
             public T Call() {
-// ClientInfo goes through identifier29.Convert because the wire form is a list of identifier126
+// ClientInfo goes through DictionaryConverter.Convert because the wire form is a list of identifier126
 // messages rather than a dictionary. PlayerInsightSegments is passed by reference.
 return Convert(Channel.     Call    <          identifier117, identifier129, PlayerIOError >(10,
 new identifier117 {
-identifier118 = GameId,                 identifier119 = ConnectionId,                 identifier120 = UserId,                 identifier121 = Auth,                 identifier122 = PartnerId,                 identifier123 = PlayerInsightSegments,                 identifier124 = ClientAPI,                 identifier125 = identifier29.Convert(ClientInfo) })); }
+identifier118 = GameId,                 identifier119 = ConnectionId,                 identifier120 = UserId,                 identifier121 = Auth,                 identifier122 = PartnerId,                 identifier123 = PlayerInsightSegments,                 identifier124 = ClientAPI,                 identifier125 = DictionaryConverter.Convert(ClientInfo) })); }
            public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
 // The flag is set here and never cleared anywhere in this class. So each instance accepts exactly
 // one asynchronous call, and any later CallAsync throws, even after the first call has completed.
@@ -105,7 +105,7 @@ inUse = true;                                          this.onSuccess = onSucces
                                          // onError goes straight to the channel, so errors are not
                                          // routed through Convert. Only replies that succeed are
                                          // converted.
-                                         Channel.         Call                <identifier117, identifier129, PlayerIOError>(10, new         identifier117                {                         identifier118 = GameId,                 identifier119 = ConnectionId,                 identifier120 = UserId,                 identifier121 = Auth,                 identifier122 = PartnerId,                 identifier123 = PlayerInsightSegments,                 identifier124 = ClientAPI,                 identifier125 = identifier29.Convert(ClientInfo) }, success, onError);
+                                         Channel.         Call                <identifier117, identifier129, PlayerIOError>(10, new         identifier117                {                         identifier118 = GameId,                 identifier119 = ConnectionId,                 identifier120 = UserId,                 identifier121 = Auth,                 identifier122 = PartnerId,                 identifier123 = PlayerInsightSegments,                 identifier124 = ClientAPI,                 identifier125 = DictionaryConverter.Convert(ClientInfo) }, success, onError);
 }
 else { throw new System.Exception("Caller already in use"); }
 }
@@ -305,7 +305,7 @@ public void Deserialize(ProtobufReader reader) {
         /// including single use for asynchronous calls.
         /// </summary>
         public abstract class identifier169<T> {
-            public identifier114 Channel;
+            public Channel Channel;
             bool inUse;
             Callback<T> onSuccess;
 
@@ -313,7 +313,7 @@ public void Deserialize(ProtobufReader reader) {
             public string ConnectionId;
             /// <summary>
             /// Both dictionaries are turned into lists of identifier126 on every call. A null
-            /// dictionary is handed to identifier29.Convert unchanged.
+            /// dictionary is handed to DictionaryConverter.Convert unchanged.
             /// </summary>
             public System.Collections.Generic.Dictionary<string, string> AuthenticationArguments;
             public System.Collections.Generic.List<string> PlayerInsightSegments;
@@ -328,7 +328,7 @@ public void Deserialize(ProtobufReader reader) {
             public T Call() {
 return Convert(Channel.     Call    <          identifier143, identifier151, PlayerIOError >(13,
 new identifier143 {
-identifier144     = GameId,                 identifier145     = ConnectionId,                 identifier146     = identifier29.Convert(AuthenticationArguments),                 identifier147     = PlayerInsightSegments,                 identifier148     = ClientAPI,                 identifier149     = identifier29.Convert(ClientInfo),                 identifier150     = PlayCodes })); }
+identifier144     = GameId,                 identifier145     = ConnectionId,                 identifier146     = DictionaryConverter.Convert(AuthenticationArguments),                 identifier147     = PlayerInsightSegments,                 identifier148     = ClientAPI,                 identifier149     = DictionaryConverter.Convert(ClientInfo),                 identifier150     = PlayCodes })); }
            public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
 // inUse is never reset, so a second CallAsync on the same instance throws, whatever happened to
 // the first one.
@@ -337,7 +337,7 @@ inUse = true;                                          this.onSuccess = onSucces
                                          // PlayCodes and PlayerInsightSegments are placed in the
                                          // request by reference. Changing those lists before the
                                          // send completes can change what is sent.
-                                         Channel.         Call                <identifier143, identifier151, PlayerIOError>(13, new         identifier143                {                         identifier144     = GameId,                 identifier145     = ConnectionId,                 identifier146     = identifier29.Convert(AuthenticationArguments),                 identifier147     = PlayerInsightSegments,                 identifier148     = ClientAPI,                 identifier149     = identifier29.Convert(ClientInfo),                 identifier150     = PlayCodes }, success, onError);
+                                         Channel.         Call                <identifier143, identifier151, PlayerIOError>(13, new         identifier143                {                         identifier144     = GameId,                 identifier145     = ConnectionId,                 identifier146     = DictionaryConverter.Convert(AuthenticationArguments),                 identifier147     = PlayerInsightSegments,                 identifier148     = ClientAPI,                 identifier149     = DictionaryConverter.Convert(ClientInfo),                 identifier150     = PlayCodes }, success, onError);
 }
 else { throw new System.Exception("Caller already in use"); }
 }

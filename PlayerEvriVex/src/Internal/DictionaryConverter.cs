@@ -5,25 +5,25 @@ namespace PlayerEvriVex.Internal
 	/// <summary>
 	/// Turns dictionaries into the key/value pair lists the channel's messages carry, and back.
 	/// </summary>
-	public static class identifier29
+	public static class DictionaryConverter
 	{
-		public static List<identifier114.identifier126> Convert(this Dictionary<string, string> dictionary)
+		public static List<Channel.identifier126> Convert(this Dictionary<string, string> dictionary)
 		{
 			if (dictionary == null) return null;
-			List<identifier114.identifier126> pairs = new List<identifier114.identifier126>();
+			List<Channel.identifier126> pairs = new List<Channel.identifier126>();
 			foreach (KeyValuePair<string, string> entry in dictionary)
 			{
-				pairs.Add(new identifier114.identifier126 { identifier127 = entry.Key, identifier128 = entry.Value });
+				pairs.Add(new Channel.identifier126 { identifier127 = entry.Key, identifier128 = entry.Value });
 			}
 			return pairs;
 		}
 
-		public static Dictionary<string, string> Convert(List<identifier114.identifier126> pairs)
+		public static Dictionary<string, string> Convert(List<Channel.identifier126> pairs)
 		{
 			Dictionary<string, string> dictionary = new Dictionary<string, string>();
 			if (pairs != null)
 			{
-				foreach (identifier114.identifier126 pair in pairs)
+				foreach (Channel.identifier126 pair in pairs)
 				{
 					dictionary[pair.identifier127] = pair.identifier128;
 				}

@@ -7,9 +7,9 @@ namespace PlayerEvriVex.Internal
 	/// Runs the channel's request coroutines on a hidden object kept across scene loads, and every frame runs the
 	/// callbacks the connection threads handed to the QueueRunner.
 	/// </summary>
-	public class identifier49 : MonoBehaviour
+	public class RequestRunner : MonoBehaviour
 	{
-		static identifier49 instance;
+		static RequestRunner instance;
 
 		public static void Enqueue(IEnumerator request)
 		{
@@ -17,7 +17,7 @@ namespace PlayerEvriVex.Internal
 			{
 				GameObject runner = new GameObject("PlayerIO-Requests");
 				DontDestroyOnLoad(runner);
-				instance = runner.AddComponent<identifier49>();
+				instance = runner.AddComponent<RequestRunner>();
 			}
 			instance.StartCoroutine(request);
 		}
