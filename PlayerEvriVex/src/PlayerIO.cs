@@ -48,7 +48,7 @@ namespace PlayerEvriVex
 		{
 			public override Client Convert(Channel.identifier151 output)
 			{
-				return new Client(Channel, output.identifier153);
+				return new Client(Channel, output.UserId);
 			}
 		}
 	}

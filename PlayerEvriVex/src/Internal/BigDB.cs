@@ -32,9 +32,9 @@ namespace PlayerEvriVex.Internal {
 				Properties = mprops,
 				Objects = new List<Channel.identifier239>(1) {
 					new Channel.identifier239 {
-						identifier240 = table,
-						identifier241 = key,
-						identifier242 = mprops
+						Table = table,
+						Key = key,
+						Properties = mprops
 					}
 				}
 			};
@@ -48,7 +48,7 @@ namespace PlayerEvriVex.Internal {
 			public override DatabaseObject Convert(Channel.identifier262 output) {
 				// The new object takes the properties that were sent as its known server state, so
 				// its first save sends only later changes.
-				return new identifier916(Owner, Table, output.identifier263[0].identifier265, output.identifier263[0].identifier266, Properties, false);
+				return new identifier916(Owner, Table, output.Objects[0].Key, output.Objects[0].Version, Properties, false);
 			}
 		}
 		#endregion
@@ -66,7 +66,7 @@ namespace PlayerEvriVex.Internal {
 
 			public override DatabaseObject Convert(Channel.identifier322 output) {
 				// The player object is always read from the PlayerObjects table.
-				return new identifier916(Owner, "PlayerObjects", output.identifier323.identifier265, output.identifier323.identifier266, output.identifier323.identifier267, true);
+				return new identifier916(Owner, "PlayerObjects", output.PlayerObject.Key, output.PlayerObject.Version, output.PlayerObject.Properties, true);
 			}
 		}
 		#endregion
@@ -114,8 +114,8 @@ namespace PlayerEvriVex.Internal {
 				var result = new DatabaseObject[Keys.Length];
 				for (int i = 0; i != Keys.Length; ++i) {
 					var key = Keys[i];
-                    var dbo = output.Objects == null ? null : output.Objects.Find(o => o.identifier265 == key);
-                    result[i] = dbo != null ? new identifier916(Owner, Table, dbo.identifier265, dbo.identifier266, dbo.identifier267, false) : null;
+                    var dbo = output.Objects == null ? null : output.Objects.Find(o => o.Key == key);
+                    result[i] = dbo != null ? new identifier916(Owner, Table, dbo.Key, dbo.Version, dbo.Properties, false) : null;
 				}
 				return result;
 			}
@@ -141,7 +141,7 @@ namespace PlayerEvriVex.Internal {
 				Channel = connection,
 				LoadExisting = true,
 				Table = table,
-				Objects = CollectionUtil.ConvertAll(keys, k => new Channel.identifier239 { identifier241 = k, identifier240 = table })
+				Objects = CollectionUtil.ConvertAll(keys, k => new Channel.identifier239 { Key = k, Table = table })
 			};
 		}
 
@@ -151,10 +151,10 @@ namespace PlayerEvriVex.Internal {
 
 			public override DatabaseObject[] Convert(Channel.identifier262 output) {
 				// A missing object list from the server becomes an empty array, not null.
-				if (output.identifier263 == null) {
+				if (output.Objects == null) {
 					return new DatabaseObject[0];
 				}
-				return CollectionUtil.ConvertToArray(output.identifier263, o => new identifier916(Owner, Table, o.identifier265, o.identifier266, o.identifier267, false));
+				return CollectionUtil.ConvertToArray(output.Objects, o => new identifier916(Owner, Table, o.Key, o.Version, o.Properties, false));
 			}
 		}
 		#endregion
@@ -180,7 +180,7 @@ namespace PlayerEvriVex.Internal {
                 if (output.Objects == null) {
 					return null;
 				} else {
-                    return new identifier916(Owner, Table, output.Objects[0].identifier265, output.Objects[0].identifier266, output.Objects[0].identifier267, false);
+                    return new identifier916(Owner, Table, output.Objects[0].Key, output.Objects[0].Version, output.Objects[0].Properties, false);
 				}
 			}
 		}
@@ -203,7 +203,7 @@ namespace PlayerEvriVex.Internal {
 			public PlayerEvriVex.BigDB Owner;
 
 			public override DatabaseObject[] Convert(Channel.identifier311 output) {
-				return CollectionUtil.ConvertToArray(output.identifier312, o => new identifier916(Owner, Table, o.identifier265, o.identifier266, o.identifier267, false));
+				return CollectionUtil.ConvertToArray(output.Objects, o => new identifier916(Owner, Table, o.Key, o.Version, o.Properties, false));
 			}
 		}
 		#endregion
@@ -483,14 +483,14 @@ namespace PlayerEvriVex.Internal {
 		private List<Channel.identifier246> convertIndexValue(params object[] values) {
 			return CollectionUtil.ConvertAll(values, value => {
 				Type t = value.GetType();
-				if (t == typeof(string)) return new Channel.identifier246 { identifier247 = Channel.identifier269.String, identifier248 = (string)value };
-				else if (t == typeof(int)) return new Channel.identifier246 { identifier247 = Channel.identifier269.Int, identifier249 = (int)value };
-				else if (t == typeof(uint)) return new Channel.identifier246 { identifier247 = Channel.identifier269.UInt, identifier250 = (uint)value };
-				else if (t == typeof(long)) return new Channel.identifier246 { identifier247 = Channel.identifier269.Long, identifier251 = (long)value };
-				else if (t == typeof(float)) return new Channel.identifier246 { identifier247 = Channel.identifier269.Float, identifier253 = (float)value };
-				else if (t == typeof(bool)) return new Channel.identifier246 { identifier247 = Channel.identifier269.Bool, identifier252 = (bool)value };
-				else if (t == typeof(double)) return new Channel.identifier246 { identifier247 = Channel.identifier269.Double, identifier254 = (double)value };
-				else if (t == typeof(DateTime)) return new Channel.identifier246 { identifier247 = Channel.identifier269.DateTime, identifier256 = (long)((DateTime)value - new DateTime(1970, 1, 1)).TotalMilliseconds };
+				if (t == typeof(string)) return new Channel.identifier246 { ValueType = Channel.identifier269.String, StringValue = (string)value };
+				else if (t == typeof(int)) return new Channel.identifier246 { ValueType = Channel.identifier269.Int, IntValue = (int)value };
+				else if (t == typeof(uint)) return new Channel.identifier246 { ValueType = Channel.identifier269.UInt, UIntValue = (uint)value };
+				else if (t == typeof(long)) return new Channel.identifier246 { ValueType = Channel.identifier269.Long, LongValue = (long)value };
+				else if (t == typeof(float)) return new Channel.identifier246 { ValueType = Channel.identifier269.Float, FloatValue = (float)value };
+				else if (t == typeof(bool)) return new Channel.identifier246 { ValueType = Channel.identifier269.Bool, BoolValue = (bool)value };
+				else if (t == typeof(double)) return new Channel.identifier246 { ValueType = Channel.identifier269.Double, DoubleValue = (double)value };
+				else if (t == typeof(DateTime)) return new Channel.identifier246 { ValueType = Channel.identifier269.DateTime, DateTimeValue = (long)((DateTime)value - new DateTime(1970, 1, 1)).TotalMilliseconds };
 				else throw new PlayerIOError(ErrorCode.InternalError, "You cannot use the type " + t.Name + " in an index value");
 			});
 		}
@@ -524,53 +524,53 @@ namespace PlayerEvriVex.Internal {
 				Channel.identifier246 curProp = null;
 				if (current != null) {
 					foreach (var cur2 in current) {
-                        if (cur2.identifier244 == prop.identifier244) {
-							curProp = cur2.identifier245;
+                        if (cur2.Name == prop.Name) {
+							curProp = cur2.Value;
 							break;
 						}
 					}
 				}
 				// A type change sends the whole new value rather than a nested diff, since the old
 				// contents cannot be patched into a different type.
-				if (curProp == null || curProp.identifier247 != prop.identifier245.identifier247) {
+				if (curProp == null || curProp.ValueType != prop.Value.ValueType) {
 					changesPublic.Add(prop);
 					continue;
 				}
 
-				switch (prop.identifier245.identifier247) {
+				switch (prop.Value.ValueType) {
 					case Channel.identifier269.Obj: {
 						// The checks on curProp here always pass, since the null and type mismatch
 						// cases already continued above.
-						var innerChanges = curProp != null && curProp.identifier247 == Channel.identifier269.Obj ? getChanges(curProp.identifier258, prop.identifier245.identifier258) : prop.identifier245.identifier258;
+						var innerChanges = curProp != null && curProp.ValueType == Channel.identifier269.Obj ? getChanges(curProp.ObjectProperties, prop.Value.ObjectProperties) : prop.Value.ObjectProperties;
 						changesPublic.Add(new Channel.identifier243 {
-							identifier244 = prop.identifier244,
-							identifier245 = new Channel.identifier246 {
-								identifier247 = Channel.identifier269.Obj,
-								identifier258 = innerChanges
+							Name = prop.Name,
+							Value = new Channel.identifier246 {
+								ValueType = Channel.identifier269.Obj,
+								ObjectProperties = innerChanges
 							}
 						});
 						break;
 					}
 					case Channel.identifier269.Array: {
-						var innerChanges = curProp != null && curProp.identifier247 == Channel.identifier269.Array ? getChanges(curProp.identifier257, prop.identifier245.identifier257) : prop.identifier245.identifier257;
+						var innerChanges = curProp != null && curProp.ValueType == Channel.identifier269.Array ? getChanges(curProp.ArrayProperties, prop.Value.ArrayProperties) : prop.Value.ArrayProperties;
 						changesPublic.Add(new Channel.identifier243 {
-							identifier244 = prop.identifier244,
-							identifier245 = new Channel.identifier246 {
-								identifier247 = Channel.identifier269.Array,
-								identifier257 = innerChanges
+							Name = prop.Name,
+							Value = new Channel.identifier246 {
+								ValueType = Channel.identifier269.Array,
+								ArrayProperties = innerChanges
 							}
 						});
 						break;
 					}
-					case Channel.identifier269.String: if (curProp.identifier248 != prop.identifier245.identifier248) { changesPublic.Add(prop); } break;
-					case Channel.identifier269.Int: if (curProp.identifier249 != prop.identifier245.identifier249) { changesPublic.Add(prop); } break;
-					case Channel.identifier269.UInt: if (curProp.identifier250 != prop.identifier245.identifier250) { changesPublic.Add(prop); } break;
-					case Channel.identifier269.Long: if (curProp.identifier251 != prop.identifier245.identifier251) { changesPublic.Add(prop); } break;
-					case Channel.identifier269.Bool: if (curProp.identifier252 != prop.identifier245.identifier252) { changesPublic.Add(prop); } break;
-					case Channel.identifier269.Float: if (curProp.identifier253 != prop.identifier245.identifier253) { changesPublic.Add(prop); } break;
-					case Channel.identifier269.Double: if (curProp.identifier254 != prop.identifier245.identifier254) { changesPublic.Add(prop); } break;
-					case Channel.identifier269.ByteArray: if (!equal(curProp.identifier255, prop.identifier245.identifier255)) { changesPublic.Add(prop); } break;
-					case Channel.identifier269.DateTime: if (curProp.identifier256 != prop.identifier245.identifier256) { changesPublic.Add(prop); } break;
+					case Channel.identifier269.String: if (curProp.StringValue != prop.Value.StringValue) { changesPublic.Add(prop); } break;
+					case Channel.identifier269.Int: if (curProp.IntValue != prop.Value.IntValue) { changesPublic.Add(prop); } break;
+					case Channel.identifier269.UInt: if (curProp.UIntValue != prop.Value.UIntValue) { changesPublic.Add(prop); } break;
+					case Channel.identifier269.Long: if (curProp.LongValue != prop.Value.LongValue) { changesPublic.Add(prop); } break;
+					case Channel.identifier269.Bool: if (curProp.BoolValue != prop.Value.BoolValue) { changesPublic.Add(prop); } break;
+					case Channel.identifier269.Float: if (curProp.FloatValue != prop.Value.FloatValue) { changesPublic.Add(prop); } break;
+					case Channel.identifier269.Double: if (curProp.DoubleValue != prop.Value.DoubleValue) { changesPublic.Add(prop); } break;
+					case Channel.identifier269.ByteArray: if (!equal(curProp.ByteArrayValue, prop.Value.ByteArrayValue)) { changesPublic.Add(prop); } break;
+					case Channel.identifier269.DateTime: if (curProp.DateTimeValue != prop.Value.DateTimeValue) { changesPublic.Add(prop); } break;
 				}
 			}
 
@@ -578,13 +578,13 @@ namespace PlayerEvriVex.Internal {
 				foreach (var prop in current) {
 					bool found = false;
 					foreach (var setprop in target) {
-						if (setprop.identifier244 == prop.identifier244) {
+						if (setprop.Name == prop.Name) {
 							found = true;
 							break;
 						}
 					}
 					if (!found) {
-						changesPublic.Add(new Channel.identifier243 { identifier244 = prop.identifier244, identifier245 = null });
+						changesPublic.Add(new Channel.identifier243 { Name = prop.Name, Value = null });
 					}
 				}
 			}
@@ -601,49 +601,49 @@ namespace PlayerEvriVex.Internal {
 				Channel.identifier246 curProp = null;
 				if (current != null) {
 					foreach (var cur2 in current) {
-						if (cur2.identifier260 == prop.identifier260) {
-							curProp = cur2.identifier261;
+						if (cur2.Index == prop.Index) {
+							curProp = cur2.Value;
 							break;
 						}
 					}
 				}
-                if (curProp == null || curProp.identifier247 != prop.identifier261.identifier247) {
+                if (curProp == null || curProp.ValueType != prop.Value.ValueType) {
 					changesPublic.Add(prop);
 					continue;
 				}
 
-				switch (prop.identifier261.identifier247) {
+				switch (prop.Value.ValueType) {
 					case Channel.identifier269.Obj: {
-						var innerChanges = curProp != null && curProp.identifier247 == Channel.identifier269.Obj ? getChanges(curProp.identifier258, prop.identifier261.identifier258) : prop.identifier261.identifier258;
+						var innerChanges = curProp != null && curProp.ValueType == Channel.identifier269.Obj ? getChanges(curProp.ObjectProperties, prop.Value.ObjectProperties) : prop.Value.ObjectProperties;
 						changesPublic.Add(new Channel.identifier259 {
-							identifier260 = prop.identifier260,
-							identifier261 = new Channel.identifier246 {
-								identifier247 = Channel.identifier269.Obj,
-								identifier258 = innerChanges
+							Index = prop.Index,
+							Value = new Channel.identifier246 {
+								ValueType = Channel.identifier269.Obj,
+								ObjectProperties = innerChanges
 							}
 						});
 						break;
 					}
 					case Channel.identifier269.Array: {
-						var innerChanges = curProp != null && curProp.identifier247 == Channel.identifier269.Array ? getChanges(curProp.identifier257, prop.identifier261.identifier257) : prop.identifier261.identifier257;
+						var innerChanges = curProp != null && curProp.ValueType == Channel.identifier269.Array ? getChanges(curProp.ArrayProperties, prop.Value.ArrayProperties) : prop.Value.ArrayProperties;
 						changesPublic.Add(new Channel.identifier259 {
-							identifier260 = prop.identifier260,
-							identifier261 = new Channel.identifier246 {
-								identifier247 = Channel.identifier269.Array,
-								identifier257 = innerChanges
+							Index = prop.Index,
+							Value = new Channel.identifier246 {
+								ValueType = Channel.identifier269.Array,
+								ArrayProperties = innerChanges
 							}
 						});
 						break;
 					}
-                    case Channel.identifier269.String: if (curProp.identifier248 != prop.identifier261.identifier248) { changesPublic.Add(prop); } break;
-                    case Channel.identifier269.Int: if (curProp.identifier249 != prop.identifier261.identifier249) { changesPublic.Add(prop); } break;
-                    case Channel.identifier269.UInt: if (curProp.identifier250 != prop.identifier261.identifier250) { changesPublic.Add(prop); } break;
-                    case Channel.identifier269.Long: if (curProp.identifier251 != prop.identifier261.identifier251) { changesPublic.Add(prop); } break;
-                    case Channel.identifier269.Bool: if (curProp.identifier252 != prop.identifier261.identifier252) { changesPublic.Add(prop); } break;
-                    case Channel.identifier269.Float: if (curProp.identifier253 != prop.identifier261.identifier253) { changesPublic.Add(prop); } break;
-                    case Channel.identifier269.Double: if (curProp.identifier254 != prop.identifier261.identifier254) { changesPublic.Add(prop); } break;
-                    case Channel.identifier269.ByteArray: if (!equal(curProp.identifier255, prop.identifier261.identifier255)) { changesPublic.Add(prop); } break;
-					case Channel.identifier269.DateTime: if (curProp.identifier256 != prop.identifier261.identifier256) { changesPublic.Add(prop); } break;
+                    case Channel.identifier269.String: if (curProp.StringValue != prop.Value.StringValue) { changesPublic.Add(prop); } break;
+                    case Channel.identifier269.Int: if (curProp.IntValue != prop.Value.IntValue) { changesPublic.Add(prop); } break;
+                    case Channel.identifier269.UInt: if (curProp.UIntValue != prop.Value.UIntValue) { changesPublic.Add(prop); } break;
+                    case Channel.identifier269.Long: if (curProp.LongValue != prop.Value.LongValue) { changesPublic.Add(prop); } break;
+                    case Channel.identifier269.Bool: if (curProp.BoolValue != prop.Value.BoolValue) { changesPublic.Add(prop); } break;
+                    case Channel.identifier269.Float: if (curProp.FloatValue != prop.Value.FloatValue) { changesPublic.Add(prop); } break;
+                    case Channel.identifier269.Double: if (curProp.DoubleValue != prop.Value.DoubleValue) { changesPublic.Add(prop); } break;
+                    case Channel.identifier269.ByteArray: if (!equal(curProp.ByteArrayValue, prop.Value.ByteArrayValue)) { changesPublic.Add(prop); } break;
+					case Channel.identifier269.DateTime: if (curProp.DateTimeValue != prop.Value.DateTimeValue) { changesPublic.Add(prop); } break;
 				}
 			}
 
@@ -651,13 +651,13 @@ namespace PlayerEvriVex.Internal {
 				foreach (var prop in current) {
 					bool found = false;
 					foreach (var setprop in target) {
-						if (setprop.identifier260 == prop.identifier260) {
+						if (setprop.Index == prop.Index) {
 							found = true;
 							break;
 						}
 					}
 					if (!found) {
-						changesPublic.Add(new Channel.identifier259 { identifier260 = prop.identifier260, identifier261 = null });
+						changesPublic.Add(new Channel.identifier259 { Index = prop.Index, Value = null });
 					}
 				}
 			}
@@ -693,24 +693,24 @@ namespace PlayerEvriVex.Internal {
 				switch (pair.Value.Type) {
 					case DbValueType.Obj:
                         list.Add(new Channel.identifier243 {
-                            identifier244 = pair.Key,
-							identifier245 = new Channel.identifier246 {
-								identifier247 = Channel.identifier269.Obj,
-								identifier258 = getAllProperties(getCore(pair.Value.GetObject()))
+                            Name = pair.Key,
+							Value = new Channel.identifier246 {
+								ValueType = Channel.identifier269.Obj,
+								ObjectProperties = getAllProperties(getCore(pair.Value.GetObject()))
 							}
 						});
 						break;
 					case DbValueType.Array:
                         list.Add(new Channel.identifier243 {
-							identifier244 = pair.Key,
-							identifier245 = new Channel.identifier246{
-								identifier247 = Channel.identifier269.Array,
-								identifier257 = getAllProperties(getCore(pair.Value.GetArray()))
+							Name = pair.Key,
+							Value = new Channel.identifier246{
+								ValueType = Channel.identifier269.Array,
+								ArrayProperties = getAllProperties(getCore(pair.Value.GetArray()))
 							}
 						});
 						break;
 					default:
-                        list.Add(new Channel.identifier243 { identifier244 = pair.Key, identifier245 = getValue(pair.Value) });
+                        list.Add(new Channel.identifier243 { Name = pair.Key, Value = getValue(pair.Value) });
 						break;
 				}
 			}
@@ -725,24 +725,24 @@ namespace PlayerEvriVex.Internal {
 				switch (pair.Value.Type) {
 					case DbValueType.Obj:
 						list.Add(new Channel.identifier259 {
-							identifier260 = pair.Key,
-							identifier261 = new Channel.identifier246 {
-								identifier247 = Channel.identifier269.Obj,
-								identifier258 = getAllProperties(getCore(pair.Value.GetObject()))
+							Index = pair.Key,
+							Value = new Channel.identifier246 {
+								ValueType = Channel.identifier269.Obj,
+								ObjectProperties = getAllProperties(getCore(pair.Value.GetObject()))
 							}
 						});
 						break;
 					case DbValueType.Array:
 						list.Add(new Channel.identifier259 {
-							identifier260 = pair.Key,
-							identifier261 = new Channel.identifier246 {
-								identifier247 = Channel.identifier269.Array,
-								identifier257 = getAllProperties(getCore(pair.Value.GetArray()))
+							Index = pair.Key,
+							Value = new Channel.identifier246 {
+								ValueType = Channel.identifier269.Array,
+								ArrayProperties = getAllProperties(getCore(pair.Value.GetArray()))
 							}
 						});
 						break;
 					default:
-						list.Add(new Channel.identifier259 { identifier260 = pair.Key, identifier261 = getValue(pair.Value) });
+						list.Add(new Channel.identifier259 { Index = pair.Key, Value = getValue(pair.Value) });
 						break;
 				}
 			}
@@ -752,38 +752,38 @@ namespace PlayerEvriVex.Internal {
 
         private static Channel.identifier246 getValue(DbValue value) {
 			switch (value.Type) {
-				case DbValueType.String: return new Channel.identifier246 { identifier247 = Channel.identifier269.String, identifier248 = value.GetString() };
-				case DbValueType.Int: return new Channel.identifier246 { identifier247 = Channel.identifier269.Int, identifier249 = value.GetInt() };
-				case DbValueType.UInt: return new Channel.identifier246 { identifier247 = Channel.identifier269.UInt, identifier250 = value.GetUInt() };
-				case DbValueType.Long: return new Channel.identifier246 { identifier247 = Channel.identifier269.Long, identifier251 = value.GetLong() };
-				case DbValueType.Bool: return new Channel.identifier246 { identifier247 = Channel.identifier269.Bool, identifier252 = value.GetBool() };
-				case DbValueType.Float: return new Channel.identifier246 { identifier247 = Channel.identifier269.Float, identifier253 = value.GetFloat() };
-				case DbValueType.Double: return new Channel.identifier246 { identifier247 = Channel.identifier269.Double, identifier254 = value.GetDouble() };
+				case DbValueType.String: return new Channel.identifier246 { ValueType = Channel.identifier269.String, StringValue = value.GetString() };
+				case DbValueType.Int: return new Channel.identifier246 { ValueType = Channel.identifier269.Int, IntValue = value.GetInt() };
+				case DbValueType.UInt: return new Channel.identifier246 { ValueType = Channel.identifier269.UInt, UIntValue = value.GetUInt() };
+				case DbValueType.Long: return new Channel.identifier246 { ValueType = Channel.identifier269.Long, LongValue = value.GetLong() };
+				case DbValueType.Bool: return new Channel.identifier246 { ValueType = Channel.identifier269.Bool, BoolValue = value.GetBool() };
+				case DbValueType.Float: return new Channel.identifier246 { ValueType = Channel.identifier269.Float, FloatValue = value.GetFloat() };
+				case DbValueType.Double: return new Channel.identifier246 { ValueType = Channel.identifier269.Double, DoubleValue = value.GetDouble() };
 				case DbValueType.ByteArray: 
 					// Copy the array as we don't hand over our internal one to external code
 					var bytes = value.GetBytes(); // Copy the array as we don't hand over our internal one to external code
 					var byteArray = new byte[bytes.Length];
 					Array.Copy(bytes, byteArray, bytes.Length);
-                    return new Channel.identifier246 { identifier247 = Channel.identifier269.ByteArray, identifier255 = byteArray };
+                    return new Channel.identifier246 { ValueType = Channel.identifier269.ByteArray, ByteArrayValue = byteArray };
                 // Uses the same millisecond encoding as index values, so stored dates and index
                 // lookups compare alike.
-                case DbValueType.DateTime: return new Channel.identifier246 { identifier247 = Channel.identifier269.DateTime, identifier256 = (long)(value.GetDateTime() - new DateTime(1970, 1, 1)).TotalMilliseconds };
+                case DbValueType.DateTime: return new Channel.identifier246 { ValueType = Channel.identifier269.DateTime, DateTimeValue = (long)(value.GetDateTime() - new DateTime(1970, 1, 1)).TotalMilliseconds };
 				case DbValueType.Obj: 
 					// This branch expands nested values in full, without the separate Obj and
 					// Array handling that getAllProperties does.
 					var oProps = getCore(value.GetObject()).Values;
 					var oList = new List<Channel.identifier243>(oProps.Count);
 					foreach (var pair in oProps) {
-						oList.Add(new Channel.identifier243 { identifier244 = pair.Key, identifier245 = getValue(pair.Value) });
+						oList.Add(new Channel.identifier243 { Name = pair.Key, Value = getValue(pair.Value) });
 					}
-                    return new Channel.identifier246 { identifier247 = Channel.identifier269.Obj, identifier258 = oList };
+                    return new Channel.identifier246 { ValueType = Channel.identifier269.Obj, ObjectProperties = oList };
 				case DbValueType.Array:
 					var aProps = getCore(value.GetArray()).Values;
 					var aList = new List<Channel.identifier259>(aProps.Count);
 					foreach (var pair in aProps) {
-                        aList.Add(new Channel.identifier259 { identifier260 = pair.Key, identifier261 = getValue(pair.Value) });
+                        aList.Add(new Channel.identifier259 { Index = pair.Key, Value = getValue(pair.Value) });
 					}
-                    return new Channel.identifier246 { identifier247 = Channel.identifier269.Array, identifier257 = aList };
+                    return new Channel.identifier246 { ValueType = Channel.identifier269.Array, ArrayProperties = aList };
 				default:
 					throw new Exception("Unexpected DbValueType:" + value.Type);
 			}

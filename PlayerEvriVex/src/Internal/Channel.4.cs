@@ -17,22 +17,22 @@ namespace PlayerEvriVex.Internal {
 			private int _ResultOffset;
 			private bool ga;
 
-			public string identifier203 {
+			public string RoomType {
 				get { return _RoomType; }
 				set { _RoomType = value; }
 			}
 
-			public List<DatabaseObject> identifier204 {
+			public List<DatabaseObject> SearchCriteria {
 				get { return _SearchCriteria; }
 				set { _SearchCriteria = value; }
 			}
 
-			public int identifier205 {
+			public int ResultLimit {
 				get { return _ResultLimit; }
 				set { _ResultLimit = value; }
 			}
 
-			public int identifier206 {
+			public int ResultOffset {
 				get { return _ResultOffset; }
 				set { _ResultOffset = value; }
 			}

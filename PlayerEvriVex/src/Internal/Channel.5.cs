@@ -23,49 +23,49 @@ namespace PlayerEvriVex.Internal
 					switch (tag) {
 						case 1:
 							if (wt == WireType.LengthDelimited) {
-								identifier703 = reader.ReadString();
+								InstanceId = reader.ReadString();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(1, "InstanceId");
 							}
 							break;
 						case 2:
 							if (wt == WireType.LengthDelimited) {
-								identifier704 = reader.ReadString();
+								JoinedClusterName = reader.ReadString();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(2, "JoinedClusterName");
 							}
 							break;
 						case 3:
 							if (wt == WireType.Varint) {
-								identifier705 = reader.ReadUInt32();
+								MaxPlayersPerRoom = reader.ReadUInt32();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(3, "MaxPlayersPerRoom");
 							}
 							break;
 						case 4:
 							if (wt == WireType.Varint) {
-								identifier706 = reader.ReadUInt32();
+								MaxCPUWatchTime = reader.ReadUInt32();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(4, "MaxCPUWatchTime");
 							}
 							break;
 						case 5:
 							if (wt == WireType.Varint) {
-								identifier707 = reader.ReadUInt32();
+								MaxRoomMB = reader.ReadUInt32();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(5, "MaxRoomMB");
 							}
 							break;
 						case 6:
 							if (wt == WireType.Varint) {
-								identifier708 = reader.ReadBool();
+								CodescanGameCode = reader.ReadBool();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(6, "CodescanGameCode");
 							}
 							break;
 						case 7:
 							if (wt == WireType.LengthDelimited) {
-								identifier709 = reader.ReadBytes();
+								EncryptionKey = reader.ReadBytes();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(7, "EncryptionKey");
 							}
@@ -73,83 +73,83 @@ namespace PlayerEvriVex.Internal
 						case 8:
 							if (wt == WireType.LengthDelimited) {
 								// The list is created only when the first item arrives, so a reply
-								// without endpoints leaves identifier710 null rather than empty.
+								// without endpoints leaves ValidEndpoints null rather than empty.
 								// Callers must check for null.
-								if (identifier710 == null) {
-									identifier710 = new List<RoomEndpoint>();
+								if (ValidEndpoints == null) {
+									ValidEndpoints = new List<RoomEndpoint>();
 								}
 								// Each endpoint arrives as its own length-delimited record under
 								// field 8. Three endpoints produce three tag-8 records and a list
 								// of three.
-								identifier710.Add(reader.ReadMessage<RoomEndpoint>(new RoomEndpoint()));
+								ValidEndpoints.Add(reader.ReadMessage<RoomEndpoint>(new RoomEndpoint()));
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(8, "ValidEndpoints");
 							}
 							break;
 						case 9:
 							if (wt == WireType.LengthDelimited) {
-								identifier711 = reader.ReadString();
+								DevelopmentServerRequiredVersion = reader.ReadString();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(9, "DevelopmentServerRequiredVersion");
 							}
 							break;
 						case 10:
 							if (wt == WireType.LengthDelimited) {
-								identifier712 = reader.ReadString();
+								DevelopmentServerLatestVersion = reader.ReadString();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(10, "DevelopmentServerLatestVersion");
 							}
 							break;
 						case 11:
 							if (wt == WireType.LengthDelimited) {
-								identifier713 = reader.ReadString();
+								DevelopmentServerDownloadUrl = reader.ReadString();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(11, "DevelopmentServerDownloadUrl");
 							}
 							break;
 						case 12:
 							if (wt == WireType.LengthDelimited) {
-								identifier714 = reader.ReadString();
+								DevelopmentServerReleaseNotes = reader.ReadString();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(12, "DevelopmentServerReleaseNotes");
 							}
 							break;
 						case 13:
 							if (wt == WireType.LengthDelimited) {
-								// identifier715 stays null when the reply holds no field 13, the
-								// same as identifier710.
-								if (identifier715 == null) {
-									identifier715 = new List<string>();
+								// APIEndpoints stays null when the reply holds no field 13, the
+								// same as ValidEndpoints.
+								if (APIEndpoints == null) {
+									APIEndpoints = new List<string>();
 								}
-								identifier715.Add(reader.ReadString());
+								APIEndpoints.Add(reader.ReadString());
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(13, "APIEndpoints");
 							}
 							break;
 						case 14:
 							if (wt == WireType.Varint) {
-								identifier716 = reader.ReadUInt32();
+								MaxRoomCloseAPIRequests = reader.ReadUInt32();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(14, "MaxRoomCloseAPIRequests");
 							}
 							break;
 						case 15:
 							if (wt == WireType.LengthDelimited) {
-								identifier717 = reader.ReadString();
+								ApiServerName = reader.ReadString();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(15, "ApiServerName");
 							}
 							break;
 						case 16:
 							if (wt == WireType.LengthDelimited) {
-								identifier718 = reader.ReadString();
+								ApiServerVersion = reader.ReadString();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(16, "ApiServerVersion");
 							}
 							break;
 						case 17:
 							if (wt == WireType.LengthDelimited) {
-								identifier719 = reader.ReadString();
+								ActivityLog = reader.ReadString();
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(17, "ActivityLog");
 							}
@@ -175,41 +175,41 @@ namespace PlayerEvriVex.Internal
 				}
 				// Zero, false and null values add nothing, so an all-default message has size 0.
 				// Tags for fields 1 to 15 take one byte and from 16 on take two. For example,
-				// identifier703 "abc" adds 1 tag byte, 1 length byte and 3 bytes of text, 5 bytes in
+				// InstanceId "abc" adds 1 tag byte, 1 length byte and 3 bytes of text, 5 bytes in
 				// all.
 				int size = 0;
-				if (identifier703 != null) {
+				if (InstanceId != null) {
 					size += WireSize.GetTagSize(1);
-					size += WireSize.GetStringSize(identifier703);
+					size += WireSize.GetStringSize(InstanceId);
 				}
-				if (identifier704 != null) {
+				if (JoinedClusterName != null) {
 					size += WireSize.GetTagSize(2);
-					size += WireSize.GetStringSize(identifier704);
+					size += WireSize.GetStringSize(JoinedClusterName);
 				}
-				if (identifier705 != 0) {
+				if (MaxPlayersPerRoom != 0) {
 					size += WireSize.GetTagSize(3);
-					size += WireSize.GetUInt32Size(identifier705);
+					size += WireSize.GetUInt32Size(MaxPlayersPerRoom);
 				}
-				if (identifier706 != 0) {
+				if (MaxCPUWatchTime != 0) {
 					size += WireSize.GetTagSize(4);
-					size += WireSize.GetUInt32Size(identifier706);
+					size += WireSize.GetUInt32Size(MaxCPUWatchTime);
 				}
-				if (identifier707 != 0) {
+				if (MaxRoomMB != 0) {
 					size += WireSize.GetTagSize(5);
-					size += WireSize.GetUInt32Size(identifier707);
+					size += WireSize.GetUInt32Size(MaxRoomMB);
 				}
-				if (identifier708 != false) {
+				if (CodescanGameCode != false) {
 					size += WireSize.GetTagSize(6);
-					size += WireSize.GetBoolSize(identifier708);
+					size += WireSize.GetBoolSize(CodescanGameCode);
 				}
-				if (identifier709 != null) {
+				if (EncryptionKey != null) {
 					size += WireSize.GetTagSize(7);
-					size += WireSize.GetBytesSize(identifier709);
+					size += WireSize.GetBytesSize(EncryptionKey);
 				}
 				// Null items inside the list are left out of the size. Any writer must leave them
 				// out the same way, or the size won't match the bytes written.
-				if (identifier710 != null && identifier710.Count > 0) {
-					foreach (RoomEndpoint ValidEndpoints_item in identifier710) {
+				if (ValidEndpoints != null && ValidEndpoints.Count > 0) {
+					foreach (RoomEndpoint ValidEndpoints_item in ValidEndpoints) {
 						if (ValidEndpoints_item != null) {
 							size += WireSize.GetTagSize(8);
 							// Nested endpoints are sized with the same sizeCacheId, so each one
@@ -218,46 +218,46 @@ namespace PlayerEvriVex.Internal
 						}
 					}
 				}
-				if (identifier711 != null) {
+				if (DevelopmentServerRequiredVersion != null) {
 					size += WireSize.GetTagSize(9);
-					size += WireSize.GetStringSize(identifier711);
+					size += WireSize.GetStringSize(DevelopmentServerRequiredVersion);
 				}
-				if (identifier712 != null) {
+				if (DevelopmentServerLatestVersion != null) {
 					size += WireSize.GetTagSize(10);
-					size += WireSize.GetStringSize(identifier712);
+					size += WireSize.GetStringSize(DevelopmentServerLatestVersion);
 				}
-				if (identifier713 != null) {
+				if (DevelopmentServerDownloadUrl != null) {
 					size += WireSize.GetTagSize(11);
-					size += WireSize.GetStringSize(identifier713);
+					size += WireSize.GetStringSize(DevelopmentServerDownloadUrl);
 				}
-				if (identifier714 != null) {
+				if (DevelopmentServerReleaseNotes != null) {
 					size += WireSize.GetTagSize(12);
-					size += WireSize.GetStringSize(identifier714);
+					size += WireSize.GetStringSize(DevelopmentServerReleaseNotes);
 				}
-				if (identifier715 != null && identifier715.Count > 0) {
-					foreach (string APIEndpoints_item in identifier715) {
+				if (APIEndpoints != null && APIEndpoints.Count > 0) {
+					foreach (string APIEndpoints_item in APIEndpoints) {
 						if (APIEndpoints_item != null) {
 							size += WireSize.GetTagSize(13);
 							size += WireSize.GetStringSize(APIEndpoints_item);
 						}
 					}
 				}
-				if (identifier716 != 0) {
+				if (MaxRoomCloseAPIRequests != 0) {
 					size += WireSize.GetTagSize(14);
-					size += WireSize.GetUInt32Size(identifier716);
+					size += WireSize.GetUInt32Size(MaxRoomCloseAPIRequests);
 				}
-				if (identifier717 != null) {
+				if (ApiServerName != null) {
 					size += WireSize.GetTagSize(15);
-					size += WireSize.GetStringSize(identifier717);
+					size += WireSize.GetStringSize(ApiServerName);
 				}
-				if (identifier718 != null) {
+				if (ApiServerVersion != null) {
 					// Field 16 is past 15, so its tag costs two bytes here, not one.
 					size += WireSize.GetTagSize(16);
-					size += WireSize.GetStringSize(identifier718);
+					size += WireSize.GetStringSize(ApiServerVersion);
 				}
-				if (identifier719 != null) {
+				if (ActivityLog != null) {
 					size += WireSize.GetTagSize(17);
-					size += WireSize.GetStringSize(identifier719);
+					size += WireSize.GetStringSize(ActivityLog);
 				}
 				// The id and size are stored only after the whole sum is done, so an exception
 				// above leaves the previous cache in place.
@@ -301,20 +301,20 @@ namespace PlayerEvriVex.Internal
 			/// </summary>
 			public T Call() {
 				identifier702 result = Channel.Call<identifier687,identifier702,PlayerIOError>(504, new identifier687() {
-					identifier688 = ClusterAccessKey,
-					identifier689 = IsDevelopmentServer,
-					identifier690 = Ports,
-					identifier691 = MachineName,
-					identifier692 = Version,
-					identifier693 = MachineId,
-					identifier694 = os,
-					identifier695 = cpu,
-					identifier696 = cpuCores,
-					identifier697 = cpuLogicalCores,
-					identifier698 = cpuAddressWidth,
-					identifier699 = cpuMaxClockSpeed,
-					identifier700 = ramMegabytes,
-					identifier701 = ramSpeed
+					ClusterAccessKey = ClusterAccessKey,
+					IsDevelopmentServer = IsDevelopmentServer,
+					Ports = Ports,
+					MachineName = MachineName,
+					Version = Version,
+					MachineId = MachineId,
+					Os = os,
+					Cpu = cpu,
+					CpuCores = cpuCores,
+					CpuLogicalCores = cpuLogicalCores,
+					CpuAddressWidth = cpuAddressWidth,
+					CpuMaxClockSpeed = cpuMaxClockSpeed,
+					RamMegabytes = ramMegabytes,
+					RamSpeed = ramSpeed
 				});
 				// Convert receives the reply as returned by Channel.Call. A reply with no fields
 				// arrives with every string and list still null.
@@ -335,20 +335,20 @@ namespace PlayerEvriVex.Internal
 				// why one instance can't serve two calls at once.
 				this.onSuccess = onSuccess;
 				Channel.Call<identifier687,identifier702,PlayerIOError>(504, new identifier687() {
-					identifier688 = ClusterAccessKey,
-					identifier689 = IsDevelopmentServer,
-					identifier690 = Ports,
-					identifier691 = MachineName,
-					identifier692 = Version,
-					identifier693 = MachineId,
-					identifier694 = os,
-					identifier695 = cpu,
-					identifier696 = cpuCores,
-					identifier697 = cpuLogicalCores,
-					identifier698 = cpuAddressWidth,
-					identifier699 = cpuMaxClockSpeed,
-					identifier700 = ramMegabytes,
-					identifier701 =ramSpeed
+					ClusterAccessKey = ClusterAccessKey,
+					IsDevelopmentServer = IsDevelopmentServer,
+					Ports = Ports,
+					MachineName = MachineName,
+					Version = Version,
+					MachineId = MachineId,
+					Os = os,
+					Cpu = cpu,
+					CpuCores = cpuCores,
+					CpuLogicalCores = cpuLogicalCores,
+					CpuAddressWidth = cpuAddressWidth,
+					CpuMaxClockSpeed = cpuMaxClockSpeed,
+					RamMegabytes = ramMegabytes,
+					RamSpeed =ramSpeed
 				}, success, onError);
 			}
 

@@ -19,11 +19,11 @@ namespace PlayerEvriVex.Internal
 					switch(field)
 					{
 						case 1:
-							if(tag==WireType.LengthDelimited)identifier777=reader.ReadString();
+							if(tag==WireType.LengthDelimited)ClusterAccessKey=reader.ReadString();
 							else throw new ProtobufException.InvalidProtobufStream(1,"ClusterAccessKey");
 							break;
 						case 2:
-							if(tag==WireType.LengthDelimited)identifier778=reader.ReadString();
+							if(tag==WireType.LengthDelimited)Username=reader.ReadString();
 							else throw new ProtobufException.InvalidProtobufStream(2,"Username");
 							break;
 						default:
@@ -43,8 +43,8 @@ namespace PlayerEvriVex.Internal
 				int size=0;
 				// A null string adds nothing and is left off the wire. An empty string still costs
 				// a tag plus a zero length.
-				if(identifier777!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetStringSize(identifier777);
-				if(identifier778!=null)size+=ProtobufSizeCalculator.GetTagSize(2)+ProtobufSizeCalculator.GetStringSize(identifier778);
+				if(ClusterAccessKey!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetStringSize(ClusterAccessKey);
+				if(Username!=null)size+=ProtobufSizeCalculator.GetTagSize(2)+ProtobufSizeCalculator.GetStringSize(Username);
 				this.cachedSizeId=sizeCacheId;
 				this.cachedSize=size;
 				return size;
@@ -127,7 +127,7 @@ namespace PlayerEvriVex.Internal
 			private object cachedSizeId;
 			private int cachedSize;
 			private string message;
-			public string identifier782
+			public string Message
 			{
 				get
 				{
@@ -140,10 +140,10 @@ namespace PlayerEvriVex.Internal
 			}
 			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if(identifier782!=null)
+				if(Message!=null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier782);
+					writer.WriteString(Message);
 				}
 			}
 			public void Deserialize(ProtobufReader reader)
@@ -156,7 +156,7 @@ namespace PlayerEvriVex.Internal
 					switch(field)
 					{
 						case 1:
-							if(tag==WireType.LengthDelimited)identifier782=reader.ReadString();
+							if(tag==WireType.LengthDelimited)Message=reader.ReadString();
 							else throw new ProtobufException.InvalidProtobufStream(1,"Message");
 							break;
 						default:
@@ -169,7 +169,7 @@ namespace PlayerEvriVex.Internal
 			{
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier782!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetStringSize(identifier782);
+				if(Message!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetStringSize(Message);
 				this.cachedSizeId=sizeCacheId;
 				this.cachedSize=size;
 				return size;
@@ -211,7 +211,7 @@ namespace PlayerEvriVex.Internal
 			private object cachedSizeId;
 			private int cachedSize;
 			private string machineId;
-			public string identifier785
+			public string MachineId
 			{
 				get
 				{
@@ -224,10 +224,10 @@ namespace PlayerEvriVex.Internal
 			}
 			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if(identifier785!=null)
+				if(MachineId!=null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier785);
+					writer.WriteString(MachineId);
 				}
 			}
 			public void Deserialize(ProtobufReader reader)
@@ -240,7 +240,7 @@ namespace PlayerEvriVex.Internal
 					switch(field)
 					{
 						case 1:
-							if(tag==WireType.LengthDelimited)identifier785=reader.ReadString();
+							if(tag==WireType.LengthDelimited)MachineId=reader.ReadString();
 							else throw new ProtobufException.InvalidProtobufStream(1,"MachineId");
 							break;
 						default:
@@ -253,7 +253,7 @@ namespace PlayerEvriVex.Internal
 			{
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier785!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetStringSize(identifier785);
+				if(MachineId!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetStringSize(MachineId);
 				this.cachedSizeId=sizeCacheId;
 				this.cachedSize=size;
 				return size;
@@ -268,7 +268,7 @@ namespace PlayerEvriVex.Internal
 			private object cachedSizeId;
 			private int cachedSize;
 			private System.Collections.Generic.List<int> listenPorts;
-			public System.Collections.Generic.List<int> identifier787
+			public System.Collections.Generic.List<int> ListenPorts
 			{
 				get
 				{
@@ -283,9 +283,9 @@ namespace PlayerEvriVex.Internal
 			{
 				// A null list and an empty list both serialize to nothing. After a round trip they
 				// come back as null, not as an empty list.
-				if(identifier787!=null&&identifier787.Count>0)
+				if(ListenPorts!=null&&ListenPorts.Count>0)
 				{
-					foreach(int element in identifier787)
+					foreach(int element in ListenPorts)
 					{
 						writer.WriteTag(1, WireType.Varint);
 						writer.WriteInt32(element);
@@ -306,10 +306,10 @@ namespace PlayerEvriVex.Internal
 							{
 								// The list is created lazily on the first element, so a reply with
 								// no ports leaves this property null.
-								if(identifier787==null)identifier787=new System.Collections.Generic.List<int>();
+								if(ListenPorts==null)ListenPorts=new System.Collections.Generic.List<int>();
 								// Duplicate ports are kept in arrival order. Nothing deduplicates
 								// them.
-								identifier787.Add(reader.ReadInt32());
+								ListenPorts.Add(reader.ReadInt32());
 							}
 							else throw new ProtobufException.InvalidProtobufStream(1,"ListenPorts");
 							break;
@@ -323,9 +323,9 @@ namespace PlayerEvriVex.Internal
 			{
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier787!=null&&identifier787.Count>0)
+				if(ListenPorts!=null&&ListenPorts.Count>0)
 				{
-					foreach(int val in identifier787)
+					foreach(int val in ListenPorts)
 						size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetInt32Size(val);
 				}
 				this.cachedSizeId=sizeCacheId;
@@ -346,7 +346,7 @@ namespace PlayerEvriVex.Internal
 			public abstract T Convert(identifier786 output);
 			public T Call()
 			{
-				return Convert(Channel.Call<identifier784,identifier786,PlayerIOError>(540,new identifier784{identifier785=MachineId}));
+				return Convert(Channel.Call<identifier784,identifier786,PlayerIOError>(540,new identifier784{MachineId=MachineId}));
 			}
 			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
 			{
@@ -354,7 +354,7 @@ namespace PlayerEvriVex.Internal
 				{
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<identifier784,identifier786,PlayerIOError>(540,new identifier784{identifier785=MachineId},success,onError);
+					Channel.Call<identifier784,identifier786,PlayerIOError>(540,new identifier784{MachineId=MachineId},success,onError);
 				}
 				else throw new System.Exception("Caller already in use");
 			}
@@ -400,7 +400,7 @@ namespace PlayerEvriVex.Internal
 			private object cachedSizeId;
 			private int cachedSize;
 			private identifier794 myProfile;
-			public identifier794 identifier791
+			public identifier794 MyProfile
 			{
 				get
 				{
@@ -412,7 +412,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			private System.Collections.Generic.List<identifier794> friends;
-			public System.Collections.Generic.List<identifier794> identifier792
+			public System.Collections.Generic.List<identifier794> Friends
 			{
 				get
 				{
@@ -424,7 +424,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			private System.Collections.Generic.List<string> blocked;
-			public System.Collections.Generic.List<string> identifier793
+			public System.Collections.Generic.List<string> Blocked
 			{
 				get
 				{
@@ -437,16 +437,16 @@ namespace PlayerEvriVex.Internal
 			}
 			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if(identifier791!=null)
+				if(MyProfile!=null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
 					// Nested messages get the same sizeCacheId as the parent. This lets the writer
 					// reuse the child sizes computed by CalculateSize in the same pass.
-					writer.WriteMessage(identifier791,sizeCacheId);
+					writer.WriteMessage(MyProfile,sizeCacheId);
 				}
-				if(identifier792!=null&&identifier792.Count>0)
+				if(Friends!=null&&Friends.Count>0)
 				{
-					foreach(identifier794 element in identifier792)
+					foreach(identifier794 element in Friends)
 					{
 						// Null entries in the lists are silently dropped. Serialize and
 						// CalculateSize both skip them, so the length stays consistent with the
@@ -458,9 +458,9 @@ namespace PlayerEvriVex.Internal
 						}
 					}
 				}
-				if(identifier793!=null&&identifier793.Count>0)
+				if(Blocked!=null&&Blocked.Count>0)
 				{
-					foreach(string element in identifier793)
+					foreach(string element in Blocked)
 					{
 						if(element!=null)
 						{
@@ -482,22 +482,22 @@ namespace PlayerEvriVex.Internal
 						case 1:
 							// If field 1 appears more than once, the last occurrence replaces the
 							// earlier one rather than merging with it.
-							if(tag==WireType.LengthDelimited)identifier791=(identifier794)reader.ReadMessage(new identifier794());
+							if(tag==WireType.LengthDelimited)MyProfile=(identifier794)reader.ReadMessage(new identifier794());
 							else throw new ProtobufException.InvalidProtobufStream(1,"MyProfile");
 							break;
 						case 2:
 							if(tag==WireType.LengthDelimited)
 							{
-								if(identifier792==null)identifier792=new System.Collections.Generic.List<identifier794>();
-								identifier792.Add((identifier794)reader.ReadMessage(new identifier794()));
+								if(Friends==null)Friends=new System.Collections.Generic.List<identifier794>();
+								Friends.Add((identifier794)reader.ReadMessage(new identifier794()));
 							}
 							else throw new ProtobufException.InvalidProtobufStream(2,"Friends");
 							break;
 						case 3:
 							if(tag==WireType.LengthDelimited)
 							{
-								if(identifier793==null)identifier793=new System.Collections.Generic.List<string>();
-								identifier793.Add(reader.ReadString());
+								if(Blocked==null)Blocked=new System.Collections.Generic.List<string>();
+								Blocked.Add(reader.ReadString());
 							}
 							else throw new ProtobufException.InvalidProtobufStream(3,"Blocked");
 							break;
@@ -513,17 +513,17 @@ namespace PlayerEvriVex.Internal
 				int size=0;
 				// Child sizes are computed with the same cache id, which fills each child's cache
 				// for the later Serialize call.
-				if(identifier791!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetMessageSize(identifier791,sizeCacheId);
-				if(identifier792!=null&&identifier792.Count>0)
+				if(MyProfile!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetMessageSize(MyProfile,sizeCacheId);
+				if(Friends!=null&&Friends.Count>0)
 				{
-					foreach(identifier794 element in identifier792)
+					foreach(identifier794 element in Friends)
 					{
 						if(element!=null)size+=ProtobufSizeCalculator.GetTagSize(2)+ProtobufSizeCalculator.GetMessageSize(element,sizeCacheId);
 					}
 				}
-				if(identifier793!=null&&identifier793.Count>0)
+				if(Blocked!=null&&Blocked.Count>0)
 				{
-					foreach(string element in identifier793)
+					foreach(string element in Blocked)
 					{
 						if(element!=null)size+=ProtobufSizeCalculator.GetTagSize(3)+ProtobufSizeCalculator.GetStringSize(element);
 					}
@@ -541,7 +541,7 @@ namespace PlayerEvriVex.Internal
 			private object cachedSizeId;
 			private int cachedSize;
 			private string userId;
-			public string identifier795
+			public string UserId
 			{
 				get
 				{
@@ -553,7 +553,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			private string displayName;
-			public string identifier796
+			public string DisplayName
 			{
 				get
 				{
@@ -565,7 +565,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			private string avatarUrl;
-			public string identifier797
+			public string AvatarUrl
 			{
 				get
 				{
@@ -577,7 +577,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			private long lastOnline;
-			public long identifier798
+			public long LastOnline
 			{
 				get
 				{
@@ -589,7 +589,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			private string countryCode;
-			public string identifier799
+			public string CountryCode
 			{
 				get
 				{
@@ -602,34 +602,34 @@ namespace PlayerEvriVex.Internal
 			}
 			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if(identifier795!=null)
+				if(UserId!=null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier795);
+					writer.WriteString(UserId);
 				}
-				if(identifier796!=null)
+				if(DisplayName!=null)
 				{
 					writer.WriteTag(2, WireType.LengthDelimited);
-					writer.WriteString(identifier796);
+					writer.WriteString(DisplayName);
 				}
-				if(identifier797!=null)
+				if(AvatarUrl!=null)
 				{
 					writer.WriteTag(3, WireType.LengthDelimited);
-					writer.WriteString(identifier797);
+					writer.WriteString(AvatarUrl);
 				}
 				// A lastOnline of 0 is treated as absent and not sent. A received value of 0 and a
 				// missing field therefore read back the same.
-				if(identifier798!=0)
+				if(LastOnline!=0)
 				{
 					writer.WriteTag(4, WireType.Varint);
 					// Written as a plain varint with no zigzag encoding. Negative values take the
 					// full 10-byte varint length.
-					writer.WriteInt64(identifier798);
+					writer.WriteInt64(LastOnline);
 				}
-				if(identifier799!=null)
+				if(CountryCode!=null)
 				{
 					writer.WriteTag(5, WireType.LengthDelimited);
-					writer.WriteString(identifier799);
+					writer.WriteString(CountryCode);
 				}
 			}
 			public void Deserialize(ProtobufReader reader)
@@ -642,23 +642,23 @@ namespace PlayerEvriVex.Internal
 					switch(field)
 					{
 						case 1:
-							if(tag==WireType.LengthDelimited)identifier795=reader.ReadString();
+							if(tag==WireType.LengthDelimited)UserId=reader.ReadString();
 							else throw new ProtobufException.InvalidProtobufStream(1,"UserId");
 							break;
 						case 2:
-							if(tag==WireType.LengthDelimited)identifier796=reader.ReadString();
+							if(tag==WireType.LengthDelimited)DisplayName=reader.ReadString();
 							else throw new ProtobufException.InvalidProtobufStream(2,"DisplayName");
 							break;
 						case 3:
-							if(tag==WireType.LengthDelimited)identifier797=reader.ReadString();
+							if(tag==WireType.LengthDelimited)AvatarUrl=reader.ReadString();
 							else throw new ProtobufException.InvalidProtobufStream(3,"AvatarUrl");
 							break;
 						case 4:
-							if(tag==WireType.Varint)identifier798=reader.ReadInt64();
+							if(tag==WireType.Varint)LastOnline=reader.ReadInt64();
 							else throw new ProtobufException.InvalidProtobufStream(4,"LastOnline");
 							break;
 						case 5:
-							if(tag==WireType.LengthDelimited)identifier799=reader.ReadString();
+							if(tag==WireType.LengthDelimited)CountryCode=reader.ReadString();
 							else throw new ProtobufException.InvalidProtobufStream(5,"CountryCode");
 							break;
 						default:
@@ -671,11 +671,11 @@ namespace PlayerEvriVex.Internal
 			{
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier795!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetStringSize(identifier795);
-				if(identifier796!=null)size+=ProtobufSizeCalculator.GetTagSize(2)+ProtobufSizeCalculator.GetStringSize(identifier796);
-				if(identifier797!=null)size+=ProtobufSizeCalculator.GetTagSize(3)+ProtobufSizeCalculator.GetStringSize(identifier797);
-				if(identifier798!=0)size+=ProtobufSizeCalculator.GetTagSize(4)+ProtobufSizeCalculator.GetInt64Size(identifier798);
-				if(identifier799!=null)size+=ProtobufSizeCalculator.GetTagSize(5)+ProtobufSizeCalculator.GetStringSize(identifier799);
+				if(UserId!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetStringSize(UserId);
+				if(DisplayName!=null)size+=ProtobufSizeCalculator.GetTagSize(2)+ProtobufSizeCalculator.GetStringSize(DisplayName);
+				if(AvatarUrl!=null)size+=ProtobufSizeCalculator.GetTagSize(3)+ProtobufSizeCalculator.GetStringSize(AvatarUrl);
+				if(LastOnline!=0)size+=ProtobufSizeCalculator.GetTagSize(4)+ProtobufSizeCalculator.GetInt64Size(LastOnline);
+				if(CountryCode!=null)size+=ProtobufSizeCalculator.GetTagSize(5)+ProtobufSizeCalculator.GetStringSize(CountryCode);
 				this.cachedSizeId=sizeCacheId;
 				this.cachedSize=size;
 				return size;
@@ -716,7 +716,7 @@ namespace PlayerEvriVex.Internal
 			private object cachedSizeId;
 			private int cachedSize;
 			private System.Collections.Generic.List<string> userIds;
-			public System.Collections.Generic.List<string> identifier802
+			public System.Collections.Generic.List<string> UserIds
 			{
 				get
 				{
@@ -731,9 +731,9 @@ namespace PlayerEvriVex.Internal
 			{
 				// Null ids are skipped. An empty or null list sends an empty body, which the Unity
 				// channel pads to a single byte.
-				if(identifier802!=null&&identifier802.Count>0)
+				if(UserIds!=null&&UserIds.Count>0)
 				{
-					foreach(string element in identifier802)
+					foreach(string element in UserIds)
 					{
 						if(element!=null)
 						{
@@ -755,8 +755,8 @@ namespace PlayerEvriVex.Internal
 						case 1:
 							if(tag==WireType.LengthDelimited)
 							{
-								if(identifier802==null)identifier802=new System.Collections.Generic.List<string>();
-								identifier802.Add(reader.ReadString());
+								if(UserIds==null)UserIds=new System.Collections.Generic.List<string>();
+								UserIds.Add(reader.ReadString());
 							}
 							else throw new ProtobufException.InvalidProtobufStream(1,"UserIds");
 							break;
@@ -770,9 +770,9 @@ namespace PlayerEvriVex.Internal
 			{
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier802!=null&&identifier802.Count>0)
+				if(UserIds!=null&&UserIds.Count>0)
 				{
-					foreach(string element in identifier802)
+					foreach(string element in UserIds)
 					{
 						if(element!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetStringSize(element);
 					}
@@ -787,7 +787,7 @@ namespace PlayerEvriVex.Internal
 			private object cachedSizeId;
 			private int cachedSize;
 			private System.Collections.Generic.List<identifier794> profiles;
-			public System.Collections.Generic.List<identifier794> identifier804
+			public System.Collections.Generic.List<identifier794> Profiles
 			{
 				get
 				{
@@ -800,9 +800,9 @@ namespace PlayerEvriVex.Internal
 			}
 			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if(identifier804!=null&&identifier804.Count>0)
+				if(Profiles!=null&&Profiles.Count>0)
 				{
-					foreach(identifier794 element in identifier804)
+					foreach(identifier794 element in Profiles)
 					{
 						if(element!=null)
 						{
@@ -824,8 +824,8 @@ namespace PlayerEvriVex.Internal
 						case 1:
 							if(tag==WireType.LengthDelimited)
 							{
-								if(identifier804==null)identifier804=new System.Collections.Generic.List<identifier794>();
-								identifier804.Add((identifier794)reader.ReadMessage(new identifier794()));
+								if(Profiles==null)Profiles=new System.Collections.Generic.List<identifier794>();
+								Profiles.Add((identifier794)reader.ReadMessage(new identifier794()));
 							}
 							else throw new ProtobufException.InvalidProtobufStream(1,"Profiles");
 							break;
@@ -839,9 +839,9 @@ namespace PlayerEvriVex.Internal
 			{
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier804!=null&&identifier804.Count>0)
+				if(Profiles!=null&&Profiles.Count>0)
 				{
-					foreach(identifier794 element in identifier804)
+					foreach(identifier794 element in Profiles)
 					{
 						if(element!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetMessageSize(element,sizeCacheId);
 					}
@@ -865,7 +865,7 @@ namespace PlayerEvriVex.Internal
 			public abstract T Convert(identifier803 output);
 			public T Call()
 			{
-				return Convert(Channel.Call<identifier801,identifier803,PlayerIOError>(604,new identifier801{identifier802=UserIds}));
+				return Convert(Channel.Call<identifier801,identifier803,PlayerIOError>(604,new identifier801{UserIds=UserIds}));
 			}
 			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
 			{
@@ -873,7 +873,7 @@ namespace PlayerEvriVex.Internal
 				{
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<identifier801,identifier803,PlayerIOError>(604,new identifier801{identifier802=UserIds},success,onError);
+					Channel.Call<identifier801,identifier803,PlayerIOError>(604,new identifier801{UserIds=UserIds},success,onError);
 				}
 				else throw new System.Exception("Caller already in use");
 			}

@@ -24,7 +24,7 @@ namespace PlayerEvriVex.Internal
             {
                 foreach (Channel.identifier259 p in properties)
                 {
-                    dict[p.identifier260] = new DbValueBackedByDbValue(p.identifier261);
+                    dict[p.Index] = new DbValueBackedByDbValue(p.Value);
                 }
             }
         }

@@ -416,7 +416,7 @@ namespace PlayerEvriVex.Internal
                 {
                     // A property with a null key gets a unique placeholder name, so it is not lost
                     // and does not overwrite other entries.
-                    dict[p.identifier244 == null ? "property_key_not_found_" + Guid.NewGuid().ToString() : p.identifier244] = new DbValueBackedByDbValue(p.identifier245);
+                    dict[p.Name == null ? "property_key_not_found_" + Guid.NewGuid().ToString() : p.Name] = new DbValueBackedByDbValue(p.Value);
                 }
             }
         }

@@ -26,7 +26,7 @@ namespace PlayerEvriVex.Internal
         {
             get
             {
-                switch (value.identifier247)
+                switch (value.ValueType)
                 {
 					case Channel.identifier269.String:
                         return DbValueType.String;
@@ -53,16 +53,16 @@ namespace PlayerEvriVex.Internal
                     default:
                         // Channel types with no match here make Type throw, so GetAsObject and
                         // ToString fail for them.
-                        throw new Exception("Unexpected PlayerIOChannel.identifier269:" + value.identifier247);
+                        throw new Exception("Unexpected PlayerIOChannel.identifier269:" + value.ValueType);
                 }
             }
         }
 
         public override string GetString()
         {
-			if (value.identifier247 == Channel.identifier269.String)
+			if (value.ValueType == Channel.identifier269.String)
             {
-                return value.identifier248;
+                return value.StringValue;
             }
             else
             {
@@ -72,9 +72,9 @@ namespace PlayerEvriVex.Internal
 
         public override int GetInt()
         {
-			if (value.identifier247 == Channel.identifier269.Int)
+			if (value.ValueType == Channel.identifier269.Int)
             {
-                return value.identifier249;
+                return value.IntValue;
             }
             else
             {
@@ -84,9 +84,9 @@ namespace PlayerEvriVex.Internal
 
         public override uint GetUInt()
         {
-			if (value.identifier247 == Channel.identifier269.UInt)
+			if (value.ValueType == Channel.identifier269.UInt)
             {
-                return value.identifier250;
+                return value.UIntValue;
             }
             else
             {
@@ -96,9 +96,9 @@ namespace PlayerEvriVex.Internal
 
         public override long GetLong()
         {
-			if (value.identifier247 == Channel.identifier269.Long)
+			if (value.ValueType == Channel.identifier269.Long)
             {
-                return value.identifier251;
+                return value.LongValue;
             }
             else
             {
@@ -108,9 +108,9 @@ namespace PlayerEvriVex.Internal
 
         public override bool GetBool()
         {
-			if (value.identifier247 == Channel.identifier269.Bool)
+			if (value.ValueType == Channel.identifier269.Bool)
             {
-                return value.identifier252;
+                return value.BoolValue;
             }
             else
             {
@@ -120,9 +120,9 @@ namespace PlayerEvriVex.Internal
 
         public override float GetFloat()
         {
-			if (value.identifier247 == Channel.identifier269.Float)
+			if (value.ValueType == Channel.identifier269.Float)
             {
-                return value.identifier253;
+                return value.FloatValue;
             }
             else
             {
@@ -132,9 +132,9 @@ namespace PlayerEvriVex.Internal
 
         public override double GetDouble()
         {
-			if (value.identifier247 == Channel.identifier269.Double)
+			if (value.ValueType == Channel.identifier269.Double)
             {
-                return value.identifier254;
+                return value.DoubleValue;
             }
             else
             {
@@ -144,11 +144,11 @@ namespace PlayerEvriVex.Internal
 
         public override byte[] GetBytes()
         {
-			if (value.identifier247 == Channel.identifier269.ByteArray)
+			if (value.ValueType == Channel.identifier269.ByteArray)
             {
                 if (clone == null)
                 {
-					byte[] tmp = value.identifier255;
+					byte[] tmp = value.ByteArrayValue;
 					clone = new byte[tmp.Length];
 					Array.Copy(tmp, clone, tmp.Length);
                 }
@@ -162,11 +162,11 @@ namespace PlayerEvriVex.Internal
 
         public override DateTime GetDateTime()
         {
-			if (value.identifier247 == Channel.identifier269.DateTime)
+			if (value.ValueType == Channel.identifier269.DateTime)
             {
 				// The channel stores dates as milliseconds since 1970-01-01. For example, 86400000
 				// becomes 1970-01-02.
-				return (new DateTime(1970,1,1)).AddMilliseconds(value.identifier256);
+				return (new DateTime(1970,1,1)).AddMilliseconds(value.DateTimeValue);
             }
             else
             {
@@ -176,11 +176,11 @@ namespace PlayerEvriVex.Internal
 
         public override DatabaseObject GetObject()
         {
-			if (value.identifier247 == Channel.identifier269.Obj)
+			if (value.ValueType == Channel.identifier269.Obj)
 			{
 				// Wrapped once and cached, so repeated reads return the same object and changes
 				// made to it are kept.
-				return obj ?? (obj = new identifier916(new DatabaseObjectCore(value.identifier258)));
+				return obj ?? (obj = new identifier916(new DatabaseObjectCore(value.ObjectProperties)));
 			}
 			else
 			{
@@ -190,11 +190,11 @@ namespace PlayerEvriVex.Internal
 
         public override DatabaseArray GetArray()
         {
-			if (value.identifier247 == Channel.identifier269.Array)
+			if (value.ValueType == Channel.identifier269.Array)
 			{
 				// Wrapped once and cached, so repeated reads return the same array and changes
 				// made to it are kept.
-				return array ?? (array = new identifier917(new DatabaseArrayCore(value.identifier257)));
+				return array ?? (array = new identifier917(new DatabaseArrayCore(value.ArrayProperties)));
 			}
 			else
 			{

@@ -13,7 +13,7 @@ namespace PlayerEvriVex.Internal
 			List<Channel.identifier126> pairs = new List<Channel.identifier126>();
 			foreach (KeyValuePair<string, string> entry in dictionary)
 			{
-				pairs.Add(new Channel.identifier126 { identifier127 = entry.Key, identifier128 = entry.Value });
+				pairs.Add(new Channel.identifier126 { Key = entry.Key, Value = entry.Value });
 			}
 			return pairs;
 		}
@@ -25,7 +25,7 @@ namespace PlayerEvriVex.Internal
 			{
 				foreach (Channel.identifier126 pair in pairs)
 				{
-					dictionary[pair.identifier127] = pair.identifier128;
+					dictionary[pair.Key] = pair.Value;
 				}
 			}
 			return dictionary;

@@ -26,7 +26,7 @@ namespace PlayerEvriVex.Internal
 
                             if (_type == WireType.LengthDelimited)
                             {
-                                identifier644 = reader.ReadString();
+                                GameId = reader.ReadString();
                             }
                             else
                             {
@@ -43,7 +43,7 @@ namespace PlayerEvriVex.Internal
 
                             if (_type == WireType.Varint)
                             {
-                                identifier645 = reader.ReadInt32();
+                                Width = reader.ReadInt32();
                             }
                             else
                             {
@@ -57,7 +57,7 @@ namespace PlayerEvriVex.Internal
 
                             if (_type == WireType.Varint)
                             {
-                                identifier646 = reader.ReadInt32();
+                                Height = reader.ReadInt32();
                             }
                             else
                             {
@@ -87,25 +87,25 @@ namespace PlayerEvriVex.Internal
                 }
 
                 int size = 0;
-                if (identifier644 != null)
+                if (GameId != null)
                 {
                     // The tag for field numbers 1 to 15 is 1 byte. A string adds a varint length
-                    // before its UTF-8 bytes, so a identifier644 of "abc" costs 1 + 1 + 3 = 5 bytes.
-                    size += WireFormat.GetTagSize(1) + WireFormat.GetStringSize(identifier644);
+                    // before its UTF-8 bytes, so a GameId of "abc" costs 1 + 1 + 3 = 5 bytes.
+                    size += WireFormat.GetTagSize(1) + WireFormat.GetStringSize(GameId);
                 }
 
                 // Zero is the default and is not sent. In standard protobuf encoding a width of
                 // 300 costs a 1-byte tag plus a 2-byte varint, so 3 bytes. A negative value takes
                 // a 10-byte varint.
-                if (identifier645 != 0)
+                if (Width != 0)
                 {
-                    size += WireFormat.GetTagSize(2) + WireFormat.GetInt32Size(identifier645);
+                    size += WireFormat.GetTagSize(2) + WireFormat.GetInt32Size(Width);
                 }
 
 
-                if (identifier646 != 0)
+                if (Height != 0)
                 {
-                    size += WireFormat.GetTagSize(3) + WireFormat.GetInt32Size(identifier646);
+                    size += WireFormat.GetTagSize(3) + WireFormat.GetInt32Size(Height);
                 }
 
                 // cache calculated size
@@ -253,9 +253,9 @@ namespace PlayerEvriVex.Internal
                 return Convert(Channel.Call<identifier643, GetCaptchaImageResult, PlayerIOError>(415, new identifier643()
                 {
 
-                    identifier644 = GameId,
-                    identifier645 = Width,
-                    identifier646 = Height
+                    GameId = GameId,
+                    Width = Width,
+                    Height = Height
 
                 }));
             }
@@ -274,9 +274,9 @@ namespace PlayerEvriVex.Internal
                     Channel.Call<identifier643, GetCaptchaImageResult, PlayerIOError>(415, new identifier643()
                     {
 
-                        identifier644 = GameId,
-                        identifier645 = Width,
-                        identifier646 = Height
+                        GameId = GameId,
+                        Width = Width,
+                        Height = Height
 
                     }, success, onError);
                 }

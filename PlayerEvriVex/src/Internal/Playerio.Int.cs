@@ -18,8 +18,8 @@ namespace PlayerEvriVex.Internal
 			/// </summary>
 			public T Call() {
 				return Convert(Channel.Call<identifier325,identifier328,PlayerIOError>(160, new identifier325() {
-	identifier326 = Page,
-	identifier327 = PageSize
+	Page = Page,
+	PageSize = PageSize
 				}));
 			}
 			/// <summary>
@@ -32,8 +32,8 @@ namespace PlayerEvriVex.Internal
 					inUse = true;
 					this.onSuccess = onSuccess;
 					Channel.Call<identifier325,identifier328,PlayerIOError>(160, new identifier325() {
-	identifier326 = Page,
-	identifier327 = PageSize
+	Page = Page,
+	PageSize = PageSize
 					}, success, onError);
 				} else
 					throw new Exception("Caller already in use");

@@ -23,7 +23,7 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		internal void Refreshed(Channel.identifier790 content)
 		{
-			friends = identifier111.ConvertToArray(content.identifier792, delegate(Channel.identifier794 f) {
+			friends = identifier111.ConvertToArray(content.Friends, delegate(Channel.identifier794 f) {
 				return new identifier959(f);
 			});
 
@@ -37,11 +37,11 @@ namespace PlayerEvriVex.Internal
             // A null blocked list from the service yields an empty lookup, so IsBlocked returns
             // false rather than throwing once a refresh has happened.
             Dictionary<string, bool> _blockedLookup = new Dictionary<string, bool>();
-            if (content.identifier793 != null)
+            if (content.Blocked != null)
             {
                 // A repeated blocked id makes Add throw, leaving the blocked lookup from the
                 // previous refresh while friends are already replaced.
-                foreach (string item in content.identifier793)
+                foreach (string item in content.Blocked)
                     _blockedLookup.Add(item, true);
             }
 			blockedLookup = _blockedLookup;

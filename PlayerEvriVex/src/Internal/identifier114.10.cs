@@ -31,12 +31,12 @@ namespace PlayerEvriVex.Internal
 			if (typeof(E) == typeof(PlayerIOError))
 			{
 				identifier139 data = ProtobufSerializer.Deserialize<identifier139>(errorStream);
-				return new PlayerIOError((ErrorCode)data.identifier140, data.identifier141) as E;
+				return new PlayerIOError((ErrorCode)data.ErrorCode, data.Message) as E;
 			}
 			if (typeof(E) == typeof(PlayerIORegistrationError))
 			{
 				identifier616 data = ProtobufSerializer.Deserialize<identifier616>(errorStream);
-				return new PlayerIORegistrationError((ErrorCode)data.identifier617, data.identifier618, data.identifier619, data.identifier620, data.identifier621, data.identifier622) as E;
+				return new PlayerIORegistrationError((ErrorCode)data.ErrorCode, data.Message, data.UsernameError, data.PasswordError, data.EmailError, data.CaptchaError) as E;
 			}
 			return new Exception("Unexpected error type: " + typeof(E)) as E;
 		}

@@ -6,7 +6,7 @@ namespace PlayerEvriVex.Internal {
         public partial class identifier540 {
             private object cachedSizeId;
             private int cachedSize;
-            public System.Collections.Generic.List<identifier542> identifier541 { get; set; }
+            public System.Collections.Generic.List<identifier542> Events { get; set; }
         }
 
         /// <summary>
@@ -20,8 +20,8 @@ namespace PlayerEvriVex.Internal {
                     switch (fieldNumber) {
                         case 1:
                             if (descriptor == WireType.LengthDelimited) {
-                                if (identifier272 == null) identifier272 = new System.Collections.Generic.List<identifier264>();
-                                identifier272.Add(reader.ReadMessage(new identifier264()));
+                                if (Objects == null) Objects = new System.Collections.Generic.List<identifier264>();
+                                Objects.Add(reader.ReadMessage(new identifier264()));
                             } else throw new ProtobufException.InvalidProtobufStream(1, "Objects");
                             break;
                         default:
@@ -34,7 +34,7 @@ namespace PlayerEvriVex.Internal {
             public int CalculateSize(object sizeCacheId) {
                 if (cachedSizeId == sizeCacheId) return cachedSize;
                 var size = 0;
-                if (identifier272 != null) foreach (var item in identifier272) if (item != null) size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
+                if (Objects != null) foreach (var item in Objects) if (item != null) size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
                 cachedSizeId = sizeCacheId;
                 cachedSize = size;
                 return size;
@@ -60,12 +60,12 @@ namespace PlayerEvriVex.Internal {
         public partial class identifier776 {
             private object cachedSizeId;
             private int cachedSize;
-            public string identifier777 { get; set; }
-            public string identifier778 { get; set; }
+            public string ClusterAccessKey { get; set; }
+            public string Username { get; set; }
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-                if (identifier777 != null) { writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(identifier777); }
-                if (identifier778 != null) { writer.WriteTag(2, WireType.LengthDelimited); writer.WriteString(identifier778); }
+                if (ClusterAccessKey != null) { writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(ClusterAccessKey); }
+                if (Username != null) { writer.WriteTag(2, WireType.LengthDelimited); writer.WriteString(Username); }
             }
         }
 

@@ -25,7 +25,7 @@ namespace PlayerEvriVex.Internal
 
 		public void ListRooms(string roomType, Dictionary<string, string> searchCriteria, int resultLimit, int resultOffset, bool onlyDevRooms, Callback<RoomInfo[]> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier202, identifier208, PlayerIOError>(30, new identifier202 { identifier203 = roomType, identifier204 = DictionaryConverter.Convert(searchCriteria), identifier205 = resultLimit, identifier206 = resultOffset, identifier207 = onlyDevRooms }, onSuccess == null ? (Callback<identifier208>)null : output => onSuccess(toRoomInfos(output.identifier209)), onError);
+			Call<identifier202, identifier208, PlayerIOError>(30, new identifier202 { RoomType = roomType, SearchCriteria = DictionaryConverter.Convert(searchCriteria), ResultLimit = resultLimit, ResultOffset = resultOffset, OnlyDevRooms = onlyDevRooms }, onSuccess == null ? (Callback<identifier208>)null : output => onSuccess(toRoomInfos(output.Rooms)), onError);
 		}
 
 		static RoomInfo[] toRoomInfos(List<identifier210> rooms)
@@ -34,14 +34,14 @@ namespace PlayerEvriVex.Internal
 			RoomInfo[] infos = new RoomInfo[rooms.Count];
 			for (int i = 0; i < rooms.Count; i++)
 			{
-				infos[i] = new RoomInfo(rooms[i].identifier211, rooms[i].identifier212, rooms[i].identifier213, DictionaryConverter.Convert(rooms[i].identifier214));
+				infos[i] = new RoomInfo(rooms[i].Id, rooms[i].RoomType, rooms[i].OnlineUsers, DictionaryConverter.Convert(rooms[i].RoomData));
 			}
 			return infos;
 		}
 
 		public void WriteError(string source, string error, string details, string stacktrace, Dictionary<string, string> extraData, Callback onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier222, identifier228, PlayerIOError>(50, new identifier222 { identifier223 = source, identifier224 = error, identifier225 = details, identifier226 = stacktrace, identifier227 = DictionaryConverter.Convert(extraData) }, onSuccess == null ? (Callback<identifier228>)null : output => onSuccess(), onError);
+			Call<identifier222, identifier228, PlayerIOError>(50, new identifier222 { Source = source, Error = error, Details = details, Stacktrace = stacktrace, ExtraData = DictionaryConverter.Convert(extraData) }, onSuccess == null ? (Callback<identifier228>)null : output => onSuccess(), onError);
 		}
 		public void SaveObjectChanges(identifier291 lockType, List<Changeset> changesets, bool createIfMissing, Callback<List<string>> onSuccess, Callback<PlayerIOError> onError)
 		{

@@ -6,7 +6,7 @@ namespace PlayerEvriVex.Internal
     {
         public partial class identifier202 : IProtobufMessage
         {
-            public bool identifier207
+            public bool OnlyDevRooms
             {
                 get { return ga; }
                 set { ga = value; }
@@ -20,16 +20,16 @@ namespace PlayerEvriVex.Internal
             /// </summary>
             public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
-                if (identifier203 != null)
+                if (RoomType != null)
                 {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteString(identifier203);
+                    writer.WriteString(RoomType);
                 }
                 // Each non-null entry goes out as its own repeated field 2. Null entries are
                 // dropped silently, so a list of three with one null reads back as two entries.
-                if (identifier204 != null && identifier204.Count > 0)
+                if (SearchCriteria != null && SearchCriteria.Count > 0)
                 {
-                    foreach (var item in identifier204)
+                    foreach (var item in SearchCriteria)
                     {
                         if (item != null)
                         {
@@ -38,22 +38,22 @@ namespace PlayerEvriVex.Internal
                         }
                     }
                 }
-                if (identifier205 != default(int))
+                if (ResultLimit != default(int))
                 {
                     writer.WriteTag(3, WireType.Varint);
-                    writer.WriteInt32(identifier205);
+                    writer.WriteInt32(ResultLimit);
                 }
-                if (identifier206 != default(int))
+                if (ResultOffset != default(int))
                 {
                     writer.WriteTag(4, WireType.Varint);
-                    writer.WriteInt32(identifier206);
+                    writer.WriteInt32(ResultOffset);
                 }
                 // A false flag is omitted entirely. Writing it would still decode as false, but it
                 // would make the output larger than CalculateSize reports.
-                if (identifier207)
+                if (OnlyDevRooms)
                 {
                     writer.WriteTag(5, WireType.Varint);
-                    writer.WriteBool(identifier207);
+                    writer.WriteBool(OnlyDevRooms);
                 }
             }
 
@@ -73,7 +73,7 @@ namespace PlayerEvriVex.Internal
                         case 1:
                             if (wireType == WireType.LengthDelimited)
                             {
-                                identifier203 = reader.ReadString();
+                                RoomType = reader.ReadString();
                                 // Continue returns straight to the next header read. A field that
                                 // appears more than once simply overwrites the earlier value.
                                 continue;
@@ -85,9 +85,9 @@ namespace PlayerEvriVex.Internal
                             {
                                 // The list is created lazily, so a message with no entries leaves
                                 // it null rather than empty. Callers must handle null.
-                                if (identifier204 == null)
-                                    identifier204 = new System.Collections.Generic.List<Channel.identifier126>();
-                                identifier204.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
+                                if (SearchCriteria == null)
+                                    SearchCriteria = new System.Collections.Generic.List<Channel.identifier126>();
+                                SearchCriteria.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
                                 continue;
                             }
                             else
@@ -95,7 +95,7 @@ namespace PlayerEvriVex.Internal
                         case 3:
                             if (wireType == WireType.Varint)
                             {
-                                identifier205 = reader.ReadInt32();
+                                ResultLimit = reader.ReadInt32();
                                 continue;
                             }
                             else
@@ -103,7 +103,7 @@ namespace PlayerEvriVex.Internal
                         case 4:
                             if (wireType == WireType.Varint)
                             {
-                                identifier206 = reader.ReadInt32();
+                                ResultOffset = reader.ReadInt32();
                                 continue;
                             }
                             else
@@ -111,7 +111,7 @@ namespace PlayerEvriVex.Internal
                         case 5:
                             if (wireType == WireType.Varint)
                             {
-                                identifier207 = reader.ReadBool();
+                                OnlyDevRooms = reader.ReadBool();
                                 continue;
                             }
                             else
@@ -134,11 +134,11 @@ namespace PlayerEvriVex.Internal
                 if (this.cachedSizeId == sizeCacheId)
                     return cachedSize;
                 int size = 0;
-                if (identifier203 != null)
-                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier203);
-                if (identifier204 != null && identifier204.Count > 0)
+                if (RoomType != null)
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(RoomType);
+                if (SearchCriteria != null && SearchCriteria.Count > 0)
                 {
-                    foreach (var item in identifier204)
+                    foreach (var item in SearchCriteria)
                     {
                         // Skips null items just as Serialize does. If these two ever disagree, the
                         // length prefix will not match the bytes written.
@@ -146,17 +146,17 @@ namespace PlayerEvriVex.Internal
                             size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
                     }
                 }
-                if (identifier205 != default(int))
+                if (ResultLimit != default(int))
                 {
-                    size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetInt32Size(identifier205);
+                    size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetInt32Size(ResultLimit);
                 }
-                if (identifier206 != default(int))
+                if (ResultOffset != default(int))
                 {
-                    size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetInt32Size(identifier206);
+                    size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetInt32Size(ResultOffset);
                 }
-                if (identifier207)
+                if (OnlyDevRooms)
                 {
-                    size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetBoolSize(identifier207);
+                    size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetBoolSize(OnlyDevRooms);
                 }
                 this.cachedSizeId = sizeCacheId;
                 this.cachedSize = size;
@@ -173,7 +173,7 @@ namespace PlayerEvriVex.Internal
             private int cachedSize;
             private System.Collections.Generic.List<Channel.identifier210> rooms;
 
-            public System.Collections.Generic.List<Channel.identifier210> identifier209
+            public System.Collections.Generic.List<Channel.identifier210> Rooms
             {
                 get {
                     return rooms;
@@ -188,9 +188,9 @@ namespace PlayerEvriVex.Internal
             /// </summary>
             public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
-                if (identifier209 != null && identifier209.Count > 0)
+                if (Rooms != null && Rooms.Count > 0)
                 {
-                    foreach (var item in identifier209)
+                    foreach (var item in Rooms)
                     {
                         if (item != null)
                         {
@@ -214,9 +214,9 @@ namespace PlayerEvriVex.Internal
                             {
                                 // Entries are appended in wire order, so the room order the sender
                                 // chose is kept.
-                                if (identifier209 == null)
-                                    identifier209 = new System.Collections.Generic.List<Channel.identifier210>();
-                                identifier209.Add(reader.ReadMessage<Channel.identifier210>(new Channel.identifier210()));
+                                if (Rooms == null)
+                                    Rooms = new System.Collections.Generic.List<Channel.identifier210>();
+                                Rooms.Add(reader.ReadMessage<Channel.identifier210>(new Channel.identifier210()));
                                 continue;
                             }
                             else
@@ -233,9 +233,9 @@ namespace PlayerEvriVex.Internal
                 if (this.cachedSizeId == sizeCacheId)
                     return cachedSize;
                 int size = 0;
-                if (identifier209 != null && identifier209.Count > 0)
+                if (Rooms != null && Rooms.Count > 0)
                 {
-                    foreach (var item in identifier209)
+                    foreach (var item in Rooms)
                     {
                         if (item != null)
                             size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
@@ -260,25 +260,25 @@ namespace PlayerEvriVex.Internal
             private int onlineUsers;
             private System.Collections.Generic.List<Channel.identifier126> roomData;
 
-            public string identifier211
+            public string Id
             {
                 get { return id; }
                 set { id = value; }
             }
 
-            public string identifier212
+            public string RoomType
             {
                 get { return roomType; }
                 set { roomType = value; }
             }
 
-            public int identifier213
+            public int OnlineUsers
             {
                 get { return onlineUsers; }
                 set { onlineUsers = value; }
             }
 
-            public System.Collections.Generic.List<Channel.identifier126> identifier214
+            public System.Collections.Generic.List<Channel.identifier126> RoomData
             {
                 get { return roomData; }
                 set { roomData = value; }
@@ -286,26 +286,26 @@ namespace PlayerEvriVex.Internal
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
-                if (identifier211 != null)
+                if (Id != null)
                 {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteString(identifier211);
+                    writer.WriteString(Id);
                 }
-                if (identifier212 != null)
+                if (RoomType != null)
                 {
                     writer.WriteTag(2, WireType.LengthDelimited);
-                    writer.WriteString(identifier212);
+                    writer.WriteString(RoomType);
                 }
                 // A count of zero is not written, so a room with no users and a room whose count
                 // was never set look the same on the wire.
-                if (identifier213 != default(int))
+                if (OnlineUsers != default(int))
                 {
                     writer.WriteTag(3, WireType.Varint);
-                    writer.WriteInt32(identifier213);
+                    writer.WriteInt32(OnlineUsers);
                 }
-                if (identifier214 != null && identifier214.Count > 0)
+                if (RoomData != null && RoomData.Count > 0)
                 {
-                    foreach (var item in identifier214)
+                    foreach (var item in RoomData)
                     {
                         if (item != null)
                         {
@@ -327,7 +327,7 @@ namespace PlayerEvriVex.Internal
                         case 1:
                             if (wireType == WireType.LengthDelimited)
                             {
-                                identifier211 = reader.ReadString();
+                                Id = reader.ReadString();
                                 continue;
                             }
                             else
@@ -335,7 +335,7 @@ namespace PlayerEvriVex.Internal
                         case 2:
                             if (wireType == WireType.LengthDelimited)
                             {
-                                identifier212 = reader.ReadString();
+                                RoomType = reader.ReadString();
                                 continue;
                             }
                             else
@@ -343,7 +343,7 @@ namespace PlayerEvriVex.Internal
                         case 3:
                             if (wireType == WireType.Varint)
                             {
-                                identifier213 = reader.ReadInt32();
+                                OnlineUsers = reader.ReadInt32();
                                 continue;
                             }
                             else
@@ -351,9 +351,9 @@ namespace PlayerEvriVex.Internal
                         case 4:
                             if (wireType == WireType.LengthDelimited)
                             {
-                                if (identifier214 == null)
-                                    identifier214 = new System.Collections.Generic.List<Channel.identifier126>();
-                                identifier214.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
+                                if (RoomData == null)
+                                    RoomData = new System.Collections.Generic.List<Channel.identifier126>();
+                                RoomData.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
                                 continue;
                             }
                             else
@@ -375,17 +375,17 @@ namespace PlayerEvriVex.Internal
                 if (this.cachedSizeId == sizeCacheId)
                     return cachedSize;
                 int size = 0;
-                if (identifier211 != null)
-                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier211);
-                if (identifier212 != null)
-                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier212);
-                if (identifier213 != default(int))
+                if (Id != null)
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Id);
+                if (RoomType != null)
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(RoomType);
+                if (OnlineUsers != default(int))
                 {
-                    size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetInt32Size(identifier213);
+                    size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetInt32Size(OnlineUsers);
                 }
-                if (identifier214 != null && identifier214.Count > 0)
+                if (RoomData != null && RoomData.Count > 0)
                 {
-                    foreach (var item in identifier214)
+                    foreach (var item in RoomData)
                     {
                         if (item != null)
                             size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
@@ -426,11 +426,11 @@ namespace PlayerEvriVex.Internal
             public T Call()
             {
                 Channel.identifier202 input = new Channel.identifier202();
-                input.identifier203 = RoomType;
-                input.identifier204 = DictionaryConverter.Convert(SearchCriteria);
-                input.identifier205 = ResultLimit;
-                input.identifier206 = ResultOffset;
-                input.identifier207 = OnlyDevRooms;
+                input.RoomType = RoomType;
+                input.SearchCriteria = DictionaryConverter.Convert(SearchCriteria);
+                input.ResultLimit = ResultLimit;
+                input.ResultOffset = ResultOffset;
+                input.OnlyDevRooms = OnlyDevRooms;
                 Channel.identifier208 output;
                 // Operation code 30 must match what the server expects for this request and reply
                 // pair. Sending a different code with these types would lead the server to decode
@@ -456,11 +456,11 @@ namespace PlayerEvriVex.Internal
                 this.onSuccess = onSuccess;
                 Channel.Call<Channel.identifier202, Channel.identifier208, PlayerIOError>(30, new Channel.identifier202
                 {
-                    identifier203 = RoomType,
-                    identifier204 = DictionaryConverter.Convert(SearchCriteria),
-                    identifier205 = ResultLimit,
-                    identifier206 = ResultOffset,
-                    identifier207 = OnlyDevRooms
+                    RoomType = RoomType,
+                    SearchCriteria = DictionaryConverter.Convert(SearchCriteria),
+                    ResultLimit = ResultLimit,
+                    ResultOffset = ResultOffset,
+                    OnlyDevRooms = OnlyDevRooms
                 }, new Callback<Channel.identifier208>(success), onError);
             }
 
@@ -487,19 +487,19 @@ namespace PlayerEvriVex.Internal
             private int newPlayerCount;
             private bool closed;
 
-            public string identifier217
+            public string ExtendedRoomId
             {
                 get { return extendedRoomId; }
                 set { extendedRoomId = value; }
             }
 
-            public int identifier218
+            public int NewPlayerCount
             {
                 get { return newPlayerCount; }
                 set { newPlayerCount = value; }
             }
 
-            public bool identifier219
+            public bool Closed
             {
                 get { return closed; }
                 set { closed = value; }
@@ -507,22 +507,22 @@ namespace PlayerEvriVex.Internal
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
-                if (identifier217 != null)
+                if (ExtendedRoomId != null)
                 {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteString(identifier217);
+                    writer.WriteString(ExtendedRoomId);
                 }
                 // Setting the count to zero sends no field 2, so the receiver cannot tell "set to
                 // zero" from "not given" unless it treats a missing field as zero.
-                if (identifier218 != default(int))
+                if (NewPlayerCount != default(int))
                 {
                     writer.WriteTag(2, WireType.Varint);
-                    writer.WriteInt32(identifier218);
+                    writer.WriteInt32(NewPlayerCount);
                 }
-                if (identifier219)
+                if (Closed)
                 {
                     writer.WriteTag(3, WireType.Varint);
-                    writer.WriteBool(identifier219);
+                    writer.WriteBool(Closed);
                 }
             }
 
@@ -537,7 +537,7 @@ namespace PlayerEvriVex.Internal
                         case 1:
                             if (wireType == WireType.LengthDelimited)
                             {
-                                identifier217 = reader.ReadString();
+                                ExtendedRoomId = reader.ReadString();
                                 continue;
                             }
                             else
@@ -545,7 +545,7 @@ namespace PlayerEvriVex.Internal
                         case 2:
                             if (wireType == WireType.Varint)
                             {
-                                identifier218 = reader.ReadInt32();
+                                NewPlayerCount = reader.ReadInt32();
                                 continue;
                             }
                             else
@@ -553,7 +553,7 @@ namespace PlayerEvriVex.Internal
                         case 3:
                             if (wireType == WireType.Varint)
                             {
-                                identifier219 = reader.ReadBool();
+                                Closed = reader.ReadBool();
                                 continue;
                             }
                             else
@@ -570,15 +570,15 @@ namespace PlayerEvriVex.Internal
                 if (this.cachedSizeId == sizeCacheId)
                     return cachedSize;
                 int size = 0;
-                if (identifier217 != null)
-                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier217);
-                if (identifier218 != default(int))
+                if (ExtendedRoomId != null)
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(ExtendedRoomId);
+                if (NewPlayerCount != default(int))
                 {
-                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(identifier218);
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(NewPlayerCount);
                 }
-                if (identifier219)
+                if (Closed)
                 {
-                    size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetBoolSize(identifier219);
+                    size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetBoolSize(Closed);
                 }
                 this.cachedSizeId = sizeCacheId;
                 this.cachedSize = size;
@@ -647,9 +647,9 @@ namespace PlayerEvriVex.Internal
             public void Call()
             {
                 Channel.identifier216 input = new Channel.identifier216();
-                input.identifier217 = ExtendedRoomId;
-                input.identifier218 = NewPlayerCount;
-                input.identifier219 = Closed;
+                input.ExtendedRoomId = ExtendedRoomId;
+                input.NewPlayerCount = NewPlayerCount;
+                input.Closed = Closed;
                 // The empty reply is discarded. Failures surface through the channel as
                 // PlayerIOError, not through a return value.
                 Channel.Call<Channel.identifier216, Channel.identifier220, PlayerIOError>(40, input);
@@ -666,9 +666,9 @@ namespace PlayerEvriVex.Internal
                 this.onSuccess = onSuccess;
                 Channel.Call<Channel.identifier216, Channel.identifier220, PlayerIOError>(40, new Channel.identifier216
                 {
-                    identifier217 = ExtendedRoomId,
-                    identifier218 = NewPlayerCount,
-                    identifier219 = Closed
+                    ExtendedRoomId = ExtendedRoomId,
+                    NewPlayerCount = NewPlayerCount,
+                    Closed = Closed
                 }, new Callback<Channel.identifier220>(success), onError);
             }
 
@@ -696,31 +696,31 @@ namespace PlayerEvriVex.Internal
             private string stacktrace;
             private System.Collections.Generic.List<Channel.identifier126> extraData;
 
-            public string identifier223
+            public string Source
             {
                 get { return source; }
                 set { source = value; }
             }
 
-            public string identifier224
+            public string Error
             {
                 get { return error; }
                 set { error = value; }
             }
 
-            public string identifier225
+            public string Details
             {
                 get { return details; }
                 set { details = value; }
             }
 
-            public string identifier226
+            public string Stacktrace
             {
                 get { return stacktrace; }
                 set { stacktrace = value; }
             }
 
-            public System.Collections.Generic.List<Channel.identifier126> identifier227
+            public System.Collections.Generic.List<Channel.identifier126> ExtraData
             {
                 get { return extraData; }
                 set { extraData = value; }
@@ -728,31 +728,31 @@ namespace PlayerEvriVex.Internal
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
-                if (identifier223 != null)
+                if (Source != null)
                 {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteString(identifier223);
+                    writer.WriteString(Source);
                 }
                 // An empty string is not null, so it is still written: a tag plus a zero length
                 // prefix, two bytes in total for these small field numbers.
-                if (identifier224 != null)
+                if (Error != null)
                 {
                     writer.WriteTag(2, WireType.LengthDelimited);
-                    writer.WriteString(identifier224);
+                    writer.WriteString(Error);
                 }
-                if (identifier225 != null)
+                if (Details != null)
                 {
                     writer.WriteTag(3, WireType.LengthDelimited);
-                    writer.WriteString(identifier225);
+                    writer.WriteString(Details);
                 }
-                if (identifier226 != null)
+                if (Stacktrace != null)
                 {
                     writer.WriteTag(4, WireType.LengthDelimited);
-                    writer.WriteString(identifier226);
+                    writer.WriteString(Stacktrace);
                 }
-                if (identifier227 != null && identifier227.Count > 0)
+                if (ExtraData != null && ExtraData.Count > 0)
                 {
-                    foreach (var item in identifier227)
+                    foreach (var item in ExtraData)
                     {
                         if (item != null)
                         {
@@ -774,7 +774,7 @@ namespace PlayerEvriVex.Internal
                         case 1:
                             if (wireType == WireType.LengthDelimited)
                             {
-                                identifier223 = reader.ReadString();
+                                Source = reader.ReadString();
                                 continue;
                             }
                             else
@@ -782,7 +782,7 @@ namespace PlayerEvriVex.Internal
                         case 2:
                             if (wireType == WireType.LengthDelimited)
                             {
-                                identifier224 = reader.ReadString();
+                                Error = reader.ReadString();
                                 continue;
                             }
                             else
@@ -790,7 +790,7 @@ namespace PlayerEvriVex.Internal
                         case 3:
                             if (wireType == WireType.LengthDelimited)
                             {
-                                identifier225 = reader.ReadString();
+                                Details = reader.ReadString();
                                 continue;
                             }
                             else
@@ -798,7 +798,7 @@ namespace PlayerEvriVex.Internal
                         case 4:
                             if (wireType == WireType.LengthDelimited)
                             {
-                                identifier226 = reader.ReadString();
+                                Stacktrace = reader.ReadString();
                                 continue;
                             }
                             else
@@ -806,9 +806,9 @@ namespace PlayerEvriVex.Internal
                         case 5:
                             if (wireType == WireType.LengthDelimited)
                             {
-                                if (identifier227 == null)
-                                    identifier227 = new System.Collections.Generic.List<Channel.identifier126>();
-                                identifier227.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
+                                if (ExtraData == null)
+                                    ExtraData = new System.Collections.Generic.List<Channel.identifier126>();
+                                ExtraData.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
                                 continue;
                             }
                             else
@@ -825,17 +825,17 @@ namespace PlayerEvriVex.Internal
                 if (this.cachedSizeId == sizeCacheId)
                     return cachedSize;
                 int size = 0;
-                if (identifier223 != null)
-                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier223);
-                if (identifier224 != null)
-                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier224);
-                if (identifier225 != null)
-                    size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetStringSize(identifier225);
-                if (identifier226 != null)
-                    size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(identifier226);
-                if (identifier227 != null && identifier227.Count > 0)
+                if (Source != null)
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Source);
+                if (Error != null)
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(Error);
+                if (Details != null)
+                    size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetStringSize(Details);
+                if (Stacktrace != null)
+                    size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(Stacktrace);
+                if (ExtraData != null && ExtraData.Count > 0)
                 {
-                    foreach (var item in identifier227)
+                    foreach (var item in ExtraData)
                     {
                         if (item != null)
                             size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
@@ -906,11 +906,11 @@ namespace PlayerEvriVex.Internal
             public void Call()
             {
                 Channel.identifier222 input = new Channel.identifier222();
-                input.identifier223 = Source;
-                input.identifier224 = Error;
-                input.identifier225 = Details;
-                input.identifier226 = Stacktrace;
-                input.identifier227 = DictionaryConverter.Convert(ExtraData);
+                input.Source = Source;
+                input.Error = Error;
+                input.Details = Details;
+                input.Stacktrace = Stacktrace;
+                input.ExtraData = DictionaryConverter.Convert(ExtraData);
                 // Blocking. Any error the channel raises comes through here, so a failure to
                 // report an error must not be fed back into another report without some guard.
                 Channel.Call<Channel.identifier222, Channel.identifier228, PlayerIOError>(50, input);
@@ -926,11 +926,11 @@ namespace PlayerEvriVex.Internal
                 this.onSuccess = onSuccess;
                 Channel.Call<Channel.identifier222, Channel.identifier228, PlayerIOError>(50, new Channel.identifier222
                 {
-                    identifier223 = Source,
-                    identifier224 = Error,
-                    identifier225 = Details,
-                    identifier226 = Stacktrace,
-                    identifier227 = DictionaryConverter.Convert(ExtraData)
+                    Source = Source,
+                    Error = Error,
+                    Details = Details,
+                    Stacktrace = Stacktrace,
+                    ExtraData = DictionaryConverter.Convert(ExtraData)
                 }, new Callback<Channel.identifier228>(success), onError);
             }
 
@@ -952,19 +952,19 @@ namespace PlayerEvriVex.Internal
             private int visible;
             private System.Collections.Generic.List<Channel.identifier126> roomData;
 
-            public string identifier231
+            public string ExtendedRoomId
             {
                 get { return extendedRoomId; }
                 set { extendedRoomId = value; }
             }
 
-            public int identifier232
+            public int Visible
             {
                 get { return visible; }
                 set { visible = value; }
             }
 
-            public System.Collections.Generic.List<Channel.identifier126> identifier233
+            public System.Collections.Generic.List<Channel.identifier126> RoomData
             {
                 get { return roomData; }
                 set { roomData = value; }
@@ -972,22 +972,22 @@ namespace PlayerEvriVex.Internal
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
-                if (identifier231 != null)
+                if (ExtendedRoomId != null)
                 {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteString(identifier231);
+                    writer.WriteString(ExtendedRoomId);
                 }
                 // A visibility of zero is not sent. The receiver sees it only as the default.
-                if (identifier232 != default(int))
+                if (Visible != default(int))
                 {
                     writer.WriteTag(2, WireType.Varint);
-                    writer.WriteInt32(identifier232);
+                    writer.WriteInt32(Visible);
                 }
                 // Each key/value entry is its own field 3 occurrence, and null entries are
                 // skipped, just as CalculateSize skips them.
-                if (identifier233 != null && identifier233.Count > 0)
+                if (RoomData != null && RoomData.Count > 0)
                 {
-                    foreach (var item in identifier233)
+                    foreach (var item in RoomData)
                     {
                         if (item != null)
                         {
@@ -1009,7 +1009,7 @@ namespace PlayerEvriVex.Internal
                         case 1:
                             if (wireType == WireType.LengthDelimited)
                             {
-                                identifier231 = reader.ReadString();
+                                ExtendedRoomId = reader.ReadString();
                                 continue;
                             }
                             else
@@ -1017,7 +1017,7 @@ namespace PlayerEvriVex.Internal
                         case 2:
                             if (wireType == WireType.Varint)
                             {
-                                identifier232 = reader.ReadInt32();
+                                Visible = reader.ReadInt32();
                                 continue;
                             }
                             else
@@ -1025,9 +1025,9 @@ namespace PlayerEvriVex.Internal
                         case 3:
                             if (wireType == WireType.LengthDelimited)
                             {
-                                if (identifier233 == null)
-                                    identifier233 = new System.Collections.Generic.List<Channel.identifier126>();
-                                identifier233.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
+                                if (RoomData == null)
+                                    RoomData = new System.Collections.Generic.List<Channel.identifier126>();
+                                RoomData.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
                                 continue;
                             }
                             else
@@ -1044,15 +1044,15 @@ namespace PlayerEvriVex.Internal
                 if (this.cachedSizeId == sizeCacheId)
                     return cachedSize;
                 int size = 0;
-                if (identifier231 != null)
-                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier231);
-                if (identifier232 != default(int))
+                if (ExtendedRoomId != null)
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(ExtendedRoomId);
+                if (Visible != default(int))
                 {
-                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(identifier232);
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(Visible);
                 }
-                if (identifier233 != null && identifier233.Count > 0)
+                if (RoomData != null && RoomData.Count > 0)
                 {
-                    foreach (var item in identifier233)
+                    foreach (var item in RoomData)
                     {
                         if (item != null)
                             size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
@@ -1120,9 +1120,9 @@ namespace PlayerEvriVex.Internal
             public void Call()
             {
                 Channel.identifier230 input = new Channel.identifier230();
-                input.identifier231 = ExtendedRoomId;
-                input.identifier232 = Visible;
-                input.identifier233 = DictionaryConverter.Convert(RoomData);
+                input.ExtendedRoomId = ExtendedRoomId;
+                input.Visible = Visible;
+                input.RoomData = DictionaryConverter.Convert(RoomData);
                 // Code 53 pairs this request type with the empty reply type. Both must change
                 // together with the server.
                 Channel.Call<Channel.identifier230, Channel.identifier234, PlayerIOError>(53, input);
@@ -1138,9 +1138,9 @@ namespace PlayerEvriVex.Internal
                 this.onSuccess = onSuccess;
                 Channel.Call<Channel.identifier230, Channel.identifier234, PlayerIOError>(53, new Channel.identifier230
                 {
-                    identifier231 = ExtendedRoomId,
-                    identifier232 = Visible,
-                    identifier233 = DictionaryConverter.Convert(RoomData)
+                    ExtendedRoomId = ExtendedRoomId,
+                    Visible = Visible,
+                    RoomData = DictionaryConverter.Convert(RoomData)
                 }, new Callback<Channel.identifier234>(success), onError);
             }
 
@@ -1157,13 +1157,13 @@ namespace PlayerEvriVex.Internal
             private System.Collections.Generic.List<Channel.identifier239> entries;
             private bool flag;
 
-            public System.Collections.Generic.List<Channel.identifier239> identifier237
+            public System.Collections.Generic.List<Channel.identifier239> Objects
             {
                 get { return entries; }
                 set { entries = value; }
             }
 
-            public bool identifier238
+            public bool LoadExisting
             {
                 get { return flag; }
                 set { flag = value; }

@@ -15,31 +15,31 @@ namespace PlayerEvriVex.Internal
             private int cachedSize;
 
             private string table;
-            public string identifier306 {
+            public string Table {
                 get { return table; }
                 set { table = value; }
             }
 
             private string index;
-            public string identifier307 {
+            public string Index {
                 get { return index; }
                 set { index = value; }
             }
 
             private System.Collections.Generic.List<Channel.identifier246> startIndexValue;
-            public System.Collections.Generic.List<Channel.identifier246> identifier308 {
+            public System.Collections.Generic.List<Channel.identifier246> StartIndexValue {
                 get { return startIndexValue; }
                 set { startIndexValue = value; }
             }
 
             private System.Collections.Generic.List<Channel.identifier246> stopIndexValue;
-            public System.Collections.Generic.List<Channel.identifier246> identifier309 {
+            public System.Collections.Generic.List<Channel.identifier246> StopIndexValue {
                 get { return stopIndexValue; }
                 set { stopIndexValue = value; }
             }
 
             private int limit = 0;
-            public int identifier310 {
+            public int Limit {
                 get {
                     return limit;
                 }
@@ -49,19 +49,19 @@ namespace PlayerEvriVex.Internal
             }
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-                if (this.identifier306 != null) {
+                if (this.Table != null) {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteString(this.identifier306);
+                    writer.WriteString(this.Table);
                 }
-                if (this.identifier307 != null) {
+                if (this.Index != null) {
                     writer.WriteTag(2, WireType.LengthDelimited);
-                    writer.WriteString(this.identifier307);
+                    writer.WriteString(this.Index);
                 }
                 // Each start value is written as its own field-3 entry rather than as one packed
                 // block; null elements are dropped, so a list holding only nulls writes nothing
                 // and reads back as a null list.
-                if (this.identifier308 != null && this.identifier308.Count > 0) {
-                    System.Collections.Generic.IEnumerator<Channel.identifier246> e = this.identifier308.GetEnumerator();
+                if (this.StartIndexValue != null && this.StartIndexValue.Count > 0) {
+                    System.Collections.Generic.IEnumerator<Channel.identifier246> e = this.StartIndexValue.GetEnumerator();
                     Channel.identifier246 startValue;
                     while (e.MoveNext()) {
                         startValue = ((Channel.identifier246)e.Current);
@@ -71,8 +71,8 @@ namespace PlayerEvriVex.Internal
                         }
                     }
                 }
-                if (this.identifier309 != null && this.identifier309.Count > 0) {
-                    System.Collections.Generic.IEnumerator<Channel.identifier246> e2 = this.identifier309.GetEnumerator();
+                if (this.StopIndexValue != null && this.StopIndexValue.Count > 0) {
+                    System.Collections.Generic.IEnumerator<Channel.identifier246> e2 = this.StopIndexValue.GetEnumerator();
                     Channel.identifier246 stopValue;
                     while (e2.MoveNext()) {
                         stopValue = ((Channel.identifier246)e2.Current);
@@ -84,9 +84,9 @@ namespace PlayerEvriVex.Internal
                 }
                 // A zero limit is never written, so zero and "unset" look the same on the wire and
                 // both read back as 0.
-                if (0 != this.identifier310) {
+                if (0 != this.Limit) {
                     writer.WriteTag(5, WireType.Varint);
-                    writer.WriteInt32(this.identifier310);
+                    writer.WriteInt32(this.Limit);
                 }
             }
 
@@ -105,37 +105,37 @@ namespace PlayerEvriVex.Internal
                         if ((WireType.LengthDelimited != wireType)) {
                             throw new ProtobufException.InvalidProtobufStream(1, "Table");
                         }
-                        this.identifier306 = reader.ReadString();
+                        this.Table = reader.ReadString();
                         break;
                     case 2:
                         if ((WireType.LengthDelimited != wireType)) {
                             throw new ProtobufException.InvalidProtobufStream(2, "Index");
                         }
-                        this.identifier307 = reader.ReadString();
+                        this.Index = reader.ReadString();
                         break;
                     case 3:
                         if ((WireType.LengthDelimited != wireType)) {
                             throw new ProtobufException.InvalidProtobufStream(3, "StartIndexValue");
                         }
-                        if ((null == this.identifier308)) {
-                            this.identifier308 = new System.Collections.Generic.List<Channel.identifier246>();
+                        if ((null == this.StartIndexValue)) {
+                            this.StartIndexValue = new System.Collections.Generic.List<Channel.identifier246>();
                         }
-                        this.identifier308.Add(reader.ReadMessage<Channel.identifier246>(new Channel.identifier246()));
+                        this.StartIndexValue.Add(reader.ReadMessage<Channel.identifier246>(new Channel.identifier246()));
                         break;
                     case 4:
                         if ((WireType.LengthDelimited != wireType)) {
                             throw new ProtobufException.InvalidProtobufStream(4, "StopIndexValue");
                         }
-                        if ((null == this.identifier309)) {
-                            this.identifier309 = new System.Collections.Generic.List<Channel.identifier246>();
+                        if ((null == this.StopIndexValue)) {
+                            this.StopIndexValue = new System.Collections.Generic.List<Channel.identifier246>();
                         }
-                        this.identifier309.Add(reader.ReadMessage<Channel.identifier246>(new Channel.identifier246()));
+                        this.StopIndexValue.Add(reader.ReadMessage<Channel.identifier246>(new Channel.identifier246()));
                         break;
                     case 5:
                         if ((WireType.Varint != wireType)) {
                             throw new ProtobufException.InvalidProtobufStream(5, "Limit");
                         }
-                        this.identifier310 = reader.ReadInt32();
+                        this.Limit = reader.ReadInt32();
                         break;
                     // Unknown field numbers are skipped, so replies carrying newer fields still
                     // decode; those fields are not kept and will not be written back.
@@ -154,28 +154,28 @@ namespace PlayerEvriVex.Internal
                     return cachedSize;
                 }
                 int size = 0;
-                if (this.identifier306 != null) {
-                    size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.identifier306)));
+                if (this.Table != null) {
+                    size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.Table)));
                 }
-                if (this.identifier307 != null) {
-                    size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(this.identifier307)));
+                if (this.Index != null) {
+                    size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(this.Index)));
                 }
-                if (this.identifier308 != null && this.identifier308.Count > 0) {
-                    foreach (Channel.identifier246 startValue in this.identifier308) {
+                if (this.StartIndexValue != null && this.StartIndexValue.Count > 0) {
+                    foreach (Channel.identifier246 startValue in this.StartIndexValue) {
                         if ((null != startValue)) {
                             size = (size + (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(startValue, sizeCacheId)));
                         }
                     }
                 }
-                if (this.identifier309 != null && this.identifier309.Count > 0) {
-                    foreach (Channel.identifier246 stopValue in this.identifier309) {
+                if (this.StopIndexValue != null && this.StopIndexValue.Count > 0) {
+                    foreach (Channel.identifier246 stopValue in this.StopIndexValue) {
                         if ((null != stopValue)) {
                             size = (size + (ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetMessageSize(stopValue, sizeCacheId)));
                         }
                     }
                 }
-                if (0 != this.identifier310) {
-                    size = (size + (ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetInt32Size(this.identifier310)));
+                if (0 != this.Limit) {
+                    size = (size + (ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetInt32Size(this.Limit)));
                 }
                 // Nested message sizes were computed with the same sizeCacheId, so Serialize must
                 // be called with that same id for the length prefixes it writes to match the bytes
@@ -194,15 +194,15 @@ namespace PlayerEvriVex.Internal
 			private object cachedSizeId;
 			private int cachedSize;
             private System.Collections.Generic.List<Channel.identifier264> objects;
-            public System.Collections.Generic.List<Channel.identifier264> identifier312 {
+            public System.Collections.Generic.List<Channel.identifier264> Objects {
                 get { return objects; }
                 set { objects = value; }
             }
 
 		    public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-		if ((this.identifier312 != null)) {
-			if ((0 < this.identifier312.Count)) {
-				System.Collections.Generic.IEnumerator<Channel.identifier264> e = this.identifier312.GetEnumerator();
+		if ((this.Objects != null)) {
+			if ((0 < this.Objects.Count)) {
+				System.Collections.Generic.IEnumerator<Channel.identifier264> e = this.Objects.GetEnumerator();
 				Channel.identifier264 obj;
 				while (e.MoveNext()) {
 					obj = ((Channel.identifier264)(e.Current));
@@ -225,12 +225,12 @@ namespace PlayerEvriVex.Internal
 				if ((WireType.LengthDelimited != wireType)) {
 					throw new ProtobufException.InvalidProtobufStream(1, "Objects");
 				}
-				if ((null == this.identifier312)) {
-					this.identifier312 = new System.Collections.Generic.List<Channel.identifier264>();
+				if ((null == this.Objects)) {
+					this.Objects = new System.Collections.Generic.List<Channel.identifier264>();
 				}
 				// A fresh element is created for every entry, so entries never share state with
 				// each other.
-				this.identifier312.Add(reader.ReadMessage<Channel.identifier264>(new Channel.identifier264()));
+				this.Objects.Add(reader.ReadMessage<Channel.identifier264>(new Channel.identifier264()));
 			} else {
 				reader.Skip(num, wireType);
 			}
@@ -243,9 +243,9 @@ namespace PlayerEvriVex.Internal
                 return cachedSize;
             }
             int size = 0;
-            if ((this.identifier312 != null)) {
-                if ((0 < this.identifier312.Count)) {
-                    System.Collections.Generic.IEnumerator<Channel.identifier264> e = this.identifier312.GetEnumerator();
+            if ((this.Objects != null)) {
+                if ((0 < this.Objects.Count)) {
+                    System.Collections.Generic.IEnumerator<Channel.identifier264> e = this.Objects.GetEnumerator();
                     Channel.identifier264 obj;
                     while (e.MoveNext()) {
                         obj = ((Channel.identifier264)(e.Current));
@@ -288,11 +288,11 @@ namespace PlayerEvriVex.Internal
             /// </summary>
             public T Call() {
                 return Convert(Channel.Call<Channel.identifier305, Channel.identifier311, PlayerIOError>(97, new Channel.identifier305() {
-                    identifier306 = Table,
-                    identifier307 = Index,
-                    identifier308 = StartIndexValue,
-                    identifier309 = StopIndexValue,
-                    identifier310 = Limit
+                    Table = Table,
+                    Index = Index,
+                    StartIndexValue = StartIndexValue,
+                    StopIndexValue = StopIndexValue,
+                    Limit = Limit
                 }));
             }
 
@@ -307,11 +307,11 @@ namespace PlayerEvriVex.Internal
                 // The request is built from the public fields at the moment of the call, so
                 // changes made to them afterwards do not affect the call in flight.
                 Channel.Call<Channel.identifier305, Channel.identifier311, PlayerIOError>(97, new Channel.identifier305() {
-                        identifier306 = Table,
-                        identifier307 = Index,
-                        identifier308 = StartIndexValue,
-                        identifier309 = StopIndexValue,
-                        identifier310 = Limit
+                        Table = Table,
+                        Index = Index,
+                        StartIndexValue = StartIndexValue,
+                        StopIndexValue = StopIndexValue,
+                        Limit = Limit
                     }, success, onError);
             }
 
@@ -334,41 +334,41 @@ namespace PlayerEvriVex.Internal
 			private object cachedSizeId;
 			private int cachedSize;
 			private string table;
-            public string identifier315 {
+            public string Table {
                 get { return table; }
                 set { table = value; }
             }
 
             private string index;
-            public string identifier316 {
+            public string Index {
                 get { return index; }
                 set { index = value; }
             }
 
             private System.Collections.Generic.List<Channel.identifier246> startIndexValue;
-            public System.Collections.Generic.List<Channel.identifier246> identifier317 {
+            public System.Collections.Generic.List<Channel.identifier246> StartIndexValue {
                 get { return startIndexValue; }
                 set { startIndexValue = value; }
             }
 
             private System.Collections.Generic.List<Channel.identifier246> stopIndexValue;
-            public System.Collections.Generic.List<Channel.identifier246> identifier318 {
+            public System.Collections.Generic.List<Channel.identifier246> StopIndexValue {
                 get { return stopIndexValue; }
                 set { stopIndexValue = value; }
             }
 
 		    public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-		if ((this.identifier315 != null)) {
+		if ((this.Table != null)) {
 			writer.WriteTag(1, WireType.LengthDelimited);
-			writer.WriteString(this.identifier315);
+			writer.WriteString(this.Table);
 		}
-		if ((this.identifier316 != null)) {
+		if ((this.Index != null)) {
 			writer.WriteTag(2, WireType.LengthDelimited);
-			writer.WriteString(this.identifier316);
+			writer.WriteString(this.Index);
 		}
-		if ((this.identifier317 != null)) {
-			if ((0 < this.identifier317.Count)) {
-				System.Collections.Generic.IEnumerator<Channel.identifier246> e1 = this.identifier317.GetEnumerator();
+		if ((this.StartIndexValue != null)) {
+			if ((0 < this.StartIndexValue.Count)) {
+				System.Collections.Generic.IEnumerator<Channel.identifier246> e1 = this.StartIndexValue.GetEnumerator();
 				Channel.identifier246 startValue;
 				while (e1.MoveNext()) {
 					startValue = ((Channel.identifier246)e1.Current);
@@ -379,9 +379,9 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 		}
-		if ((this.identifier318 != null)) {
-			if ((0 < this.identifier318.Count)) {
-				System.Collections.Generic.IEnumerator<Channel.identifier246> e2 = this.identifier318.GetEnumerator();
+		if ((this.StopIndexValue != null)) {
+			if ((0 < this.StopIndexValue.Count)) {
+				System.Collections.Generic.IEnumerator<Channel.identifier246> e2 = this.StopIndexValue.GetEnumerator();
 				Channel.identifier246 stopValue;
 				while (e2.MoveNext()) {
 					stopValue = ((Channel.identifier246)e2.Current);
@@ -405,31 +405,31 @@ namespace PlayerEvriVex.Internal
 				if ((WireType.LengthDelimited != wireType)) {
 					throw new ProtobufException.InvalidProtobufStream(1, "Table");
 				}
-				this.identifier315 = reader.ReadString();
+				this.Table = reader.ReadString();
 				break;
 			case 2:
 				if ((WireType.LengthDelimited != wireType)) {
 					throw new ProtobufException.InvalidProtobufStream(2, "Index");
 				}
-				this.identifier316 = reader.ReadString();
+				this.Index = reader.ReadString();
 				break;
 			case 3:
 				if ((WireType.LengthDelimited != wireType)) {
 					throw new ProtobufException.InvalidProtobufStream(3, "StartIndexValue");
 				}
-				if ((null == this.identifier317)) {
-					this.identifier317 = new System.Collections.Generic.List<Channel.identifier246>();
+				if ((null == this.StartIndexValue)) {
+					this.StartIndexValue = new System.Collections.Generic.List<Channel.identifier246>();
 				}
-				this.identifier317.Add(reader.ReadMessage<Channel.identifier246>(new Channel.identifier246()));
+				this.StartIndexValue.Add(reader.ReadMessage<Channel.identifier246>(new Channel.identifier246()));
 				break;
 			case 4:
 				if ((WireType.LengthDelimited != wireType)) {
 					throw new ProtobufException.InvalidProtobufStream(4, "StopIndexValue");
 				}
-				if ((null == this.identifier318)) {
-					this.identifier318 = new System.Collections.Generic.List<Channel.identifier246>();
+				if ((null == this.StopIndexValue)) {
+					this.StopIndexValue = new System.Collections.Generic.List<Channel.identifier246>();
 				}
-				this.identifier318.Add(reader.ReadMessage<Channel.identifier246>(new Channel.identifier246()));
+				this.StopIndexValue.Add(reader.ReadMessage<Channel.identifier246>(new Channel.identifier246()));
 				break;
 			default:
 				reader.Skip(num, wireType);
@@ -444,15 +444,15 @@ namespace PlayerEvriVex.Internal
                 return cachedSize;
             }
             int size = 0;
-            if ((this.identifier315 != null)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.identifier315)));
+            if ((this.Table != null)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.Table)));
             }
-            if ((this.identifier316 != null)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(this.identifier316)));
+            if ((this.Index != null)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(this.Index)));
             }
-            if ((this.identifier317 != null)) {
-                if ((0 < this.identifier317.Count)) {
-                    System.Collections.Generic.IEnumerator<Channel.identifier246> e = this.identifier317.GetEnumerator();
+            if ((this.StartIndexValue != null)) {
+                if ((0 < this.StartIndexValue.Count)) {
+                    System.Collections.Generic.IEnumerator<Channel.identifier246> e = this.StartIndexValue.GetEnumerator();
                     Channel.identifier246 startValue;
                     while (e.MoveNext()) {
                         startValue = ((Channel.identifier246)e.Current);
@@ -462,9 +462,9 @@ namespace PlayerEvriVex.Internal
                     }
                 }
             }
-            if ((this.identifier318 != null)) {
-                if ((0 < this.identifier318.Count)) {
-                    System.Collections.Generic.IEnumerator<Channel.identifier246> e2 = this.identifier318.GetEnumerator();
+            if ((this.StopIndexValue != null)) {
+                if ((0 < this.StopIndexValue.Count)) {
+                    System.Collections.Generic.IEnumerator<Channel.identifier246> e2 = this.StopIndexValue.GetEnumerator();
                     Channel.identifier246 stopValue;
                     while (e2.MoveNext()) {
                         stopValue = ((Channel.identifier246)e2.Current);
@@ -532,10 +532,10 @@ namespace PlayerEvriVex.Internal
 
             public void Call() {
                 Channel.Call<Channel.identifier314, Channel.identifier319, PlayerIOError>(100, new Channel.identifier314() {
-                    identifier315 = Table,
-                    identifier316 = Index,
-                    identifier317 = StartIndexValue,
-                    identifier318 = StopIndexValue
+                    Table = Table,
+                    Index = Index,
+                    StartIndexValue = StartIndexValue,
+                    StopIndexValue = StopIndexValue
                 });
             }
 
@@ -547,10 +547,10 @@ namespace PlayerEvriVex.Internal
                 this.onSuccess = onSuccess;
 
                 Channel.Call<Channel.identifier314, Channel.identifier319, PlayerIOError>(100, new Channel.identifier314() {
-                        identifier315 = Table,
-                        identifier316 = Index,
-                        identifier317 = StartIndexValue,
-                        identifier318 = StopIndexValue
+                        Table = Table,
+                        Index = Index,
+                        StartIndexValue = StartIndexValue,
+                        StopIndexValue = StopIndexValue
                     }, success, onError);
             }
 
@@ -601,15 +601,15 @@ namespace PlayerEvriVex.Internal
             private int cachedSize;
 
             private Channel.identifier264 playerObject = null;
-            public Channel.identifier264 identifier323 {
+            public Channel.identifier264 PlayerObject {
                 get { return playerObject; }
                 set { playerObject = value; }
             }
 
 		    public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-		if ((this.identifier323 != null)) {
+		if ((this.PlayerObject != null)) {
 			writer.WriteTag(1, WireType.LengthDelimited);
-			writer.WriteMessage(this.identifier323, sizeCacheId);
+			writer.WriteMessage(this.PlayerObject, sizeCacheId);
 		}
 	}
 
@@ -625,7 +625,7 @@ namespace PlayerEvriVex.Internal
 				}
 				// If field 1 appears more than once, the last copy replaces the earlier ones
 				// instead of being merged into them.
-				this.identifier323 = reader.ReadMessage<Channel.identifier264>(new Channel.identifier264());
+				this.PlayerObject = reader.ReadMessage<Channel.identifier264>(new Channel.identifier264());
 			} else {
 				reader.Skip(num, wireType);
 			}
@@ -638,8 +638,8 @@ namespace PlayerEvriVex.Internal
                 return cachedSize;
             }
             int size = 0;
-            if ((this.identifier323 != null)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(this.identifier323, sizeCacheId)));
+            if ((this.PlayerObject != null)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(this.PlayerObject, sizeCacheId)));
             }
             this.cachedSizeId = sizeCacheId;
             this.cachedSize = size;
@@ -683,7 +683,7 @@ namespace PlayerEvriVex.Internal
 			private object cachedSizeId;
 			private int cachedSize;
 			private uint page = 0;
-            public uint identifier326 {
+            public uint Page {
                 get {
                     return page;
                 }
@@ -693,7 +693,7 @@ namespace PlayerEvriVex.Internal
             }
 
 			private uint pageSize = 0;
-            public uint identifier327 {
+            public uint PageSize {
                 get {
                     return pageSize;
                 }
@@ -703,13 +703,13 @@ namespace PlayerEvriVex.Internal
             }
 
 		    public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-		if ((0 != this.identifier326)) {
+		if ((0 != this.Page)) {
 			writer.WriteTag(1, WireType.Varint);
-			writer.WriteUInt32(this.identifier326);
+			writer.WriteUInt32(this.Page);
 		}
-		if ((0 != this.identifier327)) {
+		if ((0 != this.PageSize)) {
 			writer.WriteTag(2, WireType.Varint);
-			writer.WriteUInt32(this.identifier327);
+			writer.WriteUInt32(this.PageSize);
 		}
 	}
 
@@ -724,13 +724,13 @@ namespace PlayerEvriVex.Internal
 				if ((WireType.Varint != wireType)) {
 					throw new ProtobufException.InvalidProtobufStream(1, "Page");
 				}
-				this.identifier326 = reader.ReadUInt32();
+				this.Page = reader.ReadUInt32();
 				break;
 			case 2:
 				if ((WireType.Varint != wireType)) {
 					throw new ProtobufException.InvalidProtobufStream(2, "PageSize");
 				}
-				this.identifier327 = reader.ReadUInt32();
+				this.PageSize = reader.ReadUInt32();
 				break;
 			default:
 				reader.Skip(num, wireType);
@@ -745,11 +745,11 @@ namespace PlayerEvriVex.Internal
                 return cachedSize;
             }
             int size = 0;
-            if ((0 != this.identifier326)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetUInt32Size(this.identifier326)));
+            if ((0 != this.Page)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetUInt32Size(this.Page)));
             }
-            if ((0 != this.identifier327)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetUInt32Size(this.identifier327)));
+            if ((0 != this.PageSize)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetUInt32Size(this.PageSize)));
             }
             this.cachedSizeId = sizeCacheId;
             this.cachedSize = size;
@@ -766,15 +766,15 @@ namespace PlayerEvriVex.Internal
             private int cachedSize;
 
             private System.Collections.Generic.List<Channel.identifier330> entries;
-            public System.Collections.Generic.List<Channel.identifier330> identifier329 {
+            public System.Collections.Generic.List<Channel.identifier330> Entries {
                 get { return entries; }
                 set { entries = value; }
             }
 
 		    public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-		if ((this.identifier329 != null)) {
-			if ((0 < this.identifier329.Count)) {
-				System.Collections.Generic.IEnumerator<Channel.identifier330> e = this.identifier329.GetEnumerator();
+		if ((this.Entries != null)) {
+			if ((0 < this.Entries.Count)) {
+				System.Collections.Generic.IEnumerator<Channel.identifier330> e = this.Entries.GetEnumerator();
 				Channel.identifier330 entry;
 				while (e.MoveNext()) {
 					entry = ((Channel.identifier330)e.Current);
@@ -797,10 +797,10 @@ namespace PlayerEvriVex.Internal
 				if ((WireType.LengthDelimited != wireType)) {
 					throw new ProtobufException.InvalidProtobufStream(1, "Entries");
 				}
-				if ((null == this.identifier329)) {
-					this.identifier329 = new System.Collections.Generic.List<Channel.identifier330>();
+				if ((null == this.Entries)) {
+					this.Entries = new System.Collections.Generic.List<Channel.identifier330>();
 				}
-				this.identifier329.Add(reader.ReadMessage<Channel.identifier330>(new Channel.identifier330()));
+				this.Entries.Add(reader.ReadMessage<Channel.identifier330>(new Channel.identifier330()));
 			} else {
 				reader.Skip(num, wireType);
 			}
@@ -813,9 +813,9 @@ namespace PlayerEvriVex.Internal
                 return cachedSize;
             }
             int size = 0;
-            if ((this.identifier329 != null)) {
-                if ((0 < this.identifier329.Count)) {
-                    System.Collections.Generic.IEnumerator<Channel.identifier330> e = this.identifier329.GetEnumerator();
+            if ((this.Entries != null)) {
+                if ((0 < this.Entries.Count)) {
+                    System.Collections.Generic.IEnumerator<Channel.identifier330> e = this.Entries.GetEnumerator();
                     Channel.identifier330 entry;
                     while (e.MoveNext()) {
                         entry = ((Channel.identifier330)e.Current);
@@ -840,7 +840,7 @@ namespace PlayerEvriVex.Internal
 			private object cachedSizeId;
 			private int cachedSize;
 			private int amount = 0;
-            public int identifier331 {
+            public int Amount {
                 get {
                     return amount;
                 }
@@ -850,13 +850,13 @@ namespace PlayerEvriVex.Internal
             }
 
 			private string type;
-            public string identifier332 {
+            public string Type {
                 get { return type; }
                 set { type = value; }
             }
 
 			private long timestamp = 0;
-            public long identifier333 {
+            public long Timestamp {
                 get {
                     return timestamp;
                 }
@@ -866,49 +866,49 @@ namespace PlayerEvriVex.Internal
             }
 
             private System.Collections.Generic.List<string> itemKeys;
-            public System.Collections.Generic.List<string> identifier334 {
+            public System.Collections.Generic.List<string> ItemKeys {
                 get { return itemKeys; }
                 set { itemKeys = value; }
             }
 
 			private string reason;
-            public string identifier335 {
+            public string Reason {
                 get { return reason; }
                 set { reason = value; }
             }
 
 			private string providerTransactionId;
-            public string identifier336 {
+            public string ProviderTransactionId {
                 get { return providerTransactionId; }
                 set { providerTransactionId = value; }
             }
 
 			private string providerPrice;
-            public string identifier337 {
+            public string ProviderPrice {
                 get { return providerPrice; }
                 set { providerPrice = value; }
             }
 
 		    public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-		if ((0 != this.identifier331)) {
+		if ((0 != this.Amount)) {
 			writer.WriteTag(1, WireType.Varint);
-			writer.WriteInt32(this.identifier331);
+			writer.WriteInt32(this.Amount);
 		}
-		if ((this.identifier332 != null)) {
+		if ((this.Type != null)) {
 			writer.WriteTag(2, WireType.LengthDelimited);
-			writer.WriteString(this.identifier332);
+			writer.WriteString(this.Type);
 		}
 		// The timestamp is written as a plain varint, not zigzag encoded, so a negative value
 		// takes the full 10 bytes.
-		if ((0L != this.identifier333)) {
+		if ((0L != this.Timestamp)) {
 			writer.WriteTag(3, WireType.Varint);
-			writer.WriteInt64(this.identifier333);
+			writer.WriteInt64(this.Timestamp);
 		}
 		// Each item key is its own field-4 entry and null keys are dropped, so the count read back
 		// can be lower than the count sent.
-		if ((this.identifier334 != null)) {
-			if ((0 < this.identifier334.Count)) {
-				System.Collections.Generic.IEnumerator<string> e = this.identifier334.GetEnumerator();
+		if ((this.ItemKeys != null)) {
+			if ((0 < this.ItemKeys.Count)) {
+				System.Collections.Generic.IEnumerator<string> e = this.ItemKeys.GetEnumerator();
 				while (e.MoveNext()) {
 					string itemKey = ((string)(e.Current));
 					if ((null != itemKey)) {
@@ -918,17 +918,17 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 		}
-		if ((this.identifier335 != null)) {
+		if ((this.Reason != null)) {
 			writer.WriteTag(5, WireType.LengthDelimited);
-			writer.WriteString(this.identifier335);
+			writer.WriteString(this.Reason);
 		}
-		if ((this.identifier336 != null)) {
+		if ((this.ProviderTransactionId != null)) {
 			writer.WriteTag(6, WireType.LengthDelimited);
-			writer.WriteString(this.identifier336);
+			writer.WriteString(this.ProviderTransactionId);
 		}
-		if ((this.identifier337 != null)) {
+		if ((this.ProviderPrice != null)) {
 			writer.WriteTag(7, WireType.LengthDelimited);
-			writer.WriteString(this.identifier337);
+			writer.WriteString(this.ProviderPrice);
 		}
 	}
 
@@ -943,46 +943,46 @@ namespace PlayerEvriVex.Internal
 				if ((WireType.Varint != wireType)) {
 					throw new ProtobufException.InvalidProtobufStream(1, "Amount");
 				}
-				this.identifier331 = reader.ReadInt32();
+				this.Amount = reader.ReadInt32();
 				break;
 			case 2:
 				if ((WireType.LengthDelimited != wireType)) {
 					throw new ProtobufException.InvalidProtobufStream(2, "Type");
 				}
-				this.identifier332 = reader.ReadString();
+				this.Type = reader.ReadString();
 				break;
 			case 3:
 				if ((WireType.Varint != wireType)) {
 					throw new ProtobufException.InvalidProtobufStream(3, "Timestamp");
 				}
-				this.identifier333 = reader.ReadInt64();
+				this.Timestamp = reader.ReadInt64();
 				break;
 			case 4:
 				if ((WireType.LengthDelimited != wireType)) {
 					throw new ProtobufException.InvalidProtobufStream(4, "ItemKeys");
 				}
-				if ((null == this.identifier334)) {
-					this.identifier334 = new System.Collections.Generic.List<string>();
+				if ((null == this.ItemKeys)) {
+					this.ItemKeys = new System.Collections.Generic.List<string>();
 				}
-				this.identifier334.Add(reader.ReadString());
+				this.ItemKeys.Add(reader.ReadString());
 				break;
 			case 5:
 				if ((WireType.LengthDelimited != wireType)) {
 					throw new ProtobufException.InvalidProtobufStream(5, "Reason");
 				}
-				this.identifier335 = reader.ReadString();
+				this.Reason = reader.ReadString();
 				break;
 			case 6:
 				if ((WireType.LengthDelimited != wireType)) {
 					throw new ProtobufException.InvalidProtobufStream(6, "ProviderTransactionId");
 				}
-				this.identifier336 = reader.ReadString();
+				this.ProviderTransactionId = reader.ReadString();
 				break;
 			case 7:
 				if ((WireType.LengthDelimited != wireType)) {
 					throw new ProtobufException.InvalidProtobufStream(7, "ProviderPrice");
 				}
-				this.identifier337 = reader.ReadString();
+				this.ProviderPrice = reader.ReadString();
 				break;
 			default:
 				reader.Skip(num, wireType);
@@ -997,18 +997,18 @@ namespace PlayerEvriVex.Internal
                 return cachedSize;
             }
             int size = 0;
-            if ((0 != this.identifier331)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size(this.identifier331)));
+            if ((0 != this.Amount)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size(this.Amount)));
             }
-            if ((this.identifier332 != null)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(this.identifier332)));
+            if ((this.Type != null)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(this.Type)));
             }
-            if ((0L != this.identifier333)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetInt64Size(this.identifier333)));
+            if ((0L != this.Timestamp)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetInt64Size(this.Timestamp)));
             }
-            if ((this.identifier334 != null)) {
-                if ((0 < this.identifier334.Count)) {
-                    System.Collections.Generic.IEnumerator<string> e = this.identifier334.GetEnumerator();
+            if ((this.ItemKeys != null)) {
+                if ((0 < this.ItemKeys.Count)) {
+                    System.Collections.Generic.IEnumerator<string> e = this.ItemKeys.GetEnumerator();
                     while (e.MoveNext()) {
                         string itemKey = ((string)(e.Current));
                         if ((null != itemKey)) {
@@ -1017,14 +1017,14 @@ namespace PlayerEvriVex.Internal
                     }
                 }
             }
-            if ((this.identifier335 != null)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(this.identifier335)));
+            if ((this.Reason != null)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(this.Reason)));
             }
-            if ((this.identifier336 != null)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetStringSize(this.identifier336)));
+            if ((this.ProviderTransactionId != null)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetStringSize(this.ProviderTransactionId)));
             }
-            if ((this.identifier337 != null)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(7) + ProtobufSizeCalculator.GetStringSize(this.identifier337)));
+            if ((this.ProviderPrice != null)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(7) + ProtobufSizeCalculator.GetStringSize(this.ProviderPrice)));
             }
             this.cachedSizeId = sizeCacheId;
             this.cachedSize = size;

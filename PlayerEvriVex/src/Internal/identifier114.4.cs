@@ -103,7 +103,7 @@ public abstract partial class Channel {
         private int cachedSize;
         private System.String lastVersion;
         
-        public System.String identifier408 {
+        public System.String LastVersion {
             get {
                 return this.lastVersion;
             }
@@ -117,12 +117,12 @@ public abstract partial class Channel {
         /// same on the wire, but an empty string is still sent.
         /// </summary>
         public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-            if ((this.identifier408 != null)) {
+            if ((this.LastVersion != null)) {
                 // Serialize and CalculateSize must test the same conditions in the same order.
                 // Otherwise the length prefix written for an enclosing message will not match the
                 // bytes that follow.
                 writer.WriteTag(1, WireType.LengthDelimited);
-                writer.WriteString(this.identifier408);
+                writer.WriteString(this.LastVersion);
             }
         }
         
@@ -141,7 +141,7 @@ public abstract partial class Channel {
                     // and throws with the field number and name. Unknown field numbers are skipped
                     // instead.
                     if ((wireType == WireType.LengthDelimited)) {
-                        this.identifier408 = reader.ReadString();
+                        this.LastVersion = reader.ReadString();
                     }
                     else {
                         throw new ProtobufException.InvalidProtobufStream(1, "LastVersion");
@@ -162,8 +162,8 @@ public abstract partial class Channel {
                 return this.cachedSize;
             }
             int size = 0;
-            if ((this.identifier408 != null)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.identifier408)));
+            if ((this.LastVersion != null)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.LastVersion)));
             }
             this.cachedSizeId = sizeCacheId;
             this.cachedSize = size;
@@ -181,7 +181,7 @@ public abstract partial class Channel {
         private System.String version;
         private System.Collections.Generic.List<Channel.identifier412> endpoints;
         
-        public System.String identifier410 {
+        public System.String Version {
             get {
                 return this.version;
             }
@@ -190,7 +190,7 @@ public abstract partial class Channel {
             }
         }
         
-        public System.Collections.Generic.List<Channel.identifier412> identifier411 {
+        public System.Collections.Generic.List<Channel.identifier412> Endpoints {
             get {
                 return this.endpoints;
             }
@@ -200,16 +200,16 @@ public abstract partial class Channel {
         }
         
         public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-            if ((this.identifier410 != null)) {
+            if ((this.Version != null)) {
                 writer.WriteTag(1, WireType.LengthDelimited);
-                writer.WriteString(this.identifier410);
+                writer.WriteString(this.Version);
             }
             // A null list and an empty list both produce no bytes. After decoding, that property
             // is therefore null, not an empty list.
-            if (((this.identifier411 != null) 
-                        && (0 < this.identifier411.Count))) {
+            if (((this.Endpoints != null) 
+                        && (0 < this.Endpoints.Count))) {
                 System.Collections.Generic.List<Channel.identifier412> list;
-                list = this.identifier411;
+                list = this.Endpoints;
                 int listSize;
                 listSize = list.Count;
                 int i;
@@ -243,7 +243,7 @@ public abstract partial class Channel {
                 num = fieldNumber;
                 if ((num == 1)) {
                     if ((wireType == WireType.LengthDelimited)) {
-                        this.identifier410 = reader.ReadString();
+                        this.Version = reader.ReadString();
                     }
                     else {
                         throw new ProtobufException.InvalidProtobufStream(1, "Version");
@@ -254,12 +254,12 @@ public abstract partial class Channel {
                         if ((wireType == WireType.LengthDelimited)) {
                             // The list is created only when the first element arrives. A reply
                             // with no endpoints leaves this property null.
-                            if ((this.identifier411 == null)) {
-                                this.identifier411 = new System.Collections.Generic.List<Channel.identifier412>();
+                            if ((this.Endpoints == null)) {
+                                this.Endpoints = new System.Collections.Generic.List<Channel.identifier412>();
                             }
                             // Occurrences are appended in wire order, so element order matches the
                             // order the sender wrote them.
-                            this.identifier411.Add(reader.ReadMessage<Channel.identifier412>(new Channel.identifier412()));
+                            this.Endpoints.Add(reader.ReadMessage<Channel.identifier412>(new Channel.identifier412()));
                         }
                         else {
                             throw new ProtobufException.InvalidProtobufStream(2, "Endpoints");
@@ -282,13 +282,13 @@ public abstract partial class Channel {
             }
             int size;
             size = 0;
-            if ((this.identifier410 != null)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.identifier410)));
+            if ((this.Version != null)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.Version)));
             }
-            if (((this.identifier411 != null) 
-                        && (0 < this.identifier411.Count))) {
+            if (((this.Endpoints != null) 
+                        && (0 < this.Endpoints.Count))) {
                 System.Collections.Generic.List<Channel.identifier412> list;
-                list = this.identifier411;
+                list = this.Endpoints;
                 int listSize;
                 listSize = list.Count;
                 int i;
@@ -320,7 +320,7 @@ public abstract partial class Channel {
         private System.Collections.Generic.List<Channel.identifier126> configuration;
         private bool enabled;
         
-        public System.String identifier413 {
+        public System.String Type {
             get {
                 return this.type;
             }
@@ -329,7 +329,7 @@ public abstract partial class Channel {
             }
         }
         
-        public System.String identifier414 {
+        public System.String Identifier {
             get {
                 return this.identifier;
             }
@@ -338,7 +338,7 @@ public abstract partial class Channel {
             }
         }
         
-        public System.Collections.Generic.List<Channel.identifier126> identifier415 {
+        public System.Collections.Generic.List<Channel.identifier126> Configuration {
             get {
                 return this.configuration;
             }
@@ -347,7 +347,7 @@ public abstract partial class Channel {
             }
         }
         
-        public bool identifier416 {
+        public bool Enabled {
             get {
                 return this.enabled;
             }
@@ -361,18 +361,18 @@ public abstract partial class Channel {
         /// order.
         /// </summary>
         public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-            if ((this.identifier413 != null)) {
+            if ((this.Type != null)) {
                 writer.WriteTag(1, WireType.LengthDelimited);
-                writer.WriteString(this.identifier413);
+                writer.WriteString(this.Type);
             }
-            if ((this.identifier414 != null)) {
+            if ((this.Identifier != null)) {
                 writer.WriteTag(2, WireType.LengthDelimited);
-                writer.WriteString(this.identifier414);
+                writer.WriteString(this.Identifier);
             }
-            if (((this.identifier415 != null) 
-                        && (0 < this.identifier415.Count))) {
+            if (((this.Configuration != null) 
+                        && (0 < this.Configuration.Count))) {
                 System.Collections.Generic.List<Channel.identifier126> list;
-                list = this.identifier415;
+                list = this.Configuration;
                 int listSize;
                 listSize = list.Count;
                 int i;
@@ -389,11 +389,11 @@ public abstract partial class Channel {
             }
             // The flag is written only when true. false is the default on both sides, so leaving
             // it out decodes to false.
-            if ((this.identifier416 == true)) {
+            if ((this.Enabled == true)) {
                 writer.WriteTag(4, WireType.Varint);
                 // For field 4 as a varint, the tag normally fits in one byte and a bool in one
                 // more, so a true flag adds 2 bytes.
-                writer.WriteBool(this.identifier416);
+                writer.WriteBool(this.Enabled);
             }
         }
         
@@ -409,7 +409,7 @@ public abstract partial class Channel {
                 num = fieldNumber;
                 if ((num == 1)) {
                     if ((wireType == WireType.LengthDelimited)) {
-                        this.identifier413 = reader.ReadString();
+                        this.Type = reader.ReadString();
                     }
                     else {
                         throw new ProtobufException.InvalidProtobufStream(1, "Type");
@@ -418,7 +418,7 @@ public abstract partial class Channel {
                 else {
                     if ((num == 2)) {
                         if ((wireType == WireType.LengthDelimited)) {
-                            this.identifier414 = reader.ReadString();
+                            this.Identifier = reader.ReadString();
                         }
                         else {
                             throw new ProtobufException.InvalidProtobufStream(2, "Identifier");
@@ -429,10 +429,10 @@ public abstract partial class Channel {
                         // each, and are appended in arrival order.
                         if ((num == 3)) {
                             if ((wireType == WireType.LengthDelimited)) {
-                                if ((this.identifier415 == null)) {
-                                    this.identifier415 = new System.Collections.Generic.List<Channel.identifier126>();
+                                if ((this.Configuration == null)) {
+                                    this.Configuration = new System.Collections.Generic.List<Channel.identifier126>();
                                 }
-                                this.identifier415.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
+                                this.Configuration.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
                             }
                             else {
                                 throw new ProtobufException.InvalidProtobufStream(3, "Configuration");
@@ -441,7 +441,7 @@ public abstract partial class Channel {
                         else {
                             if ((num == 4)) {
                                 if ((wireType == WireType.Varint)) {
-                                    this.identifier416 = reader.ReadBool();
+                                    this.Enabled = reader.ReadBool();
                                 }
                                 else {
                                     throw new ProtobufException.InvalidProtobufStream(4, "Enabled");
@@ -466,16 +466,16 @@ public abstract partial class Channel {
             }
             int size;
             size = 0;
-            if ((this.identifier413 != null)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.identifier413)));
+            if ((this.Type != null)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.Type)));
             }
-            if ((this.identifier414 != null)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(this.identifier414)));
+            if ((this.Identifier != null)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(this.Identifier)));
             }
-            if (((this.identifier415 != null) 
-                        && (0 < this.identifier415.Count))) {
+            if (((this.Configuration != null) 
+                        && (0 < this.Configuration.Count))) {
                 System.Collections.Generic.List<Channel.identifier126> list;
-                list = this.identifier415;
+                list = this.Configuration;
                 int listSize;
                 listSize = list.Count;
                 int i;
@@ -491,8 +491,8 @@ public abstract partial class Channel {
             }
             // A false flag contributes 0 bytes, matching the fact that Serialize writes nothing
             // for it.
-            if ((this.identifier416 == true)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetBoolSize(this.identifier416)));
+            if ((this.Enabled == true)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetBoolSize(this.Enabled)));
             }
             this.cachedSizeId = sizeCacheId;
             this.cachedSize = size;
@@ -521,7 +521,7 @@ public abstract partial class Channel {
         /// </summary>
         public T Call() {
             return this.Convert(this.Channel.Call<Channel.identifier407, Channel.identifier409, PlayerIOError>(213, new Channel.identifier407 {
-                            identifier408 = this.LastVersion}));
+                            LastVersion = this.LastVersion}));
         }
         
         /// <summary>
@@ -533,7 +533,7 @@ public abstract partial class Channel {
                 this.inUse = true;
                 this.onSuccess = onSuccess;
                 this.Channel.Call<Channel.identifier407, Channel.identifier409, PlayerIOError>(213, new Channel.identifier407 {
-                            identifier408 = this.LastVersion}, new Callback<Channel.identifier409>(this.success), onError);
+                            LastVersion = this.LastVersion}, new Callback<Channel.identifier409>(this.success), onError);
                 return;
             }
             throw new System.Exception("Caller already in use");
@@ -562,7 +562,7 @@ public abstract partial class Channel {
         private System.String lastVersion;
         private System.Collections.Generic.List<Channel.identifier412> endpoints;
         
-        public System.String identifier419 {
+        public System.String LastVersion {
             get {
                 return this.lastVersion;
             }
@@ -571,7 +571,7 @@ public abstract partial class Channel {
             }
         }
         
-        public System.Collections.Generic.List<Channel.identifier412> identifier420 {
+        public System.Collections.Generic.List<Channel.identifier412> Endpoints {
             get {
                 return this.endpoints;
             }
@@ -581,16 +581,16 @@ public abstract partial class Channel {
         }
         
         public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-            if ((this.identifier419 != null)) {
+            if ((this.LastVersion != null)) {
                 writer.WriteTag(1, WireType.LengthDelimited);
-                writer.WriteString(this.identifier419);
+                writer.WriteString(this.LastVersion);
             }
             // Null entries in the caller's list are dropped silently. Empty or null lists send
             // nothing for field 2.
-            if (((this.identifier420 != null) 
-                        && (0 < this.identifier420.Count))) {
+            if (((this.Endpoints != null) 
+                        && (0 < this.Endpoints.Count))) {
                 System.Collections.Generic.List<Channel.identifier412> list;
-                list = this.identifier420;
+                list = this.Endpoints;
                 int listSize;
                 listSize = list.Count;
                 int i;
@@ -618,7 +618,7 @@ public abstract partial class Channel {
                 num = fieldNumber;
                 if ((num == 1)) {
                     if ((wireType == WireType.LengthDelimited)) {
-                        this.identifier419 = reader.ReadString();
+                        this.LastVersion = reader.ReadString();
                     }
                     else {
                         throw new ProtobufException.InvalidProtobufStream(1, "LastVersion");
@@ -627,10 +627,10 @@ public abstract partial class Channel {
                 else {
                     if ((num == 2)) {
                         if ((wireType == WireType.LengthDelimited)) {
-                            if ((this.identifier420 == null)) {
-                                this.identifier420 = new System.Collections.Generic.List<Channel.identifier412>();
+                            if ((this.Endpoints == null)) {
+                                this.Endpoints = new System.Collections.Generic.List<Channel.identifier412>();
                             }
-                            this.identifier420.Add(reader.ReadMessage<Channel.identifier412>(new Channel.identifier412()));
+                            this.Endpoints.Add(reader.ReadMessage<Channel.identifier412>(new Channel.identifier412()));
                         }
                         else {
                             throw new ProtobufException.InvalidProtobufStream(2, "Endpoints");
@@ -653,13 +653,13 @@ public abstract partial class Channel {
             }
             int size;
             size = 0;
-            if ((this.identifier419 != null)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.identifier419)));
+            if ((this.LastVersion != null)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.LastVersion)));
             }
-            if (((this.identifier420 != null) 
-                        && (0 < this.identifier420.Count))) {
+            if (((this.Endpoints != null) 
+                        && (0 < this.Endpoints.Count))) {
                 System.Collections.Generic.List<Channel.identifier412> list;
-                list = this.identifier420;
+                list = this.Endpoints;
                 int listSize;
                 listSize = list.Count;
                 int i;
@@ -689,7 +689,7 @@ public abstract partial class Channel {
         private System.String version;
         private System.Collections.Generic.List<Channel.identifier412> endpoints;
         
-        public System.String identifier422 {
+        public System.String Version {
             get {
                 return this.version;
             }
@@ -698,7 +698,7 @@ public abstract partial class Channel {
             }
         }
         
-        public System.Collections.Generic.List<Channel.identifier412> identifier423 {
+        public System.Collections.Generic.List<Channel.identifier412> Endpoints {
             get {
                 return this.endpoints;
             }
@@ -708,16 +708,16 @@ public abstract partial class Channel {
         }
         
         public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-            if ((this.identifier422 != null)) {
+            if ((this.Version != null)) {
                 writer.WriteTag(1, WireType.LengthDelimited);
-                writer.WriteString(this.identifier422);
+                writer.WriteString(this.Version);
             }
             // Element handling matches the other endpoint lists: tag 2 per entry, nulls skipped,
             // nothing written for an empty list.
-            if (((this.identifier423 != null) 
-                        && (0 < this.identifier423.Count))) {
+            if (((this.Endpoints != null) 
+                        && (0 < this.Endpoints.Count))) {
                 System.Collections.Generic.List<Channel.identifier412> list;
-                list = this.identifier423;
+                list = this.Endpoints;
                 int listSize;
                 listSize = list.Count;
                 int i;
@@ -745,7 +745,7 @@ public abstract partial class Channel {
                 num = fieldNumber;
                 if ((num == 1)) {
                     if ((wireType == WireType.LengthDelimited)) {
-                        this.identifier422 = reader.ReadString();
+                        this.Version = reader.ReadString();
                     }
                     else {
                         throw new ProtobufException.InvalidProtobufStream(1, "Version");
@@ -754,10 +754,10 @@ public abstract partial class Channel {
                 else {
                     if ((num == 2)) {
                         if ((wireType == WireType.LengthDelimited)) {
-                            if ((this.identifier423 == null)) {
-                                this.identifier423 = new System.Collections.Generic.List<Channel.identifier412>();
+                            if ((this.Endpoints == null)) {
+                                this.Endpoints = new System.Collections.Generic.List<Channel.identifier412>();
                             }
-                            this.identifier423.Add(reader.ReadMessage<Channel.identifier412>(new Channel.identifier412()));
+                            this.Endpoints.Add(reader.ReadMessage<Channel.identifier412>(new Channel.identifier412()));
                         }
                         else {
                             throw new ProtobufException.InvalidProtobufStream(2, "Endpoints");
@@ -776,13 +776,13 @@ public abstract partial class Channel {
             }
             int size;
             size = 0;
-            if ((this.identifier422 != null)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.identifier422)));
+            if ((this.Version != null)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.Version)));
             }
-            if (((this.identifier423 != null) 
-                        && (0 < this.identifier423.Count))) {
+            if (((this.Endpoints != null) 
+                        && (0 < this.Endpoints.Count))) {
                 System.Collections.Generic.List<Channel.identifier412> list;
-                list = this.identifier423;
+                list = this.Endpoints;
                 int listSize;
                 listSize = list.Count;
                 int i;
@@ -824,8 +824,8 @@ public abstract partial class Channel {
         /// </summary>
         public T Call() {
             return this.Convert(this.Channel.Call<Channel.identifier418, Channel.identifier421, PlayerIOError>(216, new Channel.identifier418 {
-                            identifier419 = this.LastVersion, 
-                            identifier420 = this.Endpoints}));
+                            LastVersion = this.LastVersion, 
+                            Endpoints = this.Endpoints}));
         }
         
         /// <summary>
@@ -836,8 +836,8 @@ public abstract partial class Channel {
                 this.inUse = true;
                 this.onSuccess = onSuccess;
                 this.Channel.Call<Channel.identifier418, Channel.identifier421, PlayerIOError>(216, new Channel.identifier418 {
-                            identifier419 = this.LastVersion, 
-                            identifier420 = this.Endpoints}, new Callback<Channel.identifier421>(this.success), onError);
+                            LastVersion = this.LastVersion, 
+                            Endpoints = this.Endpoints}, new Callback<Channel.identifier421>(this.success), onError);
                 return;
             }
             throw new System.Exception("Caller already in use");
@@ -863,7 +863,7 @@ public abstract partial class Channel {
         private int cachedSize;
         private System.Collections.Generic.List<Channel.identifier427> notifications;
         
-        public System.Collections.Generic.List<Channel.identifier427> identifier426 {
+        public System.Collections.Generic.List<Channel.identifier427> Notifications {
             get {
                 return this.notifications;
             }
@@ -876,10 +876,10 @@ public abstract partial class Channel {
         /// An empty or null list encodes to zero bytes, and the request is still sent.
         /// </summary>
         public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-            if (((this.identifier426 != null) 
-                        && (0 < this.identifier426.Count))) {
+            if (((this.Notifications != null) 
+                        && (0 < this.Notifications.Count))) {
                 System.Collections.Generic.List<Channel.identifier427> list;
-                list = this.identifier426;
+                list = this.Notifications;
                 int listSize;
                 listSize = list.Count;
                 int i;
@@ -908,10 +908,10 @@ public abstract partial class Channel {
                 num = fieldNumber;
                 if ((num == 1)) {
                     if ((wireType == WireType.LengthDelimited)) {
-                        if ((this.identifier426 == null)) {
-                            this.identifier426 = new System.Collections.Generic.List<Channel.identifier427>();
+                        if ((this.Notifications == null)) {
+                            this.Notifications = new System.Collections.Generic.List<Channel.identifier427>();
                         }
-                        this.identifier426.Add(reader.ReadMessage<Channel.identifier427>(new Channel.identifier427()));
+                        this.Notifications.Add(reader.ReadMessage<Channel.identifier427>(new Channel.identifier427()));
                     }
                     else {
                         throw new ProtobufException.InvalidProtobufStream(1, "Notifications");
@@ -929,10 +929,10 @@ public abstract partial class Channel {
             }
             int size;
             size = 0;
-            if (((this.identifier426 != null) 
-                        && (0 < this.identifier426.Count))) {
+            if (((this.Notifications != null) 
+                        && (0 < this.Notifications.Count))) {
                 System.Collections.Generic.List<Channel.identifier427> list;
-                list = this.identifier426;
+                list = this.Notifications;
                 int listSize;
                 listSize = list.Count;
                 int i;
@@ -964,7 +964,7 @@ public abstract partial class Channel {
         private System.Collections.Generic.List<Channel.identifier126> oldKeyValueData;
         private System.Collections.Generic.List<Channel.identifier243> data;
         
-        public System.String identifier428 {
+        public System.String Recipient {
             get {
                 return this.recipient;
             }
@@ -973,7 +973,7 @@ public abstract partial class Channel {
             }
         }
         
-        public System.String identifier429 {
+        public System.String EndpointType {
             get {
                 return this.endpointType;
             }
@@ -982,7 +982,7 @@ public abstract partial class Channel {
             }
         }
         
-        public System.Collections.Generic.List<Channel.identifier126> identifier430 {
+        public System.Collections.Generic.List<Channel.identifier126> OldKeyValueData {
             get {
                 return this.oldKeyValueData;
             }
@@ -991,7 +991,7 @@ public abstract partial class Channel {
             }
         }
         
-        public System.Collections.Generic.List<Channel.identifier243> identifier431 {
+        public System.Collections.Generic.List<Channel.identifier243> Data {
             get {
                 return this.data;
             }
@@ -1004,20 +1004,20 @@ public abstract partial class Channel {
         /// Strings are sent only when non-null. An empty string is still sent.
         /// </summary>
         public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-            if ((this.identifier428 != null)) {
+            if ((this.Recipient != null)) {
                 writer.WriteTag(1, WireType.LengthDelimited);
-                writer.WriteString(this.identifier428);
+                writer.WriteString(this.Recipient);
             }
-            if ((this.identifier429 != null)) {
+            if ((this.EndpointType != null)) {
                 writer.WriteTag(2, WireType.LengthDelimited);
-                writer.WriteString(this.identifier429);
+                writer.WriteString(this.EndpointType);
             }
             // Field 3 and field 4 are encoded separately. Filling one does not affect the other,
             // and either may be absent.
-            if (((this.identifier430 != null) 
-                        && (0 < this.identifier430.Count))) {
+            if (((this.OldKeyValueData != null) 
+                        && (0 < this.OldKeyValueData.Count))) {
                 System.Collections.Generic.List<Channel.identifier126> list;
-                list = this.identifier430;
+                list = this.OldKeyValueData;
                 int listSize;
                 listSize = list.Count;
                 int i;
@@ -1032,10 +1032,10 @@ public abstract partial class Channel {
                     i = (i + 1);
                 }
             }
-            if (((this.identifier431 != null) 
-                        && (0 < this.identifier431.Count))) {
+            if (((this.Data != null) 
+                        && (0 < this.Data.Count))) {
                 System.Collections.Generic.List<Channel.identifier243> list;
-                list = this.identifier431;
+                list = this.Data;
                 int listSize;
                 listSize = list.Count;
                 int i;
@@ -1064,7 +1064,7 @@ public abstract partial class Channel {
                 num = fieldNumber;
                 if ((num == 1)) {
                     if ((wireType == WireType.LengthDelimited)) {
-                        this.identifier428 = reader.ReadString();
+                        this.Recipient = reader.ReadString();
                     }
                     else {
                         throw new ProtobufException.InvalidProtobufStream(1, "Recipient");
@@ -1073,7 +1073,7 @@ public abstract partial class Channel {
                 else {
                     if ((num == 2)) {
                         if ((wireType == WireType.LengthDelimited)) {
-                            this.identifier429 = reader.ReadString();
+                            this.EndpointType = reader.ReadString();
                         }
                         else {
                             throw new ProtobufException.InvalidProtobufStream(2, "EndpointType");
@@ -1084,10 +1084,10 @@ public abstract partial class Channel {
                         // them decodes with both properties null.
                         if ((num == 3)) {
                             if ((wireType == WireType.LengthDelimited)) {
-                                if ((this.identifier430 == null)) {
-                                    this.identifier430 = new System.Collections.Generic.List<Channel.identifier126>();
+                                if ((this.OldKeyValueData == null)) {
+                                    this.OldKeyValueData = new System.Collections.Generic.List<Channel.identifier126>();
                                 }
-                                this.identifier430.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
+                                this.OldKeyValueData.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
                             }
                             else {
                                 throw new ProtobufException.InvalidProtobufStream(3, "OldKeyValueData");
@@ -1096,10 +1096,10 @@ public abstract partial class Channel {
                         else {
                             if ((num == 4)) {
                                 if ((wireType == WireType.LengthDelimited)) {
-                                    if ((this.identifier431 == null)) {
-                                        this.identifier431 = new System.Collections.Generic.List<Channel.identifier243>();
+                                    if ((this.Data == null)) {
+                                        this.Data = new System.Collections.Generic.List<Channel.identifier243>();
                                     }
-                                    this.identifier431.Add(reader.ReadMessage<Channel.identifier243>(new Channel.identifier243()));
+                                    this.Data.Add(reader.ReadMessage<Channel.identifier243>(new Channel.identifier243()));
                                 }
                                 else {
                                     throw new ProtobufException.InvalidProtobufStream(4, "Data");
@@ -1124,16 +1124,16 @@ public abstract partial class Channel {
             }
             int size;
             size = 0;
-            if ((this.identifier428 != null)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.identifier428)));
+            if ((this.Recipient != null)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.Recipient)));
             }
-            if ((this.identifier429 != null)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(this.identifier429)));
+            if ((this.EndpointType != null)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(this.EndpointType)));
             }
-            if (((this.identifier430 != null) 
-                        && (0 < this.identifier430.Count))) {
+            if (((this.OldKeyValueData != null) 
+                        && (0 < this.OldKeyValueData.Count))) {
                 System.Collections.Generic.List<Channel.identifier126> list;
-                list = this.identifier430;
+                list = this.OldKeyValueData;
                 int listSize;
                 listSize = list.Count;
                 int i;
@@ -1147,10 +1147,10 @@ public abstract partial class Channel {
                     i = (i + 1);
                 }
             }
-            if (((this.identifier431 != null) 
-                        && (0 < this.identifier431.Count))) {
+            if (((this.Data != null) 
+                        && (0 < this.Data.Count))) {
                 System.Collections.Generic.List<Channel.identifier243> list;
-                list = this.identifier431;
+                list = this.Data;
                 int listSize;
                 listSize = list.Count;
                 int i;
@@ -1220,7 +1220,7 @@ public abstract partial class Channel {
         
         public void Call() {
             this.Channel.Call<Channel.identifier425, Channel.identifier432, PlayerIOError>(219, new Channel.identifier425 {
-                        identifier426 = this.Notifications});
+                        Notifications = this.Notifications});
         }
         
         /// <summary>
@@ -1232,7 +1232,7 @@ public abstract partial class Channel {
                 this.inUse = true;
                 this.onSuccess = onSuccess;
                 this.Channel.Call<Channel.identifier425, Channel.identifier432, PlayerIOError>(219, new Channel.identifier425 {
-                            identifier426 = this.Notifications}, new Callback<Channel.identifier432>(this.success), onError);
+                            Notifications = this.Notifications}, new Callback<Channel.identifier432>(this.success), onError);
                 return;
             }
             throw new System.Exception("Caller already in use");
@@ -1259,7 +1259,7 @@ public abstract partial class Channel {
         private System.Collections.Generic.List<Channel.Endpoint> endpoints;
         private bool enabled;
         
-        public System.String identifier435 {
+        public System.String LastVersion {
             get {
                 return this.lastVersion;
             }
@@ -1268,7 +1268,7 @@ public abstract partial class Channel {
             }
         }
         
-        public System.Collections.Generic.List<Channel.Endpoint> identifier436 {
+        public System.Collections.Generic.List<Channel.Endpoint> Endpoints {
             get {
                 return this.endpoints;
             }
@@ -1277,7 +1277,7 @@ public abstract partial class Channel {
             }
         }
         
-        public bool identifier437 {
+        public bool Enabled {
             get {
                 return this.enabled;
             }
@@ -1290,14 +1290,14 @@ public abstract partial class Channel {
         /// Fields are written in number order. The flag is written only when true.
         /// </summary>
         public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-            if ((this.identifier435 != null)) {
+            if ((this.LastVersion != null)) {
                 writer.WriteTag(1, WireType.LengthDelimited);
-                writer.WriteString(this.identifier435);
+                writer.WriteString(this.LastVersion);
             }
-            if (((this.identifier436 != null) 
-                        && (0 < this.identifier436.Count))) {
+            if (((this.Endpoints != null) 
+                        && (0 < this.Endpoints.Count))) {
                 System.Collections.Generic.List<Channel.Endpoint> list;
-                list = this.identifier436;
+                list = this.Endpoints;
                 int listSize;
                 listSize = list.Count;
                 int i;
@@ -1314,9 +1314,9 @@ public abstract partial class Channel {
             }
             // false is the default and is not sent. A receiver that does not see tag 3 keeps its
             // default of false.
-            if ((this.identifier437 == true)) {
+            if ((this.Enabled == true)) {
                 writer.WriteTag(3, WireType.Varint);
-                writer.WriteBool(this.identifier437);
+                writer.WriteBool(this.Enabled);
             }
         }
         
@@ -1332,7 +1332,7 @@ public abstract partial class Channel {
                 num = fieldNumber;
                 if ((num == 1)) {
                     if ((wireType == WireType.LengthDelimited)) {
-                        this.identifier435 = reader.ReadString();
+                        this.LastVersion = reader.ReadString();
                     }
                     else {
                         throw new ProtobufException.InvalidProtobufStream(1, "LastVersion");
@@ -1341,10 +1341,10 @@ public abstract partial class Channel {
                 else {
                     if ((num == 2)) {
                         if ((wireType == WireType.LengthDelimited)) {
-                            if ((this.identifier436 == null)) {
-                                this.identifier436 = new System.Collections.Generic.List<Channel.Endpoint>();
+                            if ((this.Endpoints == null)) {
+                                this.Endpoints = new System.Collections.Generic.List<Channel.Endpoint>();
                             }
-                            this.identifier436.Add(reader.ReadMessage<Channel.Endpoint>(new Channel.Endpoint()));
+                            this.Endpoints.Add(reader.ReadMessage<Channel.Endpoint>(new Channel.Endpoint()));
                         }
                         else {
                             throw new ProtobufException.InvalidProtobufStream(2, "Endpoints");
@@ -1355,7 +1355,7 @@ public abstract partial class Channel {
                         // though this class never writes false.
                         if ((num == 3)) {
                             if ((wireType == WireType.Varint)) {
-                                this.identifier437 = reader.ReadBool();
+                                this.Enabled = reader.ReadBool();
                             }
                             else {
                                 throw new ProtobufException.InvalidProtobufStream(3, "Enabled");
@@ -1379,13 +1379,13 @@ public abstract partial class Channel {
             }
             int size;
             size = 0;
-            if ((this.identifier435 != null)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.identifier435)));
+            if ((this.LastVersion != null)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(this.LastVersion)));
             }
-            if (((this.identifier436 != null) 
-                        && (0 < this.identifier436.Count))) {
+            if (((this.Endpoints != null) 
+                        && (0 < this.Endpoints.Count))) {
                 System.Collections.Generic.List<Channel.Endpoint> list;
-                list = this.identifier436;
+                list = this.Endpoints;
                 int listSize;
                 listSize = list.Count;
                 int i;
@@ -1399,8 +1399,8 @@ public abstract partial class Channel {
                     i = (i + 1);
                 }
             }
-            if ((this.identifier437 == true)) {
-                size = (size + (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetBoolSize(this.identifier437)));
+            if ((this.Enabled == true)) {
+                size = (size + (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetBoolSize(this.Enabled)));
             }
             this.cachedSizeId = sizeCacheId;
             this.cachedSize = size;

@@ -15,9 +15,9 @@ namespace PlayerEvriVex.Internal
             {
                 // Each event is written as its own field-1 entry rather than as one packed block,
                 // so the count on the wire equals the number of non-null elements.
-                if (identifier541 != null && identifier541.Count > 0)
+                if (Events != null && Events.Count > 0)
                 {
-                    foreach (identifier542 element in identifier541)
+                    foreach (identifier542 element in Events)
                     {
                         // Null entries are skipped here and in CalculateSize alike, so the two
                         // stay in agreement; a list of only nulls writes an empty message.
@@ -46,12 +46,12 @@ namespace PlayerEvriVex.Internal
                         case 1:
                             if (wire == WireType.LengthDelimited)
                             {
-                                if (identifier541 == null)
+                                if (Events == null)
                                 {
-                                    identifier541 = new List<identifier542>();
+                                    Events = new List<identifier542>();
                                 }
 
-                                identifier541.Add(reader.ReadMessage<identifier542>(new identifier542()));
+                                Events.Add(reader.ReadMessage<identifier542>(new identifier542()));
                             }
                             else
                             {
@@ -84,9 +84,9 @@ namespace PlayerEvriVex.Internal
                 }
 
                 int size = 0;
-                if (identifier541 != null && identifier541.Count > 0)
+                if (Events != null && Events.Count > 0)
                 {
-                    foreach (identifier542 element in identifier541)
+                    foreach (identifier542 element in Events)
                     {
                         if (element != null)
                         {
@@ -116,13 +116,13 @@ namespace PlayerEvriVex.Internal
             private string eventType;
             private int eventValue;
 
-            public string identifier543
+            public string EventType
             {
                 get { return eventType; }
                 set { eventType = value; }
             }
 
-            public int identifier544
+            public int EventValue
             {
                 get { return eventValue; }
                 set { eventValue = value; }
@@ -132,18 +132,18 @@ namespace PlayerEvriVex.Internal
             {
                 // A null type writes nothing, while an empty string is still written as field 1
                 // with zero length.
-                if (identifier543 != null)
+                if (EventType != null)
                 {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteString(identifier543);
+                    writer.WriteString(EventType);
                 }
 
                 // A value of 0 is never written, so a reader cannot tell 0 from an absent field;
                 // both deserialize as 0.
-                if (identifier544 != 0)
+                if (EventValue != 0)
                 {
                     writer.WriteTag(2, WireType.Varint);
-                    writer.WriteInt32(identifier544);
+                    writer.WriteInt32(EventValue);
                 }
             }
 
@@ -159,7 +159,7 @@ namespace PlayerEvriVex.Internal
                         case 1:
                             if (wire == WireType.LengthDelimited)
                             {
-                                identifier543 = reader.ReadString();
+                                EventType = reader.ReadString();
                             }
                             else
                             {
@@ -170,7 +170,7 @@ namespace PlayerEvriVex.Internal
                         case 2:
                             if (wire == WireType.Varint)
                             {
-                                identifier544 = reader.ReadInt32();
+                                EventValue = reader.ReadInt32();
                             }
                             else
                             {
@@ -193,14 +193,14 @@ namespace PlayerEvriVex.Internal
                 }
 
                 int size = 0;
-                if (identifier543 != null)
+                if (EventType != null)
                 {
-                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier543);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(EventType);
                 }
 
-                if (identifier544 != 0)
+                if (EventValue != 0)
                 {
-                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(identifier544);
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(EventValue);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -266,7 +266,7 @@ namespace PlayerEvriVex.Internal
             {
                 Channel.Call<identifier540, identifier545, PlayerIOError>(311, new identifier540
                 {
-                    identifier541 = Events
+                    Events = Events
                 });
             }
 
@@ -284,7 +284,7 @@ namespace PlayerEvriVex.Internal
                     // before the message is serialized changes what is sent.
                     Channel.Call<identifier540, identifier545, PlayerIOError>(311, new identifier540
                     {
-                        identifier541 = Events
+                        Events = Events
                     }, success, onError);
                 }
                 else
@@ -317,13 +317,13 @@ namespace PlayerEvriVex.Internal
             private string currency;
             private int amount;
 
-            public string identifier548
+            public string Currency
             {
                 get { return currency; }
                 set { currency = value; }
             }
 
-            public int identifier549
+            public int Amount
             {
                 get { return amount; }
                 set { amount = value; }
@@ -331,16 +331,16 @@ namespace PlayerEvriVex.Internal
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
-                if (identifier548 != null)
+                if (Currency != null)
                 {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteString(identifier548);
+                    writer.WriteString(Currency);
                 }
 
-                if (identifier549 != 0)
+                if (Amount != 0)
                 {
                     writer.WriteTag(2, WireType.Varint);
-                    writer.WriteInt32(identifier549);
+                    writer.WriteInt32(Amount);
                 }
             }
 
@@ -356,7 +356,7 @@ namespace PlayerEvriVex.Internal
                         case 1:
                             if (wire == WireType.LengthDelimited)
                             {
-                                identifier548 = reader.ReadString();
+                                Currency = reader.ReadString();
                             }
                             else
                             {
@@ -367,7 +367,7 @@ namespace PlayerEvriVex.Internal
                         case 2:
                             if (wire == WireType.Varint)
                             {
-                                identifier549 = reader.ReadInt32();
+                                Amount = reader.ReadInt32();
                             }
                             else
                             {
@@ -390,14 +390,14 @@ namespace PlayerEvriVex.Internal
                 }
 
                 int size = 0;
-                if (identifier548 != null)
+                if (Currency != null)
                 {
-                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier548);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Currency);
                 }
 
-                if (identifier549 != 0)
+                if (Amount != 0)
                 {
-                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(identifier549);
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(Amount);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -458,8 +458,8 @@ namespace PlayerEvriVex.Internal
                 // started has no effect on that request.
                 Channel.Call<identifier547, identifier550, PlayerIOError>(314, new identifier547
                 {
-                    identifier548 = Currency,
-                    identifier549 = Amount
+                    Currency = Currency,
+                    Amount = Amount
                 });
             }
 
@@ -471,8 +471,8 @@ namespace PlayerEvriVex.Internal
                     this.onSuccess = onSuccess;
                     Channel.Call<identifier547, identifier550, PlayerIOError>(314, new identifier547
                     {
-                        identifier548 = Currency,
-                        identifier549 = Amount
+                        Currency = Currency,
+                        Amount = Amount
                     }, success, onError);
                 }
                 else
@@ -720,7 +720,7 @@ namespace PlayerEvriVex.Internal
             private int cachedSize;
             private List<string> userIds;
 
-            public List<string> identifier559
+            public List<string> UserIds
             {
                 get { return userIds; }
                 set { userIds = value; }
@@ -728,9 +728,9 @@ namespace PlayerEvriVex.Internal
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
-                if (identifier559 != null && identifier559.Count > 0)
+                if (UserIds != null && UserIds.Count > 0)
                 {
-                    foreach (string element in identifier559)
+                    foreach (string element in UserIds)
                     {
                         if (element != null)
                         {
@@ -753,14 +753,14 @@ namespace PlayerEvriVex.Internal
                         case 1:
                             if (wire == WireType.LengthDelimited)
                             {
-                                if (identifier559 == null)
+                                if (UserIds == null)
                                 {
-                                    identifier559 = new List<string>();
+                                    UserIds = new List<string>();
                                 }
 
                                 // Each field 1 entry adds one id, so duplicate ids on the wire
                                 // give duplicate list entries.
-                                identifier559.Add(reader.ReadString());
+                                UserIds.Add(reader.ReadString());
                             }
                             else
                             {
@@ -783,9 +783,9 @@ namespace PlayerEvriVex.Internal
                 }
 
                 int size = 0;
-                if (identifier559 != null && identifier559.Count > 0)
+                if (UserIds != null && UserIds.Count > 0)
                 {
-                    foreach (string element in identifier559)
+                    foreach (string element in UserIds)
                     {
                         if (element != null)
                         {
@@ -810,7 +810,7 @@ namespace PlayerEvriVex.Internal
             private int cachedSize;
             private List<identifier562> oneScores;
 
-            public List<identifier562> identifier561
+            public List<identifier562> OneScores
             {
                 get { return oneScores; }
                 set { oneScores = value; }
@@ -818,9 +818,9 @@ namespace PlayerEvriVex.Internal
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
-                if (identifier561 != null && identifier561.Count > 0)
+                if (OneScores != null && OneScores.Count > 0)
                 {
-                    foreach (identifier562 element in identifier561)
+                    foreach (identifier562 element in OneScores)
                     {
                         if (element != null)
                         {
@@ -843,12 +843,12 @@ namespace PlayerEvriVex.Internal
                         case 1:
                             if (wire == WireType.LengthDelimited)
                             {
-                                if (identifier561 == null)
+                                if (OneScores == null)
                                 {
-                                    identifier561 = new List<identifier562>();
+                                    OneScores = new List<identifier562>();
                                 }
 
-                                identifier561.Add(reader.ReadMessage<identifier562>(new identifier562()));
+                                OneScores.Add(reader.ReadMessage<identifier562>(new identifier562()));
                             }
                             else
                             {
@@ -871,9 +871,9 @@ namespace PlayerEvriVex.Internal
                 }
 
                 int size = 0;
-                if (identifier561 != null && identifier561.Count > 0)
+                if (OneScores != null && OneScores.Count > 0)
                 {
-                    foreach (identifier562 element in identifier561)
+                    foreach (identifier562 element in OneScores)
                     {
                         if (element != null)
                         {
@@ -901,25 +901,25 @@ namespace PlayerEvriVex.Internal
             private float percentile;
             private int topRank;
 
-            public string identifier563
+            public string UserId
             {
                 get { return userId; }
                 set { userId = value; }
             }
 
-            public int identifier564
+            public int Score
             {
                 get { return score; }
                 set { score = value; }
             }
 
-            public float identifier565
+            public float Percentile
             {
                 get { return percentile; }
                 set { percentile = value; }
             }
 
-            public int identifier566
+            public int TopRank
             {
                 get { return topRank; }
                 set { topRank = value; }
@@ -927,32 +927,32 @@ namespace PlayerEvriVex.Internal
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
-                if (identifier563 != null)
+                if (UserId != null)
                 {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteString(identifier563);
+                    writer.WriteString(UserId);
                 }
 
-                if (identifier564 != 0)
+                if (Score != 0)
                 {
                     writer.WriteTag(2, WireType.Varint);
-                    writer.WriteInt32(identifier564);
+                    writer.WriteInt32(Score);
                 }
 
                 // The float is compared with 0 exactly; negative zero also equals 0F and is not
                 // written, while NaN is written.
-                if (identifier565 != 0F)
+                if (Percentile != 0F)
                 {
                     // Fixed32 always takes 4 bytes after the tag, so a written percentile adds 5
                     // bytes in all for field 3.
                     writer.WriteTag(3, WireType.Fixed32);
-                    writer.WriteFloat(identifier565);
+                    writer.WriteFloat(Percentile);
                 }
 
-                if (identifier566 != 0)
+                if (TopRank != 0)
                 {
                     writer.WriteTag(4, WireType.Varint);
-                    writer.WriteInt32(identifier566);
+                    writer.WriteInt32(TopRank);
                 }
             }
 
@@ -968,7 +968,7 @@ namespace PlayerEvriVex.Internal
                         case 1:
                             if (wire == WireType.LengthDelimited)
                             {
-                                identifier563 = reader.ReadString();
+                                UserId = reader.ReadString();
                             }
                             else
                             {
@@ -979,7 +979,7 @@ namespace PlayerEvriVex.Internal
                         case 2:
                             if (wire == WireType.Varint)
                             {
-                                identifier564 = reader.ReadInt32();
+                                Score = reader.ReadInt32();
                             }
                             else
                             {
@@ -992,7 +992,7 @@ namespace PlayerEvriVex.Internal
                             // the read rather than being converted.
                             if (wire == WireType.Fixed32)
                             {
-                                identifier565 = reader.ReadFloat();
+                                Percentile = reader.ReadFloat();
                             }
                             else
                             {
@@ -1003,7 +1003,7 @@ namespace PlayerEvriVex.Internal
                         case 4:
                             if (wire == WireType.Varint)
                             {
-                                identifier566 = reader.ReadInt32();
+                                TopRank = reader.ReadInt32();
                             }
                             else
                             {
@@ -1026,24 +1026,24 @@ namespace PlayerEvriVex.Internal
                 }
 
                 int size = 0;
-                if (identifier563 != null)
+                if (UserId != null)
                 {
-                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier563);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(UserId);
                 }
 
-                if (identifier564 != 0)
+                if (Score != 0)
                 {
-                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(identifier564);
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(Score);
                 }
 
-                if (identifier565 != 0F)
+                if (Percentile != 0F)
                 {
-                    size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetFloatSize(identifier565);
+                    size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetFloatSize(Percentile);
                 }
 
-                if (identifier566 != 0)
+                if (TopRank != 0)
                 {
-                    size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetInt32Size(identifier566);
+                    size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetInt32Size(TopRank);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -1073,7 +1073,7 @@ namespace PlayerEvriVex.Internal
             {
                 return Convert(Channel.Call<identifier558, identifier560, PlayerIOError>(351, new identifier558
                 {
-                    identifier559 = UserIds
+                    UserIds = UserIds
                 }));
             }
 
@@ -1085,7 +1085,7 @@ namespace PlayerEvriVex.Internal
                     this.onSuccess = onSuccess;
                     Channel.Call<identifier558, identifier560, PlayerIOError>(351, new identifier558
                     {
-                        identifier559 = UserIds
+                        UserIds = UserIds
                     }, success, onError);
                 }
                 else
@@ -1118,7 +1118,7 @@ namespace PlayerEvriVex.Internal
             private int cachedSize;
             private int score;
 
-            public int identifier569
+            public int Score
             {
                 get { return score; }
                 set { score = value; }
@@ -1126,10 +1126,10 @@ namespace PlayerEvriVex.Internal
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
-                if (identifier569 != 0)
+                if (Score != 0)
                 {
                     writer.WriteTag(1, WireType.Varint);
-                    writer.WriteInt32(identifier569);
+                    writer.WriteInt32(Score);
                 }
             }
 
@@ -1145,7 +1145,7 @@ namespace PlayerEvriVex.Internal
                         case 1:
                             if (wire == WireType.Varint)
                             {
-                                identifier569 = reader.ReadInt32();
+                                Score = reader.ReadInt32();
                             }
                             else
                             {
@@ -1168,9 +1168,9 @@ namespace PlayerEvriVex.Internal
                 }
 
                 int size = 0;
-                if (identifier569 != 0)
+                if (Score != 0)
                 {
-                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size(identifier569);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size(Score);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -1188,7 +1188,7 @@ namespace PlayerEvriVex.Internal
             private int cachedSize;
             private identifier562 oneScore;
 
-            public identifier562 identifier571
+            public identifier562 OneScore
             {
                 get { return oneScore; }
                 set { oneScore = value; }
@@ -1196,10 +1196,10 @@ namespace PlayerEvriVex.Internal
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
-                if (identifier571 != null)
+                if (OneScore != null)
                 {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteMessage(identifier571, sizeCacheId);
+                    writer.WriteMessage(OneScore, sizeCacheId);
                 }
             }
 
@@ -1217,7 +1217,7 @@ namespace PlayerEvriVex.Internal
                             {
                                 // If field 1 appears more than once, the last entry replaces
                                 // earlier ones instead of merging with them.
-                                identifier571 = reader.ReadMessage<identifier562>(new identifier562
+                                OneScore = reader.ReadMessage<identifier562>(new identifier562
                                 {
                                 });
                             }
@@ -1242,9 +1242,9 @@ namespace PlayerEvriVex.Internal
                 }
 
                 int size = 0;
-                if (identifier571 != null)
+                if (OneScore != null)
                 {
-                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(identifier571, sizeCacheId);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(OneScore, sizeCacheId);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -1270,7 +1270,7 @@ namespace PlayerEvriVex.Internal
             {
                 return Convert(Channel.Call<identifier568, identifier570, PlayerIOError>(354, new identifier568
                 {
-                    identifier569 = Score
+                    Score = Score
                 }));
             }
 
@@ -1282,7 +1282,7 @@ namespace PlayerEvriVex.Internal
                     this.onSuccess = onSuccess;
                     Channel.Call<identifier568, identifier570, PlayerIOError>(354, new identifier568
                     {
-                        identifier569 = Score
+                        Score = Score
                     }, success, onError);
                 }
                 else
@@ -1311,7 +1311,7 @@ namespace PlayerEvriVex.Internal
             private int cachedSize;
             private int score;
 
-            public int identifier574
+            public int Score
             {
                 get { return score; }
                 set { score = value; }
@@ -1319,10 +1319,10 @@ namespace PlayerEvriVex.Internal
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
-                if (identifier574 != 0)
+                if (Score != 0)
                 {
                     writer.WriteTag(1, WireType.Varint);
-                    writer.WriteInt32(identifier574);
+                    writer.WriteInt32(Score);
                 }
             }
 
@@ -1338,7 +1338,7 @@ namespace PlayerEvriVex.Internal
                         case 1:
                             if (wire == WireType.Varint)
                             {
-                                identifier574 = reader.ReadInt32();
+                                Score = reader.ReadInt32();
                             }
                             else
                             {
@@ -1361,9 +1361,9 @@ namespace PlayerEvriVex.Internal
                 }
 
                 int size = 0;
-                if (identifier574 != 0)
+                if (Score != 0)
                 {
-                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size(identifier574);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size(Score);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -1382,7 +1382,7 @@ namespace PlayerEvriVex.Internal
             private int cachedSize;
             private identifier562 oneScore;
 
-            public identifier562 identifier576
+            public identifier562 OneScore
             {
                 get { return oneScore; }
                 set { oneScore = value; }
@@ -1390,10 +1390,10 @@ namespace PlayerEvriVex.Internal
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
-                if (identifier576 != null)
+                if (OneScore != null)
                 {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteMessage(identifier576, sizeCacheId);
+                    writer.WriteMessage(OneScore, sizeCacheId);
                 }
             }
 
@@ -1409,7 +1409,7 @@ namespace PlayerEvriVex.Internal
                         case 1:
                             if (wire == WireType.LengthDelimited)
                             {
-                                identifier576 = reader.ReadMessage<identifier562>(new identifier562
+                                OneScore = reader.ReadMessage<identifier562>(new identifier562
                                 {
                                 });
                             }
@@ -1434,9 +1434,9 @@ namespace PlayerEvriVex.Internal
                 }
 
                 int size = 0;
-                if (identifier576 != null)
+                if (OneScore != null)
                 {
-                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(identifier576, sizeCacheId);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(OneScore, sizeCacheId);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -1462,7 +1462,7 @@ namespace PlayerEvriVex.Internal
             {
                 return Convert(Channel.Call<identifier573, identifier575, PlayerIOError>(357, new identifier573
                 {
-                    identifier574 = Score
+                    Score = Score
                 }));
             }
 
@@ -1474,7 +1474,7 @@ namespace PlayerEvriVex.Internal
                     this.onSuccess = onSuccess;
                     Channel.Call<identifier573, identifier575, PlayerIOError>(357, new identifier573
                     {
-                        identifier574 = Score
+                        Score = Score
                     }, success, onError);
                 }
                 else

@@ -1014,67 +1014,67 @@ namespace PlayerEvriVex.Internal
             private string _ClientAPI;
             private System.Collections.Generic.List<identifier126> _ClientInfo;
 
-            public string identifier598
+            public string GameId
             {
                 get { return _GameId; }
                 set { _GameId = value; }
             }
 
-            public string identifier599
+            public string Username
             {
                 get { return _Username; }
                 set { _Username = value; }
             }
 
-            public string identifier600
+            public string Password
             {
                 get { return _Password; }
                 set { _Password = value; }
             }
 
-            public string identifier601
+            public string Email
             {
                 get { return _Email; }
                 set { _Email = value; }
             }
 
-            public string identifier602
+            public string CaptchaKey
             {
                 get { return _CaptchaKey; }
                 set { _CaptchaKey = value; }
             }
 
-            public string identifier603
+            public string CaptchaValue
             {
                 get { return _CaptchaValue; }
                 set { _CaptchaValue = value; }
             }
 
-            public System.Collections.Generic.List<identifier126> identifier604
+            public System.Collections.Generic.List<identifier126> ExtraData
             {
                 get { return _ExtraData; }
                 set { _ExtraData = value; }
             }
 
-            public string identifier605
+            public string PartnerId
             {
                 get { return _PartnerId; }
                 set { _PartnerId = value; }
             }
 
-            public System.Collections.Generic.List<string> identifier606
+            public System.Collections.Generic.List<string> PlayerInsightSegments
             {
                 get { return _PlayerInsightSegments; }
                 set { _PlayerInsightSegments = value; }
             }
 
-            public string identifier607
+            public string ClientAPI
             {
                 get { return _ClientAPI; }
                 set { _ClientAPI = value; }
             }
 
-            public System.Collections.Generic.List<identifier126> identifier608
+            public System.Collections.Generic.List<identifier126> ClientInfo
             {
                 get { return _ClientInfo; }
                 set { _ClientInfo = value; }
@@ -1094,37 +1094,37 @@ namespace PlayerEvriVex.Internal
             private string _PartnerId;
             private identifier136 _PlayerInsightState;
 
-            public string identifier610
+            public string Token
             {
                 get { return _Token; }
                 set { _Token = value; }
             }
 
-            public string identifier611
+            public string UserId
             {
                 get { return _UserId; }
                 set { _UserId = value; }
             }
 
-            public bool identifier612
+            public bool ShowBranding
             {
                 get { return _ShowBranding; }
                 set { _ShowBranding = value; }
             }
 
-            public string identifier613
+            public string GameFSRedirectMap
             {
                 get { return _GameFSRedirectMap; }
                 set { _GameFSRedirectMap = value; }
             }
 
-            public string identifier614
+            public string PartnerId
             {
                 get { return _PartnerId; }
                 set { _PartnerId = value; }
             }
 
-            public identifier136 identifier615
+            public identifier136 PlayerInsightState
             {
                 get { return _PlayerInsightState; }
                 set { _PlayerInsightState = value; }

@@ -16,44 +16,44 @@ namespace PlayerEvriVex.Internal
           {
             // Absent fields are omitted entirely; a null string is never written, while an empty
             // string is written as a tag plus a zero length.
-            if (identifier610 != null)
+            if (Token != null)
             {
               writer.WriteTag(1, WireType.LengthDelimited);
-              writer.WriteString(identifier610);
+              writer.WriteString(Token);
             }
       
-            if (identifier611 != null)
+            if (UserId != null)
             {
               writer.WriteTag(2, WireType.LengthDelimited);
-              writer.WriteString(identifier611);
+              writer.WriteString(UserId);
             }
       
             // Only true is written, so false and absent are indistinguishable to the reader, which
             // leaves the field at its default of false.
-            if (identifier612)
+            if (ShowBranding)
             {
               writer.WriteTag(3, WireType.Varint);
-              writer.WriteBool(identifier612);
+              writer.WriteBool(ShowBranding);
             }
       
-            if (identifier613 != null)
+            if (GameFSRedirectMap != null)
             {
               writer.WriteTag(4, WireType.LengthDelimited);
-              writer.WriteString(identifier613);
+              writer.WriteString(GameFSRedirectMap);
             }
       
-            if (identifier614 != null)
+            if (PartnerId != null)
             {
               writer.WriteTag(5, WireType.LengthDelimited);
-              writer.WriteString(identifier614);
+              writer.WriteString(PartnerId);
             }
       
-            if (identifier615 != null)
+            if (PlayerInsightState != null)
             {
               writer.WriteTag(6, WireType.LengthDelimited);
               // The nested message is written with its length prefix, which the writer takes from
               // the size computed under the same sizeCacheId.
-              writer.WriteMessage(identifier615, sizeCacheId);
+              writer.WriteMessage(PlayerInsightState, sizeCacheId);
             }
           }
       
@@ -77,37 +77,37 @@ namespace PlayerEvriVex.Internal
                   // A known field number with the wrong wire type is treated as a corrupt message
                   // and aborts decoding, rather than being skipped.
                   if (wireType == WireType.LengthDelimited)
-                      identifier610 = reader.ReadString();
+                      Token = reader.ReadString();
                   else
                       throw new ProtobufException.InvalidProtobufStream(1, "Token");
                 break;
                 case 2:
                   if (wireType == WireType.LengthDelimited)
-                      identifier611 = reader.ReadString();
+                      UserId = reader.ReadString();
                   else
                       throw new ProtobufException.InvalidProtobufStream(2, "UserId");
                 break;
                 case 3:
                   if (wireType == WireType.Varint)
-                      identifier612 = reader.ReadBool();
+                      ShowBranding = reader.ReadBool();
                   else
                       throw new ProtobufException.InvalidProtobufStream(3, "ShowBranding");
                 break;
                 case 4:
                   if (wireType == WireType.LengthDelimited)
-                      identifier613 = reader.ReadString();
+                      GameFSRedirectMap = reader.ReadString();
                   else
                       throw new ProtobufException.InvalidProtobufStream(4, "GameFSRedirectMap");
                 break;
                 case 5:
                   if (wireType == WireType.LengthDelimited)
-                      identifier614 = reader.ReadString();
+                      PartnerId = reader.ReadString();
                   else
                       throw new ProtobufException.InvalidProtobufStream(5, "PartnerId");
                 break;
                 case 6:
                   if (wireType == WireType.LengthDelimited)
-                      identifier615 = reader.ReadMessage(new Channel.identifier136());
+                      PlayerInsightState = reader.ReadMessage(new Channel.identifier136());
                   else
                       throw new ProtobufException.InvalidProtobufStream(6, "PlayerInsightState");
                 break;
@@ -137,23 +137,23 @@ namespace PlayerEvriVex.Internal
       
             int size = 0;
       
-            if (identifier610 != null)
-              size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier610);
+            if (Token != null)
+              size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Token);
       
-            if (identifier611 != null)
-              size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier611);
+            if (UserId != null)
+              size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(UserId);
       
-            if (identifier612)
-              size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetBoolSize(identifier612);
+            if (ShowBranding)
+              size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetBoolSize(ShowBranding);
       
-            if (identifier613 != null)
-              size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(identifier613);
+            if (GameFSRedirectMap != null)
+              size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(GameFSRedirectMap);
       
-            if (identifier614 != null)
-              size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(identifier614);
+            if (PartnerId != null)
+              size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(PartnerId);
       
-            if (identifier615 != null)
-              size += ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetMessageSize(identifier615, sizeCacheId);
+            if (PlayerInsightState != null)
+              size += ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetMessageSize(PlayerInsightState, sizeCacheId);
       
             cachedSizeId = sizeCacheId;
             cachedSize = size;
@@ -185,17 +185,17 @@ namespace PlayerEvriVex.Internal
           #endregion
           #region Properties
       
-          public int identifier617 { get { return errorCode; } set { errorCode = value; } }
+          public int ErrorCode { get { return errorCode; } set { errorCode = value; } }
       
-          public string identifier618 { get { return message; } set { message = value; } }
+          public string Message { get { return message; } set { message = value; } }
       
-          public string identifier619 { get { return usernameError; } set { usernameError = value; } }
+          public string UsernameError { get { return usernameError; } set { usernameError = value; } }
       
-          public string identifier620 { get { return passwordError; } set { passwordError = value; } }
+          public string PasswordError { get { return passwordError; } set { passwordError = value; } }
       
-          public string identifier621 { get { return emailError; } set { emailError = value; } }
+          public string EmailError { get { return emailError; } set { emailError = value; } }
       
-          public string identifier622 { get { return captchaError; } set { captchaError = value; } }
+          public string CaptchaError { get { return captchaError; } set { captchaError = value; } }
       
           #endregion
           #region Serializing
@@ -206,42 +206,42 @@ namespace PlayerEvriVex.Internal
           public void Serialize(ProtobufWriter writer, object sizeCacheId)
           {
             // An error code of zero is not written, so zero reads back the same as absent.
-            if (identifier617 != 0)
+            if (ErrorCode != 0)
             {
               writer.WriteTag(1, WireType.Varint);
               // WriteInt32 takes a varint; with the usual encoding a negative code costs ten
               // bytes, while a code of 5 costs one byte plus a one-byte tag.
-              writer.WriteInt32(identifier617);
+              writer.WriteInt32(ErrorCode);
             }
       
-            if (identifier618 != null)
+            if (Message != null)
             {
               writer.WriteTag(2, WireType.LengthDelimited);
-              writer.WriteString(identifier618);
+              writer.WriteString(Message);
             }
       
-            if (identifier619 != null)
+            if (UsernameError != null)
             {
               writer.WriteTag(3, WireType.LengthDelimited);
-              writer.WriteString(identifier619);
+              writer.WriteString(UsernameError);
             }
       
-            if (identifier620 != null)
+            if (PasswordError != null)
             {
               writer.WriteTag(4, WireType.LengthDelimited);
-              writer.WriteString(identifier620);
+              writer.WriteString(PasswordError);
             }
       
-            if (identifier621 != null)
+            if (EmailError != null)
             {
               writer.WriteTag(5, WireType.LengthDelimited);
-              writer.WriteString(identifier621);
+              writer.WriteString(EmailError);
             }
       
-            if (identifier622 != null)
+            if (CaptchaError != null)
             {
               writer.WriteTag(6, WireType.LengthDelimited);
-              writer.WriteString(identifier622);
+              writer.WriteString(CaptchaError);
             }
           }
       
@@ -259,37 +259,37 @@ namespace PlayerEvriVex.Internal
               {
                 case 1:
                   if (wireType == WireType.Varint)
-                      identifier617 = reader.ReadInt32();
+                      ErrorCode = reader.ReadInt32();
                   else
                       throw new ProtobufException.InvalidProtobufStream(1, "ErrorCode");
                 break;
                 case 2:
                   if (wireType == WireType.LengthDelimited)
-                      identifier618 = reader.ReadString();
+                      Message = reader.ReadString();
                   else
                       throw new ProtobufException.InvalidProtobufStream(2, "Message");
                 break;
                 case 3:
                   if (wireType == WireType.LengthDelimited)
-                      identifier619 = reader.ReadString();
+                      UsernameError = reader.ReadString();
                   else
                       throw new ProtobufException.InvalidProtobufStream(3, "UsernameError");
                 break;
                 case 4:
                   if (wireType == WireType.LengthDelimited)
-                      identifier620 = reader.ReadString();
+                      PasswordError = reader.ReadString();
                   else
                       throw new ProtobufException.InvalidProtobufStream(4, "PasswordError");
                 break;
                 case 5:
                   if (wireType == WireType.LengthDelimited)
-                      identifier621 = reader.ReadString();
+                      EmailError = reader.ReadString();
                   else
                       throw new ProtobufException.InvalidProtobufStream(5, "EmailError");
                 break;
                 case 6:
                   if (wireType == WireType.LengthDelimited)
-                      identifier622 = reader.ReadString();
+                      CaptchaError = reader.ReadString();
                   else
                       throw new ProtobufException.InvalidProtobufStream(6, "CaptchaError");
                 break;
@@ -312,23 +312,23 @@ namespace PlayerEvriVex.Internal
       
             // Must mirror Serialize field for field, including the skip-on-default rules, or the
             // length prefix written for this message will not match its bytes.
-            if (identifier617 != 0)
-              size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size(identifier617);
+            if (ErrorCode != 0)
+              size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size(ErrorCode);
       
-            if (identifier618 != null)
-              size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier618);
+            if (Message != null)
+              size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(Message);
       
-            if (identifier619 != null)
-              size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetStringSize(identifier619);
+            if (UsernameError != null)
+              size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetStringSize(UsernameError);
       
-            if (identifier620 != null)
-              size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(identifier620);
+            if (PasswordError != null)
+              size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(PasswordError);
       
-            if (identifier621 != null)
-              size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(identifier621);
+            if (EmailError != null)
+              size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(EmailError);
       
-            if (identifier622 != null)
-              size += ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetStringSize(identifier622);
+            if (CaptchaError != null)
+              size += ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetStringSize(CaptchaError);
       
             cachedSizeId = sizeCacheId;
             cachedSize = size;
@@ -382,17 +382,17 @@ namespace PlayerEvriVex.Internal
               // registration failures are reported as PlayerIORegistrationError rather than the
               // plain PlayerIOError used by the other callers here.
               return Convert(Channel.Call<identifier597, identifier609, PlayerIORegistrationError>(403, new identifier597() {
-                identifier598 = GameId,
-                identifier599 = Username,
-                identifier600 = Password,
-                identifier601 = Email,
-                identifier602 = CaptchaKey,
-                identifier603 = CaptchaValue,
-                identifier604 = DictionaryConverter.Convert(ExtraData),
-                identifier605 = PartnerId,
-                identifier606 = PlayerInsightSegments,
-                identifier607 = ClientAPI,
-                identifier608 = DictionaryConverter.Convert(ClientInfo)
+                GameId = GameId,
+                Username = Username,
+                Password = Password,
+                Email = Email,
+                CaptchaKey = CaptchaKey,
+                CaptchaValue = CaptchaValue,
+                ExtraData = DictionaryConverter.Convert(ExtraData),
+                PartnerId = PartnerId,
+                PlayerInsightSegments = PlayerInsightSegments,
+                ClientAPI = ClientAPI,
+                ClientInfo = DictionaryConverter.Convert(ClientInfo)
               }));
           }
       
@@ -411,17 +411,17 @@ namespace PlayerEvriVex.Internal
             // still finds it.
             this.onSuccess = onSuccess;
             Channel.Call(403, new identifier597 {
-              identifier598 = GameId,
-              identifier599 = Username,
-              identifier600 = Password,
-              identifier601 = Email,
-              identifier602 = CaptchaKey,
-              identifier603 = CaptchaValue,
-              identifier604 = DictionaryConverter.Convert(ExtraData),
-              identifier605 = PartnerId,
-              identifier606 = PlayerInsightSegments,
-              identifier607 = ClientAPI,
-              identifier608 = DictionaryConverter.Convert(ClientInfo)
+              GameId = GameId,
+              Username = Username,
+              Password = Password,
+              Email = Email,
+              CaptchaKey = CaptchaKey,
+              CaptchaValue = CaptchaValue,
+              ExtraData = DictionaryConverter.Convert(ExtraData),
+              PartnerId = PartnerId,
+              PlayerInsightSegments = PlayerInsightSegments,
+              ClientAPI = ClientAPI,
+              ClientInfo = DictionaryConverter.Convert(ClientInfo)
             }, new Callback<identifier609>(success), onError);
           }
       
@@ -452,9 +452,9 @@ namespace PlayerEvriVex.Internal
           #endregion
           #region Properties
       
-          public string identifier625 { get { return gameId; } set { gameId = value; } }
+          public string GameId { get { return gameId; } set { gameId = value; } }
       
-          public string identifier626 { get { return usernameOrEmail; } set { usernameOrEmail = value; } }
+          public string UsernameOrEmail { get { return usernameOrEmail; } set { usernameOrEmail = value; } }
       
           #endregion
           #region Serializing
@@ -464,16 +464,16 @@ namespace PlayerEvriVex.Internal
       
           public void Serialize(ProtobufWriter writer, object sizeCacheId)
           {
-            if (identifier625 != null)
+            if (GameId != null)
             {
               writer.WriteTag(1, WireType.LengthDelimited);
-              writer.WriteString(identifier625);
+              writer.WriteString(GameId);
             }
       
-            if (identifier626 != null)
+            if (UsernameOrEmail != null)
             {
               writer.WriteTag(2, WireType.LengthDelimited);
-              writer.WriteString(identifier626);
+              writer.WriteString(UsernameOrEmail);
             }
           }
       
@@ -491,13 +491,13 @@ namespace PlayerEvriVex.Internal
               {
                 case 1:
                   if (wireType == WireType.LengthDelimited)
-                      identifier625 = reader.ReadString();
+                      GameId = reader.ReadString();
                   else
                       throw new ProtobufException.InvalidProtobufStream(1, "GameId");
                 break;
                 case 2:
                   if (wireType == WireType.LengthDelimited)
-                      identifier626 = reader.ReadString();
+                      UsernameOrEmail = reader.ReadString();
                   else
                       throw new ProtobufException.InvalidProtobufStream(2, "UsernameOrEmail");
                 break;
@@ -518,11 +518,11 @@ namespace PlayerEvriVex.Internal
       
             int size = 0;
       
-            if (identifier625 != null)
-              size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier625);
+            if (GameId != null)
+              size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(GameId);
       
-            if (identifier626 != null)
-              size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier626);
+            if (UsernameOrEmail != null)
+              size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(UsernameOrEmail);
       
             cachedSizeId = sizeCacheId;
             cachedSize = size;
@@ -599,8 +599,8 @@ namespace PlayerEvriVex.Internal
               // Request type 406; the empty reply is discarded, and only an error thrown by the
               // channel signals failure.
               Channel.Call<identifier624, identifier627, PlayerIOError>(406, new identifier624() {
-                identifier625 = GameId,
-                identifier626 = UsernameOrEmail
+                GameId = GameId,
+                UsernameOrEmail = UsernameOrEmail
               });
           }
       
@@ -613,8 +613,8 @@ namespace PlayerEvriVex.Internal
       
             this.onSuccess = onSuccess;
             Channel.Call(406, new identifier624 {
-              identifier625 = GameId,
-              identifier626 = UsernameOrEmail
+              GameId = GameId,
+              UsernameOrEmail = UsernameOrEmail
             }, new Callback<identifier627>(success), onError);
           }
       
@@ -647,17 +647,17 @@ namespace PlayerEvriVex.Internal
           #endregion
           #region Properties
       
-          public string identifier630 { get { return gameId; } set { gameId = value; } }
+          public string GameId { get { return gameId; } set { gameId = value; } }
       
-          public string identifier631 { get { return userId; } set { userId = value; } }
+          public string UserId { get { return userId; } set { userId = value; } }
       
-          public string identifier632 { get { return gameAuthToken; } set { gameAuthToken = value; } }
+          public string GameAuthToken { get { return gameAuthToken; } set { gameAuthToken = value; } }
       
-          public List<string> identifier633 { get { return playerInsightSegments; } set { playerInsightSegments = value; } }
+          public List<string> PlayerInsightSegments { get { return playerInsightSegments; } set { playerInsightSegments = value; } }
       
-          public string identifier634 { get { return clientAPI; } set { clientAPI = value; } }
+          public string ClientAPI { get { return clientAPI; } set { clientAPI = value; } }
       
-          public List<Channel.identifier126> identifier635 { get { return clientInfo; } set { clientInfo = value; } }
+          public List<Channel.identifier126> ClientInfo { get { return clientInfo; } set { clientInfo = value; } }
       
           #endregion
           #region Serializing
@@ -667,30 +667,30 @@ namespace PlayerEvriVex.Internal
       
           public void Serialize(ProtobufWriter writer, object sizeCacheId)
           {
-            if (identifier630 != null)
+            if (GameId != null)
             {
               writer.WriteTag(1, WireType.LengthDelimited);
-              writer.WriteString(identifier630);
+              writer.WriteString(GameId);
             }
       
-            if (identifier631 != null)
+            if (UserId != null)
             {
               writer.WriteTag(2, WireType.LengthDelimited);
-              writer.WriteString(identifier631);
+              writer.WriteString(UserId);
             }
       
-            if (identifier632 != null)
+            if (GameAuthToken != null)
             {
               writer.WriteTag(3, WireType.LengthDelimited);
-              writer.WriteString(identifier632);
+              writer.WriteString(GameAuthToken);
             }
       
             // Repeated field: each non-null segment is written as its own tag 4 entry, in list
             // order. Null entries are dropped, so a list of three with one null reads back as a
             // list of two.
-            if (identifier633 != null && identifier633.Count > 0)
+            if (PlayerInsightSegments != null && PlayerInsightSegments.Count > 0)
             {
-              foreach (string segment in identifier633)
+              foreach (string segment in PlayerInsightSegments)
               {
                 if (segment != null)
                 {
@@ -700,16 +700,16 @@ namespace PlayerEvriVex.Internal
               }
             }
       
-            if (identifier634 != null)
+            if (ClientAPI != null)
             {
               writer.WriteTag(5, WireType.LengthDelimited);
-              writer.WriteString(identifier634);
+              writer.WriteString(ClientAPI);
             }
       
             // Null entries are dropped here and in CalculateSize alike, keeping the two in step.
-            if (identifier635 != null && identifier635.Count > 0)
+            if (ClientInfo != null && ClientInfo.Count > 0)
             {
-              foreach (Channel.identifier126 info in identifier635)
+              foreach (Channel.identifier126 info in ClientInfo)
               {
                 if (info != null)
                 {
@@ -734,19 +734,19 @@ namespace PlayerEvriVex.Internal
               {
                 case 1:
                   if (wireType == WireType.LengthDelimited)
-                      identifier630 = reader.ReadString();
+                      GameId = reader.ReadString();
                   else
                       throw new ProtobufException.InvalidProtobufStream(1, "GameId");
                 break;
                 case 2:
                   if (wireType == WireType.LengthDelimited)
-                      identifier631 = reader.ReadString();
+                      UserId = reader.ReadString();
                   else
                       throw new ProtobufException.InvalidProtobufStream(2, "UserId");
                 break;
                 case 3:
                   if (wireType == WireType.LengthDelimited)
-                      identifier632 = reader.ReadString();
+                      GameAuthToken = reader.ReadString();
                   else
                       throw new ProtobufException.InvalidProtobufStream(3, "GameAuthToken");
                 break;
@@ -756,25 +756,25 @@ namespace PlayerEvriVex.Internal
                   // list.
                   if (wireType == WireType.LengthDelimited)
                   {
-                    if (identifier633 == null)
-                        identifier633 = new List<string>();
-                    identifier633.Add(reader.ReadString());
+                    if (PlayerInsightSegments == null)
+                        PlayerInsightSegments = new List<string>();
+                    PlayerInsightSegments.Add(reader.ReadString());
                   }
                   else
                       throw new ProtobufException.InvalidProtobufStream(4, "PlayerInsightSegments");
                 break;
                 case 5:
                   if (wireType == WireType.LengthDelimited)
-                      identifier634 = reader.ReadString();
+                      ClientAPI = reader.ReadString();
                   else
                       throw new ProtobufException.InvalidProtobufStream(5, "ClientAPI");
                 break;
                 case 6:
                   if (wireType == WireType.LengthDelimited)
                   {
-                    if (identifier635 == null)
-                        identifier635 = new List<Channel.identifier126>();
-                    identifier635.Add(reader.ReadMessage(new Channel.identifier126()));
+                    if (ClientInfo == null)
+                        ClientInfo = new List<Channel.identifier126>();
+                    ClientInfo.Add(reader.ReadMessage(new Channel.identifier126()));
                   }
                   else
                       throw new ProtobufException.InvalidProtobufStream(6, "ClientInfo");
@@ -796,32 +796,32 @@ namespace PlayerEvriVex.Internal
       
             int size = 0;
       
-            if (identifier630 != null)
-              size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier630);
+            if (GameId != null)
+              size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(GameId);
       
-            if (identifier631 != null)
-              size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier631);
+            if (UserId != null)
+              size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(UserId);
       
-            if (identifier632 != null)
-              size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetStringSize(identifier632);
+            if (GameAuthToken != null)
+              size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetStringSize(GameAuthToken);
       
             // The count check only spares an empty loop; an empty list and null both add zero
             // bytes.
-            if (identifier633 != null && identifier633.Count > 0)
+            if (PlayerInsightSegments != null && PlayerInsightSegments.Count > 0)
             {
-              foreach (string segment in identifier633)
+              foreach (string segment in PlayerInsightSegments)
               {
                 if (segment != null)
                   size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(segment);
               }
             }
       
-            if (identifier634 != null)
-              size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(identifier634);
+            if (ClientAPI != null)
+              size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(ClientAPI);
       
-            if (identifier635 != null && identifier635.Count > 0)
+            if (ClientInfo != null && ClientInfo.Count > 0)
             {
-              foreach (Channel.identifier126 info in identifier635)
+              foreach (Channel.identifier126 info in ClientInfo)
               {
                 if (info != null)
                   size += ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetMessageSize(info, sizeCacheId);
@@ -856,15 +856,15 @@ namespace PlayerEvriVex.Internal
           #endregion
           #region Properties
       
-          public string identifier637 { get { return token; } set { token = value; } }
+          public string Token { get { return token; } set { token = value; } }
       
-          public string identifier638 { get { return userId; } set { userId = value; } }
+          public string UserId { get { return userId; } set { userId = value; } }
       
-          public bool identifier639 { get { return showBranding; } set { showBranding = value; } }
+          public bool ShowBranding { get { return showBranding; } set { showBranding = value; } }
       
-          public string identifier640 { get { return gameFSRedirectMap; } set { gameFSRedirectMap = value; } }
+          public string GameFSRedirectMap { get { return gameFSRedirectMap; } set { gameFSRedirectMap = value; } }
       
-          public Channel.identifier136 identifier641 { get { return playerInsightState; } set { playerInsightState = value; } }
+          public Channel.identifier136 PlayerInsightState { get { return playerInsightState; } set { playerInsightState = value; } }
       
           #endregion
           #region Serializing
@@ -874,36 +874,36 @@ namespace PlayerEvriVex.Internal
       
           public void Serialize(ProtobufWriter writer, object sizeCacheId)
           {
-            if (identifier637 != null)
+            if (Token != null)
             {
               writer.WriteTag(1, WireType.LengthDelimited);
-              writer.WriteString(identifier637);
+              writer.WriteString(Token);
             }
       
-            if (identifier638 != null)
+            if (UserId != null)
             {
               writer.WriteTag(2, WireType.LengthDelimited);
-              writer.WriteString(identifier638);
+              writer.WriteString(UserId);
             }
       
             // As in the registration reply, a false value is not written and decodes back as
             // false.
-            if (identifier639)
+            if (ShowBranding)
             {
               writer.WriteTag(3, WireType.Varint);
-              writer.WriteBool(identifier639);
+              writer.WriteBool(ShowBranding);
             }
       
-            if (identifier640 != null)
+            if (GameFSRedirectMap != null)
             {
               writer.WriteTag(4, WireType.LengthDelimited);
-              writer.WriteString(identifier640);
+              writer.WriteString(GameFSRedirectMap);
             }
       
-            if (identifier641 != null)
+            if (PlayerInsightState != null)
             {
               writer.WriteTag(5, WireType.LengthDelimited);
-              writer.WriteMessage(identifier641, sizeCacheId);
+              writer.WriteMessage(PlayerInsightState, sizeCacheId);
             }
           }
       
@@ -921,31 +921,31 @@ namespace PlayerEvriVex.Internal
               {
                 case 1:
                   if (wireType == WireType.LengthDelimited)
-                      identifier637 = reader.ReadString();
+                      Token = reader.ReadString();
                   else
                       throw new ProtobufException.InvalidProtobufStream(1, "Token");
                 break;
                 case 2:
                   if (wireType == WireType.LengthDelimited)
-                      identifier638 = reader.ReadString();
+                      UserId = reader.ReadString();
                   else
                       throw new ProtobufException.InvalidProtobufStream(2, "UserId");
                 break;
                 case 3:
                   if (wireType == WireType.Varint)
-                      identifier639 = reader.ReadBool();
+                      ShowBranding = reader.ReadBool();
                   else
                       throw new ProtobufException.InvalidProtobufStream(3, "ShowBranding");
                 break;
                 case 4:
                   if (wireType == WireType.LengthDelimited)
-                      identifier640 = reader.ReadString();
+                      GameFSRedirectMap = reader.ReadString();
                   else
                       throw new ProtobufException.InvalidProtobufStream(4, "GameFSRedirectMap");
                 break;
                 case 5:
                   if (wireType == WireType.LengthDelimited)
-                      identifier641 = reader.ReadMessage(new Channel.identifier136());
+                      PlayerInsightState = reader.ReadMessage(new Channel.identifier136());
                   else
                       throw new ProtobufException.InvalidProtobufStream(5, "PlayerInsightState");
                 break;
@@ -966,20 +966,20 @@ namespace PlayerEvriVex.Internal
       
             int size = 0;
       
-            if (identifier637 != null)
-              size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier637);
+            if (Token != null)
+              size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Token);
       
-            if (identifier638 != null)
-              size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier638);
+            if (UserId != null)
+              size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(UserId);
       
-            if (identifier639)
-              size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetBoolSize(identifier639);
+            if (ShowBranding)
+              size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetBoolSize(ShowBranding);
       
-            if (identifier640 != null)
-              size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(identifier640);
+            if (GameFSRedirectMap != null)
+              size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(GameFSRedirectMap);
       
-            if (identifier641 != null)
-              size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetMessageSize(identifier641, sizeCacheId);
+            if (PlayerInsightState != null)
+              size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetMessageSize(PlayerInsightState, sizeCacheId);
       
             cachedSizeId = sizeCacheId;
             cachedSize = size;
@@ -1018,12 +1018,12 @@ namespace PlayerEvriVex.Internal
               // Request type 412; the segment list is passed by reference, not flattened, while
               // ClientInfo is converted into key/value messages.
               return Convert(Channel.Call<identifier629, identifier636, PlayerIOError>(412, new identifier629() {
-                identifier630 = GameId,
-                identifier631 = UserId,
-                identifier632 = GameAuthToken,
-                identifier633 = PlayerInsightSegments,
-                identifier634 = ClientAPI,
-                identifier635 = DictionaryConverter.Convert(ClientInfo)
+                GameId = GameId,
+                UserId = UserId,
+                GameAuthToken = GameAuthToken,
+                PlayerInsightSegments = PlayerInsightSegments,
+                ClientAPI = ClientAPI,
+                ClientInfo = DictionaryConverter.Convert(ClientInfo)
               }));
           }
       
@@ -1040,12 +1040,12 @@ namespace PlayerEvriVex.Internal
       
             this.onSuccess = onSuccess;
             Channel.Call(412, new identifier629 {
-              identifier630 = GameId,
-              identifier631 = UserId,
-              identifier632 = GameAuthToken,
-              identifier633 = PlayerInsightSegments,
-              identifier634 = ClientAPI,
-              identifier635 = DictionaryConverter.Convert(ClientInfo)
+              GameId = GameId,
+              UserId = UserId,
+              GameAuthToken = GameAuthToken,
+              PlayerInsightSegments = PlayerInsightSegments,
+              ClientAPI = ClientAPI,
+              ClientInfo = DictionaryConverter.Convert(ClientInfo)
             }, new Callback<identifier636>(success), onError);
           }
       
@@ -1070,11 +1070,11 @@ namespace PlayerEvriVex.Internal
           #endregion
           #region Properties
       
-          public string identifier644 { get { return field1; } set { field1 = value; } }
+          public string GameId { get { return field1; } set { field1 = value; } }
       
-          public int identifier645 { get { return field2; } set { field2 = value; } }
+          public int Width { get { return field2; } set { field2 = value; } }
       
-          public int identifier646 { get { return field3; } set { field3 = value; } }
+          public int Height { get { return field3; } set { field3 = value; } }
       
           #endregion
           #region Serializing
@@ -1084,24 +1084,24 @@ namespace PlayerEvriVex.Internal
       
           public void Serialize(ProtobufWriter writer, object sizeCacheId)
           {
-            if (identifier644 != null)
+            if (GameId != null)
             {
               writer.WriteTag(1, WireType.LengthDelimited);
-              writer.WriteString(identifier644);
+              writer.WriteString(GameId);
             }
       
             // Both integer fields are skipped at zero, so zero cannot be told apart from absent on
             // the receiving side.
-            if (identifier645 != 0)
+            if (Width != 0)
             {
               writer.WriteTag(2, WireType.Varint);
-              writer.WriteInt32(identifier645);
+              writer.WriteInt32(Width);
             }
       
-            if (identifier646 != 0)
+            if (Height != 0)
             {
               writer.WriteTag(3, WireType.Varint);
-              writer.WriteInt32(identifier646);
+              writer.WriteInt32(Height);
             }
           }
       

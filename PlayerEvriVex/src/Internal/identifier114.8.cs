@@ -269,7 +269,7 @@ namespace PlayerEvriVex.Internal
 			private int cachedSize;
 
 			private byte[] publicKey = null;
-			public byte[] identifier684
+			public byte[] PublicKey
 			{
 				get
 				{
@@ -282,7 +282,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private string nonce = null;
-			public string identifier685
+			public string Nonce
 			{
 				get
 				{
@@ -298,16 +298,16 @@ namespace PlayerEvriVex.Internal
 			{
 				// A zero-length array is not null, so it is still written as a tag followed by a
 				// zero length. The reader then gets an empty array back, not null.
-				if ((null != identifier684))
+				if ((null != PublicKey))
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteBytes(identifier684);
+					writer.WriteBytes(PublicKey);
 				}
 
-				if ((null != identifier685))
+				if ((null != Nonce))
 				{
 					writer.WriteTag(2, WireType.LengthDelimited);
-					writer.WriteString(identifier685);
+					writer.WriteString(Nonce);
 				}
 			}
 
@@ -323,7 +323,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier684 = reader.ReadBytes();
+								PublicKey = reader.ReadBytes();
 								break;
 							}
 
@@ -333,7 +333,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier685 = reader.ReadString();
+								Nonce = reader.ReadString();
 								break;
 							}
 
@@ -356,14 +356,14 @@ namespace PlayerEvriVex.Internal
 				}
 
 				int size = 0;
-				if ((null != identifier684))
+				if ((null != PublicKey))
 				{
-					size += (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetBytesSize(identifier684));
+					size += (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetBytesSize(PublicKey));
 				}
 
-				if ((null != identifier685))
+				if ((null != Nonce))
 				{
-					size += (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier685));
+					size += (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(Nonce));
 				}
 
 				cachedSizeId = sizeCacheId;
@@ -423,7 +423,7 @@ namespace PlayerEvriVex.Internal
 			private int cachedSize;
 
 			private string clusterAccessKey = null;
-			public string identifier688
+			public string ClusterAccessKey
 			{
 				get
 				{
@@ -436,7 +436,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private bool isDevelopmentServer = false;
-			public bool identifier689
+			public bool IsDevelopmentServer
 			{
 				get
 				{
@@ -449,7 +449,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private List<int> ports = null;
-			public List<int> identifier690
+			public List<int> Ports
 			{
 				get
 				{
@@ -462,7 +462,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private string machineName = null;
-			public string identifier691
+			public string MachineName
 			{
 				get
 				{
@@ -475,7 +475,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private string version = null;
-			public string identifier692
+			public string Version
 			{
 				get
 				{
@@ -488,7 +488,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private string machineId = null;
-			public string identifier693
+			public string MachineId
 			{
 				get
 				{
@@ -501,7 +501,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private string os = null;
-			public string identifier694
+			public string Os
 			{
 				get
 				{
@@ -514,7 +514,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private string cpu = null;
-			public string identifier695
+			public string Cpu
 			{
 				get
 				{
@@ -527,7 +527,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private uint cpuCores = 0;
-			public uint identifier696
+			public uint CpuCores
 			{
 				get
 				{
@@ -540,7 +540,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private uint cpuLogicalCores = 0;
-			public uint identifier697
+			public uint CpuLogicalCores
 			{
 				get
 				{
@@ -553,7 +553,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private uint cpuAddressWidth = 0;
-			public uint identifier698
+			public uint CpuAddressWidth
 			{
 				get
 				{
@@ -566,7 +566,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private uint cpuMaxClockSpeed = 0;
-			public uint identifier699
+			public uint CpuMaxClockSpeed
 			{
 				get
 				{
@@ -579,7 +579,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private uint ramMegabytes = 0;
-			public uint identifier700
+			public uint RamMegabytes
 			{
 				get
 				{
@@ -592,7 +592,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private uint ramSpeed = 0;
-			public uint identifier701
+			public uint RamSpeed
 			{
 				get
 				{
@@ -611,97 +611,97 @@ namespace PlayerEvriVex.Internal
 			/// </summary>
 			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if ((null != identifier688))
+				if ((null != ClusterAccessKey))
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier688);
+					writer.WriteString(ClusterAccessKey);
 				}
 
-				if (identifier689)
+				if (IsDevelopmentServer)
 				{
 					writer.WriteTag(2, WireType.Varint);
-					writer.WriteBool(identifier689);
+					writer.WriteBool(IsDevelopmentServer);
 				}
 
 				// Ports are written unpacked, one tag per element. A null list and an empty list
 				// both produce no bytes, and both come back as null after decoding.
-				if ((null != identifier690) && identifier690.Count > 0)
+				if ((null != Ports) && Ports.Count > 0)
 				{
-					foreach (int item in identifier690)
+					foreach (int item in Ports)
 					{
 						writer.WriteTag(3, WireType.Varint);
 						writer.WriteInt32(item);
 					}
 				}
 
-				if ((null != identifier691))
+				if ((null != MachineName))
 				{
 					writer.WriteTag(4, WireType.LengthDelimited);
-					writer.WriteString(identifier691);
+					writer.WriteString(MachineName);
 				}
 
-				if ((null != identifier692))
+				if ((null != Version))
 				{
 					writer.WriteTag(5, WireType.LengthDelimited);
-					writer.WriteString(identifier692);
+					writer.WriteString(Version);
 				}
 
-				if ((null != identifier693))
+				if ((null != MachineId))
 				{
 					// Field numbers jump from 5 to 10. The numbers are part of the wire contract
 					// with the server and must not be renumbered to close the gap.
 					writer.WriteTag(10, WireType.LengthDelimited);
-					writer.WriteString(identifier693);
+					writer.WriteString(MachineId);
 				}
 
-				if ((null != identifier694))
+				if ((null != Os))
 				{
 					writer.WriteTag(11, WireType.LengthDelimited);
-					writer.WriteString(identifier694);
+					writer.WriteString(Os);
 				}
 
-				if ((null != identifier695))
+				if ((null != Cpu))
 				{
 					writer.WriteTag(12, WireType.LengthDelimited);
-					writer.WriteString(identifier695);
+					writer.WriteString(Cpu);
 				}
 
-				if (0u != identifier696)
+				if (0u != CpuCores)
 				{
 					writer.WriteTag(13, WireType.Varint);
-					writer.WriteUInt32(identifier696);
+					writer.WriteUInt32(CpuCores);
 				}
 
-				if (0u != identifier697)
+				if (0u != CpuLogicalCores)
 				{
 					writer.WriteTag(14, WireType.Varint);
-					writer.WriteUInt32(identifier697);
+					writer.WriteUInt32(CpuLogicalCores);
 				}
 
-				if (0u != identifier698)
+				if (0u != CpuAddressWidth)
 				{
 					writer.WriteTag(15, WireType.Varint);
-					writer.WriteUInt32(identifier698);
+					writer.WriteUInt32(CpuAddressWidth);
 				}
 
 				// From field 16 on, the tag needs two bytes instead of one. The tag is (16 << 3) |
 				// 0 = 128, which no longer fits in seven bits. Fields 1 to 15 need only one byte.
-				if (0u != identifier699)
+				if (0u != CpuMaxClockSpeed)
 				{
 					writer.WriteTag(16, WireType.Varint);
-					writer.WriteUInt32(identifier699);
+					writer.WriteUInt32(CpuMaxClockSpeed);
 				}
 
-				if (0u != identifier700)
+				if (0u != RamMegabytes)
 				{
 					writer.WriteTag(17, WireType.Varint);
-					writer.WriteUInt32(identifier700);
+					writer.WriteUInt32(RamMegabytes);
 				}
 
-				if (0u != identifier701)
+				if (0u != RamSpeed)
 				{
 					writer.WriteTag(18, WireType.Varint);
-					writer.WriteUInt32(identifier701);
+					writer.WriteUInt32(RamSpeed);
 				}
 			}
 
@@ -717,7 +717,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier688 = reader.ReadString();
+								ClusterAccessKey = reader.ReadString();
 								break;
 							}
 
@@ -727,7 +727,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == WireType.Varint)
 							{
-								identifier689 = reader.ReadBool();
+								IsDevelopmentServer = reader.ReadBool();
 								break;
 							}
 
@@ -739,12 +739,12 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == WireType.Varint)
 							{
-								if (null == identifier690)
+								if (null == Ports)
 								{
-									identifier690 = new List<int>();
+									Ports = new List<int>();
 								}
 
-								identifier690.Add(reader.ReadInt32());
+								Ports.Add(reader.ReadInt32());
 							break;
 							}
 
@@ -754,7 +754,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier691 = reader.ReadString();
+								MachineName = reader.ReadString();
 								break;
 							}
 
@@ -764,7 +764,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier692 = reader.ReadString();
+								Version = reader.ReadString();
 								break;
 							}
 
@@ -774,7 +774,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier693 = reader.ReadString();
+								MachineId = reader.ReadString();
 								break;
 							}
 
@@ -784,7 +784,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier694 = reader.ReadString();
+								Os = reader.ReadString();
 								break;
 							}
 
@@ -794,7 +794,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == WireType.LengthDelimited)
 							{
-								identifier695 = reader.ReadString();
+								Cpu = reader.ReadString();
 								break;
 							}
 
@@ -804,7 +804,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == WireType.Varint)
 							{
-								identifier696 = reader.ReadUInt32();
+								CpuCores = reader.ReadUInt32();
 								break;
 							}
 
@@ -814,7 +814,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == WireType.Varint)
 							{
-								identifier697 = reader.ReadUInt32();
+								CpuLogicalCores = reader.ReadUInt32();
 								break;
 							}
 
@@ -824,7 +824,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == WireType.Varint)
 							{
-								identifier698 = reader.ReadUInt32();
+								CpuAddressWidth = reader.ReadUInt32();
 								break;
 							}
 
@@ -834,7 +834,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == WireType.Varint)
 							{
-								identifier699 = reader.ReadUInt32();
+								CpuMaxClockSpeed = reader.ReadUInt32();
 								break;
 							}
 
@@ -844,7 +844,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == WireType.Varint)
 							{
-								identifier700 = reader.ReadUInt32();
+								RamMegabytes = reader.ReadUInt32();
 								break;
 							}
 
@@ -854,7 +854,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == WireType.Varint)
 							{
-								identifier701 = reader.ReadUInt32();
+								RamSpeed = reader.ReadUInt32();
 								break;
 							}
 
@@ -882,77 +882,77 @@ namespace PlayerEvriVex.Internal
 				}
 
 				int size = 0;
-				if ((null != identifier688))
+				if ((null != ClusterAccessKey))
 				{
-					size += (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier688));
+					size += (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(ClusterAccessKey));
 				}
 
-				if (identifier689)
+				if (IsDevelopmentServer)
 				{
-					size += (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetBoolSize(identifier689));
+					size += (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetBoolSize(IsDevelopmentServer));
 				}
 
-				if ((null != identifier690) && identifier690.Count > 0)
+				if ((null != Ports) && Ports.Count > 0)
 				{
-					foreach (var element in identifier690)
+					foreach (var element in Ports)
 					{
 						size += (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetInt32Size(element));
 					}
 				}
 
-				if ((null != identifier691))
+				if ((null != MachineName))
 				{
-					size += (ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(identifier691));
+					size += (ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(MachineName));
 				}
 
-				if ((null != identifier692))
+				if ((null != Version))
 				{
-					size += (ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(identifier692));
+					size += (ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(Version));
 				}
 
-				if ((null != identifier693))
+				if ((null != MachineId))
 				{
-					size += (ProtobufSizeCalculator.GetTagSize(10) + ProtobufSizeCalculator.GetStringSize(identifier693));
+					size += (ProtobufSizeCalculator.GetTagSize(10) + ProtobufSizeCalculator.GetStringSize(MachineId));
 				}
 
-				if ((null != identifier694))
+				if ((null != Os))
 				{
-					size += (ProtobufSizeCalculator.GetTagSize(11) + ProtobufSizeCalculator.GetStringSize(identifier694));
+					size += (ProtobufSizeCalculator.GetTagSize(11) + ProtobufSizeCalculator.GetStringSize(Os));
 				}
 
-				if ((null != identifier695))
+				if ((null != Cpu))
 				{
-					size += (ProtobufSizeCalculator.GetTagSize(12) + ProtobufSizeCalculator.GetStringSize(identifier695));
+					size += (ProtobufSizeCalculator.GetTagSize(12) + ProtobufSizeCalculator.GetStringSize(Cpu));
 				}
 
-				if (0u != identifier696)
+				if (0u != CpuCores)
 				{
-					size += (ProtobufSizeCalculator.GetTagSize(13) + ProtobufSizeCalculator.GetUInt32Size(identifier696));
+					size += (ProtobufSizeCalculator.GetTagSize(13) + ProtobufSizeCalculator.GetUInt32Size(CpuCores));
 				}
 
-				if (0u != identifier697)
+				if (0u != CpuLogicalCores)
 				{
-					size += (ProtobufSizeCalculator.GetTagSize(14) + ProtobufSizeCalculator.GetUInt32Size(identifier697));
+					size += (ProtobufSizeCalculator.GetTagSize(14) + ProtobufSizeCalculator.GetUInt32Size(CpuLogicalCores));
 				}
 
-				if (0u != identifier698)
+				if (0u != CpuAddressWidth)
 				{
-					size += (ProtobufSizeCalculator.GetTagSize(15) + ProtobufSizeCalculator.GetUInt32Size(identifier698));
+					size += (ProtobufSizeCalculator.GetTagSize(15) + ProtobufSizeCalculator.GetUInt32Size(CpuAddressWidth));
 				}
 
-				if (0u != identifier699)
+				if (0u != CpuMaxClockSpeed)
 				{
-					size += (ProtobufSizeCalculator.GetTagSize(16) + ProtobufSizeCalculator.GetUInt32Size(identifier699));
+					size += (ProtobufSizeCalculator.GetTagSize(16) + ProtobufSizeCalculator.GetUInt32Size(CpuMaxClockSpeed));
 				}
 
-				if (0u != identifier700)
+				if (0u != RamMegabytes)
 				{
-					size += (ProtobufSizeCalculator.GetTagSize(17) + ProtobufSizeCalculator.GetUInt32Size(identifier700));
+					size += (ProtobufSizeCalculator.GetTagSize(17) + ProtobufSizeCalculator.GetUInt32Size(RamMegabytes));
 				}
 
-				if (0u != identifier701)
+				if (0u != RamSpeed)
 				{
-					size += (ProtobufSizeCalculator.GetTagSize(18) + ProtobufSizeCalculator.GetUInt32Size(identifier701));
+					size += (ProtobufSizeCalculator.GetTagSize(18) + ProtobufSizeCalculator.GetUInt32Size(RamSpeed));
 				}
 
 				cachedSizeId = sizeCacheId;
@@ -967,7 +967,7 @@ namespace PlayerEvriVex.Internal
 			private int cachedSize;
 
 			private string field1 = null;
-			public string identifier703
+			public string InstanceId
 			{
 				get
 				{
@@ -980,7 +980,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private string field2 = null;
-			public string identifier704
+			public string JoinedClusterName
 			{
 				get
 				{
@@ -993,7 +993,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private uint field3 = 0;
-			public uint identifier705
+			public uint MaxPlayersPerRoom
 			{
 				get
 				{
@@ -1006,7 +1006,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private uint field4 = 0;
-			public uint identifier706
+			public uint MaxCPUWatchTime
 			{
 				get
 				{
@@ -1019,7 +1019,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private uint field5 = 0;
-			public uint identifier707
+			public uint MaxRoomMB
 			{
 				get
 				{
@@ -1032,7 +1032,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private bool field6 = false;
-			public bool identifier708
+			public bool CodescanGameCode
 			{
 				get
 				{
@@ -1045,7 +1045,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private byte[] field7 = null;
-			public byte[] identifier709
+			public byte[] EncryptionKey
 			{
 				get
 				{
@@ -1058,7 +1058,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private List<RoomEndpoint> field8 = null;
-			public List<RoomEndpoint> identifier710
+			public List<RoomEndpoint> ValidEndpoints
 			{
 				get
 				{
@@ -1071,7 +1071,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private string field9 = null;
-			public string identifier711
+			public string DevelopmentServerRequiredVersion
 			{
 				get
 				{
@@ -1084,7 +1084,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private string field10 = null;
-			public string identifier712
+			public string DevelopmentServerLatestVersion
 			{
 				get
 				{
@@ -1097,7 +1097,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private string field11 = null;
-			public string identifier713
+			public string DevelopmentServerDownloadUrl
 			{
 				get
 				{
@@ -1110,7 +1110,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private string field12 = null;
-			public string identifier714
+			public string DevelopmentServerReleaseNotes
 			{
 				get
 				{
@@ -1123,7 +1123,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private List<string> field13 = null;
-			public List<string> identifier715
+			public List<string> APIEndpoints
 			{
 				get
 				{
@@ -1136,7 +1136,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private uint field14 = 0;
-			public uint identifier716
+			public uint MaxRoomCloseAPIRequests
 			{
 				get
 				{
@@ -1149,7 +1149,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private string field15 = null;
-			public string identifier717
+			public string ApiServerName
 			{
 				get
 				{
@@ -1162,7 +1162,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private string field16 = null;
-			public string identifier718
+			public string ApiServerVersion
 			{
 				get
 				{
@@ -1175,7 +1175,7 @@ namespace PlayerEvriVex.Internal
 			}
 
 			private string field17 = null;
-			public string identifier719
+			public string ActivityLog
 			{
 				get
 				{
@@ -1193,54 +1193,54 @@ namespace PlayerEvriVex.Internal
 			/// </summary>
 			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if ((null != identifier703))
+				if ((null != InstanceId))
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier703);
+					writer.WriteString(InstanceId);
 				}
 
-				if ((null != identifier704))
+				if ((null != JoinedClusterName))
 				{
 					writer.WriteTag(2, WireType.LengthDelimited);
-					writer.WriteString(identifier704);
+					writer.WriteString(JoinedClusterName);
 				}
 
-				if (0u != identifier705)
+				if (0u != MaxPlayersPerRoom)
 				{
 					writer.WriteTag(3, WireType.Varint);
-					writer.WriteUInt32(identifier705);
+					writer.WriteUInt32(MaxPlayersPerRoom);
 				}
 
-				if (0u != identifier706)
+				if (0u != MaxCPUWatchTime)
 				{
 					writer.WriteTag(4, WireType.Varint);
-					writer.WriteUInt32(identifier706);
+					writer.WriteUInt32(MaxCPUWatchTime);
 				}
 
-				if (0u != identifier707)
+				if (0u != MaxRoomMB)
 				{
 					writer.WriteTag(5, WireType.Varint);
-					writer.WriteUInt32(identifier707);
+					writer.WriteUInt32(MaxRoomMB);
 				}
 
-				if (identifier708)
+				if (CodescanGameCode)
 				{
 					writer.WriteTag(6, WireType.Varint);
-					writer.WriteBool(identifier708);
+					writer.WriteBool(CodescanGameCode);
 				}
 
-				if ((null != identifier709))
+				if ((null != EncryptionKey))
 				{
 					writer.WriteTag(7, WireType.LengthDelimited);
-					writer.WriteBytes(identifier709);
+					writer.WriteBytes(EncryptionKey);
 				}
 
 				// Null entries in the list are skipped, not written as empty messages, so the
 				// decoded list can be shorter than this one. The shared sizeCacheId lets each
 				// element reuse the size computed for it in the same pass.
-				if ((null != identifier710) && identifier710.Count > 0)
+				if ((null != ValidEndpoints) && ValidEndpoints.Count > 0)
 				{
-					foreach (var element in identifier710)
+					foreach (var element in ValidEndpoints)
 					{
 						if (null != element)
 						{
@@ -1250,35 +1250,35 @@ namespace PlayerEvriVex.Internal
 					}
 				}
 
-				if ((null != identifier711))
+				if ((null != DevelopmentServerRequiredVersion))
 				{
 					writer.WriteTag(9, WireType.LengthDelimited);
-					writer.WriteString(identifier711);
+					writer.WriteString(DevelopmentServerRequiredVersion);
 				}
 
-				if ((null != identifier712))
+				if ((null != DevelopmentServerLatestVersion))
 				{
 					writer.WriteTag(10, WireType.LengthDelimited);
-					writer.WriteString(identifier712);
+					writer.WriteString(DevelopmentServerLatestVersion);
 				}
 
-				if ((null != identifier713))
+				if ((null != DevelopmentServerDownloadUrl))
 				{
 					writer.WriteTag(11, WireType.LengthDelimited);
-					writer.WriteString(identifier713);
+					writer.WriteString(DevelopmentServerDownloadUrl);
 				}
 
-				if ((null != identifier714))
+				if ((null != DevelopmentServerReleaseNotes))
 				{
 					writer.WriteTag(12, WireType.LengthDelimited);
-					writer.WriteString(identifier714);
+					writer.WriteString(DevelopmentServerReleaseNotes);
 				}
 
 				// Each string entry gets its own tag 13, and null entries are dropped in the same
 				// way as for field 8.
-				if ((null != identifier715) && identifier715.Count > 0)
+				if ((null != APIEndpoints) && APIEndpoints.Count > 0)
 				{
-					foreach (var element in identifier715)
+					foreach (var element in APIEndpoints)
 					{
 						if (null != element)
 						{
@@ -1288,28 +1288,28 @@ namespace PlayerEvriVex.Internal
 					}
 				}
 
-				if (0u != identifier716)
+				if (0u != MaxRoomCloseAPIRequests)
 				{
 					writer.WriteTag(14, WireType.Varint);
-					writer.WriteUInt32(identifier716);
+					writer.WriteUInt32(MaxRoomCloseAPIRequests);
 				}
 
-				if ((null != identifier717))
+				if ((null != ApiServerName))
 				{
 					writer.WriteTag(15, WireType.LengthDelimited);
-					writer.WriteString(identifier717);
+					writer.WriteString(ApiServerName);
 				}
 
-				if ((null != identifier718))
+				if ((null != ApiServerVersion))
 				{
 					writer.WriteTag(16, WireType.LengthDelimited);
-					writer.WriteString(identifier718);
+					writer.WriteString(ApiServerVersion);
 				}
 
-				if ((null != identifier719))
+				if ((null != ActivityLog))
 				{
 					writer.WriteTag(17, WireType.LengthDelimited);
-					writer.WriteString(identifier719);
+					writer.WriteString(ActivityLog);
 				}
 			}
 		}

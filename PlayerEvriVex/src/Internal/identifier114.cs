@@ -6,7 +6,7 @@ namespace PlayerEvriVex.Internal
 		{
 			// The blocking form returns the whole response object, so callers see every field the
 			// server sends back for this call.
-			var res = Call<identifier418, identifier421, PlayerIOError>(216, new identifier418 { identifier419 = lastVersion, identifier420 = endpoints });
+			var res = Call<identifier418, identifier421, PlayerIOError>(216, new identifier418 { LastVersion = lastVersion, Endpoints = endpoints });
 			return res;
 		}
 		public void NotificationsRegisterEndpoints(string lastVersion, System.Collections.Generic.List<identifier412> endpoints, Callback<identifier421> onSuccess, Callback<PlayerIOError> onError)
@@ -14,7 +14,7 @@ namespace PlayerEvriVex.Internal
 			// A null onSuccess becomes a null callback, so the response is dropped while onError
 			// is still passed through. onSuccess.Invoke binds the delegate given at this moment,
 			// so later changes to the caller's variable have no effect.
-			Call<identifier418, identifier421, PlayerIOError>(216, new identifier418 { identifier419 = lastVersion, identifier420 = endpoints }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier421>)null, onError);
+			Call<identifier418, identifier421, PlayerIOError>(216, new identifier418 { LastVersion = lastVersion, Endpoints = endpoints }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier421>)null, onError);
 		}
 		/// <summary>
 		/// This call's response is never given to the caller; only the fact that the call returned
@@ -24,14 +24,14 @@ namespace PlayerEvriVex.Internal
 		{
 			// The response type is still named here because Call needs it to read the reply, even
 			// though nothing reads the result.
-			Call<identifier425, identifier432, PlayerIOError>(219, new identifier425 { identifier426 = notifications });
+			Call<identifier425, identifier432, PlayerIOError>(219, new identifier425 { Notifications = notifications });
 		}
 		public void NotificationsSend(System.Collections.Generic.List<identifier427> notifications, Callback onSuccess, Callback<PlayerIOError> onError)
 		{
 			// The reply is wrapped in a lambda that ignores it, so the no-argument Callback fires
 			// once per successful reply. When onSuccess is null no wrapper is made and nothing
 			// runs on success.
-			Call<identifier425, identifier432, PlayerIOError>(219, new identifier425 { identifier426 = notifications }, onSuccess != null ? (Callback<identifier432>)(result => onSuccess()) : null, onError);
+			Call<identifier425, identifier432, PlayerIOError>(219, new identifier425 { Notifications = notifications }, onSuccess != null ? (Callback<identifier432>)(result => onSuccess()) : null, onError);
 		}
 		/// <summary>
 		/// The enabled flag is sent with the whole endpoint list, so every endpoint in one request
@@ -39,14 +39,14 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public CheckForUpdateResponse NotificationsToggleEndpoints(string lastVersion, System.Collections.Generic.List<Endpoint> endpoints, bool enabled)
 		{
-			var res = Call<identifier434, CheckForUpdateResponse, PlayerIOError>(222, new identifier434 { identifier435 = lastVersion, identifier436 = endpoints, identifier437 = enabled });
+			var res = Call<identifier434, CheckForUpdateResponse, PlayerIOError>(222, new identifier434 { LastVersion = lastVersion, Endpoints = endpoints, Enabled = enabled });
 			return res;
 		}
 		public void NotificationsToggleEndpoints(string lastVersion, System.Collections.Generic.List<Endpoint> endpoints, bool enabled, Callback<CheckForUpdateResponse> onSuccess, Callback<PlayerIOError> onError)
 		{
 			// This keeps the same null-callback rule as the blocking twin: a null onSuccess sends
 			// no success handler, and errors still reach onError.
-			Call<identifier434, CheckForUpdateResponse, PlayerIOError>(222, new identifier434 { identifier435 = lastVersion, identifier436 = endpoints, identifier437 = enabled }, onSuccess != null ? onSuccess.Invoke : (Callback<CheckForUpdateResponse>)null, onError);
+			Call<identifier434, CheckForUpdateResponse, PlayerIOError>(222, new identifier434 { LastVersion = lastVersion, Endpoints = endpoints, Enabled = enabled }, onSuccess != null ? onSuccess.Invoke : (Callback<CheckForUpdateResponse>)null, onError);
 		}
 		/// <summary>
 		/// The delete call takes the same endpoint element type as the toggle call, so a list built
@@ -195,11 +195,11 @@ namespace PlayerEvriVex.Internal
 		}
 		public void PlayerInsightTrackEvents(System.Collections.Generic.List<identifier542> events)
 		{
-			Call<identifier540, identifier545, PlayerIOError>(311, new identifier540 { identifier541 = events });
+			Call<identifier540, identifier545, PlayerIOError>(311, new identifier540 { Events = events });
 		}
 		public void PlayerInsightTrackEvents(System.Collections.Generic.List<identifier542> events, Callback onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier540, identifier545, PlayerIOError>(311, new identifier540 { identifier541 = events }, onSuccess != null ? (Callback<identifier545>)(result => onSuccess()) : null, onError);
+			Call<identifier540, identifier545, PlayerIOError>(311, new identifier540 { Events = events }, onSuccess != null ? (Callback<identifier545>)(result => onSuccess()) : null, onError);
 		}
 		/// <summary>
 		/// The amount is an int and is sent as given. The client does not check the currency or the
@@ -207,11 +207,11 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public void PlayerInsightTrackExternalPayment(string currency, int amount)
 		{
-			Call<identifier547, identifier550, PlayerIOError>(314, new identifier547 { identifier548 = currency, identifier549 = amount });
+			Call<identifier547, identifier550, PlayerIOError>(314, new identifier547 { Currency = currency, Amount = amount });
 		}
 		public void PlayerInsightTrackExternalPayment(string currency, int amount, Callback onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier547, identifier550, PlayerIOError>(314, new identifier547 { identifier548 = currency, identifier549 = amount }, onSuccess != null ? (Callback<identifier550>)(result => onSuccess()) : null, onError);
+			Call<identifier547, identifier550, PlayerIOError>(314, new identifier547 { Currency = currency, Amount = amount }, onSuccess != null ? (Callback<identifier550>)(result => onSuccess()) : null, onError);
 		}
 		/// <summary>
 		/// The empty initializer sends a request with no fields. The call still needs its own
@@ -250,12 +250,12 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public System.Collections.Generic.List<identifier562> OneScoreLoad(System.Collections.Generic.List<string> userIds)
 		{
-			var res = Call<identifier558, identifier560, PlayerIOError>(351, new identifier558 { identifier559 = userIds });
-			return res.identifier561;
+			var res = Call<identifier558, identifier560, PlayerIOError>(351, new identifier558 { UserIds = userIds });
+			return res.OneScores;
 		}
 		public void OneScoreLoad(System.Collections.Generic.List<string> userIds, Callback<System.Collections.Generic.List<identifier562>> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier558, identifier560, PlayerIOError>(351, new identifier558 { identifier559 = userIds }, onSuccess != null ? (Callback<identifier560>)(result => onSuccess(result.identifier561)) : null, onError);
+			Call<identifier558, identifier560, PlayerIOError>(351, new identifier558 { UserIds = userIds }, onSuccess != null ? (Callback<identifier560>)(result => onSuccess(result.OneScores)) : null, onError);
 		}
 		/// <summary>
 		/// Set, Add and Refresh all return the same record type. That lets a caller handle every
@@ -263,12 +263,12 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public identifier562 OneScoreSet(int score)
 		{
-			var res = Call<identifier568, identifier570, PlayerIOError>(354, new identifier568 { identifier569 = score });
-			return res.identifier571;
+			var res = Call<identifier568, identifier570, PlayerIOError>(354, new identifier568 { Score = score });
+			return res.OneScore;
 		}
 		public void OneScoreSet(int score, Callback<identifier562> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier568, identifier570, PlayerIOError>(354, new identifier568 { identifier569 = score }, onSuccess != null ? (Callback<identifier570>)(result => onSuccess(result.identifier571)) : null, onError);
+			Call<identifier568, identifier570, PlayerIOError>(354, new identifier568 { Score = score }, onSuccess != null ? (Callback<identifier570>)(result => onSuccess(result.OneScore)) : null, onError);
 		}
 		/// <summary>
 		/// The score is sent as a plain int delta. This code does no overflow or range check before
@@ -276,12 +276,12 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public identifier562 OneScoreAdd(int score)
 		{
-			var res = Call<identifier573, identifier575, PlayerIOError>(357, new identifier573 { identifier574 = score });
-			return res.identifier576;
+			var res = Call<identifier573, identifier575, PlayerIOError>(357, new identifier573 { Score = score });
+			return res.OneScore;
 		}
 		public void OneScoreAdd(int score, Callback<identifier562> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier573, identifier575, PlayerIOError>(357, new identifier573 { identifier574 = score }, onSuccess != null ? (Callback<identifier575>)(result => onSuccess(result.identifier576)) : null, onError);
+			Call<identifier573, identifier575, PlayerIOError>(357, new identifier573 { Score = score }, onSuccess != null ? (Callback<identifier575>)(result => onSuccess(result.OneScore)) : null, onError);
 		}
 		/// <summary>
 		/// Refresh sends no input and only reads back the caller's current record.
@@ -318,12 +318,12 @@ namespace PlayerEvriVex.Internal
 			// The captcha key and value go in the same request as the account details. A captcha
 			// from SimpleGetCaptcha must be fetched before this call, because this call gets no
 			// captcha of its own.
-			var res = Call<identifier597, identifier609, PlayerIORegistrationError>(403, new identifier597 { identifier598 = gameId, identifier599 = username, identifier600 = password, identifier601 = email, identifier602 = captchaKey, identifier603 = captchaValue, identifier604 = DictionaryConverter.Convert(extraData), identifier605 = partnerId, identifier606 = playerInsightSegments, identifier607 = clientAPI, identifier608 = DictionaryConverter.Convert(clientInfo) });
+			var res = Call<identifier597, identifier609, PlayerIORegistrationError>(403, new identifier597 { GameId = gameId, Username = username, Password = password, Email = email, CaptchaKey = captchaKey, CaptchaValue = captchaValue, ExtraData = DictionaryConverter.Convert(extraData), PartnerId = partnerId, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) });
 			return res;
 		}
 		public void SimpleRegister(string gameId, string username, string password, string email, string captchaKey, string captchaValue, System.Collections.Generic.Dictionary<string, string> extraData, string partnerId, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<identifier609> onSuccess, Callback<PlayerIORegistrationError> onError)
 		{
-			Call<identifier597, identifier609, PlayerIORegistrationError>(403, new identifier597 { identifier598 = gameId, identifier599 = username, identifier600 = password, identifier601 = email, identifier602 = captchaKey, identifier603 = captchaValue, identifier604 = DictionaryConverter.Convert(extraData), identifier605 = partnerId, identifier606 = playerInsightSegments, identifier607 = clientAPI, identifier608 = DictionaryConverter.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier609>)null, onError);
+			Call<identifier597, identifier609, PlayerIORegistrationError>(403, new identifier597 { GameId = gameId, Username = username, Password = password, Email = email, CaptchaKey = captchaKey, CaptchaValue = captchaValue, ExtraData = DictionaryConverter.Convert(extraData), PartnerId = partnerId, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier609>)null, onError);
 		}
 		/// <summary>
 		/// Both recovery overloads ignore the reply, so success says only that the request was
@@ -331,11 +331,11 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public void SimpleRecoverPassword(string gameId, string usernameOrEmail)
 		{
-			Call<identifier624, identifier627, PlayerIOError>(406, new identifier624 { identifier625 = gameId, identifier626 = usernameOrEmail });
+			Call<identifier624, identifier627, PlayerIOError>(406, new identifier624 { GameId = gameId, UsernameOrEmail = usernameOrEmail });
 		}
 		public void SimpleRecoverPassword(string gameId, string usernameOrEmail, Callback onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier624, identifier627, PlayerIOError>(406, new identifier624 { identifier625 = gameId, identifier626 = usernameOrEmail }, onSuccess != null ? (Callback<identifier627>)(result => onSuccess()) : null, onError);
+			Call<identifier624, identifier627, PlayerIOError>(406, new identifier624 { GameId = gameId, UsernameOrEmail = usernameOrEmail }, onSuccess != null ? (Callback<identifier627>)(result => onSuccess()) : null, onError);
 		}
 		/// <summary>
 		/// Third-party logins keep one layout: game id, then provider credentials, then segments,
@@ -343,24 +343,24 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public identifier636 KongregateConnect(string gameId, string userId, string gameAuthToken, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
 		{
-			var res = Call<identifier629, identifier636, PlayerIOError>(412, new identifier629 { identifier630 = gameId, identifier631 = userId, identifier632 = gameAuthToken, identifier633 = playerInsightSegments, identifier634 = clientAPI, identifier635 = DictionaryConverter.Convert(clientInfo) });
+			var res = Call<identifier629, identifier636, PlayerIOError>(412, new identifier629 { GameId = gameId, UserId = userId, GameAuthToken = gameAuthToken, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) });
 			return res;
 		}
 		public void KongregateConnect(string gameId, string userId, string gameAuthToken, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<identifier636> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier629, identifier636, PlayerIOError>(412, new identifier629 { identifier630 = gameId, identifier631 = userId, identifier632 = gameAuthToken, identifier633 = playerInsightSegments, identifier634 = clientAPI, identifier635 = DictionaryConverter.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier636>)null, onError);
+			Call<identifier629, identifier636, PlayerIOError>(412, new identifier629 { GameId = gameId, UserId = userId, GameAuthToken = gameAuthToken, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier636>)null, onError);
 		}
 		/// <summary>
 		/// Width and height are sent as given, with no range check on the client.
 		/// </summary>
 		public GetCaptchaImageResult SimpleGetCaptcha(string gameId, int width, int height)
 		{
-			var res = Call<identifier643, GetCaptchaImageResult, PlayerIOError>(415, new identifier643 { identifier644 = gameId, identifier645 = width, identifier646 = height });
+			var res = Call<identifier643, GetCaptchaImageResult, PlayerIOError>(415, new identifier643 { GameId = gameId, Width = width, Height = height });
 			return res;
 		}
 		public void SimpleGetCaptcha(string gameId, int width, int height, Callback<GetCaptchaImageResult> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier643, GetCaptchaImageResult, PlayerIOError>(415, new identifier643 { identifier644 = gameId, identifier645 = width, identifier646 = height }, onSuccess != null ? onSuccess.Invoke : (Callback<GetCaptchaImageResult>)null, onError);
+			Call<identifier643, GetCaptchaImageResult, PlayerIOError>(415, new identifier643 { GameId = gameId, Width = width, Height = height }, onSuccess != null ? onSuccess.Invoke : (Callback<GetCaptchaImageResult>)null, onError);
 		}
 		/// <summary>
 		/// The partnerId argument appears only here and in SimpleRegister, and is sent as given.

@@ -6,8 +6,8 @@ public partial class identifier236 : IProtobufMessage {
 /// order on the wire. Null entries are skipped silently, and an empty or null list writes nothing.
 /// </summary>
 public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-if (identifier237 != null && identifier237.Count > 0) {
-foreach (Channel.identifier239 item in identifier237) {
+if (Objects != null && Objects.Count > 0) {
+foreach (Channel.identifier239 item in Objects) {
 if (item != null) {
 writer.WriteTag(1, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
@@ -16,9 +16,9 @@ writer.WriteMessage(item, sizeCacheId);
 }
 // LoadExisting is written only when true. A false value and an absent field decode to the same
 // thing.
-if (identifier238 != false) {
+if (LoadExisting != false) {
 writer.WriteTag(2, WireType.Varint);
-writer.WriteBool(identifier238);
+writer.WriteBool(LoadExisting);
 }
 }
 public void Deserialize(ProtobufReader reader) {
@@ -33,17 +33,17 @@ case 1:
 if (wireType == WireType.LengthDelimited) {
 // The list is created lazily. A message with no field 1 records leaves it null rather than empty,
 // so callers must accept both.
-if (identifier237 == null) {
-identifier237 = new System.Collections.Generic.List<Channel.identifier239>();
+if (Objects == null) {
+Objects = new System.Collections.Generic.List<Channel.identifier239>();
 }
-identifier237.Add(reader.ReadMessage<Channel.identifier239>(new Channel.identifier239()));
+Objects.Add(reader.ReadMessage<Channel.identifier239>(new Channel.identifier239()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(1, "Objects");
 }
 break;
 case 2:
 if (wireType == WireType.Varint) {
-identifier238 = reader.ReadBool();
+LoadExisting = reader.ReadBool();
 } else {
 throw new ProtobufException.InvalidProtobufStream(2, "LoadExisting");
 }
@@ -66,8 +66,8 @@ if (cachedSizeId == sizeCacheId) {
 return cachedSize;
 }
 int size = 0;
-if (identifier237 != null && identifier237.Count > 0) {
-foreach (Channel.identifier239 item in identifier237) {
+if (Objects != null && Objects.Count > 0) {
+foreach (Channel.identifier239 item in Objects) {
 if (item != null) {
 // Each entry adds its own tag plus the nested message size, and the nested size is computed with
 // the same cache id. This must match Serialize exactly, including skipping null items, or the
@@ -76,8 +76,8 @@ size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessage
 }
 }
 }
-if (identifier238 != false) {
-size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetBoolSize(identifier238);
+if (LoadExisting != false) {
+size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetBoolSize(LoadExisting);
 }
 // The id is stored only after the full sum is computed. An exception from a nested size therefore
 // never leaves a stale cached size behind.
@@ -96,17 +96,17 @@ private int cachedSize;
 private string table;
 private string key;
 private System.Collections.Generic.List<Channel.identifier243> properties;
-public string identifier240 { get {
+public string Table { get {
 return table;
 } set {
 table = value;
 }}
-public string identifier241 { get {
+public string Key { get {
 return key;
 } set {
 key = value;
 }}
-public System.Collections.Generic.List<Channel.identifier243> identifier242 { get {
+public System.Collections.Generic.List<Channel.identifier243> Properties { get {
 return properties;
 } set {
 properties = value;
@@ -115,16 +115,16 @@ properties = value;
 /// The order of writes here follows the field numbers 1, 2, 3 that Deserialize switches on.
 /// </summary>
 public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-if (identifier240 != null) {
+if (Table != null) {
 writer.WriteTag(1, WireType.LengthDelimited);
-writer.WriteString(identifier240);
+writer.WriteString(Table);
 }
-if (identifier241 != null) {
+if (Key != null) {
 writer.WriteTag(2, WireType.LengthDelimited);
-writer.WriteString(identifier241);
+writer.WriteString(Key);
 }
-if (identifier242 != null && identifier242.Count > 0) {
-foreach (Channel.identifier243 item in identifier242) {
+if (Properties != null && Properties.Count > 0) {
+foreach (Channel.identifier243 item in Properties) {
 if (item != null) {
 writer.WriteTag(3, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
@@ -140,24 +140,24 @@ var fieldNumber = field;
 switch(fieldNumber) {
 case 1:
 if (wireType == WireType.LengthDelimited) {
-identifier240 = reader.ReadString();
+Table = reader.ReadString();
 } else {
 throw new ProtobufException.InvalidProtobufStream(1, "Table");
 }
 break;
 case 2:
 if (wireType == WireType.LengthDelimited) {
-identifier241 = reader.ReadString();
+Key = reader.ReadString();
 } else {
 throw new ProtobufException.InvalidProtobufStream(2, "Key");
 }
 break;
 case 3:
 if (wireType == WireType.LengthDelimited) {
-if (identifier242 == null) {
-identifier242 = new System.Collections.Generic.List<Channel.identifier243>();
+if (Properties == null) {
+Properties = new System.Collections.Generic.List<Channel.identifier243>();
 }
-identifier242.Add(reader.ReadMessage<Channel.identifier243>(new Channel.identifier243()));
+Properties.Add(reader.ReadMessage<Channel.identifier243>(new Channel.identifier243()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(3, "Properties");
 }
@@ -173,14 +173,14 @@ if (cachedSizeId == sizeCacheId) {
 return cachedSize;
 }
 int size = 0;
-if (identifier240 != null) {
-size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier240);
+if (Table != null) {
+size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Table);
 }
-if (identifier241 != null) {
-size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier241);
+if (Key != null) {
+size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(Key);
 }
-if (identifier242 != null && identifier242.Count > 0) {
-foreach (Channel.identifier243 item in identifier242) {
+if (Properties != null && Properties.Count > 0) {
+foreach (Channel.identifier243 item in Properties) {
 if (item != null) {
 size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
@@ -200,26 +200,26 @@ private object cachedSizeId;
 private int cachedSize;
 private string name;
 private Channel.identifier246 propertyValue;
-public string identifier244 { get {
+public string Name { get {
 return name;
 } set {
 name = value;
 }}
-public Channel.identifier246 identifier245 { get {
+public Channel.identifier246 Value { get {
 return propertyValue;
 } set {
 propertyValue = value;
 }}
 public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-if (identifier244 != null) {
+if (Name != null) {
 writer.WriteTag(1, WireType.LengthDelimited);
-writer.WriteString(identifier244);
+writer.WriteString(Name);
 }
 // The value is a nested message, length-prefixed with the size from CalculateSize. That size must
 // therefore be computed with this same sizeCacheId before or during writing.
-if (identifier245 != null) {
+if (Value != null) {
 writer.WriteTag(2, WireType.LengthDelimited);
-writer.WriteMessage(identifier245, sizeCacheId);
+writer.WriteMessage(Value, sizeCacheId);
 }
 }
 public void Deserialize(ProtobufReader reader) {
@@ -230,14 +230,14 @@ var fieldNumber = field;
 switch(fieldNumber) {
 case 1:
 if (wireType == WireType.LengthDelimited) {
-identifier244 = reader.ReadString();
+Name = reader.ReadString();
 } else {
 throw new ProtobufException.InvalidProtobufStream(1, "Name");
 }
 break;
 case 2:
 if (wireType == WireType.LengthDelimited) {
-identifier245 = reader.ReadMessage<Channel.identifier246>(new Channel.identifier246());
+Value = reader.ReadMessage<Channel.identifier246>(new Channel.identifier246());
 } else {
 throw new ProtobufException.InvalidProtobufStream(2, "Value");
 }
@@ -253,11 +253,11 @@ if (cachedSizeId == sizeCacheId) {
 return cachedSize;
 }
 int size = 0;
-if (identifier244 != null) {
-size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier244);
+if (Name != null) {
+size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Name);
 }
-if (identifier245 != null) {
-size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(identifier245, sizeCacheId);
+if (Value != null) {
+size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(Value, sizeCacheId);
 }
 cachedSizeId = sizeCacheId;
 cachedSize = size;
@@ -284,62 +284,62 @@ private byte[] byteArrayValue;
 private long dateTimeValue;
 private System.Collections.Generic.List<Channel.identifier259> arrayProperties;
 private System.Collections.Generic.List<Channel.identifier243> objectProperties;
-public Channel.identifier269 identifier247 { get {
+public Channel.identifier269 ValueType { get {
 return valueType;
 } set {
 valueType = value;
 }}
-public string identifier248 { get {
+public string StringValue { get {
 return stringValue;
 } set {
 stringValue = value;
 }}
-public int identifier249 { get {
+public int IntValue { get {
 return intValue;
 } set {
 intValue = value;
 }}
-public uint identifier250 { get {
+public uint UIntValue { get {
 return uintValue;
 } set {
 uintValue = value;
 }}
-public long identifier251 { get {
+public long LongValue { get {
 return longValue;
 } set {
 longValue = value;
 }}
-public bool identifier252 { get {
+public bool BoolValue { get {
 return boolValue;
 } set {
 boolValue = value;
 }}
-public float identifier253 { get {
+public float FloatValue { get {
 return floatValue;
 } set {
 floatValue = value;
 }}
-public double identifier254 { get {
+public double DoubleValue { get {
 return doubleValue;
 } set {
 doubleValue = value;
 }}
-public byte[] identifier255 { get {
+public byte[] ByteArrayValue { get {
 return byteArrayValue;
 } set {
 byteArrayValue = value;
 }}
-public long identifier256 { get {
+public long DateTimeValue { get {
 return dateTimeValue;
 } set {
 dateTimeValue = value;
 }}
-public System.Collections.Generic.List<Channel.identifier259> identifier257 { get {
+public System.Collections.Generic.List<Channel.identifier259> ArrayProperties { get {
 return arrayProperties;
 } set {
 arrayProperties = value;
 }}
-public System.Collections.Generic.List<Channel.identifier243> identifier258 { get {
+public System.Collections.Generic.List<Channel.identifier243> ObjectProperties { get {
 return objectProperties;
 } set {
 objectProperties = value;
@@ -347,62 +347,62 @@ objectProperties = value;
 public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 // The Null type is the default and is not written. A decoded value with no field 1 therefore reads
 // back as Null.
-if (identifier247 != Channel.identifier269.Null) {
+if (ValueType != Channel.identifier269.Null) {
 writer.WriteTag(1, WireType.Varint);
-writer.WriteInt32((int)(identifier247));
+writer.WriteInt32((int)(ValueType));
 }
-if (identifier248 != null) {
+if (StringValue != null) {
 writer.WriteTag(2, WireType.LengthDelimited);
-writer.WriteString(identifier248);
+writer.WriteString(StringValue);
 }
-if (identifier249 != 0) {
+if (IntValue != 0) {
 writer.WriteTag(3, WireType.Varint);
-writer.WriteInt32(identifier249);
+writer.WriteInt32(IntValue);
 }
-if (identifier250 != 0) {
+if (UIntValue != 0) {
 writer.WriteTag(4, WireType.Varint);
-writer.WriteUInt32(identifier250);
+writer.WriteUInt32(UIntValue);
 }
-if (identifier251 != 0) {
+if (LongValue != 0) {
 writer.WriteTag(5, WireType.Varint);
-writer.WriteInt64(identifier251);
+writer.WriteInt64(LongValue);
 }
-if (identifier252 != false) {
+if (BoolValue != false) {
 writer.WriteTag(6, WireType.Varint);
-writer.WriteBool(identifier252);
+writer.WriteBool(BoolValue);
 }
 // The comparison uses float equality. Negative zero compares equal to 0, so it is omitted and
 // decodes as positive zero. NaN is not equal to 0, so it is always written.
-if (identifier253 != 0) {
+if (FloatValue != 0) {
 writer.WriteTag(7, WireType.Fixed32);
-writer.WriteFloat(identifier253);
+writer.WriteFloat(FloatValue);
 }
-if (identifier254 != 0) {
+if (DoubleValue != 0) {
 writer.WriteTag(8, WireType.Fixed64);
-writer.WriteDouble(identifier254);
+writer.WriteDouble(DoubleValue);
 }
-if (identifier255 != null) {
+if (ByteArrayValue != null) {
 writer.WriteTag(9, WireType.LengthDelimited);
-writer.WriteBytes(identifier255);
+writer.WriteBytes(ByteArrayValue);
 }
 // The DateTime payload is a plain int64 varint, stored the same way as Long in field 5. Only the
 // field number distinguishes the two.
-if (identifier256 != 0) {
+if (DateTimeValue != 0) {
 writer.WriteTag(10, WireType.Varint);
-writer.WriteInt64(identifier256);
+writer.WriteInt64(DateTimeValue);
 }
 // Array properties and object properties may both be present at once. Nothing here enforces that
 // only the payload matching the type is set.
-if (identifier257 != null && identifier257.Count > 0) {
-foreach (Channel.identifier259 item in identifier257) {
+if (ArrayProperties != null && ArrayProperties.Count > 0) {
+foreach (Channel.identifier259 item in ArrayProperties) {
 if (item != null) {
 writer.WriteTag(11, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
 }
 }
 }
-if (identifier258 != null && identifier258.Count > 0) {
-foreach (Channel.identifier243 item in identifier258) {
+if (ObjectProperties != null && ObjectProperties.Count > 0) {
+foreach (Channel.identifier243 item in ObjectProperties) {
 if (item != null) {
 writer.WriteTag(12, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
@@ -420,90 +420,90 @@ case 1:
 if (wireType == WireType.Varint) {
 // The int is cast straight to the enum without range checking. An unknown numeric type from the
 // wire is kept as an undefined enum value.
-identifier247 = ((Channel.identifier269)(reader.ReadInt32()));
+ValueType = ((Channel.identifier269)(reader.ReadInt32()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(1, "ValueType");
 }
 break;
 case 2:
 if (wireType == WireType.LengthDelimited) {
-identifier248 = reader.ReadString();
+StringValue = reader.ReadString();
 } else {
 throw new ProtobufException.InvalidProtobufStream(2, "String");
 }
 break;
 case 3:
 if (wireType == WireType.Varint) {
-identifier249 = reader.ReadInt32();
+IntValue = reader.ReadInt32();
 } else {
 throw new ProtobufException.InvalidProtobufStream(3, "Int");
 }
 break;
 case 4:
 if (wireType == WireType.Varint) {
-identifier250 = reader.ReadUInt32();
+UIntValue = reader.ReadUInt32();
 } else {
 throw new ProtobufException.InvalidProtobufStream(4, "UInt");
 }
 break;
 case 5:
 if (wireType == WireType.Varint) {
-identifier251 = reader.ReadInt64();
+LongValue = reader.ReadInt64();
 } else {
 throw new ProtobufException.InvalidProtobufStream(5, "Long");
 }
 break;
 case 6:
 if (wireType == WireType.Varint) {
-identifier252 = reader.ReadBool();
+BoolValue = reader.ReadBool();
 } else {
 throw new ProtobufException.InvalidProtobufStream(6, "Bool");
 }
 break;
 case 7:
 if (wireType == WireType.Fixed32) {
-identifier253 = reader.ReadFloat();
+FloatValue = reader.ReadFloat();
 } else {
 throw new ProtobufException.InvalidProtobufStream(7, "Float");
 }
 break;
 case 8:
 if (wireType == WireType.Fixed64) {
-identifier254 = reader.ReadDouble();
+DoubleValue = reader.ReadDouble();
 } else {
 throw new ProtobufException.InvalidProtobufStream(8, "Double");
 }
 break;
 case 9:
 if (wireType == WireType.LengthDelimited) {
-identifier255 = reader.ReadBytes();
+ByteArrayValue = reader.ReadBytes();
 } else {
 throw new ProtobufException.InvalidProtobufStream(9, "ByteArray");
 }
 break;
 case 10:
 if (wireType == WireType.Varint) {
-identifier256 = reader.ReadInt64();
+DateTimeValue = reader.ReadInt64();
 } else {
 throw new ProtobufException.InvalidProtobufStream(10, "DateTime");
 }
 break;
 case 11:
 if (wireType == WireType.LengthDelimited) {
-if (identifier257 == null) {
-identifier257 = new System.Collections.Generic.List<Channel.identifier259>();
+if (ArrayProperties == null) {
+ArrayProperties = new System.Collections.Generic.List<Channel.identifier259>();
 }
-identifier257.Add(reader.ReadMessage<Channel.identifier259>(new Channel.identifier259()));
+ArrayProperties.Add(reader.ReadMessage<Channel.identifier259>(new Channel.identifier259()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(11, "ArrayProperties");
 }
 break;
 case 12:
 if (wireType == WireType.LengthDelimited) {
-if (identifier258 == null) {
-identifier258 = new System.Collections.Generic.List<Channel.identifier243>();
+if (ObjectProperties == null) {
+ObjectProperties = new System.Collections.Generic.List<Channel.identifier243>();
 }
-identifier258.Add(reader.ReadMessage<Channel.identifier243>(new Channel.identifier243()));
+ObjectProperties.Add(reader.ReadMessage<Channel.identifier243>(new Channel.identifier243()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(12, "ObjectProperties");
 }
@@ -519,45 +519,45 @@ if (cachedSizeId == sizeCacheId) {
 return cachedSize;
 }
 int size = 0;
-if (identifier247 != Channel.identifier269.Null) {
-size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size((int)(identifier247));
+if (ValueType != Channel.identifier269.Null) {
+size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size((int)(ValueType));
 }
-if (identifier248 != null) {
-size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier248);
+if (StringValue != null) {
+size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(StringValue);
 }
-if (identifier249 != 0) {
-size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetInt32Size(identifier249);
+if (IntValue != 0) {
+size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetInt32Size(IntValue);
 }
-if (identifier250 != 0) {
-size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetUInt32Size(identifier250);
+if (UIntValue != 0) {
+size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetUInt32Size(UIntValue);
 }
-if (identifier251 != 0) {
-size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetInt64Size(identifier251);
+if (LongValue != 0) {
+size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetInt64Size(LongValue);
 }
-if (identifier252 != false) {
-size += ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetBoolSize(identifier252);
+if (BoolValue != false) {
+size += ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetBoolSize(BoolValue);
 }
-if (identifier253 != 0) {
-size += ProtobufSizeCalculator.GetTagSize(7) + ProtobufSizeCalculator.GetFloatSize(identifier253);
+if (FloatValue != 0) {
+size += ProtobufSizeCalculator.GetTagSize(7) + ProtobufSizeCalculator.GetFloatSize(FloatValue);
 }
-if (identifier254 != 0) {
-size += ProtobufSizeCalculator.GetTagSize(8) + ProtobufSizeCalculator.GetDoubleSize(identifier254);
+if (DoubleValue != 0) {
+size += ProtobufSizeCalculator.GetTagSize(8) + ProtobufSizeCalculator.GetDoubleSize(DoubleValue);
 }
-if (identifier255 != null) {
-size += ProtobufSizeCalculator.GetTagSize(9) + ProtobufSizeCalculator.GetBytesSize(identifier255);
+if (ByteArrayValue != null) {
+size += ProtobufSizeCalculator.GetTagSize(9) + ProtobufSizeCalculator.GetBytesSize(ByteArrayValue);
 }
-if (identifier256 != 0) {
-size += ProtobufSizeCalculator.GetTagSize(10) + ProtobufSizeCalculator.GetInt64Size(identifier256);
+if (DateTimeValue != 0) {
+size += ProtobufSizeCalculator.GetTagSize(10) + ProtobufSizeCalculator.GetInt64Size(DateTimeValue);
 }
-if (identifier257 != null && identifier257.Count > 0) {
-foreach (Channel.identifier259 item in identifier257) {
+if (ArrayProperties != null && ArrayProperties.Count > 0) {
+foreach (Channel.identifier259 item in ArrayProperties) {
 if (item != null) {
 size += ProtobufSizeCalculator.GetTagSize(11) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
 }
 }
-if (identifier258 != null && identifier258.Count > 0) {
-foreach (Channel.identifier243 item in identifier258) {
+if (ObjectProperties != null && ObjectProperties.Count > 0) {
+foreach (Channel.identifier243 item in ObjectProperties) {
 if (item != null) {
 size += ProtobufSizeCalculator.GetTagSize(12) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
@@ -577,24 +577,24 @@ private object cachedSizeId;
 private int cachedSize;
 private int index;
 private Channel.identifier246 itemValue;
-public int identifier260 { get {
+public int Index { get {
 return index;
 } set {
 index = value;
 }}
-public Channel.identifier246 identifier261 { get {
+public Channel.identifier246 Value { get {
 return itemValue;
 } set {
 itemValue = value;
 }}
 public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-if (identifier260 != 0) {
+if (Index != 0) {
 writer.WriteTag(1, WireType.Varint);
-writer.WriteInt32(identifier260);
+writer.WriteInt32(Index);
 }
-if (identifier261 != null) {
+if (Value != null) {
 writer.WriteTag(2, WireType.LengthDelimited);
-writer.WriteMessage(identifier261, sizeCacheId);
+writer.WriteMessage(Value, sizeCacheId);
 }
 }
 public void Deserialize(ProtobufReader reader) {
@@ -605,14 +605,14 @@ var fieldNumber = field;
 switch(fieldNumber) {
 case 1:
 if (wireType == WireType.Varint) {
-identifier260 = reader.ReadInt32();
+Index = reader.ReadInt32();
 } else {
 throw new ProtobufException.InvalidProtobufStream(1, "Index");
 }
 break;
 case 2:
 if (wireType == WireType.LengthDelimited) {
-identifier261 = reader.ReadMessage<Channel.identifier246>(new Channel.identifier246());
+Value = reader.ReadMessage<Channel.identifier246>(new Channel.identifier246());
 } else {
 throw new ProtobufException.InvalidProtobufStream(2, "Value");
 }
@@ -628,11 +628,11 @@ if (cachedSizeId == sizeCacheId) {
 return cachedSize;
 }
 int size = 0;
-if (identifier260 != 0) {
-size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size(identifier260);
+if (Index != 0) {
+size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size(Index);
 }
-if (identifier261 != null) {
-size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(identifier261, sizeCacheId);
+if (Value != null) {
+size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(Value, sizeCacheId);
 }
 cachedSizeId = sizeCacheId;
 cachedSize = size;
@@ -647,14 +647,14 @@ public class identifier262 : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
 private System.Collections.Generic.List<Channel.identifier264> objects;
-public System.Collections.Generic.List<Channel.identifier264> identifier263 { get {
+public System.Collections.Generic.List<Channel.identifier264> Objects { get {
 return objects;
 } set {
 objects = value;
 }}
 public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-if (identifier263 != null && identifier263.Count > 0) {
-foreach (Channel.identifier264 item in identifier263) {
+if (Objects != null && Objects.Count > 0) {
+foreach (Channel.identifier264 item in Objects) {
 if (item != null) {
 writer.WriteTag(1, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
@@ -669,10 +669,10 @@ while (reader.ReadHeader(out field, out wireType)) {
 var fieldNumber = field;
 if (fieldNumber == 1) {
 if (wireType == WireType.LengthDelimited) {
-if (identifier263 == null) {
-identifier263 = new System.Collections.Generic.List<Channel.identifier264>();
+if (Objects == null) {
+Objects = new System.Collections.Generic.List<Channel.identifier264>();
 }
-identifier263.Add(reader.ReadMessage<Channel.identifier264>(new Channel.identifier264()));
+Objects.Add(reader.ReadMessage<Channel.identifier264>(new Channel.identifier264()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(1, "Objects");
 }
@@ -686,8 +686,8 @@ if (cachedSizeId == sizeCacheId) {
 return cachedSize;
 }
 int size = 0;
-if (identifier263 != null && identifier263.Count > 0) {
-foreach (Channel.identifier264 item in identifier263) {
+if (Objects != null && Objects.Count > 0) {
+foreach (Channel.identifier264 item in Objects) {
 if (item != null) {
 size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
@@ -709,46 +709,46 @@ private string key;
 private string version;
 private System.Collections.Generic.List<Channel.identifier243> properties;
 private uint creator;
-public string identifier265 { get {
+public string Key { get {
 return key;
 } set {
 key = value;
 }}
-public string identifier266 { get {
+public string Version { get {
 return version;
 } set {
 version = value;
 }}
-public System.Collections.Generic.List<Channel.identifier243> identifier267 { get {
+public System.Collections.Generic.List<Channel.identifier243> Properties { get {
 return properties;
 } set {
 properties = value;
 }}
-public uint identifier268 { get {
+public uint Creator { get {
 return creator;
 } set {
 creator = value;
 }}
 public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-if (identifier265 != null) {
+if (Key != null) {
 writer.WriteTag(1, WireType.LengthDelimited);
-writer.WriteString(identifier265);
+writer.WriteString(Key);
 }
-if (identifier266 != null) {
+if (Version != null) {
 writer.WriteTag(2, WireType.LengthDelimited);
-writer.WriteString(identifier266);
+writer.WriteString(Version);
 }
-if (identifier267 != null && identifier267.Count > 0) {
-foreach (Channel.identifier243 item in identifier267) {
+if (Properties != null && Properties.Count > 0) {
+foreach (Channel.identifier243 item in Properties) {
 if (item != null) {
 writer.WriteTag(3, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
 }
 }
 }
-if (identifier268 != 0) {
+if (Creator != 0) {
 writer.WriteTag(4, WireType.Varint);
-writer.WriteUInt32(identifier268);
+writer.WriteUInt32(Creator);
 }
 }
 public void Deserialize(ProtobufReader reader) {
@@ -759,31 +759,31 @@ var fieldNumber = field;
 switch(fieldNumber) {
 case 1:
 if (wireType == WireType.LengthDelimited) {
-identifier265 = reader.ReadString();
+Key = reader.ReadString();
 } else {
 throw new ProtobufException.InvalidProtobufStream(1, "Key");
 }
 break;
 case 2:
 if (wireType == WireType.LengthDelimited) {
-identifier266 = reader.ReadString();
+Version = reader.ReadString();
 } else {
 throw new ProtobufException.InvalidProtobufStream(2, "Version");
 }
 break;
 case 3:
 if (wireType == WireType.LengthDelimited) {
-if (identifier267 == null) {
-identifier267 = new System.Collections.Generic.List<Channel.identifier243>();
+if (Properties == null) {
+Properties = new System.Collections.Generic.List<Channel.identifier243>();
 }
-identifier267.Add(reader.ReadMessage<Channel.identifier243>(new Channel.identifier243()));
+Properties.Add(reader.ReadMessage<Channel.identifier243>(new Channel.identifier243()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(3, "Properties");
 }
 break;
 case 4:
 if (wireType == WireType.Varint) {
-identifier268 = reader.ReadUInt32();
+Creator = reader.ReadUInt32();
 } else {
 throw new ProtobufException.InvalidProtobufStream(4, "Creator");
 }
@@ -799,21 +799,21 @@ if (cachedSizeId == sizeCacheId) {
 return cachedSize;
 }
 int size = 0;
-if (identifier265 != null) {
-size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier265);
+if (Key != null) {
+size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Key);
 }
-if (identifier266 != null) {
-size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier266);
+if (Version != null) {
+size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(Version);
 }
-if (identifier267 != null && identifier267.Count > 0) {
-foreach (Channel.identifier243 item in identifier267) {
+if (Properties != null && Properties.Count > 0) {
+foreach (Channel.identifier243 item in Properties) {
 if (item != null) {
 size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
 }
 }
-if (identifier268 != 0) {
-size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetUInt32Size(identifier268);
+if (Creator != 0) {
+size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetUInt32Size(Creator);
 }
 cachedSizeId = sizeCacheId;
 cachedSize = size;
@@ -832,8 +832,8 @@ public System.Collections.Generic.List<Channel.identifier239> Objects;
 public bool LoadExisting;
 public T Call() {
 return Convert(Channel.Call<Channel.identifier236, Channel.identifier262, PlayerIOError>(82, new Channel.identifier236 {
-identifier237 = Objects,
-identifier238 = LoadExisting
+Objects = Objects,
+LoadExisting = LoadExisting
 }));
 }
 public abstract T Convert(Channel.identifier262 output);
@@ -847,8 +847,8 @@ if (!inUse) {
 inUse = true;
 this.onSuccess = onSuccess;
 Channel.Call<Channel.identifier236, Channel.identifier262, PlayerIOError>(82, new Channel.identifier236 {
-identifier237 = Objects,
-identifier238 = LoadExisting
+Objects = Objects,
+LoadExisting = LoadExisting
 }, new Callback<Channel.identifier262>(success), onError);
 } else {
 throw new System.Exception("Caller already in use");
@@ -869,14 +869,14 @@ public partial class identifier271 : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
 private System.Collections.Generic.List<Channel.identifier264> objects;
-public System.Collections.Generic.List<Channel.identifier264> identifier272 { get {
+public System.Collections.Generic.List<Channel.identifier264> Objects { get {
 return objects;
 } set {
 objects = value;
 }}
 public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-if (identifier272 != null && identifier272.Count > 0) {
-foreach (Channel.identifier264 item in identifier272) {
+if (Objects != null && Objects.Count > 0) {
+foreach (Channel.identifier264 item in Objects) {
 if (item != null) {
 writer.WriteTag(1, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);

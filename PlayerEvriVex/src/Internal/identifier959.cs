@@ -5,7 +5,7 @@ namespace PlayerEvriVex.Internal
 	/// </summary>
 	internal class identifier959 : YahooProfile
 	{
-		public identifier959(Channel.identifier794 profile) : base(profile.identifier795)
+		public identifier959(Channel.identifier794 profile) : base(profile.UserId)
 		{
 		}
 	}

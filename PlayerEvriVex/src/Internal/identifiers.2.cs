@@ -7,15 +7,15 @@ namespace PlayerEvriVex.Internal {
         public partial class identifier139 {
             private object cachedSizeId;
             private int cachedSize;
-            public int identifier140 { get; set; }
-            public string identifier141 { get; set; }
+            public int ErrorCode { get; set; }
+            public string Message { get; set; }
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-                if (identifier140 != 0) {
-                    writer.WriteTag(1, WireType.Varint); writer.WriteInt32(identifier140);
+                if (ErrorCode != 0) {
+                    writer.WriteTag(1, WireType.Varint); writer.WriteInt32(ErrorCode);
                 }
-                if (identifier141 != null) {
-                    writer.WriteTag(2, WireType.LengthDelimited); writer.WriteString(identifier141);
+                if (Message != null) {
+                    writer.WriteTag(2, WireType.LengthDelimited); writer.WriteString(Message);
                 }
             }
         }
@@ -26,15 +26,15 @@ namespace PlayerEvriVex.Internal {
         public class identifier126 : IProtobufMessage {
             private object cachedSizeId;
             private int cachedSize;
-            public string identifier127 { get; set; }
-            public string identifier128 { get; set; }
+            public string Key { get; set; }
+            public string Value { get; set; }
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-                if (identifier127 != null) {
-                    writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(identifier127);
+                if (Key != null) {
+                    writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(Key);
                 }
-                if (identifier128 != null) {
-                    writer.WriteTag(2, WireType.LengthDelimited); writer.WriteString(identifier128);
+                if (Value != null) {
+                    writer.WriteTag(2, WireType.LengthDelimited); writer.WriteString(Value);
                 }
             }
 
@@ -44,11 +44,11 @@ namespace PlayerEvriVex.Internal {
                 while (reader.ReadHeader(out fieldNumber, out descriptor)) {
                     switch (fieldNumber) {
                         case 1:
-                            if (descriptor == WireType.LengthDelimited) identifier127 = reader.ReadString();
+                            if (descriptor == WireType.LengthDelimited) Key = reader.ReadString();
                             else throw new ProtobufException.InvalidProtobufStream(1, "Key");
                             break;
                         case 2:
-                            if (descriptor == WireType.LengthDelimited) identifier128 = reader.ReadString();
+                            if (descriptor == WireType.LengthDelimited) Value = reader.ReadString();
                             else throw new ProtobufException.InvalidProtobufStream(2, "Value");
                             break;
                         default:
@@ -61,8 +61,8 @@ namespace PlayerEvriVex.Internal {
             public int CalculateSize(object sizeCacheId) {
                 if (cachedSizeId == sizeCacheId) return cachedSize;
                 var size = 0;
-                if (identifier127 != null) size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier127);
-                if (identifier128 != null) size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier128);
+                if (Key != null) size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Key);
+                if (Value != null) size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(Value);
                 cachedSizeId = sizeCacheId;
                 cachedSize = size;
                 return size;

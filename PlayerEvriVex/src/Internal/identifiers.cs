@@ -11,7 +11,7 @@ namespace PlayerEvriVex.Internal {
                     switch (fieldNumber) {
                         case 1:
                             if (descriptor == WireType.Varint) {
-                                identifier140 = reader.ReadInt32();
+                                ErrorCode = reader.ReadInt32();
                             } else {
                                 // A known field number with the wrong wire type is treated as a
                                 // malformed message and aborts the whole read. Nothing after this
@@ -21,7 +21,7 @@ namespace PlayerEvriVex.Internal {
                             break;
                         case 2:
                             if (descriptor == WireType.LengthDelimited) {
-                                identifier141 = reader.ReadString();
+                                Message = reader.ReadString();
                             } else {
                                 throw new ProtobufException.InvalidProtobufStream(2, "Message");
                             }
@@ -48,15 +48,15 @@ namespace PlayerEvriVex.Internal {
                 // and a code of 0 read back the same. An int32 varint takes 1 to 5 bytes when
                 // non-negative, and 10 bytes when negative. For example, code 300 costs 1 tag byte
                 // plus 2 value bytes, 3 in all.
-                if (identifier140 != 0) {
-                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size(identifier140);
+                if (ErrorCode != 0) {
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size(ErrorCode);
                 }
 
                 // An empty string is still written, as a tag plus a zero length, which is 2 bytes.
                 // Only null is omitted. For example, "abc" costs 1 tag, 1 length and 3 bytes, 5 in
                 // all.
-                if (identifier141 != null) {
-                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier141);
+                if (Message != null) {
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(Message);
                 }
 
                 // The cache is filled only after the full sum is computed, so an exception above
@@ -94,7 +94,7 @@ namespace PlayerEvriVex.Internal {
 // messages rather than a dictionary. PlayerInsightSegments is passed by reference.
 return Convert(Channel.     Call    <          identifier117, identifier129, PlayerIOError >(10,
 new identifier117 {
-identifier118 = GameId,                 identifier119 = ConnectionId,                 identifier120 = UserId,                 identifier121 = Auth,                 identifier122 = PartnerId,                 identifier123 = PlayerInsightSegments,                 identifier124 = ClientAPI,                 identifier125 = DictionaryConverter.Convert(ClientInfo) })); }
+GameId = GameId,                 ConnectionId = ConnectionId,                 UserId = UserId,                 Auth = Auth,                 PartnerId = PartnerId,                 PlayerInsightSegments = PlayerInsightSegments,                 ClientAPI = ClientAPI,                 ClientInfo = DictionaryConverter.Convert(ClientInfo) })); }
            public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
 // The flag is set here and never cleared anywhere in this class. So each instance accepts exactly
 // one asynchronous call, and any later CallAsync throws, even after the first call has completed.
@@ -105,7 +105,7 @@ inUse = true;                                          this.onSuccess = onSucces
                                          // onError goes straight to the channel, so errors are not
                                          // routed through Convert. Only replies that succeed are
                                          // converted.
-                                         Channel.         Call                <identifier117, identifier129, PlayerIOError>(10, new         identifier117                {                         identifier118 = GameId,                 identifier119 = ConnectionId,                 identifier120 = UserId,                 identifier121 = Auth,                 identifier122 = PartnerId,                 identifier123 = PlayerInsightSegments,                 identifier124 = ClientAPI,                 identifier125 = DictionaryConverter.Convert(ClientInfo) }, success, onError);
+                                         Channel.         Call                <identifier117, identifier129, PlayerIOError>(10, new         identifier117                {                         GameId = GameId,                 ConnectionId = ConnectionId,                 UserId = UserId,                 Auth = Auth,                 PartnerId = PartnerId,                 PlayerInsightSegments = PlayerInsightSegments,                 ClientAPI = ClientAPI,                 ClientInfo = DictionaryConverter.Convert(ClientInfo) }, success, onError);
 }
 else { throw new System.Exception("Caller already in use"); }
 }
@@ -125,25 +125,25 @@ public class     identifier143 : IProtobufMessage {
             private object cachedSizeId;
             private int cachedSize;
 private string  gameId     ;
-public string identifier144 { get { return         gameId     ; }                   set { this.               gameId     = value; } }
+public string GameId { get { return         gameId     ; }                   set { this.               gameId     = value; } }
 
 private string  connectionId     ;
-public string identifier145 { get { return         connectionId     ; }                   set { this.               connectionId     = value; } }
+public string ConnectionId { get { return         connectionId     ; }                   set { this.               connectionId     = value; } }
 
 private System.Collections.Generic.List<                   identifier126  >               authenticationArguments     ;
-public System.Collections.Generic.List<                   identifier126  > identifier146 { get { return         authenticationArguments     ; }                   set { this.               authenticationArguments     = value; } }
+public System.Collections.Generic.List<                   identifier126  > AuthenticationArguments { get { return         authenticationArguments     ; }                   set { this.               authenticationArguments     = value; } }
 
 private System.Collections.Generic.List<string>               playerInsightSegments     ;
-public System.Collections.Generic.List<string> identifier147 { get { return         playerInsightSegments     ; }                   set { this.               playerInsightSegments     = value; } }
+public System.Collections.Generic.List<string> PlayerInsightSegments { get { return         playerInsightSegments     ; }                   set { this.               playerInsightSegments     = value; } }
 
 private string  clientAPI     ;
-public string identifier148 { get { return         clientAPI     ; }                   set { this.               clientAPI     = value; } }
+public string ClientAPI { get { return         clientAPI     ; }                   set { this.               clientAPI     = value; } }
 
 private System.Collections.Generic.List<                   identifier126  >               clientInfo     ;
-public System.Collections.Generic.List<                   identifier126  > identifier149 { get { return         clientInfo     ; }                   set { this.               clientInfo     = value; } }
+public System.Collections.Generic.List<                   identifier126  > ClientInfo { get { return         clientInfo     ; }                   set { this.               clientInfo     = value; } }
 
 private System.Collections.Generic.List<string>               playCodes     ;
-public System.Collections.Generic.List<string> identifier150 { get { return         playCodes     ; }                   set { this.               playCodes     = value; } }
+public System.Collections.Generic.List<string> PlayCodes { get { return         playCodes     ; }                   set { this.               playCodes     = value; } }
 
             /// <summary>
             /// Fields are written in ascending field number order. Nested messages reuse
@@ -151,35 +151,35 @@ public System.Collections.Generic.List<string> identifier150 { get { return     
             /// same id.
             /// </summary>
             public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-                         if (identifier144 != null) {
-                    writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(identifier144);
+                         if (GameId != null) {
+                    writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(GameId);
                 }
             
-                         if (identifier145 != null) {
-                    writer.WriteTag(2, WireType.LengthDelimited); writer.WriteString(identifier145);
+                         if (ConnectionId != null) {
+                    writer.WriteTag(2, WireType.LengthDelimited); writer.WriteString(ConnectionId);
                 }
             
                  // A null list and an empty list both write nothing, so a receiver gets null back,
                  // not an empty list.
-                 if (        identifier146 != null &&         identifier146.Count > 0) {
+                 if (        AuthenticationArguments != null &&         AuthenticationArguments.Count > 0) {
                     // Null entries are dropped silently. A list of three with one null arrives as
                     // two items.
-                    foreach (var val in         identifier146) {                         if (val != null) {                      writer.WriteTag(3, WireType.LengthDelimited);
+                    foreach (var val in         AuthenticationArguments) {                         if (val != null) {                      writer.WriteTag(3, WireType.LengthDelimited);
                         writer.WriteMessage(val, sizeCacheId);                   } } }
-                 if (        identifier147 != null &&         identifier147.Count > 0) {
+                 if (        PlayerInsightSegments != null &&         PlayerInsightSegments.Count > 0) {
                     // Each string in a repeated string field is written as its own tag and value.
                     // A list of n strings costs n tags.
-                    foreach (var val in         identifier147) {                         if (val != null) {     writer.WriteTag(4, WireType.LengthDelimited); writer.WriteString(val);
+                    foreach (var val in         PlayerInsightSegments) {                         if (val != null) {     writer.WriteTag(4, WireType.LengthDelimited); writer.WriteString(val);
                      } } }
-                         if (identifier148 != null) {
-                    writer.WriteTag(5, WireType.LengthDelimited); writer.WriteString(identifier148);
+                         if (ClientAPI != null) {
+                    writer.WriteTag(5, WireType.LengthDelimited); writer.WriteString(ClientAPI);
                 }
             
-                 if (        identifier149 != null &&         identifier149.Count > 0) {
-                    foreach (var val in         identifier149) {                         if (val != null) {                      writer.WriteTag(6, WireType.LengthDelimited);
+                 if (        ClientInfo != null &&         ClientInfo.Count > 0) {
+                    foreach (var val in         ClientInfo) {                         if (val != null) {                      writer.WriteTag(6, WireType.LengthDelimited);
                         writer.WriteMessage(val, sizeCacheId);                   } } }
-                 if (        identifier150 != null &&         identifier150.Count > 0) {
-                    foreach (var val in         identifier150) {                         if (val != null) {     writer.WriteTag(7, WireType.LengthDelimited); writer.WriteString(val);
+                 if (        PlayCodes != null &&         PlayCodes.Count > 0) {
+                    foreach (var val in         PlayCodes) {                         if (val != null) {     writer.WriteTag(7, WireType.LengthDelimited); writer.WriteString(val);
                      } } }
 }
 /// <summary>
@@ -194,14 +194,14 @@ public void Deserialize(ProtobufReader reader) {
                     switch (fieldNumber) {
                         case 1:
                             if (descriptor == WireType.LengthDelimited) {
-                                identifier144 = reader.ReadString();
+                                GameId = reader.ReadString();
                             } else {
                                 throw new ProtobufException.InvalidProtobufStream(1, "GameId");
                             }
                             break;
                         case 2:
                             if (descriptor == WireType.LengthDelimited) {
-                                identifier145 = reader.ReadString();
+                                ConnectionId = reader.ReadString();
                             } else {
                                 throw new ProtobufException.InvalidProtobufStream(2, "ConnectionId");
                             }
@@ -210,36 +210,36 @@ public void Deserialize(ProtobufReader reader) {
                             if (descriptor == WireType.LengthDelimited) {
                                 // The list is created lazily, so it stays null when the field
                                 // never appears. Readers must check for null as well as for empty.
-                                if (        identifier146 == null) { identifier146 = new System.Collections.Generic.List<                   identifier126 >(); }
-                                identifier146.Add(              reader.ReadMessage<                 identifier126 >(              new                 identifier126 ()));                            } else {
+                                if (        AuthenticationArguments == null) { AuthenticationArguments = new System.Collections.Generic.List<                   identifier126 >(); }
+                                AuthenticationArguments.Add(              reader.ReadMessage<                 identifier126 >(              new                 identifier126 ()));                            } else {
                                 throw new ProtobufException.InvalidProtobufStream(3, "AuthenticationArguments");
                             }
                             break;
                         case 4:
                             if (descriptor == WireType.LengthDelimited) {
-                                if (        identifier147 == null) { identifier147 = new System.Collections.Generic.List<string>(); }
-                                identifier147.Add(              reader.ReadString());                            } else {
+                                if (        PlayerInsightSegments == null) { PlayerInsightSegments = new System.Collections.Generic.List<string>(); }
+                                PlayerInsightSegments.Add(              reader.ReadString());                            } else {
                                 throw new ProtobufException.InvalidProtobufStream(4, "PlayerInsightSegments");
                             }
                             break;
                         case 5:
                             if (descriptor == WireType.LengthDelimited) {
-                                identifier148 = reader.ReadString();
+                                ClientAPI = reader.ReadString();
                             } else {
                                 throw new ProtobufException.InvalidProtobufStream(5, "ClientAPI");
                             }
                             break;
                         case 6:
                             if (descriptor == WireType.LengthDelimited) {
-                                if (        identifier149 == null) { identifier149 = new System.Collections.Generic.List<                   identifier126 >(); }
-                                identifier149.Add(              reader.ReadMessage<                 identifier126 >(              new                 identifier126 ()));                            } else {
+                                if (        ClientInfo == null) { ClientInfo = new System.Collections.Generic.List<                   identifier126 >(); }
+                                ClientInfo.Add(              reader.ReadMessage<                 identifier126 >(              new                 identifier126 ()));                            } else {
                                 throw new ProtobufException.InvalidProtobufStream(6, "ClientInfo");
                             }
                             break;
                         case 7:
                             if (descriptor == WireType.LengthDelimited) {
-                                if (        identifier150 == null) { identifier150 = new System.Collections.Generic.List<string>(); }
-                                identifier150.Add(              reader.ReadString());                            } else {
+                                if (        PlayCodes == null) { PlayCodes = new System.Collections.Generic.List<string>(); }
+                                PlayCodes.Add(              reader.ReadString());                            } else {
                                 throw new ProtobufException.InvalidProtobufStream(7, "PlayCodes");
                             }
                             break;
@@ -261,12 +261,12 @@ public void Deserialize(ProtobufReader reader) {
                 // Each term must match the condition in Serialize exactly. If a field is written
                 // but not counted, or counted but not written, the length prefix of any enclosing
                 // message is wrong.
-                if (identifier144 != null) { size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier144); }
+                if (GameId != null) { size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(GameId); }
 
-                if (identifier145 != null) { size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier145); }
+                if (ConnectionId != null) { size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(ConnectionId); }
 
-                if (identifier146 != null && identifier146.Count > 0) {
-                    foreach (var val in identifier146) {
+                if (AuthenticationArguments != null && AuthenticationArguments.Count > 0) {
+                    foreach (var val in AuthenticationArguments) {
                         if (val != null) {
                             // The nested size comes from the same cache id, so each argument is
                             // sized once per pass. The term includes its own length prefix as the
@@ -275,22 +275,22 @@ public void Deserialize(ProtobufReader reader) {
                         }
                     }
                 }
-                if (identifier147 != null && identifier147.Count > 0) {
-                    foreach (var val in identifier147) {
+                if (PlayerInsightSegments != null && PlayerInsightSegments.Count > 0) {
+                    foreach (var val in PlayerInsightSegments) {
                         if (val != null) { size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(val); }
                     }
                 }
-                if (identifier148 != null) { size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(identifier148); }
+                if (ClientAPI != null) { size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(ClientAPI); }
 
-                if (identifier149 != null && identifier149.Count > 0) {
-                    foreach (var val in identifier149) {
+                if (ClientInfo != null && ClientInfo.Count > 0) {
+                    foreach (var val in ClientInfo) {
                         if (val != null) {
                             size += ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetMessageSize(val, sizeCacheId);
                         }
                     }
                 }
-                if (identifier150 != null && identifier150.Count > 0) {
-                    foreach (var val in identifier150) {
+                if (PlayCodes != null && PlayCodes.Count > 0) {
+                    foreach (var val in PlayCodes) {
                         if (val != null) { size += ProtobufSizeCalculator.GetTagSize(7) + ProtobufSizeCalculator.GetStringSize(val); }
                     }
                 }
@@ -328,7 +328,7 @@ public void Deserialize(ProtobufReader reader) {
             public T Call() {
 return Convert(Channel.     Call    <          identifier143, identifier151, PlayerIOError >(13,
 new identifier143 {
-identifier144     = GameId,                 identifier145     = ConnectionId,                 identifier146     = DictionaryConverter.Convert(AuthenticationArguments),                 identifier147     = PlayerInsightSegments,                 identifier148     = ClientAPI,                 identifier149     = DictionaryConverter.Convert(ClientInfo),                 identifier150     = PlayCodes })); }
+GameId     = GameId,                 ConnectionId     = ConnectionId,                 AuthenticationArguments     = DictionaryConverter.Convert(AuthenticationArguments),                 PlayerInsightSegments     = PlayerInsightSegments,                 ClientAPI     = ClientAPI,                 ClientInfo     = DictionaryConverter.Convert(ClientInfo),                 PlayCodes     = PlayCodes })); }
            public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
 // inUse is never reset, so a second CallAsync on the same instance throws, whatever happened to
 // the first one.
@@ -337,7 +337,7 @@ inUse = true;                                          this.onSuccess = onSucces
                                          // PlayCodes and PlayerInsightSegments are placed in the
                                          // request by reference. Changing those lists before the
                                          // send completes can change what is sent.
-                                         Channel.         Call                <identifier143, identifier151, PlayerIOError>(13, new         identifier143                {                         identifier144     = GameId,                 identifier145     = ConnectionId,                 identifier146     = DictionaryConverter.Convert(AuthenticationArguments),                 identifier147     = PlayerInsightSegments,                 identifier148     = ClientAPI,                 identifier149     = DictionaryConverter.Convert(ClientInfo),                 identifier150     = PlayCodes }, success, onError);
+                                         Channel.         Call                <identifier143, identifier151, PlayerIOError>(13, new         identifier143                {                         GameId     = GameId,                 ConnectionId     = ConnectionId,                 AuthenticationArguments     = DictionaryConverter.Convert(AuthenticationArguments),                 PlayerInsightSegments     = PlayerInsightSegments,                 ClientAPI     = ClientAPI,                 ClientInfo     = DictionaryConverter.Convert(ClientInfo),                 PlayCodes     = PlayCodes }, success, onError);
 }
 else { throw new System.Exception("Caller already in use"); }
 }
@@ -360,98 +360,98 @@ if (onSuccess != null) onSuccess(converted);
             private object cachedSizeId;
             private int cachedSize;
 private string  token     ;
-public string identifier152 { get { return         token     ; }                   set { this.               token     = value; } }
+public string Token { get { return         token     ; }                   set { this.               token     = value; } }
 
 private string  userId     ;
-public string identifier153 { get { return         userId     ; }                   set { this.               userId     = value; } }
+public string UserId { get { return         userId     ; }                   set { this.               userId     = value; } }
 
 private bool  showBranding     ;
-public bool identifier154 { get { return         showBranding     ; }                   set { this.               showBranding     = value; } }
+public bool ShowBranding { get { return         showBranding     ; }                   set { this.               showBranding     = value; } }
 
 private string  gameFSRedirectMap     ;
-public string identifier155 { get { return         gameFSRedirectMap     ; }                   set { this.               gameFSRedirectMap     = value; } }
+public string GameFSRedirectMap { get { return         gameFSRedirectMap     ; }                   set { this.               gameFSRedirectMap     = value; } }
 
 private identifier136  playerInsightState     ;
-public identifier136  identifier156 { get { return         playerInsightState     ; }                   set { this.               playerInsightState     = value; } }
+public identifier136  PlayerInsightState { get { return         playerInsightState     ; }                   set { this.               playerInsightState     = value; } }
 
 private System.Collections.Generic.List<                   identifier165  >               startDialogs     ;
-public System.Collections.Generic.List<                   identifier165  > identifier157 { get { return         startDialogs     ; }                   set { this.               startDialogs     = value; } }
+public System.Collections.Generic.List<                   identifier165  > StartDialogs { get { return         startDialogs     ; }                   set { this.               startDialogs     = value; } }
 
 private bool  isSocialNetworkUser     ;
-public bool identifier158 { get { return         isSocialNetworkUser     ; }                   set { this.               isSocialNetworkUser     = value; } }
+public bool IsSocialNetworkUser { get { return         isSocialNetworkUser     ; }                   set { this.               isSocialNetworkUser     = value; } }
 
 private System.Collections.Generic.List<string>               newPlayCodes     ;
-public System.Collections.Generic.List<string> identifier159 { get { return         newPlayCodes     ; }                   set { this.               newPlayCodes     = value; } }
+public System.Collections.Generic.List<string> NewPlayCodes { get { return         newPlayCodes     ; }                   set { this.               newPlayCodes     = value; } }
 
 private string  notificationClickPayload     ;
-public string identifier160 { get { return         notificationClickPayload     ; }                   set { this.               notificationClickPayload     = value; } }
+public string NotificationClickPayload { get { return         notificationClickPayload     ; }                   set { this.               notificationClickPayload     = value; } }
 
 private bool  isInstalledByYahoo     ;
-public bool identifier161 { get { return         isInstalledByYahoo     ; }                   set { this.               isInstalledByYahoo     = value; } }
+public bool IsInstalledByYahoo { get { return         isInstalledByYahoo     ; }                   set { this.               isInstalledByYahoo     = value; } }
 
 private System.Collections.Generic.List<string>               deprecated1     ;
-public System.Collections.Generic.List<string> identifier162 { get { return         deprecated1     ; }                   set { this.               deprecated1     = value; } }
+public System.Collections.Generic.List<string> Deprecated1 { get { return         deprecated1     ; }                   set { this.               deprecated1     = value; } }
 
 private identifier168  apiSecurity     ;
-public identifier168  identifier163 { get { return         apiSecurity     ; }                   set { this.               apiSecurity     = value; } }
+public identifier168  ApiSecurity { get { return         apiSecurity     ; }                   set { this.               apiSecurity     = value; } }
 
 private System.Collections.Generic.List<string>               apiServerHosts     ;
-public System.Collections.Generic.List<string> identifier164 { get { return         apiServerHosts     ; }                   set { this.               apiServerHosts     = value; } }
+public System.Collections.Generic.List<string> ApiServerHosts { get { return         apiServerHosts     ; }                   set { this.               apiServerHosts     = value; } }
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-                         if (identifier152 != null) {
-                    writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(identifier152);
+                         if (Token != null) {
+                    writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(Token);
                 }
             
-                         if (identifier153 != null) {
-                    writer.WriteTag(2, WireType.LengthDelimited); writer.WriteString(identifier153);
+                         if (UserId != null) {
+                    writer.WriteTag(2, WireType.LengthDelimited); writer.WriteString(UserId);
                 }
             
                  // A false value is not written. Only true costs 2 bytes, 1 for the tag and 1 for
                  // the value.
-                 if (        identifier154 != false) {
-                    writer.WriteTag(3, WireType.Varint); writer.WriteBool(identifier154);
+                 if (        ShowBranding != false) {
+                    writer.WriteTag(3, WireType.Varint); writer.WriteBool(ShowBranding);
                 }
             
-                         if (identifier155 != null) {
-                    writer.WriteTag(4, WireType.LengthDelimited); writer.WriteString(identifier155);
+                         if (GameFSRedirectMap != null) {
+                    writer.WriteTag(4, WireType.LengthDelimited); writer.WriteString(GameFSRedirectMap);
                 }
             
-                         if (        identifier156 != null) {
+                         if (        PlayerInsightState != null) {
                     // The nested message goes with the same cache id. A null instance is omitted,
                     // and the reader then leaves the property null.
-                    writer.WriteTag(5, WireType.LengthDelimited); writer.WriteMessage(        identifier156, sizeCacheId);
+                    writer.WriteTag(5, WireType.LengthDelimited); writer.WriteMessage(        PlayerInsightState, sizeCacheId);
                 }
             
-                 if (        identifier157 != null &&         identifier157.Count > 0) {
-                    foreach (var val in         identifier157) {                         if (val != null) {                      writer.WriteTag(6, WireType.LengthDelimited);
+                 if (        StartDialogs != null &&         StartDialogs.Count > 0) {
+                    foreach (var val in         StartDialogs) {                         if (val != null) {                      writer.WriteTag(6, WireType.LengthDelimited);
                         writer.WriteMessage(val, sizeCacheId);                   } } }
-                 if (        identifier158 != false) {
-                    writer.WriteTag(7, WireType.Varint); writer.WriteBool(identifier158);
+                 if (        IsSocialNetworkUser != false) {
+                    writer.WriteTag(7, WireType.Varint); writer.WriteBool(IsSocialNetworkUser);
                 }
             
-                 if (        identifier159 != null &&         identifier159.Count > 0) {
-                    foreach (var val in         identifier159) {                         if (val != null) {     writer.WriteTag(8, WireType.LengthDelimited); writer.WriteString(val);
+                 if (        NewPlayCodes != null &&         NewPlayCodes.Count > 0) {
+                    foreach (var val in         NewPlayCodes) {                         if (val != null) {     writer.WriteTag(8, WireType.LengthDelimited); writer.WriteString(val);
                      } } }
-                         if (identifier160 != null) {
-                    writer.WriteTag(9, WireType.LengthDelimited); writer.WriteString(identifier160);
+                         if (NotificationClickPayload != null) {
+                    writer.WriteTag(9, WireType.LengthDelimited); writer.WriteString(NotificationClickPayload);
                 }
             
-                 if (        identifier161 != false) {
-                    writer.WriteTag(10, WireType.Varint); writer.WriteBool(identifier161);
+                 if (        IsInstalledByYahoo != false) {
+                    writer.WriteTag(10, WireType.Varint); writer.WriteBool(IsInstalledByYahoo);
                 }
             
-                 if (        identifier162 != null &&         identifier162.Count > 0) {
-                    foreach (var val in         identifier162) {                         if (val != null) {     writer.WriteTag(11, WireType.LengthDelimited); writer.WriteString(val);
+                 if (        Deprecated1 != null &&         Deprecated1.Count > 0) {
+                    foreach (var val in         Deprecated1) {                         if (val != null) {     writer.WriteTag(11, WireType.LengthDelimited); writer.WriteString(val);
                      } } }
                  // The enum is written as its int value. A value of 0 is omitted, so whatever 0
                  // means is the default after a round trip.
-                 if (        identifier163 != 0) {
-                    writer.WriteTag(12, WireType.Varint); writer.WriteInt32((int)identifier163);
+                 if (        ApiSecurity != 0) {
+                    writer.WriteTag(12, WireType.Varint); writer.WriteInt32((int)ApiSecurity);
                 }
             
-                 if (        identifier164 != null &&         identifier164.Count > 0) {
-                    foreach (var val in         identifier164) {                         if (val != null) {     writer.WriteTag(13, WireType.LengthDelimited); writer.WriteString(val);
+                 if (        ApiServerHosts != null &&         ApiServerHosts.Count > 0) {
+                    foreach (var val in         ApiServerHosts) {                         if (val != null) {     writer.WriteTag(13, WireType.LengthDelimited); writer.WriteString(val);
                      } } }
 }
 public void Deserialize(ProtobufReader reader) {
@@ -462,28 +462,28 @@ public void Deserialize(ProtobufReader reader) {
                     switch (fieldNumber) {
                         case 1:
                             if (descriptor == WireType.LengthDelimited) {
-                                identifier152 = reader.ReadString();
+                                Token = reader.ReadString();
                             } else {
                                 throw new ProtobufException.InvalidProtobufStream(1, "Token");
                             }
                             break;
                         case 2:
                             if (descriptor == WireType.LengthDelimited) {
-                                identifier153 = reader.ReadString();
+                                UserId = reader.ReadString();
                             } else {
                                 throw new ProtobufException.InvalidProtobufStream(2, "UserId");
                             }
                             break;
                         case 3:
                             if (descriptor == WireType.Varint) {
-                                identifier154 = reader.ReadBool();
+                                ShowBranding = reader.ReadBool();
                             } else {
                                 throw new ProtobufException.InvalidProtobufStream(3, "ShowBranding");
                             }
                             break;
                         case 4:
                             if (descriptor == WireType.LengthDelimited) {
-                                identifier155 = reader.ReadString();
+                                GameFSRedirectMap = reader.ReadString();
                             } else {
                                 throw new ProtobufException.InvalidProtobufStream(4, "GameFSRedirectMap");
                             }
@@ -493,51 +493,51 @@ public void Deserialize(ProtobufReader reader) {
                                 // Each occurrence replaces the previous nested instance rather
                                 // than merging into it, because every read starts from a new
                                 // identifier136.
-                                identifier156 = reader.ReadMessage<                 identifier136 >(              new                 identifier136 ());                            } else {
+                                PlayerInsightState = reader.ReadMessage<                 identifier136 >(              new                 identifier136 ());                            } else {
                                 throw new ProtobufException.InvalidProtobufStream(5, "PlayerInsightState");
                             }
                             break;
                         case 6:
                             if (descriptor == WireType.LengthDelimited) {
-                                if (        identifier157 == null) { identifier157 = new System.Collections.Generic.List<                   identifier165 >(); }
+                                if (        StartDialogs == null) { StartDialogs = new System.Collections.Generic.List<                   identifier165 >(); }
                                 // Each occurrence of field 6 is one complete nested message,
                                 // appended in the order received.
-                                identifier157.Add(              reader.ReadMessage<                 identifier165 >(              new                 identifier165 ()));                            } else {
+                                StartDialogs.Add(              reader.ReadMessage<                 identifier165 >(              new                 identifier165 ()));                            } else {
                                 throw new ProtobufException.InvalidProtobufStream(6, "StartDialogs");
                             }
                             break;
                         case 7:
                             if (descriptor == WireType.Varint) {
-                                identifier158 = reader.ReadBool();
+                                IsSocialNetworkUser = reader.ReadBool();
                             } else {
                                 throw new ProtobufException.InvalidProtobufStream(7, "IsSocialNetworkUser");
                             }
                             break;
                         case 8:
                             if (descriptor == WireType.LengthDelimited) {
-                                if (        identifier159 == null) { identifier159 = new System.Collections.Generic.List<string>(); }
-                                identifier159.Add(              reader.ReadString());                            } else {
+                                if (        NewPlayCodes == null) { NewPlayCodes = new System.Collections.Generic.List<string>(); }
+                                NewPlayCodes.Add(              reader.ReadString());                            } else {
                                 throw new ProtobufException.InvalidProtobufStream(8, "NewPlayCodes");
                             }
                             break;
                         case 9:
                             if (descriptor == WireType.LengthDelimited) {
-                                identifier160 = reader.ReadString();
+                                NotificationClickPayload = reader.ReadString();
                             } else {
                                 throw new ProtobufException.InvalidProtobufStream(9, "NotificationClickPayload");
                             }
                             break;
                         case 10:
                             if (descriptor == WireType.Varint) {
-                                identifier161 = reader.ReadBool();
+                                IsInstalledByYahoo = reader.ReadBool();
                             } else {
                                 throw new ProtobufException.InvalidProtobufStream(10, "IsInstalledByYahoo");
                             }
                             break;
                         case 11:
                             if (descriptor == WireType.LengthDelimited) {
-                                if (        identifier162 == null) { identifier162 = new System.Collections.Generic.List<string>(); }
-                                identifier162.Add(              reader.ReadString());                            } else {
+                                if (        Deprecated1 == null) { Deprecated1 = new System.Collections.Generic.List<string>(); }
+                                Deprecated1.Add(              reader.ReadString());                            } else {
                                 throw new ProtobufException.InvalidProtobufStream(11, "Deprecated1");
                             }
                             break;
@@ -545,15 +545,15 @@ public void Deserialize(ProtobufReader reader) {
                             if (descriptor == WireType.Varint) {
                                 // The int is cast to the enum without a range check. Values this
                                 // build does not know are kept as raw numbers instead of failing.
-                                identifier163 = (identifier168)reader.ReadInt32();
+                                ApiSecurity = (identifier168)reader.ReadInt32();
                             } else {
                                 throw new ProtobufException.InvalidProtobufStream(12, "ApiSecurity");
                             }
                             break;
                         case 13:
                             if (descriptor == WireType.LengthDelimited) {
-                                if (        identifier164 == null) { identifier164 = new System.Collections.Generic.List<string>(); }
-                                identifier164.Add(              reader.ReadString());                            } else {
+                                if (        ApiServerHosts == null) { ApiServerHosts = new System.Collections.Generic.List<string>(); }
+                                ApiServerHosts.Add(              reader.ReadString());                            } else {
                                 throw new ProtobufException.InvalidProtobufStream(13, "ApiServerHosts");
                             }
                             break;
@@ -572,47 +572,47 @@ public void Deserialize(ProtobufReader reader) {
 
                 var size = 0;
 
-                if (identifier152 != null) { size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier152); }
+                if (Token != null) { size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Token); }
 
-                if (identifier153 != null) { size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(identifier153); }
+                if (UserId != null) { size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(UserId); }
 
                 // The bool size applies only when the value is true, matching the false check in
                 // Serialize.
-                if (identifier154 != false) { size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetBoolSize(identifier154); }
+                if (ShowBranding != false) { size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetBoolSize(ShowBranding); }
 
-                if (identifier155 != null) { size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(identifier155); }
+                if (GameFSRedirectMap != null) { size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(GameFSRedirectMap); }
 
-                if (identifier156 != null) { size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetMessageSize(identifier156, sizeCacheId); }
+                if (PlayerInsightState != null) { size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetMessageSize(PlayerInsightState, sizeCacheId); }
 
-                if (identifier157 != null && identifier157.Count > 0) {
-                    foreach (var val in identifier157) {
+                if (StartDialogs != null && StartDialogs.Count > 0) {
+                    foreach (var val in StartDialogs) {
                         if (val != null) {
                             size += ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetMessageSize(val, sizeCacheId);
                         }
                     }
                 }
-                if (identifier158 != false) { size += ProtobufSizeCalculator.GetTagSize(7) + ProtobufSizeCalculator.GetBoolSize(identifier158); }
+                if (IsSocialNetworkUser != false) { size += ProtobufSizeCalculator.GetTagSize(7) + ProtobufSizeCalculator.GetBoolSize(IsSocialNetworkUser); }
 
-                if (identifier159 != null && identifier159.Count > 0) {
-                    foreach (var val in identifier159) {
+                if (NewPlayCodes != null && NewPlayCodes.Count > 0) {
+                    foreach (var val in NewPlayCodes) {
                         if (val != null) { size += ProtobufSizeCalculator.GetTagSize(8) + ProtobufSizeCalculator.GetStringSize(val); }
                     }
                 }
-                if (identifier160 != null) { size += ProtobufSizeCalculator.GetTagSize(9) + ProtobufSizeCalculator.GetStringSize(identifier160); }
+                if (NotificationClickPayload != null) { size += ProtobufSizeCalculator.GetTagSize(9) + ProtobufSizeCalculator.GetStringSize(NotificationClickPayload); }
 
-                if (identifier161 != false) { size += ProtobufSizeCalculator.GetTagSize(10) + ProtobufSizeCalculator.GetBoolSize(identifier161); }
+                if (IsInstalledByYahoo != false) { size += ProtobufSizeCalculator.GetTagSize(10) + ProtobufSizeCalculator.GetBoolSize(IsInstalledByYahoo); }
 
-                if (identifier162 != null && identifier162.Count > 0) {
-                    foreach (var val in identifier162) {
+                if (Deprecated1 != null && Deprecated1.Count > 0) {
+                    foreach (var val in Deprecated1) {
                         if (val != null) { size += ProtobufSizeCalculator.GetTagSize(11) + ProtobufSizeCalculator.GetStringSize(val); }
                     }
                 }
                 // The cast must match the one in Serialize, so that size and bytes agree for
                 // negative enum values, which take 10 bytes.
-                if (identifier163 != 0) { size += ProtobufSizeCalculator.GetTagSize(12) + ProtobufSizeCalculator.GetInt32Size((int)identifier163); }
+                if (ApiSecurity != 0) { size += ProtobufSizeCalculator.GetTagSize(12) + ProtobufSizeCalculator.GetInt32Size((int)ApiSecurity); }
 
-                if (identifier164 != null && identifier164.Count > 0) {
-                    foreach (var val in identifier164) {
+                if (ApiServerHosts != null && ApiServerHosts.Count > 0) {
+                    foreach (var val in ApiServerHosts) {
                         if (val != null) { size += ProtobufSizeCalculator.GetTagSize(13) + ProtobufSizeCalculator.GetStringSize(val); }
                     }
                 }
@@ -631,20 +631,20 @@ public void Deserialize(ProtobufReader reader) {
             private object cachedSizeId;
             private int cachedSize;
 private string  name     ;
-public string identifier166 { get { return         name     ; }                   set { this.               name     = value; } }
+public string Name { get { return         name     ; }                   set { this.               name     = value; } }
 
 private System.Collections.Generic.List<                   identifier126  >               arguments     ;
-public System.Collections.Generic.List<                   identifier126  > identifier167 { get { return         arguments     ; }                   set { this.               arguments     = value; } }
+public System.Collections.Generic.List<                   identifier126  > Arguments { get { return         arguments     ; }                   set { this.               arguments     = value; } }
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId) {
-                         if (identifier166 != null) {
-                    writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(identifier166);
+                         if (Name != null) {
+                    writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(Name);
                 }
             
                  // Empty and null argument lists both vanish on the wire. Null entries are
                  // skipped, the same way as in the other repeated fields.
-                 if (        identifier167 != null &&         identifier167.Count > 0) {
-                    foreach (var val in         identifier167) {                         if (val != null) {                      writer.WriteTag(2, WireType.LengthDelimited);
+                 if (        Arguments != null &&         Arguments.Count > 0) {
+                    foreach (var val in         Arguments) {                         if (val != null) {                      writer.WriteTag(2, WireType.LengthDelimited);
                         writer.WriteMessage(val, sizeCacheId);                   } } }
 }
 public void Deserialize(ProtobufReader reader) {
@@ -655,7 +655,7 @@ public void Deserialize(ProtobufReader reader) {
                     switch (fieldNumber) {
                         case 1:
                             if (descriptor == WireType.LengthDelimited) {
-                                identifier166 = reader.ReadString();
+                                Name = reader.ReadString();
                             } else {
                                 throw new ProtobufException.InvalidProtobufStream(1, "Name");
                             }
@@ -664,8 +664,8 @@ public void Deserialize(ProtobufReader reader) {
                             if (descriptor == WireType.LengthDelimited) {
                                 // The list stays null until the first argument arrives. A message
                                 // with a name and no arguments reads back with a null list.
-                                if (        identifier167 == null) { identifier167 = new System.Collections.Generic.List<                   identifier126 >(); }
-                                identifier167.Add(              reader.ReadMessage<                 identifier126 >(              new                 identifier126 ()));                            } else {
+                                if (        Arguments == null) { Arguments = new System.Collections.Generic.List<                   identifier126 >(); }
+                                Arguments.Add(              reader.ReadMessage<                 identifier126 >(              new                 identifier126 ()));                            } else {
                                 throw new ProtobufException.InvalidProtobufStream(2, "Arguments");
                             }
                             break;
@@ -683,10 +683,10 @@ public void Deserialize(ProtobufReader reader) {
 
                 var size = 0;
 
-                if (identifier166 != null) { size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(identifier166); }
+                if (Name != null) { size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Name); }
 
-                if (identifier167 != null && identifier167.Count > 0) {
-                    foreach (var val in identifier167) {
+                if (Arguments != null && Arguments.Count > 0) {
+                    foreach (var val in Arguments) {
                         if (val != null) {
                             size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(val, sizeCacheId);
                         }
