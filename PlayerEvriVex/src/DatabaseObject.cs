@@ -348,7 +348,7 @@ namespace PlayerEvriVex.Internal {
 		/// The property list is used twice: once to build the core, then again as the core's
 		/// ServerState, so the loaded state is recorded against the same list.
 		/// </summary>
-		public identifier916(PlayerEvriVex.BigDB owner, string table, string key, string version, List<Channel.identifier243> properties, bool createIfMissingSave) : base(owner, table, key, version, new DatabaseObjectCore(properties), createIfMissingSave) {
+		public identifier916(PlayerEvriVex.BigDB owner, string table, string key, string version, List<Channel.ObjectProperty> properties, bool createIfMissingSave) : base(owner, table, key, version, new DatabaseObjectCore(properties), createIfMissingSave) {
 			IDatabaseObject<string>.GetCore(this).ServerState = properties;
 		}
 		/// <summary>

@@ -44,9 +44,9 @@ namespace PlayerEvriVex
 			}.CallAsync(successCallback, errorCallback);
 		}
 
-		class AuthenticateCall : Channel.identifier169<Client>
+		class AuthenticateCall : Channel.AuthenticateCaller<Client>
 		{
-			public override Client Convert(Channel.identifier151 output)
+			public override Client Convert(Channel.AuthenticateOutput output)
 			{
 				return new Client(Channel, output.UserId);
 			}

@@ -27,9 +27,9 @@ namespace PlayerEvriVex
 			}.CallAsync(successCallback, errorCallback);
 		}
 
-		class SimpleConnectCall : Channel.identifier596<Client>
+		class SimpleConnectCall : Channel.SimpleConnectCaller<Client>
 		{
-			public override Client Convert(Channel.identifier589 output)
+			public override Client Convert(Channel.SimpleConnectOutput output)
 			{
 				return new Client(Channel, output.UserId);
 			}

@@ -30,8 +30,8 @@ namespace PlayerEvriVex.Internal {
 				Owner = this,
 				Table = table,
 				Properties = mprops,
-				Objects = new List<Channel.identifier239>(1) {
-					new Channel.identifier239 {
+				Objects = new List<Channel.NewBigDBObject>(1) {
+					new Channel.NewBigDBObject {
 						Table = table,
 						Key = key,
 						Properties = mprops
@@ -40,12 +40,12 @@ namespace PlayerEvriVex.Internal {
 			};
 		}
 
-		public class CreateObjectMessage : Channel.identifier270<DatabaseObject> {
+		public class CreateObjectMessage : Channel.CreateObjectsCaller<DatabaseObject> {
 			public PlayerEvriVex.BigDB Owner;
 			public string Table;
-			public List<Channel.identifier243> Properties;
+			public List<Channel.ObjectProperty> Properties;
 
-			public override DatabaseObject Convert(Channel.identifier262 output) {
+			public override DatabaseObject Convert(Channel.CreateObjectsOutput output) {
 				// The new object takes the properties that were sent as its known server state, so
 				// its first save sends only later changes.
 				return new identifier916(Owner, Table, output.Objects[0].Key, output.Objects[0].Version, Properties, false);
@@ -61,10 +61,10 @@ namespace PlayerEvriVex.Internal {
 			}.CallAsync(successCallback, errorCallback);
 		}
 
-		public class LoadMyPlayerObjectMessage : Channel.identifier324<DatabaseObject> {
+		public class LoadMyPlayerObjectMessage : Channel.LoadMyPlayerObjectCaller<DatabaseObject> {
 			public PlayerEvriVex.BigDB Owner;
 
-			public override DatabaseObject Convert(Channel.identifier322 output) {
+			public override DatabaseObject Convert(Channel.LoadMyPlayerObjectOutput output) {
 				// The player object is always read from the PlayerObjects table.
 				return new identifier916(Owner, "PlayerObjects", output.PlayerObject.Key, output.PlayerObject.Version, output.PlayerObject.Properties, true);
 			}
@@ -141,15 +141,15 @@ namespace PlayerEvriVex.Internal {
 				Channel = connection,
 				LoadExisting = true,
 				Table = table,
-				Objects = CollectionUtil.ConvertAll(keys, k => new Channel.identifier239 { Key = k, Table = table })
+				Objects = CollectionUtil.ConvertAll(keys, k => new Channel.NewBigDBObject { Key = k, Table = table })
 			};
 		}
 
-		private class LoadKeysOrCreateMessage : Channel.identifier270<DatabaseObject[]> {
+		private class LoadKeysOrCreateMessage : Channel.CreateObjectsCaller<DatabaseObject[]> {
 			public PlayerEvriVex.BigDB Owner;
 			public string Table;
 
-			public override DatabaseObject[] Convert(Channel.identifier262 output) {
+			public override DatabaseObject[] Convert(Channel.CreateObjectsOutput output) {
 				// A missing object list from the server becomes an empty array, not null.
 				if (output.Objects == null) {
 					return new DatabaseObject[0];
@@ -199,10 +199,10 @@ namespace PlayerEvriVex.Internal {
 			}.CallAsync(successCallback, errorCallback);
 		}
 
-		public class LoadRangeMessage : Channel.identifier313<DatabaseObject[]>{
+		public class LoadRangeMessage : Channel.LoadIndexRangeCaller<DatabaseObject[]>{
 			public PlayerEvriVex.BigDB Owner;
 
-			public override DatabaseObject[] Convert(Channel.identifier311 output) {
+			public override DatabaseObject[] Convert(Channel.LoadIndexRangeOutput output) {
 				return CollectionUtil.ConvertToArray(output.Objects, o => new identifier916(Owner, Table, o.Key, o.Version, o.Properties, false));
 			}
 		}
@@ -397,8 +397,8 @@ namespace PlayerEvriVex.Internal {
 				var hasChanged = new bool[TargetState.Count];
 				for (int i = 0; i != TargetState.Count; ++i) {
 					object oldState = getCore(Objects[i]).ServerState;
-					var changes = (oldState is List<Channel.identifier243>) && !TargetState[i].FullOverwrite ?
-						BigDB.getChanges((List<Channel.identifier243>)oldState, TargetState[i].Changes)
+					var changes = (oldState is List<Channel.ObjectProperty>) && !TargetState[i].FullOverwrite ?
+						BigDB.getChanges((List<Channel.ObjectProperty>)oldState, TargetState[i].Changes)
 						: TargetState[i].Changes;
 					// An overwrite is sent even with zero properties, since it must still clear
 					// the stored object.
@@ -418,7 +418,7 @@ namespace PlayerEvriVex.Internal {
 					// newVersions is indexed only over the objects actually sent, so the separate
 					// index counter skips unchanged objects. With three objects where only the
 					// first and third changed, they get newVersions[0] and newVersions[1].
-					Owner.connection.SaveObjectChanges(Channel.identifier291.LockAll, changesToSave, CreateIfMissing, newVersions => {
+					Owner.connection.SaveObjectChanges(Channel.LockType.LockAll, changesToSave, CreateIfMissing, newVersions => {
 						int index = 0;
 						for (int i = 0; i != Objects.Count; ++i) {
 							if (hasChanged[i]) {
@@ -451,7 +451,7 @@ namespace PlayerEvriVex.Internal {
 
 		#region DeleteRange
 		public override void DeleteRange(string table, string index, object[] indexPath, object start, object stop, Callback successCallback, Callback<PlayerIOError> errorCallback) {
-			new Channel.identifier320 {
+			new Channel.DeleteIndexRangeCaller {
 				Channel = connection, Table = table, Index = index,
 				StartIndexValue = makeRange(indexPath, start),
 				StopIndexValue = makeRange(indexPath, stop)
@@ -465,7 +465,7 @@ namespace PlayerEvriVex.Internal {
 		/// 5} and tail 7 it gives {"a", 5, 7}; a null tail gives just the path, which leaves that
 		/// end of the range open at the last level.
 		/// </summary>
-		private List<Channel.identifier246> makeRange(object[] indexPath, object tail) {
+		private List<Channel.ValueObject> makeRange(object[] indexPath, object tail) {
             var values = new object[(indexPath == null ? 0 : indexPath.Length) + (tail == null ? 0 : 1)];
             if (indexPath != null) {
                 Array.Copy(indexPath, values, indexPath.Length);
@@ -480,17 +480,17 @@ namespace PlayerEvriVex.Internal {
 		/// Only the listed CLR types are accepted; a null value throws on GetType, and any other
 		/// type throws a PlayerIOError.
 		/// </summary>
-		private List<Channel.identifier246> convertIndexValue(params object[] values) {
+		private List<Channel.ValueObject> convertIndexValue(params object[] values) {
 			return CollectionUtil.ConvertAll(values, value => {
 				Type t = value.GetType();
-				if (t == typeof(string)) return new Channel.identifier246 { ValueType = Channel.identifier269.String, StringValue = (string)value };
-				else if (t == typeof(int)) return new Channel.identifier246 { ValueType = Channel.identifier269.Int, IntValue = (int)value };
-				else if (t == typeof(uint)) return new Channel.identifier246 { ValueType = Channel.identifier269.UInt, UIntValue = (uint)value };
-				else if (t == typeof(long)) return new Channel.identifier246 { ValueType = Channel.identifier269.Long, LongValue = (long)value };
-				else if (t == typeof(float)) return new Channel.identifier246 { ValueType = Channel.identifier269.Float, FloatValue = (float)value };
-				else if (t == typeof(bool)) return new Channel.identifier246 { ValueType = Channel.identifier269.Bool, BoolValue = (bool)value };
-				else if (t == typeof(double)) return new Channel.identifier246 { ValueType = Channel.identifier269.Double, DoubleValue = (double)value };
-				else if (t == typeof(DateTime)) return new Channel.identifier246 { ValueType = Channel.identifier269.DateTime, DateTimeValue = (long)((DateTime)value - new DateTime(1970, 1, 1)).TotalMilliseconds };
+				if (t == typeof(string)) return new Channel.ValueObject { ValueType = Channel.ValueType.String, StringValue = (string)value };
+				else if (t == typeof(int)) return new Channel.ValueObject { ValueType = Channel.ValueType.Int, IntValue = (int)value };
+				else if (t == typeof(uint)) return new Channel.ValueObject { ValueType = Channel.ValueType.UInt, UIntValue = (uint)value };
+				else if (t == typeof(long)) return new Channel.ValueObject { ValueType = Channel.ValueType.Long, LongValue = (long)value };
+				else if (t == typeof(float)) return new Channel.ValueObject { ValueType = Channel.ValueType.Float, FloatValue = (float)value };
+				else if (t == typeof(bool)) return new Channel.ValueObject { ValueType = Channel.ValueType.Bool, BoolValue = (bool)value };
+				else if (t == typeof(double)) return new Channel.ValueObject { ValueType = Channel.ValueType.Double, DoubleValue = (double)value };
+				else if (t == typeof(DateTime)) return new Channel.ValueObject { ValueType = Channel.ValueType.DateTime, DateTimeValue = (long)((DateTime)value - new DateTime(1970, 1, 1)).TotalMilliseconds };
 				else throw new PlayerIOError(ErrorCode.InternalError, "You cannot use the type " + t.Name + " in an index value");
 			});
 		}
@@ -511,17 +511,17 @@ namespace PlayerEvriVex.Internal {
 			return IDatabaseObject<int>.GetCore(arr);
 		}
 
-		internal static List<Channel.identifier243> GetProperties(BuyItemInfo item) { return getAllProperties(IDatabaseObject<string>.GetCore(item)); }
+		internal static List<Channel.ObjectProperty> GetProperties(BuyItemInfo item) { return getAllProperties(IDatabaseObject<string>.GetCore(item)); }
 
 		/// <summary>
 		/// Computes the property-level diff from current to target. New or retyped properties are
 		/// sent whole, nested objects and arrays are diffed recursively, equal scalars are omitted,
 		/// and properties missing from target are sent with a null value to mark them for removal.
 		/// </summary>
-		private static List<Channel.identifier243> getChanges(List<Channel.identifier243> current, List<Channel.identifier243> target) {
-			var changesPublic = new List<Channel.identifier243>();
+		private static List<Channel.ObjectProperty> getChanges(List<Channel.ObjectProperty> current, List<Channel.ObjectProperty> target) {
+			var changesPublic = new List<Channel.ObjectProperty>();
 			foreach (var prop in target) {
-				Channel.identifier246 curProp = null;
+				Channel.ValueObject curProp = null;
 				if (current != null) {
 					foreach (var cur2 in current) {
                         if (cur2.Name == prop.Name) {
@@ -538,39 +538,39 @@ namespace PlayerEvriVex.Internal {
 				}
 
 				switch (prop.Value.ValueType) {
-					case Channel.identifier269.Obj: {
+					case Channel.ValueType.Obj: {
 						// The checks on curProp here always pass, since the null and type mismatch
 						// cases already continued above.
-						var innerChanges = curProp != null && curProp.ValueType == Channel.identifier269.Obj ? getChanges(curProp.ObjectProperties, prop.Value.ObjectProperties) : prop.Value.ObjectProperties;
-						changesPublic.Add(new Channel.identifier243 {
+						var innerChanges = curProp != null && curProp.ValueType == Channel.ValueType.Obj ? getChanges(curProp.ObjectProperties, prop.Value.ObjectProperties) : prop.Value.ObjectProperties;
+						changesPublic.Add(new Channel.ObjectProperty {
 							Name = prop.Name,
-							Value = new Channel.identifier246 {
-								ValueType = Channel.identifier269.Obj,
+							Value = new Channel.ValueObject {
+								ValueType = Channel.ValueType.Obj,
 								ObjectProperties = innerChanges
 							}
 						});
 						break;
 					}
-					case Channel.identifier269.Array: {
-						var innerChanges = curProp != null && curProp.ValueType == Channel.identifier269.Array ? getChanges(curProp.ArrayProperties, prop.Value.ArrayProperties) : prop.Value.ArrayProperties;
-						changesPublic.Add(new Channel.identifier243 {
+					case Channel.ValueType.Array: {
+						var innerChanges = curProp != null && curProp.ValueType == Channel.ValueType.Array ? getChanges(curProp.ArrayProperties, prop.Value.ArrayProperties) : prop.Value.ArrayProperties;
+						changesPublic.Add(new Channel.ObjectProperty {
 							Name = prop.Name,
-							Value = new Channel.identifier246 {
-								ValueType = Channel.identifier269.Array,
+							Value = new Channel.ValueObject {
+								ValueType = Channel.ValueType.Array,
 								ArrayProperties = innerChanges
 							}
 						});
 						break;
 					}
-					case Channel.identifier269.String: if (curProp.StringValue != prop.Value.StringValue) { changesPublic.Add(prop); } break;
-					case Channel.identifier269.Int: if (curProp.IntValue != prop.Value.IntValue) { changesPublic.Add(prop); } break;
-					case Channel.identifier269.UInt: if (curProp.UIntValue != prop.Value.UIntValue) { changesPublic.Add(prop); } break;
-					case Channel.identifier269.Long: if (curProp.LongValue != prop.Value.LongValue) { changesPublic.Add(prop); } break;
-					case Channel.identifier269.Bool: if (curProp.BoolValue != prop.Value.BoolValue) { changesPublic.Add(prop); } break;
-					case Channel.identifier269.Float: if (curProp.FloatValue != prop.Value.FloatValue) { changesPublic.Add(prop); } break;
-					case Channel.identifier269.Double: if (curProp.DoubleValue != prop.Value.DoubleValue) { changesPublic.Add(prop); } break;
-					case Channel.identifier269.ByteArray: if (!equal(curProp.ByteArrayValue, prop.Value.ByteArrayValue)) { changesPublic.Add(prop); } break;
-					case Channel.identifier269.DateTime: if (curProp.DateTimeValue != prop.Value.DateTimeValue) { changesPublic.Add(prop); } break;
+					case Channel.ValueType.String: if (curProp.StringValue != prop.Value.StringValue) { changesPublic.Add(prop); } break;
+					case Channel.ValueType.Int: if (curProp.IntValue != prop.Value.IntValue) { changesPublic.Add(prop); } break;
+					case Channel.ValueType.UInt: if (curProp.UIntValue != prop.Value.UIntValue) { changesPublic.Add(prop); } break;
+					case Channel.ValueType.Long: if (curProp.LongValue != prop.Value.LongValue) { changesPublic.Add(prop); } break;
+					case Channel.ValueType.Bool: if (curProp.BoolValue != prop.Value.BoolValue) { changesPublic.Add(prop); } break;
+					case Channel.ValueType.Float: if (curProp.FloatValue != prop.Value.FloatValue) { changesPublic.Add(prop); } break;
+					case Channel.ValueType.Double: if (curProp.DoubleValue != prop.Value.DoubleValue) { changesPublic.Add(prop); } break;
+					case Channel.ValueType.ByteArray: if (!equal(curProp.ByteArrayValue, prop.Value.ByteArrayValue)) { changesPublic.Add(prop); } break;
+					case Channel.ValueType.DateTime: if (curProp.DateTimeValue != prop.Value.DateTimeValue) { changesPublic.Add(prop); } break;
 				}
 			}
 
@@ -584,7 +584,7 @@ namespace PlayerEvriVex.Internal {
 						}
 					}
 					if (!found) {
-						changesPublic.Add(new Channel.identifier243 { Name = prop.Name, Value = null });
+						changesPublic.Add(new Channel.ObjectProperty { Name = prop.Name, Value = null });
 					}
 				}
 			}
@@ -595,10 +595,10 @@ namespace PlayerEvriVex.Internal {
 		/// <summary>
 		/// The same diff as for object properties, keyed by array index instead of name.
 		/// </summary>
-		private static List<Channel.identifier259> getChanges(List<Channel.identifier259> current, List<Channel.identifier259> target) {
-			var changesPublic = new List<Channel.identifier259>();
+		private static List<Channel.ArrayProperty> getChanges(List<Channel.ArrayProperty> current, List<Channel.ArrayProperty> target) {
+			var changesPublic = new List<Channel.ArrayProperty>();
 			foreach (var prop in target) {
-				Channel.identifier246 curProp = null;
+				Channel.ValueObject curProp = null;
 				if (current != null) {
 					foreach (var cur2 in current) {
 						if (cur2.Index == prop.Index) {
@@ -613,37 +613,37 @@ namespace PlayerEvriVex.Internal {
 				}
 
 				switch (prop.Value.ValueType) {
-					case Channel.identifier269.Obj: {
-						var innerChanges = curProp != null && curProp.ValueType == Channel.identifier269.Obj ? getChanges(curProp.ObjectProperties, prop.Value.ObjectProperties) : prop.Value.ObjectProperties;
-						changesPublic.Add(new Channel.identifier259 {
+					case Channel.ValueType.Obj: {
+						var innerChanges = curProp != null && curProp.ValueType == Channel.ValueType.Obj ? getChanges(curProp.ObjectProperties, prop.Value.ObjectProperties) : prop.Value.ObjectProperties;
+						changesPublic.Add(new Channel.ArrayProperty {
 							Index = prop.Index,
-							Value = new Channel.identifier246 {
-								ValueType = Channel.identifier269.Obj,
+							Value = new Channel.ValueObject {
+								ValueType = Channel.ValueType.Obj,
 								ObjectProperties = innerChanges
 							}
 						});
 						break;
 					}
-					case Channel.identifier269.Array: {
-						var innerChanges = curProp != null && curProp.ValueType == Channel.identifier269.Array ? getChanges(curProp.ArrayProperties, prop.Value.ArrayProperties) : prop.Value.ArrayProperties;
-						changesPublic.Add(new Channel.identifier259 {
+					case Channel.ValueType.Array: {
+						var innerChanges = curProp != null && curProp.ValueType == Channel.ValueType.Array ? getChanges(curProp.ArrayProperties, prop.Value.ArrayProperties) : prop.Value.ArrayProperties;
+						changesPublic.Add(new Channel.ArrayProperty {
 							Index = prop.Index,
-							Value = new Channel.identifier246 {
-								ValueType = Channel.identifier269.Array,
+							Value = new Channel.ValueObject {
+								ValueType = Channel.ValueType.Array,
 								ArrayProperties = innerChanges
 							}
 						});
 						break;
 					}
-                    case Channel.identifier269.String: if (curProp.StringValue != prop.Value.StringValue) { changesPublic.Add(prop); } break;
-                    case Channel.identifier269.Int: if (curProp.IntValue != prop.Value.IntValue) { changesPublic.Add(prop); } break;
-                    case Channel.identifier269.UInt: if (curProp.UIntValue != prop.Value.UIntValue) { changesPublic.Add(prop); } break;
-                    case Channel.identifier269.Long: if (curProp.LongValue != prop.Value.LongValue) { changesPublic.Add(prop); } break;
-                    case Channel.identifier269.Bool: if (curProp.BoolValue != prop.Value.BoolValue) { changesPublic.Add(prop); } break;
-                    case Channel.identifier269.Float: if (curProp.FloatValue != prop.Value.FloatValue) { changesPublic.Add(prop); } break;
-                    case Channel.identifier269.Double: if (curProp.DoubleValue != prop.Value.DoubleValue) { changesPublic.Add(prop); } break;
-                    case Channel.identifier269.ByteArray: if (!equal(curProp.ByteArrayValue, prop.Value.ByteArrayValue)) { changesPublic.Add(prop); } break;
-					case Channel.identifier269.DateTime: if (curProp.DateTimeValue != prop.Value.DateTimeValue) { changesPublic.Add(prop); } break;
+                    case Channel.ValueType.String: if (curProp.StringValue != prop.Value.StringValue) { changesPublic.Add(prop); } break;
+                    case Channel.ValueType.Int: if (curProp.IntValue != prop.Value.IntValue) { changesPublic.Add(prop); } break;
+                    case Channel.ValueType.UInt: if (curProp.UIntValue != prop.Value.UIntValue) { changesPublic.Add(prop); } break;
+                    case Channel.ValueType.Long: if (curProp.LongValue != prop.Value.LongValue) { changesPublic.Add(prop); } break;
+                    case Channel.ValueType.Bool: if (curProp.BoolValue != prop.Value.BoolValue) { changesPublic.Add(prop); } break;
+                    case Channel.ValueType.Float: if (curProp.FloatValue != prop.Value.FloatValue) { changesPublic.Add(prop); } break;
+                    case Channel.ValueType.Double: if (curProp.DoubleValue != prop.Value.DoubleValue) { changesPublic.Add(prop); } break;
+                    case Channel.ValueType.ByteArray: if (!equal(curProp.ByteArrayValue, prop.Value.ByteArrayValue)) { changesPublic.Add(prop); } break;
+					case Channel.ValueType.DateTime: if (curProp.DateTimeValue != prop.Value.DateTimeValue) { changesPublic.Add(prop); } break;
 				}
 			}
 
@@ -657,7 +657,7 @@ namespace PlayerEvriVex.Internal {
 						}
 					}
 					if (!found) {
-						changesPublic.Add(new Channel.identifier259 { Index = prop.Index, Value = null });
+						changesPublic.Add(new Channel.ArrayProperty { Index = prop.Index, Value = null });
 					}
 				}
 			}
@@ -678,7 +678,7 @@ namespace PlayerEvriVex.Internal {
 			}
 		}
         
-        private static List<Channel.identifier243> getAllProperties(DatabaseObject obj) {
+        private static List<Channel.ObjectProperty> getAllProperties(DatabaseObject obj) {
             return getAllProperties(IDatabaseObject<string>.GetCore(obj));
         }
 
@@ -686,31 +686,31 @@ namespace PlayerEvriVex.Internal {
 		/// Snapshots the object's whole current property tree into wire form. This snapshot is both
 		/// what gets sent on overwrite and what becomes the server state after a save.
 		/// </summary>
-		private static List<Channel.identifier243> getAllProperties(IDatabaseObject<string> core) {
-			var list = new List<Channel.identifier243>();
+		private static List<Channel.ObjectProperty> getAllProperties(IDatabaseObject<string> core) {
+			var list = new List<Channel.ObjectProperty>();
 
 			foreach (var pair in core.Values) {
 				switch (pair.Value.Type) {
 					case DbValueType.Obj:
-                        list.Add(new Channel.identifier243 {
+                        list.Add(new Channel.ObjectProperty {
                             Name = pair.Key,
-							Value = new Channel.identifier246 {
-								ValueType = Channel.identifier269.Obj,
+							Value = new Channel.ValueObject {
+								ValueType = Channel.ValueType.Obj,
 								ObjectProperties = getAllProperties(getCore(pair.Value.GetObject()))
 							}
 						});
 						break;
 					case DbValueType.Array:
-                        list.Add(new Channel.identifier243 {
+                        list.Add(new Channel.ObjectProperty {
 							Name = pair.Key,
-							Value = new Channel.identifier246{
-								ValueType = Channel.identifier269.Array,
+							Value = new Channel.ValueObject{
+								ValueType = Channel.ValueType.Array,
 								ArrayProperties = getAllProperties(getCore(pair.Value.GetArray()))
 							}
 						});
 						break;
 					default:
-                        list.Add(new Channel.identifier243 { Name = pair.Key, Value = getValue(pair.Value) });
+                        list.Add(new Channel.ObjectProperty { Name = pair.Key, Value = getValue(pair.Value) });
 						break;
 				}
 			}
@@ -718,31 +718,31 @@ namespace PlayerEvriVex.Internal {
 			return list;
 		}
 
-		private static List<Channel.identifier259> getAllProperties(IDatabaseObject<int> core) {
-			var list = new List<Channel.identifier259>();
+		private static List<Channel.ArrayProperty> getAllProperties(IDatabaseObject<int> core) {
+			var list = new List<Channel.ArrayProperty>();
 
 			foreach (var pair in core.Values) {
 				switch (pair.Value.Type) {
 					case DbValueType.Obj:
-						list.Add(new Channel.identifier259 {
+						list.Add(new Channel.ArrayProperty {
 							Index = pair.Key,
-							Value = new Channel.identifier246 {
-								ValueType = Channel.identifier269.Obj,
+							Value = new Channel.ValueObject {
+								ValueType = Channel.ValueType.Obj,
 								ObjectProperties = getAllProperties(getCore(pair.Value.GetObject()))
 							}
 						});
 						break;
 					case DbValueType.Array:
-						list.Add(new Channel.identifier259 {
+						list.Add(new Channel.ArrayProperty {
 							Index = pair.Key,
-							Value = new Channel.identifier246 {
-								ValueType = Channel.identifier269.Array,
+							Value = new Channel.ValueObject {
+								ValueType = Channel.ValueType.Array,
 								ArrayProperties = getAllProperties(getCore(pair.Value.GetArray()))
 							}
 						});
 						break;
 					default:
-						list.Add(new Channel.identifier259 { Index = pair.Key, Value = getValue(pair.Value) });
+						list.Add(new Channel.ArrayProperty { Index = pair.Key, Value = getValue(pair.Value) });
 						break;
 				}
 			}
@@ -750,40 +750,40 @@ namespace PlayerEvriVex.Internal {
 			return list;
 		}
 
-        private static Channel.identifier246 getValue(DbValue value) {
+        private static Channel.ValueObject getValue(DbValue value) {
 			switch (value.Type) {
-				case DbValueType.String: return new Channel.identifier246 { ValueType = Channel.identifier269.String, StringValue = value.GetString() };
-				case DbValueType.Int: return new Channel.identifier246 { ValueType = Channel.identifier269.Int, IntValue = value.GetInt() };
-				case DbValueType.UInt: return new Channel.identifier246 { ValueType = Channel.identifier269.UInt, UIntValue = value.GetUInt() };
-				case DbValueType.Long: return new Channel.identifier246 { ValueType = Channel.identifier269.Long, LongValue = value.GetLong() };
-				case DbValueType.Bool: return new Channel.identifier246 { ValueType = Channel.identifier269.Bool, BoolValue = value.GetBool() };
-				case DbValueType.Float: return new Channel.identifier246 { ValueType = Channel.identifier269.Float, FloatValue = value.GetFloat() };
-				case DbValueType.Double: return new Channel.identifier246 { ValueType = Channel.identifier269.Double, DoubleValue = value.GetDouble() };
+				case DbValueType.String: return new Channel.ValueObject { ValueType = Channel.ValueType.String, StringValue = value.GetString() };
+				case DbValueType.Int: return new Channel.ValueObject { ValueType = Channel.ValueType.Int, IntValue = value.GetInt() };
+				case DbValueType.UInt: return new Channel.ValueObject { ValueType = Channel.ValueType.UInt, UIntValue = value.GetUInt() };
+				case DbValueType.Long: return new Channel.ValueObject { ValueType = Channel.ValueType.Long, LongValue = value.GetLong() };
+				case DbValueType.Bool: return new Channel.ValueObject { ValueType = Channel.ValueType.Bool, BoolValue = value.GetBool() };
+				case DbValueType.Float: return new Channel.ValueObject { ValueType = Channel.ValueType.Float, FloatValue = value.GetFloat() };
+				case DbValueType.Double: return new Channel.ValueObject { ValueType = Channel.ValueType.Double, DoubleValue = value.GetDouble() };
 				case DbValueType.ByteArray: 
 					// Copy the array as we don't hand over our internal one to external code
 					var bytes = value.GetBytes(); // Copy the array as we don't hand over our internal one to external code
 					var byteArray = new byte[bytes.Length];
 					Array.Copy(bytes, byteArray, bytes.Length);
-                    return new Channel.identifier246 { ValueType = Channel.identifier269.ByteArray, ByteArrayValue = byteArray };
+                    return new Channel.ValueObject { ValueType = Channel.ValueType.ByteArray, ByteArrayValue = byteArray };
                 // Uses the same millisecond encoding as index values, so stored dates and index
                 // lookups compare alike.
-                case DbValueType.DateTime: return new Channel.identifier246 { ValueType = Channel.identifier269.DateTime, DateTimeValue = (long)(value.GetDateTime() - new DateTime(1970, 1, 1)).TotalMilliseconds };
+                case DbValueType.DateTime: return new Channel.ValueObject { ValueType = Channel.ValueType.DateTime, DateTimeValue = (long)(value.GetDateTime() - new DateTime(1970, 1, 1)).TotalMilliseconds };
 				case DbValueType.Obj: 
 					// This branch expands nested values in full, without the separate Obj and
 					// Array handling that getAllProperties does.
 					var oProps = getCore(value.GetObject()).Values;
-					var oList = new List<Channel.identifier243>(oProps.Count);
+					var oList = new List<Channel.ObjectProperty>(oProps.Count);
 					foreach (var pair in oProps) {
-						oList.Add(new Channel.identifier243 { Name = pair.Key, Value = getValue(pair.Value) });
+						oList.Add(new Channel.ObjectProperty { Name = pair.Key, Value = getValue(pair.Value) });
 					}
-                    return new Channel.identifier246 { ValueType = Channel.identifier269.Obj, ObjectProperties = oList };
+                    return new Channel.ValueObject { ValueType = Channel.ValueType.Obj, ObjectProperties = oList };
 				case DbValueType.Array:
 					var aProps = getCore(value.GetArray()).Values;
-					var aList = new List<Channel.identifier259>(aProps.Count);
+					var aList = new List<Channel.ArrayProperty>(aProps.Count);
 					foreach (var pair in aProps) {
-                        aList.Add(new Channel.identifier259 { Index = pair.Key, Value = getValue(pair.Value) });
+                        aList.Add(new Channel.ArrayProperty { Index = pair.Key, Value = getValue(pair.Value) });
 					}
-                    return new Channel.identifier246 { ValueType = Channel.identifier269.Array, ArrayProperties = aList };
+                    return new Channel.ValueObject { ValueType = Channel.ValueType.Array, ArrayProperties = aList };
 				default:
 					throw new Exception("Unexpected DbValueType:" + value.Type);
 			}

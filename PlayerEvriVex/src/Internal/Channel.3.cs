@@ -5,7 +5,7 @@ namespace PlayerEvriVex.Internal {
 	using ProtocolBufferWriter = ProtobufWriter;
 	using ProtocolBufferReader = ProtobufReader;
 	using ProtocolBufferException = ProtobufException;
-	using DatabaseObject = Channel.identifier126;
+	using DatabaseObject = Channel.KeyValue;
 	using Converter = DictionaryConverter;
 
 	public abstract partial class Channel {

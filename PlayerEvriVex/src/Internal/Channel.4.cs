@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal {
-	using DatabaseObject = Channel.identifier126;
+	using DatabaseObject = Channel.KeyValue;
 
 	public abstract partial class Channel {
 
-		public partial class identifier202 {
+		public partial class ListRoomsArgs {
 			private object cachedSizeId;
 			private int cachedSize;
 			private string _RoomType;

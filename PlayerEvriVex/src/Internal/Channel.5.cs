@@ -10,7 +10,7 @@ namespace PlayerEvriVex.Internal
 	using WireSize = ProtobufSizeCalculator;
 	using InvalidProtocolBufferException = ProtobufException;
     public abstract partial class Channel {
-		public partial class identifier702 : IMessage {
+		public partial class JoinClusterOutput : IMessage {
 			/// <summary>
 			/// Reads fields until the buffer runs out. Fields may arrive in any order, and a field
 			/// seen twice overwrites the earlier value, except for the list fields, which append. A
@@ -268,8 +268,8 @@ namespace PlayerEvriVex.Internal
 		}
 
 		/// <summary>
-		/// Sends the server's machine and cluster details as an identifier687 under request
-		/// code 504 and turns the identifier702 reply into T through Convert. The public
+		/// Sends the server's machine and cluster details as an JoinClusterArgs under request
+		/// code 504 and turns the JoinClusterOutput reply into T through Convert. The public
 		/// fields must be set before calling. They are read at call time, and Ports is passed on as
 		/// the same list reference.
 		/// </summary>
@@ -293,14 +293,14 @@ namespace PlayerEvriVex.Internal
 			public uint ramMegabytes;
 			public uint ramSpeed;
 
-			public abstract T Convert(identifier702 output);
+			public abstract T Convert(JoinClusterOutput output);
 
 			/// <summary>
 			/// Blocking form. It doesn't look at or set _using, so it can be called repeatedly on
 			/// the same instance, even alongside CallAsync.
 			/// </summary>
 			public T Call() {
-				identifier702 result = Channel.Call<identifier687,identifier702,PlayerIOError>(504, new identifier687() {
+				JoinClusterOutput result = Channel.Call<JoinClusterArgs,JoinClusterOutput,PlayerIOError>(504, new JoinClusterArgs() {
 					ClusterAccessKey = ClusterAccessKey,
 					IsDevelopmentServer = IsDevelopmentServer,
 					Ports = Ports,
@@ -334,7 +334,7 @@ namespace PlayerEvriVex.Internal
 				// The callback is stored in a field because success needs it later. That is also
 				// why one instance can't serve two calls at once.
 				this.onSuccess = onSuccess;
-				Channel.Call<identifier687,identifier702,PlayerIOError>(504, new identifier687() {
+				Channel.Call<JoinClusterArgs,JoinClusterOutput,PlayerIOError>(504, new JoinClusterArgs() {
 					ClusterAccessKey = ClusterAccessKey,
 					IsDevelopmentServer = IsDevelopmentServer,
 					Ports = Ports,
@@ -356,7 +356,7 @@ namespace PlayerEvriVex.Internal
 			/// Convert runs even when onSuccess is null, so any side effects of Convert happen
 			/// either way. An exception from Convert means onSuccess is never called.
 			/// </summary>
-			private void success(identifier702 output) {
+			private void success(JoinClusterOutput output) {
 				T output2 = Convert(output);
 				if (onSuccess != null) onSuccess(output2);
 			}
@@ -735,8 +735,8 @@ namespace PlayerEvriVex.Internal
 			private string _ExtendedRoomId;
 			public int OnlineCount { get { return _OnlineCount; } set { _OnlineCount = value; } }
 			private int _OnlineCount;
-			public List<identifier126> RoomData { get { return _RoomData; } set { _RoomData = value; } }
-			private List<identifier126> _RoomData;
+			public List<KeyValue> RoomData { get { return _RoomData; } set { _RoomData = value; } }
+			private List<KeyValue> _RoomData;
 			public List<uint> OnlineUserIds { get { return _OnlineUserIds; } set { _OnlineUserIds = value; } }
 			private List<uint> _OnlineUserIds;
 			public List<string> OnlinePlayerTokens { get { return _OnlinePlayerTokens; } set { _OnlinePlayerTokens = value; } }
@@ -755,7 +755,7 @@ namespace PlayerEvriVex.Internal
 					writer.WriteInt32(OnlineCount);
 				}
 				if (RoomData != null && RoomData.Count > 0) {
-					foreach (identifier126 RoomData_item in RoomData) {
+					foreach (KeyValue RoomData_item in RoomData) {
 						if (RoomData_item != null) {
 							writer.WriteTag(3, WireType.LengthDelimited);
 							writer.WriteMessage(RoomData_item, sizeCacheId);
@@ -804,9 +804,9 @@ namespace PlayerEvriVex.Internal
 						case 3:
 							if (wt == WireType.LengthDelimited) {
 								if (RoomData == null) {
-									RoomData = new List<identifier126>();
+									RoomData = new List<KeyValue>();
 								}
-								RoomData.Add(reader.ReadMessage<identifier126>(new identifier126()));
+								RoomData.Add(reader.ReadMessage<KeyValue>(new KeyValue()));
 							} else {
 								throw new InvalidProtocolBufferException.InvalidWireType(3, "RoomData");
 							}

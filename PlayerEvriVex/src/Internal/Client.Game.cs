@@ -2,7 +2,7 @@ namespace PlayerEvriVex.Internal
 {
 	public abstract partial class Channel
 	{
-		public partial class identifier776 : IProtobufMessage
+		public partial class DevServerLoginOutput : IProtobufMessage
 		{
 			/// <summary>
 			/// Reads fields until the reader reports no more headers. Field 1 and field 2 must
@@ -55,21 +55,21 @@ namespace PlayerEvriVex.Internal
 		/// Each instance allows only one async call, because inUse is set and never cleared. A
 		/// second CallAsync on the same instance throws, even after the first call completes.
 		/// </summary>
-		public abstract class identifier779<T>
+		public abstract class DevServerLoginCaller<T>
 		{
 			public Channel Channel;
 			bool inUse;
 			Callback<T> onSuccess;
 			public string Username;
 			public string Password;
-			public abstract T Convert(identifier776 output);
+			public abstract T Convert(DevServerLoginOutput output);
 			/// <summary>
 			/// Call is blocking. The Unity channel in Client.Js.cs throws on this path, so only
 			/// CallAsync works there.
 			/// </summary>
 			public T Call()
 			{
-				return Convert(Channel.Call<LoginArgs,identifier776,PlayerIOError>(524,new LoginArgs{Username=Username,Password=Password}));
+				return Convert(Channel.Call<LoginArgs,DevServerLoginOutput,PlayerIOError>(524,new LoginArgs{Username=Username,Password=Password}));
 			}
 			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
 			{
@@ -77,7 +77,7 @@ namespace PlayerEvriVex.Internal
 				{
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<LoginArgs,identifier776,PlayerIOError>(524,new LoginArgs{Username=Username,Password=Password},success,onError);
+					Channel.Call<LoginArgs,DevServerLoginOutput,PlayerIOError>(524,new LoginArgs{Username=Username,Password=Password},success,onError);
 				}
 				else throw new System.Exception("Caller already in use");
 			}
@@ -85,7 +85,7 @@ namespace PlayerEvriVex.Internal
 			/// Runs on the channel's success path. Convert runs before onSuccess, so an exception
 			/// in Convert means onSuccess is never invoked.
 			/// </summary>
-			void success(identifier776 output)
+			void success(DevServerLoginOutput output)
 			{
 				T returnValue=Convert(output);
 				if(onSuccess!=null)onSuccess.Invoke(returnValue);
@@ -95,7 +95,7 @@ namespace PlayerEvriVex.Internal
 		/// Request body with no fields. Serialize writes nothing and CalculateSize is always 0.
 		/// Deserialize still consumes and skips any fields the peer sends.
 		/// </summary>
-		public class identifier780 : IProtobufMessage
+		public class WebserviceOnlineTestArgs : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -122,7 +122,7 @@ namespace PlayerEvriVex.Internal
 				return size;
 			}
 		}
-		public class identifier781 : IProtobufMessage
+		public class WebserviceOnlineTestOutput : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -180,15 +180,15 @@ namespace PlayerEvriVex.Internal
 		/// It follows the same one-shot rule as the other callers: a second CallAsync on one
 		/// instance throws.
 		/// </summary>
-		public abstract class identifier783<T>
+		public abstract class WebserviceOnlineTestCaller<T>
 		{
 			public Channel Channel;
 			bool inUse;
 			Callback<T> onSuccess;
-			public abstract T Convert(identifier781 output);
+			public abstract T Convert(WebserviceOnlineTestOutput output);
 			public T Call()
 			{
-				return Convert(Channel.Call<identifier780,identifier781,PlayerIOError>(533,new identifier780()));
+				return Convert(Channel.Call<WebserviceOnlineTestArgs,WebserviceOnlineTestOutput,PlayerIOError>(533,new WebserviceOnlineTestArgs()));
 			}
 			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
 			{
@@ -196,17 +196,17 @@ namespace PlayerEvriVex.Internal
 				{
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<identifier780,identifier781,PlayerIOError>(533,new identifier780(),success,onError);
+					Channel.Call<WebserviceOnlineTestArgs,WebserviceOnlineTestOutput,PlayerIOError>(533,new WebserviceOnlineTestArgs(),success,onError);
 				}
 				else throw new System.Exception("Caller already in use");
 			}
-			void success(identifier781 output)
+			void success(WebserviceOnlineTestOutput output)
 			{
 				T returnValue=Convert(output);
 				if(onSuccess!=null)onSuccess.Invoke(returnValue);
 			}
 		}
-		public class identifier784 : IProtobufMessage
+		public class GetServerInfoArgs : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -263,7 +263,7 @@ namespace PlayerEvriVex.Internal
 		/// Repeated int field 1 is written unpacked, with one tag per element. Three ports produce
 		/// three tag+varint pairs.
 		/// </summary>
-		public class identifier786 : IProtobufMessage
+		public class GetServerInfoOutput : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -337,16 +337,16 @@ namespace PlayerEvriVex.Internal
 		/// Caller for method 540. It sends MachineId and receives the listen-port list. The port
 		/// list may be null when the reply has no entries.
 		/// </summary>
-		public abstract class identifier788<T>
+		public abstract class GetServerInfoCaller<T>
 		{
 			public Channel Channel;
 			bool inUse;
 			Callback<T> onSuccess;
 			public string MachineId;
-			public abstract T Convert(identifier786 output);
+			public abstract T Convert(GetServerInfoOutput output);
 			public T Call()
 			{
-				return Convert(Channel.Call<identifier784,identifier786,PlayerIOError>(540,new identifier784{MachineId=MachineId}));
+				return Convert(Channel.Call<GetServerInfoArgs,GetServerInfoOutput,PlayerIOError>(540,new GetServerInfoArgs{MachineId=MachineId}));
 			}
 			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
 			{
@@ -354,17 +354,17 @@ namespace PlayerEvriVex.Internal
 				{
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<identifier784,identifier786,PlayerIOError>(540,new identifier784{MachineId=MachineId},success,onError);
+					Channel.Call<GetServerInfoArgs,GetServerInfoOutput,PlayerIOError>(540,new GetServerInfoArgs{MachineId=MachineId},success,onError);
 				}
 				else throw new System.Exception("Caller already in use");
 			}
-			void success(identifier786 output)
+			void success(GetServerInfoOutput output)
 			{
 				T returnValue=Convert(output);
 				if(onSuccess!=null)onSuccess.Invoke(returnValue);
 			}
 		}
-		public class identifier789 : IProtobufMessage
+		public class SocialRefreshArgs : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -395,12 +395,12 @@ namespace PlayerEvriVex.Internal
 		/// Reply for method 601: one profile in field 1, repeated profiles in field 2 and repeated
 		/// blocked strings in field 3.
 		/// </summary>
-		public class identifier790 : IProtobufMessage
+		public class SocialRefreshOutput : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
-			private identifier794 myProfile;
-			public identifier794 MyProfile
+			private SocialProfile myProfile;
+			public SocialProfile MyProfile
 			{
 				get
 				{
@@ -411,8 +411,8 @@ namespace PlayerEvriVex.Internal
 					myProfile=value;
 				}
 			}
-			private System.Collections.Generic.List<identifier794> friends;
-			public System.Collections.Generic.List<identifier794> Friends
+			private System.Collections.Generic.List<SocialProfile> friends;
+			public System.Collections.Generic.List<SocialProfile> Friends
 			{
 				get
 				{
@@ -446,7 +446,7 @@ namespace PlayerEvriVex.Internal
 				}
 				if(Friends!=null&&Friends.Count>0)
 				{
-					foreach(identifier794 element in Friends)
+					foreach(SocialProfile element in Friends)
 					{
 						// Null entries in the lists are silently dropped. Serialize and
 						// CalculateSize both skip them, so the length stays consistent with the
@@ -482,14 +482,14 @@ namespace PlayerEvriVex.Internal
 						case 1:
 							// If field 1 appears more than once, the last occurrence replaces the
 							// earlier one rather than merging with it.
-							if(tag==WireType.LengthDelimited)MyProfile=(identifier794)reader.ReadMessage(new identifier794());
+							if(tag==WireType.LengthDelimited)MyProfile=(SocialProfile)reader.ReadMessage(new SocialProfile());
 							else throw new ProtobufException.InvalidProtobufStream(1,"MyProfile");
 							break;
 						case 2:
 							if(tag==WireType.LengthDelimited)
 							{
-								if(Friends==null)Friends=new System.Collections.Generic.List<identifier794>();
-								Friends.Add((identifier794)reader.ReadMessage(new identifier794()));
+								if(Friends==null)Friends=new System.Collections.Generic.List<SocialProfile>();
+								Friends.Add((SocialProfile)reader.ReadMessage(new SocialProfile()));
 							}
 							else throw new ProtobufException.InvalidProtobufStream(2,"Friends");
 							break;
@@ -516,7 +516,7 @@ namespace PlayerEvriVex.Internal
 				if(MyProfile!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetMessageSize(MyProfile,sizeCacheId);
 				if(Friends!=null&&Friends.Count>0)
 				{
-					foreach(identifier794 element in Friends)
+					foreach(SocialProfile element in Friends)
 					{
 						if(element!=null)size+=ProtobufSizeCalculator.GetTagSize(2)+ProtobufSizeCalculator.GetMessageSize(element,sizeCacheId);
 					}
@@ -536,7 +536,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// Profile message with five optional fields. Strings are sent only when non-null.
 		/// </summary>
-		public class identifier794 : IProtobufMessage
+		public class SocialProfile : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -685,15 +685,15 @@ namespace PlayerEvriVex.Internal
 		/// Caller for method 601 with an empty request. It returns the profile, friends and blocked
 		/// lists. It follows the same one-shot CallAsync rule as the other callers.
 		/// </summary>
-		public abstract class identifier800<T>
+		public abstract class SocialRefreshCaller<T>
 		{
 			public Channel Channel;
 			bool inUse;
 			Callback<T> onSuccess;
-			public abstract T Convert(identifier790 output);
+			public abstract T Convert(SocialRefreshOutput output);
 			public T Call()
 			{
-				return Convert(Channel.Call<identifier789,identifier790,PlayerIOError>(601,new identifier789()));
+				return Convert(Channel.Call<SocialRefreshArgs,SocialRefreshOutput,PlayerIOError>(601,new SocialRefreshArgs()));
 			}
 			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
 			{
@@ -701,17 +701,17 @@ namespace PlayerEvriVex.Internal
 				{
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<identifier789,identifier790,PlayerIOError>(601,new identifier789(),success,onError);
+					Channel.Call<SocialRefreshArgs,SocialRefreshOutput,PlayerIOError>(601,new SocialRefreshArgs(),success,onError);
 				}
 				else throw new System.Exception("Caller already in use");
 			}
-			void success(identifier790 output)
+			void success(SocialRefreshOutput output)
 			{
 				T returnValue=Convert(output);
 				if(onSuccess!=null)onSuccess.Invoke(returnValue);
 			}
 		}
-		public class identifier801 : IProtobufMessage
+		public class SocialLoadProfilesArgs : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -782,12 +782,12 @@ namespace PlayerEvriVex.Internal
 				return size;
 			}
 		}
-		public class identifier803 : IProtobufMessage
+		public class SocialLoadProfilesOutput : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
-			private System.Collections.Generic.List<identifier794> profiles;
-			public System.Collections.Generic.List<identifier794> Profiles
+			private System.Collections.Generic.List<SocialProfile> profiles;
+			public System.Collections.Generic.List<SocialProfile> Profiles
 			{
 				get
 				{
@@ -802,7 +802,7 @@ namespace PlayerEvriVex.Internal
 			{
 				if(Profiles!=null&&Profiles.Count>0)
 				{
-					foreach(identifier794 element in Profiles)
+					foreach(SocialProfile element in Profiles)
 					{
 						if(element!=null)
 						{
@@ -824,8 +824,8 @@ namespace PlayerEvriVex.Internal
 						case 1:
 							if(tag==WireType.LengthDelimited)
 							{
-								if(Profiles==null)Profiles=new System.Collections.Generic.List<identifier794>();
-								Profiles.Add((identifier794)reader.ReadMessage(new identifier794()));
+								if(Profiles==null)Profiles=new System.Collections.Generic.List<SocialProfile>();
+								Profiles.Add((SocialProfile)reader.ReadMessage(new SocialProfile()));
 							}
 							else throw new ProtobufException.InvalidProtobufStream(1,"Profiles");
 							break;
@@ -841,7 +841,7 @@ namespace PlayerEvriVex.Internal
 				int size=0;
 				if(Profiles!=null&&Profiles.Count>0)
 				{
-					foreach(identifier794 element in Profiles)
+					foreach(SocialProfile element in Profiles)
 					{
 						if(element!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetMessageSize(element,sizeCacheId);
 					}
@@ -856,16 +856,16 @@ namespace PlayerEvriVex.Internal
 		/// list before sending changes what gets sent. Profiles come back in server order, and the
 		/// profile list may be null.
 		/// </summary>
-		public abstract class identifier805<T>
+		public abstract class SocialLoadProfilesCaller<T>
 		{
 			public Channel Channel;
 			bool inUse;
 			Callback<T> onSuccess;
 			public System.Collections.Generic.List<string> UserIds;
-			public abstract T Convert(identifier803 output);
+			public abstract T Convert(SocialLoadProfilesOutput output);
 			public T Call()
 			{
-				return Convert(Channel.Call<identifier801,identifier803,PlayerIOError>(604,new identifier801{UserIds=UserIds}));
+				return Convert(Channel.Call<SocialLoadProfilesArgs,SocialLoadProfilesOutput,PlayerIOError>(604,new SocialLoadProfilesArgs{UserIds=UserIds}));
 			}
 			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
 			{
@@ -873,11 +873,11 @@ namespace PlayerEvriVex.Internal
 				{
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<identifier801,identifier803,PlayerIOError>(604,new identifier801{UserIds=UserIds},success,onError);
+					Channel.Call<SocialLoadProfilesArgs,SocialLoadProfilesOutput,PlayerIOError>(604,new SocialLoadProfilesArgs{UserIds=UserIds},success,onError);
 				}
 				else throw new System.Exception("Caller already in use");
 			}
-			void success(identifier803 output)
+			void success(SocialLoadProfilesOutput output)
 			{
 				T returnValue=Convert(output);
 				if(onSuccess!=null)onSuccess.Invoke(returnValue);

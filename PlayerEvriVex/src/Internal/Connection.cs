@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using PlayerEvriVex.Internal;
 namespace PlayerEvriVex.Internal {
-	using Value = Channel.identifier126;
+	using Value = Channel.KeyValue;
 	using ServerEndpoint = Channel.Endpoint;
 	using Serializable = IProtobufMessage;
 	using Writer = ProtobufWriter;
@@ -22,7 +22,7 @@ namespace PlayerEvriVex.Internal {
 			public T Call() {
 				// Operation number 222 selects this call on the channel; it must match the number
 				// used in CallAsync.
-				CheckForUpdateResponse output = Channel.Call<identifier434,CheckForUpdateResponse,PlayerIOError>(222, new identifier434 () { LastVersion = LastVersion, Endpoints = Endpoints, Enabled = Enabled });
+				CheckForUpdateResponse output = Channel.Call<NotificationsToggleEndpointsArgs,CheckForUpdateResponse,PlayerIOError>(222, new NotificationsToggleEndpointsArgs () { LastVersion = LastVersion, Endpoints = Endpoints, Enabled = Enabled });
 				return Convert(output);
 			}
 			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
@@ -34,7 +34,7 @@ namespace PlayerEvriVex.Internal {
 				// Stored so success can hand the converted result to the caller; the reply arrives
 				// later through Channel.
 				this.onSuccess = onSuccess;
-				Channel.Call<identifier434,CheckForUpdateResponse,PlayerIOError>(222, new identifier434 () { LastVersion = LastVersion, Endpoints = Endpoints, Enabled = Enabled }, success, onError);
+				Channel.Call<NotificationsToggleEndpointsArgs,CheckForUpdateResponse,PlayerIOError>(222, new NotificationsToggleEndpointsArgs () { LastVersion = LastVersion, Endpoints = Endpoints, Enabled = Enabled }, success, onError);
 			}
 			/// <summary>
 			/// Conversion runs before the callback, so an exception in Convert means onSuccess is

@@ -10,8 +10,8 @@ namespace PlayerEvriVex.Internal
     /// </summary>
     class DatabaseArrayCore : IDatabaseObject<int>
     {
-        List<Channel.identifier259> properties;
-        public DatabaseArrayCore(List<Channel.identifier259> properties)
+        List<Channel.ArrayProperty> properties;
+        public DatabaseArrayCore(List<Channel.ArrayProperty> properties)
         {
 			// Starts out attached, so it cannot be placed under another parent.
 			InObjectGraph = true;
@@ -22,7 +22,7 @@ namespace PlayerEvriVex.Internal
         {
             if (properties != null)
             {
-                foreach (Channel.identifier259 p in properties)
+                foreach (Channel.ArrayProperty p in properties)
                 {
                     dict[p.Index] = new DbValueBackedByDbValue(p.Value);
                 }

@@ -400,8 +400,8 @@ namespace PlayerEvriVex.Internal
     /// </summary>
     class DatabaseObjectCore : IDatabaseObject<string>
     {
-        List<Channel.identifier243> properties;
-        public DatabaseObjectCore(List<Channel.identifier243> properties)
+        List<Channel.ObjectProperty> properties;
+        public DatabaseObjectCore(List<Channel.ObjectProperty> properties)
         {
 			// Starts out attached, so it cannot be placed under another parent.
 			InObjectGraph = true;
@@ -412,7 +412,7 @@ namespace PlayerEvriVex.Internal
         {
             if (properties != null)
             {
-                foreach (Channel.identifier243 p in properties)
+                foreach (Channel.ObjectProperty p in properties)
                 {
                     // A property with a null key gets a unique placeholder name, so it is not lost
                     // and does not overwrite other entries.

@@ -8,7 +8,7 @@ namespace PlayerEvriVex.Internal
     /// </summary>
     class DbValueBackedByDbValue : DbValue
     {
-        Channel.identifier246 value;
+        Channel.ValueObject value;
         /// <summary>
         /// The byte array is copied once, on first read, and the same copy is returned after that.
         /// Changing the returned array does not affect the channel value.
@@ -17,7 +17,7 @@ namespace PlayerEvriVex.Internal
         DatabaseObject obj;
         DatabaseArray array;
 
-        public DbValueBackedByDbValue(Channel.identifier246 value)
+        public DbValueBackedByDbValue(Channel.ValueObject value)
         {
             this.value = value;
         }
@@ -28,39 +28,39 @@ namespace PlayerEvriVex.Internal
             {
                 switch (value.ValueType)
                 {
-					case Channel.identifier269.String:
+					case Channel.ValueType.String:
                         return DbValueType.String;
-					case Channel.identifier269.Int:
+					case Channel.ValueType.Int:
                         return DbValueType.Int;
-					case Channel.identifier269.UInt:
+					case Channel.ValueType.UInt:
                         return DbValueType.UInt;
-					case Channel.identifier269.Long:
+					case Channel.ValueType.Long:
                         return DbValueType.Long;
-					case Channel.identifier269.Bool:
+					case Channel.ValueType.Bool:
                         return DbValueType.Bool;
-					case Channel.identifier269.Float:
+					case Channel.ValueType.Float:
                         return DbValueType.Float;
-					case Channel.identifier269.Double:
+					case Channel.ValueType.Double:
                         return DbValueType.Double;
-					case Channel.identifier269.ByteArray:
+					case Channel.ValueType.ByteArray:
                         return DbValueType.ByteArray;
-					case Channel.identifier269.DateTime:
+					case Channel.ValueType.DateTime:
                         return DbValueType.DateTime;
-					case Channel.identifier269.Obj:
+					case Channel.ValueType.Obj:
                         return DbValueType.Obj;
-					case Channel.identifier269.Array:
+					case Channel.ValueType.Array:
                         return DbValueType.Array;
                     default:
                         // Channel types with no match here make Type throw, so GetAsObject and
                         // ToString fail for them.
-                        throw new Exception("Unexpected PlayerIOChannel.identifier269:" + value.ValueType);
+                        throw new Exception("Unexpected PlayerIOChannel.ValueType:" + value.ValueType);
                 }
             }
         }
 
         public override string GetString()
         {
-			if (value.ValueType == Channel.identifier269.String)
+			if (value.ValueType == Channel.ValueType.String)
             {
                 return value.StringValue;
             }
@@ -72,7 +72,7 @@ namespace PlayerEvriVex.Internal
 
         public override int GetInt()
         {
-			if (value.ValueType == Channel.identifier269.Int)
+			if (value.ValueType == Channel.ValueType.Int)
             {
                 return value.IntValue;
             }
@@ -84,7 +84,7 @@ namespace PlayerEvriVex.Internal
 
         public override uint GetUInt()
         {
-			if (value.ValueType == Channel.identifier269.UInt)
+			if (value.ValueType == Channel.ValueType.UInt)
             {
                 return value.UIntValue;
             }
@@ -96,7 +96,7 @@ namespace PlayerEvriVex.Internal
 
         public override long GetLong()
         {
-			if (value.ValueType == Channel.identifier269.Long)
+			if (value.ValueType == Channel.ValueType.Long)
             {
                 return value.LongValue;
             }
@@ -108,7 +108,7 @@ namespace PlayerEvriVex.Internal
 
         public override bool GetBool()
         {
-			if (value.ValueType == Channel.identifier269.Bool)
+			if (value.ValueType == Channel.ValueType.Bool)
             {
                 return value.BoolValue;
             }
@@ -120,7 +120,7 @@ namespace PlayerEvriVex.Internal
 
         public override float GetFloat()
         {
-			if (value.ValueType == Channel.identifier269.Float)
+			if (value.ValueType == Channel.ValueType.Float)
             {
                 return value.FloatValue;
             }
@@ -132,7 +132,7 @@ namespace PlayerEvriVex.Internal
 
         public override double GetDouble()
         {
-			if (value.ValueType == Channel.identifier269.Double)
+			if (value.ValueType == Channel.ValueType.Double)
             {
                 return value.DoubleValue;
             }
@@ -144,7 +144,7 @@ namespace PlayerEvriVex.Internal
 
         public override byte[] GetBytes()
         {
-			if (value.ValueType == Channel.identifier269.ByteArray)
+			if (value.ValueType == Channel.ValueType.ByteArray)
             {
                 if (clone == null)
                 {
@@ -162,7 +162,7 @@ namespace PlayerEvriVex.Internal
 
         public override DateTime GetDateTime()
         {
-			if (value.ValueType == Channel.identifier269.DateTime)
+			if (value.ValueType == Channel.ValueType.DateTime)
             {
 				// The channel stores dates as milliseconds since 1970-01-01. For example, 86400000
 				// becomes 1970-01-02.
@@ -176,7 +176,7 @@ namespace PlayerEvriVex.Internal
 
         public override DatabaseObject GetObject()
         {
-			if (value.ValueType == Channel.identifier269.Obj)
+			if (value.ValueType == Channel.ValueType.Obj)
 			{
 				// Wrapped once and cached, so repeated reads return the same object and changes
 				// made to it are kept.
@@ -190,7 +190,7 @@ namespace PlayerEvriVex.Internal
 
         public override DatabaseArray GetArray()
         {
-			if (value.ValueType == Channel.identifier269.Array)
+			if (value.ValueType == Channel.ValueType.Array)
 			{
 				// Wrapped once and cached, so repeated reads return the same array and changes
 				// made to it are kept.

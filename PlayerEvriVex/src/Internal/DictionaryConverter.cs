@@ -7,23 +7,23 @@ namespace PlayerEvriVex.Internal
 	/// </summary>
 	public static class DictionaryConverter
 	{
-		public static List<Channel.identifier126> Convert(this Dictionary<string, string> dictionary)
+		public static List<Channel.KeyValue> Convert(this Dictionary<string, string> dictionary)
 		{
 			if (dictionary == null) return null;
-			List<Channel.identifier126> pairs = new List<Channel.identifier126>();
+			List<Channel.KeyValue> pairs = new List<Channel.KeyValue>();
 			foreach (KeyValuePair<string, string> entry in dictionary)
 			{
-				pairs.Add(new Channel.identifier126 { Key = entry.Key, Value = entry.Value });
+				pairs.Add(new Channel.KeyValue { Key = entry.Key, Value = entry.Value });
 			}
 			return pairs;
 		}
 
-		public static Dictionary<string, string> Convert(List<Channel.identifier126> pairs)
+		public static Dictionary<string, string> Convert(List<Channel.KeyValue> pairs)
 		{
 			Dictionary<string, string> dictionary = new Dictionary<string, string>();
 			if (pairs != null)
 			{
-				foreach (Channel.identifier126 pair in pairs)
+				foreach (Channel.KeyValue pair in pairs)
 				{
 					dictionary[pair.Key] = pair.Value;
 				}

@@ -34,7 +34,7 @@ namespace PlayerEvriVex.Internal
                 }
                 if (RoomData != null && RoomData.Count > 0)
                 {
-                    foreach (identifier126 entry in RoomData)
+                    foreach (KeyValue entry in RoomData)
                     {
                         if (entry != null)
                         {

@@ -27,8 +27,8 @@ namespace PlayerEvriVex.Internal
 				set { itemKey = value; }
 			}
 			
-			private List<identifier243> payload;
-			public List<identifier243> Payload {
+			private List<ObjectProperty> payload;
+			public List<ObjectProperty> Payload {
 				get { return payload; }
 				set { payload = value; }
 			}
@@ -42,7 +42,7 @@ namespace PlayerEvriVex.Internal
 				// overall length. An empty or null list writes nothing, and null entries are
 				// dropped silently.
 				if (Payload != null && Payload.Count > 0) {
-					foreach(identifier243 e in Payload) {
+					foreach(ObjectProperty e in Payload) {
 						if (e != null) {
 							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(e, sizeCacheId);
@@ -71,8 +71,8 @@ namespace PlayerEvriVex.Internal
 							// Repeated field 2 records append to the list in wire order. The list
 							// is created lazily, so a message with no items leaves Payload null
 							// rather than empty.
-							if (Payload == null) Payload = new List<identifier243>();
-							Payload.Add(reader.ReadMessage<identifier243>(new identifier243()));
+							if (Payload == null) Payload = new List<ObjectProperty>();
+							Payload.Add(reader.ReadMessage<ObjectProperty>(new ObjectProperty()));
 						}
 						else {
 							throw new ProtocolBufferException.MessageFormatException(2, "Payload");
@@ -99,7 +99,7 @@ namespace PlayerEvriVex.Internal
 				if (Payload != null && Payload.Count > 0) {
 					// This must skip exactly the same null entries that Serialize skips. Otherwise
 					// the length prefix computed here would not match the bytes written.
-					foreach(identifier243 e in Payload) {if (e != null) {
+					foreach(ObjectProperty e in Payload) {if (e != null) {
 						size += ProtocolBuffer.GetTagSize(2);
 						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
 					}}
@@ -385,8 +385,8 @@ namespace PlayerEvriVex.Internal
 				set { provider = value; }
 			}
 			
-			private List<identifier126> purchaseArguments;
-			public List<identifier126> PurchaseArguments {
+			private List<KeyValue> purchaseArguments;
+			public List<KeyValue> PurchaseArguments {
 				get { return purchaseArguments; }
 				set { purchaseArguments = value; }
 			}
@@ -405,7 +405,7 @@ namespace PlayerEvriVex.Internal
 				// Pairs are written in the list's order. When they come from a Dictionary, that
 				// order is whatever DictionaryConverter produced.
 				if (PurchaseArguments != null && PurchaseArguments.Count > 0) {
-					foreach(identifier126 e in PurchaseArguments) {
+					foreach(KeyValue e in PurchaseArguments) {
 						if (e != null) {
 							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(e, sizeCacheId);
@@ -437,8 +437,8 @@ namespace PlayerEvriVex.Internal
 						break;
 					case 2:
 						if (wireType == WireType.LengthDelimited) {
-							if (PurchaseArguments == null) PurchaseArguments = new List<identifier126>();
-							PurchaseArguments.Add(reader.ReadMessage<identifier126>(new identifier126()));
+							if (PurchaseArguments == null) PurchaseArguments = new List<KeyValue>();
+							PurchaseArguments.Add(reader.ReadMessage<KeyValue>(new KeyValue()));
 						}
 						else {
 							throw new ProtocolBufferException.MessageFormatException(2, "PurchaseArguments");
@@ -468,7 +468,7 @@ namespace PlayerEvriVex.Internal
 					size += ProtocolBuffer.GetStringSize(Provider);
 				}
 				if (PurchaseArguments != null && PurchaseArguments.Count > 0) {
-					foreach(identifier126 e in PurchaseArguments) {if (e != null) {
+					foreach(KeyValue e in PurchaseArguments) {if (e != null) {
 						size += ProtocolBuffer.GetTagSize(2);
 						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
 					}}
@@ -493,15 +493,15 @@ namespace PlayerEvriVex.Internal
 			private int cachedSize;
 		
 			
-			private List<identifier126> providerArguments;
-			public List<identifier126> ProviderArguments {
+			private List<KeyValue> providerArguments;
+			public List<KeyValue> ProviderArguments {
 				get { return providerArguments; }
 				set { providerArguments = value; }
 			}
 			
 			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
 				if (ProviderArguments != null && ProviderArguments.Count > 0) {
-					foreach(identifier126 e in ProviderArguments) {
+					foreach(KeyValue e in ProviderArguments) {
 						if (e != null) {
 							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteMessage(e, sizeCacheId);
@@ -517,8 +517,8 @@ namespace PlayerEvriVex.Internal
 					switch (fieldIndex) {
 					case 1:
 						if (wireType == WireType.LengthDelimited) {
-							if (ProviderArguments == null) ProviderArguments = new List<identifier126>();
-							ProviderArguments.Add(reader.ReadMessage<identifier126>(new identifier126()));
+							if (ProviderArguments == null) ProviderArguments = new List<KeyValue>();
+							ProviderArguments.Add(reader.ReadMessage<KeyValue>(new KeyValue()));
 						}
 						else {
 							throw new ProtocolBufferException.MessageFormatException(1, "ProviderArguments");
@@ -535,7 +535,7 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
 				if (ProviderArguments != null && ProviderArguments.Count > 0) {
-					foreach(identifier126 e in ProviderArguments) {if (e != null) {
+					foreach(KeyValue e in ProviderArguments) {if (e != null) {
 						size += ProtocolBuffer.GetTagSize(1);
 						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
 					}}
@@ -608,8 +608,8 @@ namespace PlayerEvriVex.Internal
 				set { provider = value; }
 			}
 			
-			private List<identifier126> providerArguments;
-			public List<identifier126> ProviderArguments {
+			private List<KeyValue> providerArguments;
+			public List<KeyValue> ProviderArguments {
 				get { return providerArguments; }
 				set { providerArguments = value; }
 			}
@@ -620,7 +620,7 @@ namespace PlayerEvriVex.Internal
 					writer.WriteString(Provider);
 				}
 				if (ProviderArguments != null && ProviderArguments.Count > 0) {
-					foreach(identifier126 e in ProviderArguments) {
+					foreach(KeyValue e in ProviderArguments) {
 						if (e != null) {
 							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(e, sizeCacheId);
@@ -644,8 +644,8 @@ namespace PlayerEvriVex.Internal
 						break;
 					case 2:
 						if (wireType == WireType.LengthDelimited) {
-							if (ProviderArguments == null) ProviderArguments = new List<identifier126>();
-							ProviderArguments.Add(reader.ReadMessage<identifier126>(new identifier126()));
+							if (ProviderArguments == null) ProviderArguments = new List<KeyValue>();
+							ProviderArguments.Add(reader.ReadMessage<KeyValue>(new KeyValue()));
 						}
 						else {
 							throw new ProtocolBufferException.MessageFormatException(2, "ProviderArguments");
@@ -666,7 +666,7 @@ namespace PlayerEvriVex.Internal
 					size += ProtocolBuffer.GetStringSize(Provider);
 				}
 				if (ProviderArguments != null && ProviderArguments.Count > 0) {
-					foreach(identifier126 e in ProviderArguments) {if (e != null) {
+					foreach(KeyValue e in ProviderArguments) {if (e != null) {
 						size += ProtocolBuffer.GetTagSize(2);
 						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
 					}}
@@ -686,8 +686,8 @@ namespace PlayerEvriVex.Internal
 			private int cachedSize;
 		
 			
-			private List<identifier126> providerResults;
-			public List<identifier126> ProviderResults {
+			private List<KeyValue> providerResults;
+			public List<KeyValue> ProviderResults {
 				get { return providerResults; }
 				set { providerResults = value; }
 			}
@@ -700,7 +700,7 @@ namespace PlayerEvriVex.Internal
 			
 			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
 				if (ProviderResults != null && ProviderResults.Count > 0) {
-					foreach(identifier126 e in ProviderResults) {
+					foreach(KeyValue e in ProviderResults) {
 						if (e != null) {
 							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteMessage(e, sizeCacheId);
@@ -720,8 +720,8 @@ namespace PlayerEvriVex.Internal
 					switch (fieldIndex) {
 					case 1:
 						if (wireType == WireType.LengthDelimited) {
-							if (ProviderResults == null) ProviderResults = new List<identifier126>();
-							ProviderResults.Add(reader.ReadMessage<identifier126>(new identifier126()));
+							if (ProviderResults == null) ProviderResults = new List<KeyValue>();
+							ProviderResults.Add(reader.ReadMessage<KeyValue>(new KeyValue()));
 						}
 						else {
 							throw new ProtocolBufferException.MessageFormatException(1, "ProviderResults");
@@ -746,7 +746,7 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
 				if (ProviderResults != null && ProviderResults.Count > 0) {
-					foreach(identifier126 e in ProviderResults) {if (e != null) {
+					foreach(KeyValue e in ProviderResults) {if (e != null) {
 						size += ProtocolBuffer.GetTagSize(1);
 						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
 					}}

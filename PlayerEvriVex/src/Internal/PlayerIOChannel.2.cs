@@ -541,14 +541,14 @@ namespace PlayerEvriVex.Internal {
 				return __size;
 			}
 		}
-		public class identifier527 : IMessage {
+		public class PlayerInsightRefreshOutput : IMessage {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
-			public identifier136 State {
+			public PlayerInsightState State {
 				get { return m_State; }
 				set { m_State = value; }
 			}
-			private identifier136 m_State = null;
+			private PlayerInsightState m_State = null;
 			public void Serialize(CodedOutputStream output, object sizeCacheId) {
 				if (State != null) {
 					output.WriteTag(1, WireType.LengthDelimited);
@@ -565,7 +565,7 @@ namespace PlayerEvriVex.Internal {
 							if (wire == WireType.LengthDelimited) {
 								// A missing field 1 leaves State null. Convert implementations
 								// should expect that case.
-								State = input.ReadMessage<identifier136>(new identifier136());
+								State = input.ReadMessage<PlayerInsightState>(new PlayerInsightState());
 							} else {
 								throw new InvalidProtocolBufferException.InvalidMessageStreamException(1, "State");
 							}
@@ -588,21 +588,21 @@ namespace PlayerEvriVex.Internal {
 			public Channel Channel;
 			private bool inUse;
 			private Callback<T> onSuccess;
-			public abstract T Convert(identifier527 output);
+			public abstract T Convert(PlayerInsightRefreshOutput output);
 			public T Call() {
 				// The request carries no parameters; a fresh empty input is sent each time.
-				return Convert(Channel.Call<GetAchievementsInput, identifier527, PlayerIOError>(301, new GetAchievementsInput()));
+				return Convert(Channel.Call<GetAchievementsInput, PlayerInsightRefreshOutput, PlayerIOError>(301, new GetAchievementsInput()));
 			}
 			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
 				if (!inUse) {
 					inUse = true;
 					this.onSuccess = onSuccess;
-					Channel.Call<GetAchievementsInput, identifier527, PlayerIOError>(301, new GetAchievementsInput(), success, onError);
+					Channel.Call<GetAchievementsInput, PlayerInsightRefreshOutput, PlayerIOError>(301, new GetAchievementsInput(), success, onError);
 				} else {
 					throw new System.Exception("Caller already in use");
 				}
 			}
-			private void success(identifier527 output) {
+			private void success(PlayerInsightRefreshOutput output) {
 				T returnValue = Convert(output);
 				if (onSuccess != null) onSuccess(returnValue);
 			}
@@ -673,11 +673,11 @@ namespace PlayerEvriVex.Internal {
 		public class GetStateForSegmentsOutput : IMessage {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
-			public identifier136 State {
+			public PlayerInsightState State {
 				get { return m_State; }
 				set { m_State = value; }
 			}
-			private identifier136 m_State = null;
+			private PlayerInsightState m_State = null;
 			public void Serialize(CodedOutputStream output, object sizeCacheId) {
 				if (State != null) {
 					output.WriteTag(1, WireType.LengthDelimited);
@@ -693,7 +693,7 @@ namespace PlayerEvriVex.Internal {
 						case 1: {
 							if (wire == WireType.LengthDelimited) {
 								// State stays null if the reply does not contain field 1.
-								State = input.ReadMessage<identifier136>(new identifier136());
+								State = input.ReadMessage<PlayerInsightState>(new PlayerInsightState());
 							} else {
 								throw new InvalidProtocolBufferException.InvalidMessageStreamException(1, "State");
 							}

@@ -9,10 +9,10 @@ namespace PlayerEvriVex.Internal
 	using WireTypes = WireType;
 	using CodedOutputStream = ProtobufSizeCalculator;
 	using MessageErrors = ProtobufException;
-	using DatabaseObject = Channel.identifier264;
-	using ObjectProperty = Channel.identifier243;
-	using ValueObject = Channel.identifier246;
-	using LockType = Channel.identifier291;
+	using DatabaseObject = Channel.BigDBObject;
+	using ObjectProperty = Channel.ObjectProperty;
+	using ValueObject = Channel.ValueObject;
+	using LockType = Channel.LockType;
 	public abstract partial class Channel
 	{
 		public partial class LoadObjectsRequest : IMessage

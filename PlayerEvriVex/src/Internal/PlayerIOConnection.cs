@@ -8,7 +8,7 @@ namespace PlayerEvriVex.Internal
 	public abstract partial class Channel
 	{
         
-        public partial class identifier643 : IMessage
+        public partial class SimpleGetCaptchaArgs : IMessage
         {
             public void Deserialize(IInputStream reader)
             {
@@ -250,7 +250,7 @@ namespace PlayerEvriVex.Internal
             {
                 // 415 is the request number the channel uses to route this call. The request and
                 // result types given here must match what that number expects.
-                return Convert(Channel.Call<identifier643, GetCaptchaImageResult, PlayerIOError>(415, new identifier643()
+                return Convert(Channel.Call<SimpleGetCaptchaArgs, GetCaptchaImageResult, PlayerIOError>(415, new SimpleGetCaptchaArgs()
                 {
 
                     GameId = GameId,
@@ -271,7 +271,7 @@ namespace PlayerEvriVex.Internal
                     // the private success method rather than the caller's delegate.
                     this.onSuccess = onSuccess;
 
-                    Channel.Call<identifier643, GetCaptchaImageResult, PlayerIOError>(415, new identifier643()
+                    Channel.Call<SimpleGetCaptchaArgs, GetCaptchaImageResult, PlayerIOError>(415, new SimpleGetCaptchaArgs()
                     {
 
                         GameId = GameId,
@@ -316,8 +316,8 @@ namespace PlayerEvriVex.Internal
             private string _ClientAPI;
 			public string ClientAPI { get { return _ClientAPI; } set { _ClientAPI = value; } }
 
-            private System.Collections.Generic.List<identifier126> _ClientInfo;
-            public System.Collections.Generic.List<identifier126> ClientInfo { get { return _ClientInfo; } set { _ClientInfo = value; } }
+            private System.Collections.Generic.List<KeyValue> _ClientInfo;
+            public System.Collections.Generic.List<KeyValue> ClientInfo { get { return _ClientInfo; } set { _ClientInfo = value; } }
 		
 			
 
@@ -357,7 +357,7 @@ namespace PlayerEvriVex.Internal
                     writer.WriteString(_ClientAPI);
                 }
                 if (_ClientInfo != null && _ClientInfo.Count > 0) {
-                    foreach (identifier126 element in _ClientInfo) {
+                    foreach (KeyValue element in _ClientInfo) {
                         if (element != null) {
                             writer.WriteTag(6, WireType.LengthDelimited);
                             // The same sizeCacheId is passed down so that the length prefix
@@ -426,11 +426,11 @@ namespace PlayerEvriVex.Internal
                                 if (_type == WireType.LengthDelimited)
                                 {
                                     if (_ClientInfo == null)
-                                        _ClientInfo = new System.Collections.Generic.List<identifier126>();
+                                        _ClientInfo = new System.Collections.Generic.List<KeyValue>();
                                     // A new KeyValuePair is made for each entry so that the
                                     // entries never share state. Repeated field 6 adds one list
                                     // item for each occurrence on the wire.
-                                    _ClientInfo.Add(reader.ReadMessage(new identifier126()));
+                                    _ClientInfo.Add(reader.ReadMessage(new KeyValue()));
                                 }
                                 else
                                 {
@@ -471,7 +471,7 @@ namespace PlayerEvriVex.Internal
 					size += WireFormat.GetTagSize(5) + WireFormat.GetStringSize(_ClientAPI);
 				}
 				if (_ClientInfo != null && _ClientInfo.Count > 0) {
-					foreach (identifier126 element in _ClientInfo) {
+					foreach (KeyValue element in _ClientInfo) {
 						if (element != null)
 							size += WireFormat.GetTagSize(6) + WireFormat.GetMessageSize(element, sizeCacheId);
 					}
@@ -512,8 +512,8 @@ namespace PlayerEvriVex.Internal
             private string _PartnerId;
             public string PartnerId { get { return _PartnerId; } set { _PartnerId = value; } }
 
-            private identifier136 _PlayerInsightState;
-            public identifier136 PlayerInsightState { get { return _PlayerInsightState; } set { _PlayerInsightState = value; } }
+            private PlayerInsightState _PlayerInsightState;
+            public PlayerInsightState PlayerInsightState { get { return _PlayerInsightState; } set { _PlayerInsightState = value; } }
 		
             /// <summary>Serializes the message and writes it to the given serialization context.</summary>
 			public void Serialize(IOutputStream writer, object sizeCacheId) {
@@ -611,7 +611,7 @@ namespace PlayerEvriVex.Internal
                             if (_type == WireType.LengthDelimited) {
                                 // The nested state is read into a new instance, replacing any
                                 // earlier value. If field 7 appears twice, the last one wins.
-                                _PlayerInsightState = reader.ReadMessage(new identifier136());
+                                _PlayerInsightState = reader.ReadMessage(new PlayerInsightState());
                             } else {
                                 throw new InvalidProtocolBufferException.ExpectedWireType(7, "PlayerInsightState");
                             }
@@ -751,8 +751,8 @@ namespace PlayerEvriVex.Internal
             private string _ClientAPI;
 			public string ClientAPI { get { return _ClientAPI; } set { _ClientAPI = value; } }
 
-            private System.Collections.Generic.List<identifier126> _ClientInfo;
-            public System.Collections.Generic.List<identifier126> ClientInfo { get { return _ClientInfo; } set { _ClientInfo = value; } }
+            private System.Collections.Generic.List<KeyValue> _ClientInfo;
+            public System.Collections.Generic.List<KeyValue> ClientInfo { get { return _ClientInfo; } set { _ClientInfo = value; } }
 		
 			
 
@@ -792,7 +792,7 @@ namespace PlayerEvriVex.Internal
                 // sizeCacheId so its length prefix matches its body.
                 if (_ClientInfo != null && _ClientInfo.Count > 0)
                 {
-                    foreach (identifier126 element in _ClientInfo)                
+                    foreach (KeyValue element in _ClientInfo)                
                     {
                         if (element != null)
                         {
@@ -857,8 +857,8 @@ namespace PlayerEvriVex.Internal
                                 if (_type == WireType.LengthDelimited)
                                 {
                                     if (_ClientInfo == null)
-                                        _ClientInfo = new System.Collections.Generic.List<identifier126>();
-                                    _ClientInfo.Add(reader.ReadMessage(new identifier126()));
+                                        _ClientInfo = new System.Collections.Generic.List<KeyValue>();
+                                    _ClientInfo.Add(reader.ReadMessage(new KeyValue()));
                                 }
                                 else
                                 {
@@ -903,7 +903,7 @@ namespace PlayerEvriVex.Internal
 					size += WireFormat.GetTagSize(5) + WireFormat.GetStringSize(_ClientAPI);
 				}
 				if (_ClientInfo != null && _ClientInfo.Count > 0) {
-					foreach (identifier126 element in _ClientInfo) {
+					foreach (KeyValue element in _ClientInfo) {
 						if (element != null)
 							size += WireFormat.GetTagSize(6) + WireFormat.GetMessageSize(element, sizeCacheId);
 					}
@@ -937,8 +937,8 @@ namespace PlayerEvriVex.Internal
             private string _PartnerId;
             public string PartnerId { get { return _PartnerId; } set { _PartnerId = value; } }
 
-            private identifier136 _PlayerInsightState;
-			public identifier136 PlayerInsightState { get { return _PlayerInsightState; } set { _PlayerInsightState = value; } }
+            private PlayerInsightState _PlayerInsightState;
+			public PlayerInsightState PlayerInsightState { get { return _PlayerInsightState; } set { _PlayerInsightState = value; } }
 		
 			
 

@@ -11,13 +11,13 @@ namespace PlayerEvriVex.Internal
 	using MessageFormat = ProtobufException;
 	public abstract partial class Channel
 	{
-		public abstract partial class identifier338<T> {
+		public abstract partial class PayVaultReadHistoryCaller<T> {
 			/// <summary>
-			/// Blocking call on method id 160; the identifier325 is rebuilt from the current Page and
+			/// Blocking call on method id 160; the PayVaultReadHistoryArgs is rebuilt from the current Page and
 			/// PageSize on every call, so changes to those fields between calls take effect.
 			/// </summary>
 			public T Call() {
-				return Convert(Channel.Call<identifier325,identifier328,PlayerIOError>(160, new identifier325() {
+				return Convert(Channel.Call<PayVaultReadHistoryArgs,PayVaultReadHistoryOutput,PlayerIOError>(160, new PayVaultReadHistoryArgs() {
 	Page = Page,
 	PageSize = PageSize
 				}));
@@ -31,7 +31,7 @@ namespace PlayerEvriVex.Internal
 				if(!inUse) {
 					inUse = true;
 					this.onSuccess = onSuccess;
-					Channel.Call<identifier325,identifier328,PlayerIOError>(160, new identifier325() {
+					Channel.Call<PayVaultReadHistoryArgs,PayVaultReadHistoryOutput,PlayerIOError>(160, new PayVaultReadHistoryArgs() {
 	Page = Page,
 	PageSize = PageSize
 					}, success, onError);
@@ -42,7 +42,7 @@ namespace PlayerEvriVex.Internal
 			/// Converts before checking for a handler, so Convert runs even when no success
 			/// callback was given. An exception from Convert is not caught here.
 			/// </summary>
-			private void success(identifier328 output) {
+			private void success(PayVaultReadHistoryOutput output) {
 				var res = Convert(output);
 				if(onSuccess != null)
 					onSuccess(res);
@@ -268,7 +268,7 @@ namespace PlayerEvriVex.Internal
 			private string id = null;
 			private string itemKey = null;
 			private long purchaseDate = 0L;
-			private List<identifier243> properties = null;
+			private List<ObjectProperty> properties = null;
 
 			public string Id {
 				get { return id; }
@@ -282,7 +282,7 @@ namespace PlayerEvriVex.Internal
 				get { return purchaseDate; }
 				set { purchaseDate = value; }
 			}
-			public List<identifier243> Properties {
+			public List<ObjectProperty> Properties {
 				get { return properties; }
 				set { properties = value; }
 			}
@@ -336,8 +336,8 @@ namespace PlayerEvriVex.Internal
 						case 4: {
 							if(wt == WireType.LengthDelimited) {
 								// As with Items, Properties stays null when no field 4 arrives.
-								if(Properties == null) Properties = new List<identifier243>();
-								Properties.Add(reader.ReadMessage<identifier243>(new identifier243()));
+								if(Properties == null) Properties = new List<ObjectProperty>();
+								Properties.Add(reader.ReadMessage<ObjectProperty>(new ObjectProperty()));
 							} else
 								throw new MessageFormat.ParseException(4, "Properties");
 							break; }

@@ -21,9 +21,9 @@ namespace PlayerEvriVex.Internal
 		/// Replaces friends and both lookups with the contents of one refresh. Until this first
 		/// runs, the members below throw YahooNotLoaded.
 		/// </summary>
-		internal void Refreshed(Channel.identifier790 content)
+		internal void Refreshed(Channel.SocialRefreshOutput content)
 		{
-			friends = identifier111.ConvertToArray(content.Friends, delegate(Channel.identifier794 f) {
+			friends = identifier111.ConvertToArray(content.Friends, delegate(Channel.SocialProfile f) {
 				return new identifier959(f);
 			});
 
@@ -189,7 +189,7 @@ namespace PlayerEvriVex.Internal
         }
     }
 
-    internal class identifier112
+    internal class PlayCodeStorage
     {
 
         public static List<string> GetPlayCodes()
@@ -197,7 +197,7 @@ namespace PlayerEvriVex.Internal
             switch (UnityEngine.Application.platform)
             {
                 case UnityEngine.RuntimePlatform.IPhonePlayer:
-                    return identifier113.GetPlayCodes();
+                    return PlayCodeStorageIOS.GetPlayCodes();
                 case UnityEngine.RuntimePlatform.Android:
                     UnityAndroidJNI bridge = new UnityAndroidJNI();
                     bridge.Setup("com.playerio.PlayCodeStorage");
@@ -221,7 +221,7 @@ namespace PlayerEvriVex.Internal
             switch (UnityEngine.Application.platform)
             {
                 case UnityEngine.RuntimePlatform.IPhonePlayer:
-                    identifier113.SetPlayCodes(playCodes);
+                    PlayCodeStorageIOS.SetPlayCodes(playCodes);
                     break;
                 case UnityEngine.RuntimePlatform.Android:
                     UnityAndroidJNI bridge = new UnityAndroidJNI();
@@ -235,9 +235,9 @@ namespace PlayerEvriVex.Internal
 
     /// <summary>
     /// Calls into native functions linked into the iOS player binary; these are only resolvable on
-    /// iOS, so callers go through identifier112.
+    /// iOS, so callers go through PlayCodeStorage.
     /// </summary>
-    internal class identifier113
+    internal class PlayCodeStorageIOS
     {
         [System.Runtime.InteropServices.DllImport("__Internal")]
         private static extern void __PlayerIO_PlayCodeStorage_IOS_SetPlayCodes(string playCode);

@@ -30,12 +30,12 @@ namespace PlayerEvriVex.Internal
 		{
 			if (typeof(E) == typeof(PlayerIOError))
 			{
-				identifier139 data = ProtobufSerializer.Deserialize<identifier139>(errorStream);
+				CallError data = ProtobufSerializer.Deserialize<CallError>(errorStream);
 				return new PlayerIOError((ErrorCode)data.ErrorCode, data.Message) as E;
 			}
 			if (typeof(E) == typeof(PlayerIORegistrationError))
 			{
-				identifier616 data = ProtobufSerializer.Deserialize<identifier616>(errorStream);
+				SimpleRegisterError data = ProtobufSerializer.Deserialize<SimpleRegisterError>(errorStream);
 				return new PlayerIORegistrationError((ErrorCode)data.ErrorCode, data.Message, data.UsernameError, data.PasswordError, data.EmailError, data.CaptchaError) as E;
 			}
 			return new Exception("Unexpected error type: " + typeof(E)) as E;

@@ -3,14 +3,14 @@ namespace PlayerEvriVex.Internal {
         /// <summary>
         /// Fields of the request of call 311: the events it sends.
         /// </summary>
-        public partial class identifier540 {
+        public partial class PlayerInsightTrackEventsArgs {
             private object cachedSizeId;
             private int cachedSize;
-            public System.Collections.Generic.List<identifier542> Events { get; set; }
+            public System.Collections.Generic.List<PlayerInsightEvent> Events { get; set; }
         }
 
         /// <summary>
-        /// Reading and sizing half of the message whose fields and writing half are in PlayerToken.identifier169.cs.
+        /// Reading and sizing half of the message whose fields and writing half are in PlayerToken.AuthenticateCaller.cs.
         /// </summary>
         public partial class identifier271 {
             public void Deserialize(ProtobufReader reader) {
@@ -20,8 +20,8 @@ namespace PlayerEvriVex.Internal {
                     switch (fieldNumber) {
                         case 1:
                             if (descriptor == WireType.LengthDelimited) {
-                                if (Objects == null) Objects = new System.Collections.Generic.List<identifier264>();
-                                Objects.Add(reader.ReadMessage(new identifier264()));
+                                if (Objects == null) Objects = new System.Collections.Generic.List<BigDBObject>();
+                                Objects.Add(reader.ReadMessage(new BigDBObject()));
                             } else throw new ProtobufException.InvalidProtobufStream(1, "Objects");
                             break;
                         default:
@@ -57,7 +57,7 @@ namespace PlayerEvriVex.Internal {
         /// Fields and writing half of the reply of call 524 (ClusterAccessKey = 1, Username = 2), whose reading half is in
         /// Client.Game.cs.
         /// </summary>
-        public partial class identifier776 {
+        public partial class DevServerLoginOutput {
             private object cachedSizeId;
             private int cachedSize;
             public string ClusterAccessKey { get; set; }
@@ -72,7 +72,7 @@ namespace PlayerEvriVex.Internal {
         /// <summary>
         /// Size cache of the (empty) reply of call 203, whose methods are in Channel.4.cs.
         /// </summary>
-        public partial class identifier405 {
+        public partial class PartnerPaySetTagOutput {
             private object cachedSizeId;
             private int cachedSize;
         }

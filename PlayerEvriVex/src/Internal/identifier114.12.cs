@@ -25,10 +25,10 @@ namespace PlayerEvriVex.Internal
 
 		public void ListRooms(string roomType, Dictionary<string, string> searchCriteria, int resultLimit, int resultOffset, bool onlyDevRooms, Callback<RoomInfo[]> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier202, identifier208, PlayerIOError>(30, new identifier202 { RoomType = roomType, SearchCriteria = DictionaryConverter.Convert(searchCriteria), ResultLimit = resultLimit, ResultOffset = resultOffset, OnlyDevRooms = onlyDevRooms }, onSuccess == null ? (Callback<identifier208>)null : output => onSuccess(toRoomInfos(output.Rooms)), onError);
+			Call<ListRoomsArgs, ListRoomsOutput, PlayerIOError>(30, new ListRoomsArgs { RoomType = roomType, SearchCriteria = DictionaryConverter.Convert(searchCriteria), ResultLimit = resultLimit, ResultOffset = resultOffset, OnlyDevRooms = onlyDevRooms }, onSuccess == null ? (Callback<ListRoomsOutput>)null : output => onSuccess(toRoomInfos(output.Rooms)), onError);
 		}
 
-		static RoomInfo[] toRoomInfos(List<identifier210> rooms)
+		static RoomInfo[] toRoomInfos(List<RoomEntry> rooms)
 		{
 			if (rooms == null) return null;
 			RoomInfo[] infos = new RoomInfo[rooms.Count];
@@ -41,9 +41,9 @@ namespace PlayerEvriVex.Internal
 
 		public void WriteError(string source, string error, string details, string stacktrace, Dictionary<string, string> extraData, Callback onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier222, identifier228, PlayerIOError>(50, new identifier222 { Source = source, Error = error, Details = details, Stacktrace = stacktrace, ExtraData = DictionaryConverter.Convert(extraData) }, onSuccess == null ? (Callback<identifier228>)null : output => onSuccess(), onError);
+			Call<WriteErrorArgs, WriteErrorOutput, PlayerIOError>(50, new WriteErrorArgs { Source = source, Error = error, Details = details, Stacktrace = stacktrace, ExtraData = DictionaryConverter.Convert(extraData) }, onSuccess == null ? (Callback<WriteErrorOutput>)null : output => onSuccess(), onError);
 		}
-		public void SaveObjectChanges(identifier291 lockType, List<Changeset> changesets, bool createIfMissing, Callback<List<string>> onSuccess, Callback<PlayerIOError> onError)
+		public void SaveObjectChanges(LockType lockType, List<Changeset> changesets, bool createIfMissing, Callback<List<string>> onSuccess, Callback<PlayerIOError> onError)
 		{
 			Call<UpdateObjectsRequest, UpdateObjectsOutput, PlayerIOError>(88, new UpdateObjectsRequest { LockType = lockType, Changesets = changesets, CreateIfMissing = createIfMissing }, onSuccess == null ? (Callback<UpdateObjectsOutput>)null : output => onSuccess(output.Versions), onError);
 		}

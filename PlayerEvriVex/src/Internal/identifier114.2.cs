@@ -4,7 +4,7 @@ namespace PlayerEvriVex.Internal
 {
     public abstract partial class Channel
     {
-        public partial class identifier202 : IProtobufMessage
+        public partial class ListRoomsArgs : IProtobufMessage
         {
             public bool OnlyDevRooms
             {
@@ -86,8 +86,8 @@ namespace PlayerEvriVex.Internal
                                 // The list is created lazily, so a message with no entries leaves
                                 // it null rather than empty. Callers must handle null.
                                 if (SearchCriteria == null)
-                                    SearchCriteria = new System.Collections.Generic.List<Channel.identifier126>();
-                                SearchCriteria.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
+                                    SearchCriteria = new System.Collections.Generic.List<Channel.KeyValue>();
+                                SearchCriteria.Add(reader.ReadMessage<Channel.KeyValue>(new Channel.KeyValue()));
                                 continue;
                             }
                             else
@@ -167,13 +167,13 @@ namespace PlayerEvriVex.Internal
         /// The reply message holding the list of rooms. Field 1 repeats, and each occurrence holds
         /// one nested room message.
         /// </summary>
-        public class identifier208 : IProtobufMessage
+        public class ListRoomsOutput : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
-            private System.Collections.Generic.List<Channel.identifier210> rooms;
+            private System.Collections.Generic.List<Channel.RoomEntry> rooms;
 
-            public System.Collections.Generic.List<Channel.identifier210> Rooms
+            public System.Collections.Generic.List<Channel.RoomEntry> Rooms
             {
                 get {
                     return rooms;
@@ -215,8 +215,8 @@ namespace PlayerEvriVex.Internal
                                 // Entries are appended in wire order, so the room order the sender
                                 // chose is kept.
                                 if (Rooms == null)
-                                    Rooms = new System.Collections.Generic.List<Channel.identifier210>();
-                                Rooms.Add(reader.ReadMessage<Channel.identifier210>(new Channel.identifier210()));
+                                    Rooms = new System.Collections.Generic.List<Channel.RoomEntry>();
+                                Rooms.Add(reader.ReadMessage<Channel.RoomEntry>(new Channel.RoomEntry()));
                                 continue;
                             }
                             else
@@ -251,14 +251,14 @@ namespace PlayerEvriVex.Internal
         /// One room entry: fields 1 and 2 are strings, field 3 is the user count, and field 4 is a
         /// repeated list of key/value messages.
         /// </summary>
-        public class identifier210 : IProtobufMessage
+        public class RoomEntry : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
             private string id;
             private string roomType;
             private int onlineUsers;
-            private System.Collections.Generic.List<Channel.identifier126> roomData;
+            private System.Collections.Generic.List<Channel.KeyValue> roomData;
 
             public string Id
             {
@@ -278,7 +278,7 @@ namespace PlayerEvriVex.Internal
                 set { onlineUsers = value; }
             }
 
-            public System.Collections.Generic.List<Channel.identifier126> RoomData
+            public System.Collections.Generic.List<Channel.KeyValue> RoomData
             {
                 get { return roomData; }
                 set { roomData = value; }
@@ -352,8 +352,8 @@ namespace PlayerEvriVex.Internal
                             if (wireType == WireType.LengthDelimited)
                             {
                                 if (RoomData == null)
-                                    RoomData = new System.Collections.Generic.List<Channel.identifier126>();
-                                RoomData.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
+                                    RoomData = new System.Collections.Generic.List<Channel.KeyValue>();
+                                RoomData.Add(reader.ReadMessage<Channel.KeyValue>(new Channel.KeyValue()));
                                 continue;
                             }
                             else
@@ -400,7 +400,7 @@ namespace PlayerEvriVex.Internal
         /// Base for the room-listing call, operation 30. Subclasses decide how the reply is turned
         /// into T. Set Channel and the public query fields before calling.
         /// </summary>
-        public abstract class identifier215<T>
+        public abstract class ListRoomsCaller<T>
         {
             public Internal.Channel Channel;
             bool inUse;
@@ -412,11 +412,11 @@ namespace PlayerEvriVex.Internal
             public int ResultOffset;
             public bool OnlyDevRooms;
 
-            protected identifier215()
+            protected ListRoomsCaller()
             {
             }
 
-            public abstract T Convert(Internal.Channel.identifier208 output);
+            public abstract T Convert(Internal.Channel.ListRoomsOutput output);
 
             /// <summary>
             /// Blocking form. The request is built fresh from the public fields, so later changes
@@ -425,17 +425,17 @@ namespace PlayerEvriVex.Internal
             /// </summary>
             public T Call()
             {
-                Channel.identifier202 input = new Channel.identifier202();
+                Channel.ListRoomsArgs input = new Channel.ListRoomsArgs();
                 input.RoomType = RoomType;
                 input.SearchCriteria = DictionaryConverter.Convert(SearchCriteria);
                 input.ResultLimit = ResultLimit;
                 input.ResultOffset = ResultOffset;
                 input.OnlyDevRooms = OnlyDevRooms;
-                Channel.identifier208 output;
+                Channel.ListRoomsOutput output;
                 // Operation code 30 must match what the server expects for this request and reply
                 // pair. Sending a different code with these types would lead the server to decode
                 // the wrong message.
-                output = Channel.Call<Channel.identifier202, Channel.identifier208, PlayerIOError>(30, input);
+                output = Channel.Call<Channel.ListRoomsArgs, Channel.ListRoomsOutput, PlayerIOError>(30, input);
                 T output_;
                 output_ = Convert(output);
                 return output_;
@@ -454,21 +454,21 @@ namespace PlayerEvriVex.Internal
                 // receives the reply message. That is another reason an instance cannot serve two
                 // async calls.
                 this.onSuccess = onSuccess;
-                Channel.Call<Channel.identifier202, Channel.identifier208, PlayerIOError>(30, new Channel.identifier202
+                Channel.Call<Channel.ListRoomsArgs, Channel.ListRoomsOutput, PlayerIOError>(30, new Channel.ListRoomsArgs
                 {
                     RoomType = RoomType,
                     SearchCriteria = DictionaryConverter.Convert(SearchCriteria),
                     ResultLimit = ResultLimit,
                     ResultOffset = ResultOffset,
                     OnlyDevRooms = OnlyDevRooms
-                }, new Callback<Channel.identifier208>(success), onError);
+                }, new Callback<Channel.ListRoomsOutput>(success), onError);
             }
 
             /// <summary>
             /// Converts before calling back. If Convert throws, onSuccess is never reached. A null
             /// onSuccess still runs Convert and then discards the result.
             /// </summary>
-            void success(Channel.identifier208 output)
+            void success(Channel.ListRoomsOutput output)
             {
                 T output_ = Convert(output);
                 if (onSuccess != null)
@@ -479,7 +479,7 @@ namespace PlayerEvriVex.Internal
         /// Request to update a room: field 1 is the room id string, field 2 the new player count,
         /// field 3 the closed flag. Zero and false are left off the wire.
         /// </summary>
-        public class identifier216 : IProtobufMessage
+        public class UserLeftRoomArgs : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -589,7 +589,7 @@ namespace PlayerEvriVex.Internal
         /// The empty reply to the update call. It has no fields, and Deserialize skips whatever
         /// arrives, so any extra fields from the server are ignored.
         /// </summary>
-        public class identifier220 : IProtobufMessage
+        public class UserLeftRoomOutput : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -631,7 +631,7 @@ namespace PlayerEvriVex.Internal
         /// Wrapper for operation 40, which sends the update built from the public fields and
         /// expects the empty reply.
         /// </summary>
-        public class identifier221
+        public class UserLeftRoomCaller
         {
             public Internal.Channel Channel;
             bool inUse;
@@ -641,18 +641,18 @@ namespace PlayerEvriVex.Internal
             public int NewPlayerCount;
             public bool Closed;
 
-            public identifier221()
+            public UserLeftRoomCaller()
             {
             }
             public void Call()
             {
-                Channel.identifier216 input = new Channel.identifier216();
+                Channel.UserLeftRoomArgs input = new Channel.UserLeftRoomArgs();
                 input.ExtendedRoomId = ExtendedRoomId;
                 input.NewPlayerCount = NewPlayerCount;
                 input.Closed = Closed;
                 // The empty reply is discarded. Failures surface through the channel as
                 // PlayerIOError, not through a return value.
-                Channel.Call<Channel.identifier216, Channel.identifier220, PlayerIOError>(40, input);
+                Channel.Call<Channel.UserLeftRoomArgs, Channel.UserLeftRoomOutput, PlayerIOError>(40, input);
             }
             /// <summary>
             /// Same rule as the listing caller: one async call per instance, because inUse is never
@@ -664,19 +664,19 @@ namespace PlayerEvriVex.Internal
                     throw new System.Exception("Caller already in use");
                 inUse = true;
                 this.onSuccess = onSuccess;
-                Channel.Call<Channel.identifier216, Channel.identifier220, PlayerIOError>(40, new Channel.identifier216
+                Channel.Call<Channel.UserLeftRoomArgs, Channel.UserLeftRoomOutput, PlayerIOError>(40, new Channel.UserLeftRoomArgs
                 {
                     ExtendedRoomId = ExtendedRoomId,
                     NewPlayerCount = NewPlayerCount,
                     Closed = Closed
-                }, new Callback<Channel.identifier220>(success), onError);
+                }, new Callback<Channel.UserLeftRoomOutput>(success), onError);
             }
 
             /// <summary>
             /// The reply carries no data, so success only signals completion and ignores its
             /// argument.
             /// </summary>
-            void success(Channel.identifier220 output)
+            void success(Channel.UserLeftRoomOutput output)
             {
                 if (onSuccess != null)
                     onSuccess();
@@ -686,7 +686,7 @@ namespace PlayerEvriVex.Internal
         /// Error report message. Four optional strings go in fields 1 to 4, and extra key/value
         /// data goes in repeated field 5. Null strings are omitted rather than sent empty.
         /// </summary>
-        public class identifier222 : IProtobufMessage
+        public class WriteErrorArgs : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -694,7 +694,7 @@ namespace PlayerEvriVex.Internal
             private string error;
             private string details;
             private string stacktrace;
-            private System.Collections.Generic.List<Channel.identifier126> extraData;
+            private System.Collections.Generic.List<Channel.KeyValue> extraData;
 
             public string Source
             {
@@ -720,7 +720,7 @@ namespace PlayerEvriVex.Internal
                 set { stacktrace = value; }
             }
 
-            public System.Collections.Generic.List<Channel.identifier126> ExtraData
+            public System.Collections.Generic.List<Channel.KeyValue> ExtraData
             {
                 get { return extraData; }
                 set { extraData = value; }
@@ -807,8 +807,8 @@ namespace PlayerEvriVex.Internal
                             if (wireType == WireType.LengthDelimited)
                             {
                                 if (ExtraData == null)
-                                    ExtraData = new System.Collections.Generic.List<Channel.identifier126>();
-                                ExtraData.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
+                                    ExtraData = new System.Collections.Generic.List<Channel.KeyValue>();
+                                ExtraData.Add(reader.ReadMessage<Channel.KeyValue>(new Channel.KeyValue()));
                                 continue;
                             }
                             else
@@ -849,7 +849,7 @@ namespace PlayerEvriVex.Internal
         /// <summary>
         /// The empty reply to the error report.
         /// </summary>
-        public class identifier228 : IProtobufMessage
+        public class WriteErrorOutput : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -888,7 +888,7 @@ namespace PlayerEvriVex.Internal
         /// ExtraData dictionary is converted into the repeated key/value list when the call is
         /// made.
         /// </summary>
-        public class identifier229
+        public class WriteErrorCaller
         {
             public Channel Channel;
             bool inUse;
@@ -900,12 +900,12 @@ namespace PlayerEvriVex.Internal
             public string Stacktrace;
             public System.Collections.Generic.Dictionary<string, string> ExtraData;
 
-            public identifier229()
+            public WriteErrorCaller()
             {
             }
             public void Call()
             {
-                Channel.identifier222 input = new Channel.identifier222();
+                Channel.WriteErrorArgs input = new Channel.WriteErrorArgs();
                 input.Source = Source;
                 input.Error = Error;
                 input.Details = Details;
@@ -913,7 +913,7 @@ namespace PlayerEvriVex.Internal
                 input.ExtraData = DictionaryConverter.Convert(ExtraData);
                 // Blocking. Any error the channel raises comes through here, so a failure to
                 // report an error must not be fed back into another report without some guard.
-                Channel.Call<Channel.identifier222, Channel.identifier228, PlayerIOError>(50, input);
+                Channel.Call<Channel.WriteErrorArgs, Channel.WriteErrorOutput, PlayerIOError>(50, input);
             }
             /// <summary>
             /// One async call per instance, as with the other callers.
@@ -924,17 +924,17 @@ namespace PlayerEvriVex.Internal
                     throw new System.Exception("Caller already in use");
                 inUse = true;
                 this.onSuccess = onSuccess;
-                Channel.Call<Channel.identifier222, Channel.identifier228, PlayerIOError>(50, new Channel.identifier222
+                Channel.Call<Channel.WriteErrorArgs, Channel.WriteErrorOutput, PlayerIOError>(50, new Channel.WriteErrorArgs
                 {
                     Source = Source,
                     Error = Error,
                     Details = Details,
                     Stacktrace = Stacktrace,
                     ExtraData = DictionaryConverter.Convert(ExtraData)
-                }, new Callback<Channel.identifier228>(success), onError);
+                }, new Callback<Channel.WriteErrorOutput>(success), onError);
             }
 
-            void success(Channel.identifier228 output)
+            void success(Channel.WriteErrorOutput output)
             {
                 if (onSuccess != null)
                     onSuccess();
@@ -944,13 +944,13 @@ namespace PlayerEvriVex.Internal
         /// Request to change a room's visibility and data. Field 2 is an int, not a bool, so the
         /// whole int range travels on the wire and zero is omitted like any other int.
         /// </summary>
-        public class identifier230 : IProtobufMessage
+        public class UpdateRoomArgs : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
             private string extendedRoomId;
             private int visible;
-            private System.Collections.Generic.List<Channel.identifier126> roomData;
+            private System.Collections.Generic.List<Channel.KeyValue> roomData;
 
             public string ExtendedRoomId
             {
@@ -964,7 +964,7 @@ namespace PlayerEvriVex.Internal
                 set { visible = value; }
             }
 
-            public System.Collections.Generic.List<Channel.identifier126> RoomData
+            public System.Collections.Generic.List<Channel.KeyValue> RoomData
             {
                 get { return roomData; }
                 set { roomData = value; }
@@ -1026,8 +1026,8 @@ namespace PlayerEvriVex.Internal
                             if (wireType == WireType.LengthDelimited)
                             {
                                 if (RoomData == null)
-                                    RoomData = new System.Collections.Generic.List<Channel.identifier126>();
-                                RoomData.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
+                                    RoomData = new System.Collections.Generic.List<Channel.KeyValue>();
+                                RoomData.Add(reader.ReadMessage<Channel.KeyValue>(new Channel.KeyValue()));
                                 continue;
                             }
                             else
@@ -1066,7 +1066,7 @@ namespace PlayerEvriVex.Internal
         /// <summary>
         /// The empty reply to the visibility/data change.
         /// </summary>
-        public class identifier234 : IProtobufMessage
+        public class UpdateRoomOutput : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -1104,7 +1104,7 @@ namespace PlayerEvriVex.Internal
         /// Wrapper for operation 53. RoomData is a dictionary, converted to the repeated entry list
         /// at call time, so its order on the wire follows the dictionary's enumeration order.
         /// </summary>
-        public class identifier235
+        public class UpdateRoomCaller
         {
             public Channel Channel;
             bool inUse;
@@ -1114,18 +1114,18 @@ namespace PlayerEvriVex.Internal
             public int Visible;
             public System.Collections.Generic.Dictionary<string, string> RoomData;
 
-            public identifier235()
+            public UpdateRoomCaller()
             {
             }
             public void Call()
             {
-                Channel.identifier230 input = new Channel.identifier230();
+                Channel.UpdateRoomArgs input = new Channel.UpdateRoomArgs();
                 input.ExtendedRoomId = ExtendedRoomId;
                 input.Visible = Visible;
                 input.RoomData = DictionaryConverter.Convert(RoomData);
                 // Code 53 pairs this request type with the empty reply type. Both must change
                 // together with the server.
-                Channel.Call<Channel.identifier230, Channel.identifier234, PlayerIOError>(53, input);
+                Channel.Call<Channel.UpdateRoomArgs, Channel.UpdateRoomOutput, PlayerIOError>(53, input);
             }
             /// <summary>
             /// One async call per instance, because inUse is never cleared.
@@ -1136,28 +1136,28 @@ namespace PlayerEvriVex.Internal
                     throw new System.Exception("Caller already in use");
                 inUse = true;
                 this.onSuccess = onSuccess;
-                Channel.Call<Channel.identifier230, Channel.identifier234, PlayerIOError>(53, new Channel.identifier230
+                Channel.Call<Channel.UpdateRoomArgs, Channel.UpdateRoomOutput, PlayerIOError>(53, new Channel.UpdateRoomArgs
                 {
                     ExtendedRoomId = ExtendedRoomId,
                     Visible = Visible,
                     RoomData = DictionaryConverter.Convert(RoomData)
-                }, new Callback<Channel.identifier234>(success), onError);
+                }, new Callback<Channel.UpdateRoomOutput>(success), onError);
             }
 
-            void success(Channel.identifier234 output)
+            void success(Channel.UpdateRoomOutput output)
             {
                 if (onSuccess != null)
                     onSuccess();
             }
         }
-        public partial class identifier236 : IProtobufMessage
+        public partial class CreateObjectsArgs : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
-            private System.Collections.Generic.List<Channel.identifier239> entries;
+            private System.Collections.Generic.List<Channel.NewBigDBObject> entries;
             private bool flag;
 
-            public System.Collections.Generic.List<Channel.identifier239> Objects
+            public System.Collections.Generic.List<Channel.NewBigDBObject> Objects
             {
                 get { return entries; }
                 set { entries = value; }

@@ -10,7 +10,7 @@ namespace PlayerEvriVex.Internal
         /// key, with an optional result limit. Fields are numbered 1 to 5 and that numbering must
         /// match on both ends.
         /// </summary>
-        public class identifier305 : IProtobufMessage {
+        public class LoadIndexRangeArgs : IProtobufMessage {
             private object cachedSizeId;
             private int cachedSize;
 
@@ -26,14 +26,14 @@ namespace PlayerEvriVex.Internal
                 set { index = value; }
             }
 
-            private System.Collections.Generic.List<Channel.identifier246> startIndexValue;
-            public System.Collections.Generic.List<Channel.identifier246> StartIndexValue {
+            private System.Collections.Generic.List<Channel.ValueObject> startIndexValue;
+            public System.Collections.Generic.List<Channel.ValueObject> StartIndexValue {
                 get { return startIndexValue; }
                 set { startIndexValue = value; }
             }
 
-            private System.Collections.Generic.List<Channel.identifier246> stopIndexValue;
-            public System.Collections.Generic.List<Channel.identifier246> StopIndexValue {
+            private System.Collections.Generic.List<Channel.ValueObject> stopIndexValue;
+            public System.Collections.Generic.List<Channel.ValueObject> StopIndexValue {
                 get { return stopIndexValue; }
                 set { stopIndexValue = value; }
             }
@@ -61,10 +61,10 @@ namespace PlayerEvriVex.Internal
                 // block; null elements are dropped, so a list holding only nulls writes nothing
                 // and reads back as a null list.
                 if (this.StartIndexValue != null && this.StartIndexValue.Count > 0) {
-                    System.Collections.Generic.IEnumerator<Channel.identifier246> e = this.StartIndexValue.GetEnumerator();
-                    Channel.identifier246 startValue;
+                    System.Collections.Generic.IEnumerator<Channel.ValueObject> e = this.StartIndexValue.GetEnumerator();
+                    Channel.ValueObject startValue;
                     while (e.MoveNext()) {
-                        startValue = ((Channel.identifier246)e.Current);
+                        startValue = ((Channel.ValueObject)e.Current);
                         if ((startValue != null)) {
                             writer.WriteTag(3, WireType.LengthDelimited);
                             writer.WriteMessage(startValue, sizeCacheId);
@@ -72,10 +72,10 @@ namespace PlayerEvriVex.Internal
                     }
                 }
                 if (this.StopIndexValue != null && this.StopIndexValue.Count > 0) {
-                    System.Collections.Generic.IEnumerator<Channel.identifier246> e2 = this.StopIndexValue.GetEnumerator();
-                    Channel.identifier246 stopValue;
+                    System.Collections.Generic.IEnumerator<Channel.ValueObject> e2 = this.StopIndexValue.GetEnumerator();
+                    Channel.ValueObject stopValue;
                     while (e2.MoveNext()) {
-                        stopValue = ((Channel.identifier246)e2.Current);
+                        stopValue = ((Channel.ValueObject)e2.Current);
                         if ((stopValue != null)) {
                             writer.WriteTag(4, WireType.LengthDelimited);
                             writer.WriteMessage(stopValue, sizeCacheId);
@@ -118,18 +118,18 @@ namespace PlayerEvriVex.Internal
                             throw new ProtobufException.InvalidProtobufStream(3, "StartIndexValue");
                         }
                         if ((null == this.StartIndexValue)) {
-                            this.StartIndexValue = new System.Collections.Generic.List<Channel.identifier246>();
+                            this.StartIndexValue = new System.Collections.Generic.List<Channel.ValueObject>();
                         }
-                        this.StartIndexValue.Add(reader.ReadMessage<Channel.identifier246>(new Channel.identifier246()));
+                        this.StartIndexValue.Add(reader.ReadMessage<Channel.ValueObject>(new Channel.ValueObject()));
                         break;
                     case 4:
                         if ((WireType.LengthDelimited != wireType)) {
                             throw new ProtobufException.InvalidProtobufStream(4, "StopIndexValue");
                         }
                         if ((null == this.StopIndexValue)) {
-                            this.StopIndexValue = new System.Collections.Generic.List<Channel.identifier246>();
+                            this.StopIndexValue = new System.Collections.Generic.List<Channel.ValueObject>();
                         }
-                        this.StopIndexValue.Add(reader.ReadMessage<Channel.identifier246>(new Channel.identifier246()));
+                        this.StopIndexValue.Add(reader.ReadMessage<Channel.ValueObject>(new Channel.ValueObject()));
                         break;
                     case 5:
                         if ((WireType.Varint != wireType)) {
@@ -161,14 +161,14 @@ namespace PlayerEvriVex.Internal
                     size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(this.Index)));
                 }
                 if (this.StartIndexValue != null && this.StartIndexValue.Count > 0) {
-                    foreach (Channel.identifier246 startValue in this.StartIndexValue) {
+                    foreach (Channel.ValueObject startValue in this.StartIndexValue) {
                         if ((null != startValue)) {
                             size = (size + (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(startValue, sizeCacheId)));
                         }
                     }
                 }
                 if (this.StopIndexValue != null && this.StopIndexValue.Count > 0) {
-                    foreach (Channel.identifier246 stopValue in this.StopIndexValue) {
+                    foreach (Channel.ValueObject stopValue in this.StopIndexValue) {
                         if ((null != stopValue)) {
                             size = (size + (ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetMessageSize(stopValue, sizeCacheId)));
                         }
@@ -190,11 +190,11 @@ namespace PlayerEvriVex.Internal
         /// Reply carrying the records found by the range read; an empty reply leaves the list null
         /// rather than empty.
         /// </summary>
-        public class identifier311 : IProtobufMessage {
+        public class LoadIndexRangeOutput : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
-            private System.Collections.Generic.List<Channel.identifier264> objects;
-            public System.Collections.Generic.List<Channel.identifier264> Objects {
+            private System.Collections.Generic.List<Channel.BigDBObject> objects;
+            public System.Collections.Generic.List<Channel.BigDBObject> Objects {
                 get { return objects; }
                 set { objects = value; }
             }
@@ -202,10 +202,10 @@ namespace PlayerEvriVex.Internal
 		    public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 		if ((this.Objects != null)) {
 			if ((0 < this.Objects.Count)) {
-				System.Collections.Generic.IEnumerator<Channel.identifier264> e = this.Objects.GetEnumerator();
-				Channel.identifier264 obj;
+				System.Collections.Generic.IEnumerator<Channel.BigDBObject> e = this.Objects.GetEnumerator();
+				Channel.BigDBObject obj;
 				while (e.MoveNext()) {
-					obj = ((Channel.identifier264)(e.Current));
+					obj = ((Channel.BigDBObject)(e.Current));
 					if ((null != obj)) {
 						writer.WriteTag(1, WireType.LengthDelimited);
 						writer.WriteMessage(obj, sizeCacheId);
@@ -226,11 +226,11 @@ namespace PlayerEvriVex.Internal
 					throw new ProtobufException.InvalidProtobufStream(1, "Objects");
 				}
 				if ((null == this.Objects)) {
-					this.Objects = new System.Collections.Generic.List<Channel.identifier264>();
+					this.Objects = new System.Collections.Generic.List<Channel.BigDBObject>();
 				}
 				// A fresh element is created for every entry, so entries never share state with
 				// each other.
-				this.Objects.Add(reader.ReadMessage<Channel.identifier264>(new Channel.identifier264()));
+				this.Objects.Add(reader.ReadMessage<Channel.BigDBObject>(new Channel.BigDBObject()));
 			} else {
 				reader.Skip(num, wireType);
 			}
@@ -245,10 +245,10 @@ namespace PlayerEvriVex.Internal
             int size = 0;
             if ((this.Objects != null)) {
                 if ((0 < this.Objects.Count)) {
-                    System.Collections.Generic.IEnumerator<Channel.identifier264> e = this.Objects.GetEnumerator();
-                    Channel.identifier264 obj;
+                    System.Collections.Generic.IEnumerator<Channel.BigDBObject> e = this.Objects.GetEnumerator();
+                    Channel.BigDBObject obj;
                     while (e.MoveNext()) {
-                        obj = ((Channel.identifier264)(e.Current));
+                        obj = ((Channel.BigDBObject)(e.Current));
                         if ((null != obj)) {
                             size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(obj, sizeCacheId)));
                         }
@@ -266,7 +266,7 @@ namespace PlayerEvriVex.Internal
 		/// Caller for the range read (method id 97), with a subclass supplying Convert to turn the
 		/// raw reply into the result type.
 		/// </summary>
-		public abstract class identifier313<T> {
+		public abstract class LoadIndexRangeCaller<T> {
             public Channel Channel;
             bool inUse;
             Callback<T> onSuccess;
@@ -274,20 +274,20 @@ namespace PlayerEvriVex.Internal
 
             public string Index;
 
-            public System.Collections.Generic.List<Channel.identifier246> StartIndexValue;
+            public System.Collections.Generic.List<Channel.ValueObject> StartIndexValue;
 
-            public System.Collections.Generic.List<Channel.identifier246> StopIndexValue;
+            public System.Collections.Generic.List<Channel.ValueObject> StopIndexValue;
 
             public int Limit;
 
-            public abstract T Convert(Channel.identifier311 output);
+            public abstract T Convert(Channel.LoadIndexRangeOutput output);
 
             /// <summary>
             /// Blocks until the reply arrives; the inUse guard is not checked here, so this form
             /// may be called repeatedly.
             /// </summary>
             public T Call() {
-                return Convert(Channel.Call<Channel.identifier305, Channel.identifier311, PlayerIOError>(97, new Channel.identifier305() {
+                return Convert(Channel.Call<Channel.LoadIndexRangeArgs, Channel.LoadIndexRangeOutput, PlayerIOError>(97, new Channel.LoadIndexRangeArgs() {
                     Table = Table,
                     Index = Index,
                     StartIndexValue = StartIndexValue,
@@ -306,7 +306,7 @@ namespace PlayerEvriVex.Internal
 
                 // The request is built from the public fields at the moment of the call, so
                 // changes made to them afterwards do not affect the call in flight.
-                Channel.Call<Channel.identifier305, Channel.identifier311, PlayerIOError>(97, new Channel.identifier305() {
+                Channel.Call<Channel.LoadIndexRangeArgs, Channel.LoadIndexRangeOutput, PlayerIOError>(97, new Channel.LoadIndexRangeArgs() {
                         Table = Table,
                         Index = Index,
                         StartIndexValue = StartIndexValue,
@@ -319,7 +319,7 @@ namespace PlayerEvriVex.Internal
             /// Convert runs even when no success callback was given, so any work it does happens
             /// regardless.
             /// </summary>
-            void success(Channel.identifier311 output) {
+            void success(Channel.LoadIndexRangeOutput output) {
                 T rv = Convert(output);
                 if (onSuccess != null)
                     onSuccess(rv);
@@ -330,7 +330,7 @@ namespace PlayerEvriVex.Internal
         /// Request for deleting the records in an index range. It has the same fields 1 to 4 as the
         /// range read but no limit, so the whole range is affected.
         /// </summary>
-        public class identifier314 : IProtobufMessage {
+        public class DeleteIndexRangeArgs : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private string table;
@@ -345,14 +345,14 @@ namespace PlayerEvriVex.Internal
                 set { index = value; }
             }
 
-            private System.Collections.Generic.List<Channel.identifier246> startIndexValue;
-            public System.Collections.Generic.List<Channel.identifier246> StartIndexValue {
+            private System.Collections.Generic.List<Channel.ValueObject> startIndexValue;
+            public System.Collections.Generic.List<Channel.ValueObject> StartIndexValue {
                 get { return startIndexValue; }
                 set { startIndexValue = value; }
             }
 
-            private System.Collections.Generic.List<Channel.identifier246> stopIndexValue;
-            public System.Collections.Generic.List<Channel.identifier246> StopIndexValue {
+            private System.Collections.Generic.List<Channel.ValueObject> stopIndexValue;
+            public System.Collections.Generic.List<Channel.ValueObject> StopIndexValue {
                 get { return stopIndexValue; }
                 set { stopIndexValue = value; }
             }
@@ -368,10 +368,10 @@ namespace PlayerEvriVex.Internal
 		}
 		if ((this.StartIndexValue != null)) {
 			if ((0 < this.StartIndexValue.Count)) {
-				System.Collections.Generic.IEnumerator<Channel.identifier246> e1 = this.StartIndexValue.GetEnumerator();
-				Channel.identifier246 startValue;
+				System.Collections.Generic.IEnumerator<Channel.ValueObject> e1 = this.StartIndexValue.GetEnumerator();
+				Channel.ValueObject startValue;
 				while (e1.MoveNext()) {
-					startValue = ((Channel.identifier246)e1.Current);
+					startValue = ((Channel.ValueObject)e1.Current);
 					if ((null != startValue)) {
 						writer.WriteTag(3, WireType.LengthDelimited);
 						writer.WriteMessage(startValue, sizeCacheId);
@@ -381,10 +381,10 @@ namespace PlayerEvriVex.Internal
 		}
 		if ((this.StopIndexValue != null)) {
 			if ((0 < this.StopIndexValue.Count)) {
-				System.Collections.Generic.IEnumerator<Channel.identifier246> e2 = this.StopIndexValue.GetEnumerator();
-				Channel.identifier246 stopValue;
+				System.Collections.Generic.IEnumerator<Channel.ValueObject> e2 = this.StopIndexValue.GetEnumerator();
+				Channel.ValueObject stopValue;
 				while (e2.MoveNext()) {
-					stopValue = ((Channel.identifier246)e2.Current);
+					stopValue = ((Channel.ValueObject)e2.Current);
 					if ((null != stopValue)) {
 						writer.WriteTag(4, WireType.LengthDelimited);
 						writer.WriteMessage(stopValue, sizeCacheId);
@@ -418,18 +418,18 @@ namespace PlayerEvriVex.Internal
 					throw new ProtobufException.InvalidProtobufStream(3, "StartIndexValue");
 				}
 				if ((null == this.StartIndexValue)) {
-					this.StartIndexValue = new System.Collections.Generic.List<Channel.identifier246>();
+					this.StartIndexValue = new System.Collections.Generic.List<Channel.ValueObject>();
 				}
-				this.StartIndexValue.Add(reader.ReadMessage<Channel.identifier246>(new Channel.identifier246()));
+				this.StartIndexValue.Add(reader.ReadMessage<Channel.ValueObject>(new Channel.ValueObject()));
 				break;
 			case 4:
 				if ((WireType.LengthDelimited != wireType)) {
 					throw new ProtobufException.InvalidProtobufStream(4, "StopIndexValue");
 				}
 				if ((null == this.StopIndexValue)) {
-					this.StopIndexValue = new System.Collections.Generic.List<Channel.identifier246>();
+					this.StopIndexValue = new System.Collections.Generic.List<Channel.ValueObject>();
 				}
-				this.StopIndexValue.Add(reader.ReadMessage<Channel.identifier246>(new Channel.identifier246()));
+				this.StopIndexValue.Add(reader.ReadMessage<Channel.ValueObject>(new Channel.ValueObject()));
 				break;
 			default:
 				reader.Skip(num, wireType);
@@ -452,10 +452,10 @@ namespace PlayerEvriVex.Internal
             }
             if ((this.StartIndexValue != null)) {
                 if ((0 < this.StartIndexValue.Count)) {
-                    System.Collections.Generic.IEnumerator<Channel.identifier246> e = this.StartIndexValue.GetEnumerator();
-                    Channel.identifier246 startValue;
+                    System.Collections.Generic.IEnumerator<Channel.ValueObject> e = this.StartIndexValue.GetEnumerator();
+                    Channel.ValueObject startValue;
                     while (e.MoveNext()) {
-                        startValue = ((Channel.identifier246)e.Current);
+                        startValue = ((Channel.ValueObject)e.Current);
                         if ((null != startValue)) {
                             size = (size + (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(startValue, sizeCacheId)));
                         }
@@ -464,10 +464,10 @@ namespace PlayerEvriVex.Internal
             }
             if ((this.StopIndexValue != null)) {
                 if ((0 < this.StopIndexValue.Count)) {
-                    System.Collections.Generic.IEnumerator<Channel.identifier246> e2 = this.StopIndexValue.GetEnumerator();
-                    Channel.identifier246 stopValue;
+                    System.Collections.Generic.IEnumerator<Channel.ValueObject> e2 = this.StopIndexValue.GetEnumerator();
+                    Channel.ValueObject stopValue;
                     while (e2.MoveNext()) {
-                        stopValue = ((Channel.identifier246)e2.Current);
+                        stopValue = ((Channel.ValueObject)e2.Current);
                         if ((null != stopValue)) {
                             size = (size + (ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetMessageSize(stopValue, sizeCacheId)));
                         }
@@ -485,7 +485,7 @@ namespace PlayerEvriVex.Internal
         /// Empty reply to the range delete; any fields it carries are skipped, and its size is
         /// always 0.
         /// </summary>
-        public class identifier319 : IProtobufMessage {
+        public class DeleteIndexRangeOutput : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 
@@ -518,7 +518,7 @@ namespace PlayerEvriVex.Internal
 		/// Caller for the range delete (method id 100). The blocking form discards the empty reply,
 		/// and the async form reports success with no value.
 		/// </summary>
-		public class identifier320 {
+		public class DeleteIndexRangeCaller {
             public Channel Channel;
             bool inUse;
             Callback onSuccess;
@@ -526,12 +526,12 @@ namespace PlayerEvriVex.Internal
 
             public string Index;
 
-            public System.Collections.Generic.List<Channel.identifier246> StartIndexValue;
+            public System.Collections.Generic.List<Channel.ValueObject> StartIndexValue;
 
-            public System.Collections.Generic.List<Channel.identifier246> StopIndexValue;
+            public System.Collections.Generic.List<Channel.ValueObject> StopIndexValue;
 
             public void Call() {
-                Channel.Call<Channel.identifier314, Channel.identifier319, PlayerIOError>(100, new Channel.identifier314() {
+                Channel.Call<Channel.DeleteIndexRangeArgs, Channel.DeleteIndexRangeOutput, PlayerIOError>(100, new Channel.DeleteIndexRangeArgs() {
                     Table = Table,
                     Index = Index,
                     StartIndexValue = StartIndexValue,
@@ -546,7 +546,7 @@ namespace PlayerEvriVex.Internal
                 inUse = true;
                 this.onSuccess = onSuccess;
 
-                Channel.Call<Channel.identifier314, Channel.identifier319, PlayerIOError>(100, new Channel.identifier314() {
+                Channel.Call<Channel.DeleteIndexRangeArgs, Channel.DeleteIndexRangeOutput, PlayerIOError>(100, new Channel.DeleteIndexRangeArgs() {
                         Table = Table,
                         Index = Index,
                         StartIndexValue = StartIndexValue,
@@ -554,7 +554,7 @@ namespace PlayerEvriVex.Internal
                     }, success, onError);
             }
 
-            void success(Channel.identifier319 output) {
+            void success(Channel.DeleteIndexRangeOutput output) {
                 if (onSuccess != null)
                     onSuccess();
             }
@@ -564,7 +564,7 @@ namespace PlayerEvriVex.Internal
         /// Empty request for fetching the signed-in player's object; it writes no bytes, since the
         /// server identifies the player without any field.
         /// </summary>
-        public class identifier321 : IProtobufMessage {
+        public class LoadMyPlayerObjectArgs : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 
@@ -596,12 +596,12 @@ namespace PlayerEvriVex.Internal
         /// <summary>
         /// Reply holding the player's object, or null when the field is absent.
         /// </summary>
-        public class identifier322 : IProtobufMessage {
+        public class LoadMyPlayerObjectOutput : IProtobufMessage {
             private object cachedSizeId;
             private int cachedSize;
 
-            private Channel.identifier264 playerObject = null;
-            public Channel.identifier264 PlayerObject {
+            private Channel.BigDBObject playerObject = null;
+            public Channel.BigDBObject PlayerObject {
                 get { return playerObject; }
                 set { playerObject = value; }
             }
@@ -625,7 +625,7 @@ namespace PlayerEvriVex.Internal
 				}
 				// If field 1 appears more than once, the last copy replaces the earlier ones
 				// instead of being merged into them.
-				this.PlayerObject = reader.ReadMessage<Channel.identifier264>(new Channel.identifier264());
+				this.PlayerObject = reader.ReadMessage<Channel.BigDBObject>(new Channel.BigDBObject());
 			} else {
 				reader.Skip(num, wireType);
 			}
@@ -649,25 +649,25 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// Caller for the player-object fetch (method id 103); a subclass supplies Convert.
 		/// </summary>
-		public abstract class identifier324<T> {
+		public abstract class LoadMyPlayerObjectCaller<T> {
             public Channel Channel;
             bool inUse;
             Callback<T> onSuccess;
 
-            public abstract T Convert(Channel.identifier322 output);
+            public abstract T Convert(Channel.LoadMyPlayerObjectOutput output);
 
             public T Call() {
-                return Convert(Channel.Call<Channel.identifier321, Channel.identifier322, PlayerIOError>(103, new Channel.identifier321()));
+                return Convert(Channel.Call<Channel.LoadMyPlayerObjectArgs, Channel.LoadMyPlayerObjectOutput, PlayerIOError>(103, new Channel.LoadMyPlayerObjectArgs()));
             }
 
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
                 if (inUse) throw new System.Exception("Caller already in use");
                 inUse = true;
                 this.onSuccess = onSuccess;
-                Channel.Call<Channel.identifier321, Channel.identifier322, PlayerIOError>(103, new Channel.identifier321(), success, onError);
+                Channel.Call<Channel.LoadMyPlayerObjectArgs, Channel.LoadMyPlayerObjectOutput, PlayerIOError>(103, new Channel.LoadMyPlayerObjectArgs(), success, onError);
             }
 
-            void success(Channel.identifier322 output) {
+            void success(Channel.LoadMyPlayerObjectOutput output) {
                 T rv = Convert(output);
                 if (onSuccess != null)
                     onSuccess(rv);
@@ -679,7 +679,7 @@ namespace PlayerEvriVex.Internal
         /// are unsigned, and a value of 0 is not written, so the server sees an unset field and
         /// applies its own default.
         /// </summary>
-        public class identifier325 : IProtobufMessage {
+        public class PayVaultReadHistoryArgs : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private uint page = 0;
@@ -761,12 +761,12 @@ namespace PlayerEvriVex.Internal
         /// <summary>
         /// Reply holding one page of history entries; an empty page leaves the list null.
         /// </summary>
-        public class identifier328 : IProtobufMessage {
+        public class PayVaultReadHistoryOutput : IProtobufMessage {
             private object cachedSizeId;
             private int cachedSize;
 
-            private System.Collections.Generic.List<Channel.identifier330> entries;
-            public System.Collections.Generic.List<Channel.identifier330> Entries {
+            private System.Collections.Generic.List<Channel.PayVaultHistoryItem> entries;
+            public System.Collections.Generic.List<Channel.PayVaultHistoryItem> Entries {
                 get { return entries; }
                 set { entries = value; }
             }
@@ -774,10 +774,10 @@ namespace PlayerEvriVex.Internal
 		    public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 		if ((this.Entries != null)) {
 			if ((0 < this.Entries.Count)) {
-				System.Collections.Generic.IEnumerator<Channel.identifier330> e = this.Entries.GetEnumerator();
-				Channel.identifier330 entry;
+				System.Collections.Generic.IEnumerator<Channel.PayVaultHistoryItem> e = this.Entries.GetEnumerator();
+				Channel.PayVaultHistoryItem entry;
 				while (e.MoveNext()) {
-					entry = ((Channel.identifier330)e.Current);
+					entry = ((Channel.PayVaultHistoryItem)e.Current);
 					if ((null != entry)) {
 						writer.WriteTag(1, WireType.LengthDelimited);
 						writer.WriteMessage(entry, sizeCacheId);
@@ -798,9 +798,9 @@ namespace PlayerEvriVex.Internal
 					throw new ProtobufException.InvalidProtobufStream(1, "Entries");
 				}
 				if ((null == this.Entries)) {
-					this.Entries = new System.Collections.Generic.List<Channel.identifier330>();
+					this.Entries = new System.Collections.Generic.List<Channel.PayVaultHistoryItem>();
 				}
-				this.Entries.Add(reader.ReadMessage<Channel.identifier330>(new Channel.identifier330()));
+				this.Entries.Add(reader.ReadMessage<Channel.PayVaultHistoryItem>(new Channel.PayVaultHistoryItem()));
 			} else {
 				reader.Skip(num, wireType);
 			}
@@ -815,10 +815,10 @@ namespace PlayerEvriVex.Internal
             int size = 0;
             if ((this.Entries != null)) {
                 if ((0 < this.Entries.Count)) {
-                    System.Collections.Generic.IEnumerator<Channel.identifier330> e = this.Entries.GetEnumerator();
-                    Channel.identifier330 entry;
+                    System.Collections.Generic.IEnumerator<Channel.PayVaultHistoryItem> e = this.Entries.GetEnumerator();
+                    Channel.PayVaultHistoryItem entry;
                     while (e.MoveNext()) {
-                        entry = ((Channel.identifier330)e.Current);
+                        entry = ((Channel.PayVaultHistoryItem)e.Current);
                         if ((null != entry)) {
                             size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(entry, sizeCacheId)));
                         }
@@ -836,7 +836,7 @@ namespace PlayerEvriVex.Internal
         /// One history entry. Amount is a signed 32-bit value and timestamp a signed 64-bit value;
         /// zero in either is not written and reads back as 0.
         /// </summary>
-        public class identifier330 : IProtobufMessage {
+        public class PayVaultHistoryItem : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private int amount = 0;
@@ -1033,7 +1033,7 @@ namespace PlayerEvriVex.Internal
 	}
 
 
-		public abstract partial class identifier338<T> {
+		public abstract partial class PayVaultReadHistoryCaller<T> {
             public Channel Channel;
             bool inUse;
             Callback<T> onSuccess;
@@ -1042,7 +1042,7 @@ namespace PlayerEvriVex.Internal
 
             public uint PageSize = 0;
 
-            public abstract T Convert(Channel.identifier328 output);
+            public abstract T Convert(Channel.PayVaultReadHistoryOutput output);
         }
     }
 }

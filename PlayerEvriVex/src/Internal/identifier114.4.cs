@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace PlayerEvriVex.Internal {
 public abstract partial class Channel {
-    public partial class identifier405 : IProtobufMessage {
+    public partial class PartnerPaySetTagOutput : IProtobufMessage {
         
         /// <summary>
         /// This response carries no fields, so nothing is written and the encoded body is empty.
@@ -50,7 +50,7 @@ public abstract partial class Channel {
     /// Sends the partner identifier as request 203. The reply has no content, so success only
     /// signals completion.
     /// </summary>
-    public class identifier406 {
+    public class PartnerPaySetTagCaller {
         public Channel Channel;
         private bool inUse;
         private Callback onSuccess;
@@ -63,7 +63,7 @@ public abstract partial class Channel {
         public void Call() {
             // PartnerId is read when the call is made. A null value leaves field 1 out of the
             // request entirely.
-            this.Channel.Call<Channel.VaultLoadArguments, Channel.identifier405, PlayerIOError>(203, new Channel.VaultLoadArguments {
+            this.Channel.Call<Channel.VaultLoadArguments, Channel.PartnerPaySetTagOutput, PlayerIOError>(203, new Channel.VaultLoadArguments {
                         PartnerId = this.PartnerId});
         }
         
@@ -78,8 +78,8 @@ public abstract partial class Channel {
                 // The callback is stored before the request goes out, because success may run as
                 // soon as the channel answers.
                 this.onSuccess = onSuccess;
-                this.Channel.Call<Channel.VaultLoadArguments, Channel.identifier405, PlayerIOError>(203, new Channel.VaultLoadArguments {
-                            PartnerId = this.PartnerId}, new Callback<Channel.identifier405>(this.success), onError);
+                this.Channel.Call<Channel.VaultLoadArguments, Channel.PartnerPaySetTagOutput, PlayerIOError>(203, new Channel.VaultLoadArguments {
+                            PartnerId = this.PartnerId}, new Callback<Channel.PartnerPaySetTagOutput>(this.success), onError);
                 return;
             }
             throw new System.Exception("Caller already in use");
@@ -88,7 +88,7 @@ public abstract partial class Channel {
         /// <summary>
         /// A null onSuccess is allowed. The reply is still consumed and nothing is reported.
         /// </summary>
-        private void success(Channel.identifier405 output) {
+        private void success(Channel.PartnerPaySetTagOutput output) {
             if ((this.onSuccess != null)) {
                 this.onSuccess();
             }
@@ -98,7 +98,7 @@ public abstract partial class Channel {
     /// <summary>
     /// Request for request 213. It carries only an optional version string as field 1.
     /// </summary>
-    public class identifier407 : IProtobufMessage {
+    public class NotificationsRefreshArgs : IProtobufMessage {
         private object cachedSizeId;
         private int cachedSize;
         private System.String lastVersion;
@@ -175,11 +175,11 @@ public abstract partial class Channel {
     /// Reply to request 213. Field 1 is a version string and field 2 repeats once per endpoint
     /// entry.
     /// </summary>
-    public class identifier409 : IProtobufMessage {
+    public class NotificationsRefreshOutput : IProtobufMessage {
         private object cachedSizeId;
         private int cachedSize;
         private System.String version;
-        private System.Collections.Generic.List<Channel.identifier412> endpoints;
+        private System.Collections.Generic.List<Channel.NotificationsEndpoint> endpoints;
         
         public System.String Version {
             get {
@@ -190,7 +190,7 @@ public abstract partial class Channel {
             }
         }
         
-        public System.Collections.Generic.List<Channel.identifier412> Endpoints {
+        public System.Collections.Generic.List<Channel.NotificationsEndpoint> Endpoints {
             get {
                 return this.endpoints;
             }
@@ -208,14 +208,14 @@ public abstract partial class Channel {
             // is therefore null, not an empty list.
             if (((this.Endpoints != null) 
                         && (0 < this.Endpoints.Count))) {
-                System.Collections.Generic.List<Channel.identifier412> list;
+                System.Collections.Generic.List<Channel.NotificationsEndpoint> list;
                 list = this.Endpoints;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    Channel.identifier412 elem;
+                    Channel.NotificationsEndpoint elem;
                     elem = list[i];
                     // Null elements are skipped here and in CalculateSize alike. They never reach
                     // the wire, so a decoded list can be shorter than the list that was sent, and
@@ -255,11 +255,11 @@ public abstract partial class Channel {
                             // The list is created only when the first element arrives. A reply
                             // with no endpoints leaves this property null.
                             if ((this.Endpoints == null)) {
-                                this.Endpoints = new System.Collections.Generic.List<Channel.identifier412>();
+                                this.Endpoints = new System.Collections.Generic.List<Channel.NotificationsEndpoint>();
                             }
                             // Occurrences are appended in wire order, so element order matches the
                             // order the sender wrote them.
-                            this.Endpoints.Add(reader.ReadMessage<Channel.identifier412>(new Channel.identifier412()));
+                            this.Endpoints.Add(reader.ReadMessage<Channel.NotificationsEndpoint>(new Channel.NotificationsEndpoint()));
                         }
                         else {
                             throw new ProtobufException.InvalidProtobufStream(2, "Endpoints");
@@ -287,14 +287,14 @@ public abstract partial class Channel {
             }
             if (((this.Endpoints != null) 
                         && (0 < this.Endpoints.Count))) {
-                System.Collections.Generic.List<Channel.identifier412> list;
+                System.Collections.Generic.List<Channel.NotificationsEndpoint> list;
                 list = this.Endpoints;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    Channel.identifier412 elem;
+                    Channel.NotificationsEndpoint elem;
                     elem = list[i];
                     if ((elem != null)) {
                         size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
@@ -312,12 +312,12 @@ public abstract partial class Channel {
     /// One endpoint entry with two strings, a repeated configuration list and a flag. It is used in
     /// the 213 reply, the 216 request and the 216 reply.
     /// </summary>
-    public class identifier412 : IProtobufMessage {
+    public class NotificationsEndpoint : IProtobufMessage {
         private object cachedSizeId;
         private int cachedSize;
         private System.String type;
         private System.String identifier;
-        private System.Collections.Generic.List<Channel.identifier126> configuration;
+        private System.Collections.Generic.List<Channel.KeyValue> configuration;
         private bool enabled;
         
         public System.String Type {
@@ -338,7 +338,7 @@ public abstract partial class Channel {
             }
         }
         
-        public System.Collections.Generic.List<Channel.identifier126> Configuration {
+        public System.Collections.Generic.List<Channel.KeyValue> Configuration {
             get {
                 return this.configuration;
             }
@@ -371,14 +371,14 @@ public abstract partial class Channel {
             }
             if (((this.Configuration != null) 
                         && (0 < this.Configuration.Count))) {
-                System.Collections.Generic.List<Channel.identifier126> list;
+                System.Collections.Generic.List<Channel.KeyValue> list;
                 list = this.Configuration;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    Channel.identifier126 elem;
+                    Channel.KeyValue elem;
                     elem = list[i];
                     if ((elem != null)) {
                         writer.WriteTag(3, WireType.LengthDelimited);
@@ -430,9 +430,9 @@ public abstract partial class Channel {
                         if ((num == 3)) {
                             if ((wireType == WireType.LengthDelimited)) {
                                 if ((this.Configuration == null)) {
-                                    this.Configuration = new System.Collections.Generic.List<Channel.identifier126>();
+                                    this.Configuration = new System.Collections.Generic.List<Channel.KeyValue>();
                                 }
-                                this.Configuration.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
+                                this.Configuration.Add(reader.ReadMessage<Channel.KeyValue>(new Channel.KeyValue()));
                             }
                             else {
                                 throw new ProtobufException.InvalidProtobufStream(3, "Configuration");
@@ -474,14 +474,14 @@ public abstract partial class Channel {
             }
             if (((this.Configuration != null) 
                         && (0 < this.Configuration.Count))) {
-                System.Collections.Generic.List<Channel.identifier126> list;
+                System.Collections.Generic.List<Channel.KeyValue> list;
                 list = this.Configuration;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    Channel.identifier126 elem;
+                    Channel.KeyValue elem;
                     elem = list[i];
                     if ((elem != null)) {
                         size = (size + (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
@@ -503,7 +503,7 @@ public abstract partial class Channel {
     /// <summary>
     /// Base for callers of request 213. A subclass supplies Convert to turn the raw reply into T.
     /// </summary>
-    public abstract class identifier417<T> {
+    public abstract class NotificationsRefreshCaller<T> {
         public Channel Channel;
         private bool inUse;
         private Callback<T> onSuccess;
@@ -513,14 +513,14 @@ public abstract partial class Channel {
         /// Convert runs on the reply in both the blocking and the asynchronous path. Any exception
         /// it throws reaches the caller or escapes the success handler.
         /// </summary>
-        public abstract T Convert(Channel.identifier409 output);
+        public abstract T Convert(Channel.NotificationsRefreshOutput output);
         
         /// <summary>
         /// The request is built from LastVersion when Call runs. A null version sends an empty
         /// request body.
         /// </summary>
         public T Call() {
-            return this.Convert(this.Channel.Call<Channel.identifier407, Channel.identifier409, PlayerIOError>(213, new Channel.identifier407 {
+            return this.Convert(this.Channel.Call<Channel.NotificationsRefreshArgs, Channel.NotificationsRefreshOutput, PlayerIOError>(213, new Channel.NotificationsRefreshArgs {
                             LastVersion = this.LastVersion}));
         }
         
@@ -532,8 +532,8 @@ public abstract partial class Channel {
             if ((this.inUse == false)) {
                 this.inUse = true;
                 this.onSuccess = onSuccess;
-                this.Channel.Call<Channel.identifier407, Channel.identifier409, PlayerIOError>(213, new Channel.identifier407 {
-                            LastVersion = this.LastVersion}, new Callback<Channel.identifier409>(this.success), onError);
+                this.Channel.Call<Channel.NotificationsRefreshArgs, Channel.NotificationsRefreshOutput, PlayerIOError>(213, new Channel.NotificationsRefreshArgs {
+                            LastVersion = this.LastVersion}, new Callback<Channel.NotificationsRefreshOutput>(this.success), onError);
                 return;
             }
             throw new System.Exception("Caller already in use");
@@ -543,7 +543,7 @@ public abstract partial class Channel {
         /// Convert runs before the null check on onSuccess, so it executes even when no callback
         /// was given.
         /// </summary>
-        private void success(Channel.identifier409 output) {
+        private void success(Channel.NotificationsRefreshOutput output) {
             T convertedOutput;
             convertedOutput = this.Convert(output);
             if ((this.onSuccess != null)) {
@@ -556,11 +556,11 @@ public abstract partial class Channel {
     /// Request for request 216. It has an optional version string and a repeated list of endpoint
     /// entries.
     /// </summary>
-    public class identifier418 : IProtobufMessage {
+    public class NotificationsRegisterEndpointsArgs : IProtobufMessage {
         private object cachedSizeId;
         private int cachedSize;
         private System.String lastVersion;
-        private System.Collections.Generic.List<Channel.identifier412> endpoints;
+        private System.Collections.Generic.List<Channel.NotificationsEndpoint> endpoints;
         
         public System.String LastVersion {
             get {
@@ -571,7 +571,7 @@ public abstract partial class Channel {
             }
         }
         
-        public System.Collections.Generic.List<Channel.identifier412> Endpoints {
+        public System.Collections.Generic.List<Channel.NotificationsEndpoint> Endpoints {
             get {
                 return this.endpoints;
             }
@@ -589,14 +589,14 @@ public abstract partial class Channel {
             // nothing for field 2.
             if (((this.Endpoints != null) 
                         && (0 < this.Endpoints.Count))) {
-                System.Collections.Generic.List<Channel.identifier412> list;
+                System.Collections.Generic.List<Channel.NotificationsEndpoint> list;
                 list = this.Endpoints;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    Channel.identifier412 elem;
+                    Channel.NotificationsEndpoint elem;
                     elem = list[i];
                     if ((elem != null)) {
                         writer.WriteTag(2, WireType.LengthDelimited);
@@ -628,9 +628,9 @@ public abstract partial class Channel {
                     if ((num == 2)) {
                         if ((wireType == WireType.LengthDelimited)) {
                             if ((this.Endpoints == null)) {
-                                this.Endpoints = new System.Collections.Generic.List<Channel.identifier412>();
+                                this.Endpoints = new System.Collections.Generic.List<Channel.NotificationsEndpoint>();
                             }
-                            this.Endpoints.Add(reader.ReadMessage<Channel.identifier412>(new Channel.identifier412()));
+                            this.Endpoints.Add(reader.ReadMessage<Channel.NotificationsEndpoint>(new Channel.NotificationsEndpoint()));
                         }
                         else {
                             throw new ProtobufException.InvalidProtobufStream(2, "Endpoints");
@@ -658,14 +658,14 @@ public abstract partial class Channel {
             }
             if (((this.Endpoints != null) 
                         && (0 < this.Endpoints.Count))) {
-                System.Collections.Generic.List<Channel.identifier412> list;
+                System.Collections.Generic.List<Channel.NotificationsEndpoint> list;
                 list = this.Endpoints;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    Channel.identifier412 elem;
+                    Channel.NotificationsEndpoint elem;
                     elem = list[i];
                     if ((elem != null)) {
                         size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
@@ -683,11 +683,11 @@ public abstract partial class Channel {
     /// Reply to request 216. It has the same layout and field numbers as the 213 reply, but it is a
     /// separate type.
     /// </summary>
-    public class identifier421 : IProtobufMessage {
+    public class NotificationsRegisterEndpointsOutput : IProtobufMessage {
         private object cachedSizeId;
         private int cachedSize;
         private System.String version;
-        private System.Collections.Generic.List<Channel.identifier412> endpoints;
+        private System.Collections.Generic.List<Channel.NotificationsEndpoint> endpoints;
         
         public System.String Version {
             get {
@@ -698,7 +698,7 @@ public abstract partial class Channel {
             }
         }
         
-        public System.Collections.Generic.List<Channel.identifier412> Endpoints {
+        public System.Collections.Generic.List<Channel.NotificationsEndpoint> Endpoints {
             get {
                 return this.endpoints;
             }
@@ -716,14 +716,14 @@ public abstract partial class Channel {
             // nothing written for an empty list.
             if (((this.Endpoints != null) 
                         && (0 < this.Endpoints.Count))) {
-                System.Collections.Generic.List<Channel.identifier412> list;
+                System.Collections.Generic.List<Channel.NotificationsEndpoint> list;
                 list = this.Endpoints;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    Channel.identifier412 elem;
+                    Channel.NotificationsEndpoint elem;
                     elem = list[i];
                     if ((elem != null)) {
                         writer.WriteTag(2, WireType.LengthDelimited);
@@ -755,9 +755,9 @@ public abstract partial class Channel {
                     if ((num == 2)) {
                         if ((wireType == WireType.LengthDelimited)) {
                             if ((this.Endpoints == null)) {
-                                this.Endpoints = new System.Collections.Generic.List<Channel.identifier412>();
+                                this.Endpoints = new System.Collections.Generic.List<Channel.NotificationsEndpoint>();
                             }
-                            this.Endpoints.Add(reader.ReadMessage<Channel.identifier412>(new Channel.identifier412()));
+                            this.Endpoints.Add(reader.ReadMessage<Channel.NotificationsEndpoint>(new Channel.NotificationsEndpoint()));
                         }
                         else {
                             throw new ProtobufException.InvalidProtobufStream(2, "Endpoints");
@@ -781,14 +781,14 @@ public abstract partial class Channel {
             }
             if (((this.Endpoints != null) 
                         && (0 < this.Endpoints.Count))) {
-                System.Collections.Generic.List<Channel.identifier412> list;
+                System.Collections.Generic.List<Channel.NotificationsEndpoint> list;
                 list = this.Endpoints;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    Channel.identifier412 elem;
+                    Channel.NotificationsEndpoint elem;
                     elem = list[i];
                     if ((elem != null)) {
                         size = (size + (ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
@@ -806,7 +806,7 @@ public abstract partial class Channel {
     /// Base for callers of request 216, pairing the 216 request with its reply. A subclass supplies
     /// Convert.
     /// </summary>
-    public abstract class identifier424<T> {
+    public abstract class NotificationsRegisterEndpointsCaller<T> {
         public Channel Channel;
         private bool inUse;
         private Callback<T> onSuccess;
@@ -815,15 +815,15 @@ public abstract partial class Channel {
         /// This list is assigned into the request by reference, not copied. Its contents are read
         /// only when the request is encoded.
         /// </summary>
-        public System.Collections.Generic.List<Channel.identifier412> Endpoints;
+        public System.Collections.Generic.List<Channel.NotificationsEndpoint> Endpoints;
         
-        public abstract T Convert(Channel.identifier421 output);
+        public abstract T Convert(Channel.NotificationsRegisterEndpointsOutput output);
         
         /// <summary>
         /// LastVersion and Endpoints are both read at call time. Set them before calling.
         /// </summary>
         public T Call() {
-            return this.Convert(this.Channel.Call<Channel.identifier418, Channel.identifier421, PlayerIOError>(216, new Channel.identifier418 {
+            return this.Convert(this.Channel.Call<Channel.NotificationsRegisterEndpointsArgs, Channel.NotificationsRegisterEndpointsOutput, PlayerIOError>(216, new Channel.NotificationsRegisterEndpointsArgs {
                             LastVersion = this.LastVersion, 
                             Endpoints = this.Endpoints}));
         }
@@ -835,9 +835,9 @@ public abstract partial class Channel {
             if ((this.inUse == false)) {
                 this.inUse = true;
                 this.onSuccess = onSuccess;
-                this.Channel.Call<Channel.identifier418, Channel.identifier421, PlayerIOError>(216, new Channel.identifier418 {
+                this.Channel.Call<Channel.NotificationsRegisterEndpointsArgs, Channel.NotificationsRegisterEndpointsOutput, PlayerIOError>(216, new Channel.NotificationsRegisterEndpointsArgs {
                             LastVersion = this.LastVersion, 
-                            Endpoints = this.Endpoints}, new Callback<Channel.identifier421>(this.success), onError);
+                            Endpoints = this.Endpoints}, new Callback<Channel.NotificationsRegisterEndpointsOutput>(this.success), onError);
                 return;
             }
             throw new System.Exception("Caller already in use");
@@ -846,7 +846,7 @@ public abstract partial class Channel {
         /// <summary>
         /// Convert runs first, then the optional callback receives its result.
         /// </summary>
-        private void success(Channel.identifier421 output) {
+        private void success(Channel.NotificationsRegisterEndpointsOutput output) {
             T convertedOutput;
             convertedOutput = this.Convert(output);
             if ((this.onSuccess != null)) {
@@ -858,12 +858,12 @@ public abstract partial class Channel {
     /// <summary>
     /// Request for request 219. It carries only a repeated list of notifications under tag 1.
     /// </summary>
-    public class identifier425 : IProtobufMessage {
+    public class NotificationsSendArgs : IProtobufMessage {
         private object cachedSizeId;
         private int cachedSize;
-        private System.Collections.Generic.List<Channel.identifier427> notifications;
+        private System.Collections.Generic.List<Channel.Notification> notifications;
         
-        public System.Collections.Generic.List<Channel.identifier427> Notifications {
+        public System.Collections.Generic.List<Channel.Notification> Notifications {
             get {
                 return this.notifications;
             }
@@ -878,14 +878,14 @@ public abstract partial class Channel {
         public void Serialize(ProtobufWriter writer, object sizeCacheId) {
             if (((this.Notifications != null) 
                         && (0 < this.Notifications.Count))) {
-                System.Collections.Generic.List<Channel.identifier427> list;
+                System.Collections.Generic.List<Channel.Notification> list;
                 list = this.Notifications;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    Channel.identifier427 elem;
+                    Channel.Notification elem;
                     elem = list[i];
                     // Null notifications are skipped, so the number sent can be lower than Count.
                     if ((elem != null)) {
@@ -909,9 +909,9 @@ public abstract partial class Channel {
                 if ((num == 1)) {
                     if ((wireType == WireType.LengthDelimited)) {
                         if ((this.Notifications == null)) {
-                            this.Notifications = new System.Collections.Generic.List<Channel.identifier427>();
+                            this.Notifications = new System.Collections.Generic.List<Channel.Notification>();
                         }
-                        this.Notifications.Add(reader.ReadMessage<Channel.identifier427>(new Channel.identifier427()));
+                        this.Notifications.Add(reader.ReadMessage<Channel.Notification>(new Channel.Notification()));
                     }
                     else {
                         throw new ProtobufException.InvalidProtobufStream(1, "Notifications");
@@ -931,14 +931,14 @@ public abstract partial class Channel {
             size = 0;
             if (((this.Notifications != null) 
                         && (0 < this.Notifications.Count))) {
-                System.Collections.Generic.List<Channel.identifier427> list;
+                System.Collections.Generic.List<Channel.Notification> list;
                 list = this.Notifications;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    Channel.identifier427 elem;
+                    Channel.Notification elem;
                     elem = list[i];
                     if ((elem != null)) {
                         size = (size + (ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
@@ -956,13 +956,13 @@ public abstract partial class Channel {
     /// One notification with two strings and two repeated data lists. Fields 3 and 4 hold different
     /// element types and are kept as separate lists.
     /// </summary>
-    public class identifier427 : IProtobufMessage {
+    public class Notification : IProtobufMessage {
         private object cachedSizeId;
         private int cachedSize;
         private System.String recipient;
         private System.String endpointType;
-        private System.Collections.Generic.List<Channel.identifier126> oldKeyValueData;
-        private System.Collections.Generic.List<Channel.identifier243> data;
+        private System.Collections.Generic.List<Channel.KeyValue> oldKeyValueData;
+        private System.Collections.Generic.List<Channel.ObjectProperty> data;
         
         public System.String Recipient {
             get {
@@ -982,7 +982,7 @@ public abstract partial class Channel {
             }
         }
         
-        public System.Collections.Generic.List<Channel.identifier126> OldKeyValueData {
+        public System.Collections.Generic.List<Channel.KeyValue> OldKeyValueData {
             get {
                 return this.oldKeyValueData;
             }
@@ -991,7 +991,7 @@ public abstract partial class Channel {
             }
         }
         
-        public System.Collections.Generic.List<Channel.identifier243> Data {
+        public System.Collections.Generic.List<Channel.ObjectProperty> Data {
             get {
                 return this.data;
             }
@@ -1016,14 +1016,14 @@ public abstract partial class Channel {
             // and either may be absent.
             if (((this.OldKeyValueData != null) 
                         && (0 < this.OldKeyValueData.Count))) {
-                System.Collections.Generic.List<Channel.identifier126> list;
+                System.Collections.Generic.List<Channel.KeyValue> list;
                 list = this.OldKeyValueData;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    Channel.identifier126 elem;
+                    Channel.KeyValue elem;
                     elem = list[i];
                     if ((elem != null)) {
                         writer.WriteTag(3, WireType.LengthDelimited);
@@ -1034,14 +1034,14 @@ public abstract partial class Channel {
             }
             if (((this.Data != null) 
                         && (0 < this.Data.Count))) {
-                System.Collections.Generic.List<Channel.identifier243> list;
+                System.Collections.Generic.List<Channel.ObjectProperty> list;
                 list = this.Data;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    Channel.identifier243 elem;
+                    Channel.ObjectProperty elem;
                     elem = list[i];
                     if ((elem != null)) {
                         writer.WriteTag(4, WireType.LengthDelimited);
@@ -1085,9 +1085,9 @@ public abstract partial class Channel {
                         if ((num == 3)) {
                             if ((wireType == WireType.LengthDelimited)) {
                                 if ((this.OldKeyValueData == null)) {
-                                    this.OldKeyValueData = new System.Collections.Generic.List<Channel.identifier126>();
+                                    this.OldKeyValueData = new System.Collections.Generic.List<Channel.KeyValue>();
                                 }
-                                this.OldKeyValueData.Add(reader.ReadMessage<Channel.identifier126>(new Channel.identifier126()));
+                                this.OldKeyValueData.Add(reader.ReadMessage<Channel.KeyValue>(new Channel.KeyValue()));
                             }
                             else {
                                 throw new ProtobufException.InvalidProtobufStream(3, "OldKeyValueData");
@@ -1097,9 +1097,9 @@ public abstract partial class Channel {
                             if ((num == 4)) {
                                 if ((wireType == WireType.LengthDelimited)) {
                                     if ((this.Data == null)) {
-                                        this.Data = new System.Collections.Generic.List<Channel.identifier243>();
+                                        this.Data = new System.Collections.Generic.List<Channel.ObjectProperty>();
                                     }
-                                    this.Data.Add(reader.ReadMessage<Channel.identifier243>(new Channel.identifier243()));
+                                    this.Data.Add(reader.ReadMessage<Channel.ObjectProperty>(new Channel.ObjectProperty()));
                                 }
                                 else {
                                     throw new ProtobufException.InvalidProtobufStream(4, "Data");
@@ -1132,14 +1132,14 @@ public abstract partial class Channel {
             }
             if (((this.OldKeyValueData != null) 
                         && (0 < this.OldKeyValueData.Count))) {
-                System.Collections.Generic.List<Channel.identifier126> list;
+                System.Collections.Generic.List<Channel.KeyValue> list;
                 list = this.OldKeyValueData;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    Channel.identifier126 elem;
+                    Channel.KeyValue elem;
                     elem = list[i];
                     if ((elem != null)) {
                         size = (size + (ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
@@ -1149,14 +1149,14 @@ public abstract partial class Channel {
             }
             if (((this.Data != null) 
                         && (0 < this.Data.Count))) {
-                System.Collections.Generic.List<Channel.identifier243> list;
+                System.Collections.Generic.List<Channel.ObjectProperty> list;
                 list = this.Data;
                 int listSize;
                 listSize = list.Count;
                 int i;
                 i = 0;
                 while ((i < listSize)) {
-                    Channel.identifier243 elem;
+                    Channel.ObjectProperty elem;
                     elem = list[i];
                     if ((elem != null)) {
                         size = (size + (ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetMessageSize(elem, sizeCacheId)));
@@ -1173,7 +1173,7 @@ public abstract partial class Channel {
     /// <summary>
     /// Reply to request 219. It has no fields, so it serves only as a completion signal.
     /// </summary>
-    public class identifier432 : IProtobufMessage {
+    public class NotificationsSendOutput : IProtobufMessage {
         private object cachedSizeId;
         private int cachedSize;
         
@@ -1209,17 +1209,17 @@ public abstract partial class Channel {
     /// Sends request 219 with the notifications list. There is no result value, so success takes no
     /// argument.
     /// </summary>
-    public class identifier433 {
+    public class NotificationsSendCaller {
         public Channel Channel;
         private bool inUse;
         private Callback onSuccess;
         /// <summary>
         /// The list is passed into the request by reference. Changes made before encoding are sent.
         /// </summary>
-        public System.Collections.Generic.List<Channel.identifier427> Notifications;
+        public System.Collections.Generic.List<Channel.Notification> Notifications;
         
         public void Call() {
-            this.Channel.Call<Channel.identifier425, Channel.identifier432, PlayerIOError>(219, new Channel.identifier425 {
+            this.Channel.Call<Channel.NotificationsSendArgs, Channel.NotificationsSendOutput, PlayerIOError>(219, new Channel.NotificationsSendArgs {
                         Notifications = this.Notifications});
         }
         
@@ -1231,8 +1231,8 @@ public abstract partial class Channel {
             if ((this.inUse == false)) {
                 this.inUse = true;
                 this.onSuccess = onSuccess;
-                this.Channel.Call<Channel.identifier425, Channel.identifier432, PlayerIOError>(219, new Channel.identifier425 {
-                            Notifications = this.Notifications}, new Callback<Channel.identifier432>(this.success), onError);
+                this.Channel.Call<Channel.NotificationsSendArgs, Channel.NotificationsSendOutput, PlayerIOError>(219, new Channel.NotificationsSendArgs {
+                            Notifications = this.Notifications}, new Callback<Channel.NotificationsSendOutput>(this.success), onError);
                 return;
             }
             throw new System.Exception("Caller already in use");
@@ -1241,7 +1241,7 @@ public abstract partial class Channel {
         /// <summary>
         /// A null callback is allowed, and the reply is then ignored.
         /// </summary>
-        private void success(Channel.identifier432 output) {
+        private void success(Channel.NotificationsSendOutput output) {
             if ((this.onSuccess != null)) {
                 this.onSuccess();
             }
@@ -1252,7 +1252,7 @@ public abstract partial class Channel {
     /// A message with an optional version string, a repeated list of entries of another type under
     /// tag 2, and a flag under tag 3.
     /// </summary>
-    public class identifier434 : IProtobufMessage {
+    public class NotificationsToggleEndpointsArgs : IProtobufMessage {
         private object cachedSizeId;
         private int cachedSize;
         private System.String lastVersion;

@@ -5,7 +5,7 @@ namespace PlayerEvriVex.Internal
 {
     public abstract partial class Channel
     {
-        public partial class identifier540 : IProtobufMessage
+        public partial class PlayerInsightTrackEventsArgs : IProtobufMessage
         {
             /// <summary>
             /// Writes only field 1; CalculateSize must have been run with the same sizeCacheId
@@ -17,7 +17,7 @@ namespace PlayerEvriVex.Internal
                 // so the count on the wire equals the number of non-null elements.
                 if (Events != null && Events.Count > 0)
                 {
-                    foreach (identifier542 element in Events)
+                    foreach (PlayerInsightEvent element in Events)
                     {
                         // Null entries are skipped here and in CalculateSize alike, so the two
                         // stay in agreement; a list of only nulls writes an empty message.
@@ -48,10 +48,10 @@ namespace PlayerEvriVex.Internal
                             {
                                 if (Events == null)
                                 {
-                                    Events = new List<identifier542>();
+                                    Events = new List<PlayerInsightEvent>();
                                 }
 
-                                Events.Add(reader.ReadMessage<identifier542>(new identifier542()));
+                                Events.Add(reader.ReadMessage<PlayerInsightEvent>(new PlayerInsightEvent()));
                             }
                             else
                             {
@@ -86,7 +86,7 @@ namespace PlayerEvriVex.Internal
                 int size = 0;
                 if (Events != null && Events.Count > 0)
                 {
-                    foreach (identifier542 element in Events)
+                    foreach (PlayerInsightEvent element in Events)
                     {
                         if (element != null)
                         {
@@ -109,7 +109,7 @@ namespace PlayerEvriVex.Internal
         /// One event entry: field 1 is the event type string, field 2 the integer value; both are
         /// optional on the wire.
         /// </summary>
-        public class identifier542 : IProtobufMessage
+        public class PlayerInsightEvent : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -212,7 +212,7 @@ namespace PlayerEvriVex.Internal
         /// <summary>
         /// Empty reply message: serializes to nothing and skips every field it reads.
         /// </summary>
-        public class identifier545 : IProtobufMessage
+        public class PlayerInsightTrackEventsOutput : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -251,12 +251,12 @@ namespace PlayerEvriVex.Internal
         /// <summary>
         /// Caller for service method 311, which sends the Events list and expects an empty reply.
         /// </summary>
-        public class identifier546
+        public class PlayerInsightTrackEventsCaller
         {
             public Channel Channel;
             private bool inUse;
             private Callback onSuccess;
-            public List<identifier542> Events;
+            public List<PlayerInsightEvent> Events;
 
             /// <summary>
             /// The synchronous call discards the empty reply and does not touch inUse, so it can be
@@ -264,7 +264,7 @@ namespace PlayerEvriVex.Internal
             /// </summary>
             public void Call()
             {
-                Channel.Call<identifier540, identifier545, PlayerIOError>(311, new identifier540
+                Channel.Call<PlayerInsightTrackEventsArgs, PlayerInsightTrackEventsOutput, PlayerIOError>(311, new PlayerInsightTrackEventsArgs
                 {
                     Events = Events
                 });
@@ -282,7 +282,7 @@ namespace PlayerEvriVex.Internal
                     this.onSuccess = onSuccess;
                     // The Events list is passed by reference into the request, so changing it
                     // before the message is serialized changes what is sent.
-                    Channel.Call<identifier540, identifier545, PlayerIOError>(311, new identifier540
+                    Channel.Call<PlayerInsightTrackEventsArgs, PlayerInsightTrackEventsOutput, PlayerIOError>(311, new PlayerInsightTrackEventsArgs
                     {
                         Events = Events
                     }, success, onError);
@@ -297,7 +297,7 @@ namespace PlayerEvriVex.Internal
             /// The reply carries no data; success only forwards to the stored callback, which may
             /// be null.
             /// </summary>
-            private void success(identifier545 output)
+            private void success(PlayerInsightTrackEventsOutput output)
             {
                 if (onSuccess != null)
                 {
@@ -310,7 +310,7 @@ namespace PlayerEvriVex.Internal
         /// Request with a currency string in field 1 and an integer amount in field 2; an amount of
         /// 0 is not written and reads back as 0.
         /// </summary>
-        public class identifier547 : IProtobufMessage
+        public class PlayerInsightTrackExternalPaymentArgs : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -406,7 +406,7 @@ namespace PlayerEvriVex.Internal
             }
         }
 
-        public class identifier550 : IProtobufMessage
+        public class PlayerInsightTrackExternalPaymentOutput : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -444,7 +444,7 @@ namespace PlayerEvriVex.Internal
         /// Caller for service method 314, sending Currency and Amount; the same one-shot rule for
         /// CallAsync applies as for the other callers.
         /// </summary>
-        public class identifier551
+        public class PlayerInsightTrackExternalPaymentCaller
         {
             public Channel Channel;
             private bool inUse;
@@ -456,7 +456,7 @@ namespace PlayerEvriVex.Internal
             {
                 // Currency and Amount are read at call time, so setting them after Call has
                 // started has no effect on that request.
-                Channel.Call<identifier547, identifier550, PlayerIOError>(314, new identifier547
+                Channel.Call<PlayerInsightTrackExternalPaymentArgs, PlayerInsightTrackExternalPaymentOutput, PlayerIOError>(314, new PlayerInsightTrackExternalPaymentArgs
                 {
                     Currency = Currency,
                     Amount = Amount
@@ -469,7 +469,7 @@ namespace PlayerEvriVex.Internal
                 {
                     inUse = true;
                     this.onSuccess = onSuccess;
-                    Channel.Call<identifier547, identifier550, PlayerIOError>(314, new identifier547
+                    Channel.Call<PlayerInsightTrackExternalPaymentArgs, PlayerInsightTrackExternalPaymentOutput, PlayerIOError>(314, new PlayerInsightTrackExternalPaymentArgs
                     {
                         Currency = Currency,
                         Amount = Amount
@@ -481,7 +481,7 @@ namespace PlayerEvriVex.Internal
                 }
             }
 
-            private void success(identifier550 output)
+            private void success(PlayerInsightTrackExternalPaymentOutput output)
             {
                 if (onSuccess != null)
                 {
@@ -490,7 +490,7 @@ namespace PlayerEvriVex.Internal
             }
         }
 
-        public class identifier552 : IProtobufMessage
+        public class PlayerInsightSessionKeepAliveArgs : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -524,7 +524,7 @@ namespace PlayerEvriVex.Internal
             }
         }
 
-        public class identifier553 : IProtobufMessage
+        public class PlayerInsightSessionKeepAliveOutput : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -562,7 +562,7 @@ namespace PlayerEvriVex.Internal
         /// Caller for service method 317 with empty request and reply; only success or failure is
         /// reported.
         /// </summary>
-        public class identifier554
+        public class PlayerInsightSessionKeepAliveCaller
         {
             public Channel Channel;
             private bool inUse;
@@ -570,7 +570,7 @@ namespace PlayerEvriVex.Internal
 
             public void Call()
             {
-                Channel.Call<identifier552, identifier553, PlayerIOError>(317, new identifier552
+                Channel.Call<PlayerInsightSessionKeepAliveArgs, PlayerInsightSessionKeepAliveOutput, PlayerIOError>(317, new PlayerInsightSessionKeepAliveArgs
                 {
                 });
             }
@@ -581,7 +581,7 @@ namespace PlayerEvriVex.Internal
                 {
                     inUse = true;
                     this.onSuccess = onSuccess;
-                    Channel.Call<identifier552, identifier553, PlayerIOError>(317, new identifier552
+                    Channel.Call<PlayerInsightSessionKeepAliveArgs, PlayerInsightSessionKeepAliveOutput, PlayerIOError>(317, new PlayerInsightSessionKeepAliveArgs
                     {
                     }, success, onError);
                 }
@@ -591,7 +591,7 @@ namespace PlayerEvriVex.Internal
                 }
             }
 
-            private void success(identifier553 output)
+            private void success(PlayerInsightSessionKeepAliveOutput output)
             {
                 if (onSuccess != null)
                 {
@@ -600,7 +600,7 @@ namespace PlayerEvriVex.Internal
             }
         }
 
-        public class identifier555 : IProtobufMessage
+        public class PlayerInsightSessionStopArgs : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -634,7 +634,7 @@ namespace PlayerEvriVex.Internal
             }
         }
 
-        public class identifier556 : IProtobufMessage
+        public class PlayerInsightSessionStopOutput : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -672,7 +672,7 @@ namespace PlayerEvriVex.Internal
         /// Caller for service method 320 with empty request and reply, built the same way as the
         /// caller for 317.
         /// </summary>
-        public class identifier557
+        public class PlayerInsightSessionStopCaller
         {
             public Channel Channel;
             private bool inUse;
@@ -680,7 +680,7 @@ namespace PlayerEvriVex.Internal
 
             public void Call()
             {
-                Channel.Call<identifier555, identifier556, PlayerIOError>(320, new identifier555
+                Channel.Call<PlayerInsightSessionStopArgs, PlayerInsightSessionStopOutput, PlayerIOError>(320, new PlayerInsightSessionStopArgs
                 {
                 });
             }
@@ -691,7 +691,7 @@ namespace PlayerEvriVex.Internal
                 {
                     inUse = true;
                     this.onSuccess = onSuccess;
-                    Channel.Call<identifier555, identifier556, PlayerIOError>(320, new identifier555
+                    Channel.Call<PlayerInsightSessionStopArgs, PlayerInsightSessionStopOutput, PlayerIOError>(320, new PlayerInsightSessionStopArgs
                     {
                     }, success, onError);
                 }
@@ -701,7 +701,7 @@ namespace PlayerEvriVex.Internal
                 }
             }
 
-            private void success(identifier556 output)
+            private void success(PlayerInsightSessionStopOutput output)
             {
                 if (onSuccess != null)
                 {
@@ -714,7 +714,7 @@ namespace PlayerEvriVex.Internal
         /// Request listing user ids as repeated field 1 strings; null ids are left out, and an
         /// empty or null list sends an empty message.
         /// </summary>
-        public class identifier558 : IProtobufMessage
+        public class OneScoreLoadArgs : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -804,13 +804,13 @@ namespace PlayerEvriVex.Internal
         /// Reply holding a repeated list of score entries in field 1, in the order the server wrote
         /// them.
         /// </summary>
-        public class identifier560 : IProtobufMessage
+        public class OneScoreLoadOutput : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
-            private List<identifier562> oneScores;
+            private List<OneScore> oneScores;
 
-            public List<identifier562> OneScores
+            public List<OneScore> OneScores
             {
                 get { return oneScores; }
                 set { oneScores = value; }
@@ -820,7 +820,7 @@ namespace PlayerEvriVex.Internal
             {
                 if (OneScores != null && OneScores.Count > 0)
                 {
-                    foreach (identifier562 element in OneScores)
+                    foreach (OneScore element in OneScores)
                     {
                         if (element != null)
                         {
@@ -845,10 +845,10 @@ namespace PlayerEvriVex.Internal
                             {
                                 if (OneScores == null)
                                 {
-                                    OneScores = new List<identifier562>();
+                                    OneScores = new List<OneScore>();
                                 }
 
-                                OneScores.Add(reader.ReadMessage<identifier562>(new identifier562()));
+                                OneScores.Add(reader.ReadMessage<OneScore>(new OneScore()));
                             }
                             else
                             {
@@ -873,7 +873,7 @@ namespace PlayerEvriVex.Internal
                 int size = 0;
                 if (OneScores != null && OneScores.Count > 0)
                 {
-                    foreach (identifier562 element in OneScores)
+                    foreach (OneScore element in OneScores)
                     {
                         if (element != null)
                         {
@@ -892,7 +892,7 @@ namespace PlayerEvriVex.Internal
         /// Score entry: user id (1, string), score (2, varint), percentile (3, 32-bit float) and
         /// top rank (4, varint). Any zero numeric value is omitted when written.
         /// </summary>
-        public class identifier562 : IProtobufMessage
+        public class OneScore : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -1056,14 +1056,14 @@ namespace PlayerEvriVex.Internal
         /// Caller for service method 351 that loads score entries for UserIds; subclasses decide
         /// through Convert what the reply becomes.
         /// </summary>
-        public abstract class identifier567<T>
+        public abstract class OneScoreLoadCaller<T>
         {
             public Channel Channel;
             private bool inUse;
             private Callback<T> onSuccess;
             public List<string> UserIds;
 
-            public abstract T Convert(identifier560 output);
+            public abstract T Convert(OneScoreLoadOutput output);
 
             /// <summary>
             /// Convert runs on the caller's thread with the raw reply; its exceptions reach the
@@ -1071,7 +1071,7 @@ namespace PlayerEvriVex.Internal
             /// </summary>
             public T Call()
             {
-                return Convert(Channel.Call<identifier558, identifier560, PlayerIOError>(351, new identifier558
+                return Convert(Channel.Call<OneScoreLoadArgs, OneScoreLoadOutput, PlayerIOError>(351, new OneScoreLoadArgs
                 {
                     UserIds = UserIds
                 }));
@@ -1083,7 +1083,7 @@ namespace PlayerEvriVex.Internal
                 {
                     inUse = true;
                     this.onSuccess = onSuccess;
-                    Channel.Call<identifier558, identifier560, PlayerIOError>(351, new identifier558
+                    Channel.Call<OneScoreLoadArgs, OneScoreLoadOutput, PlayerIOError>(351, new OneScoreLoadArgs
                     {
                         UserIds = UserIds
                     }, success, onError);
@@ -1098,7 +1098,7 @@ namespace PlayerEvriVex.Internal
             /// Convert runs before the callback is checked, so it runs even when no success
             /// callback was given.
             /// </summary>
-            private void success(identifier560 output)
+            private void success(OneScoreLoadOutput output)
             {
                 T converted = Convert(output);
                 if (onSuccess != null)
@@ -1112,7 +1112,7 @@ namespace PlayerEvriVex.Internal
         /// Request with a single score in field 1; a score of 0 is not written, so the server sees
         /// it as absent.
         /// </summary>
-        public class identifier568 : IProtobufMessage
+        public class OneScoreSetArgs : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -1182,13 +1182,13 @@ namespace PlayerEvriVex.Internal
         /// <summary>
         /// Reply holding one score entry in field 1; it stays null if the server sends none.
         /// </summary>
-        public class identifier570 : IProtobufMessage
+        public class OneScoreSetOutput : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
-            private identifier562 oneScore;
+            private OneScore oneScore;
 
-            public identifier562 OneScore
+            public OneScore OneScore
             {
                 get { return oneScore; }
                 set { oneScore = value; }
@@ -1217,7 +1217,7 @@ namespace PlayerEvriVex.Internal
                             {
                                 // If field 1 appears more than once, the last entry replaces
                                 // earlier ones instead of merging with them.
-                                OneScore = reader.ReadMessage<identifier562>(new identifier562
+                                OneScore = reader.ReadMessage<OneScore>(new OneScore
                                 {
                                 });
                             }
@@ -1257,18 +1257,18 @@ namespace PlayerEvriVex.Internal
         /// Caller for service method 354 that sends Score and converts the single returned entry
         /// through Convert.
         /// </summary>
-        public abstract class identifier572<T>
+        public abstract class OneScoreSetCaller<T>
         {
             public Channel Channel;
             private bool inUse;
             private Callback<T> onSuccess;
             public int Score;
 
-            public abstract T Convert(identifier570 output);
+            public abstract T Convert(OneScoreSetOutput output);
 
             public T Call()
             {
-                return Convert(Channel.Call<identifier568, identifier570, PlayerIOError>(354, new identifier568
+                return Convert(Channel.Call<OneScoreSetArgs, OneScoreSetOutput, PlayerIOError>(354, new OneScoreSetArgs
                 {
                     Score = Score
                 }));
@@ -1280,7 +1280,7 @@ namespace PlayerEvriVex.Internal
                 {
                     inUse = true;
                     this.onSuccess = onSuccess;
-                    Channel.Call<identifier568, identifier570, PlayerIOError>(354, new identifier568
+                    Channel.Call<OneScoreSetArgs, OneScoreSetOutput, PlayerIOError>(354, new OneScoreSetArgs
                     {
                         Score = Score
                     }, success, onError);
@@ -1291,7 +1291,7 @@ namespace PlayerEvriVex.Internal
                 }
             }
 
-            private void success(identifier570 output)
+            private void success(OneScoreSetOutput output)
             {
                 T converted = Convert(output);
                 if (onSuccess != null)
@@ -1305,7 +1305,7 @@ namespace PlayerEvriVex.Internal
         /// Request with a single score in field 1, shaped like the request for method 354 but sent
         /// to method 357.
         /// </summary>
-        public class identifier573 : IProtobufMessage
+        public class OneScoreAddArgs : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -1376,13 +1376,13 @@ namespace PlayerEvriVex.Internal
         /// Reply for method 357 with one score entry in field 1; a repeated field 1 keeps only the
         /// last entry.
         /// </summary>
-        public class identifier575 : IProtobufMessage
+        public class OneScoreAddOutput : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
-            private identifier562 oneScore;
+            private OneScore oneScore;
 
-            public identifier562 OneScore
+            public OneScore OneScore
             {
                 get { return oneScore; }
                 set { oneScore = value; }
@@ -1409,7 +1409,7 @@ namespace PlayerEvriVex.Internal
                         case 1:
                             if (wire == WireType.LengthDelimited)
                             {
-                                OneScore = reader.ReadMessage<identifier562>(new identifier562
+                                OneScore = reader.ReadMessage<OneScore>(new OneScore
                                 {
                                 });
                             }
@@ -1449,18 +1449,18 @@ namespace PlayerEvriVex.Internal
         /// Caller for service method 357; one-shot CallAsync and Convert before the callback, as in
         /// the other score callers.
         /// </summary>
-        public abstract class identifier577<T>
+        public abstract class OneScoreAddCaller<T>
         {
             public Channel Channel;
             private bool inUse;
             private Callback<T> onSuccess;
             public int Score;
 
-            public abstract T Convert(identifier575 output);
+            public abstract T Convert(OneScoreAddOutput output);
 
             public T Call()
             {
-                return Convert(Channel.Call<identifier573, identifier575, PlayerIOError>(357, new identifier573
+                return Convert(Channel.Call<OneScoreAddArgs, OneScoreAddOutput, PlayerIOError>(357, new OneScoreAddArgs
                 {
                     Score = Score
                 }));
@@ -1472,7 +1472,7 @@ namespace PlayerEvriVex.Internal
                 {
                     inUse = true;
                     this.onSuccess = onSuccess;
-                    Channel.Call<identifier573, identifier575, PlayerIOError>(357, new identifier573
+                    Channel.Call<OneScoreAddArgs, OneScoreAddOutput, PlayerIOError>(357, new OneScoreAddArgs
                     {
                         Score = Score
                     }, success, onError);
@@ -1483,7 +1483,7 @@ namespace PlayerEvriVex.Internal
                 }
             }
 
-            private void success(identifier575 output)
+            private void success(OneScoreAddOutput output)
             {
                 T converted = Convert(output);
                 if (onSuccess != null)
@@ -1493,7 +1493,7 @@ namespace PlayerEvriVex.Internal
             }
         }
 
-        public partial class identifier578 : IProtobufMessage
+        public partial class OneScoreRefreshArgs : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;

@@ -6,7 +6,7 @@ namespace PlayerEvriVex.Internal
 {
     public abstract partial class Channel
     {
-        public partial class identifier578 : IProtobufMessage
+        public partial class OneScoreRefreshArgs : IProtobufMessage
         {
             /// <summary>
             /// The request has no fields of its own. Every header read is skipped, so an input with
@@ -46,7 +46,7 @@ namespace PlayerEvriVex.Internal
             }
         }
 
-        public class identifier579 : IProtobufMessage
+        public class OneScoreRefreshOutput : IProtobufMessage
         {
             /// <summary>
             /// Field 1 is left out entirely when OneScore is null, so a reply with no score decodes
@@ -78,7 +78,7 @@ namespace PlayerEvriVex.Internal
                             {
                                 // Each occurrence of field 1 replaces the previous value, so if
                                 // the field repeats in the input, the last one wins.
-                                _OneScore = reader.ReadMessage(new Channel.identifier562());
+                                _OneScore = reader.ReadMessage(new Channel.OneScore());
                                 break;
                             }
                             throw new ProtobufException.InvalidProtobufStream(1, "OneScore");
@@ -110,9 +110,9 @@ namespace PlayerEvriVex.Internal
                 return size;
             }
 
-            private identifier562 _OneScore;
+            private OneScore _OneScore;
 
-            public identifier562 OneScore
+            public OneScore OneScore
             {
                 get { return _OneScore; }
                 set { _OneScore = value; }
@@ -128,9 +128,9 @@ namespace PlayerEvriVex.Internal
         /// reply into T. One instance serves one asynchronous call. A second CallAsync on it
         /// throws.
         /// </summary>
-        public abstract class identifier581<T>
+        public abstract class OneScoreRefreshCaller<T>
         {
-            public abstract T Convert(identifier579 output);
+            public abstract T Convert(OneScoreRefreshOutput output);
 
             /// <summary>
             /// This blocks until the reply arrives. Errors come back from Channel.Call as
@@ -139,7 +139,7 @@ namespace PlayerEvriVex.Internal
             /// </summary>
             public T Call()
             {
-                return Convert(Channel.Call<identifier578, identifier579, PlayerIOError>(360, new identifier578()));
+                return Convert(Channel.Call<OneScoreRefreshArgs, OneScoreRefreshOutput, PlayerIOError>(360, new OneScoreRefreshArgs()));
             }
 
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
@@ -152,8 +152,8 @@ namespace PlayerEvriVex.Internal
                     this.onSuccess = onSuccess;
                     // The reply goes through success so that Convert runs before the user
                     // callback. onError receives the error directly with no conversion.
-                    Channel.Call<identifier578, identifier579, PlayerIOError>(360, new identifier578(),
-                                                                                     new Callback<identifier579>(success), onError);
+                    Channel.Call<OneScoreRefreshArgs, OneScoreRefreshOutput, PlayerIOError>(360, new OneScoreRefreshArgs(),
+                                                                                     new Callback<OneScoreRefreshOutput>(success), onError);
                 }
                 else throw new System.Exception("Caller already in use");
             }
@@ -162,7 +162,7 @@ namespace PlayerEvriVex.Internal
             /// If Convert throws, onSuccess is never called and the exception propagates from the
             /// callback thread. A null onSuccess is allowed and just drops the converted value.
             /// </summary>
-            private void success(identifier579 output)
+            private void success(OneScoreRefreshOutput output)
             {
                 T value = Convert(output);
                 if (onSuccess != null) onSuccess(value);
@@ -178,7 +178,7 @@ namespace PlayerEvriVex.Internal
         /// This is the login request. Every string field is optional on the wire and is written
         /// only when non-null. An empty string is still written, as a zero-length field.
         /// </summary>
-        public class identifier582 : IProtobufMessage
+        public class SimpleConnectArgs : IProtobufMessage
         {
             public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
@@ -292,8 +292,8 @@ namespace PlayerEvriVex.Internal
                             if (wireType == WireType.LengthDelimited)
                             {
                                 if (_ClientInfo == null)
-                                    _ClientInfo = new System.Collections.Generic.List<identifier126>();
-                                _ClientInfo.Add(reader.ReadMessage(new Channel.identifier126()));
+                                    _ClientInfo = new System.Collections.Generic.List<KeyValue>();
+                                _ClientInfo.Add(reader.ReadMessage(new Channel.KeyValue()));
                             }
                             else throw new ProtobufException.InvalidProtobufStream(6, "ClientInfo");
                             break;
@@ -372,7 +372,7 @@ namespace PlayerEvriVex.Internal
             private string _Password;
             private System.Collections.Generic.List<string> _PlayerInsightSegments;
             private string _ClientAPI;
-            private System.Collections.Generic.List<identifier126> _ClientInfo;
+            private System.Collections.Generic.List<KeyValue> _ClientInfo;
 
             public string GameId
             {
@@ -404,7 +404,7 @@ namespace PlayerEvriVex.Internal
                 set { _ClientAPI = value; }
             }
 
-            public System.Collections.Generic.List<identifier126> ClientInfo
+            public System.Collections.Generic.List<KeyValue> ClientInfo
             {
                 get { return _ClientInfo; }
                 set { _ClientInfo = value; }
@@ -417,9 +417,9 @@ namespace PlayerEvriVex.Internal
 
         /// <summary>
         /// This is the token reply for login. Its layout of fields 1 to 6 is the same as in
-        /// identifier609.
+        /// SimpleRegisterOutput.
         /// </summary>
-        public class identifier589 : IProtobufMessage
+        public class SimpleConnectOutput : IProtobufMessage
         {
             public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
@@ -511,7 +511,7 @@ namespace PlayerEvriVex.Internal
                         case 6:
                             if (wireType == WireType.LengthDelimited)
                             {
-                                _PlayerInsightState = reader.ReadMessage(new Channel.identifier136());
+                                _PlayerInsightState = reader.ReadMessage(new Channel.PlayerInsightState());
                                 break;
                             }
                             throw new ProtobufException.InvalidProtobufStream(6, "PlayerInsightState");
@@ -575,7 +575,7 @@ namespace PlayerEvriVex.Internal
             private bool _ShowBranding;
             private string _GameFSRedirectMap;
             private string _PartnerId;
-            private identifier136 _PlayerInsightState;
+            private PlayerInsightState _PlayerInsightState;
 
             public string Token
             {
@@ -607,7 +607,7 @@ namespace PlayerEvriVex.Internal
                 set { _PartnerId = value; }
             }
 
-            public identifier136 PlayerInsightState
+            public PlayerInsightState PlayerInsightState
             {
                 get { return _PlayerInsightState; }
                 set { _PlayerInsightState = value; }
@@ -623,19 +623,19 @@ namespace PlayerEvriVex.Internal
         /// call time, so changing them after Call or CallAsync returns does not affect a request
         /// already sent.
         /// </summary>
-        public abstract class identifier596<T>
+        public abstract class SimpleConnectCaller<T>
         {
-            public abstract T Convert(identifier589 output);
+            public abstract T Convert(SimpleConnectOutput output);
 
             public T Call()
             {
                 // The list reference for PlayerInsightSegments is handed to the request as is.
                 // ClientInfo, a Dictionary here, is passed through DictionaryConverter.Convert to get the
-                // List of identifier126 that the request field holds.
+                // List of KeyValue that the request field holds.
                 return
                     Convert(
-                        Channel.Call<identifier582, identifier589, PlayerIOError>(400,
-                                                                                       new identifier582
+                        Channel.Call<SimpleConnectArgs, SimpleConnectOutput, PlayerIOError>(400,
+                                                                                       new SimpleConnectArgs
                                                                                            {
                                                                                                GameId = GameId,
                                                                                                UsernameOrEmail = UsernameOrEmail,
@@ -654,8 +654,8 @@ namespace PlayerEvriVex.Internal
                 {
                     inUse = true;
                     this.onSuccess = onSuccess;
-                    Channel.Call<identifier582, identifier589, PlayerIOError>(400,
-                                                                                   new identifier582
+                    Channel.Call<SimpleConnectArgs, SimpleConnectOutput, PlayerIOError>(400,
+                                                                                   new SimpleConnectArgs
                                                                                        {
                                                                                            GameId = GameId,
                                                                                            UsernameOrEmail = UsernameOrEmail,
@@ -667,7 +667,7 @@ namespace PlayerEvriVex.Internal
                                                                                                DictionaryConverter.Convert(
                                                                                                    ClientInfo)
                                                                                        },
-                                                                                   new Callback<identifier589>(success), onError);
+                                                                                   new Callback<SimpleConnectOutput>(success), onError);
                 }
                 else throw new System.Exception("Caller already in use");
             }
@@ -676,7 +676,7 @@ namespace PlayerEvriVex.Internal
             /// The conversion to T happens before the user callback. A null onSuccess simply
             /// discards the result.
             /// </summary>
-            private void success(identifier589 output)
+            private void success(SimpleConnectOutput output)
             {
                 T value = Convert(output);
                 if (onSuccess != null) onSuccess(value);
@@ -703,7 +703,7 @@ namespace PlayerEvriVex.Internal
         /// ExtraData and is written after 6 and 7. Readers dispatch on number, so the order of
         /// writing does not affect decoding.
         /// </summary>
-        public class identifier597 : IProtobufMessage
+        public class SimpleRegisterArgs : IProtobufMessage
         {
             public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
@@ -856,8 +856,8 @@ namespace PlayerEvriVex.Internal
                                 // The list is created on the first tag 5, and later ones append to
                                 // it. With no tag 5 in the input, ExtraData stays null.
                                 if (_ExtraData == null)
-                                    _ExtraData = new System.Collections.Generic.List<identifier126>();
-                                _ExtraData.Add(reader.ReadMessage(new Channel.identifier126()));
+                                    _ExtraData = new System.Collections.Generic.List<KeyValue>();
+                                _ExtraData.Add(reader.ReadMessage(new Channel.KeyValue()));
                             }
                             else throw new ProtobufException.InvalidProtobufStream(5, "ExtraData");
                             break;
@@ -888,8 +888,8 @@ namespace PlayerEvriVex.Internal
                             if (wireType == WireType.LengthDelimited)
                             {
                                 if (_ClientInfo == null)
-                                    _ClientInfo = new System.Collections.Generic.List<identifier126>();
-                                _ClientInfo.Add(reader.ReadMessage(new Channel.identifier126()));
+                                    _ClientInfo = new System.Collections.Generic.List<KeyValue>();
+                                _ClientInfo.Add(reader.ReadMessage(new Channel.KeyValue()));
                             }
                             else throw new ProtobufException.InvalidProtobufStream(11, "ClientInfo");
                             break;
@@ -1006,13 +1006,13 @@ namespace PlayerEvriVex.Internal
             private string _Username;
             private string _Password;
             private string _Email;
-            private System.Collections.Generic.List<identifier126> _ExtraData;
+            private System.Collections.Generic.List<KeyValue> _ExtraData;
             private string _CaptchaKey;
             private string _CaptchaValue;
             private string _PartnerId;
             private System.Collections.Generic.List<string> _PlayerInsightSegments;
             private string _ClientAPI;
-            private System.Collections.Generic.List<identifier126> _ClientInfo;
+            private System.Collections.Generic.List<KeyValue> _ClientInfo;
 
             public string GameId
             {
@@ -1050,7 +1050,7 @@ namespace PlayerEvriVex.Internal
                 set { _CaptchaValue = value; }
             }
 
-            public System.Collections.Generic.List<identifier126> ExtraData
+            public System.Collections.Generic.List<KeyValue> ExtraData
             {
                 get { return _ExtraData; }
                 set { _ExtraData = value; }
@@ -1074,7 +1074,7 @@ namespace PlayerEvriVex.Internal
                 set { _ClientAPI = value; }
             }
 
-            public System.Collections.Generic.List<identifier126> ClientInfo
+            public System.Collections.Generic.List<KeyValue> ClientInfo
             {
                 get { return _ClientInfo; }
                 set { _ClientInfo = value; }
@@ -1085,14 +1085,14 @@ namespace PlayerEvriVex.Internal
             private int cachedSize;
         }
 
-        public partial class identifier609 : IProtobufMessage
+        public partial class SimpleRegisterOutput : IProtobufMessage
         {
             private string _Token;
             private string _UserId;
             private bool _ShowBranding;
             private string _GameFSRedirectMap;
             private string _PartnerId;
-            private identifier136 _PlayerInsightState;
+            private PlayerInsightState _PlayerInsightState;
 
             public string Token
             {
@@ -1124,7 +1124,7 @@ namespace PlayerEvriVex.Internal
                 set { _PartnerId = value; }
             }
 
-            public identifier136 PlayerInsightState
+            public PlayerInsightState PlayerInsightState
             {
                 get { return _PlayerInsightState; }
                 set { _PlayerInsightState = value; }

@@ -8,7 +8,7 @@ namespace PlayerEvriVex.Internal
 
     public abstract partial class Channel
     {
-        public partial class identifier609 : IProtobufMessage
+        public partial class SimpleRegisterOutput : IProtobufMessage
         {
           #region Serializing
       
@@ -107,7 +107,7 @@ namespace PlayerEvriVex.Internal
                 break;
                 case 6:
                   if (wireType == WireType.LengthDelimited)
-                      PlayerInsightState = reader.ReadMessage(new Channel.identifier136());
+                      PlayerInsightState = reader.ReadMessage(new Channel.PlayerInsightState());
                   else
                       throw new ProtobufException.InvalidProtobufStream(6, "PlayerInsightState");
                 break;
@@ -166,7 +166,7 @@ namespace PlayerEvriVex.Internal
         /// Error details returned by registration; each string names the problem with one input,
         /// and null means that input raised no error.
         /// </summary>
-        public class identifier616 : IProtobufMessage
+        public class SimpleRegisterError : IProtobufMessage
         {
           #region Fields
       
@@ -341,7 +341,7 @@ namespace PlayerEvriVex.Internal
         /// Blocking and callback-based caller for account registration; subclasses decide what the
         /// caller receives by implementing Convert.
         /// </summary>
-        public abstract class identifier623<T>
+        public abstract class SimpleRegisterCaller<T>
         {
           public Channel Channel;
       
@@ -370,7 +370,7 @@ namespace PlayerEvriVex.Internal
       
           public Dictionary<string, string> ClientInfo;
       
-          public abstract T Convert(Channel.identifier609 output);
+          public abstract T Convert(Channel.SimpleRegisterOutput output);
       
           /// <summary>
           /// Blocking variant: it does not touch inUse, so it can be used any number of times, and
@@ -378,10 +378,10 @@ namespace PlayerEvriVex.Internal
           /// </summary>
           public T Call()
           {
-              // Request type 403 pairs the registration request with the reply type identifier609;
+              // Request type 403 pairs the registration request with the reply type SimpleRegisterOutput;
               // registration failures are reported as PlayerIORegistrationError rather than the
               // plain PlayerIOError used by the other callers here.
-              return Convert(Channel.Call<identifier597, identifier609, PlayerIORegistrationError>(403, new identifier597() {
+              return Convert(Channel.Call<SimpleRegisterArgs, SimpleRegisterOutput, PlayerIORegistrationError>(403, new SimpleRegisterArgs() {
                 GameId = GameId,
                 Username = Username,
                 Password = Password,
@@ -410,7 +410,7 @@ namespace PlayerEvriVex.Internal
             // The callback is stored before the channel call so that a reply arriving immediately
             // still finds it.
             this.onSuccess = onSuccess;
-            Channel.Call(403, new identifier597 {
+            Channel.Call(403, new SimpleRegisterArgs {
               GameId = GameId,
               Username = Username,
               Password = Password,
@@ -422,14 +422,14 @@ namespace PlayerEvriVex.Internal
               PlayerInsightSegments = PlayerInsightSegments,
               ClientAPI = ClientAPI,
               ClientInfo = DictionaryConverter.Convert(ClientInfo)
-            }, new Callback<identifier609>(success), onError);
+            }, new Callback<SimpleRegisterOutput>(success), onError);
           }
       
           /// <summary>
           /// The reply is converted before the null check, so Convert runs even when the caller
           /// passed no success callback.
           /// </summary>
-          void success(identifier609 output)
+          void success(SimpleRegisterOutput output)
           {
             T result = Convert(output);
       
@@ -441,7 +441,7 @@ namespace PlayerEvriVex.Internal
         /// Request for password recovery, identifying the account by a single value that may be
         /// either a username or an email address.
         /// </summary>
-        public class identifier624 : IProtobufMessage
+        public class SimpleRecoverPasswordArgs : IProtobufMessage
         {
           #region Fields
           
@@ -535,7 +535,7 @@ namespace PlayerEvriVex.Internal
         /// Empty reply: it carries no fields, so its size is always zero and decoding skips
         /// whatever the stream contains.
         /// </summary>
-        public class identifier627 : IProtobufMessage
+        public class SimpleRecoverPasswordOutput : IProtobufMessage
         {
           #region Serializing
       
@@ -583,7 +583,7 @@ namespace PlayerEvriVex.Internal
         /// Caller for password recovery; success delivers no data, only the fact that the request
         /// completed.
         /// </summary>
-        public class identifier628
+        public class SimpleRecoverPasswordCaller
         {
           public Channel Channel;
       
@@ -598,7 +598,7 @@ namespace PlayerEvriVex.Internal
           {
               // Request type 406; the empty reply is discarded, and only an error thrown by the
               // channel signals failure.
-              Channel.Call<identifier624, identifier627, PlayerIOError>(406, new identifier624() {
+              Channel.Call<SimpleRecoverPasswordArgs, SimpleRecoverPasswordOutput, PlayerIOError>(406, new SimpleRecoverPasswordArgs() {
                 GameId = GameId,
                 UsernameOrEmail = UsernameOrEmail
               });
@@ -612,13 +612,13 @@ namespace PlayerEvriVex.Internal
             inUse = true;
       
             this.onSuccess = onSuccess;
-            Channel.Call(406, new identifier624 {
+            Channel.Call(406, new SimpleRecoverPasswordArgs {
               GameId = GameId,
               UsernameOrEmail = UsernameOrEmail
-            }, new Callback<identifier627>(success), onError);
+            }, new Callback<SimpleRecoverPasswordOutput>(success), onError);
           }
       
-          void success(identifier627 output)
+          void success(SimpleRecoverPasswordOutput output)
           {
             if (onSuccess != null)
               onSuccess();
@@ -628,7 +628,7 @@ namespace PlayerEvriVex.Internal
         /// Request for authenticating an already-known user in a game with a token, rather than
         /// with a username and password.
         /// </summary>
-        public class identifier629 : IProtobufMessage
+        public class KongregateConnectArgs : IProtobufMessage
         {
           #region Fields
           
@@ -642,7 +642,7 @@ namespace PlayerEvriVex.Internal
       
           string clientAPI;
       
-          List<Channel.identifier126> clientInfo;
+          List<Channel.KeyValue> clientInfo;
       
           #endregion
           #region Properties
@@ -657,7 +657,7 @@ namespace PlayerEvriVex.Internal
       
           public string ClientAPI { get { return clientAPI; } set { clientAPI = value; } }
       
-          public List<Channel.identifier126> ClientInfo { get { return clientInfo; } set { clientInfo = value; } }
+          public List<Channel.KeyValue> ClientInfo { get { return clientInfo; } set { clientInfo = value; } }
       
           #endregion
           #region Serializing
@@ -709,7 +709,7 @@ namespace PlayerEvriVex.Internal
             // Null entries are dropped here and in CalculateSize alike, keeping the two in step.
             if (ClientInfo != null && ClientInfo.Count > 0)
             {
-              foreach (Channel.identifier126 info in ClientInfo)
+              foreach (Channel.KeyValue info in ClientInfo)
               {
                 if (info != null)
                 {
@@ -773,8 +773,8 @@ namespace PlayerEvriVex.Internal
                   if (wireType == WireType.LengthDelimited)
                   {
                     if (ClientInfo == null)
-                        ClientInfo = new List<Channel.identifier126>();
-                    ClientInfo.Add(reader.ReadMessage(new Channel.identifier126()));
+                        ClientInfo = new List<Channel.KeyValue>();
+                    ClientInfo.Add(reader.ReadMessage(new Channel.KeyValue()));
                   }
                   else
                       throw new ProtobufException.InvalidProtobufStream(6, "ClientInfo");
@@ -821,7 +821,7 @@ namespace PlayerEvriVex.Internal
       
             if (ClientInfo != null && ClientInfo.Count > 0)
             {
-              foreach (Channel.identifier126 info in ClientInfo)
+              foreach (Channel.KeyValue info in ClientInfo)
               {
                 if (info != null)
                   size += ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetMessageSize(info, sizeCacheId);
@@ -839,7 +839,7 @@ namespace PlayerEvriVex.Internal
         /// Reply to game authentication: the session token and user id, plus optional settings for
         /// the client.
         /// </summary>
-        public class identifier636 : IProtobufMessage
+        public class KongregateConnectOutput : IProtobufMessage
         {
           #region Fields
       
@@ -851,7 +851,7 @@ namespace PlayerEvriVex.Internal
       
           string gameFSRedirectMap;
       
-          Channel.identifier136 playerInsightState;
+          Channel.PlayerInsightState playerInsightState;
       
           #endregion
           #region Properties
@@ -864,7 +864,7 @@ namespace PlayerEvriVex.Internal
       
           public string GameFSRedirectMap { get { return gameFSRedirectMap; } set { gameFSRedirectMap = value; } }
       
-          public Channel.identifier136 PlayerInsightState { get { return playerInsightState; } set { playerInsightState = value; } }
+          public Channel.PlayerInsightState PlayerInsightState { get { return playerInsightState; } set { playerInsightState = value; } }
       
           #endregion
           #region Serializing
@@ -945,7 +945,7 @@ namespace PlayerEvriVex.Internal
                 break;
                 case 5:
                   if (wireType == WireType.LengthDelimited)
-                      PlayerInsightState = reader.ReadMessage(new Channel.identifier136());
+                      PlayerInsightState = reader.ReadMessage(new Channel.PlayerInsightState());
                   else
                       throw new ProtobufException.InvalidProtobufStream(5, "PlayerInsightState");
                 break;
@@ -992,7 +992,7 @@ namespace PlayerEvriVex.Internal
         /// Caller for game authentication, with blocking and callback variants; subclasses turn the
         /// reply into the caller's result type.
         /// </summary>
-        public abstract class identifier642<T>
+        public abstract class KongregateConnectCaller<T>
         {
           public Channel Channel;
       
@@ -1011,13 +1011,13 @@ namespace PlayerEvriVex.Internal
       
           public Dictionary<string, string> ClientInfo;
       
-          public abstract T Convert(Channel.identifier636 output);
+          public abstract T Convert(Channel.KongregateConnectOutput output);
       
           public T Call()
           {
               // Request type 412; the segment list is passed by reference, not flattened, while
               // ClientInfo is converted into key/value messages.
-              return Convert(Channel.Call<identifier629, identifier636, PlayerIOError>(412, new identifier629() {
+              return Convert(Channel.Call<KongregateConnectArgs, KongregateConnectOutput, PlayerIOError>(412, new KongregateConnectArgs() {
                 GameId = GameId,
                 UserId = UserId,
                 GameAuthToken = GameAuthToken,
@@ -1039,17 +1039,17 @@ namespace PlayerEvriVex.Internal
             inUse = true;
       
             this.onSuccess = onSuccess;
-            Channel.Call(412, new identifier629 {
+            Channel.Call(412, new KongregateConnectArgs {
               GameId = GameId,
               UserId = UserId,
               GameAuthToken = GameAuthToken,
               PlayerInsightSegments = PlayerInsightSegments,
               ClientAPI = ClientAPI,
               ClientInfo = DictionaryConverter.Convert(ClientInfo)
-            }, new Callback<identifier636>(success), onError);
+            }, new Callback<KongregateConnectOutput>(success), onError);
           }
       
-          void success(identifier636 output)
+          void success(KongregateConnectOutput output)
           {
             T result = Convert(output);
       
@@ -1057,7 +1057,7 @@ namespace PlayerEvriVex.Internal
               onSuccess(result);
           }
         }
-        public partial class identifier643 : IProtobufMessage
+        public partial class SimpleGetCaptchaArgs : IProtobufMessage
         {
           #region Fields
       

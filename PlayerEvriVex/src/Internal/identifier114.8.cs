@@ -76,7 +76,7 @@ namespace PlayerEvriVex.Internal
 						{
 							if (wireType == WireType.LengthDelimited)
 							{
-								PlayerInsightState = reader.ReadMessage<Channel.identifier136>(new Channel.identifier136());
+								PlayerInsightState = reader.ReadMessage<Channel.PlayerInsightState>(new Channel.PlayerInsightState());
 								break;
 							}
 
@@ -150,7 +150,7 @@ namespace PlayerEvriVex.Internal
 		/// Typed wrapper around remote method 421. A subclass supplies Convert, which turns the raw
 		/// reply into the caller's type.
 		/// </summary>
-		public abstract class identifier681<T>
+		public abstract class SteamConnectCaller<T>
 		{
 			public Channel Channel = null;
 			private bool inUse = false;
@@ -226,7 +226,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// Request with no fields. It writes zero bytes and skips whatever fields it is sent.
 		/// </summary>
-		public class identifier682 : IProtobufMessage
+		public class SimpleUserGetSecureLoginInfoArgs : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -263,7 +263,7 @@ namespace PlayerEvriVex.Internal
 		/// Reply to method 424. Both fields are optional, and a null field is left out of the
 		/// output entirely rather than written as empty.
 		/// </summary>
-		public class identifier683 : IProtobufMessage
+		public class SimpleUserGetSecureLoginInfoOutput : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -376,18 +376,18 @@ namespace PlayerEvriVex.Internal
 		/// Same pattern as the method 421 wrapper, but for method 424, which takes an empty
 		/// request.
 		/// </summary>
-		public abstract class identifier686<T>
+		public abstract class SimpleUserGetSecureLoginInfoCaller<T>
 		{
 			public Channel Channel = null;
 			private bool inUse = false;
 			private Callback<T> onSuccess = null;
 
-			public abstract T Convert(Channel.identifier683 output);
+			public abstract T Convert(Channel.SimpleUserGetSecureLoginInfoOutput output);
 
 			public T Call()
 			{
-				return Convert(Channel.Call<Channel.identifier682, Channel.identifier683, PlayerIOError>(424,
-					new Channel.identifier682()));
+				return Convert(Channel.Call<Channel.SimpleUserGetSecureLoginInfoArgs, Channel.SimpleUserGetSecureLoginInfoOutput, PlayerIOError>(424,
+					new Channel.SimpleUserGetSecureLoginInfoArgs()));
 			}
 
 			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
@@ -396,8 +396,8 @@ namespace PlayerEvriVex.Internal
 				{
 					inUse = true;
 					this.onSuccess = onSuccess;
-					Channel.Call<Channel.identifier682, Channel.identifier683, PlayerIOError>(424,
-						new Channel.identifier682()
+					Channel.Call<Channel.SimpleUserGetSecureLoginInfoArgs, Channel.SimpleUserGetSecureLoginInfoOutput, PlayerIOError>(424,
+						new Channel.SimpleUserGetSecureLoginInfoArgs()
 						{
 						}, success, onError);
 				}
@@ -407,7 +407,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 
-			void success(Channel.identifier683 output)
+			void success(Channel.SimpleUserGetSecureLoginInfoOutput output)
 			{
 				T value = Convert(output);
 				if (null != onSuccess)
@@ -417,7 +417,7 @@ namespace PlayerEvriVex.Internal
 			}
 		}
 
-		public class identifier687 : IProtobufMessage
+		public class JoinClusterArgs : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -961,7 +961,7 @@ namespace PlayerEvriVex.Internal
 			}
 		}
 
-		public partial class identifier702 : IProtobufMessage
+		public partial class JoinClusterOutput : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;

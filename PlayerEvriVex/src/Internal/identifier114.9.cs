@@ -6,13 +6,13 @@ namespace PlayerEvriVex.Internal {
 		/// Options for which transport a request uses; the first defers to the client's own
 		/// setting.
 		/// </summary>
-		public enum identifier168 {
+		public enum ApiSecurity {
 			RespectClientSetting,
 			UseHttp,
 			UseHttps
 		}
 
-		public enum identifier269 {
+		public enum ValueType {
 			String,
 			Int,
 			UInt,
@@ -27,7 +27,7 @@ namespace PlayerEvriVex.Internal {
 			Null
 		}
 
-		public enum identifier291 {
+		public enum LockType {
 			NoLocks,
 			LockIndividual,
 			LockAll

@@ -2,36 +2,36 @@ namespace PlayerEvriVex.Internal
 {
 	public abstract partial class Channel
 	{
-		public identifier421 NotificationsRegisterEndpoints(string lastVersion, System.Collections.Generic.List<identifier412> endpoints)
+		public NotificationsRegisterEndpointsOutput NotificationsRegisterEndpoints(string lastVersion, System.Collections.Generic.List<NotificationsEndpoint> endpoints)
 		{
 			// The blocking form returns the whole response object, so callers see every field the
 			// server sends back for this call.
-			var res = Call<identifier418, identifier421, PlayerIOError>(216, new identifier418 { LastVersion = lastVersion, Endpoints = endpoints });
+			var res = Call<NotificationsRegisterEndpointsArgs, NotificationsRegisterEndpointsOutput, PlayerIOError>(216, new NotificationsRegisterEndpointsArgs { LastVersion = lastVersion, Endpoints = endpoints });
 			return res;
 		}
-		public void NotificationsRegisterEndpoints(string lastVersion, System.Collections.Generic.List<identifier412> endpoints, Callback<identifier421> onSuccess, Callback<PlayerIOError> onError)
+		public void NotificationsRegisterEndpoints(string lastVersion, System.Collections.Generic.List<NotificationsEndpoint> endpoints, Callback<NotificationsRegisterEndpointsOutput> onSuccess, Callback<PlayerIOError> onError)
 		{
 			// A null onSuccess becomes a null callback, so the response is dropped while onError
 			// is still passed through. onSuccess.Invoke binds the delegate given at this moment,
 			// so later changes to the caller's variable have no effect.
-			Call<identifier418, identifier421, PlayerIOError>(216, new identifier418 { LastVersion = lastVersion, Endpoints = endpoints }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier421>)null, onError);
+			Call<NotificationsRegisterEndpointsArgs, NotificationsRegisterEndpointsOutput, PlayerIOError>(216, new NotificationsRegisterEndpointsArgs { LastVersion = lastVersion, Endpoints = endpoints }, onSuccess != null ? onSuccess.Invoke : (Callback<NotificationsRegisterEndpointsOutput>)null, onError);
 		}
 		/// <summary>
 		/// This call's response is never given to the caller; only the fact that the call returned
 		/// is used.
 		/// </summary>
-		public void NotificationsSend(System.Collections.Generic.List<identifier427> notifications)
+		public void NotificationsSend(System.Collections.Generic.List<Notification> notifications)
 		{
 			// The response type is still named here because Call needs it to read the reply, even
 			// though nothing reads the result.
-			Call<identifier425, identifier432, PlayerIOError>(219, new identifier425 { Notifications = notifications });
+			Call<NotificationsSendArgs, NotificationsSendOutput, PlayerIOError>(219, new NotificationsSendArgs { Notifications = notifications });
 		}
-		public void NotificationsSend(System.Collections.Generic.List<identifier427> notifications, Callback onSuccess, Callback<PlayerIOError> onError)
+		public void NotificationsSend(System.Collections.Generic.List<Notification> notifications, Callback onSuccess, Callback<PlayerIOError> onError)
 		{
 			// The reply is wrapped in a lambda that ignores it, so the no-argument Callback fires
 			// once per successful reply. When onSuccess is null no wrapper is made and nothing
 			// runs on success.
-			Call<identifier425, identifier432, PlayerIOError>(219, new identifier425 { Notifications = notifications }, onSuccess != null ? (Callback<identifier432>)(result => onSuccess()) : null, onError);
+			Call<NotificationsSendArgs, NotificationsSendOutput, PlayerIOError>(219, new NotificationsSendArgs { Notifications = notifications }, onSuccess != null ? (Callback<NotificationsSendOutput>)(result => onSuccess()) : null, onError);
 		}
 		/// <summary>
 		/// The enabled flag is sent with the whole endpoint list, so every endpoint in one request
@@ -39,14 +39,14 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public CheckForUpdateResponse NotificationsToggleEndpoints(string lastVersion, System.Collections.Generic.List<Endpoint> endpoints, bool enabled)
 		{
-			var res = Call<identifier434, CheckForUpdateResponse, PlayerIOError>(222, new identifier434 { LastVersion = lastVersion, Endpoints = endpoints, Enabled = enabled });
+			var res = Call<NotificationsToggleEndpointsArgs, CheckForUpdateResponse, PlayerIOError>(222, new NotificationsToggleEndpointsArgs { LastVersion = lastVersion, Endpoints = endpoints, Enabled = enabled });
 			return res;
 		}
 		public void NotificationsToggleEndpoints(string lastVersion, System.Collections.Generic.List<Endpoint> endpoints, bool enabled, Callback<CheckForUpdateResponse> onSuccess, Callback<PlayerIOError> onError)
 		{
 			// This keeps the same null-callback rule as the blocking twin: a null onSuccess sends
 			// no success handler, and errors still reach onError.
-			Call<identifier434, CheckForUpdateResponse, PlayerIOError>(222, new identifier434 { LastVersion = lastVersion, Endpoints = endpoints, Enabled = enabled }, onSuccess != null ? onSuccess.Invoke : (Callback<CheckForUpdateResponse>)null, onError);
+			Call<NotificationsToggleEndpointsArgs, CheckForUpdateResponse, PlayerIOError>(222, new NotificationsToggleEndpointsArgs { LastVersion = lastVersion, Endpoints = endpoints, Enabled = enabled }, onSuccess != null ? onSuccess.Invoke : (Callback<CheckForUpdateResponse>)null, onError);
 		}
 		/// <summary>
 		/// The delete call takes the same endpoint element type as the toggle call, so a list built
@@ -161,27 +161,27 @@ namespace PlayerEvriVex.Internal
 		/// The request has no fields, yet an instance is still created because Call needs a request
 		/// object to send.
 		/// </summary>
-		public identifier136 PlayerInsightRefresh()
+		public PlayerInsightState PlayerInsightRefresh()
 		{
-			var res = Call<GetAchievementsInput, identifier527, PlayerIOError>(301, new GetAchievementsInput());
+			var res = Call<GetAchievementsInput, PlayerInsightRefreshOutput, PlayerIOError>(301, new GetAchievementsInput());
 			return res.State;
 		}
-		public void PlayerInsightRefresh(Callback<identifier136> onSuccess, Callback<PlayerIOError> onError)
+		public void PlayerInsightRefresh(Callback<PlayerInsightState> onSuccess, Callback<PlayerIOError> onError)
 		{
 			// The callback form unwraps the same field as the blocking form, so both give the
-			// caller an identifier136.
-			Call<GetAchievementsInput, identifier527, PlayerIOError>(301, new GetAchievementsInput(), onSuccess != null ? (Callback<identifier527>)(result => onSuccess(result.State)) : null, onError);
+			// caller an PlayerInsightState.
+			Call<GetAchievementsInput, PlayerInsightRefreshOutput, PlayerIOError>(301, new GetAchievementsInput(), onSuccess != null ? (Callback<PlayerInsightRefreshOutput>)(result => onSuccess(result.State)) : null, onError);
 		}
 		/// <summary>
 		/// The segments are sent as given, so an empty or null list is passed to the server without
 		/// any check here.
 		/// </summary>
-		public identifier136 PlayerInsightSetSegments(System.Collections.Generic.List<string> segments)
+		public PlayerInsightState PlayerInsightSetSegments(System.Collections.Generic.List<string> segments)
 		{
 			var res = Call<GetStateForSegmentsInput, GetStateForSegmentsOutput, PlayerIOError>(304, new GetStateForSegmentsInput { Segments = segments });
 			return res.State;
 		}
-		public void PlayerInsightSetSegments(System.Collections.Generic.List<string> segments, Callback<identifier136> onSuccess, Callback<PlayerIOError> onError)
+		public void PlayerInsightSetSegments(System.Collections.Generic.List<string> segments, Callback<PlayerInsightState> onSuccess, Callback<PlayerIOError> onError)
 		{
 			Call<GetStateForSegmentsInput, GetStateForSegmentsOutput, PlayerIOError>(304, new GetStateForSegmentsInput { Segments = segments }, onSuccess != null ? (Callback<GetStateForSegmentsOutput>)(result => onSuccess(result.State)) : null, onError);
 		}
@@ -193,13 +193,13 @@ namespace PlayerEvriVex.Internal
 		{
 			Call<TrackEnteredForSegmentsInput, TrackEnteredForSegmentsOutput, PlayerIOError>(307, new TrackEnteredForSegmentsInput { InvitingUserId = invitingUserId, InvitationChannel = invitationChannel }, onSuccess != null ? (Callback<TrackEnteredForSegmentsOutput>)(result => onSuccess()) : null, onError);
 		}
-		public void PlayerInsightTrackEvents(System.Collections.Generic.List<identifier542> events)
+		public void PlayerInsightTrackEvents(System.Collections.Generic.List<PlayerInsightEvent> events)
 		{
-			Call<identifier540, identifier545, PlayerIOError>(311, new identifier540 { Events = events });
+			Call<PlayerInsightTrackEventsArgs, PlayerInsightTrackEventsOutput, PlayerIOError>(311, new PlayerInsightTrackEventsArgs { Events = events });
 		}
-		public void PlayerInsightTrackEvents(System.Collections.Generic.List<identifier542> events, Callback onSuccess, Callback<PlayerIOError> onError)
+		public void PlayerInsightTrackEvents(System.Collections.Generic.List<PlayerInsightEvent> events, Callback onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier540, identifier545, PlayerIOError>(311, new identifier540 { Events = events }, onSuccess != null ? (Callback<identifier545>)(result => onSuccess()) : null, onError);
+			Call<PlayerInsightTrackEventsArgs, PlayerInsightTrackEventsOutput, PlayerIOError>(311, new PlayerInsightTrackEventsArgs { Events = events }, onSuccess != null ? (Callback<PlayerInsightTrackEventsOutput>)(result => onSuccess()) : null, onError);
 		}
 		/// <summary>
 		/// The amount is an int and is sent as given. The client does not check the currency or the
@@ -207,11 +207,11 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public void PlayerInsightTrackExternalPayment(string currency, int amount)
 		{
-			Call<identifier547, identifier550, PlayerIOError>(314, new identifier547 { Currency = currency, Amount = amount });
+			Call<PlayerInsightTrackExternalPaymentArgs, PlayerInsightTrackExternalPaymentOutput, PlayerIOError>(314, new PlayerInsightTrackExternalPaymentArgs { Currency = currency, Amount = amount });
 		}
 		public void PlayerInsightTrackExternalPayment(string currency, int amount, Callback onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier547, identifier550, PlayerIOError>(314, new identifier547 { Currency = currency, Amount = amount }, onSuccess != null ? (Callback<identifier550>)(result => onSuccess()) : null, onError);
+			Call<PlayerInsightTrackExternalPaymentArgs, PlayerInsightTrackExternalPaymentOutput, PlayerIOError>(314, new PlayerInsightTrackExternalPaymentArgs { Currency = currency, Amount = amount }, onSuccess != null ? (Callback<PlayerInsightTrackExternalPaymentOutput>)(result => onSuccess()) : null, onError);
 		}
 		/// <summary>
 		/// The empty initializer sends a request with no fields. The call still needs its own
@@ -219,15 +219,15 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public void PlayerInsightSessionKeepAlive()
 		{
-			Call<identifier552, identifier553, PlayerIOError>(317, new identifier552
+			Call<PlayerInsightSessionKeepAliveArgs, PlayerInsightSessionKeepAliveOutput, PlayerIOError>(317, new PlayerInsightSessionKeepAliveArgs
 			{
 			});
 		}
 		public void PlayerInsightSessionKeepAlive(Callback onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier552, identifier553, PlayerIOError>(317, new identifier552
+			Call<PlayerInsightSessionKeepAliveArgs, PlayerInsightSessionKeepAliveOutput, PlayerIOError>(317, new PlayerInsightSessionKeepAliveArgs
 			{
-			}, onSuccess != null ? (Callback<identifier553>)(result => onSuccess()) : null, onError);
+			}, onSuccess != null ? (Callback<PlayerInsightSessionKeepAliveOutput>)(result => onSuccess()) : null, onError);
 		}
 		/// <summary>
 		/// Stop is sent like keep-alive, with an empty request and an ignored reply. The only
@@ -235,95 +235,95 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public void PlayerInsightSessionStop()
 		{
-			Call<identifier555, identifier556, PlayerIOError>(320, new identifier555
+			Call<PlayerInsightSessionStopArgs, PlayerInsightSessionStopOutput, PlayerIOError>(320, new PlayerInsightSessionStopArgs
 			{
 			});
 		}
 		public void PlayerInsightSessionStop(Callback onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier555, identifier556, PlayerIOError>(320, new identifier555
+			Call<PlayerInsightSessionStopArgs, PlayerInsightSessionStopOutput, PlayerIOError>(320, new PlayerInsightSessionStopArgs
 			{
-			}, onSuccess != null ? (Callback<identifier556>)(result => onSuccess()) : null, onError);
+			}, onSuccess != null ? (Callback<PlayerInsightSessionStopOutput>)(result => onSuccess()) : null, onError);
 		}
 		/// <summary>
 		/// One score record is returned for each entry the server sends back in this field.
 		/// </summary>
-		public System.Collections.Generic.List<identifier562> OneScoreLoad(System.Collections.Generic.List<string> userIds)
+		public System.Collections.Generic.List<OneScore> OneScoreLoad(System.Collections.Generic.List<string> userIds)
 		{
-			var res = Call<identifier558, identifier560, PlayerIOError>(351, new identifier558 { UserIds = userIds });
+			var res = Call<OneScoreLoadArgs, OneScoreLoadOutput, PlayerIOError>(351, new OneScoreLoadArgs { UserIds = userIds });
 			return res.OneScores;
 		}
-		public void OneScoreLoad(System.Collections.Generic.List<string> userIds, Callback<System.Collections.Generic.List<identifier562>> onSuccess, Callback<PlayerIOError> onError)
+		public void OneScoreLoad(System.Collections.Generic.List<string> userIds, Callback<System.Collections.Generic.List<OneScore>> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier558, identifier560, PlayerIOError>(351, new identifier558 { UserIds = userIds }, onSuccess != null ? (Callback<identifier560>)(result => onSuccess(result.OneScores)) : null, onError);
+			Call<OneScoreLoadArgs, OneScoreLoadOutput, PlayerIOError>(351, new OneScoreLoadArgs { UserIds = userIds }, onSuccess != null ? (Callback<OneScoreLoadOutput>)(result => onSuccess(result.OneScores)) : null, onError);
 		}
 		/// <summary>
 		/// Set, Add and Refresh all return the same record type. That lets a caller handle every
 		/// score update with one code path.
 		/// </summary>
-		public identifier562 OneScoreSet(int score)
+		public OneScore OneScoreSet(int score)
 		{
-			var res = Call<identifier568, identifier570, PlayerIOError>(354, new identifier568 { Score = score });
+			var res = Call<OneScoreSetArgs, OneScoreSetOutput, PlayerIOError>(354, new OneScoreSetArgs { Score = score });
 			return res.OneScore;
 		}
-		public void OneScoreSet(int score, Callback<identifier562> onSuccess, Callback<PlayerIOError> onError)
+		public void OneScoreSet(int score, Callback<OneScore> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier568, identifier570, PlayerIOError>(354, new identifier568 { Score = score }, onSuccess != null ? (Callback<identifier570>)(result => onSuccess(result.OneScore)) : null, onError);
+			Call<OneScoreSetArgs, OneScoreSetOutput, PlayerIOError>(354, new OneScoreSetArgs { Score = score }, onSuccess != null ? (Callback<OneScoreSetOutput>)(result => onSuccess(result.OneScore)) : null, onError);
 		}
 		/// <summary>
 		/// The score is sent as a plain int delta. This code does no overflow or range check before
 		/// sending it.
 		/// </summary>
-		public identifier562 OneScoreAdd(int score)
+		public OneScore OneScoreAdd(int score)
 		{
-			var res = Call<identifier573, identifier575, PlayerIOError>(357, new identifier573 { Score = score });
+			var res = Call<OneScoreAddArgs, OneScoreAddOutput, PlayerIOError>(357, new OneScoreAddArgs { Score = score });
 			return res.OneScore;
 		}
-		public void OneScoreAdd(int score, Callback<identifier562> onSuccess, Callback<PlayerIOError> onError)
+		public void OneScoreAdd(int score, Callback<OneScore> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier573, identifier575, PlayerIOError>(357, new identifier573 { Score = score }, onSuccess != null ? (Callback<identifier575>)(result => onSuccess(result.OneScore)) : null, onError);
+			Call<OneScoreAddArgs, OneScoreAddOutput, PlayerIOError>(357, new OneScoreAddArgs { Score = score }, onSuccess != null ? (Callback<OneScoreAddOutput>)(result => onSuccess(result.OneScore)) : null, onError);
 		}
 		/// <summary>
 		/// Refresh sends no input and only reads back the caller's current record.
 		/// </summary>
-		public identifier562 OneScoreRefresh()
+		public OneScore OneScoreRefresh()
 		{
-			var res = Call<identifier578, identifier579, PlayerIOError>(360, new identifier578 { });
+			var res = Call<OneScoreRefreshArgs, OneScoreRefreshOutput, PlayerIOError>(360, new OneScoreRefreshArgs { });
 			return res.OneScore;
 		}
-		public void OneScoreRefresh(Callback<identifier562> onSuccess, Callback<PlayerIOError> onError)
+		public void OneScoreRefresh(Callback<OneScore> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier578, identifier579, PlayerIOError>(360, new identifier578 { }, onSuccess != null ? (Callback<identifier579>)(result => onSuccess(result.OneScore)) : null, onError);
+			Call<OneScoreRefreshArgs, OneScoreRefreshOutput, PlayerIOError>(360, new OneScoreRefreshArgs { }, onSuccess != null ? (Callback<OneScoreRefreshOutput>)(result => onSuccess(result.OneScore)) : null, onError);
 		}
 		/// <summary>
 		/// Login overloads pass clientInfo through DictionaryConverter.Convert, and pass
 		/// playerInsightSegments as the raw list.
 		/// </summary>
-		public identifier589 SimpleConnect(string gameId, string usernameOrEmail, string password, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
+		public SimpleConnectOutput SimpleConnect(string gameId, string usernameOrEmail, string password, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
 		{
-			var res = Call<identifier582, identifier589, PlayerIOError>(400, new identifier582 { GameId = gameId, UsernameOrEmail = usernameOrEmail, Password = password, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) });
+			var res = Call<SimpleConnectArgs, SimpleConnectOutput, PlayerIOError>(400, new SimpleConnectArgs { GameId = gameId, UsernameOrEmail = usernameOrEmail, Password = password, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) });
 			return res;
 		}
-		public void SimpleConnect(string gameId, string usernameOrEmail, string password, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<identifier589> onSuccess, Callback<PlayerIOError> onError)
+		public void SimpleConnect(string gameId, string usernameOrEmail, string password, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<SimpleConnectOutput> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier582, identifier589, PlayerIOError>(400, new identifier582 { GameId = gameId, UsernameOrEmail = usernameOrEmail, Password = password, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier589>)null, onError);
+			Call<SimpleConnectArgs, SimpleConnectOutput, PlayerIOError>(400, new SimpleConnectArgs { GameId = gameId, UsernameOrEmail = usernameOrEmail, Password = password, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<SimpleConnectOutput>)null, onError);
 		}
 		/// <summary>
 		/// Registration is the only call here whose error type is PlayerIORegistrationError. Its
 		/// onError must take that type, and Call is built with it so the error is read in that
 		/// form.
 		/// </summary>
-		public identifier609 SimpleRegister(string gameId, string username, string password, string email, string captchaKey, string captchaValue, System.Collections.Generic.Dictionary<string, string> extraData, string partnerId, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
+		public SimpleRegisterOutput SimpleRegister(string gameId, string username, string password, string email, string captchaKey, string captchaValue, System.Collections.Generic.Dictionary<string, string> extraData, string partnerId, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
 		{
 			// The captcha key and value go in the same request as the account details. A captcha
 			// from SimpleGetCaptcha must be fetched before this call, because this call gets no
 			// captcha of its own.
-			var res = Call<identifier597, identifier609, PlayerIORegistrationError>(403, new identifier597 { GameId = gameId, Username = username, Password = password, Email = email, CaptchaKey = captchaKey, CaptchaValue = captchaValue, ExtraData = DictionaryConverter.Convert(extraData), PartnerId = partnerId, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) });
+			var res = Call<SimpleRegisterArgs, SimpleRegisterOutput, PlayerIORegistrationError>(403, new SimpleRegisterArgs { GameId = gameId, Username = username, Password = password, Email = email, CaptchaKey = captchaKey, CaptchaValue = captchaValue, ExtraData = DictionaryConverter.Convert(extraData), PartnerId = partnerId, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) });
 			return res;
 		}
-		public void SimpleRegister(string gameId, string username, string password, string email, string captchaKey, string captchaValue, System.Collections.Generic.Dictionary<string, string> extraData, string partnerId, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<identifier609> onSuccess, Callback<PlayerIORegistrationError> onError)
+		public void SimpleRegister(string gameId, string username, string password, string email, string captchaKey, string captchaValue, System.Collections.Generic.Dictionary<string, string> extraData, string partnerId, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<SimpleRegisterOutput> onSuccess, Callback<PlayerIORegistrationError> onError)
 		{
-			Call<identifier597, identifier609, PlayerIORegistrationError>(403, new identifier597 { GameId = gameId, Username = username, Password = password, Email = email, CaptchaKey = captchaKey, CaptchaValue = captchaValue, ExtraData = DictionaryConverter.Convert(extraData), PartnerId = partnerId, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier609>)null, onError);
+			Call<SimpleRegisterArgs, SimpleRegisterOutput, PlayerIORegistrationError>(403, new SimpleRegisterArgs { GameId = gameId, Username = username, Password = password, Email = email, CaptchaKey = captchaKey, CaptchaValue = captchaValue, ExtraData = DictionaryConverter.Convert(extraData), PartnerId = partnerId, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<SimpleRegisterOutput>)null, onError);
 		}
 		/// <summary>
 		/// Both recovery overloads ignore the reply, so success says only that the request was
@@ -331,36 +331,36 @@ namespace PlayerEvriVex.Internal
 		/// </summary>
 		public void SimpleRecoverPassword(string gameId, string usernameOrEmail)
 		{
-			Call<identifier624, identifier627, PlayerIOError>(406, new identifier624 { GameId = gameId, UsernameOrEmail = usernameOrEmail });
+			Call<SimpleRecoverPasswordArgs, SimpleRecoverPasswordOutput, PlayerIOError>(406, new SimpleRecoverPasswordArgs { GameId = gameId, UsernameOrEmail = usernameOrEmail });
 		}
 		public void SimpleRecoverPassword(string gameId, string usernameOrEmail, Callback onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier624, identifier627, PlayerIOError>(406, new identifier624 { GameId = gameId, UsernameOrEmail = usernameOrEmail }, onSuccess != null ? (Callback<identifier627>)(result => onSuccess()) : null, onError);
+			Call<SimpleRecoverPasswordArgs, SimpleRecoverPasswordOutput, PlayerIOError>(406, new SimpleRecoverPasswordArgs { GameId = gameId, UsernameOrEmail = usernameOrEmail }, onSuccess != null ? (Callback<SimpleRecoverPasswordOutput>)(result => onSuccess()) : null, onError);
 		}
 		/// <summary>
 		/// Third-party logins keep one layout: game id, then provider credentials, then segments,
 		/// clientAPI and the converted clientInfo. Keep that order when adding a provider.
 		/// </summary>
-		public identifier636 KongregateConnect(string gameId, string userId, string gameAuthToken, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
+		public KongregateConnectOutput KongregateConnect(string gameId, string userId, string gameAuthToken, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo)
 		{
-			var res = Call<identifier629, identifier636, PlayerIOError>(412, new identifier629 { GameId = gameId, UserId = userId, GameAuthToken = gameAuthToken, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) });
+			var res = Call<KongregateConnectArgs, KongregateConnectOutput, PlayerIOError>(412, new KongregateConnectArgs { GameId = gameId, UserId = userId, GameAuthToken = gameAuthToken, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) });
 			return res;
 		}
-		public void KongregateConnect(string gameId, string userId, string gameAuthToken, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<identifier636> onSuccess, Callback<PlayerIOError> onError)
+		public void KongregateConnect(string gameId, string userId, string gameAuthToken, System.Collections.Generic.List<string> playerInsightSegments, string clientAPI, System.Collections.Generic.Dictionary<string, string> clientInfo, Callback<KongregateConnectOutput> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier629, identifier636, PlayerIOError>(412, new identifier629 { GameId = gameId, UserId = userId, GameAuthToken = gameAuthToken, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier636>)null, onError);
+			Call<KongregateConnectArgs, KongregateConnectOutput, PlayerIOError>(412, new KongregateConnectArgs { GameId = gameId, UserId = userId, GameAuthToken = gameAuthToken, PlayerInsightSegments = playerInsightSegments, ClientAPI = clientAPI, ClientInfo = DictionaryConverter.Convert(clientInfo) }, onSuccess != null ? onSuccess.Invoke : (Callback<KongregateConnectOutput>)null, onError);
 		}
 		/// <summary>
 		/// Width and height are sent as given, with no range check on the client.
 		/// </summary>
 		public GetCaptchaImageResult SimpleGetCaptcha(string gameId, int width, int height)
 		{
-			var res = Call<identifier643, GetCaptchaImageResult, PlayerIOError>(415, new identifier643 { GameId = gameId, Width = width, Height = height });
+			var res = Call<SimpleGetCaptchaArgs, GetCaptchaImageResult, PlayerIOError>(415, new SimpleGetCaptchaArgs { GameId = gameId, Width = width, Height = height });
 			return res;
 		}
 		public void SimpleGetCaptcha(string gameId, int width, int height, Callback<GetCaptchaImageResult> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier643, GetCaptchaImageResult, PlayerIOError>(415, new identifier643 { GameId = gameId, Width = width, Height = height }, onSuccess != null ? onSuccess.Invoke : (Callback<GetCaptchaImageResult>)null, onError);
+			Call<SimpleGetCaptchaArgs, GetCaptchaImageResult, PlayerIOError>(415, new SimpleGetCaptchaArgs { GameId = gameId, Width = width, Height = height }, onSuccess != null ? onSuccess.Invoke : (Callback<GetCaptchaImageResult>)null, onError);
 		}
 		/// <summary>
 		/// The partnerId argument appears only here and in SimpleRegister, and is sent as given.
@@ -390,14 +390,14 @@ namespace PlayerEvriVex.Internal
 		/// The request has no fields, so the reply depends only on state the server holds for this
 		/// connection.
 		/// </summary>
-		public identifier683 SimpleUserGetSecureLoginInfo()
+		public SimpleUserGetSecureLoginInfoOutput SimpleUserGetSecureLoginInfo()
 		{
-			var res = Call<identifier682, identifier683, PlayerIOError>(424, new identifier682 { });
+			var res = Call<SimpleUserGetSecureLoginInfoArgs, SimpleUserGetSecureLoginInfoOutput, PlayerIOError>(424, new SimpleUserGetSecureLoginInfoArgs { });
 			return res;
 		}
-		public void SimpleUserGetSecureLoginInfo(Callback<identifier683> onSuccess, Callback<PlayerIOError> onError)
+		public void SimpleUserGetSecureLoginInfo(Callback<SimpleUserGetSecureLoginInfoOutput> onSuccess, Callback<PlayerIOError> onError)
 		{
-			Call<identifier682, identifier683, PlayerIOError>(424, new identifier682 { }, onSuccess != null ? onSuccess.Invoke : (Callback<identifier683>)null, onError);
+			Call<SimpleUserGetSecureLoginInfoArgs, SimpleUserGetSecureLoginInfoOutput, PlayerIOError>(424, new SimpleUserGetSecureLoginInfoArgs { }, onSuccess != null ? onSuccess.Invoke : (Callback<SimpleUserGetSecureLoginInfoOutput>)null, onError);
 		}
 	}
 }

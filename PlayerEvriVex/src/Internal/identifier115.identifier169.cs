@@ -1,13 +1,13 @@
 namespace PlayerEvriVex.Internal {
 public abstract partial class Channel {
-public partial class identifier236 : IProtobufMessage {
+public partial class CreateObjectsArgs : IProtobufMessage {
 /// <summary>
 /// Every non-null entry of the list is written as its own field 1 record, so the list order is the
 /// order on the wire. Null entries are skipped silently, and an empty or null list writes nothing.
 /// </summary>
 public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 if (Objects != null && Objects.Count > 0) {
-foreach (Channel.identifier239 item in Objects) {
+foreach (Channel.NewBigDBObject item in Objects) {
 if (item != null) {
 writer.WriteTag(1, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
@@ -34,9 +34,9 @@ if (wireType == WireType.LengthDelimited) {
 // The list is created lazily. A message with no field 1 records leaves it null rather than empty,
 // so callers must accept both.
 if (Objects == null) {
-Objects = new System.Collections.Generic.List<Channel.identifier239>();
+Objects = new System.Collections.Generic.List<Channel.NewBigDBObject>();
 }
-Objects.Add(reader.ReadMessage<Channel.identifier239>(new Channel.identifier239()));
+Objects.Add(reader.ReadMessage<Channel.NewBigDBObject>(new Channel.NewBigDBObject()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(1, "Objects");
 }
@@ -67,7 +67,7 @@ return cachedSize;
 }
 int size = 0;
 if (Objects != null && Objects.Count > 0) {
-foreach (Channel.identifier239 item in Objects) {
+foreach (Channel.NewBigDBObject item in Objects) {
 if (item != null) {
 // Each entry adds its own tag plus the nested message size, and the nested size is computed with
 // the same cache id. This must match Serialize exactly, including skipping null items, or the
@@ -90,12 +90,12 @@ return size;
 /// One object to load or create, made of a table name, a key and a list of named properties. Null
 /// strings are omitted from the wire entirely, while an empty string is still written.
 /// </summary>
-public class identifier239 : IProtobufMessage {
+public class NewBigDBObject : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
 private string table;
 private string key;
-private System.Collections.Generic.List<Channel.identifier243> properties;
+private System.Collections.Generic.List<Channel.ObjectProperty> properties;
 public string Table { get {
 return table;
 } set {
@@ -106,7 +106,7 @@ return key;
 } set {
 key = value;
 }}
-public System.Collections.Generic.List<Channel.identifier243> Properties { get {
+public System.Collections.Generic.List<Channel.ObjectProperty> Properties { get {
 return properties;
 } set {
 properties = value;
@@ -124,7 +124,7 @@ writer.WriteTag(2, WireType.LengthDelimited);
 writer.WriteString(Key);
 }
 if (Properties != null && Properties.Count > 0) {
-foreach (Channel.identifier243 item in Properties) {
+foreach (Channel.ObjectProperty item in Properties) {
 if (item != null) {
 writer.WriteTag(3, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
@@ -155,9 +155,9 @@ break;
 case 3:
 if (wireType == WireType.LengthDelimited) {
 if (Properties == null) {
-Properties = new System.Collections.Generic.List<Channel.identifier243>();
+Properties = new System.Collections.Generic.List<Channel.ObjectProperty>();
 }
-Properties.Add(reader.ReadMessage<Channel.identifier243>(new Channel.identifier243()));
+Properties.Add(reader.ReadMessage<Channel.ObjectProperty>(new Channel.ObjectProperty()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(3, "Properties");
 }
@@ -180,7 +180,7 @@ if (Key != null) {
 size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(Key);
 }
 if (Properties != null && Properties.Count > 0) {
-foreach (Channel.identifier243 item in Properties) {
+foreach (Channel.ObjectProperty item in Properties) {
 if (item != null) {
 size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
@@ -195,17 +195,17 @@ return size;
 /// A single named property. Name and value are both optional on the wire, so a decoded instance may
 /// have either one still null.
 /// </summary>
-public class identifier243 : IProtobufMessage {
+public class ObjectProperty : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
 private string name;
-private Channel.identifier246 propertyValue;
+private Channel.ValueObject propertyValue;
 public string Name { get {
 return name;
 } set {
 name = value;
 }}
-public Channel.identifier246 Value { get {
+public Channel.ValueObject Value { get {
 return propertyValue;
 } set {
 propertyValue = value;
@@ -237,7 +237,7 @@ throw new ProtobufException.InvalidProtobufStream(1, "Name");
 break;
 case 2:
 if (wireType == WireType.LengthDelimited) {
-Value = reader.ReadMessage<Channel.identifier246>(new Channel.identifier246());
+Value = reader.ReadMessage<Channel.ValueObject>(new Channel.ValueObject());
 } else {
 throw new ProtobufException.InvalidProtobufStream(2, "Value");
 }
@@ -269,10 +269,10 @@ return size;
 /// written only when it differs from the default. A value of 0, false or 0.0 is therefore
 /// indistinguishable from absent, and the type field is what tells a reader which payload to use.
 /// </summary>
-public class identifier246 : IProtobufMessage {
+public class ValueObject : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
-private Channel.identifier269 valueType;
+private Channel.ValueType valueType;
 private string stringValue;
 private int intValue;
 private uint uintValue;
@@ -282,9 +282,9 @@ private float floatValue;
 private double doubleValue;
 private byte[] byteArrayValue;
 private long dateTimeValue;
-private System.Collections.Generic.List<Channel.identifier259> arrayProperties;
-private System.Collections.Generic.List<Channel.identifier243> objectProperties;
-public Channel.identifier269 ValueType { get {
+private System.Collections.Generic.List<Channel.ArrayProperty> arrayProperties;
+private System.Collections.Generic.List<Channel.ObjectProperty> objectProperties;
+public Channel.ValueType ValueType { get {
 return valueType;
 } set {
 valueType = value;
@@ -334,12 +334,12 @@ return dateTimeValue;
 } set {
 dateTimeValue = value;
 }}
-public System.Collections.Generic.List<Channel.identifier259> ArrayProperties { get {
+public System.Collections.Generic.List<Channel.ArrayProperty> ArrayProperties { get {
 return arrayProperties;
 } set {
 arrayProperties = value;
 }}
-public System.Collections.Generic.List<Channel.identifier243> ObjectProperties { get {
+public System.Collections.Generic.List<Channel.ObjectProperty> ObjectProperties { get {
 return objectProperties;
 } set {
 objectProperties = value;
@@ -347,7 +347,7 @@ objectProperties = value;
 public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 // The Null type is the default and is not written. A decoded value with no field 1 therefore reads
 // back as Null.
-if (ValueType != Channel.identifier269.Null) {
+if (ValueType != Channel.ValueType.Null) {
 writer.WriteTag(1, WireType.Varint);
 writer.WriteInt32((int)(ValueType));
 }
@@ -394,7 +394,7 @@ writer.WriteInt64(DateTimeValue);
 // Array properties and object properties may both be present at once. Nothing here enforces that
 // only the payload matching the type is set.
 if (ArrayProperties != null && ArrayProperties.Count > 0) {
-foreach (Channel.identifier259 item in ArrayProperties) {
+foreach (Channel.ArrayProperty item in ArrayProperties) {
 if (item != null) {
 writer.WriteTag(11, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
@@ -402,7 +402,7 @@ writer.WriteMessage(item, sizeCacheId);
 }
 }
 if (ObjectProperties != null && ObjectProperties.Count > 0) {
-foreach (Channel.identifier243 item in ObjectProperties) {
+foreach (Channel.ObjectProperty item in ObjectProperties) {
 if (item != null) {
 writer.WriteTag(12, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
@@ -420,7 +420,7 @@ case 1:
 if (wireType == WireType.Varint) {
 // The int is cast straight to the enum without range checking. An unknown numeric type from the
 // wire is kept as an undefined enum value.
-ValueType = ((Channel.identifier269)(reader.ReadInt32()));
+ValueType = ((Channel.ValueType)(reader.ReadInt32()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(1, "ValueType");
 }
@@ -491,9 +491,9 @@ break;
 case 11:
 if (wireType == WireType.LengthDelimited) {
 if (ArrayProperties == null) {
-ArrayProperties = new System.Collections.Generic.List<Channel.identifier259>();
+ArrayProperties = new System.Collections.Generic.List<Channel.ArrayProperty>();
 }
-ArrayProperties.Add(reader.ReadMessage<Channel.identifier259>(new Channel.identifier259()));
+ArrayProperties.Add(reader.ReadMessage<Channel.ArrayProperty>(new Channel.ArrayProperty()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(11, "ArrayProperties");
 }
@@ -501,9 +501,9 @@ break;
 case 12:
 if (wireType == WireType.LengthDelimited) {
 if (ObjectProperties == null) {
-ObjectProperties = new System.Collections.Generic.List<Channel.identifier243>();
+ObjectProperties = new System.Collections.Generic.List<Channel.ObjectProperty>();
 }
-ObjectProperties.Add(reader.ReadMessage<Channel.identifier243>(new Channel.identifier243()));
+ObjectProperties.Add(reader.ReadMessage<Channel.ObjectProperty>(new Channel.ObjectProperty()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(12, "ObjectProperties");
 }
@@ -519,7 +519,7 @@ if (cachedSizeId == sizeCacheId) {
 return cachedSize;
 }
 int size = 0;
-if (ValueType != Channel.identifier269.Null) {
+if (ValueType != Channel.ValueType.Null) {
 size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size((int)(ValueType));
 }
 if (StringValue != null) {
@@ -550,14 +550,14 @@ if (DateTimeValue != 0) {
 size += ProtobufSizeCalculator.GetTagSize(10) + ProtobufSizeCalculator.GetInt64Size(DateTimeValue);
 }
 if (ArrayProperties != null && ArrayProperties.Count > 0) {
-foreach (Channel.identifier259 item in ArrayProperties) {
+foreach (Channel.ArrayProperty item in ArrayProperties) {
 if (item != null) {
 size += ProtobufSizeCalculator.GetTagSize(11) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
 }
 }
 if (ObjectProperties != null && ObjectProperties.Count > 0) {
-foreach (Channel.identifier243 item in ObjectProperties) {
+foreach (Channel.ObjectProperty item in ObjectProperties) {
 if (item != null) {
 size += ProtobufSizeCalculator.GetTagSize(12) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
@@ -572,17 +572,17 @@ return size;
 /// One element of an array property: a position and a nested value. Index 0 is not written, so a
 /// missing index decodes as 0.
 /// </summary>
-public class identifier259 : IProtobufMessage {
+public class ArrayProperty : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
 private int index;
-private Channel.identifier246 itemValue;
+private Channel.ValueObject itemValue;
 public int Index { get {
 return index;
 } set {
 index = value;
 }}
-public Channel.identifier246 Value { get {
+public Channel.ValueObject Value { get {
 return itemValue;
 } set {
 itemValue = value;
@@ -612,7 +612,7 @@ throw new ProtobufException.InvalidProtobufStream(1, "Index");
 break;
 case 2:
 if (wireType == WireType.LengthDelimited) {
-Value = reader.ReadMessage<Channel.identifier246>(new Channel.identifier246());
+Value = reader.ReadMessage<Channel.ValueObject>(new Channel.ValueObject());
 } else {
 throw new ProtobufException.InvalidProtobufStream(2, "Value");
 }
@@ -643,18 +643,18 @@ return size;
 /// The response list of objects. It has a single field, so an if/else replaces the switch, with the
 /// same rules for skipping unknown fields and lazily creating the list.
 /// </summary>
-public class identifier262 : IProtobufMessage {
+public class CreateObjectsOutput : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
-private System.Collections.Generic.List<Channel.identifier264> objects;
-public System.Collections.Generic.List<Channel.identifier264> Objects { get {
+private System.Collections.Generic.List<Channel.BigDBObject> objects;
+public System.Collections.Generic.List<Channel.BigDBObject> Objects { get {
 return objects;
 } set {
 objects = value;
 }}
 public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 if (Objects != null && Objects.Count > 0) {
-foreach (Channel.identifier264 item in Objects) {
+foreach (Channel.BigDBObject item in Objects) {
 if (item != null) {
 writer.WriteTag(1, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
@@ -670,9 +670,9 @@ var fieldNumber = field;
 if (fieldNumber == 1) {
 if (wireType == WireType.LengthDelimited) {
 if (Objects == null) {
-Objects = new System.Collections.Generic.List<Channel.identifier264>();
+Objects = new System.Collections.Generic.List<Channel.BigDBObject>();
 }
-Objects.Add(reader.ReadMessage<Channel.identifier264>(new Channel.identifier264()));
+Objects.Add(reader.ReadMessage<Channel.BigDBObject>(new Channel.BigDBObject()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(1, "Objects");
 }
@@ -687,7 +687,7 @@ return cachedSize;
 }
 int size = 0;
 if (Objects != null && Objects.Count > 0) {
-foreach (Channel.identifier264 item in Objects) {
+foreach (Channel.BigDBObject item in Objects) {
 if (item != null) {
 size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
@@ -702,12 +702,12 @@ return size;
 /// A returned object: key, version string, properties and a creator number. A creator of 0 is
 /// omitted and reads back as 0.
 /// </summary>
-public class identifier264 : IProtobufMessage {
+public class BigDBObject : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
 private string key;
 private string version;
-private System.Collections.Generic.List<Channel.identifier243> properties;
+private System.Collections.Generic.List<Channel.ObjectProperty> properties;
 private uint creator;
 public string Key { get {
 return key;
@@ -719,7 +719,7 @@ return version;
 } set {
 version = value;
 }}
-public System.Collections.Generic.List<Channel.identifier243> Properties { get {
+public System.Collections.Generic.List<Channel.ObjectProperty> Properties { get {
 return properties;
 } set {
 properties = value;
@@ -739,7 +739,7 @@ writer.WriteTag(2, WireType.LengthDelimited);
 writer.WriteString(Version);
 }
 if (Properties != null && Properties.Count > 0) {
-foreach (Channel.identifier243 item in Properties) {
+foreach (Channel.ObjectProperty item in Properties) {
 if (item != null) {
 writer.WriteTag(3, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);
@@ -774,9 +774,9 @@ break;
 case 3:
 if (wireType == WireType.LengthDelimited) {
 if (Properties == null) {
-Properties = new System.Collections.Generic.List<Channel.identifier243>();
+Properties = new System.Collections.Generic.List<Channel.ObjectProperty>();
 }
-Properties.Add(reader.ReadMessage<Channel.identifier243>(new Channel.identifier243()));
+Properties.Add(reader.ReadMessage<Channel.ObjectProperty>(new Channel.ObjectProperty()));
 } else {
 throw new ProtobufException.InvalidProtobufStream(3, "Properties");
 }
@@ -806,7 +806,7 @@ if (Version != null) {
 size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(Version);
 }
 if (Properties != null && Properties.Count > 0) {
-foreach (Channel.identifier243 item in Properties) {
+foreach (Channel.ObjectProperty item in Properties) {
 if (item != null) {
 size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 }
@@ -824,19 +824,19 @@ return size;
 /// A reusable request wrapper for method id 82. Objects and LoadExisting are read at call time, so
 /// changing them between calls changes the next request.
 /// </summary>
-public abstract class identifier270<T> {
+public abstract class CreateObjectsCaller<T> {
 public Channel Channel;
 private bool inUse;
 private Callback<T> onSuccess;
-public System.Collections.Generic.List<Channel.identifier239> Objects;
+public System.Collections.Generic.List<Channel.NewBigDBObject> Objects;
 public bool LoadExisting;
 public T Call() {
-return Convert(Channel.Call<Channel.identifier236, Channel.identifier262, PlayerIOError>(82, new Channel.identifier236 {
+return Convert(Channel.Call<Channel.CreateObjectsArgs, Channel.CreateObjectsOutput, PlayerIOError>(82, new Channel.CreateObjectsArgs {
 Objects = Objects,
 LoadExisting = LoadExisting
 }));
 }
-public abstract T Convert(Channel.identifier262 output);
+public abstract T Convert(Channel.CreateObjectsOutput output);
 /// <summary>
 /// Only one asynchronous call per instance is allowed. The inUse flag is set before sending and is
 /// never cleared in the code here, so a second CallAsync on the same instance throws even after the
@@ -846,10 +846,10 @@ public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
 if (!inUse) {
 inUse = true;
 this.onSuccess = onSuccess;
-Channel.Call<Channel.identifier236, Channel.identifier262, PlayerIOError>(82, new Channel.identifier236 {
+Channel.Call<Channel.CreateObjectsArgs, Channel.CreateObjectsOutput, PlayerIOError>(82, new Channel.CreateObjectsArgs {
 Objects = Objects,
 LoadExisting = LoadExisting
-}, new Callback<Channel.identifier262>(success), onError);
+}, new Callback<Channel.CreateObjectsOutput>(success), onError);
 } else {
 throw new System.Exception("Caller already in use");
 }
@@ -858,7 +858,7 @@ throw new System.Exception("Caller already in use");
 /// The conversion runs before the null check, so Convert is always invoked even when no success
 /// callback was given.
 /// </summary>
-private void success(Channel.identifier262 output) {
+private void success(Channel.CreateObjectsOutput output) {
 T convertedOutput = Convert(output);
 if (onSuccess != null) {
 onSuccess(convertedOutput);
@@ -868,15 +868,15 @@ onSuccess(convertedOutput);
 public partial class identifier271 : IProtobufMessage {
 private object cachedSizeId;
 private int cachedSize;
-private System.Collections.Generic.List<Channel.identifier264> objects;
-public System.Collections.Generic.List<Channel.identifier264> Objects { get {
+private System.Collections.Generic.List<Channel.BigDBObject> objects;
+public System.Collections.Generic.List<Channel.BigDBObject> Objects { get {
 return objects;
 } set {
 objects = value;
 }}
 public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 if (Objects != null && Objects.Count > 0) {
-foreach (Channel.identifier264 item in Objects) {
+foreach (Channel.BigDBObject item in Objects) {
 if (item != null) {
 writer.WriteTag(1, WireType.LengthDelimited);
 writer.WriteMessage(item, sizeCacheId);

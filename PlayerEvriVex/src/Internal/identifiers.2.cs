@@ -4,7 +4,7 @@ namespace PlayerEvriVex.Internal {
         /// The error body of a failed call (ErrorCode = 1, Message = 2): the fields and writing half of the message
         /// whose reading half is in identifiers.cs.
         /// </summary>
-        public partial class identifier139 {
+        public partial class CallError {
             private object cachedSizeId;
             private int cachedSize;
             public int ErrorCode { get; set; }
@@ -23,7 +23,7 @@ namespace PlayerEvriVex.Internal {
         /// <summary>
         /// A key/value pair of strings (Key = 1, Value = 2); dictionaries travel as lists of these.
         /// </summary>
-        public class identifier126 : IProtobufMessage {
+        public class KeyValue : IProtobufMessage {
             private object cachedSizeId;
             private int cachedSize;
             public string Key { get; set; }

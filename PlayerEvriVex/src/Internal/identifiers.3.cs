@@ -3,7 +3,7 @@ namespace PlayerEvriVex.Internal {
         /// <summary>
         /// Request of call 10 (Connect): GameId 1, ConnectionId 2, UserId 3, Auth 4, PartnerId 5, PlayerInsightSegments 6, ClientAPI 7, ClientInfo 8.
         /// </summary>
-        public class identifier117 : IProtobufMessage {
+        public class ConnectArgs : IProtobufMessage {
             private object cachedSizeId;
             private int cachedSize;
             public string GameId { get; set; }
@@ -13,7 +13,7 @@ namespace PlayerEvriVex.Internal {
             public string PartnerId { get; set; }
             public System.Collections.Generic.List<string> PlayerInsightSegments { get; set; }
             public string ClientAPI { get; set; }
-            public System.Collections.Generic.List<identifier126> ClientInfo { get; set; }
+            public System.Collections.Generic.List<KeyValue> ClientInfo { get; set; }
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId) {
                 if (GameId != null) { writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(GameId); }
@@ -53,7 +53,7 @@ namespace PlayerEvriVex.Internal {
                             if (descriptor == WireType.LengthDelimited) { ClientAPI = reader.ReadString(); } else throw new ProtobufException.InvalidProtobufStream(7, "ClientAPI");
                             break;
                         case 8:
-                            if (descriptor == WireType.LengthDelimited) { if (ClientInfo == null) ClientInfo = new System.Collections.Generic.List<identifier126>(); ClientInfo.Add(reader.ReadMessage(new identifier126())); } else throw new ProtobufException.InvalidProtobufStream(8, "ClientInfo");
+                            if (descriptor == WireType.LengthDelimited) { if (ClientInfo == null) ClientInfo = new System.Collections.Generic.List<KeyValue>(); ClientInfo.Add(reader.ReadMessage(new KeyValue())); } else throw new ProtobufException.InvalidProtobufStream(8, "ClientInfo");
                             break;
                         default:
                             reader.Skip(fieldNumber, descriptor);
@@ -82,7 +82,7 @@ namespace PlayerEvriVex.Internal {
         /// <summary>
         /// Reply of call 10 (Connect): Token 1, UserId 2, ShowBranding 3, GameFSRedirectMap 4, PartnerId 5, PlayerInsightState 6.
         /// </summary>
-        public class identifier129 : IProtobufMessage {
+        public class ConnectOutput : IProtobufMessage {
             private object cachedSizeId;
             private int cachedSize;
             public string Token { get; set; }
@@ -90,7 +90,7 @@ namespace PlayerEvriVex.Internal {
             public bool ShowBranding { get; set; }
             public string GameFSRedirectMap { get; set; }
             public string PartnerId { get; set; }
-            public identifier136 PlayerInsightState { get; set; }
+            public PlayerInsightState PlayerInsightState { get; set; }
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId) {
                 if (Token != null) { writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(Token); }
@@ -122,7 +122,7 @@ namespace PlayerEvriVex.Internal {
                             if (descriptor == WireType.LengthDelimited) { PartnerId = reader.ReadString(); } else throw new ProtobufException.InvalidProtobufStream(5, "PartnerId");
                             break;
                         case 6:
-                            if (descriptor == WireType.LengthDelimited) { PlayerInsightState = reader.ReadMessage(new identifier136()); } else throw new ProtobufException.InvalidProtobufStream(6, "PlayerInsightState");
+                            if (descriptor == WireType.LengthDelimited) { PlayerInsightState = reader.ReadMessage(new PlayerInsightState()); } else throw new ProtobufException.InvalidProtobufStream(6, "PlayerInsightState");
                             break;
                         default:
                             reader.Skip(fieldNumber, descriptor);
@@ -149,11 +149,11 @@ namespace PlayerEvriVex.Internal {
         /// <summary>
         /// Player insight state of a connect reply: PlayersOnline 1, Segments 2.
         /// </summary>
-        public class identifier136 : IProtobufMessage {
+        public class PlayerInsightState : IProtobufMessage {
             private object cachedSizeId;
             private int cachedSize;
             public int PlayersOnline { get; set; }
-            public System.Collections.Generic.List<identifier126> Segments { get; set; }
+            public System.Collections.Generic.List<KeyValue> Segments { get; set; }
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId) {
                 if (PlayersOnline != 0) { writer.WriteTag(1, WireType.Varint); writer.WriteInt32(PlayersOnline); }
@@ -169,7 +169,7 @@ namespace PlayerEvriVex.Internal {
                             if (descriptor == WireType.Varint) { PlayersOnline = reader.ReadInt32(); } else throw new ProtobufException.InvalidProtobufStream(1, "PlayersOnline");
                             break;
                         case 2:
-                            if (descriptor == WireType.LengthDelimited) { if (Segments == null) Segments = new System.Collections.Generic.List<identifier126>(); Segments.Add(reader.ReadMessage(new identifier126())); } else throw new ProtobufException.InvalidProtobufStream(2, "Segments");
+                            if (descriptor == WireType.LengthDelimited) { if (Segments == null) Segments = new System.Collections.Generic.List<KeyValue>(); Segments.Add(reader.ReadMessage(new KeyValue())); } else throw new ProtobufException.InvalidProtobufStream(2, "Segments");
                             break;
                         default:
                             reader.Skip(fieldNumber, descriptor);

@@ -1,6 +1,6 @@
 namespace PlayerEvriVex.Internal {
     public abstract partial class Channel {
-        public partial class identifier139 : IProtobufMessage {
+        public partial class CallError : IProtobufMessage {
             public void Deserialize(ProtobufReader reader) {
                 int fieldNumber;
                 WireType descriptor;
@@ -70,7 +70,7 @@ namespace PlayerEvriVex.Internal {
         /// This is a reusable caller for request 10. It copies its public fields into a request
         /// message on every call. Subclasses decide how the reply message becomes T.
         /// </summary>
-        public abstract class identifier142<T> {
+        public abstract class ConnectCaller<T> {
             public Channel Channel;
             bool inUse;
             Callback<T> onSuccess;
@@ -84,16 +84,16 @@ namespace PlayerEvriVex.Internal {
             public string ClientAPI;
             public System.Collections.Generic.Dictionary<string, string> ClientInfo;
 
-            public abstract T Convert(         identifier129 output);
+            public abstract T Convert(         ConnectOutput output);
             /// <summary>
             /// This is the blocking form. The request is built from the field values at the moment
             /// of the call, and errors come from Channel.Call rather than from this class.
             /// </summary>
             public T Call() {
-// ClientInfo goes through DictionaryConverter.Convert because the wire form is a list of identifier126
+// ClientInfo goes through DictionaryConverter.Convert because the wire form is a list of KeyValue
 // messages rather than a dictionary. PlayerInsightSegments is passed by reference.
-return Convert(Channel.     Call    <          identifier117, identifier129, PlayerIOError >(10,
-new identifier117 {
+return Convert(Channel.     Call    <          ConnectArgs, ConnectOutput, PlayerIOError >(10,
+new ConnectArgs {
 GameId = GameId,                 ConnectionId = ConnectionId,                 UserId = UserId,                 Auth = Auth,                 PartnerId = PartnerId,                 PlayerInsightSegments = PlayerInsightSegments,                 ClientAPI = ClientAPI,                 ClientInfo = DictionaryConverter.Convert(ClientInfo) })); }
            public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
 // The flag is set here and never cleared anywhere in this class. So each instance accepts exactly
@@ -105,11 +105,11 @@ inUse = true;                                          this.onSuccess = onSucces
                                          // onError goes straight to the channel, so errors are not
                                          // routed through Convert. Only replies that succeed are
                                          // converted.
-                                         Channel.         Call                <identifier117, identifier129, PlayerIOError>(10, new         identifier117                {                         GameId = GameId,                 ConnectionId = ConnectionId,                 UserId = UserId,                 Auth = Auth,                 PartnerId = PartnerId,                 PlayerInsightSegments = PlayerInsightSegments,                 ClientAPI = ClientAPI,                 ClientInfo = DictionaryConverter.Convert(ClientInfo) }, success, onError);
+                                         Channel.         Call                <ConnectArgs, ConnectOutput, PlayerIOError>(10, new         ConnectArgs                {                         GameId = GameId,                 ConnectionId = ConnectionId,                 UserId = UserId,                 Auth = Auth,                 PartnerId = PartnerId,                 PlayerInsightSegments = PlayerInsightSegments,                 ClientAPI = ClientAPI,                 ClientInfo = DictionaryConverter.Convert(ClientInfo) }, success, onError);
 }
 else { throw new System.Exception("Caller already in use"); }
 }
-void success(identifier129 output) {
+void success(ConnectOutput output) {
 // Convert runs even when no success callback was given. Any exception it throws surfaces on the
 // thread that delivers the reply.
 T converted = Convert(output);
@@ -121,7 +121,7 @@ if (onSuccess != null) onSuccess(converted);
 /// This is the request message for call 13. Field numbers 1 to 7 are the wire contract, and
 /// renumbering any of them breaks compatibility with the other end.
 /// </summary>
-public class     identifier143 : IProtobufMessage {
+public class     AuthenticateArgs : IProtobufMessage {
             private object cachedSizeId;
             private int cachedSize;
 private string  gameId     ;
@@ -130,8 +130,8 @@ public string GameId { get { return         gameId     ; }                   set
 private string  connectionId     ;
 public string ConnectionId { get { return         connectionId     ; }                   set { this.               connectionId     = value; } }
 
-private System.Collections.Generic.List<                   identifier126  >               authenticationArguments     ;
-public System.Collections.Generic.List<                   identifier126  > AuthenticationArguments { get { return         authenticationArguments     ; }                   set { this.               authenticationArguments     = value; } }
+private System.Collections.Generic.List<                   KeyValue  >               authenticationArguments     ;
+public System.Collections.Generic.List<                   KeyValue  > AuthenticationArguments { get { return         authenticationArguments     ; }                   set { this.               authenticationArguments     = value; } }
 
 private System.Collections.Generic.List<string>               playerInsightSegments     ;
 public System.Collections.Generic.List<string> PlayerInsightSegments { get { return         playerInsightSegments     ; }                   set { this.               playerInsightSegments     = value; } }
@@ -139,8 +139,8 @@ public System.Collections.Generic.List<string> PlayerInsightSegments { get { ret
 private string  clientAPI     ;
 public string ClientAPI { get { return         clientAPI     ; }                   set { this.               clientAPI     = value; } }
 
-private System.Collections.Generic.List<                   identifier126  >               clientInfo     ;
-public System.Collections.Generic.List<                   identifier126  > ClientInfo { get { return         clientInfo     ; }                   set { this.               clientInfo     = value; } }
+private System.Collections.Generic.List<                   KeyValue  >               clientInfo     ;
+public System.Collections.Generic.List<                   KeyValue  > ClientInfo { get { return         clientInfo     ; }                   set { this.               clientInfo     = value; } }
 
 private System.Collections.Generic.List<string>               playCodes     ;
 public System.Collections.Generic.List<string> PlayCodes { get { return         playCodes     ; }                   set { this.               playCodes     = value; } }
@@ -210,8 +210,8 @@ public void Deserialize(ProtobufReader reader) {
                             if (descriptor == WireType.LengthDelimited) {
                                 // The list is created lazily, so it stays null when the field
                                 // never appears. Readers must check for null as well as for empty.
-                                if (        AuthenticationArguments == null) { AuthenticationArguments = new System.Collections.Generic.List<                   identifier126 >(); }
-                                AuthenticationArguments.Add(              reader.ReadMessage<                 identifier126 >(              new                 identifier126 ()));                            } else {
+                                if (        AuthenticationArguments == null) { AuthenticationArguments = new System.Collections.Generic.List<                   KeyValue >(); }
+                                AuthenticationArguments.Add(              reader.ReadMessage<                 KeyValue >(              new                 KeyValue ()));                            } else {
                                 throw new ProtobufException.InvalidProtobufStream(3, "AuthenticationArguments");
                             }
                             break;
@@ -231,8 +231,8 @@ public void Deserialize(ProtobufReader reader) {
                             break;
                         case 6:
                             if (descriptor == WireType.LengthDelimited) {
-                                if (        ClientInfo == null) { ClientInfo = new System.Collections.Generic.List<                   identifier126 >(); }
-                                ClientInfo.Add(              reader.ReadMessage<                 identifier126 >(              new                 identifier126 ()));                            } else {
+                                if (        ClientInfo == null) { ClientInfo = new System.Collections.Generic.List<                   KeyValue >(); }
+                                ClientInfo.Add(              reader.ReadMessage<                 KeyValue >(              new                 KeyValue ()));                            } else {
                                 throw new ProtobufException.InvalidProtobufStream(6, "ClientInfo");
                             }
                             break;
@@ -304,7 +304,7 @@ public void Deserialize(ProtobufReader reader) {
         /// This is the caller for request 13. It follows the same pattern as the request-10 caller,
         /// including single use for asynchronous calls.
         /// </summary>
-        public abstract class identifier169<T> {
+        public abstract class AuthenticateCaller<T> {
             public Channel Channel;
             bool inUse;
             Callback<T> onSuccess;
@@ -312,7 +312,7 @@ public void Deserialize(ProtobufReader reader) {
             public string GameId;
             public string ConnectionId;
             /// <summary>
-            /// Both dictionaries are turned into lists of identifier126 on every call. A null
+            /// Both dictionaries are turned into lists of KeyValue on every call. A null
             /// dictionary is handed to DictionaryConverter.Convert unchanged.
             /// </summary>
             public System.Collections.Generic.Dictionary<string, string> AuthenticationArguments;
@@ -321,13 +321,13 @@ public void Deserialize(ProtobufReader reader) {
             public System.Collections.Generic.Dictionary<string, string> ClientInfo;
             public System.Collections.Generic.List<string> PlayCodes;
 
-            public abstract T Convert(identifier151 output);
+            public abstract T Convert(AuthenticateOutput output);
             /// <summary>
-            /// The reply type here is identifier151, and subclasses turn it into T.
+            /// The reply type here is AuthenticateOutput, and subclasses turn it into T.
             /// </summary>
             public T Call() {
-return Convert(Channel.     Call    <          identifier143, identifier151, PlayerIOError >(13,
-new identifier143 {
+return Convert(Channel.     Call    <          AuthenticateArgs, AuthenticateOutput, PlayerIOError >(13,
+new AuthenticateArgs {
 GameId     = GameId,                 ConnectionId     = ConnectionId,                 AuthenticationArguments     = DictionaryConverter.Convert(AuthenticationArguments),                 PlayerInsightSegments     = PlayerInsightSegments,                 ClientAPI     = ClientAPI,                 ClientInfo     = DictionaryConverter.Convert(ClientInfo),                 PlayCodes     = PlayCodes })); }
            public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
 // inUse is never reset, so a second CallAsync on the same instance throws, whatever happened to
@@ -337,7 +337,7 @@ inUse = true;                                          this.onSuccess = onSucces
                                          // PlayCodes and PlayerInsightSegments are placed in the
                                          // request by reference. Changing those lists before the
                                          // send completes can change what is sent.
-                                         Channel.         Call                <identifier143, identifier151, PlayerIOError>(13, new         identifier143                {                         GameId     = GameId,                 ConnectionId     = ConnectionId,                 AuthenticationArguments     = DictionaryConverter.Convert(AuthenticationArguments),                 PlayerInsightSegments     = PlayerInsightSegments,                 ClientAPI     = ClientAPI,                 ClientInfo     = DictionaryConverter.Convert(ClientInfo),                 PlayCodes     = PlayCodes }, success, onError);
+                                         Channel.         Call                <AuthenticateArgs, AuthenticateOutput, PlayerIOError>(13, new         AuthenticateArgs                {                         GameId     = GameId,                 ConnectionId     = ConnectionId,                 AuthenticationArguments     = DictionaryConverter.Convert(AuthenticationArguments),                 PlayerInsightSegments     = PlayerInsightSegments,                 ClientAPI     = ClientAPI,                 ClientInfo     = DictionaryConverter.Convert(ClientInfo),                 PlayCodes     = PlayCodes }, success, onError);
 }
 else { throw new System.Exception("Caller already in use"); }
 }
@@ -345,7 +345,7 @@ else { throw new System.Exception("Caller already in use"); }
 /// Only successful replies come through here, and the reply is converted before the stored callback
 /// is called.
 /// </summary>
-void success(identifier151 output) {
+void success(AuthenticateOutput output) {
 T converted = Convert(output);
 if (onSuccess != null) onSuccess(converted);
 }
@@ -356,7 +356,7 @@ if (onSuccess != null) onSuccess(converted);
                  /// enum follow the rule that defaults are omitted: false and 0 are never written
                  /// and read back the same as absent.
                  /// </summary>
-                 public class     identifier151 : IProtobufMessage {
+                 public class     AuthenticateOutput : IProtobufMessage {
             private object cachedSizeId;
             private int cachedSize;
 private string  token     ;
@@ -371,11 +371,11 @@ public bool ShowBranding { get { return         showBranding     ; }            
 private string  gameFSRedirectMap     ;
 public string GameFSRedirectMap { get { return         gameFSRedirectMap     ; }                   set { this.               gameFSRedirectMap     = value; } }
 
-private identifier136  playerInsightState     ;
-public identifier136  PlayerInsightState { get { return         playerInsightState     ; }                   set { this.               playerInsightState     = value; } }
+private PlayerInsightState  playerInsightState     ;
+public PlayerInsightState  PlayerInsightState { get { return         playerInsightState     ; }                   set { this.               playerInsightState     = value; } }
 
-private System.Collections.Generic.List<                   identifier165  >               startDialogs     ;
-public System.Collections.Generic.List<                   identifier165  > StartDialogs { get { return         startDialogs     ; }                   set { this.               startDialogs     = value; } }
+private System.Collections.Generic.List<                   StartDialog  >               startDialogs     ;
+public System.Collections.Generic.List<                   StartDialog  > StartDialogs { get { return         startDialogs     ; }                   set { this.               startDialogs     = value; } }
 
 private bool  isSocialNetworkUser     ;
 public bool IsSocialNetworkUser { get { return         isSocialNetworkUser     ; }                   set { this.               isSocialNetworkUser     = value; } }
@@ -392,8 +392,8 @@ public bool IsInstalledByYahoo { get { return         isInstalledByYahoo     ; }
 private System.Collections.Generic.List<string>               deprecated1     ;
 public System.Collections.Generic.List<string> Deprecated1 { get { return         deprecated1     ; }                   set { this.               deprecated1     = value; } }
 
-private identifier168  apiSecurity     ;
-public identifier168  ApiSecurity { get { return         apiSecurity     ; }                   set { this.               apiSecurity     = value; } }
+private ApiSecurity  apiSecurity     ;
+public ApiSecurity  ApiSecurity { get { return         apiSecurity     ; }                   set { this.               apiSecurity     = value; } }
 
 private System.Collections.Generic.List<string>               apiServerHosts     ;
 public System.Collections.Generic.List<string> ApiServerHosts { get { return         apiServerHosts     ; }                   set { this.               apiServerHosts     = value; } }
@@ -492,17 +492,17 @@ public void Deserialize(ProtobufReader reader) {
                             if (descriptor == WireType.LengthDelimited) {
                                 // Each occurrence replaces the previous nested instance rather
                                 // than merging into it, because every read starts from a new
-                                // identifier136.
-                                PlayerInsightState = reader.ReadMessage<                 identifier136 >(              new                 identifier136 ());                            } else {
+                                // PlayerInsightState.
+                                PlayerInsightState = reader.ReadMessage<                 PlayerInsightState >(              new                 PlayerInsightState ());                            } else {
                                 throw new ProtobufException.InvalidProtobufStream(5, "PlayerInsightState");
                             }
                             break;
                         case 6:
                             if (descriptor == WireType.LengthDelimited) {
-                                if (        StartDialogs == null) { StartDialogs = new System.Collections.Generic.List<                   identifier165 >(); }
+                                if (        StartDialogs == null) { StartDialogs = new System.Collections.Generic.List<                   StartDialog >(); }
                                 // Each occurrence of field 6 is one complete nested message,
                                 // appended in the order received.
-                                StartDialogs.Add(              reader.ReadMessage<                 identifier165 >(              new                 identifier165 ()));                            } else {
+                                StartDialogs.Add(              reader.ReadMessage<                 StartDialog >(              new                 StartDialog ()));                            } else {
                                 throw new ProtobufException.InvalidProtobufStream(6, "StartDialogs");
                             }
                             break;
@@ -545,7 +545,7 @@ public void Deserialize(ProtobufReader reader) {
                             if (descriptor == WireType.Varint) {
                                 // The int is cast to the enum without a range check. Values this
                                 // build does not know are kept as raw numbers instead of failing.
-                                ApiSecurity = (identifier168)reader.ReadInt32();
+                                ApiSecurity = (ApiSecurity)reader.ReadInt32();
                             } else {
                                 throw new ProtobufException.InvalidProtobufStream(12, "ApiSecurity");
                             }
@@ -627,14 +627,14 @@ public void Deserialize(ProtobufReader reader) {
                  /// This nested message pairs a name with a list of argument messages. It is used
                  /// for the repeated field 6 of the reply.
                  /// </summary>
-                 public class     identifier165 : IProtobufMessage {
+                 public class     StartDialog : IProtobufMessage {
             private object cachedSizeId;
             private int cachedSize;
 private string  name     ;
 public string Name { get { return         name     ; }                   set { this.               name     = value; } }
 
-private System.Collections.Generic.List<                   identifier126  >               arguments     ;
-public System.Collections.Generic.List<                   identifier126  > Arguments { get { return         arguments     ; }                   set { this.               arguments     = value; } }
+private System.Collections.Generic.List<                   KeyValue  >               arguments     ;
+public System.Collections.Generic.List<                   KeyValue  > Arguments { get { return         arguments     ; }                   set { this.               arguments     = value; } }
 
             public void Serialize(ProtobufWriter writer, object sizeCacheId) {
                          if (Name != null) {
@@ -664,8 +664,8 @@ public void Deserialize(ProtobufReader reader) {
                             if (descriptor == WireType.LengthDelimited) {
                                 // The list stays null until the first argument arrives. A message
                                 // with a name and no arguments reads back with a null list.
-                                if (        Arguments == null) { Arguments = new System.Collections.Generic.List<                   identifier126 >(); }
-                                Arguments.Add(              reader.ReadMessage<                 identifier126 >(              new                 identifier126 ()));                            } else {
+                                if (        Arguments == null) { Arguments = new System.Collections.Generic.List<                   KeyValue >(); }
+                                Arguments.Add(              reader.ReadMessage<                 KeyValue >(              new                 KeyValue ()));                            } else {
                                 throw new ProtobufException.InvalidProtobufStream(2, "Arguments");
                             }
                             break;
@@ -709,7 +709,7 @@ public void Deserialize(ProtobufReader reader) {
 private string  fa     ;
 private string  fb     ;
 private bool  fc     ;
-private System.Collections.Generic.List<                   identifier126  >               fd     ;
+private System.Collections.Generic.List<                   KeyValue  >               fd     ;
 private bool  fe     ;
 public string RoomId { get { return         fa     ; }                   set { this.               fa     = value; } }
 
