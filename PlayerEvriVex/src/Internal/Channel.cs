@@ -1,254 +1,44 @@
-using System.Collections.Generic;
+using System;
+using System.IO;
 
-namespace PlayerEvriVex.Internal {
-	using ProtocolBuffer = IProtobufMessage;
-	using ProtocolBufferWriter = ProtobufWriter;
-	using ProtocolBufferReader = ProtobufReader;
-	using ProtocolBufferException = ProtobufException;
-	using DatabaseObject = Channel.KeyValue;
-	using Converter = DictionaryConverter;
-
-	public abstract partial class Channel {
-
-		public partial class CreateRoomInput {
-			public List<DatabaseObject> RoomData {
-				get { return fd; }
-				set { fd = value; }
-			}
-
-			public bool IsDevRoom {
-				get { return fe; }
-				set { fe = value; }
-			}
-
-			/// <summary>
-			/// Fields are written in ascending tag order, and a null string, a false bool or an
-			/// empty list is left out entirely. Any change here must be mirrored in CalculateSize,
-			/// or the length written ahead of this message will not match the bytes written.
-			/// </summary>
-			public void Serialize(ProtocolBufferWriter writer, object sizeCacheId) {
-				if (RoomId != null) {
-					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(RoomId);
-				}
-				if (RoomType != null) {
-					writer.WriteTag(2, WireType.LengthDelimited);
-					writer.WriteString(RoomType);
-				}
-				if (Visible != default(bool)) {
-					writer.WriteTag(3, WireType.Varint);
-					writer.WriteBool(Visible);
-				}
-				// Each non-null entry becomes its own tag-4 record, so three entries produce three
-				// tag-4 records. Null entries are dropped, so a reader may get back fewer items
-				// than were sent.
-				if (RoomData != null && RoomData.Count > 0) {
-					foreach (DatabaseObject el0 in RoomData) {
-						if (el0 != null) {
-							writer.WriteTag(4, WireType.LengthDelimited);
-							writer.WriteMessage(el0, sizeCacheId);
-						}
-					}
-				}
-				if (IsDevRoom != default(bool)) {
-					writer.WriteTag(5, WireType.Varint);
-					writer.WriteBool(IsDevRoom);
-				}
-			}
-
-			public void Deserialize(ProtocolBufferReader reader) {
-				int field;
-				WireType wireType;
-				// Unknown tags are skipped so that newer fields sent by the server do not break
-				// parsing. A known tag with the wrong wire type throws instead.
-				while (reader.ReadHeader(out field, out wireType)) {
-					switch (field) {
-						case 1: {
-							if (wireType == WireType.LengthDelimited) {
-								RoomId = reader.ReadString();
-							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(1, "RoomId");
-							}
-							break;
-						}
-						case 2: {
-							if (wireType == WireType.LengthDelimited) {
-								RoomType = reader.ReadString();
-							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(2, "RoomType");
-							}
-							break;
-						}
-						case 3: {
-							if (wireType == WireType.Varint) {
-								Visible = reader.ReadBool();
-							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(3, "Visible");
-							}
-							break;
-						}
-						case 4: {
-							if (wireType == WireType.LengthDelimited) {
-								// The list is created only when the first tag-4 record arrives, so
-								// a message with no room data leaves RoomData null rather than
-								// empty.
-								if (RoomData == null) { RoomData = new List<DatabaseObject>(); }
-								RoomData.Add(reader.ReadMessage(new DatabaseObject()));
-							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(4, "RoomData");
-							}
-							break;
-						}
-						case 5: {
-							if (wireType == WireType.Varint) {
-								IsDevRoom = reader.ReadBool();
-							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(5, "IsDevRoom");
-							}
-							break;
-						}
-						default: {
-							reader.Skip(field, wireType);
-							break;
-						}
-					}
-				}
-			}
-
-			public int CalculateSize(object sizeCacheId) {
-				// The size is cached per sizeCacheId by reference, so a single serialize pass that
-				// passes one id computes each nested size once. Changing a property after sizing
-				// and then reusing the same id returns a stale size.
-				if (cachedSizeId == sizeCacheId) { return cachedSize; }
-				int size = 0;
-				if (RoomId != null) {
-					size += ProtocolBufferWriter.GetTagSize(1) + ProtocolBufferWriter.GetStringSize(RoomId);
-				}
-				if (RoomType != null) {
-					size += ProtocolBufferWriter.GetTagSize(2) + ProtocolBufferWriter.GetStringSize(RoomType);
-				}
-				if (Visible != default(bool)) {
-					size += ProtocolBufferWriter.GetTagSize(3) + ProtocolBufferWriter.GetBoolSize(Visible);
-				}
-				if (RoomData != null && RoomData.Count > 0) {
-					foreach (DatabaseObject el0 in RoomData) {
-						if (el0 != null) {
-							size += ProtocolBufferWriter.GetTagSize(4) + ProtocolBufferWriter.GetMessageSize(el0, sizeCacheId);
-						}
-					}
-				}
-				if (IsDevRoom != default(bool)) {
-					size += ProtocolBufferWriter.GetTagSize(5) + ProtocolBufferWriter.GetBoolSize(IsDevRoom);
-				}
-				cachedSizeId = sizeCacheId;
-				cachedSize = size;
-				return size;
-			}
-		}
-
-		public class CreateRoomOutput : ProtocolBuffer {
-			private object _CachedSizeId;
-			private int _CachedSize;
-			private string _RoomId;
-
-			public string RoomId {
-				get { return _RoomId; }
-				set { _RoomId = value; }
-			}
-
-			public void Serialize(ProtocolBufferWriter writer, object sizeCacheId) {
-				if (RoomId != null) {
-					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(RoomId);
-				}
-			}
-
-			public void Deserialize(ProtocolBufferReader reader) {
-				int field;
-				WireType wireType;
-				while (reader.ReadHeader(out field, out wireType)) {
-					switch (field) {
-						case 1: {
-							if (wireType == WireType.LengthDelimited) {
-								RoomId = reader.ReadString();
-							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(1, "RoomId");
-							}
-							break;
-						}
-						default: {
-							reader.Skip(field, wireType);
-							break;
-						}
-					}
-				}
-			}
-
-			public int CalculateSize(object sizeCacheId) {
-				if (_CachedSizeId == sizeCacheId) { return _CachedSize; }
-				int size = 0;
-				if (RoomId != null) {
-					size += ProtocolBufferWriter.GetTagSize(1) + ProtocolBufferWriter.GetStringSize(RoomId);
-				}
-				_CachedSizeId = sizeCacheId;
-				_CachedSize = size;
-				return size;
-			}
-		}
+namespace PlayerEvriVex.Internal
+{
+	/// <summary>
+	/// The channel's transport members: each remote method is called by its number with a request message and
+	/// answered with a response message or an error. A transport subclass (UnityChannel) carries the calls.
+	/// </summary>
+	public abstract partial class Channel
+	{
+		/// <summary>
+		/// The endpoint URL the method numbers are appended to.
+		/// </summary>
+		protected string endpointUrl;
 
 		/// <summary>
-		/// This wraps remote call 21. One instance can make any number of synchronous Call()s, but
-		/// only one CallAsync in its lifetime.
+		/// The player token, sent with every call once known.
 		/// </summary>
-		public abstract class CreateRoomCall<T> {
-			public Channel Channel;
-			private bool inUse;
-			private Callback<T> onSuccess;
-			public string RoomId;
-			public string RoomType;
-			public bool Visible;
-			public System.Collections.Generic.Dictionary<string, string> RoomData;
-			public bool IsDevRoom;
-			public abstract T Convert(CreateRoomOutput output);
+		public abstract string PlayerToken { get; set; }
 
-			public T Call() {
-				return Convert(Channel.Call<CreateRoomInput, CreateRoomOutput, PlayerIOError>(21, new CreateRoomInput {
-					RoomId = RoomId,
-					RoomType = RoomType,
-					Visible = Visible,
-					RoomData = Converter.Convert(RoomData),
-					IsDevRoom = IsDevRoom
-				}));
-			}
+		public abstract O Call<A, O, E>(int method, A args) where A : IProtobufMessage, new() where O : IProtobufMessage, new() where E : Exception;
 
-			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
-				// inUse is set but never cleared, so a second CallAsync on the same instance
-				// always throws, even after the first one has completed.
-				if (!inUse) {
-					this.inUse = true;
-					this.onSuccess = onSuccess;
-					Channel.Call<CreateRoomInput, CreateRoomOutput, PlayerIOError>(21, new CreateRoomInput {
-						RoomId = RoomId,
-						RoomType = RoomType,
-						Visible = Visible,
-						RoomData = Converter.Convert(RoomData),
-						IsDevRoom = IsDevRoom
-					}, success, onError);
-				} else {
-					throw new System.Exception("Caller already in use");
-				}
-			}
+		public abstract void Call<A, O, E>(int method, A args, Callback<O> success, Callback<E> error) where A : IProtobufMessage, new() where O : IProtobufMessage, new() where E : Exception;
 
-			/// <summary>
-			/// This runs when the reply arrives. Convert is run even when no success callback was
-			/// given.
-			/// </summary>
-			private void success(CreateRoomOutput output) {
-				T message = Convert(output);
-				if (onSuccess != null) onSuccess(message);
+		/// <summary>
+		/// Reads the error body of a failed call as the error type E.
+		/// </summary>
+		public static E GetError<E>(Stream errorStream) where E : Exception
+		{
+			if (typeof(E) == typeof(PlayerIOError))
+			{
+				CallError data = ProtobufSerializer.Deserialize<CallError>(errorStream);
+				return new PlayerIOError((ErrorCode)data.ErrorCode, data.Message) as E;
 			}
+			if (typeof(E) == typeof(PlayerIORegistrationError))
+			{
+				SimpleRegisterError data = ProtobufSerializer.Deserialize<SimpleRegisterError>(errorStream);
+				return new PlayerIORegistrationError((ErrorCode)data.ErrorCode, data.Message, data.UsernameError, data.PasswordError, data.EmailError, data.CaptchaError) as E;
+			}
+			return new Exception("Unexpected error type: " + typeof(E)) as E;
 		}
-
 	}
-
 }

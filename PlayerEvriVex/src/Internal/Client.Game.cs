@@ -64,7 +64,7 @@ namespace PlayerEvriVex.Internal
 			public string Password;
 			public abstract T Convert(DevServerLoginOutput output);
 			/// <summary>
-			/// Call is blocking. The Unity channel in Client.Js.cs throws on this path, so only
+			/// Call is blocking. The Unity channel in Channel.UnityChannel.cs throws on this path, so only
 			/// CallAsync works there.
 			/// </summary>
 			public T Call()

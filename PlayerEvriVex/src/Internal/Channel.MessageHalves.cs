@@ -10,7 +10,7 @@ namespace PlayerEvriVex.Internal {
         }
 
         /// <summary>
-        /// Reading and sizing half of the message whose fields and writing half are in PlayerToken.AuthenticateCaller.cs.
+        /// Reading and sizing half of the message whose fields and writing half are in Channel.CreateObjects.cs.
         /// </summary>
         public partial class identifier271 {
             public void Deserialize(ProtobufReader reader) {
@@ -42,7 +42,7 @@ namespace PlayerEvriVex.Internal {
         }
 
         /// <summary>
-        /// Fields and writing half of the request of call 85 (LoadObjects), whose reading half is in PlayerIOChannel.cs.
+        /// Fields and writing half of the request of call 85 (LoadObjects), whose reading half is in Channel.DatabaseObjects.cs.
         /// </summary>
         public partial class LoadObjectsRequest {
             private object cachedSizeId;
@@ -70,7 +70,7 @@ namespace PlayerEvriVex.Internal {
         }
 
         /// <summary>
-        /// Size cache of the (empty) reply of call 203, whose methods are in Channel.4.cs.
+        /// Size cache of the (empty) reply of call 203, whose methods are in Channel.PartnerPayAndNotifications.cs.
         /// </summary>
         public partial class PartnerPaySetTagOutput {
             private object cachedSizeId;
@@ -80,7 +80,7 @@ namespace PlayerEvriVex.Internal {
 
 
         /// <summary>
-        /// Writing, reading and sizing half of the message whose field is in PlayerIOChannel.2.cs.
+        /// Writing, reading and sizing half of the message whose field is in Channel.AchievementsAndPlayerInsight.cs.
         /// </summary>
         public partial class GetAchievementsMessagesOutput {
             public void Serialize(ProtobufWriter writer, object sizeCacheId) {

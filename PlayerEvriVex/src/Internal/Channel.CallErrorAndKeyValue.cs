@@ -2,7 +2,7 @@ namespace PlayerEvriVex.Internal {
     public abstract partial class Channel {
         /// <summary>
         /// The error body of a failed call (ErrorCode = 1, Message = 2): the fields and writing half of the message
-        /// whose reading half is in identifiers.cs.
+        /// whose reading half is in Channel.Authenticate.cs.
         /// </summary>
         public partial class CallError {
             private object cachedSizeId;
