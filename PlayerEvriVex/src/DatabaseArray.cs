@@ -7,7 +7,7 @@ namespace PlayerEvriVex
 	public class DatabaseArray : IEnumerable<object>
 	{
         internal Internal.IDatabaseObject<int> Core;
-        public DatabaseArray() { Core = new Internal.identifier967(); }
+        public DatabaseArray() { Core = new Internal.NewDatabaseArrayCore(); }
         /// <summary>
         /// count is rebuilt from the highest key in the supplied core, so a core with keys {0,5}
         /// yields Count 6 even though only two entries exist. An empty core gives 0.

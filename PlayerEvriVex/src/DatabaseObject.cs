@@ -113,7 +113,7 @@ namespace PlayerEvriVex {
 		public DatabaseObject() {
 			// Objects made by the public constructor get an empty core and no owner, so they are
 			// meant to be nested or stored inside a root object, not saved on their own.
-			Core = new Internal.identifier966();
+			Core = new Internal.NewDatabaseObjectCore();
 		}
 		/// <summary>
 		/// Only this constructor sets owner, so only objects built through it can be saved. Table,

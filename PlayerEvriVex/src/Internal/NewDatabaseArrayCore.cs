@@ -5,7 +5,7 @@ namespace PlayerEvriVex.Internal
 	/// <summary>
 	/// The core of a new, empty database array: no server values, not yet part of an object graph.
 	/// </summary>
-	class identifier967 : IDatabaseObject<int>
+	class NewDatabaseArrayCore : IDatabaseObject<int>
 	{
 		public override void AddInitialValues(IDictionary<int, DbValue> dict)
 		{

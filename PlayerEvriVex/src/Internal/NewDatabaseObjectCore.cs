@@ -5,7 +5,7 @@ namespace PlayerEvriVex.Internal
 	/// <summary>
 	/// The core of a new, empty database object: no server values, not yet part of an object graph.
 	/// </summary>
-	class identifier966 : IDatabaseObject<string>
+	class NewDatabaseObjectCore : IDatabaseObject<string>
 	{
 		public override void AddInitialValues(IDictionary<string, DbValue> dict)
 		{
