@@ -3,11 +3,6 @@ using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal
 {
-	using IMessage = IProtobufMessage;
-	using CodedOutputStream = ProtobufWriter;
-	using CodedInputStream = ProtobufReader;
-	using WireSize = ProtobufSizeCalculator;
-	using MessageErrors = ProtobufException;
 	public abstract partial class Channel
 	{
 		/// <summary> Gets an url based on a present playcode</summary>
@@ -78,7 +73,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// A message from the client requesting to get all the requested achievements for a player.
 		/// </summary>
-		public class GetAchievementProgressArgs : IMessage
+		public class GetAchievementProgressArgs : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -98,7 +93,7 @@ namespace PlayerEvriVex.Internal
         	/// </summary>
         	/// <param name="writer">Writer to output the values in this object to</param>
         	/// <param name="sizeCacheId">Cache of int values used to speed serialization</param>
-			public void Serialize(CodedOutputStream writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				// Null entries are skipped rather than sent, so the server can receive fewer ids
 				// than the list holds; CalculateSize applies the same skip so the two counts
@@ -120,7 +115,7 @@ namespace PlayerEvriVex.Internal
 			/// Deserialize this message from the reader
 			/// </summary>
 			/// <param name="reader">Reader to input the values from</param>
-			public void Deserialize(CodedInputStream reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
                 WireType wireType;
@@ -140,7 +135,7 @@ namespace PlayerEvriVex.Internal
 							// A known field number with the wrong wire type is a hard failure,
 							// while unknown field numbers are skipped below so newer servers can
 							// add fields.
-							throw new MessageErrors.InvalidWireTypeException(1, "RequestIds");
+							throw new ProtobufException.InvalidWireTypeException(1, "RequestIds");
 						default:
 							reader.Skip(fieldNumber, wireType);
 							break;
@@ -166,8 +161,8 @@ namespace PlayerEvriVex.Internal
 					{
 						if(value != null)
 						{
-							calculatedSize+= WireSize.GetTagSize(1);
-							calculatedSize+= WireSize.GetStringSize(value);
+							calculatedSize+= ProtobufSizeCalculator.GetTagSize(1);
+							calculatedSize+= ProtobufSizeCalculator.GetStringSize(value);
 						}
 					}
 				}
@@ -183,7 +178,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// A message from the server providing all the requested achievements for a specific player.
 		/// </summary>
-		public class GetAchievementProgressOutput : IMessage
+		public class GetAchievementProgressOutput : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -213,7 +208,7 @@ namespace PlayerEvriVex.Internal
         	/// </summary>
         	/// <param name="writer">Writer to output the values in this object to</param>
         	/// <param name="sizeCacheId">Cache of int values used to speed serialization</param>
-			public void Serialize(CodedOutputStream writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (Requests != null && Requests.Count > 0)
 				{
@@ -239,7 +234,7 @@ namespace PlayerEvriVex.Internal
 			/// Deserialize this message from the reader
 			/// </summary>
 			/// <param name="reader">Reader to input the values from</param>
-			public void Deserialize(CodedInputStream reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
                 WireType wireType;
@@ -256,14 +251,14 @@ namespace PlayerEvriVex.Internal
 								Requests.Add(reader.ReadMessage<Message>(new Message()));
 								break;
 							}
-							throw new MessageErrors.InvalidWireTypeException(1, "Requests");
+							throw new ProtobufException.InvalidWireTypeException(1, "Requests");
 						case 2:
 							if(wireType == WireType.Varint)
 							{
 								MoreRequestsWaiting = reader.ReadBool();
 								break;
 							}
-							throw new MessageErrors.InvalidWireTypeException(2, "MoreRequestsWaiting");
+							throw new ProtobufException.InvalidWireTypeException(2, "MoreRequestsWaiting");
 						default:
 							reader.Skip(fieldNumber, wireType);
 							break;
@@ -289,8 +284,8 @@ namespace PlayerEvriVex.Internal
 					{
 						if(value != null)
 						{
-							calculatedSize+= WireSize.GetTagSize(1);
-							calculatedSize+= WireSize.GetMessageSize(value, sizeCacheId);
+							calculatedSize+= ProtobufSizeCalculator.GetTagSize(1);
+							calculatedSize+= ProtobufSizeCalculator.GetMessageSize(value, sizeCacheId);
 						}
 					}
 				}
@@ -298,8 +293,8 @@ namespace PlayerEvriVex.Internal
 				// length prefix written for this message will be wrong.
 				if (MoreRequestsWaiting)
 				{
-					calculatedSize+= WireSize.GetTagSize(2);
-					calculatedSize+= WireSize.GetBoolSize(MoreRequestsWaiting);
+					calculatedSize+= ProtobufSizeCalculator.GetTagSize(2);
+					calculatedSize+= ProtobufSizeCalculator.GetBoolSize(MoreRequestsWaiting);
 				}
 				
 				cachedSizeId = sizeCacheId;
@@ -366,7 +361,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// A message from the client requesting to get all the requested achievements for a game.
 		/// </summary>
-		public class GetAchievementsArgs : IMessage
+		public class GetAchievementsArgs : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -387,7 +382,7 @@ namespace PlayerEvriVex.Internal
         	/// </summary>
         	/// <param name="writer">Writer to output the values in this object to</param>
         	/// <param name="sizeCacheId">Cache of int values used to speed serialization</param>
-			public void Serialize(CodedOutputStream writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				// A null LastVersion sends no field, which the server treats as no version known;
 				// an empty string is still sent as a present field.
@@ -402,7 +397,7 @@ namespace PlayerEvriVex.Internal
 			/// Deserialize this message from the reader
 			/// </summary>
 			/// <param name="reader">Reader to input the values from</param>
-			public void Deserialize(CodedInputStream reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
                 WireType wireType;
@@ -418,7 +413,7 @@ namespace PlayerEvriVex.Internal
 								LastVersion = reader.ReadString();
 								break;
 							}
-							throw new MessageErrors.InvalidWireTypeException(1, "LastVersion");
+							throw new ProtobufException.InvalidWireTypeException(1, "LastVersion");
 						default:
 							reader.Skip(fieldNumber, wireType);
 							break;
@@ -438,8 +433,8 @@ namespace PlayerEvriVex.Internal
 				var calculatedSize = 0;
 				if (LastVersion != null)
 				{
-					calculatedSize+= WireSize.GetTagSize(1);
-					calculatedSize+= WireSize.GetStringSize(LastVersion);
+					calculatedSize+= ProtobufSizeCalculator.GetTagSize(1);
+					calculatedSize+= ProtobufSizeCalculator.GetStringSize(LastVersion);
 				}
 				
 				cachedSizeId = sizeCacheId;
@@ -451,7 +446,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// A message from the server providing all the achievements which has been changed since <see cref="GetAchievementsArgs.LastVersion"/>.
 		/// </summary>
-		public class GetAchievementsOutput : IMessage
+		public class GetAchievementsOutput : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -481,7 +476,7 @@ namespace PlayerEvriVex.Internal
         	/// </summary>
         	/// <param name="writer">Writer to output the values in this object to</param>
         	/// <param name="sizeCacheId">Cache of int values used to speed serialization</param>
-			public void Serialize(CodedOutputStream writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				// Version goes out as field 1 before the achievements, but the reader accepts them
 				// in either order.
@@ -507,7 +502,7 @@ namespace PlayerEvriVex.Internal
 			/// Deserialize this message from the reader
 			/// </summary>
 			/// <param name="reader">Reader to input the values from</param>
-			public void Deserialize(CodedInputStream reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
                 WireType wireType;
@@ -521,7 +516,7 @@ namespace PlayerEvriVex.Internal
 								Version = reader.ReadString();
 								break;
 							}
-							throw new MessageErrors.InvalidWireTypeException(1, "Version");
+							throw new ProtobufException.InvalidWireTypeException(1, "Version");
 						case 2:
 							if(wireType == WireType.LengthDelimited)
 							{
@@ -532,7 +527,7 @@ namespace PlayerEvriVex.Internal
 								Achievements.Add(reader.ReadMessage<AchievementInfo>(new AchievementInfo()));
 								break;
 							}
-							throw new MessageErrors.InvalidWireTypeException(2, "Achievements");
+							throw new ProtobufException.InvalidWireTypeException(2, "Achievements");
 						default:
 							reader.Skip(fieldNumber, wireType);
 							break;
@@ -552,8 +547,8 @@ namespace PlayerEvriVex.Internal
 				var calculatedSize = 0;
 				if (Version != null)
 				{
-					calculatedSize+= WireSize.GetTagSize(1);
-					calculatedSize+= WireSize.GetStringSize(Version);
+					calculatedSize+= ProtobufSizeCalculator.GetTagSize(1);
+					calculatedSize+= ProtobufSizeCalculator.GetStringSize(Version);
 				}
 				if (Achievements != null && Achievements.Count > 0)
 				{
@@ -561,8 +556,8 @@ namespace PlayerEvriVex.Internal
 					{
 						if(value != null)
 						{
-							calculatedSize+= WireSize.GetTagSize(2);
-							calculatedSize+= WireSize.GetMessageSize(value, sizeCacheId);
+							calculatedSize+= ProtobufSizeCalculator.GetTagSize(2);
+							calculatedSize+= ProtobufSizeCalculator.GetMessageSize(value, sizeCacheId);
 						}
 					}
 				}
@@ -576,7 +571,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// A message from the server to the client containing information about a achievement, the players progress and description.
 		/// </summary>
-		public class AchievementInfo : IMessage
+		public class AchievementInfo : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -656,7 +651,7 @@ namespace PlayerEvriVex.Internal
         	/// </summary>
         	/// <param name="writer">Writer to output the values in this object to</param>
         	/// <param name="sizeCacheId">Cache of int values used to speed serialization</param>
-			public void Serialize(CodedOutputStream writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (Identifier != null)
 				{
@@ -703,7 +698,7 @@ namespace PlayerEvriVex.Internal
 			/// Deserialize this message from the reader
 			/// </summary>
 			/// <param name="reader">Reader to input the values from</param>
-			public void Deserialize(CodedInputStream reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
                 WireType wireType;
@@ -717,35 +712,35 @@ namespace PlayerEvriVex.Internal
 								Identifier = reader.ReadString();
 								break;
 							}
-							throw new MessageErrors.InvalidWireTypeException(1, "Identifier");
+							throw new ProtobufException.InvalidWireTypeException(1, "Identifier");
 						case 2:
 							if(wireType == WireType.LengthDelimited)
 							{
 								Title = reader.ReadString();
 								break;
 							}
-							throw new MessageErrors.InvalidWireTypeException(2, "Title");
+							throw new ProtobufException.InvalidWireTypeException(2, "Title");
 						case 3:
 							if(wireType == WireType.LengthDelimited)
 							{
 								Description = reader.ReadString();
 								break;
 							}
-							throw new MessageErrors.InvalidWireTypeException(3, "Description");
+							throw new ProtobufException.InvalidWireTypeException(3, "Description");
 						case 4:
 							if(wireType == WireType.LengthDelimited)
 							{
 								ImageUrl = reader.ReadString();
 								break;
 							}
-							throw new MessageErrors.InvalidWireTypeException(4, "ImageUrl");
+							throw new ProtobufException.InvalidWireTypeException(4, "ImageUrl");
 						case 5:
 							if(wireType == WireType.Varint)
 							{
 								ProgressGoal = reader.ReadUInt32();
 								break;
 							}
-							throw new MessageErrors.InvalidWireTypeException(5, "ProgressGoal");
+							throw new ProtobufException.InvalidWireTypeException(5, "ProgressGoal");
 						case 6:
 							if(wireType == WireType.Varint)
 							{
@@ -755,14 +750,14 @@ namespace PlayerEvriVex.Internal
 								Progress = reader.ReadUInt32();
 								break;
 							}
-							throw new MessageErrors.InvalidWireTypeException(6, "Progress");
+							throw new ProtobufException.InvalidWireTypeException(6, "Progress");
 						case 7:
 							if(wireType == WireType.Varint)
 							{
 								LastUpdated = reader.ReadInt64();
 								break;
 							}
-							throw new MessageErrors.InvalidWireTypeException(7, "LastUpdated");
+							throw new ProtobufException.InvalidWireTypeException(7, "LastUpdated");
 						default:
 							reader.Skip(fieldNumber, wireType);
 							break;
@@ -784,38 +779,38 @@ namespace PlayerEvriVex.Internal
 				var calculatedSize = 0;
 				if (Identifier != null)
 				{
-					calculatedSize+= WireSize.GetTagSize(1);
-					calculatedSize+= WireSize.GetStringSize(Identifier);
+					calculatedSize+= ProtobufSizeCalculator.GetTagSize(1);
+					calculatedSize+= ProtobufSizeCalculator.GetStringSize(Identifier);
 				}
 				if (Title != null)
 				{
-					calculatedSize+= WireSize.GetTagSize(2);
-					calculatedSize+= WireSize.GetStringSize(Title);
+					calculatedSize+= ProtobufSizeCalculator.GetTagSize(2);
+					calculatedSize+= ProtobufSizeCalculator.GetStringSize(Title);
 				}
 				if (Description != null)
 				{
-					calculatedSize+= WireSize.GetTagSize(3);
-					calculatedSize+= WireSize.GetStringSize(Description);
+					calculatedSize+= ProtobufSizeCalculator.GetTagSize(3);
+					calculatedSize+= ProtobufSizeCalculator.GetStringSize(Description);
 				}
 				if (ImageUrl != null)
 				{
-					calculatedSize+= WireSize.GetTagSize(4);
-					calculatedSize+= WireSize.GetStringSize(ImageUrl);
+					calculatedSize+= ProtobufSizeCalculator.GetTagSize(4);
+					calculatedSize+= ProtobufSizeCalculator.GetStringSize(ImageUrl);
 				}
 				if (ProgressGoal != 0)
 				{
-					calculatedSize+= WireSize.GetTagSize(5);
-					calculatedSize+= WireSize.GetUInt32Size(ProgressGoal);
+					calculatedSize+= ProtobufSizeCalculator.GetTagSize(5);
+					calculatedSize+= ProtobufSizeCalculator.GetUInt32Size(ProgressGoal);
 				}
 				if (Progress != 0)
 				{
-					calculatedSize+= WireSize.GetTagSize(6);
-					calculatedSize+= WireSize.GetUInt32Size(Progress);
+					calculatedSize+= ProtobufSizeCalculator.GetTagSize(6);
+					calculatedSize+= ProtobufSizeCalculator.GetUInt32Size(Progress);
 				}
 				if (LastUpdated != 0L)
 				{
-					calculatedSize+= WireSize.GetTagSize(7);
-					calculatedSize+= WireSize.GetInt64Size(LastUpdated);
+					calculatedSize+= ProtobufSizeCalculator.GetTagSize(7);
+					calculatedSize+= ProtobufSizeCalculator.GetInt64Size(LastUpdated);
 				}
 				
 				cachedSizeId = sizeCacheId;
@@ -882,7 +877,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// A message from the client requesting to get all the requested achievements for a list of users.
 		/// </summary>
-		public class GetUsersAchievementsArgs : IMessage
+		public class GetUsersAchievementsArgs : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -902,7 +897,7 @@ namespace PlayerEvriVex.Internal
         	/// </summary>
         	/// <param name="writer">Writer to output the values in this object to</param>
         	/// <param name="sizeCacheId">Cache of int values used to speed serialization</param>
-			public void Serialize(CodedOutputStream writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (UserIds != null && UserIds.Count > 0)
 				{
@@ -921,7 +916,7 @@ namespace PlayerEvriVex.Internal
 			/// Deserialize this message from the reader
 			/// </summary>
 			/// <param name="reader">Reader to input the values from</param>
-			public void Deserialize(CodedInputStream reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
                 WireType wireType;
@@ -938,7 +933,7 @@ namespace PlayerEvriVex.Internal
 								UserIds.Add(reader.ReadString());
 								break;
 							}
-							throw new MessageErrors.InvalidWireTypeException(1, "UserIds");
+							throw new ProtobufException.InvalidWireTypeException(1, "UserIds");
 						default:
 							reader.Skip(fieldNumber, wireType);
 							break;
@@ -962,8 +957,8 @@ namespace PlayerEvriVex.Internal
 					{
 						if(value != null)
 						{
-							calculatedSize+= WireSize.GetTagSize(1);
-							calculatedSize+= WireSize.GetStringSize(value);
+							calculatedSize+= ProtobufSizeCalculator.GetTagSize(1);
+							calculatedSize+= ProtobufSizeCalculator.GetStringSize(value);
 						}
 					}
 				}
@@ -977,7 +972,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// A message from the server providing all the requested achievements for a list of users.
 		/// </summary>
-		public class GetUsersAchievementsOutput : IMessage
+		public class GetUsersAchievementsOutput : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -997,7 +992,7 @@ namespace PlayerEvriVex.Internal
         	/// </summary>
         	/// <param name="writer">Writer to output the values in this object to</param>
         	/// <param name="sizeCacheId">Cache of int values used to speed serialization</param>
-			public void Serialize(CodedOutputStream writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (UserAchievements != null && UserAchievements.Count > 0)
 				{
@@ -1016,7 +1011,7 @@ namespace PlayerEvriVex.Internal
 			/// Deserialize this message from the reader
 			/// </summary>
 			/// <param name="reader">Reader to input the values from</param>
-			public void Deserialize(CodedInputStream reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
                 WireType wireType;
@@ -1031,7 +1026,7 @@ namespace PlayerEvriVex.Internal
 								UserAchievements.Add(reader.ReadMessage<UserAchievementsInfo>(new UserAchievementsInfo()));
 								break;
 							}
-							throw new MessageErrors.InvalidWireTypeException(1, "UserAchievements");
+							throw new ProtobufException.InvalidWireTypeException(1, "UserAchievements");
 						default:
 							reader.Skip(fieldNumber, wireType);
 							break;
@@ -1055,8 +1050,8 @@ namespace PlayerEvriVex.Internal
 					{
 						if(value != null)
 						{
-							calculatedSize+= WireSize.GetTagSize(1);
-							calculatedSize+= WireSize.GetMessageSize(value, sizeCacheId);
+							calculatedSize+= ProtobufSizeCalculator.GetTagSize(1);
+							calculatedSize+= ProtobufSizeCalculator.GetMessageSize(value, sizeCacheId);
 						}
 					}
 				}
@@ -1070,7 +1065,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// A message from the server to the client containing the achievements of a single player.
 		/// </summary>
-		public class UserAchievementsInfo : IMessage
+		public class UserAchievementsInfo : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -1100,7 +1095,7 @@ namespace PlayerEvriVex.Internal
         	/// </summary>
         	/// <param name="writer">Writer to output the values in this object to</param>
         	/// <param name="sizeCacheId">Cache of int values used to speed serialization</param>
-			public void Serialize(CodedOutputStream writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (UserId != null)
 				{
@@ -1124,7 +1119,7 @@ namespace PlayerEvriVex.Internal
 			/// Deserialize this message from the reader
 			/// </summary>
 			/// <param name="reader">Reader to input the values from</param>
-			public void Deserialize(CodedInputStream reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
                 WireType wireType;
@@ -1138,7 +1133,7 @@ namespace PlayerEvriVex.Internal
 								UserId = reader.ReadString();
 								break;
 							}
-							throw new MessageErrors.InvalidWireTypeException(1, "UserId");
+							throw new ProtobufException.InvalidWireTypeException(1, "UserId");
 						case 2:
 							if(wireType == WireType.LengthDelimited)
 							{
@@ -1146,7 +1141,7 @@ namespace PlayerEvriVex.Internal
 								Achievements.Add(reader.ReadMessage<AchievementInfo>(new AchievementInfo()));
 								break;
 							}
-							throw new MessageErrors.InvalidWireTypeException(2, "Achievements");
+							throw new ProtobufException.InvalidWireTypeException(2, "Achievements");
 						default:
 							reader.Skip(fieldNumber, wireType);
 							break;
@@ -1166,8 +1161,8 @@ namespace PlayerEvriVex.Internal
 				var calculatedSize = 0;
 				if (UserId != null)
 				{
-					calculatedSize+= WireSize.GetTagSize(1);
-					calculatedSize+= WireSize.GetStringSize(UserId);
+					calculatedSize+= ProtobufSizeCalculator.GetTagSize(1);
+					calculatedSize+= ProtobufSizeCalculator.GetStringSize(UserId);
 				}
 				if (Achievements != null && Achievements.Count > 0)
 				{
@@ -1175,8 +1170,8 @@ namespace PlayerEvriVex.Internal
 					{
 						if(value != null)
 						{
-							calculatedSize+= WireSize.GetTagSize(2);
-							calculatedSize+= WireSize.GetMessageSize(value, sizeCacheId);
+							calculatedSize+= ProtobufSizeCalculator.GetTagSize(2);
+							calculatedSize+= ProtobufSizeCalculator.GetMessageSize(value, sizeCacheId);
 						}
 					}
 				}
@@ -1250,7 +1245,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// A message from the client requesting increasing or decreasing an achievement in the database.
 		/// </summary>
-		public class AchievementProgressAddArgs : IMessage
+		public class AchievementProgressAddArgs : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -1284,7 +1279,7 @@ namespace PlayerEvriVex.Internal
         	/// </summary>
         	/// <param name="writer">Writer to output the values in this object to</param>
         	/// <param name="sizeCacheId">Cache of int values used to speed serialization</param>
-			public void Serialize(CodedOutputStream writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (AchievementId != null)
 				{
@@ -1306,7 +1301,7 @@ namespace PlayerEvriVex.Internal
 			/// Deserialize this message from the reader
 			/// </summary>
 			/// <param name="reader">Reader to input the values from</param>
-			public void Deserialize(CodedInputStream reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
                 WireType wireType;
@@ -1320,14 +1315,14 @@ namespace PlayerEvriVex.Internal
 								AchievementId = reader.ReadString();
 								break;
 							}
-							throw new MessageErrors.InvalidWireTypeException(1, "AchievementId");
+							throw new ProtobufException.InvalidWireTypeException(1, "AchievementId");
 						case 2:
 							if(wireType == WireType.Varint)
 							{
 								Progress = reader.ReadInt32();
 								break;
 							}
-							throw new MessageErrors.InvalidWireTypeException(2, "Progress");
+							throw new ProtobufException.InvalidWireTypeException(2, "Progress");
 						default:
 							reader.Skip(fieldNumber, wireType);
 							break;
@@ -1347,15 +1342,15 @@ namespace PlayerEvriVex.Internal
 				var calculatedSize = 0;
 				if (AchievementId != null)
 				{
-					calculatedSize+= WireSize.GetTagSize(1);
-					calculatedSize+= WireSize.GetStringSize(AchievementId);
+					calculatedSize+= ProtobufSizeCalculator.GetTagSize(1);
+					calculatedSize+= ProtobufSizeCalculator.GetStringSize(AchievementId);
 				}
 				if (Progress != 0)
 				{
-					calculatedSize+= WireSize.GetTagSize(2);
+					calculatedSize+= ProtobufSizeCalculator.GetTagSize(2);
 					// GetInt32Size must match WriteInt32's sign-extension, so -5 counts as ten
 					// bytes here too.
-					calculatedSize+= WireSize.GetInt32Size(Progress);
+					calculatedSize+= ProtobufSizeCalculator.GetInt32Size(Progress);
 				}
 				
 				cachedSizeId = sizeCacheId;
@@ -1367,7 +1362,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// A message from the server providing the new state of an achievement in the database.
 		/// </summary>
-		public partial class AchievementProgressAddOutput : IMessage
+		public partial class AchievementProgressAddOutput : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -1397,7 +1392,7 @@ namespace PlayerEvriVex.Internal
         	/// </summary>
         	/// <param name="writer">Writer to output the values in this object to</param>
         	/// <param name="sizeCacheId">Cache of int values used to speed serialization</param>
-			public void Serialize(CodedOutputStream writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (Achievement != null)
 				{
@@ -1416,7 +1411,7 @@ namespace PlayerEvriVex.Internal
 			/// Deserialize this message from the reader
 			/// </summary>
 			/// <param name="reader">Reader to input the values from</param>
-			public void Deserialize(CodedInputStream reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
                 WireType wireType;
@@ -1432,14 +1427,14 @@ namespace PlayerEvriVex.Internal
 								Achievement = reader.ReadMessage<AchievementInfo>(new AchievementInfo());
 								break;
 							}
-							throw new MessageErrors.InvalidWireTypeException(1, "Achievement");
+							throw new ProtobufException.InvalidWireTypeException(1, "Achievement");
 						case 2:
 							if(wireType == WireType.Varint)
 							{
 								CompletedNow = reader.ReadBool();
 								break;
 							}
-							throw new MessageErrors.InvalidWireTypeException(2, "CompletedNow");
+							throw new ProtobufException.InvalidWireTypeException(2, "CompletedNow");
 						default:
 							reader.Skip(fieldNumber, wireType);
 							break;

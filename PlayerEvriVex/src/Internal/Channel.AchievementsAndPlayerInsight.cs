@@ -4,13 +4,8 @@ using System.Linq;
 using PlayerEvriVex.Internal;
 
 namespace PlayerEvriVex.Internal {
-	using IMessage = IProtobufMessage;
-	using CodedOutputStream = ProtobufWriter;
-	using ProtocolBuffer = ProtobufReader;
-	using Serializer = ProtobufSizeCalculator;
-	using InvalidProtocolBufferException = ProtobufException;
 	public abstract partial class Channel {
-		public partial class AchievementProgressAddOutput : IMessage {
+		public partial class AchievementProgressAddOutput : IProtobufMessage {
 			public int CalculateSize(object sizeCacheId) {
 				// This is a reference comparison. Passing a new object forces a fresh calculation,
 				// and passing the same object reuses cachedSize.
@@ -18,8 +13,8 @@ namespace PlayerEvriVex.Internal {
 				int __size = 0;
 				// The cache is keyed on the identity of sizeCacheId, not on field values. If a
 				// field changes while the same id is still in use, this returns the old size.
-				if (Achievement != null) { __size += Serializer.GetTagSize(1) + Serializer.GetMessageSize(Achievement, sizeCacheId); }
-				if (CompletedNow) { __size += Serializer.GetTagSize(2) + Serializer.GetBoolSize(CompletedNow); }
+				if (Achievement != null) { __size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(Achievement, sizeCacheId); }
+				if (CompletedNow) { __size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetBoolSize(CompletedNow); }
 				cachedSizeId = sizeCacheId;
 				cachedSize = __size;
 				return __size;
@@ -67,7 +62,7 @@ namespace PlayerEvriVex.Internal {
 				if (onSuccess != null) onSuccess(returnValue);
 			}
 		}
-		public class ProgressAchievementInput : IMessage {
+		public class ProgressAchievementInput : IProtobufMessage {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
 			public string AchievementId {
@@ -80,7 +75,7 @@ namespace PlayerEvriVex.Internal {
 				set { m_ProgressDelta = value; }
 			}
 			private int m_ProgressDelta = 0;
-			public void Serialize(CodedOutputStream output, object sizeCacheId) {
+			public void Serialize(ProtobufWriter output, object sizeCacheId) {
 				if (AchievementId != null) {
 					// Strings are length-delimited, so the tag uses that wire type. Deserialize
 					// rejects field 1 with any other wire type.
@@ -97,7 +92,7 @@ namespace PlayerEvriVex.Internal {
 				}
 			}
 
-			public void Deserialize(ProtocolBuffer input) {
+			public void Deserialize(ProtobufReader input) {
 				int tag, fieldNumber;
 				WireType wire;
 				// Fields are read until the header reader reports no more input. Fields may arrive
@@ -110,7 +105,7 @@ namespace PlayerEvriVex.Internal {
 							} else {
 								// A known field number with the wrong wire type is treated as a
 								// corrupt stream rather than skipped.
-								throw new InvalidProtocolBufferException.InvalidMessageStreamException(1, "AchievementId");
+								throw new ProtobufException.InvalidMessageStreamException(1, "AchievementId");
 							}
 							break;
 						}
@@ -118,7 +113,7 @@ namespace PlayerEvriVex.Internal {
 							if (wire == WireType.Varint) {
 								ProgressDelta = input.ReadInt32();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidMessageStreamException(2, "ProgressDelta");
+								throw new ProtobufException.InvalidMessageStreamException(2, "ProgressDelta");
 							}
 							break;
 						}
@@ -135,16 +130,16 @@ namespace PlayerEvriVex.Internal {
 				int __size = 0;
 				// Sizes add tag plus encoded value. For example, a one-byte tag plus the string's
 				// encoded size gives the bytes this field occupies.
-				if (AchievementId != null) { __size += Serializer.GetTagSize(1) + Serializer.GetStringSize(AchievementId); }
+				if (AchievementId != null) { __size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(AchievementId); }
 				// A zero ProgressDelta adds nothing, just as Serialize writes nothing for it. On
 				// the wire, a delta of zero and an absent delta look the same.
-				if (ProgressDelta != 0) { __size += Serializer.GetTagSize(2) + Serializer.GetInt32Size(ProgressDelta); }
+				if (ProgressDelta != 0) { __size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(ProgressDelta); }
 				cachedSizeId = sizeCacheId;
 				cachedSize = __size;
 				return __size;
 			}
 		}
-		public class ProgressAchievementOutput : IMessage {
+		public class ProgressAchievementOutput : IProtobufMessage {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
 			public AchievementInfo Achievement {
@@ -157,7 +152,7 @@ namespace PlayerEvriVex.Internal {
 				set { m_CompletedNow = value; }
 			}
 			private bool m_CompletedNow = false;
-			public void Serialize(CodedOutputStream output, object sizeCacheId) {
+			public void Serialize(ProtobufWriter output, object sizeCacheId) {
 				if (Achievement != null) {
 					output.WriteTag(1, WireType.LengthDelimited);
 					output.WriteMessage(Achievement, sizeCacheId);
@@ -169,7 +164,7 @@ namespace PlayerEvriVex.Internal {
 				}
 			}
 
-			public void Deserialize(ProtocolBuffer input) {
+			public void Deserialize(ProtobufReader input) {
 				int tag, fieldNumber;
 				WireType wire;
 				while (input.ReadHeader(out tag, out wire)) {
@@ -181,7 +176,7 @@ namespace PlayerEvriVex.Internal {
 								// into it.
 								Achievement = input.ReadMessage<AchievementInfo>(new AchievementInfo());
 							} else {
-								throw new InvalidProtocolBufferException.InvalidMessageStreamException(1, "Achievement");
+								throw new ProtobufException.InvalidMessageStreamException(1, "Achievement");
 							}
 							break;
 						}
@@ -189,7 +184,7 @@ namespace PlayerEvriVex.Internal {
 							if (wire == WireType.Varint) {
 								CompletedNow = input.ReadBool();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidMessageStreamException(2, "CompletedNow");
+								throw new ProtobufException.InvalidMessageStreamException(2, "CompletedNow");
 							}
 							break;
 						}
@@ -200,9 +195,9 @@ namespace PlayerEvriVex.Internal {
 			public int CalculateSize(object sizeCacheId) {
 				if (cachedSizeId == sizeCacheId) { return cachedSize; }
 				int __size = 0;
-				if (Achievement != null) { __size += Serializer.GetTagSize(1) + Serializer.GetMessageSize(Achievement, sizeCacheId); }
+				if (Achievement != null) { __size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(Achievement, sizeCacheId); }
 				// False adds no bytes, which matches Serialize leaving the field out.
-				if (CompletedNow) { __size += Serializer.GetTagSize(2) + Serializer.GetBoolSize(CompletedNow); }
+				if (CompletedNow) { __size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetBoolSize(CompletedNow); }
 				cachedSizeId = sizeCacheId;
 				cachedSize = __size;
 				return __size;
@@ -236,7 +231,7 @@ namespace PlayerEvriVex.Internal {
 				if (onSuccess != null) onSuccess(returnValue);
 			}
 		}
-		public class SetProgressionInput : IMessage {
+		public class SetProgressionInput : IProtobufMessage {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
 			public string AchievementId {
@@ -249,7 +244,7 @@ namespace PlayerEvriVex.Internal {
 				set { m_Progress = value; }
 			}
 			private int m_Progress = 0;
-			public void Serialize(CodedOutputStream output, object sizeCacheId) {
+			public void Serialize(ProtobufWriter output, object sizeCacheId) {
 				if (AchievementId != null) {
 					output.WriteTag(1, WireType.LengthDelimited);
 					output.WriteString(AchievementId);
@@ -262,7 +257,7 @@ namespace PlayerEvriVex.Internal {
 				}
 			}
 
-			public void Deserialize(ProtocolBuffer input) {
+			public void Deserialize(ProtobufReader input) {
 				int tag, fieldNumber;
 				WireType wire;
 				while (input.ReadHeader(out tag, out wire)) {
@@ -271,7 +266,7 @@ namespace PlayerEvriVex.Internal {
 							if (wire == WireType.LengthDelimited) {
 								AchievementId = input.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidMessageStreamException(1, "AchievementId");
+								throw new ProtobufException.InvalidMessageStreamException(1, "AchievementId");
 							}
 							break;
 						}
@@ -279,7 +274,7 @@ namespace PlayerEvriVex.Internal {
 							if (wire == WireType.Varint) {
 								Progress = input.ReadInt32();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidMessageStreamException(2, "Progress");
+								throw new ProtobufException.InvalidMessageStreamException(2, "Progress");
 							}
 							break;
 						}
@@ -290,15 +285,15 @@ namespace PlayerEvriVex.Internal {
 			public int CalculateSize(object sizeCacheId) {
 				if (cachedSizeId == sizeCacheId) { return cachedSize; }
 				int __size = 0;
-				if (AchievementId != null) { __size += Serializer.GetTagSize(1) + Serializer.GetStringSize(AchievementId); }
+				if (AchievementId != null) { __size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(AchievementId); }
 				// This skips the zero case exactly as Serialize does. Keep the two in step.
-				if (Progress != 0) { __size += Serializer.GetTagSize(2) + Serializer.GetInt32Size(Progress); }
+				if (Progress != 0) { __size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(Progress); }
 				cachedSizeId = sizeCacheId;
 				cachedSize = __size;
 				return __size;
 			}
 		}
-		public class SetProgressionOutput : IMessage {
+		public class SetProgressionOutput : IProtobufMessage {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
 			public AchievementInfo Achievement {
@@ -311,7 +306,7 @@ namespace PlayerEvriVex.Internal {
 				set { m_CompletedNow = value; }
 			}
 			private bool m_CompletedNow = false;
-			public void Serialize(CodedOutputStream output, object sizeCacheId) {
+			public void Serialize(ProtobufWriter output, object sizeCacheId) {
 				if (Achievement != null) {
 					output.WriteTag(1, WireType.LengthDelimited);
 					output.WriteMessage(Achievement, sizeCacheId);
@@ -322,7 +317,7 @@ namespace PlayerEvriVex.Internal {
 				}
 			}
 
-			public void Deserialize(ProtocolBuffer input) {
+			public void Deserialize(ProtobufReader input) {
 				int tag, fieldNumber;
 				WireType wire;
 				while (input.ReadHeader(out tag, out wire)) {
@@ -331,7 +326,7 @@ namespace PlayerEvriVex.Internal {
 							if (wire == WireType.LengthDelimited) {
 								Achievement = input.ReadMessage<AchievementInfo>(new AchievementInfo());
 							} else {
-								throw new InvalidProtocolBufferException.InvalidMessageStreamException(1, "Achievement");
+								throw new ProtobufException.InvalidMessageStreamException(1, "Achievement");
 							}
 							break;
 						}
@@ -339,7 +334,7 @@ namespace PlayerEvriVex.Internal {
 							if (wire == WireType.Varint) {
 								CompletedNow = input.ReadBool();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidMessageStreamException(2, "CompletedNow");
+								throw new ProtobufException.InvalidMessageStreamException(2, "CompletedNow");
 							}
 							break;
 						}
@@ -350,8 +345,8 @@ namespace PlayerEvriVex.Internal {
 			public int CalculateSize(object sizeCacheId) {
 				if (cachedSizeId == sizeCacheId) { return cachedSize; }
 				int __size = 0;
-				if (Achievement != null) { __size += Serializer.GetTagSize(1) + Serializer.GetMessageSize(Achievement, sizeCacheId); }
-				if (CompletedNow) { __size += Serializer.GetTagSize(2) + Serializer.GetBoolSize(CompletedNow); }
+				if (Achievement != null) { __size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(Achievement, sizeCacheId); }
+				if (CompletedNow) { __size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetBoolSize(CompletedNow); }
 				cachedSizeId = sizeCacheId;
 				cachedSize = __size;
 				return __size;
@@ -381,7 +376,7 @@ namespace PlayerEvriVex.Internal {
 				if (onSuccess != null) onSuccess(returnValue);
 			}
 		}
-		public class StartAchievementInput : IMessage {
+		public class StartAchievementInput : IProtobufMessage {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
 			public string AchievementId {
@@ -392,14 +387,14 @@ namespace PlayerEvriVex.Internal {
 			/// <summary>
 			/// Only the achievement id is sent. A null id produces an empty message.
 			/// </summary>
-			public void Serialize(CodedOutputStream output, object sizeCacheId) {
+			public void Serialize(ProtobufWriter output, object sizeCacheId) {
 				if (AchievementId != null) {
 					output.WriteTag(1, WireType.LengthDelimited);
 					output.WriteString(AchievementId);
 				}
 			}
 
-			public void Deserialize(ProtocolBuffer input) {
+			public void Deserialize(ProtobufReader input) {
 				int tag, fieldNumber;
 				WireType wire;
 				while (input.ReadHeader(out tag, out wire)) {
@@ -408,7 +403,7 @@ namespace PlayerEvriVex.Internal {
 							if (wire == WireType.LengthDelimited) {
 								AchievementId = input.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidMessageStreamException(1, "AchievementId");
+								throw new ProtobufException.InvalidMessageStreamException(1, "AchievementId");
 							}
 							break;
 						}
@@ -419,13 +414,13 @@ namespace PlayerEvriVex.Internal {
 			public int CalculateSize(object sizeCacheId) {
 				if (cachedSizeId == sizeCacheId) { return cachedSize; }
 				int __size = 0;
-				if (AchievementId != null) { __size += Serializer.GetTagSize(1) + Serializer.GetStringSize(AchievementId); }
+				if (AchievementId != null) { __size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(AchievementId); }
 				cachedSizeId = sizeCacheId;
 				cachedSize = __size;
 				return __size;
 			}
 		}
-		public class StartAchievementOutput : IMessage {
+		public class StartAchievementOutput : IProtobufMessage {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
 			public AchievementInfo Achievement {
@@ -441,7 +436,7 @@ namespace PlayerEvriVex.Internal {
 			/// Defaults to false, which is also what a reply without field 2 yields.
 			/// </summary>
 			private bool m_CompletedNow = false;
-			public void Serialize(CodedOutputStream output, object sizeCacheId) {
+			public void Serialize(ProtobufWriter output, object sizeCacheId) {
 				if (Achievement != null) {
 					output.WriteTag(1, WireType.LengthDelimited);
 					output.WriteMessage(Achievement, sizeCacheId);
@@ -452,7 +447,7 @@ namespace PlayerEvriVex.Internal {
 				}
 			}
 
-			public void Deserialize(ProtocolBuffer input) {
+			public void Deserialize(ProtobufReader input) {
 				int tag, fieldNumber;
 				WireType wire;
 				while (input.ReadHeader(out tag, out wire)) {
@@ -461,7 +456,7 @@ namespace PlayerEvriVex.Internal {
 							if (wire == WireType.LengthDelimited) {
 								Achievement = input.ReadMessage<AchievementInfo>(new AchievementInfo());
 							} else {
-								throw new InvalidProtocolBufferException.InvalidMessageStreamException(1, "Achievement");
+								throw new ProtobufException.InvalidMessageStreamException(1, "Achievement");
 							}
 							break;
 						}
@@ -469,7 +464,7 @@ namespace PlayerEvriVex.Internal {
 							if (wire == WireType.Varint) {
 								CompletedNow = input.ReadBool();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidMessageStreamException(2, "CompletedNow");
+								throw new ProtobufException.InvalidMessageStreamException(2, "CompletedNow");
 							}
 							break;
 						}
@@ -480,8 +475,8 @@ namespace PlayerEvriVex.Internal {
 			public int CalculateSize(object sizeCacheId) {
 				if (cachedSizeId == sizeCacheId) { return cachedSize; }
 				int __size = 0;
-				if (Achievement != null) { __size += Serializer.GetTagSize(1) + Serializer.GetMessageSize(Achievement, sizeCacheId); }
-				if (CompletedNow) { __size += Serializer.GetTagSize(2) + Serializer.GetBoolSize(CompletedNow); }
+				if (Achievement != null) { __size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(Achievement, sizeCacheId); }
+				if (CompletedNow) { __size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetBoolSize(CompletedNow); }
 				cachedSizeId = sizeCacheId;
 				cachedSize = __size;
 				return __size;
@@ -510,19 +505,19 @@ namespace PlayerEvriVex.Internal {
 				if (onSuccess != null) onSuccess(returnValue);
 			}
 		}
-		public class GetAchievementsInput : IMessage {
+		public class GetAchievementsInput : IProtobufMessage {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
 			/// <summary>
 			/// Nothing is written, which matches CalculateSize returning 0.
 			/// </summary>
-			public void Serialize(CodedOutputStream output, object sizeCacheId) {
+			public void Serialize(ProtobufWriter output, object sizeCacheId) {
 			}
 
 			/// <summary>
 			/// This message defines no fields, so every incoming field is skipped.
 			/// </summary>
-			public void Deserialize(ProtocolBuffer input) {
+			public void Deserialize(ProtobufReader input) {
 				int tag;
 				WireType wire;
 				while (input.ReadHeader(out tag, out wire)) {
@@ -541,7 +536,7 @@ namespace PlayerEvriVex.Internal {
 				return __size;
 			}
 		}
-		public class PlayerInsightRefreshOutput : IMessage {
+		public class PlayerInsightRefreshOutput : IProtobufMessage {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
 			public PlayerInsightState State {
@@ -549,14 +544,14 @@ namespace PlayerEvriVex.Internal {
 				set { m_State = value; }
 			}
 			private PlayerInsightState m_State = null;
-			public void Serialize(CodedOutputStream output, object sizeCacheId) {
+			public void Serialize(ProtobufWriter output, object sizeCacheId) {
 				if (State != null) {
 					output.WriteTag(1, WireType.LengthDelimited);
 					output.WriteMessage(State, sizeCacheId);
 				}
 			}
 
-			public void Deserialize(ProtocolBuffer input) {
+			public void Deserialize(ProtobufReader input) {
 				int tag, fieldNumber;
 				WireType wire;
 				while (input.ReadHeader(out tag, out wire)) {
@@ -567,7 +562,7 @@ namespace PlayerEvriVex.Internal {
 								// should expect that case.
 								State = input.ReadMessage<PlayerInsightState>(new PlayerInsightState());
 							} else {
-								throw new InvalidProtocolBufferException.InvalidMessageStreamException(1, "State");
+								throw new ProtobufException.InvalidMessageStreamException(1, "State");
 							}
 							break;
 						}
@@ -578,7 +573,7 @@ namespace PlayerEvriVex.Internal {
 			public int CalculateSize(object sizeCacheId) {
 				if (cachedSizeId == sizeCacheId) { return cachedSize; }
 				int __size = 0;
-				if (State != null) { __size += Serializer.GetTagSize(1) + Serializer.GetMessageSize(State, sizeCacheId); }
+				if (State != null) { __size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(State, sizeCacheId); }
 				cachedSizeId = sizeCacheId;
 				cachedSize = __size;
 				return __size;
@@ -607,7 +602,7 @@ namespace PlayerEvriVex.Internal {
 				if (onSuccess != null) onSuccess(returnValue);
 			}
 		}
-		public class GetStateForSegmentsInput : IMessage {
+		public class GetStateForSegmentsInput : IProtobufMessage {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
 			public List<string> Segments {
@@ -615,7 +610,7 @@ namespace PlayerEvriVex.Internal {
 				set { m_Segments = value; }
 			}
 			private List<string> m_Segments = null;
-			public void Serialize(CodedOutputStream output, object sizeCacheId) {
+			public void Serialize(ProtobufWriter output, object sizeCacheId) {
 				// Null entries are skipped here and in CalculateSize alike. An empty or null list
 				// writes nothing, and the receiver sees Segments as null.
 				if (Segments != null && Segments.Count > 0) {
@@ -631,7 +626,7 @@ namespace PlayerEvriVex.Internal {
 				}
 			}
 
-			public void Deserialize(ProtocolBuffer input) {
+			public void Deserialize(ProtobufReader input) {
 				int tag, fieldNumber;
 				WireType wire;
 				while (input.ReadHeader(out tag, out wire)) {
@@ -647,7 +642,7 @@ namespace PlayerEvriVex.Internal {
 								// Deserializing into a populated instance extends that list.
 								Segments.Add(input.ReadString());
 							} else {
-								throw new InvalidProtocolBufferException.InvalidMessageStreamException(1, "Segments");
+								throw new ProtobufException.InvalidMessageStreamException(1, "Segments");
 							}
 							break;
 						}
@@ -662,7 +657,7 @@ namespace PlayerEvriVex.Internal {
 					foreach (string segment in Segments) {
 						// Each non-null segment costs its own tag plus the string, because every
 						// entry is written as a separate field 1.
-						if (segment != null) { __size += Serializer.GetTagSize(1) + Serializer.GetStringSize(segment); }
+						if (segment != null) { __size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(segment); }
 					}
 				}
 				cachedSizeId = sizeCacheId;
@@ -670,7 +665,7 @@ namespace PlayerEvriVex.Internal {
 				return __size;
 			}
 		}
-		public class GetStateForSegmentsOutput : IMessage {
+		public class GetStateForSegmentsOutput : IProtobufMessage {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
 			public PlayerInsightState State {
@@ -678,14 +673,14 @@ namespace PlayerEvriVex.Internal {
 				set { m_State = value; }
 			}
 			private PlayerInsightState m_State = null;
-			public void Serialize(CodedOutputStream output, object sizeCacheId) {
+			public void Serialize(ProtobufWriter output, object sizeCacheId) {
 				if (State != null) {
 					output.WriteTag(1, WireType.LengthDelimited);
 					output.WriteMessage(State, sizeCacheId);
 				}
 			}
 
-			public void Deserialize(ProtocolBuffer input) {
+			public void Deserialize(ProtobufReader input) {
 				int tag, fieldNumber;
 				WireType wire;
 				while (input.ReadHeader(out tag, out wire)) {
@@ -695,7 +690,7 @@ namespace PlayerEvriVex.Internal {
 								// State stays null if the reply does not contain field 1.
 								State = input.ReadMessage<PlayerInsightState>(new PlayerInsightState());
 							} else {
-								throw new InvalidProtocolBufferException.InvalidMessageStreamException(1, "State");
+								throw new ProtobufException.InvalidMessageStreamException(1, "State");
 							}
 							break;
 						}
@@ -706,7 +701,7 @@ namespace PlayerEvriVex.Internal {
 			public int CalculateSize(object sizeCacheId) {
 				if (cachedSizeId == sizeCacheId) { return cachedSize; }
 				int __size = 0;
-				if (State != null) { __size += Serializer.GetTagSize(1) + Serializer.GetMessageSize(State, sizeCacheId); }
+				if (State != null) { __size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(State, sizeCacheId); }
 				cachedSizeId = sizeCacheId;
 				cachedSize = __size;
 				return __size;
@@ -737,7 +732,7 @@ namespace PlayerEvriVex.Internal {
 				if (onSuccess != null) onSuccess(returnValue);
 			}
 		}
-		public class TrackEnteredForSegmentsInput : IMessage {
+		public class TrackEnteredForSegmentsInput : IProtobufMessage {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
 			public string InvitingUserId {
@@ -750,7 +745,7 @@ namespace PlayerEvriVex.Internal {
 				set { m_InvitationChannel = value; }
 			}
 			private string m_InvitationChannel = null;
-			public void Serialize(CodedOutputStream output, object sizeCacheId) {
+			public void Serialize(ProtobufWriter output, object sizeCacheId) {
 				// Each invitation field is optional on the wire; null values are left out
 				// entirely.
 				if (InvitingUserId != null) {
@@ -763,7 +758,7 @@ namespace PlayerEvriVex.Internal {
 				}
 			}
 
-			public void Deserialize(ProtocolBuffer input) {
+			public void Deserialize(ProtobufReader input) {
 				int tag, fieldNumber;
 				WireType wire;
 				while (input.ReadHeader(out tag, out wire)) {
@@ -772,7 +767,7 @@ namespace PlayerEvriVex.Internal {
 							if (wire == WireType.LengthDelimited) {
 								InvitingUserId = input.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidMessageStreamException(1, "InvitingUserId");
+								throw new ProtobufException.InvalidMessageStreamException(1, "InvitingUserId");
 							}
 							break;
 						}
@@ -780,7 +775,7 @@ namespace PlayerEvriVex.Internal {
 							if (wire == WireType.LengthDelimited) {
 								InvitationChannel = input.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidMessageStreamException(2, "InvitationChannel");
+								throw new ProtobufException.InvalidMessageStreamException(2, "InvitationChannel");
 							}
 							break;
 						}
@@ -791,23 +786,23 @@ namespace PlayerEvriVex.Internal {
 			public int CalculateSize(object sizeCacheId) {
 				if (cachedSizeId == sizeCacheId) { return cachedSize; }
 				int __size = 0;
-				if (InvitingUserId != null) { __size += Serializer.GetTagSize(1) + Serializer.GetStringSize(InvitingUserId); }
-				if (InvitationChannel != null) { __size += Serializer.GetTagSize(2) + Serializer.GetStringSize(InvitationChannel); }
+				if (InvitingUserId != null) { __size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(InvitingUserId); }
+				if (InvitationChannel != null) { __size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(InvitationChannel); }
 				cachedSizeId = sizeCacheId;
 				cachedSize = __size;
 				return __size;
 			}
 		}
-		public class TrackEnteredForSegmentsOutput : IMessage {
+		public class TrackEnteredForSegmentsOutput : IProtobufMessage {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
-			public void Serialize(CodedOutputStream output, object sizeCacheId) {
+			public void Serialize(ProtobufWriter output, object sizeCacheId) {
 			}
 
 			/// <summary>
 			/// Every field is skipped, so any reply body is accepted.
 			/// </summary>
-			public void Deserialize(ProtocolBuffer input) {
+			public void Deserialize(ProtobufReader input) {
 				int tag;
 				WireType wire;
 				while (input.ReadHeader(out tag, out wire)) {
@@ -857,7 +852,7 @@ namespace PlayerEvriVex.Internal {
 				if (onSuccess != null) onSuccess();
 			}
 		}
-		public partial class GetAchievementsMessagesOutput : IMessage {
+		public partial class GetAchievementsMessagesOutput : IProtobufMessage {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
 			/// <summary>

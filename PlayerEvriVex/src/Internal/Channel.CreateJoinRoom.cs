@@ -1,12 +1,6 @@
 using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal {
-	using ProtocolBuffer = IProtobufMessage;
-	using ProtocolBufferWriter = ProtobufWriter;
-	using ProtocolBufferReader = ProtobufReader;
-	using ProtocolBufferException = ProtobufException;
-	using DatabaseObject = Channel.KeyValue;
-	using Converter = DictionaryConverter;
 
 	public abstract partial class Channel {
 
@@ -14,14 +8,14 @@ namespace PlayerEvriVex.Internal {
 		/// This is the input for call 27, which creates and joins in one request. It carries both
 		/// RoomData at tag 4 and JoinData at tag 5, and IsDevRoom moves to tag 6.
 		/// </summary>
-		public class CreateJoinInput : ProtocolBuffer {
+		public class CreateJoinInput : IProtobufMessage {
 			private object _CachedSizeId;
 			private int _CachedSize;
 			private string _RoomId;
 			private string _RoomType;
 			private bool _Visible;
-			private List<DatabaseObject> _RoomData;
-			private List<DatabaseObject> _JoinData;
+			private List<KeyValue> _RoomData;
+			private List<KeyValue> _JoinData;
 			private bool _IsDevRoom;
 
 			public string RoomId {
@@ -39,12 +33,12 @@ namespace PlayerEvriVex.Internal {
 				set { _Visible = value; }
 			}
 
-			public List<DatabaseObject> RoomData {
+			public List<KeyValue> RoomData {
 				get { return _RoomData; }
 				set { _RoomData = value; }
 			}
 
-			public List<DatabaseObject> JoinData {
+			public List<KeyValue> JoinData {
 				get { return _JoinData; }
 				set { _JoinData = value; }
 			}
@@ -58,7 +52,7 @@ namespace PlayerEvriVex.Internal {
 			/// The tag order here is 1 to 6. The null, false and empty-list checks must match
 			/// CalculateSize line for line, or the length prefix will be wrong.
 			/// </summary>
-			public void Serialize(ProtocolBufferWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (RoomId != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(RoomId);
@@ -72,7 +66,7 @@ namespace PlayerEvriVex.Internal {
 					writer.WriteBool(Visible);
 				}
 				if (RoomData != null && RoomData.Count > 0) {
-					foreach (DatabaseObject el0 in RoomData) {
+					foreach (KeyValue el0 in RoomData) {
 						if (el0 != null) {
 							writer.WriteTag(4, WireType.LengthDelimited);
 							writer.WriteMessage(el0, sizeCacheId);
@@ -82,7 +76,7 @@ namespace PlayerEvriVex.Internal {
 				// JoinData is written after RoomData. The two lists are kept apart only by their
 				// tag numbers, 5 and 4.
 				if (JoinData != null && JoinData.Count > 0) {
-					foreach (DatabaseObject el0 in JoinData) {
+					foreach (KeyValue el0 in JoinData) {
 						if (el0 != null) {
 							writer.WriteTag(5, WireType.LengthDelimited);
 							writer.WriteMessage(el0, sizeCacheId);
@@ -95,7 +89,7 @@ namespace PlayerEvriVex.Internal {
 				}
 			}
 
-			public void Deserialize(ProtocolBufferReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int field;
 				WireType wireType;
 				while (reader.ReadHeader(out field, out wireType)) {
@@ -104,7 +98,7 @@ namespace PlayerEvriVex.Internal {
 							if (wireType == WireType.LengthDelimited) {
 								RoomId = reader.ReadString();
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(1, "RoomId");
+								throw new ProtobufException.InvalidProtocolBufferException(1, "RoomId");
 							}
 							break;
 						}
@@ -112,7 +106,7 @@ namespace PlayerEvriVex.Internal {
 							if (wireType == WireType.LengthDelimited) {
 								RoomType = reader.ReadString();
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(2, "RoomType");
+								throw new ProtobufException.InvalidProtocolBufferException(2, "RoomType");
 							}
 							break;
 						}
@@ -120,16 +114,16 @@ namespace PlayerEvriVex.Internal {
 							if (wireType == WireType.Varint) {
 								Visible = reader.ReadBool();
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(3, "Visible");
+								throw new ProtobufException.InvalidProtocolBufferException(3, "Visible");
 							}
 							break;
 						}
 						case 4: {
 							if (wireType == WireType.LengthDelimited) {
-								if (RoomData == null) { RoomData = new List<DatabaseObject>(); }
-								RoomData.Add(reader.ReadMessage(new DatabaseObject()));
+								if (RoomData == null) { RoomData = new List<KeyValue>(); }
+								RoomData.Add(reader.ReadMessage(new KeyValue()));
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(4, "RoomData");
+								throw new ProtobufException.InvalidProtocolBufferException(4, "RoomData");
 							}
 							break;
 						}
@@ -137,10 +131,10 @@ namespace PlayerEvriVex.Internal {
 							if (wireType == WireType.LengthDelimited) {
 								// Tag-5 records fill JoinData and never RoomData, even when the
 								// two lists are interleaved on the wire.
-								if (JoinData == null) { JoinData = new List<DatabaseObject>(); }
-								JoinData.Add(reader.ReadMessage(new DatabaseObject()));
+								if (JoinData == null) { JoinData = new List<KeyValue>(); }
+								JoinData.Add(reader.ReadMessage(new KeyValue()));
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(5, "JoinData");
+								throw new ProtobufException.InvalidProtocolBufferException(5, "JoinData");
 							}
 							break;
 						}
@@ -148,7 +142,7 @@ namespace PlayerEvriVex.Internal {
 							if (wireType == WireType.Varint) {
 								IsDevRoom = reader.ReadBool();
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(6, "IsDevRoom");
+								throw new ProtobufException.InvalidProtocolBufferException(6, "IsDevRoom");
 							}
 							break;
 						}
@@ -168,30 +162,30 @@ namespace PlayerEvriVex.Internal {
 				if (_CachedSizeId == sizeCacheId) { return _CachedSize; }
 				int size = 0;
 				if (RoomId != null) {
-					size += ProtocolBufferWriter.GetTagSize(1) + ProtocolBufferWriter.GetStringSize(RoomId);
+					size += ProtobufWriter.GetTagSize(1) + ProtobufWriter.GetStringSize(RoomId);
 				}
 				if (RoomType != null) {
-					size += ProtocolBufferWriter.GetTagSize(2) + ProtocolBufferWriter.GetStringSize(RoomType);
+					size += ProtobufWriter.GetTagSize(2) + ProtobufWriter.GetStringSize(RoomType);
 				}
 				if (Visible != default(bool)) {
-					size += ProtocolBufferWriter.GetTagSize(3) + ProtocolBufferWriter.GetBoolSize(Visible);
+					size += ProtobufWriter.GetTagSize(3) + ProtobufWriter.GetBoolSize(Visible);
 				}
 				if (RoomData != null && RoomData.Count > 0) {
-					foreach (DatabaseObject el0 in RoomData) {
+					foreach (KeyValue el0 in RoomData) {
 						if (el0 != null) {
-							size += ProtocolBufferWriter.GetTagSize(4) + ProtocolBufferWriter.GetMessageSize(el0, sizeCacheId);
+							size += ProtobufWriter.GetTagSize(4) + ProtobufWriter.GetMessageSize(el0, sizeCacheId);
 						}
 					}
 				}
 				if (JoinData != null && JoinData.Count > 0) {
-					foreach (DatabaseObject el0 in JoinData) {
+					foreach (KeyValue el0 in JoinData) {
 						if (el0 != null) {
-							size += ProtocolBufferWriter.GetTagSize(5) + ProtocolBufferWriter.GetMessageSize(el0, sizeCacheId);
+							size += ProtobufWriter.GetTagSize(5) + ProtobufWriter.GetMessageSize(el0, sizeCacheId);
 						}
 					}
 				}
 				if (IsDevRoom != default(bool)) {
-					size += ProtocolBufferWriter.GetTagSize(6) + ProtocolBufferWriter.GetBoolSize(IsDevRoom);
+					size += ProtobufWriter.GetTagSize(6) + ProtobufWriter.GetBoolSize(IsDevRoom);
 				}
 				_CachedSizeId = sizeCacheId;
 				_CachedSize = size;
@@ -203,7 +197,7 @@ namespace PlayerEvriVex.Internal {
 		/// The reply echoes RoomId as tag 1, so a caller that sent a null RoomId can learn the id
 		/// the server assigned. The endpoints are at tag 3 here, not tag 2 as in JoinRoomOutput.
 		/// </summary>
-		public class CreateJoinOutput : ProtocolBuffer {
+		public class CreateJoinOutput : IProtobufMessage {
 			private object _CachedSizeId;
 			private int _CachedSize;
 			private string _RoomId;
@@ -225,7 +219,7 @@ namespace PlayerEvriVex.Internal {
 				set { _Endpoints = value; }
 			}
 
-			public void Serialize(ProtocolBufferWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (RoomId != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(RoomId);
@@ -244,7 +238,7 @@ namespace PlayerEvriVex.Internal {
 				}
 			}
 
-			public void Deserialize(ProtocolBufferReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int field;
 				WireType wireType;
 				while (reader.ReadHeader(out field, out wireType)) {
@@ -253,7 +247,7 @@ namespace PlayerEvriVex.Internal {
 							if (wireType == WireType.LengthDelimited) {
 								RoomId = reader.ReadString();
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(1, "RoomId");
+								throw new ProtobufException.InvalidProtocolBufferException(1, "RoomId");
 							}
 							break;
 						}
@@ -261,7 +255,7 @@ namespace PlayerEvriVex.Internal {
 							if (wireType == WireType.LengthDelimited) {
 								JoinKey = reader.ReadString();
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(2, "JoinKey");
+								throw new ProtobufException.InvalidProtocolBufferException(2, "JoinKey");
 							}
 							break;
 						}
@@ -270,7 +264,7 @@ namespace PlayerEvriVex.Internal {
 								if (Endpoints == null) { Endpoints = new List<RoomEndpoint>(); }
 								Endpoints.Add(reader.ReadMessage(new RoomEndpoint()));
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(3, "Endpoints");
+								throw new ProtobufException.InvalidProtocolBufferException(3, "Endpoints");
 							}
 							break;
 						}
@@ -286,15 +280,15 @@ namespace PlayerEvriVex.Internal {
 				if (_CachedSizeId == sizeCacheId) { return _CachedSize; }
 				int size = 0;
 				if (RoomId != null) {
-					size += ProtocolBufferWriter.GetTagSize(1) + ProtocolBufferWriter.GetStringSize(RoomId);
+					size += ProtobufWriter.GetTagSize(1) + ProtobufWriter.GetStringSize(RoomId);
 				}
 				if (JoinKey != null) {
-					size += ProtocolBufferWriter.GetTagSize(2) + ProtocolBufferWriter.GetStringSize(JoinKey);
+					size += ProtobufWriter.GetTagSize(2) + ProtobufWriter.GetStringSize(JoinKey);
 				}
 				if (Endpoints != null && Endpoints.Count > 0) {
 					foreach (RoomEndpoint el0 in Endpoints) {
 						if (el0 != null) {
-							size += ProtocolBufferWriter.GetTagSize(3) + ProtocolBufferWriter.GetMessageSize(el0, sizeCacheId);
+							size += ProtobufWriter.GetTagSize(3) + ProtobufWriter.GetMessageSize(el0, sizeCacheId);
 						}
 					}
 				}
@@ -325,8 +319,8 @@ namespace PlayerEvriVex.Internal {
 					RoomId = RoomId,
 					RoomType = RoomType,
 					Visible = Visible,
-					RoomData = Converter.Convert(RoomData),
-					JoinData = Converter.Convert(JoinData),
+					RoomData = DictionaryConverter.Convert(RoomData),
+					JoinData = DictionaryConverter.Convert(JoinData),
 					IsDevRoom = IsDevRoom
 				}));
 			}
@@ -343,8 +337,8 @@ namespace PlayerEvriVex.Internal {
 						RoomId = RoomId,
 						RoomType = RoomType,
 						Visible = Visible,
-						RoomData = Converter.Convert(RoomData),
-						JoinData = Converter.Convert(JoinData),
+						RoomData = DictionaryConverter.Convert(RoomData),
+						JoinData = DictionaryConverter.Convert(JoinData),
 						IsDevRoom = IsDevRoom
 					}, success, onError);
 				} else {

@@ -1,17 +1,11 @@
 using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal {
-	using ProtocolBuffer = IProtobufMessage;
-	using ProtocolBufferWriter = ProtobufWriter;
-	using ProtocolBufferReader = ProtobufReader;
-	using ProtocolBufferException = ProtobufException;
-	using DatabaseObject = Channel.KeyValue;
-	using Converter = DictionaryConverter;
 
 	public abstract partial class Channel {
 
 		public partial class CreateRoomInput {
-			public List<DatabaseObject> RoomData {
+			public List<KeyValue> RoomData {
 				get { return fd; }
 				set { fd = value; }
 			}
@@ -26,7 +20,7 @@ namespace PlayerEvriVex.Internal {
 			/// empty list is left out entirely. Any change here must be mirrored in CalculateSize,
 			/// or the length written ahead of this message will not match the bytes written.
 			/// </summary>
-			public void Serialize(ProtocolBufferWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (RoomId != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(RoomId);
@@ -43,7 +37,7 @@ namespace PlayerEvriVex.Internal {
 				// tag-4 records. Null entries are dropped, so a reader may get back fewer items
 				// than were sent.
 				if (RoomData != null && RoomData.Count > 0) {
-					foreach (DatabaseObject el0 in RoomData) {
+					foreach (KeyValue el0 in RoomData) {
 						if (el0 != null) {
 							writer.WriteTag(4, WireType.LengthDelimited);
 							writer.WriteMessage(el0, sizeCacheId);
@@ -56,7 +50,7 @@ namespace PlayerEvriVex.Internal {
 				}
 			}
 
-			public void Deserialize(ProtocolBufferReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int field;
 				WireType wireType;
 				// Unknown tags are skipped so that newer fields sent by the server do not break
@@ -67,7 +61,7 @@ namespace PlayerEvriVex.Internal {
 							if (wireType == WireType.LengthDelimited) {
 								RoomId = reader.ReadString();
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(1, "RoomId");
+								throw new ProtobufException.InvalidProtocolBufferException(1, "RoomId");
 							}
 							break;
 						}
@@ -75,7 +69,7 @@ namespace PlayerEvriVex.Internal {
 							if (wireType == WireType.LengthDelimited) {
 								RoomType = reader.ReadString();
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(2, "RoomType");
+								throw new ProtobufException.InvalidProtocolBufferException(2, "RoomType");
 							}
 							break;
 						}
@@ -83,7 +77,7 @@ namespace PlayerEvriVex.Internal {
 							if (wireType == WireType.Varint) {
 								Visible = reader.ReadBool();
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(3, "Visible");
+								throw new ProtobufException.InvalidProtocolBufferException(3, "Visible");
 							}
 							break;
 						}
@@ -92,10 +86,10 @@ namespace PlayerEvriVex.Internal {
 								// The list is created only when the first tag-4 record arrives, so
 								// a message with no room data leaves RoomData null rather than
 								// empty.
-								if (RoomData == null) { RoomData = new List<DatabaseObject>(); }
-								RoomData.Add(reader.ReadMessage(new DatabaseObject()));
+								if (RoomData == null) { RoomData = new List<KeyValue>(); }
+								RoomData.Add(reader.ReadMessage(new KeyValue()));
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(4, "RoomData");
+								throw new ProtobufException.InvalidProtocolBufferException(4, "RoomData");
 							}
 							break;
 						}
@@ -103,7 +97,7 @@ namespace PlayerEvriVex.Internal {
 							if (wireType == WireType.Varint) {
 								IsDevRoom = reader.ReadBool();
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(5, "IsDevRoom");
+								throw new ProtobufException.InvalidProtocolBufferException(5, "IsDevRoom");
 							}
 							break;
 						}
@@ -122,23 +116,23 @@ namespace PlayerEvriVex.Internal {
 				if (cachedSizeId == sizeCacheId) { return cachedSize; }
 				int size = 0;
 				if (RoomId != null) {
-					size += ProtocolBufferWriter.GetTagSize(1) + ProtocolBufferWriter.GetStringSize(RoomId);
+					size += ProtobufWriter.GetTagSize(1) + ProtobufWriter.GetStringSize(RoomId);
 				}
 				if (RoomType != null) {
-					size += ProtocolBufferWriter.GetTagSize(2) + ProtocolBufferWriter.GetStringSize(RoomType);
+					size += ProtobufWriter.GetTagSize(2) + ProtobufWriter.GetStringSize(RoomType);
 				}
 				if (Visible != default(bool)) {
-					size += ProtocolBufferWriter.GetTagSize(3) + ProtocolBufferWriter.GetBoolSize(Visible);
+					size += ProtobufWriter.GetTagSize(3) + ProtobufWriter.GetBoolSize(Visible);
 				}
 				if (RoomData != null && RoomData.Count > 0) {
-					foreach (DatabaseObject el0 in RoomData) {
+					foreach (KeyValue el0 in RoomData) {
 						if (el0 != null) {
-							size += ProtocolBufferWriter.GetTagSize(4) + ProtocolBufferWriter.GetMessageSize(el0, sizeCacheId);
+							size += ProtobufWriter.GetTagSize(4) + ProtobufWriter.GetMessageSize(el0, sizeCacheId);
 						}
 					}
 				}
 				if (IsDevRoom != default(bool)) {
-					size += ProtocolBufferWriter.GetTagSize(5) + ProtocolBufferWriter.GetBoolSize(IsDevRoom);
+					size += ProtobufWriter.GetTagSize(5) + ProtobufWriter.GetBoolSize(IsDevRoom);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -146,7 +140,7 @@ namespace PlayerEvriVex.Internal {
 			}
 		}
 
-		public class CreateRoomOutput : ProtocolBuffer {
+		public class CreateRoomOutput : IProtobufMessage {
 			private object _CachedSizeId;
 			private int _CachedSize;
 			private string _RoomId;
@@ -156,14 +150,14 @@ namespace PlayerEvriVex.Internal {
 				set { _RoomId = value; }
 			}
 
-			public void Serialize(ProtocolBufferWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (RoomId != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(RoomId);
 				}
 			}
 
-			public void Deserialize(ProtocolBufferReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int field;
 				WireType wireType;
 				while (reader.ReadHeader(out field, out wireType)) {
@@ -172,7 +166,7 @@ namespace PlayerEvriVex.Internal {
 							if (wireType == WireType.LengthDelimited) {
 								RoomId = reader.ReadString();
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(1, "RoomId");
+								throw new ProtobufException.InvalidProtocolBufferException(1, "RoomId");
 							}
 							break;
 						}
@@ -188,7 +182,7 @@ namespace PlayerEvriVex.Internal {
 				if (_CachedSizeId == sizeCacheId) { return _CachedSize; }
 				int size = 0;
 				if (RoomId != null) {
-					size += ProtocolBufferWriter.GetTagSize(1) + ProtocolBufferWriter.GetStringSize(RoomId);
+					size += ProtobufWriter.GetTagSize(1) + ProtobufWriter.GetStringSize(RoomId);
 				}
 				_CachedSizeId = sizeCacheId;
 				_CachedSize = size;
@@ -216,7 +210,7 @@ namespace PlayerEvriVex.Internal {
 					RoomId = RoomId,
 					RoomType = RoomType,
 					Visible = Visible,
-					RoomData = Converter.Convert(RoomData),
+					RoomData = DictionaryConverter.Convert(RoomData),
 					IsDevRoom = IsDevRoom
 				}));
 			}
@@ -231,7 +225,7 @@ namespace PlayerEvriVex.Internal {
 						RoomId = RoomId,
 						RoomType = RoomType,
 						Visible = Visible,
-						RoomData = Converter.Convert(RoomData),
+						RoomData = DictionaryConverter.Convert(RoomData),
 						IsDevRoom = IsDevRoom
 					}, success, onError);
 				} else {

@@ -3,30 +3,20 @@ using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal
 {
-	using IMessage = IProtobufMessage;
-	using MessageWriter = ProtobufWriter;
-	using MessageReader = ProtobufReader;
-	using WireTypes = WireType;
-	using CodedOutputStream = ProtobufSizeCalculator;
-	using MessageErrors = ProtobufException;
-	using DatabaseObject = Channel.BigDBObject;
-	using ObjectProperty = Channel.ObjectProperty;
-	using ValueObject = Channel.ValueObject;
-	using LockType = Channel.LockType;
 	public abstract partial class Channel
 	{
-		public partial class LoadObjectsRequest : IMessage
+		public partial class LoadObjectsRequest : IProtobufMessage
 		{
-			public void Deserialize(MessageReader reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int tag;
-				WireTypes wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out tag, out wireType))
 				{
 					switch (tag)
 					{
 						case 1:
-							if (wireType != WireTypes.LengthDelimited) throw new MessageErrors.InvalidMessageStreamException(1, "ObjectIds");
+							if (wireType != WireType.LengthDelimited) throw new ProtobufException.InvalidMessageStreamException(1, "ObjectIds");
 							if (ObjectIds == null) ObjectIds = new List<DatabaseObjectId>();
 							ObjectIds.Add(reader.ReadMessage<DatabaseObjectId>(new DatabaseObjectId()));
 							break;
@@ -49,7 +39,7 @@ namespace PlayerEvriVex.Internal
 					{
 						// Null entries are skipped both here and in Serialize, so they add 0
 						// bytes.
-						if (x != null) value += CodedOutputStream.GetTagSize(1) + CodedOutputStream.GetMessageSize(x, sizeCacheId);
+						if (x != null) value += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(x, sizeCacheId);
 					}
 				}
 				cachedSizeId = sizeCacheId;
@@ -58,7 +48,7 @@ namespace PlayerEvriVex.Internal
 			}
 		}
 		
-		public class DatabaseObjectId : IMessage
+		public class DatabaseObjectId : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -66,11 +56,11 @@ namespace PlayerEvriVex.Internal
 			public string Table { get; set; }
 			public List<string> Keys { get; set; }
 			
-			public void Serialize(MessageWriter writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (Table != null)
 				{
-					writer.WriteTag(1, WireTypes.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Table);
 				}
 				if (Keys != null && Keys.Count > 0)
@@ -81,17 +71,17 @@ namespace PlayerEvriVex.Internal
 						// remaining keys shift left and the list can be shorter than the one sent.
 						if (key != null)
 						{
-							writer.WriteTag(2, WireTypes.LengthDelimited);
+							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteString(key);
 						}
 					}
 				}
 			}
 			
-			public void Deserialize(MessageReader reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int tag;
-				WireTypes wireType;
+				WireType wireType;
 				// ReadHeader returns false at the end of this message's bytes. Unknown tags fall
 				// to Skip so newer fields do not break older readers, but a known tag with the
 				// wrong wire type throws.
@@ -100,11 +90,11 @@ namespace PlayerEvriVex.Internal
 					switch (tag)
 					{
 						case 1:
-							if (wireType != WireTypes.LengthDelimited) throw new MessageErrors.InvalidMessageStreamException(1, "Table");
+							if (wireType != WireType.LengthDelimited) throw new ProtobufException.InvalidMessageStreamException(1, "Table");
 							Table = reader.ReadString();
 							break;
 						case 2:
-							if (wireType != WireTypes.LengthDelimited) throw new MessageErrors.InvalidMessageStreamException(2, "Keys");
+							if (wireType != WireType.LengthDelimited) throw new ProtobufException.InvalidMessageStreamException(2, "Keys");
 							// The list is created only when the first key arrives. An empty Keys
 							// list therefore comes back as null, so callers must handle both null
 							// and empty.
@@ -129,12 +119,12 @@ namespace PlayerEvriVex.Internal
 				// checks; otherwise the enclosing length prefix is wrong. Worked example: Table
 				// "ab" and Keys ["k"] give 1 tag byte plus 3 (1 length byte and 2 chars), then 1
 				// tag byte plus 2, for 7 bytes in total.
-				if (Table != null) value += CodedOutputStream.GetTagSize(1) + CodedOutputStream.GetStringSize(Table);
+				if (Table != null) value += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Table);
 				if (Keys != null && Keys.Count > 0)
 				{
 					foreach (string key in Keys)
 					{
-						if (key != null) value += CodedOutputStream.GetTagSize(2) + CodedOutputStream.GetStringSize(key);
+						if (key != null) value += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(key);
 					}
 				}
 				cachedSizeId = sizeCacheId;
@@ -143,40 +133,40 @@ namespace PlayerEvriVex.Internal
 			}
 		}
 		
-		public class LoadObjectsResponse : IMessage
+		public class LoadObjectsResponse : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
 			
-			public List<DatabaseObject> Objects { get; set; }
+			public List<BigDBObject> Objects { get; set; }
 			
-			public void Serialize(MessageWriter writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (Objects != null && Objects.Count > 0)
 				{
-					foreach (DatabaseObject x in Objects)
+					foreach (BigDBObject x in Objects)
 					{
 						if (x != null)
 						{
-							writer.WriteTag(1, WireTypes.LengthDelimited);
+							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteMessage(x, sizeCacheId);
 						}
 					}
 				}
 			}
 			
-			public void Deserialize(MessageReader reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int tag;
-				WireTypes wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out tag, out wireType))
 				{
 					switch (tag)
 					{
 						case 1:
-							if (wireType != WireTypes.LengthDelimited) throw new MessageErrors.InvalidMessageStreamException(1, "Objects");
-							if (Objects == null) Objects = new List<DatabaseObject>();
-							Objects.Add(reader.ReadMessage<DatabaseObject>(new DatabaseObject()));
+							if (wireType != WireType.LengthDelimited) throw new ProtobufException.InvalidMessageStreamException(1, "Objects");
+							if (Objects == null) Objects = new List<BigDBObject>();
+							Objects.Add(reader.ReadMessage<BigDBObject>(new BigDBObject()));
 							// Objects are appended in the order they are received; no
 							// deduplication is done.
 							break;
@@ -192,9 +182,9 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize; int value = 0;
 				if (Objects != null && Objects.Count > 0)
 				{
-					foreach (DatabaseObject x in Objects)
+					foreach (BigDBObject x in Objects)
 					{
-						if (x != null) value += CodedOutputStream.GetTagSize(1) + CodedOutputStream.GetMessageSize(x, sizeCacheId);
+						if (x != null) value += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(x, sizeCacheId);
 					}
 				}
 				cachedSizeId = sizeCacheId;
@@ -258,7 +248,7 @@ namespace PlayerEvriVex.Internal
 			}
 		}
 		
-		public class UpdateObjectsRequest : IMessage
+		public class UpdateObjectsRequest : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -267,13 +257,13 @@ namespace PlayerEvriVex.Internal
 			public List<Changeset> Changesets { get; set; }
 			public bool CreateIfMissing { get; set; }
 			
-			public void Serialize(MessageWriter writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				// LockType 0 is never written, and a reader that sees no field 1 leaves it at 0.
 				// Zero and absent are therefore indistinguishable on the wire.
 				if (LockType != 0)
 				{
-					writer.WriteTag(1, WireTypes.Varint);
+					writer.WriteTag(1, WireType.Varint);
 					writer.WriteInt32((int)LockType);
 				}
 				if (Changesets != null && Changesets.Count > 0)
@@ -282,7 +272,7 @@ namespace PlayerEvriVex.Internal
 					{
 						if (x != null)
 						{
-							writer.WriteTag(2, WireTypes.LengthDelimited);
+							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(x, sizeCacheId);
 						}
 					}
@@ -291,32 +281,32 @@ namespace PlayerEvriVex.Internal
 				// decoded message that lacks field 3 reads as false.
 				if (CreateIfMissing != false)
 				{
-					writer.WriteTag(3, WireTypes.Varint);
+					writer.WriteTag(3, WireType.Varint);
 					writer.WriteBool(CreateIfMissing);
 				}
 			}
 			
-			public void Deserialize(MessageReader reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int tag;
-				WireTypes wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out tag, out wireType))
 				{
 					switch (tag)
 					{
 						case 1:
-							if (wireType != WireTypes.Varint) throw new MessageErrors.InvalidMessageStreamException(1, "LockType");
+							if (wireType != WireType.Varint) throw new ProtobufException.InvalidMessageStreamException(1, "LockType");
 							// The integer is cast to the enum without a range check, so values
 							// unknown to LockType pass through unchanged.
 							LockType = (LockType)reader.ReadInt32();
 							break;
 						case 2:
-							if (wireType != WireTypes.LengthDelimited) throw new MessageErrors.InvalidMessageStreamException(2, "Changesets");
+							if (wireType != WireType.LengthDelimited) throw new ProtobufException.InvalidMessageStreamException(2, "Changesets");
 							if (Changesets == null) Changesets = new List<Changeset>();
 							Changesets.Add(reader.ReadMessage<Changeset>(new Changeset()));
 							break;
 						case 3:
-							if (wireType != WireTypes.Varint) throw new MessageErrors.InvalidMessageStreamException(3, "CreateIfMissing");
+							if (wireType != WireType.Varint) throw new ProtobufException.InvalidMessageStreamException(3, "CreateIfMissing");
 							CreateIfMissing = reader.ReadBool();
 							break;
 						default:
@@ -331,22 +321,22 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize; int value = 0;
 				// The same nonzero test as in Serialize; drop one without the other and sizes
 				// diverge.
-				if (LockType != 0) value += CodedOutputStream.GetTagSize(1) + CodedOutputStream.GetInt32Size((int)LockType);
+				if (LockType != 0) value += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetInt32Size((int)LockType);
 				if (Changesets != null && Changesets.Count > 0)
 				{
 					foreach (Changeset x in Changesets)
 					{
-						if (x != null) value += CodedOutputStream.GetTagSize(2) + CodedOutputStream.GetMessageSize(x, sizeCacheId);
+						if (x != null) value += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(x, sizeCacheId);
 					}
 				}
-				if (CreateIfMissing != false) value += CodedOutputStream.GetTagSize(3) + CodedOutputStream.GetBoolSize(CreateIfMissing);
+				if (CreateIfMissing != false) value += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetBoolSize(CreateIfMissing);
 				cachedSizeId = sizeCacheId;
 				cachedSize = value;
 				return value;
 			}
 		}
 		
-		public class Changeset : IMessage
+		public class Changeset : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -357,23 +347,23 @@ namespace PlayerEvriVex.Internal
 			public List<ObjectProperty> Changes { get; set; }
 			public bool FullOverwrite { get; set; }
 			
-			public void Serialize(MessageWriter writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (Table != null)
 				{
-					writer.WriteTag(1, WireTypes.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Table);
 				}
 				if (Key != null)
 				{
-					writer.WriteTag(2, WireTypes.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(Key);
 				}
 				// A null OnlyIfVersion sends nothing for field 3, so no version condition goes out
 				// with this changeset.
 				if (OnlyIfVersion != null)
 				{
-					writer.WriteTag(3, WireTypes.LengthDelimited);
+					writer.WriteTag(3, WireType.LengthDelimited);
 					writer.WriteString(OnlyIfVersion);
 				}
 				if (Changes != null && Changes.Count > 0)
@@ -382,7 +372,7 @@ namespace PlayerEvriVex.Internal
 					{
 						if (x != null)
 						{
-							writer.WriteTag(4, WireTypes.LengthDelimited);
+							writer.WriteTag(4, WireType.LengthDelimited);
 							writer.WriteMessage(x, sizeCacheId);
 						}
 					}
@@ -391,40 +381,40 @@ namespace PlayerEvriVex.Internal
 				// in the request.
 				if (FullOverwrite)
 				{
-					writer.WriteTag(5, WireTypes.Varint);
+					writer.WriteTag(5, WireType.Varint);
 					writer.WriteBool(FullOverwrite);
 				}
 			}
 			
-			public void Deserialize(MessageReader reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int tag;
-				WireTypes wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out tag, out wireType))
 				{
 					switch (tag)
 					{
 						case 1:
-							if (wireType != WireTypes.LengthDelimited) throw new MessageErrors.InvalidMessageStreamException(1, "Table");
+							if (wireType != WireType.LengthDelimited) throw new ProtobufException.InvalidMessageStreamException(1, "Table");
 							Table = reader.ReadString();
 							break;
 						case 2:
-							if (wireType != WireTypes.LengthDelimited) throw new MessageErrors.InvalidMessageStreamException(2, "Key");
+							if (wireType != WireType.LengthDelimited) throw new ProtobufException.InvalidMessageStreamException(2, "Key");
 							Key = reader.ReadString();
 							break;
 						case 3:
-							if (wireType != WireTypes.LengthDelimited) throw new MessageErrors.InvalidMessageStreamException(3, "OnlyIfVersion");
+							if (wireType != WireType.LengthDelimited) throw new ProtobufException.InvalidMessageStreamException(3, "OnlyIfVersion");
 							OnlyIfVersion = reader.ReadString();
 							break;
 						case 4:
-							if (wireType != WireTypes.LengthDelimited) throw new MessageErrors.InvalidMessageStreamException(4, "Changes");
+							if (wireType != WireType.LengthDelimited) throw new ProtobufException.InvalidMessageStreamException(4, "Changes");
 							if (Changes == null) Changes = new List<ObjectProperty>();
 							// Each repeated field 4 appends one property in wire order. Order is
 							// kept, and duplicates are not merged.
 							Changes.Add(reader.ReadMessage<ObjectProperty>(new ObjectProperty()));
 							break;
 						case 5:
-							if (wireType != WireTypes.Varint) throw new MessageErrors.InvalidMessageStreamException(5, "FullOverwrite");
+							if (wireType != WireType.Varint) throw new ProtobufException.InvalidMessageStreamException(5, "FullOverwrite");
 							FullOverwrite = reader.ReadBool();
 							break;
 						default:
@@ -437,31 +427,31 @@ namespace PlayerEvriVex.Internal
 			public int CalculateSize(object sizeCacheId)
 			{
 				if (cachedSizeId == sizeCacheId) return cachedSize; int value = 0;
-				if (Table != null) value += CodedOutputStream.GetTagSize(1) + CodedOutputStream.GetStringSize(Table);
-				if (Key != null) value += CodedOutputStream.GetTagSize(2) + CodedOutputStream.GetStringSize(Key);
-				if (OnlyIfVersion != null) value += CodedOutputStream.GetTagSize(3) + CodedOutputStream.GetStringSize(OnlyIfVersion);
+				if (Table != null) value += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Table);
+				if (Key != null) value += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(Key);
+				if (OnlyIfVersion != null) value += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetStringSize(OnlyIfVersion);
 				if (Changes != null && Changes.Count > 0)
 				{
 					foreach (ObjectProperty x in Changes)
 					{
-						if (x != null) value += CodedOutputStream.GetTagSize(4) + CodedOutputStream.GetMessageSize(x, sizeCacheId);
+						if (x != null) value += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetMessageSize(x, sizeCacheId);
 					}
 				}
-				if (FullOverwrite) value += CodedOutputStream.GetTagSize(5) + CodedOutputStream.GetBoolSize(FullOverwrite);
+				if (FullOverwrite) value += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetBoolSize(FullOverwrite);
 				cachedSizeId = sizeCacheId;
 				cachedSize = value;
 				return value;
 			}
 		}
 		
-		public class UpdateObjectsOutput : IMessage
+		public class UpdateObjectsOutput : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
 			
 			public List<string> Versions { get; set; }
 			
-			public void Serialize(MessageWriter writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (Versions != null && Versions.Count > 0)
 				{
@@ -471,23 +461,23 @@ namespace PlayerEvriVex.Internal
 						// with the order of the changesets that were sent.
 						if (version != null)
 						{
-							writer.WriteTag(1, WireTypes.LengthDelimited);
+							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteString(version);
 						}
 					}
 				}
 			}
 			
-			public void Deserialize(MessageReader reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int tag;
-				WireTypes wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out tag, out wireType))
 				{
 					switch (tag)
 					{
 						case 1:
-							if (wireType != WireTypes.LengthDelimited) throw new MessageErrors.InvalidMessageStreamException(1, "Versions");
+							if (wireType != WireType.LengthDelimited) throw new ProtobufException.InvalidMessageStreamException(1, "Versions");
 							if (Versions == null) Versions = new List<string>();
 							Versions.Add(reader.ReadString());
 							break;
@@ -505,7 +495,7 @@ namespace PlayerEvriVex.Internal
 				{
 					foreach (string version in Versions)
 					{
-						if (version != null) value += CodedOutputStream.GetTagSize(1) + CodedOutputStream.GetStringSize(version);
+						if (version != null) value += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(version);
 					}
 				}
 				cachedSizeId = sizeCacheId;
@@ -567,14 +557,14 @@ namespace PlayerEvriVex.Internal
 			}
 		}
 		
-		public class TruncateDataRequest : IMessage
+		public class TruncateDataRequest : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
 			
 			public List<DatabaseObjectId> ObjectIds { get; set; }
 			
-			public void Serialize(MessageWriter writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (ObjectIds != null && ObjectIds.Count > 0)
 				{
@@ -582,23 +572,23 @@ namespace PlayerEvriVex.Internal
 					{
 						if (x != null)
 						{
-							writer.WriteTag(1, WireTypes.LengthDelimited);
+							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteMessage(x, sizeCacheId);
 						}
 					}
 				}
 			}
 			
-			public void Deserialize(MessageReader reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int tag;
-				WireTypes wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out tag, out wireType))
 				{
 					switch (tag)
 					{
 						case 1:
-							if (wireType != WireTypes.LengthDelimited) throw new MessageErrors.InvalidMessageStreamException(1, "ObjectIds");
+							if (wireType != WireType.LengthDelimited) throw new ProtobufException.InvalidMessageStreamException(1, "ObjectIds");
 							if (ObjectIds == null) ObjectIds = new List<DatabaseObjectId>();
 							// An empty request sends no ObjectIds at all, and on decode the list
 							// stays null rather than empty.
@@ -620,7 +610,7 @@ namespace PlayerEvriVex.Internal
 					{
 						// Nested sizes share this pass's cache id, matching the WriteMessage calls
 						// in Serialize.
-						if (x != null) value += CodedOutputStream.GetTagSize(1) + CodedOutputStream.GetMessageSize(x, sizeCacheId);
+						if (x != null) value += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(x, sizeCacheId);
 					}
 				}
 				cachedSizeId = sizeCacheId;
@@ -629,7 +619,7 @@ namespace PlayerEvriVex.Internal
 			}
 		}
 		
-		public class TruncateDataOutput : IMessage
+		public class TruncateDataOutput : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -637,14 +627,14 @@ namespace PlayerEvriVex.Internal
 			/// <summary>
 			/// This output has no fields, so nothing is written and its size is always 0.
 			/// </summary>
-			public void Serialize(MessageWriter writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 			}
 			
-			public void Deserialize(MessageReader reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int tag;
-				WireTypes wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out tag, out wireType))
 				{
 					// Every incoming field is skipped, so any content in the response is ignored.
@@ -716,7 +706,7 @@ namespace PlayerEvriVex.Internal
 			}
 		}
 		
-		public class GetIndexRangeRequest : IMessage
+		public class GetIndexRangeRequest : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
@@ -726,16 +716,16 @@ namespace PlayerEvriVex.Internal
 			public List<ValueObject> IndexValue { get; set; }
 			public int Limit { get; set; }
 			
-			public void Serialize(MessageWriter writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (Table != null)
 				{
-					writer.WriteTag(1, WireTypes.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Table);
 				}
 				if (Index != null)
 				{
-					writer.WriteTag(2, WireTypes.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(Index);
 				}
 				if (IndexValue != null && IndexValue.Count > 0)
@@ -744,7 +734,7 @@ namespace PlayerEvriVex.Internal
 					{
 						if (x != null)
 						{
-							writer.WriteTag(3, WireTypes.LengthDelimited);
+							writer.WriteTag(3, WireType.LengthDelimited);
 							writer.WriteMessage(x, sizeCacheId);
 						}
 					}
@@ -753,29 +743,29 @@ namespace PlayerEvriVex.Internal
 				// the wire. Negative values are written as an ordinary varint int32.
 				if (Limit != 0)
 				{
-					writer.WriteTag(4, WireTypes.Varint);
+					writer.WriteTag(4, WireType.Varint);
 					writer.WriteInt32(Limit);
 				}
 			}
 			
-			public void Deserialize(MessageReader reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int tag;
-				WireTypes wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out tag, out wireType))
 				{
 					switch (tag)
 					{
 						case 1:
-							if (wireType != WireTypes.LengthDelimited) throw new MessageErrors.InvalidMessageStreamException(1, "Table");
+							if (wireType != WireType.LengthDelimited) throw new ProtobufException.InvalidMessageStreamException(1, "Table");
 							Table = reader.ReadString();
 							break;
 						case 2:
-							if (wireType != WireTypes.LengthDelimited) throw new MessageErrors.InvalidMessageStreamException(2, "Index");
+							if (wireType != WireType.LengthDelimited) throw new ProtobufException.InvalidMessageStreamException(2, "Index");
 							Index = reader.ReadString();
 							break;
 						case 3:
-							if (wireType != WireTypes.LengthDelimited) throw new MessageErrors.InvalidMessageStreamException(3, "IndexValue");
+							if (wireType != WireType.LengthDelimited) throw new ProtobufException.InvalidMessageStreamException(3, "IndexValue");
 							if (IndexValue == null) IndexValue = new List<ValueObject>();
 							// Each repeated field 3 adds one value in order. The index value is a
 							// list, so order matters when the values are matched against the
@@ -783,7 +773,7 @@ namespace PlayerEvriVex.Internal
 							IndexValue.Add(reader.ReadMessage<ValueObject>(new ValueObject()));
 							break;
 						case 4:
-							if (wireType != WireTypes.Varint) throw new MessageErrors.InvalidMessageStreamException(4, "Limit");
+							if (wireType != WireType.Varint) throw new ProtobufException.InvalidMessageStreamException(4, "Limit");
 							Limit = reader.ReadInt32();
 							break;
 						default:
@@ -796,57 +786,57 @@ namespace PlayerEvriVex.Internal
 			public int CalculateSize(object sizeCacheId)
 			{
 				if (cachedSizeId == sizeCacheId) return cachedSize; int value = 0;
-				if (Table != null) value += CodedOutputStream.GetTagSize(1) + CodedOutputStream.GetStringSize(Table);
-				if (Index != null) value += CodedOutputStream.GetTagSize(2) + CodedOutputStream.GetStringSize(Index);
+				if (Table != null) value += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Table);
+				if (Index != null) value += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(Index);
 				if (IndexValue != null && IndexValue.Count > 0)
 				{
 					foreach (ValueObject x in IndexValue)
 					{
-						if (x != null) value += CodedOutputStream.GetTagSize(3) + CodedOutputStream.GetMessageSize(x, sizeCacheId);
+						if (x != null) value += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(x, sizeCacheId);
 					}
 				}
 				// This term must mirror the Limit != 0 check in Serialize.
-				if (Limit != 0) value += CodedOutputStream.GetTagSize(4) + CodedOutputStream.GetInt32Size(Limit);
+				if (Limit != 0) value += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetInt32Size(Limit);
 				cachedSizeId = sizeCacheId;
 				cachedSize = value;
 				return value;
 			}
 		}
 		
-		public class GetIndexRangeOutput : IMessage
+		public class GetIndexRangeOutput : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
 			
-			public List<DatabaseObject> Objects { get; set; }
+			public List<BigDBObject> Objects { get; set; }
 			
-			public void Serialize(MessageWriter writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				if (Objects != null && Objects.Count > 0)
 				{
-					foreach (DatabaseObject x in Objects)
+					foreach (BigDBObject x in Objects)
 					{
 						if (x != null)
 						{
-							writer.WriteTag(1, WireTypes.LengthDelimited);
+							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteMessage(x, sizeCacheId);
 						}
 					}
 				}
 			}
 			
-			public void Deserialize(MessageReader reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int tag;
-				WireTypes wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out tag, out wireType))
 				{
 					switch (tag)
 					{
 						case 1:
-							if (wireType != WireTypes.LengthDelimited) throw new MessageErrors.InvalidMessageStreamException(1, "Objects");
-							if (Objects == null) Objects = new List<DatabaseObject>();
-							Objects.Add(reader.ReadMessage<DatabaseObject>(new DatabaseObject()));
+							if (wireType != WireType.LengthDelimited) throw new ProtobufException.InvalidMessageStreamException(1, "Objects");
+							if (Objects == null) Objects = new List<BigDBObject>();
+							Objects.Add(reader.ReadMessage<BigDBObject>(new BigDBObject()));
 							break;
 						default:
 							reader.Skip(tag, wireType);
@@ -860,9 +850,9 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize; int value = 0;
 				if (Objects != null && Objects.Count > 0)
 				{
-					foreach (DatabaseObject x in Objects)
+					foreach (BigDBObject x in Objects)
 					{
-						if (x != null) value += CodedOutputStream.GetTagSize(1) + CodedOutputStream.GetMessageSize(x, sizeCacheId);
+						if (x != null) value += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(x, sizeCacheId);
 					}
 				}
 				cachedSizeId = sizeCacheId;

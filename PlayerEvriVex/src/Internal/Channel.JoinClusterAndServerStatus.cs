@@ -4,20 +4,15 @@ using PlayerEvriVex;
 
 namespace PlayerEvriVex.Internal
 {
-	using IMessage = IProtobufMessage;
-	using WriteBuffer = ProtobufWriter;
-	using ReadBuffer = ProtobufReader;
-	using WireSize = ProtobufSizeCalculator;
-	using InvalidProtocolBufferException = ProtobufException;
     public abstract partial class Channel {
-		public partial class JoinClusterOutput : IMessage {
+		public partial class JoinClusterOutput : IProtobufMessage {
 			/// <summary>
 			/// Reads fields until the buffer runs out. Fields may arrive in any order, and a field
 			/// seen twice overwrites the earlier value, except for the list fields, which append. A
 			/// known field number with the wrong wire type throws instead of being skipped, so a
 			/// field can't change its wire type without breaking older readers.
 			/// </summary>
-			public void Deserialize(ReadBuffer reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int tag; WireType wt;
 				while (reader.ReadHeader(out tag, out wt)) {
 					switch (tag) {
@@ -25,49 +20,49 @@ namespace PlayerEvriVex.Internal
 							if (wt == WireType.LengthDelimited) {
 								InstanceId = reader.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(1, "InstanceId");
+								throw new ProtobufException.InvalidWireType(1, "InstanceId");
 							}
 							break;
 						case 2:
 							if (wt == WireType.LengthDelimited) {
 								JoinedClusterName = reader.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(2, "JoinedClusterName");
+								throw new ProtobufException.InvalidWireType(2, "JoinedClusterName");
 							}
 							break;
 						case 3:
 							if (wt == WireType.Varint) {
 								MaxPlayersPerRoom = reader.ReadUInt32();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(3, "MaxPlayersPerRoom");
+								throw new ProtobufException.InvalidWireType(3, "MaxPlayersPerRoom");
 							}
 							break;
 						case 4:
 							if (wt == WireType.Varint) {
 								MaxCPUWatchTime = reader.ReadUInt32();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(4, "MaxCPUWatchTime");
+								throw new ProtobufException.InvalidWireType(4, "MaxCPUWatchTime");
 							}
 							break;
 						case 5:
 							if (wt == WireType.Varint) {
 								MaxRoomMB = reader.ReadUInt32();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(5, "MaxRoomMB");
+								throw new ProtobufException.InvalidWireType(5, "MaxRoomMB");
 							}
 							break;
 						case 6:
 							if (wt == WireType.Varint) {
 								CodescanGameCode = reader.ReadBool();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(6, "CodescanGameCode");
+								throw new ProtobufException.InvalidWireType(6, "CodescanGameCode");
 							}
 							break;
 						case 7:
 							if (wt == WireType.LengthDelimited) {
 								EncryptionKey = reader.ReadBytes();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(7, "EncryptionKey");
+								throw new ProtobufException.InvalidWireType(7, "EncryptionKey");
 							}
 							break;
 						case 8:
@@ -83,35 +78,35 @@ namespace PlayerEvriVex.Internal
 								// of three.
 								ValidEndpoints.Add(reader.ReadMessage<RoomEndpoint>(new RoomEndpoint()));
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(8, "ValidEndpoints");
+								throw new ProtobufException.InvalidWireType(8, "ValidEndpoints");
 							}
 							break;
 						case 9:
 							if (wt == WireType.LengthDelimited) {
 								DevelopmentServerRequiredVersion = reader.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(9, "DevelopmentServerRequiredVersion");
+								throw new ProtobufException.InvalidWireType(9, "DevelopmentServerRequiredVersion");
 							}
 							break;
 						case 10:
 							if (wt == WireType.LengthDelimited) {
 								DevelopmentServerLatestVersion = reader.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(10, "DevelopmentServerLatestVersion");
+								throw new ProtobufException.InvalidWireType(10, "DevelopmentServerLatestVersion");
 							}
 							break;
 						case 11:
 							if (wt == WireType.LengthDelimited) {
 								DevelopmentServerDownloadUrl = reader.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(11, "DevelopmentServerDownloadUrl");
+								throw new ProtobufException.InvalidWireType(11, "DevelopmentServerDownloadUrl");
 							}
 							break;
 						case 12:
 							if (wt == WireType.LengthDelimited) {
 								DevelopmentServerReleaseNotes = reader.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(12, "DevelopmentServerReleaseNotes");
+								throw new ProtobufException.InvalidWireType(12, "DevelopmentServerReleaseNotes");
 							}
 							break;
 						case 13:
@@ -123,35 +118,35 @@ namespace PlayerEvriVex.Internal
 								}
 								APIEndpoints.Add(reader.ReadString());
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(13, "APIEndpoints");
+								throw new ProtobufException.InvalidWireType(13, "APIEndpoints");
 							}
 							break;
 						case 14:
 							if (wt == WireType.Varint) {
 								MaxRoomCloseAPIRequests = reader.ReadUInt32();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(14, "MaxRoomCloseAPIRequests");
+								throw new ProtobufException.InvalidWireType(14, "MaxRoomCloseAPIRequests");
 							}
 							break;
 						case 15:
 							if (wt == WireType.LengthDelimited) {
 								ApiServerName = reader.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(15, "ApiServerName");
+								throw new ProtobufException.InvalidWireType(15, "ApiServerName");
 							}
 							break;
 						case 16:
 							if (wt == WireType.LengthDelimited) {
 								ApiServerVersion = reader.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(16, "ApiServerVersion");
+								throw new ProtobufException.InvalidWireType(16, "ApiServerVersion");
 							}
 							break;
 						case 17:
 							if (wt == WireType.LengthDelimited) {
 								ActivityLog = reader.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(17, "ActivityLog");
+								throw new ProtobufException.InvalidWireType(17, "ActivityLog");
 							}
 							break;
 
@@ -179,85 +174,85 @@ namespace PlayerEvriVex.Internal
 				// all.
 				int size = 0;
 				if (InstanceId != null) {
-					size += WireSize.GetTagSize(1);
-					size += WireSize.GetStringSize(InstanceId);
+					size += ProtobufSizeCalculator.GetTagSize(1);
+					size += ProtobufSizeCalculator.GetStringSize(InstanceId);
 				}
 				if (JoinedClusterName != null) {
-					size += WireSize.GetTagSize(2);
-					size += WireSize.GetStringSize(JoinedClusterName);
+					size += ProtobufSizeCalculator.GetTagSize(2);
+					size += ProtobufSizeCalculator.GetStringSize(JoinedClusterName);
 				}
 				if (MaxPlayersPerRoom != 0) {
-					size += WireSize.GetTagSize(3);
-					size += WireSize.GetUInt32Size(MaxPlayersPerRoom);
+					size += ProtobufSizeCalculator.GetTagSize(3);
+					size += ProtobufSizeCalculator.GetUInt32Size(MaxPlayersPerRoom);
 				}
 				if (MaxCPUWatchTime != 0) {
-					size += WireSize.GetTagSize(4);
-					size += WireSize.GetUInt32Size(MaxCPUWatchTime);
+					size += ProtobufSizeCalculator.GetTagSize(4);
+					size += ProtobufSizeCalculator.GetUInt32Size(MaxCPUWatchTime);
 				}
 				if (MaxRoomMB != 0) {
-					size += WireSize.GetTagSize(5);
-					size += WireSize.GetUInt32Size(MaxRoomMB);
+					size += ProtobufSizeCalculator.GetTagSize(5);
+					size += ProtobufSizeCalculator.GetUInt32Size(MaxRoomMB);
 				}
 				if (CodescanGameCode != false) {
-					size += WireSize.GetTagSize(6);
-					size += WireSize.GetBoolSize(CodescanGameCode);
+					size += ProtobufSizeCalculator.GetTagSize(6);
+					size += ProtobufSizeCalculator.GetBoolSize(CodescanGameCode);
 				}
 				if (EncryptionKey != null) {
-					size += WireSize.GetTagSize(7);
-					size += WireSize.GetBytesSize(EncryptionKey);
+					size += ProtobufSizeCalculator.GetTagSize(7);
+					size += ProtobufSizeCalculator.GetBytesSize(EncryptionKey);
 				}
 				// Null items inside the list are left out of the size. Any writer must leave them
 				// out the same way, or the size won't match the bytes written.
 				if (ValidEndpoints != null && ValidEndpoints.Count > 0) {
 					foreach (RoomEndpoint ValidEndpoints_item in ValidEndpoints) {
 						if (ValidEndpoints_item != null) {
-							size += WireSize.GetTagSize(8);
+							size += ProtobufSizeCalculator.GetTagSize(8);
 							// Nested endpoints are sized with the same sizeCacheId, so each one
 							// caches its own size under that id too.
-							size += WireSize.GetMessageSize(ValidEndpoints_item, sizeCacheId);
+							size += ProtobufSizeCalculator.GetMessageSize(ValidEndpoints_item, sizeCacheId);
 						}
 					}
 				}
 				if (DevelopmentServerRequiredVersion != null) {
-					size += WireSize.GetTagSize(9);
-					size += WireSize.GetStringSize(DevelopmentServerRequiredVersion);
+					size += ProtobufSizeCalculator.GetTagSize(9);
+					size += ProtobufSizeCalculator.GetStringSize(DevelopmentServerRequiredVersion);
 				}
 				if (DevelopmentServerLatestVersion != null) {
-					size += WireSize.GetTagSize(10);
-					size += WireSize.GetStringSize(DevelopmentServerLatestVersion);
+					size += ProtobufSizeCalculator.GetTagSize(10);
+					size += ProtobufSizeCalculator.GetStringSize(DevelopmentServerLatestVersion);
 				}
 				if (DevelopmentServerDownloadUrl != null) {
-					size += WireSize.GetTagSize(11);
-					size += WireSize.GetStringSize(DevelopmentServerDownloadUrl);
+					size += ProtobufSizeCalculator.GetTagSize(11);
+					size += ProtobufSizeCalculator.GetStringSize(DevelopmentServerDownloadUrl);
 				}
 				if (DevelopmentServerReleaseNotes != null) {
-					size += WireSize.GetTagSize(12);
-					size += WireSize.GetStringSize(DevelopmentServerReleaseNotes);
+					size += ProtobufSizeCalculator.GetTagSize(12);
+					size += ProtobufSizeCalculator.GetStringSize(DevelopmentServerReleaseNotes);
 				}
 				if (APIEndpoints != null && APIEndpoints.Count > 0) {
 					foreach (string APIEndpoints_item in APIEndpoints) {
 						if (APIEndpoints_item != null) {
-							size += WireSize.GetTagSize(13);
-							size += WireSize.GetStringSize(APIEndpoints_item);
+							size += ProtobufSizeCalculator.GetTagSize(13);
+							size += ProtobufSizeCalculator.GetStringSize(APIEndpoints_item);
 						}
 					}
 				}
 				if (MaxRoomCloseAPIRequests != 0) {
-					size += WireSize.GetTagSize(14);
-					size += WireSize.GetUInt32Size(MaxRoomCloseAPIRequests);
+					size += ProtobufSizeCalculator.GetTagSize(14);
+					size += ProtobufSizeCalculator.GetUInt32Size(MaxRoomCloseAPIRequests);
 				}
 				if (ApiServerName != null) {
-					size += WireSize.GetTagSize(15);
-					size += WireSize.GetStringSize(ApiServerName);
+					size += ProtobufSizeCalculator.GetTagSize(15);
+					size += ProtobufSizeCalculator.GetStringSize(ApiServerName);
 				}
 				if (ApiServerVersion != null) {
 					// Field 16 is past 15, so its tag costs two bytes here, not one.
-					size += WireSize.GetTagSize(16);
-					size += WireSize.GetStringSize(ApiServerVersion);
+					size += ProtobufSizeCalculator.GetTagSize(16);
+					size += ProtobufSizeCalculator.GetStringSize(ApiServerVersion);
 				}
 				if (ActivityLog != null) {
-					size += WireSize.GetTagSize(17);
-					size += WireSize.GetStringSize(ActivityLog);
+					size += ProtobufSizeCalculator.GetTagSize(17);
+					size += ProtobufSizeCalculator.GetStringSize(ActivityLog);
 				}
 				// The id and size are stored only after the whole sum is done, so an exception
 				// above leaves the previous cache in place.
@@ -366,7 +361,7 @@ namespace PlayerEvriVex.Internal
 		/// A server's load report. It uses field numbers 2 to 9 and 11 to 19. Numbers 1 and 10
 		/// belong to no member here, so incoming records with those numbers are skipped.
 		/// </summary>
-		public class ServerStatus : IMessage {
+		public class ServerStatus : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			public string ServerId { get { return _ServerId; } set { _ServerId = value; } }
@@ -409,7 +404,7 @@ namespace PlayerEvriVex.Internal
 			/// Fields left at zero or null are not written, so the reader sees them as defaults,
 			/// the same as if they were never set.
 			/// </summary>
-			public void Serialize(WriteBuffer writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (ServerId != null) {
 					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(ServerId);
@@ -493,7 +488,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 
-			public void Deserialize(ReadBuffer reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int tag; WireType wt;
 				while (reader.ReadHeader(out tag, out wt)) {
 					switch (tag) {
@@ -501,56 +496,56 @@ namespace PlayerEvriVex.Internal
 							if (wt == WireType.LengthDelimited) {
 								ServerId = reader.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(2, "ServerId");
+								throw new ProtobufException.InvalidWireType(2, "ServerId");
 							}
 							break;
 						case 3:
 							if (wt == WireType.Varint) {
 								AppDomains = reader.ReadInt32();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(3, "AppDomains");
+								throw new ProtobufException.InvalidWireType(3, "AppDomains");
 							}
 							break;
 						case 4:
 							if (wt == WireType.Varint) {
 								ServerTypes = reader.ReadInt32();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(4, "ServerTypes");
+								throw new ProtobufException.InvalidWireType(4, "ServerTypes");
 							}
 							break;
 						case 5:
 							if (wt == WireType.Varint) {
 								MachineCPU = reader.ReadInt32();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(5, "MachineCPU");
+								throw new ProtobufException.InvalidWireType(5, "MachineCPU");
 							}
 							break;
 						case 6:
 							if (wt == WireType.Varint) {
 								ProcessCPU = reader.ReadInt32();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(6, "ProcessCPU");
+								throw new ProtobufException.InvalidWireType(6, "ProcessCPU");
 							}
 							break;
 						case 7:
 							if (wt == WireType.Varint) {
 								MemoryUsage = reader.ReadInt32();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(7, "MemoryUsage");
+								throw new ProtobufException.InvalidWireType(7, "MemoryUsage");
 							}
 							break;
 						case 8:
 							if (wt == WireType.Varint) {
 								AvaliableMemory = reader.ReadInt32();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(8, "AvaliableMemory");
+								throw new ProtobufException.InvalidWireType(8, "AvaliableMemory");
 							}
 							break;
 						case 9:
 							if (wt == WireType.Varint) {
 								FreeMemory = reader.ReadInt32();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(9, "FreeMemory");
+								throw new ProtobufException.InvalidWireType(9, "FreeMemory");
 							}
 							break;
 						// Each field 11 record becomes a new RunningRoomsMax, appended in arrival
@@ -562,7 +557,7 @@ namespace PlayerEvriVex.Internal
 								}
 								RunningRooms.Add(reader.ReadMessage<RunningRoomsMax>(new RunningRoomsMax()));
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(11, "RunningRooms");
+								throw new ProtobufException.InvalidWireType(11, "RunningRooms");
 							}
 							break;
 						case 12:
@@ -572,56 +567,56 @@ namespace PlayerEvriVex.Internal
 								}
 								UsedResources.Add(reader.ReadMessage<HostResource>(new HostResource()));
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(12, "UsedResources");
+								throw new ProtobufException.InvalidWireType(12, "UsedResources");
 							}
 							break;
 						case 13:
 							if (wt == WireType.Varint) {
 								APIRequests = reader.ReadUInt32();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(13, "APIRequests");
+								throw new ProtobufException.InvalidWireType(13, "APIRequests");
 							}
 							break;
 						case 14:
 							if (wt == WireType.Varint) {
 								APIRequestsError = reader.ReadUInt32();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(14, "APIRequestsError");
+								throw new ProtobufException.InvalidWireType(14, "APIRequestsError");
 							}
 							break;
 						case 15:
 							if (wt == WireType.Varint) {
 								APIRequestsFailed = reader.ReadUInt32();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(15, "APIRequestsFailed");
+								throw new ProtobufException.InvalidWireType(15, "APIRequestsFailed");
 							}
 							break;
 						case 16:
 							if (wt == WireType.Varint) {
 								APIRequestsExecuting = reader.ReadUInt32();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(16, "APIRequestsExecuting");
+								throw new ProtobufException.InvalidWireType(16, "APIRequestsExecuting");
 							}
 							break;
 						case 17:
 							if (wt == WireType.Varint) {
 								APIRequestsQueued = reader.ReadUInt32();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(17, "APIRequestsQueued");
+								throw new ProtobufException.InvalidWireType(17, "APIRequestsQueued");
 							}
 							break;
 						case 18:
 							if (wt == WireType.Varint) {
 								APIRequestsTime = reader.ReadUInt32();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(18, "APIRequestsTime");
+								throw new ProtobufException.InvalidWireType(18, "APIRequestsTime");
 							}
 							break;
 						case 19:
 							if (wt == WireType.Varint) {
 								ServerUnixTimeUtc = reader.ReadInt64();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(19, "ServerUnixTimeUtc");
+								throw new ProtobufException.InvalidWireType(19, "ServerUnixTimeUtc");
 							}
 							break;
 
@@ -642,36 +637,36 @@ namespace PlayerEvriVex.Internal
 				}
 				int size = 0;
 				if (ServerId != null) {
-					size += WireSize.GetTagSize(2);
-					size += WireSize.GetStringSize(ServerId);
+					size += ProtobufSizeCalculator.GetTagSize(2);
+					size += ProtobufSizeCalculator.GetStringSize(ServerId);
 				}
 				if (AppDomains != 0) {
-					size += WireSize.GetTagSize(3);
-					size += WireSize.GetInt32Size(AppDomains);
+					size += ProtobufSizeCalculator.GetTagSize(3);
+					size += ProtobufSizeCalculator.GetInt32Size(AppDomains);
 				}
 				if (ServerTypes != 0) {
-					size += WireSize.GetTagSize(4);
-					size += WireSize.GetInt32Size(ServerTypes);
+					size += ProtobufSizeCalculator.GetTagSize(4);
+					size += ProtobufSizeCalculator.GetInt32Size(ServerTypes);
 				}
 				if (MachineCPU != 0) {
-					size += WireSize.GetTagSize(5);
-					size += WireSize.GetInt32Size(MachineCPU);
+					size += ProtobufSizeCalculator.GetTagSize(5);
+					size += ProtobufSizeCalculator.GetInt32Size(MachineCPU);
 				}
 				if (ProcessCPU != 0) {
-					size += WireSize.GetTagSize(6);
-					size += WireSize.GetInt32Size(ProcessCPU);
+					size += ProtobufSizeCalculator.GetTagSize(6);
+					size += ProtobufSizeCalculator.GetInt32Size(ProcessCPU);
 				}
 				if (MemoryUsage != 0) {
-					size += WireSize.GetTagSize(7);
-					size += WireSize.GetInt32Size(MemoryUsage);
+					size += ProtobufSizeCalculator.GetTagSize(7);
+					size += ProtobufSizeCalculator.GetInt32Size(MemoryUsage);
 				}
 				if (AvaliableMemory != 0) {
-					size += WireSize.GetTagSize(8);
-					size += WireSize.GetInt32Size(AvaliableMemory);
+					size += ProtobufSizeCalculator.GetTagSize(8);
+					size += ProtobufSizeCalculator.GetInt32Size(AvaliableMemory);
 				}
 				if (FreeMemory != 0) {
-					size += WireSize.GetTagSize(9);
-					size += WireSize.GetInt32Size(FreeMemory);
+					size += ProtobufSizeCalculator.GetTagSize(9);
+					size += ProtobufSizeCalculator.GetInt32Size(FreeMemory);
 				}
 				// Rooms and resources are sized with the same sizeCacheId that Serialize later
 				// passes to WriteMessage, so the nested sizes counted here are the ones cached
@@ -679,48 +674,48 @@ namespace PlayerEvriVex.Internal
 				if (RunningRooms != null && RunningRooms.Count > 0) {
 					foreach (RunningRoomsMax RunningRooms_item in RunningRooms) {
 						if (RunningRooms_item != null) {
-							size += WireSize.GetTagSize(11);
-							size += WireSize.GetMessageSize(RunningRooms_item, sizeCacheId);
+							size += ProtobufSizeCalculator.GetTagSize(11);
+							size += ProtobufSizeCalculator.GetMessageSize(RunningRooms_item, sizeCacheId);
 						}
 					}
 				}
 				if (UsedResources != null && UsedResources.Count > 0) {
 					foreach (HostResource UsedResources_item in UsedResources) {
 						if (UsedResources_item != null) {
-							size += WireSize.GetTagSize(12);
-							size += WireSize.GetMessageSize(UsedResources_item, sizeCacheId);
+							size += ProtobufSizeCalculator.GetTagSize(12);
+							size += ProtobufSizeCalculator.GetMessageSize(UsedResources_item, sizeCacheId);
 						}
 					}
 				}
 				if (APIRequests != 0) {
-					size += WireSize.GetTagSize(13);
-					size += WireSize.GetUInt32Size(APIRequests);
+					size += ProtobufSizeCalculator.GetTagSize(13);
+					size += ProtobufSizeCalculator.GetUInt32Size(APIRequests);
 				}
 				if (APIRequestsError != 0) {
-					size += WireSize.GetTagSize(14);
-					size += WireSize.GetUInt32Size(APIRequestsError);
+					size += ProtobufSizeCalculator.GetTagSize(14);
+					size += ProtobufSizeCalculator.GetUInt32Size(APIRequestsError);
 				}
 				if (APIRequestsFailed != 0) {
-					size += WireSize.GetTagSize(15);
-					size += WireSize.GetUInt32Size(APIRequestsFailed);
+					size += ProtobufSizeCalculator.GetTagSize(15);
+					size += ProtobufSizeCalculator.GetUInt32Size(APIRequestsFailed);
 				}
 				if (APIRequestsExecuting != 0) {
-					size += WireSize.GetTagSize(16);
-					size += WireSize.GetUInt32Size(APIRequestsExecuting);
+					size += ProtobufSizeCalculator.GetTagSize(16);
+					size += ProtobufSizeCalculator.GetUInt32Size(APIRequestsExecuting);
 				}
 				if (APIRequestsQueued != 0) {
-					size += WireSize.GetTagSize(17);
-					size += WireSize.GetUInt32Size(APIRequestsQueued);
+					size += ProtobufSizeCalculator.GetTagSize(17);
+					size += ProtobufSizeCalculator.GetUInt32Size(APIRequestsQueued);
 				}
 				if (APIRequestsTime != 0) {
-					size += WireSize.GetTagSize(18);
-					size += WireSize.GetUInt32Size(APIRequestsTime);
+					size += ProtobufSizeCalculator.GetTagSize(18);
+					size += ProtobufSizeCalculator.GetUInt32Size(APIRequestsTime);
 				}
 				// ServerUnixTimeUtc is a long, so a negative value takes the full ten varint bytes
 				// under the protocol buffer encoding.
 				if (ServerUnixTimeUtc != 0) {
-					size += WireSize.GetTagSize(19);
-					size += WireSize.GetInt64Size(ServerUnixTimeUtc);
+					size += ProtobufSizeCalculator.GetTagSize(19);
+					size += ProtobufSizeCalculator.GetInt64Size(ServerUnixTimeUtc);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -728,7 +723,7 @@ namespace PlayerEvriVex.Internal
 			}
 		}
 
-		public partial class RunningRoomsMax : IMessage {
+		public partial class RunningRoomsMax : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			public string ExtendedRoomId { get { return _ExtendedRoomId; } set { _ExtendedRoomId = value; } }
@@ -745,7 +740,7 @@ namespace PlayerEvriVex.Internal
 			/// <summary>
 			/// Field numbers 1 to 5 must stay in step with Deserialize below.
 			/// </summary>
-			public void Serialize(WriteBuffer writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (ExtendedRoomId != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(ExtendedRoomId);
@@ -783,7 +778,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 
-			public void Deserialize(ReadBuffer reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int tag; WireType wt;
 				while (reader.ReadHeader(out tag, out wt)) {
 					switch (tag) {
@@ -791,14 +786,14 @@ namespace PlayerEvriVex.Internal
 							if (wt == WireType.LengthDelimited) {
 								ExtendedRoomId = reader.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(1, "ExtendedRoomId");
+								throw new ProtobufException.InvalidWireType(1, "ExtendedRoomId");
 							}
 							break;
 						case 2:
 							if (wt == WireType.Varint) {
 								OnlineCount = reader.ReadInt32();
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(2, "OnlineCount");
+								throw new ProtobufException.InvalidWireType(2, "OnlineCount");
 							}
 							break;
 						case 3:
@@ -808,7 +803,7 @@ namespace PlayerEvriVex.Internal
 								}
 								RoomData.Add(reader.ReadMessage<KeyValue>(new KeyValue()));
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(3, "RoomData");
+								throw new ProtobufException.InvalidWireType(3, "RoomData");
 							}
 							break;
 						case 4:
@@ -820,7 +815,7 @@ namespace PlayerEvriVex.Internal
 								}
 								OnlineUserIds.Add(reader.ReadUInt32());
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(4, "OnlineUserIds");
+								throw new ProtobufException.InvalidWireType(4, "OnlineUserIds");
 							}
 							break;
 						case 5:
@@ -830,7 +825,7 @@ namespace PlayerEvriVex.Internal
 								}
 								OnlinePlayerTokens.Add(reader.ReadString());
 							} else {
-								throw new InvalidProtocolBufferException.InvalidWireType(5, "OnlinePlayerTokens");
+								throw new ProtobufException.InvalidWireType(5, "OnlinePlayerTokens");
 							}
 							break;
 

@@ -1,20 +1,14 @@
 using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal {
-	using ProtocolBuffer = IProtobufMessage;
-	using ProtocolBufferWriter = ProtobufWriter;
-	using ProtocolBufferReader = ProtobufReader;
-	using ProtocolBufferException = ProtobufException;
-	using DatabaseObject = Channel.KeyValue;
-	using Converter = DictionaryConverter;
 
 	public abstract partial class Channel {
 
-		public class JoinRoomInput : ProtocolBuffer {
+		public class JoinRoomInput : IProtobufMessage {
 			private object _CachedSizeId;
 			private int _CachedSize;
 			private string _RoomId;
-			private List<DatabaseObject> _JoinData;
+			private List<KeyValue> _JoinData;
 			private bool _IsDevRoom;
 
 			public string RoomId {
@@ -22,7 +16,7 @@ namespace PlayerEvriVex.Internal {
 				set { _RoomId = value; }
 			}
 
-			public List<DatabaseObject> JoinData {
+			public List<KeyValue> JoinData {
 				get { return _JoinData; }
 				set { _JoinData = value; }
 			}
@@ -36,7 +30,7 @@ namespace PlayerEvriVex.Internal {
 			/// JoinData uses tag 2 and IsDevRoom uses tag 3 here. These differ from
 			/// CreateRoomInput, so tag numbers must not be copied between the message types.
 			/// </summary>
-			public void Serialize(ProtocolBufferWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (RoomId != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(RoomId);
@@ -45,7 +39,7 @@ namespace PlayerEvriVex.Internal {
 				// list writes nothing. The server therefore cannot tell an empty list from a null
 				// one.
 				if (JoinData != null && JoinData.Count > 0) {
-					foreach (DatabaseObject el0 in JoinData) {
+					foreach (KeyValue el0 in JoinData) {
 						if (el0 != null) {
 							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(el0, sizeCacheId);
@@ -58,7 +52,7 @@ namespace PlayerEvriVex.Internal {
 				}
 			}
 
-			public void Deserialize(ProtocolBufferReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int field;
 				WireType wireType;
 				while (reader.ReadHeader(out field, out wireType)) {
@@ -67,7 +61,7 @@ namespace PlayerEvriVex.Internal {
 							if (wireType == WireType.LengthDelimited) {
 								RoomId = reader.ReadString();
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(1, "RoomId");
+								throw new ProtobufException.InvalidProtocolBufferException(1, "RoomId");
 							}
 							break;
 						}
@@ -75,10 +69,10 @@ namespace PlayerEvriVex.Internal {
 							if (wireType == WireType.LengthDelimited) {
 								// The list is allocated lazily, and repeated tag-2 records
 								// accumulate in arrival order.
-								if (JoinData == null) { JoinData = new List<DatabaseObject>(); }
-								JoinData.Add(reader.ReadMessage(new DatabaseObject()));
+								if (JoinData == null) { JoinData = new List<KeyValue>(); }
+								JoinData.Add(reader.ReadMessage(new KeyValue()));
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(2, "JoinData");
+								throw new ProtobufException.InvalidProtocolBufferException(2, "JoinData");
 							}
 							break;
 						}
@@ -86,7 +80,7 @@ namespace PlayerEvriVex.Internal {
 							if (wireType == WireType.Varint) {
 								IsDevRoom = reader.ReadBool();
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(3, "IsDevRoom");
+								throw new ProtobufException.InvalidProtocolBufferException(3, "IsDevRoom");
 							}
 							break;
 						}
@@ -106,17 +100,17 @@ namespace PlayerEvriVex.Internal {
 				if (_CachedSizeId == sizeCacheId) { return _CachedSize; }
 				int size = 0;
 				if (RoomId != null) {
-					size += ProtocolBufferWriter.GetTagSize(1) + ProtocolBufferWriter.GetStringSize(RoomId);
+					size += ProtobufWriter.GetTagSize(1) + ProtobufWriter.GetStringSize(RoomId);
 				}
 				if (JoinData != null && JoinData.Count > 0) {
-					foreach (DatabaseObject el0 in JoinData) {
+					foreach (KeyValue el0 in JoinData) {
 						if (el0 != null) {
-							size += ProtocolBufferWriter.GetTagSize(2) + ProtocolBufferWriter.GetMessageSize(el0, sizeCacheId);
+							size += ProtobufWriter.GetTagSize(2) + ProtobufWriter.GetMessageSize(el0, sizeCacheId);
 						}
 					}
 				}
 				if (IsDevRoom != default(bool)) {
-					size += ProtocolBufferWriter.GetTagSize(3) + ProtocolBufferWriter.GetBoolSize(IsDevRoom);
+					size += ProtobufWriter.GetTagSize(3) + ProtobufWriter.GetBoolSize(IsDevRoom);
 				}
 				_CachedSizeId = sizeCacheId;
 				_CachedSize = size;
@@ -128,7 +122,7 @@ namespace PlayerEvriVex.Internal {
 		/// This is the reply to a join. Endpoints lists the server addresses to connect to, and
 		/// JoinKey accompanies them. Neither one is checked for presence here, so both may be null.
 		/// </summary>
-		public class JoinRoomOutput : ProtocolBuffer {
+		public class JoinRoomOutput : IProtobufMessage {
 			private object _CachedSizeId;
 			private int _CachedSize;
 			private string _JoinKey;
@@ -144,7 +138,7 @@ namespace PlayerEvriVex.Internal {
 				set { _Endpoints = value; }
 			}
 
-			public void Serialize(ProtocolBufferWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (JoinKey != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(JoinKey);
@@ -159,7 +153,7 @@ namespace PlayerEvriVex.Internal {
 				}
 			}
 
-			public void Deserialize(ProtocolBufferReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int field;
 				WireType wireType;
 				while (reader.ReadHeader(out field, out wireType)) {
@@ -168,7 +162,7 @@ namespace PlayerEvriVex.Internal {
 							if (wireType == WireType.LengthDelimited) {
 								JoinKey = reader.ReadString();
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(1, "JoinKey");
+								throw new ProtobufException.InvalidProtocolBufferException(1, "JoinKey");
 							}
 							break;
 						}
@@ -180,7 +174,7 @@ namespace PlayerEvriVex.Internal {
 								// null before they index into it.
 								Endpoints.Add(reader.ReadMessage(new RoomEndpoint()));
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(2, "Endpoints");
+								throw new ProtobufException.InvalidProtocolBufferException(2, "Endpoints");
 							}
 							break;
 						}
@@ -196,12 +190,12 @@ namespace PlayerEvriVex.Internal {
 				if (_CachedSizeId == sizeCacheId) { return _CachedSize; }
 				int size = 0;
 				if (JoinKey != null) {
-					size += ProtocolBufferWriter.GetTagSize(1) + ProtocolBufferWriter.GetStringSize(JoinKey);
+					size += ProtobufWriter.GetTagSize(1) + ProtobufWriter.GetStringSize(JoinKey);
 				}
 				if (Endpoints != null && Endpoints.Count > 0) {
 					foreach (RoomEndpoint el0 in Endpoints) {
 						if (el0 != null) {
-							size += ProtocolBufferWriter.GetTagSize(2) + ProtocolBufferWriter.GetMessageSize(el0, sizeCacheId);
+							size += ProtobufWriter.GetTagSize(2) + ProtobufWriter.GetMessageSize(el0, sizeCacheId);
 						}
 					}
 				}
@@ -215,7 +209,7 @@ namespace PlayerEvriVex.Internal {
 		/// Port 0 is never written and reads back as 0, so a missing port and port 0 cannot be told
 		/// apart.
 		/// </summary>
-		public class RoomEndpoint : ProtocolBuffer {
+		public class RoomEndpoint : IProtobufMessage {
 			private object _CachedSizeId;
 			private int _CachedSize;
 			private string _Address;
@@ -231,7 +225,7 @@ namespace PlayerEvriVex.Internal {
 				set { _Port = value; }
 			}
 
-			public void Serialize(ProtocolBufferWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (Address != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Address);
@@ -244,7 +238,7 @@ namespace PlayerEvriVex.Internal {
 				}
 			}
 
-			public void Deserialize(ProtocolBufferReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int field;
 				WireType wireType;
 				while (reader.ReadHeader(out field, out wireType)) {
@@ -253,7 +247,7 @@ namespace PlayerEvriVex.Internal {
 							if (wireType == WireType.LengthDelimited) {
 								Address = reader.ReadString();
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(1, "Address");
+								throw new ProtobufException.InvalidProtocolBufferException(1, "Address");
 							}
 							break;
 						}
@@ -261,7 +255,7 @@ namespace PlayerEvriVex.Internal {
 							if (wireType == WireType.Varint) {
 								Port = reader.ReadInt32();
 							} else {
-								throw new ProtocolBufferException.InvalidProtocolBufferException(2, "Port");
+								throw new ProtobufException.InvalidProtocolBufferException(2, "Port");
 							}
 							break;
 						}
@@ -277,10 +271,10 @@ namespace PlayerEvriVex.Internal {
 				if (_CachedSizeId == sizeCacheId) { return _CachedSize; }
 				int size = 0;
 				if (Address != null) {
-					size += ProtocolBufferWriter.GetTagSize(1) + ProtocolBufferWriter.GetStringSize(Address);
+					size += ProtobufWriter.GetTagSize(1) + ProtobufWriter.GetStringSize(Address);
 				}
 				if (Port != default(int)) {
-					size += ProtocolBufferWriter.GetTagSize(2) + ProtocolBufferWriter.GetInt32Size(Port);
+					size += ProtobufWriter.GetTagSize(2) + ProtobufWriter.GetInt32Size(Port);
 				}
 				_CachedSizeId = sizeCacheId;
 				_CachedSize = size;
@@ -304,7 +298,7 @@ namespace PlayerEvriVex.Internal {
 			public T Call() {
 				return Convert(Channel.Call<JoinRoomInput, JoinRoomOutput, PlayerIOError>(24, new JoinRoomInput {
 					RoomId = RoomId,
-					JoinData = Converter.Convert(JoinData),
+					JoinData = DictionaryConverter.Convert(JoinData),
 					IsDevRoom = IsDevRoom
 				}));
 			}
@@ -315,7 +309,7 @@ namespace PlayerEvriVex.Internal {
 					this.onSuccess = onSuccess;
 					Channel.Call<JoinRoomInput, JoinRoomOutput, PlayerIOError>(24, new JoinRoomInput {
 						RoomId = RoomId,
-						JoinData = Converter.Convert(JoinData),
+						JoinData = DictionaryConverter.Convert(JoinData),
 						IsDevRoom = IsDevRoom
 					}, success, onError);
 				} else {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal {
-	using DatabaseObject = Channel.KeyValue;
 
 	public abstract partial class Channel {
 
@@ -9,7 +8,7 @@ namespace PlayerEvriVex.Internal {
 			private object cachedSizeId;
 			private int cachedSize;
 			private string _RoomType;
-			private List<DatabaseObject> _SearchCriteria;
+			private List<KeyValue> _SearchCriteria;
 			/// <summary>
 			/// ResultLimit and ResultOffset are plain ints, and 0 is their default value.
 			/// </summary>
@@ -22,7 +21,7 @@ namespace PlayerEvriVex.Internal {
 				set { _RoomType = value; }
 			}
 
-			public List<DatabaseObject> SearchCriteria {
+			public List<KeyValue> SearchCriteria {
 				get { return _SearchCriteria; }
 				set { _SearchCriteria = value; }
 			}

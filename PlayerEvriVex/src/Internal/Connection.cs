@@ -2,14 +2,6 @@ using System;
 using System.Collections.Generic;
 using PlayerEvriVex.Internal;
 namespace PlayerEvriVex.Internal {
-	using Value = Channel.KeyValue;
-	using ServerEndpoint = Channel.Endpoint;
-	using Serializable = IProtobufMessage;
-	using Writer = ProtobufWriter;
-	using Reader = ProtobufReader;
-	using Wire = WireType;
-	using SizeCalculator = ProtobufSizeCalculator;
-	using ProtocolException = ProtobufException;
 	public abstract partial class Channel {
 		public abstract class CheckForUpdateBase<T> {
 			public Channel Channel;
@@ -46,22 +38,22 @@ namespace PlayerEvriVex.Internal {
 				if (onSuccess != null) onSuccess(output2);
 			}
 		}
-		public class CheckForUpdateResponse : Serializable {
+		public class CheckForUpdateResponse : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			string version;
-			List<ServerEndpoint> endpoints;
+			List<Endpoint> endpoints;
 			public string Version {
 				get { return version; }
 				set { version = value; }
 			}
-			public List<ServerEndpoint> Endpoints {
+			public List<Endpoint> Endpoints {
 				get { return endpoints; }
 				set { endpoints = value; }
 			}
-			public void Serialize(Writer writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (Version != null) {
-					writer.WriteTag(1, Wire.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Version);
 				}
 				// Each non-null element is written as its own field 2 entry, so list order is
@@ -69,36 +61,36 @@ namespace PlayerEvriVex.Internal {
 				if (Endpoints != null && Endpoints.Count > 0) {
 					foreach (var element in Endpoints) {
 						if (element != null) {
-							writer.WriteTag(2, Wire.LengthDelimited);
+							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(element, sizeCacheId);
 						}
 					}
 				}
 			}
-			public void Deserialize(Reader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldNumber;
-				Wire wireType;
+				WireType wireType;
 				// Fields may arrive in any order and repeat; a repeated scalar field keeps the
 				// last value read.
 				while (reader.ReadHeader(out fieldNumber, out wireType)) {
 					switch (fieldNumber) {
 					case 1:
-						if (wireType == Wire.LengthDelimited) {
+						if (wireType == WireType.LengthDelimited) {
 							Version = reader.ReadString();
 						} else {
 							// A known field number with the wrong wire type aborts the whole
 							// decode instead of being skipped.
-							throw new ProtocolException.WireTypeMismatchException(1, "Version");
+							throw new ProtobufException.WireTypeMismatchException(1, "Version");
 						}
 						break;
 					case 2:
-						if (wireType == Wire.LengthDelimited) {
+						if (wireType == WireType.LengthDelimited) {
 							// The list is created lazily, so a message with no field 2 leaves
 							// Endpoints null rather than empty; callers must handle null.
-							if (Endpoints == null) Endpoints = new List<ServerEndpoint> ();
-							Endpoints.Add(reader.ReadMessage<ServerEndpoint> (new ServerEndpoint ()));
+							if (Endpoints == null) Endpoints = new List<Endpoint> ();
+							Endpoints.Add(reader.ReadMessage<Endpoint> (new Endpoint ()));
 						} else {
-							throw new ProtocolException.WireTypeMismatchException(2, "Endpoints");
+							throw new ProtobufException.WireTypeMismatchException(2, "Endpoints");
 						}
 						break;
 					// Unknown field numbers are skipped so newer peers can add fields without
@@ -119,14 +111,14 @@ namespace PlayerEvriVex.Internal {
 				// null and empty checks, so the two stay in step.
 				int tag_size = 0;
 				if (Version != null) {
-					tag_size += SizeCalculator.GetTagSize(1) + SizeCalculator.GetStringSize(Version);
+					tag_size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Version);
 				}
 				if (Endpoints != null && Endpoints.Count > 0) {
 					foreach (var element in Endpoints) {
 						if (element != null) {
 							// Nested sizes pass the same cache id down, so child messages reuse
 							// their cached size within one serialization pass.
-							tag_size += SizeCalculator.GetTagSize(2) + SizeCalculator.GetMessageSize(element, sizeCacheId);
+							tag_size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(element, sizeCacheId);
 						}
 					}
 				}
@@ -141,7 +133,7 @@ namespace PlayerEvriVex.Internal {
 		/// Type and Identifier are both optional on the wire; a null string is omitted, while an
 		/// empty string is still written.
 		/// </summary>
-		public class Endpoint : Serializable {
+		public class Endpoint : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			string type;
@@ -154,33 +146,33 @@ namespace PlayerEvriVex.Internal {
 				get { return identifier; }
 				set { identifier = value; }
 			}
-			public void Serialize(Writer writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (Type != null) {
-					writer.WriteTag(1, Wire.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Type);
 				}
 				if (Identifier != null) {
-					writer.WriteTag(2, Wire.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(Identifier);
 				}
 			}
-			public void Deserialize(Reader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldNumber;
-				Wire wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType)) {
 					switch (fieldNumber) {
 					case 1:
-						if (wireType == Wire.LengthDelimited) {
+						if (wireType == WireType.LengthDelimited) {
 							Type = reader.ReadString();
 						} else {
-							throw new ProtocolException.WireTypeMismatchException(1, "Type");
+							throw new ProtobufException.WireTypeMismatchException(1, "Type");
 						}
 						break;
 					case 2:
-						if (wireType == Wire.LengthDelimited) {
+						if (wireType == WireType.LengthDelimited) {
 							Identifier = reader.ReadString();
 						} else {
-							throw new ProtocolException.WireTypeMismatchException(2, "Identifier");
+							throw new ProtobufException.WireTypeMismatchException(2, "Identifier");
 						}
 						break;
 					default:
@@ -193,10 +185,10 @@ namespace PlayerEvriVex.Internal {
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int tag_size = 0;
 				if (Type != null) {
-					tag_size += SizeCalculator.GetTagSize(1) + SizeCalculator.GetStringSize(Type);
+					tag_size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Type);
 				}
 				if (Identifier != null) {
-					tag_size += SizeCalculator.GetTagSize(2) + SizeCalculator.GetStringSize(Identifier);
+					tag_size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(Identifier);
 				}
 				this.cachedSizeId = sizeCacheId;
 				this.cachedSize = tag_size;
@@ -206,7 +198,7 @@ namespace PlayerEvriVex.Internal {
 		/// <summary>
 		/// Same layout as the check-for-update request without the Enabled flag.
 		/// </summary>
-		public class GetRequestsRequest : Serializable {
+		public class GetRequestsRequest : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			string lastVersion;
@@ -219,38 +211,38 @@ namespace PlayerEvriVex.Internal {
 				get { return endpoints; }
 				set { endpoints = value; }
 			}
-			public void Serialize(Writer writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (LastVersion != null) {
-					writer.WriteTag(1, Wire.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(LastVersion);
 				}
 				if (Endpoints != null && Endpoints.Count > 0) {
 					foreach (var element in Endpoints) {
 						if (element != null) {
-							writer.WriteTag(2, Wire.LengthDelimited);
+							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(element, sizeCacheId);
 						}
 					}
 				}
 			}
-			public void Deserialize(Reader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldNumber;
-				Wire wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType)) {
 					switch (fieldNumber) {
 					case 1:
-						if (wireType == Wire.LengthDelimited) {
+						if (wireType == WireType.LengthDelimited) {
 							LastVersion = reader.ReadString();
 						} else {
-							throw new ProtocolException.WireTypeMismatchException(1, "LastVersion");
+							throw new ProtobufException.WireTypeMismatchException(1, "LastVersion");
 						}
 						break;
 					case 2:
-						if (wireType == Wire.LengthDelimited) {
+						if (wireType == WireType.LengthDelimited) {
 							if (Endpoints == null) Endpoints = new List<Endpoint> ();
 							Endpoints.Add(reader.ReadMessage<Endpoint> (new Endpoint ()));
 						} else {
-							throw new ProtocolException.WireTypeMismatchException(2, "Endpoints");
+							throw new ProtobufException.WireTypeMismatchException(2, "Endpoints");
 						}
 						break;
 					default:
@@ -263,12 +255,12 @@ namespace PlayerEvriVex.Internal {
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int tag_size = 0;
 				if (LastVersion != null) {
-					tag_size += SizeCalculator.GetTagSize(1) + SizeCalculator.GetStringSize(LastVersion);
+					tag_size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(LastVersion);
 				}
 				if (Endpoints != null && Endpoints.Count > 0) {
 					foreach (var element in Endpoints) {
 						if (element != null) {
-							tag_size += SizeCalculator.GetTagSize(2) + SizeCalculator.GetMessageSize(element, sizeCacheId);
+							tag_size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(element, sizeCacheId);
 						}
 					}
 				}
@@ -302,51 +294,51 @@ namespace PlayerEvriVex.Internal {
 				if (onSuccess != null) onSuccess(output2);
 			}
 		}
-		public class GetRequestsResponse : Serializable {
+		public class GetRequestsResponse : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			string version;
-			List<ServerEndpoint> endpoints;
+			List<Endpoint> endpoints;
 			public string Version {
 				get { return version; }
 				set { version = value; }
 			}
-			public List<ServerEndpoint> Endpoints {
+			public List<Endpoint> Endpoints {
 				get { return endpoints; }
 				set { endpoints = value; }
 			}
-			public void Serialize(Writer writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (Version != null) {
-					writer.WriteTag(1, Wire.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Version);
 				}
 				if (Endpoints != null && Endpoints.Count > 0) {
 					foreach (var element in Endpoints) {
 						if (element != null) {
-							writer.WriteTag(2, Wire.LengthDelimited);
+							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(element, sizeCacheId);
 						}
 					}
 				}
 			}
-			public void Deserialize(Reader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldNumber;
-				Wire wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType)) {
 					switch (fieldNumber) {
 					case 1:
-						if (wireType == Wire.LengthDelimited) {
+						if (wireType == WireType.LengthDelimited) {
 							Version = reader.ReadString();
 						} else {
-							throw new ProtocolException.WireTypeMismatchException(1, "Version");
+							throw new ProtobufException.WireTypeMismatchException(1, "Version");
 						}
 						break;
 					case 2:
-						if (wireType == Wire.LengthDelimited) {
-							if (Endpoints == null) Endpoints = new List<ServerEndpoint> ();
-							Endpoints.Add(reader.ReadMessage<ServerEndpoint> (new ServerEndpoint ()));
+						if (wireType == WireType.LengthDelimited) {
+							if (Endpoints == null) Endpoints = new List<Endpoint> ();
+							Endpoints.Add(reader.ReadMessage<Endpoint> (new Endpoint ()));
 						} else {
-							throw new ProtocolException.WireTypeMismatchException(2, "Endpoints");
+							throw new ProtobufException.WireTypeMismatchException(2, "Endpoints");
 						}
 						break;
 					default:
@@ -359,12 +351,12 @@ namespace PlayerEvriVex.Internal {
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int tag_size = 0;
 				if (Version != null) {
-					tag_size += SizeCalculator.GetTagSize(1) + SizeCalculator.GetStringSize(Version);
+					tag_size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Version);
 				}
 				if (Endpoints != null && Endpoints.Count > 0) {
 					foreach (var element in Endpoints) {
 						if (element != null) {
-							tag_size += SizeCalculator.GetTagSize(2) + SizeCalculator.GetMessageSize(element, sizeCacheId);
+							tag_size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(element, sizeCacheId);
 						}
 					}
 				}
@@ -374,20 +366,20 @@ namespace PlayerEvriVex.Internal {
 			}
 		}
 		/// <summary>
-		/// Field 1 is the type, field 2 repeats one Value per data entry, field 3 repeats one
+		/// Field 1 is the type, field 2 repeats one KeyValue per data entry, field 3 repeats one
 		/// recipient string per entry.
 		/// </summary>
-		public class NotifyRequest : Serializable {
+		public class NotifyRequest : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			string requestType;
-			List<Value> requestData;
+			List<KeyValue> requestData;
 			List<String> requestRecipients;
 			public string RequestType {
 				get { return requestType; }
 				set { requestType = value; }
 			}
-			public List<Value> RequestData {
+			public List<KeyValue> RequestData {
 				get { return requestData; }
 				set { requestData = value; }
 			}
@@ -395,15 +387,15 @@ namespace PlayerEvriVex.Internal {
 				get { return requestRecipients; }
 				set { requestRecipients = value; }
 			}
-			public void Serialize(Writer writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (RequestType != null) {
-					writer.WriteTag(1, Wire.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(RequestType);
 				}
 				if (RequestData != null && RequestData.Count > 0) {
 					foreach (var element in RequestData) {
 						if (element != null) {
-							writer.WriteTag(2, Wire.LengthDelimited);
+							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(element, sizeCacheId);
 						}
 					}
@@ -413,40 +405,40 @@ namespace PlayerEvriVex.Internal {
 				if (RequestRecipients != null && RequestRecipients.Count > 0) {
 					foreach (var element in RequestRecipients) {
 						if (element != null) {
-							writer.WriteTag(3, Wire.LengthDelimited);
+							writer.WriteTag(3, WireType.LengthDelimited);
 							writer.WriteString(element);
 						}
 					}
 				}
 			}
-			public void Deserialize(Reader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldNumber;
-				Wire wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType)) {
 					switch (fieldNumber) {
 					case 1:
-						if (wireType == Wire.LengthDelimited) {
+						if (wireType == WireType.LengthDelimited) {
 							RequestType = reader.ReadString();
 						} else {
-							throw new ProtocolException.WireTypeMismatchException(1, "RequestType");
+							throw new ProtobufException.WireTypeMismatchException(1, "RequestType");
 						}
 						break;
 					case 2:
-						if (wireType == Wire.LengthDelimited) {
-							if (RequestData == null) RequestData = new List<Value> ();
-							RequestData.Add(reader.ReadMessage<Value> (new Value ()));
+						if (wireType == WireType.LengthDelimited) {
+							if (RequestData == null) RequestData = new List<KeyValue> ();
+							RequestData.Add(reader.ReadMessage<KeyValue> (new KeyValue ()));
 						} else {
-							throw new ProtocolException.WireTypeMismatchException(2, "RequestData");
+							throw new ProtobufException.WireTypeMismatchException(2, "RequestData");
 						}
 						break;
 					case 3:
-						if (wireType == Wire.LengthDelimited) {
+						if (wireType == WireType.LengthDelimited) {
 							// Repeated recipients are appended as they arrive; duplicates are
 							// kept.
 							if (RequestRecipients == null) RequestRecipients = new List<String> ();
 							RequestRecipients.Add(reader.ReadString());
 						} else {
-							throw new ProtocolException.WireTypeMismatchException(3, "RequestRecipients");
+							throw new ProtobufException.WireTypeMismatchException(3, "RequestRecipients");
 						}
 						break;
 					default:
@@ -459,19 +451,19 @@ namespace PlayerEvriVex.Internal {
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int tag_size = 0;
 				if (RequestType != null) {
-					tag_size += SizeCalculator.GetTagSize(1) + SizeCalculator.GetStringSize(RequestType);
+					tag_size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(RequestType);
 				}
 				if (RequestData != null && RequestData.Count > 0) {
 					foreach (var element in RequestData) {
 						if (element != null) {
-							tag_size += SizeCalculator.GetTagSize(2) + SizeCalculator.GetMessageSize(element, sizeCacheId);
+							tag_size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetMessageSize(element, sizeCacheId);
 						}
 					}
 				}
 				if (RequestRecipients != null && RequestRecipients.Count > 0) {
 					foreach (var element in RequestRecipients) {
 						if (element != null) {
-							tag_size += SizeCalculator.GetTagSize(3) + SizeCalculator.GetStringSize(element);
+							tag_size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetStringSize(element);
 						}
 					}
 				}
@@ -513,14 +505,14 @@ namespace PlayerEvriVex.Internal {
 		/// No fields are defined; Deserialize consumes and skips whatever the server sends, and the
 		/// size is always zero.
 		/// </summary>
-		public class NotifyResponse : Serializable {
+		public class NotifyResponse : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
-			public void Serialize(Writer writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 			}
-			public void Deserialize(Reader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldNumber;
-				Wire wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType)) {
 					// Every field is skipped so extra fields from the server cannot break the
 					// decode.
@@ -535,7 +527,7 @@ namespace PlayerEvriVex.Internal {
 				return tag_size;
 			}
 		}
-		public class PlayCodesResponse : Serializable {
+		public class PlayCodesResponse : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			List<String> playCodes;
@@ -543,29 +535,29 @@ namespace PlayerEvriVex.Internal {
 				get { return playCodes; }
 				set { playCodes = value; }
 			}
-			public void Serialize(Writer writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				// Empty and null lists both produce no bytes, so a reader cannot tell them apart
 				// and gets null back.
 				if (PlayCodes != null && PlayCodes.Count > 0) {
 					foreach (var element in PlayCodes) {
 						if (element != null) {
-							writer.WriteTag(1, Wire.LengthDelimited);
+							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteString(element);
 						}
 					}
 				}
 			}
-			public void Deserialize(Reader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldNumber;
-				Wire wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType)) {
 					switch (fieldNumber) {
 					case 1:
-						if (wireType == Wire.LengthDelimited) {
+						if (wireType == WireType.LengthDelimited) {
 							if (PlayCodes == null) PlayCodes = new List<String> ();
 							PlayCodes.Add(reader.ReadString());
 						} else {
-							throw new ProtocolException.WireTypeMismatchException(1, "PlayCodes");
+							throw new ProtobufException.WireTypeMismatchException(1, "PlayCodes");
 						}
 						break;
 					default:
@@ -580,7 +572,7 @@ namespace PlayerEvriVex.Internal {
 				if (PlayCodes != null && PlayCodes.Count > 0) {
 					foreach (var element in PlayCodes) {
 						if (element != null) {
-							tag_size += SizeCalculator.GetTagSize(1) + SizeCalculator.GetStringSize(element);
+							tag_size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(element);
 						}
 					}
 				}
@@ -589,7 +581,7 @@ namespace PlayerEvriVex.Internal {
 				return tag_size;
 			}
 		}
-		public class UpdateBroadcastsResponse : Serializable {
+		public class UpdateBroadcastsResponse : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			/// <summary>
@@ -611,11 +603,11 @@ namespace PlayerEvriVex.Internal {
 				get { return newPlayCodes; }
 				set { newPlayCodes = value; }
 			}
-			public void Serialize(Writer writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (Requests != null && Requests.Count > 0) {
 					foreach (var element in Requests) {
 						if (element != null) {
-							writer.WriteTag(1, Wire.LengthDelimited);
+							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteMessage(element, sizeCacheId);
 						}
 					}
@@ -623,46 +615,46 @@ namespace PlayerEvriVex.Internal {
 				// Only true is written; false is the default and is omitted, so a reader that
 				// never sees field 2 leaves MoreRequestsWaiting false, matching what was sent.
 				if (MoreRequestsWaiting != default(bool)) {
-					writer.WriteTag(2, Wire.Varint);
+					writer.WriteTag(2, WireType.Varint);
 					writer.WriteBool(MoreRequestsWaiting);
 				}
 				if (NewPlayCodes != null && NewPlayCodes.Count > 0) {
 					foreach (var element in NewPlayCodes) {
 						if (element != null) {
-							writer.WriteTag(3, Wire.LengthDelimited);
+							writer.WriteTag(3, WireType.LengthDelimited);
 							writer.WriteString(element);
 						}
 					}
 				}
 			}
-			public void Deserialize(Reader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldNumber;
-				Wire wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType)) {
 					switch (fieldNumber) {
 					case 1:
-						if (wireType == Wire.LengthDelimited) {
+						if (wireType == WireType.LengthDelimited) {
 							if (Requests == null) Requests = new List<Message> ();
 							Requests.Add(reader.ReadMessage<Message> (new Message ()));
 						} else {
-							throw new ProtocolException.WireTypeMismatchException(1, "Requests");
+							throw new ProtobufException.WireTypeMismatchException(1, "Requests");
 						}
 						break;
 					case 2:
-						if (wireType == Wire.Varint) {
+						if (wireType == WireType.Varint) {
 							// Omitted on the wire when false, so absence here means no more
 							// requests are waiting.
 							MoreRequestsWaiting = reader.ReadBool();
 						} else {
-							throw new ProtocolException.WireTypeMismatchException(2, "MoreRequestsWaiting");
+							throw new ProtobufException.WireTypeMismatchException(2, "MoreRequestsWaiting");
 						}
 						break;
 					case 3:
-						if (wireType == Wire.LengthDelimited) {
+						if (wireType == WireType.LengthDelimited) {
 							if (NewPlayCodes == null) NewPlayCodes = new List<string> ();
 							NewPlayCodes.Add(reader.ReadString());
 						} else {
-							throw new ProtocolException.WireTypeMismatchException(3, "NewPlayCodes");
+							throw new ProtobufException.WireTypeMismatchException(3, "NewPlayCodes");
 						}
 						break;
 					default:
@@ -677,19 +669,19 @@ namespace PlayerEvriVex.Internal {
 				if (Requests != null && Requests.Count > 0) {
 					foreach (var element in Requests) {
 						if (element != null) {
-							tag_size += SizeCalculator.GetTagSize(1) + SizeCalculator.GetMessageSize(element, sizeCacheId);
+							tag_size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(element, sizeCacheId);
 						}
 					}
 				}
 				// This must test the same condition as Serialize, or the precomputed length would
 				// disagree with the bytes written.
 				if (MoreRequestsWaiting != default(bool)) {
-					tag_size += SizeCalculator.GetTagSize(2) + SizeCalculator.GetBoolSize(MoreRequestsWaiting);
+					tag_size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetBoolSize(MoreRequestsWaiting);
 				}
 				if (NewPlayCodes != null && NewPlayCodes.Count > 0) {
 					foreach (var element in NewPlayCodes) {
 						if (element != null) {
-							tag_size += SizeCalculator.GetTagSize(3) + SizeCalculator.GetStringSize(element);
+							tag_size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetStringSize(element);
 						}
 					}
 				}
@@ -700,16 +692,16 @@ namespace PlayerEvriVex.Internal {
 		}
 		/// <summary>
 		/// Id, Type and SenderUserId are optional strings; Created is a 64-bit varint; Data repeats
-		/// one Value per entry.
+		/// one KeyValue per entry.
 		/// </summary>
-		public class Message : Serializable {
+		public class Message : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			string id;
 			string type;
 			string senderUserId;
 			long created;
-			List<Value> data;
+			List<KeyValue> data;
 			public string Id {
 				get { return id; }
 				set { id = value; }
@@ -726,79 +718,79 @@ namespace PlayerEvriVex.Internal {
 				get { return created; }
 				set { created = value; }
 			}
-			public List<Value> Data {
+			public List<KeyValue> Data {
 				get { return data; }
 				set { data = value; }
 			}
-			public void Serialize(Writer writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if (Id != null) {
-					writer.WriteTag(1, Wire.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Id);
 				}
 				if (Type != null) {
-					writer.WriteTag(2, Wire.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(Type);
 				}
 				if (SenderUserId != null) {
-					writer.WriteTag(3, Wire.LengthDelimited);
+					writer.WriteTag(3, WireType.LengthDelimited);
 					writer.WriteString(SenderUserId);
 				}
 				// A zero timestamp is omitted because it equals the default; a reader that never
 				// sees field 4 keeps Created at 0, so zero and absent cannot be told apart.
 				if (Created != default(long)) {
-					writer.WriteTag(4, Wire.Varint);
+					writer.WriteTag(4, WireType.Varint);
 					writer.WriteInt64(Created);
 				}
 				if (Data != null && Data.Count > 0) {
 					foreach (var element in Data) {
 						if (element != null) {
-							writer.WriteTag(5, Wire.LengthDelimited);
+							writer.WriteTag(5, WireType.LengthDelimited);
 							writer.WriteMessage(element, sizeCacheId);
 						}
 					}
 				}
 			}
-			public void Deserialize(Reader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldNumber;
-				Wire wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType)) {
 					switch (fieldNumber) {
 					case 1:
-						if (wireType == Wire.LengthDelimited) {
+						if (wireType == WireType.LengthDelimited) {
 							Id = reader.ReadString();
 						} else {
-							throw new ProtocolException.WireTypeMismatchException(1, "Id");
+							throw new ProtobufException.WireTypeMismatchException(1, "Id");
 						}
 						break;
 					case 2:
-						if (wireType == Wire.LengthDelimited) {
+						if (wireType == WireType.LengthDelimited) {
 							Type = reader.ReadString();
 						} else {
-							throw new ProtocolException.WireTypeMismatchException(2, "Type");
+							throw new ProtobufException.WireTypeMismatchException(2, "Type");
 						}
 						break;
 					case 3:
-						if (wireType == Wire.LengthDelimited) {
+						if (wireType == WireType.LengthDelimited) {
 							SenderUserId = reader.ReadString();
 						} else {
-							throw new ProtocolException.WireTypeMismatchException(3, "SenderUserId");
+							throw new ProtobufException.WireTypeMismatchException(3, "SenderUserId");
 						}
 						break;
 					case 4:
-						if (wireType == Wire.Varint) {
+						if (wireType == WireType.Varint) {
 							// Read as a signed 64-bit varint, which must match WriteInt64 on the
 							// sending side.
 							Created = reader.ReadInt64();
 						} else {
-							throw new ProtocolException.WireTypeMismatchException(4, "Created");
+							throw new ProtobufException.WireTypeMismatchException(4, "Created");
 						}
 						break;
 					case 5:
-						if (wireType == Wire.LengthDelimited) {
-							if (Data == null) Data = new List<Value> ();
-							Data.Add(reader.ReadMessage<Value> (new Value ()));
+						if (wireType == WireType.LengthDelimited) {
+							if (Data == null) Data = new List<KeyValue> ();
+							Data.Add(reader.ReadMessage<KeyValue> (new KeyValue ()));
 						} else {
-							throw new ProtocolException.WireTypeMismatchException(5, "Data");
+							throw new ProtobufException.WireTypeMismatchException(5, "Data");
 						}
 						break;
 					default:
@@ -811,23 +803,23 @@ namespace PlayerEvriVex.Internal {
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int tag_size = 0;
 				if (Id != null) {
-					tag_size += SizeCalculator.GetTagSize(1) + SizeCalculator.GetStringSize(Id);
+					tag_size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Id);
 				}
 				if (Type != null) {
-					tag_size += SizeCalculator.GetTagSize(2) + SizeCalculator.GetStringSize(Type);
+					tag_size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(Type);
 				}
 				if (SenderUserId != null) {
-					tag_size += SizeCalculator.GetTagSize(3) + SizeCalculator.GetStringSize(SenderUserId);
+					tag_size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetStringSize(SenderUserId);
 				}
 				// Mirrors the Serialize check on Created so the counted size matches the emitted
 				// bytes exactly.
 				if (Created != default(long)) {
-					tag_size += SizeCalculator.GetTagSize(4) + SizeCalculator.GetInt64Size(Created);
+					tag_size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetInt64Size(Created);
 				}
 				if (Data != null && Data.Count > 0) {
 					foreach (var element in Data) {
 						if (element != null) {
-							tag_size += SizeCalculator.GetTagSize(5) + SizeCalculator.GetMessageSize(element, sizeCacheId);
+							tag_size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetMessageSize(element, sizeCacheId);
 						}
 					}
 				}

@@ -1,16 +1,11 @@
 namespace PlayerEvriVex.Internal
 {
-	using IMessage = IProtobufMessage;
-	using MessageWriter = ProtobufWriter;
-	using MessageReader = ProtobufReader;
-	using SizeCalculator = ProtobufSizeCalculator;
-	using MessageSerializer = ProtobufException;
     using System;
     using System.Collections.Generic;
 
     public abstract partial class Channel
     {
-        public partial class RunningRoomsMax : IMessage
+        public partial class RunningRoomsMax : IProtobufMessage
         {
             public int CalculateSize(object sizeCacheId)
             {
@@ -24,13 +19,13 @@ namespace PlayerEvriVex.Internal
                 int size = 0;
                 if (ExtendedRoomId != null)
                 {
-                    size += SizeCalculator.GetTagSize(1) + SizeCalculator.GetStringSize(ExtendedRoomId);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(ExtendedRoomId);
                 }
                 if (OnlineCount != 0)
                 {
                     // Zero is treated as absent and costs no bytes. A reader that sees no field 2
                     // keeps its default of zero, so the value still round-trips.
-                    size += SizeCalculator.GetTagSize(2) + SizeCalculator.GetInt32Size(OnlineCount);
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(OnlineCount);
                 }
                 if (RoomData != null && RoomData.Count > 0)
                 {
@@ -41,7 +36,7 @@ namespace PlayerEvriVex.Internal
                             // The same token is passed down so each entry caches its size under
                             // the same pass as this message. A null entry adds nothing here, and
                             // it must be skipped the same way wherever the entries are written.
-                            size += SizeCalculator.GetTagSize(3) + SizeCalculator.GetMessageSize(entry, sizeCacheId);
+                            size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(entry, sizeCacheId);
                         }
                     }
                 }
@@ -51,7 +46,7 @@ namespace PlayerEvriVex.Internal
                     // its own tag plus its varint.
                     foreach (uint value in OnlineUserIds)
                     {
-                        size += SizeCalculator.GetTagSize(4) + SizeCalculator.GetUInt32Size(value);
+                        size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetUInt32Size(value);
                     }
                 }
                 if (OnlinePlayerTokens != null && OnlinePlayerTokens.Count > 0)
@@ -60,7 +55,7 @@ namespace PlayerEvriVex.Internal
                     {
                         if (label != null)
                         {
-                            size += SizeCalculator.GetTagSize(5) + SizeCalculator.GetStringSize(label);
+                            size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(label);
                         }
                     }
                 }
@@ -81,7 +76,7 @@ namespace PlayerEvriVex.Internal
         /// Serialize and CalculateSize must apply exactly the same skip rule or the declared length
         /// will not match the bytes written.
         /// </summary>
-        public class HostResource : IMessage
+        public class HostResource : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -103,7 +98,7 @@ namespace PlayerEvriVex.Internal
             public uint ServerToExternalSiteRequests { get; set; }
             public uint ServerCPUAborts { get; set; }
 
-            public void Serialize(MessageWriter writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 // Fields are written in declaration order, not field-number order (10 and 11 come
                 // before 5). Readers dispatch on the number, so the order does not matter to them,
@@ -136,7 +131,7 @@ namespace PlayerEvriVex.Internal
             /// Writes nothing for zero, so a message with every counter zero serializes to no bytes
             /// at all.
             /// </summary>
-            private static void WriteUInt32Field(MessageWriter writer, int fieldNumber, uint value)
+            private static void WriteUInt32Field(ProtobufWriter writer, int fieldNumber, uint value)
             {
                 if (value != 0u)
                 {
@@ -145,7 +140,7 @@ namespace PlayerEvriVex.Internal
                 }
             }
 
-            public void Deserialize(MessageReader reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
                 WireType wireType;
@@ -164,7 +159,7 @@ namespace PlayerEvriVex.Internal
                             // without breaking this reader.
                             if (wireType != WireType.Varint)
                             {
-                                throw new MessageSerializer.UnexpectedWireTypeException(2, "CodeTicks");
+                                throw new ProtobufException.UnexpectedWireTypeException(2, "CodeTicks");
                             }
                             CodeTicks = reader.ReadInt64();
                             break;
@@ -223,11 +218,11 @@ namespace PlayerEvriVex.Internal
             /// Shared by all uint counters so the wire-type check and the name reported in the
             /// exception stay consistent with the field number passed in.
             /// </summary>
-            private static uint ReadUInt32Field(MessageReader reader, WireType wireType, int fieldNumber, string fieldName)
+            private static uint ReadUInt32Field(ProtobufReader reader, WireType wireType, int fieldNumber, string fieldName)
             {
                 if (wireType != WireType.Varint)
                 {
-                    throw new MessageSerializer.UnexpectedWireTypeException(fieldNumber, fieldName);
+                    throw new ProtobufException.UnexpectedWireTypeException(fieldNumber, fieldName);
                 }
                 return reader.ReadUInt32();
             }
@@ -247,7 +242,7 @@ namespace PlayerEvriVex.Internal
                 size += UInt32FieldSize(1, GameId);
                 if (CodeTicks != 0L)
                 {
-                    size += SizeCalculator.GetTagSize(2) + SizeCalculator.GetInt64Size(CodeTicks);
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt64Size(CodeTicks);
                 }
                 size += UInt32FieldSize(3, ServerToClientBytesSent);
                 size += UInt32FieldSize(4, ServerToClientBytesReceived);
@@ -278,7 +273,7 @@ namespace PlayerEvriVex.Internal
                 {
                     return 0;
                 }
-                return SizeCalculator.GetTagSize(fieldNumber) + SizeCalculator.GetUInt32Size(value);
+                return ProtobufSizeCalculator.GetTagSize(fieldNumber) + ProtobufSizeCalculator.GetUInt32Size(value);
             }
 
             public HostResource()
@@ -289,7 +284,7 @@ namespace PlayerEvriVex.Internal
         /// <summary>
         /// Reply to a server registration, carrying the state and a repeated list of API endpoints.
         /// </summary>
-        public class RegisterServerOutput : IMessage
+        public class RegisterServerOutput : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -297,7 +292,7 @@ namespace PlayerEvriVex.Internal
             public string State { get; set; }
             public List<string> APIEndpoints { get; set; }
 
-            public void Serialize(MessageWriter writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (State != null)
                 {
@@ -319,7 +314,7 @@ namespace PlayerEvriVex.Internal
                 }
             }
 
-            public void Deserialize(MessageReader reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
                 WireType wireType;
@@ -330,14 +325,14 @@ namespace PlayerEvriVex.Internal
                         case 1:
                             if (wireType != WireType.LengthDelimited)
                             {
-                                throw new MessageSerializer.UnexpectedWireTypeException(1, "State");
+                                throw new ProtobufException.UnexpectedWireTypeException(1, "State");
                             }
                             State = reader.ReadString();
                             break;
                         case 2:
                             if (wireType != WireType.LengthDelimited)
                             {
-                                throw new MessageSerializer.UnexpectedWireTypeException(2, "APIEndpoints");
+                                throw new ProtobufException.UnexpectedWireTypeException(2, "APIEndpoints");
                             }
                             // The list is created lazily and appended to. Deserializing twice into
                             // the same instance accumulates endpoints instead of replacing them.
@@ -365,7 +360,7 @@ namespace PlayerEvriVex.Internal
                 int size = 0;
                 if (State != null)
                 {
-                    size += SizeCalculator.GetTagSize(1) + SizeCalculator.GetStringSize(State);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(State);
                 }
                 // This must skip null endpoints exactly as Serialize does, or the computed length
                 // will disagree with the written bytes.
@@ -375,7 +370,7 @@ namespace PlayerEvriVex.Internal
                     {
                         if (endpoint != null)
                         {
-                            size += SizeCalculator.GetTagSize(2) + SizeCalculator.GetStringSize(endpoint);
+                            size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(endpoint);
                         }
                     }
                 }
@@ -507,7 +502,7 @@ namespace PlayerEvriVex.Internal
         /// Request for host file addresses. Null strings are omitted from the wire and read back as
         /// null.
         /// </summary>
-        public class GetHostsArgs : IMessage
+        public class GetHostsArgs : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -516,7 +511,7 @@ namespace PlayerEvriVex.Internal
             public string GameCodeId { get; set; }
             public string MachineId { get; set; }
 
-            public void Serialize(MessageWriter writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (ClusterAccessKey != null)
                 {
@@ -535,7 +530,7 @@ namespace PlayerEvriVex.Internal
                 }
             }
 
-            public void Deserialize(MessageReader reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
                 WireType wireType;
@@ -546,21 +541,21 @@ namespace PlayerEvriVex.Internal
                         case 1:
                             if (wireType != WireType.LengthDelimited)
                             {
-                                throw new MessageSerializer.UnexpectedWireTypeException(1, "ClusterAccessKey");
+                                throw new ProtobufException.UnexpectedWireTypeException(1, "ClusterAccessKey");
                             }
                             ClusterAccessKey = reader.ReadString();
                             break;
                         case 2:
                             if (wireType != WireType.LengthDelimited)
                             {
-                                throw new MessageSerializer.UnexpectedWireTypeException(2, "GameCodeId");
+                                throw new ProtobufException.UnexpectedWireTypeException(2, "GameCodeId");
                             }
                             GameCodeId = reader.ReadString();
                             break;
                         case 3:
                             if (wireType != WireType.LengthDelimited)
                             {
-                                throw new MessageSerializer.UnexpectedWireTypeException(3, "MachineId");
+                                throw new ProtobufException.UnexpectedWireTypeException(3, "MachineId");
                             }
                             MachineId = reader.ReadString();
                             break;
@@ -582,15 +577,15 @@ namespace PlayerEvriVex.Internal
                 // matching the three writes in Serialize.
                 if (ClusterAccessKey != null)
                 {
-                    size += SizeCalculator.GetTagSize(1) + SizeCalculator.GetStringSize(ClusterAccessKey);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(ClusterAccessKey);
                 }
                 if (GameCodeId != null)
                 {
-                    size += SizeCalculator.GetTagSize(2) + SizeCalculator.GetStringSize(GameCodeId);
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(GameCodeId);
                 }
                 if (MachineId != null)
                 {
-                    size += SizeCalculator.GetTagSize(3) + SizeCalculator.GetStringSize(MachineId);
+                    size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetStringSize(MachineId);
                 }
                 cachedSizeId = sizeCacheId;
                 cachedSize = size;
@@ -602,14 +597,14 @@ namespace PlayerEvriVex.Internal
             }
         }
 
-        public class GetHostsOutput : IMessage
+        public class GetHostsOutput : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
 
             public List<string> FileUrls { get; set; }
 
-            public void Serialize(MessageWriter writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (FileUrls != null && FileUrls.Count > 0)
                 {
@@ -624,7 +619,7 @@ namespace PlayerEvriVex.Internal
                 }
             }
 
-            public void Deserialize(MessageReader reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
                 WireType wireType;
@@ -634,7 +629,7 @@ namespace PlayerEvriVex.Internal
                     {
                         if (wireType != WireType.LengthDelimited)
                         {
-                            throw new MessageSerializer.UnexpectedWireTypeException(1, "FileUrls");
+                            throw new ProtobufException.UnexpectedWireTypeException(1, "FileUrls");
                         }
                         // The list is created on the first field 1 and appended to on each one. A
                         // reply with no URLs leaves the property null.
@@ -667,7 +662,7 @@ namespace PlayerEvriVex.Internal
                     {
                         if (url != null)
                         {
-                            size += SizeCalculator.GetTagSize(1) + SizeCalculator.GetStringSize(url);
+                            size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(url);
                         }
                     }
                 }
@@ -737,7 +732,7 @@ namespace PlayerEvriVex.Internal
         /// Credential request. Each string is sent only when it is non-null. An empty string is
         /// still written with its tag.
         /// </summary>
-        public class LoginArgs : IMessage
+        public class LoginArgs : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -745,7 +740,7 @@ namespace PlayerEvriVex.Internal
             public string Username { get; set; }
             public string Password { get; set; }
 
-            public void Serialize(MessageWriter writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (Username != null)
                 {
@@ -759,7 +754,7 @@ namespace PlayerEvriVex.Internal
                 }
             }
 
-            public void Deserialize(MessageReader reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int fieldNumber;
                 WireType wireType;
@@ -770,14 +765,14 @@ namespace PlayerEvriVex.Internal
                         case 1:
                             if (wireType != WireType.LengthDelimited)
                             {
-                                throw new MessageSerializer.UnexpectedWireTypeException(1, "Username");
+                                throw new ProtobufException.UnexpectedWireTypeException(1, "Username");
                             }
                             Username = reader.ReadString();
                             break;
                         case 2:
                             if (wireType != WireType.LengthDelimited)
                             {
-                                throw new MessageSerializer.UnexpectedWireTypeException(2, "Password");
+                                throw new ProtobufException.UnexpectedWireTypeException(2, "Password");
                             }
                             // A repeated field 2 overwrites the earlier value; it is not appended.
                             Password = reader.ReadString();
@@ -798,11 +793,11 @@ namespace PlayerEvriVex.Internal
                 int size = 0;
                 if (Username != null)
                 {
-                    size += SizeCalculator.GetTagSize(1) + SizeCalculator.GetStringSize(Username);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Username);
                 }
                 if (Password != null)
                 {
-                    size += SizeCalculator.GetTagSize(2) + SizeCalculator.GetStringSize(Password);
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(Password);
                 }
                 cachedSizeId = sizeCacheId;
                 cachedSize = size;
@@ -814,7 +809,7 @@ namespace PlayerEvriVex.Internal
             }
         }
 
-        public partial class TextPair : IMessage
+        public partial class TextPair : IProtobufMessage
         {
             private object cachedSizeId;
             private int cachedSize;
@@ -826,7 +821,7 @@ namespace PlayerEvriVex.Internal
             /// Each half is written only when non-null. A null half is absent on the wire and is
             /// read back as null.
             /// </summary>
-            public void Serialize(MessageWriter writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (First != null)
                 {

@@ -5,18 +5,13 @@ using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal
 {
-	using IMessage = IProtobufMessage;
-	using ProtocolWriter = ProtobufWriter;
-	using ProtocolReader = ProtobufReader;
-	using ProtocolBuffer = ProtobufSizeCalculator;
-	using ProtocolBufferException = ProtobufException;
 	public abstract partial class Channel
 	{
 		/// <summary>
 		/// One vault entry on the wire: field 1 is the key string, and field 2 repeats once per
 		/// creation record.
 		/// </summary>
-		public class VaultAddContent : IMessage {
+		public class VaultAddContent : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
@@ -33,7 +28,7 @@ namespace PlayerEvriVex.Internal
 				set { payload = value; }
 			}
 			
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 				if (ItemKey != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(ItemKey);
@@ -51,7 +46,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				// Unknown field numbers are skipped so newer server messages still parse. A known
@@ -63,7 +58,7 @@ namespace PlayerEvriVex.Internal
 							ItemKey = reader.ReadString();
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(1, "ItemKey");
+							throw new ProtobufException.MessageFormatException(1, "ItemKey");
 						}
 						break;
 					case 2:
@@ -75,7 +70,7 @@ namespace PlayerEvriVex.Internal
 							Payload.Add(reader.ReadMessage<ObjectProperty>(new ObjectProperty()));
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(2, "Payload");
+							throw new ProtobufException.MessageFormatException(2, "Payload");
 						}
 						break;
 					default:
@@ -93,15 +88,15 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
 				if (ItemKey != null) {
-					size += ProtocolBuffer.GetTagSize(1);
-					size += ProtocolBuffer.GetStringSize(ItemKey);
+					size += ProtobufSizeCalculator.GetTagSize(1);
+					size += ProtobufSizeCalculator.GetStringSize(ItemKey);
 				}
 				if (Payload != null && Payload.Count > 0) {
 					// This must skip exactly the same null entries that Serialize skips. Otherwise
 					// the length prefix computed here would not match the bytes written.
 					foreach(ObjectProperty e in Payload) {if (e != null) {
-						size += ProtocolBuffer.GetTagSize(2);
-						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
+						size += ProtobufSizeCalculator.GetTagSize(2);
+						size += ProtobufSizeCalculator.GetMessageSize(e, sizeCacheId);
 					}}
 				}
 				cachedSizeId = sizeCacheId;
@@ -114,7 +109,7 @@ namespace PlayerEvriVex.Internal
 		/// Response to call 175. The single field 1 carries the resulting vault contents, and it is
 		/// null if the server omits it.
 		/// </summary>
-		public class VaultAddContents : IMessage {
+		public class VaultAddContents : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
@@ -125,14 +120,14 @@ namespace PlayerEvriVex.Internal
 				set { output = value; }
 			}
 			
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 				if (Output != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteMessage(Output, sizeCacheId);
 				}
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				while (reader.ReadHeader(out fieldIndex, out wireType)) {
@@ -142,7 +137,7 @@ namespace PlayerEvriVex.Internal
 							Output = reader.ReadMessage<VaultContents>(new VaultContents());
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(1, "VaultContents");
+							throw new ProtobufException.MessageFormatException(1, "VaultContents");
 						}
 						break;
 					default:
@@ -156,8 +151,8 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
 				if (Output != null) {
-					size += ProtocolBuffer.GetTagSize(1);
-					size += ProtocolBuffer.GetMessageSize(Output, sizeCacheId);
+					size += ProtobufSizeCalculator.GetTagSize(1);
+					size += ProtobufSizeCalculator.GetMessageSize(Output, sizeCacheId);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -221,7 +216,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// Request body for call 178. It is only a repeated list of entries under field 1.
 		/// </summary>
-		public class VaultGetContentsArguments : IMessage {
+		public class VaultGetContentsArguments : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
@@ -232,7 +227,7 @@ namespace PlayerEvriVex.Internal
 				set { items = value; }
 			}
 			
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 				if (Items != null && Items.Count > 0) {
 					foreach(VaultAddContent e in Items) {
 						if (e != null) {
@@ -243,7 +238,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				while (reader.ReadHeader(out fieldIndex, out wireType)) {
@@ -254,7 +249,7 @@ namespace PlayerEvriVex.Internal
 							Items.Add(reader.ReadMessage<VaultAddContent>(new VaultAddContent()));
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(1, "Items");
+							throw new ProtobufException.MessageFormatException(1, "Items");
 						}
 						break;
 					default:
@@ -269,8 +264,8 @@ namespace PlayerEvriVex.Internal
 				int size = 0;
 				if (Items != null && Items.Count > 0) {
 					foreach(VaultAddContent e in Items) {if (e != null) {
-						size += ProtocolBuffer.GetTagSize(1);
-						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
+						size += ProtobufSizeCalculator.GetTagSize(1);
+						size += ProtobufSizeCalculator.GetMessageSize(e, sizeCacheId);
 					}}
 				}
 				cachedSizeId = sizeCacheId;
@@ -279,7 +274,7 @@ namespace PlayerEvriVex.Internal
 			}
 		}
 		
-		public class VaultGetContents : IMessage {
+		public class VaultGetContents : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
@@ -290,14 +285,14 @@ namespace PlayerEvriVex.Internal
 				set { vaultContents = value; }
 			}
 			
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 				if (VaultContents != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteMessage(VaultContents, sizeCacheId);
 				}
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				while (reader.ReadHeader(out fieldIndex, out wireType)) {
@@ -307,7 +302,7 @@ namespace PlayerEvriVex.Internal
 							VaultContents = reader.ReadMessage<VaultContents>(new VaultContents());
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(1, "VaultContents");
+							throw new ProtobufException.MessageFormatException(1, "VaultContents");
 						}
 						break;
 					default:
@@ -321,8 +316,8 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
 				if (VaultContents != null) {
-					size += ProtocolBuffer.GetTagSize(1);
-					size += ProtocolBuffer.GetMessageSize(VaultContents, sizeCacheId);
+					size += ProtobufSizeCalculator.GetTagSize(1);
+					size += ProtobufSizeCalculator.GetMessageSize(VaultContents, sizeCacheId);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -374,7 +369,7 @@ namespace PlayerEvriVex.Internal
 		/// and field 3 repeats per entry. The field numbers must stay in step with Serialize,
 		/// Deserialize and CalculateSize.
 		/// </summary>
-		public class VaultArguments : IMessage {
+		public class VaultArguments : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
@@ -397,7 +392,7 @@ namespace PlayerEvriVex.Internal
 				set { items = value; }
 			}
 			
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 				if (Provider != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Provider);
@@ -422,7 +417,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				while (reader.ReadHeader(out fieldIndex, out wireType)) {
@@ -432,7 +427,7 @@ namespace PlayerEvriVex.Internal
 							Provider = reader.ReadString();
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(1, "Provider");
+							throw new ProtobufException.MessageFormatException(1, "Provider");
 						}
 						break;
 					case 2:
@@ -441,7 +436,7 @@ namespace PlayerEvriVex.Internal
 							PurchaseArguments.Add(reader.ReadMessage<KeyValue>(new KeyValue()));
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(2, "PurchaseArguments");
+							throw new ProtobufException.MessageFormatException(2, "PurchaseArguments");
 						}
 						break;
 					case 3:
@@ -450,7 +445,7 @@ namespace PlayerEvriVex.Internal
 							Items.Add(reader.ReadMessage<VaultAddContent>(new VaultAddContent()));
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(3, "Items");
+							throw new ProtobufException.MessageFormatException(3, "Items");
 						}
 						break;
 					default:
@@ -464,19 +459,19 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
 				if (Provider != null) {
-					size += ProtocolBuffer.GetTagSize(1);
-					size += ProtocolBuffer.GetStringSize(Provider);
+					size += ProtobufSizeCalculator.GetTagSize(1);
+					size += ProtobufSizeCalculator.GetStringSize(Provider);
 				}
 				if (PurchaseArguments != null && PurchaseArguments.Count > 0) {
 					foreach(KeyValue e in PurchaseArguments) {if (e != null) {
-						size += ProtocolBuffer.GetTagSize(2);
-						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
+						size += ProtobufSizeCalculator.GetTagSize(2);
+						size += ProtobufSizeCalculator.GetMessageSize(e, sizeCacheId);
 					}}
 				}
 				if (Items != null && Items.Count > 0) {
 					foreach(VaultAddContent e in Items) {if (e != null) {
-						size += ProtocolBuffer.GetTagSize(3);
-						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
+						size += ProtobufSizeCalculator.GetTagSize(3);
+						size += ProtobufSizeCalculator.GetMessageSize(e, sizeCacheId);
 					}}
 				}
 				cachedSizeId = sizeCacheId;
@@ -488,7 +483,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// Response to call 181. It holds only the provider's key/value pairs under field 1.
 		/// </summary>
-		public class VaultArgumentsResult : IMessage {
+		public class VaultArgumentsResult : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
@@ -499,7 +494,7 @@ namespace PlayerEvriVex.Internal
 				set { providerArguments = value; }
 			}
 			
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 				if (ProviderArguments != null && ProviderArguments.Count > 0) {
 					foreach(KeyValue e in ProviderArguments) {
 						if (e != null) {
@@ -510,7 +505,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				while (reader.ReadHeader(out fieldIndex, out wireType)) {
@@ -521,7 +516,7 @@ namespace PlayerEvriVex.Internal
 							ProviderArguments.Add(reader.ReadMessage<KeyValue>(new KeyValue()));
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(1, "ProviderArguments");
+							throw new ProtobufException.MessageFormatException(1, "ProviderArguments");
 						}
 						break;
 					default:
@@ -536,8 +531,8 @@ namespace PlayerEvriVex.Internal
 				int size = 0;
 				if (ProviderArguments != null && ProviderArguments.Count > 0) {
 					foreach(KeyValue e in ProviderArguments) {if (e != null) {
-						size += ProtocolBuffer.GetTagSize(1);
-						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
+						size += ProtobufSizeCalculator.GetTagSize(1);
+						size += ProtobufSizeCalculator.GetMessageSize(e, sizeCacheId);
 					}}
 				}
 				cachedSizeId = sizeCacheId;
@@ -597,7 +592,7 @@ namespace PlayerEvriVex.Internal
 		/// Request for call 184. Field 1 is the provider name and field 2 repeats per key/value
 		/// pair.
 		/// </summary>
-		public class VaultPurchaseArguments : IMessage {
+		public class VaultPurchaseArguments : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
@@ -614,7 +609,7 @@ namespace PlayerEvriVex.Internal
 				set { providerArguments = value; }
 			}
 			
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 				if (Provider != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Provider);
@@ -629,7 +624,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				while (reader.ReadHeader(out fieldIndex, out wireType)) {
@@ -639,7 +634,7 @@ namespace PlayerEvriVex.Internal
 							Provider = reader.ReadString();
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(1, "Provider");
+							throw new ProtobufException.MessageFormatException(1, "Provider");
 						}
 						break;
 					case 2:
@@ -648,7 +643,7 @@ namespace PlayerEvriVex.Internal
 							ProviderArguments.Add(reader.ReadMessage<KeyValue>(new KeyValue()));
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(2, "ProviderArguments");
+							throw new ProtobufException.MessageFormatException(2, "ProviderArguments");
 						}
 						break;
 					default:
@@ -662,13 +657,13 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
 				if (Provider != null) {
-					size += ProtocolBuffer.GetTagSize(1);
-					size += ProtocolBuffer.GetStringSize(Provider);
+					size += ProtobufSizeCalculator.GetTagSize(1);
+					size += ProtobufSizeCalculator.GetStringSize(Provider);
 				}
 				if (ProviderArguments != null && ProviderArguments.Count > 0) {
 					foreach(KeyValue e in ProviderArguments) {if (e != null) {
-						size += ProtocolBuffer.GetTagSize(2);
-						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
+						size += ProtobufSizeCalculator.GetTagSize(2);
+						size += ProtobufSizeCalculator.GetMessageSize(e, sizeCacheId);
 					}}
 				}
 				cachedSizeId = sizeCacheId;
@@ -681,7 +676,7 @@ namespace PlayerEvriVex.Internal
 		/// Response to call 184. Field 1 holds repeated result pairs and field 2 holds optional
 		/// vault contents. Either can be absent, leaving it null.
 		/// </summary>
-		public class VaultPurchaseResult : IMessage {
+		public class VaultPurchaseResult : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
@@ -698,7 +693,7 @@ namespace PlayerEvriVex.Internal
 				set { vaultContents = value; }
 			}
 			
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 				if (ProviderResults != null && ProviderResults.Count > 0) {
 					foreach(KeyValue e in ProviderResults) {
 						if (e != null) {
@@ -713,7 +708,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				while (reader.ReadHeader(out fieldIndex, out wireType)) {
@@ -724,7 +719,7 @@ namespace PlayerEvriVex.Internal
 							ProviderResults.Add(reader.ReadMessage<KeyValue>(new KeyValue()));
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(1, "ProviderResults");
+							throw new ProtobufException.MessageFormatException(1, "ProviderResults");
 						}
 						break;
 					case 2:
@@ -732,7 +727,7 @@ namespace PlayerEvriVex.Internal
 							VaultContents = reader.ReadMessage<VaultContents>(new VaultContents());
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(2, "VaultContents");
+							throw new ProtobufException.MessageFormatException(2, "VaultContents");
 						}
 						break;
 					default:
@@ -747,13 +742,13 @@ namespace PlayerEvriVex.Internal
 				int size = 0;
 				if (ProviderResults != null && ProviderResults.Count > 0) {
 					foreach(KeyValue e in ProviderResults) {if (e != null) {
-						size += ProtocolBuffer.GetTagSize(1);
-						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
+						size += ProtobufSizeCalculator.GetTagSize(1);
+						size += ProtobufSizeCalculator.GetMessageSize(e, sizeCacheId);
 					}}
 				}
 				if (VaultContents != null) {
-					size += ProtocolBuffer.GetTagSize(2);
-					size += ProtocolBuffer.GetMessageSize(VaultContents, sizeCacheId);
+					size += ProtobufSizeCalculator.GetTagSize(2);
+					size += ProtobufSizeCalculator.GetMessageSize(VaultContents, sizeCacheId);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -806,7 +801,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// Request for call 200: a key string and an unsigned count.
 		/// </summary>
-		public class VaultIncrease : IMessage {
+		public class VaultIncrease : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
@@ -823,7 +818,7 @@ namespace PlayerEvriVex.Internal
 				set { count = value; }
 			}
 			
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 				if (Key != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Key);
@@ -837,7 +832,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				while (reader.ReadHeader(out fieldIndex, out wireType)) {
@@ -847,7 +842,7 @@ namespace PlayerEvriVex.Internal
 							Key = reader.ReadString();
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(1, "Key");
+							throw new ProtobufException.MessageFormatException(1, "Key");
 						}
 						break;
 					case 2:
@@ -855,7 +850,7 @@ namespace PlayerEvriVex.Internal
 							Count = reader.ReadUInt32();
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(2, "Count");
+							throw new ProtobufException.MessageFormatException(2, "Count");
 						}
 						break;
 					default:
@@ -869,14 +864,14 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
 				if (Key != null) {
-					size += ProtocolBuffer.GetTagSize(1);
-					size += ProtocolBuffer.GetStringSize(Key);
+					size += ProtobufSizeCalculator.GetTagSize(1);
+					size += ProtobufSizeCalculator.GetStringSize(Key);
 				}
 				if (Count != 0) {
-					size += ProtocolBuffer.GetTagSize(2);
+					size += ProtobufSizeCalculator.GetTagSize(2);
 					// The varint size grows with the value. For example, a count of 1 takes 1 byte
 					// and a count of 300 takes 2 bytes, each plus the 1 byte tag.
-					size += ProtocolBuffer.GetUInt32Size(Count);
+					size += ProtobufSizeCalculator.GetUInt32Size(Count);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -888,14 +883,14 @@ namespace PlayerEvriVex.Internal
 		/// Empty response. Deserialize skips every field it meets, so any payload the server adds
 		/// is ignored.
 		/// </summary>
-		public class VaultIncreaseResult : IMessage {
+		public class VaultIncreaseResult : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				while (reader.ReadHeader(out fieldIndex, out wireType)) {
@@ -958,7 +953,7 @@ namespace PlayerEvriVex.Internal
 		/// Message with one optional string under field 1. When PartnerId is null, nothing is
 		/// written and the size is 0.
 		/// </summary>
-		public class VaultLoadArguments : IMessage {
+		public class VaultLoadArguments : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
@@ -969,14 +964,14 @@ namespace PlayerEvriVex.Internal
 				set { partnerId = value; }
 			}
 			
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 				if (PartnerId != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(PartnerId);
 				}
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				while (reader.ReadHeader(out fieldIndex, out wireType)) {
@@ -986,7 +981,7 @@ namespace PlayerEvriVex.Internal
 							PartnerId = reader.ReadString();
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(1, "PartnerId");
+							throw new ProtobufException.MessageFormatException(1, "PartnerId");
 						}
 						break;
 					default:
@@ -1000,8 +995,8 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
 				if (PartnerId != null) {
-					size += ProtocolBuffer.GetTagSize(1);
-					size += ProtocolBuffer.GetStringSize(PartnerId);
+					size += ProtobufSizeCalculator.GetTagSize(1);
+					size += ProtobufSizeCalculator.GetStringSize(PartnerId);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -1009,7 +1004,7 @@ namespace PlayerEvriVex.Internal
 			}
 		}
 		
-		public partial class VaultEmpty : IMessage {
+		public partial class VaultEmpty : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		}

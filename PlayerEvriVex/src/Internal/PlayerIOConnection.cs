@@ -1,16 +1,11 @@
 namespace PlayerEvriVex.Internal
 {
-	using IMessage = IProtobufMessage;
-	using IOutputStream = ProtobufWriter;
-	using IInputStream = ProtobufReader;
-	using WireFormat = ProtobufSizeCalculator;
-	using InvalidProtocolBufferException = ProtobufException;
 	public abstract partial class Channel
 	{
         
-        public partial class SimpleGetCaptchaArgs : IMessage
+        public partial class SimpleGetCaptchaArgs : IProtobufMessage
         {
-            public void Deserialize(IInputStream reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int _num;
                 WireType _type;
@@ -33,7 +28,7 @@ namespace PlayerEvriVex.Internal
                                 // A known field number with the wrong wire type is treated as a
                                 // broken message rather than skipped, because reading it as the
                                 // wrong type would misalign every later field.
-                                throw new InvalidProtocolBufferException.ExpectedWireType(1, "GameId");
+                                throw new ProtobufException.ExpectedWireType(1, "GameId");
                             }
 
                             break;
@@ -47,7 +42,7 @@ namespace PlayerEvriVex.Internal
                             }
                             else
                             {
-                                throw new InvalidProtocolBufferException.ExpectedWireType(2, "Width");
+                                throw new ProtobufException.ExpectedWireType(2, "Width");
                             }
 
                             break;
@@ -61,7 +56,7 @@ namespace PlayerEvriVex.Internal
                             }
                             else
                             {
-                                throw new InvalidProtocolBufferException.ExpectedWireType(3, "Height");
+                                throw new ProtobufException.ExpectedWireType(3, "Height");
                             }
 
                             break;
@@ -91,7 +86,7 @@ namespace PlayerEvriVex.Internal
                 {
                     // The tag for field numbers 1 to 15 is 1 byte. A string adds a varint length
                     // before its UTF-8 bytes, so a GameId of "abc" costs 1 + 1 + 3 = 5 bytes.
-                    size += WireFormat.GetTagSize(1) + WireFormat.GetStringSize(GameId);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(GameId);
                 }
 
                 // Zero is the default and is not sent. In standard protobuf encoding a width of
@@ -99,13 +94,13 @@ namespace PlayerEvriVex.Internal
                 // a 10-byte varint.
                 if (Width != 0)
                 {
-                    size += WireFormat.GetTagSize(2) + WireFormat.GetInt32Size(Width);
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(Width);
                 }
 
 
                 if (Height != 0)
                 {
-                    size += WireFormat.GetTagSize(3) + WireFormat.GetInt32Size(Height);
+                    size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetInt32Size(Height);
                 }
 
                 // cache calculated size
@@ -120,7 +115,7 @@ namespace PlayerEvriVex.Internal
         /// These are the captcha result fields. Strings that are null are left out on the wire and
         /// stay null after reading.
         /// </summary>
-        public class GetCaptchaImageResult : IMessage
+        public class GetCaptchaImageResult : IProtobufMessage
         {
 
             private object cachedSizeId = null;
@@ -143,7 +138,7 @@ namespace PlayerEvriVex.Internal
             }
 
 
-            public void Serialize(IOutputStream writer, object sizeCacheId)
+            public void Serialize(ProtobufWriter writer, object sizeCacheId)
             {
                 if (_CaptchaKey != null)
                 {
@@ -158,7 +153,7 @@ namespace PlayerEvriVex.Internal
                 }
             }
 
-            public void Deserialize(IInputStream reader)
+            public void Deserialize(ProtobufReader reader)
             {
                 int _num;
                 WireType _type;
@@ -176,7 +171,7 @@ namespace PlayerEvriVex.Internal
                             }
                             else
                             {
-                                throw new InvalidProtocolBufferException.ExpectedWireType(1, "CaptchaKey");
+                                throw new ProtobufException.ExpectedWireType(1, "CaptchaKey");
                             }
 
                             break;
@@ -189,7 +184,7 @@ namespace PlayerEvriVex.Internal
                             }
                             else
                             {
-                                throw new InvalidProtocolBufferException.ExpectedWireType(2, "CaptchaImageUrl");
+                                throw new ProtobufException.ExpectedWireType(2, "CaptchaImageUrl");
                             }
 
                             break;
@@ -211,12 +206,12 @@ namespace PlayerEvriVex.Internal
                 int size = 0;
                 if (_CaptchaKey != null)
                 {
-                    size += WireFormat.GetTagSize(1) + WireFormat.GetStringSize(_CaptchaKey);
+                    size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(_CaptchaKey);
                 }
 
                 if (_CaptchaImageUrl != null)
                 {
-                    size += WireFormat.GetTagSize(2) + WireFormat.GetStringSize(_CaptchaImageUrl);
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(_CaptchaImageUrl);
                 }
 
                 // cache calculated size
@@ -299,7 +294,7 @@ namespace PlayerEvriVex.Internal
 		/// This is the request that exchanges an access token for a session. Strings are fields 1,
 		/// 2, 3 and 5, segments are repeated field 4, and client info is repeated message field 6.
 		/// </summary>
-		public class RandomAccessTokenRequest : IMessage
+		public class RandomAccessTokenRequest : IProtobufMessage
 		{
 			private string _GameId;
 			public string GameId { get { return _GameId; } set { _GameId = value; } }
@@ -328,7 +323,7 @@ namespace PlayerEvriVex.Internal
 			/// Fields are written in ascending number order. Readers accept any order, so this
 			/// keeps the output stable rather than being required.
 			/// </summary>
-			public void Serialize(IOutputStream writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
                 if (_GameId != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(_GameId);
@@ -370,7 +365,7 @@ namespace PlayerEvriVex.Internal
                 }
 			}
 			
-			public void Deserialize(IInputStream reader) {
+			public void Deserialize(ProtobufReader reader) {
                 int _num; WireType _type;
 				while (reader.ReadHeader(out _num, out _type)) {
 					switch (_num) {
@@ -379,21 +374,21 @@ namespace PlayerEvriVex.Internal
 							if (_type == WireType.LengthDelimited) {
 								_GameId = reader.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.ExpectedWireType(1, "GameId");
+								throw new ProtobufException.ExpectedWireType(1, "GameId");
 							}
 						} break;
 						case 2: {
 							if (_type == WireType.LengthDelimited) {
 								_AccessToken = reader.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.ExpectedWireType(2, "AccessToken");
+								throw new ProtobufException.ExpectedWireType(2, "AccessToken");
 							}
 						} break;
 						case 3: {
 							if (_type == WireType.LengthDelimited) {
 								_PartnerId = reader.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.ExpectedWireType(3, "PartnerId");
+								throw new ProtobufException.ExpectedWireType(3, "PartnerId");
 							}
 						} break;
 						case 4: {
@@ -406,7 +401,7 @@ namespace PlayerEvriVex.Internal
 									_PlayerInsightSegments = new System.Collections.Generic.List<string>();
 								_PlayerInsightSegments.Add(reader.ReadString());
 							} else {
-								throw new InvalidProtocolBufferException.ExpectedWireType(4, "PlayerInsightSegments");
+								throw new ProtobufException.ExpectedWireType(4, "PlayerInsightSegments");
 							}
 						} break;
                         case 5:
@@ -417,7 +412,7 @@ namespace PlayerEvriVex.Internal
                                 }
                                 else
                                 {
-                                    throw new InvalidProtocolBufferException.ExpectedWireType(5, "ClientAPI");
+                                    throw new ProtobufException.ExpectedWireType(5, "ClientAPI");
                                 }
                             }
                             break;
@@ -434,7 +429,7 @@ namespace PlayerEvriVex.Internal
                                 }
                                 else
                                 {
-                                    throw new InvalidProtocolBufferException.ExpectedWireType(6, "ClientInfo");
+                                    throw new ProtobufException.ExpectedWireType(6, "ClientInfo");
                                 }
                             }
                             break;
@@ -452,28 +447,28 @@ namespace PlayerEvriVex.Internal
 				
 				int size = 0;
 				if (_GameId != null) {
-					size += WireFormat.GetTagSize(1) + WireFormat.GetStringSize(_GameId);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(_GameId);
 				}
 				if (_AccessToken != null) {
-					size += WireFormat.GetTagSize(2) + WireFormat.GetStringSize(_AccessToken);
+					size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(_AccessToken);
 				}
 				if (_PartnerId != null) {
-					size += WireFormat.GetTagSize(3) + WireFormat.GetStringSize(_PartnerId);
+					size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetStringSize(_PartnerId);
 				}
 				if (_PlayerInsightSegments != null && _PlayerInsightSegments.Count > 0) {
 					foreach (string element in _PlayerInsightSegments) {
 						if (element != null) {
-							size += WireFormat.GetTagSize(4) + WireFormat.GetStringSize(element);
+							size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(element);
 						}
 					}
 				}
 				if (_ClientAPI != null) {
-					size += WireFormat.GetTagSize(5) + WireFormat.GetStringSize(_ClientAPI);
+					size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(_ClientAPI);
 				}
 				if (_ClientInfo != null && _ClientInfo.Count > 0) {
 					foreach (KeyValue element in _ClientInfo) {
 						if (element != null)
-							size += WireFormat.GetTagSize(6) + WireFormat.GetMessageSize(element, sizeCacheId);
+							size += ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetMessageSize(element, sizeCacheId);
 					}
 				}
 
@@ -489,7 +484,7 @@ namespace PlayerEvriVex.Internal
 		/// This is the session result. Token and UserId are fields 1 and 2, and the branding flag
 		/// is the one varint field, 3.
 		/// </summary>
-		public class RandomAccessTokenResult : IMessage
+		public class RandomAccessTokenResult : IProtobufMessage
         {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
@@ -516,7 +511,7 @@ namespace PlayerEvriVex.Internal
             public PlayerInsightState PlayerInsightState { get { return _PlayerInsightState; } set { _PlayerInsightState = value; } }
 		
             /// <summary>Serializes the message and writes it to the given serialization context.</summary>
-			public void Serialize(IOutputStream writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 
                 if (_Token != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
@@ -559,7 +554,7 @@ namespace PlayerEvriVex.Internal
                 }
             }
 		
-			public void Deserialize(IInputStream reader) {
+			public void Deserialize(ProtobufReader reader) {
                 int _num; WireType _type;
 				while (reader.ReadHeader(out _num, out _type)) {
 					switch (_num) {
@@ -567,14 +562,14 @@ namespace PlayerEvriVex.Internal
 							if (_type == WireType.LengthDelimited) {
 								_Token = reader.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.ExpectedWireType(1, "Token");
+								throw new ProtobufException.ExpectedWireType(1, "Token");
 							}
 						} break;
                         case 2: {
                             if (_type == WireType.LengthDelimited) {
                                 _UserId = reader.ReadString();
                             } else {
-                                throw new InvalidProtocolBufferException.ExpectedWireType(2, "UserId");
+                                throw new ProtobufException.ExpectedWireType(2, "UserId");
                             }
                         } break;
                         case 3: {
@@ -583,28 +578,28 @@ namespace PlayerEvriVex.Internal
                                 // field 3 throws instead of being read as a flag.
                                 _ShowBranding = reader.ReadBool();
                             } else {
-                                throw new InvalidProtocolBufferException.ExpectedWireType(3, "ShowBranding");
+                                throw new ProtobufException.ExpectedWireType(3, "ShowBranding");
                             }
                         } break;
                         case 4: {
                             if (_type == WireType.LengthDelimited) {
                                 _GameFSRedirectMap = reader.ReadString();
                             } else {
-                                throw new InvalidProtocolBufferException.ExpectedWireType(4, "GameFSRedirectMap");
+                                throw new ProtobufException.ExpectedWireType(4, "GameFSRedirectMap");
                             }
                         } break;
                         case 5: {
                             if (_type == WireType.LengthDelimited) {
                                 _FacebookUserId = reader.ReadString();
                             } else {
-                                throw new InvalidProtocolBufferException.ExpectedWireType(5, "FacebookUserId");
+                                throw new ProtobufException.ExpectedWireType(5, "FacebookUserId");
                             }
                         } break;
                         case 6: {
                             if (_type == WireType.LengthDelimited) {
                                 _PartnerId = reader.ReadString();
                             } else {
-                                throw new InvalidProtocolBufferException.ExpectedWireType(6, "PartnerId");
+                                throw new ProtobufException.ExpectedWireType(6, "PartnerId");
                             }
                         } break;
                         case 7: {
@@ -613,7 +608,7 @@ namespace PlayerEvriVex.Internal
                                 // earlier value. If field 7 appears twice, the last one wins.
                                 _PlayerInsightState = reader.ReadMessage(new PlayerInsightState());
                             } else {
-                                throw new InvalidProtocolBufferException.ExpectedWireType(7, "PlayerInsightState");
+                                throw new ProtobufException.ExpectedWireType(7, "PlayerInsightState");
                             }
                         } break;
                         default:
@@ -635,25 +630,25 @@ namespace PlayerEvriVex.Internal
 				
 				int size = 0;
 				if (_Token != null) {
-					size += WireFormat.GetTagSize(1) + WireFormat.GetStringSize(_Token);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(_Token);
 				}
                 if (_UserId != null) {
-                    size += WireFormat.GetTagSize(2) + WireFormat.GetStringSize(_UserId);
+                    size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(_UserId);
                 }
                 if (_ShowBranding != false) {
-                    size += WireFormat.GetTagSize(3) + WireFormat.GetBoolSize(_ShowBranding);
+                    size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetBoolSize(_ShowBranding);
                 }
                 if (_GameFSRedirectMap != null) {
-                    size += WireFormat.GetTagSize(4) + WireFormat.GetStringSize(_GameFSRedirectMap);
+                    size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(_GameFSRedirectMap);
                 }
                 if (_FacebookUserId != null) {
-                    size += WireFormat.GetTagSize(5) + WireFormat.GetStringSize(_FacebookUserId);
+                    size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(_FacebookUserId);
                 }
                 if (_PartnerId != null) {
-                    size += WireFormat.GetTagSize(6) + WireFormat.GetStringSize(_PartnerId);
+                    size += ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetStringSize(_PartnerId);
                 }
                 if (_PlayerInsightState != null) {
-                    size += WireFormat.GetTagSize(7) + WireFormat.GetMessageSize(_PlayerInsightState, sizeCacheId);
+                    size += ProtobufSizeCalculator.GetTagSize(7) + ProtobufSizeCalculator.GetMessageSize(_PlayerInsightState, sizeCacheId);
                 }
 
 				// cache calculated size
@@ -734,7 +729,7 @@ namespace PlayerEvriVex.Internal
 		/// This request uses the same layout as the access token request, except that fields 2 and
 		/// 3 carry the app id and the session ticket.
 		/// </summary>
-		public class ExchangeSteamSessionTicketRequest : IMessage
+		public class ExchangeSteamSessionTicketRequest : IProtobufMessage
 		{
 			private string _GameId;
 			public string GameId { get { return _GameId; } set { _GameId = value; } }
@@ -759,7 +754,7 @@ namespace PlayerEvriVex.Internal
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
 			
-			public void Serialize(IOutputStream writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
                 if (_GameId != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(_GameId);
@@ -803,7 +798,7 @@ namespace PlayerEvriVex.Internal
                 }
             }
 			
-			public void Deserialize(IInputStream reader) {
+			public void Deserialize(ProtobufReader reader) {
                 int _num; WireType _type;
 				while (reader.ReadHeader(out _num, out _type)) {
 					switch (_num) {
@@ -812,21 +807,21 @@ namespace PlayerEvriVex.Internal
 							if (_type == WireType.LengthDelimited) {
 								_GameId = reader.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.ExpectedWireType(1, "GameId");
+								throw new ProtobufException.ExpectedWireType(1, "GameId");
 							}
 						} break;
 						case 2: {
 							if (_type == WireType.LengthDelimited) {
 								_SteamAppId = reader.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.ExpectedWireType(2, "SteamAppId");
+								throw new ProtobufException.ExpectedWireType(2, "SteamAppId");
 							}
 						} break;
                         case 3: {
 							if (_type == WireType.LengthDelimited) {
 								_SteamSessionTicket = reader.ReadString();
 							} else {
-								throw new InvalidProtocolBufferException.ExpectedWireType(3, "SteamSessionTicket");
+								throw new ProtobufException.ExpectedWireType(3, "SteamSessionTicket");
 							}
 						} break;
 						case 4: {
@@ -837,7 +832,7 @@ namespace PlayerEvriVex.Internal
 									_PlayerInsightSegments = new System.Collections.Generic.List<string>();
 								_PlayerInsightSegments.Add(reader.ReadString());
 							} else {
-								throw new InvalidProtocolBufferException.ExpectedWireType(4, "PlayerInsightSegments");
+								throw new ProtobufException.ExpectedWireType(4, "PlayerInsightSegments");
 							}
 						} break;
                         case 5:
@@ -848,7 +843,7 @@ namespace PlayerEvriVex.Internal
                                 }
                                 else
                                 {
-                                    throw new InvalidProtocolBufferException.ExpectedWireType(5, "ClientAPI");
+                                    throw new ProtobufException.ExpectedWireType(5, "ClientAPI");
                                 }
                             }
                             break;
@@ -862,7 +857,7 @@ namespace PlayerEvriVex.Internal
                                 }
                                 else
                                 {
-                                    throw new InvalidProtocolBufferException.ExpectedWireType(6, "ClientInfo");
+                                    throw new ProtobufException.ExpectedWireType(6, "ClientInfo");
                                 }
                             }
                             break;
@@ -884,28 +879,28 @@ namespace PlayerEvriVex.Internal
 				
 				int size = 0;
 				if (_GameId != null) {
-					size += WireFormat.GetTagSize(1) + WireFormat.GetStringSize(_GameId);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(_GameId);
 				}
 				if (_SteamAppId != null) {
-					size += WireFormat.GetTagSize(2) + WireFormat.GetStringSize(_SteamAppId);
+					size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(_SteamAppId);
 				}
 				if (_SteamSessionTicket != null) {
-					size += WireFormat.GetTagSize(3) + WireFormat.GetStringSize(_SteamSessionTicket);
+					size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetStringSize(_SteamSessionTicket);
 				}
 				if (_PlayerInsightSegments != null && _PlayerInsightSegments.Count > 0) {
 					foreach (string element in _PlayerInsightSegments) {
 						if (element != null) {
-							size += WireFormat.GetTagSize(4) + WireFormat.GetStringSize(element);
+							size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetStringSize(element);
 						}
 					}
 				}
 				if (_ClientAPI != null) {
-					size += WireFormat.GetTagSize(5) + WireFormat.GetStringSize(_ClientAPI);
+					size += ProtobufSizeCalculator.GetTagSize(5) + ProtobufSizeCalculator.GetStringSize(_ClientAPI);
 				}
 				if (_ClientInfo != null && _ClientInfo.Count > 0) {
 					foreach (KeyValue element in _ClientInfo) {
 						if (element != null)
-							size += WireFormat.GetTagSize(6) + WireFormat.GetMessageSize(element, sizeCacheId);
+							size += ProtobufSizeCalculator.GetTagSize(6) + ProtobufSizeCalculator.GetMessageSize(element, sizeCacheId);
 					}
 				}
 
@@ -917,7 +912,7 @@ namespace PlayerEvriVex.Internal
 			}
 		}
 
-		public partial class ExchangeSteamSessionTicketResult : IMessage
+		public partial class ExchangeSteamSessionTicketResult : IProtobufMessage
         {
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
@@ -943,7 +938,7 @@ namespace PlayerEvriVex.Internal
 			
 
             /// <summary>Serializes the message and writes it to the given serialization context.</summary>
-			public void Serialize(IOutputStream writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
                 if (_Token != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(_Token);

@@ -5,10 +5,6 @@ using PlayerEvriVex.Internal;
 
 namespace PlayerEvriVex.Internal
 {
-	using MessageWriter = ProtobufWriter;
-	using MessageReader = ProtobufReader;
-	using FieldSize = ProtobufSizeCalculator;
-	using MessageFormat = ProtobufException;
 	public abstract partial class Channel
 	{
 		public abstract partial class PayVaultReadHistoryCaller<T> {
@@ -66,14 +62,14 @@ namespace PlayerEvriVex.Internal
 			/// Only non-null fields are written; an empty string still writes a tag and a zero
 			/// length, which differs on the wire from null.
 			/// </summary>
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(LastVersion != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(LastVersion);
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				// Reads fields until the input ends. Unknown field numbers are skipped, so newer
 				// senders can add fields; a known number with the wrong wire type throws
 				// ParseException instead of being skipped.
@@ -83,7 +79,7 @@ namespace PlayerEvriVex.Internal
 							if(wt == WireType.LengthDelimited) 
 								LastVersion = reader.ReadString();
 							else
-								throw new MessageFormat.ParseException(1, "LastVersion");
+								throw new ProtobufException.ParseException(1, "LastVersion");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -98,7 +94,7 @@ namespace PlayerEvriVex.Internal
 				if(sizeCacheId == cachedSizeId) return cachedSize;
 				int size = 0;
 				if(LastVersion != null) {
-					size += FieldSize.GetTagSize(1) + FieldSize.GetStringSize(LastVersion);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(LastVersion);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -119,7 +115,7 @@ namespace PlayerEvriVex.Internal
 				set { vaultContents = value; }
 			}
 
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(VaultContents != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					// The same sizeCacheId is passed down so the nested message reuses the size
@@ -128,7 +124,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
@@ -137,7 +133,7 @@ namespace PlayerEvriVex.Internal
 							if(wt == WireType.LengthDelimited) 
 								VaultContents = reader.ReadMessage<VaultContents>(new VaultContents());
 							else
-								throw new MessageFormat.ParseException(1, "VaultContents");
+								throw new ProtobufException.ParseException(1, "VaultContents");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -149,7 +145,7 @@ namespace PlayerEvriVex.Internal
 				if(sizeCacheId == cachedSizeId) return cachedSize;
 				int size = 0;
 				if(VaultContents != null) {
-					size += FieldSize.GetTagSize(1) + FieldSize.GetMessageSize(VaultContents, sizeCacheId);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(VaultContents, sizeCacheId);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -179,7 +175,7 @@ namespace PlayerEvriVex.Internal
 				set { items = value; }
 			}
 
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(Version != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Version);
@@ -204,20 +200,20 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
 							if(wt == WireType.LengthDelimited) 
 								Version = reader.ReadString();
 							else
-								throw new MessageFormat.ParseException(1, "Version");
+								throw new ProtobufException.ParseException(1, "Version");
 							break; }
 						case 2: {
 							if(wt == WireType.Varint) 
 								Coins = reader.ReadInt32();
 							else
-								throw new MessageFormat.ParseException(2, "Coins");
+								throw new ProtobufException.ParseException(2, "Coins");
 							break; }
 						case 3: {
 							if(wt == WireType.LengthDelimited) {
@@ -227,7 +223,7 @@ namespace PlayerEvriVex.Internal
 								if(Items == null) Items = new List<Item>();
 								Items.Add(reader.ReadMessage<Item>(new Item()));
 							} else
-								throw new MessageFormat.ParseException(3, "Items");
+								throw new ProtobufException.ParseException(3, "Items");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -239,17 +235,17 @@ namespace PlayerEvriVex.Internal
 				if(sizeCacheId == cachedSizeId) return cachedSize;
 				int size = 0;
 				if(Version != null) {
-					size += FieldSize.GetTagSize(1) + FieldSize.GetStringSize(Version);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Version);
 				}
 				// This condition must match the one in Serialize exactly, or the length prefix
 				// written by a parent message would not equal the bytes actually written.
 				if(Coins != 0) {
-					size += FieldSize.GetTagSize(2) + FieldSize.GetInt32Size(Coins);
+					size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(Coins);
 				}
 				if(Items != null && Items.Count > 0) {
 					foreach(var item in Items) {
 						if(item != null) {
-							size += FieldSize.GetTagSize(3) + FieldSize.GetMessageSize(item, sizeCacheId);
+							size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 						}
 					}
 				}
@@ -287,7 +283,7 @@ namespace PlayerEvriVex.Internal
 				set { properties = value; }
 			}
 
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(Id != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Id);
@@ -312,26 +308,26 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
 							if(wt == WireType.LengthDelimited) 
 								Id = reader.ReadString();
 							else
-								throw new MessageFormat.ParseException(1, "Id");
+								throw new ProtobufException.ParseException(1, "Id");
 							break; }
 						case 2: {
 							if(wt == WireType.LengthDelimited) 
 								ItemKey = reader.ReadString();
 							else
-								throw new MessageFormat.ParseException(2, "ItemKey");
+								throw new ProtobufException.ParseException(2, "ItemKey");
 							break; }
 						case 3: {
 							if(wt == WireType.Varint) 
 								PurchaseDate = reader.ReadInt64();
 							else
-								throw new MessageFormat.ParseException(3, "PurchaseDate");
+								throw new ProtobufException.ParseException(3, "PurchaseDate");
 							break; }
 						case 4: {
 							if(wt == WireType.LengthDelimited) {
@@ -339,7 +335,7 @@ namespace PlayerEvriVex.Internal
 								if(Properties == null) Properties = new List<ObjectProperty>();
 								Properties.Add(reader.ReadMessage<ObjectProperty>(new ObjectProperty()));
 							} else
-								throw new MessageFormat.ParseException(4, "Properties");
+								throw new ProtobufException.ParseException(4, "Properties");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -351,18 +347,18 @@ namespace PlayerEvriVex.Internal
 				if(sizeCacheId == cachedSizeId) return cachedSize;
 				int size = 0;
 				if(Id != null) {
-					size += FieldSize.GetTagSize(1) + FieldSize.GetStringSize(Id);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Id);
 				}
 				if(ItemKey != null) {
-					size += FieldSize.GetTagSize(2) + FieldSize.GetStringSize(ItemKey);
+					size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(ItemKey);
 				}
 				if(PurchaseDate != 0L) {
-					size += FieldSize.GetTagSize(3) + FieldSize.GetInt64Size(PurchaseDate);
+					size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetInt64Size(PurchaseDate);
 				}
 				if(Properties != null && Properties.Count > 0) {
 					foreach(var item in Properties) {
 						if(item != null) {
-							size += FieldSize.GetTagSize(4) + FieldSize.GetMessageSize(item, sizeCacheId);
+							size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 						}
 					}
 				}
@@ -420,7 +416,7 @@ namespace PlayerEvriVex.Internal
 				set { ids = value; }
 			}
 
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(Ids != null && Ids.Count > 0) {
 					foreach(var item in Ids) {
 						if(item != null) {
@@ -431,7 +427,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
@@ -440,7 +436,7 @@ namespace PlayerEvriVex.Internal
 								if(Ids == null) Ids = new List<string>();
 								Ids.Add(reader.ReadString());
 							} else
-								throw new MessageFormat.ParseException(1, "Ids");
+								throw new ProtobufException.ParseException(1, "Ids");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -454,7 +450,7 @@ namespace PlayerEvriVex.Internal
 				if(Ids != null && Ids.Count > 0) {
 					foreach(var item in Ids) {
 						if(item != null) {
-							size += FieldSize.GetTagSize(1) + FieldSize.GetStringSize(item);
+							size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(item);
 						}
 					}
 				}
@@ -477,21 +473,21 @@ namespace PlayerEvriVex.Internal
 				set { vaultContents = value; }
 			}
 
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(VaultContents != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteMessage(VaultContents, sizeCacheId);
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
 							if(wt == WireType.LengthDelimited) 
 								VaultContents = reader.ReadMessage<VaultContents>(new VaultContents());
 							else
-								throw new MessageFormat.ParseException(1, "VaultContents");
+								throw new ProtobufException.ParseException(1, "VaultContents");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -503,7 +499,7 @@ namespace PlayerEvriVex.Internal
 				if(sizeCacheId == cachedSizeId) return cachedSize;
 				int size = 0;
 				if(VaultContents != null) {
-					size += FieldSize.GetTagSize(1) + FieldSize.GetMessageSize(VaultContents, sizeCacheId);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(VaultContents, sizeCacheId);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -560,7 +556,7 @@ namespace PlayerEvriVex.Internal
 				set { reason = value; }
 			}
 
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(Amount != 0) {
 					writer.WriteTag(1, WireType.Varint);
 					writer.WriteUInt32(Amount);
@@ -571,20 +567,20 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
 							if(wt == WireType.Varint) 
 								Amount = reader.ReadUInt32();
 							else
-								throw new MessageFormat.ParseException(1, "Amount");
+								throw new ProtobufException.ParseException(1, "Amount");
 							break; }
 						case 2: {
 							if(wt == WireType.LengthDelimited) 
 								Reason = reader.ReadString();
 							else
-								throw new MessageFormat.ParseException(2, "Reason");
+								throw new ProtobufException.ParseException(2, "Reason");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -598,10 +594,10 @@ namespace PlayerEvriVex.Internal
 				if(Amount != 0) {
 					// An unsigned varint grows by one byte per 7 bits; for example 100 takes 1
 					// byte and 300 takes 2, plus 1 byte for the tag.
-					size += FieldSize.GetTagSize(1) + FieldSize.GetUInt32Size(Amount);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetUInt32Size(Amount);
 				}
 				if(Reason != null) {
-					size += FieldSize.GetTagSize(2) + FieldSize.GetStringSize(Reason);
+					size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(Reason);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -618,21 +614,21 @@ namespace PlayerEvriVex.Internal
 				set { vaultContents = value; }
 			}
 
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(VaultContents != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteMessage(VaultContents, sizeCacheId);
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
 							if(wt == WireType.LengthDelimited) 
 								VaultContents = reader.ReadMessage<VaultContents>(new VaultContents());
 							else
-								throw new MessageFormat.ParseException(1, "VaultContents");
+								throw new ProtobufException.ParseException(1, "VaultContents");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -644,7 +640,7 @@ namespace PlayerEvriVex.Internal
 				if(sizeCacheId == cachedSizeId) return cachedSize;
 				int size = 0;
 				if(VaultContents != null) {
-					size += FieldSize.GetTagSize(1) + FieldSize.GetMessageSize(VaultContents, sizeCacheId);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(VaultContents, sizeCacheId);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -704,7 +700,7 @@ namespace PlayerEvriVex.Internal
 				set { reason = value; }
 			}
 
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(Amount != 0) {
 					writer.WriteTag(1, WireType.Varint);
 					writer.WriteUInt32(Amount);
@@ -715,20 +711,20 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
 							if(wt == WireType.Varint) 
 								Amount = reader.ReadUInt32();
 							else
-								throw new MessageFormat.ParseException(1, "Amount");
+								throw new ProtobufException.ParseException(1, "Amount");
 							break; }
 						case 2: {
 							if(wt == WireType.LengthDelimited) 
 								Reason = reader.ReadString();
 							else
-								throw new MessageFormat.ParseException(2, "Reason");
+								throw new ProtobufException.ParseException(2, "Reason");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -740,10 +736,10 @@ namespace PlayerEvriVex.Internal
 				if(sizeCacheId == cachedSizeId) return cachedSize;
 				int size = 0;
 				if(Amount != 0) {
-					size += FieldSize.GetTagSize(1) + FieldSize.GetUInt32Size(Amount);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetUInt32Size(Amount);
 				}
 				if(Reason != null) {
-					size += FieldSize.GetTagSize(2) + FieldSize.GetStringSize(Reason);
+					size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(Reason);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -760,21 +756,21 @@ namespace PlayerEvriVex.Internal
 				set { vaultContents = value; }
 			}
 
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(VaultContents != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteMessage(VaultContents, sizeCacheId);
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
 							if(wt == WireType.LengthDelimited) 
 								VaultContents = reader.ReadMessage<VaultContents>(new VaultContents());
 							else
-								throw new MessageFormat.ParseException(1, "VaultContents");
+								throw new ProtobufException.ParseException(1, "VaultContents");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -786,7 +782,7 @@ namespace PlayerEvriVex.Internal
 				if(sizeCacheId == cachedSizeId) return cachedSize;
 				int size = 0;
 				if(VaultContents != null) {
-					size += FieldSize.GetTagSize(1) + FieldSize.GetMessageSize(VaultContents, sizeCacheId);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(VaultContents, sizeCacheId);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -846,7 +842,7 @@ namespace PlayerEvriVex.Internal
 				set { storeItems = value; }
 			}
 
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(Items != null && Items.Count > 0) {
 					foreach(var item in Items) {
 						if(item != null) {
@@ -863,7 +859,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
@@ -871,13 +867,13 @@ namespace PlayerEvriVex.Internal
 								if(Items == null) Items = new List<VaultAddContent>();
 								Items.Add(reader.ReadMessage<VaultAddContent>(new VaultAddContent()));
 							} else
-								throw new MessageFormat.ParseException(1, "Items");
+								throw new ProtobufException.ParseException(1, "Items");
 							break; }
 						case 2: {
 							if(wt == WireType.Varint) 
 								StoreItems = reader.ReadBool();
 							else
-								throw new MessageFormat.ParseException(2, "StoreItems");
+								throw new ProtobufException.ParseException(2, "StoreItems");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -891,12 +887,12 @@ namespace PlayerEvriVex.Internal
 				if(Items != null && Items.Count > 0) {
 					foreach(var item in Items) {
 						if(item != null) {
-							size += FieldSize.GetTagSize(1) + FieldSize.GetMessageSize(item, sizeCacheId);
+							size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 						}
 					}
 				}
 				if(StoreItems != false) {
-					size += FieldSize.GetTagSize(2) + FieldSize.GetBoolSize(StoreItems);
+					size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetBoolSize(StoreItems);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
