@@ -14,7 +14,7 @@ namespace PlayerEvriVex.Internal {
 			/// </summary>
 			private int _ResultLimit;
 			private int _ResultOffset;
-			private bool ga;
+			private bool onlyDevRooms;
 
 			public string RoomType {
 				get { return _RoomType; }

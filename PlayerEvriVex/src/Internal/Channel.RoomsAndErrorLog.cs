@@ -8,8 +8,8 @@ namespace PlayerEvriVex.Internal
         {
             public bool OnlyDevRooms
             {
-                get { return ga; }
-                set { ga = value; }
+                get { return onlyDevRooms; }
+                set { onlyDevRooms = value; }
             }
 
             /// <summary>
@@ -1154,19 +1154,19 @@ namespace PlayerEvriVex.Internal
         {
             private object cachedSizeId;
             private int cachedSize;
-            private System.Collections.Generic.List<Channel.NewBigDBObject> entries;
-            private bool flag;
+            private System.Collections.Generic.List<Channel.NewBigDBObject> objects;
+            private bool loadExisting;
 
             public System.Collections.Generic.List<Channel.NewBigDBObject> Objects
             {
-                get { return entries; }
-                set { entries = value; }
+                get { return objects; }
+                set { objects = value; }
             }
 
             public bool LoadExisting
             {
-                get { return flag; }
-                set { flag = value; }
+                get { return loadExisting; }
+                set { loadExisting = value; }
             }
         }
     }

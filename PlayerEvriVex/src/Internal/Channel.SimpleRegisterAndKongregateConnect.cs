@@ -1061,20 +1061,20 @@ namespace PlayerEvriVex.Internal
         {
           #region Fields
       
-          string field1;
+          string gameId;
       
-          int field2;
+          int width;
       
-          int field3;
+          int height;
       
           #endregion
           #region Properties
       
-          public string GameId { get { return field1; } set { field1 = value; } }
+          public string GameId { get { return gameId; } set { gameId = value; } }
       
-          public int Width { get { return field2; } set { field2 = value; } }
+          public int Width { get { return width; } set { width = value; } }
       
-          public int Height { get { return field3; } set { field3 = value; } }
+          public int Height { get { return height; } set { height = value; } }
       
           #endregion
           #region Serializing

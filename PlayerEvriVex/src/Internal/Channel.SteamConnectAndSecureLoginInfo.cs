@@ -966,224 +966,224 @@ namespace PlayerEvriVex.Internal
 			private object cachedSizeId;
 			private int cachedSize;
 
-			private string field1 = null;
+			private string instanceId = null;
 			public string InstanceId
 			{
 				get
 				{
-					return field1;
+					return instanceId;
 				}
 				set
 				{
-					field1 = value;
+					instanceId = value;
 				}
 			}
 
-			private string field2 = null;
+			private string joinedClusterName = null;
 			public string JoinedClusterName
 			{
 				get
 				{
-					return field2;
+					return joinedClusterName;
 				}
 				set
 				{
-					field2 = value;
+					joinedClusterName = value;
 				}
 			}
 
-			private uint field3 = 0;
+			private uint maxPlayersPerRoom = 0;
 			public uint MaxPlayersPerRoom
 			{
 				get
 				{
-					return field3;
+					return maxPlayersPerRoom;
 				}
 				set
 				{
-					field3 = value;
+					maxPlayersPerRoom = value;
 				}
 			}
 
-			private uint field4 = 0;
+			private uint maxCPUWatchTime = 0;
 			public uint MaxCPUWatchTime
 			{
 				get
 				{
-					return field4;
+					return maxCPUWatchTime;
 				}
 				set
 				{
-					field4 = value;
+					maxCPUWatchTime = value;
 				}
 			}
 
-			private uint field5 = 0;
+			private uint maxRoomMB = 0;
 			public uint MaxRoomMB
 			{
 				get
 				{
-					return field5;
+					return maxRoomMB;
 				}
 				set
 				{
-					field5 = value;
+					maxRoomMB = value;
 				}
 			}
 
-			private bool field6 = false;
+			private bool codescanGameCode = false;
 			public bool CodescanGameCode
 			{
 				get
 				{
-					return field6;
+					return codescanGameCode;
 				}
 				set
 				{
-					field6 = value;
+					codescanGameCode = value;
 				}
 			}
 
-			private byte[] field7 = null;
+			private byte[] encryptionKey = null;
 			public byte[] EncryptionKey
 			{
 				get
 				{
-					return field7;
+					return encryptionKey;
 				}
 				set
 				{
-					field7 = value;
+					encryptionKey = value;
 				}
 			}
 
-			private List<RoomEndpoint> field8 = null;
+			private List<RoomEndpoint> validEndpoints = null;
 			public List<RoomEndpoint> ValidEndpoints
 			{
 				get
 				{
-					return field8;
+					return validEndpoints;
 				}
 				set
 				{
-					field8 = value;
+					validEndpoints = value;
 				}
 			}
 
-			private string field9 = null;
+			private string developmentServerRequiredVersion = null;
 			public string DevelopmentServerRequiredVersion
 			{
 				get
 				{
-					return field9;
+					return developmentServerRequiredVersion;
 				}
 				set
 				{
-					field9 = value;
+					developmentServerRequiredVersion = value;
 				}
 			}
 
-			private string field10 = null;
+			private string developmentServerLatestVersion = null;
 			public string DevelopmentServerLatestVersion
 			{
 				get
 				{
-					return field10;
+					return developmentServerLatestVersion;
 				}
 				set
 				{
-					field10 = value;
+					developmentServerLatestVersion = value;
 				}
 			}
 
-			private string field11 = null;
+			private string developmentServerDownloadUrl = null;
 			public string DevelopmentServerDownloadUrl
 			{
 				get
 				{
-					return field11;
+					return developmentServerDownloadUrl;
 				}
 				set
 				{
-					field11 = value;
+					developmentServerDownloadUrl = value;
 				}
 			}
 
-			private string field12 = null;
+			private string developmentServerReleaseNotes = null;
 			public string DevelopmentServerReleaseNotes
 			{
 				get
 				{
-					return field12;
+					return developmentServerReleaseNotes;
 				}
 				set
 				{
-					field12 = value;
+					developmentServerReleaseNotes = value;
 				}
 			}
 
-			private List<string> field13 = null;
+			private List<string> apiEndpoints = null;
 			public List<string> APIEndpoints
 			{
 				get
 				{
-					return field13;
+					return apiEndpoints;
 				}
 				set
 				{
-					field13 = value;
+					apiEndpoints = value;
 				}
 			}
 
-			private uint field14 = 0;
+			private uint maxRoomCloseAPIRequests = 0;
 			public uint MaxRoomCloseAPIRequests
 			{
 				get
 				{
-					return field14;
+					return maxRoomCloseAPIRequests;
 				}
 				set
 				{
-					field14 = value;
+					maxRoomCloseAPIRequests = value;
 				}
 			}
 
-			private string field15 = null;
+			private string apiServerName = null;
 			public string ApiServerName
 			{
 				get
 				{
-					return field15;
+					return apiServerName;
 				}
 				set
 				{
-					field15 = value;
+					apiServerName = value;
 				}
 			}
 
-			private string field16 = null;
+			private string apiServerVersion = null;
 			public string ApiServerVersion
 			{
 				get
 				{
-					return field16;
+					return apiServerVersion;
 				}
 				set
 				{
-					field16 = value;
+					apiServerVersion = value;
 				}
 			}
 
-			private string field17 = null;
+			private string activityLog = null;
 			public string ActivityLog
 			{
 				get
 				{
-					return field17;
+					return activityLog;
 				}
 				set
 				{
-					field17 = value;
+					activityLog = value;
 				}
 			}
 
