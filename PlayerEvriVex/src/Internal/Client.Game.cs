@@ -1,30 +1,30 @@
 namespace PlayerEvriVex.Internal
 {
-	public abstract partial class identifier114
+	public abstract partial class Channel
 	{
-		public partial class identifier776 : identifier1044
+		public partial class DevServerLoginOutput : IProtobufMessage
 		{
 			/// <summary>
 			/// Reads fields until the reader reports no more headers. Field 1 and field 2 must
 			/// arrive as length-delimited strings, and any other wire type on those numbers throws.
 			/// Unknown field numbers are skipped, so newer server fields are tolerated.
 			/// </summary>
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 tag;
+				WireType tag;
 				while(reader.ReadHeader(out fieldNumber, out tag))
 				{
 					int field=fieldNumber;
 					switch(field)
 					{
 						case 1:
-							if(tag==identifier1048.LengthDelimited)identifier777=reader.ReadString();
-							else throw new identifier1063.identifier1064(1,"ClusterAccessKey");
+							if(tag==WireType.LengthDelimited)ClusterAccessKey=reader.ReadString();
+							else throw new ProtobufException.InvalidProtobufStream(1,"ClusterAccessKey");
 							break;
 						case 2:
-							if(tag==identifier1048.LengthDelimited)identifier778=reader.ReadString();
-							else throw new identifier1063.identifier1064(2,"Username");
+							if(tag==WireType.LengthDelimited)Username=reader.ReadString();
+							else throw new ProtobufException.InvalidProtobufStream(2,"Username");
 							break;
 						default:
 							reader.Skip(fieldNumber,tag);
@@ -43,8 +43,8 @@ namespace PlayerEvriVex.Internal
 				int size=0;
 				// A null string adds nothing and is left off the wire. An empty string still costs
 				// a tag plus a zero length.
-				if(identifier777!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetStringSize(identifier777);
-				if(identifier778!=null)size+=identifier1069.GetTagSize(2)+identifier1069.GetStringSize(identifier778);
+				if(ClusterAccessKey!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetStringSize(ClusterAccessKey);
+				if(Username!=null)size+=ProtobufSizeCalculator.GetTagSize(2)+ProtobufSizeCalculator.GetStringSize(Username);
 				this.cachedSizeId=sizeCacheId;
 				this.cachedSize=size;
 				return size;
@@ -55,21 +55,21 @@ namespace PlayerEvriVex.Internal
 		/// Each instance allows only one async call, because inUse is set and never cleared. A
 		/// second CallAsync on the same instance throws, even after the first call completes.
 		/// </summary>
-		public abstract class identifier779<T>
+		public abstract class DevServerLoginCaller<T>
 		{
-			public identifier114 Channel;
+			public Channel Channel;
 			bool inUse;
 			Callback<T> onSuccess;
 			public string Username;
 			public string Password;
-			public abstract T Convert(identifier776 output);
+			public abstract T Convert(DevServerLoginOutput output);
 			/// <summary>
-			/// Call is blocking. The Unity channel in Client.Js.cs throws on this path, so only
+			/// Call is blocking. The Unity channel in Channel.UnityChannel.cs throws on this path, so only
 			/// CallAsync works there.
 			/// </summary>
 			public T Call()
 			{
-				return Convert(Channel.Call<LoginArgs,identifier776,PlayerIOError>(524,new LoginArgs{Username=Username,Password=Password}));
+				return Convert(Channel.Call<LoginArgs,DevServerLoginOutput,PlayerIOError>(524,new LoginArgs{Username=Username,Password=Password}));
 			}
 			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
 			{
@@ -77,7 +77,7 @@ namespace PlayerEvriVex.Internal
 				{
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<LoginArgs,identifier776,PlayerIOError>(524,new LoginArgs{Username=Username,Password=Password},success,onError);
+					Channel.Call<LoginArgs,DevServerLoginOutput,PlayerIOError>(524,new LoginArgs{Username=Username,Password=Password},success,onError);
 				}
 				else throw new System.Exception("Caller already in use");
 			}
@@ -85,7 +85,7 @@ namespace PlayerEvriVex.Internal
 			/// Runs on the channel's success path. Convert runs before onSuccess, so an exception
 			/// in Convert means onSuccess is never invoked.
 			/// </summary>
-			void success(identifier776 output)
+			void success(DevServerLoginOutput output)
 			{
 				T returnValue=Convert(output);
 				if(onSuccess!=null)onSuccess.Invoke(returnValue);
@@ -95,17 +95,17 @@ namespace PlayerEvriVex.Internal
 		/// Request body with no fields. Serialize writes nothing and CalculateSize is always 0.
 		/// Deserialize still consumes and skips any fields the peer sends.
 		/// </summary>
-		public class identifier780 : identifier1044
+		public class WebserviceOnlineTestArgs : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 			}
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 tag;
+				WireType tag;
 				while(reader.ReadHeader(out fieldNumber, out tag))
 				{
 					reader.Skip(fieldNumber, tag);
@@ -122,12 +122,12 @@ namespace PlayerEvriVex.Internal
 				return size;
 			}
 		}
-		public class identifier781 : identifier1044
+		public class WebserviceOnlineTestOutput : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
 			private string message;
-			public string identifier782
+			public string Message
 			{
 				get
 				{
@@ -138,26 +138,26 @@ namespace PlayerEvriVex.Internal
 					message=value;
 				}
 			}
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if(identifier782!=null)
+				if(Message!=null)
 				{
-					writer.WriteTag(1, identifier1048.LengthDelimited);
-					writer.WriteString(identifier782);
+					writer.WriteTag(1, WireType.LengthDelimited);
+					writer.WriteString(Message);
 				}
 			}
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 tag;
+				WireType tag;
 				while(reader.ReadHeader(out fieldNumber, out tag))
 				{
 					int field=fieldNumber;
 					switch(field)
 					{
 						case 1:
-							if(tag==identifier1048.LengthDelimited)identifier782=reader.ReadString();
-							else throw new identifier1063.identifier1064(1,"Message");
+							if(tag==WireType.LengthDelimited)Message=reader.ReadString();
+							else throw new ProtobufException.InvalidProtobufStream(1,"Message");
 							break;
 						default:
 							reader.Skip(fieldNumber,tag);
@@ -169,7 +169,7 @@ namespace PlayerEvriVex.Internal
 			{
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier782!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetStringSize(identifier782);
+				if(Message!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetStringSize(Message);
 				this.cachedSizeId=sizeCacheId;
 				this.cachedSize=size;
 				return size;
@@ -180,15 +180,15 @@ namespace PlayerEvriVex.Internal
 		/// It follows the same one-shot rule as the other callers: a second CallAsync on one
 		/// instance throws.
 		/// </summary>
-		public abstract class identifier783<T>
+		public abstract class WebserviceOnlineTestCaller<T>
 		{
-			public identifier114 Channel;
+			public Channel Channel;
 			bool inUse;
 			Callback<T> onSuccess;
-			public abstract T Convert(identifier781 output);
+			public abstract T Convert(WebserviceOnlineTestOutput output);
 			public T Call()
 			{
-				return Convert(Channel.Call<identifier780,identifier781,PlayerIOError>(533,new identifier780()));
+				return Convert(Channel.Call<WebserviceOnlineTestArgs,WebserviceOnlineTestOutput,PlayerIOError>(533,new WebserviceOnlineTestArgs()));
 			}
 			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
 			{
@@ -196,22 +196,22 @@ namespace PlayerEvriVex.Internal
 				{
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<identifier780,identifier781,PlayerIOError>(533,new identifier780(),success,onError);
+					Channel.Call<WebserviceOnlineTestArgs,WebserviceOnlineTestOutput,PlayerIOError>(533,new WebserviceOnlineTestArgs(),success,onError);
 				}
 				else throw new System.Exception("Caller already in use");
 			}
-			void success(identifier781 output)
+			void success(WebserviceOnlineTestOutput output)
 			{
 				T returnValue=Convert(output);
 				if(onSuccess!=null)onSuccess.Invoke(returnValue);
 			}
 		}
-		public class identifier784 : identifier1044
+		public class GetServerInfoArgs : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
 			private string machineId;
-			public string identifier785
+			public string MachineId
 			{
 				get
 				{
@@ -222,26 +222,26 @@ namespace PlayerEvriVex.Internal
 					machineId=value;
 				}
 			}
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if(identifier785!=null)
+				if(MachineId!=null)
 				{
-					writer.WriteTag(1, identifier1048.LengthDelimited);
-					writer.WriteString(identifier785);
+					writer.WriteTag(1, WireType.LengthDelimited);
+					writer.WriteString(MachineId);
 				}
 			}
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 tag;
+				WireType tag;
 				while(reader.ReadHeader(out fieldNumber, out tag))
 				{
 					int field=fieldNumber;
 					switch(field)
 					{
 						case 1:
-							if(tag==identifier1048.LengthDelimited)identifier785=reader.ReadString();
-							else throw new identifier1063.identifier1064(1,"MachineId");
+							if(tag==WireType.LengthDelimited)MachineId=reader.ReadString();
+							else throw new ProtobufException.InvalidProtobufStream(1,"MachineId");
 							break;
 						default:
 							reader.Skip(fieldNumber,tag);
@@ -253,7 +253,7 @@ namespace PlayerEvriVex.Internal
 			{
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier785!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetStringSize(identifier785);
+				if(MachineId!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetStringSize(MachineId);
 				this.cachedSizeId=sizeCacheId;
 				this.cachedSize=size;
 				return size;
@@ -263,12 +263,12 @@ namespace PlayerEvriVex.Internal
 		/// Repeated int field 1 is written unpacked, with one tag per element. Three ports produce
 		/// three tag+varint pairs.
 		/// </summary>
-		public class identifier786 : identifier1044
+		public class GetServerInfoOutput : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
 			private System.Collections.Generic.List<int> listenPorts;
-			public System.Collections.Generic.List<int> identifier787
+			public System.Collections.Generic.List<int> ListenPorts
 			{
 				get
 				{
@@ -279,39 +279,39 @@ namespace PlayerEvriVex.Internal
 					listenPorts=value;
 				}
 			}
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				// A null list and an empty list both serialize to nothing. After a round trip they
 				// come back as null, not as an empty list.
-				if(identifier787!=null&&identifier787.Count>0)
+				if(ListenPorts!=null&&ListenPorts.Count>0)
 				{
-					foreach(int element in identifier787)
+					foreach(int element in ListenPorts)
 					{
-						writer.WriteTag(1, identifier1048.Varint);
+						writer.WriteTag(1, WireType.Varint);
 						writer.WriteInt32(element);
 					}
 				}
 			}
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 tag;
+				WireType tag;
 				while(reader.ReadHeader(out fieldNumber, out tag))
 				{
 					int field=fieldNumber;
 					switch(field)
 					{
 						case 1:
-							if(tag==identifier1048.Varint)
+							if(tag==WireType.Varint)
 							{
 								// The list is created lazily on the first element, so a reply with
 								// no ports leaves this property null.
-								if(identifier787==null)identifier787=new System.Collections.Generic.List<int>();
+								if(ListenPorts==null)ListenPorts=new System.Collections.Generic.List<int>();
 								// Duplicate ports are kept in arrival order. Nothing deduplicates
 								// them.
-								identifier787.Add(reader.ReadInt32());
+								ListenPorts.Add(reader.ReadInt32());
 							}
-							else throw new identifier1063.identifier1064(1,"ListenPorts");
+							else throw new ProtobufException.InvalidProtobufStream(1,"ListenPorts");
 							break;
 						default:
 							reader.Skip(fieldNumber,tag);
@@ -323,10 +323,10 @@ namespace PlayerEvriVex.Internal
 			{
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier787!=null&&identifier787.Count>0)
+				if(ListenPorts!=null&&ListenPorts.Count>0)
 				{
-					foreach(int val in identifier787)
-						size+=identifier1069.GetTagSize(1)+identifier1069.GetInt32Size(val);
+					foreach(int val in ListenPorts)
+						size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetInt32Size(val);
 				}
 				this.cachedSizeId=sizeCacheId;
 				this.cachedSize=size;
@@ -337,16 +337,16 @@ namespace PlayerEvriVex.Internal
 		/// Caller for method 540. It sends MachineId and receives the listen-port list. The port
 		/// list may be null when the reply has no entries.
 		/// </summary>
-		public abstract class identifier788<T>
+		public abstract class GetServerInfoCaller<T>
 		{
-			public identifier114 Channel;
+			public Channel Channel;
 			bool inUse;
 			Callback<T> onSuccess;
 			public string MachineId;
-			public abstract T Convert(identifier786 output);
+			public abstract T Convert(GetServerInfoOutput output);
 			public T Call()
 			{
-				return Convert(Channel.Call<identifier784,identifier786,PlayerIOError>(540,new identifier784{identifier785=MachineId}));
+				return Convert(Channel.Call<GetServerInfoArgs,GetServerInfoOutput,PlayerIOError>(540,new GetServerInfoArgs{MachineId=MachineId}));
 			}
 			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
 			{
@@ -354,27 +354,27 @@ namespace PlayerEvriVex.Internal
 				{
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<identifier784,identifier786,PlayerIOError>(540,new identifier784{identifier785=MachineId},success,onError);
+					Channel.Call<GetServerInfoArgs,GetServerInfoOutput,PlayerIOError>(540,new GetServerInfoArgs{MachineId=MachineId},success,onError);
 				}
 				else throw new System.Exception("Caller already in use");
 			}
-			void success(identifier786 output)
+			void success(GetServerInfoOutput output)
 			{
 				T returnValue=Convert(output);
 				if(onSuccess!=null)onSuccess.Invoke(returnValue);
 			}
 		}
-		public class identifier789 : identifier1044
+		public class SocialRefreshArgs : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 			}
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 tag;
+				WireType tag;
 				while(reader.ReadHeader(out fieldNumber, out tag))
 				{
 					reader.Skip(fieldNumber, tag);
@@ -395,12 +395,12 @@ namespace PlayerEvriVex.Internal
 		/// Reply for method 601: one profile in field 1, repeated profiles in field 2 and repeated
 		/// blocked strings in field 3.
 		/// </summary>
-		public class identifier790 : identifier1044
+		public class SocialRefreshOutput : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
-			private identifier794 myProfile;
-			public identifier794 identifier791
+			private SocialProfile myProfile;
+			public SocialProfile MyProfile
 			{
 				get
 				{
@@ -411,8 +411,8 @@ namespace PlayerEvriVex.Internal
 					myProfile=value;
 				}
 			}
-			private System.Collections.Generic.List<identifier794> friends;
-			public System.Collections.Generic.List<identifier794> identifier792
+			private System.Collections.Generic.List<SocialProfile> friends;
+			public System.Collections.Generic.List<SocialProfile> Friends
 			{
 				get
 				{
@@ -424,7 +424,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			private System.Collections.Generic.List<string> blocked;
-			public System.Collections.Generic.List<string> identifier793
+			public System.Collections.Generic.List<string> Blocked
 			{
 				get
 				{
@@ -435,45 +435,45 @@ namespace PlayerEvriVex.Internal
 					blocked=value;
 				}
 			}
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if(identifier791!=null)
+				if(MyProfile!=null)
 				{
-					writer.WriteTag(1, identifier1048.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					// Nested messages get the same sizeCacheId as the parent. This lets the writer
 					// reuse the child sizes computed by CalculateSize in the same pass.
-					writer.WriteMessage(identifier791,sizeCacheId);
+					writer.WriteMessage(MyProfile,sizeCacheId);
 				}
-				if(identifier792!=null&&identifier792.Count>0)
+				if(Friends!=null&&Friends.Count>0)
 				{
-					foreach(identifier794 element in identifier792)
+					foreach(SocialProfile element in Friends)
 					{
 						// Null entries in the lists are silently dropped. Serialize and
 						// CalculateSize both skip them, so the length stays consistent with the
 						// bytes written.
 						if(element!=null)
 						{
-							writer.WriteTag(2, identifier1048.LengthDelimited);
+							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(element,sizeCacheId);
 						}
 					}
 				}
-				if(identifier793!=null&&identifier793.Count>0)
+				if(Blocked!=null&&Blocked.Count>0)
 				{
-					foreach(string element in identifier793)
+					foreach(string element in Blocked)
 					{
 						if(element!=null)
 						{
-							writer.WriteTag(3, identifier1048.LengthDelimited);
+							writer.WriteTag(3, WireType.LengthDelimited);
 							writer.WriteString(element);
 						}
 					}
 				}
 			}
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 tag;
+				WireType tag;
 				while(reader.ReadHeader(out fieldNumber, out tag))
 				{
 					int field=fieldNumber;
@@ -482,24 +482,24 @@ namespace PlayerEvriVex.Internal
 						case 1:
 							// If field 1 appears more than once, the last occurrence replaces the
 							// earlier one rather than merging with it.
-							if(tag==identifier1048.LengthDelimited)identifier791=(identifier794)reader.ReadMessage(new identifier794());
-							else throw new identifier1063.identifier1064(1,"MyProfile");
+							if(tag==WireType.LengthDelimited)MyProfile=(SocialProfile)reader.ReadMessage(new SocialProfile());
+							else throw new ProtobufException.InvalidProtobufStream(1,"MyProfile");
 							break;
 						case 2:
-							if(tag==identifier1048.LengthDelimited)
+							if(tag==WireType.LengthDelimited)
 							{
-								if(identifier792==null)identifier792=new System.Collections.Generic.List<identifier794>();
-								identifier792.Add((identifier794)reader.ReadMessage(new identifier794()));
+								if(Friends==null)Friends=new System.Collections.Generic.List<SocialProfile>();
+								Friends.Add((SocialProfile)reader.ReadMessage(new SocialProfile()));
 							}
-							else throw new identifier1063.identifier1064(2,"Friends");
+							else throw new ProtobufException.InvalidProtobufStream(2,"Friends");
 							break;
 						case 3:
-							if(tag==identifier1048.LengthDelimited)
+							if(tag==WireType.LengthDelimited)
 							{
-								if(identifier793==null)identifier793=new System.Collections.Generic.List<string>();
-								identifier793.Add(reader.ReadString());
+								if(Blocked==null)Blocked=new System.Collections.Generic.List<string>();
+								Blocked.Add(reader.ReadString());
 							}
-							else throw new identifier1063.identifier1064(3,"Blocked");
+							else throw new ProtobufException.InvalidProtobufStream(3,"Blocked");
 							break;
 						default:
 							reader.Skip(fieldNumber,tag);
@@ -513,19 +513,19 @@ namespace PlayerEvriVex.Internal
 				int size=0;
 				// Child sizes are computed with the same cache id, which fills each child's cache
 				// for the later Serialize call.
-				if(identifier791!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetMessageSize(identifier791,sizeCacheId);
-				if(identifier792!=null&&identifier792.Count>0)
+				if(MyProfile!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetMessageSize(MyProfile,sizeCacheId);
+				if(Friends!=null&&Friends.Count>0)
 				{
-					foreach(identifier794 element in identifier792)
+					foreach(SocialProfile element in Friends)
 					{
-						if(element!=null)size+=identifier1069.GetTagSize(2)+identifier1069.GetMessageSize(element,sizeCacheId);
+						if(element!=null)size+=ProtobufSizeCalculator.GetTagSize(2)+ProtobufSizeCalculator.GetMessageSize(element,sizeCacheId);
 					}
 				}
-				if(identifier793!=null&&identifier793.Count>0)
+				if(Blocked!=null&&Blocked.Count>0)
 				{
-					foreach(string element in identifier793)
+					foreach(string element in Blocked)
 					{
-						if(element!=null)size+=identifier1069.GetTagSize(3)+identifier1069.GetStringSize(element);
+						if(element!=null)size+=ProtobufSizeCalculator.GetTagSize(3)+ProtobufSizeCalculator.GetStringSize(element);
 					}
 				}
 				this.cachedSizeId=sizeCacheId;
@@ -536,12 +536,12 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// Profile message with five optional fields. Strings are sent only when non-null.
 		/// </summary>
-		public class identifier794 : identifier1044
+		public class SocialProfile : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
 			private string userId;
-			public string identifier795
+			public string UserId
 			{
 				get
 				{
@@ -553,7 +553,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			private string displayName;
-			public string identifier796
+			public string DisplayName
 			{
 				get
 				{
@@ -565,7 +565,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			private string avatarUrl;
-			public string identifier797
+			public string AvatarUrl
 			{
 				get
 				{
@@ -577,7 +577,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			private long lastOnline;
-			public long identifier798
+			public long LastOnline
 			{
 				get
 				{
@@ -589,7 +589,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			private string countryCode;
-			public string identifier799
+			public string CountryCode
 			{
 				get
 				{
@@ -600,66 +600,66 @@ namespace PlayerEvriVex.Internal
 					countryCode=value;
 				}
 			}
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if(identifier795!=null)
+				if(UserId!=null)
 				{
-					writer.WriteTag(1, identifier1048.LengthDelimited);
-					writer.WriteString(identifier795);
+					writer.WriteTag(1, WireType.LengthDelimited);
+					writer.WriteString(UserId);
 				}
-				if(identifier796!=null)
+				if(DisplayName!=null)
 				{
-					writer.WriteTag(2, identifier1048.LengthDelimited);
-					writer.WriteString(identifier796);
+					writer.WriteTag(2, WireType.LengthDelimited);
+					writer.WriteString(DisplayName);
 				}
-				if(identifier797!=null)
+				if(AvatarUrl!=null)
 				{
-					writer.WriteTag(3, identifier1048.LengthDelimited);
-					writer.WriteString(identifier797);
+					writer.WriteTag(3, WireType.LengthDelimited);
+					writer.WriteString(AvatarUrl);
 				}
 				// A lastOnline of 0 is treated as absent and not sent. A received value of 0 and a
 				// missing field therefore read back the same.
-				if(identifier798!=0)
+				if(LastOnline!=0)
 				{
-					writer.WriteTag(4, identifier1048.Varint);
+					writer.WriteTag(4, WireType.Varint);
 					// Written as a plain varint with no zigzag encoding. Negative values take the
 					// full 10-byte varint length.
-					writer.WriteInt64(identifier798);
+					writer.WriteInt64(LastOnline);
 				}
-				if(identifier799!=null)
+				if(CountryCode!=null)
 				{
-					writer.WriteTag(5, identifier1048.LengthDelimited);
-					writer.WriteString(identifier799);
+					writer.WriteTag(5, WireType.LengthDelimited);
+					writer.WriteString(CountryCode);
 				}
 			}
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 tag;
+				WireType tag;
 				while(reader.ReadHeader(out fieldNumber, out tag))
 				{
 					int field=fieldNumber;
 					switch(field)
 					{
 						case 1:
-							if(tag==identifier1048.LengthDelimited)identifier795=reader.ReadString();
-							else throw new identifier1063.identifier1064(1,"UserId");
+							if(tag==WireType.LengthDelimited)UserId=reader.ReadString();
+							else throw new ProtobufException.InvalidProtobufStream(1,"UserId");
 							break;
 						case 2:
-							if(tag==identifier1048.LengthDelimited)identifier796=reader.ReadString();
-							else throw new identifier1063.identifier1064(2,"DisplayName");
+							if(tag==WireType.LengthDelimited)DisplayName=reader.ReadString();
+							else throw new ProtobufException.InvalidProtobufStream(2,"DisplayName");
 							break;
 						case 3:
-							if(tag==identifier1048.LengthDelimited)identifier797=reader.ReadString();
-							else throw new identifier1063.identifier1064(3,"AvatarUrl");
+							if(tag==WireType.LengthDelimited)AvatarUrl=reader.ReadString();
+							else throw new ProtobufException.InvalidProtobufStream(3,"AvatarUrl");
 							break;
 						case 4:
-							if(tag==identifier1048.Varint)identifier798=reader.ReadInt64();
-							else throw new identifier1063.identifier1064(4,"LastOnline");
+							if(tag==WireType.Varint)LastOnline=reader.ReadInt64();
+							else throw new ProtobufException.InvalidProtobufStream(4,"LastOnline");
 							break;
 						case 5:
-							if(tag==identifier1048.LengthDelimited)identifier799=reader.ReadString();
-							else throw new identifier1063.identifier1064(5,"CountryCode");
+							if(tag==WireType.LengthDelimited)CountryCode=reader.ReadString();
+							else throw new ProtobufException.InvalidProtobufStream(5,"CountryCode");
 							break;
 						default:
 							reader.Skip(fieldNumber,tag);
@@ -671,11 +671,11 @@ namespace PlayerEvriVex.Internal
 			{
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier795!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetStringSize(identifier795);
-				if(identifier796!=null)size+=identifier1069.GetTagSize(2)+identifier1069.GetStringSize(identifier796);
-				if(identifier797!=null)size+=identifier1069.GetTagSize(3)+identifier1069.GetStringSize(identifier797);
-				if(identifier798!=0)size+=identifier1069.GetTagSize(4)+identifier1069.GetInt64Size(identifier798);
-				if(identifier799!=null)size+=identifier1069.GetTagSize(5)+identifier1069.GetStringSize(identifier799);
+				if(UserId!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetStringSize(UserId);
+				if(DisplayName!=null)size+=ProtobufSizeCalculator.GetTagSize(2)+ProtobufSizeCalculator.GetStringSize(DisplayName);
+				if(AvatarUrl!=null)size+=ProtobufSizeCalculator.GetTagSize(3)+ProtobufSizeCalculator.GetStringSize(AvatarUrl);
+				if(LastOnline!=0)size+=ProtobufSizeCalculator.GetTagSize(4)+ProtobufSizeCalculator.GetInt64Size(LastOnline);
+				if(CountryCode!=null)size+=ProtobufSizeCalculator.GetTagSize(5)+ProtobufSizeCalculator.GetStringSize(CountryCode);
 				this.cachedSizeId=sizeCacheId;
 				this.cachedSize=size;
 				return size;
@@ -685,15 +685,15 @@ namespace PlayerEvriVex.Internal
 		/// Caller for method 601 with an empty request. It returns the profile, friends and blocked
 		/// lists. It follows the same one-shot CallAsync rule as the other callers.
 		/// </summary>
-		public abstract class identifier800<T>
+		public abstract class SocialRefreshCaller<T>
 		{
-			public identifier114 Channel;
+			public Channel Channel;
 			bool inUse;
 			Callback<T> onSuccess;
-			public abstract T Convert(identifier790 output);
+			public abstract T Convert(SocialRefreshOutput output);
 			public T Call()
 			{
-				return Convert(Channel.Call<identifier789,identifier790,PlayerIOError>(601,new identifier789()));
+				return Convert(Channel.Call<SocialRefreshArgs,SocialRefreshOutput,PlayerIOError>(601,new SocialRefreshArgs()));
 			}
 			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
 			{
@@ -701,22 +701,22 @@ namespace PlayerEvriVex.Internal
 				{
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<identifier789,identifier790,PlayerIOError>(601,new identifier789(),success,onError);
+					Channel.Call<SocialRefreshArgs,SocialRefreshOutput,PlayerIOError>(601,new SocialRefreshArgs(),success,onError);
 				}
 				else throw new System.Exception("Caller already in use");
 			}
-			void success(identifier790 output)
+			void success(SocialRefreshOutput output)
 			{
 				T returnValue=Convert(output);
 				if(onSuccess!=null)onSuccess.Invoke(returnValue);
 			}
 		}
-		public class identifier801 : identifier1044
+		public class SocialLoadProfilesArgs : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
 			private System.Collections.Generic.List<string> userIds;
-			public System.Collections.Generic.List<string> identifier802
+			public System.Collections.Generic.List<string> UserIds
 			{
 				get
 				{
@@ -727,38 +727,38 @@ namespace PlayerEvriVex.Internal
 					userIds=value;
 				}
 			}
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
 				// Null ids are skipped. An empty or null list sends an empty body, which the Unity
 				// channel pads to a single byte.
-				if(identifier802!=null&&identifier802.Count>0)
+				if(UserIds!=null&&UserIds.Count>0)
 				{
-					foreach(string element in identifier802)
+					foreach(string element in UserIds)
 					{
 						if(element!=null)
 						{
-							writer.WriteTag(1, identifier1048.LengthDelimited);
+							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteString(element);
 						}
 					}
 				}
 			}
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 tag;
+				WireType tag;
 				while(reader.ReadHeader(out fieldNumber, out tag))
 				{
 					int field=fieldNumber;
 					switch(field)
 					{
 						case 1:
-							if(tag==identifier1048.LengthDelimited)
+							if(tag==WireType.LengthDelimited)
 							{
-								if(identifier802==null)identifier802=new System.Collections.Generic.List<string>();
-								identifier802.Add(reader.ReadString());
+								if(UserIds==null)UserIds=new System.Collections.Generic.List<string>();
+								UserIds.Add(reader.ReadString());
 							}
-							else throw new identifier1063.identifier1064(1,"UserIds");
+							else throw new ProtobufException.InvalidProtobufStream(1,"UserIds");
 							break;
 						default:
 							reader.Skip(fieldNumber,tag);
@@ -770,11 +770,11 @@ namespace PlayerEvriVex.Internal
 			{
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier802!=null&&identifier802.Count>0)
+				if(UserIds!=null&&UserIds.Count>0)
 				{
-					foreach(string element in identifier802)
+					foreach(string element in UserIds)
 					{
-						if(element!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetStringSize(element);
+						if(element!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetStringSize(element);
 					}
 				}
 				this.cachedSizeId=sizeCacheId;
@@ -782,12 +782,12 @@ namespace PlayerEvriVex.Internal
 				return size;
 			}
 		}
-		public class identifier803 : identifier1044
+		public class SocialLoadProfilesOutput : IProtobufMessage
 		{
 			private object cachedSizeId;
 			private int cachedSize;
-			private System.Collections.Generic.List<identifier794> profiles;
-			public System.Collections.Generic.List<identifier794> identifier804
+			private System.Collections.Generic.List<SocialProfile> profiles;
+			public System.Collections.Generic.List<SocialProfile> Profiles
 			{
 				get
 				{
@@ -798,36 +798,36 @@ namespace PlayerEvriVex.Internal
 					profiles=value;
 				}
 			}
-			public void Serialize(identifier1070 writer, object sizeCacheId)
+			public void Serialize(ProtobufWriter writer, object sizeCacheId)
 			{
-				if(identifier804!=null&&identifier804.Count>0)
+				if(Profiles!=null&&Profiles.Count>0)
 				{
-					foreach(identifier794 element in identifier804)
+					foreach(SocialProfile element in Profiles)
 					{
 						if(element!=null)
 						{
-							writer.WriteTag(1, identifier1048.LengthDelimited);
+							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteMessage(element,sizeCacheId);
 						}
 					}
 				}
 			}
-			public void Deserialize(identifier1068 reader)
+			public void Deserialize(ProtobufReader reader)
 			{
 				int fieldNumber;
-				identifier1048 tag;
+				WireType tag;
 				while(reader.ReadHeader(out fieldNumber, out tag))
 				{
 					int field=fieldNumber;
 					switch(field)
 					{
 						case 1:
-							if(tag==identifier1048.LengthDelimited)
+							if(tag==WireType.LengthDelimited)
 							{
-								if(identifier804==null)identifier804=new System.Collections.Generic.List<identifier794>();
-								identifier804.Add((identifier794)reader.ReadMessage(new identifier794()));
+								if(Profiles==null)Profiles=new System.Collections.Generic.List<SocialProfile>();
+								Profiles.Add((SocialProfile)reader.ReadMessage(new SocialProfile()));
 							}
-							else throw new identifier1063.identifier1064(1,"Profiles");
+							else throw new ProtobufException.InvalidProtobufStream(1,"Profiles");
 							break;
 						default:
 							reader.Skip(fieldNumber,tag);
@@ -839,11 +839,11 @@ namespace PlayerEvriVex.Internal
 			{
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier804!=null&&identifier804.Count>0)
+				if(Profiles!=null&&Profiles.Count>0)
 				{
-					foreach(identifier794 element in identifier804)
+					foreach(SocialProfile element in Profiles)
 					{
-						if(element!=null)size+=identifier1069.GetTagSize(1)+identifier1069.GetMessageSize(element,sizeCacheId);
+						if(element!=null)size+=ProtobufSizeCalculator.GetTagSize(1)+ProtobufSizeCalculator.GetMessageSize(element,sizeCacheId);
 					}
 				}
 				this.cachedSizeId=sizeCacheId;
@@ -856,16 +856,16 @@ namespace PlayerEvriVex.Internal
 		/// list before sending changes what gets sent. Profiles come back in server order, and the
 		/// profile list may be null.
 		/// </summary>
-		public abstract class identifier805<T>
+		public abstract class SocialLoadProfilesCaller<T>
 		{
-			public identifier114 Channel;
+			public Channel Channel;
 			bool inUse;
 			Callback<T> onSuccess;
 			public System.Collections.Generic.List<string> UserIds;
-			public abstract T Convert(identifier803 output);
+			public abstract T Convert(SocialLoadProfilesOutput output);
 			public T Call()
 			{
-				return Convert(Channel.Call<identifier801,identifier803,PlayerIOError>(604,new identifier801{identifier802=UserIds}));
+				return Convert(Channel.Call<SocialLoadProfilesArgs,SocialLoadProfilesOutput,PlayerIOError>(604,new SocialLoadProfilesArgs{UserIds=UserIds}));
 			}
 			public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
 			{
@@ -873,11 +873,11 @@ namespace PlayerEvriVex.Internal
 				{
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<identifier801,identifier803,PlayerIOError>(604,new identifier801{identifier802=UserIds},success,onError);
+					Channel.Call<SocialLoadProfilesArgs,SocialLoadProfilesOutput,PlayerIOError>(604,new SocialLoadProfilesArgs{UserIds=UserIds},success,onError);
 				}
 				else throw new System.Exception("Caller already in use");
 			}
-			void success(identifier803 output)
+			void success(SocialLoadProfilesOutput output)
 			{
 				T returnValue=Convert(output);
 				if(onSuccess!=null)onSuccess.Invoke(returnValue);

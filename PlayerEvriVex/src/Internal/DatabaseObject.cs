@@ -400,8 +400,8 @@ namespace PlayerEvriVex.Internal
     /// </summary>
     class DatabaseObjectCore : IDatabaseObject<string>
     {
-        List<identifier114.identifier243> properties;
-        public DatabaseObjectCore(List<identifier114.identifier243> properties)
+        List<Channel.ObjectProperty> properties;
+        public DatabaseObjectCore(List<Channel.ObjectProperty> properties)
         {
 			// Starts out attached, so it cannot be placed under another parent.
 			InObjectGraph = true;
@@ -412,11 +412,11 @@ namespace PlayerEvriVex.Internal
         {
             if (properties != null)
             {
-                foreach (identifier114.identifier243 p in properties)
+                foreach (Channel.ObjectProperty p in properties)
                 {
                     // A property with a null key gets a unique placeholder name, so it is not lost
                     // and does not overwrite other entries.
-                    dict[p.identifier244 == null ? "property_key_not_found_" + Guid.NewGuid().ToString() : p.identifier244] = new DbValueBackedByDbValue(p.identifier245);
+                    dict[p.Name == null ? "property_key_not_found_" + Guid.NewGuid().ToString() : p.Name] = new DbValueBackedByDbValue(p.Value);
                 }
             }
         }

@@ -5,19 +5,13 @@ using System.Collections.Generic;
 
 namespace PlayerEvriVex.Internal
 {
-	using IMessage = identifier1044;
-	using ProtocolWriter = identifier1070;
-	using ProtocolReader = identifier1068;
-	using WireType = identifier1048;
-	using ProtocolBuffer = identifier1069;
-	using ProtocolBufferException = identifier1063;
-	public abstract partial class identifier114
+	public abstract partial class Channel
 	{
 		/// <summary>
 		/// One vault entry on the wire: field 1 is the key string, and field 2 repeats once per
 		/// creation record.
 		/// </summary>
-		public class VaultAddContent : IMessage {
+		public class VaultAddContent : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
@@ -28,13 +22,13 @@ namespace PlayerEvriVex.Internal
 				set { itemKey = value; }
 			}
 			
-			private List<identifier243> payload;
-			public List<identifier243> Payload {
+			private List<ObjectProperty> payload;
+			public List<ObjectProperty> Payload {
 				get { return payload; }
 				set { payload = value; }
 			}
 			
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 				if (ItemKey != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(ItemKey);
@@ -43,7 +37,7 @@ namespace PlayerEvriVex.Internal
 				// overall length. An empty or null list writes nothing, and null entries are
 				// dropped silently.
 				if (Payload != null && Payload.Count > 0) {
-					foreach(identifier243 e in Payload) {
+					foreach(ObjectProperty e in Payload) {
 						if (e != null) {
 							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(e, sizeCacheId);
@@ -52,7 +46,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				// Unknown field numbers are skipped so newer server messages still parse. A known
@@ -64,7 +58,7 @@ namespace PlayerEvriVex.Internal
 							ItemKey = reader.ReadString();
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(1, "ItemKey");
+							throw new ProtobufException.MessageFormatException(1, "ItemKey");
 						}
 						break;
 					case 2:
@@ -72,11 +66,11 @@ namespace PlayerEvriVex.Internal
 							// Repeated field 2 records append to the list in wire order. The list
 							// is created lazily, so a message with no items leaves Payload null
 							// rather than empty.
-							if (Payload == null) Payload = new List<identifier243>();
-							Payload.Add(reader.ReadMessage<identifier243>(new identifier243()));
+							if (Payload == null) Payload = new List<ObjectProperty>();
+							Payload.Add(reader.ReadMessage<ObjectProperty>(new ObjectProperty()));
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(2, "Payload");
+							throw new ProtobufException.MessageFormatException(2, "Payload");
 						}
 						break;
 					default:
@@ -94,15 +88,15 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
 				if (ItemKey != null) {
-					size += ProtocolBuffer.GetTagSize(1);
-					size += ProtocolBuffer.GetStringSize(ItemKey);
+					size += ProtobufSizeCalculator.GetTagSize(1);
+					size += ProtobufSizeCalculator.GetStringSize(ItemKey);
 				}
 				if (Payload != null && Payload.Count > 0) {
 					// This must skip exactly the same null entries that Serialize skips. Otherwise
 					// the length prefix computed here would not match the bytes written.
-					foreach(identifier243 e in Payload) {if (e != null) {
-						size += ProtocolBuffer.GetTagSize(2);
-						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
+					foreach(ObjectProperty e in Payload) {if (e != null) {
+						size += ProtobufSizeCalculator.GetTagSize(2);
+						size += ProtobufSizeCalculator.GetMessageSize(e, sizeCacheId);
 					}}
 				}
 				cachedSizeId = sizeCacheId;
@@ -115,7 +109,7 @@ namespace PlayerEvriVex.Internal
 		/// Response to call 175. The single field 1 carries the resulting vault contents, and it is
 		/// null if the server omits it.
 		/// </summary>
-		public class VaultAddContents : IMessage {
+		public class VaultAddContents : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
@@ -126,14 +120,14 @@ namespace PlayerEvriVex.Internal
 				set { output = value; }
 			}
 			
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 				if (Output != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteMessage(Output, sizeCacheId);
 				}
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				while (reader.ReadHeader(out fieldIndex, out wireType)) {
@@ -143,7 +137,7 @@ namespace PlayerEvriVex.Internal
 							Output = reader.ReadMessage<VaultContents>(new VaultContents());
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(1, "VaultContents");
+							throw new ProtobufException.MessageFormatException(1, "VaultContents");
 						}
 						break;
 					default:
@@ -157,8 +151,8 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
 				if (Output != null) {
-					size += ProtocolBuffer.GetTagSize(1);
-					size += ProtocolBuffer.GetMessageSize(Output, sizeCacheId);
+					size += ProtobufSizeCalculator.GetTagSize(1);
+					size += ProtobufSizeCalculator.GetMessageSize(Output, sizeCacheId);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -174,7 +168,7 @@ namespace PlayerEvriVex.Internal
 		public abstract class VaultAddContentsCaller<T> {
 			private bool inUse;
 			
-			public identifier114 Channel;
+			public Channel Channel;
 			private Callback<T> onSuccess;
 			
 			public List<VaultAddContent> Items;
@@ -222,7 +216,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// Request body for call 178. It is only a repeated list of entries under field 1.
 		/// </summary>
-		public class VaultGetContentsArguments : IMessage {
+		public class VaultGetContentsArguments : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
@@ -233,7 +227,7 @@ namespace PlayerEvriVex.Internal
 				set { items = value; }
 			}
 			
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 				if (Items != null && Items.Count > 0) {
 					foreach(VaultAddContent e in Items) {
 						if (e != null) {
@@ -244,7 +238,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				while (reader.ReadHeader(out fieldIndex, out wireType)) {
@@ -255,7 +249,7 @@ namespace PlayerEvriVex.Internal
 							Items.Add(reader.ReadMessage<VaultAddContent>(new VaultAddContent()));
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(1, "Items");
+							throw new ProtobufException.MessageFormatException(1, "Items");
 						}
 						break;
 					default:
@@ -270,8 +264,8 @@ namespace PlayerEvriVex.Internal
 				int size = 0;
 				if (Items != null && Items.Count > 0) {
 					foreach(VaultAddContent e in Items) {if (e != null) {
-						size += ProtocolBuffer.GetTagSize(1);
-						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
+						size += ProtobufSizeCalculator.GetTagSize(1);
+						size += ProtobufSizeCalculator.GetMessageSize(e, sizeCacheId);
 					}}
 				}
 				cachedSizeId = sizeCacheId;
@@ -280,7 +274,7 @@ namespace PlayerEvriVex.Internal
 			}
 		}
 		
-		public class VaultGetContents : IMessage {
+		public class VaultGetContents : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
@@ -291,14 +285,14 @@ namespace PlayerEvriVex.Internal
 				set { vaultContents = value; }
 			}
 			
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 				if (VaultContents != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteMessage(VaultContents, sizeCacheId);
 				}
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				while (reader.ReadHeader(out fieldIndex, out wireType)) {
@@ -308,7 +302,7 @@ namespace PlayerEvriVex.Internal
 							VaultContents = reader.ReadMessage<VaultContents>(new VaultContents());
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(1, "VaultContents");
+							throw new ProtobufException.MessageFormatException(1, "VaultContents");
 						}
 						break;
 					default:
@@ -322,8 +316,8 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
 				if (VaultContents != null) {
-					size += ProtocolBuffer.GetTagSize(1);
-					size += ProtocolBuffer.GetMessageSize(VaultContents, sizeCacheId);
+					size += ProtobufSizeCalculator.GetTagSize(1);
+					size += ProtobufSizeCalculator.GetMessageSize(VaultContents, sizeCacheId);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -338,7 +332,7 @@ namespace PlayerEvriVex.Internal
 		public abstract class VaultGetContentsCaller<T> {
 			private bool inUse;
 			
-			public identifier114 Channel;
+			public Channel Channel;
 			private Callback<T> onSuccess;
 			
 			public List<VaultAddContent> Items;
@@ -375,7 +369,7 @@ namespace PlayerEvriVex.Internal
 		/// and field 3 repeats per entry. The field numbers must stay in step with Serialize,
 		/// Deserialize and CalculateSize.
 		/// </summary>
-		public class VaultArguments : IMessage {
+		public class VaultArguments : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
@@ -386,8 +380,8 @@ namespace PlayerEvriVex.Internal
 				set { provider = value; }
 			}
 			
-			private List<identifier126> purchaseArguments;
-			public List<identifier126> PurchaseArguments {
+			private List<KeyValue> purchaseArguments;
+			public List<KeyValue> PurchaseArguments {
 				get { return purchaseArguments; }
 				set { purchaseArguments = value; }
 			}
@@ -398,15 +392,15 @@ namespace PlayerEvriVex.Internal
 				set { items = value; }
 			}
 			
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 				if (Provider != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Provider);
 				}
 				// Pairs are written in the list's order. When they come from a Dictionary, that
-				// order is whatever identifier29 produced.
+				// order is whatever DictionaryConverter produced.
 				if (PurchaseArguments != null && PurchaseArguments.Count > 0) {
-					foreach(identifier126 e in PurchaseArguments) {
+					foreach(KeyValue e in PurchaseArguments) {
 						if (e != null) {
 							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(e, sizeCacheId);
@@ -423,7 +417,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				while (reader.ReadHeader(out fieldIndex, out wireType)) {
@@ -433,16 +427,16 @@ namespace PlayerEvriVex.Internal
 							Provider = reader.ReadString();
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(1, "Provider");
+							throw new ProtobufException.MessageFormatException(1, "Provider");
 						}
 						break;
 					case 2:
 						if (wireType == WireType.LengthDelimited) {
-							if (PurchaseArguments == null) PurchaseArguments = new List<identifier126>();
-							PurchaseArguments.Add(reader.ReadMessage<identifier126>(new identifier126()));
+							if (PurchaseArguments == null) PurchaseArguments = new List<KeyValue>();
+							PurchaseArguments.Add(reader.ReadMessage<KeyValue>(new KeyValue()));
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(2, "PurchaseArguments");
+							throw new ProtobufException.MessageFormatException(2, "PurchaseArguments");
 						}
 						break;
 					case 3:
@@ -451,7 +445,7 @@ namespace PlayerEvriVex.Internal
 							Items.Add(reader.ReadMessage<VaultAddContent>(new VaultAddContent()));
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(3, "Items");
+							throw new ProtobufException.MessageFormatException(3, "Items");
 						}
 						break;
 					default:
@@ -465,19 +459,19 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
 				if (Provider != null) {
-					size += ProtocolBuffer.GetTagSize(1);
-					size += ProtocolBuffer.GetStringSize(Provider);
+					size += ProtobufSizeCalculator.GetTagSize(1);
+					size += ProtobufSizeCalculator.GetStringSize(Provider);
 				}
 				if (PurchaseArguments != null && PurchaseArguments.Count > 0) {
-					foreach(identifier126 e in PurchaseArguments) {if (e != null) {
-						size += ProtocolBuffer.GetTagSize(2);
-						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
+					foreach(KeyValue e in PurchaseArguments) {if (e != null) {
+						size += ProtobufSizeCalculator.GetTagSize(2);
+						size += ProtobufSizeCalculator.GetMessageSize(e, sizeCacheId);
 					}}
 				}
 				if (Items != null && Items.Count > 0) {
 					foreach(VaultAddContent e in Items) {if (e != null) {
-						size += ProtocolBuffer.GetTagSize(3);
-						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
+						size += ProtobufSizeCalculator.GetTagSize(3);
+						size += ProtobufSizeCalculator.GetMessageSize(e, sizeCacheId);
 					}}
 				}
 				cachedSizeId = sizeCacheId;
@@ -489,20 +483,20 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// Response to call 181. It holds only the provider's key/value pairs under field 1.
 		/// </summary>
-		public class VaultArgumentsResult : IMessage {
+		public class VaultArgumentsResult : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
 			
-			private List<identifier126> providerArguments;
-			public List<identifier126> ProviderArguments {
+			private List<KeyValue> providerArguments;
+			public List<KeyValue> ProviderArguments {
 				get { return providerArguments; }
 				set { providerArguments = value; }
 			}
 			
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 				if (ProviderArguments != null && ProviderArguments.Count > 0) {
-					foreach(identifier126 e in ProviderArguments) {
+					foreach(KeyValue e in ProviderArguments) {
 						if (e != null) {
 							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteMessage(e, sizeCacheId);
@@ -511,18 +505,18 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				while (reader.ReadHeader(out fieldIndex, out wireType)) {
 					switch (fieldIndex) {
 					case 1:
 						if (wireType == WireType.LengthDelimited) {
-							if (ProviderArguments == null) ProviderArguments = new List<identifier126>();
-							ProviderArguments.Add(reader.ReadMessage<identifier126>(new identifier126()));
+							if (ProviderArguments == null) ProviderArguments = new List<KeyValue>();
+							ProviderArguments.Add(reader.ReadMessage<KeyValue>(new KeyValue()));
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(1, "ProviderArguments");
+							throw new ProtobufException.MessageFormatException(1, "ProviderArguments");
 						}
 						break;
 					default:
@@ -536,9 +530,9 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
 				if (ProviderArguments != null && ProviderArguments.Count > 0) {
-					foreach(identifier126 e in ProviderArguments) {if (e != null) {
-						size += ProtocolBuffer.GetTagSize(1);
-						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
+					foreach(KeyValue e in ProviderArguments) {if (e != null) {
+						size += ProtobufSizeCalculator.GetTagSize(1);
+						size += ProtobufSizeCalculator.GetMessageSize(e, sizeCacheId);
 					}}
 				}
 				cachedSizeId = sizeCacheId;
@@ -554,7 +548,7 @@ namespace PlayerEvriVex.Internal
 		public abstract class VaultArgumentsCaller<T> {
 			private bool inUse;
 			
-			public identifier114 Channel;
+			public Channel Channel;
 			private Callback<T> onSuccess;
 			
 			public string Provider;
@@ -568,7 +562,7 @@ namespace PlayerEvriVex.Internal
 				// each send the dictionary's current state.
 				return Convert(Channel.Call<VaultArguments, VaultArgumentsResult, PlayerIOError>(181, new VaultArguments{
 					Provider = Provider,
-					PurchaseArguments = identifier29.Convert(PurchaseArguments),
+					PurchaseArguments = DictionaryConverter.Convert(PurchaseArguments),
 					Items = Items,
 				}));
 			}
@@ -582,7 +576,7 @@ namespace PlayerEvriVex.Internal
 					this.onSuccess = onSuccess;
 					Channel.Call<VaultArguments, VaultArgumentsResult, PlayerIOError>(181, new VaultArguments{
 						Provider = Provider,
-						PurchaseArguments = identifier29.Convert(PurchaseArguments),
+						PurchaseArguments = DictionaryConverter.Convert(PurchaseArguments),
 						Items = Items,
 					}, success, onError);
 				}
@@ -598,7 +592,7 @@ namespace PlayerEvriVex.Internal
 		/// Request for call 184. Field 1 is the provider name and field 2 repeats per key/value
 		/// pair.
 		/// </summary>
-		public class VaultPurchaseArguments : IMessage {
+		public class VaultPurchaseArguments : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
@@ -609,19 +603,19 @@ namespace PlayerEvriVex.Internal
 				set { provider = value; }
 			}
 			
-			private List<identifier126> providerArguments;
-			public List<identifier126> ProviderArguments {
+			private List<KeyValue> providerArguments;
+			public List<KeyValue> ProviderArguments {
 				get { return providerArguments; }
 				set { providerArguments = value; }
 			}
 			
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 				if (Provider != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Provider);
 				}
 				if (ProviderArguments != null && ProviderArguments.Count > 0) {
-					foreach(identifier126 e in ProviderArguments) {
+					foreach(KeyValue e in ProviderArguments) {
 						if (e != null) {
 							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(e, sizeCacheId);
@@ -630,7 +624,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				while (reader.ReadHeader(out fieldIndex, out wireType)) {
@@ -640,16 +634,16 @@ namespace PlayerEvriVex.Internal
 							Provider = reader.ReadString();
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(1, "Provider");
+							throw new ProtobufException.MessageFormatException(1, "Provider");
 						}
 						break;
 					case 2:
 						if (wireType == WireType.LengthDelimited) {
-							if (ProviderArguments == null) ProviderArguments = new List<identifier126>();
-							ProviderArguments.Add(reader.ReadMessage<identifier126>(new identifier126()));
+							if (ProviderArguments == null) ProviderArguments = new List<KeyValue>();
+							ProviderArguments.Add(reader.ReadMessage<KeyValue>(new KeyValue()));
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(2, "ProviderArguments");
+							throw new ProtobufException.MessageFormatException(2, "ProviderArguments");
 						}
 						break;
 					default:
@@ -663,13 +657,13 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
 				if (Provider != null) {
-					size += ProtocolBuffer.GetTagSize(1);
-					size += ProtocolBuffer.GetStringSize(Provider);
+					size += ProtobufSizeCalculator.GetTagSize(1);
+					size += ProtobufSizeCalculator.GetStringSize(Provider);
 				}
 				if (ProviderArguments != null && ProviderArguments.Count > 0) {
-					foreach(identifier126 e in ProviderArguments) {if (e != null) {
-						size += ProtocolBuffer.GetTagSize(2);
-						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
+					foreach(KeyValue e in ProviderArguments) {if (e != null) {
+						size += ProtobufSizeCalculator.GetTagSize(2);
+						size += ProtobufSizeCalculator.GetMessageSize(e, sizeCacheId);
 					}}
 				}
 				cachedSizeId = sizeCacheId;
@@ -682,13 +676,13 @@ namespace PlayerEvriVex.Internal
 		/// Response to call 184. Field 1 holds repeated result pairs and field 2 holds optional
 		/// vault contents. Either can be absent, leaving it null.
 		/// </summary>
-		public class VaultPurchaseResult : IMessage {
+		public class VaultPurchaseResult : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
 			
-			private List<identifier126> providerResults;
-			public List<identifier126> ProviderResults {
+			private List<KeyValue> providerResults;
+			public List<KeyValue> ProviderResults {
 				get { return providerResults; }
 				set { providerResults = value; }
 			}
@@ -699,9 +693,9 @@ namespace PlayerEvriVex.Internal
 				set { vaultContents = value; }
 			}
 			
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 				if (ProviderResults != null && ProviderResults.Count > 0) {
-					foreach(identifier126 e in ProviderResults) {
+					foreach(KeyValue e in ProviderResults) {
 						if (e != null) {
 							writer.WriteTag(1, WireType.LengthDelimited);
 							writer.WriteMessage(e, sizeCacheId);
@@ -714,18 +708,18 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				while (reader.ReadHeader(out fieldIndex, out wireType)) {
 					switch (fieldIndex) {
 					case 1:
 						if (wireType == WireType.LengthDelimited) {
-							if (ProviderResults == null) ProviderResults = new List<identifier126>();
-							ProviderResults.Add(reader.ReadMessage<identifier126>(new identifier126()));
+							if (ProviderResults == null) ProviderResults = new List<KeyValue>();
+							ProviderResults.Add(reader.ReadMessage<KeyValue>(new KeyValue()));
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(1, "ProviderResults");
+							throw new ProtobufException.MessageFormatException(1, "ProviderResults");
 						}
 						break;
 					case 2:
@@ -733,7 +727,7 @@ namespace PlayerEvriVex.Internal
 							VaultContents = reader.ReadMessage<VaultContents>(new VaultContents());
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(2, "VaultContents");
+							throw new ProtobufException.MessageFormatException(2, "VaultContents");
 						}
 						break;
 					default:
@@ -747,14 +741,14 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
 				if (ProviderResults != null && ProviderResults.Count > 0) {
-					foreach(identifier126 e in ProviderResults) {if (e != null) {
-						size += ProtocolBuffer.GetTagSize(1);
-						size += ProtocolBuffer.GetMessageSize(e, sizeCacheId);
+					foreach(KeyValue e in ProviderResults) {if (e != null) {
+						size += ProtobufSizeCalculator.GetTagSize(1);
+						size += ProtobufSizeCalculator.GetMessageSize(e, sizeCacheId);
 					}}
 				}
 				if (VaultContents != null) {
-					size += ProtocolBuffer.GetTagSize(2);
-					size += ProtocolBuffer.GetMessageSize(VaultContents, sizeCacheId);
+					size += ProtobufSizeCalculator.GetTagSize(2);
+					size += ProtobufSizeCalculator.GetMessageSize(VaultContents, sizeCacheId);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -769,7 +763,7 @@ namespace PlayerEvriVex.Internal
 		public abstract class VaultPurchaseResultCaller<T> {
 			private bool inUse;
 			
-			public identifier114 Channel;
+			public Channel Channel;
 			private Callback<T> onSuccess;
 			
 			public string Provider;
@@ -780,7 +774,7 @@ namespace PlayerEvriVex.Internal
 			public T Call() {
 				return Convert(Channel.Call<VaultPurchaseArguments, VaultPurchaseResult, PlayerIOError>(184, new VaultPurchaseArguments{
 					Provider = Provider,
-					ProviderArguments = identifier29.Convert(ProviderArguments),
+					ProviderArguments = DictionaryConverter.Convert(ProviderArguments),
 				}));
 			}
 			
@@ -793,7 +787,7 @@ namespace PlayerEvriVex.Internal
 					this.onSuccess = onSuccess;
 					Channel.Call<VaultPurchaseArguments, VaultPurchaseResult, PlayerIOError>(184, new VaultPurchaseArguments{
 						Provider = Provider,
-						ProviderArguments = identifier29.Convert(ProviderArguments),
+						ProviderArguments = DictionaryConverter.Convert(ProviderArguments),
 					}, success, onError);
 				}
 			}
@@ -807,7 +801,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// Request for call 200: a key string and an unsigned count.
 		/// </summary>
-		public class VaultIncrease : IMessage {
+		public class VaultIncrease : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
@@ -824,7 +818,7 @@ namespace PlayerEvriVex.Internal
 				set { count = value; }
 			}
 			
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 				if (Key != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Key);
@@ -838,7 +832,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				while (reader.ReadHeader(out fieldIndex, out wireType)) {
@@ -848,7 +842,7 @@ namespace PlayerEvriVex.Internal
 							Key = reader.ReadString();
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(1, "Key");
+							throw new ProtobufException.MessageFormatException(1, "Key");
 						}
 						break;
 					case 2:
@@ -856,7 +850,7 @@ namespace PlayerEvriVex.Internal
 							Count = reader.ReadUInt32();
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(2, "Count");
+							throw new ProtobufException.MessageFormatException(2, "Count");
 						}
 						break;
 					default:
@@ -870,14 +864,14 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
 				if (Key != null) {
-					size += ProtocolBuffer.GetTagSize(1);
-					size += ProtocolBuffer.GetStringSize(Key);
+					size += ProtobufSizeCalculator.GetTagSize(1);
+					size += ProtobufSizeCalculator.GetStringSize(Key);
 				}
 				if (Count != 0) {
-					size += ProtocolBuffer.GetTagSize(2);
+					size += ProtobufSizeCalculator.GetTagSize(2);
 					// The varint size grows with the value. For example, a count of 1 takes 1 byte
 					// and a count of 300 takes 2 bytes, each plus the 1 byte tag.
-					size += ProtocolBuffer.GetUInt32Size(Count);
+					size += ProtobufSizeCalculator.GetUInt32Size(Count);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -889,14 +883,14 @@ namespace PlayerEvriVex.Internal
 		/// Empty response. Deserialize skips every field it meets, so any payload the server adds
 		/// is ignored.
 		/// </summary>
-		public class VaultIncreaseResult : IMessage {
+		public class VaultIncreaseResult : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				while (reader.ReadHeader(out fieldIndex, out wireType)) {
@@ -920,7 +914,7 @@ namespace PlayerEvriVex.Internal
 		public class VaultIncreaseCaller {
 			private bool inUse;
 			
-			public identifier114 Channel;
+			public Channel Channel;
 			private Callback onSuccess;
 			
 			public string Key;
@@ -959,7 +953,7 @@ namespace PlayerEvriVex.Internal
 		/// Message with one optional string under field 1. When PartnerId is null, nothing is
 		/// written and the size is 0.
 		/// </summary>
-		public class VaultLoadArguments : IMessage {
+		public class VaultLoadArguments : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		
@@ -970,14 +964,14 @@ namespace PlayerEvriVex.Internal
 				set { partnerId = value; }
 			}
 			
-			public void Serialize(ProtocolWriter writer, object sizeCacheId) {	
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {	
 				if (PartnerId != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(PartnerId);
 				}
 			}
 			
-			public void Deserialize(ProtocolReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				int fieldIndex;
 				WireType wireType;
 				while (reader.ReadHeader(out fieldIndex, out wireType)) {
@@ -987,7 +981,7 @@ namespace PlayerEvriVex.Internal
 							PartnerId = reader.ReadString();
 						}
 						else {
-							throw new ProtocolBufferException.MessageFormatException(1, "PartnerId");
+							throw new ProtobufException.MessageFormatException(1, "PartnerId");
 						}
 						break;
 					default:
@@ -1001,8 +995,8 @@ namespace PlayerEvriVex.Internal
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
 				if (PartnerId != null) {
-					size += ProtocolBuffer.GetTagSize(1);
-					size += ProtocolBuffer.GetStringSize(PartnerId);
+					size += ProtobufSizeCalculator.GetTagSize(1);
+					size += ProtobufSizeCalculator.GetStringSize(PartnerId);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -1010,7 +1004,7 @@ namespace PlayerEvriVex.Internal
 			}
 		}
 		
-		public partial class VaultEmpty : IMessage {
+		public partial class VaultEmpty : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 		}

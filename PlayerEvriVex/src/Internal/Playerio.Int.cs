@@ -5,22 +5,17 @@ using PlayerEvriVex.Internal;
 
 namespace PlayerEvriVex.Internal
 {
-	using MessageWriter = identifier1070;
-	using MessageReader = identifier1068;
-	using WireType = identifier1048;
-	using FieldSize = identifier1069;
-	using MessageFormat = identifier1063;
-	public abstract partial class identifier114
+	public abstract partial class Channel
 	{
-		public abstract partial class identifier338<T> {
+		public abstract partial class PayVaultReadHistoryCaller<T> {
 			/// <summary>
-			/// Blocking call on method id 160; the identifier325 is rebuilt from the current Page and
+			/// Blocking call on method id 160; the PayVaultReadHistoryArgs is rebuilt from the current Page and
 			/// PageSize on every call, so changes to those fields between calls take effect.
 			/// </summary>
 			public T Call() {
-				return Convert(Channel.Call<identifier325,identifier328,PlayerIOError>(160, new identifier325() {
-	identifier326 = Page,
-	identifier327 = PageSize
+				return Convert(Channel.Call<PayVaultReadHistoryArgs,PayVaultReadHistoryOutput,PlayerIOError>(160, new PayVaultReadHistoryArgs() {
+	Page = Page,
+	PageSize = PageSize
 				}));
 			}
 			/// <summary>
@@ -32,9 +27,9 @@ namespace PlayerEvriVex.Internal
 				if(!inUse) {
 					inUse = true;
 					this.onSuccess = onSuccess;
-					Channel.Call<identifier325,identifier328,PlayerIOError>(160, new identifier325() {
-	identifier326 = Page,
-	identifier327 = PageSize
+					Channel.Call<PayVaultReadHistoryArgs,PayVaultReadHistoryOutput,PlayerIOError>(160, new PayVaultReadHistoryArgs() {
+	Page = Page,
+	PageSize = PageSize
 					}, success, onError);
 				} else
 					throw new Exception("Caller already in use");
@@ -43,7 +38,7 @@ namespace PlayerEvriVex.Internal
 			/// Converts before checking for a handler, so Convert runs even when no success
 			/// callback was given. An exception from Convert is not caught here.
 			/// </summary>
-			private void success(identifier328 output) {
+			private void success(PayVaultReadHistoryOutput output) {
 				var res = Convert(output);
 				if(onSuccess != null)
 					onSuccess(res);
@@ -53,7 +48,7 @@ namespace PlayerEvriVex.Internal
 		/// Request body for the vault read. A null LastVersion leaves field 1 out entirely, so the
 		/// request encodes to zero bytes.
 		/// </summary>
-		public class GetVaultInput : identifier1044 {
+		public class GetVaultInput : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private string lastVersion = null;
@@ -67,14 +62,14 @@ namespace PlayerEvriVex.Internal
 			/// Only non-null fields are written; an empty string still writes a tag and a zero
 			/// length, which differs on the wire from null.
 			/// </summary>
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(LastVersion != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(LastVersion);
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				// Reads fields until the input ends. Unknown field numbers are skipped, so newer
 				// senders can add fields; a known number with the wrong wire type throws
 				// ParseException instead of being skipped.
@@ -84,7 +79,7 @@ namespace PlayerEvriVex.Internal
 							if(wt == WireType.LengthDelimited) 
 								LastVersion = reader.ReadString();
 							else
-								throw new MessageFormat.ParseException(1, "LastVersion");
+								throw new ProtobufException.ParseException(1, "LastVersion");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -99,7 +94,7 @@ namespace PlayerEvriVex.Internal
 				if(sizeCacheId == cachedSizeId) return cachedSize;
 				int size = 0;
 				if(LastVersion != null) {
-					size += FieldSize.GetTagSize(1) + FieldSize.GetStringSize(LastVersion);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(LastVersion);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -110,7 +105,7 @@ namespace PlayerEvriVex.Internal
 		/// Response of the vault read; it holds at most one nested VaultContents, and it stays null
 		/// when the response omits field 1.
 		/// </summary>
-		public class VaultItems : identifier1044 {
+		public class VaultItems : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private VaultContents vaultContents = null;
@@ -120,7 +115,7 @@ namespace PlayerEvriVex.Internal
 				set { vaultContents = value; }
 			}
 
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(VaultContents != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					// The same sizeCacheId is passed down so the nested message reuses the size
@@ -129,7 +124,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
@@ -138,7 +133,7 @@ namespace PlayerEvriVex.Internal
 							if(wt == WireType.LengthDelimited) 
 								VaultContents = reader.ReadMessage<VaultContents>(new VaultContents());
 							else
-								throw new MessageFormat.ParseException(1, "VaultContents");
+								throw new ProtobufException.ParseException(1, "VaultContents");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -150,7 +145,7 @@ namespace PlayerEvriVex.Internal
 				if(sizeCacheId == cachedSizeId) return cachedSize;
 				int size = 0;
 				if(VaultContents != null) {
-					size += FieldSize.GetTagSize(1) + FieldSize.GetMessageSize(VaultContents, sizeCacheId);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(VaultContents, sizeCacheId);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -160,7 +155,7 @@ namespace PlayerEvriVex.Internal
 		/// <summary>
 		/// Snapshot of a vault: a version string, the coin balance and the items held.
 		/// </summary>
-		public class VaultContents : identifier1044 {
+		public class VaultContents : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private string version = null;
@@ -180,7 +175,7 @@ namespace PlayerEvriVex.Internal
 				set { items = value; }
 			}
 
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(Version != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Version);
@@ -205,20 +200,20 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
 							if(wt == WireType.LengthDelimited) 
 								Version = reader.ReadString();
 							else
-								throw new MessageFormat.ParseException(1, "Version");
+								throw new ProtobufException.ParseException(1, "Version");
 							break; }
 						case 2: {
 							if(wt == WireType.Varint) 
 								Coins = reader.ReadInt32();
 							else
-								throw new MessageFormat.ParseException(2, "Coins");
+								throw new ProtobufException.ParseException(2, "Coins");
 							break; }
 						case 3: {
 							if(wt == WireType.LengthDelimited) {
@@ -228,7 +223,7 @@ namespace PlayerEvriVex.Internal
 								if(Items == null) Items = new List<Item>();
 								Items.Add(reader.ReadMessage<Item>(new Item()));
 							} else
-								throw new MessageFormat.ParseException(3, "Items");
+								throw new ProtobufException.ParseException(3, "Items");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -240,17 +235,17 @@ namespace PlayerEvriVex.Internal
 				if(sizeCacheId == cachedSizeId) return cachedSize;
 				int size = 0;
 				if(Version != null) {
-					size += FieldSize.GetTagSize(1) + FieldSize.GetStringSize(Version);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Version);
 				}
 				// This condition must match the one in Serialize exactly, or the length prefix
 				// written by a parent message would not equal the bytes actually written.
 				if(Coins != 0) {
-					size += FieldSize.GetTagSize(2) + FieldSize.GetInt32Size(Coins);
+					size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetInt32Size(Coins);
 				}
 				if(Items != null && Items.Count > 0) {
 					foreach(var item in Items) {
 						if(item != null) {
-							size += FieldSize.GetTagSize(3) + FieldSize.GetMessageSize(item, sizeCacheId);
+							size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 						}
 					}
 				}
@@ -263,13 +258,13 @@ namespace PlayerEvriVex.Internal
 		/// One vault item, carrying an id, an item key, a purchase date held as a 64-bit value, and
 		/// a list of properties.
 		/// </summary>
-		public class Item : identifier1044 {
+		public class Item : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private string id = null;
 			private string itemKey = null;
 			private long purchaseDate = 0L;
-			private List<identifier243> properties = null;
+			private List<ObjectProperty> properties = null;
 
 			public string Id {
 				get { return id; }
@@ -283,12 +278,12 @@ namespace PlayerEvriVex.Internal
 				get { return purchaseDate; }
 				set { purchaseDate = value; }
 			}
-			public List<identifier243> Properties {
+			public List<ObjectProperty> Properties {
 				get { return properties; }
 				set { properties = value; }
 			}
 
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(Id != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(Id);
@@ -313,34 +308,34 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
 							if(wt == WireType.LengthDelimited) 
 								Id = reader.ReadString();
 							else
-								throw new MessageFormat.ParseException(1, "Id");
+								throw new ProtobufException.ParseException(1, "Id");
 							break; }
 						case 2: {
 							if(wt == WireType.LengthDelimited) 
 								ItemKey = reader.ReadString();
 							else
-								throw new MessageFormat.ParseException(2, "ItemKey");
+								throw new ProtobufException.ParseException(2, "ItemKey");
 							break; }
 						case 3: {
 							if(wt == WireType.Varint) 
 								PurchaseDate = reader.ReadInt64();
 							else
-								throw new MessageFormat.ParseException(3, "PurchaseDate");
+								throw new ProtobufException.ParseException(3, "PurchaseDate");
 							break; }
 						case 4: {
 							if(wt == WireType.LengthDelimited) {
 								// As with Items, Properties stays null when no field 4 arrives.
-								if(Properties == null) Properties = new List<identifier243>();
-								Properties.Add(reader.ReadMessage<identifier243>(new identifier243()));
+								if(Properties == null) Properties = new List<ObjectProperty>();
+								Properties.Add(reader.ReadMessage<ObjectProperty>(new ObjectProperty()));
 							} else
-								throw new MessageFormat.ParseException(4, "Properties");
+								throw new ProtobufException.ParseException(4, "Properties");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -352,18 +347,18 @@ namespace PlayerEvriVex.Internal
 				if(sizeCacheId == cachedSizeId) return cachedSize;
 				int size = 0;
 				if(Id != null) {
-					size += FieldSize.GetTagSize(1) + FieldSize.GetStringSize(Id);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(Id);
 				}
 				if(ItemKey != null) {
-					size += FieldSize.GetTagSize(2) + FieldSize.GetStringSize(ItemKey);
+					size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(ItemKey);
 				}
 				if(PurchaseDate != 0L) {
-					size += FieldSize.GetTagSize(3) + FieldSize.GetInt64Size(PurchaseDate);
+					size += ProtobufSizeCalculator.GetTagSize(3) + ProtobufSizeCalculator.GetInt64Size(PurchaseDate);
 				}
 				if(Properties != null && Properties.Count > 0) {
 					foreach(var item in Properties) {
 						if(item != null) {
-							size += FieldSize.GetTagSize(4) + FieldSize.GetMessageSize(item, sizeCacheId);
+							size += ProtobufSizeCalculator.GetTagSize(4) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 						}
 					}
 				}
@@ -377,7 +372,7 @@ namespace PlayerEvriVex.Internal
 		/// into T. Channel must be set before either Call or CallAsync runs.
 		/// </summary>
 		public abstract class GetVault<T> {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse = false;
 			private Callback<T> onSuccess;
 			public string LastVersion;
@@ -411,7 +406,7 @@ namespace PlayerEvriVex.Internal
 		/// Request listing vault item ids. Each non-null id becomes its own repeated field 1, and a
 		/// null or empty list sends nothing.
 		/// </summary>
-		public class GetVaultItemsInput : identifier1044 {
+		public class GetVaultItemsInput : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private List<string> ids = null;
@@ -421,7 +416,7 @@ namespace PlayerEvriVex.Internal
 				set { ids = value; }
 			}
 
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(Ids != null && Ids.Count > 0) {
 					foreach(var item in Ids) {
 						if(item != null) {
@@ -432,7 +427,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
@@ -441,7 +436,7 @@ namespace PlayerEvriVex.Internal
 								if(Ids == null) Ids = new List<string>();
 								Ids.Add(reader.ReadString());
 							} else
-								throw new MessageFormat.ParseException(1, "Ids");
+								throw new ProtobufException.ParseException(1, "Ids");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -455,7 +450,7 @@ namespace PlayerEvriVex.Internal
 				if(Ids != null && Ids.Count > 0) {
 					foreach(var item in Ids) {
 						if(item != null) {
-							size += FieldSize.GetTagSize(1) + FieldSize.GetStringSize(item);
+							size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetStringSize(item);
 						}
 					}
 				}
@@ -468,7 +463,7 @@ namespace PlayerEvriVex.Internal
 		/// Response of the item-by-id fetch. Its shape matches VaultItems, but it is a separate
 		/// type so that each call has its own Convert signature.
 		/// </summary>
-		public class VaultItemsOutput : identifier1044 {
+		public class VaultItemsOutput : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private VaultContents vaultContents = null;
@@ -478,21 +473,21 @@ namespace PlayerEvriVex.Internal
 				set { vaultContents = value; }
 			}
 
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(VaultContents != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteMessage(VaultContents, sizeCacheId);
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
 							if(wt == WireType.LengthDelimited) 
 								VaultContents = reader.ReadMessage<VaultContents>(new VaultContents());
 							else
-								throw new MessageFormat.ParseException(1, "VaultContents");
+								throw new ProtobufException.ParseException(1, "VaultContents");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -504,7 +499,7 @@ namespace PlayerEvriVex.Internal
 				if(sizeCacheId == cachedSizeId) return cachedSize;
 				int size = 0;
 				if(VaultContents != null) {
-					size += FieldSize.GetTagSize(1) + FieldSize.GetMessageSize(VaultContents, sizeCacheId);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(VaultContents, sizeCacheId);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -516,7 +511,7 @@ namespace PlayerEvriVex.Internal
 		/// so changing it before serialisation changes what is sent.
 		/// </summary>
 		public abstract class GetVaultItems<T> {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse = false;
 			private Callback<T> onSuccess;
 			public List<string> Ids;
@@ -546,7 +541,7 @@ namespace PlayerEvriVex.Internal
 		/// Credit request. Amount is unsigned, so negative credits cannot be expressed. An Amount
 		/// of 0 is not written at all, and the receiver sees it as 0.
 		/// </summary>
-		public class AddCoinsInput : identifier1044 {
+		public class AddCoinsInput : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private uint amount = 0;
@@ -561,7 +556,7 @@ namespace PlayerEvriVex.Internal
 				set { reason = value; }
 			}
 
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(Amount != 0) {
 					writer.WriteTag(1, WireType.Varint);
 					writer.WriteUInt32(Amount);
@@ -572,20 +567,20 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
 							if(wt == WireType.Varint) 
 								Amount = reader.ReadUInt32();
 							else
-								throw new MessageFormat.ParseException(1, "Amount");
+								throw new ProtobufException.ParseException(1, "Amount");
 							break; }
 						case 2: {
 							if(wt == WireType.LengthDelimited) 
 								Reason = reader.ReadString();
 							else
-								throw new MessageFormat.ParseException(2, "Reason");
+								throw new ProtobufException.ParseException(2, "Reason");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -599,17 +594,17 @@ namespace PlayerEvriVex.Internal
 				if(Amount != 0) {
 					// An unsigned varint grows by one byte per 7 bits; for example 100 takes 1
 					// byte and 300 takes 2, plus 1 byte for the tag.
-					size += FieldSize.GetTagSize(1) + FieldSize.GetUInt32Size(Amount);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetUInt32Size(Amount);
 				}
 				if(Reason != null) {
-					size += FieldSize.GetTagSize(2) + FieldSize.GetStringSize(Reason);
+					size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(Reason);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
 				return cachedSize;
 			}
 		}
-		public class AddCoinsOutput : identifier1044 {
+		public class AddCoinsOutput : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private VaultContents vaultContents = null;
@@ -619,21 +614,21 @@ namespace PlayerEvriVex.Internal
 				set { vaultContents = value; }
 			}
 
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(VaultContents != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteMessage(VaultContents, sizeCacheId);
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
 							if(wt == WireType.LengthDelimited) 
 								VaultContents = reader.ReadMessage<VaultContents>(new VaultContents());
 							else
-								throw new MessageFormat.ParseException(1, "VaultContents");
+								throw new ProtobufException.ParseException(1, "VaultContents");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -645,7 +640,7 @@ namespace PlayerEvriVex.Internal
 				if(sizeCacheId == cachedSizeId) return cachedSize;
 				int size = 0;
 				if(VaultContents != null) {
-					size += FieldSize.GetTagSize(1) + FieldSize.GetMessageSize(VaultContents, sizeCacheId);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(VaultContents, sizeCacheId);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -657,7 +652,7 @@ namespace PlayerEvriVex.Internal
 		/// The output carries the resulting VaultContents.
 		/// </summary>
 		public abstract class AddCoins<T> {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse = false;
 			private Callback<T> onSuccess;
 			public uint Amount;
@@ -690,7 +685,7 @@ namespace PlayerEvriVex.Internal
 		/// Its layout is identical to AddCoinsInput, field for field. It only carries an amount and
 		/// a reason; no item key is encoded.
 		/// </summary>
-		public class AddItemInput : identifier1044 {
+		public class AddItemInput : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private uint amount = 0;
@@ -705,7 +700,7 @@ namespace PlayerEvriVex.Internal
 				set { reason = value; }
 			}
 
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(Amount != 0) {
 					writer.WriteTag(1, WireType.Varint);
 					writer.WriteUInt32(Amount);
@@ -716,20 +711,20 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
 							if(wt == WireType.Varint) 
 								Amount = reader.ReadUInt32();
 							else
-								throw new MessageFormat.ParseException(1, "Amount");
+								throw new ProtobufException.ParseException(1, "Amount");
 							break; }
 						case 2: {
 							if(wt == WireType.LengthDelimited) 
 								Reason = reader.ReadString();
 							else
-								throw new MessageFormat.ParseException(2, "Reason");
+								throw new ProtobufException.ParseException(2, "Reason");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -741,17 +736,17 @@ namespace PlayerEvriVex.Internal
 				if(sizeCacheId == cachedSizeId) return cachedSize;
 				int size = 0;
 				if(Amount != 0) {
-					size += FieldSize.GetTagSize(1) + FieldSize.GetUInt32Size(Amount);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetUInt32Size(Amount);
 				}
 				if(Reason != null) {
-					size += FieldSize.GetTagSize(2) + FieldSize.GetStringSize(Reason);
+					size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetStringSize(Reason);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
 				return cachedSize;
 			}
 		}
-		public class AddItemOutput : identifier1044 {
+		public class AddItemOutput : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private VaultContents vaultContents = null;
@@ -761,21 +756,21 @@ namespace PlayerEvriVex.Internal
 				set { vaultContents = value; }
 			}
 
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(VaultContents != null) {
 					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteMessage(VaultContents, sizeCacheId);
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
 							if(wt == WireType.LengthDelimited) 
 								VaultContents = reader.ReadMessage<VaultContents>(new VaultContents());
 							else
-								throw new MessageFormat.ParseException(1, "VaultContents");
+								throw new ProtobufException.ParseException(1, "VaultContents");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -787,7 +782,7 @@ namespace PlayerEvriVex.Internal
 				if(sizeCacheId == cachedSizeId) return cachedSize;
 				int size = 0;
 				if(VaultContents != null) {
-					size += FieldSize.GetTagSize(1) + FieldSize.GetMessageSize(VaultContents, sizeCacheId);
+					size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(VaultContents, sizeCacheId);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;
@@ -799,7 +794,7 @@ namespace PlayerEvriVex.Internal
 		/// other callers.
 		/// </summary>
 		public abstract class AddItem<T> {
-			public identifier114 Channel;
+			public Channel Channel;
 			private bool inUse = false;
 			private Callback<T> onSuccess;
 			public uint Amount;
@@ -832,7 +827,7 @@ namespace PlayerEvriVex.Internal
 		/// The items are written before the StoreItems flag, but field numbers, not order, decide
 		/// how each value is read. StoreItems is only sent when it is true.
 		/// </summary>
-		public class VaultShopListInput : identifier1044 {
+		public class VaultShopListInput : IProtobufMessage {
 			private object cachedSizeId;
 			private int cachedSize;
 			private bool storeItems = false;
@@ -847,7 +842,7 @@ namespace PlayerEvriVex.Internal
 				set { storeItems = value; }
 			}
 
-			public void Serialize(MessageWriter writer, object sizeCacheId) {
+			public void Serialize(ProtobufWriter writer, object sizeCacheId) {
 				if(Items != null && Items.Count > 0) {
 					foreach(var item in Items) {
 						if(item != null) {
@@ -864,7 +859,7 @@ namespace PlayerEvriVex.Internal
 				}
 			}
 
-			public void Deserialize(MessageReader reader) {
+			public void Deserialize(ProtobufReader reader) {
 				while(reader.ReadHeader(out int fn, out WireType wt)) {
 					switch(fn) {
 						case 1: {
@@ -872,13 +867,13 @@ namespace PlayerEvriVex.Internal
 								if(Items == null) Items = new List<VaultAddContent>();
 								Items.Add(reader.ReadMessage<VaultAddContent>(new VaultAddContent()));
 							} else
-								throw new MessageFormat.ParseException(1, "Items");
+								throw new ProtobufException.ParseException(1, "Items");
 							break; }
 						case 2: {
 							if(wt == WireType.Varint) 
 								StoreItems = reader.ReadBool();
 							else
-								throw new MessageFormat.ParseException(2, "StoreItems");
+								throw new ProtobufException.ParseException(2, "StoreItems");
 							break; }
 						default:
 							reader.Skip(fn, wt);
@@ -892,12 +887,12 @@ namespace PlayerEvriVex.Internal
 				if(Items != null && Items.Count > 0) {
 					foreach(var item in Items) {
 						if(item != null) {
-							size += FieldSize.GetTagSize(1) + FieldSize.GetMessageSize(item, sizeCacheId);
+							size += ProtobufSizeCalculator.GetTagSize(1) + ProtobufSizeCalculator.GetMessageSize(item, sizeCacheId);
 						}
 					}
 				}
 				if(StoreItems != false) {
-					size += FieldSize.GetTagSize(2) + FieldSize.GetBoolSize(StoreItems);
+					size += ProtobufSizeCalculator.GetTagSize(2) + ProtobufSizeCalculator.GetBoolSize(StoreItems);
 				}
 				cachedSizeId = sizeCacheId;
 				cachedSize = size;

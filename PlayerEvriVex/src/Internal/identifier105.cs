@@ -5,13 +5,13 @@ namespace PlayerEvriVex.Internal
 {
 	internal class identifier105 : YahooRelations
 	{
-		internal identifier114 Channel;
+		internal Channel Channel;
 		private identifier96 yahoo;
 		private YahooProfile[] friends;
 		private Dictionary<string, bool> friendLookup;
 		private Dictionary<string, bool> blockedLookup;
 
-		public identifier105(identifier114 channel, identifier96 yahoo)
+		public identifier105(Channel channel, identifier96 yahoo)
 		{
 			Channel = channel;
 			this.yahoo = yahoo;
@@ -21,9 +21,9 @@ namespace PlayerEvriVex.Internal
 		/// Replaces friends and both lookups with the contents of one refresh. Until this first
 		/// runs, the members below throw YahooNotLoaded.
 		/// </summary>
-		internal void Refreshed(identifier114.identifier790 content)
+		internal void Refreshed(Channel.SocialRefreshOutput content)
 		{
-			friends = identifier111.ConvertToArray(content.identifier792, delegate(identifier114.identifier794 f) {
+			friends = identifier111.ConvertToArray(content.Friends, delegate(Channel.SocialProfile f) {
 				return new identifier959(f);
 			});
 
@@ -37,11 +37,11 @@ namespace PlayerEvriVex.Internal
             // A null blocked list from the service yields an empty lookup, so IsBlocked returns
             // false rather than throwing once a refresh has happened.
             Dictionary<string, bool> _blockedLookup = new Dictionary<string, bool>();
-            if (content.identifier793 != null)
+            if (content.Blocked != null)
             {
                 // A repeated blocked id makes Add throw, leaving the blocked lookup from the
                 // previous refresh while friends are already replaced.
-                foreach (string item in content.identifier793)
+                foreach (string item in content.Blocked)
                     _blockedLookup.Add(item, true);
             }
 			blockedLookup = _blockedLookup;
@@ -189,7 +189,7 @@ namespace PlayerEvriVex.Internal
         }
     }
 
-    internal class identifier112
+    internal class PlayCodeStorage
     {
 
         public static List<string> GetPlayCodes()
@@ -197,7 +197,7 @@ namespace PlayerEvriVex.Internal
             switch (UnityEngine.Application.platform)
             {
                 case UnityEngine.RuntimePlatform.IPhonePlayer:
-                    return identifier113.GetPlayCodes();
+                    return PlayCodeStorageIOS.GetPlayCodes();
                 case UnityEngine.RuntimePlatform.Android:
                     UnityAndroidJNI bridge = new UnityAndroidJNI();
                     bridge.Setup("com.playerio.PlayCodeStorage");
@@ -221,7 +221,7 @@ namespace PlayerEvriVex.Internal
             switch (UnityEngine.Application.platform)
             {
                 case UnityEngine.RuntimePlatform.IPhonePlayer:
-                    identifier113.SetPlayCodes(playCodes);
+                    PlayCodeStorageIOS.SetPlayCodes(playCodes);
                     break;
                 case UnityEngine.RuntimePlatform.Android:
                     UnityAndroidJNI bridge = new UnityAndroidJNI();
@@ -235,9 +235,9 @@ namespace PlayerEvriVex.Internal
 
     /// <summary>
     /// Calls into native functions linked into the iOS player binary; these are only resolvable on
-    /// iOS, so callers go through identifier112.
+    /// iOS, so callers go through PlayCodeStorage.
     /// </summary>
-    internal class identifier113
+    internal class PlayCodeStorageIOS
     {
         [System.Runtime.InteropServices.DllImport("__Internal")]
         private static extern void __PlayerIO_PlayCodeStorage_IOS_SetPlayCodes(string playCode);
