@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests.PlayerEvriVex
 {
     /// <summary>
-    /// The back-end client library (003) against its stand-in server: the simple connect, a room's errors and
+    /// The back-end client library (PlayerEvriVex) against its stand-in server: the simple connect, a room's errors and
     /// disconnect, database objects (the log-in's connect, the lobby's rooms and messages run in the log-in and
     /// multiplayer tests).
     /// </summary>
