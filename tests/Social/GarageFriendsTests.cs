@@ -67,6 +67,28 @@ public class GarageFriendsTests : IDisposable
     }
 
     [Fact]
+    public void ASquadInviteFromAFriendsRowOpensTheSquadTabOnce()
+    {
+        // a invites its online friend b into the squad from b's row: the squad tab comes up once, and a goes back to
+        // the friends tab, which stays
+        string nameA = "friends-a-" + Guid.NewGuid().ToString("N").Substring(0, 8), nameB = "friends-b-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        GameServicesServer.State.AccountOf(nameA).Friends.Add(nameB);
+        GameServicesServer.State.AccountOf(nameB).Friends.Add(nameA);
+        MainLevel root = GarageScene.Enter(nameA);
+        FriendsManager friends = root.container.Build<FriendsManager>();
+        Assert.True(Frames.RunUntil(() => friends.IsInitialized(), 20), "the garage's friends list never connected");
+        GarageScene.OpenSocialScreen();
+        Other(nameB);
+        FriendLayout layout = GarageScene.Find<FriendLayout>();
+        PlatoonLayout squad = GarageScene.Find<PlatoonLayout>();
+        GarageScene.ClickMenuItem(nameB, "invite");
+        Assert.True(Frames.RunUntil(() => squad.gameObject.activeInHierarchy, 10), "the squad tab never came up");
+        UIStandIn.Click(layout.friendButton.gameObject);
+        EngineHost.RunFrames(3);
+        Assert.True(layout.gameObject.activeInHierarchy, "the squad tab was taken again");
+    }
+
+    [Fact]
     public void AnInviteIsAcceptedFromItsRowsMenuTheFriendRemovedAndAnotherBlocked()
     {
         string nameA = "friends-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);

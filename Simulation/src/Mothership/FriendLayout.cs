@@ -272,11 +272,11 @@ namespace Mothership
 		{
 			if (_queuedShowPlatoonPanel)
 			{
-				// The coroutine waits one frame, then hides the panel and opens the friends scene;
-				// the flag is cleared inside that delegate.
+				// The flag is cleared first, so only one coroutine starts; it waits one frame, then
+				// hides the panel and opens the friends scene.
+				_queuedShowPlatoonPanel = false;
 				TaskRunner.Instance.Run(ShowScreenAfterDelay(delegate
 				                                             {
-					                                             _queuedShowPlatoonPanel = false;
 					                                             HideFriendPanel();
 					                                             friendManager.ShowFriendsScene();
 				                                             }));
