@@ -114,8 +114,8 @@ public class MachinePartDarkener : MonoBehaviour
 		}
 		if (_isChassis)
 		{
-			// Chassis damage sets chp to hpMax, the same as a repair.
-			_cube.health = _cube.maxHealth;
+			// Chassis damage puts chp back to the damaged health recorded at Initialize.
+			_cube.health = _initialHealth;
 			_batcher.QueuePaletteUpdate(_cube);
 			return;
 		}
