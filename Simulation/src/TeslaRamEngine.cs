@@ -36,14 +36,14 @@ sealed class TeslaRamEngine : INodeEngine<INode>, IDependencyAware, IWaitForFram
         // node count.
         TeslaCallbacks.SubscribeOwnerChanged(OnPlayerDisconnected);
         PlayerEvents.AddWeaponSubCategoryEnabledListener(OnWeaponSubCategoryEnables);
-        PlayerEvents.AddWeaponSubCategoryDisabledListener(OnWeaponSubCategoryEnables);
+        PlayerEvents.AddWeaponSubCategoryDisabledListener(OnWeaponSubCategoryDisables);
     }
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
     {
         TeslaCallbacks.UnsubscribeOwnerChanged(OnPlayerDisconnected);
         PlayerEvents.RemoveWeaponSubCategoryEnabledListener(OnWeaponSubCategoryEnables);
-        PlayerEvents.RemoveWeaponSubCategoryDisabledListener(OnWeaponSubCategoryEnables);
+        PlayerEvents.RemoveWeaponSubCategoryDisabledListener(OnWeaponSubCategoryDisables);
         _coroutineStartOnFire.RemoveAction(OnFired);
     }
 
@@ -497,6 +497,19 @@ sealed class TeslaRamEngine : INodeEngine<INode>, IDependencyAware, IWaitForFram
                 {
                     effect.teslaDisabled.Dispatch(ref rectID);
                 }
+            }
+        }
+    }
+
+    private void OnWeaponSubCategoryDisables(int machineId, WeaponSubCategory subCategory)
+    {
+        foreach (var kvp in _nodes)
+        {
+            TeslaRamNode effectComponent = kvp.Value;
+            if (effectComponent.weaponOwnerComponent.machineId == machineId && subCategory == effectComponent.weaponSubCategory.weaponSubCategory)
+            {
+                var rectID = effectComponent.ID;
+                effectComponent.effectComponent.teslaDisabled.Dispatch(ref rectID);
             }
         }
     }
