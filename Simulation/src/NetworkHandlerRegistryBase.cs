@@ -86,9 +86,6 @@ internal abstract class NetworkHandlerRegistryBase
 			_commandDispatcher.RegisterCommand<BinaryPayload2> (NetworkEvents.NetworkEvent.PreSpawnCoreNotification, _commandBuilder.Build<PersistCommand> ());
 			_commandDispatcher.RegisterCommand<CompressedVector3Message> (NetworkEvents.NetworkEvent.SpawnCore, _commandBuilder.Build<CoreSpawner> ());
 			_commandDispatcher.RegisterCommand<BinaryPayload2> (NetworkEvents.NetworkEvent.CoreExpired, _commandBuilder.Build<CoreExpiryHandler> ());
-			// MegabotExpired is registered here and again below with the same payload type and
-			// command type, so two PlayerDeathCommand instances end up attached to this event.
-			_commandDispatcher.RegisterCommand<CommandData2> (NetworkEvents.NetworkEvent.MegabotExpired, _commandBuilder.Build<PlayerDeathCommand> ());
 			_commandDispatcher.RegisterCommand<CodeMessage> (NetworkEvents.NetworkEvent.PickupCore, _commandBuilder.Build<CorePickupHandler> ());
 			_commandDispatcher.RegisterCommand<MachinePositionData> (NetworkEvents.NetworkEvent.DropCore, _commandBuilder.Build<CoreDropHandler> ());
 			_commandDispatcher.RegisterCommand<ShieldStatesEventArgs> (NetworkEvents.NetworkEvent.SetShieldStates, _commandBuilder.Build<ShieldStateSetter> ());
