@@ -285,8 +285,8 @@ internal sealed class SpawnMachineCommand : IInjectableCommand<object>, IInjecta
         {
             num2 = TargetHierarchyMap.GetRightChild(slotIndex);
             GameObject gameObject2 = machineStats2.moduleList[0].rigidBody.gameObject;
-            this.RegisterMachine(slotIndex, num2, machineStats2, gameObject2);
             machineStats2.machineObject.SetActive(true);
+            this.RegisterMachine(slotIndex, num2, machineStats2, gameObject2);
             // Both placements pass the machine id num, not the child id.
             this.PlaceMachine(slotIndex, num, machineStats2);
             machineStats2.machineObject.SetActive(false);
