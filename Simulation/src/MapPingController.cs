@@ -369,8 +369,8 @@ internal sealed class MapPingController : IDependencyAware, IEngine, ITickable
         }
         else if (component is IGameLifecycle)
         {
-            (component as IGameLifecycle).RegisterStopCallback(new Action(this.OnGameStarted));
-            (component as IGameLifecycle).RegisterResumeCallback(new Action(this.OnGamePaused));
+            (component as IGameLifecycle).UnregisterStartCallback(new Action(this.OnGameStarted));
+            (component as IGameLifecycle).UnregisterPauseCallback(new Action(this.OnGamePaused));
         }
         else if (component is IPingMessageDisplayerComponent)
         {
