@@ -49,6 +49,8 @@ internal sealed class RadarSensorComponentEngine : IDependencyAware, IEngine, IT
   /// </summary>
   public void Tick(float deltaTime)
   {
+    if (_radarSensor == null)
+      return;
     if ((double) _radarSensor.GetSpreadAngle() > 0.0)
       _radarSensor.SetSpreadAngle(_radarSensor.GetSpreadAngle() - deltaTime);
     HandleGridBlips();
