@@ -476,8 +476,8 @@ sealed class TeslaRamEngine : INodeEngine<INode>, IDependencyAware, IWaitForFram
     }
 
     /// <summary>
-    /// Handles both the enabled and the disabled event. Each of the machine's rams is switched on
-    /// if its own subcategory matches the one given, and off otherwise.
+    /// Handles the enabled event. Each of the machine's rams is switched on if its own subcategory
+    /// matches the one given, and off otherwise.
     /// </summary>
     private void OnWeaponSubCategoryEnables(int machineId, WeaponSubCategory subCategory)
     {
