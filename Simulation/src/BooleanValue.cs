@@ -85,7 +85,7 @@ internal sealed class BooleanValue : TypedValueBase
                 {
                     // A double converts to true for any nonzero value, so 0.5 gives true and only
                     // 0.0 gives false.
-                    this.SetValue(System.Convert.ToBoolean(((DoubleItem)(object)msg).GetValue()));
+                    this.SetValue(System.Convert.ToBoolean(((DoubleValue)(object)msg).GetDoubleValue()));
                     break;
                 }
 
@@ -97,13 +97,13 @@ internal sealed class BooleanValue : TypedValueBase
 
             case ValueKind.IntPtr:
                 {
-                    this.SetValue(System.Convert.ToBoolean((object)((IntPtrValue)(object)msg).GetValue()));
+                    this.SetValue(System.Convert.ToBoolean((long)((IntPtrValue)(object)msg).GetValue()));
                     break;
                 }
 
             case ValueKind.UIntPtr:
                 {
-                    this.SetValue(System.Convert.ToBoolean((object)((UIntPtrValue)(object)msg).GetValue()));
+                    this.SetValue(System.Convert.ToBoolean((ulong)((UIntPtrValue)(object)msg).GetValue()));
                     break;
                 }
 
@@ -115,7 +115,7 @@ internal sealed class BooleanValue : TypedValueBase
 
             case ValueKind.Char:
                 {
-                    this.SetValue(System.Convert.ToBoolean(((CharItem)(object)msg).GetValue()));
+                    this.SetValue(System.Convert.ToBoolean((int)((CharValue)(object)msg).GetChar()));
                     break;
                 }
 
