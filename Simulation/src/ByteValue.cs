@@ -88,7 +88,7 @@ internal sealed class ByteValue : TypedValueBase
                 SetValue((byte)((LongValue)other).GetLongValue());
                 break;
             case ValueKind.Char:
-                SetValue((byte)((CharItem)other).GetValue());
+                SetValue((byte)((CharValue)other).GetChar());
                 break;
             case ValueKind.Enum:
                 // Enums are boxed and passed to Convert.ToByte, so a member whose value is outside

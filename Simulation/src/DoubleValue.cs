@@ -64,7 +64,7 @@ sealed class DoubleValue : TypedValueBase
                 SetDoubleValue(((LongValue)other).GetLongValue());
                 break;
             case ValueKind.Char:
-                SetDoubleValue(((CharItem)other).GetValue());
+                SetDoubleValue(((CharValue)other).GetChar());
                 break;
             case ValueKind.UShort:
                 SetDoubleValue(((UShortValue)other).GetStoredValue());

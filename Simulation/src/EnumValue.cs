@@ -79,7 +79,7 @@ sealed class EnumValue : TypedValueBase
                 SetEnumValue((Enum)Enum.ToObject(enumType, ((DoubleItem)other).GetValue()));
                 break;
             case ValueKind.Char:
-                SetEnumValue((Enum)Enum.ToObject(enumType, ((CharItem)other).GetValue()));
+                SetEnumValue((Enum)Enum.ToObject(enumType, ((CharValue)other).GetChar()));
                 break;
             case ValueKind.Byte:
                 SetEnumValue((Enum)Enum.ToObject(enumType, ((ByteValue)other).GetValue14()));

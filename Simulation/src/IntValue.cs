@@ -106,7 +106,7 @@ internal sealed class IntValue : TypedValueBase
                 SetValue(((IntValue)other).GetValue());
                 break;
             case ValueKind.Char:
-                SetValue(((CharItem)other).GetValue());
+                SetValue(((CharValue)other).GetChar());
                 break;
             case ValueKind.UShort:
                 SetValue(((UShortValue)other).GetStoredValue());

@@ -78,7 +78,7 @@ sealed class LongValue : TypedValueBase
                 SetLongValue(((IntValue)other).GetValue());
                 break;
             case ValueKind.Char:
-                SetLongValue(((CharItem)other).GetValue());
+                SetLongValue(((CharValue)other).GetChar());
                 break;
             case ValueKind.UShort:
                 SetLongValue(((UShortValue)other).GetStoredValue());

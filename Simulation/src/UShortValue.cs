@@ -126,7 +126,7 @@ internal sealed class UShortValue : TypedValueBase
 			this.SetStoredValue((SERIALIZE_NORMAL)((IntValue)obj).GetValue());
 			break;
 		case ValueKind.Char:
-			this.SetStoredValue((SERIALIZE_NORMAL)((CharItem)obj).GetValue());
+			this.SetStoredValue((SERIALIZE_NORMAL)((CharValue)obj).GetChar());
 			break;
 		case ValueKind.UShort:
 			this.SetStoredValue(((UShortValue)obj).GetStoredValue());

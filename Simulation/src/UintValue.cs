@@ -99,7 +99,7 @@ internal sealed class UintValue : TypedValueBase
             this.SetValue((uint)((IntValue)other).GetValue());
             break;
         case ValueKind.Char:
-            this.SetValue((uint)((CharItem)other).GetValue());
+            this.SetValue((uint)((CharValue)other).GetChar());
             break;
         case ValueKind.UShort:
             this.SetValue(((UShortValue)other).GetStoredValue());
