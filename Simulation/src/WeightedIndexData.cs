@@ -54,13 +54,12 @@ internal sealed class WeightedIndexData : BinaryPayload2
             {
                 int count = Convert.ToInt32(br.ReadByte());
 
-                // A count of zero leaves both lists as they were, which may be null, instead of
-                // making them empty.
+                // A count of zero leaves both lists empty.
+                ItemIndices = new System.Collections.Generic.List<int>(count);
+                ItemWeights = new System.Collections.Generic.List<float>(count);
+
                 if (count > 0)
                 {
-                    ItemIndices = new System.Collections.Generic.List<int>(count);
-                    ItemWeights = new System.Collections.Generic.List<float>(count);
-
                     for (int i = 0; i < count; i++)
                     {
                         ItemIndices.Add(Convert.ToInt32(br.ReadByte()));

@@ -209,6 +209,26 @@ public class MultiplayerBattleTests : IDisposable
         }
     }
 
+    // the clock-cycle weights the battle server sends (a list of award kinds and their weights, which it has none of
+    // its own to send, so the test sends it through the player's connection) reach the overclocker: an empty list is
+    // taken without a fault, and the next list's weight counts
+    [Fact]
+    public void AnEmptyListOfClockCycleWeightsIsTakenAndTheNextListsWeightCounts()
+    {
+        battle.Enter();
+        TargetRegistry targets = battle.Root.container.Build<TargetRegistry>();
+        Assert.True(Frames.RunUntil(() => targets.IsReady(), 20), "the battle did not start\n" + MultiplayerBattle.Errors());
+        BattlePlayer mine = Array.Find(BattleServer.Players(), p => p.Name == battle.User);
+        mine.Send((uint)NetworkEvents.NetworkEvent.AwardedClockCyclesPerPlayerList, new WeightedIndexData(new List<int>(), new List<float>()).Serialize());
+        mine.Send((uint)NetworkEvents.NetworkEvent.AwardedClockCyclesPerPlayerList, new WeightedIndexData(new List<int> { (int)CellKind.HealingAssist }, new List<float> { 2f }).Serialize());
+
+        AbilityService overclocker = battle.Root.container.Build<AbilityService>();
+        float cycles = 0f;
+        Assert.True(Frames.RunUntil(() => overclocker.TryCalculateClockCycles(0, 0, CellKind.HealingAssist, 3, out cycles), 5), "the weight was not taken\n" + MultiplayerBattle.Errors());
+        Assert.Equal(6f, cycles);
+        lock (EngineHost.Log) Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Exception"));
+    }
+
     // the player's laser, fired from the robot's control, hits the opponent's robot, and the battle server
     // scores the hit cubes to the player (the stats update); the opponent surrenders: the battle server ends the game
     // with each player's score (the result's award added), and the player's game-won handler opens the battle stats
