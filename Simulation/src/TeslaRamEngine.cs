@@ -501,6 +501,9 @@ sealed class TeslaRamEngine : INodeEngine<INode>, IDependencyAware, IWaitForFram
         }
     }
 
+    /// <summary>
+    /// Handles the disabled event: the machine's rams of the subcategory given are switched off.
+    /// </summary>
     private void OnWeaponSubCategoryDisables(int machineId, WeaponSubCategory subCategory)
     {
         foreach (var kvp in _nodes)
