@@ -216,8 +216,9 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
     }
 
     /// <summary>
-    /// Teleport modules are keyed by machine id. The local player's and teammates' effects come
-    /// from the icon object, and opponents' effects come from the model object.
+    /// Teleport modules are keyed by machine id, and a machine's last teleport module added gives
+    /// its effect. The local player's and teammates' effects come from the icon object, and
+    /// opponents' effects come from the model object.
     /// </summary>
     public void Add(INode node)
     {
@@ -237,7 +238,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
 
                     var t = weapon.GetIconObject();
                     TeleportEffect teleportEffect = t.GetComponent<TeleportEffect>();
-                    teleportEffects.Add(clientTimeID, teleportEffect);
+                    teleportEffects[clientTimeID] = teleportEffect;
                 }
             }
             else if (weapon.GetModuleType() == ModuleType.TeleportModule)
@@ -263,7 +264,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
                     teleportEffect = t.GetComponent<TeleportEffect>();
                 }
 
-                teleportEffects.Add(clientTimeID, teleportEffect);
+                teleportEffects[clientTimeID] = teleportEffect;
             }
         }
         else if (node is DataNode)
@@ -280,7 +281,7 @@ internal sealed class TeleportController : INodeEngine<INode>, IWaitForFramework
             var weapon = moduleNode.moduleController;
 
             // Only the local list and listener are cleaned up. Entries in teleportEffects and
-            // otherModules stay.
+            // otherModules stay; a module added again for the machine replaces its effect.
             if (weapon.GetModuleType() == ModuleType.TeleportModule)
             {
                 ownModules.Remove(weapon);

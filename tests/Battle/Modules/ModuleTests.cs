@@ -113,6 +113,28 @@ namespace Tests.Battle.Modules
             Assert.False(_powerBar.progressiveIncrementActive);
         }
 
+        // A robot may carry two teleport modules: the practice opponent, the same robot, is built without an error.
+        [Fact]
+        public void ARobotWithTwoTeleportModulesIsBuiltWithoutAnError()
+        {
+            string errors = "";
+            Application.LogCallback onLog = (text, stackTrace, type) => { if (type == LogType.Exception) errors += text + stackTrace; };
+            Application.logMessageReceivedThreaded += onLog;
+            try
+            {
+                _battle.SignIn("module-" + Guid.NewGuid().ToString("N"));
+                uint teleport = Tests.Battle.Weapons.ArmedPractice.CubeOf(WeaponCategory.TeleportModule);
+                _battle.WeaponOrder = new WeaponOrder(new[] { (int)WeaponCategory.TeleportModule * WeaponOrder.WEAPON_ORDER_MULTIPLIER + (int)WeaponSize.Medium });
+                _battle.Start(PracticeBattle.Robot((PracticeBattle.Chassis, 1, 1, 1), (teleport, 1, 2, 1), (teleport, 2, 1, 1)), typeof(PowerBarNodeHolder));
+                Frames.RunUntil(() => false, 1.5f);
+            }
+            finally
+            {
+                Application.logMessageReceivedThreaded -= onLog;
+            }
+            Assert.DoesNotContain("TeleportController", errors);
+        }
+
         [Fact]
         public void TheTeleportModuleMovesTheRobotWhereItAims()
         {
