@@ -87,10 +87,9 @@ sealed class PlayerInput
         }
         else
         {
-            // Throws if no button map carries the action, because the first-map result is
-            // dereferenced without a check.
+            // Falls back to the untouched input text when no button map carries the action.
             string actionMapElementName = _rewiredPlayer.controllers.maps.GetFirstButtonMapWithAction(originalText, true)
-                .elementIdentifierName.ToUpper();
+                ?.elementIdentifierName.ToUpper() ?? originalText;
             return actionMapElementName;
         }
     }
