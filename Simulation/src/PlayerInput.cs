@@ -149,11 +149,11 @@ sealed class PlayerInput
 
     /// <summary>
     /// Each call adds a new wrapper delegate, so registering the same callback twice fires it
-    /// twice.
+    /// twice; only the wrapper of the latest registration is kept for removal.
     /// </summary>
     public void AddControllerConnectedListener(Action onControllerStateChangeCallback)
     {
-        ReInput.ControllerConnectedEvent += args => 
+        ReInput.ControllerConnectedEvent += _connectedWrappers[onControllerStateChangeCallback] = args => 
         {
             onControllerStateChangeCallback();
         };
@@ -161,37 +161,42 @@ sealed class PlayerInput
 
     public void AddControllerDisconnectedListener(Action onControllerStateChangeCallback)
     {
-        ReInput.ControllerDisconnectedEvent += delegate(ControllerStatusChangedEventArgs controllerStatusChangeArgs) 
+        ReInput.ControllerDisconnectedEvent += _disconnectedWrappers[onControllerStateChangeCallback] = delegate(ControllerStatusChangedEventArgs controllerStatusChangeArgs) 
         { 
             onControllerStateChangeCallback();
         };
     }
 
     /// <summary>
-    /// The removal builds a new anonymous delegate that is never equal to the one added, so this
-    /// unsubscribe leaves the earlier handler in place.
+    /// Unsubscribes the wrapper the latest add made for an equal callback, so a new delegate over
+    /// the same method and target removes it.
     /// </summary>
     public void RemoveControllerConnectedListener(Action onControllerStateChangeCallback)
     {
-        ReInput.ControllerConnectedEvent -= delegate(ControllerStatusChangedEventArgs controllerStatusChangeArgs) 
-        { 
-            onControllerStateChangeCallback();
-        };
+        Action<ControllerStatusChangedEventArgs> wrapper;
+        if (_connectedWrappers.Remove(onControllerStateChangeCallback, out wrapper))
+        {
+            ReInput.ControllerConnectedEvent -= wrapper;
+        }
     }
 
     /// <summary>
-    /// Same as above: the new delegate does not match the subscribed one, so nothing is removed.
+    /// Same as above, for the disconnected event.
     /// </summary>
     public void RemoveControllerDisconnectedListener(Action onControllerStateChangeCallback)
     {
-        ReInput.ControllerDisconnectedEvent -= delegate(ControllerStatusChangedEventArgs controllerStatusChangeArgs) 
-        { 
-            onControllerStateChangeCallback();
-        };
+        Action<ControllerStatusChangedEventArgs> wrapper;
+        if (_disconnectedWrappers.Remove(onControllerStateChangeCallback, out wrapper))
+        {
+            ReInput.ControllerDisconnectedEvent -= wrapper;
+        }
     }
 
     static readonly string KeyboardControllerPrefixLabel = ResourceStrings.Lookup(-700103823);
     static readonly string MouseControllerPrefixLabel = ResourceStrings.Lookup(-700110236);
+
+    readonly Dictionary<Action, Action<ControllerStatusChangedEventArgs>> _connectedWrappers = new Dictionary<Action, Action<ControllerStatusChangedEventArgs>>();
+    readonly Dictionary<Action, Action<ControllerStatusChangedEventArgs>> _disconnectedWrappers = new Dictionary<Action, Action<ControllerStatusChangedEventArgs>>();
 
     int _playerIndex = 0;
     static PlayerInput _instanceProvider;

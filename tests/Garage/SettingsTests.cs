@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using Fabric;
 using UnityEngine;
 using Xunit;
@@ -9,7 +10,8 @@ using Xunit;
 // rate and limit saved, and is confirmed with OK; at the next log-in the garage applies the music volume to its
 // sound group, the panel's sliders show the music volume and the master volume as it was before the cancelled
 // drag, and its field and toggle the frame rate and limit confirmed. The panel's controls button opens the
-// controls remap screen, which lists the input actions, its press-any-key prompt hidden.
+// controls remap screen, which lists the input actions, its press-any-key prompt hidden. Closed with the close key,
+// the controls screen no longer hears a controller plugged in or out.
 namespace Tests.Garage
 {
 public class SettingsTests : IDisposable
@@ -65,6 +67,27 @@ public class SettingsTests : IDisposable
         Assert.NotNull(GameObject.Find("ControlsScreen"));
         Assert.NotNull(GameObject.Find("rowTemplate(Clone)"));
         Assert.Null(GameObject.Find("pressAnyKeyDialog"));
+    }
+
+    // the handlers the input system calls when a controller is plugged in (or out)
+    static int Handlers(string controllerEvent)
+    {
+        Delegate handlers = (Delegate)typeof(Rewired.ReInput).GetField(controllerEvent, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        return handlers == null ? 0 : handlers.GetInvocationList().Length;
+    }
+
+    [Fact]
+    public void TheClosedControlsScreenNoLongerHearsAControllerPluggedInOrOut()
+    {
+        GarageLogIn.LogIn("controls-" + Guid.NewGuid().ToString("N"));
+        int connected = Handlers("ControllerConnectedEvent"), disconnected = Handlers("ControllerDisconnectedEvent");
+        Click("SettingsButton");
+        Click("ControlsButton");
+        Assert.Equal(connected + 1, Handlers("ControllerConnectedEvent"));
+        GarageRoot.Press(-700111107);
+        Assert.Null(GameObject.Find("ControlsScreen"));
+        Assert.Equal(connected, Handlers("ControllerConnectedEvent"));
+        Assert.Equal(disconnected, Handlers("ControllerDisconnectedEvent"));
     }
 }
 }
