@@ -186,6 +186,11 @@ internal sealed class ProgressTimer : IDependencyAware, Svelto.Context.IWaitForF
 		this.countdown.AddTick(listener);
 	}
 
+	public void UnsubscribeTick(Action<int> listener)
+	{
+		this.countdown.RemoveTick(listener);
+	}
+
 	public void SubscribeFrame(Action listener)
 	{
 		this.frameTimer.AddCompleted(listener);

@@ -58,6 +58,11 @@ internal sealed class SecondsCountdown
 		onCompleted -= listener;
 	}
 
+	public void RemoveTick(Action<int> listener)
+	{
+		onTick -= listener;
+	}
+
 	public void AddStop(Action listener)
 	{
 		onStop += listener;

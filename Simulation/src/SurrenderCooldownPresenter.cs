@@ -21,8 +21,8 @@ internal sealed class SurrenderCooldownPresenter : IDependencyAware, IWaitForFra
 
 	void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
-		CooldownService.SubscribeFinish(ValueChanged);
-		CooldownService.SubscribeStart(VoteInProgress);
+		CooldownService.UnsubscribeTick(ValueChanged);
+		CooldownService.UnsubscribeCompleted(VoteInProgress);
 		CooldownService.UnsubscribeCompleted(Reset);
 		CooldownService.RemoveTickListener(WonElectionByPercentage);
 	}
