@@ -29,7 +29,7 @@ public sealed class ConsolePrompt : MonoBehaviour
 	{
 		_mainCam = Camera.main;
 		
-		// Every console type other than Cash gets the trophy prompt.
+		// The depot console gets the cash prompt; every other console type gets the trophy prompt.
 		if (consoleType == ConsoleType.Depot)
 			_label = gameObjectFactory.Build("CASH_PROMPT");
 		else

@@ -5,7 +5,7 @@ internal interface IBuffObserver
 {
 	void OnBuffChanged(PlayerBuffsData data);
 	/// <summary>
-	/// Reports the number of buffs.
+	/// Returns the id of the player whose buffs this observer follows.
 	/// </summary>
 	int GetBuffCount();
 }

@@ -19,7 +19,7 @@ internal sealed class NetworkConnectionHandler : IConnectionStatusHandlerClient,
         commandDispatcher.Dispatch<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnConnectingToRoom);
         Utility.Console.Log(ResourceStrings.Lookup(-700066401));
         NotifyServerConnected();
-        // A payload sized 255 is attached to the room-connected event.
+        // Player id 255 is both the target and the one-byte payload of the room-connected event.
         ValueSerializer payload = new ValueSerializer(255);
         eventDispatcher.SendEventToPlayer(NetworkEvents.NetworkEvent.OnConnectedToRoom, 255, payload);
     }
